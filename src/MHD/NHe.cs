@@ -256,7 +256,7 @@ namespace MHD
 				IEnumerable<HAk.ToolbarItem> buttons = Wgh.zgc.VTqh<HAk.ToolbarItem>(AllGroups);
 				foreach (HAk.ToolbarItem button in Wgh.zgc.bTuF<HAk.ToolbarItem>(buttons, item => item.Visible))
 				{
-					button.XC2T();
+					button.UpdateAppearance();
 				}
 			}
 			UpdateLayout();
@@ -331,12 +331,12 @@ namespace MHD
 			uAE.NAh CreateHintedButton(jxTc.fxTB command)
 			{
 				uAE.NAh button = new uAE.NAh(command, false, true, true, null, 4d);
-				button.j8s(command.EWdR());
+				button.SetLabelText(command.EWdR());
 				return button;
 			}
 
 			bAO.nA0 clipboardButtons = new bAO.nA0("", false, new jxTc.fxTB[] { Commands.Cut, Commands.Copy, Commands.Paste });
-			clipboardButtons.j8s(string.Concat(new string[] { Commands.Cut.Name, wxDc.FxDB.bJku(29808), Commands.Copy.Name, wxDc.FxDB.bJku(29808), Commands.Paste.Name }));
+			clipboardButtons.SetLabelText(string.Concat(new string[] { Commands.Cut.Name, wxDc.FxDB.bJku(29808), Commands.Copy.Name, wxDc.FxDB.bJku(29808), Commands.Paste.Name }));
 			ClipboardButtons = clipboardButtons;
 
 			SelectionGroup = CreateSelectionGroup();
@@ -392,9 +392,9 @@ namespace MHD
 			};
 			leftGroups.Add(VerticalAlignGroup);
 
-			// Maps the combined align button's p8h to the separate horizontal and vertical align
+			// Maps the combined align button's name to the separate horizontal and vertical align
 			// buttons, so the overflow menu lists those instead.
-			groupsByName.Add(alignButton.p8h(), Wgh.zgc.ITqD<HAk.ToolbarItem>(Wgh.zgc.vTqG<HAk.ToolbarItem>(HorizontalAlignGroup, VerticalAlignGroup)));
+			groupsByName.Add(alignButton.GetName(), Wgh.zgc.ITqD<HAk.ToolbarItem>(Wgh.zgc.vTqG<HAk.ToolbarItem>(HorizontalAlignGroup, VerticalAlignGroup)));
 
 			tAn.VAf distributeButton = new tAn.VAf(host, new jxTc.fxTB[]
 			{
@@ -411,7 +411,7 @@ namespace MHD
 			};
 			leftGroups.Add(DistributeButtonsGroup);
 
-			groupsByName.Add(distributeButton.p8h(), Wgh.zgc.ITqD<HAk.ToolbarItem>(Wgh.zgc.fTqz<HAk.ToolbarItem>(DistributeButtonsGroup, 1)));
+			groupsByName.Add(distributeButton.GetName(), Wgh.zgc.ITqD<HAk.ToolbarItem>(Wgh.zgc.fTqz<HAk.ToolbarItem>(DistributeButtonsGroup, 1)));
 
 			LockGroup = new List<HAk.ToolbarItem>
 			{
@@ -435,7 +435,7 @@ namespace MHD
 
 			// Skips the first element, the combined view button itself, leaving the two toggle
 			// buttons.
-			groupsByName.Add(viewButton.p8h(), Wgh.zgc.ITqD<HAk.ToolbarItem>(Wgh.zgc.fTqz<HAk.ToolbarItem>(ViewGroup, 1)));
+			groupsByName.Add(viewButton.GetName(), Wgh.zgc.ITqD<HAk.ToolbarItem>(Wgh.zgc.fTqz<HAk.ToolbarItem>(ViewGroup, 1)));
 
 			ZoomGroup = new List<HAk.ToolbarItem>
 			{
@@ -452,7 +452,7 @@ namespace MHD
 			UpdateAccountButton();
 
 			uAE.NAh specificationButton = new uAE.NAh(Commands.Specification, false, true, true, null, 4d);
-			specificationButton.j8s(hVv.VV2.DT1g(wxDc.FxDB.bJku(31156)));
+			specificationButton.SetLabelText(hVv.VV2.DT1g(wxDc.FxDB.bJku(31156)));
 			RightButtons = new List<HAk.ToolbarItem>
 			{
 				PreviewButton,
@@ -484,24 +484,24 @@ namespace MHD
 			overflowPopup.qsxc(overflowButton);
 
 			IEnumerable<HAk.ToolbarItem> allButtons = Wgh.zgc.ATqM<List<HAk.ToolbarItem>, HAk.ToolbarItem>(leftGroups, group => group, false);
-			IEnumerable<HAk.ToolbarItem> hiddenButtons = Wgh.zgc.bTuF<HAk.ToolbarItem>(allButtons, button => button.v8W());
+			IEnumerable<HAk.ToolbarItem> hiddenButtons = Wgh.zgc.bTuF<HAk.ToolbarItem>(allButtons, button => button.GetIsShown());
 			List<uAE.NAh> menuButtons = new List<uAE.NAh>();
 			foreach (HAk.ToolbarItem button in hiddenButtons)
 			{
-				// A hidden button that has an entry in groupsByName is replaced by the f8u members
+				// A hidden button that has an entry in groupsByName is replaced by the effectively shown members
 				// of its mapped list rather than shown itself.
-				if (groupsByName.ContainsKey(button.p8h()))
+				if (groupsByName.ContainsKey(button.GetName()))
 				{
-					foreach (HAk.ToolbarItem member in Wgh.zgc.aTu2<HAk.ToolbarItem>(groupsByName[button.p8h()], item => item.f8u()))
+					foreach (HAk.ToolbarItem member in Wgh.zgc.aTu2<HAk.ToolbarItem>(groupsByName[button.GetName()], item => item.GetIsEffectivelyShown()))
 					{
-						menuButtons.AddRange(member.RC2q());
+						menuButtons.AddRange(member.GetExtraControls());
 					}
 					continue;
 				}
 				// The zoom list control is never put into the overflow menu.
 				if (!(button is RAm.gAw))
 				{
-					menuButtons.AddRange(button.RC2q());
+					menuButtons.AddRange(button.GetExtraControls());
 				}
 			}
 			overflowPopup.fsxn(new OverflowPanel(overflowPopup, menuButtons));
@@ -525,7 +525,7 @@ namespace MHD
 		/// </summary>
 		private void OnUserChanged(object a, Qvm.Rvw b)
 		{
-			int? userNumber = b.cvFP();
+			int? userNumber = b.GetValue();
 			string userText = userNumber.HasValue ? userNumber.GetValueOrDefault().ToString() : null;
 			if (userText == null)
 			{
@@ -605,7 +605,7 @@ namespace MHD
 			int selectedIndex = pdN.Yd3.yBC ? 0 : 1;
 			tAn.VAf selectionButton = new tAn.VAf(host, Commands.Modes(), key, title, true, true, false, Wgh.zgc.uT4I<jxTc.fxTB>(Commands.Modes(), selectedIndex).Name);
 			uAE.NAh connectorButton = new uAE.NAh(Commands.ConnectorMode, true, true, true, null, 4d);
-			connectorButton.j8s(hVv.VV2.DT1g(wxDc.FxDB.bJku(31306)));
+			connectorButton.SetLabelText(hVv.VV2.DT1g(wxDc.FxDB.bJku(31306)));
 			modeButtons.Add(selectionButton);
 			modeButtons.Add(connectorButton);
 			HighlightCommand(selectionButton.OdH());
@@ -759,7 +759,7 @@ namespace MHD
 
 		private void HighlightCommand(jxTc.fxTB activeCommand)
 		{
-			modeButtons.ForEach(button => button.vC20(activeCommand));
+			modeButtons.ForEach(button => button.OnCommandAttached(activeCommand));
 		}
 
 		public override void OnPaint(rvy.pvb context)
@@ -767,9 +767,9 @@ namespace MHD
 			base.OnPaint(context);
 			if (AppRuntime.AppHost.IsWindows)
 			{
-				context.uvkq().oCyy(ls8d().lm7n(1d), Bounds.wChI(), Bounds.dCh9());
+				context.uvkq().oCyy(BorderFillColor.lm7n(1d), Bounds.wChI(), Bounds.dCh9());
 			}
-			context.uvkq().oCyy(ls8d().lm7n(1d), Bounds.LChf() - new global::Geometry.Vector2D(0d, 1d), Bounds.QChL() - new global::Geometry.Vector2D(0d, 1d));
+			context.uvkq().oCyy(BorderFillColor.lm7n(1d), Bounds.LChf() - new global::Geometry.Vector2D(0d, 1d), Bounds.QChL() - new global::Geometry.Vector2D(0d, 1d));
 		}
 
 		public void UpdateLayout()
@@ -791,7 +791,7 @@ namespace MHD
 			UpdateSeparators(Wgh.zgc.ITqD<GnV.JnP>(leftToolbar.rs7e()), leftGroups);
 			UpdateSeparators(Wgh.zgc.ITqD<GnV.JnP>(rightToolbar.rs7e()), rightGroups);
 			// Candidates are the visible controls plus buttons that were earlier moved to overflow
-			// (v8W). Those are restored first so every pass starts from the full set; separators
+			// (GetIsShown). Those are restored first so every pass starts from the full set; separators
 			// hidden by an earlier pass are not candidates.
 			List<GnV.JnP> controls = Wgh.zgc.ITqD<GnV.JnP>(Wgh.zgc.bTuF<GnV.JnP>(leftToolbar.rs7e(), control =>
 			{
@@ -800,7 +800,7 @@ namespace MHD
 					return true;
 				}
 				HAk.ToolbarItem hiddenButton = control as HAk.ToolbarItem;
-				if (hiddenButton != null && hiddenButton.v8W())
+				if (hiddenButton != null && hiddenButton.GetIsShown())
 				{
 					hiddenButton.UpdateVisibility(true, false);
 					return true;
@@ -879,8 +879,8 @@ namespace MHD
 			for (int index = 0; index < count - 1; index++)
 			{
 				List<HAk.ToolbarItem> group = groups[index];
-				// A separator is shown only when the group before it has at least one f8u button.
-				bool visible = Wgh.zgc.WTqi<HAk.ToolbarItem>(group, button => button.f8u());
+				// A separator is shown only when the group before it has at least one effectively shown button.
+				bool visible = Wgh.zgc.WTqi<HAk.ToolbarItem>(group, button => button.GetIsEffectivelyShown());
 				position += group.Count + 1;
 				controls[position].Visible = visible;
 				if (visible)
@@ -888,12 +888,12 @@ namespace MHD
 					lastVisibleSeparator = position;
 				}
 			}
-			// When the last group has no f8u button, the last visible separator would trail with
+			// When the last group has no effectively shown button, the last visible separator would trail with
 			// nothing after it, so it is hidden too.
 			if (lastVisibleSeparator > 0)
 			{
 				List<HAk.ToolbarItem> lastGroup = Wgh.zgc.Last<List<HAk.ToolbarItem>>(groups);
-				if (Wgh.zgc.All<HAk.ToolbarItem>(lastGroup, button => !button.f8u()))
+				if (Wgh.zgc.All<HAk.ToolbarItem>(lastGroup, button => !button.GetIsEffectivelyShown()))
 				{
 					controls[lastVisibleSeparator].Visible = false;
 				}

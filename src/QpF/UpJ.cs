@@ -6,6 +6,7 @@ using Quaratia.Platform;
 using Quaratia.Widget;
 using BZA;
 using Preferences;
+using Quaratia.Localization;
 
 namespace QpF {
     public partial class UpJ : Form {
@@ -23,38 +24,38 @@ namespace QpF {
                 }
             } catch (Exception) { }
             InitializeComponent();
-            okBtn.Text = LanguagePack.GetString(StringTable.Comments_Ok);
-            cancelBtn.Text = LanguagePack.GetString(StringTable.Comments_Cancel);
-            includeNotesCheckBox.Text = ProductInfo.IncludeNotesLabel;
-            string email = EncryptedPreferences.Email;
-            if (FeedbackTools.EmailIsValid(email)) {
+            okBtn.Text = Localizer.Translate(StringTable.Comments_Ok);
+            cancelBtn.Text = Localizer.Translate(StringTable.Comments_Cancel);
+            includeNotesCheckBox.Text = yV0.hVt.IncludeNotesLabel;
+            string email = pdN.Yd3.Email;
+            if (global::MelsaVan.StringExtensions.IsNotEmpty(email)) {
                 emailTxtBox.Text = email;
             }
             // The handler is attached after the saved email is loaded, so filling the box here
             // does not run the check; line 268 sets the initial enabled state instead.
             emailTxtBox.TextChanged += new System.EventHandler(emailTxtBoxEmailChanged);
-            includeNotesCheckBox.Checked = EncryptedPreferences.includeNotes;
+            includeNotesCheckBox.Checked = pdN.Yd3.zmn;
             // The notes option can only be toggled while the email looks valid; its checked state
             // is still restored from preferences even when disabled.
-            includeNotesCheckBox.Enabled = FeedbackTools.EmailIsValid(email);
+            includeNotesCheckBox.Enabled = global::MelsaVan.StringExtensions.IsNotEmpty(email);
             _ib = input;
             if (input.Error == null) {
-                Text = ProductInfo.FeedbackTitle;
-                whatsThisGroup.Text = LanguagePack.GetString(StringTable.Comments_WhatsThis);
-                optionalLabel.Text = LanguagePack.GetString(StringTable.Comments_WhatDoYouThink);
+                Text = yV0.hVt.FeedbackTitle;
+                whatsThisGroup.Text = Localizer.Translate(StringTable.Comments_WhatsThis);
+                optionalLabel.Text = Localizer.Translate(StringTable.Comments_WhatDoYouThink);
                 optionalLabel2.ForeColor = SystemColors.ControlText;
-                optionalLabel2.Text = LanguagePack.GetString(StringTable.NoEmailWarning);
-                StatusLabel.Text = LanguagePack.GetString(StringTable.Comments_Feedback);
+                optionalLabel2.Text = Localizer.Translate(StringTable.NoEmailWarning);
+                StatusLabel.Text = Localizer.Translate(StringTable.Comments_Feedback);
             } else {
-                Text = ProductInfo.ErrorReportTitle;
-                emailLabel.Text = LanguagePack.GetString(StringTable.Comments_Email);
-                whatsThisGroup.Text = LanguagePack.GetString(StringTable.Error_WhatHappened);
-                optionalLabel.Text = LanguagePack.GetString(StringTable.Error_WhatWereYouDoing);
+                Text = yV0.hVt.ErrorReportTitle;
+                emailLabel.Text = Localizer.Translate(StringTable.Comments_Email);
+                whatsThisGroup.Text = Localizer.Translate(StringTable.Error_WhatHappened);
+                optionalLabel.Text = Localizer.Translate(StringTable.Error_WhatWereYouDoing);
                 optionalLabel2.ForeColor = Color.Red;
-                optionalLabel2.Text = LanguagePack.GetString(StringTable.Error_NoEmailWarning);
-                StatusLabel.Text = LanguagePack.GetString(StringTable.Comments_Error);
+                optionalLabel2.Text = Localizer.Translate(StringTable.Error_NoEmailWarning);
+                StatusLabel.Text = Localizer.Translate(StringTable.Comments_Error);
                 reqInfoLabel.Visible = true;
-                reqInfoLabel.Text = LanguagePack.GetString(StringTable.Comments_RequiredInfo);
+                reqInfoLabel.Text = Localizer.Translate(StringTable.Comments_RequiredInfo);
                 // The error message goes before any existing notes text, joined by the spacer, so
                 // the user sees it at the top of the comments.
                 notesTxtBox.Text = input.Error.Message + StringTable.ErrorSpacer + notesTxtBox.Text;
@@ -62,7 +63,7 @@ namespace QpF {
         }
 
         private void emailTxtBoxEmailChanged(object sender, EventArgs e) {
-            includeNotesCheckBox.Enabled = FeedbackTools.EmailIsValid(emailTxtBox.Text);
+            includeNotesCheckBox.Enabled = global::MelsaVan.StringExtensions.IsNotEmpty(emailTxtBox.Text);
         }
 
         protected override void OnShown(EventArgs e) {
@@ -90,31 +91,31 @@ namespace QpF {
             // Drafts are kept only for plain feedback that was not submitted; a successful submit
             // or an error report clears the saved message to an empty string.
             string message = submitted || Input.Error != null ? "" : notesTxtBox.Text;
-            EncryptedPreferences.feedbackMessage = message;
-            EncryptedPreferences.Email = FeedbackTools.NormalizeEmail(emailTxtBox.Text);
-            EncryptedPreferences.includeNotes = includeNotesCheckBox.Checked;
+            pdN.Yd3.imc = message;
+            pdN.Yd3.Email = global::MelsaVan.StringExtensions.RemovePattern(emailTxtBox.Text);
+            pdN.Yd3.zmn = includeNotesCheckBox.Checked;
         }
 
         private void okBtnClick(object sender, EventArgs e) {
             // Only plain feedback requires both fields; an error report is submitted even with an
             // empty email and empty notes.
             if (Input.Error == null) {
-                bool emailMissing = FeedbackTools.IsEmpty(FeedbackTools.NormalizeEmail(emailTxtBox.Text));
+                bool emailMissing = global::MelsaVan.StringExtensions.IsEmpty(global::MelsaVan.StringExtensions.RemovePattern(emailTxtBox.Text));
                 // Notes are normalized the same way as the email before the emptiness check, so
                 // text that normalizes to empty counts as missing.
-                bool notesMissing = FeedbackTools.IsEmpty(FeedbackTools.NormalizeEmail(notesTxtBox.Text));
+                bool notesMissing = global::MelsaVan.StringExtensions.IsEmpty(global::MelsaVan.StringExtensions.RemovePattern(notesTxtBox.Text));
                 if (emailMissing || notesMissing) {
                     string missing;
                     // The message names whichever field is missing: only notes, only email, or
                     // both when neither branch matches.
                     if (!emailMissing) {
-                        missing = LanguagePack.GetString(StringTable.Comments_AdditionalInformation);
+                        missing = Localizer.Translate(StringTable.Comments_AdditionalInformation);
                     } else if (!notesMissing) {
-                        missing = LanguagePack.GetString(StringTable.Comments_EmailAddress);
+                        missing = Localizer.Translate(StringTable.Comments_EmailAddress);
                     } else {
-                        missing = LanguagePack.GetString(StringTable.Comments_EmailAndAdditionalInformation);
+                        missing = Localizer.Translate(StringTable.Comments_EmailAndAdditionalInformation);
                     }
-                    errorLabel.Text = LanguagePack.Format(StringTable.Comments_FieldMissing, missing);
+                    errorLabel.Text = Localizer.TranslateFormat(StringTable.Comments_FieldMissing, missing);
                     errorLabel.Visible = true;
                     errorLabel.ForeColor = Color.Red;
                     return;
@@ -122,7 +123,7 @@ namespace QpF {
             }
             _ib.DialogResult = AxDialogResult.OK;
             _ib.Message = notesTxtBox.Text;
-            _ib.Email = FeedbackTools.NormalizeEmail(emailTxtBox.Text);
+            _ib.Email = global::MelsaVan.StringExtensions.RemovePattern(emailTxtBox.Text);
             _ib.IncludeNotes = includeNotesCheckBox.Checked;
             // Preferences are saved after the submit attempt, and a failed submit keeps the
             // feedback draft for the next time the dialog opens.

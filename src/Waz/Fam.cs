@@ -14,28 +14,28 @@ namespace Waz
         /// Requests an account action for an email address; an empty email fails locally with
         /// AccountNotFound and sends nothing.
         /// </summary>
-        public static Result ApiPostRegister(object Email, object Host)
+        public static Results.OperationResult ApiPostRegister(object Email, object Host)
         {
-            HashMap<string, string> parameters;
-            HashMap<string, object> Res;
+            sPO.LPv<string, string> parameters;
+            sPO.LPv<string, object> Res;
             string Msg;
             object ErrorCode;
             if (StringUtil.IsNullOrEmpty(Email))
             {
-                return new Result(false, APIResourceManager.GetErrorString(ValderoErrorType.AccountNotFound, "", ""));
+                return new Results.OperationResult(false, Quaratia.Export.Messages.ExportMessages.GetValderoErrorMessage(ValderoErrorType.AccountNotFound, "", ""));
             }
 
-            parameters = new HashMap<string, string>();
+            parameters = new sPO.LPv<string, string>();
             parameters[StringTable.Get(69118)] = (string)Email;
-            Res = HttpHelper.HTTPPostRequest(string.Concat((string)Host, StringTable.Get(69132)), parameters, null, null, null);
+            Res = Ewx.Rws.PostForm(string.Concat((string)Host, StringTable.Get(69132)), parameters, null, null, null);
             // A null response map means the server never answered, reported as ServerNoResponse.
             if (Res == null)
             {
-                return new Result(false, APIResourceManager.GetErrorString(ValderoErrorType.ServerNoResponse, "", ""));
+                return new Results.OperationResult(false, Quaratia.Export.Messages.ExportMessages.GetValderoErrorMessage(ValderoErrorType.ServerNoResponse, "", ""));
             }
             if ((bool)Res[StringTable.Get(69180)])
             {
-                return new Result(true, APIResourceManager.EmptyMessage);
+                return new Results.OperationResult(true, APIResourceManager.EmptyMessage);
             }
 
             // The primary message field is preferred; the secondary field is read only when the
@@ -48,7 +48,7 @@ namespace Waz
             ErrorCode = Res[StringTable.Get(69244)];
             // With an error code the message goes through the error-type lookup; without one the
             // raw server text is returned, which may itself be null.
-            return new Result(false, ErrorCode != null ? APIResourceManager.GetErrorString((ValderoErrorType)ErrorCode, Msg, "") : Msg);
+            return new Results.OperationResult(false, ErrorCode != null ? Quaratia.Export.Messages.ExportMessages.GetValderoErrorMessage((ValderoErrorType)ErrorCode, Msg, "") : Msg);
         }
 
         /// <summary>
@@ -56,20 +56,20 @@ namespace Waz
         /// </summary>
         public static RegisterResult ApiRegisterOrUpdateTeamProject(object Server, object Email, object Password, object StoredPassword, bool IsForgotPassword)
         {
-            HashMap<string, string> parameters;
+            sPO.LPv<string, string> parameters;
             ValderoServer.ApiResponse Res;
             RegisterResult result;
 
-            parameters = new HashMap<string, string>();
+            parameters = new sPO.LPv<string, string>();
             parameters[StringTable.Get(69118)] = (string)Email;
             parameters[StringTable.Get(69266)] = (string)Password;
             parameters[StringTable.Get(69286)] = StringTable.Get(1678);
             parameters[StringTable.Get(69308)] = StringTable.Get(1678);
             parameters[StringTable.Get(69328)] = AppInfo.Identifier;
 
-            ((ValderoServer)Server).SetCredentials(null, null, null, new Guid?(), new bool?(), null, null, HttpHelper.GetConnectionSettings());
+            ((Hvl.kvr)Server).evKP(null, null, null, new Guid?(), new bool?(), null, null, Ewx.Rws.ServerUrl);
             // The request is built from the server's host after its credentials are cleared.
-            Res = ValderoServer.ParseResponse(HttpHelper.HTTPPostRequest(string.Concat(((ValderoServer)Server).Host, StringTable.Get(69368)), parameters, null, null, null));
+            Res = ValderoServer.ParseResponse(Ewx.Rws.PostForm(string.Concat(((Hvl.kvr)Server).Host, StringTable.Get(69368)), parameters, null, null, null));
 
             result = new RegisterResult(Res);
             if (result.Success)
@@ -87,8 +87,8 @@ namespace Waz
             ValderoServer.ApiResponse value;
             LoginResult result;
 
-            ((ValderoServer)Server).SetCredentials(null, null, null, new Guid?(), new bool?(), null, null, HttpHelper.GetConnectionSettings());
-            value = ValderoServer.ParseResponse(ValderoServer.LoginRequest(Email, Password, HttpHelper.GetConnectionSettings(), false, string.Empty));
+            ((Hvl.kvr)Server).evKP(null, null, null, new Guid?(), new bool?(), null, null, Ewx.Rws.ServerUrl);
+            value = ValderoServer.ParseResponse(ValderoServer.LoginRequest(Email, Password, Ewx.Rws.ServerUrl, false, string.Empty));
 
             result = new LoginResult(value);
             if (result.Success)
@@ -109,7 +109,7 @@ namespace Waz
         /// </summary>
         private static void OnApiRegisterSuccess(object Server, object Email, object Password, object Response, bool IsForgotPassword, bool IsRegistration)
         {
-            ((ValderoServer)Server).SetCredentials((string)Email, CredentialStore.Protect(Password), ((ValderoServer.ApiResponse)Response).Token, new Guid?(((ValderoServer.ApiResponse)Response).UserId), new bool?(false), string.Empty, null, null);
+            ((Hvl.kvr)Server).evKP((string)Email, global::MelsaVan.Crypto.StringEncryption.Encrypt(Password), ((ValderoServer.ApiResponse)Response).Token, new Guid?(((ValderoServer.ApiResponse)Response).UserId), new bool?(false), string.Empty, null, null);
             LoginEvents.OnLoginRequestFinish(IsForgotPassword, IsRegistration);
             AppState.Refresh(true, false);
         }

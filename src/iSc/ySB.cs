@@ -25,7 +25,6 @@ namespace iSc
     using Wgh;
     using YgM;
     using YJv;
-    using Yns;
     using yYd;
     using exQj;
 
@@ -92,7 +91,7 @@ namespace iSc
             }
             // Clear the flag first so each commit consumes at most one deferred press.
             this.allowPick = false;
-            if (this.fygf())
+            if (this.IsClick())
             {
                 if (this.editor.GetOpenContainerWidget() != null)
                 {
@@ -114,7 +113,7 @@ namespace iSc
                     this.allowPick = true;
                     return false;
                 }
-                oJ2 target = LJz.DiagramObjectExtensions.GetSingleObjectAtPoint(this.Selection, this.UygC(), null);
+                oJ2 target = LJz.DiagramObjectExtensions.GetSingleObjectAtPoint(this.Selection, this.GetMousePoint(), null);
                 if (target != null)
                 {
                     // When every selected object is a layer, the context action goes to the first
@@ -125,7 +124,7 @@ namespace iSc
                     }
                     else if (this.Selection.Count == 1)
                     {
-                        oJ2 commentableAncestor = base.GetObjectAtPointCached(this.UygC());
+                        oJ2 commentableAncestor = base.GetObjectAtPointCached(this.GetMousePoint());
                         // With a single selection, a commentable ancestor under the cursor
                         // replaces the target only if it is distinct and R0sz relates it to the
                         // target.
@@ -139,19 +138,19 @@ namespace iSc
                     return true;
                 }
             }
-            else if (!commit && LJz.DiagramObjectExtensions.GetSingleObjectAtPoint(this.Selection, this.UygC(), null) != null)
+            else if (!commit && LJz.DiagramObjectExtensions.GetSingleObjectAtPoint(this.Selection, this.GetMousePoint(), null) != null)
             {
                 // Pressing on the existing selection keeps it so a drag can move it; with retain,
                 // the press point is recorded instead of deferring.
                 if (retain)
                 {
-                    this.nygS = this.KygD();
+                    this.anchorPoint = this.GetDownPoint();
                 }
                 this.allowPick = !retain;
                 return false;
             }
 
-            oJ2 hit = base.GetObjectAtPointCached(this.UygC());
+            oJ2 hit = base.GetObjectAtPointCached(this.GetMousePoint());
             if (!commit)
             {
                 // With a hit, the press leaves the context when the hit lies on another diagram
@@ -173,7 +172,7 @@ namespace iSc
                 // Keep the selected item as the press target only when it is under the cursor,
                 // unlocked, and its pWy1 value is below 250000, for example a 400×400 rect at
                 // 160000.
-                if (selected.IsAtPoint(this.UygC(), false)
+                if (selected.IsAtPoint(this.GetMousePoint(), false)
                     && hit != null
                     && (hit.Q0Tn() || !rJw.PJn.R0sz(hit.JCa9(), selected))
                     && !selected.IsLocked
@@ -187,7 +186,7 @@ namespace iSc
             {
                 // An empty-space press or a locked hit is deferred to commit, so a drag can still
                 // begin.
-                if (hit == null && this.pygi() != null)
+                if (hit == null && this.GetCurrentLayer() != null)
                 {
                     this.allowPick = true;
                     return false;
@@ -269,7 +268,7 @@ namespace iSc
                 // With the sv3K modifier, toggle the item within the selection, or select its
                 // parent when the parent is selected; otherwise widen all selected items to their
                 // parents plus this one.
-                if (Wgh.zgc.zT4Q<oJ2>(this.Rygs(), item))
+                if (Wgh.zgc.zT4Q<oJ2>(this.GetSelectableObjects(), item))
                 {
                     this.editor.SelectObject(item, true);
                 }
@@ -281,7 +280,7 @@ namespace iSc
                         item = parent;
                         this.editor.SelectObject(item, true);
                     }
-                    else if (this.Selection.z0mp(item))
+                    else if (this.Selection.HasSameContainer(item))
                     {
                         this.editor.AddObjectToSelection(item);
                     }
@@ -300,9 +299,9 @@ namespace iSc
                 bool reclickedLayer = reclicked && item is Layer;
                 bool reclickedContainer = reclicked && (item is Layer || item is DynamicPanel);
 
-                if (!rightButton && this.Selection.Count == 1 && exQj.dxQC.Im6z(this.nygS, this.KygD(), 3.0) && !reclickedLayer)
+                if (!rightButton && this.Selection.Count == 1 && exQj.dxQC.Im6z(this.anchorPoint, this.GetDownPoint(), 3.0) && !reclickedLayer)
                 {
-                    item = base.gygu(this.UygC(), this.Selection[0], false) ?? item;
+                    item = base.FindObjectAtPoint(this.GetMousePoint(), this.Selection[0], false) ?? item;
                     this.delayedSelectTarget = item;
                     // Wait is capped at 200 ms, so the delayed reselect never waits longer even
                     // when the value from jvX.Information is larger.
@@ -311,7 +310,7 @@ namespace iSc
                 }
                 else if (!rightButton && reclickedContainer)
                 {
-                    item = base.gygu(this.UygC(), this.Selection[0], true) ?? item;
+                    item = base.FindObjectAtPoint(this.GetMousePoint(), this.Selection[0], true) ?? item;
                     this.editor.SelectOnlyObject(item, false, false);
                 }
                 else if (!rightButton && this.editor.PMzt())
@@ -360,15 +359,15 @@ namespace iSc
                 }
             }
             // Remember where this click happened, for the repeated-click distance check.
-            this.nygS = this.KygD();
+            this.anchorPoint = this.GetDownPoint();
             return item;
         }
 
         private void OnDelayedSelectTick(object sender, EventArgs e)
         {
-            // The delayed target is applied only when the check on nygS returns false; the timer
+            // The delayed target is applied only when the check on anchorPoint returns false; the timer
             // is disposed and cleared on every tick, so it fires once.
-            if (!nygS.IsZero())
+            if (!anchorPoint.IsZero())
             {
                 this.editor.SelectOnlyObject(this.delayedSelectTarget, false, false);
             }
@@ -378,7 +377,7 @@ namespace iSc
 
         public override bool JCSI()
         {
-            gxqi.Qxqy bounds = KygH();
+            gxqi.Qxqy bounds = GetDragRect();
             // An empty rectangle selects nothing and reports the gesture as unhandled.
             if (bounds.IsEmpty(true))
             {
@@ -386,13 +385,13 @@ namespace iSc
             }
 
             bool additive = AppRuntime.AppHost.IsControlOrShiftKeyDown;
-            List<oJ2> items = Wgh.zgc.ITqD<oJ2>(LJz.DiagramObjectExtensions.FilterInRect(LJz.DiagramObjectExtensions.WhereType<Layer>(LJz.DiagramObjectExtensions.FlattenContainers(this.DiagramObjects)), bounds, this.Intersect, this.pygi()));
+            List<oJ2> items = Wgh.zgc.ITqD<oJ2>(LJz.DiagramObjectExtensions.FilterInRect(LJz.DiagramObjectExtensions.WhereType<Layer>(LJz.DiagramObjectExtensions.FlattenContainers(this.DiagramObjects)), bounds, this.Intersect, this.GetCurrentLayer()));
             // Only objects on the current diagram are candidates, so a drag inside a panel never
             // picks items outside it.
             items = Wgh.zgc.ITqD<oJ2>(Wgh.zgc.bTuF<oJ2>(items, new igb<oJ2, bool>(this.IsOnCurrentDiagram)));
             if (additive)
             {
-                qFa currentSelection = LJz.DiagramObjectExtensions.ToObjectSet(this.Rygs());
+                qFa currentSelection = LJz.DiagramObjectExtensions.ToObjectSet(this.GetSelectableObjects());
                 this.editor.SetSelection(LJz.DiagramObjectExtensions.IntersectWithSet(items, currentSelection), true);
                 this.editor.AddToSelection(LJz.DiagramObjectExtensions.ExceptSet<oJ2>(items, currentSelection));
             }
@@ -420,8 +419,8 @@ namespace iSc
                     editor.SelectOnly(items, false, true);
                 }
 
-                // If the drag selected nothing while pygi is set, go back to the current diagram.
-                if (this.editor.SelectionCount() == 0 && this.pygi() != null)
+                // If the drag selected nothing while a current layer is set, go back to the current diagram.
+                if (this.editor.SelectionCount() == 0 && this.GetCurrentLayer() != null)
                 {
                     this.editor.eM6m(this.editor.GetActiveDiagram(), null);
                 }
@@ -429,10 +428,10 @@ namespace iSc
 
             this.editor.XMNA();
 
-            // An empty non-additive drag passes the bounds to each hygQ item.
+            // An empty non-additive drag passes the bounds to each handle.
             if (!additive && this.Selection.Count == 0)
             {
-                foreach (cSr.DiagramMode item in this.hygQ())
+                foreach (cSr.DiagramMode item in this.GetHandles())
                 {
                     item.ViewChanged(bounds);
                 }
@@ -442,19 +441,19 @@ namespace iSc
 
         public override void oCS9(jx7C context)
         {
-            // Draw the highlight only when dygV allows; base drawing is skipped too.
-            if (!this.dygV())
+            // Draw the highlight only while the mouse is down; base drawing is skipped too.
+            if (!this.IsMouseDown())
             {
                 return;
             }
 
-            gxqi.Qxqy bounds = KygH();
+            gxqi.Qxqy bounds = GetDragRect();
             if (!bounds.IsEmpty(true))
             {
                 InteractionState.Byg4(context, bounds);
                 // Same candidate query as the drag commit, so the highlight matches what the drag
                 // would select.
-                List<oJ2> items = Wgh.zgc.ITqD<oJ2>(LJz.DiagramObjectExtensions.FilterInRect(LJz.DiagramObjectExtensions.WhereType<Layer>(LJz.DiagramObjectExtensions.FlattenContainers(this.DiagramObjects)), bounds, this.Intersect, this.pygi()));
+                List<oJ2> items = Wgh.zgc.ITqD<oJ2>(LJz.DiagramObjectExtensions.FilterInRect(LJz.DiagramObjectExtensions.WhereType<Layer>(LJz.DiagramObjectExtensions.FlattenContainers(this.DiagramObjects)), bounds, this.Intersect, this.GetCurrentLayer()));
                 items = Wgh.zgc.ITqD<oJ2>(Wgh.zgc.bTuF<oJ2>(items, new igb<oJ2, bool>(this.IsOnActiveDiagram)));
                 this.editor.BMNK(context, items);
             }
@@ -463,7 +462,7 @@ namespace iSc
 
         private bool ContainsCursor(cYx diagram)
         {
-            return diagram.D0gP(this.UygC());
+            return diagram.D0gP(this.GetMousePoint());
         }
 
         private bool IsOnCurrentDiagram(oJ2 item)

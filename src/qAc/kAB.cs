@@ -1,20 +1,13 @@
 using C20;
 using eAF;
-using ew8m;
-using ewsI;
 using GnV;
-using ikw;
 using Ix7j;
 using norratra;
-using PEo;
-using qdSP;
 using SxQx = global::Quaratia.RectD;
 using rxAc;
 using rvy;
 using System;
 using System.Linq;
-using xOj;
-using Yga;
 
 namespace qAc
 {
@@ -37,6 +30,25 @@ namespace qAc
         }
 
         private readonly Tto.JnPProvider layout;
+
+        /// <summary>
+        /// The button shows the command's text inside a host that paints the rounded background; a
+        /// click on the button fires the command, and the item follows the command's enabled state
+        /// (build B: jKL.RoundedCommandButton).
+        /// </summary>
+        public kAB(jxTc.fxTB command) : base(command.Name, command.qWdg(), false, false)
+        {
+            VxDz.txDm.oWct5B();
+            this.command = command;
+            this.button = new Eff.wfO(command.qWdg(), Quaratia.Platform.ControlSize.Regular, false, true, Quaratia.Platform.ControlContext.MainToolbar);
+            this.button.osDP(new EventHandler<a2t>(OnMouseDown));
+            this.layout = new Tto.JnPProvider();
+            this.layout.KeyPress += new EventHandler<pvb>(OnPaintBackground);
+            this.layout.Content = this.button;
+            Content = this.layout;
+            command.oWdD(new EventHandler(OnCommandChanged));
+            SetActive(command.gWdE());
+        }
 
         [System.Runtime.CompilerServices.SpecialName]
         private Tto.JnPProvider Layout()

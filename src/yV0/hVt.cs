@@ -40,6 +40,10 @@ namespace yV0
         public static readonly string xT1H;
         public static readonly string oT12;
         public static readonly string VTKv;
+        /// <summary>The feedback dialog's include-notes box, its title, and its title when it reports an error.</summary>
+        public static readonly string IncludeNotesLabel;
+        public static readonly string FeedbackTitle;
+        public static readonly string ErrorReportTitle;
 
         /// <summary>The program's version as shown to the user.</summary>
         public static readonly string hT1f;
@@ -67,6 +71,9 @@ namespace yV0
             xT1H = Lookup(nameof(xT1H));
             oT12 = Lookup(nameof(oT12));
             VTKv = Lookup(nameof(VTKv));
+            IncludeNotesLabel = Lookup(nameof(IncludeNotesLabel));
+            FeedbackTitle = Lookup(nameof(FeedbackTitle));
+            ErrorReportTitle = Lookup(nameof(ErrorReportTitle));
             Version version = typeof(hVt).Assembly.GetName().Version;
             hT1f = version == null ? "" : version.ToString(version.Build >= 0 ? 3 : 2);
         }
