@@ -33,13 +33,13 @@ public override Quaratia.Platform.CommandContext wCDK() {
         var menu = new yxTX.GxTp(null);
         // PW8R entries split the menu into three groups: edit, then move and indent, then the last
         // item.
-        menu.aWoN(new mxTP.VxTl(HVl.pWYc(), hVv.VV2.DT1g(wxDc.FxDB.bJku(53118)),
+        menu.aWoN(new mxTP.VxTl[] { new mxTP.VxTl(HVl.pWYc(), hVv.VV2.DT1g(wxDc.FxDB.bJku(53118)),
             uvO.Hv0.edit_all_dynamic_panel_states), mxTP.VxTl.PW8R, new mxTP.VxTl(HVl.QWYS(),
             hVv.VV2.DT1g(wxDc.FxDB.bJku(53146)), uvO.Hv0.move_dynamic_panel_state_up), new mxTP.VxTl(HVl.cWYU(),
             hVv.VV2.DT1g(wxDc.FxDB.bJku(53176)), uvO.Hv0.move_dynamic_panel_state_down), new mxTP.VxTl(HVl.DWY6(),
             hVv.VV2.DT1g(wxDc.FxDB.bJku(37684)), uvO.Hv0.indent_16), new mxTP.VxTl(HVl.nWYp(),
             hVv.VV2.DT1g(wxDc.FxDB.bJku(37700)), uvO.Hv0.outdent_16), mxTP.VxTl.PW8R, new mxTP.VxTl(HVl.qW6y(),
-            hVv.VV2.DT1g(wxDc.FxDB.bJku(17524)), uvO.Hv0.SvH9()));
+            hVv.VV2.DT1g(wxDc.FxDB.bJku(17524)), uvO.Hv0.SvH9()) });
         SetContextMenu(menu);
     }
 
@@ -52,20 +52,20 @@ public override Quaratia.Platform.CommandContext wCDK() {
             return null;
         }
 
-        // Move and indent items are only evaluated through mC2E when OCUj is true; otherwise they
+        // Move and indent items are only evaluated through MoveNodes when OCUj is true; otherwise they
         // are disabled without calling it.
         HVl.pWYc().eWdI(OCUj());
         HVl.QWYS().eWdI(OCUj()
-            ? mC2E(fQd.wQx.MoveNodesDirection.Up, false)
+            ? MoveNodes(fQd.wQx.MoveNodesDirection.Up, false)
             : false);
         HVl.cWYU().eWdI(OCUj()
-            ? mC2E(fQd.wQx.MoveNodesDirection.Down, false)
+            ? MoveNodes(fQd.wQx.MoveNodesDirection.Down, false)
             : false);
         HVl.DWY6().eWdI(OCUj()
-            ? mC2E(fQd.wQx.MoveNodesDirection.Indent, false)
+            ? MoveNodes(fQd.wQx.MoveNodesDirection.Indent, false)
             : false);
         HVl.nWYp().eWdI(OCUj()
-            ? mC2E(fQd.wQx.MoveNodesDirection.Outdent, false)
+            ? MoveNodes(fQd.wQx.MoveNodesDirection.Outdent, false)
             : false);
         HVl.qW6y().eWdI(OCUj());
         return GetContextMenu();

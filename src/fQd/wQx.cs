@@ -695,7 +695,8 @@ public partial class wQx : Gnl.Unr
 
 		/// <summary>
 		/// Arrow, page, Home and End keys move the current row; with Shift held the selection is
-		/// extended instead of replaced. Other keys are left unhandled.
+		/// extended instead of replaced; Ctrl+Enter adds an item through oC2x. Other keys are left
+		/// unhandled.
 		/// </summary>
 		public void Q9D(Cvq.gv7 args)
 		{
@@ -720,10 +721,22 @@ public partial class wQx : Gnl.Unr
 				case Quaratia.Constants.AxKeys.End:
 					SetCurrentIndex(GH6(), extend);
 					break;
+				case Quaratia.Constants.AxKeys.Enter | Quaratia.Constants.AxKeys.Control:
+				case Quaratia.Constants.AxKeys.Enter | Quaratia.Constants.AxKeys.MacControl:
+					Focus();
+					oC2x();
+					break;
 				default:
 					return;
 			}
 			args.RvPa(true);
+		}
+
+		/// <summary>
+		/// Ctrl+Enter: adds a new item to the tree; nothing by default.
+		/// </summary>
+		protected virtual void oC2x()
+		{
 		}
 
 		static wQx()

@@ -53,11 +53,11 @@ namespace fzY
 			{
 				Entry value = args.Value;
 				this.entries.Remove(args.Value);
-				if (!base.ContainsKey(args.Key, default(Guid), false))
+				if (!this.ContainsKey(args.Key, default(Guid), false))
 				{
 					// The notice lists only packages whose ids no other place still holds, so
 					// packages that survive elsewhere are not reported as removed.
-					List<KeyValuePair<Guid, izk>> changedPackages = zgc.ITqD(zgc.bTuF(value.Packages, new igb<KeyValuePair<Guid, izk>, bool>((KeyValuePair<Guid, izk> a) => !base.ContainsKey(a.Key, default(Guid), false))));
+					List<KeyValuePair<Guid, izk>> changedPackages = zgc.ITqD(zgc.bTuF(value.Packages, new igb<KeyValuePair<Guid, izk>, bool>((KeyValuePair<Guid, izk> a) => !this.ContainsKey(a.Key, default(Guid), false))));
 					this.OnCollectionChanged(new Nz3(args.Key, args.Value.Value, changedPackages));
 				}
 			});
@@ -404,6 +404,10 @@ namespace fzY
 		public IPackage DCYw(Guid key, Guid packageId = default(Guid))
 		{
 			return (IPackage)czr.bmtW(this, key, packageId, null);
+		}
+
+		public void Dispose()
+		{
 		}
 
 		/// <summary>

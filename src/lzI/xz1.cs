@@ -13,5 +13,11 @@ namespace lzI
 
         /// <summary>The package under the key and sub-key, loading it when needed.</summary>
         pxdB.IPackage DCYw(Guid key, Guid subKey = default(Guid));
+
+        /// <summary>
+        /// Loads the package under the key and sub-key (root: the package that asks for it); null
+        /// while the same pair is already loading.
+        /// </summary>
+        gzw.qzn zCY7(Guid key, Guid subKey = default(Guid), gzw.qzn root = null);
     }
 }

@@ -14,7 +14,6 @@ using global::MelsaVanLib.Edits;
 using C20;
 using Eff;
 using GnV;
-using gLg;
 using rQr;
 using dax;
 using nfA;
@@ -134,7 +133,7 @@ namespace m7c
 
         private GridTrackSizeList CreateToolbar()
         {
-            qtye = new gLg.yLU(new System.EventHandler<ValueEventArgs<bool>>(LtyK), false, false, true, ControlSize.Regular, false)
+            qtye = new KLX.nLp(new System.EventHandler<ValueEventArgs<bool>>(LtyK), false, false, true, ControlSize.Regular, false)
             {
                 Visible = false
             };

@@ -584,6 +584,24 @@ namespace Quaratia.Platform
                 return hashtable;
             }
 
+            private void ReadDictionaryEntries(CmB.kmo dictionary) {
+                int count = reader.ReadInt32();
+                for (int i = 0; i < count; i++) {
+                    uxsR.yxs6 key = ReadValue() as uxsR.yxs6;
+                    if (key == null) {
+                        ThrowInvalidFormat();
+                    }
+                    // String keys are stored under the string itself, as the dictionary keeps
+                    // string keys apart from key values.
+                    global::Scalars.ScalarValue scalar = key as global::Scalars.ScalarValue;
+                    if (scalar != null && scalar.Type == ScalarType.String) {
+                        dictionary.Add((string) scalar, ReadValue());
+                    } else {
+                        dictionary.Add(key, ReadValue());
+                    }
+                }
+            }
+
             private yz5.Azg ReadList() {
                 var arrayList = new yz5.Azg();
                 int i = 0;
@@ -798,7 +816,7 @@ namespace Quaratia.Platform
                     Data.Write(BitConverter.GetBytes(0), 0, 4);
                 else
                     WriteString(qSL1vF.YmTW());
-                WriteGuid(qSL1vF.imTv());
+                WriteGuid(qSL1vF.pmw5());
             }
 
             void WritePackageId(txsy.Sxsb ftLwPO)
