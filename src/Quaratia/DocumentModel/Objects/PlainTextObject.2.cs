@@ -19,10 +19,11 @@ namespace Quaratia.DocumentModel.Objects
     /// <summary>
     /// PlainTextObject's members that wait on pieces the tree lacks (DuplicateContext, TargetedText,
     /// RenderUtilities, AdaptiveViews, QuaratiaRPProgram's document-modified flag and editor
-    /// state, DocumentModeling.TextRun/StyleUpdating, the render context's IsDrawingText/
-    /// IsExporting/GetRenderOptions and text export, RoundedRectangles/ShapePath/WeakNullable,
-    /// CreateFill/Bounds/PaintMode/GetRenderOffset, TextServices and the model's Font); out of
-    /// build until those exist.
+    /// state, DocumentModeling.TextRun/StyleUpdating, the render context's IsDrawingText and text
+    /// export, RoundedRectangles/ShapePath.GetPointLists/VectorShape.CreatePath, the painter's inner
+    /// shadow yxqY.VApP, TextServices and the model's Font); out of build until those exist.
+    /// RenderBackground paints through build C's painter (yxqY.dWvW, iCh4, vWsv) as
+    /// SelectionButton does.
     /// </summary>
     public abstract partial class PlainTextObject
     {
@@ -291,37 +292,37 @@ namespace Quaratia.DocumentModel.Objects
             kxuF.SxuJ.fW4G(context, out var snapOffset, out var borderPadding);
             ElementStyle style = r00O();
             var borderWidth = style.BorderWidth + borderPadding;
-            var path = ShapePath.Create(new WeakNullable<ElementStyle>(style, true), Quaratia.Platform.Shape.Rectangle, area, borderWidth, BoxModel, null, snapOffset, false);
-            path.Normalize();
+            jxqo.yxqY path = jxqo.yxqY.dWvW(e00q(), Quaratia.Platform.Shape.Rectangle, area, borderWidth, BoxModel, null, snapOffset, false);
+            path.iCh4();
             // The outer shadow is pushed only around the fill and border paint. The finally block
             // pops it even if painting throws. The inner shadow is drawn afterwards, outside that
             // scope.
             var cleanup = exQj.dxQC.am6V(context, OuterShadow, OffsetByShadow(area, this));
             try
             {
-                var fill = CreateFill((Bounds)area, style);
-                RenderOptions options = c.GetRenderOptions();
+                var fill = w0hz((nxqb.IPointQuad)area, style);
+                IxqF.nxqJ options = c.CreateRenderOptions();
                 // The render clip is shifted by this object's render offset so that it is in the
                 // same coordinates as the path.
-                if (options.ClipRect.HasValue)
+                if (options.MWvs.HasValue)
                 {
-                    var clipRect = options.ClipRect;
-                    var offset = GetRenderOffset(null);
+                    var clipRect = options.MWvs;
+                    var offset = OffsetToEditorDiagram(null);
                     Rectangle? newClipRect;
                     if (!clipRect.HasValue)
                         newClipRect = null;
                     else
                         newClipRect = clipRect.GetValueOrDefault() - offset;
-                    options.ClipRect = newClipRect;
+                    options.MWvs = newClipRect;
                 }
-                path.Paint(options, fill, PaintMode.Normal, null, false, true);
+                path.vWsv(options, fill, style.Image, null, false, true);
             }
             finally
             {
                 if (cleanup != null)
                     cleanup.Dispose();
             }
-            path.DrawInnerShadow(context, style.InnerShadow);
+            path.VApP(context, style.InnerShadow);
         }
 
         /// <summary>
