@@ -22,7 +22,7 @@ namespace MjD
         {
             VxDz.txDm.oWct5B();
             this.challengeMode = challengeMode;
-            this.validationTimer = new LO1.jO5();
+            this.validationTimer = AppRuntime.AppHost.TimeoutInvoke(500d, false, new EventHandler(this.OnValidationTimerTick), string.Empty, false);
             this.InitializeLayout();
             this.qhp5().Shown += new EventHandler(this.OnShown);
             this.qhp5().VhA8(new EventHandler<h2J.VariableEventArgs>(this.OnClosing));
@@ -246,7 +246,7 @@ namespace MjD
             }
             // An expired or unsupported-version licence uses its own style and message call
             // instead of plain text.
-            if (error == LicenseErrorType.Expired || error == LicenseErrorType.VersionNotSupported)
+            if (error == LicenseErrorType.LicenseKeyExpired || error == LicenseErrorType.InvalidKeyForProduct)
             {
                 this.zhkc.SetStyleName(wxDc.FxDB.bJku(53518));
                 this.zhkc.evr9(message, null, null);

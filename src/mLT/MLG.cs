@@ -281,14 +281,14 @@ namespace mLT
 
             string message = global::Quaratia.Export.Messages.ExportMessages.GetLicenseErrorMessage(licenseError,
                 Quaratia.Platform.Configuration.Configurations.AppendVersion(true, false));
-            // Licensee errors go under the name field. Key-format and key errors, and all other
+            // Licensee errors go under the name field. Expired and wrong-version keys, and all other
             // errors, go to the shared status label with different styles.
             if (licenseError == LicenseErrorType.IncorrectLicensee)
             {
                 licenseeErrorLabel.Text = message;
             }
-            else if (licenseError == LicenseErrorType.IncorrectRegistrationKeyFormat ||
-                     licenseError == LicenseErrorType.IncorrectRegistrationKey)
+            else if (licenseError == LicenseErrorType.LicenseKeyExpired ||
+                     licenseError == LicenseErrorType.InvalidKeyForProduct)
             {
                 zhkc.SetStyleName(wxDc.FxDB.bJku(53518));
                 zhkc.evr9(message, null, null);

@@ -65,6 +65,12 @@ namespace zfd
 			return global::MelsaVan.Crypto.StringEncryption.Hash(Password);
 		}
 
+		/// <summary>The hashed password encrypted as logins store it (build A: UU8E).</summary>
+		public string ysR3()
+		{
+			return global::MelsaVan.Crypto.StringEncryption.Encrypt(rsRP());
+		}
+
 		/// <summary>Sets the hint drawn while the password is empty.</summary>
 		public void SsRy(string value)
 		{
