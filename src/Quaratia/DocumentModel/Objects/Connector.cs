@@ -378,18 +378,18 @@ namespace Quaratia.DocumentModel.Objects
         /// <param name="object">The <see cref="YJv.oJ2" /></param>
         private void AttachHandlers(YJv.oJ2 @object)
         {
-            @object.InvalidLayout += kylW;
+            @object.DataChanged += kylW;
             @object.Resized += kylW;
             @object.ConnectorPointsChanged += kylW;
-            @object.DetachedStateChanged += kylW;
+            @object.VisibleChanged += kylW;
         }
 
         private void DetachHandlers(YJv.oJ2 @object)
         {
-            @object.InvalidLayout -= kylW;
+            @object.DataChanged -= kylW;
             @object.Resized -= kylW;
             @object.ConnectorPointsChanged -= kylW;
-            @object.DetachedStateChanged -= kylW;
+            @object.VisibleChanged -= kylW;
         }
 
         public Guid StartConnectorName

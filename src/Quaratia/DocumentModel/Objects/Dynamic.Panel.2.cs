@@ -16,11 +16,11 @@ using UpdateInfo = global::Qwt.awv;
 namespace Quaratia.DocumentModel.Objects
 {
     /// <summary>
-    /// The members of DynamicPanel that wait on pieces the tree lacks (a CoreProperty/StyleNotation
-    /// override store, EditContext/Operation/StyleOperation edits, PackageReference/IPackageEntry/
+    /// The members of DynamicPanel that wait on pieces the tree lacks (a CoreProperty
+    /// override store, EditContext edits, PackageReference/IPackageEntry/
     /// PanelStateRegistry loading, Project/ChangeSet change log, ObjectHelper, RenderHelper,
     /// BoxRenderer, MaskColors, awv's SkipDiagramObjects and
-    /// SuppressSendToDocument, and the diagram members RefreshLayout, IsAffectedBy,
+    /// SuppressSendToDocument, and the diagram members RefreshLayout,
     /// GetShapes, GetClipRegions, GetPinnedObjects...) or override members build C's oJ2 does not
     /// have; out of build until those exist.
     /// </summary>
@@ -112,24 +112,25 @@ namespace Quaratia.DocumentModel.Objects
         }
 
         /// <summary>
-        /// Updates this object and its panel states after an operation was executed.
+        /// Updates this object and its panel states for the style cache (as Repeater does for its
+        /// item template).
         /// </summary>
-        public override bool UpdateAfterExecute(Operation op)
+        public override bool UpdateForCache(axxP.Gxxl cache)
         {
-            var changed = base.UpdateAfterExecute(op);
+            var changed = base.UpdateForCache(cache);
 
             foreach (var state in PanelStates)
             {
                 // A non-short-circuit OR is used so that every state is updated, even after one
                 // has already reported a change.
-                changed = changed | state.UpdateAfterExecute(false, op as StyleOperation);
+                changed = changed | state.StateDiagram.ATzz(cache);
             }
 
             // A change in this object or in any state forces a layout pass. Otherwise only the
             // rendering is invalidated.
             if (changed)
             {
-                InvalidateLayout(false, null);
+                k0hw(false, null);
             }
             else
             {
@@ -140,17 +141,17 @@ namespace Quaratia.DocumentModel.Objects
         }
 
         /// <summary>
-        /// Returns whether this panel or its first panel diagram is affected by the specified context.
+        /// Returns whether this panel or its first panel diagram is affected by the specified view.
         /// </summary>
-        public override bool IsAffectedBy(EditContext context)
+        public override bool IsViewAffectedFromParent(Jm8.Pma view)
         {
-            if (base.IsAffectedBy(context))
+            if (base.IsViewAffectedFromParent(view))
             {
                 return true;
             }
             // First() throws when there are no non-placeholder states. Only the first panel
             // diagram is checked, not the current one.
-            return PanelDiagrams.First().IsAffectedBy(context);
+            return PanelDiagrams.First().h0wh(view);
         }
 
         /// <summary>
@@ -307,21 +308,21 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public override void ClearOverrides(StyleNotation notation)
+        public override void UpdateOverrides(BUW.DUD update)
         {
-            m_fitToContent.ClearOverride(notation, null);
-            m_currentPanelIndex.ClearOverride(notation, null);
-            m_currentPanelOpacity.ClearOverride(notation, null);
+            m_fitToContent.fTWE(update, null);
+            m_currentPanelIndex.fTWE(update, null);
+            m_currentPanelOpacity.fTWE(update, null);
 
-            if (notation.IncludeChildren)
+            if (update.aTWB)
             {
                 foreach (var state in PanelStates)
                 {
-                    state.ClearOverrides(notation);
+                    state.StateDiagram.kTz5(update);
                 }
             }
 
-            base.ClearOverrides(notation);
+            base.UpdateOverrides(update);
         }
 
         /// <summary>

@@ -22,7 +22,7 @@ namespace Quaratia.DocumentModel.Objects
     /// <summary>
     /// The members of Repeater that wait on pieces the tree lacks; out of build until those exist:
     /// the model base's ResetState/ResetStateCore (the override below), OnAttached,
-    /// ResetStylesForView, Paint/PaintMasks/PaintOverlays, IsVisible,
+    /// Paint/PaintMasks/PaintOverlays, IsVisible,
     /// IgnoresVisibility and MaskFill (build C's oJ2 has none of them);
     /// IxEvaluator.RestoreBackupStylesheetProperties; the object-collection bounds ApparentBounds
     /// (with placeholder and mask options); ISubdiagram; the document's repeater
@@ -249,9 +249,9 @@ namespace Quaratia.DocumentModel.Objects
                 obj.MoveAdaptiveStyle(oldViewId, newViewId);
         }
 
-        public override void ResetStylesForView(Jm8.Pma view, bool propagate = true)
+        public override void CopyViewToAll(Jm8.Pma view, bool markPlaced = true)
         {
-            base.ResetStylesForView(view, propagate);
+            base.CopyViewToAll(view, markPlaced);
 
             DefaultRepeaterChain.ApplyProps(StyleExtensions.ResetRecords(AdaptiveStylesFor(view)), null, null);
 
@@ -259,7 +259,7 @@ namespace Quaratia.DocumentModel.Objects
 
             foreach (DiagramObject obj in BaseDiagram.DiagramObjects)
             {
-                obj.ResetStylesForView(view, false);
+                obj.CopyViewToAll(view, false);
             }
         }
 

@@ -17,8 +17,8 @@ namespace Quaratia.DocumentModel.Objects {
 	/// The tree node's members that wait on pieces the tree lacks: the readable style layer
 	/// (SProperties, RAttributes, StyleVal, PropertyBag, ValueSet), the interactive value list, the
 	/// document versions, the editor page, and base members of the
-	/// readable DiagramObject that build C's oJ2 does not have (CalculateSize, StyleReset,
-	/// GetRenderRequirements, UsesTokens, OnChanged, ...).
+	/// readable DiagramObject that build C's oJ2 does not have (StyleReset,
+	/// GetRenderRequirements, UsesTokens, ...).
 	/// </summary>
 	public partial class TreeNodeObject {
 		/// <summary>
@@ -31,16 +31,19 @@ namespace Quaratia.DocumentModel.Objects {
 			k0MV(source, false);
 		}
 
-		protected override DSize CalculateSize(DSize size)
+		public override DSize Size
 		{
-			if (IsTreeRoot)
+			get
 			{
-				// The root's size is the bounds of all descendants' elements, including hidden
-				// ones. Because of this, collapsing a branch does not by itself shrink what
-				// GetElements reports.
-				return ChildNodesBoundingRectangle.Size;
+				if (IsTreeRoot)
+				{
+					// The root's size is the bounds of all descendants' elements, including hidden
+					// ones. Because of this, collapsing a branch does not by itself shrink what
+					// GetElements reports.
+					return ChildNodesBoundingRectangle.Size;
+				}
+				return base.Size;
 			}
-			return base.CalculateSize(size);
 		}
 
 		public override string ActualTypeName {
@@ -237,9 +240,9 @@ namespace Quaratia.DocumentModel.Objects {
 		/// <summary>
 		/// Called when some of the fileds were changed.
 		/// </summary>
-		protected override void OnChanged()
+		protected override void PropChangedInternal(uv8.Tvu<PName> changedProps, bool raiseDataChanged = true)
 		{
-			base.OnChanged();
+			base.PropChangedInternal(changedProps, raiseDataChanged);
 			if (!IsTreeRoot)
 			{
 				VectorShape.AutoFitWidth = true;

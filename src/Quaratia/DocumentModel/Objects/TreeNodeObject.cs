@@ -343,7 +343,7 @@ namespace Quaratia.DocumentModel.Objects {
 		/// </summary>
 		public void UpdateImageAndTextLocation() {
 			// The root has no row of its own and no image boxes, and its size comes from
-			// CalculateSize, so it is never laid out here.
+			// the Size override, so it is never laid out here.
 			if (IsTreeRoot) {
 				return;
 			}
