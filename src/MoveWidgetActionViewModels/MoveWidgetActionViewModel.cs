@@ -7,19 +7,19 @@ namespace MoveWidgetActionViewModels
    /// </summary>
    public class MoveWidgetActionViewModel : YG1.kGg<Quaratia.DocumentModel.Interaction.IxMoveWidgetAction>
    {
-      public string XValue => this.ntp7().GetXText(this.VylF());
-      public string YValue => this.ntp7().GetYText(this.VylF());
-      public Quaratia.DocumentModel.Expressions.StringLiteral GetXLiteral() => this.ntp7().GetXLiteral(this.VylF());
-      public Quaratia.DocumentModel.Expressions.StringLiteral GetYLiteral() => this.ntp7().GetYLiteral(this.VylF());
-      public lFX.aFp GetXScope() => this.ntp7().GetXScope(this.VylF());
-      public lFX.aFp GetYScope() => this.ntp7().GetYScope(this.VylF());
+      public string XValue => this.ntp7().XValueText(this.VylF());
+      public string YValue => this.ntp7().YValueText(this.VylF());
+      public Quaratia.DocumentModel.Expressions.StringLiteral GetXLiteral() => this.ntp7().XValue(this.VylF());
+      public Quaratia.DocumentModel.Expressions.StringLiteral GetYLiteral() => this.ntp7().YValue(this.VylF());
+      public lFX.aFp GetXScope() => this.ntp7().GetXValueScope(this.VylF());
+      public lFX.aFp GetYScope() => this.ntp7().GetYValueScope(this.VylF());
       public string GetMoveTypeText() => Quaratia.DocumentModel.Expressions.IxConstants.ToDisplayString(this.GetMoveType());
       public Quaratia.DocumentModel.Expressions.MoveBehavior GetMoveType() => this.ntp7().GetMoveType(this.VylF());
       /// <summary>
       /// Easing is exposed as the integer value of AnimationEasing so a list can bind to it;
       /// SetEasingIndex casts it back without checking the range.
       /// </summary>
-      public int GetEasingIndex() => (int)this.ntp7().GetEasing(this.VylF());
+      public int GetEasingIndex() => (int)this.ntp7().GetAnimationEasing(this.VylF());
       public string GetDurationText()
       {
 	 Double a = this.ntp7().GetDuration(this.VylF());
@@ -29,7 +29,7 @@ namespace MoveWidgetActionViewModels
       /// <summary>
       /// Trajectory is the integer value of MoveTrajectory; SetTrajectory casts back the same way.
       /// </summary>
-      public int Trajectory => (int)this.ntp7().GetTrajectory(this.VylF());
+      public int Trajectory => (int)this.ntp7().GetMoveTrajectory(this.VylF());
       public Quaratia.DocumentModel.Expressions.Expr BoundaryCondition
       {
 	 get => this.ntp7().GetBoundaryCondition(this.VylF());
@@ -55,13 +55,13 @@ namespace MoveWidgetActionViewModels
       }
       public void SetEasingIndex(int a)
       {
-	 this.ntp7().SetEasing(this.VylF(), (Quaratia.DocumentModel.Expressions.AnimationEasing)a);
+	 this.ntp7().SetAnimationEasing(this.VylF(), (Quaratia.DocumentModel.Expressions.AnimationEasing)a);
       }
       public void SetDuration(double a)
       {
 	 this.ntp7().SetDuration(this.VylF(), a);
       }
-      public void SetTrajectory(int a) => this.ntp7().SetTrajectory(this.VylF(), (Quaratia.DocumentModel.Expressions.MoveTrajectory)a);
+      public void SetTrajectory(int a) => this.ntp7().SetMoveTrajectory(this.VylF(), (Quaratia.DocumentModel.Expressions.MoveTrajectory)a);
 
 
       public MoveWidgetActionViewModel()

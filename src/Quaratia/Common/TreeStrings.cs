@@ -12,5 +12,7 @@ namespace Quaratia.Common
         public static string ExpandCollapseNode => Localizer.Translate("TreeStrings.ExpandCollapseNode");
         public static string ExpandPath => Localizer.Translate("TreeStrings.ExpandPath");
         public static string CollapsePath => Localizer.Translate("TreeStrings.CollapsePath");
+        public static string ExpandPathWith => Localizer.Translate("TreeStrings.ExpandPathWith");
+        public static string CollapsePathWith => Localizer.Translate("TreeStrings.CollapsePathWith");
     }
 }

@@ -117,7 +117,7 @@ public class StringLiteral : LiteralExpr
             vars.AddRange(targetVars);
         }
 
-        TextVariableFunctions.UpdateVariableReferences(variables, vars);
+        TextVariableFunctions.UpdateVariables(variables, vars);
     }
 
     public static IEnumerable<string> GetNeutralTokens(object text, object varSet)

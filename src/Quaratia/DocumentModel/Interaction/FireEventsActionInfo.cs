@@ -2,7 +2,6 @@ using System;
 using Quaratia.Localization;
 using System.Collections.Generic;
 using System.Linq;
-using Quaratia.Translate;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Constants;
 using JetBrains.Annotations;
@@ -40,14 +39,14 @@ namespace Quaratia.DocumentModel.Interaction
             get { return Strings.Document_Actions_FireEvents; }
         }
 
-        public override string GetLabel(CF6.oFZ path = null)
+        public override string GetText(CF6.oFZ path = null)
         {
             return string.Format(Localizer.Translate("Widget_Events_Info"), Raised ? Localizer.Translate("Widget_Events_Raised") : Localizer.Translate("Widget_Events_Fired"), GetEventNames(path));
         }
 
-        public override string MarkEditedActionInfo(string oldToolTipString, CF6.oFZ path)
+        public override string GetInfoText(string oldToolTipString, CF6.oFZ path)
         {
-            return oldToolTipString + GetLabel(path);
+            return oldToolTipString + GetText(path);
         }
 
         public string GetEventNames(CF6.oFZ eventInfoPath)
@@ -55,7 +54,7 @@ namespace Quaratia.DocumentModel.Interaction
             var path = eventInfoPath;
             var eventNames = new List<string>();
             var isPage = IsPage(path);
-            eventNames.AddRange(_firedEvents.Select(eventType => IxEvent.GetPresetEventDesigner(eventType, isPage)));
+            eventNames.AddRange(_firedEvents.Select(eventType => IxEvent.GetNoteByEventType(eventType, isPage)));
             // This call can prune or clear _raisedEvents as a side effect, so building a label may
             // change the stored raised events.
             var master = GetSelectedMaster(path);
@@ -72,7 +71,7 @@ namespace Quaratia.DocumentModel.Interaction
         private static string GetRaisedEventName(object master, Guid raisedEventId)
         {
             var raisedEventsInMaster = ((xFg.gFU) master);
-            var raisedEvent = raisedEventsInMaster.GetRaisedEventInfo(raisedEventId);
+            var raisedEvent = raisedEventsInMaster.GetRaisedEventById(raisedEventId);
             // An id the master no longer defines yields an empty name rather than null.
             return raisedEvent == null ? "" : raisedEvent.Name;
         }
@@ -122,30 +121,30 @@ namespace Quaratia.DocumentModel.Interaction
 
         public void AddRaised(Guid raisedEvent)
         {
-            // Duplicates are ignored, and MarkEdited runs only when the list actually changes.
+            // Duplicates are ignored, and RaiseInfoChanged runs only when the list actually changes.
             if (_raisedEvents.Contains(raisedEvent)) return;
             _raisedEvents.Add(raisedEvent);
-            MarkEdited();
+            RaiseInfoChanged();
         }
 
         public void AddFired(IxEventType firedEvent)
         {
             if (_firedEvents.Contains(firedEvent)) return;
             _firedEvents.Add(firedEvent);
-            MarkEdited();
+            RaiseInfoChanged();
         }
 
         public void RemoveRaised(Guid raisedEvent)
         {
-            // MarkEdited runs only if the id was present.
+            // RaiseInfoChanged runs only if the id was present.
             if (!_raisedEvents.Remove(raisedEvent)) return;
-            MarkEdited();
+            RaiseInfoChanged();
         }
 
         public void RemoveFired(IxEventType firedEvent)
         {
             if (_firedEvents.Remove(firedEvent))
-                MarkEdited();
+                RaiseInfoChanged();
         }
 
         [CanBeNull]
@@ -169,7 +168,7 @@ namespace Quaratia.DocumentModel.Interaction
         /// </summary>
         private xFg.gFU OwnerMaster
         {
-            get { return Owner as xFg.gFU; }
+            get { return Vmsi() as xFg.gFU; }
         }
 
         /// <summary>
@@ -197,9 +196,9 @@ namespace Quaratia.DocumentModel.Interaction
             xFg.gFU result = GetMasterByPath(path);
             if (result != null)
             {
-                if (!result.IsLoading)
+                if (!result.YmsR())
                     _raisedEvents.RemoveAll(raisedEventId =>
-                        result.GetRaisedEventInfo(raisedEventId) == null);
+                        result.GetRaisedEventById(raisedEventId) == null);
                 return result;
             }
             // With no master the raised ids cannot be resolved. They are cleared, and the early
@@ -212,7 +211,7 @@ namespace Quaratia.DocumentModel.Interaction
         public void UpdatePathAndMaster(CF6.oFZ path, xFg.gFU master, Guid raisedEvent)
         {
             // The event is removed only when the given master is the one this path resolves to.
-            // Unlike the other removals, this does not call MarkEdited.
+            // Unlike the other removals, this does not call RaiseInfoChanged.
             if (master == GetMasterByPath(path))
             {
                 _raisedEvents.Remove(raisedEvent);

@@ -1,4 +1,5 @@
 using Quaratia.DocumentModel.Expressions;
+using Quaratia.Localization;
 using Quaratia.Platform;
 using Quaratia.Platform.ObjectPersistanceContext;
 using System;
@@ -6,14 +7,14 @@ using System.Collections.Generic;
 using DiagramObjectPath = global::CF6.oFZ;
 namespace Quaratia.DocumentModel.Interaction
 {
-    public class IxSetImageAction : IxPathInfoMapAction<SetImageStatesInfo>
+    public partial class IxSetImageAction : IxPathInfoMapAction<SetImageStatesInfo>
     {
         public static readonly string[] StateName = new string[1]
         {
             "Normal"
         };
 
-        private static readonly string InfoTextPerfix = QuaratiaAppUtils.Current().GetLocalizedString("Set image");
+        private static readonly string InfoTextPerfix = Localizer.Translate("Set image");
 
         protected override IEnumerable<string> Filter => StateName;
 
@@ -33,7 +34,7 @@ namespace Quaratia.DocumentModel.Interaction
         {
             get
             {
-                yield return QuaratiaAppUtils.Current().GetLocalizedString("Set image for");
+                yield return Localizer.Translate("Set image for");
             }
         }
 
@@ -44,7 +45,7 @@ namespace Quaratia.DocumentModel.Interaction
             // With no state entries, only the path's display text is passed to the "span" string.
             if (dictionary.Count == 0)
             {
-                return QuaratiaAppUtils.Current().GetLocalizedString("span", text);
+                return Localizer.TranslateFormat("span", text);
             }
             bool flag = true;
             string text2 = "";
@@ -59,12 +60,12 @@ namespace Quaratia.DocumentModel.Interaction
                 // later entries append just their state and value, so the widget is named once.
                 if (flag)
                 {
-                    text2 += QuaratiaAppUtils.Current().GetLocalizedString("Interaction_SetImageActionInfoTextForValueFirst", text, text3, setImageStateInfo.ValueText);
+                    text2 += Localizer.TranslateFormat("Interaction_SetImageActionInfoTextForValueFirst", text, text3, setImageStateInfo.ValueText);
                     flag = false;
                 }
                 else
                 {
-                    text2 += QuaratiaAppUtils.Current().GetLocalizedString("Interaction_SetImageActionInfoTextForValue", text3, setImageStateInfo.ValueText);
+                    text2 += Localizer.TranslateFormat("Interaction_SetImageActionInfoTextForValue", text3, setImageStateInfo.ValueText);
                 }
             }
             return text2;
@@ -73,17 +74,6 @@ namespace Quaratia.DocumentModel.Interaction
         public override string TypeName => "SetImage";
 
         protected override SetImageStatesInfo CreateInfoForPath(DiagramObjectPath path) => new SetImageStatesInfo(Vmsi());
-
-        public override string ModifyDisplayText(DiagramObjectPath path, string info)
-        {
-            // Paths whose value is unknown get the warning wrapped around the info text; other
-            // paths return the info unchanged.
-            if (IsValueUnknown(path))
-            {
-                return QuaratiaAppUtils.Current().GetLocalizedString("Interaction_SetImagePOWarning", info);
-            }
-            return info;
-        }
 
         /// <summary>
         /// PathsInfoMap's indexer is used directly, so the path must already have an entry, and the
@@ -115,30 +105,8 @@ namespace Quaratia.DocumentModel.Interaction
         {
             // A new StringLiteral replaces the old one each time, bound to this component, the
             // data set and the path's literal context.
-            GetInfo(path, state).ImageLiteral = new StringLiteral(Vmsi(), newImage, scope, DataSet, GetLiteralContext(path));
+            GetInfo(path, state).ImageLiteral = new StringLiteral(Vmsi(), newImage, scope, DataSet, GetTargetDataSet(path));
             OnActionChanged();
-        }
-
-        protected override string GetPathLevelWarning(PathDepth depth)
-        {
-            // Depends on the PathDepth ordering: NestedMaster and every deeper level get the
-            // child-page message.
-            if (depth >= PathDepth.NestedMaster)
-            {
-                return "Interaction_SetImage_ChooseChildPage";
-            }
-            return "Interaction_SetImage_Warning";
-        }
-
-        protected override string GetPanelPathInfo(PathDepth depth)
-        {
-            // Uses the same NestedMaster threshold as GetPathLevelWarning, so the warning and the
-            // panel info switch at the same depth.
-            if (depth >= PathDepth.NestedMaster)
-            {
-                return "Choose this to set the image of a master in a nested page.";
-            }
-            return "Choose this to set the image of all widgets in the dynamic panel.";
         }
     }
 }

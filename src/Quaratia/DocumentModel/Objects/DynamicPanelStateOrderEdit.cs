@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using MelsaVanLib.Edits;
+using Quaratia.Utils;
 using PanelState = global::Quaratia.Diagram.Interface.PanelState;
 
 namespace Quaratia.DocumentModel.Objects
@@ -8,7 +10,7 @@ namespace Quaratia.DocumentModel.Objects
     /// <summary>
     /// 动态面板状态顺序编辑
     /// </summary>
-    public class DynamicPanelStateOrderEdit : RepoEdit
+    public class DynamicPanelStateOrderEdit : CommandEditBase
     {
         // 所在的动态面板
         private readonly DynamicPanel _panel;
@@ -19,9 +21,9 @@ namespace Quaratia.DocumentModel.Objects
         private readonly int _index;
 
         // 编辑前的状态名字和状态的顺序
-        private List<KVPair<string, PanelState>> _before;
+        private List<Pair<string, PanelState>> _before;
         // 编辑后的状态名字和状态的顺序
-        private List<KVPair<string, PanelState>> _after;
+        private List<Pair<string, PanelState>> _after;
 
         protected List<PanelState> States
         {
@@ -55,13 +57,13 @@ namespace Quaratia.DocumentModel.Objects
             {
                 // The previous order is captured before anything changes, and undo restores
                 // exactly this list.
-                this._before = new List<KVPair<string, PanelState>>();
+                this._before = new List<Pair<string, PanelState>>();
                 using (var enumerator = this._panel.PanelStates.GetEnumerator())
                 {
                     while (enumerator.MoveNext())
                     {
                         PanelState panelState = enumerator.Current;
-                        this._before.Add(new KVPair<string, PanelState>(panelState.Name, panelState));
+                        this._before.Add(new Pair<string, PanelState>(panelState.Name, panelState));
                     }
                 }
 
@@ -75,13 +77,13 @@ namespace Quaratia.DocumentModel.Objects
                 // Clamping keeps an index past the end, or a negative one, from throwing; moved
                 // states then go to the end or the front, in the order the caller passed them.
                 collection.InsertRange(Math.Min(Math.Max(num, 0), collection.Count), result);
-                this._after = new List<KVPair<string, PanelState>>();
+                this._after = new List<Pair<string, PanelState>>();
                 using (List<PanelState>.Enumerator enumerator = collection.GetEnumerator())
                 {
                     while (enumerator.MoveNext())
                     {
                         PanelState panelState = enumerator.Current;
-                        this._after.Add(new KVPair<string, PanelState>(panelState.Name, panelState));
+                        this._after.Add(new Pair<string, PanelState>(panelState.Name, panelState));
                     }
                 }
 
@@ -96,7 +98,7 @@ namespace Quaratia.DocumentModel.Objects
                 while (enumerator.MoveNext())
                 {
                     PanelState panelState = enumerator.Current;
-                    this._after.Add(new KVPair<string, PanelState>(panelState.Name, panelState));
+                    this._after.Add(new Pair<string, PanelState>(panelState.Name, panelState));
                 }
             }
 
@@ -107,23 +109,23 @@ namespace Quaratia.DocumentModel.Objects
         /// Undo restores the captured order only, and it relies on Commit having run first to fill
         /// that list.
         /// </summary>
-        public override void Undo()
+        public override void RollBack()
         {
             this._panel.SetPanelStates(this._before, out _, false);
-            base.Undo();
+            base.RollBack();
         }
 
-        public override IEnumerable<IEditable> GetEditedObjects(bool includeChildren = false)
+        public override IEnumerable<YJv.oJ2> YCYr()
         {
             yield return this._panel;
         }
         
         // 动态面板所在的容器对象
-        public override IEnumerable<IDocumentObject> EditedOuterObjects
+        public override IEnumerable<gzw.qzn> EditedOuterObjects
         {
             get
             {
-                yield return this._panel.GetContainer();
+                yield return this._panel.Vmsi();
             }
         }
     }

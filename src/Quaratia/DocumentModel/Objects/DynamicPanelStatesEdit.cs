@@ -156,7 +156,7 @@ namespace Quaratia.DocumentModel.Objects
         private void InvalidateRepeaterDataEditModel()
         {
             var repeaterData = Panel.Data;
-            repeaterData?.InvalidateModel();
+            repeaterData?.KTLu();
         }
 
         /// <summary>

@@ -1,5 +1,4 @@
 using Quaratia.Constants;
-using Quaratia.Platform.ObjectExchange;
 using Quaratia.Platform.ObjectPersistanceContext;
 using System;
 using System.Collections;
@@ -8,7 +7,7 @@ using System.Linq;
 
 namespace Quaratia.DocumentModel.Objects
 {
-    public abstract class ListObject : SelectablePlainTextObject
+    public abstract partial class ListObject : SelectablePlainTextObject
     {
         private static readonly IxEventType[] SupportedIxEventTypeList = {
             IxEventType.OnSelectionChange,
@@ -116,51 +115,18 @@ namespace Quaratia.DocumentModel.Objects
 
         public IEnumerable<Bxsc.sxsB> GetTemporarySelectedObjects()
         {
-            return GetTemporarySelectedObjects(Options, Owner);
+            return GetTemporarySelectedObjects(Options, Vmsi());
         }
 
         /// <summary>
         /// Returns copies bound to the owner model, so edits to them leave the real options
-        /// untouched; the owner must be a UINavigatorObjectModel or the cast throws. The sequence
+        /// untouched; the owner must be a package (gzw.qzn) or the cast throws. The sequence
         /// is lazy, so a fresh set of copies is made on every enumeration.
         /// </summary>
         public static IEnumerable<Bxsc.sxsB> GetTemporarySelectedObjects(IEnumerable<Bxsc.sxsB> options, object owner)
         {
-            var model = (UINavigatorObjectModel)owner;
+            var model = (gzw.qzn)owner;
             return options.Select(selectObject => (Bxsc.sxsB)selectObject.Copy(model));
-        }
-
-        public override void PersistProperties(PersistWriter aPersistWriter)
-        {
-            base.PersistProperties(aPersistWriter);
-            // Options are written after the base properties, in list order, so readers that expect
-            // this layout depend on the order being kept.
-            foreach (var option in this.Options)
-            {
-                option.PersistProperties(aPersistWriter);
-            }
-        }
-
-        public override void OnPostPersistEnd()
-        {
-            base.OnPostPersistEnd();
-            foreach (var option in this.Options)
-            {
-                // Each option is given a cloned object id once persisting has ended; the base step
-                // runs first.
-                option.FinalizePersistResolve(ObjectIdClone.Instance.CloneObjectId(option));
-            }
-        }
-
-        /// <summary>
-        /// The path is the option names in list order; a name shared by two options appears twice.
-        /// </summary>
-        public override IEnumerable<string> GetTreePath()
-        {
-            foreach (var selectObject in this.Options)
-            {
-                yield return selectObject.Name;
-            }
         }
     }
 }

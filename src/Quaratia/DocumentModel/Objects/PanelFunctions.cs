@@ -82,5 +82,13 @@ namespace Quaratia.DocumentModel.Objects
         public static IEnumerable<KeyValuePair<string, PanelState>> Panels(this object a)
             => ((DynamicPanel)a).PanelStates.Select(s => new KeyValuePair<string, PanelState>(s.Name, s));
 
+        /// <summary>
+        /// The panel's states as they are now, each paired with its own name, in panel order: the
+        /// starting list that DynamicPanelStatesEdit callers edit. Throws InvalidCastException
+        /// unless the object is a DynamicPanel.
+        /// </summary>
+        public static IEnumerable<oP8.sPq<string, PanelState>> DynamicPanelStateInitData(object a)
+            => ((DynamicPanel)a).PanelStates.Select(s => new oP8.sPq<string, PanelState>(s.Name, s));
+
     }
 }

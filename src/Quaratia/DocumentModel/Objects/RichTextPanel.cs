@@ -353,7 +353,7 @@ namespace Quaratia.DocumentModel.Objects
             else
                 textRect = ContentRect();
 
-            var center = RichTextParent.Rect.Normalize().Center;
+            var center = RichTextParent.Rect.Normalized().Center;
             // With auto-fit width and near alignment, a 10000 wide rect keeps the paint from
             // wrapping text that the layout already measured on one line.
             if (RichTextParent.AutoFitWidth && HorizontalAlignment.Near())

@@ -1,11 +1,10 @@
 using Quaratia.Constants;
 using Quaratia.Platform;
-using Quaratia.Platform.ObjectExchange;
 using Quaratia.Platform.ObjectPersistanceContext;
 
 namespace Quaratia.DocumentModel.Objects
 {
-    public class SubmenuEdit : Platform.ObjectExchange.Interchange.TextEdit
+    public class SubmenuEdit : global::MelsaVanLib.Edits.StateEditBase
     {
         public SubmenuEdit(TableCell cell) : base(cell)
         {
@@ -13,7 +12,7 @@ namespace Quaratia.DocumentModel.Objects
 
         /// <summary>
         /// Only the cell is passed to the constructor, before the submenu is added or removed;
-        /// GetState's MenuObjectState is what captures the marked submenu when it is asked for.
+        /// GetState's MenuObjectState is what captures the cell's submenu when it is asked for.
         /// </summary>
         public static SubmenuEdit GetEdit(object cell, bool add)
         {
@@ -29,19 +28,19 @@ namespace Quaratia.DocumentModel.Objects
             return edit;
         }
 
-        public override Platform.State GetState(RORG storeState)
+        public override OcY.acF GetState(pxsC.gxsT storeState)
         {
             return new MenuObjectState((TableCell)(object)storeState);
         }
 
-        public class MenuObjectState : Platform.ObjectExchange.Interchange.State<TableCell>
+        public class MenuObjectState : global::MelsaVanLib.Edits.TargetState<TableCell>
         {
             private MenuObject ParentMenu;
 
             public MenuObjectState(TableCell obj) : base(obj)
             {
                 // Holds the cell's marked submenu at capture time; null means the cell had none.
-                this.ParentMenu = theObject.ParentMenu.GetMarkedSubmenu(theObject);
+                this.ParentMenu = Target.ParentMenu.GetSubMenuObject(Target);
             }
 
             public override void Apply()
@@ -50,11 +49,11 @@ namespace Quaratia.DocumentModel.Objects
                 // otherwise remove any submenu the cell now has.
                 if (!(this.ParentMenu == null))
                 {
-                    theObject.ParentMenu.AddSubmenu(theObject, this.ParentMenu);
+                    Target.ParentMenu.AddSubmenu(Target, this.ParentMenu);
                 }
                 else
                 {
-                    theObject.ParentMenu.DeleteSubmenu(theObject);
+                    Target.ParentMenu.DeleteSubmenu(Target);
                 }
             }
         }
