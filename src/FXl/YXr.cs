@@ -11,7 +11,7 @@ namespace FXl
 
         private xJ7.PJQ _options;
         private readonly Ppf.opO _userClient;
-        private readonly aXM.UXi _searcher;
+        private readonly Searching.TextSearcher _searcher;
 
         #region Events
         private readonly global::Events.WeakEvent<SearchEvents.SearchMatchEventArgs> _resultFoundEvent;
@@ -69,7 +69,7 @@ namespace FXl
 
         public YXr(Ppf.opO editor)
         {
-            _searcher = new aXM.UXi();
+            _searcher = new Searching.TextSearcher();
             _resultFoundEvent = new global::Events.WeakEvent<SearchEvents.SearchMatchEventArgs>();
             _replaceEvent = new global::Events.WeakEvent<NXU.cXX>();
             _changedEvent = new rVz.qVm();
@@ -135,8 +135,8 @@ namespace FXl
         {
             SetCurrent(null);
             _options = options;
-            _searcher.hT0W(options.nTY5());
-            _searcher.YT0v(options.sTYN());
+            _searcher.SetTerm(options.nTY5());
+            _searcher.SetCaseSensitive(options.sTYN());
             IEnumerable<SearchMatches.SearchMatchInfo> results = SearchWidgets(_options.eTYC().DiagramObjects, GetStartObject(), _options);
             yFn.SFf page = _options.eTYC().Vmsi() as yFn.SFf;
             // Page notes are skipped for oFz diagrams and when the diagram has no SFf page.
@@ -157,8 +157,8 @@ namespace FXl
         public IEnumerable<SearchMatches.SearchMatchInfo> OTvt(xJ7.PJQ fileOptions)
         {
             _options = fileOptions;
-            _searcher.hT0W(_options.nTY5());
-            _searcher.YT0v(_options.sTYN());
+            _searcher.SetTerm(_options.nTY5());
+            _searcher.SetCaseSensitive(_options.sTYN());
             IEnumerable<SearchMatches.SearchMatchInfo> results = SearchWidgets(fileOptions.eTYC().DiagramObjects, GetStartObject(), fileOptions);
             yFn.SFf page = _options.eTYC().Vmsi() as yFn.SFf;
             if (fileOptions.rT6h() && !(_options.eTYC() is OYs.oFz) && page != null)
@@ -299,16 +299,16 @@ namespace FXl
         /// match that overlaps the previous one is still reported if it starts later. Each step
         /// searches the whole text again.
         /// </summary>
-        private IEnumerable<WXR.fX6> FindMatches<T>(T item, YgM.igb<T, string> selector)
+        private IEnumerable<Matching.TextMatch> FindMatches<T>(T item, YgM.igb<T, string> selector)
         {
-            WXR.fX6 match = Wgh.zgc.RTqu<WXR.fX6>(_searcher.Search(selector(item)));
+            Matching.TextMatch match = Wgh.zgc.RTqu<Matching.TextMatch>(_searcher.Search(selector(item)));
             while (match != null)
             {
                 yield return match;
-                int lastStartIndex = match.qT0M;
+                int lastStartIndex = match.Index;
                 // Example: matches at 2, 5 and 9. After yielding 5, the filter keeps only 9, and
                 // after 9 nothing remains, so the loop stops.
-                match = Wgh.zgc.RTqu<WXR.fX6>(Wgh.zgc.bTuF<WXR.fX6>(_searcher.Search(selector(item)), m => m.qT0M > lastStartIndex));
+                match = Wgh.zgc.RTqu<Matching.TextMatch>(Wgh.zgc.bTuF<Matching.TextMatch>(_searcher.Search(selector(item)), m => m.Index > lastStartIndex));
             }
         }
 
@@ -322,9 +322,9 @@ namespace FXl
                 foreach (global::DocumentNames.DocumentNameProperty property in note.aTXC().cmld())
                 {
                     string propName = property.Name;
-                    foreach (WXR.fX6 match in FindMatches(note, x => x.TTXJ(propName)))
+                    foreach (Matching.TextMatch match in FindMatches(note, x => x.TTXJ(propName)))
                     {
-                        SearchMatches.SearchMatchInfo result = new SearchMatches.SearchMatchInfo(Quaratia.Component.SearchMatchType.Annotation, null, page.PackageId, match.qT0M, options.nTY5().Length, options);
+                        SearchMatches.SearchMatchInfo result = new SearchMatches.SearchMatchInfo(Quaratia.Component.SearchMatchType.Annotation, null, page.PackageId, match.Index, options.nTY5().Length, options);
                         // SearchAnnotations and SearchPageNotes use the same key here, so both
                         // kinds of result hold the matched property under it.
                         result.GetValues()[wxDc.FxDB.bJku(35578)] = property;
@@ -344,9 +344,9 @@ namespace FXl
             foreach (global::DocumentNames.DocumentNameProperty property in annotation.aTXC().cmld())
             {
                 string propName = property.Name;
-                foreach (WXR.fX6 match in FindMatches(annotation, x => x.TTXJ(propName)))
+                foreach (Matching.TextMatch match in FindMatches(annotation, x => x.TTXJ(propName)))
                 {
-                    SearchMatches.SearchMatchInfo result = new SearchMatches.SearchMatchInfo(Quaratia.Component.SearchMatchType.PageNote, page, page.PackageId, match.qT0M, options.nTY5().Length, options);
+                    SearchMatches.SearchMatchInfo result = new SearchMatches.SearchMatchInfo(Quaratia.Component.SearchMatchType.PageNote, page, page.PackageId, match.Index, options.nTY5().Length, options);
                     result.GetValues()[wxDc.FxDB.bJku(35578)] = property;
                     yield return result;
                 }
@@ -383,11 +383,11 @@ namespace FXl
 
                 // The order per object is its own text, then its children, then its name. This
                 // sets the order in which Next steps through matches.
-                foreach (WXR.fX6 match in FindMatches(obj, x => x.Text))
+                foreach (Matching.TextMatch match in FindMatches(obj, x => x.Text))
                 {
                     // Text hits use the match's own length. Label, page-note and annotation hits
                     // use the length of the search text.
-                    yield return new SearchMatches.SearchMatchInfo(Quaratia.Component.SearchMatchType.TextObject, obj, obj.qCEh().PackageId, match.qT0M, match.uT0y, options);
+                    yield return new SearchMatches.SearchMatchInfo(Quaratia.Component.SearchMatchType.TextObject, obj, obj.qCEh().PackageId, match.Index, match.Length, options);
                 }
 
                 // Call subobjects
@@ -404,9 +404,9 @@ namespace FXl
 
                 if (options.UTYA())
                 {
-                    foreach (WXR.fX6 match in FindMatches(obj, x => x.Name))
+                    foreach (Matching.TextMatch match in FindMatches(obj, x => x.Name))
                     {
-                        yield return new SearchMatches.SearchMatchInfo(Quaratia.Component.SearchMatchType.Label, obj, obj.qCEh().PackageId, match.qT0M, options.nTY5().Length, options);
+                        yield return new SearchMatches.SearchMatchInfo(Quaratia.Component.SearchMatchType.Label, obj, obj.qCEh().PackageId, match.Index, options.nTY5().Length, options);
                     }
                 }
             }

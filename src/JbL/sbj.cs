@@ -21,6 +21,11 @@ namespace JbL
         /// <summary>The expander section this editor sits in; null when it has none.</summary>
         public Quaratia.Platform.CollapsibleHeaderPanel nMGZ() => section;
 
+        public void LMGC(Quaratia.Platform.CollapsibleHeaderPanel value)
+        {
+            section = value;
+        }
+
         /// <summary>The height the editor needs: never less than its current height.</summary>
         public double wCsO() => Math.Max(Height, 0d);
 

@@ -177,11 +177,12 @@ namespace OSb
 				if (GetStyle() != OSi.xSy.fyxm())
 					return false;
 
-				sPq<int, int> byStartAndEnd = Shape.AddPoint(out vxqL[] selected);
-				// A negative start index means no point was added, so nothing is batched or
+				Tuple<int, int> hit = Shape.ClosestPointParams(out vxqL[] selected);
+				// A negative path index means no segment was hit, so nothing is batched or
 				// selected.
-				if (byStartAndEnd.First < 0)
+				if (hit.Item1 < 0)
 					return false;
+				sPq<int, int> byStartAndEnd = new sPq<int, int>(hit.Item1, hit.Item2);
 
 				// The batch is disposed even if updating the owner throws, so the batch scope is
 				// always closed.
@@ -239,6 +240,18 @@ namespace OSb
 			internal readonly CWt DyXn;
 
 			internal readonly CWt uyXU;
+
+			/// <summary>
+			/// Each vertex owns its two curve handles (DyXn on the segment's Gm7u, uyXU on its ym7J)
+			/// and registers them with the owner, as uyOe does for the vertex itself.
+			/// </summary>
+			public cWv(VSR a) : base(a)
+			{
+				DyXn = new CWt(a, this, true);
+				uyXU = new CWt(a, this, false);
+				a.VyOv(DyXn);
+				a.VyOv(uyXU);
+			}
 
 			internal int IyXY;
 

@@ -5,24 +5,14 @@ using Quaratia.DocumentModel.Objects;
 using hF7;
 using global::Events;
 using nF8;
-using uiS;
 using uv8;
 using wja;
 using wxDc;
 using YJv;
-using Ygr = wja.NFm.f1B;
-using fgF = wja.NFm.d1s;
-using Zvr = wja.NFm.y1N;
-using agQ = wja.NFm.E1h;
 using BtB = System.IO.Path;
 using VwR = System.IO.File;
-using znv = ATV.nFK.d1t;
-using uho = wja.NFm.b1V;
-using IgJ = wja.NFm.u1D;
 using Wgh;
-using xfm;
 using VxDz;
-using QuaratiaPlus.WQJD;
 namespace hF7
 {
     #region Source

@@ -293,7 +293,7 @@ namespace iqm
         private bool menuButtonHovered;
         private Tab contextTab;
         private readonly List<HistoryEntry> history;
-        private readonly OlL.olC<string> navigationLog;
+        private readonly History.BoundedStack<string> navigationLog;
         private gxqi.Qxqy menuButtonBounds;
         private yxTX.GxTp tabMenu;
         private yxTX.GxTp tabContextMenu;
@@ -313,7 +313,7 @@ namespace iqm
             // counts as a click or a drag.
             mouseDownLocation = new global::Geometry.Vector2D(int.MinValue, int.MinValue);
             history = new List<HistoryEntry>();
-            navigationLog = new OlL.olC<string>(10);
+            navigationLog = new History.BoundedStack<string>(10);
         }
 
         public Guid Pt1B()
@@ -1525,7 +1525,7 @@ namespace iqm
         private void Log(string action, Tab tab)
         {
             char kind = (tab.ObjectId == Guid.Empty) ? tab.PackageType.Substring(6)[0] : 'S';
-            navigationLog.oTOI(string.Format(wxDc.FxDB.bJku(57522), action, kind, tab.Name));
+            navigationLog.Push(string.Format(wxDc.FxDB.bJku(57522), action, kind, tab.Name));
         }
 
         private bool IsNotCurrentTab(Tab tab)

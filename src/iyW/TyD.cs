@@ -6,7 +6,6 @@ using GnV;
 using hGS;
 using VnM;
 using YgM;
-using zCG;
 using Quaratia.Platform.ObjectPersistanceContext;
 
 namespace iyW

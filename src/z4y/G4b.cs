@@ -115,9 +115,9 @@ namespace z4y
         }
         private IEnumerable<GridItem> SelectStyleGroups(params PName[] pNames)
         {
-            // Maps each name to a GridItem through kCsw, in the order given; an empty array yields an
+            // Maps each name to its registered GridItem, in the order given; an empty array yields an
             // empty sequence.
-            return zgc.Select<PName, GridItem>(pNames, new igb<PName, GridItem>(kCsw));
+            return zgc.Select<PName, GridItem>(pNames, new igb<PName, GridItem>(name => FindGridItem(name, false, -1d)));
         }
 
         /// <summary>
@@ -129,7 +129,7 @@ namespace z4y
         protected bDB CreateBoundItem(PName a, string b, string c) => new bDB(a, b, c);
         public IEnumerable<Wire.ColorPickerWire> GetStyleItems()
         {
-            return zgc.Select<ColorItem, Wire.ColorPickerWire>(zgc.ATu5<ColorItem>(thUs), new igb<ColorItem, Wire.ColorPickerWire>(x => x.ColorControl));
+            return zgc.Select<ColorItem, Wire.ColorPickerWire>(zgc.ATu5<ColorItem>(GridItems), new igb<ColorItem, Wire.ColorPickerWire>(x => x.ColorControl));
         }
         protected ComboItem<T> CreateVisualItem<T>(PName a, string x, Func<global::TwoWayCollections.TwoWayDictionary<JnP, T>, QfZ> b, bool fixedWidth)
         {
@@ -149,7 +149,7 @@ namespace z4y
                            visual,
                            dict,
                            72d,
-                           IsStretched ? LayoutAlignment.Stretch : LayoutAlignment.Edge
+                           IsStretched ? LayoutAlignment.Stretch : LayoutAlignment.Near
                        );
         }
     }

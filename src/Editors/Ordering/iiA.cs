@@ -408,13 +408,13 @@ namespace Editors.Moving
             // action as it is.
             switch (eventType)
             {
-                case IxEventType.DragMove:
+                case IxEventType.OnDrag:
                     moveAction.SetMoveType(MoveBehavior.Drag);
                     break;
-                case IxEventType.DragMoveInit:
+                case IxEventType.OnDragStart:
                     moveAction.SetMoveType(MoveBehavior.LocationBeforeDrag);
                     break;
-                case IxEventType.MoveFinished:
+                case IxEventType.OnMove:
                     moveAction.SetMoveType(MoveBehavior.WithThis);
                     break;
             }
