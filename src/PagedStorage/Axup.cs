@@ -129,7 +129,7 @@ namespace PagedStorage
             return new PageStream(fileInfo.Id, this, fileInfo.Page);
         }
 
-        public Stream CreateFile(VV5.HVg path, DateTime? lastModified = null)
+        public Stream CreateStream(VV5.HVg path, DateTime? lastModified = null)
         {
             return this.CreateFile(path.Path.Last(), lastModified);
         }
@@ -173,6 +173,57 @@ namespace PagedStorage
             private long pageDataEnd;
             private readonly byte[] pageBuffer = new byte[4096];
             private int nextPage;
+
+            public PageStream(int fileId, PagedArchive owner, int firstPage)
+            {
+                this.fileId = fileId;
+                this.owner = owner;
+                this.firstPage = firstPage;
+
+                if (owner.Mode == AccessMode.Read)
+                {
+                    LoadPage(firstPage);
+                    return;
+                }
+
+                // A new file's first page starts with its id, as StartNewPage does for the pages
+                // that follow.
+                currentPage = firstPage;
+                position = firstPage * 4096L;
+                SeekToPosition();
+                owner.Data.Write(BitConverter.GetBytes(fileId), 0, 4);
+                position += 4;
+            }
+
+            public override long Length
+            {
+                get
+                {
+                    if (owner.Mode == AccessMode.Write)
+                    {
+                        throw new Exception("");
+                    }
+
+                    // Entries keep no length, so this is the data of the loaded page: 4084 bytes
+                    // for a page that links on, else the end location from its epilogue.
+                    return nextPage != -1 ? 4084L : pageDataEnd;
+                }
+            }
+
+            public override void Close()
+            {
+                if (owner.Mode == AccessMode.Write)
+                {
+                    // The last page is closed with the end location, the count of data bytes after
+                    // the 4-byte id, in its final 8 bytes; LoadPage reads it back as pageDataEnd.
+                    int used = (int)(position % 4096) - 4;
+                    owner.Data.Seek(currentPage * 4096 + 4088, SeekOrigin.Begin);
+                    owner.Data.Write(BitConverter.GetBytes((int)EpilogueTag.EndLocation), 0, 4);
+                    owner.Data.Write(BitConverter.GetBytes(used), 0, 4);
+                }
+
+                base.Close();
+            }
 
             private void SeekToPosition()
             {

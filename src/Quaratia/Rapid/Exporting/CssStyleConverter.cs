@@ -80,7 +80,7 @@ namespace Quaratia.Rapid.Exporting
 
     public static string ToCssHex(this nxAg.NxAU a)
     {
-      return global::MelsaVan.StringExtensions.FormatWith("#{0}{1}{2}", new object[] { (object) a.R, (object) a.OmoQ(), (object) a.B });
+      return global::MelsaVan.StringExtensions.FormatWith("#{0:X2}{1:X2}{2:X2}", new object[] { (object) a.R, (object) a.OmoQ(), (object) a.B });
     }
 
     public static string ToCssRgba(this nxAg.NxAU a)
