@@ -67,6 +67,23 @@ namespace Wgh
             return false;
         }
 
+        /// <summary>
+        /// How many items pass the test, counting stops at limit (build B's jHD.s21H): with limit
+        /// 2 the result tells none, one or several apart.
+        /// </summary>
+        public static int DT4X<T>(IEnumerable<T> source, igb<T, bool> predicate, int limit)
+        {
+            int count = 0;
+            foreach (T item in source)
+            {
+                if (predicate(item) && ++count >= limit)
+                {
+                    return count;
+                }
+            }
+            return count;
+        }
+
         /// <summary>Whether any item passes the test, which also gets the item's index.</summary>
         public static bool ITqg<T>(IEnumerable<T> source, Func<T, int, bool> predicate)
         {

@@ -202,5 +202,85 @@ namespace gM2
             IEnumerable<InlineFrame> frames = LJz.DiagramObjectExtensions.OfTypeName<InlineFrame>(GetAllObjects(true), ids);
             ApplyValue<BmV.ImageAsset, InlineFrame>(frames, image, f => f.CustomImage, (f, v) => f.CustomImage = v);
         }
+
+        public static void uymf(object widget)
+        {
+            uxCs.jxTz source = (uxCs.jxTz)widget;
+            // Each builder replaces the stored section with a new one, then fills it. Earlier rows
+            // are never kept.
+            SetSharedSetting(new SxTg.ExTU(hVv.VV2.DT1g(wxDc.FxDB.bJku(190876)), 0));
+            // PW8R is added both before and after the rows, so this section's rows are bracketed
+            // by that same entry.
+            DyJt().mWoP(mxTP.VxTl.PW8R);
+            DyJt().mWoP(new mxTP.VxTl(source.TriggerMouseIxCommand, hVv.VV2.DT1g(wxDc.FxDB.bJku(86164)), null));
+            DyJt().mWoP(new mxTP.VxTl(source.ERROR, hVv.VV2.DT1g(wxDc.FxDB.bJku(13144)), null));
+            DyJt().mWoP(new mxTP.VxTl(source.pWeS(), hVv.VV2.DT1g(wxDc.FxDB.bJku(85904)), null));
+            DyJt().mWoP(new mxTP.VxTl(source.pWeY(), hVv.VV2.DT1g(wxDc.FxDB.bJku(85924)), null));
+            DyJt().mWoP(new mxTP.VxTl(source.RWce(), hVv.VV2.DT1g(wxDc.FxDB.bJku(190436)), null));
+            // The tooltip row (CreatePrimaryMenu) is added last in every section.
+            DyJt().mWoP(CreatePrimaryMenu(widget));
+            DyJt().mWoP(mxTP.VxTl.PW8R);
+        }
+
+        public static void Rym5(object widget)
+        {
+            uxCs.jxTz source = (uxCs.jxTz)widget;
+            // This section gets a null title in the constructor, and the Text is set afterwards.
+            SxTg.ExTU section = new SxTg.ExTU(null, 0);
+            section.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(190900));
+            IyJT(section);
+            AyJy().mWoP(new mxTP.VxTl(source.aWeb(), hVv.VV2.DT1g(wxDc.FxDB.bJku(90586)), null));
+            AyJy().mWoP(new mxTP.VxTl(source.pWeS(), hVv.VV2.DT1g(wxDc.FxDB.bJku(85904)), null));
+            AyJy().mWoP(CreatePrimaryMenu(widget));
+        }
+
+        public static void Syme(object widget)
+        {
+            uxCs.jxTz source = (uxCs.jxTz)widget;
+            gyJs(new SxTg.ExTU(hVv.VV2.DT1g(wxDc.FxDB.bJku(113294)), 0));
+            FyJv().mWoP(new mxTP.VxTl(source.XWe9(), hVv.VV2.DT1g(wxDc.FxDB.bJku(190926)), null));
+            FyJv().mWoP(new mxTP.VxTl(source.ERROR, hVv.VV2.DT1g(wxDc.FxDB.bJku(13144)), null));
+            FyJv().mWoP(new mxTP.VxTl(source.pWeS(), hVv.VV2.DT1g(wxDc.FxDB.bJku(85904)), null));
+            FyJv().mWoP(new mxTP.VxTl(source.pWeY(), hVv.VV2.DT1g(wxDc.FxDB.bJku(85924)), null));
+            // The submit button row always comes just before the tooltip row in the sections that
+            // use both.
+            FyJv().mWoP(CreateSecondaryMenu(widget));
+            FyJv().mWoP(CreatePrimaryMenu(widget));
+        }
+
+        public static void lymc(object widget)
+        {
+            // This section holds only the tooltip row, so the widget is not cast here.
+            yyJB(new SxTg.ExTU(hVv.VV2.DT1g(wxDc.FxDB.bJku(190966)), 0));
+            jyJW().mWoP(CreatePrimaryMenu(widget));
+        }
+
+        public static void YymN(object widget)
+        {
+            uxCs.jxTz source = (uxCs.jxTz)widget;
+            YyJq(new SxTg.ExTU(hVv.VV2.DT1g(wxDc.FxDB.bJku(113264)), 0));
+            NyJu().mWoP(new mxTP.VxTl(source.XWe9(), hVv.VV2.DT1g(wxDc.FxDB.bJku(190926)), null));
+            // In this section PW8R separates the first row from the rest, unlike in the section
+            // built by Syme.
+            NyJu().mWoP(mxTP.VxTl.PW8R);
+            NyJu().mWoP(new mxTP.VxTl(source.ERROR, hVv.VV2.DT1g(wxDc.FxDB.bJku(13144)), null));
+            NyJu().mWoP(new mxTP.VxTl(source.pWeS(), hVv.VV2.DT1g(wxDc.FxDB.bJku(85904)), null));
+            NyJu().mWoP(new mxTP.VxTl(source.pWeY(), hVv.VV2.DT1g(wxDc.FxDB.bJku(85924)), null));
+            NyJu().mWoP(CreateSecondaryMenu(widget));
+            NyJu().mWoP(CreatePrimaryMenu(widget));
+        }
+
+        public static void VymS(object widget)
+        {
+            uxCs.jxTz source = (uxCs.jxTz)widget;
+            cyJR(new SxTg.ExTU(hVv.VV2.DT1g(wxDc.FxDB.bJku(190998)), 0));
+            lyJO().mWoP(new mxTP.VxTl(source.aWeb(), hVv.VV2.DT1g(wxDc.FxDB.bJku(90586)), null));
+            lyJO().mWoP(new mxTP.VxTl(source.MWeA(), hVv.VV2.DT1g(wxDc.FxDB.bJku(86320)), null));
+            lyJO().mWoP(new mxTP.VxTl(source.ERROR, hVv.VV2.DT1g(wxDc.FxDB.bJku(13144)), null));
+            lyJO().mWoP(new mxTP.VxTl(source.pWeS(), hVv.VV2.DT1g(wxDc.FxDB.bJku(85904)), null));
+            lyJO().mWoP(new mxTP.VxTl(source.pWeY(), hVv.VV2.DT1g(wxDc.FxDB.bJku(85924)), null));
+            lyJO().mWoP(CreateSecondaryMenu(widget));
+            lyJO().mWoP(CreatePrimaryMenu(widget));
+        }
     }
 }

@@ -271,6 +271,59 @@ namespace gM2
             return tyuf;
         }
 
+        /// <summary>
+        /// Readies the table menu for a row or column header: with every cell of the table
+        /// selected, the row and column removals are disabled, and both stored indexes take the
+        /// header's index (twins: build B's rQF.HOnZ, build A's RPApp.UpdateTableMenu). The twins
+        /// then relabel the insert/remove rows with the selected counts; those labels are hidden
+        /// strings of this build that the tree lacks, so that step is left out here as in
+        /// GetTableMenu.
+        /// </summary>
+        internal static void UyWK(object table, int index)
+        {
+            foreach (var item in Wgh.zgc.ATuf<jxTc.fxTB>(tyuf.UWoc().Select<mxTP.VxTl, jxTc.fxTB>(vd.fks.fqi)))
+                item.eWdI(EditorFlag);
+
+            if (EditorFlag)
+            {
+                hF7.SameContainerObjectList selection = Selection;
+                bool wholeTable = ((Table)table).AllTableCells.All(cell => selection.j0Wm(cell));
+                lyu2.eWdI(!wholeTable);
+                Jyud.eWdI(!wholeTable);
+            }
+            Wyu6 = index;
+            XyuY = index;
+        }
+
+        /// <summary>
+        /// Whether the copied table source fits the selected cells when its top-left corner is put
+        /// on the top-left of the selection: non-empty copied cells must land on selected cells
+        /// and empty-paste cells on unselected ones (twins: build B's rQF.OOnW, build A's
+        /// RPApp.MatchesSelection). The offsets are set from the selection even when it does not
+        /// fit.
+        /// </summary>
+        public static bool DyWG(object source, out int row, out int column)
+        {
+            Table target = LyJd();
+            hF7.SameContainerObjectList selection = Selection;
+            int maxRow, maxColumn;
+            zyWQ(selection, out row, out column, out maxRow, out maxColumn);
+            Table copied = (Table)source;
+            for (int r = 0; r < copied.Rows; r++)
+            {
+                for (int c = 0; c < copied.Columns; c++)
+                {
+                    TableCell from = copied.GetCell(r, c);
+                    TableCell to = target.GetCell(r + row, c + column);
+                    if (to == null && !from.IsEmptyPaste)
+                        return false;
+                    if (from.IsEmptyPaste ? selection.j0Wm(to) : !selection.j0Wm(to))
+                        return false;
+                }
+            }
+            return true;
+        }
+
         private static void InsertSiblingBeforeExecute(object sender, object e)
         {
             hGr.jGI.ptAG(Editor, Selection.First() as TreeNodeObject, TreeNodeObjectEditType.InsertSiblingBefore);

@@ -69,6 +69,55 @@ namespace gM2
         }
 
         /// <summary>
+        /// Puts the radio buttons of the given type names in the named radio group; nothing is
+        /// written unless some button is in another group (twin: build B's rQF.lOnU).
+        /// </summary>
+        public static void PyWx(ICollection<string> ids, object groupName)
+        {
+            string name = (string)groupName;
+            List<RadioButton> buttons = Wgh.zgc.ITqD<RadioButton>(LJz.DiagramObjectExtensions.OfTypeName<RadioButton>(GetAllObjects(true), ids));
+            if (Wgh.zgc.WTqi<RadioButton>(buttons, b => b.RadioGroup != name))
+            {
+                ApplyValue<string, RadioButton>(buttons, name, b => b.RadioGroup, (b, v) => b.RadioGroup = v);
+            }
+        }
+
+        /// <summary>
+        /// The sorted, distinct radio group names (true) or selection group names (false) on the
+        /// page, taken from the innermost repeater that isolates that kind of group, else the
+        /// whole page. Masters are looked into unless broken or isolating; empty names are
+        /// dropped (twin: build B's rQF.KOIO).
+        /// </summary>
+        public static IEnumerable<string> oyBS(bool radioGroups)
+        {
+            SortedSet<string> names = new SortedSet<string>();
+            if (radioGroups)
+            {
+                AddGroupNames(names, vFm.MFw.SelectLastRepeater(Editor.Diagram, i => i.IsolateRadioGroups).DiagramObjects, o => o is RadioButton button ? button.RadioGroup : "", i => i.IsolateRadioGroups);
+            }
+            else
+            {
+                AddGroupNames(names, vFm.MFw.SelectLastRepeater(Editor.Diagram, i => i.IsolateSelectionGroups).DiagramObjects, o => o.SelectedStyleGroup, i => i.IsolateSelectionGroups);
+            }
+            names.Remove(string.Empty);
+            return names;
+        }
+
+        private static void AddGroupNames(ISet<string> names, IEnumerable<YJv.oJ2> objects, Func<YJv.oJ2, string> getName, Func<IIsolates, bool> isolated)
+        {
+            foreach (YJv.oJ2 item in LJz.DiagramObjectExtensions.FlattenObjects(objects, false, true, false, true, false, false, null))
+            {
+                names.Add(getName(item));
+                // A master that references itself would recurse without end; nothing here tracks
+                // the masters already visited (as in the twin).
+                if (item is ReferenceDiagramObject reference && !reference.BadMaster && !isolated(reference))
+                {
+                    AddGroupNames(names, reference.DiagramObjects, getName, isolated);
+                }
+            }
+        }
+
+        /// <summary>
         /// Holds the edit for BeginBatch: when the client closes the batch scope, the edit is
         /// submitted.
         /// </summary>

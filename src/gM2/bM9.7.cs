@@ -13,12 +13,14 @@ namespace gM2
     using YJv;
 
     /// <summary>
-    /// Members of bM9 that wait on lost or out-of-build pieces (kept out of the build): the
-    /// per-section menu builders and their lost rows (symJ, FymB and the builders HymW calls),
-    /// the dialogs that the tree lacks or that lack their constructors (jRF.KRJ, BxC8.vxCa,
-    /// AR6.FRZ, jR3.ORV, SRP.MRl, TxCT.pxCG, Yyc.NyB, eRg.eRU), the row/column deletes and the
-    /// node icon dialog that hGr.jGI lacks (they need hidden strings), the shape operations that
-    /// PM6.RMZ lacks, gL3.GLV.dh5k, the lost filters of XyBI, and the SVG conversion of
+    /// Members of bM9 that wait on lost or out-of-build pieces (kept out of the build): HymW and
+    /// the lost per-section menu builders it calls, the dialogs that the tree lacks or that lack
+    /// their constructors (jRF.KRJ, BxC8.vxCa, AR6.FRZ, jR3.ORV, SRP.MRl, TxCT.pxCG, Yyc.NyB,
+    /// eRg.eRU), the row/column deletes and the node icon dialog that hGr.jGI lacks (they need
+    /// hidden strings), the shape operations of the out-of-build PM6.RMZ.15.cs and
+    /// PM6/Quaratia.DocumentModel.Edit_PreMoment.cs, the text fit of the out-of-build
+    /// TextRectObject.cs, lMo.IMY.DysK, gL3.GLV.dh5k, the paste-inside test of XyBI (F3Ml: the
+    /// twins call sR1.Wg23 and FI6j.iIJN, declared nowhere), and the SVG conversion of
     /// hKg.eKU.2.cs.
     /// </summary>
     public abstract partial class bM9
@@ -58,85 +60,6 @@ namespace gM2
         }
 
         // moved from bM9.2.cs
-        public static void uymf(object widget)
-        {
-            uxCs.jxTz source = (uxCs.jxTz)widget;
-            // Each builder replaces the stored section with a new one, then fills it. Earlier rows
-            // are never kept.
-            SetSharedSetting(new SxTg.ExTU(hVv.VV2.DT1g(wxDc.FxDB.bJku(190876)), 0));
-            // PW8R is added both before and after the rows, so this section's rows are bracketed
-            // by that same entry.
-            DyJt().mWoP(mxTP.VxTl.PW8R);
-            DyJt().mWoP(new mxTP.VxTl(source.TriggerMouseIxCommand, hVv.VV2.DT1g(wxDc.FxDB.bJku(86164)), null));
-            DyJt().mWoP(new mxTP.VxTl(source.ERROR, hVv.VV2.DT1g(wxDc.FxDB.bJku(13144)), null));
-            DyJt().mWoP(new mxTP.VxTl(source.pWeS(), hVv.VV2.DT1g(wxDc.FxDB.bJku(85904)), null));
-            DyJt().mWoP(new mxTP.VxTl(source.pWeY(), hVv.VV2.DT1g(wxDc.FxDB.bJku(85924)), null));
-            DyJt().mWoP(new mxTP.VxTl(source.RWce(), hVv.VV2.DT1g(wxDc.FxDB.bJku(190436)), null));
-            // FymB(widget) is added last in every section that uses it.
-            DyJt().mWoP(FymB(widget));
-            DyJt().mWoP(mxTP.VxTl.PW8R);
-        }
-
-        public static void Rym5(object widget)
-        {
-            uxCs.jxTz source = (uxCs.jxTz)widget;
-            // This section gets a null title in the constructor, and the Text is set afterwards.
-            SxTg.ExTU section = new SxTg.ExTU(null, 0);
-            section.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(190900));
-            IyJT(section);
-            AyJy().mWoP(new mxTP.VxTl(source.aWeb(), hVv.VV2.DT1g(wxDc.FxDB.bJku(90586)), null));
-            AyJy().mWoP(new mxTP.VxTl(source.pWeS(), hVv.VV2.DT1g(wxDc.FxDB.bJku(85904)), null));
-            AyJy().mWoP(FymB(widget));
-        }
-
-        public static void Syme(object widget)
-        {
-            uxCs.jxTz source = (uxCs.jxTz)widget;
-            gyJs(new SxTg.ExTU(hVv.VV2.DT1g(wxDc.FxDB.bJku(113294)), 0));
-            FyJv().mWoP(new mxTP.VxTl(source.XWe9(), hVv.VV2.DT1g(wxDc.FxDB.bJku(190926)), null));
-            FyJv().mWoP(new mxTP.VxTl(source.ERROR, hVv.VV2.DT1g(wxDc.FxDB.bJku(13144)), null));
-            FyJv().mWoP(new mxTP.VxTl(source.pWeS(), hVv.VV2.DT1g(wxDc.FxDB.bJku(85904)), null));
-            FyJv().mWoP(new mxTP.VxTl(source.pWeY(), hVv.VV2.DT1g(wxDc.FxDB.bJku(85924)), null));
-            // symJ(widget) always comes just before FymB(widget) in the sections that use both.
-            FyJv().mWoP(symJ(widget));
-            FyJv().mWoP(FymB(widget));
-        }
-
-        public static void lymc(object widget)
-        {
-            // This section holds only the FymB row, so the widget is not cast here.
-            yyJB(new SxTg.ExTU(hVv.VV2.DT1g(wxDc.FxDB.bJku(190966)), 0));
-            jyJW().mWoP(FymB(widget));
-        }
-
-        public static void YymN(object widget)
-        {
-            uxCs.jxTz source = (uxCs.jxTz)widget;
-            YyJq(new SxTg.ExTU(hVv.VV2.DT1g(wxDc.FxDB.bJku(113264)), 0));
-            NyJu().mWoP(new mxTP.VxTl(source.XWe9(), hVv.VV2.DT1g(wxDc.FxDB.bJku(190926)), null));
-            // In this section PW8R separates the first row from the rest, unlike in the section
-            // built by Syme.
-            NyJu().mWoP(mxTP.VxTl.PW8R);
-            NyJu().mWoP(new mxTP.VxTl(source.ERROR, hVv.VV2.DT1g(wxDc.FxDB.bJku(13144)), null));
-            NyJu().mWoP(new mxTP.VxTl(source.pWeS(), hVv.VV2.DT1g(wxDc.FxDB.bJku(85904)), null));
-            NyJu().mWoP(new mxTP.VxTl(source.pWeY(), hVv.VV2.DT1g(wxDc.FxDB.bJku(85924)), null));
-            NyJu().mWoP(symJ(widget));
-            NyJu().mWoP(FymB(widget));
-        }
-
-        public static void VymS(object widget)
-        {
-            uxCs.jxTz source = (uxCs.jxTz)widget;
-            cyJR(new SxTg.ExTU(hVv.VV2.DT1g(wxDc.FxDB.bJku(190998)), 0));
-            lyJO().mWoP(new mxTP.VxTl(source.aWeb(), hVv.VV2.DT1g(wxDc.FxDB.bJku(90586)), null));
-            lyJO().mWoP(new mxTP.VxTl(source.MWeA(), hVv.VV2.DT1g(wxDc.FxDB.bJku(86320)), null));
-            lyJO().mWoP(new mxTP.VxTl(source.ERROR, hVv.VV2.DT1g(wxDc.FxDB.bJku(13144)), null));
-            lyJO().mWoP(new mxTP.VxTl(source.pWeS(), hVv.VV2.DT1g(wxDc.FxDB.bJku(85904)), null));
-            lyJO().mWoP(new mxTP.VxTl(source.pWeY(), hVv.VV2.DT1g(wxDc.FxDB.bJku(85924)), null));
-            lyJO().mWoP(symJ(widget));
-            lyJO().mWoP(FymB(widget));
-        }
-
         private static void pymU(object sender, object e)
         {
             jRF.KRJ dialog = new jRF.KRJ();
@@ -153,7 +76,7 @@ namespace gM2
 
         private static void Lymr(object sender, object e)
         {
-            // The dropdown index selects from AllTypes, so the dropdown entries must stay in the
+            // The dropdown index selects from Values, so the dropdown entries must stay in the
             // same order as that list.
             Nymp(null, Wgh.zgc.ITqD<InputType>(InputTypeFunctions.Values())[((BxC8.vxCa)sender).hChz()]);
         }
@@ -384,14 +307,14 @@ namespace gM2
         public static void XyBI(IEnumerable<YJv.oJ2> objects)
         {
         	objects = objects.ITqD();
-        	if (!objects.PTqx())
+        	if (!Wgh.zgc.PTqx<YJv.oJ2>(objects))
         	{
         		return;
         	}
         	
         	// Only the first object's type picks the kind-specific branch below, so a mixed
         	// selection is handled by the branch for whatever kind comes first.
-        	var first = objects.First();
+        	var first = Wgh.zgc.First<YJv.oJ2>(objects);
         	objects = objects.ITqD();
         	var single = objects.Count() == 1;
             // These two entries are shown and enabled only when exactly one object is selected.
@@ -399,49 +322,49 @@ namespace gM2
             Client.DCA6().aWeb().eWdI(single);
             Client.DCA6().XWe9().Visible = single;
             Client.DCA6().XWe9().eWdI(single);
-            Client.DCA6().LWef().Info.gW9T(objects.WTqi(F3Ml));
-            Client.DCA6().ERROR.Info.gW9T(objects.All(fRwP));
-            Client.DCA6().pWeS().Info.gW9T(objects.All(hRwf));
-            Client.DCA6().pWeY().Info.gW9T(objects.All(jRwN));
+            Client.DCA6().LWef().Info.gW9T(Wgh.zgc.WTqi<YJv.oJ2>(objects, F3Ml));
+            Client.DCA6().ERROR.Info.gW9T(objects.All(o => o.Error));
+            Client.DCA6().pWeS().Info.gW9T(objects.All(o => o.Disabled));
+            Client.DCA6().pWeY().Info.gW9T(objects.All(o => o.Selected));
             // When the first object is not a PlainTextObject this entry is unchecked without
             // looking at the rest of the selection.
-            Client.DCA6().MWeA().Info.gW9T((first is PlainTextObject) ? objects.ATu5<PlainTextObject>().All(lRwr) : false);
+            Client.DCA6().MWeA().Info.gW9T((first is PlainTextObject) ? Wgh.zgc.ATu5<PlainTextObject>(objects).All(o => o.ReadOnly) : false);
             // The tooltip, submit button and style group checks read the first object only.
             Client.DCA6().xWcH().Info.gW9T(!string.IsNullOrEmpty(first.ToolTip));
             Client.DCA6().pWc2().Info.gW9T(first.SubmitButton != null);
             Client.DCA6().RWce().Info.gW9T(!string.IsNullOrEmpty(first.SelectedStyleGroup));
             if (first is DynamicPanel)
             {
-	            var panels = objects.ATu5<DynamicPanel>().ITqD();
+	            var panels = Wgh.zgc.ATu5<DynamicPanel>(objects).ITqD();
 	            SyJX.eWdI(single);
 	            SyJX.Visible = single;
-                QyJA.Info.gW9T(panels.All(frwK));
-                Client.DCA6().TriggerMouseIxCommand.Info.gW9T(panels.All(hrwU));
-                pyuh.Info.gW9T(panels.All(jrwm));
-                HyuM.Info.gW9T(panels.All(lrwC));
-                oyJL.Info.gW9T(panels.All(nrwi));
-                ryJz.Info.gW9T(panels.All(prwL));
-                Nyuw.Info.gW9T(panels.All(rrwB));
-                myut.Info.gW9T(panels.All(urWY));
+                QyJA.Info.gW9T(panels.All(p => p.FitToContent));
+                Client.DCA6().TriggerMouseIxCommand.Info.gW9T(panels.All(p => p.Propagate));
+                pyuh.Info.gW9T(panels.All(p => p.IsFixed));
+                HyuM.Info.gW9T(panels.All(p => p.IsPercentWidth));
+                oyJL.Info.gW9T(panels.All(p => p.Scrollbars == PanelScrollbars.BothAsNeeded));
+                ryJz.Info.gW9T(panels.All(p => p.Scrollbars == PanelScrollbars.None));
+                Nyuw.Info.gW9T(panels.All(p => p.Scrollbars == PanelScrollbars.VerticalAsNeeded));
+                myut.Info.gW9T(panels.All(p => p.Scrollbars == PanelScrollbars.HorizontalAsNeeded));
             }
             else if (first is ReferenceDiagramObject)
             {
-                Client.DCA6().rWcK().Info.gW9T(objects.ATu5<ReferenceDiagramObject>().All(hX2n));
+                Client.DCA6().rWcK().Info.gW9T(Wgh.zgc.ATu5<ReferenceDiagramObject>(objects).All(r => r.IsBackground));
             }
             else if (first is Layer)
             {
-                var layers = objects.ATu5<Layer>().ITqD();
-                Client.DCA6().TriggerMouseIxCommand.Info.gW9T(layers.All(jX2Z));
+                var layers = Wgh.zgc.ATu5<Layer>(objects).ITqD();
+                Client.DCA6().TriggerMouseIxCommand.Info.gW9T(layers.All(l => l.Propagate));
             }
             else if (first is InlineFrame)
             {
                 var singleFrame = objects.Count() == 1;
                 lyui.eWdI(singleFrame);
                 lyui.Visible = singleFrame;
-                var frames = objects.ATu5<InlineFrame>().ITqD();
-                ryuP.Info.gW9T(frames.All(fIw_));
-                Byuk.Info.gW9T(frames.All(bJBB));
-                Tyu3.Info.gW9T(frames.All(dJBm));
+                var frames = Wgh.zgc.ATu5<InlineFrame>(objects).ITqD();
+                ryuP.Info.gW9T(frames.All(f => f.Scrollbars == FrameScrollBars.Auto));
+                Byuk.Info.gW9T(frames.All(f => f.Scrollbars == FrameScrollBars.Scroll));
+                Tyu3.Info.gW9T(frames.All(f => f.Scrollbars == FrameScrollBars.Hidden));
                 var preview = ((InlineFrame)first).Preview;
                 ((TxCT.pxCG)ayu1.Info).GWpr(new[] { InlineFrame.GetFramePreviewString(preview) });
                 ayu1.Info.gW9T(InlineFrame.GetFramePreviewString(preview));
@@ -449,42 +372,42 @@ namespace gM2
             else if (first is TextBox)
             {
                 var inputType = ((TextBox)first).Type;
-                ((TxCT.pxCG)iyux.Info).GWpr(new[] { InputTypeFunctions.ToDisplayString(inputType) });
+                ((TxCT.pxCG)iyux.Info).GWpr(new[] { InputTypeFunctions.Name(inputType) });
             }
             else if (first is Screenshot)
             {
-                Client.DCA6().MWcZ().Info.gW9T(objects.ATu5<Screenshot>().WTqi(oKds));
-                Client.DCA6().JWcD().Info.gW9T(objects.ATu5<Screenshot>().All(qKds));
+                Client.DCA6().MWcZ().Info.gW9T(Wgh.zgc.WTqi<Screenshot>(Wgh.zgc.ATu5<Screenshot>(objects), s => s.ReferredPackageInfo != null));
+                Client.DCA6().JWcD().Info.gW9T(Wgh.zgc.ATu5<Screenshot>(objects).All(s => s.ScaleToFit));
             }
             else if (first is ImageBox)
             {
                 var selected = objects.ITqD();
-                Client.DCA6().bWcT().Info.gW9T(selected.ATu5<ImageBox>().All(sKds));
-                var images = selected.ATu5<ImageBox>().ITqD();
-                var enabled = images.WTqi(uKdl);
+                Client.DCA6().bWcT().Info.gW9T(Wgh.zgc.ATu5<ImageBox>(selected).All(i => i.PreserveCornersEnabled));
+                var images = Wgh.zgc.ATu5<ImageBox>(selected).ITqD();
+                var enabled = Wgh.zgc.WTqi<ImageBox>(images, i => !i.IsBaseImageVector);
                 NyJY.eWdI(enabled);
                 EyJr.eWdI(enabled);
                 XyJ6.eWdI(enabled);
                 Client.DCA6().bWcT().eWdI(enabled);
-                Client.DCA6().YWck().eWdI(images.WTqi(wKds));
+                Client.DCA6().YWck().eWdI(Wgh.zgc.WTqi<ImageBox>(images, i => i.IsBaseImageVector && !i.Image.IsEmpty()));
             }
             else if (first is SelectionButton)
             {
-                nyuG.eWdI(objects.ATu5<SelectionButton>().WTqi(xKds));
-                CyuE.eWdI(objects.ATu5<SelectionButton>().WTqi(yKds));
+                nyuG.eWdI(Wgh.zgc.WTqi<SelectionButton>(Wgh.zgc.ATu5<SelectionButton>(objects), b => b.AlignRight));
+                CyuE.eWdI(Wgh.zgc.WTqi<SelectionButton>(Wgh.zgc.ATu5<SelectionButton>(objects), b => !b.AlignRight));
             }
             else if (first is VectorShape)
             {
-                var shapes = objects.ATu5<VectorShape>().ITqD();
-                var allShapes = objects.VTqO<VectorShape>();
+                var shapes = Wgh.zgc.ATu5<VectorShape>(objects).ITqD();
+                var allShapes = Wgh.zgc.VTqO<VectorShape>(objects);
                 Client.DCA6().UWN0().eWdI(allShapes);
-                var anyShape = shapes.WTqi(BKdv);
+                var anyShape = Wgh.zgc.WTqi<VectorShape>(shapes, s => s.Shape == Shape.Vector);
                 Client.DCA6().BWNx().eWdI(allShapes);
 				CyqR.eWdI(anyShape);
                 Client.DCA6().kWNg().eWdI(allShapes);
 				oyqx.eWdI(anyShape);
                 Iyqa.eWdI(allShapes);
-                var matchCount = shapes.DT4X(CKdY, 2);
+                var matchCount = Wgh.zgc.DT4X<VectorShape>(shapes, s => !s.AllAreSingleFlat(), 2);
                 var several = matchCount > 1;
                 // This entry needs at least one match; the next three need more than one.
                 Client.DCA6().UWcS().eWdI(matchCount > 0);
@@ -493,14 +416,14 @@ namespace gM2
                 Client.DCA6().IWNM().eWdI(several);
                 // This one counts all shapes, not just the matches above.
                 Client.DCA6().HWcj().eWdI(shapes.Count > 1);
-                Client.DCA6().nWcE().Info.gW9T(shapes.WTqi(DKdK));
+                Client.DCA6().nWcE().Info.gW9T(Wgh.zgc.WTqi<VectorShape>(shapes, s => s.HasReferencePageOrFolder));
             }
         }
 
         private static void TyBl(object sender, object args)
         {
         	var selected = Selection.ITqD();
-        	if (!selected.PTqx())
+        	if (!Wgh.zgc.PTqx<YJv.oJ2>(selected))
         	{
         		return;
         	}

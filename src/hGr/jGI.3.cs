@@ -115,7 +115,7 @@ namespace hGr
                 case Quaratia.Platform.Controls.WidgetSpecificProps.InputType: {
                         control.zskA(false);
                         control.ys3i(true);
-                        control.Ms3A(Wgh.zgc.Select<Quaratia.DocumentModel.Objects.InputType, string>(Quaratia.DocumentModel.Objects.InputTypeFunctions.AllTypes(), mu.ecf.efa));
+                        control.Ms3A(Wgh.zgc.Select<Quaratia.DocumentModel.Objects.InputType, string>(Quaratia.DocumentModel.Objects.InputTypeFunctions.Values(), mu.ecf.efa));
                         control.Ns1g(JtXB);
                         break;
                     }
@@ -157,10 +157,10 @@ namespace hGr
                     gM2.bM9.OyBY(targetedWidgets, control.Text, dtpj(targetedWidgets));
                 }
             } else if (widgetType == Quaratia.Platform.Controls.WidgetSpecificProps.InputType) {
-                // The chosen index from sskJ is used directly as a position in AllTypes, so the
-                // combo items built in vtXv with that same AllTypes order must stay in step with
+                // The chosen index from sskJ is used directly as a position in Values, so the
+                // combo items built in vtXv with that same Values order must stay in step with
                 // it; reordering either side picks the wrong InputType.
-                mtpz<Quaratia.DocumentModel.Objects.InputType>(gM2.bM9.Nymp, Etjc[control], Wgh.zgc.ITqD<Quaratia.DocumentModel.Objects.InputType>(Quaratia.DocumentModel.Objects.InputTypeFunctions.AllTypes())[control.sskJ()]);
+                mtpz<Quaratia.DocumentModel.Objects.InputType>(gM2.bM9.Nymp, Etjc[control], Wgh.zgc.ITqD<Quaratia.DocumentModel.Objects.InputType>(Quaratia.DocumentModel.Objects.InputTypeFunctions.Values())[control.sskJ()]);
             } else if (widgetType == Quaratia.Platform.Controls.WidgetSpecificProps.DPScrollBars) {
                 if (ytj0()) {
                     // The selected index is cast straight to PanelScrollbars, so the order of

@@ -318,7 +318,7 @@ namespace QuaratiaFramework40Up.QuaratiaFramework.Wrappers.Modules.Commands
 
         private void BottomLink_Click(object sender, EventArgs e)
         {
-            gM2.bM9.UyWe(Wgh.zgc.WTqS<string>(wxDc.FxDB.bJku(17962)));
+            gM2.bM9.EditTableMenuPopup(Wgh.zgc.WTqS<string>(wxDc.FxDB.bJku(17962)));
         }
 
         #region Inline Frames
