@@ -297,6 +297,50 @@ namespace Bay
             base.WCRW(a);
         }
 
+        /// <summary>
+        /// What the cycle checks of at9f share: the diagrams the nodes come from and go to, and
+        /// the first offending objects, whose chains the warnings name.
+        /// </summary>
+        private sealed class ks
+        {
+            public pJE.tJh srcDiagram;
+            public dxdh.jxdc destDiagram;
+            public ReferenceDiagramObject badRdo;
+            public Screenshot badScreenshot;
+
+            /// <summary>
+            /// The check is made sure of before the test, so the result is for the destination's
+            /// page rather than a cached one.
+            /// </summary>
+            internal bool dvt(ReferenceDiagramObject rdo)
+            {
+                rdo.EnsureBadReferenceCheck();
+                return rdo.IsBadMaster(((pJE.tJh)destDiagram).Vmsi(), (pJE.tJh)destDiagram, rdo.ReferredPage);
+            }
+
+            internal string dvu(Guid id)
+            {
+                return badRdo.uCEn().Wm04(id).rmhH();
+            }
+
+            internal bool dvv(Screenshot ss)
+            {
+                ss.EnsureBadReferenceCheck();
+                return ss.IsBadScreenshot(((pJE.tJh)destDiagram).Vmsi(), (pJE.tJh)destDiagram, ss.ReferredPackageInfo);
+            }
+
+            internal string dvw(Guid id)
+            {
+                return badScreenshot.uCEn().Wm04(id).rmhH();
+            }
+
+            internal bool dvx(Repeater repeater)
+            {
+                repeater.InvalidateInnerRepeaterCheck();
+                return repeater.CheckInnerRepeater(true);
+            }
+        }
+
         internal static global::Geometry.Vector2D Tt9e(object a)
         {
             GnV.JnP element = (GnV.JnP)a;

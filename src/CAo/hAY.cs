@@ -1,8 +1,5 @@
-using ikw;
 using Ix7j;
 using norratra;
-using PEo;
-using QyvZ;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -39,7 +36,7 @@ namespace CAo
                 button.SetShowLabel(false);
                 button.SetIsActive(false);
                 button.UpdateAppearance();
-                button.ms9Q(OnButtonVisibilityChanged);
+                button.VisibleFlagChanged += OnButtonVisibilityChanged;
                 visible = visible | button.VisibleFlag;
             });
             // The group is visible only while at least one of its buttons is; with no buttons it
@@ -52,7 +49,7 @@ namespace CAo
             base.Content = eAF.LabeledToolbarItem.CreateGroup(new GnV.JnP[] { new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Center, Quaratia.Platform.LayoutAlignment.Center)
             {
                 Content = ButtonPanel()
-            }, A8K() });
+            }, GetLabel() });
         }
         private void OnButtonVisibilityChanged(object a, EventArgs b)
         {
@@ -94,6 +91,15 @@ namespace CAo
 
         private partial class jey : VnM.jni
         {
+            /// <summary>
+            /// Lays the buttons out side by side with no gap, and repaints when the mouse moves
+            /// over any of them.
+            /// </summary>
+            public jey(List<HAk.ToolbarItem> buttons) : base(false, 0d, false, buttons)
+            {
+                buttons.ForEach(Eybj);
+            }
+
             public override void OnPaint(rvy.pvb a)
             {
                 base.OnPaint(a);

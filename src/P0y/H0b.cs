@@ -1001,7 +1001,7 @@ namespace P0y
 		/// </summary>
 		protected virtual void oCl1()
 		{
-			this.tvzg.zs9f(new EventHandler<UvM.vvi>(this.OnInnerTextInput));
+			this.tvzg.TextInput += new EventHandler<UvM.vvi>(this.OnInnerTextInput);
 			this.tvzg.Resize += new EventHandler<Uvp.DvW>(this.OnInnerResize);
 			this.tvzg.LostFocus += new EventHandler(this.OnInnerLostFocus);
 
@@ -1012,7 +1012,7 @@ namespace P0y
 
 		protected virtual void hClG()
 		{
-			this.tvzg.Js95(new EventHandler<UvM.vvi>(this.OnInnerTextInput));
+			this.tvzg.TextInput -= new EventHandler<UvM.vvi>(this.OnInnerTextInput);
 			this.tvzg.Resize -= new EventHandler<Uvp.DvW>(this.OnInnerResize);
 			this.tvzg.LostFocus -= new EventHandler(this.OnInnerLostFocus);
 
@@ -1037,7 +1037,7 @@ namespace P0y
 		
 		public DxT6.rxTZ gvzW()
 		{
-			return ((vxTb.INamespaceContainer)FvzP)?.cCh3();
+			return ((vxTb.INamespaceContainer)FvzP)?.GetNamespace();
 		}
 		
 

@@ -250,6 +250,12 @@ namespace yJS {
         private readonly Quaratia.Platform.AnnotationFieldFilter oldStaticFields;
         private readonly Quaratia.Platform.AnnotationFieldFilter newStaticFields;
         private readonly YJv.oJ2 target;
+        public PJM(YJW.mJD annotation, Quaratia.Platform.AnnotationFieldFilter staticFields, YJv.oJ2 target) {
+            this.annotation = annotation;
+            this.oldStaticFields = annotation.StaticFields;
+            this.newStaticFields = staticFields;
+            this.target = target;
+        }
         [System.Runtime.CompilerServices.SpecialName]
         public override SJf.NJO KCF6() {
             return this.target;

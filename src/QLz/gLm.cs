@@ -42,7 +42,7 @@ namespace QLz
 
         private void LoadStyleSheet(Ppf.opO a)
         {
-            this.styleEditor.dhSN<HxxX.lxxp>(a.rCA5().StyleSheet);
+            this.styleEditor.SetBaseStyles<HxxX.lxxp>(a.rCA5().StyleSheet);
         }
 
         private Ppf.opO Client
@@ -79,7 +79,7 @@ namespace QLz
                 {
                     this.Style.ImBa(this.OnStylePropertyChanged);
                 }
-                this.styleEditor.fhnB(value, true);
+                this.styleEditor.SetStyle(value, true);
                 // The toggle is synced before the handler goes onto the new style, so the first
                 // sync comes from this setter.
                 this.SyncTextToggle();
@@ -101,10 +101,10 @@ namespace QLz
             this.textToggle.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(135816));
             this.textToggle.Av6m(this.OnTextToggleChanged);
             this.styleEditor = new z4y.G4b(a, ControlSize.Regular, true);
-            // Two calls to tCsC with true and false configure the editor; the second call covers
+            // Two calls to SetItemsVisible with true and false configure the editor; the second call covers
             // BOLD and ITALIC.
-            this.styleEditor.tCsC(true, new PName[1] { PName.IX_STYLES });
-            this.styleEditor.tCsC(false, new PName[2] { PName.BOLD, PName.ITALIC });
+            this.styleEditor.SetItemsVisible(true, new PName[1] { PName.IX_STYLES });
+            this.styleEditor.SetItemsVisible(false, new PName[2] { PName.BOLD, PName.ITALIC });
             wfu.Ofq content = new wfu.Ofq(wxDc.FxDB.bJku(133514), true, false, null)
             {
                 Content = this.styleEditor
@@ -154,7 +154,7 @@ namespace QLz
             // does not send the value back to the editor.
             using (RUk.lUN guard = RUk.lUN.kTWc(new ugr.Callback<bool>(this.SetSyncing), false))
             {
-                this.textToggle.Selected = this.styleEditor.mhnc();
+                this.textToggle.Selected = this.styleEditor.AllOverridden;
             }
         }
 
@@ -164,7 +164,7 @@ namespace QLz
             // style editor.
             if (!this.isSyncing)
             {
-                this.styleEditor.thnN(this.textToggle.Selected);
+                this.styleEditor.AllOverridden = this.textToggle.Selected;
             }
         }
 

@@ -168,15 +168,15 @@ namespace QuaratiaRP
 
             switch (_widgetFilter)
             {
-                case Quaratia.Platform.WidgetFilter.Widgets:
+                case Quaratia.Platform.WidgetFilter.DynamicPanel:
                     if (!(node is kaM.Kai) && (diagramObject == null || rJw.PJn.a0mM(diagramObject, wxDc.FxDB.bJku(16486))))
                         return false;
                     break;
-                case Quaratia.Platform.WidgetFilter.Interactions:
+                case Quaratia.Platform.WidgetFilter.Masters:
                     if (diagramObject == null || rJw.PJn.a0mM(diagramObject, wxDc.FxDB.bJku(18026)))
                         return false;
                     break;
-                case Quaratia.Platform.WidgetFilter.Combined:
+                case Quaratia.Platform.WidgetFilter.DynamicPanelOrMaster:
                     if (!(node is kaM.Kai) && (diagramObject == null
                         || (rJw.PJn.a0mM(diagramObject, wxDc.FxDB.bJku(16486)) && rJw.PJn.a0mM(diagramObject, wxDc.FxDB.bJku(18026)))))
                         return false;

@@ -1,7 +1,6 @@
 namespace tVy
 {
-    using CVj;
-    using eU9;
+    using Quaratia.IO.Extensions;
     using Quaratia.Writer;
     using Jr9;
     using System;
@@ -120,7 +119,7 @@ namespace tVy
                 // always yields the same name. If a generated name is in the reserved set, the
                 // loop advances the counter and tries again, so reserved words never become
                 // variable names.
-                str = eU9.FUE.KTWA(this.nameCounter, 52u, eU9.FUE.Ordering.LowerUpperNumbers);
+                str = NumberFormatting.RadixConverter.Encode(this.nameCounter, 52u, NumberFormatting.RadixConverter.Ordering.LowerUpperNumbers);
             }
             while (reservedNames.Contains(str));
             this.names.Add(value, str);
@@ -130,15 +129,15 @@ namespace tVy
         private void WriteSeparator()
         {
             Quaratia.IO.StateFlags stateFlags = this.RTao();
-            // When both state checks pass, no separator is written. When the first check fails,
-            // the second branch picks between the base class's separator step and a literal comma.
-            if (VVC.YTak(stateFlags) && VVC.iTaK(stateFlags))
+            // After a property name nothing is written. The first item in a container only clears
+            // IsFirst, and any later item is preceded by a comma.
+            if (stateFlags.IsWritingObject() && stateFlags.IsExpectingValue())
             {
                 return;
             }
-            if (VVC.bTa1(stateFlags))
+            if (stateFlags.IsFirst())
             {
-                this.cTaC();
+                this.ClearFirst();
             }
             else
             {

@@ -538,9 +538,9 @@ namespace uLn
 			}
 			FXl.YXr selection = Client.VCAy();
 			selection.Next();
-			// When there is no current match, or the match reports GT0P, the user is told and the
+			// When there is no current match, or the search has reached its end, the user is told and the
 			// search restarts. The next click then begins again from the start.
-			if (selection.dTvq() == null || selection.dTvq().GT0P())
+			if (selection.dTvq() == null || selection.dTvq().Finish())
 			{
 				Client.ECA2();
 				Focus();
@@ -612,7 +612,7 @@ namespace uLn
 					}
 				}
 			}
-			if (selection.dTvq() == null || selection.dTvq().GT0P())
+			if (selection.dTvq() == null || selection.dTvq().Finish())
 			{
 				Client.ECA2();
 				Focus();

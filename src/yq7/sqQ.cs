@@ -190,9 +190,9 @@ namespace yq7
 			}
 		}
 
-		private rui.Suy TextField => Wgh.zgc.dTqq<rui.Suy>(Wgh.zgc.ATu5<rui.Suy>(Fields), field => field.mtGt());
+		private rui.Suy TextField => Wgh.zgc.dTqq<rui.Suy>(Wgh.zgc.ATu5<rui.Suy>(Fields), @field => @field.mtGt());
 
-		private rui.Suy IndexField => Wgh.zgc.dTqq<rui.Suy>(Wgh.zgc.ATu5<rui.Suy>(Fields), field => !field.mtGt());
+		private rui.Suy IndexField => Wgh.zgc.dTqq<rui.Suy>(Wgh.zgc.ATu5<rui.Suy>(Fields), @field => !@field.mtGt());
 
 		private CF6.oFZ OwnerReference
 		{
@@ -288,7 +288,7 @@ namespace yq7
 			bounds.Y += 4d;
 			box.AddRoundedRectangle((nxqb.IPointQuad)bounds, 5d, Quaratia.Platform.Position.All);
 
-			if (IsDiagramObject && (ntBC() == null || ntBC().GetParent() != null || ntBC().pNI() != 0))
+			if (IsDiagramObject && (ntBC() == null || ntBC().GetParent() != null || ntBC().GetIndex() != 0))
 			{
 				bounds = ClientRectangle;
 				inset = 14;
@@ -575,7 +575,7 @@ namespace yq7
 					// field edit is recorded.
 					if (ntB8().wTXQ() && !Diagram.FCcI().uTXL(ntB8()))
 					{
-						lcK.ScS snapshot = lcK.ScS.i0Lc(Diagram);
+						lcK.ScS snapshot = lcK.ScS.ForPasteBeforeEvent(Diagram);
 						OnTreeChanging(EventArgs.Empty);
 						// The field is written by the name found for fieldId, not by the caller's
 						// name, so the stored key matches the field set.
@@ -1036,7 +1036,7 @@ namespace yq7
 			if (ntB8().wTXQ() && !Diagram.FCcI().uTXL(ntB8()))
 			{
 				OnLayoutChanged(EventArgs.Empty);
-				lcK.ScS snapshot = lcK.ScS.i0Lc(Diagram);
+				lcK.ScS snapshot = lcK.ScS.ForPasteBeforeEvent(Diagram);
 				// StaticFields is set after the snapshot is taken, so undo restores the previous
 				// set.
 				ntB8().StaticFields = _staticFieldsEditor.iSR();
