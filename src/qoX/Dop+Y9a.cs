@@ -39,7 +39,7 @@ public partial class Dop
         }
         private void Ovse(object sender, IwS.MwM e)
         {
-            Cvsf(new Ooe.aoK(e.Message.Xsnb()));
+            Cvsf(new Ooe.aoK(e.Message.Text));
         }
         public void rvBm(EventHandler<EventArgs> handler)
         {
@@ -247,7 +247,7 @@ public partial class Dop
 
                 // A group not in changes and still Unlocked has nothing new and is skipped; only
                 // changed or locked groups are recomputed.
-                if (!changes.ContainsKey(entry.Key) && item.W02G() == TeamLockState.Unlocked)
+                if (!changes.ContainsKey(entry.Key) && item.W02G() == TeamLockType.None)
                 {
                     continue;
                 }
@@ -418,20 +418,20 @@ public partial class Dop
                 {
                     var service = this.cvWj();
 
-                    if (service.psNE() == null)
+                    if (service.GreetingResponse == null)
                     {
                         error = hVv.VV2.DT1g(wxDc.FxDB.bJku(361666));
                         return false;
                     }
             
-                    service.zsnh(nvsz);
+                    service.UpdateIntervalChanged += nvsz;
 
                     // One refresh is started immediately so state is current before the first
                     // timer tick.
                     System.Threading.Tasks.Task.Factory.StartNew(Nvmh);
                     // LvBl polls at the interval the service reports, and nvsz restarts it
                     // whenever that interval changes; xvBZ runs wvmq every 2000 ms.
-                    LvBl = AppRuntime.AppHost.TimeoutInvoke(service.RsSX(), true, Nvmt, wxDc.FxDB.bJku(361778), true);
+                    LvBl = AppRuntime.AppHost.TimeoutInvoke(service.UpdateInterval, true, Nvmt, wxDc.FxDB.bJku(361778), true);
                     xvBZ = AppRuntime.AppHost.TimeoutInvoke(2000, true, wvmq, wxDc.FxDB.bJku(361814), true);
                 }
 
@@ -475,7 +475,7 @@ public partial class Dop
                 LvBl = null;
 
                 HvBV.Clear();
-                cvWj().jsnM(nvsz);
+                cvWj().UpdateIntervalChanged -= nvsz;
             }
 
             if (xvBZ != null)
@@ -527,11 +527,11 @@ public partial class Dop
                         HvBV.Clear();
                         // HvBV is cleared first, so every changed group compares against a null
                         // tracked state and is reported again.
-                        lvsr(cvWj().LsSL());
+                        lvsr(cvWj().FileVersions);
                     }
                 }
 
-                var refresh = cvWj().LsN6();
+                var refresh = cvWj().StartUpdate();
 
                 if (refresh != null)
                 {

@@ -33,7 +33,7 @@ namespace qoX
                     if (info == null)
                     {
                         info = new TtF.CommunityLoginForQuaratia();
-                        info.svU7(status.c02l().fsU4());
+                        info.name = status.c02l().fsU4();
                     }
                 }
                 else
@@ -43,11 +43,11 @@ namespace qoX
                     if (info == null)
                     {
                         info = new TtF.CommunityLoginForQuaratia();
-                        info.svU7(status.c02l().esUd().lsY1());
+                        info.name = status.c02l().esUd().lsY1();
                     }
                 }
 
-                cvWj().osNH(id, info.rvUE());
+                cvWj().MarkFileChanged(id, info.lastCheckedDate);
                 return (id, info);
             }
 
@@ -83,9 +83,9 @@ namespace qoX
                     {
                         // The client lock is held across connect, save and commit so the steps run
                         // under one lock.
-                        using (RUk.lUN x = cvWj().vsND())
+                        using (RUk.lUN x = cvWj().CreateProgressTask())
                         {
-                            cvWj().QsN2(ivWS(), login, shortcut);
+                            cvWj().Connect(ivWS(), login, shortcut);
                             hvBP.RaiseThirdEvent(EventArgs.Empty);
 
                             JvWY().DocumentSettings = hvBP.DocumentSettings;
@@ -156,9 +156,9 @@ namespace qoX
                     }
 
                     AwX.Lwp client = new AwX.Lwp();
-                    using (RUk.lUN remoteLock = client.vsND())
+                    using (RUk.lUN remoteLock = client.CreateProgressTask())
                     {
-                        client.QsN2(tempDoc, login, shortcut);
+                        client.Connect(tempDoc, login, shortcut);
                     }
 
                     jVp.hVW.pTPl(tempDoc, IvBQ, OvB1);
@@ -495,7 +495,7 @@ namespace qoX
 
                 Rvm2(OvB1.Path);
                 Ovmd();
-                var p = !Wgh.zgc.PTqx(dDocNewUpdatedList) ? new List<Guid>() : dDocNewUpdatedList.Select(n1 => n1.SPwY).ToList();
+                var p = !Wgh.zgc.PTqx(dDocNewUpdatedList) ? new List<Guid>() : dDocNewUpdatedList.Select(n1 => n1.PackageId).ToList();
                 if (!Wgh.zgc.qTOt(pkgIds))
                 {
                     p.AddRange(Wgh.zgc.bTuF(pkgIds, (id) => pIZ.nIwr.Dmhf(id)?.ySfn() ?? false));

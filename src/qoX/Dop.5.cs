@@ -61,7 +61,7 @@ namespace qoX
 						// its status path, so all such entries share one key.
 						if (!statusOnServerIncludeDeleted.bsUF())
 						{
-							id = new Guid(AwX.Lwp.wsNn(statusOnServerIncludeDeleted.vsUQ()));
+							id = new Guid(AwX.Lwp.GetItemName(statusOnServerIncludeDeleted.vsUQ()));
 						}
 						else
 						{
@@ -184,7 +184,7 @@ namespace qoX
 				loaded.Dispose();
 				foreach (vB3.EBV entry in entries)
 				{
-					string path = AwX.Lwp.wsNn(entry.c02l().nsU7());
+					string path = AwX.Lwp.GetItemName(entry.c02l().nsU7());
 					string firstPathPart = Wgh.zgc.First<string>(entry.c02l().nsU7());
 					string firstStatusPart = Wgh.zgc.First<string>(entry.c02l().vsUQ());
 					CvWu(path, firstPathPart, firstStatusPart);
@@ -374,8 +374,8 @@ namespace qoX
 						{
 							foreach (ewT.ItemReference item in hvBP.g09R().Kseh(packageId))
 							{
-								string[] path = item.Cs5c().Path;
-								string[] array = AwX.Lwp.MsNc(path);
+								string[] path = item.ToPath().Path;
+								string[] array = AwX.Lwp.PrefixSecondRoot(path);
 								DateTime writeTime = hvBP.g09R().bser().yTgo(path);
 								DateTime remoteWriteTime = ivWS().yTgo(array);
 								// A file is copied to the team store only when its local write
@@ -384,7 +384,7 @@ namespace qoX
 								if (writeTime > remoteWriteTime)
 								{
 									jVp.hVW.FTPI(hvBP.g09R().bser(), (VV5.HVg)path, ivWS(), (VV5.HVg)array);
-									pvBD.GreetingResponse.qs6i((VV5.HVg)path, null);
+									pvBD.GreetingResponse.SetPathValue((VV5.HVg)path, null);
 								}
 							}
 						}
@@ -426,7 +426,7 @@ namespace qoX
 						foreach (XVU.lVX entry in Wgh.zgc.bTuF(ivWS().Items, kvp => rvmb(kvp, parentPrefix)))
 						{
 							string[] path = entry.Key.Path;
-							string[] array = AwX.Lwp.QsNf(path);
+							string[] array = AwX.Lwp.StripRootFolder(path);
 							using (Stream stream = ivWS().NC5e(path))
 							using (Stream libraryPackageFileStream = hvBP.g09R().bser().qTgK(array, entry.LastWriteTime))
 							{

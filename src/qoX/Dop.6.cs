@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Quaratia.DocumentModel.Collaboration;
 using Quaratia.DocumentModel.Saving;
 using Quaratia.International;
 using Quaratia.IO;
@@ -33,7 +32,6 @@ using VV5;
 using vzf;
 using wxDc;
 using wYP;
-using Ww8;
 using XVU;
 using zzz;
 
@@ -54,8 +52,8 @@ namespace qoX
 					while (enumerator.MoveNext())
 					{
 						ItemReference item = enumerator.Current;
-						HVg key = item.Cs5c();
-						string[] path = Lwp.PrefixThirdRoot(key.Path);
+						HVg key = item.ToPath();
+						string[] path = Lwp.PrefixSecondRoot(key.Path);
 						if (keepReserved && path.Last<string>() == jvBa)
 						{
 							continue;
@@ -164,8 +162,8 @@ namespace qoX
 					while (enumerator.MoveNext())
 					{
 						ItemReference item = enumerator.Current;
-						HVg key = item.Cs5c();
-						string[] pathNames = Lwp.PrefixThirdRoot(key.Path);
+						HVg key = item.ToPath();
+						string[] pathNames = Lwp.PrefixSecondRoot(key.Path);
 						using (Stream input = this.hvBP.g09R().Dset(item))
 						{
 							using (Stream output = this.ivWS().qTgK(pathNames, null))
@@ -192,32 +190,6 @@ namespace qoX
 			private static List<Guid> cvmf(object state)
 			{
 				return ((NF9)state).GetTopLevelIds();
-			}
-
-			private static IEnumerable<Guid> Ovm5(object state)
-			{
-				wYl container = (wYl)state;
-				foreach (Guid id in container.y0Dt(false))
-				{
-					yield return id;
-				}
-				foreach (DesignWidgetGhostLocator locator in container.a0Dw())
-				{
-					foreach (Guid id in new Guid[]
-					{
-						locator.InteractionId,
-						locator.InteractionNodeId,
-						locator.IndividualId,
-						locator.CasedOutlineNodeId
-					})
-					{
-						// Empty ids in locators are skipped, so only ids that are set are yielded.
-						if (id != Guid.Empty)
-						{
-							yield return id;
-						}
-					}
-				}
 			}
 
 			public lUN evme()
@@ -340,36 +312,6 @@ namespace qoX
 					storage.Close(false);
 				}
 				return true;
-			}
-
-			public static bool RvmS(object storage, out SXF version, out string errorMessage)
-			{
-				List<lVX> items = zvWw(storage).ToList<lVX>();
-				// An empty package gives a null version and false, and nothing is read.
-				if (!items.Any<lVX>())
-				{
-					version = null;
-					errorMessage = VV2.DT1g(FxDB.bJku(363368));
-					return false;
-				}
-				// The scan starts from SXF.kTvc(), so when no entry parses to a greater version,
-				// the first entry is the one read.
-				SXF newestVersion = SXF.kTvc();
-				lVX newestItem = items[0];
-				foreach (lVX item in items)
-				{
-					HVg key = item.Key;
-					SXF itemVersion = SXF.HTv8(key.Path.Last<string>());
-					if (itemVersion > newestVersion)
-					{
-						newestVersion = itemVersion;
-						newestItem = item;
-					}
-				}
-				using (Stream input = pVo.jT39(((dVe)storage).NC5e(newestItem.Key.Path)))
-				{
-					return rwa.Ks5d(input, false, out errorMessage, out version);
-				}
 			}
 
 			public string[] tvmn(IEnumerable<Guid> ids, ProjectDocument lookup)

@@ -214,14 +214,9 @@ namespace qoX
                 }
             }
 
-            private void SyncResources()
-            {
-                Ww8.rwa.Ls59(hvBP.g09R().bser());
-            }
-
             public void lvmj()
             {
-                string[] cache = AwX.Lwp.MsNc(new string[1]
+                string[] cache = AwX.Lwp.PrefixSecondRoot(new string[1]
                 {
                     string.Format(wxDc.FxDB.bJku(364174), iNq.lN7.PTbY)
                 });
@@ -263,7 +258,7 @@ namespace qoX
                 {
                     Wgh.zgc.pTqe(children, delegate (XVU.lVX item)
                     {
-                        return !item.Key.Path.StartsWith(prefix);
+                        return Wgh.zgc.First(item.Key.Path) != prefix;
                     });
                 }
                 Wgh.zgc.pTqe(children, delegate (XVU.lVX item)
@@ -282,7 +277,7 @@ namespace qoX
             {
                 fXY.SXF cacheId = iNq.lN7.PTbY;
                 string fileName = string.Concat(cacheId?.ToString(), wxDc.FxDB.bJku(202394));
-                string[] path = AwX.Lwp.MsNc(new string[1] { fileName });
+                string[] path = AwX.Lwp.PrefixSecondRoot(new string[1] { fileName });
                 // Resources are synced before the image file is read from bser() below.
                 SyncResources();
                 XVU.lVX[] existing = Wgh.zgc.vTqL(Wgh.zgc.bTuF(ivWS().Items, delegate (XVU.lVX item)
@@ -382,7 +377,7 @@ namespace qoX
                 {
                     package = hvBP.Q09P().Wm04(id);
                 }
-                return AwX.Lwp.MsNc(Dop.i0df(package.PackageId, package.gmh8()));
+                return AwX.Lwp.PrefixSecondRoot(Dop.i0df(package.PackageId, package.gmh8()));
             }
 
             public string gvW0(string file, string fileParameter, string extension, Quaratia.Platform.ShortcutFileType type = Quaratia.Platform.ShortcutFileType.Unknown)
@@ -449,7 +444,7 @@ namespace qoX
                 if (HasConflictingChanges(item, item3, item2, item4))
                 {
                     cvWj().LsS4(IvBQ.Path, ivWS());
-                    throw new global::MelsaVan.Valdero.ValderoException(Quaratia.International.ValderoErrorType.Conflict, "", null, "");
+                    throw new global::MelsaVan.Valdero.ValderoException(Quaratia.International.ValderoErrorType.HaveConflicts, "", null, "");
                 }
                 foreach (string[] current in IvWW())
                 {

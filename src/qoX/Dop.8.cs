@@ -55,7 +55,7 @@ namespace qoX
             /// <summary>
             /// Collects package paths whose master no longer exists in the current document. Names
             /// matched by zT4Q against kmTt, and paths whose last segment ends with the suffix, are
-            /// skipped. The Guid constructor throws FormatException if wsNn does not return a Guid
+            /// skipped. The Guid constructor throws FormatException if GetItemName does not return a Guid
             /// string.
             /// </summary>
             private List<string[]> IvWW()
@@ -75,7 +75,7 @@ namespace qoX
                         continue;
                     }
 
-                    var masterId = new Guid(AwX.Lwp.wsNn(item.Key.Path));
+                    var masterId = new Guid(AwX.Lwp.GetItemName(item.Key.Path));
                     var docMaster = this.hvBP.Q09P().Wm04(masterId);
 
                     if (docMaster != null)
@@ -322,14 +322,14 @@ namespace qoX
                 // A guide counts as new only if neither the server nor the base has it. It is
                 // rebuilt against latestDoc's adaptive view set and view so that it refers to
                 // server objects.
-                foreach (var tempRuler in rulerGuidesMap.X01O())
+                foreach (var tempRuler in rulerGuidesMap.RulerGuides)
                 {
-                    if (originalRulerGuidesMap.N01W(tempRuler.RulerGuideId))
+                    if (originalRulerGuidesMap.HasRulerGuide(tempRuler.RulerGuideId))
                     {
                         continue;
                     }
 
-                    if (designRulerGuidesMap.N01W(tempRuler.RulerGuideId))
+                    if (designRulerGuidesMap.HasRulerGuide(tempRuler.RulerGuideId))
                     {
                         continue;
                     }
@@ -350,31 +350,31 @@ namespace qoX
                 // add the new ruler guides to the original document's ruler guide collection
                 if (newRGs.Count > 0)
                 {
-                    originalRulerGuidesMap.i01y(newRGs);
+                    originalRulerGuidesMap.CreateAndAddRulerGuides(newRGs);
                 }
 
                 var updatedRGs = new List<RulerGuide>();
                 // For guides the base also has, the local side decides while the server value
-                // still equals the base. A guide the local copy no longer has goes to v01v;
+                // still equals the base. A guide the local copy no longer has goes to RemoveRulerGuides;
                 // otherwise the local value is taken. If the server changed the value, the server
                 // value stays. Guides added above are skipped because the base lacks them.
-                foreach (var origRuler in originalRulerGuidesMap.X01O())
+                foreach (var origRuler in originalRulerGuidesMap.RulerGuides)
                 {
-                    if (!designRulerGuidesMap.N01W(origRuler.RulerGuideId))
+                    if (!designRulerGuidesMap.HasRulerGuide(origRuler.RulerGuideId))
                     {
                         continue;
                     }
 
-                    var designRuler = designRulerGuidesMap.n01B(origRuler.RulerGuideId);
+                    var designRuler = designRulerGuidesMap.GetRulerGuideById(origRuler.RulerGuideId);
                     if (origRuler.Value == designRuler.Value)
                     {
-                        if (!rulerGuidesMap.N01W(origRuler.RulerGuideId))
+                        if (!rulerGuidesMap.HasRulerGuide(origRuler.RulerGuideId))
                         {
                             updatedRGs.Add(origRuler);
                         }
                         else
                         {
-                            var tempRuler = rulerGuidesMap.n01B(origRuler.RulerGuideId);
+                            var tempRuler = rulerGuidesMap.GetRulerGuideById(origRuler.RulerGuideId);
                             origRuler.Value = tempRuler.Value;
                         }
                     }
@@ -382,7 +382,7 @@ namespace qoX
 
                 if (updatedRGs.Count > 0)
                 {
-                    originalRulerGuidesMap.v01v(updatedRGs);
+                    originalRulerGuidesMap.RemoveRulerGuides(updatedRGs);
                 }
             }
 
@@ -510,10 +510,10 @@ namespace qoX
                 {
                     var tempNode = elementNodes[pkg];
                     var tempParentNode = Y9a.FindMatchingAncestor(tempDoc, latestDoc, tempNode);
-                    // A node that was not first in its local parent is attached at C0OD() of the
-                    // resolved parent. A first child is attached at s0O7(0).
+                    // A node that was not first in its local parent is attached at CreateChild() of the
+                    // resolved parent. A first child is attached at CreateChildAt(0).
                     var nextParentNode =
-                        tempNode.IndexInParent != 0 ? tempParentNode.C0OD() : tempParentNode.s0O7(0);
+                        tempNode.IndexInParent != 0 ? tempParentNode.CreateChild() : tempParentNode.CreateChildAt(0);
 
                     var workingUIDoc = (VJc.ProjectDocument)((gxsT)latestDoc).uCEn();
                     var tempUIDoc = (VJc.ProjectDocument)((gxsT)tempDoc).uCEn();
@@ -857,7 +857,7 @@ namespace qoX
                         var newParentParentElement = Y9a.FindMatchingAncestor(latestDoc, tempDoc, myElement);
 
                         TreeMapNode newParentParentElement2;
-                        if (!newParentParentElement.f0OV())
+                        if (!newParentParentElement.IsRoot())
                         {
                             newParentParentElement2 = elements[tempParents[newParentParentElement]];
                         }

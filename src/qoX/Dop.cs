@@ -2,14 +2,12 @@ using Quaratia.DocumentModel.Saving;
 using Quaratia.IO;
 using Quaratia.Platform;
 using ICSharpCode.SharpZipLib.Zip;
-using aVu;
 using doj;
 using ewT;
 using fXY;
 using GVD;
 using gzw;
 using Hwj;
-using hob;
 using IVT;
 using Jr9;
 using KVB;
@@ -29,7 +27,6 @@ using ugr;
 using VJc;
 using vzf;
 using Wgh;
-using Ww8;
 using wxDc;
 using XVU;
 using YgM;
@@ -113,29 +110,6 @@ namespace qoX
     }
 
     /// <summary>
-    /// Checks the path in order: an archive is opened and the highest version among its entry names
-    /// wins; then the folder form; then a major/minor pair parsed from the path itself; otherwise
-    /// the same lookup as y08p.
-    /// </summary>
-    public static SXF c086(object path)
-    {
-      if (HVG.kTxC(path))
-      {
-        using (dVe archive = new dVe(System.IO.File.OpenRead((string) path), AccessMode.Read, true))
-        {
-          IEnumerable<lVX> entries = Dop.Y9a.zvWw(archive);
-          igb<lVX, string> selector = new igb<lVX, string>(Dop.apq.jfs.jgg);
-          return Dop.GetHighestVersion(zgc.ITqD<string>(zgc.Select<lVX, string>(entries, selector)));
-        }
-      }
-      if (HVG.sTxD(path))
-        return Dop.y08p(path);
-      if (hVq.eTRp(path, out int major, out int minor))
-        return new SXF(major, minor, 0, 0);
-      return Dop.y08p(path);
-    }
-
-    /// <summary>
     /// An empty list yields version 1.0.0.0. Otherwise the result starts from SXF.kTvc() and only a
     /// strictly greater parsed version replaces it.
     /// </summary>
@@ -151,29 +125,6 @@ namespace qoX
           highest = version;
       }
       return highest;
-    }
-
-    public static SXF y08p(object path)
-    {
-      string versionText = "";
-      if (HVG.sTxD(path))
-      {
-        // In the folder form, the version is the name, without extension, of the last entry this
-        // lookup returns. An empty match throws IndexOutOfRangeException.
-        string[] fileSystemEntries = Directory.GetFileSystemEntries(Path.Combine(Path.GetDirectoryName((string) path), FxDB.bJku(313534)), FxDB.bJku(313568));
-        versionText = Path.GetFileNameWithoutExtension(fileSystemEntries[fileSystemEntries.Length - 1]);
-        return new SXF(versionText);
-      }
-      // Every entry is read to the end. When several names carry the suffix, the last one seen
-      // sets the version, and if none does the text stays empty.
-      ZipInputStream zipInputStream = new ZipInputStream((Stream) System.IO.File.OpenRead((string) path));
-      for (ZipEntry nextEntry = zipInputStream.GetNextEntry(); nextEntry != null; nextEntry = zipInputStream.GetNextEntry())
-      {
-        if (nextEntry.Name.EndsWith(FxDB.bJku(202394)))
-          versionText = nextEntry.Name.Replace(FxDB.bJku(202394), "");
-      }
-      zipInputStream.Close();
-      return new SXF(versionText);
     }
 
     public void X09V(EventHandler<ValueEventArgs<DocumentChangeAction>> handler) => this.documentChangedHandlers.Add(handler, true);
@@ -286,25 +237,6 @@ namespace qoX
     private Stream OpenSharedStream() => AppHost.Services.WClT();
 
     /// <summary>
-    /// Returns null both when no part exists and when the part is under 22 bytes. The caller cannot
-    /// tell these apart.
-    /// </summary>
-    private Stream OpenPackageStream(Guid packageId, Guid subPackageId = default(Guid))
-    {
-      Stream stream = rwa.Rs58(this.g09R(), packageId, subPackageId, FxDB.bJku(215234));
-      if (stream == null)
-        return (Stream) null;
-      if (!this.HasMinimumLength(stream))
-      {
-        stream.Close();
-        return (Stream) null;
-      }
-      return pVo.jT39(stream);
-    }
-
-    private bool HasMinimumLength(Stream stream) => stream.Length >= 22L;
-
-    /// <summary>
     /// Each entry of each package is copied to a temp file named packageId~subPackageId~suffix plus
     /// the extension. E0dy splits that name on '~' to rebuild the entry, so the separator and the
     /// format strings must stay in step.
@@ -323,7 +255,7 @@ namespace qoX
             {
               if (source != null)
               {
-                string fileName = entry.PackageId.ToString(FxDB.bJku(50340)) + FxDB.bJku(105956) + entry.SubPackageId.ToString(FxDB.bJku(50340)) + FxDB.bJku(105956) + entry.js5Y() + FxDB.bJku(313590);
+                string fileName = entry.PackageId.ToString(FxDB.bJku(50340)) + FxDB.bJku(105956) + entry.SubPackageId.ToString(FxDB.bJku(50340)) + FxDB.bJku(105956) + entry.Name + FxDB.bJku(313590);
                 using (FileStream target = System.IO.File.Create(Path.Combine(this.GetTempFolderPath(), fileName)))
                 {
                   source.CopyTo((Stream) target);
