@@ -1,9 +1,6 @@
 using System;
 using Quaratia.Platform;
-using KO0d;
 using MO7T;
-using AB0y;
-using LOSn;
 using lLQ0;
 using OOa2;
 using tV0a;
@@ -73,11 +70,11 @@ namespace hOS0
             return projectRef;
         }
 
-        public SourceReferenceType SourceReferenceType
+        public TV0l SourceReferenceType
         {
             get
             {
-                return GetProjRef().SourceReferenceType;
+                return GetProjRef().Services;
             }
         }
 

@@ -97,7 +97,7 @@ namespace Quaratia.AxDM.StyleInternal{
 				case IxStyleState.Error:
 				case IxStyleState.Hint:
 				case IxStyleState.Disabled:
-				return Translator.Translate(a.Name());
+				return Quaratia.Localization.Localizer.Translate(a.Name());
 			}
 			// Combined or undefined values fall back to Strings.Unknown instead of being
 			// translated.

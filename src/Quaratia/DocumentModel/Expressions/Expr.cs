@@ -32,6 +32,24 @@ namespace Quaratia.DocumentModel.Expressions
             return false;
         }
 
+        /// <summary>
+        /// Only literals are constant; an expression of parts overrides this from its parts.
+        /// </summary>
+        public virtual bool IsConstant()
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// Applies both transforms to this expression; expressions with parts override this to
+        /// walk their parts after it.
+        /// </summary>
+        public virtual void WalkSubexpressions(ExprTransform preTransform, ExprTransform postTransform)
+        {
+            preTransform?.Invoke(this);
+            postTransform?.Invoke(this);
+        }
+
         public lFX.aFp Scope
         {
             get

@@ -5,7 +5,6 @@ using System.Linq;
 using Quaratia.DocumentModel.Expressions;
 using Quaratia.Interactions;
 using Quaratia.Platform;
-using Quaratia.Platform.RP.WebDrawing;
 using Quaratia.Localization;
 using TextUtil = global::MelsaVan.StringExtensions;
 
@@ -80,7 +79,7 @@ namespace Quaratia.DocumentModel.Expressions
         /// </summary>
         public static Expr ToLowerCase(this object expr)
         {
-            return new FCall(((Expr)expr).GetLocation())
+            return new FCall(((Expr)expr).Vmsi())
             {
                 FunctionName = "lowerCase",
                 Args = new Expr[] {(Expr)expr}
@@ -518,7 +517,7 @@ namespace Quaratia.DocumentModel.Expressions
                 return a[0];
             }
 
-            var binaryExpr = new BinaryExpr((PageLocation)c)
+            var binaryExpr = new BinaryExpr((gzw.qzn)c)
             {
                 Operation = b
             };
@@ -535,7 +534,7 @@ namespace Quaratia.DocumentModel.Expressions
                 }
                 else
                 {
-                    var newExpr = new BinaryExpr((PageLocation)c)
+                    var newExpr = new BinaryExpr((gzw.qzn)c)
                     {
                         Operation = expBin.Operation
                     };

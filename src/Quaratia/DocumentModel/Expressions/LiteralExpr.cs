@@ -27,6 +27,11 @@ namespace Quaratia.DocumentModel.Expressions
         public abstract object LiteralValue { get; set; }
 
         public abstract string LiteralTextValue { get; }
+
+        public override bool IsConstant()
+        {
+            return true;
+        }
     }
 
     public class NullLiteral : LiteralExpr

@@ -6,7 +6,7 @@ namespace Quaratia.DocumentModel.Expressions
 {
     public static class TextVariableFunctions
     {
-        public static IEnumerable<VarIdentifier> VarIdentifiers(this IEnumerable<DocVariable> varIdentifierCandidates, object expr)
+        public static IEnumerable<VarIdentifier> VarIdentifiers(this IEnumerable<GlobalVariables.GlobalVariable> varIdentifierCandidates, object expr)
         {
             return varIdentifierCandidates.Select(var => new VarIdentifier((Expr)expr, var));
         }

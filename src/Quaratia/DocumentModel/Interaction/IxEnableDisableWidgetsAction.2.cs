@@ -2,19 +2,20 @@ namespace Quaratia.DocumentModel.Interaction
 {
     /// <summary>
     /// The members of the enable/disable widgets action that wait on lost pieces: the document
-    /// version type (DocumentVersion) and its threshold (xIFS.aIsF), and the default-path hooks of
-    /// the action base (AddDefaultPaths, GetInteractionElementHierarchy, PathsToAddToElementIds).
+    /// version threshold (xIFS.aIsF, whose build C twin in iNq.lN7 is not known), and the
+    /// default-path hooks of the action base (AddDefaultPaths, GetInteractionElementHierarchy,
+    /// PathsToAddToElementIds).
     /// </summary>
     public partial class IxEnableDisableWidgetsAction
     {
-        protected override string GetPathsElementName(DocumentVersion a)
+        protected override string GetPathsElementName(fXY.SXF a)
         {
             // Versions at or above the threshold use the newer resource key; older ones keep the
             // earlier key.
             return a >= xIFu.xIFS.aIsF ? "actionEnableDisableWidgetsOnWidgets1WidgetIs6Action" : "actionEnableDisableWidgetsOnWidgetsWidgetIs6Action";
         }
 
-        protected override string GetInfosElementName(DocumentVersion a)
+        protected override string GetInfosElementName(fXY.SXF a)
         {
             return a >= xIFu.xIFS.aIsF ? "actionEnableDisableWidgetsOnTarget" : "actionEnableDisableWidgetsTarget";
         }

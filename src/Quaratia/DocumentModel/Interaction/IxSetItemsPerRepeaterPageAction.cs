@@ -72,7 +72,7 @@ namespace Quaratia.DocumentModel.Interaction
 		{
 			// Built with the action's data set and repeater scope so the count can be an
 			// expression that refers to repeater items.
-			PathsInfoMap[path].ItemsPerPage = new StringLiteral(Vmsi(), itemsPerPage, expressionScope, DataSet, GetRepeaterScopeForAction(path));
+			PathsInfoMap[path].ItemsPerPage = new StringLiteral(Vmsi(), itemsPerPage, expressionScope, DataSet, GetTargetDataSet(path));
 			OnActionChanged();
 		}
 
@@ -121,7 +121,7 @@ namespace Quaratia.DocumentModel.Interaction
 		public SetItemsPerRepeaterPageInfo(gzw.qzn p) : base(p) { NoLimit = false; SetItemsPerPageToDefault(); }
 		public SetItemsPerRepeaterPageInfo(gzw.qzn p, System.Guid id) : base(p, id) { }
 
-		public override void SetScopes(ModernRepeaterScope itemScope, ModernRepeaterScope targetScope)
+		public override void RegisterRepeaterScope(UJo.BJY itemScope, UJo.BJY targetScope)
 		{
 			// The literal is null whenever NoLimit is set, so there is nothing to rescope then.
 			if (ItemsPerPage != null)
@@ -157,7 +157,7 @@ namespace Quaratia.DocumentModel.Interaction
 
 		public void SetItemsPerPageToDefault()
 		{
-			ItemsPerPage = new StringLiteral(Vmsi(), Resources.Actions.IxSetItemsPerRepeaterPageAction.ItemsPerPageDefaultValue, (IScope)null);
+			ItemsPerPage = new StringLiteral(Vmsi(), Resources.Actions.IxSetItemsPerRepeaterPageAction.ItemsPerPageDefaultValue, (lFX.aFp)null);
 		}
 
 		public bool noLimit = false;

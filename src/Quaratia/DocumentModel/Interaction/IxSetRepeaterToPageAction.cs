@@ -78,7 +78,7 @@ public class IxSetRepeaterToPageAction : IxRepeaterAction<SetRepeaterToPageInfo>
 	{
 		// The literal is rebuilt with the action's data set and the repeater's scope, so it
 		// resolves against the current context.
-		PathsInfoMap[repeater].PageValue = new StringLiteral(Vmsi(), valueText, scope, base.DataSet, GetRepeaterScope(repeater));
+		PathsInfoMap[repeater].PageValue = new StringLiteral(Vmsi(), valueText, scope, base.DataSet, GetTargetDataSet(repeater));
 		OnActionChanged();
 	}
 

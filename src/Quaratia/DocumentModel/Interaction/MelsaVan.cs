@@ -11,13 +11,14 @@ namespace Quaratia.DocumentModel.Interaction {
         }
 
         /// <summary>
-        /// Setting the this-object retargets the block's calls to the new type, but only once o1xJ
-        /// is set; before that the value is parked in pendingThisObject and applied later in OnLoadComplete.
+        /// Setting the this-object retargets the block's calls to the new type, but only once
+        /// declarationsCollected is set (when loading completes); before that the value is parked
+        /// in pendingThisObject and applied later in OnLoadComplete.
         /// </summary>
         public override YJv.oJ2 ThisObject {
             protected set {
                 base.ThisObject = value;
-                if (!o1xJ) {
+                if (!declarationsCollected) {
                     pendingThisObject = value;
                     return;
                 }
@@ -27,7 +28,7 @@ namespace Quaratia.DocumentModel.Interaction {
 
         /// <summary>
         /// A null action means there is nothing to retarget. When the type name fails the gVXf
-        /// check and the map's GyV4 result is a gyUo, the type name of that result is used in its
+        /// check and the map's mapped object is a page (yFn.SFf), the page's type name is used in its
         /// place.
         /// </summary>
         private void UpdateTargetType(string typeName) {
@@ -35,10 +36,10 @@ namespace Quaratia.DocumentModel.Interaction {
                 return;
             }
             if (EVXj.StringExtensions.IsNullOrEmpty(typeName)) {
-                TycJ.pyc8 map = IxMap;
-                BIpd.yIpt target = map != null ? map.GyV4() : null;
-                if (target is oyUQ.gyUo) {
-                    typeName = IxMap.GyV4().TypeName;
+                IFe.lFK map = IxMap;
+                uJ0.ILifeCycleItem target = map != null ? map.MemberDiagramObjectReference : null;
+                if (target is yFn.SFf) {
+                    typeName = ((yFn.SFf)target).TypeName;
                 }
             }
             // Every nested expression is visited, not only top-level ones. Any call that rejects
@@ -82,7 +83,7 @@ namespace Quaratia.DocumentModel.Interaction {
         protected string M1yx(bool full) {
             bool hasExpressions = action != null && action.SubExpressionCount > 0;
             if (hasExpressions) {
-                return Quaratia.DocumentModel.Expressions.ExprFunctions.j1Yw(action, false, full);
+                return Quaratia.DocumentModel.Expressions.ExprFunctions.BlockToDisplayString(action, false, full);
             }
             return EmptyExprDescription;
         }
@@ -197,7 +198,7 @@ namespace Quaratia.DocumentModel.Interaction {
         /// Only string and rich-text arguments of the calls take the repeater scope. All other
         /// arguments are left unchanged.
         /// </summary>
-        public override void WLPo(RIkh.WIkm scope) {
+        public override void UpdateDataSet(UJo.BJY scope) {
             System.Collections.Generic.IEnumerable<Quaratia.DocumentModel.Expressions.FCall> calls = eVaz.mVap.qVkl<Quaratia.DocumentModel.Expressions.FCall>(Action.SubExpressions);
             LVaf.gVah<Quaratia.DocumentModel.Expressions.FCall, System.Collections.Generic.IEnumerable<Quaratia.DocumentModel.Expressions.Expr>> selectArgs = call => call.Args;
             foreach (Quaratia.DocumentModel.Expressions.Expr arg in eVaz.mVap.mVkR<Quaratia.DocumentModel.Expressions.FCall, Quaratia.DocumentModel.Expressions.Expr>(calls, selectArgs, false)) {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Quaratia.Utilities;
 using Quaratia.Constants;
 using Quaratia.DocumentModel.Interaction;
-using Quaratia.DocumentModel.Conditions;
 using Quaratia.DocumentModel.Actions;
 using Quaratia.Platform.Controls;
 using System.Windows.Forms;
@@ -11,7 +10,6 @@ using Newtonsoft.Json;
 using System.IO;
 using SharpDX;
 using Quaratia.DocumentModel;
-using Quaratia.Models;
 
 namespace Quaratia.DocumentModel.Objects
 {
@@ -19,7 +17,7 @@ namespace Quaratia.DocumentModel.Objects
    /// A hotspot region on an image that can carry interactions, be pinned and rotated, but cannot
    /// be resized.
    /// </summary>
-   public class ImageMapRegion : ProtoflowNodeModel
+   public partial class ImageMapRegion : DiagramObject
    {
       /// <summary>
       /// Shared static array returned as is to every caller, so it must not be modified.
@@ -37,27 +35,21 @@ namespace Quaratia.DocumentModel.Objects
       /// </summary>
       private static readonly IxEventType[] mPrimaryIxEvents = { IxEventType.OnClick, IxEventType.OnMouseOver, IxEventType.OnMouseOut };
 
-      public override bool HasDefaultFormattableText()
-      {
-         return true;
-      }
-
       /// <summary>
       /// Both suggestions use the click event; only the description tells them apart.
       /// </summary>
-      public override IEnumerable<(IxEventType EventType, string ShortDescription)> CommonInteractions
+      public override IEnumerable<(IxEventType eventType, string name)> CommonInteractions
       {
          get { return new[] { (IxEventType.OnClick, "Go to URL or File"), (IxEventType.OnClick, "Show / Hide") }; }
       }
 
       /// <summary>
-      /// Passing null lets the base class assign the id; use the other constructor to keep an
-      /// existing id.
+      /// A new region with a fresh id; use the other constructor to keep an existing id.
       /// </summary>
-      public ImageMapRegion(OnObjectDeletedHandler onDeleted) : base(onDeleted, null, false)
+      public ImageMapRegion(gzw.qzn parent) : base(parent, Guid.NewGuid())
       {
       }
-      public ImageMapRegion(OnObjectDeletedHandler onDeleted, Guid id) : base(onDeleted, id)
+      public ImageMapRegion(gzw.qzn parent, Guid id) : base(parent, id)
       {
       }
 
@@ -78,20 +70,6 @@ namespace Quaratia.DocumentModel.Objects
          // FixedWidth and FixedHeight stop the region from being resized, while pinning, rotation
          // and visibility stay available.
          get { return Capabilities.Pin | Capabilities.FixedWidth | Capabilities.FixedHeight | Capabilities.Rotation | Capabilities.Visible; }
-      }
-
-      /// <summary>
-      /// When image maps are masked, the map interactions are emitted first and the base export
-      /// always follows.
-      /// </summary>
-      public override void ToRP(Reporter.ReportLevel options)
-      {
-         if (options.MaskImageMaps)
-         {
-            this.ToRP(options.GetRPX(), IMAGEMAP_INTERACTIONS);
-         }
-
-         base.ToRP(options);
       }
    }
 }
