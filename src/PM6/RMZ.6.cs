@@ -603,11 +603,14 @@ namespace PM6
 			Ix7j.jx7C scope = CreateContext(true);
 			try
 			{
-				// Renders only the filled objects covering a 1x1 area at the point, then reads the
-				// pixel at its origin to get the blended colour there.
+				// Renders only the drawn objects whose hit rects meet a 1x1 area at the point (the
+				// filter is C's closure sq.ffd, B's HQ4.sz.feg), then reads the pixel at its origin to
+				// get the blended colour there.
 				Qxqy bounds = new Qxqy(exQj.dxQC.ymrJ(point, scope), 1.0, 1.0);
+				RMZ.sq filter = new RMZ.sq();
+				filter.bounds = bounds;
 				List<YJv.oJ2> filledObjects = new List<YJv.oJ2>();
-				LJz.DiagramObjectExtensions.ActiveContainerFilterHelper(filledObjects, mMpz(), (YJv.oJ2 fil) => fil.Fill.LCxx() > 0 && ((fil.NN41 != null && fil.NN41.Left <= bounds.Left && fil.NN41.Top <= bounds.Top && fil.NN41.Right >= bounds.Right && fil.NN41.Bottom >= bounds.Bottom) || (fil.NN41 == null && fil.Left <= bounds.Left && fil.Top <= bounds.Top && fil.Right >= bounds.Right && fil.Bottom >= bounds.Bottom)), GetOpenEditContainers(), null);
+				LJz.DiagramObjectExtensions.ActiveContainerFilterHelper(filledObjects, mMpz(), filter.ffd, GetOpenEditContainers(), null);
 				using (ox7b.IImage renderer = Diagram.N0wJ(false, ShowBackgroundStyles, false, GetShowFootnotes(), bounds, filledObjects))
 				{
 					return renderer.Render(new global::Geometry.Vector2D(0.0, 0.0));

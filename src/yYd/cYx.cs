@@ -179,6 +179,51 @@ namespace yYd
             get { return !Fill.IsTransparent || !aCcJ().Image.IsEmpty() || p0gZ(); }
         }
 
+        /// <summary>
+        /// Four cases. Outside all-states mode, a fit-to-content panel clips to everything right
+        /// and below its editor origin, and a fixed-size panel uses its own editor rect. In
+        /// all-states mode, fit-to-content clips to the fitted editor bounds, and a fixed-size
+        /// panel uses the editor panel rect.
+        /// </summary>
+        private gxqi.Qxqy ClipBackgroundRect(gxqi.Qxqy rect)
+        {
+            if (!p0gZ())
+            {
+                return j0gK().FitToContent ? rect.Intersection(new gxqi.Qxqy(SCYu(), new global::Quaratia.SizeD(double.MaxValue, double.MaxValue))) : j0gK().BoundingRectInEditorDiagram();
+            }
+            return j0gK().FitToContent ? rect.Intersection(FitBoundingRectInEditor()) : qgFG();
+        }
+
+        /// <summary>
+        /// Paint order matters: all-states fallback colour, then the panel's fill and image, then
+        /// the shadow, each over the last. The outer scope applies the panel's override opacity to
+        /// all of them.
+        /// </summary>
+        public void RenderBackgroundToRect(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext context, gxqi.Qxqy rect)
+        {
+            gxqi.Qxqy backgroundRect = ClipBackgroundRect(rect);
+            Ix7j.jx7C gfx = context.Document;
+            using (exQj.dxQC.km68(gfx, default(global::Geometry.Vector2D), j0gK().OverrideOpacity, double.NaN))
+            {
+                // In all-states mode a state with a transparent fill would show nothing, so it
+                // gets the theme's soft contrast colour instead and stays visible.
+                if (p0gZ() && Fill.IsTransparent)
+                {
+                    gfx.tCym(new bxAi.MxAy(norratra.HtN.avcn().SoftContrastUiColor), rect);
+                }
+                j0gK().RenderBackground(gfx, backgroundRect, this);
+                // Only all-states mode draws a shadow, because only then are states drawn as
+                // separate boxes.
+                if (p0gZ())
+                {
+                    DynamicPanel.DrawOuterShadow(gfx, q0gF, new rxAc.PathData(rect), rect);
+                }
+            }
+            // Recorded after painting so a later redraw can compare against the area actually
+            // drawn.
+            LastBoundsRendered = rect;
+        }
+
         public bool Contains(YJv.oJ2 diagramObject)
         {
             return DiagramObjects.j0Wm(diagramObject);

@@ -15,14 +15,14 @@ namespace Models.Interactions.WindowsAndPanels
         /// The three Is methods compare one stored add type, so at most one of them is true at a
         /// time.
         /// </summary>
-        public bool IsAddThis() => ntp7().GetAddType(VylF()) == AddItemType.This;
-        public bool IsAddAll() => ntp7().GetAddType(VylF()) == AddItemType.All;
-        public bool IsAddRule() => ntp7().GetAddType(VylF()) == AddItemType.Rule;
-        public string GetLiteralText() => ntp7().GetLiteralText(VylF());
-        public lFX.aFp GetLiteralScope() => ntp7().GetLiteralScope(VylF());
-        public void SetAddThis() { ntp7().SetAddType(VylF(), AddItemType.This); }
-        public void SetAddAll() { ntp7().SetAddType(VylF(), AddItemType.All); }
-        public void SetAddRule() { ntp7().SetAddType(VylF(), AddItemType.Rule); }
-        public void SetLiteral(string literalText, lFX.aFp scope) { ntp7().SetLiteral(VylF(), literalText, scope); }
+        public bool IsAddThis() => ntp7().GetSelectionType(VylF()) == ItemSelectionType.This;
+        public bool IsAddAll() => ntp7().GetSelectionType(VylF()) == ItemSelectionType.All;
+        public bool IsAddRule() => ntp7().GetSelectionType(VylF()) == ItemSelectionType.Rule;
+        public string GetLiteralText() => ntp7().GetRuleText(VylF());
+        public lFX.aFp GetLiteralScope() => ntp7().GetRuleScope(VylF());
+        public void SetAddThis() { ntp7().SetSelectionType(VylF(), ItemSelectionType.This); }
+        public void SetAddAll() { ntp7().SetSelectionType(VylF(), ItemSelectionType.All); }
+        public void SetAddRule() { ntp7().SetSelectionType(VylF(), ItemSelectionType.Rule); }
+        public void SetLiteral(string literalText, lFX.aFp scope) { ntp7().SetRule(VylF(), literalText, scope); }
     }
 }

@@ -799,6 +799,14 @@ namespace Quaratia.DocumentModel.Objects
         }
 
         /// <summary>
+        /// Renders the current panel diagram's background into the rect.
+        /// </summary>
+        public void RenderBackgroundToRect(RenderContext context, Rect rect)
+        {
+            CurrentPanelDiagram.RenderBackgroundToRect(context, rect);
+        }
+
+        /// <summary>
         /// Returns whether the point lies inside this panel.
         /// </summary>
         public override bool IsAtPoint(Point point, bool exact = false)

@@ -29,5 +29,8 @@ namespace Quaratia.DocumentModel.Objects
         bool ShouldInvalidateFullBounds { get; }
 
         bool HasBackgroundToRender { get; }
+
+        /// <summary>Paints the container's background into the editor rect, then records it in LastBoundsRendered.</summary>
+        void RenderBackgroundToRect(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext context, Rect bounds);
     }
 }

@@ -271,6 +271,12 @@ namespace Quaratia.DocumentModel.Objects
             get { return false; }
         }
 
+        /// <summary>A layer has no background to paint; only the rect is recorded.</summary>
+        public void RenderBackgroundToRect(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext context, Rect bounds)
+        {
+            LastBoundsRendered = bounds;
+        }
+
         public bool IsEmpty()
         {
             return _DiagramObjects.Count == 0;

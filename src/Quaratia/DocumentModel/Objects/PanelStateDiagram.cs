@@ -158,7 +158,7 @@ namespace Quaratia.DocumentModel.Objects
             return Panel.GetDisplayBounds();
         }
 
-        public void Render(RenderContext context, Rect clip)
+        public void RenderBackgroundToRect(RenderContext context, Rect clip)
         {
             Rect renderBounds = GetRenderBounds(clip);
             Style style = Style;

@@ -336,13 +336,13 @@ namespace Quaratia.DocumentModel.Objects
             return exQj.dxQC.Em6r(Size.One.ToRect(Point.Zero), contents, true) + offset;
         }
 
-        public void PaintBackgroundOnly(PaintContext context, Rect bounds)
+        public void RenderBackgroundToRect(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext context, Rect bounds)
         {
-            var options = context.GetRenderOptions();
-            if (options.ClipBounds.HasValue)
-                options.ClipBounds = options.ClipBounds.Value - OffsetToEditorDiagram(null);
+            var options = context.CreateRenderOptions();
+            if (options.MWvs.HasValue)
+                options.MWvs = options.MWvs.Value - OffsetToEditorDiagram(null);
 
-            PaintBackground(context.GetGraphics(), bounds, true, true);
+            PaintBackground(context.Document, bounds, true, true);
 
             LastBoundsRendered = bounds;
         }
