@@ -346,6 +346,12 @@ namespace Ecx
             {
                 VxDz.txDm.oWct5B();
             }
+
+            /// <summary>
+            /// Writes the image of one connector segment, named by the running index (build A's
+            /// Myu2.apz.jdi; the index format is the one Rcs.2 names compound rectangles with).
+            /// </summary>
+            internal string jlx(IPointQuad segment) => WriteImageElement(con, hrc, id, string.Format(FxDB.bJku(285060), index[0]), HBN.y0ft(segment));
         }
     }
 }

@@ -58,7 +58,7 @@ namespace TextEditCommands
             if (!Wgh.zgc.PTqx<InlineLink>(removedLinks))
                 return command;
 
-            lcK.ScS linkRemoval = lcK.ScS.a0LV(((YJv.oJ2)target).M0TD(), removedLinks);
+            lcK.ScS linkRemoval = lcK.ScS.ForPageEvent(((YJv.oJ2)target).M0TD(), removedLinks);
             if (linkRemoval == null)
                 return command;
             // The text edit and the link removal are combined so a single undo reverts both.
