@@ -18,7 +18,8 @@ namespace DataSetItemsActionViewModels
 	 Quaratia.DocumentModel.Objects.Repeater repeater = this.DiagramObject as Quaratia.DocumentModel.Objects.Repeater;
 	 if(repeater != null)
 	 {
-	    this.ntp7().SetRepeater(this.VylF(), repeater);
+	    // The model's AddColumn(path, Repeater) is the repeater sync (info k1LF).
+	    this.ntp7().AddColumn(this.VylF(), repeater);
 	 }
       }
       /// <summary>
@@ -45,12 +46,13 @@ namespace DataSetItemsActionViewModels
       public void SelectByRowIndex() => this.ntp7().SetSelectionType(this.VylF(), Quaratia.DocumentModel.Interaction.ItemSelectionType.RowIndex);
       public void SetRowIndices(string a) => this.ntp7().SetRowIndices(this.VylF(), a);
       public void SetRule(string a, lFX.aFp b) => this.ntp7().SetRule(this.VylF(), a, b);
-      public void AddColumn(Guid a) => this.ntp7().AddColumn(this.VylF(), a);
+      // The model's UnaddColumn(path, Guid) adds the column's row (info O1Ls).
+      public void AddColumn(Guid a) => this.ntp7().UnaddColumn(this.VylF(), a);
       /// <summary>
       /// Columns are deleted by position, while AddColumn takes a column id.
       /// </summary>
       public void DeleteColumn(int index) => this.ntp7().DeleteColumn(this.VylF(), index);
-      public void EditCell(int a, int b, NJk.BJN c) => this.ntp7().EditCell(this.VylF(), a, b, c);
+      public void EditCell(int a, int b, NJk.BJN c) => this.ntp7().UpdateValue(this.VylF(), a, b, c);
 
 
       public UpdateItemsInDataSetActionViewModel()

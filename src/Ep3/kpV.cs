@@ -309,7 +309,7 @@ public partial class kpV : dxL6, IToolWindow
 			ToolboxContainer.PtwN(null);
 			ToolboxContainer = null;
 		}
-		OBJw().Dispose();
+		MenuHost.Dispose();
 		base.Close();
 	}
 

@@ -256,7 +256,7 @@ namespace Hbg {
 		{
 			if (zgc.tTqa(Target.V04H()))
 			{
-				foreach (KeyValuePair<string, IEnumerable<IxEventType>> section in IxEvent.GetIxSections(Target.V04H(), Target.MemberDiagramObjectReference))
+				foreach (KeyValuePair<string, IEnumerable<IxEventType>> section in IxEvent.GroupEventType(Target.V04H(), Target.MemberDiagramObjectReference))
 				{
 					AddEventSection(section.Key, section.Value, Target.MemberDiagramObjectReference);
 				}

@@ -516,6 +516,23 @@ namespace Strokes
 			return IsInvisible();
 		}
 
+		/// <summary>
+		/// A separate copy of this pen, so the copy's width or dash can change without touching
+		/// this one.
+		/// </summary>
+		public StrokePen lmN7()
+		{
+			StrokePen pen = new StrokePen(Brush, Width);
+			pen.MiterLimit = MiterLimit;
+			pen.DashCap = DashCap;
+			// The style is set after the pattern so a Custom pen keeps its own intervals.
+			pen.DashPattern = DashPattern;
+			pen.DashStyle = DashStyle;
+			pen.LineJoin = LineJoin;
+			pen.DashOffset = DashOffset;
+			return pen;
+		}
+
 		/// <summary>Rebuilds the pen's cached state (Refresh).</summary>
 		public void HmNl()
 		{

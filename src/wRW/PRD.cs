@@ -12,7 +12,7 @@ namespace wRW
 		private x0G.g08 modeSwitch;
 		private ctw.ltn moduleButton;
 		private ctw.ltn nodeButton;
-		private GL1.CL5 searchBox;
+		private KLX.nLp searchBox;
 		private wfu.Ofq moduleHost;
 		private QaQ.maA moduleTree;
 		private wfu.Ofq nodeHost;
@@ -41,9 +41,9 @@ namespace wRW
 				moduleButton.Text = hVv.VV2.DT1g("Module");
 				nodeButton = new ctw.ltn("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
 				nodeButton.Text = hVv.VV2.DT1g("Node");
-				searchBox = new GL1.CL5(null, false, false, true, Quaratia.Platform.ControlSize.Small);
+				searchBox = new KLX.nLp(null, false, false, true, Quaratia.Platform.ControlSize.Small, true);
 				searchBox.Margin = new global::Quaratia.RectD(0.0, 10.0, 0.0, 0.0);
-				searchBox.mhfi(OnSearchChanged);
+				searchBox.FilterTextChanged += OnSearchChanged;
 				moduleHost = new wfu.Ofq();
 				moduleHost.psgq(false);
 				moduleHost.Margin = new global::Quaratia.RectD(0.0, 5.0, 0.0, 0.0);
@@ -148,17 +148,17 @@ namespace wRW
 
 		private void ApplySearch()
 		{
-			System.Predicate<tQX.ElementBase> filter = searchBox.jhfy(null);
+			System.Predicate<tQX.ElementBase> filter = searchBox.CreateSearchFilter(null);
 			if (IsNodeMode)
 			{
 				// The search box is pointed at the current tree before filtering, keeping box and
 				// tree in step.
-				searchBox.FhfJ(nodeTree);
+				searchBox.TreeView = nodeTree;
 				nodeTree.Search(filter, "", false);
 			}
 			else
 			{
-				searchBox.FhfJ(moduleTree);
+				searchBox.TreeView = moduleTree;
 				moduleTree.Search(filter, "", false);
 			}
 		}
