@@ -455,7 +455,7 @@ namespace Quaratia
             {
                 _teamProjectArea.SetProject(info.ProjectId, info.WorkspaceName);
                 _teamArea.SetProject(info.ProjectId, info.WorkspaceName);
-                hdw.Xdn.kxd().PCAU().Team.JvWY().SetProjectId(info.ProjectId);
+                hdw.Xdn.kxd().PCAU().Team.JvWY().t0VQ(info.ProjectId);
             }
 
             if (info.WorkspaceName != null)
@@ -527,8 +527,8 @@ namespace Quaratia
             if (IsTeamDocument)
             {
                 var teamSettings = hdw.Xdn.kxd().PCAU().Team.JvWY();
-                _teamArea = new TeamPublishArea(teamSettings.GetProjectName(), hdw.Xdn.kxd().PCAU().Team.JvWY().WorkspaceName ?? "");
-                _teamProjectArea = new TeamProjectPublishArea(hdw.Xdn.kxd().PCAU().Team.JvWY().GetProjectName(), hdw.Xdn.kxd().PCAU().Team.JvWY().WorkspaceName ?? "");
+                _teamArea = new TeamPublishArea(teamSettings.H0VK(), hdw.Xdn.kxd().PCAU().Team.JvWY().WorkspaceName ?? "");
+                _teamProjectArea = new TeamProjectPublishArea(hdw.Xdn.kxd().PCAU().Team.JvWY().H0VK(), hdw.Xdn.kxd().PCAU().Team.JvWY().WorkspaceName ?? "");
                 RequestTeamPublishInfo(hdw.Xdn.kxd().PCAU().Team.cvWj());
                 AddDisposables(new IDisposable[] { _teamArea, _teamProjectArea });
             }

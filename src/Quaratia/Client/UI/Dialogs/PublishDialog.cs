@@ -510,7 +510,7 @@ namespace Quaratia.Client.UI.Dialogs
             {
                 teamAutoGenPanel.SetProject(autoGenInfo.ProjectName, autoGenInfo.WorkspaceName);
                 teamPanel.SetProject(autoGenInfo.ProjectName, autoGenInfo.WorkspaceName);
-                hdw.Xdn.kxd().PCAU().Team.JvWY().ProjectName = autoGenInfo.ProjectName;
+                hdw.Xdn.kxd().PCAU().Team.JvWY().t0VQ(autoGenInfo.ProjectName);
             }
 
             if (autoGenInfo.WorkspaceName != null)
@@ -586,8 +586,8 @@ namespace Quaratia.Client.UI.Dialogs
 
             if (IsTeam)
             {
-                teamPanel = new TeamPublishPanel(hdw.Xdn.kxd().PCAU().Team.JvWY().ProjectName, hdw.Xdn.kxd().PCAU().Team.JvWY().WorkspaceName ?? "");
-                teamAutoGenPanel = new TeamAutoGenPanel(hdw.Xdn.kxd().PCAU().Team.JvWY().ProjectName, hdw.Xdn.kxd().PCAU().Team.JvWY().WorkspaceName ?? "");
+                teamPanel = new TeamPublishPanel(hdw.Xdn.kxd().PCAU().Team.JvWY().H0VK(), hdw.Xdn.kxd().PCAU().Team.JvWY().WorkspaceName ?? "");
+                teamAutoGenPanel = new TeamAutoGenPanel(hdw.Xdn.kxd().PCAU().Team.JvWY().H0VK(), hdw.Xdn.kxd().PCAU().Team.JvWY().WorkspaceName ?? "");
                 CheckAutoGen(hdw.Xdn.kxd().PCAU().Team.cvWj());
                 AddDisposables(new IDisposable[] { teamPanel, teamAutoGenPanel });
             }
