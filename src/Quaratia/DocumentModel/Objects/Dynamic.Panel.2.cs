@@ -17,8 +17,8 @@ namespace Quaratia.DocumentModel.Objects
 {
     /// <summary>
     /// The members of DynamicPanel that wait on pieces the tree lacks (a CoreProperty
-    /// override store, EditContext edits, PackageReference/IPackageEntry/
-    /// PanelStateRegistry loading, Project/ChangeSet change log, ObjectHelper, RenderHelper,
+    /// override store, EditContext edits,
+    /// Project/ChangeSet change log, ObjectHelper, RenderHelper.DrawMask,
     /// BoxRenderer, MaskColors, awv's SkipDiagramObjects and
     /// SuppressSendToDocument, and the diagram members RefreshLayout,
     /// GetShapes, GetClipRegions, GetPinnedObjects...) or override members build C's oJ2 does not
@@ -26,13 +26,6 @@ namespace Quaratia.DocumentModel.Objects
     /// </summary>
     public partial class DynamicPanel
     {
-        /// <summary>
-        /// Lookup used to resolve panel states while loading.
-        /// </summary>
-        public PanelStateRegistry StateRegistry;
-
-        List<Pair<PackageReference, PanelState>> m_pendingReferences = new List<Pair<PackageReference, PanelState>>();
-
         /// <summary>
         /// Resolves the references of all objects in the panel states after import.
         /// </summary>
@@ -511,8 +504,8 @@ namespace Quaratia.DocumentModel.Objects
             }
 
             bounds = bounds + DYNAMIC_PANEL_PADDING;
-            int scrollbarWidth = RenderHelper.ScrollbarWidth();
-            int scrollbarHeight = RenderHelper.ScrollbarHeight();
+            int scrollbarWidth = AppRuntime.AppHost.Options.LCn2();
+            int scrollbarHeight = AppRuntime.AppHost.Options.kCnR();
             var viewportSize = ObjectHelper.GetOwnerState(this).GetViewportSize();
             // When the owner state has a viewport height, full scrollbars are drawn. Otherwise
             // only a track and arrows stand in for them.
@@ -528,15 +521,15 @@ namespace Quaratia.DocumentModel.Objects
 
                 if (hasViewport)
                 {
-                    RenderHelper.DrawScrollbar(gfx, rect, false);
+                    RenderUtilities.DrawScrollbar(gfx, rect, false);
                 }
                 else
                 {
-                    RenderHelper.DrawScrollTrack(gfx, rect, false, true);
+                    RenderUtilities.DrawScrollTrack(gfx, rect, false, true);
                     rect.Height = scrollbarHeight;
-                    RenderHelper.DrawScrollArrow(gfx, rect, Direction.Up, false);
+                    RenderUtilities.DrawScrollArrow(gfx, rect, Direction.Up, false);
                     rect.Y = bounds.Bottom - bottomOffset - rect.Height;
-                    RenderHelper.DrawScrollArrow(gfx, rect, Direction.Down, false);
+                    RenderUtilities.DrawScrollArrow(gfx, rect, Direction.Down, false);
                 }
             }
 
@@ -548,24 +541,24 @@ namespace Quaratia.DocumentModel.Objects
 
                 if (hasViewport)
                 {
-                    RenderHelper.DrawScrollbar(gfx, rect, true);
+                    RenderUtilities.DrawScrollbar(gfx, rect, true);
                     // This return ends the method after the horizontal bar. The white corner
                     // square below is drawn only when there is no viewport.
                     return;
                 }
 
-                RenderHelper.DrawScrollTrack(gfx, rect, true, true);
+                RenderUtilities.DrawScrollTrack(gfx, rect, true, true);
                 rect.Width = scrollbarWidth;
-                RenderHelper.DrawScrollArrow(gfx, rect, Direction.Left, false);
+                RenderUtilities.DrawScrollArrow(gfx, rect, Direction.Left, false);
                 rect.X = bounds.Right - rightOffset - rect.Width;
-                RenderHelper.DrawScrollArrow(gfx, rect, Direction.Right, false);
+                RenderUtilities.DrawScrollArrow(gfx, rect, Direction.Right, false);
 
                 // right corner rect
                 if (PanelFunctions.Vertical(scrollbars))
                 {
                     // At this point rect is the right arrow box, so rect.Right is the inner edge
                     // of the vertical bar. The square fills the corner below it.
-                    gfx.tCym(Color.White().ToBrush(), new Rect(rect.Right, rect.Top, (double)scrollbarWidth, (double)scrollbarHeight));
+                    gfx.tCym(new bxAi.MxAy(nxAg.NxAU.gmHA()), new Rect(rect.Right, rect.Top, (double)scrollbarWidth, (double)scrollbarHeight));
                 }
             }
         }
@@ -740,85 +733,6 @@ namespace Quaratia.DocumentModel.Objects
             {
                 panelDiagram.State.ApplyEdit(context);
             }
-        }
-
-        void ResolveReferences(PackageReference reference, PanelState state)
-        {
-            foreach (var node in GetReferenceIndex().FindReferencingNodes(reference))
-            {
-                node.ResolveTo(state);
-            }
-        }
-
-        /// <summary>
-        /// Creates or looks up the panel states for the specified package entries.
-        /// </summary>
-        public IEnumerable<PanelState> LoadPanelStates(IEnumerable<IPackageEntry> entries)
-        {
-            // This is a lazy iterator. States are created and pending references are queued only
-            // as the caller enumerates it, so ResolvePendingReferences must run after a full
-            // enumeration.
-            foreach (var entry in entries)
-            {
-                var reference = entry as PackageReference;
-                if (reference != null)
-                {
-                    // A reference entry creates a new reference state around the target diagram
-                    // and takes that diagram's id as its package id. It is resolved later, once
-                    // all states exist.
-                    var referencedDiagram = (PanelDiagram)reference.GetTarget();
-                    var referenceState = new PanelState((Project)GetProject(), referencedDiagram);
-                    referenceState.DynamicPanel = this;
-                    referenceState.SetIsReference(true);
-                    referenceState.Settings = ((Project)GetProject()).Settings;
-                    referenceState.OwnerPackage = qCEh();
-                    referenceState.hmMk(referencedDiagram.EmsJ());
-                    m_pendingReferences.Add(new Pair<PackageReference, PanelState>(reference, referenceState));
-                    yield return referenceState;
-                    continue;
-                }
-
-                Guid packageId = ((PackageEntry)entry).Value;
-                var state = (PanelState)RegistryHelper.Find(StateRegistry, GetProject().GetProjectId(), packageId, qCEh());
-                // A package id with no entry in the registry gets a new named state. Both its
-                // diagram id and its package id are set to the loaded id, so that later lookups by
-                // that id find it.
-                if (state == null)
-                {
-                    var newState = new PanelState(Guid.NewGuid(), WCEd());
-                    newState.Name = GetNewStateName(null, null);
-                    newState.DynamicPanel = this;
-                    state = newState;
-                    state.StateDiagram.SetId(packageId);
-                    state.hmMk(packageId);
-                }
-                state.DynamicPanel = this;
-                yield return state;
-            }
-        }
-
-        /// <summary>
-        /// Resolves the references collected while loading the panel states.
-        /// </summary>
-        public void ResolvePendingReferences()
-        {
-            foreach (var pending in m_pendingReferences)
-            {
-                var reference = pending.First;
-                var state = pending.Second;
-                ResolveReferences(reference, state);
-
-                if (StateRegistry != null)
-                {
-                    // The resolved state is registered under its sub-package id, so other lookups
-                    // through the registry find this reference state.
-                    StateRegistry[GetProject().GetProjectId(), state.SubPackageId] = state;
-                }
-            }
-            // The pending list is set to null after resolving. A second call, or a later reference
-            // entry in LoadPanelStates, would then throw, so loading and resolving run exactly
-            // once.
-            m_pendingReferences = null;
         }
     }
 }

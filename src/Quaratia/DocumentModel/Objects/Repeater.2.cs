@@ -16,6 +16,7 @@ using Point = global::Geometry.Vector2D;
 using AugmentedElement = global::Wxxr.ExxI;
 using AugmentedElementChain = global::ViewModels.Runtime.Elements.Styled.Repeater.WidgetRepeaterStyle;
 using Brush = global::GxQJ.NxQk;
+using RenderContext = global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext;
 
 namespace Quaratia.DocumentModel.Objects
 {
@@ -23,11 +24,11 @@ namespace Quaratia.DocumentModel.Objects
     /// The members of Repeater that wait on pieces the tree lacks; out of build until those exist:
     /// the model base's ResetState/ResetStateCore (the override below), OnAttached,
     /// Paint/PaintMasks/PaintOverlays, IsVisible,
-    /// IgnoresVisibility and MaskFill (build C's oJ2 has none of them);
+    /// IgnoresVisibility (build C's oJ2 has none of them);
     /// IxEvaluator.RestoreBackupStylesheetProperties; the object-collection bounds ApparentBounds
     /// (with placeholder and mask options); ISubdiagram; the document's repeater
-    /// index (GetRepeaterIndex, AdaptiveViewUtils); the paint API (PaintContext, IPaperCanvas,
-    /// PaperCanvas, Skin, Shape.CreateBox, LinePen, SolidFill, SolidColorBrush, RectUtils);
+    /// index (GetRepeaterIndex, AdaptiveViewUtils); the paint API (PaperCanvas, the
+    /// overlay canvas's DrawMask, Skin, Shape.CreateBox, LinePen, SolidFill, SolidColorBrush, RectUtils);
     /// the style-element names UnaryKeys.* and the item-reference and function names
     /// ItemExpressions/FunctionNames (hidden strings), ExxI's CopyFrom/Empty/Overrides/
     /// ModifyBeyondBase and the chain's Flatten; the data set's InsertColumn (DTj5),
@@ -97,14 +98,14 @@ namespace Quaratia.DocumentModel.Objects
                     return pd;
 
                 IxEvent beforeItemLoad = IxMap.s0qV(IxEventType.OnBeforeItemLoad, Guid.Empty, Guid.Empty);
-                eval.E1gX(BaseDiagram, EnumerableUtils.OrEmpty(beforeItemLoad?.GetCaseEvents()), this, itemIndex, RootKey, false, false, true, null, true, true);
+                eval.E1gX(BaseDiagram, beforeItemLoad?.GetCaseEvents() ?? Enumerable.Empty<IxCase>(), this, itemIndex, RootKey, false, false, true, null, true, true);
                 // Stylesheet changes made by before-item-load cases are rolled back before
                 // item-load runs. Only changes made by item-load stay active while the item is
                 // measured.
                 eval.RestoreBackupStylesheetProperties();
 
                 IxEvent itemLoad = IxMap.s0qV(IxEventType.OnItemLoad, Guid.Empty, Guid.Empty);
-                eval.E1gX(BaseDiagram, EnumerableUtils.OrEmpty(itemLoad?.GetCaseEvents()), this, itemIndex, RootKey, false, false, true, null, true, true);
+                eval.E1gX(BaseDiagram, itemLoad?.GetCaseEvents() ?? Enumerable.Empty<IxCase>(), this, itemIndex, RootKey, false, false, true, null, true, true);
             }
             catch
             {
@@ -830,9 +831,9 @@ namespace Quaratia.DocumentModel.Objects
             return global::Disposables.DisposableAction.Swap<int?>(value => RenderLimit = value, RenderLimit, limit);
         }
 
-        public override void Paint(PaintContext context)
+        public override void Paint(RenderContext context)
         {
-            IPaperCanvas graphics = PaperCanvas.Create(context.GetGraphics().GetTarget(), ((IZoomable)Vmsi()).GetZoom(), true);
+            Ix7j.jx7C graphics = PaperCanvas.Create(context.U0uJ().GetTarget(), ((IZoomable)Vmsi()).GetZoom(), true);
 
             if (IsInnerRepeater)
             {
@@ -881,7 +882,7 @@ namespace Quaratia.DocumentModel.Objects
                     {
                         // Dirty rects are moved into repeater-local coordinates so they can be
                         // compared with the cached invalidation bounds, which are local as well.
-                        List<Rect> dirtyRects = graphics.GetDirtyRects().Select(r => r - LocationInDiagram).ToList();
+                        List<Rect> dirtyRects = graphics.FCyP().Select(r => r - LocationInDiagram).ToList();
                         int index = 0;
                         int count = 0;
 
@@ -909,7 +910,7 @@ namespace Quaratia.DocumentModel.Objects
             PaintOverlays(graphics);
         }
 
-        private void PaintItem(PaintContext context, IPaperCanvas graphics, Rect itemRect, int? itemId, bool even)
+        private void PaintItem(RenderContext context, Ix7j.jx7C graphics, Rect itemRect, int? itemId, bool even)
         {
             // State is reset without resetting values before each item, so the pushed item key
             // decides what the children show.
@@ -918,7 +919,7 @@ namespace Quaratia.DocumentModel.Objects
             using (exQj.dxQC.km68(graphics, itemRect.Location + LocationInDiagram, double.NaN, double.NaN))
             using (itemId.HasValue ? PushItemKey(itemId.Value) : null)
             using (BaseDiagram.gTze())
-            using (context.GetEvaluator().PushDiagram(BaseDiagram))
+            using (context.Evaluator.PushDiagram(BaseDiagram))
             {
                 Rect localRect = itemRect.FWM7(Point.Zero);
                 Rect contentBounds = EvaluateObjectBounds(true, true, false, false, false);
@@ -928,25 +929,25 @@ namespace Quaratia.DocumentModel.Objects
 
                 // Items entirely outside the clip are skipped after their key is pushed; the using
                 // scopes still unwind.
-                if (!contentBounds.MChw(context.GetGraphics().GetClipBounds()))
+                if (!contentBounds.MChw(context.U0uJ().dCyR()))
                     return;
 
-                PaintBackground(context.GetGraphics(), localRect, even, false);
+                PaintBackground(context.U0uJ(), localRect, even, false);
 
                 using (exQj.dxQC.km68(graphics, new Point(), double.NaN, double.NaN))
                 {
-                    graphics.Clip(contentBounds, CombineMode.Intersect);
+                    graphics.UCx7(contentBounds, CombineMode.Intersect);
                     BaseDiagram.t0wi(context, false);
                 }
             }
         }
 
-        public override void PaintMasks(PaintContext context)
+        public override void PaintMasks(RenderContext context)
         {
             PaintMask(context, Rect, true);
         }
 
-        public void PaintMask(PaintContext context, Rect bounds, bool hiddenOnly = false)
+        public void PaintMask(RenderContext context, Rect bounds, bool hiddenOnly = false)
         {
             if (!RenderMaskOverride)
                 return;
@@ -960,24 +961,24 @@ namespace Quaratia.DocumentModel.Objects
             }
 
             if (context.MaskHiddenObjects)
-                context.GetOverlayGraphics().FillRectangle(MaskFill, bounds);
+                context.U0uJ().tCym(J0s1, bounds);
         }
 
-        public void PaintBackground(IPaperCanvas graphics, Rect bounds, bool even = true, bool fillRepeater = true)
+        public void PaintBackground(Ix7j.jx7C graphics, Rect bounds, bool even = true, bool fillRepeater = true)
         {
             if (fillRepeater)
             {
                 Brush repeaterBackColor = RepeaterBackColor;
                 if (repeaterBackColor != null)
-                    graphics.FillRectangle(new SolidFill(repeaterBackColor.Color), bounds);
+                    graphics.tCym(new bxAi.MxAy(repeaterBackColor.Color), bounds);
             }
 
             // Only solid brushes are used for item backgrounds. Any other brush type paints no
             // item fill.
-            SolidColorBrush itemBrush = (!even && HasAltColor ? AltColor : BackColor) as SolidColorBrush;
+            hxuX.Dxup itemBrush = (!even && HasAltColor ? AltColor : BackColor) as hxuX.Dxup;
 
             if (itemBrush != null)
-                graphics.FillRectangle(new SolidFill(itemBrush.Color), bounds);
+                graphics.tCym(new bxAi.MxAy(itemBrush.Color), bounds);
         }
 
         /// <summary>

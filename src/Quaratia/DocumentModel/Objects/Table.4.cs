@@ -61,7 +61,7 @@ namespace Quaratia.DocumentModel.Objects
             }
             else
             {
-                var result = style.GetEdit(StyleProps.ExceptResize(EnumerableUtils.AllPseudoProperties(AllTableCells, "default", null).Props, false), EnumerableUtils.Capabilities(AllTableCells));
+                var result = style.GetEdit(StyleProps.ExceptResize(LJz.DiagramObjectExtensions.CombineStyles(AllTableCells, "default", null).Props, false), LJz.DiagramObjectExtensions.Capabilities(AllTableCells));
                 result.AddRange(style.GetEdit(StyleProps.ResizeStickyProps(GetWidgetKey()), Capabilities));
                 return result;
             }

@@ -15,7 +15,7 @@ namespace Quaratia.DocumentModel.Objects {
 	
 	/// <summary>
 	/// The tree node's members that wait on pieces the tree lacks: the readable style layer
-	/// (SProperties, RAttributes, StyleVal, PropertyBag, ValueSet), the interactive value list, the
+	/// (SProperties, lxxp.AddOverridenProperties, ValueSet), the interactive value list, the
 	/// document versions, the editor page, and base members of the
 	/// readable DiagramObject that build C's oJ2 does not have (StyleReset,
 	/// GetRenderRequirements, UsesTokens, ...).
@@ -114,7 +114,7 @@ namespace Quaratia.DocumentModel.Objects {
 		/// <summary>
 		/// Overrides the disable styles.
 		/// </summary>
-		public override void OverrideDisableStyles(IEnumerable<StyleVal> propertyValues, bool baseChanges = false)
+		public override void OverrideDisableStyles(IEnumerable<dxd7.PropertyValue> propertyValues, bool baseChanges = false)
 		{
 			if (IsTreeRoot)
 			{
@@ -138,7 +138,7 @@ namespace Quaratia.DocumentModel.Objects {
 		/// <param name="propsNames">
 		/// The props names.
 		/// </param>
-		public override void SetPropDisable(RAttributes style, bool overrideAll = false, IEnumerable<PName> propsNames = null)
+		public override void SetPropDisable(HxxX.lxxp style, bool overrideAll = false, IEnumerable<PName> propsNames = null)
 		{
 			if (IsTreeRoot)
 			{
@@ -165,7 +165,7 @@ namespace Quaratia.DocumentModel.Objects {
 		/// </summary>
 		/// <param name="style">The current style element.</param>
 		/// <returns>A list of style valies suitable for serialization to a file.</returns>
-		public override List<StyleVal> GetEdit(RAttributes style, bool baseStyle) {
+		public override List<dxd7.PropertyValue> GetEdit(HxxX.lxxp style, bool baseStyle) {
 			if (IsTreeRoot)
             {
 				if (baseStyle)
