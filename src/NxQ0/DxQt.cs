@@ -91,7 +91,7 @@ public class DxQt : NxQ2
 		{
 			SxaK.txaS stroke = shape.StrokeFill;
 			NxQk lineSeg = stroke?.YChF(shape.Geometry);
-			double radius = shape.BorderRadius;
+			double radius = shape.StrokeWidth;
 			NxQk fillBrush = shape.Fill?.YChF(shape.Geometry);
 			List<PathData> outlineShapes = BuildOutlineShapes(group);
 			// Fill is drawn before the outline so the outline stays on top.
@@ -100,7 +100,7 @@ public class DxQt : NxQ2
 				GxAR fillComponent = fillBrush.MCx1(shape.Geometry, false);
 				((jx7C)graphics).tCyO(fillComponent, outlineShapes);
 			}
-			// The outline is drawn only for a non-zero, valid radius and a visible stroke.
+			// The outline is drawn only for a non-zero, valid stroke width and a visible stroke.
 			if (!NumberExtensions.IsZero(radius, 1E-05) && !NumberExtensions.IsNaN(radius) && lineSeg != null && !lineSeg.IsTransparent)
 			{
 				zxA9 outlineComponent = new zxA9(lineSeg.MCx1(shape.Geometry, false), radius);
@@ -232,7 +232,7 @@ public class DxQt : NxQ2
 
 	private static bool HaveSameStyle(object first, object second)
 	{
-		if (SxaK.txaS.uWiy(((CPathDataCommon)first).Fill, ((CPathDataCommon)second).Fill) && SxaK.txaS.uWiy(((CPathDataCommon)first).StrokeFill, ((CPathDataCommon)second).StrokeFill) && NumberExtensions.IsNear(((CPathDataCommon)first).BorderRadius, ((CPathDataCommon)second).BorderRadius, 1E-05))
+		if (SxaK.txaS.uWiy(((CPathDataCommon)first).Fill, ((CPathDataCommon)second).Fill) && SxaK.txaS.uWiy(((CPathDataCommon)first).StrokeFill, ((CPathDataCommon)second).StrokeFill) && NumberExtensions.IsNear(((CPathDataCommon)first).Opacity, ((CPathDataCommon)second).Opacity, 1E-05))
 		{
 			return NumberExtensions.IsNear(((CPathDataCommon)first).StrokeWidth, ((CPathDataCommon)second).StrokeWidth, 1E-05);
 		}

@@ -64,7 +64,7 @@ namespace UxQp
             foreach (var face in ((dxAN)typeface).PmfX())
             {
                 var words = face.Am5q.ToUpper().Split(' ');
-                if (zgc.OT4v(words, true, new igS<bool, string, bool>((current, word) => current & name.Contains(word))))
+                if (zgc.OT4v(words, true, (bool current, string word) => current & name.Contains(word)))
                     return face;
             }
             return (dxAN)typeface;

@@ -31,6 +31,19 @@ using EditorDlgs = g0X.r0p;
 using ImageDataFactory = lvt.gvv;
 using ObjectContainer = gzw.qzn;
 using DoubleUtil = global::Quaratia.Platform.MathUtil;
+using SvgParser = uxaH.pxad;
+using SvgDocument = NxQ0.DxQt;
+using SvgElement = sxQR.CWidgetBase;
+using SvgGroupElement = hxQV.bxQP;
+using VectorishElement = FxQy.CPathDataCommon;
+using SvgTextElement = UxQp.AxQW;
+using SvgTextSpan = AxQ5.axQg;
+using SvgImageElement = fxQU.exQX;
+using SvgPathElement = kxQI.VxQ1;
+using SvgLineElement = CxQN.cxQ3;
+using SvgColoredPathList = vxQD.Path;
+using SvgClipPath = yxah.Bxac;
+using SvgPaint = SxaK.txaS;
 
 namespace hKg
 {
@@ -161,7 +174,7 @@ namespace hKg
             CollectElements(graphic, targetPage, ref elements);
             // A file load has no image to follow, so the svg viewport is used as the sizing and no
             // rotation is applied.
-            return GetSimilarGroupList(elements).Select(sameStyleGroup => AlignedIntoLabel(targetPage, sameStyleGroup, graphic.ViewportSizing, Transform2D.Identity())).ToList();
+            return GetSimilarGroupList(elements).Select(sameStyleGroup => AlignedIntoLabel(targetPage, sameStyleGroup, graphic.AmA6, Transform2D.Identity())).ToList();
         }
 
         private static DiagramObject Layers(object tree, object imageBox, object imageBoxSizing, Transform2D rotationMatrix, ref List<CommandEditBase> edits)
@@ -172,13 +185,13 @@ namespace hKg
             {
                 // Groups and the document root become layers. The root's layer gets an empty
                 // title.
-                return GroupLayer(imageBox, imageBoxSizing, rotationMatrix, ref edits, group.Children, group.Id);
+                return GroupLayer(imageBox, imageBoxSizing, rotationMatrix, ref edits, group.KmXA, group.Id);
             }
             // the document root is handled like a group
             SvgDocument document = tree as SvgDocument;
             if (document != null)
             {
-                return GroupLayer(imageBox, imageBoxSizing, rotationMatrix, ref edits, document.Children, "");
+                return GroupLayer(imageBox, imageBoxSizing, rotationMatrix, ref edits, document.OmAU, "");
             }
             SvgElement element = tree as SvgElement;
             if (element == null)
@@ -283,7 +296,7 @@ namespace hKg
             SvgImageElement svgImage = first as SvgImageElement;
             if (vectorish != null)
             {
-                SvgPaint stroke = vectorish.GetStroke();
+                SvgPaint stroke = vectorish.StrokeFill;
                 double strokeWidth = vectorish.StrokeWidth;
                 SvgPaint fill = vectorish.Fill;
                 VectorShape shape;
@@ -294,23 +307,23 @@ namespace hKg
                     // A NaN stroke width means no border.
                     shape.BorderWidth = DoubleUtil.IsNaN(strokeWidth) ? 0d : strokeWidth;
                     PromoteLabel(elements, shape);
-                    shape.Fill = fill == null ? hxuX.Dxup.VWuF() : fill.ToFill(shape.SizingRect);
-                    shape.BorderFill = stroke == null ? hxuX.Dxup.VWuF() : stroke.ToFill(shape.SizingRect);
+                    shape.Fill = fill == null ? hxuX.Dxup.VWuF() : fill.YChF(shape.SizingRect);
+                    shape.BorderFill = stroke == null ? hxuX.Dxup.VWuF() : stroke.YChF(shape.SizingRect);
 
                     // copy border dash pattern
                     double[] border = null;
                     // Dash lengths are stored as multiples of the border width. Example: a dash of
                     // 6 on a width of 2 becomes 3. A near-zero width skips this step and avoids
                     // dividing by zero.
-                    if (!DoubleUtil.IsNearZero(shape.BorderWidth, 1e-05) && vectorish.DashArray != null)
+                    if (!DoubleUtil.IsNearZero(shape.BorderWidth, 1e-05) && vectorish.StrokeDashArray != null)
                     {
-                        border = vectorish.DashArray.Select(dashLength => dashLength / shape.BorderWidth).ToArray();
+                        border = vectorish.StrokeDashArray.Select(dashLength => dashLength / shape.BorderWidth).ToArray();
                     }
                     shape.LinePattern = Strokes.StrokePen.GuessLineStyle(border);
 
                     // copy shadows, default to none
-                    shape.r00O().SetProp(PName.OUTER_SHADOW, vectorish.OuterShadow ?? new Uxqk.uxqN(false, 0d, 0d, 10d, 0d, null));
-                    shape.r00O().SetProp(PName.INNER_SHADOW, vectorish.InnerShadow ?? new Uxqk.uxqN(false, 0d, 0d, 10d, 0d, null));
+                    shape.r00O().SetProp(PName.OUTER_SHADOW, vectorish.StrokeStyle ?? new Uxqk.uxqN(false, 0d, 0d, 10d, 0d, null));
+                    shape.r00O().SetProp(PName.INNER_SHADOW, vectorish.FillStyle ?? new Uxqk.uxqN(false, 0d, 0d, 10d, 0d, null));
 
                     // default line end styles, copy opacity, set visibility
                     shape.r00O().LineEnds = new VxT4.pxTL(ArrowStyle.None, ArrowStyle.None);
@@ -328,17 +341,17 @@ namespace hKg
             }
             if (svgImage != null)
             {
-                SizingRect imageSizing = svgImage.Bounds.ToSizingRect();
-                SvgClipPath clipPath = svgImage.ClipPath;
-                List<VectorishElement> clipShapes = clipPath == null ? null : clipPath.Shapes;
+                SizingRect imageSizing = svgImage.TransformedGeometry.Cmpo();
+                SvgClipPath clipPath = svgImage.RmXF;
+                List<VectorishElement> clipShapes = clipPath == null ? null : clipPath.IWgM;
                 // Clip shapes are marked processed so they are not converted again as separate
                 // objects.
-                if (clipShapes != null && svgImage.ClipPath.Shapes.Any())
+                if (clipShapes != null && svgImage.RmXF.IWgM.Any())
                 {
                     // build the clip outline to cut the image down to
                     VectorShape clip = new VectorShape((ObjectContainer)page, Quaratia.Platform.Shape.Vector, "", VectorLegacyType.None, true);
                     clip.SetRotation(imageSizing.Rotation, imageSizing.Rotation);
-                    List<SvgElement> clipElements = svgImage.ClipPath.Shapes.Select(shape => (SvgElement)shape).ToList();
+                    List<SvgElement> clipElements = svgImage.RmXF.IWgM.Select(shape => (SvgElement)shape).ToList();
                     foreach (SvgElement clipElement in clipElements)
                     {
                         clipElement.SetProcessed(true);
@@ -351,7 +364,7 @@ namespace hKg
                 }
                 ImageBox imageBox = new ImageBox((ObjectContainer)page);
                 // Passing true keeps the original data alongside the converted image.
-                imageBox.Image = IyKk(svgImage.Bitmap, svgImage.Extension, svgImage.OptimizeMode, true);
+                imageBox.Image = IyKk(svgImage.dmX9, svgImage.pmXd, svgImage.xmXH, true);
                 imageBox.j0hZ(imageSizing.RCh7(), false);
                 imageBox.SetRotation(imageSizing.Rotation, imageSizing.Rotation);
                 AdjustLabelAndUser(userLocationAdjustment, rotationMatrix, imageBox, first);
@@ -382,7 +395,7 @@ namespace hKg
         {
             SvgElement element = (SvgElement)controlled;
             // a guid id is no good as a name, use the element's name then
-            string name = Guid.TryParse(element.Id, out _) ? element.Name : element.Id;
+            string name = Guid.TryParse(element.Id, out _) ? element.ReferenceName : element.Id;
             return name?.Replace('-', ' ') ?? "";
         }
 
@@ -409,13 +422,13 @@ namespace hKg
             SxqS.SxqM.QWyL(imageSizing, clipSizing, out leadingInset, out trailingInset);
             // For this scale mode, the image is re-cropped to its full size, which keeps it whole
             // instead of clipping it.
-            if (svgImage.ScaleMode == SvgImageScaleMode.None)
+            if (svgImage.XmXV == Overflow.Visible)
             {
                 // keep the whole image
-                BitmapImage bitmap = svgImage.Bitmap;
+                BitmapImage bitmap = svgImage.dmX9;
                 try
                 {
-                    svgImage.Bitmap = PlatformServices.DebugConsole.Crop(ImageDataFactory.LvCe(bitmap, "", -1d, true), new RectD(PointD.Zero, bitmap.Size));
+                    svgImage.dmX9 = PlatformServices.DebugConsole.Crop(ImageDataFactory.LvCe(bitmap, "", -1d, true), new RectD(PointD.Zero, bitmap.Size));
                 }
                 finally
                 {
@@ -437,11 +450,11 @@ namespace hKg
             if (maxStart > 1d || DoubleUtil.IsOne(maxStart, 1e-05) || minEnd < -1d || DoubleUtil.AreClose(minEnd, -1d, 1e-05))
             {
                 // the clip hides the whole image
-                BitmapImage hidden = svgImage.Bitmap;
+                BitmapImage hidden = svgImage.dmX9;
                 try
                 {
                     // A fully clipped image is reduced to a one-unit crop and a one-unit sizing.
-                    svgImage.Bitmap = PlatformServices.DebugConsole.Crop(ImageDataFactory.LvCe(hidden, "", -1d, true), RectD.LWyF);
+                    svgImage.dmX9 = PlatformServices.DebugConsole.Crop(ImageDataFactory.LvCe(hidden, "", -1d, true), RectD.LWyF);
                 }
                 finally
                 {
@@ -455,15 +468,15 @@ namespace hKg
             }
             // The same fractional insets cut both the bitmap pixels and the image sizing, so the
             // two stay proportional.
-            RectD imageRect = new RectD(PointD.Zero, svgImage.Bitmap.Size);
+            RectD imageRect = new RectD(PointD.Zero, svgImage.dmX9.Size);
             RectD cropRect = imageRect.ApplyInsets(start, end);
             RectD clippedRect = imageSizing.LChv(start, end);
             // The old bitmap is disposed only after its replacement has been assigned, so the
             // cropped copy is taken from it while it is still live.
-            BitmapImage original = svgImage.Bitmap;
+            BitmapImage original = svgImage.dmX9;
             try
             {
-                svgImage.Bitmap = PlatformServices.DebugConsole.Crop(ImageDataFactory.LvCe(original, "", -1d, true), cropRect);
+                svgImage.dmX9 = PlatformServices.DebugConsole.Crop(ImageDataFactory.LvCe(original, "", -1d, true), cropRect);
             }
             finally
             {
@@ -513,12 +526,12 @@ namespace hKg
                 SvgPathElement path = (object)item as SvgPathElement;
                 if (path != null)
                 {
-                    list.Add(path.GetPathPoints(true).ToList());
+                    list.Add(path.tmXX(true).ToList());
                 }
                 SvgColoredPathList svgColoredPathList = (object)item as SvgColoredPathList;
                 if (svgColoredPathList != null)
                 {
-                    list.AddRange(svgColoredPathList.Paths);
+                    list.AddRange(svgColoredPathList.Outlines);
                 }
                 // A line becomes a two-point path, where only the start point is flagged true.
                 SvgLineElement line = (object)item as SvgLineElement;
@@ -526,7 +539,7 @@ namespace hKg
                 {
                     PointD start;
                     PointD end;
-                    line.GetEndpoints(out start, out end);
+                    line.GetTransformedPoints(out start, out end);
                     List<CxA6.lxAZ> items = new List<CxA6.lxAZ>();
                     items.Add(new CxA6.lxAZ(start, true));
                     items.Add(new CxA6.lxAZ(end, false));
@@ -561,7 +574,7 @@ namespace hKg
                 // An item joins the current group only if both it and the preceding element are
                 // vectors with the same style, and it intersects none of the group's bounds. Style
                 // is compared with the immediately preceding element, not the group's first.
-                if (nodeIsVector && itemIsVector && HasSameStyle(node, vectorish) && !group.Any(other => vectorish.Bounds.IntersectsWith(other.Bounds)))
+                if (nodeIsVector && itemIsVector && HasSameStyle(node, vectorish) && !group.Any(other => vectorish.TransformedGeometry.Rmp7(other.TransformedGeometry)))
                 {
                     group.Add(item);
                 }
@@ -590,8 +603,8 @@ namespace hKg
             VectorishElement b = (VectorishElement)incoming;
             // Widths and opacity are compared within 1e-05, so rounding noise from parsing does
             // not split groups.
-            return SvgPaint.AreEqual(a.Fill, b.Fill)
-                && SvgPaint.AreEqual(a.GetStroke(), b.GetStroke())
+            return SvgPaint.uWiy(a.Fill, b.Fill)
+                && SvgPaint.uWiy(a.StrokeFill, b.StrokeFill)
                 && DoubleUtil.AreClose(a.StrokeWidth, b.StrokeWidth, 1e-05)
                 && DoubleUtil.AreClose(a.Opacity, b.Opacity, 1e-05);
         }
@@ -601,7 +614,7 @@ namespace hKg
             SvgGroupElement group = tree as SvgGroupElement;
             if (group != null)
             {
-                foreach (SvgElement child in Flatten(group.Children))
+                foreach (SvgElement child in Flatten(group.KmXA))
                 {
                     CollectElements(child, container, ref result);
                 }
@@ -610,7 +623,7 @@ namespace hKg
             SvgDocument document = tree as SvgDocument;
             if (document != null)
             {
-                foreach (SvgElement child in document.Children)
+                foreach (SvgElement child in document.OmAU)
                 {
                     CollectElements(child, container, ref result);
                 }
@@ -647,70 +660,70 @@ namespace hKg
         {
             SvgTextElement text = (SvgTextElement)textElement;
             // Text with no spans is returned unchanged as a single block.
-            if (!text.Spans.Any())
+            if (!text.YmXC.Any())
             {
                 return new List<SvgTextElement> { text };
             }
             // spans without a position continue at the previous position
-            PointD location = text.BoundingRect.Location;
+            PointD location = text.Geometry.Location;
             double x = location.X;
-            location = text.BoundingRect.Location;
+            location = text.Geometry.Location;
             PointD position = SvgParser.CreatePoint(x, location.Y);
-            SvgTextSpan firstSpan = text.Spans[0];
+            SvgTextSpan firstSpan = text.YmXC[0];
             // The first span falls back to the text's bounding location when its coordinates are
             // NaN.
-            if (DoubleUtil.IsNaN(firstSpan.X))
+            if (DoubleUtil.IsNaN(firstSpan.MmX6))
             {
-                firstSpan.X = position.X;
+                firstSpan.MmX6 = position.X;
             }
-            if (DoubleUtil.IsNaN(firstSpan.Y))
+            if (DoubleUtil.IsNaN(firstSpan.GmXr))
             {
-                firstSpan.Y = position.Y;
+                firstSpan.GmXr = position.Y;
             }
             // Spans with no X or Y inherit the last known position, so later bounds and line
             // offsets have real coordinates. A span's own value updates the running position.
-            foreach (SvgTextSpan span in text.Spans.Skip(1))
+            foreach (SvgTextSpan span in text.YmXC.Skip(1))
             {
-                if (!DoubleUtil.IsNaN(span.X))
+                if (!DoubleUtil.IsNaN(span.MmX6))
                 {
-                    position.X = span.X;
+                    position.X = span.MmX6;
                 }
                 else
                 {
-                    span.X = position.X;
+                    span.MmX6 = position.X;
                 }
-                if (!DoubleUtil.IsNaN(span.Y))
+                if (!DoubleUtil.IsNaN(span.GmXr))
                 {
-                    position.Y = span.Y;
+                    position.Y = span.GmXr;
                 }
                 else
                 {
-                    span.Y = position.Y;
+                    span.GmXr = position.Y;
                 }
             }
 
-            SvgTextSpan previous = text.Spans.First();
+            SvgTextSpan previous = text.YmXC.First();
             TextLine line = new TextLine();
             List<TextLine> lines = new List<TextLine> { line };
             // shape used to measure the span widths
             VectorShape measure = new VectorShape((ObjectContainer)container, Quaratia.Platform.Shape.Paragraph, "", VectorLegacyType.None, true);
             // The text is laid out in a scratch paragraph shape only to measure each span's width.
             // Height comes from the font's line height.
-            measure.FitTextSpanToSize(previous.ToRichText(1d));
-            SizeD spanSize = new SizeD(measure.Width, previous.Font.GetLineHeight());
+            measure.FitTextSpanToSize(previous.ImX2(1d));
+            SizeD spanSize = new SizeD(measure.Width, previous.Font.nm5U());
             List<SvgTextElement> result = new List<SvgTextElement>();
             RectD spanBounds = TextLine.GetSpanBounds(previous, spanSize.Width);
             line.Add(previous, spanBounds);
-            double lineHeight = text.LineHeight;
-            foreach (SvgTextSpan span in text.Spans.Skip(1))
+            double lineHeight = text.bmXo;
+            foreach (SvgTextSpan span in text.YmXC.Skip(1))
             {
                 bool joined = false;
-                measure.FitTextSpanToSize(span.ToRichText(1d));
-                spanSize = new SizeD(measure.Width, span.Font.GetLineHeight());
+                measure.FitTextSpanToSize(span.ImX2(1d));
+                spanSize = new SizeD(measure.Width, span.Font.nm5U());
                 spanBounds = TextLine.GetSpanBounds(span, spanSize.Width);
                 // Only spans of equal font size can join a block. A size change always starts a
                 // new block.
-                if (DoubleUtil.AreClose(previous.Font.GetSize(), span.Font.GetSize(), 1e-05))
+                if (DoubleUtil.AreClose(previous.Font.nm5U(), span.Font.nm5U(), 1e-05))
                 {
                     // how many lines the span is below the previous one
                     double lineOffset;
@@ -718,14 +731,14 @@ namespace hKg
                     // defines it. Equal Y means the same line.
                     if (DoubleUtil.IsNaN(lineHeight))
                     {
-                        if (DoubleUtil.IsNearZero(span.Y - previous.Y, 1e-05))
+                        if (DoubleUtil.IsNearZero(span.GmXr - previous.GmXr, 1e-05))
                         {
                             lineOffset = 0d;
                         }
                         else
                         {
                             lineOffset = 1d;
-                            lineHeight = span.Y - previous.Y;
+                            lineHeight = span.GmXr - previous.GmXr;
                         }
                     }
                     else
@@ -733,7 +746,7 @@ namespace hKg
                         // With a known line height, the vertical distance is expressed in lines.
                         // Example: spans 24 apart with height 20 give 1.2, which falls outside
                         // both windows and so starts a new block.
-                        lineOffset = (span.Y - previous.Y) / lineHeight;
+                        lineOffset = (span.GmXr - previous.GmXr) / lineHeight;
                     }
                     // An offset of 1 to 1.1 lines counts as the next line of the same block. A
                     // newline is appended to the previous span only if it does not already end
@@ -741,11 +754,11 @@ namespace hKg
                     if (lineOffset >= 1d && lineOffset <= 1.1)
                     {
                         // the next line of the same block
-                        int length = previous.Text.Length;
+                        int length = previous.dmXN.Length;
                         int newLineLength = Environment.NewLine.Length;
-                        if (length < newLineLength || !previous.Text.Substring(length - newLineLength, newLineLength).Equals(Environment.NewLine))
+                        if (length < newLineLength || !previous.dmXN.Substring(length - newLineLength, newLineLength).Equals(Environment.NewLine))
                         {
-                            previous.Text = previous.Text + Environment.NewLine;
+                            previous.dmXN = previous.dmXN + Environment.NewLine;
                         }
                         line = new TextLine();
                         lines.Add(line);
@@ -754,7 +767,7 @@ namespace hKg
                     // The span continues the current line only when it sits within a tenth of a
                     // line vertically and starts no more than half a line height before the
                     // previous span's right edge. Overlapping spans start a new block.
-                    if (lineOffset >= 0d && lineOffset <= 0.1 && line.LastBounds.Right <= spanBounds.Left + span.Font.GetLineHeight() * 0.5)
+                    if (lineOffset >= 0d && lineOffset <= 0.1 && line.LastBounds.Right <= spanBounds.Left + span.Font.nm5U() * 0.5)
                     {
                         // continues the same line
                         joined = true;
@@ -768,7 +781,7 @@ namespace hKg
                     lines = new List<TextLine> { line };
                     // Each block learns its own line height, so the height is reset to the
                     // element's value for the next block.
-                    lineHeight = text.LineHeight;
+                    lineHeight = text.bmXo;
                 }
                 line.Add(span, spanBounds);
                 previous = span;
@@ -777,7 +790,7 @@ namespace hKg
             // Every block inherits the transform of the source text element.
             foreach (SvgTextElement block in result)
             {
-                block.SetTransform(text.GetTransform());
+                block.Transform = text.Transform;
             }
             return result;
         }
@@ -821,11 +834,11 @@ namespace hKg
             // A block that never measured a line height falls back to the font's line height.
             if (DoubleUtil.IsNaN(lineHeight))
             {
-                lineHeight = first.Font.GetLineHeight();
+                lineHeight = first.Font.nm5U();
             }
-            SvgTextElement text = new SvgTextElement(new RectD(x, first.Y, 1d, 1d), first.Font, alignment, double.NaN, (SvgPaint)null, (double[])null, (SvgPaint)null, FillRuleSvg.Unspecified);
-            text.Spans = spans;
-            text.LineHeight = lineHeight;
+            SvgTextElement text = new SvgTextElement(new RectD(x, first.GmXr, 1d, 1d), first.Font, alignment, double.NaN, (SvgPaint)null, (double[])null, (SvgPaint)null, FillRuleSvg.Unspecified);
+            text.YmXC = spans;
+            text.bmXo = lineHeight;
             result.Add(text);
         }
 
@@ -841,7 +854,7 @@ namespace hKg
 
         private static IEnumerable<SvgElement> Flatten(IEnumerable<SvgElement> elements)
         {
-            return SvgDocument.Flatten(elements, true);
+            return SvgDocument.FmAV(elements, true);
         }
 
         /// <summary>
@@ -872,18 +885,18 @@ namespace hKg
             {
                 SvgTextSpan textSpan = (SvgTextSpan)span;
                 double left;
-                AxStringAlignment alignment = textSpan.Alignment;
+                AxStringAlignment alignment = textSpan.XmXY;
                 if (alignment == AxStringAlignment.Center)
                 {
-                    left = textSpan.X - width * 0.5;
+                    left = textSpan.MmX6 - width * 0.5;
                 }
                 else if (alignment == AxStringAlignment.Far)
                 {
-                    left = textSpan.X - width;
+                    left = textSpan.MmX6 - width;
                 }
                 else
                 {
-                    left = textSpan.X;
+                    left = textSpan.MmX6;
                 }
                 return new RectD(left, 0d, width, 0d);
             }

@@ -21,6 +21,8 @@ namespace sxQR
 
         public Qxqy Geometry;
 
+        private bool processed;
+
         public static readonly XNamespace PrimaryNamespace;
 
         public static readonly XNamespace SecondaryNamespace;
@@ -56,6 +58,14 @@ namespace sxQR
         public virtual void Recalculate(bool full = true)
         {
             this.TransformedGeometry = new xxQi(this.Geometry, this.Transform);
+        }
+
+        /// <summary>
+        /// Marks the element as taken over by an import, so it is not converted a second time.
+        /// </summary>
+        public void SetProcessed(bool value)
+        {
+            this.processed = value;
         }
 
         public static int NextIdNumber
@@ -123,7 +133,7 @@ namespace FxQy
 
         public yxah.Bxac StrokeAlignmentSource;
 
-        public double BorderRadius;
+        public double Opacity;
 
         public txaS StrokeFill
         {
