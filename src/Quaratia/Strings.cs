@@ -23,6 +23,12 @@ namespace Quaratia
             return Localizer.Format(nameof(IncludeItems), items, details);
         }
 
+        /// <summary>The translated description of a row deletion, with the data set and the target widget put in its placeholders.</summary>
+        public static string DeleteItemsFromDataSetDescription(object dataSetName, object widgetName)
+        {
+            return Localizer.Format(nameof(DeleteItemsFromDataSetDescription), dataSetName, widgetName);
+        }
+
         public static string ActionDescriptionFormat_SetRepeaterToPageInfo => Localizer.Translate(nameof(ActionDescriptionFormat_SetRepeaterToPageInfo));
         public static string ActionDragOrRotate => Localizer.Translate(nameof(ActionDragOrRotate));
         public static string ActionToReferencesFormat_Item => Localizer.Translate(nameof(ActionToReferencesFormat_Item));
@@ -55,6 +61,7 @@ namespace Quaratia
         public static string ConditionTypeSmart => Localizer.Translate(nameof(ConditionTypeSmart));
         public static string DefaultInfoText_SetRepeaterPage => Localizer.Translate(nameof(DefaultInfoText_SetRepeaterPage));
         public static string DefaultInfoText_SetWidgetVariableSize => Localizer.Translate(nameof(DefaultInfoText_SetWidgetVariableSize));
+        public static string DeleteItemsFromDataSetInfo_TypeName => Localizer.Translate(nameof(DeleteItemsFromDataSetInfo_TypeName));
         public static string Dialog_DestinationTreeViewLabel => Localizer.Translate(nameof(Dialog_DestinationTreeViewLabel));
         public static string Document_Actions_FireEvents => Localizer.Translate(nameof(Document_Actions_FireEvents));
         public static string Empty => nameof(Empty);
@@ -83,6 +90,7 @@ namespace Quaratia
         public static string InvalidZoomPercentageErrorMessage => Localizer.Translate(nameof(InvalidZoomPercentageErrorMessage));
         public static string InvalidZoomPercentageErrorMessageTitle => Localizer.Translate(nameof(InvalidZoomPercentageErrorMessageTitle));
         public static string ItemSelectionSectionName => Localizer.Translate(nameof(ItemSelectionSectionName));
+        public static string IxDeleteItemsFromDataSetAction_TypeName => Localizer.Translate(nameof(IxDeleteItemsFromDataSetAction_TypeName));
         public static string IxSetAdaptiveViewText_DefaultAdaptiveView => Localizer.Translate(nameof(IxSetAdaptiveViewText_DefaultAdaptiveView));
         public static string IxSetAdaptiveViewText_EditorText => Localizer.Translate(nameof(IxSetAdaptiveViewText_EditorText));
         public static string IxSetAdaptiveViewText_NoView => Localizer.Translate(nameof(IxSetAdaptiveViewText_NoView));
@@ -114,6 +122,7 @@ namespace Quaratia
         public static string RepeaterRemoveNoLabel => Localizer.Translate(nameof(RepeaterRemoveNoLabel));
         public static string RpWidget_NamePrefix => Localizer.Translate(nameof(RpWidget_NamePrefix));
         public static string RpWidget_TypeName => Localizer.Translate(nameof(RpWidget_TypeName));
+        public static string SectionNames1 => Localizer.Translate(nameof(SectionNames1));
         public static string SelectWidgetsToExport => Localizer.Translate(nameof(SelectWidgetsToExport));
         public static string Select_image_Label => Localizer.Translate(nameof(Select_image_Label));
         public static string SetDittanceStepDialog_CheckBox => Localizer.Translate(nameof(SetDittanceStepDialog_CheckBox));

@@ -3,64 +3,64 @@ namespace jSk
 	/// <summary>
 	/// Type tests on the current mode object; each returns false for null or for any other type.
 	/// </summary>
-	public static class DiagramModeExtMethods
+	public static partial class DiagramModeExtMethods
 	{
 		public static bool Select(this object mode)
 		{
-			return mode is SelectMode;
+			return mode is iSc.ySB;
 		}
 		public static bool Pan(this object mode)
 		{
-			return mode is PanMode;
+			return mode is XKs.eSz;
 		}
 		public static bool Connector(this object mode)
 		{
-			return mode is ConnectorMode;
+			return mode is nSg.PSU;
 		}
 		public static bool Pen(this object mode)
 		{
-			return mode is PenMode;
+			return mode is OSi.xSy;
 		}
 		/// <summary>
 		/// True only for a pen mode that is not closed.
 		/// </summary>
 		public static bool OpenPen(this object mode)
 		{
-			PenMode penMode = mode as PenMode;
+			OSi.xSy penMode = mode as OSi.xSy;
 			if (penMode != null)
 			{
-				return !penMode.IsClosed();
+				return !penMode.Eyxa();
 			}
 			return false;
 		}
 		public static bool Rectangle(this object mode)
 		{
-			ShapeMode shapeMode = mode as ShapeMode;
+			XSA.tSH shapeMode = mode as XSA.tSH;
 			if (shapeMode == null)
 			{
 				return false;
 			}
-			return shapeMode.IsRectangle();
+			return shapeMode.xyqf();
 		}
 		public static bool Oval(this object mode)
 		{
-			ShapeMode shapeMode = mode as ShapeMode;
+			XSA.tSH shapeMode = mode as XSA.tSH;
 			if (shapeMode == null)
 			{
 				return false;
 			}
-			return shapeMode.IsOval();
+			return shapeMode.ayq5();
 		}
 		public static bool Paragraph(this object mode)
 		{
-			return mode is ParagraphMode;
+			return mode is fS8.mSa;
 		}
 		public static bool Line(this object mode)
 		{
-			return mode is LineMode;
+			return mode is MST.iSG;
 		}
 		/// <summary>
-		/// Unlike the others, a non-null value that is not an IDrawingMode throws on the cast
+		/// Unlike the others, a non-null value that is not an InteractionState throws on the cast
 		/// instead of returning false.
 		/// </summary>
 		public static bool Shape(this object mode)
@@ -69,15 +69,11 @@ namespace jSk
 			{
 				return false;
 			}
-			return ((IDrawingMode)mode).HasFill();
-		}
-		public static bool FormatPainter(this object mode)
-		{
-			return mode is FormatPainterMode;
+			return ((uSF.InteractionState)mode).aCUm();
 		}
 		public static bool EditConnectorPoints(this object mode)
 		{
-			return mode is EditConnectorPointsMode;
+			return mode is WSo.DragConnectState;
 		}
 		public static bool AnyConnector(this object mode)
 		{
@@ -87,16 +83,13 @@ namespace jSk
 			}
 			return EditConnectorPoints(mode);
 		}
-		public static bool EditPoints(this object mode)
-		{
-			return mode is EditPointsMode;
-		}
 		/// <summary>
-		/// True for pen, point-editing and connector-point-editing modes.
+		/// True for pen and connector-point-editing modes (this build has no separate point-editing
+		/// tool: the pen tool edits the points of a closed or selected path).
 		/// </summary>
 		public static bool EditsPoints(this object mode)
 		{
-			if (Pen(mode) || EditPoints(mode))
+			if (Pen(mode))
 			{
 				return true;
 			}
@@ -119,15 +112,15 @@ namespace jSk
 		}
 		public static bool Repeater(this object mode)
 		{
-			return mode is RepeaterMode;
+			return mode is GS7.kSQ;
 		}
 		public static bool IsOwnedBy(this object mode, object ownerId)
 		{
-			OwnerDesignElement ownerDesignElement = mode as OwnerDesignElement;
+			ySu.zSq ownerDesignElement = mode as ySu.zSq;
 			if (ownerDesignElement != null)
 			{
 				// Throws if ownerId is not null and not a string; a non-owner mode gives false.
-				return ownerDesignElement.GetOwnerId() == (string)ownerId;
+				return ownerDesignElement.iy4k() == (string)ownerId;
 			}
 			return false;
 		}

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Quaratia.DocumentModel.Diagram;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.DocumentModel;
-using Quaratia.DocumentModel.Styles;
 using Quaratia.DocumentModel.Utility;
 
 namespace Quaratia.Diagram.Interface
@@ -20,7 +18,7 @@ namespace Quaratia.Diagram.Interface
         {
         }
 
-        protected override Style DefaultStyle { get { return DefaultStyles.PanelState; } }
+        protected override Rxx1.cxx5 DefaultStyle { get { return DefaultStyles.PanelState; } }
 
         /// <summary>
         /// The base constructor calls CopyDiagram, which fills idMap with old-to-new ids. That map

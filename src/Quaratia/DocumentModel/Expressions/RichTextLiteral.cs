@@ -18,7 +18,7 @@ namespace Quaratia.DocumentModel.Expressions
             this.VarIdentifiers = new List<VarIdentifier>();
         }
 
-        public RichTextLiteral(gzw.qzn start, ISymbolScope scope, UJo.BJY repeaterScope, UJo.BJY targetRepeaterScope) : base(start)
+        public RichTextLiteral(gzw.qzn start, lFX.aFp scope, UJo.BJY repeaterScope, UJo.BJY targetRepeaterScope) : base(start)
         {
             this.VarIdentifiers = new List<VarIdentifier>();
             base.Scope = scope;
@@ -92,19 +92,19 @@ namespace Quaratia.DocumentModel.Expressions
             {
                 variables.Add(VariableParser.FindVariables(this.RawValue.Text, this.RepeaterScope).Cast<GlobalVariableReference>());
             }
-            List<VarIdentifier> collection = TextVariableFunctions.CreateVarIdentifiers(variables, this).ToList<VarIdentifier>();
+            List<VarIdentifier> collection = TextVariableFunctions.VarIdentifiers(variables, this).ToList<VarIdentifier>();
             // References found through the target repeater are marked with TargetOverride so they
             // resolve under the "%%" name.
             if (this.TargetRepeaterScope != null)
             {
-                List<VarIdentifier> list = TextVariableFunctions.CreateVarIdentifiers(VariableParser.FindVariables(this.RawValue.Text, this.TargetRepeaterScope).Cast<GlobalVariableReference>(), this).ToList<VarIdentifier>();
+                List<VarIdentifier> list = TextVariableFunctions.VarIdentifiers(VariableParser.FindVariables(this.RawValue.Text, this.TargetRepeaterScope).Cast<GlobalVariableReference>(), this).ToList<VarIdentifier>();
                 foreach (VarIdentifier identifier in list)
                 {
                     identifier.TargetOverride = true;
                 }
                 collection.AddRange(list);
             }
-            TextVariableFunctions.MergeValidVariables(this.VarIdentifiers, collection);
+            TextVariableFunctions.UpdateVariables(this.VarIdentifiers, collection);
         }
 
         public static IEnumerable<string> FormatTextNoSideAffect(object rawValue, object v) => 
@@ -133,7 +133,7 @@ namespace Quaratia.DocumentModel.Expressions
             }
             // Projects older than RP9 are rewritten from legacy offsets instead of reformatting.
             // Either way, identifiers are collected again from the new text afterwards.
-            this.RawValue = (this.GetProjectVersion() >= XapFileSupport.RP9) ? this.GetRichTextValue() : this.GetRichTextValueNoSideAffect();
+            this.RawValue = (this.LmsG() >= XapFileSupport.RP9) ? this.GetRichTextValue() : this.GetRichTextValueNoSideAffect();
             this.CollectVarIdentifiers();
         }
     }

@@ -6,14 +6,14 @@ namespace Quaratia.DocumentModel.Expressions
     /// Names a variable by id and name; the id is looked up among document globals first, then in
     /// the expression's repeater scope.
     /// </summary>
-    public class VarIdentifier : RepeaterAstNode
+    public class VarIdentifier : pxsC.gxsT
     {
         private Expr expr;
         private Guid guid;
         private string name;
         private bool targetOverride;
 
-        public VarIdentifier(IPosition start, Guid id) : base(start, id)
+        public VarIdentifier(gzw.qzn start, Guid id) : base(start, id)
         {
         }
 
@@ -100,11 +100,11 @@ namespace Quaratia.DocumentModel.Expressions
             }
         }
 
-        public GlobalVariable Variable
+        public XmI.zm1 Variable
         {
             get
             {
-                GlobalVariable variable = this.GetDocument().GlobalVariableSet.GetById(this.Id);
+                XmI.zm1 variable = this.uCEn().GlobalVariableSet.SsjK(this.Id);
                 // Globals win over repeater locals when both share an id. Expr must be set before
                 // this is read.
                 if ((variable == null) && (this.Expr.RepeaterScope != null))
@@ -115,11 +115,11 @@ namespace Quaratia.DocumentModel.Expressions
             }
         }
 
-        private GlobalVariable VariableFromName
+        private XmI.zm1 VariableFromName
         {
             get
             {
-                GlobalVariable variable = this.GetDocument().GlobalVariableSet.GetByNameSilent(this.Name, false);
+                XmI.zm1 variable = this.uCEn().GlobalVariableSet.hsj1(this.Name, false);
                 if ((variable == null) && (this.Expr.RepeaterScope != null))
                 {
                     variable = this.Expr.RepeaterScope.GetVariableByName(this.Name);
@@ -134,7 +134,7 @@ namespace Quaratia.DocumentModel.Expressions
         /// <summary>
         /// Only literals and global variables are accepted; any other node type throws.
         /// </summary>
-        private void AssignFields(RepeaterAstNode node)
+        private void AssignFields(pxsC.gxsT node)
         {
             GlobalVariableLiteral literal = node as GlobalVariableLiteral;
             if (literal != null)
@@ -143,13 +143,13 @@ namespace Quaratia.DocumentModel.Expressions
                 this.Name = literal.LiteralTextValue;
                 return;
             }
-            GlobalVariable variable = node as GlobalVariable;
+            XmI.zm1 variable = node as XmI.zm1;
             if (variable == null)
             {
                 throw new Exception(string.Format(Strings.VarIdentifier_UnknownGlobalVarNodeType, node.TypeName, node));
             }
-            this.Id = variable.ResolveId();
-            this.Name = variable.ResolveName();
+            this.Id = variable.RCFt();
+            this.Name = variable.Name;
         }
 
         public int LegacyStartPosition { get; private set; }
@@ -160,12 +160,12 @@ namespace Quaratia.DocumentModel.Expressions
         {
             // Projects at RP10Beta8 or later repair an id that no longer resolves by looking the
             // variable up by name and keeping the id of the match.
-            if ((this.GetProjectVersion() >= XapFileSupport.RP10Beta8) && (this.Variable == null))
+            if ((this.LmsG() >= XapFileSupport.RP10Beta8) && (this.Variable == null))
             {
-                GlobalVariable variable = this.VariableFromName;
+                XmI.zm1 variable = this.VariableFromName;
                 if (variable != null)
                 {
-                    this.Id = variable.ResolveId();
+                    this.Id = variable.RCFt();
                 }
             }
             base.OnBindNames();

@@ -1,5 +1,4 @@
 using Quaratia.DocumentModel.Expressions;
-using Quaratia.DocumentModel.Widgets.Controls;
 using Quaratia.Platform;
 using System;
 using System.Collections;
@@ -8,7 +7,7 @@ using System.Linq;
 using DiagramObjectPath = global::CF6.oFZ;
 namespace Quaratia.DocumentModel.Interaction
 {
-    public class IxSetFocusOnWidgetAction : IxDiagramObjectPathsAction
+    public partial class IxSetFocusOnWidgetAction : IxDiagramObjectPathsAction
     {
         /// <summary>
         /// The list holds duplicate names ("Disabled", "Selected", "Normal", "SelectedFocused"), so
@@ -39,18 +38,6 @@ namespace Quaratia.DocumentModel.Interaction
 
         protected override IEnumerable<string> Filter => StateSelectorNames;
 
-        protected override void UpdateHighlights()
-        {
-            // Only the first widget path in the collection is highlighted; later widget paths are
-            // ignored, and when none is a widget no highlight is set before the base update.
-            DiagramObjectPath path = DiagramObjectPaths.FirstOrDefault(candidate => !candidate.y0Jf());
-            if (path != null)
-            {
-                SetPathHighlight(path, DiagramObjectPath.ForComponent(ComponentId));
-            }
-            base.UpdateHighlights();
-        }
-
         public IxSetFocusOnWidgetAction(gzw.qzn dataCollection)
             : base(dataCollection)
         {
@@ -61,13 +48,13 @@ namespace Quaratia.DocumentModel.Interaction
         {
         }
 
-        public override string DefaultDiagramObjectPathsText => QuaratiaAppUtils.Current().GetLocalizedString("Cursor");
+        public override string DefaultDiagramObjectPathsText => Quaratia.Localization.Localizer.Translate("Cursor");
 
-        public override string EditorText => string.Format(QuaratiaAppUtils.Current().GetLocalizedString("Set focus on "), new string[] { SetFocusOnWidgetText });
+        public override string EditorText => string.Format(Quaratia.Localization.Localizer.Translate("Set focus on "), new string[] { SetFocusOnWidgetText });
 
         public override string TypeName => "SetFocusOnWidget";
 
-        public string SetFocusOnWidgetText => DiagramObjectPathsText + (SelectTextOnFocus ? QuaratiaAppUtils.Current().GetLocalizedString("[Select All Text]") : "");
+        public string SetFocusOnWidgetText => DiagramObjectPathsText + (SelectTextOnFocus ? Quaratia.Localization.Localizer.Translate("[Select All Text]") : "");
 
         public bool SelectTextOnFocus
         {
@@ -78,26 +65,26 @@ namespace Quaratia.DocumentModel.Interaction
             set
             {
                 selectTextOnFocus = value;
-                // OnChanged runs on every assignment, even when the value is unchanged.
-                OnChanged();
+                // OnActionChanged runs on every assignment, even when the value is unchanged.
+                OnActionChanged();
             }
         }
 
         public override IEnumerable<ActionInfo> GetActionInfos()
         {
             // Always yields exactly one info, built from unique component id index 0.
-            Guid uniqueId = GetUniqueComponentId(0);
-            yield return new DummyActionInfo(ComponentId, uniqueId);
+            Guid uniqueId = BaseTargetId(0);
+            yield return new DummyActionInfo(Vmsi(), uniqueId);
         }
 
         public override (string, string, string) GetDisplayInfo(Guid componentId)
         {
-            DiagramObjectPath path = PathForComponent(componentId);
+            DiagramObjectPath path = GetPathFromInfoId(componentId);
             if (path != null && !string.IsNullOrEmpty(path.C0Jv()))
             {
                 // Unlike SetFocusOnWidgetText, this suffix is " [Select Text]" with a leading
                 // space, so the display line and the editor caption can differ.
-                string arg = (!SelectTextOnFocus) ? "" : QuaratiaAppUtils.Current().GetLocalizedString(" [Select Text]");
+                string arg = (!SelectTextOnFocus) ? "" : Quaratia.Localization.Localizer.Translate(" [Select Text]");
                 // The "Set focus on " prefix here is not localized, while EditorText localizes the
                 // same words.
                 return ("Set focus on " + path.C0Jv() + arg, "", Description);
@@ -108,6 +95,6 @@ namespace Quaratia.DocumentModel.Interaction
         /// <summary>
         /// The dynamic panel is combined into the set of containers this action can target.
         /// </summary>
-        public override Quaratia.Platform.Containers SpecialSelectable => ContainersUtils.Combine(Quaratia.Platform.Containers.DynamicPanel, true);
+        public override Quaratia.Platform.Containers SpecialSelectable => G2e.a2K.Ovi7(Quaratia.Platform.Containers.DynamicPanel, true);
     }
 }
