@@ -53,7 +53,7 @@ namespace GlobalVariableDropDowns
 			spacer.MinimumHeight = 1.0;
 			spacer.Height = 1.0;
 			spacer.tCsB("row");
-			Tto.JnPProvider linkHost = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Near, Quaratia.Platform.LayoutAlignment.Baseline, default(global::Quaratia.RectD));
+			Tto.JnPProvider linkHost = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Near, Quaratia.Platform.LayoutAlignment.Center, default(global::Quaratia.RectD));
 			linkHost.Content = editLink;
 			footer.AddControls(new GnV.JnP[]
 			{

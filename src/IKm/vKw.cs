@@ -2,10 +2,10 @@ namespace IKm
 {
     /// <summary>
     /// The repeater data view shown in its own child window (Xdn.bCvn; build A: qc50.hc5e). Declared
-    /// here under the name its callers use; its members and its model IKm.VKz are still to be
-    /// written (see KKc.DKB for the uses).
+    /// here under the name its callers use; the control and its window handling are in vKw.2.cs.
+    /// Its model is the repeater panel Des.RepeaterView (KKc.DKB's callers knew it as IKm.VKz).
     /// </summary>
-    public class vKw
+    public partial class vKw
     {
     }
 }

@@ -15,7 +15,7 @@ namespace KKc {
   public class DKB : DiagramMode {
     // Fields
 
-    private VKz model;
+    private Des.RepeaterView model;
     private vKw view;
     private bool updatePending;
     private bool updating;
@@ -23,7 +23,7 @@ namespace KKc {
 
     // Properties
 
-    private VKz RepeaterModel {
+    private Des.RepeaterView RepeaterModel {
       get { return this.model; }
       set { this.model = value; }
     }
@@ -64,7 +64,7 @@ namespace KKc {
         return;
       }
       this.Hide();
-      this.RepeaterModel.xyEp(null);
+      this.RepeaterModel.Repeater = null;
     }
 
     private void OnEditorChanged(
@@ -140,12 +140,12 @@ namespace KKc {
         }
         // Model and view are created lazily on first use and kept for later updates.
         if (this.oyQZ()) {
-          this.RepeaterModel = new VKz(Editor);
+          this.RepeaterModel = new Des.RepeaterView((RMZ)Editor);
           this.RepeaterView = new vKw(this.RepeaterModel);
         }
         if (this.RepeaterView.NyEo()) {
           // Already showing this repeater: leave the open window alone rather than reopen it.
-          if (this.RepeaterModel.OyEr() == repeater) {
+          if (this.RepeaterModel.Repeater == repeater) {
             return;
           }
           // A different repeater is shown; closing first detaches the old refresh handler so it is
@@ -154,13 +154,13 @@ namespace KKc {
         }
         this.RepeaterModel.UyEs(Editor.Client.nCA0().kCQR());
         // Reassign only on change, so an unchanged repeater is not reset.
-        if (this.RepeaterModel.OyEr() != repeater) {
-          this.RepeaterModel.xyEp(repeater);
+        if (this.RepeaterModel.Repeater != repeater) {
+          this.RepeaterModel.Repeater = repeater;
         }
         Editor.Client.bCvn(this.RepeaterView, this.RepeaterModel.cyEt());
         // Attached after the window is shown, matching the detach in Hide.
         this.AttachRefreshHandler();
-        this.RepeaterModel.XyEe().YtxN();
+        this.RepeaterModel.Editor.YtxN();
       } finally {
         if (update != null) {
           update.Dispose();

@@ -61,6 +61,22 @@ namespace SnU
         }
 
         /// <summary>
+        /// Readable twin: TabWidthsLocked. Guess: of the two flag setters this is the first.
+        /// </summary>
+        public void Nsbn(bool value)
+        {
+            tabControl.SetWidthsLocked(value);
+        }
+
+        /// <summary>
+        /// Readable twin: ActiveTabHighlight.
+        /// </summary>
+        public void csbY(bool value)
+        {
+            tabControl.SetActiveHighlight(value);
+        }
+
+        /// <summary>
         /// Replaces the tabs with one text tab for each string.
         /// </summary>
         public void asbR(IEnumerable<string> value)

@@ -135,8 +135,9 @@ namespace TextEditProxies
                 pJE.tJh transform = Widget.M0TD();
                 zoom = transform != null ? transform.X0tv() : 1.0;
             }
-            TextPanel.UpdateSize(true);
-            gxqi.Qxqy textRectangle = TextPanel.GetTextRectangle();
+            // The owner refits its text first, so the text rectangle read next is current.
+            TextPanel.Owner.UpdateRect(true);
+            gxqi.Qxqy textRectangle = TextPanel.ContentRect();
             textRectangle = textRectangle + Widget.W0Tq();
             // Depending on this check, either the whole rectangle is scaled or only its location,
             // leaving the size unscaled; at zoom 2, a rectangle at (10,10) of size 50x20 becomes

@@ -218,6 +218,19 @@ namespace YJv
         }
 
         /// <summary>
+        /// The settings that would make the object's chain take the style's values (readable twin:
+        /// eI6b.ObjectStyleManager.GetEdit). Its base-style branch (a single BASE_STYLE setting
+        /// unless the style is the default one) needs a hidden string with no build C id, so it is
+        /// left out: a base-style request gives null, no edit.
+        /// </summary>
+        public virtual List<dxd7.PropertyValue> GetEdit(HxxX.lxxp style, bool baseStyle)
+        {
+            if (!baseStyle)
+                return style.GetEdit(r00O());
+            return null;
+        }
+
+        /// <summary>
         /// Applies the settings to the object's style (twins: FRF.Element.SetStyle, readable
         /// widget.SetStyle, eI6b.ObjectStyleManager).
         /// </summary>

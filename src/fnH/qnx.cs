@@ -25,6 +25,8 @@ namespace fnH
         private ControlSize buttonSize;
         private ControlContext buttonContext;
         private bool isSegmented;
+        private bool widthsLocked;
+        private bool activeHighlight;
         /// <summary>
         /// Set while the group itself unchecks buttons, so those changes are not taken back as
         /// direct unchecks in exclusive mode.
@@ -311,6 +313,26 @@ namespace fnH
         public void Pslm(bool value)
         {
             this.isSegmented = value;
+            this.Invalidate(false, false);
+        }
+
+        /// <summary>
+        /// Locks the widths of the buttons (readable twin: the tab group's SetWidthsLocked, set
+        /// through AxModernTabHandleMulti.TabWidthsLocked).
+        /// </summary>
+        public void SetWidthsLocked(bool value)
+        {
+            this.widthsLocked = value;
+            this.Invalidate(false, false);
+        }
+
+        /// <summary>
+        /// Highlights the selected button (readable twin: SetActiveHighlight, set through
+        /// AxModernTabHandleMulti.ActiveTabHighlight).
+        /// </summary>
+        public void SetActiveHighlight(bool value)
+        {
+            this.activeHighlight = value;
             this.Invalidate(false, false);
         }
     }

@@ -112,7 +112,7 @@ namespace wqi
             // Each call adds 25 units of width for the icon, so calling twice widens the item
             // twice.
             MinimumWidth = MinimumWidth + 25d;
-            Tto.JnPProvider imageElement = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.MinMin, Quaratia.Platform.LayoutAlignment.MaxMin, default(global::Quaratia.RectD));
+            Tto.JnPProvider imageElement = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Center, default(global::Quaratia.RectD));
             imageElement.Content = d;
             AddControl(imageElement, true);
         }
