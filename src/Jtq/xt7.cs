@@ -14,6 +14,9 @@ namespace Jtq
         /// <summary>The double-click area.</summary>
         global::Quaratia.SizeD qCnQ();
 
+        /// <summary>The vertical scroll bar width.</summary>
+        int LCn2();
+
         /// <summary>The horizontal scroll bar height.</summary>
         int kCnR();
 

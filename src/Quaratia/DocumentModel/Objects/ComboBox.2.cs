@@ -14,8 +14,8 @@ namespace Quaratia.DocumentModel.Objects
     /// <summary>
     /// The painting of ComboBox on build C's Render(RenderContext) and PlainTextObject's
     /// RenderBackground/GetTextBounds/EnsureTextFits/DrawText; out of build until C twins of the
-    /// pieces still on build A exist: the arrow painter eAZd.PAZt (eAS9 and the arrow width
-    /// WASS), the render context's mouse-over flag IyN7, and the model's Font.
+    /// pieces still on build A exist: the render context's mouse-over flag IyN7, and the model's
+    /// Font.
     /// </summary>
     public partial class ComboBox
     {
@@ -40,12 +40,12 @@ namespace Quaratia.DocumentModel.Objects
             Size border = Size.One;
             // The arrow sits against the right edge, one pixel plus the border width in from it,
             // and spans the height inside the top and bottom borders.
-            Rect hovRect = new Rect(rect.X + rect.Width - eAZd.PAZt.WASS() - 1 - border.Width,
-                rect.Y + border.Width, eAZd.PAZt.WASS(), rect.Height - 2 * border.Height);
+            Rect hovRect = new Rect(rect.X + rect.Width - RenderUtilities.GetArrowSize() - 1 - border.Width,
+                rect.Y + border.Width, RenderUtilities.GetArrowSize(), rect.Height - 2 * border.Height);
 
             using (RUk.lUN.kTWc(val => _g.rCyS(val), _g.sCyU()))
             {
-                eAZd.PAZt.eAS9(_g, hovRect, Platform.Direction.Down, false);
+                RenderUtilities.DrawArrow(_g, hovRect, Platform.Direction.Down, false);
             }
 
             DrawSelectedText(graphics, _g);
@@ -75,7 +75,7 @@ namespace Quaratia.DocumentModel.Objects
             rect.Height = rect.Height - shift;
 
             // The text area leaves room for the arrow on the right.
-            EnsureTextFits(rect - new Size(eAZd.PAZt.WASS(), 0), rect, ref path, g);
+            EnsureTextFits(rect - new Size(RenderUtilities.GetArrowSize(), 0), rect, ref path, g);
 
             DrawText(graphics, g, s, rect + TextBoundsAdjustment, null);
 

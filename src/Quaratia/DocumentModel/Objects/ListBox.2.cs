@@ -11,7 +11,7 @@ namespace Quaratia.DocumentModel.Objects
     /// <summary>
     /// The members of ListBox that wait on pieces the tree lacks (Textbox, Fills.Red,
     /// IRenderContext with RenderContent and GetGraphics, the graphics' clip switch and
-    /// CreateTextLayout, RenderHelper.ScrollBarWidth, StyleOverride/StyleMerger/TextStyle,
+    /// CreateTextLayout, StyleOverride/StyleMerger/TextStyle,
     /// RenderFilter, the model's Font and the list base's RenderSelf, RenderState, RenderItem,
     /// SelectedSpace, SetClipToRect, GetTextStyle); out of build until those exist.
     /// </summary>
@@ -50,7 +50,7 @@ namespace Quaratia.DocumentModel.Objects
                     var refDiag = gfx.CreateTextLayout("Ay", Font, 1, true);
                     // Leaves 2 pixels at each side and room for the scroll bar; height starts at 0
                     // and is set from the font below.
-                    var nRect = new Rect(tri.X + 2, tri.Y, tri.Width - 4 - RenderHelper.ScrollBarWidth(), 0) - SelectedSpace();
+                    var nRect = new Rect(tri.X + 2, tri.Y, tri.Width - 4 - AppRuntime.AppHost.Options.LCn2(), 0) - SelectedSpace();
                     // One row is the height of the "Ay" layout plus 1, e.g. 15 becomes 16.
                     nRect.Height = refDiag.Height + 1;
                     RenderFilter prevselected = null;

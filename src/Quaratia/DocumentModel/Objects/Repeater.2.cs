@@ -23,12 +23,12 @@ namespace Quaratia.DocumentModel.Objects
     /// <summary>
     /// The members of Repeater that wait on pieces the tree lacks; out of build until those exist:
     /// the model base's ResetState/ResetStateCore (the override below), OnAttached,
-    /// Paint/PaintMasks/PaintOverlays, IsVisible,
+    /// PaintOverlays, IsVisible,
     /// IgnoresVisibility (build C's oJ2 has none of them);
     /// IxEvaluator.RestoreBackupStylesheetProperties; the object-collection bounds ApparentBounds
     /// (with placeholder and mask options); ISubdiagram; the document's repeater
-    /// index (GetRepeaterIndex, AdaptiveViewUtils); the paint API (PaperCanvas, the
-    /// overlay canvas's DrawMask, Skin, Shape.CreateBox, LinePen, SolidFill, SolidColorBrush, RectUtils);
+    /// index (GetRepeaterIndex, AdaptiveViewUtils); the paint API (the
+    /// overlay canvas's DrawMask, Skin, the pen's SetDashStyle, RectUtils);
     /// the style-element names UnaryKeys.* and the item-reference and function names
     /// ItemExpressions/FunctionNames (hidden strings), ExxI's CopyFrom/Empty/Overrides/
     /// ModifyBeyondBase and the chain's Flatten; the data set's InsertColumn (DTj5),
@@ -831,15 +831,15 @@ namespace Quaratia.DocumentModel.Objects
             return global::Disposables.DisposableAction.Swap<int?>(value => RenderLimit = value, RenderLimit, limit);
         }
 
-        public override void Paint(RenderContext context)
+        public override void Render(RenderContext context)
         {
-            Ix7j.jx7C graphics = PaperCanvas.Create(context.U0uJ().GetTarget(), ((IZoomable)Vmsi()).GetZoom(), true);
+            Ix7j.jx7C graphics = context.U0uJ();
 
             if (IsInnerRepeater)
             {
-                graphics.FillRectangle(Skin.DynamicVersions.WarningColor.Modified(), Rect);
+                graphics.tCym(Skin.DynamicVersions.WarningColor.Modified(), Rect);
                 string s = StringResources.PrebuildRendererDiagramView_SetEditOnRepeaterShowChild;
-                graphics.FillText(s
+                graphics.fCxL(s
                                 , Skin.Current.GetDefaultFont()
                                 , Skin.DynamicVersions.PrimaryTextColor.Modified()
                                 , Rect);
@@ -859,16 +859,16 @@ namespace Quaratia.DocumentModel.Objects
                     : CachedOrderedIds.Count;
 
                 var bounds = new Rect(LocationInDiagram, CachedSize);
-                Shape outline = Shape.CreateBox(bounds, CornerRadius, new Thickness(BorderWidth), BoxModel, Position.All);
+                rxAc.PathData outline = rxAc.PathData.FromRoundedCorners(bounds, CornerRadius, new global::Quaratia.RectD(BorderWidth), BoxModel, Position.All);
 
                 if (fillBackground)
-                    graphics.FillShape(RepeaterBackColor.ToFill((Bounds)bounds, false), outline);
+                    graphics.gCy3(RepeaterBackColor.MCx1((nxqb.IPointQuad)bounds, false), outline);
 
                 if (renderBorder)
                 {
-                    var pen = new LinePen(BorderColor.ToFill((Bounds)bounds, false), BorderWidth);
+                    var pen = new global::Strokes.StrokePen(BorderColor.MCx1((nxqb.IPointQuad)bounds, false), BorderWidth);
                     pen.SetDashStyle(BorderStyle);
-                    graphics.DrawShape(pen, outline);
+                    graphics.tCyd(pen, outline);
                 }
 
                 using (PushEnabledRootKey())
@@ -905,7 +905,7 @@ namespace Quaratia.DocumentModel.Objects
                 PaintMask(context, Rect, false);
             }
 
-            base.Paint(context);
+            base.Render(context);
 
             PaintOverlays(graphics);
         }
@@ -942,7 +942,7 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public override void PaintMasks(RenderContext context)
+        public override void RenderInvisible(RenderContext context)
         {
             PaintMask(context, Rect, true);
         }

@@ -83,13 +83,13 @@ namespace Quaratia.DocumentModel.Objects {
 			var rect = Rect;
 			// Opacity applies to the whole drawing scope. The path is built inside it so fill and
 			// border share the same opacity.
-			using(GfxContexts.NewContext(gfx, default(PointD), Opacity, double.NaN)) {
+			using(exQj.dxQC.km68(gfx, default(PointD), Opacity, double.NaN)) {
 				RectanglePath(shape);
 				// The border is only stroked when it is visible. The antialias setting is captured
 				// and restored afterwards, so later drawing on the same gfx is unaffected by
 				// whatever DrawPath sets.
 				if(shape.BorderVisible())
-					using(ValueRestorer.Capture(value => gfx.SetAntialias(value), gfx.GetAntialias()))
+					using(RUk.lUN.kTWc(value => gfx.rCyS(value), gfx.sCyU()))
 						DrawPath(gfx, rect);
 			}
 			base.InitAppearance(shape);
