@@ -67,7 +67,7 @@ namespace eRg
                 {
                     select.SetButtonState(Quaratia.Platform.ButtonState.Selected);
                 }
-                OMgu.T9G();
+                OMgu.SelectFirstEligibleChild();
                 OMgu.zHT();
             }
         }
