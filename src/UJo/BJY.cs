@@ -297,6 +297,17 @@ namespace UJo
             return Rows.Count;
         }
 
+        public Guid GetDataSetIDAtIndex(int index)
+        {
+            return Rows[index].EmsJ();
+        }
+
+        public int IndexOfDataSetID(Guid id)
+        {
+            // First throws if no row has the id, rather than returning -1.
+            return Rows.IndexOf(Rows.First(row => row.EmsJ() == id));
+        }
+
         /// <summary>Adds a row at the end.</summary>
         public void zTjA(bool fireEvents = true)
         {

@@ -12,15 +12,17 @@ using Newtonsoft.Json;
 using DiagramObjectPath = global::CF6.oFZ;
 
 // Out half of IxEvaluator: the data set, fire-event and adaptive view handlers moved here from
-// IxEvaluator.4.cs because they wait on pieces the tree does not hold: the evaluator's repeater
-// data set steps (GetKeyDOP, IsSharedRepeater, ZZZSetItemsPerRepeaterPage, AddItemsToDataSet,
-// PushRepeaterDataSetItemCorrelation, PopRepeaterContext, PushItemSelectionChange,
-// ZZZDeleteItemsFromDataSetAction, SetWidgetGroupValues, GetRepeaterForPath, GetRepeaterItemIndices,
-// PushUnresolvedItemContext, GetReferenceDOPForData, RefreshDiagramObjects, EvaluateAdaptiveViewEvents),
-// the repeater actions' GetDataSetInstancePath and IxUpdateItemsInDataSetAction.GetItemSetListForPath,
-// the data set's row ids (UJo.BJY GetDataSetIDAtIndex/IndexOfDataSetID), the page's interaction map
-// (pJE.tJh.GetPageObject, IInteractionMapOwner), the page load (pJE.tJh.RaisePageLoad,
-// PageLoadEventArgs), DebuggingHelper, and C-typed L1Ir (still build A's COnD.eOn7).
+// IxEvaluator.4.cs because they wait on pieces the tree does not hold: the evaluator's
+// PushItemSelectionChange, PushUnresolvedItemContext, RefreshDiagramObjects and
+// EvaluateAdaptiveViewEvents, the page's interaction map (pJE.tJh.GetPageObject,
+// IInteractionMapOwner), the page load (pJE.tJh.RaisePageLoad, PageLoadEventArgs), DebuggingHelper,
+// and C-typed L1Ir (still build A's COnD.eOn7). Joined since: GetKeyDOP -> ExtendTrap,
+// GetDataSetInstancePath -> GetActualPath, IsSharedRepeater -> IsActiveEvaluator,
+// PushRepeaterDataSetItemCorrelation -> EnterContext, PopRepeaterContext -> RestoreState,
+// GetRepeaterForPath -> ToRepeater, GetRepeaterItemIndices -> n1VH, GetReferenceDOPForData -> TrimTrap,
+// GetItemSetListForPath -> GetDataSet; ZZZSetItemsPerRepeaterPage, AddItemsToDataSet,
+// ZZZDeleteItemsFromDataSetAction and SetWidgetGroupValues -> build A's SetItemsPerPage, SetRdoData,
+// DeleteRows and SetRdoRow, ported in IxEvaluator.24.cs.
 namespace Quaratia.DocumentModel.Interaction
 {
 	public partial class IxEvaluator
@@ -34,7 +36,7 @@ namespace Quaratia.DocumentModel.Interaction
 				if (repeater != null)
 				{
 					// Shared repeaters are skipped by every data set action here.
-					if (this.IsSharedRepeater(repeater))
+					if (this.IsActiveEvaluator(repeater))
 					{
 						continue;
 					}
@@ -59,8 +61,8 @@ namespace Quaratia.DocumentModel.Interaction
 							continue;
 						}
 					}
-					DiagramObjectPath key = this.GetKeyDOP(a.GetDataSetInstancePath(diagramObjectPath));
-					this.ZZZSetItemsPerRepeaterPage(key, repeater, newPageIndex);
+					DiagramObjectPath key = this.ExtendTrap(a.GetActualPath(diagramObjectPath));
+					this.SetItemsPerPage(key, repeater, newPageIndex);
 					this.EvalDelayed(a, key, repeater);
 				}
 			}
@@ -78,7 +80,7 @@ namespace Quaratia.DocumentModel.Interaction
 					Repeater repeater = this.GetWidgetAtPath(diagramObjectPath) as Repeater;
 					if (repeater != null)
 					{
-						if (!this.IsSharedRepeater(repeater))
+						if (!this.IsActiveEvaluator(repeater))
 						{
 							UJo.BJY itemsToAdd = a.GetDataSet(diagramObjectPath);
 							if (itemsToAdd.lTjr() == 0)
@@ -87,8 +89,8 @@ namespace Quaratia.DocumentModel.Interaction
 								// paths in the list are not processed either.
 								return;
 							}
-							DiagramObjectPath key = this.GetKeyDOP(a.GetDataSetInstancePath(diagramObjectPath));
-							this.AddItemsToDataSet(key, repeater, itemsToAdd);
+							DiagramObjectPath key = this.ExtendTrap(a.GetActualPath(diagramObjectPath));
+							this.SetRdoData(key, repeater, itemsToAdd);
 							this.EvalDelayed(a, key, repeater);
 						}
 					}
@@ -111,9 +113,9 @@ namespace Quaratia.DocumentModel.Interaction
 				Repeater repeater = this.GetWidgetAtPath(diagramObjectPath) as Repeater;
 				if (repeater != null)
 				{
-					if (!this.IsSharedRepeater(repeater))
+					if (!this.IsActiveEvaluator(repeater))
 					{
-						DiagramObjectPath keyPath = this.GetKeyDOP(a.GetDataSetInstancePath(diagramObjectPath));
+						DiagramObjectPath keyPath = this.ExtendTrap(a.GetActualPath(diagramObjectPath));
 						// The marked-row list is created on first use and stored, so later actions
 						// on the same data set share it.
 						if (!this.z1IO.ContainsKey(keyPath))
@@ -159,7 +161,7 @@ namespace Quaratia.DocumentModel.Interaction
 							}
 							// Pops one more repeater context after the loop, beyond the ones the
 							// using blocks already released.
-							this.PopRepeaterContext();
+							this.RestoreState();
 						}
 						else if (selectionTypeForPath == ItemSelectionType.All)
 						{
@@ -187,9 +189,9 @@ namespace Quaratia.DocumentModel.Interaction
 				Repeater repeater = this.GetWidgetAtPath(diagramObjectPath) as Repeater;
 				if (repeater != null)
 				{
-					if (!this.IsSharedRepeater(repeater))
+					if (!this.IsActiveEvaluator(repeater))
 					{
-						DiagramObjectPath diagramObjectPath2 = this.GetKeyDOP(a.GetDataSetInstancePath(diagramObjectPath));
+						DiagramObjectPath diagramObjectPath2 = this.ExtendTrap(a.GetActualPath(diagramObjectPath));
 						List<int> list;
 						// A data set with no marked rows gets a fresh empty list that is not
 						// stored; deleting "Explicit" rows then removes nothing.
@@ -221,7 +223,7 @@ namespace Quaratia.DocumentModel.Interaction
 						case ItemSelectionType.Rule:
 						{
 							list2 = new List<int>();
-							using (this.PushRepeaterDataSetItemCorrelation(diagramObjectPath2, false))
+							using (this.EnterContext(diagramObjectPath2, false))
 							{
 								// The row count is read once before the loop, so every index
 								// checked refers to the data as it was before the delete.
@@ -243,7 +245,7 @@ namespace Quaratia.DocumentModel.Interaction
 									}
 								}
 							}
-							this.PopRepeaterContext();
+							this.RestoreState();
 							break;
 						}
 						case ItemSelectionType.Explicit:
@@ -259,7 +261,7 @@ namespace Quaratia.DocumentModel.Interaction
 						// the marked rows is handled as one step.
 						using (this.PushItemSelectionChange())
 						{
-							this.ZZZDeleteItemsFromDataSetAction(diagramObjectPath2, repeater, list2);
+							this.DeleteRows(diagramObjectPath2, repeater, list2);
 						}
 						this.EvalDelayed(a, diagramObjectPath2, repeater);
 					}
@@ -275,9 +277,9 @@ namespace Quaratia.DocumentModel.Interaction
 				Repeater repeater = this.GetWidgetAtPath(diagramObjectPath) as Repeater;
 				if (!(repeater == null))
 				{
-					if (!this.IsSharedRepeater(repeater))
+					if (!this.IsActiveEvaluator(repeater))
 					{
-						DiagramObjectPath diagramObjectPath2 = this.GetKeyDOP(a.GetDataSetInstancePath(diagramObjectPath));
+						DiagramObjectPath diagramObjectPath2 = this.ExtendTrap(a.GetActualPath(diagramObjectPath));
 						List<int> list;
 						ItemSelectionType selectionTypeForPath = a.GetSelectionType(diagramObjectPath);
 						switch (selectionTypeForPath)
@@ -289,7 +291,7 @@ namespace Quaratia.DocumentModel.Interaction
 							// The condition is the inverse of the delete action's: anything not
 							// Rule reads the row index expression.
 							StringLiteral stringLiteral = (selectionTypeForPath != ItemSelectionType.Rule) ? a.GetRowIndicesRule(diagramObjectPath) : a.GetRule(diagramObjectPath);
-							using (this.PushRepeaterDataSetItemCorrelation(diagramObjectPath2, false))
+							using (this.EnterContext(diagramObjectPath2, false))
 							{
 								int rowCount = repeater.Data.lTjr();
 								for (int i = 0; i < rowCount; i++)
@@ -308,7 +310,7 @@ namespace Quaratia.DocumentModel.Interaction
 									}
 								}
 							}
-							this.PopRepeaterContext();
+							this.RestoreState();
 							break;
 						}
 						case ItemSelectionType.Explicit:
@@ -327,7 +329,7 @@ namespace Quaratia.DocumentModel.Interaction
 						default:
 							continue;
 						}
-						this.SetWidgetGroupValues(diagramObjectPath2, repeater, list, a.GetItemSetListForPath(diagramObjectPath));
+						this.SetRdoRow(diagramObjectPath2, repeater, list, a.GetDataSet(diagramObjectPath));
 						this.EvalDelayed(a, diagramObjectPath2, repeater);
 					}
 				}
@@ -347,14 +349,14 @@ namespace Quaratia.DocumentModel.Interaction
 					this.EvaluateEvent(diagramObjectPath, action);
 					continue;
 				}
-				Repeater repeater = this.GetRepeaterForPath(instancePath);
+				Repeater repeater = this.ToRepeater(instancePath);
 				if (repeater == null)
 				{
 					continue;
 				}
 				// Item indices are turned into data set IDs first, and each is looked up again per
 				// iteration, so an event that reorders or removes rows still finds the right row.
-				foreach (Guid dataSetId in this.GetRepeaterItemIndices(repeater).Select((int index) => repeater.Data.GetDataSetIDAtIndex(index)).ToList())
+				foreach (Guid dataSetId in this.n1VH(repeater).Select((int index) => repeater.Data.GetDataSetIDAtIndex(index)).ToList())
 				{
 					// The current repeater and row are left set after the loop, so later paths see
 					// a current row.
@@ -388,7 +390,7 @@ namespace Quaratia.DocumentModel.Interaction
 				}
 				myMap = dataSetContainer.IxMap;
 			}
-			DiagramObjectPath keyDOP = this.GetKeyDOP(diagramObjectPath);
+			DiagramObjectPath keyDOP = this.ExtendTrap(diagramObjectPath);
 			// A key path with fewer item indices than object ids gets an unresolved-item context
 			// for the whole event; with a full set no context is pushed.
 			IDisposable itemContext = (keyDOP.F0Ja().Count == keyDOP.H0JO().Count) ? null : this.PushUnresolvedItemContext();
@@ -406,7 +408,7 @@ namespace Quaratia.DocumentModel.Interaction
 						// by it.
 						if (referenceDiagramObject == null)
 						{
-							keyDOP = this.GetReferenceDOPForData((DiagramObjectPath)this.i1VZ.Copy(), false);
+							keyDOP = this.TrimTrap((DiagramObjectPath)this.i1VZ.Copy(), false);
 							referenceDiagramObject = keyDOP.j0JW(this.TopDiagram) as ReferenceDiagramObject;
 						}
 						Guid masterId = referenceDiagramObject.ReferredPackageId;
