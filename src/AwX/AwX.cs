@@ -4,6 +4,7 @@ using System.IO;
 using System.IO.Compression;
 using System.Net;
 using System.Threading.Tasks;
+using PreUploadInfo = global::Quaratia.Platform.Storage.RevisionTracking.PreUploadInfo;
 
 namespace AwX
 {
@@ -11,12 +12,26 @@ namespace AwX
     {
         private sealed partial class bis
         {
-            internal string[] GetPath((string[] Path, pwW.uwD File) x)
+            // The one instance whose methods the cached selectors below point at.
+            public static readonly bis msd = new bis();
+
+            public static YgM.igb<(string[] Path, string Url, string Checksum), (string[] Path, string Url, string Checksum)> msl;
+
+            public static YgM.igb<(string[] Path, PreUploadInfo File), string[]> msn;
+
+            public static YgM.igb<(string[] Path, PreUploadInfo File), PreUploadInfo> mso;
+
+            internal (string[] Path, string Url, string Checksum) msy((string[] Path, string Url, string Checksum) a)
+            {
+                return (a.Path, a.Url, a.Checksum);
+            }
+
+            internal string[] GetPath((string[] Path, PreUploadInfo File) x)
             {
                 return x.Path;
             }
 
-            internal pwW.uwD GetFile((string[] Path, pwW.uwD File) x)
+            internal PreUploadInfo GetFile((string[] Path, PreUploadInfo File) x)
             {
                 return x.File;
             }
@@ -80,7 +95,7 @@ namespace AwX
         {
             public Lwp owner;
 
-            public List<(string[] Path, pwW.uwD File)> toUpload;
+            public List<(string[] Path, PreUploadInfo File)> toUpload;
 
             public string tempDir;
 
@@ -96,20 +111,20 @@ namespace AwX
                 var pathSelector = bis.msn;
                 if (pathSelector == null)
                 {
-                    pathSelector = new YgM.igb<(string[] Path, pwW.uwD File), string[]>(bis.msd.GetPath);
+                    pathSelector = new YgM.igb<(string[] Path, PreUploadInfo File), string[]>(bis.msd.GetPath);
                     bis.msn = pathSelector;
                 }
                 List<string[]> paths = Wgh.zgc.ITqD<string[]>(
-                    Wgh.zgc.Select<(string[] Path, pwW.uwD File), string[]>(toUpload, pathSelector));
+                    Wgh.zgc.Select<(string[] Path, PreUploadInfo File), string[]>(toUpload, pathSelector));
 
                 var fileSelector = bis.mso;
                 if (fileSelector == null)
                 {
-                    fileSelector = new YgM.igb<(string[] Path, pwW.uwD File), pwW.uwD>(bis.msd.GetFile);
+                    fileSelector = new YgM.igb<(string[] Path, PreUploadInfo File), PreUploadInfo>(bis.msd.GetFile);
                     bis.mso = fileSelector;
                 }
                 return owner.PreUpload(paths, tempDir, tempStore,
-                    Wgh.zgc.ITqD<pwW.uwD>(Wgh.zgc.Select<(string[] Path, pwW.uwD File), pwW.uwD>(toUpload, fileSelector)), true);
+                    Wgh.zgc.ITqD<PreUploadInfo>(Wgh.zgc.Select<(string[] Path, PreUploadInfo File), PreUploadInfo>(toUpload, fileSelector)), true);
             }
 
             internal void OnPreUploadCompleted(Task<Exception> currentTask)
@@ -125,15 +140,15 @@ namespace AwX
                         tempStore.Delete(item.Path, true);
                     }
                 }
-                // A single file for which ysN4 is false evicts every path of this batch from Sessions,
+                // A single file not marked Uploaded evicts every path of this batch from Sessions,
                 // not only its own, so the batch stays all-or-nothing in that cache.
                 foreach (var item in toUpload)
                 {
-                    if (!item.File.ysN4())
+                    if (!item.File.Uploaded)
                     {
                         foreach (var other in toUpload)
                         {
-                            pwW.uwD removed;
+                            PreUploadInfo removed;
                             Lwp.Sessions.TryRemove(Lwp.JoinPath(other.Path), out removed);
                         }
                         // The pre-upload exception is rethrown only for a user commit; otherwise
@@ -215,7 +230,7 @@ namespace AwX
                 {
                     // The repository info records the new revision and checksum only after the
                     // file has been written to the store.
-                    repoInfo?.Lsnp().Ds6M(info.Path, info.Revision, info.Checksum);
+                    repoInfo?.Lsnp().SetVariableVisibility(info.Path, info.Revision, info.Checksum);
                 }
                 reportProgress?.Invoke();
             }
@@ -232,7 +247,7 @@ namespace AwX
                 {
                     if (updateRepoInfo)
                     {
-                        repoInfo?.Lsnp().Ds6M(info.Path, info.Revision, info.Checksum);
+                        repoInfo?.Lsnp().SetVariableVisibility(info.Path, info.Revision, info.Checksum);
                     }
                 }
                 reportProgress?.Invoke();
@@ -265,7 +280,7 @@ namespace AwX
                         using (AppRuntime.AppHost.Time(wxDc.FxDB.bJku(557992), true, Array.Empty<object>()))
                         using (Stream source = archive.NC5e(VV5.HVg.ETkm(info.Key, '/')))
                         {
-                            using (Stream target = store.sC5h(firstKey, writeTime))
+                            using (Stream target = store.sC5h(firstKey.Path, writeTime))
                             {
                                 // The same archive entry is written three times, under the three
                                 // keys derived from the path; the source is rewound between copies
@@ -273,16 +288,16 @@ namespace AwX
                                 source.CopyTo(target);
                             }
                             source.Seek(0L, SeekOrigin.Begin);
-                            using (Stream target = store.sC5h(secondKey, writeTime))
+                            using (Stream target = store.sC5h(secondKey.Path, writeTime))
                             {
                                 source.CopyTo(target);
                             }
                             source.Seek(0L, SeekOrigin.Begin);
-                            using (Stream target = store.sC5h(thirdKey, writeTime))
+                            using (Stream target = store.sC5h(thirdKey.Path, writeTime))
                             {
                                 source.CopyTo(target);
                             }
-                            currentRepoInfo.Lsnp().qs6i((VV5.HVg)info.Path, info.Checksum);
+                            currentRepoInfo.Lsnp().SetPathValue((VV5.HVg)info.Path, info.Checksum);
                         }
                     }
                     // Url is cleared for every entry, whether or not it was written to the store.

@@ -93,7 +93,7 @@ namespace AwX
                         }
                         else
                         {
-                            nsSm(string.Format(wxDc.FxDB.bJku(400596), response.Payload[wxDc.FxDB.bJku(400562)], CultureInfo.CurrentCulture));
+                            UVR.EV6.nTiJ(string.Format(wxDc.FxDB.bJku(400596), response.Payload[wxDc.FxDB.bJku(400562)], CultureInfo.CurrentCulture));
                         }
 
                         returnValue = true;
@@ -184,7 +184,7 @@ namespace AwX
             }
             catch (Exception ex)
             {
-                nsSm(string.Format(wxDc.FxDB.bJku(400826), ex.Message, isSyncing));
+                UVR.EV6.nTiJ(string.Format(wxDc.FxDB.bJku(400826), ex.Message, isSyncing));
 
                 if (CurrentAccount != null)
                 {
@@ -220,7 +220,7 @@ namespace AwX
             List<Guid> alteredPages = new List<Guid>();
             try
             {
-                if (!gsNI(true))
+                if (!HasLogin(true))
                     return alteredPages;
 
                 Task<bool> lastTask;
@@ -250,7 +250,7 @@ namespace AwX
                 // effect, so the update is refused rather than applied against stale data.
                 if (!updateResult || CurrentAccount.ssnY().OutDate)
                 {
-                    nsSm(wxDc.FxDB.bJku(400930));
+                    UVR.EV6.nTiJ(wxDc.FxDB.bJku(400930));
                     CurrentAccount.ssnY().OutDate = true;
                     throw new global::MelsaVan.Valdero.ValderoException(ValderoErrorType.UnKnown, wxDc.FxDB.bJku(401106));
                 }
@@ -295,13 +295,13 @@ namespace AwX
                             var tempML = GetPartChecksum(partArchivePath, store);
                             // A checksum that differs from the recorded one means the local part
                             // was changed on its own. That part is handed to the archive through
-                            // As6m/Ds6w, and the downloaded content is not copied over it. When
+                            // SetFolderFlag/RemoveVariable, and the downloaded content is not copied over it. When
                             // there is no recorded info or no local checksum, the copy goes ahead.
                             if (packageFileInfo != null && tempML != null && tempML != packageFileInfo.Checksum)
                             {
                                 var pdArchive = CurrentAccount.Lsnp();
-                                pdArchive.As6m(tempStoreKeyinfo.Path);
-                                pdArchive.Ds6w(partStoragePath);
+                                pdArchive.SetFolderFlag(tempStoreKeyinfo.Path);
+                                pdArchive.RemoveVariable(partStoragePath);
                             }
                             else
                             {
@@ -320,7 +320,7 @@ namespace AwX
                                 }
 
                                 var pdArchive = CurrentAccount.Lsnp();
-                                pdArchive.Ds6M(tempStoreKeyinfo.Path, tempStoreKeyinfo.Revision, tempStoreKeyinfo.Checksum);
+                                pdArchive.SetVariableVisibility(tempStoreKeyinfo.Path, tempStoreKeyinfo.Revision, tempStoreKeyinfo.Checksum);
                             }
                         }
                     }
@@ -354,10 +354,22 @@ namespace AwX
                 // local copy may now be partly updated.
                 if (hasUpdated && !storeDirty)
                 {
-                    nsSm(wxDc.FxDB.bJku(401208));
+                    UVR.EV6.nTiJ(wxDc.FxDB.bJku(401208));
                 }
             }
 
+        }
+
+        // Package entries are the ones the update loop above copies: design documents and
+        // project data.js files (cxC9.qBwf).
+        private static bool rGs(string[] path)
+        {
+            return new cxC9 { Key = JoinPath(path) }.qBwf();
+        }
+
+        private static bool iCD(cxC9 info)
+        {
+            return info.qBwf();
         }
 
         private string ReadGuid(GVD.dVe store, string[] path)
@@ -455,6 +467,74 @@ namespace AwX
             }
         }
 
+        // The zip checksum is the Base64 MD5 of the stored entry; pre-uploads know it by its hex
+        // form, and the server by the Base64 form again.
+        private static string ChecksumToHex(string checksum)
+        {
+            return BitConverter.ToString(Convert.FromBase64String(checksum)).Replace("-", "").ToLowerInvariant();
+        }
+
+        /// <summary>
+        /// Starts one background pre-upload of the files whose content is new. An existing
+        /// pre-upload with the same hex value is reused (on a user commit its task is awaited,
+        /// otherwise the staged copy is deleted); one with another value is marked Trashed and the
+        /// file is sent again. The new entries are registered in Sessions and the publish settings
+        /// only after the task has been created.
+        /// </summary>
+        public Task jsSB(List<(string[] Path, string FileSHA1)> files, string tempDir, GVD.dVe tempStore, bool calledByUserCommit)
+        {
+            var context = new PreUploadContext();
+            context.owner = this;
+            context.tempDir = tempDir;
+            context.tempStore = tempStore;
+            context.calledByUserCommit = calledByUserCommit;
+            context.toUpload = new List<(string[] Path, Quaratia.Platform.Storage.RevisionTracking.PreUploadInfo File)>();
+            var pendingTasks = new List<Task>();
+            foreach (var file in files)
+            {
+                var hexValue = file.FileSHA1 ?? ChecksumToHex(GetEntryChecksumString(file.Path, tempStore));
+                if (Sessions.TryGetValue(JoinPath(file.Path), out var existing))
+                {
+                    if (existing.HexValue == hexValue)
+                    {
+                        if (calledByUserCommit)
+                        {
+                            pendingTasks.Add(existing.UploadTask);
+                            continue;
+                        }
+                        tempStore.Delete(file.Path, true);
+                        continue;
+                    }
+                    existing.Trashed = true;
+                }
+                else if (CurrentAccount.Lsnp().IsImageSetCurrent(file.Path, hexValue))
+                {
+                    if (calledByUserCommit)
+                        continue;
+                    tempStore.Delete(file.Path, true);
+                    continue;
+                }
+                var info = new Quaratia.Platform.Storage.RevisionTracking.PreUploadInfo();
+                info.HexValue = hexValue;
+                info.Uploaded = false;
+                info.CreateTime = DateTime.UtcNow;
+                info.Trashed = false;
+                context.toUpload.Add((file.Path, info));
+            }
+            // Reused uploads finish before the new batch is registered, so a commit posts only
+            // after all of its content is on the server.
+            if (pendingTasks.Count > 0)
+                Task.WaitAll(pendingTasks.ToArray());
+            Task uploadTask = Task.Run<Exception>(context.RunPreUpload).ContinueWith(context.OnPreUploadCompleted);
+            foreach (var item in context.toUpload)
+            {
+                item.File.UploadTask = uploadTask;
+                Sessions[JoinPath(item.Path)] = item.File;
+                CurrentAccount.Lsnp().SetImageSet(item.Path, item.File);
+            }
+            return uploadTask;
+        }
+
         private static string[] GetEntryLookupPath(string[] path, GVD.dVe store)
         {
             var metadataPath = GetItemName(path);
@@ -544,7 +624,7 @@ namespace AwX
 
         private string BuildRepositoryPath(string path)
         {
-            return CurrentAccount.RepositoryId + wxDc.FxDB.bJku(29808) + CurrentAccount.Lsnp().Xs63() + wxDc.FxDB.bJku(29808) + path;
+            return CurrentAccount.isnS().RepositoryId + wxDc.FxDB.bJku(29808) + CurrentAccount.Lsnp().InstanceGuid + wxDc.FxDB.bJku(29808) + path;
         }
 
         private static string EscapeDataStringInChunks(string from)

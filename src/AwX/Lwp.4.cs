@@ -42,7 +42,7 @@ namespace AwX
                 return;
             }
 
-            if (!Connect())
+            if (!HasLogin())
             {
                 return;
             }
@@ -65,7 +65,7 @@ namespace AwX
                 // Each path gets its own indexed form key, built from a prefix, the index and a
                 // suffix, for example index 0 then 1. The indexes must stay dense and start at
                 // zero.
-                docStrMap[FxDB.bJku(402406) + i + FxDB.bJku(46150)] = ScreamingRelativePath(restPaths[i]);
+                docStrMap[FxDB.bJku(402406) + i + FxDB.bJku(46150)] = GetItemName(restPaths[i]);
             }
             // The payload maps each item key to a lock Guid. A null or empty payload leaves local
             // state untouched.
@@ -75,10 +75,10 @@ namespace AwX
             {
                 foreach (var pair in lockedItems)
                 {
-                    // The token is stored in transformed form, using the same IsNo call with Xs63
+                    // The token is stored in transformed form, using the same CombineGuids call with Xs63
                     // that GetNewItem and Unlock use to compare tokens. Changing one side breaks
                     // the lock matching.
-                    CurrentAccount.Lsnp().ts6t(pair.Key, IsNo(pair.Value, CurrentAccount.Lsnp().Xs63()));
+                    CurrentAccount.Lsnp().SetVariable(pair.Key, CombineGuids(pair.Value, CurrentAccount.Lsnp().InstanceGuid));
                     // Guid.Parse throws if a returned key is not a Guid. The cached entry is what
                     // GetNewItem later reads to report who holds the lock.
                     CurrentAccount.rsnz()[Guid.Parse(pair.Key)] = new ExCv {rBtP = pair.Value,wBtk = account.Email,lBt3=account.UserId};
@@ -93,7 +93,7 @@ namespace AwX
         /// </summary>
         public void Unlock(IEnumerable<string[]> paths, dVe store, bool force)
         {
-            if (!Connect())
+            if (!HasLogin())
             {
                 return;
             }
@@ -109,13 +109,13 @@ namespace AwX
             var path = 0;
             foreach (var obj in paths)
             {
-                var key = ScreamingRelativePath(obj);
+                var key = GetItemName(obj);
                 pathsToPost[FxDB.bJku(402406) + path + FxDB.bJku(46150)] = key;
                 // Without force, the local token for each path is sent so the server can check
                 // ownership. Guid.Parse throws when no token is stored for that path.
                 if (!force)
                 {
-                    pathsToPost[FxDB.bJku(402446) + path + FxDB.bJku(46150)] = IsNo(Guid.Parse(CurrentAccount.Lsnp().NsYj(key)), CurrentAccount.Lsnp().Xs63());
+                    pathsToPost[FxDB.bJku(402446) + path + FxDB.bJku(46150)] = CombineGuids(Guid.Parse(CurrentAccount.Lsnp().GetVariable(key)), CurrentAccount.Lsnp().InstanceGuid);
                 }
                 path++;
             }
@@ -127,8 +127,8 @@ namespace AwX
             {
                 foreach (var obj in paths)
                 {
-                    var s = ScreamingRelativePath(obj);
-                    CurrentAccount.Lsnp().Ds6w(s);
+                    var s = GetItemName(obj);
+                    CurrentAccount.Lsnp().RemoveVariable(s);
                     Guid g;
                     // Keys that are not Guids have no entry in the lock cache, so they are skipped
                     // there instead of throwing.
@@ -145,7 +145,7 @@ namespace AwX
         /// </summary>
         public static IEnumerable<cwY> GetHistory(object login, object axversionShortCut, object startRevisionTag, object endRevisionTag)
         {
-            if (!ValidateLogin(login))
+            if (!IsLoggedIn(login, true))
             {
                 return null;
             }
@@ -169,7 +169,7 @@ namespace AwX
         {
             if (CurrentAccount == null)
                 CurrentAccount = LoadAccount(b);
-            using (var enumerator = PrefixedStoreItems(a, b).GetEnumerator())
+            using (var enumerator = EnumeratePackageEntries(a, b).GetEnumerator())
             {
                 while (enumerator.MoveNext())
                 {
@@ -181,10 +181,10 @@ namespace AwX
                     {
                         jVp.hVW.pTPl(b, (HVg)relativePath, (HVg)itemPath);
                         var keyInfo = CurrentAccount.isnS().hBwL(repositoryRelativePath);
-                        CurrentAccount.Lsnp().Ds6M(repositoryRelativePath, keyInfo.Revision, keyInfo.Checksum);
-                        if (CurrentAccount.Lsnp().As6B(repositoryRelativePath))
+                        CurrentAccount.Lsnp().SetVariableVisibility(repositoryRelativePath, keyInfo.Revision, keyInfo.Checksum);
+                        if (CurrentAccount.Lsnp().GetFolderFlag(repositoryRelativePath))
                         {
-                            CurrentAccount.Lsnp().bs6W(repositoryRelativePath);
+                            CurrentAccount.Lsnp().ClearFolderFlag(repositoryRelativePath);
                             // The save happens only when a conflict flag was cleared. Otherwise
                             // the recorded revision waits for a later Save.
                             CurrentAccount.Lsnp().Save();
@@ -212,7 +212,7 @@ namespace AwX
         /// </summary>
         public SXF esSR(dVe storeEngine)
         {
-            if (!Connect())
+            if (!HasLogin())
             {
                 throw new iUa(new global::MelsaVan.Valdero.ValderoException(ValderoErrorType.None, OVE.wT3Y));
             }
@@ -308,7 +308,7 @@ namespace AwX
                 if (connectToRepository)
                 {
                     login = GetActiveAccount();
-                    var authenticated = ValidateLogin(login);
+                    var authenticated = IsLoggedIn(login, true);
                     if (!authenticated)
                     {
                         throw new iUa(new global::MelsaVan.Valdero.ValderoException(ValderoErrorType.None, OVE.wT3Y));
@@ -351,7 +351,7 @@ namespace AwX
                     }
 
                 // Runs on the folder path only, after every item has been evaluated.
-                RollbackHookRefreshing();
+                jsN7();
                 return foldersChangesDictionary.Values;
             }
 
@@ -421,7 +421,7 @@ namespace AwX
                     {
                         var keyInfo1 = CurrentAccount.isnS().hBwL(fileName);
                         string checksum1 = keyInfo1?.Checksum;
-                        var checksum2 = CurrentAccount.Lsnp().Hs6g((HVg)fileName);
+                        var checksum2 = CurrentAccount.Lsnp().GetPathValue((HVg)fileName);
 
                         var time1 = store.eTg8(GetTopLevelPath(name));
                         // The checksum is computed only when the working file is newer than the
@@ -435,7 +435,7 @@ namespace AwX
                         }
                     }
 
-                    var num = CurrentAccount.Lsnp().js6y(fileName);
+                    var num = CurrentAccount.Lsnp().GetVariableVisibility(fileName);
                     if (connectToRepository)
                     {
                         var remoteInfo = CurrentAccount.dsnA().hBwL(fileName);
@@ -459,7 +459,7 @@ namespace AwX
                                 // When the server copy is gone and the item was changed or
                                 // flagged, it is turned into a New item. Its base copy and key
                                 // info are dropped so that it is added again.
-                                if (localState == RepositoryItemState.Modified || !item.bsUF() && CurrentAccount.Lsnp().ps6h(ScreamingRelativePath(fileName)))
+                                if (localState == RepositoryItemState.Modified || !item.bsUF() && CurrentAccount.Lsnp().HasVariable(GetItemName(fileName)))
                                 {
                                     localState = RepositoryItemState.New;
                                     store.Delete(PrefixSecondRoot(fileName), false);
@@ -476,7 +476,7 @@ namespace AwX
                         }
                     }
 
-                    bool isConflicted = CurrentAccount.Lsnp().As6B(fileName);
+                    bool isConflicted = CurrentAccount.Lsnp().GetFolderFlag(fileName);
                     // A stored conflict flag, or a change on both sides, marks the item Conflicted
                     // unless Ws6q holds. The flag is persisted only the first time.
                     if (isConflicted || localState == RepositoryItemState.Modified && repositoryState == RepositoryItemState.Modified)
@@ -485,7 +485,7 @@ namespace AwX
                         {
                             if (!isConflicted)
                             {
-                                CurrentAccount.Lsnp().As6m(fileName);
+                                CurrentAccount.Lsnp().SetFolderFlag(fileName);
                                 CurrentAccount.Lsnp().Save();
                             }
 
@@ -507,9 +507,9 @@ namespace AwX
                     if (item.isUc())
                     {
                         //check lock information
-                        var str = ScreamingRelativePath(path);
+                        var str = GetItemName(path);
                         string lockToken;
-                        var b = !global::MelsaVan.StringExtensions.IsEmpty(lockToken = CurrentAccount.Lsnp().NsYj(str));
+                        var b = !global::MelsaVan.StringExtensions.IsEmpty(lockToken = CurrentAccount.Lsnp().GetVariable(str));
 
                         ExCv lockInfo = null;
                         if (CurrentAccount.rsnz() != null)
@@ -527,7 +527,7 @@ namespace AwX
                                 // set.
                                 if (b)
                                 {
-                                    if (lockToken.Equals(IsNo(lockInfo.rBtP, CurrentAccount.Lsnp().Xs63())))
+                                    if (lockToken.Equals(CombineGuids(lockInfo.rBtP, CurrentAccount.Lsnp().InstanceGuid)))
                                         itemLock.osYu(RepositoryLockType.Local);
                                     else
                                     {

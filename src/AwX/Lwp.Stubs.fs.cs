@@ -17,7 +17,7 @@ namespace AwX
             cw3.twV state = new cw3.twV();
             state.zsUG(path);
             xwk.AwN lockInfo = new xwk.AwN();
-            string checksum = this.CurrentAccount.Lsnp().XsYL(id);
+            string checksum = this.CurrentAccount.Lsnp().GetVariable(id);
             bool hasChecksum = !global::MelsaVan.StringExtensions.IsEmpty(checksum);
             Lwp.ExCv repoLock = null;
             Dictionary<Guid, Lwp.ExCv> locks = this.CurrentAccount.rsnz();
@@ -42,7 +42,7 @@ namespace AwX
                     lockInfo.osYu(RepositoryLockType.Local);
                     // A new item is always flagged. Otherwise the flag is set when the stored
                     // checksum differs from the one derived from the lock's data.
-                    if (isNew || !checksum.Equals(IsNo(repoLock.rBtP, this.CurrentAccount.Lsnp().Xs63())))
+                    if (isNew || !checksum.Equals(CombineGuids(repoLock.rBtP, this.CurrentAccount.Lsnp().InstanceGuid)))
                     {
                         lockInfo.osYk(true);
                     }
@@ -81,7 +81,7 @@ namespace AwX
                 state.QsUP(RepositoryItemState.New);
                 return state;
             }
-            int? localRevision = this.CurrentAccount.Lsnp().js6y(key);
+            int? localRevision = this.CurrentAccount.Lsnp().GetVariableVisibility(key);
             if (!localRevision.HasValue)
             {
                 state.QsUP(RepositoryItemState.Deleted);
@@ -106,10 +106,10 @@ namespace AwX
                 }
                 return state;
             }
-            // When As6B is false and the local revision is missing, equals the manifest revision,
+            // When GetFolderFlag is false and the local revision is missing, equals the manifest revision,
             // or is not locally locked, the state is returned as computed so far, without the
             // conflict check.
-            if (!this.CurrentAccount.Lsnp().As6B(key))
+            if (!this.CurrentAccount.Lsnp().GetFolderFlag(key))
             {
                 if (!localRevision.HasValue || localRevision.Value == keyInfo.Revision || lockInfo.RsYJ() != RepositoryLockType.Local)
                 {
@@ -179,19 +179,19 @@ namespace AwX
             {
                 CurrentAccount = LoadAccount(store);
             }
-            // Resetting calls Rs6J on the key. Otherwise the key's local state is cleared and its
+            // Resetting calls UnmarkFolder on the key. Otherwise the key's local state is cleared and its
             // revision is set to the current manifest revision. That lookup throws if the manifest
             // has no entry for the key.
             if (reset)
             {
-                this.CurrentAccount.Lsnp().Rs6J(StripRootFolder(path));
+                this.CurrentAccount.Lsnp().UnmarkFolder(StripRootFolder(path));
             }
             else
             {
                 string[] key = StripRootFolder(path);
-                this.CurrentAccount.Lsnp().bs6W(key);
-                this.CurrentAccount.Lsnp().Ds6M(key, this.CurrentAccount.isnS().hBwL(key).Revision, null);
-                this.CurrentAccount.Lsnp().Ds6w(GetItemName(key));
+                this.CurrentAccount.Lsnp().ClearFolderFlag(key);
+                this.CurrentAccount.Lsnp().SetVariableVisibility(key, this.CurrentAccount.isnS().hBwL(key).Revision, null);
+                this.CurrentAccount.Lsnp().RemoveVariable(GetItemName(key));
             }
             // Saving and jsN7 run on both paths.
             this.CurrentAccount.Lsnp().Save();
@@ -212,14 +212,14 @@ namespace AwX
 
         private static void jsSI(object store, object manifest, object currentManifest)
         {
-            Lwp.biw closure = new Lwp.biw();
+            Lwp.ManifestRestoreContext closure = new Lwp.ManifestRestoreContext();
             closure.currentManifest = (Lwp.KxC2)currentManifest;
             closure.store = (GVD.dVe)store;
             ParallelOptions options = new ParallelOptions();
             // Up to 20 items are processed concurrently, so the per-item callback must tolerate
             // running in parallel. The store is saved once, after every item has finished.
             options.MaxDegreeOfParallelism = 20;
-            Parallel.ForEach(((Lwp.KxC2)manifest).KeyInfos.Values, options, new Action<Lwp.cxC9>(closure.mtp));
+            Parallel.ForEach(((Lwp.KxC2)manifest).KeyInfos.Values, options, new Action<Lwp.cxC9>(closure.RestoreIfNewer));
             closure.store.Save();
         }
 
@@ -240,7 +240,7 @@ namespace AwX
 
         private static void bsSZ(object login, object manifest, object store, object shortcut, bool updateRepoInfo = false, jwP.uwl repoInfo = null, Lg5.Ogg reportProgress = null)
         {
-            Lwp.bix closure = new Lwp.bix();
+            Lwp.DownloadChangesContext closure = new Lwp.DownloadChangesContext();
             closure.reportProgress = reportProgress;
             closure.store = (GVD.dVe)store;
             closure.repoInfo = repoInfo;
@@ -294,7 +294,7 @@ namespace AwX
                 {
                     ParallelOptions options = new ParallelOptions();
                     options.MaxDegreeOfParallelism = 20;
-                    Parallel.ForEach(list, options, new Action<Lwp.cxC9>(closure.mtq));
+                    Parallel.ForEach(list, options, new Action<Lwp.cxC9>(closure.ApplyChange));
                     // Grouped downloads run only after all individual downloads finish, and they
                     // are bracketed by cv3y/jv30 calls.
                     if (dictionary.Count > 0)
@@ -302,7 +302,7 @@ namespace AwX
                         AppRuntime.AppHost.BeginPerformanceCheck();
                         ParallelOptions fileOptions = new ParallelOptions();
                         fileOptions.MaxDegreeOfParallelism = 20;
-                        Parallel.ForEach(dictionary, fileOptions, new Action<KeyValuePair<Guid, List<Lwp.cxC9>>>(closure.mtr));
+                        Parallel.ForEach(dictionary, fileOptions, new Action<KeyValuePair<Guid, List<Lwp.cxC9>>>(closure.ApplyPackage));
                         AppRuntime.AppHost.EndPerformanceCheck();
                     }
                 }
@@ -365,7 +365,7 @@ namespace AwX
                     {
                         download.CopyTo(stream);
                     }
-                    repoInfo.Lsnp().qs6i((VV5.HVg)info.Path, info.Checksum);
+                    repoInfo.Lsnp().SetPathValue((VV5.HVg)info.Path, info.Checksum);
                 }
             }
             // The Url is cleared only after a successful download, so a failed item keeps its Url.
@@ -374,7 +374,7 @@ namespace AwX
 
         private static void HsSb(object login, object store, object shortcut, Guid fileId, List<Lwp.cxC9> keyInfos, jwP.uwl repoInfo = null)
         {
-            Lwp.biy closure = new Lwp.biy();
+            Lwp.ApproveChangesContext closure = new Lwp.ApproveChangesContext();
             closure.keyinfos = keyInfos;
             closure.currentRepoInfo = repoInfo;
             closure.store = (GVD.dVe)store;
@@ -383,7 +383,7 @@ namespace AwX
             int revision = closure.keyinfos[0].Revision;
             string url = string.Format(wxDc.FxDB.bJku(402818), ((Hvl.kvr)login).Host, wxDc.FxDB.bJku(395946), shortcut, revision, fileId.ToString());
             closure.writeTime = DateTime.Now;
-            if (!Ewx.Rws.DownloadStream(url, null, new Action<Stream>(closure.mts), false, (Hvl.kvr)login, 5, 200))
+            if (!Ewx.Rws.DownloadStream(url, null, new Action<Stream>(closure.ExtractApproved), false, (Hvl.kvr)login, 5, 200))
             {
                 throw new global::MelsaVan.Valdero.ValderoException(ValderoErrorType.InvalidFormat, "", default(Guid?), "");
             }
@@ -392,8 +392,8 @@ namespace AwX
         public Stream wsSD(string item, string type)
         {
             Lwp.biz closure = new Lwp.biz();
-            // When gsNI(true) is false, null is returned and no request is made.
-            if (this.gsNI(true))
+            // When HasLogin(true) is false, null is returned and no request is made.
+            if (this.HasLogin(true))
             {
                 string url = wxDc.FxDB.bJku(402958);
                 sPO.LPv<string, string> parameters = new sPO.LPv<string, string>();

@@ -23,7 +23,7 @@ namespace AwX
     private int updateInterval;
     private bool? fullSyncRequested;
     private static readonly sPO.LPv<string, oP8.sPq<byte[], DateTime>?> DownloadCache;
-    private static readonly ConcurrentDictionary<string, pwW.uwD> Sessions = new ConcurrentDictionary<string, pwW.uwD>();
+    private static readonly ConcurrentDictionary<string, Quaratia.Platform.Storage.RevisionTracking.PreUploadInfo> Sessions = new ConcurrentDictionary<string, Quaratia.Platform.Storage.RevisionTracking.PreUploadInfo>();
     private static Lwp Instance;
 
     public Lwp()
@@ -67,7 +67,7 @@ namespace AwX
       if (account != null)
         return account;
       Mwc.ProjectPublishSettings response = this.GreetingResponse;
-      return response == null ? null : response.xsYz();
+      return response == null ? null : response.ResolvePublishHost();
     }
 
     public bool HasLogin(bool allowRelogin = true) => Lwp.IsLoggedIn(this.GetActiveAccount(), allowRelogin);
@@ -156,7 +156,7 @@ namespace AwX
       out string msg)
     {
       msg = "";
-      Quaratia.Platform.Configuration.RpResponseObject<oP8.sPq<string, Quaratia.Platform.ShortcutFileType>?> rpResponseObject = this.osSo(account, this.CurrentAccount.Lsnp().Shortcut);
+      Quaratia.Platform.Configuration.RpResponseObject<oP8.sPq<string, Quaratia.Platform.ShortcutFileType>?> rpResponseObject = Lwp.osSo(account, this.CurrentAccount.Lsnp().Shortcut);
       if (!rpResponseObject.success)
       {
         msg = rpResponseObject.errorMessage ?? global::Quaratia.Export.Messages.ExportMessages.GetValderoErrorMessage(rpResponseObject.ErrorType, "", this.CurrentAccount.Lsnp().Shortcut);
@@ -164,7 +164,7 @@ namespace AwX
       }
       this.CurrentAccount.Lsnp().ValdeRoServer = account.Host;
       this.CurrentAccount.Lsnp().ValdeRoLoginEmail = account.Email;
-      this.CurrentAccount.Lsnp().Ns68(account);
+      this.CurrentAccount.Lsnp().PublishHost = account;
       this.CurrentAccount.Lsnp().Save();
       return true;
     }
@@ -183,7 +183,7 @@ namespace AwX
     {
       jwP.uwl account = new jwP.uwl((GVD.dVe) store);
       account.Ysnf();
-      account.Lsnp().xsYz();
+      account.Lsnp().ResolvePublishHost();
       return account;
     }
 
@@ -284,13 +284,13 @@ namespace AwX
       workspace.Usnj(map2);
       this.CurrentAccount = workspace;
       bsSZ(account, map2, this.CurrentAccount.xsne(), spaceId, true, this.CurrentAccount, new Lg5.Ogg(this.ReportProgress));
-      this.CurrentAccount.Lsnp().ts61(Guid.NewGuid());
+      this.CurrentAccount.Lsnp().InstanceGuid = Guid.NewGuid();
       this.CurrentAccount.Lsnp().Shortcut = spaceId;
       this.CurrentAccount.Lsnp().ValdeRoServer = account.Host;
       this.CurrentAccount.Lsnp().ValdeRoLoginEmail = account.Email;
       this.CurrentAccount.Lsnp().Save();
       this.CurrentAccount.ysn9();
-      this.CurrentAccount.Lsnp().Ns68(account);
+      this.CurrentAccount.Lsnp().PublishHost = account;
       this.OverrideAccount = null;
     }
 
@@ -353,7 +353,7 @@ namespace AwX
       if (store.tTgZ(localPath))
       {
         store.Delete(localPath, false);
-        this.CurrentAccount.Lsnp().Hs64(localPath);
+        this.CurrentAccount.Lsnp().MarkFolder(localPath);
         this.CurrentAccount.Lsnp().Save();
       }
       else

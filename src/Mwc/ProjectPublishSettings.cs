@@ -18,6 +18,13 @@ namespace Mwc
 		{
 		}
 
+		/// <summary>The settings of the project in store, read from it when present (jwP.uwl).</summary>
+		public ProjectPublishSettings(GVD.dVe store)
+		{
+			this.store = store;
+			this.Load(store);
+		}
+
 		/// <summary>
 		/// Clears the cached host so the next ResolvePublishHost call picks it again from the
 		/// current servers, server and email.

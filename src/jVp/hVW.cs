@@ -77,6 +77,21 @@ namespace jVp
             return IsSubPackage((string[])path) || IsPackageMetadata(path);
         }
 
+        /// <summary>
+        /// Searches the root, or the named child group under the root. If name is a child group,
+        /// all its entries are returned; otherwise the single item of that name (a missing group or
+        /// item throws KeyNotFoundException from the dictionary indexer).
+        /// </summary>
+        public static System.Collections.Generic.List<XVU.lVX> TTPd(object store, object name, string groupName = null)
+        {
+            cVI.aV1 group = groupName != null ? ((GVD.dVe)store).Header.Root.ChildGroups[groupName] : ((GVD.dVe)store).Header.Root;
+            if (group.ChildGroups.TryGetValue((string)name, out cVI.aV1 childGroup))
+            {
+                return childGroup.pTku(true);
+            }
+            return new System.Collections.Generic.List<XVU.lVX> { group.Items[(string)name] };
+        }
+
         /// <summary>The design document's key: its final segment is the reserved entry name.</summary>
         public static bool IsDesignDocument(object path)
         {
