@@ -10,7 +10,13 @@ namespace GlobalVariableSelection
 	{
 		private XmI.zm1 selectedVariable;
 
-		private readonly rVz.qVm selectedVariableChangedHandlers;
+		private readonly rVz.qVm selectedVariableChangedHandlers = new rVz.qVm();
+
+		public GlobalVariablePicker(string text, hdw.Xdn client) : base(CreateDropDownButton(text), client)
+		{
+			this.GMGc().QsaZ(new EventHandler(this.OnPopupVisibleChanged));
+			this.BuildContent();
+		}
 
 		public XmI.zm1 SelectedVariable
 		{
@@ -69,7 +75,7 @@ namespace GlobalVariableSelection
 			// Null variables, and those for which esjB() is true, fall back to the text from
 			// HMGn().
 			this.KMG5().Text = (variable != null && !variable.esjB())
-				? variable.nCFe()
+				? variable.Name
 				: this.HMGn();
 		}
 
@@ -101,7 +107,7 @@ namespace GlobalVariableSelection
 			{
 				return false;
 			}
-			if (item.XMbg().Qmsw(this.SelectedVariable))
+			if (item.XMbg().SameObject(this.SelectedVariable))
 			{
 				return true;
 			}

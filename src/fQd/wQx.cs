@@ -874,6 +874,11 @@ public partial class wQx : Gnl.Unr
 			return checkBoxesShown;
 		}
 
+		public void SetCheckBoxesShown(bool value)
+		{
+			checkBoxesShown = value;
+		}
+
 		/// <summary>
 		/// Ends a text edit when the editor loses focus: the node leaves edit mode, is told the
 		/// final text and the editor is taken off the tree.
