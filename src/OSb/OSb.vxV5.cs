@@ -44,7 +44,7 @@ namespace OSb
 
         internal void MoveHandle(VSR.cWv handle, global::Geometry.Vector2D location, bool shift, bool control, bool alt)
         {
-            CxA6.lxAZ point = Quaratia.DocumentModel.Objects.VectorShape.MoveHandle(location, shift, control, alt, handle.pyXS);
+            CxA6.lxAZ point = Quaratia.DocumentModel.Objects.VectorShape.SnapPoint(location, shift, control, alt, handle.pyXS);
             handle.kyXo(point.ym7J, point.Gm7u);
         }
 

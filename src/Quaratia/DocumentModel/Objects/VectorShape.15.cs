@@ -593,42 +593,6 @@ namespace Quaratia.DocumentModel.Objects
         }
 
         /// <summary>
-        /// Renders one image tile for each shape rectangle, and reports each tile's rounded bounds
-        /// through GeneratedImageRectangles in the same order.
-        /// </summary>
-        public List<ImageTile> RenderToSvgPieces(IRendererServices context, out List<Rect> GeneratedImageRectangles)
-        {
-            List<ImageTile> obj = new List<ImageTile>();
-            context.GetViewContext();
-            GeneratedImageRectangles = new List<Rect>();
-            foreach (Rectangle shapeRect in AllCompoundRectangles)
-            {
-                AddPathForShapeRectangle(context, GeneratedImageRectangles, shapeRect, obj);
-            }
-            return obj;
-        }
-
-        private void AddPathForShapeRectangle(IRendererServices context, List<Rect> generatedImageRectangles, Rectangle r, List<ImageTile> paths)
-        {
-            IViewContext viewContext = context.GetViewContext();
-            // The rotation is set only while this one tile renders, and only on Mac. It is reset
-            // to zero afterward, so later rendering is not affected.
-            Rect rectangle = r.ToRect() + GetNominalOffsetForMarkupRect(viewContext, false, true);
-            Size size = r.Size;
-            if (!size.IsEmpty())
-            {
-                rectangle = ShadowedComponent(rectangle, r.Rotation);
-            }
-            rectangle = rectangle.Round(proportionallySized: true);
-            generatedImageRectangles.Add(rectangle);
-            lastRotation = Information.CurrentOS() != OS.Mac ? 0.0 : r.Rotation;
-            AbstractPath path = Rectangle.RotatedPath(rectangle, r.Rotation);
-            ImageTile item = RenderPathImage(path, context, true);
-            paths.Add(item);
-            lastRotation = 0.0;
-        }
-
-        /// <summary>
         /// The fallback decision is recomputed only for root attributes. Any other call returns the
         /// value cached from the last root call.
         /// </summary>
@@ -706,7 +670,7 @@ namespace Quaratia.DocumentModel.Objects
                     return StringTable.Get(307768);
                 case Shape.VerticalLine:
                     return StringTable.Get(307700);
-                case Shape.Label:
+                case Shape.Paragraph:
                     return StringTable.Get(213488);
                 case Shape.H1:
                     return StringTable.Get(309640);

@@ -381,5 +381,16 @@ namespace Quaratia.DocumentModel.Objects
         {
             styleState = value;
         }
+
+        /// <summary>
+        /// The runs become the shape's one paragraph. Auto-fit is turned on so the object sizes
+        /// itself to the new text; the SVG import reads Width afterwards to measure the runs.
+        /// </summary>
+        public void FitTextSpanToSize(IEnumerable<x2q.j27> runs)
+        {
+            AutoFitWidth = true;
+            AutoFitHeight = true;
+            AttributedString = new Y2a.I2u(new T2Q.M2A[] { new T2Q.M2A(runs) });
+        }
     }
 }

@@ -56,6 +56,14 @@ namespace Quaratia.DocumentModel.Objects
             return sg is Shape.HorizontalLine or Shape.VerticalLine or Shape.Actor;
         }
 
+        /// <summary>
+        /// The plain text shape (the label kind sits on Paragraph in this tree's Shape enum).
+        /// </summary>
+        public bool IsLabel()
+        {
+            return Shape == Shape.Paragraph;
+        }
+
         public SxqS.SxqM LineRectangle()
         {
             var path  = eVaz.mVap.First(MultipleControlPoints(0));
