@@ -8,7 +8,6 @@ using global::MelsaVan.Models.Grid;
 using Eff;
 using GnV;
 using gxqi;
-using KKt;
 using PM6;
 using SxQx = global::Quaratia.RectD;
 using S2p;
@@ -18,7 +17,6 @@ using uvO;
 using vxqL = global::Geometry.Vector2D;
 using VxDz;
 using Wgh;
-using wK2;
 using YJv;
 using yxAb;
 using Shared.Numerics;
@@ -31,7 +29,7 @@ namespace cKE {
 
     internal readonly EmbeddedZone HyGT;
     private DynamicPanelToolbar.StateNavigator panelPicker;
-    private AKv stateList;
+    private global::EditorControls.ParentDynamicPanelButton stateList;
     private readonly DynamicPanelToolbar editor;
     private readonly RMZ editorRoot;
     private wfO button;
@@ -49,7 +47,7 @@ namespace cKE {
       this.editorRoot = editorRoot;
       // Scrolling moves the target on screen, so the list and picker are told to update.
       this.editorRoot.OMpT().Scrolled += new EventHandler<Ave>(OnScrolled);
-      HyGT = new OK9(editorRoot, this);
+      HyGT = new global::EditorHandles.PivotHandle(editorRoot, this);
       InitializeComponents();
     }
 
@@ -57,7 +55,7 @@ namespace cKE {
       object sender,
       Ave e
     ) {
-      stateList.SyGJ();
+      stateList.HidePopup();
       panelPicker.HideDropDown();
     }
 
@@ -96,9 +94,9 @@ namespace cKE {
       Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] {global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit});
       tCsB(wxDc.FxDB.bJku(199580));
       CornerRadius = 2.0;
-      this.stateList = new AKv(editorRoot);
+      this.stateList = new global::EditorControls.ParentDynamicPanelButton(editorRoot);
       this.stateList.Margin = new SxQx(4.0, 0.0, 7.0, 0.0);
-      this.stateList.EyG4(new EventHandler<ValueEventArgs<DynamicPanel>>(this.OnStateSelected));
+      this.stateList.ClickedDynamicPanel += new EventHandler<ValueEventArgs<DynamicPanel>>(this.OnStateSelected);
       this.panelPicker = new DynamicPanelToolbar.StateNavigator(editorRoot, editorRoot.Client.DCA6(), editor);
       this.panelPicker.Margin = new SxQx(4.0, 0.0, 0.0, 0.0);
       wfO stateButton = new wfO(Hv0.all_states, new UxuM(0.0, 1.0), false, false, (Func<GxAR, GxAR>)null);
@@ -154,7 +152,7 @@ namespace cKE {
       }
       // Every dynamic panel of this type except the current one.
       IEnumerable<DynamicPanel> otherPanels = zgc.OTqZ<DynamicPanel>(zgc.ATu5<DynamicPanel>(editorRoot.GetOpenEditContainers()), new DynamicPanel[] {qyQz()});
-      stateList.ayGq(otherPanels);
+      stateList.SetDynamicPanels(otherPanels);
       // The state list is inserted at the front only when there are other panels; otherwise it is
       // removed.
       if (zgc.PTqx<DynamicPanel>(otherPanels)) {

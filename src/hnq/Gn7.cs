@@ -37,7 +37,7 @@ namespace hnq
             IsZB = isVertical;
             SsZW = thumb;
             AddControl(SsZW, true);
-            SsZW.ss8Y(new System.EventHandler(OnThumbMoved));
+            SsZW.LocationChanged += new System.EventHandler(OnThumbMoved);
         }
         private void OnThumbMoved(object sender, System.EventArgs args)
         {

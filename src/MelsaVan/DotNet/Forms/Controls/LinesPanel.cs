@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace MelsaVan.DotNet.Forms.Controls
 {
-    public class LinesPanel<TLine> : wfu.Ofq, IEnumerable<TLine> where TLine : GnV.JnP
+    public class LinesPanel<TLine> : wfu.Ofq, IEnumerable<TLine>, yO2.qOE<TLine> where TLine : GnV.JnP
     {
         // Fields
         public readonly HOe.OOS<TLine> InternalListBox;
