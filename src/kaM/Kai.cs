@@ -12,7 +12,6 @@ namespace kaM
     using daG;
     using GxHH;
     using baK;
-    using LaU;
     using tQX;
 
     using GlyphInfo = y2G.f28;
@@ -119,7 +118,7 @@ namespace kaM
 
         public GxHH.HxHd ptFs()
         {
-            return ((daG.la8)( this.GetParent())).Btdq();
+            return ((daG.la8)( this.GetParent())).VtdJ();
         }
 
         public Ppf.opO Client

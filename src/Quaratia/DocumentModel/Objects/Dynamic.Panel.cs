@@ -18,7 +18,7 @@ namespace Quaratia.DocumentModel.Objects
     /// <summary>
     /// A panel object that can be dynamically displayed amongst multiple states.
     /// </summary>
-    public partial class DynamicPanel : DiagramObject, Tzh.kzc, IPropagates, IEditContainer
+    public partial class DynamicPanel : DiagramObject, Tzh.kzc, IPropagates, IEditContainer, GxHH.HxHd
     {
         public static readonly string DEFAULT_BASE_PANEL_NAME = Localizer.Translate("Panel_");
 
