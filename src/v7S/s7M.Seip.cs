@@ -15,6 +15,24 @@ namespace v7S
 			public readonly JnP kyoq;
 
 			/// <summary>
+			/// One row: the command's button at the left, the content centred and stretched beside it.
+			/// </summary>
+			public seI(JnP content, jxTc.fxTB command)
+			{
+				VxDz.txDm.oWct5B();
+				nshJ(new GridTrackSize[] { GridTrackSize.OneProportion });
+				Oshq(new GridTrackSize[] { GridTrackSize.Fit, GridTrackSize.OneProportion });
+				NshR(2d);
+				Lyou = new Uuh.eua(command);
+				Lyou.Image = command.zWd3();
+				Lyou.MouseDown += OnActivated;
+				kyoq = content;
+				Tto.JnPProvider layout = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Center, default(global::Quaratia.RectD));
+				layout.Content = kyoq;
+				AddControls(new JnP[] { Lyou, layout });
+			}
+
+			/// <summary>
 			/// Focus only goes to a shown control, since a hidden one cannot take it.
 			/// </summary>
 			private void OnActivated(object sender, Sv4 e)
