@@ -46,12 +46,12 @@ namespace SetVariableEditing
 			{
 				return;
 			}
-			// When either IsDisposed() or ANs() is true, closing the popup changes nothing.
+			// When either IsDisposed() or the panel's phvw() (locked, read-only) is true, closing the popup changes nothing.
 			if (this.actionItem.IsDisposed())
 			{
 				return;
 			}
-			if (this.actionItem.ANs())
+			if (this.ActionPanel.phvw())
 			{
 				return;
 			}

@@ -154,6 +154,14 @@ public partial class wQx : Gnl.Unr
 			return Wgh.zgc.bTuF<VQp>(hVH.QyDo(), new YgM.igb<VQp, bool>(item => z9I(item.GetId())));
 		}
 
+		/// <summary>
+		/// The checked items (button state Selected) in row order over all rows, hidden ones included.
+		/// </summary>
+		public IEnumerable<VQp> hFD()
+		{
+			return Wgh.zgc.bTuF<VQp>(hVH.QyDo(), new YgM.igb<VQp, bool>(item => item.IsSelected()));
+		}
+
 		public int GH6()
 		{
 			return hVH.Count;

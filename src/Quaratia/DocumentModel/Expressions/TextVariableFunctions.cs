@@ -54,7 +54,7 @@ namespace Quaratia.DocumentModel.Expressions
                     conversionDic.Add(item.Name, overridenVarName);
                     // Name is reset to the variable's own name after recording, so a second pass
                     // finds nothing to convert.
-                    item.Name = item.Variable.GetName();
+                    item.Name = item.Variable.Name;
                 }
             }
             return conversionDic;
