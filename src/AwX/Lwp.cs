@@ -12,7 +12,7 @@ namespace AwX
     private static readonly object SyncRoot = new object();
     private jwP.uwl currentAccount;
     private Hvl.kvr overrideAccount;
-    private readonly global::Events.WeakEvent<IwS.MwM> messageHandlers;
+    private readonly global::Events.WeakEvent<Messaging.MessageEventArgs> messageHandlers;
     private bool suppressMessages;
     public static readonly string[] RootFolders;
     private bool isSyncing;
@@ -29,7 +29,7 @@ namespace AwX
     public Lwp()
     {
       VxDz.txDm.oWct5B();
-      this.messageHandlers = new global::Events.WeakEvent<IwS.MwM>();
+      this.messageHandlers = new global::Events.WeakEvent<Messaging.MessageEventArgs>();
       this.intervalChangedHandlers = new global::Events.WeakEvent<S2p.ValueEventArgs<int>>();
       this.updateInterval = 30000;
     }
@@ -93,7 +93,7 @@ namespace AwX
       remove => this.messageHandlers.Remove(value);
     }
 
-    protected void OnMessage(IwS.MwM message)
+    protected void OnMessage(Messaging.MessageEventArgs message)
     {
       // While messages are suppressed, progress and other messages are dropped, not queued.
       if (this.suppressMessages)
@@ -103,7 +103,7 @@ namespace AwX
 
     public RUk.lUN CreateProgressTask() => RUk.lUN.kTWc(new ugr.Callback<bool>(this.esSH), this.suppressMessages);
 
-    private void ReportProgress() => this.OnMessage(new IwS.MwM(new Dwr.ProviderMessage(Quaratia.Platform.Storage.RevisionTracking.ProviderMessageType.ProgressMessage, "")));
+    private void ReportProgress() => this.OnMessage(new Messaging.MessageEventArgs(new Dwr.ProviderMessage(Quaratia.Platform.Storage.RevisionTracking.ProviderMessageType.ProgressMessage, "")));
 
     private static string CombineGuids(Guid a, Guid b)
     {

@@ -37,7 +37,7 @@ public partial class Dop
         protected void Vvs5(string message)
         {
         }
-        private void Ovse(object sender, IwS.MwM e)
+        private void Ovse(object sender, Messaging.MessageEventArgs e)
         {
             Cvsf(new Ooe.aoK(e.Message.Text));
         }
