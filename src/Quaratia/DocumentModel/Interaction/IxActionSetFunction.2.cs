@@ -85,7 +85,7 @@ namespace Quaratia.DocumentModel.Interaction
                 var variable = GetVarFromInfoId(id);
                 // Missing or unresolved targets fall back to the base display info rather than
                 // showing a partial row.
-                if (variable == null || variable.IsUnresolved())
+                if (variable == null || variable.esjB())
                     return base.GetDisplayInfo(id);
                 expr = GetExpr(variable);
                 name = variable.Name;

@@ -58,6 +58,29 @@ namespace Quaratia.DocumentModel.Interaction
             }
         }
 
+        /// <summary>
+        /// Expands or collapses the node in each scope the path names (build A's SetTreeNodeExpanded),
+        /// then shows or hides its children the way build A's SetVisibility does: only expanded
+        /// children are recursed into.
+        /// </summary>
+        private void ApplyToTreeNode(DiagramObjectPath path, TreeNodeObject node, bool expand)
+        {
+            void SetChildrenVisible(TreeNodeObject parent)
+            {
+                foreach (TreeNodeObject child in parent.ChildNodes)
+                {
+                    child.Visible = expand;
+                    if (child.IsExpanded)
+                        SetChildrenVisible(child);
+                }
+            }
+            Visit(() =>
+            {
+                node.IsExpanded = expand;
+                SetChildrenVisible(node);
+            }, path);
+        }
+
         private void ApplySetOpacityEvent(IxSetOpacityAction action)
         {
             foreach (DiagramObjectPath path in action.DiagramObjectPaths)
@@ -122,12 +145,12 @@ namespace Quaratia.DocumentModel.Interaction
                     this.I1I1[repeaterPath] = new List<Sort>();
                 }
                 sorts = this.I1I1[repeaterPath];
-                label = action.GetSortLabel(path);
-                name = action.GetSortName(path);
+                label = action.GetLabel(path);
+                name = action.GetColumnName(path);
                 type = action.GetSortType(path);
-                ascending = action.IsAscending(path);
-                toggle = action.IsToggle(path);
-                clear = action.IsClearingOtherSorts(path);
+                ascending = action.GetAscending(path);
+                toggle = action.GetToggle(path);
+                clear = action.GetRemoveAllSorts(path);
                 // Sorts are matched by their column name here, while the remove-sort action matches
                 // by Type or Label instead.
                 Sort sort = sorts.Find(s => s.Column == name);
@@ -183,15 +206,14 @@ namespace Quaratia.DocumentModel.Interaction
                     continue;
                 }
                 List<Sort> sorts = this.I1I1[name];
-                if (action.RemovesAllSorts(path))
+                if (action.GetRemoveAll(path))
                 {
                     sorts.Clear();
                 }
                 else
                 {
-                    // The action's IsByType choice decides the match: by type, every sort of that
-                    // type goes; by label, every sort with that label goes.
-                    sorts.RemoveAll(s => action.IsByType(path) ? s.Type == action.GetSortType(path) : s.Label == action.GetSortLabel(path));
+                    // Every sort with the action's label goes (the action holds only a label).
+                    sorts.RemoveAll(s => s.Label == action.GetLabel(path));
                 }
                 EvalDelayed(action, name, repeater);
             }
@@ -217,15 +239,15 @@ namespace Quaratia.DocumentModel.Interaction
                     r1IU[name] = new List<Filter>();
                 }
                 List<Filter> filters = r1IU[name];
-                bool replace = action.IsReplacingFilters(path);
+                bool replace = action.GetRemoveOtherFilters(path);
                 if (replace)
                 {
                     filters.Clear();
                 }
                 // When the filters are replaced, the combo type is forced to Any, whatever the
                 // action specifies. The s1VX.Peek() value is captured at the moment the filter is
-                // added.
-                filters.Add(new Filter(action.GetFilterName(path), s1VX.Peek(), action.GetFilterLabel(path), action.GetFilterFlag(path), action.GetFilterExpr(path), action.GetFilterText(path), replace ? FilterComboType.Any : action.GetComboType(path)));
+                // added. The column is the filter's column name (not its query text).
+                filters.Add(new Filter(action.GetLabel(path), s1VX.Peek(), action.GetFilter(path), action.GetUseCondition(path), action.GetCondition(path), action.GetColumnName(path), replace ? FilterComboType.Any : action.GetFilterComboType(path)));
                 EvalDelayed(action, name, repeater);
             }
         }
@@ -254,14 +276,14 @@ namespace Quaratia.DocumentModel.Interaction
                 }
 
                 List<Filter> filters = this.r1IU[name];
-                if (action.RemovesAllFilters(path))
+                if (action.GetRemoveAll(path))
                 {
                     filters.Clear();
                 }
                 else
                 {
                     // Every filter with this name is removed, so duplicates are cleared together.
-                    filters.RemoveAll(f => f.Label == action.GetFilterName(path));
+                    filters.RemoveAll(f => f.Label == action.GetFilterToRemove(path));
                 }
                 EvalDelayed(action, name, repeater);
             }
@@ -288,7 +310,7 @@ namespace Quaratia.DocumentModel.Interaction
                 // path. The result is used only after that scope ends.
                 using (m1g7(repeater, null))
                 {
-                    page = Evaluate(action.GetPageExpr(path));
+                    page = Evaluate(action.GetPageValue(path));
                 }
                 // A page value that is not an integer is ignored, so the item number and the
                 // repeater stay as they were.
