@@ -12,7 +12,7 @@ namespace qio {
 		/// <summary>
 		/// Only a selected action is shown; any other state clears the editor.
 		/// </summary>
-		private void ShowAction(mCZ.fC4 a) {
+		private void ShowAction(RepeaterDataSetActionViewModels.SetRepeaterToDataSetActionViewModel a) {
 			if (a != null && a.GetButtonState() != ButtonState.Selected) {
 				a = null;
 			}
@@ -25,10 +25,10 @@ namespace qio {
 		/// a kbm.bbw, or the casts throw.
 		/// </summary>
 		public static tQX.ElementBase hM29(object a, object b, object c) {
-			mCZ.fC4 p = new mCZ.fC4();
+			RepeaterDataSetActionViewModels.SetRepeaterToDataSetActionViewModel p = new RepeaterDataSetActionViewModels.SetRepeaterToDataSetActionViewModel();
 			p.Hyl9(((Nbb.Nb6<Wej.keC>)c).iMGV().dyZk());
 			p.DiagramObject = (Gxd9.MxdE)a;
-			p.ehqg((IxSetRepeaterToDataSetAction)(object)((kbm.bbw)c).LMZo());
+			p.SetAction((IxSetRepeaterToDataSetAction)(object)((kbm.bbw)c).LMZo());
 			p.SetController(((Nbb.Nb6<Wej.keC>)c).iMGV());
 			return p;
 		}

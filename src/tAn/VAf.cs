@@ -76,7 +76,7 @@ namespace tAn
             // tooltip on it.
             this.qdF(selectedCommand);
             this.GetSplitButton().GetCaretButton().osDP(new System.EventHandler<C20.a2t>(this.OnCaretClicked));
-            this.Content = eAF.LabeledToolbarItem.CreateGroup(new GnV.JnP[] { this.GetSplitButton(), this.A8K() });
+            this.Content = eAF.LabeledToolbarItem.CreateGroup(new GnV.JnP[] { this.GetSplitButton(), this.GetLabel() });
         }
 
         public override System.Collections.Generic.IEnumerable<uAE.NAh> GetExtraControls()
@@ -311,6 +311,11 @@ namespace tAn
 
         private partial class PopupMenuItem : uAE.NAh
         {
+            public PopupMenuItem(jxTc.fxTB a)
+                : base(a, false, false, false, null, 4d)
+            {
+            }
+
             /// <summary>
             /// Left empty so the base click behavior of the item is skipped; clicks are handled
             /// through OnMenuItemClicked instead.

@@ -11,7 +11,7 @@ namespace xic {
         private global::MelsaVan.Models.Grid.GridTrackSizeList columnRow;
         private Qf6.QfZ columnList;
         private readonly List<CF6.oFZ> columns;
-        private mCZ.fC4 action;
+        private RepeaterDataSetActionViewModels.SetRepeaterToDataSetActionViewModel action;
 
         private void BuildLayout() {
             VnM.jni layout = new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
@@ -53,14 +53,14 @@ namespace xic {
             columnRow.SetActive(!toggleButton.Selected);
         }
 
-        public mCZ.fC4 SM2f() {
+        public RepeaterDataSetActionViewModels.SetRepeaterToDataSetActionViewModel SM2f() {
             return action;
         }
 
         /// <summary>
         /// A null action hides the whole editor and skips the column lookup.
         /// </summary>
-        public void jM25(mCZ.fC4 a) {
+        public void jM25(RepeaterDataSetActionViewModels.SetRepeaterToDataSetActionViewModel a) {
             action = a;
 
             if (SM2f() == null) {
@@ -73,7 +73,7 @@ namespace xic {
 
             // An unknown or missing column falls back to index 0 rather than leaving the list
             // unselected.
-            int index = columns.IndexOf(SM2f().whq1());
+            int index = columns.IndexOf(SM2f().GetOtherLocalDataSet());
             columnList.Fsku((index != -1) ? index : 0);
         }
 
@@ -83,12 +83,12 @@ namespace xic {
                     return false;
                 }
 
-                return SM2f().ohqk();
+                return SM2f().GetSetToSelf();
             }
             set {
                 // On sets the column to null; off picks the first column, so columns must not be
                 // empty.
-                SM2f().ShqK(value ? null : columns[0]);
+                SM2f().SetOtherLocalDataSet(value ? null : columns[0]);
 
                 if (!IsToggled) {
                     // The list is moved to 0 to match the column just stored.
@@ -100,7 +100,7 @@ namespace xic {
         private void OnColumnSelected(object a, tvx.evs b) {
             Qf6.QfZ list = a as Qf6.QfZ;
             // The list index maps straight to columns, so both must keep the same order.
-            SM2f().ShqK(columns[list.sskJ()]);
+            SM2f().SetOtherLocalDataSet(columns[list.sskJ()]);
         }
     }
 

@@ -165,7 +165,7 @@ namespace Quaratia.UserInterface.Diagram {
 				// copy is then kept as the baseline for the next change.
 				editArgs.avTU(_editedActionCopy);
 				_editedActionCopy = (IxAction)Action.XCaG();
-				editArgs.yv0l(resetSelection);
+				editArgs.Flag = resetSelection;
 				phWW().JCDQ(new S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>(editArgs));
 			}
 		}
