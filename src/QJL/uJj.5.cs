@@ -426,34 +426,34 @@ namespace QJL
                     {
                         writer.oC5t(wxDc.FxDB.bJku(265698), false);
                         writer.bTa5(path.c0JP());
-                        var removeOtherFilters = action.remove_other_filters(objectPath);
+                        var removeOtherFilters = action.GetRemoveOtherFilters(objectPath);
                         // Removing other filters forces the combo type to Any, whatever combo type
                         // is stored. The value is written as its integer.
-                        var filterComboType = removeOtherFilters ? Quaratia.DocumentModel.Interaction.FilterComboType.Any : action.filter_combo_type(objectPath);
+                        var filterComboType = removeOtherFilters ? Quaratia.DocumentModel.Interaction.FilterComboType.Any : action.GetFilterComboType(objectPath);
                         var filterComboTypeValue = (int)filterComboType;
 
                         writer.LTaU(wxDc.FxDB.bJku(287578), removeOtherFilters, false);
                         writer.KTaN(wxDc.FxDB.bJku(287618), filterComboTypeValue, false);
-                        writer.NTac(wxDc.FxDB.bJku(215178), action.label(objectPath), false, false);
+                        writer.NTac(wxDc.FxDB.bJku(215178), action.GetLabel(objectPath), false, false);
 
                         // Without a condition, the stored filter expression is written and the
                         // column fields are left out. The continue still leaves the using block,
                         // so the object is closed.
-                        if (!action.use_condition(objectPath))
+                        if (!action.GetUseCondition(objectPath))
                         {
                             writer.oC5t(wxDc.FxDB.bJku(287686), false);
-                            VTpi(action.filter(objectPath), writerObject, context);
+                            VTpi(action.GetFilter(objectPath), writerObject, context);
                             continue;
                         }
                         // The column is looked up by id in the repeater's current data. If that
                         // column is gone, the name stored on the action is used instead.
-                        var column = repeater.Data.nTjd(action.column_id(objectPath));
+                        var column = repeater.Data.nTjd(action.GetColumnId(objectPath));
                         writer.oC5t(wxDc.FxDB.bJku(287640), false);
-                        eTps(action.condition(objectPath), writerObject, context);
+                        eTps(action.GetCondition(objectPath), writerObject, context);
 
                         // The column name is lower-cased, so columns whose names differ only by
                         // case produce the same exported value.
-                        writer.NTac(wxDc.FxDB.bJku(287662), (column != null ? column.Name : action.column_name(objectPath)).ToLower(), false, false);
+                        writer.NTac(wxDc.FxDB.bJku(287662), (column != null ? column.Name : action.GetColumnName(objectPath)).ToLower(), false, false);
                     }
                 }
             }

@@ -61,12 +61,12 @@ namespace QJL
 	    					// The column is looked up by id first; if it is not found, the stored
 	    					// column name is used instead, and either name is lowercased before
 	    					// writing.
-	    					fJ1.EJ5 column = repeater.Data.nTjd(((IxAddSortToRepeaterAction)a).N1ru(textPath));
+	    					fJ1.EJ5 column = repeater.Data.nTjd(((IxAddSortToRepeaterAction)a).GetColumnId(textPath));
 	    					writer.oC5t(wxDc.FxDB.bJku(265698), false);
 	    					writer.bTa5(actualPath.c0JP());
-	    					writer.NTac(wxDc.FxDB.bJku(215178), ((IxAddSortToRepeaterAction)a).c1rS(textPath), false, false);
-	    					writer.LTaU(wxDc.FxDB.bJku(287838), ((IxAddSortToRepeaterAction)a).q1rl(textPath), false);
-	    					writer.LTaU(wxDc.FxDB.bJku(1690), ((IxAddSortToRepeaterAction)a).E1ra(textPath), false);
+	    					writer.NTac(wxDc.FxDB.bJku(215178), ((IxAddSortToRepeaterAction)a).GetLabel(textPath), false, false);
+	    					writer.LTaU(wxDc.FxDB.bJku(287838), ((IxAddSortToRepeaterAction)a).GetAscending(textPath), false);
+	    					writer.LTaU(wxDc.FxDB.bJku(1690), ((IxAddSortToRepeaterAction)a).GetToggle(textPath), false);
 	    					string text = wxDc.FxDB.bJku(287662);
 	    					string text2;
 	    					if (!ReferenceEquals(column, null))
@@ -75,13 +75,13 @@ namespace QJL
 	    					}
 	    					else
 	    					{
-	    						text2 = ((IxAddSortToRepeaterAction)a).M1rK(textPath);
+	    						text2 = ((IxAddSortToRepeaterAction)a).GetColumnName(textPath);
 	    					}
 	    					writer.NTac(text, text2.ToLower(), false, false);
 	    					// The sort type enum is written as its integer value, so reordering
 	    					// the enum changes the emitted data.
-	    					writer.KTaN(wxDc.FxDB.bJku(287860), (int)((IxAddSortToRepeaterAction)a).D1rk(textPath), false);
-	    					writer.LTaU(wxDc.FxDB.bJku(287880), ((IxAddSortToRepeaterAction)a).L1r7(textPath), false);
+	    					writer.KTaN(wxDc.FxDB.bJku(287860), (int)((IxAddSortToRepeaterAction)a).GetSortType(textPath), false);
+	    					writer.LTaU(wxDc.FxDB.bJku(287880), ((IxAddSortToRepeaterAction)a).GetRemoveAllSorts(textPath), false);
 	    				}
 	    			}
 	    		}
