@@ -170,7 +170,7 @@ namespace Ecx
 			bool plainImage = false;
 			// A plain image has no extras, no active outer shadow and no active filter. It only
 			// counts as plain when P0eI is false.
-			if (imageBox != null && !imageBox.HasExtraStuff(true) && (imageBox.OuterShadow == null || !imageBox.OuterShadow.On) && !imageBox.ImageFilter.On)
+			if (imageBox != null && !imageBox.NeedsCornerClipping(true) && (imageBox.OuterShadow == null || !imageBox.OuterShadow.On) && !imageBox.ImageFilter.On)
 			{
 				plainImage = !context.P0eI();
 			}

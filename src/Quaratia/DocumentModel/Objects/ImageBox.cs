@@ -216,6 +216,17 @@ namespace Quaratia.DocumentModel.Objects
             return false;
         }
 
+        /// <summary>
+        /// Whether the box shows an image in the given state: Normal reads the box's own image,
+        /// other states the image of their state style, where there is one.
+        /// </summary>
+        public bool HasImage(IxStyleState state)
+        {
+            if (state == IxStyleState.Normal) return !Image.IsEmpty();
+            var stateStyle = W00C()[state];
+            return stateStyle != null && !stateStyle.Image.IsEmpty();
+        }
+
         public XImage DisplayImage
         {
             get
