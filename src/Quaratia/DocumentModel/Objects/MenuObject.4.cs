@@ -1,0 +1,147 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Quaratia.Platform.Controls;
+using Quaratia.Platform;
+using Quaratia.Utilities;
+using Quaratia.Constants;
+using PointD = global::Geometry.Vector2D;
+
+namespace Quaratia.DocumentModel.Objects
+{
+    /// <summary>
+    /// The members of MenuObject that wait on pieces build C's model lacks (moved unchanged out of
+    /// MenuObject.3.cs, which is built): DefaultFills (the menu table's fill; no build declares it
+    /// and no caller shows its value), the old container base's SyncFromParent/
+    /// SyncStyleFromParent/GetChildNames/GetCachedValues/ParseAndInstantiate overrides with
+    /// StyleUpdateInfo, IHaveGeometry and GeometryCollection (build C's oJ2, DiagramObjectContainer
+    /// and Table have no such members), the model's GetVisibilityFlag and SetParentObject
+    /// (oJ2.p0TN takes a container only; a TableCell is none), TableCell's hosted objects and a
+    /// Table.UpdateSize that refits the table to its cells. AddSubmenu(TableCell) needs the
+    /// constructor below; out of build until those exist.
+    /// </summary>
+    public partial class MenuObject
+    {
+        /// <summary>
+        /// The new table starts with three items in one column (vertical) or one row (horizontal),
+        /// placed inside the padding; UpdateSize then grows the menu by the padding, e.g. a 90x60
+        /// table gives a 96x66 menu.
+        /// </summary>
+        public MenuObject(gzw.qzn doc, Platform.Orientation orientation, SizeD size) : base(doc, Guid.NewGuid())
+        {
+            Orientation = orientation;
+            var table = new Table(doc);
+            table.q0h3(new PointD(paddingLeft, paddingTop), true, true);
+            table.G0hG(size, true, true);
+            if (Orientation == Platform.Orientation.Vertical)
+            {
+                table.Columns = 1;
+                table.Rows = 3;
+            }
+            else
+            {
+                table.Columns = 3;
+                table.Rows = 1;
+            }
+            table.Fill = DefaultFills.Instance.Menu;
+            ContainedTable = table;
+            UpdateSize();
+        }
+
+        public override void SyncFromParent()
+        {
+            ContainedTable.SyncFromParent();
+            base.SyncFromParent();
+        }
+
+        public override IEnumerable<string> GetChildNames()
+        {
+            return this.ContainedTable.GetChildNames();
+        }
+
+        public override bool SyncStyleFromParent(StyleUpdateInfo info)
+        {
+            bool result = base.SyncStyleFromParent(info);
+            result |= this.ContainedTable.SyncStyleFromParent(info);
+            foreach (MenuObject menu in this.SubMenuObjects)
+            {
+                menu.SyncStyleFromParent(info);
+            }
+            return result;
+        }
+
+        protected override void GetCachedValues()
+        {
+            this.Visible = this.GetVisibilityFlag();
+            base.GetCachedValues();
+        }
+
+        /// <summary>
+        /// After the base parse, drops child menus that are not registered as submenus, and any
+        /// object listed in DiagramObjects more than once (later copies only), then clears hosted
+        /// cell content before rebuilding submenus.
+        /// </summary>
+        protected override void ParseAndInstantiate()
+        {
+            base.ParseAndInstantiate();
+            this.Visible = this.GetVisibilityFlag();
+            var list = new GeometryCollection();
+            List<IHaveGeometry> list2 = new List<IHaveGeometry>();
+            foreach (IHaveGeometry current in DiagramObjects)
+            {
+                MenuObject menu = current as MenuObject;
+                // A menu child is kept only on its first appearance and only if some cell maps to
+                // it; non-menu children are never removed, even when repeated.
+                if (menu != null && (!this.subMenuDictionary.ContainsValue(menu) || list2.Contains(current)))
+                {
+                    list.Add(current);
+                }
+                if (!list2.Contains(current))
+                {
+                    list2.Add(current);
+                }
+            }
+            foreach (IHaveGeometry geom in list)
+            {
+                this.DiagramObjects.Remove(geom);
+            }
+            // Hosted objects are removed from every cell, and the table and menu are then resized
+            // so the padding wraps the smaller content again.
+            if (this.Items.Any(c => c.ContainsHostedObjects))
+            {
+                foreach (TableCell cell in this.ContainedTable.AllTableCells)
+                {
+                    if (cell.ContainsHostedObjects)
+                    {
+                        cell.ClearHostedObjects(true);
+                    }
+                }
+                this.ContainedTable.UpdateSize();
+                this.UpdateSize();
+            }
+            this.CreateMenusForCellsWithContents();
+        }
+
+        public void AddSubmenu(TableCell cell)
+        {
+            if (this.subMenuDictionary.ContainsKey(cell))
+            {
+                return;
+            }
+            MenuObject menuObject = new MenuObject(this.Vmsi(), Platform.Orientation.Vertical, cell.Size);
+            menuObject.MenuPadding = this.MenuPadding;
+            // The first placement uses the cell's width as X for a vertical menu and its height as
+            // Y for a horizontal one; UpdateSubmenuPositions later recomputes this from the cell
+            // rect.
+            PointD offset = Orientation == Platform.Orientation.Vertical ? new PointD(cell.Width, cell.Y) : new PointD(cell.X, cell.Height);
+            menuObject.q0h3(this.ContainedTable.Location + offset, true, true);
+            menuObject.SetParentObject(this, true);
+            // The new submenu's cells are parented to the item cell that opens them.
+            foreach (TableCell current in menuObject.ContainedTable.AllTableCells)
+            {
+                current.SetParentObject(cell, true);
+            }
+            this.AddSubmenu(cell, menuObject);
+        }
+    }
+}
