@@ -40,7 +40,7 @@ namespace g7n
         #endregion
 
         #region Fields and Properties
-        public static readonly string ctmv = RuB.yuo.i80s.BTZj.SharedAppDataPath;
+        public static readonly string ctmv = AppRuntime.AppHost.Storage.AppTemporaryPath;
         public static readonly string btmT = Path.Combine(ctmv, "library_cache");
         public static readonly string Dtms = Path.Combine(ctmv, "custom_librares");
         public static readonly string qtmm = Path.Combine(ctmv, "download_cache");
@@ -49,7 +49,7 @@ namespace g7n
         public static readonly string JtmB;
         public static readonly List<string> xtmJ = new List<string>() {
             Path.Combine(AppRuntime.AppHost.Storage.bCY4(), "Resources", "Libraries"),
-            model.DaM.cqZh,
+            DvI.Yv1.DefaultLibraryPath,
             Path.Combine(AppRuntime.AppHost.Storage.bCY4(), "Resources", "Libraries", "Default.rplib"),
         };
         /// <summary>
