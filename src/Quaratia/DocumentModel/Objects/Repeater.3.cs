@@ -1,0 +1,626 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Quaratia.Constants;
+using Quaratia.DocumentModel.Expressions;
+using Quaratia.Types;
+using Quaratia.Platform;
+using Quaratia.DocumentModel.Interaction;
+using Quaratia.Platform.Controls;
+using Quaratia.Platform.Drawing;
+using Quaratia.Platform.ObjectPersistanceContext;
+using Quaratia.Utils;
+using Rect = global::gxqi.Qxqy;
+using Size = global::Quaratia.SizeD;
+using Point = global::Geometry.Vector2D;
+using AugmentedElement = global::Wxxr.ExxI;
+using AugmentedElementChain = global::ViewModels.Runtime.Elements.Styled.Repeater.WidgetRepeaterStyle;
+using Brush = global::GxQJ.NxQk;
+using RenderContext = global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext;
+
+namespace Quaratia.DocumentModel.Objects
+{
+    // The members of Repeater that wait on pieces the tree lacks, moved unchanged out of
+    // Repeater.2.cs; out of build until these exist:
+    // - the style-element names UnaryKeys.RepeaterStyle, OverrideRepeaterStyle and
+    //   AdaptiveRepeaterStyle (hidden strings; no wxDc.FxDB.bJku id for them is known): the new-
+    //   repeater constructor, UpdateOverrides and AdaptiveRepeaterStyle, and what is built on the
+    //   last (AdaptiveStylesFor, AdaptiveRepeaterChain, MyRepeaterStyle, DefaultRepeaterChain,
+    //   SetRepeaterStyle, MoveAdaptiveStyle, CopyViewToAll, Update); also a concrete UJo.BJY
+    //   (abstract while its TypeName is left out), StyleExtensions.ResetRecords and ExxI's
+    //   Overrides setter (HxxX.lxxp has the same setter). Joins found for when these come in:
+    //   chain.Head.CopyFrom(chain.Flatten(AugmentedElement.Empty), true, true) is C's
+    //   head.Head.smWr(chain.SelectProps(AugmentedElement.amRk), true, true) (oJ2.G0yB), and
+    //   style.ModifyBeyondBase(list) is new AugmentedElementChain(style).ClearProps(list)
+    //   (oJ2.ClearOverriddenProperty);
+    // - the model base's OnAttached, ResetState/ResetStateCore, IsVisible, IgnoresVisibility and
+    //   PaintOverlays (build C's oJ2 has none of them);
+    // - the document's repeater index (qzn.GetRepeaterIndex) and AdaptiveViewUtils (GetReference,
+    //   ForEachView): RepeaterObjectAdded, Dispose (which unhooks it) and GetItemBoundsByView;
+    // - the paint API: Skin, RectUtils.IntersectsAny, StrokePen.SetDashStyle, RenderContext's
+    //   IsGeneratingThumbnail, GetRenderMode and GetOverlayGraphics, yYH.PushRendering and
+    //   IxEvaluator.PushDiagram: Render, PaintItem, RenderInvisible, PaintMask;
+    // - the item-reference and function names ItemExpressions and FunctionNames (hidden strings),
+    //   IExpressionOwner, IxSetImageAction.SupportedTypeNames and the data set's
+    //   GetUnusedColumnNames (wTj6), RegisterImage (VTj3) and one-argument GetValue: the
+    //   data-from-widgets and item-load action members.
+    public partial class Repeater
+    {
+        public Repeater(gzw.qzn context) : base(context, Guid.NewGuid())
+        {
+            BaseDiagram = new zYA.yYH(context, Guid.NewGuid()) { Repeater = this };
+            BaseDiagram.b0tK(RepeaterObjectAdded);
+
+            MyRepeaterStyle = new AugmentedElement(context, UnaryKeys.RepeaterStyle, false);
+            Data = new UJo.BJY(context);
+        }
+
+        protected override void OnAttached(bool updateItems = true)
+        {
+            if (updateItems)
+                RefreshItems();
+
+            IxMap.J0KG(OnInteractionsChanged);
+            base.OnAttached(updateItems);
+        }
+
+        private void RepeaterObjectAdded(object sender, global::Events.IndexedValueEventArgs<YJv.oJ2> e)
+        {
+            RepeaterObjectAdded(e.Value);
+        }
+
+        private void RepeaterObjectAdded(YJv.oJ2 obj)
+        {
+            if (!(obj is IRepeaterModel))
+                return;
+
+            Vmsi().GetRepeaterIndex().AddNested(AdaptiveViewUtils.GetReference(this));
+        }
+
+        public override void UpdateOverrides(BUW.DUD echo)
+        {
+            // An override chain for a key gets a fresh head element, so per-item style changes
+            // land there and not in the persisted repeater style.
+            _repeaterChain.fTWE(echo, chain => Xxsz.fxsm.Smmc(chain, new AugmentedElement(Vmsi(), UnaryKeys.OverrideRepeaterStyle, false), true));
+
+            // On reset the override head is refilled from the flattened adaptive chain, so per-key
+            // overrides start again from the current view's styles.
+            if (echo.Reset)
+                _repeaterChain.dTWG(echo.JTWm, chain => chain.Head.CopyFrom(AdaptiveRepeaterChain.Flatten(AugmentedElement.Empty), true, true));
+
+            Data.OnFullReevaluated(echo);
+
+            if (echo.aTWB)
+                BaseDiagram.kTz5(echo);
+
+            base.UpdateOverrides(echo);
+        }
+
+        private AugmentedElementChain DefaultRepeaterChain => new AugmentedElementChain(new[] { MyRepeaterStyle, AugmentedElement.omR1 });
+
+        private IEnumerable<AugmentedElement> AdaptiveStylesFor(Jm8.Pma view)
+        {
+            // The walk stops at the default view, whose style is MyRepeaterStyle and is already
+            // part of DefaultRepeaterChain.
+            for (; view != null && !view.Default; view = view.GetParentView())
+            {
+                yield return AdaptiveRepeaterStyle(view.Id);
+            }
+        }
+
+        /// <summary>
+        /// With "edit all adaptive" on, the change goes to the default chain and every adaptive
+        /// style drops its own override for the touched properties; otherwise only the active chain
+        /// is changed.
+        /// </summary>
+        public void SetRepeaterStyle(List<dxd7.PropertyValue> repeaterStylePropertyRecords)
+        {
+            if (!BaseDiagram.E0th())
+            {
+                e0h8(InvalidRect(true));
+            }
+
+            ClearEvalCacheAllKeys();
+
+            if (uCEn().EditAllAdaptive)
+            {
+                EditAllAdaptive(Xxsz.fxsm.hmmp(Xxsz.fxsm.Pmmz(repeaterStylePropertyRecords)));
+
+                DefaultRepeaterChain.ApplyProps(repeaterStylePropertyRecords, null, null);
+
+                OnRepeaterStyleChanged(null);
+                return;
+            }
+
+            RepeaterChain.ApplyProps(repeaterStylePropertyRecords, null, null);
+        }
+
+        void ResetAdaptiveStyles()
+        {
+            foreach (AugmentedElement value in AdaptiveStyles.Values)
+            {
+                value.Overrides = false;
+            }
+        }
+
+        void EditAllAdaptive(IEnumerable<PName> modified)
+        {
+            List<PName> list = modified.ToList();
+
+            foreach (AugmentedElement value in AdaptiveStyles.Values)
+            {
+                value.ModifyBeyondBase(list);
+            }   
+        }
+
+        /// <summary>
+        /// The order matters: the most specific view's style comes first, then its base views, then
+        /// this repeater's own style, then the global base. A lookup takes the first element that
+        /// sets a property.
+        /// </summary>
+        private AugmentedElementChain AdaptiveRepeaterChain
+        {
+            get
+            {
+                if (CurrentAdaptiveView == null)
+                    return DefaultRepeaterChain;
+
+                return new AugmentedElementChain(AdaptiveStylesFor(CurrentAdaptiveView).Concat(DefaultRepeaterChain));
+            }
+        }
+
+        private AugmentedElement _repeaterStyle;
+
+        public AugmentedElement MyRepeaterStyle
+        {
+            get => _repeaterStyle;
+            internal set 
+            {
+                _repeaterStyle = value;
+                RepeaterChain = AdaptiveRepeaterChain;
+            }
+        }
+
+        /// <summary>
+        /// Adaptive styles are created the first time they are asked for, so reading a view's style
+        /// also adds an entry to AdaptiveStyles.
+        /// </summary>
+        public AugmentedElement AdaptiveRepeaterStyle(Guid id)
+        {
+            if (id == Jm8.Pma.BaseId)
+                return MyRepeaterStyle;
+
+            if (!AdaptiveStyles.ContainsKey(id))
+            {
+                AdaptiveStyles[id] = new AugmentedElement(Vmsi(), UnaryKeys.AdaptiveRepeaterStyle, false);
+            }
+
+            return AdaptiveStyles[id];
+        }
+
+        public override void MoveAdaptiveStyle(Guid oldViewId, Guid newViewId)
+        {
+            if (newViewId != oldViewId)
+            {
+                // The old style is fetched before its key is removed. If the old view had no
+                // style, an empty one is created and moved to the new id.
+                AdaptiveStyles[newViewId] = AdaptiveRepeaterStyle(oldViewId);
+                AdaptiveStyles.Remove(oldViewId);
+            }
+
+            foreach (DiagramObject obj in DiagramObjects)
+                obj.MoveAdaptiveStyle(oldViewId, newViewId);
+        }
+
+        public override void CopyViewToAll(Jm8.Pma view, bool markPlaced = true)
+        {
+            base.CopyViewToAll(view, markPlaced);
+
+            DefaultRepeaterChain.ApplyProps(StyleExtensions.ResetRecords(AdaptiveStylesFor(view)), null, null);
+
+            ResetAdaptiveStyles();
+
+            foreach (DiagramObject obj in BaseDiagram.DiagramObjects)
+            {
+                obj.CopyViewToAll(view, false);
+            }
+        }
+
+        public override void Dispose()
+        {
+            if (BaseDiagram != null)
+            {
+                BaseDiagram.j0tQ(RepeaterObjectAdded);
+
+                BaseDiagram.Dispose();
+            }
+
+            RepeaterChain = null;
+            base.Dispose();
+        }
+
+        public override void Update(Qwt.awv info)
+        {
+            if (IsUpdatedFor(info))
+                return;
+
+            if (!SaveEvalCache)
+                ClearEvalCacheAllKeys();
+
+            // When per-key overrides exist, the template is updated once under each item's key so
+            // that every item's state is refreshed, and the override head is then resynced from
+            // the adaptive chain.
+            if (_repeaterChain.Overridden)
+            {
+                foreach (int itemId in CachedOrderedIds)
+                {
+                    using (PushItemKey(itemId))
+                    {
+                        BaseDiagram.Update(info);
+                    }
+                }
+
+                RepeaterChain.Head.CopyFrom(AdaptiveRepeaterChain.Flatten(AugmentedElement.Empty), true, true);
+            }
+            else
+            {
+                BaseDiagram.Update(info);
+                RepeaterChain = AdaptiveRepeaterChain;
+            }
+
+            OnRepeaterStyleChanged(null);
+            CalculateItemRects(true, null, false);
+            base.Update(info);
+        }
+
+        public Dictionary<Guid, Rect> GetItemBoundsByView()
+        {
+            var viewIdToRect = new Dictionary<Guid, Rect>();
+            AdaptiveViewUtils.ForEachView(BaseDiagram, view => viewIdToRect[view.Id] = EvaluateObjectBounds(false, false, false, false, false), true, true);
+            return viewIdToRect;
+        }
+
+        internal override void ResetStateCore(bool resetValues = true, bool recursive = true)
+        {
+            if (recursive)
+            {
+                foreach (DiagramObject child in LJz.DiagramObjectExtensions.FlattenObjects(DiagramObjects, false, true, true, false, false, false, null))
+                {
+                    child.ResetState(resetValues, true);
+                }
+            }
+
+            base.ResetStateCore(resetValues, recursive);
+        }
+
+        public override void Render(RenderContext context)
+        {
+            Ix7j.jx7C graphics = context.U0uJ();
+
+            if (IsInnerRepeater)
+            {
+                graphics.tCym(Skin.DynamicVersions.WarningColor.Modified(), Rect);
+                string s = StringResources.PrebuildRendererDiagramView_SetEditOnRepeaterShowChild;
+                graphics.fCxL(s
+                                , Skin.Current.GetDefaultFont()
+                                , Skin.DynamicVersions.PrimaryTextColor.Modified()
+                                , Rect);
+            }
+            else if (!BaseDiagram.t0wr() || context.IsExporting() || context.IsGeneratingThumbnail())
+            {
+                UpdateOverrides(new BUW.DUD(OverridableAction.HardReset, RootKey, false, true));
+                CalculateItemRects(true, null, false);
+
+                bool fillBackground = !RepeaterBackColor.IsTransparent;
+                bool renderBorder = !BorderColor.IsTransparent && BorderWidth > 0d && BorderStyle != LineStyle.None;
+
+                // itemLimit of 0 means there is no data; the template is then painted once in the
+                // first slot without an item key.
+                int itemLimit = RenderLimit.HasValue
+                    ? Math.Min(RenderLimit.Value, CachedOrderedIds.Count)
+                    : CachedOrderedIds.Count;
+
+                var bounds = new Rect(LocationInDiagram, CachedSize);
+                rxAc.PathData outline = rxAc.PathData.FromRoundedCorners(bounds, CornerRadius, new global::Quaratia.RectD(BorderWidth), BoxModel, Position.All);
+
+                if (fillBackground)
+                    graphics.gCy3(RepeaterBackColor.MCx1((nxqb.IPointQuad)bounds, false), outline);
+
+                if (renderBorder)
+                {
+                    var pen = new global::Strokes.StrokePen(BorderColor.MCx1((nxqb.IPointQuad)bounds, false), BorderWidth);
+                    pen.SetDashStyle(BorderStyle);
+                    graphics.tCyd(pen, outline);
+                }
+
+                using (PushEnabledRootKey())
+                using (BaseDiagram.PushRendering(context.GetRenderMode()))
+                {
+                    if (itemLimit == 0)
+                    {
+                        PaintItem(context, graphics, CachedItemRects[0][0], null, true);
+                    }
+                    else
+                    {
+                        // Dirty rects are moved into repeater-local coordinates so they can be
+                        // compared with the cached invalidation bounds, which are local as well.
+                        List<Rect> dirtyRects = graphics.FCyP().Select(r => r - LocationInDiagram).ToList();
+                        int index = 0;
+                        int count = 0;
+
+                        foreach (Rect itemRect in CachedItemRects.SelectMany(row => row))
+                        {
+                            if (count++ == itemLimit)
+                                break;
+
+                            // Items are painted only where their invalidation area meets a dirty
+                            // rect. index % 2 gives alternating colours, with the first item
+                            // counting as even.
+                            if (RectUtils.IntersectsAny(dirtyRects, CachedItemInvalidationBounds[index]))
+                                PaintItem(context, graphics, itemRect, CachedOrderedIds[index], index % 2 == 0);
+
+                            index++;
+                        }
+                    }
+                }
+
+                PaintMask(context, Rect, false);
+            }
+
+            base.Render(context);
+
+            PaintOverlays(graphics);
+        }
+
+        private void PaintItem(RenderContext context, Ix7j.jx7C graphics, Rect itemRect, int? itemId, bool even)
+        {
+            // State is reset without resetting values before each item, so the pushed item key
+            // decides what the children show.
+            UpdateOverrides(new BUW.DUD(OverridableAction.Reset, RootKey, false, true));
+
+            using (exQj.dxQC.km68(graphics, itemRect.Location + LocationInDiagram, double.NaN, double.NaN))
+            using (itemId.HasValue ? PushItemKey(itemId.Value) : null)
+            using (BaseDiagram.gTze())
+            using (context.Evaluator.PushDiagram(BaseDiagram))
+            {
+                Rect localRect = itemRect.FWM7(Point.Zero);
+                Rect contentBounds = EvaluateObjectBounds(true, true, false, false, false);
+
+                if (!FitToContent)
+                    contentBounds = exQj.dxQC.Em6r(contentBounds, localRect, true);
+
+                // Items entirely outside the clip are skipped after their key is pushed; the using
+                // scopes still unwind.
+                if (!contentBounds.MChw(context.U0uJ().dCyR()))
+                    return;
+
+                PaintBackground(context.U0uJ(), localRect, even, false);
+
+                using (exQj.dxQC.km68(graphics, new Point(), double.NaN, double.NaN))
+                {
+                    graphics.UCx7(contentBounds, CombineMode.Intersect);
+                    BaseDiagram.t0wi(context, false);
+                }
+            }
+        }
+
+        public override void RenderInvisible(RenderContext context)
+        {
+            PaintMask(context, Rect, true);
+        }
+
+        public void PaintMask(RenderContext context, Rect bounds, bool hiddenOnly = false)
+        {
+            if (!RenderMaskOverride)
+                return;
+
+            if (!hiddenOnly && (IgnoresVisibility() || IsVisible(context)))
+            {
+                if (context.MaskRepeaters)
+                    context.GetOverlayGraphics().DrawMask(Skin.DynamicVersions.GetRepeaterMaskColor().WithOpacity(1d), bounds);
+
+                return;
+            }
+
+            if (context.MaskHiddenObjects)
+                context.U0uJ().tCym(J0s1, bounds);
+        }
+
+        /// <summary>
+        /// Rebuilds the data set from existing widgets: one column per widget, named after the
+        /// widget when that name is accepted, and one set-text, set-selected or set-image action
+        /// per column in the before-item-load case. Interaction refresh is suppressed until the end
+        /// so the many edits do not trigger a refresh each time.
+        /// </summary>
+        public void CreateDataFromWidgets(IEnumerable<PFT.WidgetSelectionContext> widgets, int rowCount)
+        {
+            using (global::Disposables.DisposableAction.Swap<bool>(value => SuppressInteractionUpdates = value, SuppressInteractionUpdates, true))
+            {
+                UJo.BJY data = Data;
+                List<fJ1.EJ5> columns = data.Columns;
+                List<yJ3.NJV> rows = data.Rows;
+                PFT.WidgetSelectionContext[] widgetArray = widgets.ToArray();
+                int widgetCount = widgetArray.Length;
+
+                // The old generated actions are removed before the columns they refer to are
+                // disposed.
+                ClearItemLoadActions();
+
+                Wgh.zgc.tTq0(rows);
+                rows.Clear();
+                Wgh.zgc.tTq0(columns);
+                columns.Clear();
+
+                for (int i = 0; i < rowCount; i++)
+                {
+                    data.STjj(data.lTjr(), false);
+                }
+
+                // With no widgets the data set still gets one unnamed column, so it is never left
+                // without columns.
+                if (widgetCount == 0)
+                {
+                    data.DTj5(0, false, null);
+                    return;
+                }
+
+                iFk.TreeMapNode caseNode = GetItemLoadCaseNode();
+                // Generated names are only needed as fallbacks. The enumerator is advanced once
+                // per widget at the end of the loop, so its position stays tied to the widget
+                // index.
+                IEnumerator<string> columnNames = data.wTj6(widgetCount).GetEnumerator();
+
+                for (int i = 0; i < widgetCount; i++)
+                {
+                    PFT.WidgetSelectionContext widget = widgetArray[i];
+                    DiagramObject diagramObject = (DiagramObject)widget.DiagramObject;
+                    string name = diagramObject.Name;
+
+                    string columnName = UJo.BJY.ColumnName(ref name, data.ITLI(), out _)
+                        ? name
+                        : columnNames.Current;
+
+                    data.DTj5(i, false, columnName);
+
+                    fJ1.EJ5 column = columns.Last();
+                    column.cTA1(widget.CreateWidgetContext(Vmsi()));
+                    AddItemLoadAction(column, caseNode, diagramObject);
+
+                    for (int row = 0; row < rowCount; row++)
+                    {
+                        // Every row gets the widget's current value, so the rows start out
+                        // identical. An empty value leaves the column's cells unset.
+                        NJk.BJN value = UJo.BJY.GetValue(widget.DiagramObject);
+                        if (value.IsEmpty())
+                            break;
+
+                        // Image values are registered with the data set and marked used before the
+                        // cell refers to them.
+                        if (DataType.Image == value.Type)
+                        {
+                            data.VTj3(value.aTjw(), value.PTAL());
+                            data.NTjG(value.aTjw());
+                        }
+
+                        data.LTLB(row, column, value, false, false);
+                    }
+
+                    columnNames.MoveNext();
+                }
+            }
+        }
+
+        private void AddSetImageAction(fJ1.EJ5 column, iFk.TreeMapNode caseNode)
+        {
+            var action = new IxSetImageAction(Vmsi());
+            action.AddPath(column.FTA3());
+            IxMap.A01L(null, caseNode, 0, action);
+            action.SetLiteral(column.FTA3(), IxStyleState.Normal, ItemExpressions.ItemPrefix + column.Name + ItemExpressions.ItemSuffix, null);
+        }
+
+        private void AddSetFunctionAction(fJ1.EJ5 column, iFk.TreeMapNode caseNode, bool isText)
+        {
+            var action = new IxActionSetFunction(Vmsi(), isText ? FunctionNames.SetText : FunctionNames.SetSelected);
+            action.AddPath(column.FTA3());
+            IxMap.A01L(null, caseNode, 0, action);
+
+            var call = new FCall(Vmsi())
+            {
+                FunctionName = action.SetFunction
+            };
+            call.AddArg(new DiagramObjectPathLiteral(Vmsi(), column.FTA3()));
+            // The argument is the item reference built from the column name. RemoveItemLoadActions
+            // finds generated actions by this exact text in argument 1.
+            call.AddArg(new StringLiteral(Vmsi(), ItemExpressions.ItemPrefix + column.Name + ItemExpressions.ItemSuffix, (IExpressionOwner)null, Data, (UJo.BJY)null));
+
+            if (!isText)
+                call.AddArg(new BooleanLiteral(Vmsi(), true));
+
+            action.ReplaceSubExpression(column.FTA3(), call);
+        }
+
+        private void AddItemLoadAction(fJ1.EJ5 column, iFk.TreeMapNode caseNode, DiagramObject widget)
+        {
+            if (IxSetImageAction.SupportedTypeNames.Contains(widget.ActualTypeName))
+            {
+                AddSetImageAction(column, caseNode);
+                return;
+            }
+
+            AddSetFunctionAction(column, caseNode, IsTextWidget(widget));
+        }
+
+        private void AddItemLoadAction(fJ1.EJ5 column, iFk.TreeMapNode caseNode)
+        {
+            if (column == null || !column.PTAQ())
+                return;
+
+            DiagramObject widget = column.FTA3().j0JW(BaseDiagram) as DiagramObject;
+
+            if (widget != null)
+                AddItemLoadAction(column, caseNode, widget);
+        }
+
+        public void AddItemLoadAction(fJ1.EJ5 column)
+        {
+            AddItemLoadAction(column, GetItemLoadCaseNode());
+        }
+
+        /// <summary>
+        /// Rebuilds the generated item-load actions from the current columns, after columns were
+        /// renamed or refilled; columns without a source widget get none.
+        /// </summary>
+        public void ResetOnBeforeItemLoad()
+        {
+            ClearItemLoadActions();
+            iFk.TreeMapNode caseNode = GetItemLoadCaseNode();
+            foreach (fJ1.EJ5 column in Data.Columns)
+                AddItemLoadAction(column, caseNode);
+        }
+
+        private static bool IsTextWidget(object widget)
+        {
+            return widget is TextBox || widget is TextArea;
+        }
+
+        public void RemoveItemLoadActions(fJ1.EJ5 column)
+        {
+            if (column == null || !column.PTAQ())
+                return;
+
+            string itemReference = ItemExpressions.ItemPrefix + column.Name + ItemExpressions.ItemSuffix;
+            iFk.TreeMapNode caseNode = GetItemLoadCaseNode();
+
+            // Deleting a child inside the loop may shift later children down past i; the loop does
+            // not step back.
+            for (int i = 0; i < caseNode.Children.Count; i++)
+            {
+                iFk.TreeMapNode child = caseNode.Children[i];
+                object action = IxMap.J01S(child);
+
+                if (action is IxActionSetFunction setFunction)
+                {
+                    FCall call = setFunction.GetExpr(column.FTA3()) as FCall;
+                    if (call == null || call.ArgCount < 2)
+                        continue;
+
+                    StringLiteral literal = call.GetArg(1) as StringLiteral;
+                    string text = literal?.LiteralTextValue;
+
+                    if (text != null && text.Equals(itemReference))
+                        IxMap.a0Kw(child);
+                }
+                else if (action is IxSetImageAction setImage)
+                {
+                    if (!setImage.ContainsPath(column.FTA3()))
+                        continue;
+
+                    string image = setImage.GetImage(column.FTA3(), IxStyleState.Normal)?.LiteralTextValue;
+
+                    if (image != null && image.Equals(itemReference))
+                        IxMap.a0Kw(child);
+                }
+            }
+        }
+    }
+}
