@@ -6,33 +6,40 @@ using Quaratia.Constants;
 using Quaratia.DocumentModel.Interaction;
 using Quaratia.DocumentModel.Widgets;
 using Quaratia.Platform.Controls;
-using Quaratia.Pluto.XML.Bindings;
 using Size = global::Quaratia.SizeD;
 
 namespace Quaratia.DocumentModel.Objects
 {
     /// <summary>
-    /// The table's members that wait on pieces the tree lacks (moved out of Table.3.cs, which is
-    /// built): the readable style layer (UiFile, IStyle, StyleProps, StyleDefinition,
-    /// WidgetUpdateInfo), the interaction and load checks (CanBeInteracted, GetLoadedVersion,
-    /// DocumentVersions.TableCellEvents, the event manager, TableCell.NeedsUpgrade/Upgrade), and
-    /// base members of the readable DiagramObject that build C's oJ2 does not have (ApplyEdits,
-    /// GetEdit, Update, UpdateStyle, OnLoad). RowColumnEdit.AffectedDiagramObjects takes an undo
-    /// flag that build C's edits (CommandEditBase.GetObjectsToSelect) do not carry.
+    /// The table's overrides of the element base, on build C's oJ2 members: SetStyle (the readable
+    /// ApplyEdits), GetEdit, Update, I0Mm (the readable UpdateStyle), OnLoadComplete (OnLoad) and
+    /// the row and column edit's GetObjectsToSelect (AffectedDiagramObjects). The readable
+    /// StyleProps filters are build C's Xxsz.fxsm ones: ExceptResize(edits, false) is the settings
+    /// less the layout names NmWQ (build A's oOP2.JO5Q). Still waiting: RemoveStyleProps (its
+    /// keyed style IStyle, StyleProps' default, common and default-state name sets and the widget
+    /// key have no twin in any build, and oJ2 has no such virtual), and in OnLoadComplete the
+    /// version DocumentVersions.TableCellEvents (build C's iNq.lN7 carries no names) and
+    /// TableCell.NeedsUpgrade/Upgrade (no build has them).
     /// </summary>
     public partial class Table
     {
         public override bool CanBeSelected => CanBeInteracted();
 
-        public override void ApplyEdits(IEnumerable<UiFile.PropertyEdit> edits, bool undo = false)
+        /// <summary>
+        /// Whether the table takes selection and interactions of its own: not when it is the item
+        /// table of a menu, whose menu object stands for it (as TableCell.IsMenuItem tests).
+        /// </summary>
+        private bool CanBeInteracted() => !(R0Tc() is MenuObject);
+
+        public override void SetStyle(IEnumerable<dxd7.PropertyValue> edits, bool undo = false)
         {
             // Edits for cell properties are filtered out of the table's own edits and applied to
             // every cell instead.
-            base.ApplyEdits(StyleProps.WithoutCellEdits(edits), undo);
+            base.SetStyle(Xxsz.fxsm.immX(edits, Xxsz.fxsm.NmWQ), undo);
 
             foreach (var cell in AllTableCells)
             {
-                cell.ApplyEdits(StyleProps.ExceptResize(edits, false), undo);
+                cell.SetStyle(Xxsz.fxsm.TmmA(edits, Xxsz.fxsm.NmWQ), undo);
             }
         }
 
@@ -51,25 +58,25 @@ namespace Quaratia.DocumentModel.Objects
             style.RemoveProps(GetWidgetKey(), includeDefaultState ? applyProps.Union(StyleProps.DefaultStateProps) : applyProps);
         }
 
-        public override List<UiFile.PropertyEdit> GetEdit(IStyle style, bool baseStyle)
+        public override List<dxd7.PropertyValue> GetEdit(HxxX.lxxp style, bool baseStyle)
         {
             // If this is a base style edit and all cells have this style, then don't need to set this on table.
             if (baseStyle)
             {
                 // A null result means the table needs no edit of its own.
-                return AllTableCells.All(obj => obj.IsStyleInUse(style)) ? null : DiagramObject.CreateStyleEdit(style);
+                return AllTableCells.All(obj => obj.p00y().Contains(style)) ? null : base.GetEdit(style, baseStyle);
             }
             else
             {
-                var result = style.GetEdit(StyleProps.ExceptResize(LJz.DiagramObjectExtensions.CombineStyles(AllTableCells, "default", null).Props, false), LJz.DiagramObjectExtensions.Capabilities(AllTableCells));
-                result.AddRange(style.GetEdit(StyleProps.ResizeStickyProps(GetWidgetKey()), Capabilities));
+                var result = style.GetEdit(Xxsz.fxsm.TmmA(LJz.DiagramObjectExtensions.CombineStyles(AllTableCells, "default", null).Props, Xxsz.fxsm.NmWQ), LJz.DiagramObjectExtensions.Capabilities(AllTableCells));
+                result.AddRange(style.GetEdit(Xxsz.fxsm.GmWT(r00O()), Capabilities));
                 return result;
             }
         }
 
-        public override void Update(WidgetUpdateInfo info)
+        public override void Update(Qwt.awv info)
         {
-            if (HandleWidgetUpdate(info)) return;
+            if (IsUpdatedFor(info)) return;
 
             using (ApplyUpdateFromCell())
             {
@@ -77,20 +84,20 @@ namespace Quaratia.DocumentModel.Objects
             }
 
             // Update the rows and columns after the cell attributes are updated
-            _columnWidths = _cells.Row(0).Select(cell => cell.Width).ToList();
-            _rowHeights = _cells.Column(0).Select(cell => cell.Height).ToList();
-            Invalidate(false, null);
+            _columnWidths = _cells.GetRow(0).Select(cell => cell.Width).ToList();
+            _rowHeights = _cells.GetColumn(0).Select(cell => cell.Height).ToList();
+            k0hw(false, null);
         }
 
-        public override bool UpdateStyle(StyleDefinition style)
+        public override bool I0Mm(Oxxk.dxxN style)
         {
-            var updated = base.UpdateStyle(style);
+            var updated = base.I0Mm(style);
             foreach (var cell in AllTableCells)
-                updated |= cell.UpdateStyle(style);
+                updated |= cell.I0Mm(style);
             return updated;
         }
 
-        protected override void OnLoad()
+        protected override void OnLoadComplete()
         {
             if (CanBeInteracted())
             {
@@ -102,20 +109,20 @@ namespace Quaratia.DocumentModel.Objects
 
             // Documents saved before cell events were supported have their interaction events
             // removed on load.
-            if (GetLoadedVersion() < DocumentVersions.TableCellEvents)
+            if (LmsG() < DocumentVersions.TableCellEvents)
             {
-                foreach (var ixEvent in GetIxEventManager().GetEventsRecursive())
-                    GetIxEventManager().Remove(GetIxEventManager().GetEvent(ixEvent));
+                foreach (var ixEvent in IxMap.T0qF().ToList())
+                    IxMap.a0Kw(IxMap.H01Y(ixEvent));
             }
 
-            base.OnLoad();
+            base.OnLoadComplete();
             // Recorded after the base load so the first resize measures against the loaded size.
             _actualSize = Size;
         }
 
         public partial class RowColumnEdit
         {
-            public override IEnumerable<DiagramObject> AffectedDiagramObjects(bool undo = false)
+            public override IEnumerable<YJv.oJ2> GetObjectsToSelect(bool undo = false)
             {
                 int row;
                 RowColumnEditAction action = _editAction;
@@ -125,7 +132,7 @@ namespace Quaratia.DocumentModel.Objects
                         {
                             // A null result on the first commit means no particular set of
                             // affected objects is reported.
-                            if (IsFirstCommit())
+                            if (uCYv())
                             {
                                 return null;
                             }
@@ -135,7 +142,7 @@ namespace Quaratia.DocumentModel.Objects
 
                     case RowColumnEditAction.InsertColumn:
                         {
-                            if (IsFirstCommit())
+                            if (uCYv())
                             {
                                 return null;
                             }
@@ -173,7 +180,7 @@ namespace Quaratia.DocumentModel.Objects
                 }
 
                 // Reached only for an action outside the enum.
-                return EditedTable.Yield();
+                return new YJv.oJ2[] { EditedTable };
             }
 
             private IEnumerable<TableCell> GetCellsWithRow(int row)
