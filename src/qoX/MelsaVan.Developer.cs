@@ -209,7 +209,7 @@ namespace qoX {
                 VJc.ProjectDocument current = hvBP.Q09P();
                 VJc.ProjectDocument baseline = LoadDesignDocFromPath(basePath, ivWS());
                 VJc.ProjectDocument saved = LoadDesignDocFromPath(savedPath, ivWS());
-                result.p0Vs(ovm6(baseline, current, saved));
+                result.ChangedItems = GetCommonPackages(baseline, current, saved);
                 System.Collections.Generic.IEnumerable<System.Guid> selected = new System.Collections.Generic.List<System.Guid>(hvms(new System.Collections.Generic.List<System.Guid>(ids)));
 
                 // Saved is passed for the target, baseline and reference roles, so the saved tree
@@ -322,7 +322,19 @@ namespace qoX {
                 if (result.HasChanges)
                     nvmF(saved, savedPath, ivWS());
                 saved = LoadDesignDocFromPath(savedPath, ivWS());
-                result.K0VT(copied);
+                result.ChangedIds = copied;
+                return result;
+            }
+
+            /// <summary>
+            /// The ids that the given ids depend on, without the given ids themselves. Cvmm gets a
+            /// copy, because it appends parent ids to the list it is given.
+            /// </summary>
+            private System.Collections.Generic.IEnumerable<System.Guid> hvms(System.Collections.Generic.List<System.Guid> ids) {
+                System.Collections.Generic.List<System.Guid> result = Wgh.zgc.ITqD<System.Guid>(Cvmm(new System.Collections.Generic.List<System.Guid>(ids)));
+                foreach (System.Guid id in ids) {
+                    result.Remove(id);
+                }
                 return result;
             }
 
@@ -340,13 +352,13 @@ namespace qoX {
                 try {
                     while (guides.MoveNext()) {
                         TYi.RulerGuide guide = guides.Current;
-                        if ((targetGuides.N01W(guide.RulerGuideId) == true)) {
-                            if ((baselineGuides.N01W(guide.RulerGuideId) == true)) {
-                                TYi.RulerGuide baselineGuide = baselineGuides.n01B(guide.RulerGuideId);
+                        if ((targetGuides.HasRulerGuide(guide.RulerGuideId) == true)) {
+                            if ((baselineGuides.HasRulerGuide(guide.RulerGuideId) == true)) {
+                                TYi.RulerGuide baselineGuide = baselineGuides.GetRulerGuideById(guide.RulerGuideId);
                                 // A value edited only in target is kept when source still matches
                                 // baseline.
                                 if ((guide.Value != baselineGuide.Value)) {
-                                    targetGuides.n01B(guide.RulerGuideId).Value = guide.Value;
+                                    targetGuides.GetRulerGuideById(guide.RulerGuideId).Value = guide.Value;
                                     ((OBr.ChangeSet)(result)).a0Fb(true);
                                 }
                             }
@@ -356,8 +368,8 @@ namespace qoX {
                             Jm8.Pma view = ((wxsG.ixs8)(target)).qm0h(guide.AdaptiveViewSetId, guide.ViewId, null);
                             // A guide that target deleted is added back only if source changed its
                             // value or it is new; otherwise the deletion in target stands.
-                            if (((baselineGuides.N01W(guide.RulerGuideId) == false) 
-                                        || (baselineGuides.n01B(guide.RulerGuideId).Value != guide.Value)))
+                            if (((baselineGuides.HasRulerGuide(guide.RulerGuideId) == false) 
+                                        || (baselineGuides.GetRulerGuideById(guide.RulerGuideId).Value != guide.Value)))
                                 added.Add(new rYS.RulerGuideInfo(guide.RulerGuideId, viewSet, view, guide.Orientation, guide.Value, guide.Locked, true));
                         }
                     }
@@ -368,18 +380,18 @@ namespace qoX {
                     }
                 }
                 if ((added.Count > 0)) {
-                    targetGuides.i01y(added);
+                    targetGuides.CreateAndAddRulerGuides(added);
                     ((OBr.ChangeSet)(result)).a0Fb(true);
                 }
                 System.Collections.Generic.List<TYi.RulerGuide> removed = new System.Collections.Generic.List<TYi.RulerGuide>();
-                // Only baseline guides passing E01t are checked for removal.
-                guides = Wgh.zgc.aTu2<TYi.RulerGuide>(baselineGuides.X01O(), new YgM.igb<TYi.RulerGuide, bool>(baselineGuides.E01t)).GetEnumerator();
+                // Only baseline guides passing IsJustAdded are checked for removal.
+                guides = Wgh.zgc.aTu2<TYi.RulerGuide>(baselineGuides.RulerGuides, new YgM.igb<TYi.RulerGuide, bool>(baselineGuides.IsJustAdded)).GetEnumerator();
                 try {
                     while (guides.MoveNext()) {
                         TYi.RulerGuide guide = guides.Current;
-                        if (((sourceGuides.N01W(guide.RulerGuideId) == false) 
-                                    && (targetGuides.N01W(guide.RulerGuideId) == true)))
-                            removed.Add(targetGuides.n01B(guide.RulerGuideId));
+                        if (((sourceGuides.HasRulerGuide(guide.RulerGuideId) == false) 
+                                    && (targetGuides.HasRulerGuide(guide.RulerGuideId) == true)))
+                            removed.Add(targetGuides.GetRulerGuideById(guide.RulerGuideId));
                     }
                 }
                 finally {
@@ -390,7 +402,7 @@ namespace qoX {
                 // Removal is done in one batch after the loop, so the guide collection is not
                 // changed while it is being walked.
                 if ((removed.Count > 0)) {
-                    targetGuides.v01v(removed);
+                    targetGuides.RemoveRulerGuides(removed);
                     ((OBr.ChangeSet)(result)).a0Fb(true);
                 }
             }
