@@ -6,6 +6,10 @@ namespace Fxb0
     /// </summary>
     public abstract class rxbt
     {
+        public static readonly rxbz.BooleanTypeKind YBpz = new rxbz.BooleanTypeKind();
+        public static readonly gxbw.MagicTypeKind YBXw = new gxbw.MagicTypeKind();
+        public static readonly wxbf.EmptyTypeKind HBXt = new wxbf.EmptyTypeKind();
+
         public abstract override string ToString();
 
         protected rxbt() {

@@ -5,8 +5,7 @@ namespace oxyC
 	using Quaratia.StringFunctionsParser;
 
     /// <summary>
-    /// Holds an inner token, but the shown constructor never assigns it, so GetInner returns null
-    /// here.
+    /// Holds an inner token (a bracketed group), set by the public constructor.
     /// </summary>
     public class WrapperToken : Token
     {
@@ -16,6 +15,11 @@ namespace oxyC
         /// </summary>
         private WrapperToken(string name, Type type, string value) : base(name, type, value)
         { }
+
+        public WrapperToken(Token inner) : base(inner.Name, inner.Type, inner.Value)
+        {
+            this.inner = inner;
+        }
 
         [SpecialName]
         public Token GetInner()

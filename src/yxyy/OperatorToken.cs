@@ -21,6 +21,13 @@ namespace yxyy
         public OperatorToken(string name, Type type, string value) : base(name, type, value)
         { }
 
+        public OperatorToken(string name, string value, DataType dataType, Token left, Token right) : base(name, dataType.GetResultType(left, right), value)
+        {
+            this.dataType = dataType;
+            this.left = left;
+            this.right = right;
+        }
+
         [SpecialName]
         public DataType GetDataType() {
             return dataType;
