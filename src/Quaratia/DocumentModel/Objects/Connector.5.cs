@@ -276,7 +276,7 @@ namespace Quaratia.DocumentModel.Objects
             if (updateIntersections)
                 Intersections.Calculate();
 
-            TyaU();
+            HandleDesendants();
             return true;
         }
 
@@ -314,7 +314,7 @@ namespace Quaratia.DocumentModel.Objects
                         RouteOrthogonalConnectors(true, eVaz.mVap.yVDZ<Connector>(this));
                     break;
                 case ConnectorType.Line:
-                    TyaU();
+                    HandleDesendants();
                     break;
                 case ConnectorType.SimpleCurve:
                     InitiateMiddlePoint();

@@ -22,7 +22,7 @@ namespace Quaratia.DocumentModel.Objects
                 // side of the path, but never under 3 units, so thin lines still get a small
                 // margin. A 10-wide border gives 5, a 2-wide border gives 3.
                 var pad = Math.Max(3.0, BorderWidth / 2.0);
-                foreach (var box in GetOrthogonalDirtyRegionBoundingBoxes(pad))
+                foreach (var box in GetSegmentRectangles(pad))
                 {
                     yield return box;
                 }

@@ -1,19 +1,12 @@
 using Quaratia.Platform;
-using Quaratia.Database;
-using Quaratia.Database.Conversion;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using Quaratia.Document;
-using Quaratia.Shared.Basic;
 using System.Linq;
-using Quaratia.Program;
-using Quaratia.Document.API;
-using Quaratia.Shared.Design;
 using Wintellect.PowerCollections;
-using Quaratia.Database.Comparison;
 using System;
 using Newtonsoft.Json;
-using RectangleD = global::Geometry.Rect;
+using RectangleD = gxqi.Qxqy;
 
 
 namespace Quaratia.DocumentModel.Objects
@@ -23,7 +16,7 @@ namespace Quaratia.DocumentModel.Objects
 		[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto)]
 		private struct Group
 		{
-			public List<Document.ConnectorSegment> segments;
+			public List<ConnectorSegment> segments;
 		}
 
         #region Public methods
@@ -34,11 +27,11 @@ namespace Quaratia.DocumentModel.Objects
         public IEnumerable<RectangleD> GetSegmentRectangles(double padding)
 		{
 			int index = 1;
-			var lastIndex = _segments.Count;
+			var lastIndex = segments.Count;
 
-			foreach (ConnectorSegment segment in _segments)
+			foreach (ConnectorSegment segment in segments)
 			{
-				if (SegmentOrientation.Horizontal(segment.Orientation))
+				if (G2e.a2K.Horizontal(segment.Orientation))
 				{
 					var x = Math.Min(segment.FromPoint.X, segment.ToPoint.X);
 
@@ -63,7 +56,7 @@ namespace Quaratia.DocumentModel.Objects
 
 					yield return new RectangleD(x, y, width, height);
 				}
-				else if (SegmentOrientation.Vertical(segment.Orientation))
+				else if (G2e.a2K.Vertical(segment.Orientation))
 				{
 					var x = segment.FromPoint.X - padding;
 					var y = Math.Min(segment.FromPoint.Y, segment.ToPoint.Y);
@@ -95,22 +88,22 @@ namespace Quaratia.DocumentModel.Objects
 		public IEnumerable<RectangleD> GetSegmentEndpoints()
 		{
 			// First() and Last() throw if there are no segments.
-			var first = _segments.First();
+			var first = segments.First();
 			var startArrow = LineEnds.fWDR;
 
 			if (startArrow != ArrowStyle.None)
 			{
-				yield return ArrowGeometry.GetArrowBounds(first.FromPoint, first.ToPoint, startArrow, BorderWidth);
+				yield return TxAj.LxAC.wmDJ(first.FromPoint, first.ToPoint, startArrow, BorderWidth);
 			}
 
-			var last = _segments.Last();
+			var last = segments.Last();
 			var endArrow = LineEnds.fWDx;
 
 			if (endArrow != ArrowStyle.None)
 			{
 				// The points are passed in reverse so the end arrow is measured from the route's
 				// final point.
-				yield return ArrowGeometry.GetArrowBounds(last.ToPoint, last.FromPoint, endArrow, BorderWidth);
+				yield return TxAj.LxAC.wmDJ(last.ToPoint, last.FromPoint, endArrow, BorderWidth);
 			}
 		}
 

@@ -21,17 +21,15 @@ using ShapeVarBlocker = global::Strokes.StrokePen;
 
 namespace Quaratia.DocumentModel.Objects
 {
-    // The members of the readable connector half Connector.2.cs that wait on pieces no build of
-    // the tree holds: the segment refresh TyaU, the hit and sizing rects (gyac, jyaN, MyaV, wylZ),
-    // the curve painter oya6/rI8k, the path sources hyah and xyax, the label guard JyaT/nVDP,
-    // the style-chain call W1pR/k1JV and the handle bounds GetStartHandleBounds/GetEndHandleBounds.
-    // Kept apart so the rest of the class can compile.
+    // Members of the readable connector half Connector.2.cs, and GetConnectorHandlesBounds of
+    // Connector.4.cs, which waits on the handle bounds GetStartHandleBounds/GetEndHandleBounds that
+    // no build of the tree holds.
     public partial class Connector
     {
-        /// <summary>The arrow rectangles of the two ends (start, end) must be rebuilt.</summary>
-        private bool xyaK = true;
-
         private readonly SxqS.SxqM[] kyaR = new SxqS.SxqM[2];
+
+        /// <summary>Paints the simple curve; its bounds and style are set before each draw.</summary>
+        private readonly qxug.jxuU oya6 = new qxug.jxuU();
 
         // from Connector.2.cs
         private void Rylf()
@@ -98,7 +96,7 @@ namespace Quaratia.DocumentModel.Objects
 
                     // Runs after all segments are shifted, so the derived state is computed from
                     // the final positions.
-                    TyaU();
+                    HandleDesendants();
                 }
                 
                 // Intersection caches depend on the old geometry and are refreshed after every
@@ -125,7 +123,7 @@ namespace Quaratia.DocumentModel.Objects
                     s.FromPoint = (Point)s.FromPoint + size;
                     s.ToPoint = (Point)s.ToPoint + size;
                 }
-                TyaU();
+                HandleDesendants();
                 Intersections.DetachFromOthers();
             }
         }
@@ -137,10 +135,10 @@ namespace Quaratia.DocumentModel.Objects
             using (Ayl0())
                 D0ht(new RectangleD[] { InvalidRect(true) });
 
-            JyaT(this.nVDP(), true);
+            BatchInitializeSegments(eVaz.mVap.nVDP(this), true);
             Rylf();
             if (ConnType.Line())
-                TyaU();
+                HandleDesendants();
         }
 
         public override SizingRect SizingRect
@@ -148,14 +146,14 @@ namespace Quaratia.DocumentModel.Objects
             get
             {
                 if (ConnType.Line())
-                    return gyac(3);
+                    return GetLineBoundingBox(3);
 
                 if (ConnType.p1Rb())
                     return (SizingRect)(ryla().VCxa() + 3);
                 
                 // The hit area grows to at least half the border width, so thick lines stay
                 // selectable and thin ones keep a minimum of 3.
-                return (SizingRect)jyaN(global::MathUtilities.MathExtensions.Max(3, BorderWidth / 2)).VAZ7();
+                return (SizingRect)exQj.dxQC.sm6X(GetSegmentRectangles(global::MathUtilities.MathExtensions.Max(3, BorderWidth / 2)));
             }
         }
 
@@ -184,8 +182,8 @@ namespace Quaratia.DocumentModel.Objects
             // Orthogonal routes pad by 4 plus half the border width and non-orthogonal ones by 1
             // plus half, both rounded up. A border of 3 gives 6 and 3.
             var enumerable = IsOrthogonal 
-                ? jyaN(System.Math.Ceiling(4 + 0.5 * BorderWidth)).Concat(MyaV())
-                : wylZ(System.Math.Ceiling(1 + 0.5 * BorderWidth)).Concat(NonOrthogonalArrowRects);
+                ? GetSegmentRectangles(System.Math.Ceiling(4 + 0.5 * BorderWidth)).Concat(GetSegmentEndpoints()).Cast<SizingRect>()
+                : NonOrthogonalPaths(System.Math.Ceiling(1 + 0.5 * BorderWidth)).Cast<SizingRect>().Concat(NonOrthogonalArrowRects);
 
             return enumerable;
         }
@@ -196,7 +194,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 // Arrow rectangles are cached and rebuilt only while the dirty flag is set. Index
                 // 0 is the start end and index 1 is the end end, which uses the reversed curve.
-                if (xyaK)
+                if (geometryDirty)
                 {
                     PathCurve anyline = ConnType == ConnectorType.SimpleCurve
                         ? ryla()
@@ -204,7 +202,7 @@ namespace Quaratia.DocumentModel.Objects
 
                     kyaR[0] = LineEnds.fWDR != ArrowStyle.None ? TxAj.LxAC.WmDB(anyline, LineEnds.fWDR, BorderWidth) : null;
                     kyaR[1] = LineEnds.fWDx != ArrowStyle.None ? TxAj.LxAC.WmDB(anyline.SCxP(), LineEnds.fWDx, BorderWidth) : null;
-                    xyaK = false;
+                    geometryDirty = false;
                 }
                 // An end with no arrow style leaves a null slot, and those slots are filtered out
                 // here.
@@ -263,19 +261,19 @@ namespace Quaratia.DocumentModel.Objects
                         dylK(renderTarget, blocker, rlms);
                     else if (!Moving && Intersections != null)
                     {
-                        DrawPaths(hyah(), renderTarget, blocker, rlms);
+                        DrawPaths(BuildPath(), renderTarget, blocker, rlms);
                     }
                     else if (ConnType == ConnectorType.RoundedTurn)
                     {
-                        DrawPaths(BuildPath(), renderTarget, blocker, rlms);
+                        DrawPaths(BuildRoundedPath(), renderTarget, blocker, rlms);
                     }
                     else
                     {
-                        var points = xyax();
+                        var points = GetPoints();
                         // With a nonzero border width the points are adjusted for the width before
                         // the segments are built.
                         if (global::MathUtilities.MathExtensions.IsOddMultiple(BorderWidth))
-                            points = points.OAvg(BorderWidth).ToArray();
+                            points = rxAc.PathData.GetBorderPoints(points, BorderWidth).ToArray();
 
                         var len = points.Length;
                         // Each pair of consecutive points becomes one segment, so n points give
@@ -315,9 +313,9 @@ namespace Quaratia.DocumentModel.Objects
                 Wylu(renderTarget, rlms);
             }
 
-            oya6.wMIv = SizingRect;
-            oya6.aMVc(rI8k());
-            oya6.dMVu(shpVarB, renderTarget, curve);
+            oya6.dW4s = SizingRect;
+            oya6.BWuc(e00q());
+            oya6.JWqP(shpVarB, renderTarget, curve);
         }
 
         private void hyll(Ix7j.jx7C renderTarget, ShapeVarBlocker shpVarB, RectangleD rlms)
@@ -344,6 +342,18 @@ namespace Quaratia.DocumentModel.Objects
             DrawPaths(lines, renderTarget, shpVarB, rlms);
         }
 
+        /// <summary>
+        /// The box around the straight line from StartPoint to EndPoint, grown by padding on every
+        /// side. A line from (0,0) to (10,0) with padding 3 gives (-3,-3) with size 16 x 6.
+        /// </summary>
+        private RectangleD GetLineBoundingBox(double padding)
+        {
+            var startPt = StartPoint;
+            var endPt = EndPoint;
+            return new RectangleD(Math.Min(startPt.X, endPt.X) - padding, Math.Min(startPt.Y, endPt.Y) - padding,
+                Math.Abs(endPt.X - startPt.X) + 2 * padding, Math.Abs(endPt.Y - startPt.Y) + 2 * padding);
+        }
+
         private LxAn.xxAf ryla()
         {
             var controls = directOverriddenMiddlePointD;
@@ -352,7 +362,7 @@ namespace Quaratia.DocumentModel.Objects
 
         protected override void PropChangedInternal(uv8.Tvu<Quaratia.Constants.PName> dict, bool updateRtp = true)
         {
-            r00O().W1pR(dict.k1JV());
+            DvI.Yv1.Nv10(r00O(), dict.TvPH());
             if (updateRtp)
                 aylk();
             base.PropChangedInternal(dict, updateRtp);

@@ -134,7 +134,7 @@ namespace Quaratia.DocumentModel.Objects
                     connector.Intersections.Calculate();
                 }
 
-                connector.TyaU();
+                connector.HandleDesendants();
             }
         }
 
@@ -181,7 +181,7 @@ namespace Quaratia.DocumentModel.Objects
             }
 
             eyaA();
-            TyaU();
+            HandleDesendants();
         }
 
         /// <summary>
