@@ -11,11 +11,9 @@ namespace qoX
     // Members of Dop (moved out of Dop.3.cs) that wait on something lost, so this half stays out
     // of the build until those exist:
     // - the team settings type qBP.SBl (HvBC, JvWY, TvW6; Dop.4.cs and tHQ.iHA use it too);
-    // - K0d6(string typeName), the test for package types that get their own package lock (probably
-    //   the readable twin's NeedSave, which compares against two type names that the code hides), used by
-    //   D0dL and e0dz;
-    // - E0dX(package, out objects, iconStream), build C's SavePackage (the readable twin
-    //   QuaratiaDocStreamWriteManager.SavePackage), used by f09h and W0dY;
+    // - zzz.yzm.CollectObjects(out objects), the package context's build step that also hands back
+    //   the objects it refers to (the readable twin's ProtoBreader.CollectObjects), used by d0dA
+    //   (and so E0dX, f09h and W0dY);
     // - ProjectDocument.Gm0l(), the document's legacy DPI passed to ObjectPersistence.Load (build
     //   A's gyor().sOD2()), used by I09M (and so e0dd, i0do, a0d8) and M09T;
     // - zzz.yzm.smMX/fmMr/nmML/Tmyt, the package context's owner, detach, reference resolving and
@@ -35,6 +33,19 @@ namespace qoX
             {
                 HvBC = value;
             }
+        }
+
+        /// <summary>
+        /// True for the two package type names that get their own package lock in the folder form
+        /// (the readable twin's NeedSave, build A's tyho); Cvmm in Dop.4 tests the same two names.
+        /// </summary>
+        private bool K0d6(string typeName)
+        {
+            if (typeName == wxDc.FxDB.bJku(13500))
+            {
+                return true;
+            }
+            return typeName == wxDc.FxDB.bJku(2338);
         }
 
         private IDisposable D0dL(gzw.qzn document)
@@ -74,6 +85,115 @@ namespace qoX
             // A sub-package is keyed by its own package id, any other document by the id from
             // WCEd.
             return g09R().AseP(document.IsSubPackage ? document.PackageId : document.WCEd());
+        }
+
+        /// <summary>
+        /// A sub-package whose own part is not in the store yet; other packages never count (the
+        /// readable twin's IsMissingSubPackage, build A's dyhf).
+        /// </summary>
+        private bool IsMissingSubPackage(gzw.qzn package)
+        {
+            lock (syncRoot)
+            {
+                if (package.IsSubPackage)
+                {
+                    return !g09R().Fs5L(package.WCEd(), package.PackageId);
+                }
+                return false;
+            }
+        }
+
+        private void E0dX(gzw.qzn package, out Dictionary<UzB.xzo, object> objects, Stream iconStream = null)
+        {
+            d0dA(new gzw.qzn[] { package }, out objects, iconStream);
+        }
+
+        /// <summary>
+        /// Writes the packages (the readable twin's SavePackages, build A's SavePackages): the
+        /// root comes from the first package, so the sequence must not be empty. Sub-packages of
+        /// the root that have no part in the store yet are written with them. The objects every
+        /// package refers to are handed back in one dictionary.
+        /// </summary>
+        private void d0dA(IEnumerable<gzw.qzn> packages, out Dictionary<UzB.xzo, object> objects, Stream iconStream = null)
+        {
+            Jr9.brh<gzw.qzn> list = new Jr9.brh<gzw.qzn>(packages);
+            gzw.qzn root = list[0].qCEh();
+            vzf.wzO rootEntry = root.VmMZ();
+            objects = new Dictionary<UzB.xzo, object>();
+            lock (syncRoot)
+            {
+                list.UnionWith(root.WCaz(false).Where(IsMissingSubPackage));
+                Guid packageId = root.PackageId;
+                // The icon is stored under the root's id with an empty sub-package id, before any
+                // package is written.
+                if (iconStream != null)
+                {
+                    using (Stream stream = g09R().Create(packageId, default(Guid), wxDc.FxDB.bJku(223802)))
+                    {
+                        iconStream.CopyTo(stream);
+                    }
+                }
+                yFn.SFf diagramPackage = root as yFn.SFf;
+                if (diagramPackage != null)
+                {
+                    rootEntry.omhg(diagramPackage.Diagram, false);
+                }
+                using (D0dL(list[0]))
+                {
+                    foreach (gzw.qzn package in list)
+                    {
+                        using (e0dz(package))
+                        {
+                            // The folder form writes the 8.1 form's version without compression;
+                            // the archive passes no version and wraps the output in GZip.
+                            fXY.SXF version = Hwj.EwC.vse2() ? iNq.lN7.gTbq() : null;
+                            zzz.yzm writer = new zzz.yzm(package, version);
+                            writer.nmya(g09R().cseL());
+                            writer.CollectObjects(out Dictionary<UzB.xzo, object> packageObjects);
+                            Wgh.zgc.kT45<UzB.xzo, object>(objects, packageObjects);
+                            I09v(writer, package);
+                            using (Stream stream = g09R().Create(package))
+                            using (Stream output = Hwj.EwC.vse2() ? stream : new ICSharpCode.SharpZipLib.GZip.GZipOutputStream(stream))
+                            {
+                                global::Quaratia.Platform.ObjectPersistence.Save(writer, output);
+                            }
+                            package.tCaO(false);
+                        }
+                    }
+                    // Stale sub-packages are removed only after every package of the list is
+                    // written, and only for diagram roots.
+                    if (root is yFn.SFf)
+                    {
+                        DeleteStaleSubPackages(root);
+                    }
+                }
+                // The saved root id is recorded even when the team is not told.
+                changedIds.Add(packageId);
+                // Shared conditions are never sent to the team; other roots send the path of
+                // each of their stored parts.
+                if (Team != null && Team.FvBh() && root.TypeName != wxDc.FxDB.bJku(292044))
+                {
+                    IEnumerable<ewT.ItemReference> files = g09R().Kseh(root.PackageId);
+                    Team.fvmJ(files.Select(file => i0df(file.PackageId, file.Name)).ToList(), g09R().bser());
+                }
+            }
+        }
+
+        /// <summary>
+        /// Deletes every stored sub-package of the package that is no longer among its children.
+        /// The stored ids are read into a list first, so deleting does not change the sequence.
+        /// </summary>
+        private void DeleteStaleSubPackages(gzw.qzn package)
+        {
+            Jr9.brh<Guid> currentIds = new Jr9.brh<Guid>(package.WCaz(false).Select(child => child.PackageId));
+            Guid packageId = package.PackageId;
+            foreach (Guid storedId in Wgh.zgc.ITqD<Guid>(g09R().Use0(packageId)))
+            {
+                if (!currentIds.Contains(storedId))
+                {
+                    g09R().Delete(packageId, storedId);
+                }
+            }
         }
 
         private void f09h(IEnumerable<KeyValuePair<UzB.xzo, object>> entries, Hashtable visited)

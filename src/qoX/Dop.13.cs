@@ -77,6 +77,61 @@ namespace qoX
 			}
 		}
 
+		/// <summary>
+		/// Deletes stored files the document no longer uses (the readable twin's
+		/// DeleteObsoleteFiles, build A's Oyhm). With removeOrphans, every stored package that has
+		/// no entry in the document goes. For files older than version 9.0, every stored file whose
+		/// name is one of the four NmG.DsA4 style and field set names or the old style sheet name
+		/// has its whole package deleted; a null version skips that step.
+		/// </summary>
+		public void K0dU(bool removeOrphans = false)
+		{
+			if (removeOrphans)
+			{
+				// The ids are read into a list first, so deleting does not change the sequence
+				// being walked.
+				foreach (System.Guid id in Wgh.zgc.ITqD<System.Guid>(g09R().zsey()))
+				{
+					if (Q09P().Wm04(id) == null)
+					{
+						g09R().Delete(id, null);
+					}
+				}
+			}
+			if (Q09Q() == null)
+			{
+				return;
+			}
+			if (!(Q09Q() < iNq.lN7.LTbc))
+			{
+				return;
+			}
+			Jr9.brh<string> obsoleteNames = new Jr9.brh<string>(hmT.NmG.DsA4);
+			obsoleteNames.Add(wxDc.FxDB.bJku(313626));
+			foreach (ewT.ItemReference entry in Wgh.zgc.ITqD<ewT.ItemReference>(g09R().wses()))
+			{
+				if (obsoleteNames.Contains(entry.Name))
+				{
+					g09R().Delete(entry.PackageId, null);
+				}
+			}
+		}
+
+		/// <summary>
+		/// The path a package's part goes under for the team (the readable twin's
+		/// GetHtmlFileHashAndExtension, build B's GetEntryNameParts): a shared condition by its
+		/// type name alone, without the marker; any other package by its 32-digit id and the
+		/// package part name.
+		/// </summary>
+		private static string[] i0df(System.Guid packageId, object typeName)
+		{
+			if ((string)typeName == wxDc.FxDB.bJku(292044))
+			{
+				return new string[] { hmT.NmG.hsAB(typeName) };
+			}
+			return new string[] { packageId.ToString(wxDc.FxDB.bJku(50340)), wxDc.FxDB.bJku(215234) };
+		}
+
 		// The page ids, the master tree ids and the document's own package ids.
 		private System.Collections.Generic.IEnumerable<System.Guid> GetKeptPackageIds()
 		{

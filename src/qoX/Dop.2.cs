@@ -469,6 +469,50 @@ public partial class Dop : global::pxsa.ixsu, global::System.IDisposable
 		}
 	}
 
+	/// <summary>
+	/// The packages of infos, each after the masters it links to strongly (post-order), every
+	/// package id once: ids already in convertedIds are skipped and each yielded id is added to it
+	/// (build A's EyhI). The check comes after a package's masters are walked, so a package also
+	/// reachable deeper down is yielded at its first post-order place.
+	/// </summary>
+	public static global::System.Collections.Generic.IEnumerable<global::vzf.wzO> y0dQ(global::System.Collections.Generic.IEnumerable<global::vzf.wzO> infos, global::System.Collections.Generic.List<System.Guid> convertedIds)
+	{
+		foreach (global::vzf.wzO info in infos)
+		{
+			// The same list is passed down, so the whole walk shares one duplicate filter.
+			foreach (global::vzf.wzO master in y0dQ(GetLinkedMasters(info), convertedIds))
+			{
+				yield return master;
+			}
+			if (!convertedIds.Contains(info.PackageId))
+			{
+				convertedIds.Add(info.PackageId);
+				yield return info;
+			}
+		}
+	}
+
+	/// <summary>
+	/// The masters the package links to strongly, looked up in the package's document (build A's
+	/// mOlh.mOaI); links to anything else, or to nothing, are skipped.
+	/// </summary>
+	private static global::System.Collections.Generic.IEnumerable<global::vzf.wzO> GetLinkedMasters(global::vzf.wzO info)
+	{
+		foreach (global::UzB.xzo dependency in info.wmhY())
+		{
+			if (!dependency.IsStrong)
+			{
+				continue;
+			}
+			global::czA.DzH master = info.uCEn().Wm04(dependency.Emhw()) as global::czA.DzH;
+			if (master == null)
+			{
+				continue;
+			}
+			yield return master;
+		}
+	}
+
 	public static void ConvertPackage(object owner, object packageInfo)
 	{
 		var document = (global::qoX.Dop)owner;

@@ -94,7 +94,7 @@ namespace qoX
                             hvBP.K0dU(true);
 
                             hvBP.A0dm();
-                            RvmA();
+                            SyncResources();
                             KvmV();
 
                             cvWj().Commit(ivWS(), hVv.VV2.IT1i(wxDc.FxDB.bJku(361836), new object[] { projectName, fileType == Quaratia.Platform.ShortcutFileType.TeamLib ? wxDc.FxDB.bJku(361912) : "" }));
@@ -183,7 +183,7 @@ namespace qoX
                     files.Add(IvBQ.Path);
                 }
 
-                FvWs();
+                UpdateRepository();
                 cvWj().Commit(files, ivWS(), logMessage, releaseLocalLocks);
                 Ovmd();
 
@@ -198,16 +198,16 @@ namespace qoX
             /// <param name="packageIds">The package ids.</param>
             private List<string[]> uvmv(IEnumerable<Guid> packageIds)
             {
-                // Only items not edited in place are eligible; each is matched by its first path
-                // entry against ivBe plus the package id. A file matching more than one package is
+                // Only items not edited in place are eligible; each is matched by the package id
+                // read from its path (Lwp.GetItemName). A file matching more than one package is
                 // added once per match.
                 Vvs5(wxDc.FxDB.bJku(362034));
                 List<string[]> result = new List<string[]>();
                 List<string[]> updatableFiles = ivWS().Items.Where((item) => !item.EditInPlace.Booleanize())
-                    .Select((item) => item.FilePathAndName).ToList();
+                    .Select((item) => item.Key.Path).ToList();
                 foreach (var packageId in packageIds)
                 {
-                    result.AddRange(updatableFiles.Where((file) => PIb.sIwW(file[0], Y9a.ivBe + packageId)));
+                    result.AddRange(updatableFiles.Where((file) => Guid.TryParse(AwX.Lwp.GetItemName(file), out Guid id) && id == packageId));
                 }
                 Vvs5(wxDc.FxDB.bJku(362096));
                 return result;
@@ -377,8 +377,8 @@ namespace qoX
             }
 
             /// <summary>
-            /// Runs on a worker thread. Uploads each file to a remote path derived from ivBe, waits
-            /// for the upload, then disposes and deletes the temporary document.
+            /// Runs on a worker thread. Uploads each file, paired with the package id read from its
+            /// path, waits for the upload, then disposes and deletes the temporary document.
             /// </summary>
             private void pvmu(IReadOnlyList<string[]> files, GVD.dVe tempDoc)
             {
@@ -387,7 +387,7 @@ namespace qoX
                 var uapNam = tempDoc.ITPt();
 
                 var file = new List<(string[] local, string remote)>();
-                file.AddRange(files.Select(x => (local: x, remote: VkE.xrc<string>.FS0V(ivBe, x))));
+                file.AddRange(files.Select(x => (local: x, remote: AwX.Lwp.GetItemName(x))));
                 var task = cvWj().jsSB(file, null, tempDoc, false);
                 // A null task means nothing was started; the document is still disposed and
                 // deleted.
@@ -498,7 +498,7 @@ namespace qoX
                 var p = !Wgh.zgc.PTqx(dDocNewUpdatedList) ? new List<Guid>() : dDocNewUpdatedList.Select(n1 => n1.PackageId).ToList();
                 if (!Wgh.zgc.qTOt(pkgIds))
                 {
-                    p.AddRange(Wgh.zgc.bTuF(pkgIds, (id) => pIZ.nIwr.Dmhf(id)?.ySfn() ?? false));
+                    p.AddRange(Wgh.zgc.bTuF(pkgIds, (id) => BvsA(id).f02h()));
                 }
 
                 if (Wgh.zgc.PTqx(p))
@@ -551,7 +551,7 @@ namespace qoX
                     pkgIds = cvWj().Update(ivWS());
                 }
 
-                var coll = cvWj().GetStatus(IvBQ.Path, ivWS(), false).Where(status => PIb.sIwW(status.nsU7().FtU3(), wxDc.FxDB.bJku(8230)));
+                var coll = cvWj().GetStatus(IvBQ.Path, ivWS(), false).Where(status => status.HsU5());
                 foreach (var item in coll)
                 {
                     KvWB((VV5.HVg) item.nsU7(), IvBQ);
@@ -564,8 +564,8 @@ namespace qoX
                     var dDocNew = LoadDesignDocFromPath(IvBQ.Path, ivWS());
                     var dDocRef = LoadDesignDocFromPath(LvBK.Path, ivWS());
 
-                    var updatedList = dDocNew.Dm0R().Where(n1 => n1.ySfn());
-                    var updatedListRef = dDocRef.Dm0R().Where(n1 => n1.ySfn());
+                    var updatedList = dDocNew.Dm0R().Where(n1 => dDocRef.Wm04(n1.PackageId) == null);
+                    var updatedListRef = dDocRef.Dm0R().Where(n1 => dDocNew.Wm04(n1.PackageId) == null);
                     Vvs5(wxDc.FxDB.bJku(362466));
                     return (pkgIds, updatedList, updatedListRef, dDocNew, dDocRef);
                 }

@@ -137,7 +137,7 @@ namespace qoX
                 {
                     // Keeps packages from the base document that both the updated document and the
                     // local document still contain.
-                    return currentDoc.Contains(package) && newDoc.Contains(package);
+                    return currentDoc.Wm04(package.PackageId) != null && newDoc.Wm04(package.PackageId) != null;
                 });
                 return Wgh.zgc.Select(diff, delegate (vzf.wzO package)
                 {
