@@ -43,7 +43,13 @@ namespace OBr
                     || pageStyleChanged
                     || objectAnnotationFieldsChanged
                     || fragmentAnnotationFieldsChanged
-                    || globalVariablesChanged;
+                    || globalVariablesChanged
+                    || sitemapChanged
+                    || mastersChanged
+                    || documentFoldersChanged
+                    || rulerGuidesChanged
+                    || adaptiveViewSetsChanged
+                    || modifiedPackagesCopied;
             }
         }
 
@@ -74,6 +80,46 @@ namespace OBr
         public bool A0Fd() => globalVariablesChanged;
 
         public void H0F9(bool value) => globalVariablesChanged = value;
+
+        private bool sitemapChanged;
+
+        private bool mastersChanged;
+
+        private bool documentFoldersChanged;
+
+        private bool rulerGuidesChanged;
+
+        private bool adaptiveViewSetsChanged;
+
+        private bool modifiedPackagesCopied;
+
+        /// <summary>Sitemap pages were added, moved, removed or renamed.</summary>
+        public bool c0F6() => sitemapChanged;
+
+        public void M0Fr(bool value) => sitemapChanged = value;
+
+        /// <summary>Masters were added, moved, removed or renamed.</summary>
+        public bool F0FX() => mastersChanged;
+
+        public void N0FA(bool value) => mastersChanged = value;
+
+        /// <summary>Document folders were copied, renamed or removed, or a default folder changed.</summary>
+        public bool Y0FL() => documentFoldersChanged;
+
+        public void n0Fz(bool value) => documentFoldersChanged = value;
+
+        /// <summary>Ruler guides were changed, added or removed.</summary>
+        public bool Q0FC() => rulerGuidesChanged;
+
+        public void a0Fb(bool value) => rulerGuidesChanged = value;
+
+        /// <summary>The adaptive view sets differ.</summary>
+        public bool X0F7() => adaptiveViewSetsChanged;
+
+        public void K0Fo(bool value) => adaptiveViewSetsChanged = value;
+
+        /// <summary>Modified packages were copied into the target document.</summary>
+        public void q0Vh(bool value) => modifiedPackagesCopied = value;
 
         public bool PropertiesChanged { get; set; }
 

@@ -95,6 +95,27 @@ namespace Quaratia.DocumentModel.Interaction
             }, null);
         }
 
+        /// <summary>
+        /// The stylesheet values that cases changed while the current item is evaluated, each kept
+        /// as the step that puts the old value back. The steps that change those values (build A's
+        /// SetStyleInner, ApplyToImage and DoApplyToOpacity) are lost; they add their undo here.
+        /// </summary>
+        private readonly List<Action> backupStylesheetProperties = new List<Action>();
+
+        /// <summary>
+        /// Puts back the stylesheet values that cases changed since the last call and clears the
+        /// backup. The latest change is undone first, so a value changed twice ends at the value
+        /// it had before the first change.
+        /// </summary>
+        public void RestoreBackupStylesheetProperties()
+        {
+            for (int index = backupStylesheetProperties.Count - 1; index >= 0; index--)
+            {
+                backupStylesheetProperties[index]();
+            }
+            backupStylesheetProperties.Clear();
+        }
+
         public void Y1Vt(YJv.oJ2 obj, IDisposable traps = null)
         {
             if (traps != null)
