@@ -337,7 +337,7 @@ namespace qoX
 				// What is left is only the ids the lookup added beyond those asked for. For
 				// example, asking for {A} and getting {A, B} leaves {B}.
 				remaining.ExceptWith(ids);
-				result.K0VT(remaining);
+				result.ChangedIds = remaining;
 			}
 		}
 	}

@@ -12,7 +12,7 @@ namespace qoX
         {
             public string TvmY(string reason, bool dontAdd, IEnumerable<Guid> delIds, OBr.ChangeSet undoAction)
             {
-                IEnumerable<vzf.wzO> addPackages = undoAction.G0Vv();
+                IEnumerable<vzf.wzO> addPackages = undoAction.ChangedItems;
 
                 StringBuilder builder = new StringBuilder();
                 // Built once and reused for every flag line below and for modified packages.
@@ -37,7 +37,7 @@ namespace qoX
                 {
                     builder.Append(string.Format(wxDc.FxDB.bJku(363676), addCountMarkup, hVv.VV2.DT1g(wxDc.FxDB.bJku(80452))));
                 }
-                if (undoAction.X0FF())
+                if (undoAction.StyleChanged)
                 {
                     builder.Append(string.Format(wxDc.FxDB.bJku(363676), addCountMarkup, hVv.VV2.DT1g(wxDc.FxDB.bJku(363706))));
                 }
