@@ -2,45 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Quaratia.Constants;
-using Quaratia.Manager;
-using Quaratia.Manager.Cpp;
-using Quaratia.Manager.Diagram.Element2.Entity;
-using Quaratia.Manager.Diagram.Element2.Entity.Util;
-using Quaratia.Manager.Diagram.Properties.Border;
-using Quaratia.Manager.Diagram.Properties.Border.ConnectorLine;
-using Quaratia.Manager.Diagram.Properties.InteractionMap.ColorSplash;
-using Quaratia.Manager.Diagram.Properties.Widget;
-using Quaratia.Manager.Diagram.Properties.Widget.Image;
-using Quaratia.Manager.Diagram.Widget.Button;
-using Quaratia.Manager.Diagram.Widget.Button.SkinConfiguration;
-using Quaratia.Manager.Diagram.Widget.Drawing;
-using Quaratia.Manager.Diagram.Widget.Form;
-using Quaratia.Manager.Diagram.Widget.Image;
-using Quaratia.Manager.Diagram.Widget.MultilineTextWidget;
-using Quaratia.Manager.Diagram.Widget.MultipleTabsWidget;
-using Quaratia.Manager.DotNet.Util;
-using Quaratia.Manager.Filesystem;
-using Quaratia.Manager.Filesystem.LibraryDocument;
-using Quaratia.Manager.Filesystem.SharedLibraryDocument;
-using Quaratia.Manager.Filesystem.SitemapDocument;
-using Quaratia.Manager.Filesystem.WorkspaceDocument;
-using Quaratia.Manager.Menus;
-using Quaratia.Manager.Menus.Util;
-using Quaratia.Manager.Util;
-using Quaratia.Manager.WPF.Widget.Keyavard;
-using Quaratia.Manager.WPF.Widget.PageTree;
 using Quaratia.Platform;
-using Quaratia.Platform.Menu;
 using Quaratia.Util;
-using QuaratiaGeometry;
-using QuaratiaGeometry.Cpp;
-using QuaratiaGeometry.Geom;
-using QuaratiaGeometry.Intersection;
-using QuaratiaGeometry.Poly2Tri;
-using QuaratiaXmlFileStreaming;
-using QuaratiaXmlFileStreaming.Cpp;
-using PlatformUndo;
 using Quaratia.Localization;
+using Shared.Numerics;
 using AxRect = global::Geometry.Rect;
 using AxColor = global::XrKJ.WrKo;
 using AxPoint = global::Quaratia.Geometry.Vector2D;
@@ -48,6 +13,8 @@ using AxSize = global::Geometry.Size2D;
 using AxBrush = global::PrKP.xrK4;
 using AxCursor = global::srkn.frkx;
 using AxPen = global::Rendering.Stroke;
+using AxSolidBrush = global::FrKM.ErKs;
+using Infos = global::B7o.O78;
 
 namespace Quaratia {
     /// <summary>
@@ -89,11 +56,11 @@ namespace Quaratia {
         public static double GetMinLengthToRender(this ArrowStyle a, double lineWidth, double miterLimit = 1000) {
             switch (a) {
                 case ArrowStyle.ReverseCrow:
-                    return (lineWidth - 2).Clamp(0, miterLimit).Multiply(2);
+                    return (lineWidth - 2).Clamp(0, miterLimit) * 2;
                 case ArrowStyle.CrossBar:
                 case ArrowStyle.SkinnyTriangle:
                 case ArrowStyle.Crow:
-                    return lineWidth.Clamp(0, miterLimit).Multiply(2);
+                    return lineWidth.Clamp(0, miterLimit) * 2;
                 default:
                     return 0;
             }
@@ -105,19 +72,19 @@ namespace Quaratia {
         /// </summary>
         public static ArrowStyle GetLargeVersion(this ArrowStyle a) {
             switch (a) {
-                case ArrowStyle.LargeReverseCrow:
+                case ArrowStyle.DoubleReverseCrow:
                     return ArrowStyle.ReverseCrow;
-                case ArrowStyle.LargeFilledTriangle:
+                case ArrowStyle.DoubleFilledTriangle:
                     return ArrowStyle.FilledTriangle;
-                case ArrowStyle.LargeHollowTriangle:
+                case ArrowStyle.DoubleHollowTriangle:
                     return ArrowStyle.HollowTriangle;
-                case ArrowStyle.LargeCrossBar:
-                case ArrowStyle.CrossBarLine:
-                case ArrowStyle.CircleCrossBar:
-                case ArrowStyle.ReverseCrowCrossBar:
+                case ArrowStyle.DoubleCrossBar:
+                case ArrowStyle.TBar:
+                case ArrowStyle.CrossBarHollowCircle:
+                case ArrowStyle.TBarReverseCrow:
                     return ArrowStyle.CrossBar;
-                case ArrowStyle.CircleCrow:
-                case ArrowStyle.CrossBarCrow:
+                case ArrowStyle.CrowHollowCircle:
+                case ArrowStyle.CrowCrossBar:
                     return ArrowStyle.Crow;
                 default:
                     return a;
@@ -130,20 +97,20 @@ namespace Quaratia {
         /// </summary>
         public static ArrowStyle Flip(this ArrowStyle a) {
             switch (a) {
-                case ArrowStyle.LargeReverseCrow:
+                case ArrowStyle.DoubleReverseCrow:
                     return ArrowStyle.ReverseCrow;
-                case ArrowStyle.LargeFilledTriangle:
+                case ArrowStyle.DoubleFilledTriangle:
                     return ArrowStyle.FilledTriangle;
-                case ArrowStyle.LargeHollowTriangle:
+                case ArrowStyle.DoubleHollowTriangle:
                     return ArrowStyle.HollowTriangle;
-                case ArrowStyle.LargeCrossBar:
+                case ArrowStyle.DoubleCrossBar:
                     return ArrowStyle.CrossBar;
-                case ArrowStyle.CircleCrow:
-                case ArrowStyle.CircleCrossBar:
+                case ArrowStyle.CrowHollowCircle:
+                case ArrowStyle.CrossBarHollowCircle:
                     return ArrowStyle.HollowCircle;
-                case ArrowStyle.CrossBarCrow:
+                case ArrowStyle.CrowCrossBar:
                     return ArrowStyle.CrossBar;
-                case ArrowStyle.ReverseCrowCrossBar:
+                case ArrowStyle.TBarReverseCrow:
                     return ArrowStyle.ReverseCrow;
                 default:
                     return ArrowStyle.None;
@@ -380,7 +347,7 @@ namespace Quaratia {
                 case DiagramUnits.Pixels:
                     // Pixel conversions depend on the DPI of the current monitor, so the same
                     // pixel value can convert to different lengths on different screens.
-                    inches = value / Infos.Information.GetMonitorDpi();
+                    inches = value / Infos.Information.dFA6();
                     break;
                 case DiagramUnits.Centimeters:
                     // 2.54 cm per inch, so centimetres are divided to reach inches and multiplied
@@ -395,7 +362,7 @@ namespace Quaratia {
                 case DiagramUnits.Inches:
                     return inches;
                 case DiagramUnits.Pixels:
-                    return inches * Infos.Information.GetMonitorDpi();
+                    return inches * Infos.Information.dFA6();
                 case DiagramUnits.Centimeters:
                     return inches * 2.54;
                 default:
@@ -530,7 +497,7 @@ namespace Quaratia {
         /// direction outside that list has index -1.
         /// </summary>
         public static double GetAngleDegrees(this Direction a, Direction b) {
-            return Diagnostics.GetPositiveDegrees((EnumMethods.Directions.IndexOf(a) - EnumMethods.Directions.IndexOf(b)) * 90.0);
+            return NumberExtensions.NormalizeAngle((EnumMethods.Directions.IndexOf(a) - EnumMethods.Directions.IndexOf(b)) * 90.0);
         }
 
         /// <summary>
@@ -948,15 +915,15 @@ namespace Quaratia {
                 return;
             if (b == LineStyle.Solid)
                 return;
-            ((AxPen)a).SetDashCap(AxDashCap.Round);
+            ((AxPen)a).DashCap = AxDashCap.Round;
             // Each table entry is either a built-in AxDashStyle or a double[] pattern, and the
             // branch below depends on those being the only two kinds.
             object pattern = LineStylePatterns[b];
             if (pattern is AxDashStyle)
-                ((AxPen)a).SetDashStyle((AxDashStyle)pattern);
+                ((AxPen)a).DashStyle = (AxDashStyle)pattern;
             else {
-                ((AxPen)a).SetDashStyle(AxDashStyle.Custom);
-                ((AxPen)a).SetDashPattern((double[])pattern);
+                ((AxPen)a).DashStyle = AxDashStyle.Custom;
+                ((AxPen)a).DashPattern = (double[])pattern;
             }
         }
 
@@ -965,14 +932,14 @@ namespace Quaratia {
         #region LogicalComparison
 
         public static LogicalComparison ToLogicalComparison(this object a) {
-            if (a is AlwaysTrue) return LogicalComparison.Equals;
-            if (a is AlwaysFalse) return LogicalComparison.NotEquals;
-            if (a is LessThan) return LogicalComparison.LessThan;
-            if (a is LessThanOrEqualTo) return LogicalComparison.LessThanEqualTo;
-            if (a is GreaterThan) return LogicalComparison.GreaterThan;
-            if (a is GreaterThanOrEqualTo) return LogicalComparison.GreaterThanEqualTo;
-            if (a is And) return LogicalComparison.And;
-            if (a is Or) return LogicalComparison.Or;
+            if (a is StringFunctionsParser.Equals) return LogicalComparison.Equals;
+            if (a is StringFunctionsParser.NotEquals) return LogicalComparison.NotEquals;
+            if (a is StringFunctionsParser.Less) return LogicalComparison.LessThan;
+            if (a is StringFunctionsParser.LessOrEqual) return LogicalComparison.LessThanEqualTo;
+            if (a is StringFunctionsParser.Greater) return LogicalComparison.GreaterThan;
+            if (a is StringFunctionsParser.GreaterOrEqual) return LogicalComparison.GreaterThanEqualTo;
+            if (a is StringFunctionsParser.And) return LogicalComparison.And;
+            if (a is StringFunctionsParser.Or) return LogicalComparison.Or;
             return LogicalComparison.Null;
         }
 
@@ -1058,15 +1025,15 @@ namespace Quaratia {
                 return movementFreedom;
 
             if (movementFreedom == MovementFreedom.Horizontal) {
-                var v = angle.IsInRange(45, 135, true);
-                var h = angle.IsInRange(225, 315, true);
+                var v = angle.IsBetween(45, 135, true);
+                var h = angle.IsBetween(225, 315, true);
                 if (!(v || h))
                     return movementFreedom;
                 return MovementFreedom.Vertical;
             }
             if (movementFreedom == MovementFreedom.Vertical) {
-                var v = angle.IsInRange(45, 135, true);
-                var h = angle.IsInRange(225, 315, true);
+                var v = angle.IsBetween(45, 135, true);
+                var h = angle.IsBetween(225, 315, true);
                 if (!(v || h))
                     return movementFreedom;
                 return MovementFreedom.Horizontal;
@@ -1124,9 +1091,9 @@ namespace Quaratia {
                     return Localizer.Translate("A4");
                 case PaperSize.A3:
                     return Localizer.Translate("A3");
-                case PaperSize.B4:
+                case PaperSize.B5:
                     return Localizer.Translate("B5 ISO");
-                case PaperSize.B3:
+                case PaperSize.B4:
                     return Localizer.Translate("B4 ISO");
                 case PaperSize.Custom:
                     return Localizer.Translate("Custom");
@@ -1137,7 +1104,7 @@ namespace Quaratia {
 
         /// <summary>
         /// US sizes are in inches and ISO sizes in millimetres, so callers must know which unit
-        /// applies. Custom gives Empty and an unknown value gives Undefined.
+        /// applies. Custom gives Empty and an unknown value gives Unset.
         /// </summary>
         public static AxSize Size(this PaperSize size) {
             switch (size) {
@@ -1151,15 +1118,15 @@ namespace Quaratia {
                     return new AxSize(210, 297);
                 case PaperSize.A3:
                     return new AxSize(297, 420);
-                case PaperSize.B4:
+                case PaperSize.B5:
                     return new AxSize(176, 250);
-                case PaperSize.B3:
+                case PaperSize.B4:
                     return new AxSize(250, 353);
                 case PaperSize.Custom:
-                    // Custom has no fixed size, so it gets an empty size rather than Undefined.
+                    // Custom has no fixed size, so it gets an empty size rather than Unset.
                     return AxSize.Empty;
                 default:
-                    return AxSize.Undefined;
+                    return AxSize.Unset;
             }
         }
 
@@ -1171,8 +1138,8 @@ namespace Quaratia {
             switch (a) {
                 case PaperSize.A4:
                 case PaperSize.A3:
+                case PaperSize.B5:
                 case PaperSize.B4:
-                case PaperSize.B3:
                     return true;
                 default:
                     return false;
@@ -1401,7 +1368,7 @@ namespace Quaratia {
         public static Position Rotate(this Position position, double degrees) {
             // Normalising first keeps the step count non-negative, so the modulo below yields a
             // valid index.
-            degrees = Diagnostics.GetPositiveDegrees(degrees);
+            degrees = NumberExtensions.NormalizeAngle(degrees);
             var r = (int)(degrees + 22.5) / 45;
             return clockwisePositions[(clockwisePositions.IndexOf(position) + r) % (clockwisePositions.Count)];
         }
@@ -1592,7 +1559,7 @@ namespace Quaratia {
         /// Built once when the type initialises, so the names are translated into whatever language
         /// is active at that moment.
         /// </summary>
-        public static readonly LookupTable<Quaratia.Platform.Shape, string> ShapeNameDictionary = new LookupTable<Quaratia.Platform.Shape, string> {
+        public static readonly TwoWayCollections.TwoWayDictionary<Quaratia.Platform.Shape, string> ShapeNameDictionary = new TwoWayCollections.TwoWayDictionary<Quaratia.Platform.Shape, string> {
                 {Quaratia.Platform.Shape.Paragraph, Localizer.Translate("Text")},
                 {Quaratia.Platform.Shape.H1, Localizer.Translate("Heading 1 - Title")},
                 {Quaratia.Platform.Shape.H2, Localizer.Translate("Heading 2 - Subtitle")},
