@@ -288,6 +288,22 @@ namespace DalvoBex
             }
         }
 
+        /// <summary>
+        /// The reverse of emQX. An entry without the image data is an empty image, found again by
+        /// its stored key; any other is the image from its data, extension and hash.
+        /// </summary>
+        private static BmV.ImageAsset vmQA(object a, bool isSilhouette)
+        {
+            var mna = (CmB.kmo)a;
+            var hash = (string)mna.Vszu(wxDc.FxDB.bJku(412588));
+            var data = mna.Vszu(wxDc.FxDB.bJku(412572)) as umj.PmC;
+            if (data == null)
+            {
+                return BmV.ImageAsset.FromKey(hash);
+            }
+            return new BmV.ImageAsset(data.Data, (string)mna.Vszu(wxDc.FxDB.bJku(269808)), hash, isSilhouette);
+        }
+
         public static CmB.kmo EmQj(this global::TextLists.TextListStyle a)
         {
             var mna = new CmB.kmo();
@@ -393,6 +409,20 @@ namespace DalvoBex
             return new wmY.fmF(Wgh.zgc.Select<KeyValuePair<uxsR.yxs6, QxsL.kxsj>, oP8.sPq<string, HxxX.lxxp>>(
                 dict,
                 x => new oP8.sPq<string, HxxX.lxxp>((string)(QxsL.kxsj)x.Key, x.Value.rmso<HxxX.lxxp>())));
+        }
+
+        /// <summary>
+        /// The reverse of ReadLinkStyles for current sources: a dictionary from each state name to
+        /// a reference to its style.
+        /// </summary>
+        private static CmB.kmo XmGB(wmY.fmF a)
+        {
+            var dict = new CmB.kmo();
+            foreach (KeyValuePair<string, HxxX.lxxp> state in a.StateStyles)
+            {
+                dict.Add(state.Key, (QxsL.kxsj)new hzT.FzG(state.Value));
+            }
+            return dict;
         }
 
         public static int NmGu(this nxAg.NxAU a)

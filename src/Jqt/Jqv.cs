@@ -1043,6 +1043,18 @@ namespace Jqt
             return button;
         }
 
+        /// <summary>
+        /// An icon button for a command, registered with it: clicks run the command
+        /// (OnPopupButtonClick), and the panel makes it follow the command's enabled state; the
+        /// tooltip is the command's text.
+        /// </summary>
+        protected Eff.wfO OtP8(jxTc.fxTB popup, ox7b.IImage image)
+        {
+            Eff.wfO button = ztP9(image, false, false, default(global::Geometry.Vector2D), popup.qWdg());
+            popupButtons.Add(button, popup);
+            return button;
+        }
+
         protected Eff.wfO StPd(PName property, ox7b.IImage image, bool optHasWell = false, bool optToggle = false, global::Geometry.Vector2D loc = default(global::Geometry.Vector2D), string tooltip = null)
         {
             Eff.wfO button = ztP9(image, optHasWell, optToggle, loc, tooltip);

@@ -204,7 +204,7 @@ namespace gR7
 			// drives fC6F and FCsx.
 			if (actionButton != null)
 			{
-				actionButton.ptNf(new EventHandler(OnActionButtonBeforeFinished));
+				actionButton.RemoveWorkHandler(new EventHandler(OnActionButtonBeforeFinished));
 				actionButton.Finished -= new EventHandler(OnActionButtonFinished);
 			}
 			actionButton = value;
