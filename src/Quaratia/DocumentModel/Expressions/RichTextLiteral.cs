@@ -3,6 +3,7 @@ namespace Quaratia.DocumentModel.Expressions
     using System;
     using System.Collections.Generic;
     using System.Linq;
+    using RichTextValue = global::Y2a.I2u;
 
     /// <summary>
     /// Rich text whose embedded variable references are tracked as VarIdentifier nodes and
@@ -62,14 +63,14 @@ namespace Quaratia.DocumentModel.Expressions
         /// </summary>
         private RichTextValue GetRichTextValue()
         {
-            this.RawValue.UnformatText();
-            this.RawValue.FormatText(this.uCEn().GlobalVariableSet, TextVariableFunctions.GetScopedVariableNames(this.VarIdentifiers));
+            this.RawValue.Ov4Z();
+            this.RawValue.hv4C(this.uCEn().GlobalVariableSet, TextVariableFunctions.GetScopedVariableNames(this.VarIdentifiers));
             return this.RawValue;
         }
 
         private RichTextValue GetRichTextValueNoSideAffect()
         {
-            RichTextValue rawValue = this.RawValue.GetFormatted();
+            RichTextValue rawValue = this.RawValue.Ov43();
             foreach (VarIdentifier identifier in this.VarIdentifiers)
             {
                 XmI.zm1 global = this.uCEn().GlobalVariableSet.SsjK(identifier.Id);
@@ -77,7 +78,7 @@ namespace Quaratia.DocumentModel.Expressions
                 {
                     // Replaces each tracked span with "[[name]]" using the stored legacy offsets.
                     // Identifiers with no matching global are left as they are.
-                    rawValue.SetRange(identifier.LegacyStartPosition, identifier.LegacyLength, "[[" + global.Name + "]]");
+                    rawValue.Iv4l(identifier.LegacyStartPosition, identifier.LegacyLength, "[[" + global.Name + "]]");
                 }
             }
             return rawValue;
@@ -86,11 +87,11 @@ namespace Quaratia.DocumentModel.Expressions
         private void CollectVarIdentifiers()
         {
             // Parsing runs on unformatted text, so formatting is removed first.
-            this.RawValue.UnformatText();
+            this.RawValue.Ov4Z();
             var variables = VariableParser.FindVariables(this.RawValue.Text, this.uCEn().GlobalVariableSet);
             if (this.RepeaterScope != null)
             {
-                variables.Add(VariableParser.FindVariables(this.RawValue.Text, this.RepeaterScope).Cast<GlobalVariableReference>());
+                variables.AddRange(VariableParser.FindVariables(this.RawValue.Text, this.RepeaterScope).Cast<GlobalVariableReference>());
             }
             List<VarIdentifier> collection = TextVariableFunctions.VarIdentifiers(variables, this).ToList<VarIdentifier>();
             // References found through the target repeater are marked with TargetOverride so they
@@ -110,9 +111,9 @@ namespace Quaratia.DocumentModel.Expressions
         public static IEnumerable<string> FormatTextNoSideAffect(object rawValue, object v) => 
             from variable in VariableParser.FindVariables(((RichTextValue) rawValue).Text, v) select variable.Name;
 
-        protected override void OnBindNames()
+        protected override void OnLoadComplete()
         {
-            base.OnBindNames();
+            base.OnLoadComplete();
             VarIdentifier identifier4 = null;
             // Removes later duplicates in place, keeping the first occurrence. j advances only
             // when nothing was removed, because RemoveAt shifts the next item into slot j.
@@ -133,7 +134,7 @@ namespace Quaratia.DocumentModel.Expressions
             }
             // Projects older than RP9 are rewritten from legacy offsets instead of reformatting.
             // Either way, identifiers are collected again from the new text afterwards.
-            this.RawValue = (this.LmsG() >= XapFileSupport.RP9) ? this.GetRichTextValue() : this.GetRichTextValueNoSideAffect();
+            this.RawValue = (this.LmsG() >= iNq.lN7.LTbc) ? this.GetRichTextValue() : this.GetRichTextValueNoSideAffect();
             this.CollectVarIdentifiers();
         }
     }

@@ -63,8 +63,8 @@ public class StringLiteral : LiteralExpr
     /// </summary>
     private string GetValue()
     {
-        RawValue = AV.StringLiteralSimplifier(RawValue, uCEn().GlobalVariableSet,
-            TextVariableFunctions.MapVariableReferences(variables));
+        RawValue = global::StringFunctions.ExpressionConverter.ABdP(RawValue, uCEn().GlobalVariableSet,
+            TextVariableFunctions.GetScopedVariableNames(variables));
         return RawValue;
     }
 
@@ -92,21 +92,21 @@ public class StringLiteral : LiteralExpr
 
     private void CalculateVariableReferences()
     {
-        var allVariableReferences = AV.StringLiteralParser(RawValue, uCEn().GlobalVariableSet);
+        var allVariableReferences = VariableParser.FindVariables(RawValue, uCEn().GlobalVariableSet);
         if (RepeaterScope != null)
         {
             // Repeater-scope references are parsed from the same text and merged with the global
             // ones before mapping.
-            allVariableReferences.Add(AV.StringLiteralParser(RawValue, RepeaterScope).Cast<IVariableReference>());
+            allVariableReferences.AddRange(VariableParser.FindVariables(RawValue, RepeaterScope).Cast<GlobalVariableReference>());
         }
 
         var vars = allVariableReferences
-            .MapVariableReferences(this).ToList();
+            .VarIdentifiers(this).ToList();
 
         if (TargetRepeaterScope != null)
         {
-            var targetVars = AV.StringLiteralParser(RawValue, TargetRepeaterScope).Cast<IVariableReference>()
-                .MapVariableReferences(this).ToList();
+            var targetVars = VariableParser.FindVariables(RawValue, TargetRepeaterScope).Cast<GlobalVariableReference>()
+                .VarIdentifiers(this).ToList();
             foreach (var varIdentifier in targetVars)
             {
                 // References resolved against the target repeater are flagged so they can be told
@@ -122,15 +122,15 @@ public class StringLiteral : LiteralExpr
 
     public static IEnumerable<string> GetNeutralTokens(object text, object varSet)
     {
-        foreach (var varRef in AV.StringLiteralParser((string) text, (IVariableSet) varSet))
+        foreach (var varRef in VariableParser.FindVariables((string) text, varSet))
         {
-            yield return ((GlobalVariable) varRef).Name;
+            yield return varRef.Name;
         }
     }
 
-    protected override void Calculate()
+    protected override void OnLoadComplete()
     {
-        base.Calculate();
+        base.OnLoadComplete();
         // Drops later duplicates of each reference, keeping the first; j advances only when
         // nothing was removed, since RemoveAt shifts the next item into j.
         for (var i = 0; i < variables.Count; i++)
@@ -151,7 +151,7 @@ public class StringLiteral : LiteralExpr
 
         // Models older than the variable reference version get text rewritten to the bracketed
         // name form; newer ones are simplified.
-        if (Model.ActiveVersion < RPVersion.VariableReferenceVersion)
+        if (LmsG() < iNq.lN7.LTbc)
         {
             RawValue = LegacyString();
         }

@@ -17,6 +17,17 @@ namespace Quaratia.DocumentModel.Expressions
         {
         }
 
+        /// <summary>
+        /// An identifier of expr for a variable its text names (TextVariableFunctions.VarIdentifiers):
+        /// it belongs to expr's package and keeps the variable's id and the name as written.
+        /// </summary>
+        public VarIdentifier(Expr expr, GlobalVariableReference reference) : base(expr.Vmsi())
+        {
+            this.Expr = expr;
+            this.Id = reference.Id;
+            this.Name = reference.Name;
+        }
+
         public Expr Expr
         {
             get => this.expr;
@@ -156,7 +167,7 @@ namespace Quaratia.DocumentModel.Expressions
 
         public int LegacyLength { get; private set; }
 
-        protected override void OnBindNames()
+        protected override void OnLoadComplete()
         {
             // Projects at RP10Beta8 or later repair an id that no longer resolves by looking the
             // variable up by name and keeping the id of the match.
@@ -168,7 +179,7 @@ namespace Quaratia.DocumentModel.Expressions
                     this.Id = variable.RCFt();
                 }
             }
-            base.OnBindNames();
+            base.OnLoadComplete();
         }
     }
 }

@@ -72,7 +72,7 @@ namespace Quaratia.DocumentModel.Objects
 
             // The result is null when there is no panel, and the code then falls back to the plain
             // bounds.
-            Rect? w = RichTextPanel?.MeasureTextRect(overrides.Text, null) + GetTextPadding(null);
+            Rect? w = RichTextPanel?.MeasureTextRect(overrides.Text, null) + GetPadding();
 
             if (w == null)
                 return InvalidRect(true);
@@ -97,7 +97,7 @@ namespace Quaratia.DocumentModel.Objects
                     RichTextPanel?.DrawText(renderer);
             }
             else if (renderer.TextCollector != null
-                && !AttributedStringHelper.IsNullOrEmpty(AttributedString)
+                && !(AttributedString?.IsEmpty() ?? true)
                 && renderer.IsCollectingText())
             {
                 renderer.TextCollector.Add(this, transform.ToMatrix());
