@@ -1132,7 +1132,7 @@ namespace le7
                 // decides, through Ks5d, whether it can be used.
                 if (iNq.lN7.PTbY < a2)
                 {
-                    using (System.IO.Stream stream = teamController.cvWj().wsSD(a2.ToString() + FxDB.bJku(202394), Jwe.KwK.lsN0))
+                    using (System.IO.Stream stream = teamController.cvWj().wsSD(a2.ToString() + FxDB.bJku(202394), RevisionTag.Head))
                     {
                         // A stream that is missing or empty is shown as a missing team directory.
                         // The method returns with b still false.

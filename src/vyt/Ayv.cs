@@ -22,7 +22,6 @@ namespace vyt
     using Kfp;
     using wxDc;
     using R0q;
-    using kCQ;
     using ibZ;
     using hVv;
     using uvO;
