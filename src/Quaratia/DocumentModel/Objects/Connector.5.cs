@@ -204,13 +204,13 @@ namespace Quaratia.DocumentModel.Objects
                 }
             }
 
-            // Cya8 records whether the list was already empty before eyaA or was emptied by it;
+            // Cya8 records whether the list was already empty before Fit or was emptied by it;
             // the note is passed on through GetPathFinderParams.
             var noSegments = SegmentCount == 0;
             if (noSegments)
                 Cya8 = lLQ0.ELQe.ULf1(333214);
 
-            eyaA();
+            Fit();
 
             if (!noSegments && SegmentCount == 0)
                 Cya8 = lLQ0.ELQe.ULf1(333298);
@@ -230,7 +230,7 @@ namespace Quaratia.DocumentModel.Objects
             // opposite pivot is moved into line with the rebuilt end so that no stray jog is left.
             if (startMatches)
             {
-                if (SyaF())
+                if (HasEqualPivotOrientations())
                 {
                     if (isVertical)
                     {
@@ -249,7 +249,7 @@ namespace Quaratia.DocumentModel.Objects
             }
             else
             {
-                if (SyaF())
+                if (HasEqualPivotOrientations())
                 {
                     if (isVertical)
                     {

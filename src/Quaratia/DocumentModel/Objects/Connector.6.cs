@@ -12,7 +12,7 @@ namespace Quaratia.DocumentModel.Objects
         /// segment resumes where this one stopped. Intersections must be ordered by this
         /// connector's segment index for that resumption to work.
         /// </summary>
-        private void BuildSegmentPath(int segmentIndex, List<global::PathGeometry.PathSegment> segments, ref global::Quaratia.Geometry.Vector2D current, ref int intersectionIndex)
+        private void BuildSegmentPath(int segmentIndex, List<Oxq5.Axqg> segments, ref global::Geometry.Vector2D current, ref int intersectionIndex)
         {
             var offset = 0.0;
             // When the border width passes this test, lines are nudged by half a pixel so a
@@ -23,8 +23,8 @@ namespace Quaratia.DocumentModel.Objects
                 offset = 0.5;
             }
 
-            var xOffset = new global::Quaratia.Geometry.Vector2D(offset, 0);
-            var yOffset = new global::Quaratia.Geometry.Vector2D(0, offset);
+            var xOffset = new global::Geometry.Vector2D(offset, 0);
+            var yOffset = new global::Geometry.Vector2D(0, offset);
             var segment = this.segments[segmentIndex];
 
             // The last segment is copied before its end is moved to EndPoint, so the stored
@@ -87,14 +87,14 @@ namespace Quaratia.DocumentModel.Objects
                                     var cornerX = !toRight ? vertical.X + radius : vertical.X - radius;
                                     if (!global::Utilities.Numerics.NumericExtensions.IsNear(cornerX, current.X, 1E-05))
                                     {
-                                        segments.Add(new hAJm.XAJd(current + yOffset, new global::Quaratia.Geometry.Vector2D(cornerX, current.Y + offset)));
+                                        segments.Add(new NxqP.txql(current + yOffset, new global::Geometry.Vector2D(cornerX, current.Y + offset)));
                                     }
 
                                     // A radius at or near zero produces no arc, only the straight
                                     // pieces.
                                     if (!global::Utilities.Numerics.NumericExtensions.IsZero(radius, 1E-05))
                                     {
-                                        segments.Add(new oAJZ.dAJX(new global::Quaratia.Geometry.Vector2D(cornerX + offset, current.Y), new global::Quaratia.Geometry.Vector2D(vertical.X + offset, current.Y + radius), new global::Quaratia.Geometry.Vector2D(cornerX + offset, current.Y + radius), radius, !toRight));
+                                        segments.Add(new Kxq3.kxqV(new global::Geometry.Vector2D(cornerX + offset, current.Y), new global::Geometry.Vector2D(vertical.X + offset, current.Y + radius), new global::Geometry.Vector2D(cornerX + offset, current.Y + radius), radius, !toRight));
                                     }
 
                                     current.X = vertical.X;
@@ -108,7 +108,7 @@ namespace Quaratia.DocumentModel.Objects
                                 // exactly at the current point.
                                 if (!global::Utilities.Numerics.NumericExtensions.IsNear(jumpStart, current.Y, 1E-05))
                                 {
-                                    segments.Add(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(vertical.X + offset, current.Y), new global::Quaratia.Geometry.Vector2D(vertical.X + offset, jumpStart)));
+                                    segments.Add(new NxqP.txql(new global::Geometry.Vector2D(vertical.X + offset, current.Y), new global::Geometry.Vector2D(vertical.X + offset, jumpStart)));
                                     current.Y = jumpStart;
                                 }
                             }
@@ -125,14 +125,14 @@ namespace Quaratia.DocumentModel.Objects
                                 var height = jumpEnd - jumpStart;
                                 var radius = height / 2.0;
                                 var x = current.X + offset;
-                                var start = new global::Quaratia.Geometry.Vector2D(x, current.Y);
-                                var top = new global::Quaratia.Geometry.Vector2D(x + radius, current.Y + radius);
-                                var end = new global::Quaratia.Geometry.Vector2D(x, current.Y + height);
-                                var center = new global::Quaratia.Geometry.Vector2D(x, current.Y + radius);
+                                var start = new global::Geometry.Vector2D(x, current.Y);
+                                var top = new global::Geometry.Vector2D(x + radius, current.Y + radius);
+                                var end = new global::Geometry.Vector2D(x, current.Y + height);
+                                var center = new global::Geometry.Vector2D(x, current.Y + radius);
 
-                                segments.Add(new oAJZ.dAJX(start, top, center, radius, false));
-                                segments.Add(new oAJZ.dAJX(top, end, center, radius, false));
-                                segments.Add(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(x, jumpEnd), new global::Quaratia.Geometry.Vector2D(x, entry)));
+                                segments.Add(new Kxq3.kxqV(start, top, center, radius, false));
+                                segments.Add(new Kxq3.kxqV(top, end, center, radius, false));
+                                segments.Add(new NxqP.txql(new global::Geometry.Vector2D(x, jumpEnd), new global::Geometry.Vector2D(x, entry)));
 
                                 current.Y = entry;
                                 jumpStart = entry;
@@ -151,12 +151,12 @@ namespace Quaratia.DocumentModel.Objects
                     var height = jumpEnd - jumpStart;
                     var radius = height / 2.0;
                     var x = current.X + offset;
-                    var start = new global::Quaratia.Geometry.Vector2D(x, current.Y);
-                    var top = new global::Quaratia.Geometry.Vector2D(x + radius, current.Y + radius);
-                    var end = new global::Quaratia.Geometry.Vector2D(x, current.Y + height);
-                    var center = new global::Quaratia.Geometry.Vector2D(x, current.Y + radius);
-                    segments.Add(new oAJZ.dAJX(start, top, center, radius, false));
-                    segments.Add(new oAJZ.dAJX(top, end, center, radius, false));
+                    var start = new global::Geometry.Vector2D(x, current.Y);
+                    var top = new global::Geometry.Vector2D(x + radius, current.Y + radius);
+                    var end = new global::Geometry.Vector2D(x, current.Y + height);
+                    var center = new global::Geometry.Vector2D(x, current.Y + radius);
+                    segments.Add(new Kxq3.kxqV(start, top, center, radius, false));
+                    segments.Add(new Kxq3.kxqV(top, end, center, radius, false));
                     current.Y = jumpEnd;
                 }
                 else if (ConnType == ConnectorType.RoundedTurn && segmentIndex != 0)
@@ -174,12 +174,12 @@ namespace Quaratia.DocumentModel.Objects
                     var cornerY = current.Y + offset;
                     if (!global::Utilities.Numerics.NumericExtensions.IsNear(cornerX, current.X, 1E-05))
                     {
-                        segments.Add(new hAJm.XAJd(current + yOffset, new global::Quaratia.Geometry.Vector2D(cornerX, cornerY)));
+                        segments.Add(new NxqP.txql(current + yOffset, new global::Geometry.Vector2D(cornerX, cornerY)));
                     }
 
                     if (!global::Utilities.Numerics.NumericExtensions.IsZero(radius, 1E-05))
                     {
-                        segments.Add(new oAJZ.dAJX(new global::Quaratia.Geometry.Vector2D(cornerX + offset, cornerY), new global::Quaratia.Geometry.Vector2D(segment.FromPoint.X + offset, cornerY + radius), new global::Quaratia.Geometry.Vector2D(cornerX + offset, cornerY + radius), radius, !toRight));
+                        segments.Add(new Kxq3.kxqV(new global::Geometry.Vector2D(cornerX + offset, cornerY), new global::Geometry.Vector2D(segment.FromPoint.X + offset, cornerY + radius), new global::Geometry.Vector2D(cornerX + offset, cornerY + radius), radius, !toRight));
                     }
 
                     current.X = segment.FromPoint.X;
@@ -196,7 +196,7 @@ namespace Quaratia.DocumentModel.Objects
                         // The last segment ends one unit further rather than half a pixel further,
                         // presumably to meet the end cap; other segments just take the usual
                         // offset.
-                        segments.Add(new hAJm.XAJd(current + xOffset, new global::Quaratia.Geometry.Vector2D(current.X + offset, targetY + ((segmentIndex == SegmentCount - 1) ? 1.0 : offset))));
+                        segments.Add(new NxqP.txql(current + xOffset, new global::Geometry.Vector2D(current.X + offset, targetY + ((segmentIndex == SegmentCount - 1) ? 1.0 : offset))));
                         current.Y = targetY;
                     }
                 }
@@ -239,12 +239,12 @@ namespace Quaratia.DocumentModel.Objects
                                     var cornerX = !toRight ? vertical.X + radius : vertical.X - radius;
                                     if (!global::Utilities.Numerics.NumericExtensions.IsNear(cornerX, current.X, 1E-05))
                                     {
-                                        segments.Add(new hAJm.XAJd(current + yOffset, new global::Quaratia.Geometry.Vector2D(cornerX, current.Y + offset)));
+                                        segments.Add(new NxqP.txql(current + yOffset, new global::Geometry.Vector2D(cornerX, current.Y + offset)));
                                     }
 
                                     if (!global::Utilities.Numerics.NumericExtensions.IsZero(radius, 1E-05))
                                     {
-                                        segments.Add(new oAJZ.dAJX(new global::Quaratia.Geometry.Vector2D(cornerX + offset, current.Y), new global::Quaratia.Geometry.Vector2D(vertical.X + offset, current.Y - radius), new global::Quaratia.Geometry.Vector2D(cornerX + offset, current.Y - radius), radius, toRight));
+                                        segments.Add(new Kxq3.kxqV(new global::Geometry.Vector2D(cornerX + offset, current.Y), new global::Geometry.Vector2D(vertical.X + offset, current.Y - radius), new global::Geometry.Vector2D(cornerX + offset, current.Y - radius), radius, toRight));
                                     }
 
                                     current.X = vertical.X;
@@ -258,7 +258,7 @@ namespace Quaratia.DocumentModel.Objects
                                 // the segment end.
                                 if (!global::Utilities.Numerics.NumericExtensions.IsNear(vertical.Bottom, jumpStart, 1E-05))
                                 {
-                                    segments.Add(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(vertical.X + offset, current.Y), new global::Quaratia.Geometry.Vector2D(vertical.X + offset, jumpStart)));
+                                    segments.Add(new NxqP.txql(new global::Geometry.Vector2D(vertical.X + offset, current.Y), new global::Geometry.Vector2D(vertical.X + offset, jumpStart)));
                                     current.Y = jumpStart;
                                 }
                             }
@@ -272,16 +272,16 @@ namespace Quaratia.DocumentModel.Objects
                                 var radius = height / 2.0;
                                 var x = current.X + offset;
 
-                                var start = new global::Quaratia.Geometry.Vector2D(x, current.Y);
-                                var top = new global::Quaratia.Geometry.Vector2D(x + radius, current.Y - radius);
-                                var end = new global::Quaratia.Geometry.Vector2D(x, current.Y - height);
-                                var center = new global::Quaratia.Geometry.Vector2D(x, current.Y - radius);
+                                var start = new global::Geometry.Vector2D(x, current.Y);
+                                var top = new global::Geometry.Vector2D(x + radius, current.Y - radius);
+                                var end = new global::Geometry.Vector2D(x, current.Y - height);
+                                var center = new global::Geometry.Vector2D(x, current.Y - radius);
 
                                 // Arcs pass true here because travel is reversed; the bump still
                                 // bulges toward +X.
-                                segments.Add(new oAJZ.dAJX(start, top, center, radius, true));
-                                segments.Add(new oAJZ.dAJX(top, end, center, radius, true));
-                                segments.Add(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(x, jumpEnd), new global::Quaratia.Geometry.Vector2D(x, entry)));
+                                segments.Add(new Kxq3.kxqV(start, top, center, radius, true));
+                                segments.Add(new Kxq3.kxqV(top, end, center, radius, true));
+                                segments.Add(new NxqP.txql(new global::Geometry.Vector2D(x, jumpEnd), new global::Geometry.Vector2D(x, entry)));
                                 current.Y = entry;
 
                                 jumpStart = entry;
@@ -299,13 +299,13 @@ namespace Quaratia.DocumentModel.Objects
                     var radius = height / 2.0;
                     var x = current.X + offset;
 
-                    var start = new global::Quaratia.Geometry.Vector2D(x, current.Y);
-                    var top = new global::Quaratia.Geometry.Vector2D(x + radius, current.Y - radius);
-                    var end = new global::Quaratia.Geometry.Vector2D(x, current.Y - height);
-                    var center = new global::Quaratia.Geometry.Vector2D(x, current.Y - radius);
+                    var start = new global::Geometry.Vector2D(x, current.Y);
+                    var top = new global::Geometry.Vector2D(x + radius, current.Y - radius);
+                    var end = new global::Geometry.Vector2D(x, current.Y - height);
+                    var center = new global::Geometry.Vector2D(x, current.Y - radius);
 
-                    segments.Add(new oAJZ.dAJX(start, top, center, radius, true));
-                    segments.Add(new oAJZ.dAJX(top, end, center, radius, true));
+                    segments.Add(new Kxq3.kxqV(start, top, center, radius, true));
+                    segments.Add(new Kxq3.kxqV(top, end, center, radius, true));
                     current.Y = jumpEnd;
                 }
                 else if (ConnType == ConnectorType.RoundedTurn && segmentIndex != 0)
@@ -324,12 +324,12 @@ namespace Quaratia.DocumentModel.Objects
                     var cornerY = current.Y + offset;
                     if (!global::Utilities.Numerics.NumericExtensions.IsNear(cornerX, current.X, 1E-05))
                     {
-                        segments.Add(new hAJm.XAJd(current + yOffset, new global::Quaratia.Geometry.Vector2D(cornerX, cornerY)));
+                        segments.Add(new NxqP.txql(current + yOffset, new global::Geometry.Vector2D(cornerX, cornerY)));
                     }
 
                     if (!global::Utilities.Numerics.NumericExtensions.IsZero(radius, 1E-05))
                     {
-                        segments.Add(new oAJZ.dAJX(new global::Quaratia.Geometry.Vector2D(cornerX + offset, cornerY), new global::Quaratia.Geometry.Vector2D(segment.FromPoint.X + offset, cornerY - radius), new global::Quaratia.Geometry.Vector2D(cornerX + offset, cornerY - radius), radius, toRight));
+                        segments.Add(new Kxq3.kxqV(new global::Geometry.Vector2D(cornerX + offset, cornerY), new global::Geometry.Vector2D(segment.FromPoint.X + offset, cornerY - radius), new global::Geometry.Vector2D(cornerX + offset, cornerY - radius), radius, toRight));
                     }
 
                     current.X = segment.FromPoint.X;
@@ -346,15 +346,15 @@ namespace Quaratia.DocumentModel.Objects
                         // middle segments get the half-pixel extension at the far end.
                         if (segmentIndex == 0)
                         {
-                            segments.Add(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(current.X + offset, current.Y + 1.0), new global::Quaratia.Geometry.Vector2D(current.X + offset, targetY + offset)));
+                            segments.Add(new NxqP.txql(new global::Geometry.Vector2D(current.X + offset, current.Y + 1.0), new global::Geometry.Vector2D(current.X + offset, targetY + offset)));
                         }
                         else if (segmentIndex == SegmentCount - 1)
                         {
-                            segments.Add(new hAJm.XAJd(current + xOffset, new global::Quaratia.Geometry.Vector2D(current.X + offset, targetY)));
+                            segments.Add(new NxqP.txql(current + xOffset, new global::Geometry.Vector2D(current.X + offset, targetY)));
                         }
                         else
                         {
-                            segments.Add(new hAJm.XAJd(current + xOffset, new global::Quaratia.Geometry.Vector2D(current.X + offset, targetY + offset)));
+                            segments.Add(new NxqP.txql(current + xOffset, new global::Geometry.Vector2D(current.X + offset, targetY + offset)));
                         }
 
                         current.Y = targetY;
@@ -400,12 +400,12 @@ namespace Quaratia.DocumentModel.Objects
                                     var cornerY = !downward ? horizontal.Y + radius : horizontal.Y - radius;
                                     if (!global::Utilities.Numerics.NumericExtensions.IsNear(cornerY, current.Y, 1E-05))
                                     {
-                                        segments.Add(new hAJm.XAJd(current + xOffset, new global::Quaratia.Geometry.Vector2D(current.X + offset, cornerY)));
+                                        segments.Add(new NxqP.txql(current + xOffset, new global::Geometry.Vector2D(current.X + offset, cornerY)));
                                     }
 
                                     if (!global::Utilities.Numerics.NumericExtensions.IsZero(radius, 1E-05))
                                     {
-                                        segments.Add(new oAJZ.dAJX(new global::Quaratia.Geometry.Vector2D(current.X, cornerY + offset), new global::Quaratia.Geometry.Vector2D(current.X + radius, horizontal.Y), new global::Quaratia.Geometry.Vector2D(current.X + radius, cornerY + offset), radius, downward));
+                                        segments.Add(new Kxq3.kxqV(new global::Geometry.Vector2D(current.X, cornerY + offset), new global::Geometry.Vector2D(current.X + radius, horizontal.Y), new global::Geometry.Vector2D(current.X + radius, cornerY + offset), radius, downward));
                                     }
 
                                     current.X += radius;
@@ -416,7 +416,7 @@ namespace Quaratia.DocumentModel.Objects
                                 jumpEnd = exit;
                                 if (!global::Utilities.Numerics.NumericExtensions.IsNear(jumpStart, current.X, 1E-05))
                                 {
-                                    segments.Add(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(current.X, horizontal.Y + offset), new global::Quaratia.Geometry.Vector2D(jumpStart, horizontal.Y + offset)));
+                                    segments.Add(new NxqP.txql(new global::Geometry.Vector2D(current.X, horizontal.Y + offset), new global::Geometry.Vector2D(jumpStart, horizontal.Y + offset)));
                                     current.X = jumpStart;
                                 }
                             }
@@ -429,16 +429,16 @@ namespace Quaratia.DocumentModel.Objects
                                 var width = jumpEnd - jumpStart;
                                 var radius = width / 2.0;
                                 var y = current.Y + offset;
-                                var start = new global::Quaratia.Geometry.Vector2D(current.X, y);
+                                var start = new global::Geometry.Vector2D(current.X, y);
                                 // Horizontal hops bulge toward -Y, which is upward on screen, with
                                 // the offset applied to Y instead of X.
-                                var top = new global::Quaratia.Geometry.Vector2D(current.X + radius, y - radius);
-                                var end = new global::Quaratia.Geometry.Vector2D(current.X + width, y);
-                                var center = new global::Quaratia.Geometry.Vector2D(current.X + radius, y);
+                                var top = new global::Geometry.Vector2D(current.X + radius, y - radius);
+                                var end = new global::Geometry.Vector2D(current.X + width, y);
+                                var center = new global::Geometry.Vector2D(current.X + radius, y);
 
-                                segments.Add(new oAJZ.dAJX(start, top, center, radius, false));
-                                segments.Add(new oAJZ.dAJX(top, end, center, radius, false));
-                                segments.Add(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(jumpEnd, y), new global::Quaratia.Geometry.Vector2D(entry, y)));
+                                segments.Add(new Kxq3.kxqV(start, top, center, radius, false));
+                                segments.Add(new Kxq3.kxqV(top, end, center, radius, false));
+                                segments.Add(new NxqP.txql(new global::Geometry.Vector2D(jumpEnd, y), new global::Geometry.Vector2D(entry, y)));
 
                                 current.X = entry;
                                 jumpStart = entry;
@@ -456,13 +456,13 @@ namespace Quaratia.DocumentModel.Objects
                     var radius = width / 2.0;
                     var y = current.Y + offset;
 
-                    var start = new global::Quaratia.Geometry.Vector2D(current.X, y);
-                    var top = new global::Quaratia.Geometry.Vector2D(current.X + radius, y - radius);
-                    var end = new global::Quaratia.Geometry.Vector2D(current.X + width, y);
-                    var center = new global::Quaratia.Geometry.Vector2D(current.X + radius, y);
+                    var start = new global::Geometry.Vector2D(current.X, y);
+                    var top = new global::Geometry.Vector2D(current.X + radius, y - radius);
+                    var end = new global::Geometry.Vector2D(current.X + width, y);
+                    var center = new global::Geometry.Vector2D(current.X + radius, y);
 
-                    segments.Add(new oAJZ.dAJX(start, top, center, radius, false));
-                    segments.Add(new oAJZ.dAJX(top, end, center, radius, false));
+                    segments.Add(new Kxq3.kxqV(start, top, center, radius, false));
+                    segments.Add(new Kxq3.kxqV(top, end, center, radius, false));
                     current.X = jumpEnd;
                 }
                 else if (ConnType == ConnectorType.RoundedTurn && segmentIndex != 0)
@@ -482,12 +482,12 @@ namespace Quaratia.DocumentModel.Objects
                     var cornerX = current.X + offset;
                     if (!global::Utilities.Numerics.NumericExtensions.IsNear(cornerY, current.Y, 1E-05))
                     {
-                        segments.Add(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(cornerX, current.Y), new global::Quaratia.Geometry.Vector2D(cornerX, cornerY)));
+                        segments.Add(new NxqP.txql(new global::Geometry.Vector2D(cornerX, current.Y), new global::Geometry.Vector2D(cornerX, cornerY)));
                     }
 
                     if (!global::Utilities.Numerics.NumericExtensions.IsZero(radius, 1E-05))
                     {
-                        segments.Add(new oAJZ.dAJX(new global::Quaratia.Geometry.Vector2D(cornerX, cornerY + offset), new global::Quaratia.Geometry.Vector2D(cornerX + radius, segment.FromPoint.Y + offset), new global::Quaratia.Geometry.Vector2D(cornerX + radius, cornerY + offset), radius, downward));
+                        segments.Add(new Kxq3.kxqV(new global::Geometry.Vector2D(cornerX, cornerY + offset), new global::Geometry.Vector2D(cornerX + radius, segment.FromPoint.Y + offset), new global::Geometry.Vector2D(cornerX + radius, cornerY + offset), radius, downward));
                     }
 
                     current.X += radius;
@@ -499,7 +499,7 @@ namespace Quaratia.DocumentModel.Objects
                     var targetX = segment.ToPoint.X;
                     if (!global::Utilities.Numerics.NumericExtensions.IsNear(targetX, current.X, 1E-05))
                     {
-                        segments.Add(new hAJm.XAJd(current + yOffset, new global::Quaratia.Geometry.Vector2D(targetX + offset, current.Y + offset)));
+                        segments.Add(new NxqP.txql(current + yOffset, new global::Geometry.Vector2D(targetX + offset, current.Y + offset)));
                         current.X = targetX;
                     }
                 }
@@ -540,12 +540,12 @@ namespace Quaratia.DocumentModel.Objects
                                     var cornerY = !downward ? horizontal.Y + radius : horizontal.Y - radius;
                                     if (!global::Utilities.Numerics.NumericExtensions.IsNear(cornerY, current.Y, 1E-05))
                                     {
-                                        segments.Add(new hAJm.XAJd(current + xOffset, new global::Quaratia.Geometry.Vector2D(current.X + offset, cornerY)));
+                                        segments.Add(new NxqP.txql(current + xOffset, new global::Geometry.Vector2D(current.X + offset, cornerY)));
                                     }
 
                                     if (!global::Utilities.Numerics.NumericExtensions.IsZero(radius, 1E-05))
                                     {
-                                        segments.Add(new oAJZ.dAJX(new global::Quaratia.Geometry.Vector2D(current.X, cornerY + offset), new global::Quaratia.Geometry.Vector2D(current.X - radius, horizontal.Y + offset), new global::Quaratia.Geometry.Vector2D(current.X - radius, cornerY + offset), radius, !downward));
+                                        segments.Add(new Kxq3.kxqV(new global::Geometry.Vector2D(current.X, cornerY + offset), new global::Geometry.Vector2D(current.X - radius, horizontal.Y + offset), new global::Geometry.Vector2D(current.X - radius, cornerY + offset), radius, !downward));
                                     }
 
                                     current.X -= radius;
@@ -558,7 +558,7 @@ namespace Quaratia.DocumentModel.Objects
                                 // current.X.
                                 if (!global::Utilities.Numerics.NumericExtensions.IsNear(horizontal.Right, jumpStart, 1E-05))
                                 {
-                                    segments.Add(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(horizontal.Right, horizontal.Y + offset), new global::Quaratia.Geometry.Vector2D(jumpStart, horizontal.Y + offset)));
+                                    segments.Add(new NxqP.txql(new global::Geometry.Vector2D(horizontal.Right, horizontal.Y + offset), new global::Geometry.Vector2D(jumpStart, horizontal.Y + offset)));
                                     current.X = jumpStart;
                                 }
                             }
@@ -571,14 +571,14 @@ namespace Quaratia.DocumentModel.Objects
                                 var width = jumpStart - jumpEnd;
                                 var radius = width / 2.0;
                                 var y = current.Y + offset;
-                                var start = new global::Quaratia.Geometry.Vector2D(current.X, y);
-                                var top = new global::Quaratia.Geometry.Vector2D(current.X - radius, y - radius);
-                                var end = new global::Quaratia.Geometry.Vector2D(current.X - width, y);
-                                var center = new global::Quaratia.Geometry.Vector2D(current.X - radius, y);
+                                var start = new global::Geometry.Vector2D(current.X, y);
+                                var top = new global::Geometry.Vector2D(current.X - radius, y - radius);
+                                var end = new global::Geometry.Vector2D(current.X - width, y);
+                                var center = new global::Geometry.Vector2D(current.X - radius, y);
 
-                                segments.Add(new oAJZ.dAJX(start, top, center, radius, true));
-                                segments.Add(new oAJZ.dAJX(top, end, center, radius, true));
-                                segments.Add(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(jumpEnd, y), new global::Quaratia.Geometry.Vector2D(entry, y)));
+                                segments.Add(new Kxq3.kxqV(start, top, center, radius, true));
+                                segments.Add(new Kxq3.kxqV(top, end, center, radius, true));
+                                segments.Add(new NxqP.txql(new global::Geometry.Vector2D(jumpEnd, y), new global::Geometry.Vector2D(entry, y)));
                                 current.X = entry;
 
                                 jumpStart = entry;
@@ -595,13 +595,13 @@ namespace Quaratia.DocumentModel.Objects
                     var width = jumpStart - jumpEnd;
                     var radius = width / 2.0;
                     var y = current.Y + offset;
-                    var start = new global::Quaratia.Geometry.Vector2D(current.X, y);
-                    var top = new global::Quaratia.Geometry.Vector2D(current.X - radius, y - radius);
-                    var end = new global::Quaratia.Geometry.Vector2D(current.X - width, y);
-                    var center = new global::Quaratia.Geometry.Vector2D(current.X - radius, y);
+                    var start = new global::Geometry.Vector2D(current.X, y);
+                    var top = new global::Geometry.Vector2D(current.X - radius, y - radius);
+                    var end = new global::Geometry.Vector2D(current.X - width, y);
+                    var center = new global::Geometry.Vector2D(current.X - radius, y);
 
-                    segments.Add(new oAJZ.dAJX(start, top, center, radius, true));
-                    segments.Add(new oAJZ.dAJX(top, end, center, radius, true));
+                    segments.Add(new Kxq3.kxqV(start, top, center, radius, true));
+                    segments.Add(new Kxq3.kxqV(top, end, center, radius, true));
                     current.X = jumpEnd;
                 }
                 else if (ConnType == ConnectorType.RoundedTurn && segmentIndex != 0)
@@ -619,12 +619,12 @@ namespace Quaratia.DocumentModel.Objects
                     var cornerX = current.X + offset;
                     if (!global::Utilities.Numerics.NumericExtensions.IsNear(cornerY, current.Y, 1E-05))
                     {
-                        segments.Add(new hAJm.XAJd(current + xOffset, new global::Quaratia.Geometry.Vector2D(cornerX, cornerY)));
+                        segments.Add(new NxqP.txql(current + xOffset, new global::Geometry.Vector2D(cornerX, cornerY)));
                     }
 
                     if (!global::Utilities.Numerics.NumericExtensions.IsZero(radius, 1E-05))
                     {
-                        segments.Add(new oAJZ.dAJX(new global::Quaratia.Geometry.Vector2D(cornerX, cornerY + offset), new global::Quaratia.Geometry.Vector2D(cornerX - radius, segment.FromPoint.Y + offset), new global::Quaratia.Geometry.Vector2D(cornerX - radius, cornerY + offset), radius, !downward));
+                        segments.Add(new Kxq3.kxqV(new global::Geometry.Vector2D(cornerX, cornerY + offset), new global::Geometry.Vector2D(cornerX - radius, segment.FromPoint.Y + offset), new global::Geometry.Vector2D(cornerX - radius, cornerY + offset), radius, !downward));
                     }
 
                     current.X -= radius;
@@ -639,8 +639,8 @@ namespace Quaratia.DocumentModel.Objects
                         // The first segment starts one unit in, matching the first-segment rule
                         // for downward runs.
                         var line = (segmentIndex == 0)
-                                        ? new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(current.X + 1.0, current.Y + offset), new global::Quaratia.Geometry.Vector2D(targetX + offset, current.Y + offset))
-                                        : new hAJm.XAJd(current + yOffset, new global::Quaratia.Geometry.Vector2D(targetX + offset, current.Y + offset));
+                                        ? new NxqP.txql(new global::Geometry.Vector2D(current.X + 1.0, current.Y + offset), new global::Geometry.Vector2D(targetX + offset, current.Y + offset))
+                                        : new NxqP.txql(current + yOffset, new global::Geometry.Vector2D(targetX + offset, current.Y + offset));
 
                         segments.Add(line);
                         current.X = targetX;
@@ -681,11 +681,11 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// Adds a standalone one-line list, kept apart from any existing path.
         /// </summary>
-        internal static void AddLine(List<List<global::PathGeometry.PathSegment>> lists, double x1, double y1, double x2, double y2)
+        internal static void AddLine(List<List<Oxq5.Axqg>> lists, double x1, double y1, double x2, double y2)
         {
-            lists.Add(new List<global::PathGeometry.PathSegment>
+            lists.Add(new List<Oxq5.Axqg>
     {
-        new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(x1, y1), new global::Quaratia.Geometry.Vector2D(x2, y2))
+        new NxqP.txql(new global::Geometry.Vector2D(x1, y1), new global::Geometry.Vector2D(x2, y2))
     });
         }
     }

@@ -51,7 +51,7 @@ namespace Quaratia.DocumentModel.Objects
             }
             if (global::MelsaVan.StringExtensions.IsNotEmpty(RichTextPanel.Text))
             {
-                yield return (Rectangle)GetTextBoundingBox();
+                yield return (Rectangle)wylX();
             }
         }
 
@@ -68,9 +68,9 @@ namespace Quaratia.DocumentModel.Objects
             {
                 // Flattening gives one padded box per short segment, which follows the bend of the
                 // curve more tightly than a single box around the whole curve.
-                foreach (var segment in GetCurvePath().Flatten(0.5, DocPoint.Zero, 0.5))
+                foreach (var segment in ryla().Kmnd(0.5))
                 {
-                    yield return VectorShape.InflateBounds(segment.GetBounds(), padding);
+                    yield return segment.VCxa() + padding;
                 }
             }
         }

@@ -22,8 +22,7 @@ using ShapeVarBlocker = global::Strokes.StrokePen;
 namespace Quaratia.DocumentModel.Objects
 {
     // Members of the readable connector half Connector.2.cs, and GetConnectorHandlesBounds of
-    // Connector.4.cs, which waits on the handle bounds GetStartHandleBounds/GetEndHandleBounds that
-    // no build of the tree holds.
+    // Connector.4.cs with its end handle bounds.
     public partial class Connector
     {
         private readonly SxqS.SxqM[] kyaR = new SxqS.SxqM[2];
@@ -372,6 +371,20 @@ namespace Quaratia.DocumentModel.Objects
         {
             yield return GetStartHandleBounds();
             yield return GetEndHandleBounds();
+        }
+
+        /// <summary>
+        /// The end handle is the 11-unit square of ConnectorEndAdorner centred on the end; as
+        /// there, half the width truncates to 5, so the corner sits 5 up and left of the end.
+        /// </summary>
+        private SizingRect GetStartHandleBounds()
+        {
+            return (SizingRect)new RectangleD(StartPoint.X - 5, StartPoint.Y - 5, 11, 11);
+        }
+
+        private SizingRect GetEndHandleBounds()
+        {
+            return (SizingRect)new RectangleD(EndPoint.X - 5, EndPoint.Y - 5, 11, 11);
         }
     }
 }

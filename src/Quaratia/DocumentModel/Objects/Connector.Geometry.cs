@@ -62,9 +62,9 @@ namespace Quaratia.DocumentModel.Objects
             foreach (var connector in connectorList)
             {
                 connector.InvalidateArea();
-                // Connectors whose ends ByaL accepts skip the grid and get a direct two-point
+                // Connectors whose ends IsVerticalAlign accepts skip the grid and get a direct two-point
                 // path. Only the others are sent to the grid router.
-                if (connector.ByaL(connector.StartPoint, connector.EndPoint))
+                if (connector.IsVerticalAlign(connector.StartPoint, connector.EndPoint))
                 {
                     simplifiedConnections[connector.EmsJ()] = new List<Point>
                         {connector.StartPoint, connector.EndPoint};
@@ -98,7 +98,7 @@ namespace Quaratia.DocumentModel.Objects
             foreach (var connector in connectorList)
             {
                 // Intersections are cleared before the segments are rebuilt and recomputed only
-                // after eyaA has run.
+                // after Fit has run.
                 if (redoIntersections)
                 {
                     connector.Intersections.DetachFromOthers();
@@ -127,7 +127,7 @@ namespace Quaratia.DocumentModel.Objects
                                                              path[i + 1]));
                 }
 
-                connector.eyaA();
+                connector.Fit();
 
                 if (redoIntersections)
                 {
@@ -140,8 +140,8 @@ namespace Quaratia.DocumentModel.Objects
 
         public void SingleReflow(ConnectorGrid grid)
         {
-            // This is evaluated before the segments are cleared, so ByaL sees the current state.
-            bool needsRouting = !ByaL(StartPoint, EndPoint);
+            // This is evaluated before the segments are cleared, so IsVerticalAlign sees the current state.
+            bool needsRouting = !IsVerticalAlign(StartPoint, EndPoint);
             AutoReflowInEditor = true;
 
             // clear existing connector segments
@@ -180,7 +180,7 @@ namespace Quaratia.DocumentModel.Objects
                                                          EndPoint));
             }
 
-            eyaA();
+            Fit();
             HandleDesendants();
         }
 
@@ -219,8 +219,8 @@ namespace Quaratia.DocumentModel.Objects
                 return true;
             }
 
-            myaI();
-            return kyas(redoIntersections);
+            LayoutSegments();
+            return CreateSegments(redoIntersections);
         }
 
         void DrawPaths(List<PathElement> paths, Graphics graphics, Pen pen, Rect crossOutBounds)
@@ -625,7 +625,7 @@ namespace Quaratia.DocumentModel.Objects
             int state = 0;
             for (int i = 0; i < segments.Count; i++)
             {
-                Xyao(i, list, ref startPoint, ref state);
+                BuildSegmentPath(i, list, ref startPoint, ref state);
             }
             if (ConnType == ConnectorType.Line)
             {

@@ -193,7 +193,7 @@ namespace Quaratia.DocumentModel.Objects
                     {
                         // This call is made before the segments of each collected connector are
                         // read.
-                        connector.eyaA();
+                        connector.Fit();
                         int num = 0;
                         using (IEnumerator<ConnectorSegment> enumerator2 = connector.Segments.GetEnumerator())
                         {
