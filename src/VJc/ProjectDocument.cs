@@ -130,6 +130,15 @@ namespace VJc
     }
 
     /// <summary>
+    /// The DPI the legacy text blocks of old files are read at (build A's sOD2), handed to
+    /// ObjectPersistence.Load: the screen's, read once for the process.
+    /// </summary>
+    public double Gm0l()
+    {
+      return zxjE.Axjh.yBsi;
+    }
+
+    /// <summary>
     /// Forces the given view (the default view for null) until the returned scope is disposed,
     /// which puts the previous forced view back.
     /// </summary>

@@ -303,6 +303,58 @@ namespace Xxsz
         }
 
         /// <summary>
+        /// Takes the sketch effects off every page style of the stack (build A's oOP2.WO5R): the
+        /// sketch factor and border width are zeroed and the colour style forced to Grayscale
+        /// whenever either showed an effect. A null argument does nothing; any other argument must
+        /// be a list of page styles.
+        /// </summary>
+        public static void amWx(object styles)
+        {
+            if (styles == null)
+            {
+                return;
+            }
+            bool isGrayscale;
+            // Each style is reset on its own: the flag restarts as false, so grayscale found on one
+            // style never carries into the next.
+            foreach (Rxx1.cxx5 item in (List<Rxx1.cxx5>)styles)
+            {
+                isGrayscale = false;
+                Cxdq<double> sketchFactor = (Cxdq<double>)item[PName.SKETCH_FACTOR];
+                if (sketchFactor != null && sketchFactor.Value != 0.0)
+                {
+                    isGrayscale = true;
+                    sketchFactor.Value = 0.0;
+                }
+                Cxdq<double> borderWidth = (Cxdq<double>)item[PName.BORDER_WIDTH];
+                if (borderWidth != null && borderWidth.Value != 0.0)
+                {
+                    isGrayscale = true;
+                    borderWidth.Value = 0.0;
+                }
+                // The colour style counts as grayscale when it already is Grayscale or when the
+                // values above were just zeroed; it is only written when it differs.
+                Cxdq<Quaratia.Platform.Drawing.ColorStyle> colorStyle = (Cxdq<Quaratia.Platform.Drawing.ColorStyle>)item[PName.COLOR_STYLE];
+                if (colorStyle != null)
+                {
+                    isGrayscale = colorStyle.Value == Quaratia.Platform.Drawing.ColorStyle.Grayscale | isGrayscale;
+                    if (colorStyle.Value != Quaratia.Platform.Drawing.ColorStyle.Grayscale && isGrayscale)
+                    {
+                        colorStyle.Value = Quaratia.Platform.Drawing.ColorStyle.Grayscale;
+                    }
+                }
+                // Runs after the colour style step, so the written value follows the final
+                // grayscale state of this style (the same two names the properties editor writes
+                // for its grayscale and colour buttons).
+                Cxdq<string> fontName = (Cxdq<string>)item[PName.FONT_NAME];
+                if (fontName != null)
+                {
+                    fontName.Value = isGrayscale ? wxDc.FxDB.bJku(207916) : wxDc.FxDB.bJku(207888);
+                }
+            }
+        }
+
+        /// <summary>
         /// The saturation a page style draws with (build A's oOP2.ColorSaturation): a full 1.0, or
         /// 0.0 when the style overrides its colour style with anything but Normal. No values in
         /// between are produced; no style gives 1.0.

@@ -11,7 +11,7 @@ namespace zzz
     /// data read back, which fmMA and ImMj hand to the objects and take away again. Build B holds
     /// the same class as Qzj.ezw, build A as OOa2.PackageContext.
     /// </summary>
-    public class yzm
+    public partial class yzm
     {
         private readonly Dictionary<pxsC.gxsT, Wzu.ezq> packagesByObject = new Dictionary<pxsC.gxsT, Wzu.ezq>();
         private readonly Dictionary<Wzu.ezq, pxsC.gxsT> objectsByPackage = new Dictionary<Wzu.ezq, pxsC.gxsT>();
@@ -118,6 +118,64 @@ namespace zzz
             AddPackage(rootPackage, rootObject);
             CollectPackages(rootPackage);
             packages = objectsByPackage.Keys.ToList();
+        }
+
+        /// <summary>
+        /// Builds the stored data afresh (fmMN) and hands back what it refers to outside itself
+        /// (build A's CollectDependencies, the readable twin's ProtoBreader.CollectObjects): a
+        /// package reference gives a strong dependency on that package, with the package it points
+        /// at; a stored package id gives a weak one, with a placeholder object; a reference to an
+        /// object outside gives an external one, with that reference. A strong dependency replaces
+        /// a weak one on the same package; a weak one never replaces anything.
+        /// </summary>
+        public void CollectObjects(out Dictionary<UzB.xzo, object> objects)
+        {
+            fmMN();
+            var dependencies = new Dictionary<Guid, UzB.xzo>();
+            var targets = new Dictionary<Guid, object>();
+            foreach (var package in packages)
+            {
+                CollectDependencies(package, dependencies, targets);
+            }
+            objects = new Dictionary<UzB.xzo, object>();
+            foreach (var entry in dependencies)
+            {
+                objects[entry.Value] = targets[entry.Key];
+            }
+        }
+
+        private void CollectDependencies(QxsL.kxsj node, Dictionary<Guid, UzB.xzo> dependencies, Dictionary<Guid, object> targets)
+        {
+            var reference = node as Uz4.TzL;
+            if (reference != null)
+            {
+                // Internal references are packages of this context already; weak ones are leaves.
+                if (reference.Type != ObjectReferenceType.Package || reference.pmw5() == Guid.Empty) return;
+                UzB.xzo existing;
+                if (dependencies.TryGetValue(reference.pmw5(), out existing) && existing.IsStrong) return;
+                dependencies[reference.pmw5()] = new UzB.xzo(reference.pmw5(), ObjectDependencyType.StrongPackage);
+                targets[reference.pmw5()] = reference.vCE1();
+                return;
+            }
+            var packageId = node as txsy.Sxsb;
+            if (packageId != null)
+            {
+                if (packageId.Value == Guid.Empty || dependencies.ContainsKey(packageId.Value)) return;
+                dependencies.Add(packageId.Value, new UzB.xzo(packageId.Value, ObjectDependencyType.WeakPackage));
+                targets[packageId.Value] = new object();
+                return;
+            }
+            var external = node as tzj.izC;
+            if (external != null)
+            {
+                dependencies[external.WmwZ()] = new UzB.xzo(external.WmwZ(), ObjectDependencyType.ExternalObject);
+                targets[external.WmwZ()] = external;
+                return;
+            }
+            var list = node as yz5.Azg;
+            if (list != null) { foreach (var item in list) CollectDependencies(item, dependencies, targets); return; }
+            var map = node as CmB.kmo;
+            if (map != null) { foreach (var entry in map) CollectDependencies(entry.Value, dependencies, targets); }
         }
 
         private void AddPackage(Wzu.ezq package, pxsC.gxsT value)

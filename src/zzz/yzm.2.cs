@@ -1,0 +1,145 @@
+using System;
+using System.Collections.Generic;
+using Quaratia.Platform.ObjectPersistanceContext;
+
+namespace zzz
+{
+    /// <summary>
+    /// The steps of yzm that bind loaded data to objects again (build A's PackageContext
+    /// SetDocument, ResolveReferences and BindStrongReferences; build B's Qzj.ezw sn7R and pn7F).
+    /// They need members the tree does not hold yet: Wzu.ezq.CreateObject(document) and
+    /// Wzu.ezq.SetId(id) (A's EnsureBlobHasNonEmptyId and SetPkgId), pxsC.gxsT.RenewId() (A's
+    /// UORt), Uz4.TzL.SetTarget(value) and SetTargetId(id) (A's UnsafeSetBlobDoNotCall and
+    /// SetBlobId_Unsafe), tzj.izC.SetId(id) and UxsM.lxsi.SetValue(id) (A's ShapeReference.oOuO
+    /// and TO6Y.MO6G).
+    /// </summary>
+    public partial class yzm
+    {
+        /// <summary>
+        /// Makes the objects for the data read back, for document (build A's GOkA, SetDocument):
+        /// the root's first; with null, the document is the root's own object. The lookup maps
+        /// follow the objects the data now holds.
+        /// </summary>
+        public void smMX(gzw.qzn document)
+        {
+            if (rootPackage == null) throw new InvalidOperationException();
+            rootPackage.CreateObject(document);
+            var root = rootPackage.VmwR();
+            if (document == null) document = root as gzw.qzn;
+            SetRootObject(root);
+            foreach (var package in OtherPackages)
+            {
+                package.CreateObject(document);
+                packagesByObject[package.VmwR()] = package;
+                objectsByPackage[package] = package.VmwR();
+            }
+        }
+
+        /// <summary>The same, for the root object as the document (build A's gOkU, SetDocumentFromRoot).</summary>
+        public void fmMr()
+        {
+            smMX((gzw.qzn)rootObject);
+        }
+
+        /// <summary>
+        /// Points the internal and weak references at the loaded objects (build A's
+        /// ResolveReferences). With renewIds, every object first gets a fresh id, its data takes
+        /// it, and the references are remapped: in two passes, since a reference to an object not
+        /// yet renewed would find no entry. Every reference target must be among the objects, or
+        /// the lookup throws.
+        /// </summary>
+        public static void nmML(yzm context, bool renewIds)
+        {
+            var map = new Dictionary<Guid, Guid>();
+            var objectsById = new Dictionary<Guid, pxsC.gxsT>();
+            foreach (var package in context.packages)
+            {
+                if (renewIds)
+                {
+                    var oldId = package.VmwR().EmsJ();
+                    package.VmwR().RenewId();
+                    var newId = package.VmwR().EmsJ();
+                    map[oldId] = newId;
+                    package.SetId(newId);
+                }
+                objectsById.Add(package.xmw4(), package.VmwR());
+            }
+            if (renewIds)
+                foreach (var package in context.packages)
+                    RemapReference(package, map);
+            foreach (var package in context.packages)
+                ResolveReference(package, objectsById);
+        }
+
+        private static void ResolveReference(QxsL.kxsj node, Dictionary<Guid, pxsC.gxsT> objectsById)
+        {
+            var reference = node as Uz4.TzL;
+            if (reference != null)
+            {
+                if (reference.Type != ObjectReferenceType.Package) reference.SetTarget(objectsById[reference.pmw5()]);
+                return;
+            }
+            var map = node as CmB.kmo;
+            if (map != null) { foreach (var entry in map) ResolveReference(entry.Value, objectsById); return; }
+            var list = node as yz5.Azg;
+            if (list != null) { foreach (var item in list) ResolveReference(item, objectsById); }
+        }
+
+        /// <summary>
+        /// A reference whose target is not among the renewed objects is cleared, because a copy
+        /// must not point at the source's objects.
+        /// </summary>
+        private static void RemapReference(QxsL.kxsj node, Dictionary<Guid, Guid> idMap)
+        {
+            var reference = node as Uz4.TzL;
+            if (reference != null)
+            {
+                if (reference.Type == ObjectReferenceType.Package || reference.pmw5() == Guid.Empty) return;
+                if (!idMap.ContainsKey(reference.pmw5())) { reference.SetTarget(null); return; }
+                reference.SetTargetId(idMap[reference.pmw5()]);
+                return;
+            }
+            var external = node as tzj.izC;
+            if (external != null) { if (idMap.ContainsKey(external.WmwZ())) external.SetId(idMap[external.WmwZ()]); return; }
+            var id = node as UxsM.lxsi;
+            if (id != null) { if (idMap.ContainsKey(id.Value)) id.SetValue(idMap[id.Value]); return; }
+            var list = node as yz5.Azg;
+            if (list != null) { foreach (var item in list) RemapReference(item, idMap); return; }
+            var map = node as CmB.kmo;
+            if (map != null) { foreach (var entry in map) RemapReference(entry.Value, idMap); }
+        }
+
+        /// <summary>
+        /// Points the package references at the root object, when it is a package, by the id of
+        /// the package that owns it (build A's cOk9, BindStrongReferences); references to any
+        /// other package are left pointing at nothing.
+        /// </summary>
+        public static void Tmyt(yzm context)
+        {
+            var documents = new Dictionary<Guid, gzw.qzn>();
+            var document = context.rootObject as gzw.qzn;
+            if (document != null) documents[context.rootObjectPackageId] = document;
+            foreach (var package in context.packages)
+                BindPackageReference(package, documents);
+        }
+
+        private static void BindPackageReference(QxsL.kxsj node, Dictionary<Guid, gzw.qzn> documents)
+        {
+            var reference = node as Uz4.TzL;
+            if (reference != null)
+            {
+                if (reference.Type == ObjectReferenceType.Package)
+                {
+                    gzw.qzn document;
+                    documents.TryGetValue(reference.pmw5(), out document);
+                    reference.SetTarget(document);
+                }
+                return;
+            }
+            var map = node as CmB.kmo;
+            if (map != null) { foreach (var entry in map) BindPackageReference(entry.Value, documents); return; }
+            var list = node as yz5.Azg;
+            if (list != null) { foreach (var item in list) BindPackageReference(item, documents); }
+        }
+    }
+}
