@@ -6,7 +6,7 @@ namespace Quaratia.DocumentModel.Expressions
 {
     public static class TextVariableFunctions
     {
-        public static IEnumerable<VarIdentifier> VarIdentifiers(this IEnumerable<GlobalVariables.GlobalVariable> varIdentifierCandidates, object expr)
+        public static IEnumerable<VarIdentifier> VarIdentifiers(this IEnumerable<GlobalVariableReference> varIdentifierCandidates, object expr)
         {
             return varIdentifierCandidates.Select(var => new VarIdentifier((Expr)expr, var));
         }
@@ -54,10 +54,30 @@ namespace Quaratia.DocumentModel.Expressions
                     conversionDic.Add(item.Name, overridenVarName);
                     // Name is reset to the variable's own name after recording, so a second pass
                     // finds nothing to convert.
-                    item.Name = item.Variable.Name;
+                    item.Name = (item.Variable is fJ1.EJ5 column) ? column.Name : ((XmI.zm1) item.Variable).Name;
                 }
             }
             return conversionDic;
+        }
+
+        /// <summary>
+        /// The renames to apply to a text's tokens: each name as written whose variable now goes by
+        /// another name (OverridenVarName) maps to that name. A name is added once, matched without
+        /// regard to case as the replacer does, and identifiers whose variable is gone are skipped.
+        /// </summary>
+        public static Uxyx.TokenReplacer GetScopedVariableNames(IEnumerable<VarIdentifier> varUses)
+        {
+            Uxyx.TokenReplacer replacer = new Uxyx.TokenReplacer();
+            HashSet<string> added = new HashSet<string>();
+            foreach (var item in varUses)
+            {
+                string overridenVarName = item.OverridenVarName;
+                if (overridenVarName != null && item.Name != overridenVarName && added.Add(item.Name.ToLower()))
+                {
+                    replacer.AddReplacement(item.Name, overridenVarName);
+                }
+            }
+            return replacer;
         }
     }
 }

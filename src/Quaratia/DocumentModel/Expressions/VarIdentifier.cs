@@ -92,48 +92,57 @@ namespace Quaratia.DocumentModel.Expressions
             return false;
         }
 
+        /// <summary>
+        /// Matches on the id alone, so identifiers of one variable found through different scopes
+        /// (a target-override copy and a plain one) count as one use (TextVariableFunctions.Contains).
+        /// </summary>
+        public bool ContainsIgnoreScope(VarIdentifier other)
+        {
+            return (this.Id == other.Id);
+        }
+
         public string OverridenVarName
         {
             get
             {
-                GlobalVariableReference variableReference = this.Variable as GlobalVariableReference;
+                fJ1.EJ5 variableReference = this.Variable as fJ1.EJ5;
                 if (variableReference == null)
                 {
                     if (this.Variable != null)
                     {
-                        return this.Variable.Name;
+                        return ((XmI.zm1) this.Variable).Name;
                     }
                     return null;
                 }
                 // Only global references carry the "%%" marker here; repeater-local variables
                 // return their plain name.
-                return (this.TargetOverride ? ("%%" + variableReference.ResolveName()) : variableReference.ResolveName());
+                return (this.TargetOverride ? ("%%" + variableReference.nCFe()) : variableReference.nCFe());
             }
         }
 
-        public XmI.zm1 Variable
+        public VxbZ.vxb4 Variable
         {
             get
             {
-                XmI.zm1 variable = this.uCEn().GlobalVariableSet.SsjK(this.Id);
+                VxbZ.vxb4 variable = this.uCEn().GlobalVariableSet.SsjK(this.Id);
                 // Globals win over repeater locals when both share an id. Expr must be set before
                 // this is read.
                 if ((variable == null) && (this.Expr.RepeaterScope != null))
                 {
-                    variable = this.Expr.RepeaterScope.GetVariableLocal(this.Id);
+                    variable = this.Expr.RepeaterScope.nTjd(this.Id);
                 }
                 return variable;
             }
         }
 
-        private XmI.zm1 VariableFromName
+        private VxbZ.vxb4 VariableFromName
         {
             get
             {
-                XmI.zm1 variable = this.uCEn().GlobalVariableSet.hsj1(this.Name, false);
+                VxbZ.vxb4 variable = this.uCEn().GlobalVariableSet.hsj1(this.Name, false);
                 if ((variable == null) && (this.Expr.RepeaterScope != null))
                 {
-                    variable = this.Expr.RepeaterScope.GetVariableByName(this.Name);
+                    variable = this.Expr.RepeaterScope.hTjH(this.Name);
                 }
                 return variable;
             }
@@ -171,12 +180,12 @@ namespace Quaratia.DocumentModel.Expressions
         {
             // Projects at RP10Beta8 or later repair an id that no longer resolves by looking the
             // variable up by name and keeping the id of the match.
-            if ((this.LmsG() >= XapFileSupport.RP10Beta8) && (this.Variable == null))
+            if ((this.LmsG() >= iNq.lN7.CTbn) && (this.Variable == null))
             {
-                XmI.zm1 variable = this.VariableFromName;
+                VxbZ.vxb4 variable = this.VariableFromName;
                 if (variable != null)
                 {
-                    this.Id = variable.RCFt();
+                    this.Id = (variable is fJ1.EJ5 column) ? column.RCFt() : ((XmI.zm1) variable).RCFt();
                 }
             }
             base.OnLoadComplete();
