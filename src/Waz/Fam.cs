@@ -65,7 +65,7 @@ namespace Waz
             parameters[StringTable.Get(69266)] = (string)Password;
             parameters[StringTable.Get(69286)] = StringTable.Get(1678);
             parameters[StringTable.Get(69308)] = StringTable.Get(1678);
-            parameters[StringTable.Get(69328)] = AppInfo.Identifier;
+            parameters[StringTable.Get(69328)] = hVv.VV2.iT1E;
 
             ((Hvl.kvr)Server).evKP(null, null, null, new Guid?(), new bool?(), null, null, Ewx.Rws.ServerUrl);
             // The request is built from the server's host after its credentials are cleared.
@@ -110,8 +110,8 @@ namespace Waz
         private static void OnApiRegisterSuccess(object Server, object Email, object Password, object Response, bool IsForgotPassword, bool IsRegistration)
         {
             ((Hvl.kvr)Server).evKP((string)Email, global::MelsaVan.Crypto.StringEncryption.Encrypt(Password), ((ValderoServer.ApiResponse)Response).Token, new Guid?(((ValderoServer.ApiResponse)Response).UserId), new bool?(false), string.Empty, null, null);
-            LoginEvents.OnLoginRequestFinish(IsForgotPassword, IsRegistration);
-            AppState.Refresh(true, false);
+            ft5.PingInfo.SendSignInPing(IsForgotPassword, IsRegistration);
+            dxAu.IxAq.JmCt(true, false);
         }
 
         #endregion RegisterTeamProject
