@@ -7,18 +7,19 @@ using Quaratia.DocumentModel.Utility;
 namespace Quaratia.Diagram.Interface
 {
     /// <summary>
-    /// The members of PanelState that need types the tree lacks (IPackageDiagram, PackageProperties,
-    /// Style/DefaultStyles, ObjectReference/StyleReference lists, DictionaryUtil) or a copying
-    /// constructor of yFn.SFf that build C's files do not hold; out of build until those exist.
+    /// The members of PanelState that need types the tree lacks (PackageProperties,
+    /// ObjectReference/StyleReference lists and Azv.Yz2.CollectReferences), SetCanvasBounds and
+    /// GetCanvasBounds, or a copying constructor of yFn.SFf that build C's files do not hold; out of
+    /// build until those exist. IPackageDiagram is build C's Azv.Yz2 (first commit's ISubDiagram).
     /// </summary>
-    public partial class PanelState : IPackageDiagram
+    public partial class PanelState : Azv.Yz2
     {
         public PanelState(wxsG.ixs8 doc, Guid parentPkgId, Func<gzw.qzn, Dictionary<Guid, Guid>, pJE.tJh> diagramFactory, PackageProperties properties, Dictionary<Guid, Guid> idMap)
             : base(doc, diagramFactory, parentPkgId, properties, idMap, null)
         {
         }
 
-        protected override Rxx1.cxx5 DefaultStyle { get { return DefaultStyles.PanelState; } }
+        protected override Rxx1.cxx5 DefaultStyle { get { return Rxx1.cxx5.fm4j; } }
 
         /// <summary>
         /// The base constructor calls CopyDiagram, which fills idMap with old-to-new ids. That map
@@ -37,10 +38,10 @@ namespace Quaratia.Diagram.Interface
 
         public void CollectReferences(out List<ObjectReference> objects, out List<StyleReference> styles)
         {
-            ((IPackageDiagram)Diagram).CollectReferences(out objects, out styles);
+            ((Azv.Yz2)Diagram).CollectReferences(out objects, out styles);
         }
 
-        Guid IPackageDiagram.PackageId { get { return PackageId; } }
+        Guid Azv.Yz2.PackageId { get { return PackageId; } }
 
         /// <summary>
         /// Merges the ids produced by the diagram copy into the caller's map, which Duplicate reads
@@ -50,7 +51,7 @@ namespace Quaratia.Diagram.Interface
         {
             Dictionary<Guid, Guid> copiedIds;
             var diagram = (yYd.cYx)StateDiagram.Copy(owner, out copiedIds);
-            DictionaryUtil.AddRange(idMap, copiedIds);
+            Wgh.zgc.kT45(idMap, copiedIds);
             return diagram;
         }
     }

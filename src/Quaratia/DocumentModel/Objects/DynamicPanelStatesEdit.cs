@@ -63,17 +63,19 @@ namespace Quaratia.DocumentModel.Objects
             // Objects passed in are of type State
             var state = (State)statesToDuplicate;
             var panel = state.DynamicPanel;
-            var index = panel.IndexOfState(state);
+            var index = panel.GetPanelStateIndex(state);
             var newStates = PanelFunctions.DynamicPanelStateInitData(panel).ToList();
             var existingFullPanelDiagramNames = Wgh.zgc.jTqX(panel.PanelDiagrams.Select(a => a.Name));
-            var duplicatedState = state.Duplicate(state.XCondition, state.VisibilityCondition, out var stateData);
+            var duplicatedState = state.Duplicate(state.uCEn(), state.WCEd(), out var stateData);
 
-            // The copied diagram gets fresh repeater ids, so the duplicate and the original state
-            // do not share them.
-            RepeaterFunctions.ResetRepeaterIds(duplicatedState.Diagram, true);
-            RepeaterDataEdit repeaterEdited = null;
-            if (stateData != null && stateData.HasRepeaterData)
-                repeaterEdited = RepeaterDataEdit.Create(state.GetRepeaterData(), stateData, null);
+            // Every repeater of the copied diagram may cache again, as build C's other duplicate
+            // path (Bay.Uab) does after Duplicate.
+            RepeaterFunctions.AllowEveryCache(duplicatedState.Diagram, true);
+            // stateData is the copied annotation fragment; when it holds annotations, an edit links
+            // it into the source state's annotation tree.
+            CommandEditBase repeaterEdited = null;
+            if (stateData != null && stateData.vTXh())
+                repeaterEdited = lcK.ScS.ForInnerLink(state.StateDiagram, stateData, null);
 
             var newStateName = panel.GetNewStateName(existingFullPanelDiagramNames, null);
             // The copy goes right after its source. For a source at index 2, the copy lands at
@@ -82,7 +84,7 @@ namespace Quaratia.DocumentModel.Objects
             newStates.Insert(newStateIndex, new Pair(newStateName, duplicatedState));
             var edit = new DynamicPanelStatesEdit(panel, panel.Name, newStates, false);
             if (repeaterEdited == null) return edit;
-            // The repeater edit is grouped with the state edit so both are undone together.
+            // The annotation edit is grouped with the state edit so both are undone together.
             var groupEdit = new gcD.wce(new CommandEditBase[] { edit });
             groupEdit.Add(repeaterEdited);
             return groupEdit;
@@ -151,6 +153,15 @@ namespace Quaratia.DocumentModel.Objects
             _repeaterDataEdit?.RollBack();
             InvalidateRepeaterDataEditModel();
             base.RollBack();
+        }
+
+        /// <summary>
+        /// True while the edited panel is locked (a locked object is not selected after undo or
+        /// redo, so YCYr leaves it out).
+        /// </summary>
+        private bool ArePanelsLocked()
+        {
+            return _panel.IsLocked;
         }
 
         private void InvalidateRepeaterDataEditModel()
