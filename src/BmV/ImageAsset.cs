@@ -668,5 +668,60 @@ namespace BmV
 		{
 			return GetSvgImage()?.SvgStream;
 		}
+
+		/// <summary>
+		/// Decodes a raster image whose size is not known yet, so that its lazily filled format and
+		/// size are at hand before the caller asks for properties that depend on the pixels. The
+		/// reason names the caller; SVG, placeholder and stream-less assets have nothing to load.
+		/// </summary>
+		public void EnsureLoaded(String reason)
+		{
+			if (cachedSize.HasValue || !HasStream() || IsSvgOrPlaceholder())
+			{
+				return;
+			}
+			IImage image = GetImage();
+			// Only silhouettes are kept in the shared caches; a decoded copy of any other image is
+			// released once its format and size are stored.
+			if (image != null && !IsSilhouette)
+			{
+				image.Dispose();
+			}
+		}
+
+		/// <summary>
+		/// True when the decoded raster carries an alpha channel: 32 or 64 bits per pixel in a
+		/// format that can hold one. JPEG, BMP and the metafile formats never do; SVG and
+		/// placeholder assets have no raster and answer false.
+		/// </summary>
+		public Boolean HasRealAlpha()
+		{
+			if (!HasStream() || IsSvgOrPlaceholder())
+			{
+				return false;
+			}
+			AxImageFormat format = GetFormat();
+			if (format == AxImageFormat.Jpg || format == AxImageFormat.Bmp || format == AxImageFormat.MemoryBmp || format == AxImageFormat.Emf || format == AxImageFormat.Wmf)
+			{
+				return false;
+			}
+			IImage image = GetImage();
+			if (image == null)
+			{
+				return false;
+			}
+			try
+			{
+				Int32 bitsPerPixel = image.GetBitsPerPixel();
+				return bitsPerPixel == 32 || bitsPerPixel == 64;
+			}
+			finally
+			{
+				if (!IsSilhouette)
+				{
+					image.Dispose();
+				}
+			}
+		}
 	}
 }

@@ -31,6 +31,9 @@ namespace Ix7j
 
         void CCye(double value);
 
+        /// <summary>Sets how images drawn scaled are resampled.</summary>
+        void PCys(Quaratia.Platform.Drawing.InterpolationMode mode);
+
         /// <summary>Fills the whole surface with the color.</summary>
         void Clear(nxAg.NxAU color);
 

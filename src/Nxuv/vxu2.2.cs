@@ -198,6 +198,9 @@ namespace Nxuv
             bounds = bounds.LWyC() ? area : exQj.dxQC.Em6r(bounds, area, true);
         }
 
+        /// <summary>SVG output keeps images as they are; the viewer resamples them.</summary>
+        public void PCys(Quaratia.Platform.Drawing.InterpolationMode mode) { }
+
         /// <summary>SVG output is not clipped to an area, so the visible area is unbounded.</summary>
         public Qxqy dCyR()
         {

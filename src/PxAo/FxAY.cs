@@ -765,6 +765,8 @@ namespace PxAo
         // clips, text, images and shadow passes below are not supported.
         public gxqi.Qxqy dCyR() => throw new NotSupportedException();
 
+        public void PCys(Quaratia.Platform.Drawing.InterpolationMode mode) => throw new NotSupportedException();
+
         public IEnumerable<gxqi.Qxqy> FCyP() => throw new NotSupportedException();
 
         public Ix7j.jx7C pCy5() => throw new NotSupportedException();

@@ -65,6 +65,8 @@ namespace ixuW
 
         public gxqi.Qxqy dCyR() => innerSurface.dCyR();
 
+        public void PCys(Quaratia.Platform.Drawing.InterpolationMode mode) => innerSurface.PCys(mode);
+
         public IEnumerable<gxqi.Qxqy> FCyP() => innerSurface.FCyP();
 
         public void tCyc(bool value) => innerSurface.tCyc(value);

@@ -30,9 +30,8 @@ namespace Quaratia.DocumentModel.Objects
 {
     /// <summary>
     /// The members of ImageBox that wait on pieces the tree lacks (ImagesEnabled, the base's
-    /// ShouldAdapt, OnParentAdaptiveViewsChanged and _OnStateAdaptiveViewsChanged, ImageAsset's
-    /// EnsureLoaded and HasRealAlpha, AppHost's Preferences, UseHighResolution and Imaging, the
-    /// render context's SmoothScaling, jx7C's SetInterpolationMode and
+    /// ShouldAdapt, OnParentAdaptiveViewsChanged and _OnStateAdaptiveViewsChanged, AppHost's
+    /// Preferences, UseHighResolution and Imaging, the render context's SmoothScaling, jx7C's
     /// IsPreview, InterpolationMode.None,
     /// SmoothImageScaling, StyleUtil, ImageProxyFactory, ApplyInteractionStateImage, the model's
     /// GetNotes, SetNotes, SetOwner and GetConnections, DocumentObject, ConnectionEdit,
@@ -93,7 +92,7 @@ namespace Quaratia.DocumentModel.Objects
                 // When exporting without the keep-smooth preference, nearest-neighbour scaling
                 // keeps pixel edges sharp.
                 if (!PlatformServices.Preferences().KeepSmoothImages() && context.IsExporting())
-                    gfx.SetInterpolationMode(InterpolationMode.None);
+                    gfx.PCys(InterpolationMode.None);
 
                 var cornerRadius = AllowCornerRadius ? CornerRadius : 0d;
                 var hasOuterShadow = r00O().gmx7(gfx.IsPreview());
@@ -271,7 +270,7 @@ namespace Quaratia.DocumentModel.Objects
 
             var gfx = ixuW.hxuD.LWuE(bitmapGraphics, sketchStyle, true);
             if (!PlatformServices.Preferences().KeepSmoothImages() && context.IsExporting())
-                gfx.SetInterpolationMode(InterpolationMode.None);
+                gfx.PCys(InterpolationMode.None);
 
             gfx.BCxN(-offset.Location);
 
@@ -456,7 +455,7 @@ namespace Quaratia.DocumentModel.Objects
                 var scaleY = Image.Height / Rect.Height;
                 scaledCropRect = new QuadRect(scaledCropRect.X * scaleX, scaledCropRect.Y * scaleY, scaledCropRect.Width * scaleX, scaledCropRect.Height * scaleY);
 
-                using (var croppedImage = PlatformServices.Imaging().Crop(Image.GetImage(), scaledCropRect))
+                using (var croppedImage = PlatformServices.DebugConsole.Crop(Image, scaledCropRect))
                 {
                     ret.Image = lvt.gvv.LvCe(croppedImage, string.Empty, -1, true);
                 }

@@ -18,10 +18,11 @@ namespace Quaratia.DocumentModel.Objects
 {
     /// <summary>
     /// PlainTextObject's members that wait on pieces the tree lacks (DuplicateContext, TargetedText,
-    /// RenderUtilities, AdaptiveViews, QuaratiaRPProgram's document-modified flag and editor
-    /// state, DocumentModeling.TextRun/StyleUpdating, the render context's IsDrawingText and text
-    /// export, RoundedRectangles/ShapePath.GetPointLists/VectorShape.CreatePath, the painter's inner
-    /// shadow yxqY.VApP, TextServices and the model's Font); out of build until those exist.
+    /// RenderUtilities, AdaptiveViews, DocumentModeling.TextRun/StyleUpdating, the render
+    /// context's IsDrawingText and text export, RoundedRectangles/ShapePath.GetPointLists/
+    /// VectorShape.CreatePath, the painter's inner shadow yxqY.VApP and the model's Font); out of
+    /// build until those exist. The document-modified flag and the text-editing test go through
+    /// build C's current client (hdw.Xdn.kxd(): its document's IsModified, its editor's vMLB).
     /// RenderBackground paints through build C's painter (yxqY.dWvW, iCh4, vWsv) as
     /// SelectionButton does.
     /// </summary>
@@ -120,7 +121,7 @@ namespace Quaratia.DocumentModel.Objects
 
         private bool HasDefaultText()
         {
-            return IsShowingDefaultText();
+            return ShowPlaceholder;
         }
 
         /// <summary>
@@ -137,7 +138,7 @@ namespace Quaratia.DocumentModel.Objects
                 hintText = value;
                 // Changes made while loading do not mark the document modified.
                 if (!YmsR())
-                    QuaratiaRPProgram.SetDocumentModified(true);
+                    hdw.Xdn.kxd().PCAU().IsModified = true;
             }
         }
 
@@ -175,7 +176,7 @@ namespace Quaratia.DocumentModel.Objects
                     // marked modified either way.
                     if (!Overridden)
                         k0hw(false, null);
-                    QuaratiaRPProgram.SetDocumentModified(true);
+                    hdw.Xdn.kxd().PCAU().IsModified = true;
                 }
             }
         }
@@ -186,7 +187,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 // The placeholder is suppressed in the 2D editor while any text editing is active,
                 // so an empty field shows nothing instead of the hint.
-                if (QuaratiaRPProgram.IsIn2DEditor && QuaratiaRPProgram.IsEditingText())
+                if (hdw.Xdn.kxd()?.Editor?.vMLB() != null)
                     return false;
                 return string.IsNullOrEmpty(Text);
             }
@@ -333,7 +334,7 @@ namespace Quaratia.DocumentModel.Objects
         public Rectangle GetTextBounds(PlatformContext? context = null)
         {
             if (context == null)
-                context = TextServices.GetInstance().CreateMeasuringContext(Quaratia.Platform.RichTextServices.LineHeightOptions.Browser);
+                context = AppRuntime.AppHost.DebugConsole.QChJ(Quaratia.Platform.RichTextServices.LineHeightOptions.Browser);
             // With no context given, a browser-style measuring context is created for this call.
             Rectangle textArea = GetTextArea();
             string text = RenderText ?? "";

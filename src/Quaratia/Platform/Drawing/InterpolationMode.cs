@@ -6,6 +6,8 @@ namespace Quaratia.Platform.Drawing
     public enum InterpolationMode
     {
         Invalid = -1,
-        Default = 0
+        Default = 0,
+        /// <summary>No smoothing: nearest-neighbour (System.Drawing's NearestNeighbor).</summary>
+        None = 5
     }
 }
