@@ -9,6 +9,41 @@ namespace Xjt
     /// </summary>
     public partial class gjv
     {
+        private Hvl.kvr accountInfo;
+
+        private EventHandler<fQd.wQx.Pee> fileSelected;
+
+        /// <summary>The server account whose files the picker lists (readable twin: AccountInfo).</summary>
+        public void IhC7(Hvl.kvr value)
+        {
+            accountInfo = value;
+        }
+
+        /// <summary>
+        /// Adds a handler of a file (or, in folder mode, a folder) being chosen in the picker
+        /// (readable twin: FileSelected).
+        /// </summary>
+        public void VhC9(EventHandler<fQd.wQx.Pee> handler)
+        {
+            fileSelected += handler;
+        }
+
+        /// <summary>Removes a handler added with VhC9.</summary>
+        public void RhCH(EventHandler<fQd.wQx.Pee> handler)
+        {
+            fileSelected -= handler;
+        }
+
+        /// <summary>
+        /// Releases the picker: the file-selected handlers and the account are let go, so the
+        /// contents that listened to it can be collected.
+        /// </summary>
+        public void Dispose()
+        {
+            fileSelected = null;
+            accountInfo = null;
+        }
+
         /// <summary>
         /// One folder or file of the server's file list (readable twin: ServerNode).
         /// </summary>

@@ -19,6 +19,45 @@ namespace bHv
 
 		private readonly string checkedTooltip;
 
+		/// <summary>
+		/// Four corner toggles in a 2x2 grid (build A's twin Lf5.dfP): top left, bottom left, top
+		/// right and bottom right, each offset units square, so they fill the 26 by 26 control.
+		/// The two tooltips are left unset: their hidden string ids are not known in this build.
+		/// </summary>
+		public oH2(Quaratia.Constants.PName a) : base(a)
+		{
+			offset = 13d;
+			// Starts as All; the corners stay unpressed until a value is applied.
+			Value = Position.All;
+			kb5(a);
+			global::Quaratia.SizeD size = new global::Quaratia.SizeD(26d, 26d);
+			MinimumSize = size;
+			Size = size;
+			esGr(false);
+			distributeVerticalRadioButton = CreateCornerButton(Quaratia.Platform.WindowlessControls.CustomDrawType.Corner_TopLeft, 0d, 0d);
+			distributeHorizontalRadioButton = CreateCornerButton(Quaratia.Platform.WindowlessControls.CustomDrawType.Corner_BottomLeft, 0d, offset);
+			moveHorizontalRadioButton = CreateCornerButton(Quaratia.Platform.WindowlessControls.CustomDrawType.Corner_TopRight, offset, 0d);
+			moveVerticalRadioButton = CreateCornerButton(Quaratia.Platform.WindowlessControls.CustomDrawType.Corner_BottomRight, offset, offset);
+			AddControls(new GnV.JnP[] { distributeVerticalRadioButton, distributeHorizontalRadioButton, moveHorizontalRadioButton, moveVerticalRadioButton });
+		}
+
+		/// <summary>
+		/// A custom-drawn toggle of offset by offset units at (x, y); every corner shares
+		/// OnButtonClicked, since the value is always rebuilt from all four.
+		/// </summary>
+		private Eff.wfO CreateCornerButton(Quaratia.Platform.WindowlessControls.CustomDrawType drawType, double x, double y)
+		{
+			Eff.wfO button = new Eff.wfO();
+			button.VsGD(true);
+			button.EsQz(drawType);
+			button.esGr(false);
+			button.Toggle = true;
+			button.Size = new global::Quaratia.SizeD(offset, offset);
+			button.Location = new global::Geometry.Vector2D(x, y);
+			button.osDP(OnButtonClicked);
+			return button;
+		}
+
 		private void OnButtonClicked(object sender, C20.a2t e)
 		{
 			if (TbS)

@@ -57,6 +57,28 @@ namespace jqe
             }
         }
 
+        /// <summary>
+        /// Shows value for property on every object trapped by lt4R, as if it were set on the
+        /// object's style; the trap undoes it when Ht4x disposes it. A base style is looked up in
+        /// styleSheet by its id and its settings are shown, as applying that style would set
+        /// them. The invalid rect is taken before the change, so the repaint covers both looks.
+        /// </summary>
+        public void Preview(Quaratia.Constants.PName property, object value, nxde.UxdK styleSheet, bool temporary)
+        {
+            using (client.OR8(true, null))
+            {
+                foreach (KeyValuePair<oJ2, IDisposable> item in trappedStyles)
+                {
+                    Qxqy qxqy = item.Key.InvalidRect(true);
+                    List<dxd7.PropertyValue> edits = property == Quaratia.Constants.PName.BASE_STYLE
+                        ? item.Key.GetEdit(styleSheet.em1A((Guid)value, true), false)
+                        : new List<dxd7.PropertyValue> { dxd7.PropertyValue.Create(property, value, null) };
+                    item.Key.SetStyle(edits, false);
+                    item.Key.D0ht(qxqy);
+                }
+            }
+        }
+
         public void Ht4x()
         {
             using (client.OR8(true, null))

@@ -52,6 +52,38 @@ namespace kxTi
             propertyChangedHandlers?.Raise(this, e);
         }
 
+        private global::Events.WeakEvent<uv8.Tvu<Quaratia.Constants.PName>> propertyChangingHandlers;
+
+        /// <summary>
+        /// Adds a handler of changes to the style's properties (build A's AddPropertyChanging);
+        /// the panels refresh their controls from it. The style is watched from the first
+        /// handler on.
+        /// </summary>
+        public void EWDU(System.EventHandler<uv8.Tvu<Quaratia.Constants.PName>> handler)
+        {
+            if (propertyChangingHandlers == null)
+            {
+                propertyChangingHandlers = new global::Events.WeakEvent<uv8.Tvu<Quaratia.Constants.PName>>();
+                Style.smBx(OnStylePropertyChanging);
+            }
+            propertyChangingHandlers.Add(handler, true);
+        }
+
+        private void OnStylePropertyChanging(object sender, uv8.Tvu<Quaratia.Constants.PName> e)
+        {
+            propertyChangingHandlers.Raise(this, new uv8.Tvu<Quaratia.Constants.PName>(e.TvPH()));
+        }
+
+        /// <summary>
+        /// Loads the target's properties into the style again (build A's Update). In this build
+        /// the target reads its selection into the style itself (xWD3) when the target-changed
+        /// handlers run, so they are raised here.
+        /// </summary>
+        public void YWDK()
+        {
+            targetChangedHandlers.Raise(this, System.EventArgs.Empty);
+        }
+
         private DxT6.rxTZ currentTarget;
         private readonly rVz.qVm targetChangedHandlers = new rVz.qVm();
 

@@ -80,6 +80,23 @@ namespace oLB
 
         private TStyle addedStyle;
 
+        /// <summary>
+        /// The style list dialog for client's style sheet; a non-null styleToAdd is added to the
+        /// list when the dialog opens (OnShown). The layout is built and the styles are
+        /// snapshotted here, so whew can restore them when the dialog is not closed with OK.
+        /// </summary>
+        protected PLY(opO client, TStyle styleToAdd)
+        {
+            VxDz.txDm.oWct5B();
+            this.client = client;
+            this.styleToAdd = styleToAdd;
+            BuildLayout();
+            SaveOriginalState();
+            qhp5().Title = title;
+            qhp5().Shown += OnShown;
+            qhp5().VhA8(OnContextRequested);
+        }
+
         protected abstract QxdD<TStyle> qCsu();
 
         protected abstract TStyle lCsI();
