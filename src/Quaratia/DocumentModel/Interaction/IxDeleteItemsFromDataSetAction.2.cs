@@ -29,7 +29,7 @@ namespace Quaratia.DocumentModel.Interaction
             return Instinct4LocalizableStrings.AddRowCaseNameId;
         }
 
-        protected override VersionNumber LoadVersion
+        protected override fXY.SXF LoadVersion
         {
             get { return Instinct4Version.V61; }
         }
@@ -44,7 +44,7 @@ namespace Quaratia.DocumentModel.Interaction
         public override void Load()
         {
             EdgeCaseHooks();
-            if (Version >= Instinct4Version.V10)
+            if (LmsG() >= Instinct4Version.V10)
                 FiddleRowSelectors();
         }
     }

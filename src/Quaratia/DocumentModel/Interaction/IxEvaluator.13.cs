@@ -416,7 +416,7 @@ namespace Quaratia.DocumentModel.Interaction
 		private sealed class awu
 		{
 			public static readonly awu kla = new awu();
-			public static Func<NOWU.GOW1, string> klb;
+			public static Func<XmI.zm1, string> klb;
 			public static Func<IxAction, bool> klc;
 			public static Func<string, string> klg;
 			public static Func<double, double, string> klh;
@@ -442,7 +442,7 @@ namespace Quaratia.DocumentModel.Interaction
 			/// <summary>
 			/// The key of a global variable in the evaluator's variable map: its name.
 			/// </summary>
-			internal string kmd(NOWU.GOW1 variable) { return variable.Name; }
+			internal string kmd(XmI.zm1 variable) { return variable.Name; }
 			internal bool kme(IxAction action) { return action.TypeName != lLQ0.ELQe.ULf1(2280); }
 			internal string kmi(string s) { return s; }
 			/// <summary>

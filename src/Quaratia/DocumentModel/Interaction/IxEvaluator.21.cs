@@ -1,8 +1,8 @@
 // Out half of IxEvaluator: members moved here from IxEvaluator.17.cs because they wait on pieces the
 // tree does not hold: build A's binary/unary expression steps wait on its expression evaluator M1Np
 // (an eLxi.mLxb in a wqp6.OqpR scope, lost); Finish and E1gX use build C's document (uCEn, with its
-// forced adaptive view Im0p/sm0X) but the fields they fill (j1Vn, L1Ir: COnD.eOn7; f1Ve, awu.klb:
-// NOWU.GOW1; f1V7 from uqp8.kqp4.pqpJ over wqp6.OqpR) are still build A's types in
+// forced adaptive view Im0p/sm0X; its variables YsjD are XmI.zm1) but the fields they fill (j1Vn,
+// L1Ir: COnD.eOn7; f1Ve, awu.klb: NOWU.GOW1; f1V7 from uqp8.kqp4.pqpJ over wqp6.OqpR) are still build A's types in
 // Quaratia.Diagram.Interaction.Evaluator.IxEvaluator.cs and IxEvaluator.13.cs, and E1gX calls the lost
 // setup step T1g2.
 namespace Quaratia.DocumentModel.Interaction;
@@ -360,12 +360,12 @@ public partial class IxEvaluator
           }
         }
 
-        System.Collections.Generic.IEnumerable<NOWU.GOW1> variables = document.GlobalVariableSet.mOWe();
+        System.Collections.Generic.IEnumerable<XmI.zm1> variables = document.GlobalVariableSet.YsjD();
         // The key selector delegate is created once and cached in a static field for later calls.
-        System.Func<NOWU.GOW1, string> keySelector = IxEvaluator.awu.klb;
+        System.Func<XmI.zm1, string> keySelector = IxEvaluator.awu.klb;
         if (keySelector == null)
         {
-          keySelector = new System.Func<NOWU.GOW1, string>(IxEvaluator.awu.kla.kmd);
+          keySelector = new System.Func<XmI.zm1, string>(IxEvaluator.awu.kla.kmd);
           IxEvaluator.awu.klb = keySelector;
         }
 

@@ -13,10 +13,11 @@ using DiagramObjectPath = global::CF6.oFZ;
 
 // Out half of IxEvaluator: the data set, fire-event and adaptive view handlers moved here from
 // IxEvaluator.4.cs because they wait on pieces the tree does not hold: the evaluator's
-// PushItemSelectionChange, PushUnresolvedItemContext, RefreshDiagramObjects and
-// EvaluateAdaptiveViewEvents, the page's interaction map (pJE.tJh.GetPageObject,
-// IInteractionMapOwner), the page load (pJE.tJh.RaisePageLoad, PageLoadEventArgs), DebuggingHelper,
-// and C-typed L1Ir (still build A's COnD.eOn7). Joined since: GetKeyDOP -> ExtendTrap,
+// PushItemSelectionChange, RefreshDiagramObjects and EvaluateAdaptiveViewEvents, and C-typed L1Ir
+// (still build A's COnD.eOn7). Joined since: GetKeyDOP -> ExtendTrap,
+// PushUnresolvedItemContext -> K1co (steps out of the current item's scope), the page's interaction
+// map (GetPageObject/IInteractionMapOwner) -> PageFragment.jCaS, the page load (RaisePageLoad,
+// PageLoadEventArgs) -> the diagram's override step kTz5 with BUW.DUD,
 // GetDataSetInstancePath -> GetActualPath, IsSharedRepeater -> IsActiveEvaluator,
 // PushRepeaterDataSetItemCorrelation -> EnterContext, PopRepeaterContext -> RestoreState,
 // GetRepeaterForPath -> ToRepeater, GetRepeaterItemIndices -> n1VH, GetReferenceDOPForData -> TrimTrap,
@@ -379,7 +380,7 @@ namespace Quaratia.DocumentModel.Interaction
 			IFe.lFK myMap;
 			if (diagramObjectPath.Q0JD())
 			{
-				myMap = ((IInteractionMapOwner)this.C1VQ.GetPageObject()).GetInteractionMap();
+				myMap = this.C1VQ.PageFragment.jCaS();
 			}
 			else
 			{
@@ -393,7 +394,7 @@ namespace Quaratia.DocumentModel.Interaction
 			DiagramObjectPath keyDOP = this.ExtendTrap(diagramObjectPath);
 			// A key path with fewer item indices than object ids gets an unresolved-item context
 			// for the whole event; with a full set no context is pushed.
-			IDisposable itemContext = (keyDOP.F0Ja().Count == keyDOP.H0JO().Count) ? null : this.PushUnresolvedItemContext();
+			IDisposable itemContext = (keyDOP.F0Ja().Count == keyDOP.H0JO().Count) ? null : this.K1co();
 			using (itemContext)
 			{
 				if (action.SupportsRaised(path))
@@ -478,7 +479,7 @@ namespace Quaratia.DocumentModel.Interaction
 			// The page fragment is updated and the page load raised before objects are refreshed,
 			// so the refresh and state update work on the new view.
 			this.TopDiagram.Update(Qwt.awv.Normal(this.L1Ir, false, true, true, true));
-			this.TopDiagram.RaisePageLoad(new PageLoadEventArgs(OverridableAction.Reset, this.i1V5, false, true));
+			this.TopDiagram.kTz5(new BUW.DUD(OverridableAction.Reset, this.i1V5, false, true));
 			using (IDisposable stopWatch = DebuggingHelper.TimeIt(string.Empty))
 			{
 				this.RefreshDiagramObjects(null, false);

@@ -56,7 +56,7 @@ namespace Quaratia.DocumentModel.Interaction
                     if (validSectionEntries.Any())
                     {
                         infoString += string.IsNullOrEmpty(infoString) ? "" : StringTable.Get(267456);
-                        infoString += TextFormatter.Format(sectionName, new[] { JoinInfoTexts(validSectionEntries) });
+                        infoString += string.Format(sectionName, new[] { JoinInfoTexts(validSectionEntries) });
                     }
                 }
 
@@ -125,7 +125,7 @@ namespace Quaratia.DocumentModel.Interaction
         {
             get
             {
-                return GetPathsElementName(GetLoadContext().GetVersion());
+                return GetPathsElementName(Lmsk().smwu());
             }
         }
 
@@ -138,7 +138,7 @@ namespace Quaratia.DocumentModel.Interaction
         {
             get
             {
-                return GetInfosElementName(GetLoadContext().GetVersion());
+                return GetInfosElementName(Lmsk().smwu());
             }
         }
 
@@ -154,8 +154,8 @@ namespace Quaratia.DocumentModel.Interaction
                 // A load is accepted only when the element holding the paths exists and the loaded
                 // version lies between LoadVersion and the current version, inclusive.
                 if (LmsG() >= LoadVersion &&
-                    GetLoadContext().HasElement(Paths))
-                    return LmsG() <= DocumentVersions.Current;
+                    Lmsk().Vszu(Paths) != null)
+                    return LmsG() <= iNq.lN7.TTb0();
                 return false;
             }
         }

@@ -71,7 +71,7 @@ namespace Quaratia.DocumentModel.Interaction
                 return "";
             }
         }
-        public override string EditorText => S1(Strings.RemoveSortFromRepeaterInteraction, RemoveSortText);
+        public override string EditorText => string.Format(Strings.RemoveSortFromRepeaterInteraction, RemoveSortText);
         public override string TypeName => "RemoveSortFromRepeaterInfo";
 
         public string GetCaseLabel(Path path)
@@ -111,11 +111,11 @@ namespace Quaratia.DocumentModel.Interaction
             var source = GetPathFromInfoId(actionid);
             // Requires the last path segment to be a name, because it is spliced into the
             // "$var_..._row_site.page/" prefix; otherwise the default display info is returned.
-            if (source != null && RepeaterPathsToRemoveSortInfos.ContainsKey(source) && source.Last.IsName())
+            if (source != null && RepeaterPathsToRemoveSortInfos.ContainsKey(source) && !string.IsNullOrEmpty(source.C0Jv()))
             {
                 var info = RepeaterPathsToRemoveSortInfos[source];
-                var casePath = GetInsideRepeaterPath(source);
-                return (info.GetInfoText("$var_" + source.Last + "_row_site.page/", casePath), "", info.GetText(casePath));
+                var casePath = GetActualPath(source);
+                return (info.GetInfoText("$var_" + source.C0Jv() + "_row_site.page/", casePath), "", info.GetText(casePath));
             }
 
             return DefaultDisplayInfo;
@@ -245,12 +245,12 @@ namespace Quaratia.DocumentModel.Interaction
         {
             // Runs only for projects saved before ProjectVersions.LocalVarNames; newer projects
             // already hold fixed names.
-            if (Version >= ProjectVersions.LocalVarNames)
+            if (LmsG() >= ProjectVersions.LocalVarNames)
                 return;
 
             foreach (var (path, info) in RepeaterPathsToRemoveSortInfos.Select(pair => (pair.Key, pair.Value)))
                 if (!info.RemoveAll && !string.IsNullOrEmpty(info.Label))
-                    info.Label = fixLocalVarName.Fix(GetInsideRepeaterPath(path).TargetId, AddSortToRepeaterInfo.TypeGuid, info.Label, info.Label);
+                    info.Label = fixLocalVarName.Fix(GetActualPath(path).d0J3(), AddSortToRepeaterInfo.TypeGuid, info.Label, info.Label);
         }
 
         public class RemoveSortFromRepeaterInfo : ActionInfo

@@ -39,7 +39,7 @@ public partial class IxSetWidgetSizeAction : IxPathInfoMapAction<SetWidgetSizeIn
 
 	protected override string GetInfoText(KeyValuePair<CF6.oFZ, SetWidgetSizeInfo> pair)
 	{
-		return base.GetInfoText(pair) + " " + pair.Value.GetDescription();
+		return base.GetInfoText(pair) + " " + pair.Value.GetText();
 	}
 
 	public override string TypeName => "SetWidgetSize";

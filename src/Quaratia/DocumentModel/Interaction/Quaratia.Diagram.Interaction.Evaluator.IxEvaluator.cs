@@ -12,9 +12,9 @@ namespace Quaratia.DocumentModel.Interaction
 
     private pJE.tJh k1Vv;
 
-    private COnD.eOn7 j1Vn;
+    private Jm8.Pma j1Vn;
 
-    private System.Collections.Generic.Dictionary<string, NOWU.GOW1> f1Ve;
+    private System.Collections.Generic.Dictionary<string, XmI.zm1> f1Ve;
 
     private SOWk.CacheableImageSource H1VS;
 
@@ -211,7 +211,7 @@ namespace Quaratia.DocumentModel.Interaction
       return new YVS5.dVSP(new rVaK.dVau(restore.Restore), null);
     }
 
-    private COnD.eOn7 L1Ir;
+    private Jm8.Pma L1Ir;
 
     private CF6.oFZ f1II;
 

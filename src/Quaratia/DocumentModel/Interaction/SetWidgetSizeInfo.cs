@@ -2,9 +2,7 @@
 using System;
 using Quaratia.Localization;
 using System.Globalization;
-using Quaratia.DocumentModel.Data.Query;
 using Quaratia.DocumentModel.Expressions;
-using Quaratia.DocumentModel.Repeaters;
 using Quaratia.DocumentModel.Resources;
 using Quaratia.Drawing;
 using Newtonsoft.Json;
@@ -40,7 +38,7 @@ public class SetWidgetSizeInfo : ActionInfo
     {
     }
 
-    public override string GetDescription(DataContext context = null)
+    public override string GetText(CF6.oFZ path = null)
     {
       string width = this.Width.RawValue;
       if (string.IsNullOrWhiteSpace(width))
@@ -49,15 +47,15 @@ public class SetWidgetSizeInfo : ActionInfo
       if (string.IsNullOrWhiteSpace(height))
         height = Localizer.Translate("height");
       string description = $"{width} x {height}";
-      description = description + " " + Localizer.Translate("anchor2") + this.Anchor.Description();
+      description = description + " " + Localizer.Translate("anchor2") + IxConstants.Localize(this.Anchor);
       // Timing is shown only with an easing; with AnimationEasing.None the duration is left out
       // even when it is nonzero.
       if (this.Easing != AnimationEasing.None)
-        description = string.Format("{0}, ({1}, {2})ms", (object) description, (object) this.Easing.Description(), (object) this.Duration);
+        description = string.Format("{0}, ({1}, {2})ms", (object) description, (object) this.Easing.ToIxString(), (object) this.Duration);
       return description;
     }
 
-    public override string GetDescription(string itemText, DataContext context)
+    public override string GetInfoText(string itemText, CF6.oFZ path)
     {
       string value = this.Width.RawValue;
       if (string.IsNullOrWhiteSpace(value))
@@ -73,13 +71,13 @@ public class SetWidgetSizeInfo : ActionInfo
     /// <summary>
     /// Returns an empty string when the anchor is the default and no easing is set.
     /// </summary>
-    public override string GetDefaultDescription()
+    public override string Describe()
     {
       string description = "";
       if (this.Anchor != "TopLeft")
-        description = description + Localizer.Translate("anchor") + $" {this.Anchor.Description()} ";
+        description = description + Localizer.Translate("anchor") + $" {IxConstants.Localize(this.Anchor)} ";
       if (this.Easing != AnimationEasing.None)
-        description = description + string.Format("({0}, {1})ms", (object) this.Easing.Description(), (object) this.Duration);
+        description = description + string.Format("({0}, {1})ms", (object) this.Easing.ToIxString(), (object) this.Duration);
       return description;
     }
 
