@@ -4,7 +4,7 @@ using Quaratia.Platform.Drawing;
 
 namespace QKX
 {
-	public class dKp : dK4.mKL, Vp0.Gpt
+	public class dKp : Quaratia.MDGraph.Renderers.ToolbarButtons.ToolbarButton, Vp0.Gpt
 	{
 		internal static dKp DVk;
 
@@ -63,13 +63,29 @@ namespace QKX
 
 		private void OnItemChanged(object sender, EventArgs e)
 		{
-			Qy1N();
+			Update();
+		}
+
+		/// <summary>
+		/// Redraws the label at once, or, while the client is inside a history change, queues it
+		/// for the editor to update when the change ends (wy1U takes it off that queue).
+		/// </summary>
+		public void Update()
+		{
+			if (!iyiY())
+			{
+				Invalidate();
+			}
+			else
+			{
+				Editor.QMnT(this);
+			}
 		}
 
 		public override void Render(Ix7j.jx7C a)
 		{
 			gxqi.Qxqy bounds = GetDeviceRect(a);
-			gxqi.Qxqy neighbourBounds = cy1G().zy3X().GetDeviceRect(a);
+			gxqi.Qxqy neighbourBounds = GetOwner().zy3X().GetDeviceRect(a);
 			if (bounds.Right >= neighbourBounds.Left)
 			{
 				// Shrinks the width by the overlap so the right edge lands on the neighbour's left
@@ -80,7 +96,7 @@ namespace QKX
 			nxAg.NxAU ribbonTextColor;
 			// The first matching state wins, so the colour from the first branch overrides the one
 			// from the second branch.
-			if (Qy1Z() && DCSr())
+			if (IsHovered() && DCSr())
 			{
 				ribbonTextColor = norratra.HtN.avcn().QvET();
 			}
@@ -122,7 +138,7 @@ namespace QKX
 
 		public void DCDF()
 		{
-			Qy1N();
+			Update();
 		}
 
 		internal static bool zVo()

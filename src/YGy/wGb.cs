@@ -547,6 +547,19 @@ namespace YGy
 			return true;
 		}
 		/// <summary>
+		/// Readies a style read back from the clipboard before its edits are taken: the state
+		/// styles it still holds as pending go into its state collection under their own names, so
+		/// that FmuK().Value lists them (no build holds the body).
+		/// </summary>
+		public static void KtrS(HxxX.lxxp styles)
+		{
+			QxdS.ExdM states=styles.FmuK();
+			if(states!=null&&states.Value!=null)
+			{
+				states.Value.isLL();
+			}
+		}
+		/// <summary>
 		/// Returns true when OCUj is false, so the key counts as handled with nothing pasted.
 		/// Clipboard entries that ummn or Vmm5 flag are skipped.
 		/// </summary>

@@ -128,6 +128,16 @@ namespace gL8
             widget.MyStyle.Vm40(styles);
         }
 
+        /// <summary>
+        /// Shows the editors that the style now in place overrides, or the defaults of xh97 when
+        /// it overrides none, after the style was rebuilt or its properties changed (no build holds
+        /// the body; build B's STS.R7fY is declared nowhere either).
+        /// </summary>
+        private void Sh9V()
+        {
+            GCsJ();
+        }
+
         public void ph9Y(System.EventHandler<S2p.ValueEventArgs<bool>> handler) => firstToggleHandlers.Add(handler, true);
 
         public void yh96(System.EventHandler<S2p.ValueEventArgs<bool>> handler) => firstToggleHandlers.Remove(handler);
@@ -222,7 +232,7 @@ namespace gL8
                 while (editors.MoveNext())
                 {
                     var editor = editors.Current;
-                    editor.Visible = editor.LyeQ();
+                    editor.Visible = editor.IsOverridden;
                     if (editor.Visible)
                         allHidden = false;
                 }
@@ -310,8 +320,9 @@ namespace gL8
                 if (editor == null) return null;
 
                 // The new editor is placed before the first existing editor that comes later in
-                // YhUg. When there is none, it goes at the end, so the display order follows YhUg.
-                int index = Wgh.zgc.GT4Z<Quaratia.Constants.PName>(YhUg, name);
+                // WidthAffectingPNames. When there is none, it goes at the end, so the display
+                // order follows WidthAffectingPNames.
+                int index = Wgh.zgc.GT4Z<Quaratia.Constants.PName>(WidthAffectingPNames, name);
                 var control = Wgh.zgc.dTqq<PropertyPanels.PropertiesEditor.GridItem>(Wgh.zgc.ATu5<PropertyPanels.PropertiesEditor.GridItem>(rs7e()), IsAfter);
 
                 InsertControl(control == null ? Wgh.zgc.Count((object)rs7e()) : Wgh.zgc.GT4Z<GnV.JnP>(rs7e(), control), editor, true);
@@ -319,7 +330,7 @@ namespace gL8
 
                 bool IsAfter(PropertyPanels.PropertiesEditor.GridItem other)
                 {
-                    return Wgh.zgc.GT4Z<Quaratia.Constants.PName>(YhUg, other.PropName) > index;
+                    return Wgh.zgc.GT4Z<Quaratia.Constants.PName>(WidthAffectingPNames, other.PropName) > index;
                 }
             }
 
