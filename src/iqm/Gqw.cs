@@ -376,9 +376,9 @@ namespace iqm
             separator.Text = wxDc.FxDB.bJku(19750);
             menu.mWoP(separator);
 
-            TxCT.pxCG openTabsList = new TxCT.pxCG(Quaratia.Platform.Component.Commands.ListStyle.List, new string[0], new object[0], 0, false, false);
-            openTabsList.LWpl(true);
-            openTabsList.uWpN(4);
+            ValueListControls.ValueListControl openTabsList = new ValueListControls.ValueListControl(Quaratia.Platform.Component.Commands.ListStyle.List, new string[0], new object[0], 0, false, false);
+            openTabsList.HasDataType = true;
+            openTabsList.ListIndex = 4;
             openTabsList.uW9Q(OnOpenTabSelected);
             openTabsCommand = new jxTc.fxTB(wxDc.FxDB.bJku(57348), openTabsList, null, null, null, null);
             menu.mWoP(CreateMenuItem(openTabsCommand, wxDc.FxDB.bJku(57368)));
@@ -394,18 +394,18 @@ namespace iqm
             {
                 return;
             }
-            TxCT.pxCG openTabsList = (TxCT.pxCG)openTabsCommand.Info;
-            openTabsList.hWpX(Wgh.zgc.vTqL(Wgh.zgc.Select(tabs, (Tab tab) => new KeyValuePair<object, string>(tab, tab.Name))));
+            ValueListControls.ValueListControl openTabsList = (ValueListControls.ValueListControl)openTabsCommand.Info;
+            openTabsList.ValueItems = Wgh.zgc.vTqL(Wgh.zgc.Select(tabs, (Tab tab) => new KeyValuePair<object, string>(tab, tab.Name)));
             SyncOpenTabsSelection();
         }
 
         private void SyncOpenTabsSelection()
         {
-            TxCT.pxCG openTabsList = (TxCT.pxCG)openTabsCommand.Info;
+            ValueListControls.ValueListControl openTabsList = (ValueListControls.ValueListControl)openTabsCommand.Info;
             int index = tabs.IndexOf(currentTab);
-            if (openTabsList.hChz() != index)
+            if (openTabsList.SelectedIndex != index)
             {
-                openTabsList.iCdJ(index);
+                openTabsList.SelectedIndex = index;
             }
         }
 
@@ -472,7 +472,7 @@ namespace iqm
             {
                 return;
             }
-            Tab tab = (Tab)((TxCT.pxCG)sender).Value;
+            Tab tab = (Tab)((ValueListControls.ValueListControl)sender).Value;
             if (tab != null)
             {
                 Client.DCAH(tab.PackageId, tab.ObjectId, false);
