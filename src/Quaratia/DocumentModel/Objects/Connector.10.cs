@@ -1,13 +1,13 @@
 using Quaratia.Platform.Drawing;
 using static Quaratia.Platform.BoxModel;
+using ConnectorEndpoint = SxqS.SxqM;
+using ConnectorStyle = qxug.jxuU;
 
 namespace Quaratia.DocumentModel.Objects
 {
-    // The members of the readable connector half Connector.cs that wait on pieces no build of the
-    // tree holds: the end slot type ConnectorEndpoint, the style type ConnectorStyle (and the box
-    // model FullBox), and the outline invalidation of the base (RichTextObject.InvalidateOutlines,
-    // InvalidationArgs<T>). Nothing reads the two fields. Kept apart so the rest of the class can
-    // compile.
+    // The members of the readable connector half Connector.cs on build C's types: the end slots
+    // hold the arrow rectangles of the two ends (NonOrthogonalArrowRects), the style is the curve
+    // painter (dylK), and the outline invalidation is the data change of oJ2 (OnDataChanged).
     public partial class Connector
     {
         // One slot for each end of the connector.
@@ -18,17 +18,17 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         private readonly ConnectorStyle connStyle = new ConnectorStyle
         {
-            BoxModel = FullBox,
-            LineJoin = LineJoin.Round
+            rW4m = BorderBox,
+            UW4B = LineJoin.Round
         };
 
         /// <inheritdoc />
-        public override void InvalidateOutlines(InvalidationArgs<object> invalidation, bool doPanelic = false)
+        public override void OnDataChanged(S2p.ValueEventArgs<object> invalidation, bool doPanelic = false)
         {
             // The flag is set before the base call, so any work triggered by the base sees the
             // geometry as stale.
             geometryDirty = true;
-            base.InvalidateOutlines(invalidation, doPanelic);
+            base.OnDataChanged(invalidation, doPanelic);
         }
     }
 }

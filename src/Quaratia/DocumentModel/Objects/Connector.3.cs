@@ -359,6 +359,18 @@ namespace Quaratia.DocumentModel.Objects
         }
 
         /// <summary>
+        /// Runs after the start point is set (StartPoint), with both ends in place: each end on a
+        /// rotated shape is re-attached to the side point that now lies on the side its anchor
+        /// names, since the side points turn with the shape. Ends on unrotated shapes, and free
+        /// ends, keep their anchors.
+        /// </summary>
+        private void UpdateAnchors()
+        {
+            FindNearestConnectorPoint(this.StartObj, ref this.directStartConnName);
+            FindNearestConnectorPoint(this.EndObj, ref this.directEndConnName);
+        }
+
+        /// <summary>
         /// Needs at least one segment; CheckValidity calls this only when SegmentCount is at least
         /// 1.
         /// </summary>

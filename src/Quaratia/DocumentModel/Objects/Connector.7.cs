@@ -10,52 +10,6 @@ namespace Quaratia.DocumentModel.Objects
     public partial class Connector : RichTextObject
     {
         /// <summary>
-        /// Yields the screen rectangles a redraw of this connector must cover: the path with a
-        /// margin, the arrowheads when border is true, and the label when it has text. Rectangles
-        /// may overlap and are not merged.
-        /// </summary>
-        public IEnumerable<Rectangle> GetDirtyRegions(bool border)
-        {
-            if (IsOrthogonal)
-            {
-                // The margin is half the border width, since the stroke extends that far either
-                // side of the path, but never under 3 units, so thin lines still get a small
-                // margin. A 10-wide border gives 5, a 2-wide border gives 3.
-                var pad = Math.Max(3.0, BorderWidth / 2.0);
-                foreach (var box in GetSegmentRectangles(pad))
-                {
-                    yield return box;
-                }
-            }
-            else
-            {
-                // Same margin rule as the orthogonal branch; the two must stay in step or bent and
-                // straight connectors would leave different stray pixels.
-                var pad = Math.Max(3.0, BorderWidth / 2.0);
-                foreach (var box in NonOrthogonalPaths(pad))
-                {
-                    yield return box;
-                }
-            }
-            if (border)
-            {
-                // A double line is drawn with twice the border width, so its arrowhead area is
-                // sized from that doubled width.
-                var width = LineType.IsDouble() ? BorderWidth * 2.0 : BorderWidth;
-                // Each end is handled on its own, so a connector with an arrow at only one end
-                // yields just one arrowhead rectangle.
-                if (LineEnds.fWDR != ArrowStyle.None)
-                    yield return (Rectangle)StartPoint.ExpandRect(width, LineEnds.fWDR.ToArrowType());
-                if (LineEnds.fWDx != ArrowStyle.None)
-                    yield return (Rectangle)EndPoint.ExpandRect(width, LineEnds.fWDx.ToArrowType());
-            }
-            if (global::MelsaVan.StringExtensions.IsNotEmpty(RichTextPanel.Text))
-            {
-                yield return (Rectangle)wylX();
-            }
-        }
-
-        /// <summary>
         /// Yields nothing when the connector type is neither a line nor a curve.
         /// </summary>
         private IEnumerable<Rectangle> NonOrthogonalPaths(double padding)

@@ -25,11 +25,6 @@ namespace Quaratia.DocumentModel.Objects
     // Connector.4.cs with its end handle bounds.
     public partial class Connector
     {
-        private readonly SxqS.SxqM[] kyaR = new SxqS.SxqM[2];
-
-        /// <summary>Paints the simple curve; its bounds and style are set before each draw.</summary>
-        private readonly qxug.jxuU oya6 = new qxug.jxuU();
-
         // from Connector.2.cs
         private void Rylf()
         {
@@ -199,13 +194,13 @@ namespace Quaratia.DocumentModel.Objects
                         ? ryla()
                         : new LineSegment(StartPoint, EndPoint);
 
-                    kyaR[0] = LineEnds.fWDR != ArrowStyle.None ? TxAj.LxAC.WmDB(anyline, LineEnds.fWDR, BorderWidth) : null;
-                    kyaR[1] = LineEnds.fWDx != ArrowStyle.None ? TxAj.LxAC.WmDB(anyline.SCxP(), LineEnds.fWDx, BorderWidth) : null;
+                    directSegments[0] = LineEnds.fWDR != ArrowStyle.None ? TxAj.LxAC.WmDB(anyline, LineEnds.fWDR, BorderWidth) : null;
+                    directSegments[1] = LineEnds.fWDx != ArrowStyle.None ? TxAj.LxAC.WmDB(anyline.SCxP(), LineEnds.fWDx, BorderWidth) : null;
                     geometryDirty = false;
                 }
                 // An end with no arrow style leaves a null slot, and those slots are filtered out
                 // here.
-                return kyaR.Where(arrowRect => arrowRect != null);
+                return directSegments.Where(arrowRect => arrowRect != null);
             }
         }
 
@@ -312,9 +307,9 @@ namespace Quaratia.DocumentModel.Objects
                 Wylu(renderTarget, rlms);
             }
 
-            oya6.dW4s = SizingRect;
-            oya6.BWuc(e00q());
-            oya6.JWqP(shpVarB, renderTarget, curve);
+            connStyle.dW4s = SizingRect;
+            connStyle.BWuc(e00q());
+            connStyle.JWqP(shpVarB, renderTarget, curve);
         }
 
         private void hyll(Ix7j.jx7C renderTarget, ShapeVarBlocker shpVarB, RectangleD rlms)

@@ -131,7 +131,7 @@ namespace Quaratia.DocumentModel.Objects
             segments = new List<ConnectorSegment>();
             Initialized = false;
 
-            InitOutlineBounds();
+            InitializeCaption();
 
             connectorIntersections = new ConnectorIntersections(this);
         }
@@ -210,7 +210,7 @@ namespace Quaratia.DocumentModel.Objects
         protected override void OnLocationChanged(EventArgs e)
         {
             base.OnLocationChanged(e);
-            RecalculateSegments();
+            Rylf();
             InvalidateArea();
             geometryDirty = true;
         }
@@ -443,7 +443,7 @@ namespace Quaratia.DocumentModel.Objects
                 if (directEndPoint != value.Round(0, MidpointRounding.AwayFromZero))
                 {
                     directEndPoint = value.Round(0, MidpointRounding.AwayFromZero);
-                    RecalculateSegments();
+                    Rylf();
                     InvalidateArea();
                 }
 

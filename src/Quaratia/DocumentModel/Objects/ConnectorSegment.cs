@@ -17,6 +17,13 @@ namespace Quaratia.DocumentModel.Objects
             toPoint = to;
         }
 
+        /// <summary>
+        /// Read by Connector.CheckValidity: while any segment of a connector has it set, the
+        /// connector's segments count as needing to be built again. Nothing in the tree sets it
+        /// yet, so it stays false.
+        /// </summary>
+        public bool isDraggable;
+
         private UnitPoint fromPoint;
         public UnitPoint FromPoint
         {
