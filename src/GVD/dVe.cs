@@ -269,6 +269,76 @@ namespace GVD
             return lastWriteTime;
         }
 
+        /// <summary>
+        /// The names of the version parts at the root (the items whose names hold the version
+        /// marker); empty when there are none. Build B's twin is UfB.If0.W2FF.
+        /// </summary>
+        public List<string> hTgE()
+        {
+            using (this.AcquireLock())
+            {
+                var items = this.Header.Root.Items;
+                List<string> keys = items == null
+                    ? null
+                    : items.Keys.Where(x => x.Contains(wxDc.FxDB.bJku(202394))).ToList();
+                return keys ?? new List<string>();
+            }
+        }
+
+        /// <summary>
+        /// Imports an archive (aVu.hVq's format) read from source into the target store, each part
+        /// under its path. The team-storage part is imported only when extractTeam is set. An
+        /// unreadable index gives false and the reason. Build B's twin is UfB.If0.k2Fs.
+        /// </summary>
+        public static bool lTgd(object source, object target, bool extractTeam, out string error, List<string> path = null)
+        {
+            var root = aVu.hVq.ReadDirectory(source, out uint headerLength, out error)?.root;
+            if (root == null)
+                return false;
+
+            // Part offsets count from the end of the index, which starts after the 4-byte
+            // signature and the 4-byte index length.
+            ImportGroup((Stream)source, headerLength + 8L, root, (dVe)target, path ?? new List<string>(), extractTeam);
+            error = null;
+            return true;
+        }
+
+        private static void ImportGroup(Stream source, long dataStart, aVu.hVq.Node group, dVe target, List<string> path, bool extractTeam)
+        {
+            if (group.children != null)
+            {
+                foreach (var child in group.children)
+                {
+                    // One path list serves every level; each level pops its own name again.
+                    path.Add(child.Key);
+                    ImportGroup(source, dataStart, child.Value, target, path, extractTeam);
+                    path.RemoveAt(path.Count - 1);
+                }
+            }
+
+            if (group.parts != null)
+            {
+                foreach (var part in group.parts)
+                {
+                    if (part.Key == wxDc.FxDB.bJku(42134) && !extractTeam)
+                        continue;
+
+                    string[] key = new string[path.Count + 1];
+                    path.CopyTo(key);
+                    key[path.Count] = part.Key;
+
+                    source.Seek(part.Value + dataStart, SeekOrigin.Begin);
+                    byte[] prefix = new byte[8];
+                    source.Read(prefix, 0, prefix.Length);
+                    // The first word is the CRC; only the second, the data length, is used.
+                    uint length = BitConverter.ToUInt32(prefix, 4);
+
+                    using (var stream = target.sC5h(key, null))
+                        aVu.hVq.WriteFile(source, stream, length);
+                }
+            }
+        }
+
         private static List<XVU.lVX> CollectItems(cVI.aV1 group)
         {
             var result = new List<XVU.lVX>();
