@@ -266,7 +266,7 @@ namespace Pbk
 				// A radial gradient needs exactly three points, so any other count is replaced by
 				// the default.
 				if (this.rotate == null || this.rotate.Length != 3)
-					this.rotate = Irba.RadialGradient.Qn0b.ToArray();
+					this.rotate = Irba.RadialGradient.DefaultPoints.ToArray();
 
 				var bag = new Irba.RadialGradient(this.rotate);
 				bag.GnNm(new List<jrVc.SrVL>(this.Stops));

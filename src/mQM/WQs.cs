@@ -141,7 +141,7 @@ public class WQs : E0G.Q0q
 		FO7k(Fill.xnNh(), GradientPointType.Axis1, maxStop);
 		if (Fill is Irba.RadialGradient radialFill)
 		{
-			FO7k(radialFill.sn0v(), GradientPointType.Axis2, null);
+			FO7k(radialFill.Offset, GradientPointType.Axis2, null);
 		}
 		// An end stop at or below 0, or within 1e-05 of 0, is shown by the centre handle and so
 		// gets no stop zone of its own.
@@ -542,16 +542,16 @@ public class WQs : E0G.Q0q
 		Irba.RadialGradient radialFill = Fill as Irba.RadialGradient;
 		irxv.srxh center = transform * radialFill.Center;
 		irxv.srxh axis1 = transform * radialFill.xnNh();
-		irxv.srxh axis2 = transform * radialFill.sn0v();
+		irxv.srxh axis2 = transform * radialFill.Offset;
 		// When VrKa.HnUB succeeds, the fill's two axis points are written back in fill space,
 		// through the inverse transform.
-		bool flag = RadialGradient.HnUB(axis1 - center, axis2 - center, out var origin, out var height);
+		bool flag = FrK8.RadialGradient.GetPrincipalAxes(axis1 - center, axis2 - center, out var origin, out var height);
 		irxv.srxh axisEnd = origin + center;
 		if (flag)
 		{
 			LU5 inverse = transform.D2c8();
 			radialFill.BnNo(inverse * axisEnd);
-			radialFill.In0X(inverse * (height + center));
+			radialFill.Offset = inverse * (height + center);
 		}
 		TOG6 = qrxm.Irxp.JcGY(center, axisEnd, height.VcjF());
 	}
