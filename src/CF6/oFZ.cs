@@ -107,6 +107,16 @@ namespace CF6
             return d0J3() == O0JX;
         }
 
+        /// <summary>
+        /// Whether an action's info made for this path cannot move to another path, so a
+        /// replaced path gets a new info (IxPathInfoMapAction.ReplacePath): the targets of R0Jd
+        /// and d0JH, as build B's k9T.wgIx groups them (a match by role, a guess).
+        /// </summary>
+        public bool RequiresNewInfo()
+        {
+            return d0JH() || R0Jd();
+        }
+
         /// <summary>True for every fixed special id; such targets have no widget path to walk.</summary>
         public bool y0Jf()
         {

@@ -119,7 +119,7 @@ namespace KKj
 			{
 				zone.Visible = true;
 			}
-			Editor.pMSf(true);
+			((PM6.RMZ)Editor).pMSf(true);
 			Qy1t().u0hF(true, true);
 			ArrangeStates(false);
 			canEditStates = MemberCanEdit();
@@ -252,7 +252,7 @@ namespace KKj
 			{
 				zone.DCDF();
 			}
-			Editor.qMpP().Oyq9();
+			((PM6.RMZ)Editor).qMpP().Oyq9();
 		}
 
 		private IEnumerable<QKX.dKp> StateZones()
@@ -341,7 +341,7 @@ namespace KKj
 		{
 			// Delete removes the current state only when nothing is selected or the editor reports
 			// so, and never the last remaining state.
-			if (My1M() && key == AxKeys.Delete && (Editor.Selection.IsEmpty() || Editor.lMzk()))
+			if (My1M() && key == AxKeys.Delete && (Editor.Selection.IsEmpty() || ((PM6.RMZ)Editor).lMzk()))
 			{
 				if (Qy1t()?.CurrentPanelState != null && Qy1t().NumberOfPanelStates > 1)
 				{

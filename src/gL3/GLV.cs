@@ -52,6 +52,21 @@ namespace gL3
             this.nh50(ELP.JLl.Ah5i.GetKeyFromValue(this.stateSelector.lsbf()));
         }
 
+        /// <summary>
+        /// Shows the state styles of the widgets (the editor's selection when widgets is null) in
+        /// a modal dialog that opens on the given state. yh5Q runs as the dialog closes, so the
+        /// previews go back to the normal state and the panel stops following its style. The
+        /// dialog's title is a hidden string whose build C id is not known, so none is set.
+        /// </summary>
+        public static void dh5k(PM6.RMZ editor, IxStyleState state, IEnumerable<YJv.oJ2> widgets)
+        {
+            GLV panel = new GLV(editor, state, widgets);
+            H4h.k4c content = new H4h.k4c();
+            content.Content = panel;
+            content.qhp5().VhA8(panel.yh5Q);
+            content.Khp2();
+        }
+
         private void InitializeControls()
         {
             this.bhf5();

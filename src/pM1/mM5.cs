@@ -618,6 +618,50 @@ namespace pM1
 				guideId = Guid.Empty;
 			}
 		}
+		/// <summary>
+		/// Puts the print guides back at the page breaks of the current print setup, after it
+		/// was saved (editor's dMnQ, print setup command): the page's old print guides leave its
+		/// collection and new ones are added at every multiple of the printable width (vertical)
+		/// and height (horizontal) up to the diagram's size, at least at the first break. They are
+		/// added as generated guides, so a page change removes them with the page-size guides,
+		/// and the collection's events make and drop their zones. The breaks are the ones the
+		/// editor snaps to (GetPrintableWidth, GetPrintableHeight); a zero page size gives none.
+		/// </summary>
+		public void jy0M()
+		{
+			if (page == null)
+			{
+				return;
+			}
+			List<RulerGuide> oldGuides = page.DefaultViewDefinitions.RulerGuides.Print().ToList();
+			if (oldGuides.Count > 0)
+			{
+				page.DefaultViewDefinitions.RemoveRulerGuides(oldGuides);
+			}
+			if (Diagram == null)
+			{
+				return;
+			}
+			global::Quaratia.SizeD size = RFO.SF0.X0xG(Diagram).Size;
+			var guides = new List<RulerGuide>();
+			AddPrintGuides(guides, Orientation.Vertical, GetEditor().GetPrintableWidth(), size.Width);
+			AddPrintGuides(guides, Orientation.Horizontal, GetEditor().GetPrintableHeight(), size.Height);
+			if (guides.Count > 0)
+			{
+				page.DefaultViewDefinitions.AddRulerGuides(guides);
+			}
+		}
+		private void AddPrintGuides(List<RulerGuide> guides, Orientation orientation, double pageSize, double extent)
+		{
+			if (global::MathUtilities.MathExtensions.IsZero(pageSize, 1.0E-05) || pageSize < 0.0)
+			{
+				return;
+			}
+			for (double value = pageSize; value <= Math.Max(extent, pageSize); value += pageSize)
+			{
+				guides.Add(new RulerGuide(page, orientation, (int)value, false));
+			}
+		}
 		internal bool IsPageSizeModelGuide(RulerGuide guide)
 		{
 			return page.DefaultViewDefinitions.IsJustAdded(guide);

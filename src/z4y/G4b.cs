@@ -104,10 +104,10 @@ namespace z4y
             :
                     this(controlSize, variableWidth, false, fontSize, 150d)
         {
-            // The style groups are placed between two JnP instances, with nhUT added just before
+            // The style groups are placed between two JnP instances, with SectionTitle added just before
             // the groups.
             AddControl(new JnP(), true);
-            AddControl(nhUT, true);
+            AddControl(SectionTitle, true);
             // Passes the whole width-affecting list, so the groups appear in the same order as
             // WidthAffectingPNames.
             AddControlRange(SelectStyleGroups(WidthAffectingPNames));
@@ -115,9 +115,20 @@ namespace z4y
         }
         private IEnumerable<GridItem> SelectStyleGroups(params PName[] pNames)
         {
-            // Maps each name to its registered GridItem, in the order given; an empty array yields an
+            // Maps each name to a GridItem through kCsw, in the order given; an empty array yields an
             // empty sequence.
-            return zgc.Select<PName, GridItem>(pNames, new igb<PName, GridItem>(name => FindGridItem(name, false, -1d)));
+            return zgc.Select<PName, GridItem>(pNames, new igb<PName, GridItem>(kCsw));
+        }
+
+        /// <summary>
+        /// The row for a property, which subclasses extend (gL8.dLa wires its rows' events here
+        /// and adds the row when it is new). The base gives the row the editor holds for the name,
+        /// or null when it holds none: the rows' titles are hidden strings whose build C ids are not
+        /// known, so the base builds no new ones.
+        /// </summary>
+        protected virtual GridItem kCsw(PName name)
+        {
+            return FindGridItem(name, false, -1d);
         }
 
         /// <summary>

@@ -45,11 +45,11 @@ namespace Quaratia.Platform
             object[] inputTypeValues = Wgh.zgc.vTqL<string>(Wgh.zgc.Select<InputType, string>(InputTypeFunctions.AllTypes(), new YgM.igb<InputType, string>(Lambdas.Instance.fsz)));
             // Drop-down list built from the paired label and value arrays; a change to one array
             // without the other breaks the pairing between what is shown and what is stored.
-            TxCT.pxCG inputTypeList = new TxCT.pxCG(ListStyle.DropDown, inputTypeLabels, inputTypeValues, 0, false, true);
+            ValueListControls.ValueListControl inputTypeList = new ValueListControls.ValueListControl(ListStyle.List, inputTypeLabels, inputTypeValues, 0, false, true);
             // Shows the first input type as the initial choice; this calls First, so AllTypes()
             // must not be empty or the static constructor throws and the whole type fails to
             // initialise.
-            inputTypeList.GWpr(new object[] { InputTypeFunctions.ToDisplayString(Wgh.zgc.First<InputType>(InputTypeFunctions.AllTypes())) });
+            inputTypeList.DataItems = new object[] { InputTypeFunctions.ToDisplayString(Wgh.zgc.First<InputType>(InputTypeFunctions.AllTypes())) };
             iyux = new jxTc.fxTB(inputTypeLabel, inputTypeList, null, null, null, null);
 
             lyui = new jxTc.fxTB(wxDc.FxDB.bJku(194382), new uxTo.NxTY(null, null, Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>()), null, null, null, null);
