@@ -4,7 +4,6 @@ using Quaratia.DocumentModel.Objects.Widgets;
 using Quaratia.Platform;
 using Quaratia.Platform.Controls;
 using Quaratia.Platform.Drawing;
-using Quaratia.Shared.MessagingService;
 using MelsaVan;
 using System.Diagnostics.CodeAnalysis;
 using System;
@@ -43,7 +42,7 @@ namespace hGr {
         }
 
         public static void AtAE(object editor, System.Collections.Generic.IEnumerable<YJv.oJ2> nodes, TreeNodeObjectEditType editType) {
-            ((PM6.RMZ)editor).mMUh(new TreeNodeObjectEdit(new nF8.qFa(nodes), editType), true);
+            ((PM6.RMZ)editor).mMUh(new TreeNodeObjectEdit(new nF8.qFa(nodes).Cast<DiagramObject>(), editType), true);
         }
 
         private GnV.JnP RtAI(ICollection<string> ids, WidgetSpecificProps prop) {
@@ -438,8 +437,8 @@ namespace hGr {
 
             foreach (var view in ttpF()) {
                 // A view is cleared if the event demands all views, or if it is not the one held
-                // in Ntj3.
-                if (e.gvgk() || view != Ntj3) {
+                // in matchingEditor.
+                if (e.gvgk() || view != matchingEditor) {
                     view.NFg(null);
                 }
             }

@@ -9,8 +9,7 @@ namespace Quaratia.DocumentModel.Interaction
 {
     /// <summary>
     /// The members of IxFireEventsAction that wait on pieces the tree lacks: the shared filter
-    /// list of the actions (u1xR), the raising widget's path (IxDiagramObjectPath, the info's r11t)
-    /// and the map's hand-over of a raised action (dy90, qy9d).
+    /// list of the actions (u1xR) and the raising widget's path (IxDiagramObjectPath, the info's r11t).
     /// </summary>
     public partial class IxFireEventsAction
     {
@@ -28,7 +27,7 @@ namespace Quaratia.DocumentModel.Interaction
             if (!Raised) {
                 return;
             }
-            VLPk(DiagramObjectPath.Pygq(o));
+            AddPath(DiagramObjectPath.Pygq(o));
         }
 
         public IxDiagramObjectPath GetRaisingWidgetPath(DiagramObjectPath path)
@@ -37,8 +36,8 @@ namespace Quaratia.DocumentModel.Interaction
         }
 
         /// <summary>
-        /// After the base step, the cached object is dropped. A raised action whose path is not an
-        /// IxDiagramObjectPath is also handed to IxMap.
+        /// After the base step, the cached object is dropped. A raised action whose owner is not an
+        /// IxDiagramObjectPath is also taken out of IxMap's tree (its row found by H01Y, removed by a0Kw).
         /// </summary>
         protected override void OnLoadComplete()
         {
@@ -47,7 +46,7 @@ namespace Quaratia.DocumentModel.Interaction
             if (!Raised || qCEh() is IxDiagramObjectPath) {
                 return;
             }
-            IxMap.dy90(IxMap.qy9d(this));
+            IxMap.a0Kw(IxMap.H01Y(this));
         }
 
         /// <summary>
