@@ -273,7 +273,7 @@ namespace PropertyPanels {
 		}
 
 		protected static ComboItem<T> CreateComboItem<T>(PName prop, object title, object combo, Func<yxda.Cxdq<T>, string> stringFromFunction, Func<yxda.Cxdq<T>, string, bool> setFromStringFunction, double units = 72, LayoutAlignment alignment = LayoutAlignment.Near) {
-			var item = new ComboItem<T>(prop, hVv.VV2.DT1g(title), (Qf6.QfZ) combo, null, units, alignment);
+			var item = new ComboItem<T>(prop, hVv.VV2.DT1g((string) title), (Qf6.QfZ) combo, null, units, alignment);
 			item.ModelAsString = new YgM.igb<yxda.Cxdq<T>, string>(p => stringFromFunction(p));
 			item.SetModelFromString = new bgW.igS<yxda.Cxdq<T>, string, bool>((p, text) => setFromStringFunction(p, text));
 			return item;
@@ -1054,6 +1054,20 @@ namespace PropertyPanels {
 			/// The toggle button control
 			/// </summary>
 			protected readonly Eff.wfO ToggleButton;
+
+			/// <summary>
+			/// The row's content is one toggle button with the tooltip; a click (which flips the
+			/// button first) writes its state to the model.
+			/// </summary>
+			protected ToggleItem(PName prop, string title, string tooltip) : base(prop, title) {
+				var button = new Eff.wfO();
+				button.Toggle = true;
+				button.ToolTip = tooltip;
+				button.WsGT(GlobalControlSize);
+				ToggleButton = button;
+				SetContent(button, LayoutAlignment.Near);
+				button.osDP(ApplyValue);
+			}
 		}
 
 		protected class BoolToggleItem : ToggleItem<bool> {

@@ -12,6 +12,7 @@ using gfv;
 using GnV;
 using h2J;
 using H4h;
+using h4Q;
 using PropertyPanels;
 using HgT;
 using hVv;
@@ -34,6 +35,7 @@ using Wgh;
 using wfu;
 using wxDc;
 using MelsaVan.Models.Grid;
+using MelsaVan.DotNet.Forms.Controls;
 using XxxR;
 using Xxsz;
 using yO2;
@@ -60,11 +62,11 @@ namespace oLB
 
         private TextLabel headerLabel;
 
-        private readonly PropertiesEditor styleEditor = new PropertiesEditor();
+        private readonly M4A styleEditor = new M4A();
 
-        private qOE<Exsh<TStyle>> defaultStyleList;
+        private LinesPanel<Exsh<TStyle>> defaultStyleList;
 
-        private qOE<Exsh<TStyle>> styleList;
+        private LinesPanel<Exsh<TStyle>> styleList;
 
         private wfO deleteButton;
 
@@ -121,7 +123,7 @@ namespace oLB
 
         protected List<TStyle> wheR() => qCsu().MmKJ;
 
-        protected PropertiesEditor Ohea() => styleEditor;
+        protected M4A Ohea() => styleEditor;
 
         private wfO GetDeleteButton() => deleteButton;
 
@@ -191,7 +193,7 @@ namespace oLB
             // InsertStyle computes its position from an empty selection.
             if (styleToAdd != null)
             {
-                styleList.MsqP(-1);
+                styleList.SelectedIndex = -1;
                 InsertStyle(styleToAdd);
                 // If fxsm.lmmY accepts the new style it is taken out of vmKu again, and addedStyle
                 // stays unset, so che8 will not report it as added.
@@ -204,7 +206,7 @@ namespace oLB
                     addedStyle = styleToAdd;
                 }
                 VCsp();
-                styleList.Dsqw(null);
+                styleList.EditSelectedItem(null);
                 return;
             }
             // With no matching style in the list the default-style row is selected instead;
@@ -213,12 +215,12 @@ namespace oLB
             int index = wheR().IndexOf(lCsI());
             if (index < 0)
             {
-                defaultStyleList.MsqP(0);
+                defaultStyleList.SelectedIndex = 0;
             }
             else
             {
-                styleList.MsqP(index);
-                styleList.fsg1(styleList.JsqK().Parent.Location - 10.0);
+                styleList.SelectedIndex = index;
+                styleList.fsg1(styleList.SelectedItem.Parent.Location - 10.0);
             }
             styleList.Focus();
         }
@@ -241,9 +243,9 @@ namespace oLB
         /// The default-style list holds exactly one item, so index 0 there means the default style
         /// is the active selection.
         /// </summary>
-        protected bool Ohe9() => defaultStyleList.xsqg() == 0;
+        protected bool Ohe9() => defaultStyleList.SelectedIndex == 0;
 
-        private qOE<Exsh<TStyle>> GetActiveList() => Ohe9() ? defaultStyleList : styleList;
+        private LinesPanel<Exsh<TStyle>> GetActiveList() => Ohe9() ? defaultStyleList : styleList;
 
         private void BuildLayout()
         {
@@ -285,24 +287,24 @@ namespace oLB
             toolbar.Oshq(new GridTrackSize[] { GridTrackSize.Fit, GridTrackSize.Fit, GridTrackSize.Fit, GridTrackSize.Fit, GridTrackSize.OneProportion });
             toolbar.AddControls(new JnP[] { add, GetDuplicateButton(), GetMoveUpButton(), GetMoveDownButton(), deleteAlignment });
 
-            var defaultList = new qOE<Exsh<TStyle>>(null);
+            var defaultList = new LinesPanel<Exsh<TStyle>>(null);
             defaultList.Margin = HtN.Current.yvSU();
             defaultList.BsgP(false);
             defaultStyleList = defaultList;
-            defaultStyleList.es4b(OnDefaultSelectionChanged);
+            defaultStyleList.SelectionChanged += OnDefaultSelectionChanged;
 
-            var list = new qOE<Exsh<TStyle>>(null);
-            list.gsqe(true);
-            list.Ws40(true);
+            var list = new LinesPanel<Exsh<TStyle>>(null);
+            list.MultiSelect = true;
+            list.InlineEditEnabled = true;
             list.Ws7G(true);
             styleList = list;
-            styleList.es4b(OnStyleSelectionChanged);
-            styleList.As49(OnStylesReordered);
-            styleList.as45(OnCanMoveUpChanged);
-            styleList.ps4N(OnCanMoveDownChanged);
-            styleList.fs4U(OnCanDeleteChanged);
-            styleList.Gs4r(OnCanDuplicateChanged);
-            styleList.ks9n(OnStyleRenamed);
+            styleList.SelectionChanged += OnStyleSelectionChanged;
+            styleList.ContentsChanged += OnStylesReordered;
+            styleList.CanMoveUpChanged += OnCanMoveUpChanged;
+            styleList.CanMoveDownChanged += OnCanMoveDownChanged;
+            styleList.CanRemoveChanged += OnCanDeleteChanged;
+            styleList.CanDuplicateChanged += OnCanDuplicateChanged;
+            styleList.TextValidating += OnStyleRenamed;
 
             headerLabel = new TextLabel(FxDB.bJku(3272), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             Ohea().Phng(false);
@@ -354,13 +356,13 @@ namespace oLB
             AddControl(root, true);
         }
 
-        private void OnCanMoveUpChanged(object sender, EventArgs e) => GetMoveUpButton().SetActive(styleList.cs4u());
+        private void OnCanMoveUpChanged(object sender, EventArgs e) => GetMoveUpButton().SetActive(styleList.CanMoveUp);
 
-        private void OnCanMoveDownChanged(object sender, EventArgs e) => GetMoveDownButton().SetActive(styleList.qs4O());
+        private void OnCanMoveDownChanged(object sender, EventArgs e) => GetMoveDownButton().SetActive(styleList.CanMoveDown);
 
-        private void OnCanDeleteChanged(object sender, EventArgs e) => GetDeleteButton().SetActive(styleList.Ds4a());
+        private void OnCanDeleteChanged(object sender, EventArgs e) => GetDeleteButton().SetActive(styleList.CanRemove);
 
-        private void OnCanDuplicateChanged(object sender, EventArgs e) => GetDuplicateButton().SetActive(styleList.ys4P());
+        private void OnCanDuplicateChanged(object sender, EventArgs e) => GetDuplicateButton().SetActive(styleList.CanDuplicate);
 
         private void SaveOriginalState()
         {
@@ -379,11 +381,11 @@ namespace oLB
         {
             defaultStyleList.Items = PropertiesEditor.CreateStyleItems(zgc.WTqS(whe4()), whe4(), false);
             // The default list is made 2 units taller than its reported size.
-            defaultStyleList.MinimumHeight = defaultStyleList.Gs4s() + 2.0;
+            defaultStyleList.MinimumHeight = defaultStyleList.ContentHeight + 2.0;
             styleList.Items = PropertiesEditor.CreateStyleItems(wheR(), whe4(), false);
             // afterRemoval is passed on so the active list can adjust its selection once rows are
             // gone.
-            GetActiveList().Dsu6(true, afterRemoval);
+            GetActiveList().UpdateItems(true, afterRemoval);
             UpdateEditor();
         }
 
@@ -391,7 +393,7 @@ namespace oLB
         {
             if (!Ohe9())
             {
-                return styleList.Lsq3().Count > 1;
+                return styleList.SelectedIndices.Count > 1;
             }
             return false;
         }
@@ -400,7 +402,7 @@ namespace oLB
         {
             if (HasMultipleSelection())
             {
-                return zgc.Select(styleList.isqE(), item => item.Style);
+                return zgc.Select(styleList.SelectedItems, item => item.Style);
             }
             return zgc.WTqS(GetSelectedStyle());
         }
@@ -414,7 +416,7 @@ namespace oLB
             {
                 return fxsm.gmWt(the5(), FxDB.bJku(133934));
             }
-            Exsh<TStyle> item = GetActiveList().JsqK();
+            Exsh<TStyle> item = GetActiveList().SelectedItem;
             return item == null ? default(TStyle) : item.Style;
         }
 
@@ -537,7 +539,7 @@ namespace oLB
             }
             // Selecting the default row clears the style-list selection so only one list is ever
             // active.
-            styleList.MsqP(-1);
+            styleList.SelectedIndex = -1;
             UpdateEditor();
             headerLabel.Text = VV2.DT1g(FxDB.bJku(3272));
         }
@@ -546,9 +548,9 @@ namespace oLB
         {
             // An index of -1 means the selection was only cleared, so the default list and header
             // are left unchanged.
-            if (styleList.xsqg() != -1)
+            if (styleList.SelectedIndex != -1)
             {
-                defaultStyleList.MsqP(-1);
+                defaultStyleList.SelectedIndex = -1;
                 headerLabel.Text = VV2.DT1g(FxDB.bJku(133982));
             }
             UpdateEditor();
@@ -559,7 +561,7 @@ namespace oLB
             // The backing list is rebuilt from the list's current item order, so the model always
             // follows drag-and-drop reordering.
             wheR().Clear();
-            wheR().AddRange(zgc.dTqw(zgc.Select(styleList.Items, item => item.Style)));
+            wheR().AddRange(zgc.dTqw<TStyle>(zgc.Select(styleList.Items, item => item.Style)));
         }
 
         private void OnAddClicked(object sender, a2t e)
@@ -581,11 +583,11 @@ namespace oLB
         {
             // The insert position comes from the current selection, and the new item is selected
             // and put into rename mode right away.
-            int index = styleList.Ps4z.ssJP();
+            int index = styleList.InternalListBox.ssJP();
             wheR().Insert(index, style);
             RefreshLists();
-            styleList.MsqP(index);
-            styleList.Dsqw(null);
+            styleList.SelectedIndex = index;
+            styleList.EditSelectedItem(null);
             LCsL();
         }
 
@@ -645,19 +647,19 @@ namespace oLB
             // Deleted styles are kept in vmKu rather than dropped, so a cancel can find them again
             // when rebuilding the original list.
             qCsu().vmKu.AddRange(the5());
-            zgc.oTqf(wheR(), styleList.Ps4z.Msum);
+            zgc.oTqf(wheR(), styleList.InternalListBox.Msum);
             RefreshLists(true);
             LCsL();
         }
 
         private void OnMoveUpClicked(object sender, a2t e)
         {
-            styleList.Csqs();
+            styleList.MoveUp();
         }
 
         private void OnMoveDownClicked(object sender, a2t e)
         {
-            styleList.nsqm();
+            styleList.MoveDown();
         }
 
         private void OnActionClicked(object sender, a2t e) => VCsp();
