@@ -99,7 +99,7 @@ namespace hAx
 
         protected yO2.qOE<V0H.TextLabel> I7i(int height)
         {
-            yO2.qOE<V0H.TextLabel> result = new yO2.qOE<V0H.TextLabel>(null);
+            yO2.qOE<V0H.TextLabel> result = new MelsaVan.DotNet.Forms.Controls.LinesPanel<V0H.TextLabel>(null);
             result.PsqS(true);
             result.Ssqp(true);
             result.Ys4w(false);

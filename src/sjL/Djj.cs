@@ -414,7 +414,7 @@ namespace sjL
             listPanel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             listPanel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 
-            yO2.qOE<Cmd.Pmx> list = new yO2.qOE<Cmd.Pmx>(wxDc.FxDB.bJku(99554));
+            yO2.qOE<Cmd.Pmx> list = new MelsaVan.DotNet.Forms.Controls.LinesPanel<Cmd.Pmx>(wxDc.FxDB.bJku(99554));
             list.SetStyleName(wxDc.FxDB.bJku(15078));
             viewList = list;
             viewList.es4b(new System.EventHandler(OnViewListSelectionChanged));
