@@ -1,6 +1,6 @@
 using System;
 using System.Xml.Linq;
-using qxaI;
+using FilterResults;
 using uxa5;
 using TwoWayCollections;
 
@@ -10,7 +10,7 @@ namespace FxaY
     {
         internal Quaratia.Platform.Drawing.PorterDuffOperation hWiY;
 
-        internal Gxa1 DWi6;
+        internal FilterResult DWi6;
 
         /// <summary>
         /// NaN marks a coefficient as unset; only coefficients that are set are written as
@@ -72,9 +72,9 @@ namespace FxaY
         public override System.Xml.Linq.XElement qChn()
         {
             var ele = new System.Xml.Linq.XElement(sxQR.CWidgetBase.PrimaryNamespace + "PorterDuffEffect");
-            // DWi6 must be set before serialising, since its TWiH result is added as the child
+            // DWi6 must be set before serialising, since its ToAttribute result is added as the child
             // gradient map.
-            ele.Add(DWi6.TWiH("ChildGradientMap"));
+            ele.Add(DWi6.ToAttribute("ChildGradientMap"));
             if (!global::Shared.Numerics.NumberExtensions.IsNaN(coefficients[0]))
             {
                 Nxuv.vxu2.JWRy(ele, "Matte", coefficients[0]);
