@@ -1,13 +1,13 @@
 using System.Collections.Generic;
 using System.Xml.Linq;
-using qxaI;
+using FilterResults;
 using uxa5;
 
 namespace FxaB
 {
     public class Gxao : gxag
     {
-        internal readonly List<Gxa1> fWiX = new List<Gxa1>();
+        internal readonly List<FilterResult> fWiX = new List<FilterResult>();
 
         internal static Gxao mdfK;
 
@@ -21,7 +21,7 @@ namespace FxaB
             foreach (var gradientStop in fWiX)
             {
                 var item = new XElement(sxQR.CWidgetBase.PrimaryNamespace + "ColorPoint");
-                item.Add(gradientStop.TWiH("Color"));
+                item.Add(gradientStop.ToAttribute("Color"));
                 m.Add(item);
             }
 
