@@ -28,6 +28,13 @@ namespace Kxaq
             nWad = parent;
         }
 
+        /// <summary>Writes a point as two attributes of element (build B's Transform.AssignCoordinates).</summary>
+        internal static void hWaC(object element, global::Geometry.Vector2D point, object xName, object yName)
+        {
+            Nxuv.vxu2.JWRy(element, xName, point.X);
+            Nxuv.vxu2.JWRy(element, yName, point.Y);
+        }
+
         public override string ToString()
         {
             string text = lChS();
