@@ -527,6 +527,24 @@ namespace HxxX
             set { JmWf(PName.IMAGE, value); }
         }
 
+        // The resize constraints: the pins and the fixed size settings the constraints editor
+        // reads and writes.
+        public Position amu5() => ValueOf<Position>(PName.PIN_HORIZONTAL);
+
+        public void omue(Position a) => JmWf(PName.PIN_HORIZONTAL, a);
+
+        public Position RmuN() => ValueOf<Position>(PName.PIN_VERTICAL);
+
+        public void imuS(Position a) => JmWf(PName.PIN_VERTICAL, a);
+
+        public bool Amur() => ValueOf<bool>(PName.FIXED_WIDTH);
+
+        public void Lmup(bool a) => JmWf(PName.FIXED_WIDTH, a);
+
+        public bool bmuU() => ValueOf<bool>(PName.FIXED_HEIGHT);
+
+        public void TmuY(bool a) => JmWf(PName.FIXED_HEIGHT, a);
+
         // The stored type name is a hidden string whose build C id is not known;
         // the class name stands in until it is found.
         public override string TypeName => nameof(lxxp);

@@ -15,6 +15,7 @@ namespace wuW
         {
             public static readonly jn dnw = new jn();
 
+            public static igb<oJ2, bool> dnx;
             public static igb<oJ2, bool> dny;
             public static igb<oJ2, bool> dnz;
             public static igb<oJ2, bool> doa;

@@ -223,6 +223,36 @@ namespace wuW
         }
 
         /// <summary>
+        /// The connector section: the four connector style toggles (sharp turn, rounded turn, line,
+        /// simple curve), each writing its type through PtEZ, and a button that reflows the
+        /// connectors. No build keeps this builder; the tooltips are hidden strings whose ids are
+        /// not known, so they are left out, and the icon names are placeholders.
+        /// </summary>
+        private GnV.JnP RtEd()
+        {
+            Gtlu = CreateConnectorTypeToggle(uvO.Hv0.rvCz("connector_sharp_turn"));
+            Ttlq = CreateConnectorTypeToggle(uvO.Hv0.rvCz("connector_rounded_turn"));
+            Rtl4 = CreateConnectorTypeToggle(uvO.Hv0.rvCz("connector_line"));
+            UtlO = CreateConnectorTypeToggle(uvO.Hv0.rvCz("connector_curve"));
+            Eff.wfO reflowButton = new Eff.wfO(uvO.Hv0.rvCz("connector_reflow"), new global::Quaratia.SizeD(0d, 0d), false, false, null);
+            reflowButton.qsEc(new EventHandler<QvZ.Sv4>(ctEl));
+            VnM.jni row = new VnM.jni(true, 4d, true, null);
+            row.Vertical = false;
+            row.AddControls(new GnV.JnP[] { Gtlu, Ttlq, Rtl4, UtlO, reflowButton });
+            htlJ = new Tto.JnPProvider(LayoutAlignment.Left, LayoutAlignment.Top, new global::Quaratia.RectD(15d, 0d, 15d, 12d));
+            htlJ.Content = row;
+            return htlJ;
+        }
+
+        private Eff.wfO CreateConnectorTypeToggle(ox7b.IImage image)
+        {
+            Eff.wfO toggle = new Eff.wfO(image, new global::Quaratia.SizeD(0d, 0d), false, false, null);
+            toggle.Toggle = true;
+            toggle.fsEn(new EventHandler(PtEZ));
+            return toggle;
+        }
+
+        /// <summary>
         /// All four style toggles are cleared first, so a mixed selection leaves none of them set.
         /// </summary>
         private void RtEE(List<Connector> connectors)
