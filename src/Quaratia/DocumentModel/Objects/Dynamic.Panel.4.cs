@@ -28,7 +28,8 @@ namespace Quaratia.DocumentModel.Objects
     /// - RenderContext.GetRenderMode, BoxRenderer, Color, RenderHelper.DrawMask, MaskColors
     ///   (Render, RenderMaskedState and RenderInvisible that calls it);
     /// - ObjectHelper (GetOwnerState, GetChangeScope), GetProject and its change log, and ChangeSet
-    ///   (RenderScrollbars, SetPanelStates).
+    ///   (RenderScrollbars, SetPanelStates; build C's callers use ApplyNewValues in
+    ///   Dynamic.Panel.cs instead).
     /// Bounds() and RefreshPanelDiagrams() only forward to members above.
     /// </summary>
     public partial class DynamicPanel

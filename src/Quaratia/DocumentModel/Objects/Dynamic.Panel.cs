@@ -1141,6 +1141,83 @@ namespace Quaratia.DocumentModel.Objects
         }
 
         /// <summary>
+        /// Replaces the panel states with the specified named states, in order (build C's form of
+        /// SetPanelStates in Dynamic.Panel.4.cs).
+        /// </summary>
+        public void ApplyNewValues(List<oP8.sPq<string, PanelState>> states, out RepeaterDataEdits.RepeaterDataEdit repeaterDataEdit, bool carryRepeaterData)
+        {
+            using (SuspendSizeTracking())
+            {
+                // The current state is captured before the list is cleared. This lets the index
+                // follow the same state object to its new position, for example from index 2 to
+                // index 0 after a reorder.
+                var currentState = CurrentPanelState;
+                var requestedStates = new HashSet<PanelState>(states.Select(x => x.Second).Where(x => x != null));
+                // Requested states are matched by reference. Null entries in the request mean
+                // "create a new state" and never match an existing one.
+                var removedStates = m_PanelStates.Where(x => !requestedStates.Contains(x)).ToList();
+                var existingStates = new HashSet<PanelState>(m_PanelStates);
+                bool keptStates = false;
+
+                // The list is rebuilt in the requested order. Existing states are appended
+                // directly, without add events, and unknown or null entries are created through
+                // AddPanelState so that their add events fire.
+                m_PanelStates.Clear();
+                u0hF(false, true);
+
+                var addedStates = new List<oP8.sPq<PanelState, string>>();
+                foreach (var entry in states)
+                {
+                    if (entry.Second == null || !existingStates.Contains(entry.Second))
+                    {
+                        // A state object that was passed in but is not owned by this panel is
+                        // adopted as it is. Only a null entry gets a fresh PanelState.
+                        var newState = entry.Second ?? new PanelState(Guid.NewGuid(), WCEd());
+                        addedStates.Add(new oP8.sPq<PanelState, string>(newState, entry.First));
+                        AddPanelState(newState);
+                    }
+                    else
+                    {
+                        entry.Second.Name = entry.First;
+                        m_PanelStates.Add(entry.Second);
+                        keptStates = true;
+                    }
+                }
+
+                if (removedStates.Any())
+                {
+                    RemovePanelStates(removedStates);
+                }
+
+                // Names of added states are assigned only after all adds and removes are done.
+                // Build C keeps no project change log here (SetPanelStates recorded the change
+                // scope in it).
+                foreach (var added in addedStates)
+                {
+                    added.First.Name = added.Second;
+                }
+
+                if (keptStates)
+                {
+                    // If the previous current state was removed, IndexOf returns -1 and Math.Max
+                    // clamps the index to 0. When no state was kept at all, the index is left
+                    // unchanged; CurrentPanelState clamps it on read.
+                    CurrentPanelIndex = Math.Max(0, m_PanelStates.IndexOf(currentState));
+                    OnPanelStateMoved();
+                }
+
+                // The preview override may point to a diagram that was just removed, so it is
+                // cleared on every state edit.
+                PreviewSelectionDiagramOverride = null;
+                OnPanelStatesEdit();
+            }
+
+            // No build holds the edit that carries the repeater data of the panel's Data over a
+            // state change, so none is handed back yet, with or without carryRepeaterData.
+            repeaterDataEdit = null;
+        }
+
+        /// <summary>
         /// Fires when a panel state is added.
         /// </summary>
         public event EventHandler<PanelStatesEventArgs> PanelStateAdded

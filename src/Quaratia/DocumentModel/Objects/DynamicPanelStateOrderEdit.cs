@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using MelsaVanLib.Edits;
-using Quaratia.Utils;
+using oP8;
 using PanelState = global::Quaratia.Diagram.Interface.PanelState;
 
 namespace Quaratia.DocumentModel.Objects
@@ -21,9 +21,9 @@ namespace Quaratia.DocumentModel.Objects
         private readonly int _index;
 
         // 编辑前的状态名字和状态的顺序
-        private List<Pair<string, PanelState>> _before;
+        private List<sPq<string, PanelState>> _before;
         // 编辑后的状态名字和状态的顺序
-        private List<Pair<string, PanelState>> _after;
+        private List<sPq<string, PanelState>> _after;
 
         protected List<PanelState> States
         {
@@ -57,13 +57,13 @@ namespace Quaratia.DocumentModel.Objects
             {
                 // The previous order is captured before anything changes, and undo restores
                 // exactly this list.
-                this._before = new List<Pair<string, PanelState>>();
+                this._before = new List<sPq<string, PanelState>>();
                 using (var enumerator = this._panel.PanelStates.GetEnumerator())
                 {
                     while (enumerator.MoveNext())
                     {
                         PanelState panelState = enumerator.Current;
-                        this._before.Add(new Pair<string, PanelState>(panelState.Name, panelState));
+                        this._before.Add(new sPq<string, PanelState>(panelState.Name, panelState));
                     }
                 }
 
@@ -77,13 +77,13 @@ namespace Quaratia.DocumentModel.Objects
                 // Clamping keeps an index past the end, or a negative one, from throwing; moved
                 // states then go to the end or the front, in the order the caller passed them.
                 collection.InsertRange(Math.Min(Math.Max(num, 0), collection.Count), result);
-                this._after = new List<Pair<string, PanelState>>();
+                this._after = new List<sPq<string, PanelState>>();
                 using (List<PanelState>.Enumerator enumerator = collection.GetEnumerator())
                 {
                     while (enumerator.MoveNext())
                     {
                         PanelState panelState = enumerator.Current;
-                        this._after.Add(new Pair<string, PanelState>(panelState.Name, panelState));
+                        this._after.Add(new sPq<string, PanelState>(panelState.Name, panelState));
                     }
                 }
 
@@ -91,14 +91,14 @@ namespace Quaratia.DocumentModel.Objects
 
             // The applied order is read back from the panel so that a redo replays what the panel
             // actually kept, not only what was requested.
-            this._panel.SetPanelStates(this._after, out _, false);
+            this._panel.ApplyNewValues(this._after, out _, false);
             this._after.Clear();
             using (var enumerator = this._panel.PanelStates.GetEnumerator())
             {
                 while (enumerator.MoveNext())
                 {
                     PanelState panelState = enumerator.Current;
-                    this._after.Add(new Pair<string, PanelState>(panelState.Name, panelState));
+                    this._after.Add(new sPq<string, PanelState>(panelState.Name, panelState));
                 }
             }
 
@@ -111,7 +111,7 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         public override void RollBack()
         {
-            this._panel.SetPanelStates(this._before, out _, false);
+            this._panel.ApplyNewValues(this._before, out _, false);
             base.RollBack();
         }
 
