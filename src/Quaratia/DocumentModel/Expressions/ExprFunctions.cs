@@ -462,6 +462,58 @@ namespace Quaratia.DocumentModel.Expressions
         }
 
         /// <summary>
+        /// Lists the expression and every sub-expression in it, each before its parts and left
+        /// before right: both sides of a BinaryExpr, the arguments of an FCall, the items of an
+        /// ArrayExpr and the sub-expressions of a Block. Null input gives null; null parts are
+        /// skipped.
+        /// </summary>
+        public static List<Expr> FindAllExprs(Expr a)
+        {
+            if (a == null)
+            {
+                return null;
+            }
+            var list = new List<Expr>();
+            CollectExprs(a, list);
+            return list;
+        }
+
+        private static void CollectExprs(Expr a, List<Expr> list)
+        {
+            if (a == null)
+            {
+                return;
+            }
+            list.Add(a);
+            if (a is BinaryExpr be)
+            {
+                CollectExprs(be.LeftExpr, list);
+                CollectExprs(be.RightExpr, list);
+            }
+            else if (a is FCall fcall)
+            {
+                for (int i = 0; i < fcall.ArgCount; i++)
+                {
+                    CollectExprs(fcall.GetArg(i), list);
+                }
+            }
+            else if (a is ArrayExpr array)
+            {
+                foreach (Expr item in array.Items)
+                {
+                    CollectExprs(item, list);
+                }
+            }
+            else if (a is Block block)
+            {
+                foreach (Expr sub in block.SubExpressions)
+                {
+                    CollectExprs(sub, list);
+                }
+            }
+        }
+
+        /// <summary>
         /// Flattens nested And and Or nodes into one list in left-to-right order, dropping which
         /// operator joined them. For example, (a And b) Or c gives a, b, c. Comparisons and other
         /// expressions are kept whole.

@@ -12,7 +12,9 @@ namespace Quaratia.DocumentModel.Interaction
     [System.Diagnostics.DebuggerDisplay("{GetType().Name} {Description}")]
     public abstract class IxAction : ModelObject
     {
-        public static readonly string[] ActionTypes;
+        // The shared filter list that actions add their own names to (IxFireEventsAction.Filter);
+        // its entries are not known in this tree, so it starts empty rather than null.
+        public static readonly string[] ActionTypes = new string[0];
 
         private IFe.lFK _ixMap;
         private CF6.oFZ _thisIdentifier;

@@ -81,11 +81,11 @@ namespace Quaratia.DocumentModel.Interaction
             {
                 if (bUseExpressionDefault)
                 {
-                    return Localizer.Format("CaseCondition", ExprFunctions.GetExprDescription(Condition, false, false, true));
+                    return Localizer.Format("CaseCondition", ExprFunctions.ToDisplayString(Condition, false, false, true));
                 }
                 else
                 {
-                    return ExprFunctions.GetExprDescription(Condition, false, false, true);
+                    return ExprFunctions.ToDisplayString(Condition, false, false, true);
                 }
             }
             else if (bUseExpressionDefault)
@@ -232,21 +232,22 @@ namespace Quaratia.DocumentModel.Interaction
 
         public string ToString(bool bUseExprDefault, bool bDevDescription = false)
         {
-            return Localizer.Format("Case", ExprFunctions.GetExprDescription(_condition, bDevDescription, bUseExprDefault, false));
+            return Localizer.Format("Case", ExprFunctions.ToDisplayString(_condition, bDevDescription, bUseExprDefault, false));
         }
 
         public void UpdateDataSet()
         {
-            // References inside the condition are refreshed only when the map belongs to a
-            // WlpDocument; otherwise this is a no-op.
-            WlpDocument document = IxMap.Document as WlpDocument;
-            if (document != null)
+            // References inside the condition are refreshed only when the map's member object
+            // has a data set (its repeater's, or a repeater's own); otherwise this is a no-op.
+            YJv.oJ2 member = IxMap.MemberDiagramObjectReference as YJv.oJ2;
+            UJo.BJY data = member == null ? null : member.Data;
+            if (data != null)
             {
                 if (Condition != null)
                 {
                     var refs = ExprFunctions.FindAllExprs(Condition);
                     foreach (var reference in refs)
-                        reference.Update(document.Data);
+                        reference.RepeaterScope = data;
                 }
             }
         }

@@ -8,14 +8,15 @@ using DiagramObjectPath = global::CF6.oFZ;
 namespace Quaratia.DocumentModel.Interaction
 {
     /// <summary>
-    /// The members of IxFireEventsAction that wait on pieces the tree lacks: the shared filter
-    /// list of the actions (u1xR) and the raising widget's path (IxDiagramObjectPath, the info's r11t).
+    /// More members of IxFireEventsAction: the filter (the actions' shared list IxAction.ActionTypes
+    /// and its own names), the raised-mode constructor, the raising widget's path, the load step and
+    /// the split of old combined actions.
     /// </summary>
     public partial class IxFireEventsAction
     {
         private static readonly string[] FilterNames = { "Active", "Case", "Target" };
 
-        protected override IEnumerable<string> Filter => IxAction.u1xR.Concat(FilterNames);
+        protected override IEnumerable<string> Filter => IxAction.ActionTypes.Concat(FilterNames);
 
         /// <summary>
         /// In raised mode the action is seeded with the single path built from the owning object;
@@ -30,20 +31,25 @@ namespace Quaratia.DocumentModel.Interaction
             AddPath(DiagramObjectPath.Pygq(o));
         }
 
-        public IxDiagramObjectPath GetRaisingWidgetPath(DiagramObjectPath path)
+        /// <summary>
+        /// The path of the widget whose events the path names: the "this widget" target stands
+        /// for the action's own object (GetActualPath); any other path is itself.
+        /// </summary>
+        public DiagramObjectPath GetRaisingWidgetPath(DiagramObjectPath path)
         {
-            return PathsInfoMap[path].r11t(path);
+            return GetActualPath(path);
         }
 
         /// <summary>
-        /// After the base step, the cached object is dropped. A raised action whose owner is not an
-        /// IxDiagramObjectPath is also taken out of IxMap's tree (its row found by H01Y, removed by a0Kw).
+        /// After the base step, the cached object is dropped. A raised action whose package is not a
+        /// master (only masters raise events) is also taken out of IxMap's tree (its row found by
+        /// H01Y, removed by a0Kw).
         /// </summary>
         protected override void OnLoadComplete()
         {
             base.OnLoadComplete();
             _thisObject = null;
-            if (!Raised || qCEh() is IxDiagramObjectPath) {
+            if (!Raised || qCEh() is xFg.gFU) {
                 return;
             }
             IxMap.a0Kw(IxMap.H01Y(this));

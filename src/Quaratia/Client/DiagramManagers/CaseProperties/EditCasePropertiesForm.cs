@@ -349,7 +349,7 @@ namespace Quaratia.Client.DiagramManagers.CaseProperties
                 UpdateLayoutState();
                 // With no rows the summary is empty rather than describing an empty condition.
                 summary = _conditionPanel.HasRows
-                    ? LocalizedStrings.Format(StringPool.Get(88460), new object[] { ExprFunctions.GetExprDescription(_conditionPanel.BuildCondition(), true, false, false) })
+                    ? LocalizedStrings.Format(StringPool.Get(88460), new object[] { ExprFunctions.ToDisplayString(_conditionPanel.BuildCondition(), true, false, false) })
                     : "";
             }
             else if (Mode == ExprDialogMode.Block)
