@@ -65,9 +65,9 @@ namespace Quaratia.DocumentModel.Objects
                 Target.EndConnectorName = toConnectorName;
                 Target.StartPivot = startPivot;
                 Target.EndPivot = endPivot;
-                if (Target.YylR())
+                if (Target.CheckValidity())
                 {
-                    // Only when YylR() holds is the connector passed, with true, to Connector.BatchInitializeSegments
+                    // Only when CheckValidity() holds is the connector passed, with true, to Connector.BatchInitializeSegments
                     // after the other fields are restored; the fields are assigned before the
                     // test.
                     Connector.BatchInitializeSegments(Wgh.zgc.WTqS(Target), true);
@@ -90,9 +90,9 @@ namespace Quaratia.DocumentModel.Objects
         {
             connector.InvalidateArea();
             connector.ConnType = ct;
-            // Changing the routing type calls DetachFromOthers() on Intersections, then gyaH().
+            // Changing the routing type calls DetachFromOthers() on Intersections, then InitializeSegments().
             connector.Intersections.DetachFromOthers();
-            connector.gyaH();
+            connector.InitializeSegments();
         }
 
         public override bool BeforeCommit()

@@ -69,6 +69,12 @@ namespace Quaratia.DocumentModel.Objects
             return (endPoint + startPoint) * 0.5 + offset;
         }
 
+        /// <summary>The connector tool's preview middle point for a simple curve: the same point as cylQ.</summary>
+        public static Point AutoreflowSimpleCurveMiddlePoint(Point startPoint, Point endPoint, object startObj, object endObj)
+        {
+            return cylQ(startPoint, endPoint, startObj, endObj);
+        }
+
         public bool Initialized
         {
             get { return eyaD; }

@@ -335,5 +335,11 @@ namespace Quaratia.DocumentModel.Objects
                 RerouteConnectors(group, redoIntersections);
             }
         }
+
+        /// <summary>The reflow command's pass over the connectors it routes: the same as BatchInitializeSegments.</summary>
+        public static void ReflowAll(IEnumerable<Connector> connectors, bool redoIntersections = false)
+        {
+            BatchInitializeSegments(connectors, redoIntersections);
+        }
     }
 }

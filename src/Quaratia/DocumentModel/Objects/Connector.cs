@@ -107,6 +107,25 @@ namespace Quaratia.DocumentModel.Objects
 
         public bool IsOrthogonal => directConnType.IsTurn();
 
+        /// <summary>
+        /// Set while the segments wait to be rebuilt; the document load rebuilds every connector
+        /// that has it in one batch (BatchInitializeSegments) and then clears it.
+        /// </summary>
+        public bool MustInitializeSegments { get; set; }
+
+        /// <summary>
+        /// Only a connector that does not already reflow by itself in the editor is taken by a
+        /// reflow command (build B's twin filters on !AutoReflowInEditor).
+        /// </summary>
+        public bool Reflowable => !AutoReflowInEditor;
+
+        /// <summary>
+        /// A simple curve: the reflow command places its middle point one connector at a time
+        /// (ReflowFromBalsamiqControl) instead of routing it with the others (build B's twin tests
+        /// the type for SimpleCurve in the same place).
+        /// </summary>
+        public bool IsFromBalsamiqControl => G2e.a2K.hvRc(ConnType);
+
         public bool Moving
         {
             get => moving;
@@ -191,6 +210,52 @@ namespace Quaratia.DocumentModel.Objects
             StartPoint = containerBounds.Location;
         }
 
+        /// <summary>
+        /// Resizing with the selection: the points are scaled into the new bounds, as Initialize does.
+        /// </summary>
+        public void ConnectorOnResize(Connector sourceConnector, RectD pageRelativeBounds, PointD pageRelativeLocation, MovementFreedom freedoms, RectD containerBounds, Position containerPosition)
+        {
+            Initialize(sourceConnector, pageRelativeBounds, pageRelativeLocation, freedoms, containerBounds, containerPosition);
+        }
+
+        /// <summary>
+        /// Scaling with the selection: the points are scaled into the new bounds, as Initialize does.
+        /// </summary>
+        public void ScalePoints(Connector sourceConnector, RectD pageRelativeBounds, PointD pageRelativeLocation, MovementFreedom freedoms, RectD containerBounds, Position containerPosition)
+        {
+            Initialize(sourceConnector, pageRelativeBounds, pageRelativeLocation, freedoms, containerBounds, containerPosition);
+        }
+
+        /// <summary>
+        /// Runs before the points are scaled: the crossings with other connectors belong to the
+        /// old route and are taken off, as before any other change of the route.
+        /// </summary>
+        public void PrepareResize()
+        {
+            Intersections.DetachFromOthers();
+        }
+
+        /// <inheritdoc cref="PrepareResize"/>
+        public void ClearRoute()
+        {
+            PrepareResize();
+        }
+
+        /// <summary>The diagram that holds the connector (M0TD); the reflow grid is built on it.</summary>
+        public pJE.tJh GetContainingDesign()
+        {
+            return M0TD();
+        }
+
+        /// <summary>
+        /// Asks for a redraw of the given rectangles, as D0ht does; with none, the request goes out
+        /// with an empty list.
+        /// </summary>
+        public void vgrD(params DrxM.prxs[] rects)
+        {
+            D0ht(Array.ConvertAll(rects, r => new RectD(r.X, r.Y, r.Width, r.Height)));
+        }
+
         #region Overrides
 
         /// <inheritdoc />
@@ -270,6 +335,15 @@ namespace Quaratia.DocumentModel.Objects
             }
 
             SetOverriddenMiddlePoint(MiddlePoint);
+        }
+
+        /// <summary>
+        /// The reflow command's pass for simple curves (IsFromBalsamiqControl): the middle point is
+        /// placed again, as build B's twin does for the same connectors.
+        /// </summary>
+        public void ReflowFromBalsamiqControl()
+        {
+            InitiateMiddlePoint();
         }
 
         #endregion
@@ -553,6 +627,12 @@ namespace Quaratia.DocumentModel.Objects
             // Degree elevation turns the quadratic into the two cubic control points used for
             // drawing; the curve's shape stays the same.
             LxAn.xxAf.mmnM(startPoint, quadraticControlPoint, endPoint, out firstControlPoint, out secondControlPoint);
+        }
+
+        /// <summary>The connector tool's preview curve: the same handles as GetControlPoints.</summary>
+        public static void GetCubicBezierHandlesFromMiddleControlPoint(PointD startPoint, PointD endPoint, PointD middlePoint, out PointD firstHandle, out PointD secondHandle)
+        {
+            GetControlPoints(startPoint, endPoint, middlePoint, out firstHandle, out secondHandle);
         }
 
         #endregion
