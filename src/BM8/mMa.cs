@@ -4,11 +4,9 @@ using GnV;
 using H4h;
 using h49;
 using h2J;
-using ass;
 using C20;
 using Hvl;
 using AppRuntime;
-using r18;
 using rvy;
 using System;
 using Wgh;
@@ -169,14 +167,14 @@ namespace BM8
         {
             ClearErrors();
             string email = emailBox.Text.Trim();
-            s8Q.I8A result;
+            Waz.LoginResult result;
             if (isCreateMode)
             {
-                result = Waz.Fam.St5P(accountService, email, passwordBox.Password, passwordBox.rsRP(), extraOption);
+                result = Waz.Fam.ApiRegisterOrUpdateTeamProject(accountService, email, passwordBox.Password, passwordBox.rsRP(), extraOption);
             }
             else
             {
-                result = Waz.Fam.Gt5k(accountService, email, passwordBox.rsRP(), extraOption);
+                result = Waz.Fam.ApiRegister(accountService, email, passwordBox.rsRP(), extraOption);
             }
             if (result.Success)
             {
@@ -188,13 +186,13 @@ namespace BM8
                 return false;
             }
             // Only the create path reaches here, and the cast assumes create results are always
-            // X8x.W8s; a different type would make createResult null and throw on the next line.
-            X8x.W8s createResult = result as X8x.W8s;
-            if (createResult.St51())
+            // Waz.RegisterResult; a different type would make createResult null and throw on the next line.
+            Waz.RegisterResult createResult = result as Waz.RegisterResult;
+            if (createResult.EmailIsInvalid)
             {
                 ShowEmailError(createResult.Error);
             }
-            else if (createResult.St5G())
+            else if (createResult.IsPasswordErrorType)
             {
                 ShowPasswordError(createResult.Error);
             }

@@ -96,9 +96,9 @@ namespace j6t
         {
             VxDz.txDm.oWct5B();
             tempFolder = AppRuntime.AppHost.CreateTemporaryDirectoryForCurrentExecutable(null);
-            // The file type is RPPRP when Wm0P returns true, otherwise RPRP. Extension and every
+            // The file type is TeamLib when Wm0P returns true, otherwise TeamRp. Extension and every
             // create and save call depend on it.
-            fileType = file.Q09P().Wm0P() ? Quaratia.Platform.ShortcutFileType.RPPRP : Quaratia.Platform.ShortcutFileType.RPRP;
+            fileType = file.Q09P().Wm0P() ? Quaratia.Platform.ShortcutFileType.TeamLib : Quaratia.Platform.ShortcutFileType.TeamRp;
             this.file = file;
             qhp5().Title = gR7.lRQ.mMRz;
             NMRe(Quaratia.Platform.WindowlessControls.TeamButtonState.Create);
