@@ -45,6 +45,15 @@ namespace Qwt
             get { return preview; }
         }
 
+        /// <summary>
+        /// The pass does not go into contained objects (a dynamic panel's other states): the
+        /// diagram flag is off, as Preview and Csrd leave it.
+        /// </summary>
+        public bool SkipDiagramObjects
+        {
+            get { return !diagram; }
+        }
+
         /// <summary>A text-only pass: events are off and the text flag is on.</summary>
         public bool xOvc()
         {
@@ -108,6 +117,25 @@ namespace Qwt
                 return null;
             }
             return new AnimateScope(this, false);
+        }
+
+        /// <summary>
+        /// While the pass animates, clears continueEvents until the returned scope is disposed,
+        /// which sets it back on (build A's oOfP.jOf8). It gives null when the pass does not
+        /// animate or continueEvents is already off.
+        /// </summary>
+        public System.IDisposable SuppressSendToDocument()
+        {
+            if (!Animates())
+            {
+                return null;
+            }
+            if (!continueEvents)
+            {
+                return null;
+            }
+            continueEvents = false;
+            return new RUk.lUN(() => continueEvents = true);
         }
 
         /// <summary>

@@ -16,9 +16,9 @@ using UpdateInfo = global::Qwt.awv;
 namespace Quaratia.DocumentModel.Objects
 {
     /// <summary>
-    /// DynamicPanel's style-cache update, view test, override updates, shadow shapes and
-    /// background drawing on build C's core (oJ2, cYx). The members that still wait on pieces
-    /// the tree lacks are in Dynamic.Panel.4.cs.
+    /// DynamicPanel's style-cache update, update pass, view test, override updates, shadow
+    /// shapes and background drawing on build C's core (oJ2, cYx). The members that still wait
+    /// on pieces the tree lacks are in Dynamic.Panel.4.cs.
     /// </summary>
     public partial class DynamicPanel
     {
@@ -49,6 +49,32 @@ namespace Quaratia.DocumentModel.Objects
             }
 
             return changed;
+        }
+
+        /// <summary>
+        /// Updates this object.
+        /// </summary>
+        public override void Update(UpdateInfo info)
+        {
+            if (IsUpdatedFor(info)) { return; }
+
+            // The current state is updated first. It is then updated again inside the loop, while
+            // sending to the document is suppressed; the Union also covers a current state that is
+            // not in the list.
+            CurrentPanelState.StateDiagram.Update(info);
+
+            if (!info.SkipDiagramObjects)
+            {
+                using (var _ = info.SuppressSendToDocument())
+                {
+                    foreach (var state in PanelStates.Union(new[] { CurrentPanelState }))
+                    {
+                        state.StateDiagram.Update(info);
+                    }
+                }
+            }
+
+            base.Update(info);
         }
 
         /// <summary>

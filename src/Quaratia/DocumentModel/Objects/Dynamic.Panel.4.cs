@@ -21,7 +21,6 @@ namespace Quaratia.DocumentModel.Objects
     /// - base members that build C's oJ2 (and its base pxsC.gxsT) does not have: OnPostImport,
     ///   Activate, GetAccumulatedRect, RenderedSize, UnloadRecursively, ReloadRecursively,
     ///   InspectorLoad, ReplacePackageId, ApplyEdit (and the EditContext type);
-    /// - awv (Qwt) members SkipDiagramObjects and SuppressSendToDocument (Update);
     /// - members of the panel state diagram yYd.cYx: RefreshLayout, IncludesHiddenObjects,
     ///   GetAccumulatedRect, GetShapes, GetPinnedObjects, GetFixedDimensionObjects,
     ///   GetConstrainedObjects, GetOutlineGeometry, BeginRender, RenderHighlights, GetClipRegions;
@@ -84,32 +83,6 @@ namespace Quaratia.DocumentModel.Objects
                 o.Activate();
             }
             base.Activate();
-        }
-
-        /// <summary>
-        /// Updates this object.
-        /// </summary>
-        public override void Update(UpdateInfo info)
-        {
-            if (IsUpdatedFor(info)) { return; }
-
-            // The current state is updated first. It is then updated again inside the loop, while
-            // sending to the document is suppressed; the Union also covers a current state that is
-            // not in the list.
-            CurrentPanelState.StateDiagram.Update(info);
-
-            if (!info.SkipDiagramObjects)
-            {
-                using (var _ = info.SuppressSendToDocument())
-                {
-                    foreach (var state in PanelStates.Union(new[] { CurrentPanelState }))
-                    {
-                        state.StateDiagram.Update(info);
-                    }
-                }
-            }
-
-            base.Update(info);
         }
 
         /// <summary>
