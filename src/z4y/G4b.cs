@@ -92,7 +92,7 @@ namespace z4y
 
             // StretchField is assigned here, after the base constructor has run, so base-class
             // code that reads IsStretched during construction sees false.
-            ahnI(variableWidth);
+            Grouped = variableWidth;
             StretchField = stretch;
             zsCZ(10d);
             FontSize = fontSize;
@@ -136,8 +136,8 @@ namespace z4y
         /// use 72.
         /// </summary>
         protected NumberItem CreateScaledItem(PName a, string x, bool displayNoneAsDefault = false) => new NumberItem(a, VV2.DT1g(x), displayNoneAsDefault, FontSize);
-        protected wDo CreateMappedItem(PName a, string b, string c) => new wDo(a, b, c);
-        protected bDB CreateBoundItem(PName a, string b, string c) => new bDB(a, b, c);
+        protected BoolToggleItem CreateMappedItem(PName a, string b, string c) => new BoolToggleItem(a, b, c);
+        protected BoolOverrideToggleItem CreateBoundItem(PName a, string b, string c) => new BoolOverrideToggleItem(a, b, c);
         public IEnumerable<Wire.ColorPickerWire> GetStyleItems()
         {
             return zgc.Select<ColorItem, Wire.ColorPickerWire>(zgc.ATu5<ColorItem>(GridItems), new igb<ColorItem, Wire.ColorPickerWire>(x => x.ColorControl));
