@@ -1288,7 +1288,7 @@ namespace IFe
                                                                              Vmsi(), wxDc.FxDB.bJku(59776), 
                                                                              new Quaratia.DocumentModel.Expressions.Expr[] {
                                                                                new Quaratia.DocumentModel.Expressions.GlobalVariableLiteral(
-                                                                                 Vmsi(), (VxbZ.vxb4)literalKey),
+                                                                                 Vmsi(), literalKey),
                                                                                new Quaratia.DocumentModel.Expressions.StringLiteral(Vmsi(), v.StringValue)
                                                                                })
                                    );

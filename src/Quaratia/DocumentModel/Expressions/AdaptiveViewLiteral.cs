@@ -3,6 +3,7 @@ using System;
 using JetBrains.Annotations;
 
 using Quaratia.Platform;
+using RFO;
 using AdaptiveView = global::Jm8.Pma;
 
 namespace Quaratia.DocumentModel.Expressions
@@ -39,7 +40,7 @@ namespace Quaratia.DocumentModel.Expressions
             {
                 var parser = this.AdaptiveViewSet();
                 if (parser != null)
-                    _adaptiveView = parser.LookupNamed(_literalTextValue);
+                    _adaptiveView = parser.AspN(_literalTextValue);
             }
             base.Modified();
         }

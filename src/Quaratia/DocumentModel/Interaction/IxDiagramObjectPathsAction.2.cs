@@ -5,12 +5,12 @@ namespace Quaratia.DocumentModel.Interaction
 {
     /// <summary>
     /// The display texts of the path list: they need the path's display name (build C's
-    /// oFZ.C0Jv, not in the tree yet; its text is hidden) and the "this widget" text.
+    /// oFZ.C0Jv) and the "this widget" text, the label C0Jv gives the "this widget" target (f0Jl).
     /// </summary>
     public abstract partial class IxDiagramObjectPathsAction
     {
         /// <summary>The default text displayed in the Diagram Object Paths list if it is empty.</summary>
-        public virtual string DefaultDiagramObjectPathsText => LocalizableStrings.ThisWidget;
+        public virtual string DefaultDiagramObjectPathsText => hVv.VV2.DT1g(wxDc.FxDB.bJku(202500));
 
         public string DiagramObjectPathsText
         {
@@ -31,7 +31,7 @@ namespace Quaratia.DocumentModel.Interaction
             {
                 string str = versionedDiagramObjectPath.C0Jv();
 
-                if (str == LocalizableStrings.ThisWidget)
+                if (str == hVv.VV2.DT1g(wxDc.FxDB.bJku(202500)))
                 {
                     continue;
                 }
@@ -50,11 +50,6 @@ namespace Quaratia.DocumentModel.Interaction
             }
 
             return DefaultDiagramObjectPathsText;
-        }
-
-        public override string TypeName
-        {
-            get { return Instinct4LocalizableStrings.IxDiagramObjectPathsAction_TypeName; }
         }
     }
 }

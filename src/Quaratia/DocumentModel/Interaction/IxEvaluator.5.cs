@@ -194,6 +194,18 @@ namespace Quaratia.DocumentModel.Interaction {
             return expr.LiteralTextValue;
         }
 
+        /// <summary>
+        /// The variable's current value (build A's twin in IxEvaluator.6.cs, on C's variables:
+        /// f1Ve holds XmI.zm1 by lower-cased name, asjO the value). An unknown name is an error.
+        /// </summary>
+        private string EvaluateGlobalVar (GlobalVariableLiteral expr) {
+            string name = expr.LiteralTextValue.ToLower ();
+            t1Vk = true;
+            if (f1Ve.ContainsKey (name))
+                return f1Ve[name].asjO ();
+            return Error ();
+        }
+
         private string EvaluateOption (OptionLiteral expr) {
             return expr.TextValue;
         }

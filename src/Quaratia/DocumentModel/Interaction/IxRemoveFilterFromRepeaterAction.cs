@@ -156,7 +156,7 @@ namespace Quaratia.DocumentModel.Interaction
         /// <summary>
         /// Gets the text shown for this action in the action viewer.
         /// </summary>
-        public override string EditorText => TextFormat.Format(Localizer.GetString("LW"), new string[] { RemoveFilterText });
+        public override string EditorText => string.Format(Localizer.GetString("LW"), new string[] { RemoveFilterText });
         /// <summary>
         /// Gets the name of the type to be displayed in the viewer.
         /// </summary>
