@@ -136,7 +136,7 @@ namespace QJL
 	    				using (writer.zTa9())
 	    				{
 	    					SetPageType setPageType = ((IxSetRepeaterToPageAction)a).GetPageType(textPath);
-	    					string @string = SetPageTypeFunctions.GetString(setPageType);
+	    					string @string = SetPageTypeFunctions.ToListSelect(setPageType);
 	    					StringLiteral pageValue = ((IxSetRepeaterToPageAction)a).GetPageValue(textPath);
 	    					writer.oC5t(wxDc.FxDB.bJku(265698), false);
 	    					writer.bTa5(actualPath.c0JP());

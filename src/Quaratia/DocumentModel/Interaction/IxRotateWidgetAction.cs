@@ -28,7 +28,7 @@ namespace Quaratia.DocumentModel.Interaction
 		/// <summary>
 		/// The result is the target's label, then a space, then the info sentence.
 		/// </summary>
-		protected override string GetSentence(System.Collections.Generic.KeyValuePair<WidgetPath,RotateWidgetInfo> kvp)
+		protected override string GetInfoText(System.Collections.Generic.KeyValuePair<WidgetPath,RotateWidgetInfo> kvp)
 		{
 			return kvp.Key.C0Jv() + " " + kvp.Value.GetText();
 		}

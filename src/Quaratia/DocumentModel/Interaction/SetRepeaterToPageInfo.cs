@@ -56,7 +56,7 @@ public class SetRepeaterToPageInfo : ActionInfo
 	{
 	}
 
-	public override void ResetScope(RepeaterScope newRepeaterScope, RepeaterScope newTargetRepeaterScope)
+	public override void RegisterRepeaterScope(UJo.BJY newRepeaterScope, UJo.BJY newTargetRepeaterScope)
 	{
 		if (PageValue != null)
 		{
