@@ -52,7 +52,7 @@ namespace UKd
         /// </summary>
         internal bool Aykg()
         {
-            return Editor.UMzg();
+            return ((RMZ)Editor).UMzg();
         }
 
         private IEnumerable<PWn> ResizingZones => HotZones.OfType<PWn>();

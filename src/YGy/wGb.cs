@@ -504,7 +504,7 @@ namespace YGy
 		/// One edit that drops the given states' styles from every widget (no build holds the
 		/// body).
 		/// </summary>
-		private global::MelsaVanLib.Edits.CommandEditBase Jtre(IEnumerable<YJv.oJ2> stateWidgets,UTB.CTo[] states)
+		internal global::MelsaVanLib.Edits.CommandEditBase Jtre(IEnumerable<YJv.oJ2> stateWidgets,UTB.CTo[] states)
 		{
 			eh0.dht edit=new eh0.dht(stateWidgets,false,null);
 			foreach(YJv.oJ2 widget in stateWidgets)
