@@ -230,7 +230,7 @@ namespace OSb
 			{
 				this.yyOz();
 			}
-			using (IEnumerator<VSR.cWv> enumerator = this.dyRb().Where((VSR.cWv kae) => kae.fVSw(bounds)).GetEnumerator())
+			using (IEnumerator<VSR.cWv> enumerator = this.dyRb().Where((VSR.cWv kae) => bounds.Contains(kae.tyX9())).GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
@@ -390,18 +390,18 @@ namespace OSb
 		{
 			Action<VSR.cWv> arg = delegate (VSR.cWv k)
 			{
-				k.Round(handleMode);
+				k.FyXC(handleMode);
 			};
-			this.OyRs(fromContextMenu, arg, (VSR.cWv kae) => kae.cLC2());
+			this.OyRs(fromContextMenu, arg, (VSR.cWv kae) => kae.pyXS.dmDA() || kae.pyXS.vmDX());
 		}
 
 		internal void SharpenSelectedPoints(bool fromContextMenu)
 		{
 			Action<VSR.cWv> arg = delegate (VSR.cWv k)
 			{
-				k.Round(0);
+				k.TyXZ();
 			};
-			this.OyRs(fromContextMenu, arg, (VSR.cWv kae) => kae.cLC2());
+			this.OyRs(fromContextMenu, arg, (VSR.cWv kae) => !kae.pyXS.dmDA() || !kae.pyXS.vmDX());
 		}
 
 		private void OyRs(bool fromContextMenu, Action<VSR.cWv> func, Func<VSR.cWv, bool> testToProceed)
