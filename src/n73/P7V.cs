@@ -521,10 +521,10 @@ namespace n73
             hideButton.QsQA(uvO.Hv0.show);
             hideButton.Margin = new global::Quaratia.RectD(0.0, 5.0, 0.0, 5.0);
             FtMo = new fqX.Eqp(Client, true, null);
-            FtMo.Yt49.Margin = new global::Quaratia.RectD(0.0, 5.0, 0.0, 5.0);
+            ((GnV.JnP)FtMo.Yt49).Margin = new global::Quaratia.RectD(0.0, 5.0, 0.0, 5.0);
             return new VnM.jni(false, 16.0, true, new GnV.JnP[2]
             {
-            FtMo.Yt49,
+            (GnV.JnP)FtMo.Yt49,
             hideButton
             });
         }
@@ -545,7 +545,7 @@ namespace n73
         {
             base.OnPaint(a);
             Ix7j.jx7C graphics = a.uvkq();
-            nxAg.NxAU theme = ls8d();
+            nxAg.NxAU theme = GetStyle();
             global::Strokes.StrokePen pen = theme.lm7n(1.0);
             gxqi.Qxqy bounds = Bounds;
             global::Geometry.Vector2D start = bounds.LChf() - new global::Geometry.Vector2D(0.0, 1.0);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using Quaratia.DocumentModel;
 using Quaratia.Platform;
-using T6j;
 using uQ8;
 using Htz;
 using V0H;
@@ -19,7 +18,7 @@ using k4c = H4h.k4c;
 
 namespace v6S
 {
-	public class i6M : E6C
+	public class i6M : PreferencePanes.PreferencePane
 	{
 		private readonly YQa widgetKeyList;
 
@@ -220,7 +219,7 @@ namespace B6W
 		{
 			if (!isUpdating)
 			{
-				printConfig.w0kk(container.Qt7w());
+				printConfig.SetIdsToPrint(container.Qt7w());
 			}
 		}
 

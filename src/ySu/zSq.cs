@@ -90,7 +90,7 @@ namespace ySu {
 				obj = new Quaratia.DocumentModel.Objects.TextArea(editor.Diagram.Vmsi());
 			}
 			else if (name == wxDc.FxDB.bJku(16554)) {
-				obj = new Quaratia.DocumentModel.Objects.ListBox(editor.Diagram.Vmsi());
+				obj = new Quaratia.DocumentModel.Objects.ListBox(editor.Diagram.Vmsi(), System.Guid.NewGuid());
 			}
 			else if (name == wxDc.FxDB.bJku(16486)) {
 				obj = new Quaratia.DocumentModel.Objects.DynamicPanel(editor.Diagram.Vmsi());
@@ -99,7 +99,7 @@ namespace ySu {
 				obj = new Quaratia.DocumentModel.Objects.Screenshot(editor.Diagram.Vmsi());
 			}
 			else if (name == wxDc.FxDB.bJku(16612)) {
-				obj = new Quaratia.DocumentModel.Objects.ComboBox(editor.Diagram.Vmsi());
+				obj = new Quaratia.DocumentModel.Objects.ComboBox(editor.Diagram.Vmsi(), System.Guid.NewGuid());
 			}
 			else if (name == wxDc.FxDB.bJku(16288)) {
 				obj = new Quaratia.DocumentModel.Objects.ImageMapRegion(editor.Diagram.Vmsi());
@@ -108,10 +108,10 @@ namespace ySu {
 				obj = new Quaratia.DocumentModel.Objects.InlineFrame(editor.Diagram.Vmsi());
 			}
 			else if (name == wxDc.FxDB.bJku(16738)) {
-				obj = new Quaratia.DocumentModel.Objects.Checkbox(editor.Diagram.Vmsi());
+				obj = new Quaratia.DocumentModel.Objects.Checkbox(editor.Diagram.Vmsi(), System.Guid.NewGuid());
 			}
 			else if (name == wxDc.FxDB.bJku(16672)) {
-				obj = new Quaratia.DocumentModel.Objects.RadioButton(editor.Diagram.Vmsi());
+				obj = new Quaratia.DocumentModel.Objects.RadioButton(editor.Diagram.Vmsi(), System.Guid.NewGuid());
 			}
 			// Returns null for any name not listed, and callers then keep no preview.
 			return obj;
