@@ -324,7 +324,7 @@ namespace Ecx
 
             // Rectangles of 1 or less in width or height are skipped, and the index counts only
             // the rectangles that are kept.
-            foreach (var name in conn.GeneratorRectangles().Where(r => r.Bounds.Width > 1 && r.Bounds.Height > 1).Select(nxqb.IPointQuad.b0Ba)) 
+            foreach (var name in conn.GeneratorRectangles().Where(r => r.BoundingRect.Width > 1 && r.BoundingRect.Height > 1).Select(nxqb.IPointQuad.b0Ba)) 
             {
                 hrc.F05d(conn, name, index[0], null, null);
                 index[0]++;
