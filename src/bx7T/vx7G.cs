@@ -26,6 +26,15 @@ namespace bx7T
         /// <summary>The part of the image inside the bounds (in pixels), as a new image.</summary>
         ox7b.IImage Crop(BmV.ImageAsset image, gxqi.Qxqy bounds);
 
+        /// <summary>The part of the image inside the bounds (in pixels), as a new image.</summary>
+        ox7b.IImage Crop(ox7b.IImage image, gxqi.Qxqy bounds);
+
+        /// <summary>
+        /// The image turned by the angle in degrees about its centre, on a new image just large
+        /// enough to hold it (a quarter turn swaps width and height).
+        /// </summary>
+        ox7b.IImage Rotate(BmV.ImageAsset image, double degrees);
+
         /// <summary>A graphics that draws on no image, for measuring.</summary>
         Ix7j.jx7C QChJ(LineHeightOptions options);
 

@@ -60,6 +60,70 @@ namespace rxLN
             return target;
         }
 
+        /// <summary>
+        /// The part of the image inside the bounds, drawn onto a new image of the bounds' size
+        /// rounded up; null for an empty size.
+        /// </summary>
+        public ox7b.IImage Crop(ox7b.IImage image, gxqi.Qxqy bounds)
+        {
+            global::Quaratia.SizeD size = bounds.Size.Ceiling();
+            if (size.Width <= 0.0 || size.Height <= 0.0)
+            {
+                return null;
+            }
+            Ix7j.jx7C graphics;
+            ox7b.IImage target = iCx8(size, LineHeightOptions.Default, out graphics, false, true);
+            try
+            {
+                graphics.yCxI(image, new gxqi.Qxqy(0.0, 0.0, bounds.Width, bounds.Height), bounds, null);
+            }
+            finally
+            {
+                graphics.Dispose();
+            }
+            return target;
+        }
+
+        /// <summary>
+        /// The image turned by the angle in degrees about its centre, drawn onto a new image the
+        /// size of the turned image's bounding box, rounded up (for 90 degrees a 200 x 100 image
+        /// gives 100 x 200); null for an empty image.
+        /// </summary>
+        public ox7b.IImage Rotate(BmV.ImageAsset image, double degrees)
+        {
+            ox7b.IImage source = image.GetImage();
+            if (source == null)
+            {
+                return null;
+            }
+            double width = source.Size.Width;
+            double height = source.Size.Height;
+            double radians = degrees * System.Math.PI / 180.0;
+            double cos = System.Math.Abs(System.Math.Cos(radians));
+            double sin = System.Math.Abs(System.Math.Sin(radians));
+            // Rounded to 10 places first, so a quarter turn's cosine (6e-17) does not add a pixel.
+            global::Quaratia.SizeD size = new global::Quaratia.SizeD(
+                System.Math.Round(width * cos + height * sin, 10),
+                System.Math.Round(width * sin + height * cos, 10)).Ceiling();
+            if (size.Width <= 0.0 || size.Height <= 0.0)
+            {
+                return null;
+            }
+            Ix7j.jx7C graphics;
+            ox7b.IImage target = iCx8(size, LineHeightOptions.Default, out graphics, false, true);
+            try
+            {
+                graphics.BCxN(size.Width / 2.0, size.Height / 2.0);
+                graphics.MCyz(degrees);
+                graphics.yCxI(source, new gxqi.Qxqy(-width / 2.0, -height / 2.0, width, height));
+            }
+            finally
+            {
+                graphics.Dispose();
+            }
+            return target;
+        }
+
         /// <summary>The image resized to the given size (Fxjf re-encodes it).</summary>
         public ox7b.IImage EB4K(ox7b.IImage image, global::Quaratia.SizeD size)
         {

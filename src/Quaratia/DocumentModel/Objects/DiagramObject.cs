@@ -21,6 +21,24 @@ namespace Quaratia.DocumentModel.Objects
         {
         }
 
+        /// <summary>
+        /// The font of the current style chain: its family and size, bold and italic as the style
+        /// sets them (the typeface the style renders with).
+        /// </summary>
+        public pxAF.gxAJ Font
+        {
+            get
+            {
+                var style = r00O();
+                var typeface = style.TypefaceForRender;
+                return new pxAF.gxAJ(typeface.Family, ((yxda.Cxdq<double>)style[Quaratia.Constants.PName.FONT_SIZE]).Value)
+                {
+                    Bold = typeface.Bold,
+                    Italic = typeface.Italic
+                };
+            }
+        }
+
         /// <summary>The text padding of the current style chain.</summary>
         public double PaddingLeft => ((yxda.Cxdq<double>)r00O()[Quaratia.Constants.PName.PADDING_LEFT]).Value;
         public double PaddingTop => ((yxda.Cxdq<double>)r00O()[Quaratia.Constants.PName.PADDING_TOP]).Value;

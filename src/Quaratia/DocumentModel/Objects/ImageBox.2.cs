@@ -418,21 +418,21 @@ namespace Quaratia.DocumentModel.Objects
                 using (var image = y0hA(boundingRect, null, cropRect, double.NaN, outputSize, false))
                 {
                     ret.Image = isUncropped
-                        ? ImageProxyFactory.FromImageWithFormat(image, DisplayImage?.GetFormat() ?? AxImageFormat.Png)
+                        ? lvt.gvv.FromBitmapInFormat(image, DisplayImage?.GetFormat() ?? AxImageFormat.Png)
                         : lvt.gvv.LvCe(image, string.Empty, -1, true);
                 }
             }
             else if (Rotation != 0)
             {
-                using (var rotatedImage = PlatformServices.Imaging().Rotate(Image, Rotation))
+                using (var rotatedImage = PlatformServices.DebugConsole.Rotate(Image, Rotation))
                 {
                     if (cropRect.aWyE())
                     {
-                        ret.Image = ImageProxyFactory.FromImageWithFormat(rotatedImage, DisplayImage?.GetFormat() ?? AxImageFormat.Png);
+                        ret.Image = lvt.gvv.FromBitmapInFormat(rotatedImage, DisplayImage?.GetFormat() ?? AxImageFormat.Png);
                     }
                     else
                     {
-                        using (var croppedImage = PlatformServices.Imaging().Crop(rotatedImage, cropRect - BoundingRect.Location))
+                        using (var croppedImage = PlatformServices.DebugConsole.Crop(rotatedImage, cropRect - BoundingRect.Location))
                         {
                             ret.Image = lvt.gvv.LvCe(croppedImage, string.Empty, -1, true);
                         }
@@ -508,7 +508,7 @@ namespace Quaratia.DocumentModel.Objects
             imageBox.Name = placedObject.Name;
             imageBox.ToolTip = placedObject.ToolTip;
             imageBox.SetNotes(placedObject.a0vQ());
-            imageBox.SetOwner(((DocumentObject)source).GetOwner());
+            imageBox.SetOwner(((pxsC.gxsT)source).Vmsi());
 
             return imageBox;
         }

@@ -89,10 +89,10 @@ namespace Quaratia.DocumentModel.Objects
         {
             bool result = false;
             bool updated = false;
-            if (AdaptiveViews.GetViewSet(this).HasAdaptiveViews())
+            if (RFO.SF0.AdaptiveViews(this).Any())
             {
                 updated = true;
-                foreach (AdaptiveView view in AdaptiveViews.GetViews(this))
+                foreach (AdaptiveView view in RFO.SF0.AdaptiveViews(this))
                 {
                     B00k(view);
                     Update(Qwt.awv.Normal(CurrentAdaptiveView, false, false, false, true));
@@ -122,6 +122,38 @@ namespace Quaratia.DocumentModel.Objects
         private bool HasDefaultText()
         {
             return ShowPlaceholder;
+        }
+
+        bool needsImage;
+
+        /// <summary>
+        /// Whether the output writes this field's background as an image, re-evaluating it first
+        /// if requested (build C's Ecx.Rcs reads it). As in ShowsPlaceholderText, false returns the
+        /// result of the last evaluation, and the evaluation asks every adaptive view in which the
+        /// object is placed.
+        /// </summary>
+        internal bool NeedsImage(bool a)
+        {
+            if (a)
+                needsImage = EvaluateAcrossViews(new Func<bool>(NeedsImageFallback));
+            return needsImage;
+        }
+
+        /// <summary>
+        /// The background needs an image when it has an image that plain styles can't place as
+        /// painted: with rounded corners, with a fill that is not one colour, or with a border of
+        /// 1.01 or wider (the rule of VectorShape's image fallback). Without an image it never does.
+        /// </summary>
+        private bool NeedsImageFallback()
+        {
+            var style = r00O();
+            if (style.Image.IsEmpty())
+                return false;
+            if (!Quaratia.Platform.MathUtil.NearlyZero(style.CornerRadius, 1e-05))
+                return true;
+            if (!(style.Fill is hxuX.Dxup))
+                return true;
+            return !(style.BorderWidth < 1.01);
         }
 
         /// <summary>
@@ -274,7 +306,7 @@ namespace Quaratia.DocumentModel.Objects
             double cornerRadius = CornerRadius;
             if (RoundedRectangles.Contains(area, cornerRadius, textArea))
                 return;
-            rxAc.PathData path = VectorShape.CreatePath(ShapePath.GetPointLists(area, Quaratia.Platform.Shape.Rectangle, cornerRadius, 0.0, Quaratia.Platform.BoxModel.BorderBox, null, Quaratia.Platform.Position.All, Quaratia.Platform.Position.All).First(), area, 0.0, Quaratia.Platform.BoxModel.BorderBox, 0.0);
+            rxAc.PathData path = VectorShape.GetRenderPaths(jxqo.yxqY.TWsT(area, Quaratia.Platform.Shape.Rectangle, cornerRadius, 0.0, Quaratia.Platform.BoxModel.BorderBox, null, Quaratia.Platform.Position.All, Quaratia.Platform.Position.All).First(), area, 0.0, Quaratia.Platform.BoxModel.BorderBox, 0.0);
             if (clip == null)
             {
                 clip = context.Save();
