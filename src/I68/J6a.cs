@@ -6,7 +6,7 @@ namespace I68
     using System.ServiceModel;
     
     
-    public class J6a : G67.F6Q
+    public class J6a : global::Quaratia.Client.PublishingPanel
     {
         
         private P0y.H0b firstTextBox;
@@ -196,7 +196,7 @@ namespace I68
         /// </summary>
         private void OpenFile() {
             try {
-                AppRuntime.AppHost.Services.dClV(Configuration.x0Lh().P0bX());
+                AppRuntime.AppHost.Services.dClV(Configuration.x0Lh().BackgroundLayerImageFilePath());
             } catch {
                 AppRuntime.AppHost.ShowWarningMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(156894)), null);
             }
@@ -225,7 +225,7 @@ namespace I68
             }
             // Passing true replaces the current settings file with the chosen one. An IO error
             // from this copy is not caught here.
-            System.IO.File.Copy(dialog.FileName, Configuration.x0Lh().P0bX(), true);
+            System.IO.File.Copy(dialog.FileName, Configuration.x0Lh().BackgroundLayerImageFilePath(), true);
         }
         
         /// <summary>
@@ -252,11 +252,11 @@ namespace I68
             if (System.IO.File.Exists(text)) {
                 // The third argument, true, lets the copy replace the existing settings file. The
                 // user has already agreed to that in ConfirmOverwrite.
-                System.IO.File.Copy(text, Configuration.x0Lh().P0bX(), true);
+                System.IO.File.Copy(text, Configuration.x0Lh().BackgroundLayerImageFilePath(), true);
                 // The file is opened only after a copy has actually happened.
                 OpenFile();
             }
-            bMm7.J0EA(dialog.RMPT());
+            _publisherConfig.J0EA(dialog.RMPT());
         }
         
         /// <summary>
@@ -264,7 +264,7 @@ namespace I68
         /// missing-file message and stop.
         /// </summary>
         private bool IsFileAvailable() {
-            return AppRuntime.AppHost.Services.iCt8(Configuration.x0Lh().P0bX());
+            return AppRuntime.AppHost.Services.iCt8(Configuration.x0Lh().BackgroundLayerImageFilePath());
         }
         
         /// <summary>
@@ -358,7 +358,7 @@ namespace I68
                 // setting Text can raise the change handlers, and those write straight back into
                 // this object. Until this setter has run, settings is null, so any text change
                 // reaches a handler with nothing to write to.
-                settings = Configuration.x0Lh().Y0b6();
+                settings = Configuration.x0Lh().BackgroundLayerData;
                 // Each box is loaded from its own getter. Setting Text here can raise that box's
                 // change handler, which then writes the same value back.
                 firstTextBox.Text = settings.T0DR();

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Quaratia.Platform;
 
-using G67;
 using Tto;
 using GnV;
 using H4h;
@@ -26,7 +25,7 @@ namespace XZt
     /// Panel that picks fit-to-window or a custom scale percentage, writes each change to the
     /// current configuration and redraws the preview.
     /// </summary>
-    public class AZv : F6Q
+    public class AZv : global::Quaratia.Client.PublishingPanel
     {
         private g08 scaleModeGroup;
         private ltn fitOption;
@@ -107,28 +106,28 @@ namespace XZt
         {
             // Divides by 100 to turn the percentage into the stored fraction, so 100 means a scale
             // of 1.0.
-            bMm7.X0Ez(scaleInput.Value / 100d);
+            _publisherConfig.X0Ez(scaleInput.Value / 100d);
         }
 
         private void OnScaleModeChanged(object sender, evs e)
         {
             // The custom option's selected state is written first, so the check below reads the
             // mode just chosen.
-            bMm7.J0EA(customScaleOption.Selected);
+            _publisherConfig.J0EA(customScaleOption.Selected);
 
-            if (bMm7.I0EX())
+            if (_publisherConfig.I0EX())
             {
                 scaleRow.SetActive(true);
                 // Rounds the stored fraction back to a whole percentage with midpoint away from
                 // zero: 0.125 gives 12.5, shown as 13.
-                scaleInput.Value = (int)NumberExtensions.Round(bMm7.y0EL() * 100d, 0, MidpointRounding.AwayFromZero);
+                scaleInput.Value = (int)NumberExtensions.Round(_publisherConfig.y0EL() * 100d, 0, MidpointRounding.AwayFromZero);
             }
             else
             {
                 scaleRow.SetActive(false);
             }
 
-            preview.c5j(bMm7);
+            preview.c5j(_publisherConfig);
         }
 
         public override icZ.dc4 Configuration
@@ -138,10 +137,10 @@ namespace XZt
                 base.Configuration = value;
                 // Selecting a radio option here may raise the mode-change handler, which writes
                 // the same mode back to the configuration.
-                if (bMm7.I0EX())
+                if (_publisherConfig.I0EX())
                 {
                     customScaleOption.Selected = true;
-                    scaleInput.Value = (int)NumberExtensions.Round(bMm7.y0EL() * 100d, 0, MidpointRounding.AwayFromZero);
+                    scaleInput.Value = (int)NumberExtensions.Round(_publisherConfig.y0EL() * 100d, 0, MidpointRounding.AwayFromZero);
                 }
                 else
                 {
@@ -151,7 +150,7 @@ namespace XZt
                     scaleRow.SetActive(false);
                 }
 
-                preview.c5j(bMm7);
+                preview.c5j(_publisherConfig);
             }
         }
     }

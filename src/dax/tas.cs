@@ -320,6 +320,21 @@ namespace dax
 			}
 		}
 
+		/// <summary>
+		/// Takes the rows under the given row out of the selection, so an unticked page loses its
+		/// ticked sub-pages (readable twin: the sitemap tree's UncheckDescendants).
+		/// </summary>
+		public void jC2G(tQX.ElementBase row)
+		{
+			foreach (tQX.ElementBase child in hVH.ByDK(row))
+			{
+				if (child.IsSelected())
+				{
+					child.SetSelected(false);
+				}
+			}
+		}
+
 		private tQX.ElementBase FindPageRow(Guid pageId)
 		{
 			if (pageId == Guid.Empty || model == null)

@@ -1,5 +1,4 @@
 using Quaratia.Platform;
-using G67;
 using GnV;
 using H4h;
 using Htz;
@@ -14,9 +13,9 @@ namespace eZn
 {
     /// <summary>
     /// Settings pane with four switchable sections and a footer option. Every handler writes its
-    /// control's value to bMm7 straight away, and the Configuration setter reads every value back.
+    /// control's value to _publisherConfig straight away, and the Configuration setter reads every value back.
     /// </summary>
-    public class zZf : F6Q
+    public class zZf : global::Quaratia.Client.PublishingPanel
     {
         private utm firstSectionCheckBox;
         private utm firstOptionCheckBox;
@@ -209,7 +208,7 @@ namespace eZn
         /// </summary>
         private void OnFirstSectionChanged(object sender, System.EventArgs e)
         {
-            bMm7.r0lM(firstSectionCheckBox.Selected);
+            _publisherConfig.r0lM(firstSectionCheckBox.Selected);
             firstSectionPanel.SetActive(firstSectionCheckBox.Selected);
         }
         /// <summary>
@@ -218,13 +217,13 @@ namespace eZn
         /// </summary>
         private void OnFirstOptionChanged(object sender, System.EventArgs e)
         {
-            bMm7.q0lJ(firstOptionCheckBox.Selected);
+            _publisherConfig.q0lJ(firstOptionCheckBox.Selected);
             firstSubOptionCheckBox.SetActive(firstOptionCheckBox.Selected);
         }
-        private void OnFirstSubOptionChanged(object sender, System.EventArgs e) { bMm7.U0l4(firstSubOptionCheckBox.Selected); }
+        private void OnFirstSubOptionChanged(object sender, System.EventArgs e) { _publisherConfig.U0l4(firstSubOptionCheckBox.Selected); }
         private void OnSecondSectionChanged(object sender, System.EventArgs e)
         {
-            bMm7.p0l3(secondSectionCheckBox.Selected);
+            _publisherConfig.p0l3(secondSectionCheckBox.Selected);
             secondSectionPanel.SetActive(secondSectionCheckBox.Selected);
         }
         /// <summary>
@@ -233,7 +232,7 @@ namespace eZn
         /// </summary>
         private void OnSecondOptionChanged(object sender, System.EventArgs e)
         {
-            bMm7.T0lx(secondOptionCheckBox.Selected);
+            _publisherConfig.T0lx(secondOptionCheckBox.Selected);
             secondOptionTextBox.SetActive(secondOptionCheckBox.Selected);
             secondSubOptionCheckBox.SetActive(secondOptionCheckBox.Selected);
         }
@@ -241,45 +240,45 @@ namespace eZn
         /// The text is stored as it stands. No trimming or checking is done here, so an empty box
         /// stores an empty string.
         /// </summary>
-        private void OnSecondOptionTextChanged(object sender, System.EventArgs e) { bMm7.K0lQ(secondOptionTextBox.Text); }
-        private void OnSecondSubOptionChanged(object sender, System.EventArgs e) { bMm7.B0lg(secondSubOptionCheckBox.Selected); }
+        private void OnSecondOptionTextChanged(object sender, System.EventArgs e) { _publisherConfig.K0lQ(secondOptionTextBox.Text); }
+        private void OnSecondSubOptionChanged(object sender, System.EventArgs e) { _publisherConfig.B0lg(secondSubOptionCheckBox.Selected); }
         private void OnThirdSectionChanged(object sender, System.EventArgs e)
         {
-            bMm7.b0ZD(thirdSectionCheckBox.Selected);
+            _publisherConfig.b0ZD(thirdSectionCheckBox.Selected);
             thirdSectionPanel.SetActive(thirdSectionCheckBox.Selected);
         }
         private void OnThirdOptionChanged(object sender, System.EventArgs e)
         {
-            bMm7.c0ZH(thirdOptionCheckBox.Selected);
+            _publisherConfig.c0ZH(thirdOptionCheckBox.Selected);
             thirdOptionTextBox.SetActive(thirdOptionCheckBox.Selected);
         }
-        private void OnThirdOptionTextChanged(object sender, System.EventArgs e) { bMm7.U0Z8(thirdOptionTextBox.Text); }
+        private void OnThirdOptionTextChanged(object sender, System.EventArgs e) { _publisherConfig.U0Z8(thirdOptionTextBox.Text); }
         private void OnFourthSectionChanged(object sender, System.EventArgs e)
         {
-            bMm7.B0l0(fourthSectionCheckBox.Selected);
+            _publisherConfig.B0l0(fourthSectionCheckBox.Selected);
             fourthSectionPanel.SetActive(fourthSectionCheckBox.Selected);
         }
         private void OnFourthOptionChanged(object sender, System.EventArgs e)
         {
-            bMm7.R0Cw(fourthOptionCheckBox.Selected);
+            _publisherConfig.R0Cw(fourthOptionCheckBox.Selected);
             fourthOptionTextBox.SetActive(fourthOptionCheckBox.Selected);
         }
-        private void OnFourthOptionTextChanged(object sender, System.EventArgs e) { bMm7.N0ZY(fourthOptionTextBox.Text); }
+        private void OnFourthOptionTextChanged(object sender, System.EventArgs e) { _publisherConfig.N0ZY(fourthOptionTextBox.Text); }
         private void OnFifthOptionChanged(object sender, System.EventArgs e)
         {
-            bMm7.z0CM(fifthOptionCheckBox.Selected);
+            _publisherConfig.z0CM(fifthOptionCheckBox.Selected);
             fifthOptionTextBox.SetActive(fifthOptionCheckBox.Selected);
         }
-        private void OnFifthOptionTextChanged(object sender, System.EventArgs e) { bMm7.p0Zp(fifthOptionTextBox.Text); }
+        private void OnFifthOptionTextChanged(object sender, System.EventArgs e) { _publisherConfig.p0Zp(fifthOptionTextBox.Text); }
         private void OnSixthOptionChanged(object sender, System.EventArgs e)
         {
-            bMm7.X0C0(sixthOptionCheckBox.Selected);
+            _publisherConfig.X0C0(sixthOptionCheckBox.Selected);
             sixthOptionTextBox.SetActive(sixthOptionCheckBox.Selected);
         }
-        private void OnSixthOptionTextChanged(object sender, System.EventArgs e) { bMm7.L0Zj(sixthOptionTextBox.Text); }
-        private void OnFooterOptionChanged(object sender, System.EventArgs e) { bMm7.p0ZZ(footerCheckBox.Selected); }
+        private void OnSixthOptionTextChanged(object sender, System.EventArgs e) { _publisherConfig.L0Zj(sixthOptionTextBox.Text); }
+        private void OnFooterOptionChanged(object sender, System.EventArgs e) { _publisherConfig.p0ZZ(footerCheckBox.Selected); }
         /// <summary>
-        /// Reloads every control from bMm7 whenever a new configuration is assigned. Only a setter
+        /// Reloads every control from _publisherConfig whenever a new configuration is assigned. Only a setter
         /// is overridden here.
         /// </summary>
         public override dc4 Configuration
@@ -289,22 +288,22 @@ namespace eZn
                 // The base assignment comes first, so every read below happens after the new
                 // configuration is in place.
                 base.Configuration = value;
-                firstSectionCheckBox.Selected = bMm7.g0lh();
+                firstSectionCheckBox.Selected = _publisherConfig.g0lh();
                 // Each panel's ts8x call reads the checkbox that was just assigned. Swapping these
                 // two lines would pass the previous configuration's state.
                 firstSectionPanel.SetActive(firstSectionCheckBox.Selected);
-                firstOptionCheckBox.Selected = bMm7.M0lB();
+                firstOptionCheckBox.Selected = _publisherConfig.M0lB();
                 // The parent box must be assigned before this line, because ts8x reads
                 // firstOptionCheckBox.Selected. The sub-option's own value is loaded only
                 // afterwards.
                 firstSubOptionCheckBox.SetActive(firstOptionCheckBox.Selected);
-                firstSubOptionCheckBox.Selected = bMm7.I0lq();
+                firstSubOptionCheckBox.Selected = _publisherConfig.I0lq();
                 // This is an explicit cast. If G0ls returns anything other than a List<Bxsc.sxsB>,
                 // it throws InvalidCastException. A null result passes through the cast as null.
-                itemList.Efu((System.Collections.Generic.List<Bxsc.sxsB>)bMm7.G0ls());
-                secondSectionCheckBox.Selected = bMm7.V0lk();
+                itemList.Efu((System.Collections.Generic.List<Bxsc.sxsB>)_publisherConfig.G0ls());
+                secondSectionCheckBox.Selected = _publisherConfig.V0lk();
                 secondSectionPanel.SetActive(secondSectionCheckBox.Selected);
-                secondOptionCheckBox.Selected = bMm7.N0lR();
+                secondOptionCheckBox.Selected = _publisherConfig.N0lR();
                 secondOptionTextBox.SetActive(secondOptionCheckBox.Selected);
                 // Both dependents of the second option follow its state, as in
                 // OnSecondOptionChanged. Loading one without the other would leave them out of
@@ -312,26 +311,26 @@ namespace eZn
                 secondSubOptionCheckBox.SetActive(secondOptionCheckBox.Selected);
                 // The text is loaded after its box gets ts8x, which is the same order the third to
                 // sixth options use.
-                secondOptionTextBox.Text = bMm7.l0lK();
-                secondSubOptionCheckBox.Selected = bMm7.U0li();
-                thirdSectionCheckBox.Selected = bMm7.c0Zb();
+                secondOptionTextBox.Text = _publisherConfig.l0lK();
+                secondSubOptionCheckBox.Selected = _publisherConfig.U0li();
+                thirdSectionCheckBox.Selected = _publisherConfig.c0Zb();
                 thirdSectionPanel.SetActive(thirdSectionCheckBox.Selected);
-                thirdOptionCheckBox.Selected = bMm7.T0Z9();
+                thirdOptionCheckBox.Selected = _publisherConfig.T0Z9();
                 thirdOptionTextBox.SetActive(thirdOptionCheckBox.Selected);
-                thirdOptionTextBox.Text = bMm7.D0Zo();
-                fourthSectionCheckBox.Selected = bMm7.w0lT();
+                thirdOptionTextBox.Text = _publisherConfig.D0Zo();
+                fourthSectionCheckBox.Selected = _publisherConfig.w0lT();
                 fourthSectionPanel.SetActive(fourthSectionCheckBox.Selected);
-                fourthOptionCheckBox.Selected = bMm7.q0Zz();
+                fourthOptionCheckBox.Selected = _publisherConfig.q0Zz();
                 fourthOptionTextBox.SetActive(fourthOptionCheckBox.Selected);
-                fourthOptionTextBox.Text = bMm7.B0ZU();
-                fifthOptionCheckBox.Selected = bMm7.K0Ch();
+                fourthOptionTextBox.Text = _publisherConfig.B0ZU();
+                fifthOptionCheckBox.Selected = _publisherConfig.K0Ch();
                 fifthOptionTextBox.SetActive(fifthOptionCheckBox.Selected);
-                fifthOptionTextBox.Text = bMm7.i0Zr();
-                sixthOptionCheckBox.Selected = bMm7.i0CT();
+                fifthOptionTextBox.Text = _publisherConfig.i0Zr();
+                sixthOptionCheckBox.Selected = _publisherConfig.i0CT();
                 sixthOptionTextBox.SetActive(sixthOptionCheckBox.Selected);
-                sixthOptionTextBox.Text = bMm7.c0ZA();
+                sixthOptionTextBox.Text = _publisherConfig.c0ZA();
                 // The footer has no dependent controls, so only its value is loaded.
-                footerCheckBox.Selected = bMm7.r0Zl();
+                footerCheckBox.Selected = _publisherConfig.r0Zl();
             }
         }
         /// <summary>

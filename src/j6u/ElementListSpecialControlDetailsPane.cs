@@ -8,7 +8,7 @@ using C20;
 
 namespace j6u
 {
-	public class ElementListSpecialControlDetailsPane : G67.F6Q
+	public class ElementListSpecialControlDetailsPane : global::Quaratia.Client.PublishingPanel
 	{
 		private Htz.utm fieldsToggle;
 
@@ -48,67 +48,67 @@ namespace j6u
 			{
 				base.Configuration = value;
 				// listSettings is read before the toggle handlers can write to it.
-				listSettings = value.x0Lh().Y0b6();
+				listSettings = value.x0Lh().BackgroundLayerData;
 				fieldEditors.Clear();
-				foreach (Kos.mYz item in bMm7.q0ZM())
+				foreach (Kos.mYz item in _publisherConfig.q0ZM())
 				{
 					AddFieldEditor(item);
 				}
 				RefreshFieldList();
 				fieldList.Fsku(0);
 				UpdateRemoveButton();
-				fieldsToggle.Selected = bMm7.i0Zw();
+				fieldsToggle.Selected = _publisherConfig.i0Zw();
 				fieldsPanel.SetActive(fieldsToggle.Selected);
-				objectIdHeadingTextBox.Text = bMm7.ObjectIdFieldHeading;
-				headingTextBox1.Text = bMm7.u0Zu();
-				headingTextBox2.Text = bMm7.Y0ZW();
-				headingTextBox3.Text = bMm7.K0ZO();
-				headingTextBox4.Text = bMm7.M0ZP();
-				headingTextBox5.Text = bMm7.B0Za();
-				headingTextBox6.Text = bMm7.t0Z1();
-				headingTextBox7.Text = bMm7.C0ZG();
+				objectIdHeadingTextBox.Text = _publisherConfig.ObjectIdFieldHeading;
+				headingTextBox1.Text = _publisherConfig.u0Zu();
+				headingTextBox2.Text = _publisherConfig.Y0ZW();
+				headingTextBox3.Text = _publisherConfig.K0ZO();
+				headingTextBox4.Text = _publisherConfig.M0ZP();
+				headingTextBox5.Text = _publisherConfig.B0Za();
+				headingTextBox6.Text = _publisherConfig.t0Z1();
+				headingTextBox7.Text = _publisherConfig.C0ZG();
 				settingsToggle.Selected = listSettings.Y0DS();
 			}
 		}
 
 		private void OnObjectIdHeadingChanged(object a, EventArgs b)
 		{
-			bMm7.ObjectIdFieldHeading = objectIdHeadingTextBox.Text;
+			_publisherConfig.ObjectIdFieldHeading = objectIdHeadingTextBox.Text;
 		}
 
 		private void OnHeading1Changed(object a, EventArgs b)
 		{
-			bMm7.S0Zq(headingTextBox1.Text);
+			_publisherConfig.S0Zq(headingTextBox1.Text);
 		}
 
 		private void OnHeading2Changed(object a, EventArgs b)
 		{
-			bMm7.e0ZB(headingTextBox2.Text);
+			_publisherConfig.e0ZB(headingTextBox2.Text);
 		}
 
 		private void OnHeading3Changed(object a, EventArgs b)
 		{
-			bMm7.S0ZR(headingTextBox3.Text);
+			_publisherConfig.S0ZR(headingTextBox3.Text);
 		}
 
 		private void OnHeading4Changed(object a, EventArgs b)
 		{
-			bMm7.P0Zk(headingTextBox4.Text);
+			_publisherConfig.P0Zk(headingTextBox4.Text);
 		}
 
 		private void OnHeading5Changed(object a, EventArgs b)
 		{
-			bMm7.v0Zi(headingTextBox5.Text);
+			_publisherConfig.v0Zi(headingTextBox5.Text);
 		}
 
 		private void OnHeading6Changed(object a, EventArgs b)
 		{
-			bMm7.a0ZK(headingTextBox6.Text);
+			_publisherConfig.a0ZK(headingTextBox6.Text);
 		}
 
 		private void OnHeading7Changed(object a, EventArgs b)
 		{
-			bMm7.G0ZE(headingTextBox7.Text);
+			_publisherConfig.G0ZE(headingTextBox7.Text);
 		}
 
 		private void OnSettingsToggleChanged(object a, EventArgs b)
@@ -119,7 +119,7 @@ namespace j6u
 		private void OnFieldsToggleChanged(object a, EventArgs b)
 		{
 			fieldsPanel.SetActive(fieldsToggle.Selected);
-			bMm7.p0Zt(fieldsToggle.Selected);
+			_publisherConfig.p0Zt(fieldsToggle.Selected);
 		}
 
 		private static H0b CreateTextBox()
@@ -131,10 +131,10 @@ namespace j6u
 		{
 			// The fields are copied into a new list and written back as a whole rather than
 			// changed in place.
-			List<Kos.mYz> list = new List<Kos.mYz>(bMm7.q0ZM());
-			Kos.mYz mYz = new Kos.mYz(bMm7.Vmsi());
+			List<Kos.mYz> list = new List<Kos.mYz>(_publisherConfig.q0ZM());
+			Kos.mYz mYz = new Kos.mYz(_publisherConfig.Vmsi());
 			list.Add(mYz);
-			bMm7.j0Zy(list);
+			_publisherConfig.j0Zy(list);
 			AddFieldEditor(mYz);
 			UpdateRemoveButton();
 			RefreshFieldList();
@@ -144,10 +144,10 @@ namespace j6u
 		private void OnRemoveField(object a, a2t b)
 		{
 			int num = fieldList.sskJ();
-			List<Kos.mYz> list = new List<Kos.mYz>(bMm7.q0ZM());
+			List<Kos.mYz> list = new List<Kos.mYz>(_publisherConfig.q0ZM());
 			Kos.mYz item = list[num];
 			list.Remove(item);
-			bMm7.j0Zy(list);
+			_publisherConfig.j0Zy(list);
 			// Editors are kept in the same order as the fields, so the same index removes the
 			// matching editor.
 			fieldEditors.RemoveAt(num);
@@ -204,7 +204,7 @@ namespace j6u
 
 		private void RefreshFieldList()
 		{
-			fieldList.Ms3A(bMm7.Y0Z0());
+			fieldList.Ms3A(_publisherConfig.Y0Z0());
 		}
 	}
 }

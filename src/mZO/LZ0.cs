@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Quaratia.Platform;
 
-using G67;
 using Tto;
 using wfu;
 using GnV;
@@ -19,7 +18,7 @@ using uuw;
 using d0Q;
 using Htz;
 using P0y;
-using fQd.wQx;
+using static fQd.wQx;
 using JZb;
 
 namespace mZO
@@ -29,7 +28,7 @@ namespace mZO
     /// items from a tree. Each handler writes one setting to the configuration and then enables or
     /// disables the controls that depend on it.
     /// </summary>
-    public class LZ0 : F6Q
+    public class LZ0 : global::Quaratia.Client.PublishingPanel
     {
         private utm mainOption;
         private utm labelOption;
@@ -193,7 +192,7 @@ namespace mZO
 
         private void OnMainOptionClick(object sender, EventArgs e)
         {
-            bMm7.a0IK(mainOption.Selected);
+            _publisherConfig.a0IK(mainOption.Selected);
 
             // The label option stays disabled while the main option is itself disabled, even if it
             // is selected.
@@ -212,19 +211,19 @@ namespace mZO
 
         private void OnLabelOptionClick(object sender, EventArgs e)
         {
-            bMm7.R0IZ(labelOption.Selected);
+            _publisherConfig.R0IZ(labelOption.Selected);
             // Only this option's selection is checked here; the main option's state is not.
             labelTextBox.SetActive(labelOption.Selected);
         }
 
         private void OnLabelTextChanged(object sender, EventArgs e)
         {
-            bMm7.n0IE(labelTextBox.Text);
+            _publisherConfig.n0IE(labelTextBox.Text);
         }
 
         private void OnSectionOptionClick(object sender, EventArgs e)
         {
-            bMm7.Q0ID(sectionOption.Selected);
+            _publisherConfig.Q0ID(sectionOption.Selected);
             sectionLabelOption.SetActive(sectionOption.Selected);
             // The section label text needs both the section option and its own label option
             // selected.
@@ -234,51 +233,51 @@ namespace mZO
 
         private void OnSectionLabelOptionClick(object sender, EventArgs e)
         {
-            bMm7.R0IH(sectionLabelOption.Selected);
+            _publisherConfig.R0IH(sectionLabelOption.Selected);
             sectionLabelTextBox.SetActive(sectionLabelOption.Selected);
         }
 
         private void OnSectionLabelTextChanged(object sender, EventArgs e)
         {
-            bMm7.n0I8(sectionLabelTextBox.Text);
+            _publisherConfig.n0I8(sectionLabelTextBox.Text);
         }
 
         private void OnSectionDetailOptionClick(object sender, EventArgs e)
         {
-            bMm7.R0I2(sectionDetailOption.Selected);
+            _publisherConfig.R0I2(sectionDetailOption.Selected);
         }
 
         private void OnFirstExtraOptionClick(object sender, EventArgs e)
         {
-            bMm7.d0IY(firstExtraOption.Selected);
+            _publisherConfig.d0IY(firstExtraOption.Selected);
         }
 
         private void OnSecondExtraOptionClick(object sender, EventArgs e)
         {
-            bMm7.P0Ip(secondExtraOption.Selected);
+            _publisherConfig.P0Ip(secondExtraOption.Selected);
         }
 
         private void OnAllItemsOptionClick(object sender, EventArgs e)
         {
-            bMm7.l0Ie(allItemsOption.Selected);
+            _publisherConfig.l0Ie(allItemsOption.Selected);
             itemTree.SetActive(!allItemsOption.Selected);
         }
 
         private void OnIncludeOptionClick(object sender, EventArgs e)
         {
-            bMm7.q0Ij(includeOption.Selected);
+            _publisherConfig.q0Ij(includeOption.Selected);
             includeFirstOption.SetActive(includeOption.Selected);
             includeSecondOption.SetActive(includeOption.Selected);
         }
 
         private void OnIncludeFirstOptionClick(object sender, EventArgs e)
         {
-            bMm7.a0lw(includeFirstOption.Selected);
+            _publisherConfig.a0lw(includeFirstOption.Selected);
         }
 
         private void OnIncludeSecondOptionClick(object sender, EventArgs e)
         {
-            bMm7.B0E8(includeSecondOption.Selected);
+            _publisherConfig.B0E8(includeSecondOption.Selected);
         }
 
         private void OnItemPickup(object sender, Pee e)
@@ -326,7 +325,7 @@ namespace mZO
 
         private void StoreSelectedItems()
         {
-            bMm7.q0IS(itemTree.Qt7w());
+            _publisherConfig.q0IS(itemTree.Qt7w());
         }
 
         public override icZ.dc4 Configuration
@@ -337,7 +336,7 @@ namespace mZO
 
                 // The main option is enabled before it is selected, and the dependent controls
                 // then follow its new selection.
-                bool mainSelected = bMm7.d0I1();
+                bool mainSelected = _publisherConfig.d0I1();
                 labelOption.SetActive(mainSelected);
                 mainOption.Selected = mainSelected;
                 optionsPanel.SetActive(mainOption.Selected);
@@ -346,42 +345,42 @@ namespace mZO
                 // read.
                 itemTree.SetActive(mainOption.Selected);
 
-                labelOption.Selected = bMm7.L0Il();
-                labelTextBox.Text = bMm7.W0IG();
+                labelOption.Selected = _publisherConfig.L0Il();
+                labelTextBox.Text = _publisherConfig.W0IG();
                 // The text box is enabled only if its option is selected and also enabled, so a
                 // panel with the main option off keeps it disabled.
                 labelTextBox.SetActive(labelOption.Selected && labelOption.IsEffectivelyActive());
 
-                bool sectionSelected = bMm7.K0Ib();
+                bool sectionSelected = _publisherConfig.K0Ib();
                 // The section label option is enabled from the stored value, not from the control,
                 // because the control is selected only on the next line.
                 sectionLabelOption.SetActive(sectionSelected);
                 sectionOption.Selected = sectionSelected;
-                sectionLabelOption.Selected = bMm7.x0I9();
-                sectionLabelTextBox.Text = bMm7.h0Io();
+                sectionLabelOption.Selected = _publisherConfig.x0I9();
+                sectionLabelTextBox.Text = _publisherConfig.h0Io();
                 sectionLabelTextBox.SetActive(sectionLabelOption.Selected && sectionLabelOption.IsEffectivelyActive());
-                sectionDetailOption.Selected = bMm7.K0IV();
+                sectionDetailOption.Selected = _publisherConfig.K0IV();
 
-                firstExtraOption.Selected = bMm7.x0IU();
-                secondExtraOption.Selected = bMm7.N0Ir();
+                firstExtraOption.Selected = _publisherConfig.x0IU();
+                secondExtraOption.Selected = _publisherConfig.N0Ir();
 
                 // The tree is filled from the current document's item source before the stored
                 // selection is applied, so the stored items have something to match.
-                itemTree.Rt8B((ProjectDocument)UMmo.uCEn());
-                itemTree.QCDk(((ProjectDocument)UMmo.uCEn()).DefaultConfiguration);
-                itemTree.ot7t(bMm7.G0IN());
+                itemTree.Rt8B((ProjectDocument)_configuration.uCEn());
+                itemTree.QCDk(((ProjectDocument)_configuration.uCEn()).DefaultConfiguration);
+                itemTree.ot7t(_publisherConfig.G0IN());
                 // The tree is disabled whenever all items are included, and also when this panel
                 // itself is disabled.
-                itemTree.SetActive(IsEffectivelyActive() && !bMm7.X0I5());
-                allItemsOption.Selected = bMm7.X0I5();
+                itemTree.SetActive(IsEffectivelyActive() && !_publisherConfig.X0I5());
+                allItemsOption.Selected = _publisherConfig.X0I5();
 
-                includeOption.Selected = bMm7.v0IA();
+                includeOption.Selected = _publisherConfig.v0IA();
                 // The two sub-options follow the include option's stored state before their own
                 // values are loaded.
                 includeFirstOption.SetActive(includeOption.Selected);
                 includeSecondOption.SetActive(includeOption.Selected);
-                includeFirstOption.Selected = bMm7.r0Iz();
-                includeSecondOption.Selected = bMm7.X0Eo();
+                includeFirstOption.Selected = _publisherConfig.r0Iz();
+                includeSecondOption.Selected = _publisherConfig.X0Eo();
             }
         }
     }
