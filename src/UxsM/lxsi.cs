@@ -7,11 +7,14 @@ namespace UxsM
     /// </summary>
     public class lxsi : uxsR.yxs6
     {
-        private readonly Guid value;
+        private readonly Guid initialValue;
+
+        private Guid value;
 
         public lxsi(Guid value)
         {
             this.value = value;
+            this.initialValue = value;
         }
 
         public Guid Value
@@ -22,9 +25,18 @@ namespace UxsM
             }
         }
 
+        /// <summary>
+        /// Order and equality keep the id given at construction, so SetValue does not move the
+        /// value in a sorted list or a hash set (build B's Kryp.iryM, A's TO6Y).
+        /// </summary>
         public override IComparable uCEl()
         {
-            return this.value;
+            return this.initialValue;
+        }
+
+        public void SetValue(Guid id)
+        {
+            this.value = id;
         }
     }
 }

@@ -50,5 +50,18 @@ namespace Uz4
         public virtual pxsC.gxsT vCE1() => referencedObject;
 
         public Guid pmw5() => packageId;
+
+        /// <summary>
+        /// Points the reference at value (build B's rYz7, A's UnsafeSetBlobDoNotCall): the package
+        /// id follows value's own id, even for a package; the key stays, so the order does not move.
+        /// </summary>
+        public void SetTarget(pxsC.gxsT value)
+        {
+            referencedObject = value;
+            packageId = value != null ? value.EmsJ() : Guid.Empty;
+        }
+
+        /// <summary>Changes only the id the reference names (build B's FYzj, A's SetBlobId_Unsafe).</summary>
+        public void SetTargetId(Guid id) => packageId = id;
     }
 }

@@ -48,5 +48,32 @@ namespace Wzu
         {
             return storedObject;
         }
+
+        /// <summary>
+        /// Builds the object named by the stored type name, for the package that will own it
+        /// (build B's TzV.zYtA/wYt6, A's ProjectObjectReference.ProjectReferenceFactory). One
+        /// factory serves every instance and must be set before any data makes its object.
+        /// </summary>
+        public static Func<ezq, gzw.qzn, pxsC.gxsT> ObjectFactory { get; set; }
+
+        /// <summary>
+        /// Makes the object the data belongs to, for document (build B's OYtd, A's
+        /// EnsureBlobHasNonEmptyId): a context whose root package id is empty gets a fresh one first,
+        /// so the factory never sees an empty package id.
+        /// </summary>
+        public void CreateObject(gzw.qzn document)
+        {
+            if (context.jmyG() == Guid.Empty)
+            {
+                context.zmyE(Guid.NewGuid());
+            }
+            storedObject = ObjectFactory(this, document);
+        }
+
+        /// <summary>Gives the data another id, when its object's id was renewed (build A's SetPkgId).</summary>
+        public void SetId(Guid id)
+        {
+            this.id = id;
+        }
     }
 }

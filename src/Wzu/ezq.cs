@@ -10,7 +10,7 @@ namespace Wzu
     /// </summary>
     public partial class ezq : CmB.kmo
     {
-        private readonly Guid id;
+        private Guid id;
 
         private readonly string typeName;
 

@@ -51,6 +51,15 @@ namespace pxsC
             return id;
         }
 
+        /// <summary>
+        /// Gives the object a fresh id (build A's UORt). Equality and the hash change with it, so
+        /// the object must be out of any hashed collection meanwhile.
+        /// </summary>
+        public void RenewId()
+        {
+            id = Guid.NewGuid();
+        }
+
         /// <summary>The package that owns the object.</summary>
         public gzw.qzn Vmsi()
         {

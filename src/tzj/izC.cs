@@ -7,7 +7,7 @@ namespace tzj
     /// </summary>
     public class izC : QxsL.kxsj
     {
-        private readonly Guid objectId;
+        private Guid objectId;
 
         public izC(Guid objectId)
         {
@@ -17,6 +17,12 @@ namespace tzj
         public Guid WmwZ()
         {
             return this.objectId;
+        }
+
+        /// <summary>Changes the id the reference names (build B's HzA.bYtp).</summary>
+        public void SetId(Guid id)
+        {
+            this.objectId = id;
         }
     }
 }
