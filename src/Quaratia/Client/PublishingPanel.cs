@@ -27,7 +27,7 @@ namespace Quaratia.Client
                 _configuration = value;
                 // The value must not be null, since x0Lh is called on it. Setting a new value also
                 // replaces _publisherConfig, so subclasses have to read it only after this runs.
-                _publisherConfig = _configuration.x0Lh().h0bn();
+                _publisherConfig = _configuration.x0Lh().AdaptiveViews;
             }
         }
     }
