@@ -141,6 +141,18 @@ namespace Wxxr
             get { return wxDc.FxDB.bJku(299538); }
         }
 
+        /// <summary>Sets the overridden flag of every setting at once (as HxxX.lxxp.Overrides).</summary>
+        public bool Overrides
+        {
+            set
+            {
+                foreach (PropertyValue prop in Props)
+                {
+                    prop.Overridden = value;
+                }
+            }
+        }
+
         /// <summary>
         /// Each accessor casts the stored property to the type its value is read as; a property of
         /// another type makes the cast throw InvalidCastException.

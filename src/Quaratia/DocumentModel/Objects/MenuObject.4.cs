@@ -15,8 +15,9 @@ namespace Quaratia.DocumentModel.Objects
     /// and no caller shows its value), the old container base's SyncFromParent/
     /// SyncStyleFromParent/GetChildNames/GetCachedValues/ParseAndInstantiate overrides with
     /// StyleUpdateInfo, IHaveGeometry and GeometryCollection (build C's oJ2, DiagramObjectContainer
-    /// and Table have no such members), the model's GetVisibilityFlag and SetParentObject
-    /// (oJ2.p0TN takes a container only; a TableCell is none), TableCell's hosted objects and a
+    /// and Table have no such members), the model's GetVisibilityFlag and SetParentObject for
+    /// cells (the menu's own joins oJ2.p0TN, which takes a container only; a TableCell is none),
+    /// TableCell's hosted objects and a
     /// Table.UpdateSize that refits the table to its cells. AddSubmenu(TableCell) needs the
     /// constructor below; out of build until those exist.
     /// </summary>
@@ -135,7 +136,7 @@ namespace Quaratia.DocumentModel.Objects
             // rect.
             PointD offset = Orientation == Platform.Orientation.Vertical ? new PointD(cell.Width, cell.Y) : new PointD(cell.X, cell.Height);
             menuObject.q0h3(this.ContainedTable.Location + offset, true, true);
-            menuObject.SetParentObject(this, true);
+            menuObject.p0TN(this);
             // The new submenu's cells are parented to the item cell that opens them.
             foreach (TableCell current in menuObject.ContainedTable.AllTableCells)
             {

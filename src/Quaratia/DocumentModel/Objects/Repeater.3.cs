@@ -27,23 +27,25 @@ namespace Quaratia.DocumentModel.Objects
     //   repeater constructor, UpdateOverrides and AdaptiveRepeaterStyle, and what is built on the
     //   last (AdaptiveStylesFor, AdaptiveRepeaterChain, MyRepeaterStyle, DefaultRepeaterChain,
     //   SetRepeaterStyle, MoveAdaptiveStyle, CopyViewToAll, Update); also a concrete UJo.BJY
-    //   (abstract while its TypeName is left out), StyleExtensions.ResetRecords and ExxI's
-    //   Overrides setter (HxxX.lxxp has the same setter). Joins found for when these come in:
-    //   chain.Head.CopyFrom(chain.Flatten(AugmentedElement.Empty), true, true) is C's
-    //   head.Head.smWr(chain.SelectProps(AugmentedElement.amRk), true, true) (oJ2.G0yB), and
-    //   style.ModifyBeyondBase(list) is new AugmentedElementChain(style).ClearProps(list)
-    //   (oJ2.ClearOverriddenProperty);
+    //   (abstract while its TypeName is left out). Joined to C: chain.Head.CopyFrom(chain.Flatten(
+    //   AugmentedElement.Empty), true, true) is head.Head.smWr(chain.SelectProps(
+    //   AugmentedElement.amRk), true, true) (oJ2.G0yB), style.ModifyBeyondBase(list) is
+    //   new AugmentedElementChain(style).ClearProps(list) (oJ2.ClearOverriddenProperty) and
+    //   pen.SetDashStyle(style) is G2e.a2K.bvxH(pen, style) (oJ2.y0Mw); ExxI got lxxp's Overrides
+    //   setter, StyleExtensions.ResetRecords walks styles as oJ2.FlattenChain does;
     // - the model base's OnAttached, ResetState/ResetStateCore, IsVisible, IgnoresVisibility and
     //   PaintOverlays (build C's oJ2 has none of them);
-    // - the document's repeater index (qzn.GetRepeaterIndex) and AdaptiveViewUtils (GetReference,
-    //   ForEachView): RepeaterObjectAdded, Dispose (which unhooks it) and GetItemBoundsByView;
-    // - the paint API: Skin, RectUtils.IntersectsAny, StrokePen.SetDashStyle, RenderContext's
+    // - the document's repeater index (qzn.GetRepeaterIndex) and AdaptiveViewUtils.GetReference:
+    //   RepeaterObjectAdded (AdaptiveViewUtils.ForEachView is written);
+    // - the paint API: Skin, RenderContext's
     //   IsGeneratingThumbnail, GetRenderMode and GetOverlayGraphics, yYH.PushRendering and
     //   IxEvaluator.PushDiagram: Render, PaintItem, RenderInvisible, PaintMask;
     // - the item-reference and function names ItemExpressions and FunctionNames (hidden strings),
-    //   IExpressionOwner, IxSetImageAction.SupportedTypeNames and the data set's
-    //   GetUnusedColumnNames (wTj6), RegisterImage (VTj3) and one-argument GetValue: the
-    //   data-from-widgets and item-load action members.
+    //   IxSetImageAction.SupportedTypeNames and the data set's
+    //   GetUnusedColumnNames (wTj6), RegisterImage (VTj3) and one-argument GetValue (their
+    //   twins in RepeaterDataset need hidden strings: the default column-name prefix, the name
+    //   format on collision and the image value's label): the data-from-widgets and item-load
+    //   action members.
     public partial class Repeater
     {
         public Repeater(gzw.qzn context) : base(context, Guid.NewGuid())
@@ -86,7 +88,7 @@ namespace Quaratia.DocumentModel.Objects
             // On reset the override head is refilled from the flattened adaptive chain, so per-key
             // overrides start again from the current view's styles.
             if (echo.Reset)
-                _repeaterChain.dTWG(echo.JTWm, chain => chain.Head.CopyFrom(AdaptiveRepeaterChain.Flatten(AugmentedElement.Empty), true, true));
+                _repeaterChain.dTWG(echo.JTWm, chain => chain.Head.smWr(AdaptiveRepeaterChain.SelectProps(AugmentedElement.amRk), true, true));
 
             Data.OnFullReevaluated(echo);
 
@@ -149,7 +151,7 @@ namespace Quaratia.DocumentModel.Objects
 
             foreach (AugmentedElement value in AdaptiveStyles.Values)
             {
-                value.ModifyBeyondBase(list);
+                new AugmentedElementChain(value).ClearProps(list);
             }   
         }
 
@@ -260,7 +262,7 @@ namespace Quaratia.DocumentModel.Objects
                     }
                 }
 
-                RepeaterChain.Head.CopyFrom(AdaptiveRepeaterChain.Flatten(AugmentedElement.Empty), true, true);
+                RepeaterChain.Head.smWr(AdaptiveRepeaterChain.SelectProps(AugmentedElement.amRk), true, true);
             }
             else
             {
@@ -329,7 +331,7 @@ namespace Quaratia.DocumentModel.Objects
                 if (renderBorder)
                 {
                     var pen = new global::Strokes.StrokePen(BorderColor.MCx1((nxqb.IPointQuad)bounds, false), BorderWidth);
-                    pen.SetDashStyle(BorderStyle);
+                    G2e.a2K.bvxH(pen, BorderStyle);
                     graphics.tCyd(pen, outline);
                 }
 
@@ -531,7 +533,7 @@ namespace Quaratia.DocumentModel.Objects
             call.AddArg(new DiagramObjectPathLiteral(Vmsi(), column.FTA3()));
             // The argument is the item reference built from the column name. RemoveItemLoadActions
             // finds generated actions by this exact text in argument 1.
-            call.AddArg(new StringLiteral(Vmsi(), ItemExpressions.ItemPrefix + column.Name + ItemExpressions.ItemSuffix, (IExpressionOwner)null, Data, (UJo.BJY)null));
+            call.AddArg(new StringLiteral(Vmsi(), ItemExpressions.ItemPrefix + column.Name + ItemExpressions.ItemSuffix, (lFX.aFp)null, Data, (UJo.BJY)null));
 
             if (!isText)
                 call.AddArg(new BooleanLiteral(Vmsi(), true));
