@@ -656,6 +656,34 @@ namespace Y2a
             }
         }
 
+        /// <summary>
+        /// Cuts white space from the end of the text, in place: runs are trimmed from the last one
+        /// back until one keeps some text, then the paragraphs left empty at the end are dropped
+        /// (the first one always stays), so the formatting of the remaining runs is kept.
+        /// </summary>
+        public void TrimTrailingWhiteSpace()
+        {
+            foreach (var run in cCYH().Reverse().ToList())
+            {
+                // A run is written only when trimming changes it, so a locked run that needs no
+                // trim is never set.
+                string trimmed = (run.Text ?? "").TrimEnd();
+                if (trimmed != run.Text)
+                {
+                    run.Text = trimmed;
+                }
+                if (trimmed.Length > 0)
+                {
+                    break;
+                }
+            }
+
+            while (Paragraphs.Count > 1 && Paragraphs[Paragraphs.Count - 1].IsEmpty())
+            {
+                Paragraphs.RemoveAt(Paragraphs.Count - 1);
+            }
+        }
+
         public int Length
         {
             get

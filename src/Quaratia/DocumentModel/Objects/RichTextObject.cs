@@ -145,6 +145,17 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
+        /// <summary>
+        /// Suspends the state style override until the result is disposed: the override counts as
+        /// inactive while a style is being resolved, so the props read and merged in the scope are
+        /// the object's own; the flag's old value comes back at the end.
+        /// </summary>
+        internal IDisposable WithoutOverrideFormatting()
+        {
+            var styles = q0sS;
+            return RUk.lUN.kTWc(value => styles.IsResolvingStyle = value, styles.IsResolvingStyle);
+        }
+
         #region Updates
 
         /// <summary>
