@@ -623,11 +623,11 @@ namespace Quaratia.DocumentModel.Objects
         {
             if (ReferencePagePackageInfo != null)
             {
-                ReferencePagePackageInfo.NameChanged += FolderOnNameChanged;
+                ReferencePagePackageInfo.AmhL(FolderOnNameChanged);
             }
             else if (ReferenceFolder != null)
             {
-                ReferenceFolder.NameChanged += FolderOnNameChanged;
+                ReferenceFolder.AddChangedHandler(FolderOnNameChanged);
             }
         }
 
@@ -696,7 +696,7 @@ namespace Quaratia.DocumentModel.Objects
         }
 
 
-        internal override Rect GetLogicalOuterRectangle()
+        internal Rect GetLogicalOuterRectangle()
         {
             double width = Width;
             double height = Height;
@@ -714,7 +714,7 @@ namespace Quaratia.DocumentModel.Objects
                     {
                         return ApplyRotationToLogicalOuterRectangle(geometry.Bounds, width, height);
                     }
-                    return base.GetLogicalOuterRectangle();
+                    return new Rect(0d, 0d, width, height);
                 case Shape.Pie:
                     {
                         // The minimums start at 1 and the maximums at 0, so the loop narrows them
@@ -724,7 +724,7 @@ namespace Quaratia.DocumentModel.Objects
                         double maxY = 0d;
                         double minX = 1d;
                         double maxX = 0d;
-                        foreach (PointD current in BuildPaths(0d).SelectManyL(path => path.Select(node => node.Point), false))
+                        foreach (PointD current in GenerateVectorPoints(null, 0d).SelectMany(path => path.Select(node => node.Mm7B)))
                         {
                             minY = System.Math.Min(minY, current.Y);
                             maxY = System.Math.Max(maxY, current.Y);
@@ -734,7 +734,7 @@ namespace Quaratia.DocumentModel.Objects
                         return ApplyRotationToLogicalOuterRectangle(new Rect(minX, minY, maxX - minX, maxY - minY), width, height);
                     }
                 default:
-                    return base.GetLogicalOuterRectangle();
+                    return new Rect(0d, 0d, width, height);
             }
         }
 
@@ -752,7 +752,7 @@ namespace Quaratia.DocumentModel.Objects
             // Only the difference between shape rotation and text rotation matters. When it is
             // near zero, within 1e-5, the rectangle is simply scaled to document units.
             double num = Rotation - TextRotation;
-            if (NumU.IsZero(num, 1e-05))
+            if (global::Utilities.Numerics.NumericExtensions.IsZero(num, 1e-05))
             {
                 return new Rect(paddedRect.Left * actDocWidth, paddedRect.Top * actDocHeight, paddedRect.Width * actDocWidth, paddedRect.Height * actDocHeight);
             }
@@ -763,7 +763,7 @@ namespace Quaratia.DocumentModel.Objects
             PointD pivot = new PointD(0.5 * actDocWidth, 0.5 * actDocHeight);
             // Only the centre is rotated about the shape's middle, and the rectangle is moved by
             // that offset; its size stays unrotated.
-            PointD offset = GeometryU.RotateAboutPoint(point, pivot, num) - point;
+            PointD offset = exQj.dxQC.CmrH(point, pivot, num) - point;
             return new Rect(paddedRect.Left * actDocWidth + offset.X, paddedRect.Top * actDocHeight + offset.Y, paddedRect.Width * actDocWidth, paddedRect.Height * actDocHeight);
         }
 
@@ -771,39 +771,39 @@ namespace Quaratia.DocumentModel.Objects
         {
             get
             {
-                return PathGeometryDescriptor.GetSmartControlPointsForShape(Shape);
+                return qxu8.vxua.GetSmartControlPointsForShape(Shape);
             }
         }
 
-        public void UpdatePoint(SmartPoint point, PointD finalLocation, PathGeometryDescriptor anyPathGeometry = null)
+        public void UpdatePoint(SmartPoint point, PointD finalLocation, qxu8.vxua anyPathGeometry = null)
         {
             // The descriptor is updated first, and SizingRect is read afterwards so that it
             // reflects the moved point. previousRect therefore already holds the post-move sizing
             // rect, which SetInnerRect uses below.
             SmartInfo.MoveSmartPoint(point, finalLocation, anyPathGeometry);
-            LayoutRect previousRect = SizingRect;
+            nxqb.IPointQuad previousRect = SizingRect;
             if (Shape == Shape.Pie)
             {
-                LayoutRect sizingRect = SizingRect;
+                nxqb.IPointQuad sizingRect = SizingRect;
                 // Re-applying the same size and location makes the pie refresh its layout against
                 // the geometry it just changed.
-                SetSize(sizingRect.Size, false, true);
-                SetLocation(sizingRect.Location, false, true);
+                G0hG(sizingRect.Size, false, true);
+                q0h3(sizingRect.Location, false, true);
                 GenerateSpecialTextShape();
             }
             else if (point == SmartPoint.SpeechNotchPoint)
             {
                 // For the speech notch, the paths are rebuilt in the previous rect and mapped into
                 // the inner rect with extrapolation, since the notch can lie outside the body.
-                List<List<PathNode>> paths = BuildPaths(previousRect, 0d);
-                foreach (List<PathNode> item in paths)
+                List<List<CxA6.lxAZ>> paths = GenerateVectorPoints(previousRect, 0d);
+                foreach (List<CxA6.lxAZ> item in paths)
                 {
                     for (int i = 0; i < item.Count; i++)
                     {
                         item[i] = TransformToInnerRectValueExtrapolative(item[i]);
                     }
                 }
-                SetPaths(paths, false);
+                SetVectorPoints(paths);
             }
             SetInnerRect(SizingRect, previousRect);
             if (point == SmartPoint.SpeechNotchPoint)
@@ -813,7 +813,7 @@ namespace Quaratia.DocumentModel.Objects
                 LockTextLocation = anyPathGeometry == null;
                 GenerateSpecialTextShape();
             }
-            ClearRenderCache(false, null);
+            InvalidateArea();
         }
 
         public void ResetAnchor(SmartPoint anchorPoint)
@@ -842,8 +842,8 @@ namespace Quaratia.DocumentModel.Objects
             // The corner path rectangle is turned into fractions of the shape rect so it can be
             // used with Affine on unit coordinates.
             Rect relativeRect = new Rect(cornerRect.Location / rect.Size, cornerRect.Size / rect.Size);
-            point = point.Affine(relativeRect);
-            point2 = point2.Affine(relativeRect);
+            point = relativeRect.RChr() * point;
+            point2 = relativeRect.RChr() * point2;
             NotchGeometry.ClampPointsFollowingDirection(direction, direction2, pathDescriptor.Bounds, Rect, ref point, ref point2);
             // Only anchors that actually moved are written back and propagated, which avoids
             // needless path and render work.
@@ -860,7 +860,7 @@ namespace Quaratia.DocumentModel.Objects
             LockTextLocation = false;
         }
 
-        private void SetInnerRect(LayoutRect currentRect, LayoutRect previousRect)
+        private void SetInnerRect(nxqb.IPointQuad currentRect, nxqb.IPointQuad previousRect)
         {
             if (Shape == Shape.SpeechBubbleRight)
             {
@@ -869,13 +869,13 @@ namespace Quaratia.DocumentModel.Objects
             }
             // The keys are copied before the loop because the dictionary is written to while it is
             // being iterated.
-            foreach (SmartPoint key in SmartControlPoints.Keys.ToListL())
+            foreach (SmartPoint key in SmartControlPoints.Keys.ToList())
             {
                 SmartControlPoints[key] = TransformToInnerRectValue(SmartControlPoints[key], currentRect, previousRect);
             }
         }
 
-        private Rect TransformToInnerRectValue(Rect rect, LayoutRect currentRect, LayoutRect previousRect)
+        private Rect TransformToInnerRectValue(Rect rect, nxqb.IPointQuad currentRect, nxqb.IPointQuad previousRect)
         {
             RectU.GetOffsetAndScale(currentRect, previousRect, out PointD offset, out PointD scale);
             // GetOffsetAndScale yields a relative scale, so 1 is added to get the factor: a scale
@@ -887,6 +887,21 @@ namespace Quaratia.DocumentModel.Objects
             return new Rect(left, top, right - left, bottom - top);
         }
 
+        private PointD TransformToInnerRectValue(PointD point, nxqb.IPointQuad currentRect, nxqb.IPointQuad previousRect)
+        {
+            RectU.GetOffsetAndScale(currentRect, previousRect, out PointD offset, out PointD scale);
+            return new PointD(TransformCoordinate(point.X, offset.X, 1d + scale.X), TransformCoordinate(point.Y, offset.Y, 1d + scale.Y));
+        }
+
+        /// <summary>
+        /// A coordinate given as a fraction of the previous rect, as a fraction of the current one:
+        /// scaled by the size factor, then moved by the offset.
+        /// </summary>
+        private static double TransformCoordinate(double value, double offset, double factor)
+        {
+            return value * factor + offset;
+        }
+
         // from VectorShape.4.cs
         /// <summary>
         /// Runs the check under every style state in turn, applying each state and updating layout
@@ -896,13 +911,13 @@ namespace Quaratia.DocumentModel.Objects
         {
             bool result = false;
             bool updateIsNeeded = false;
-            if (StateResolver.Resolve(this).HasStates())
+            if (RFO.SF0.AdaptiveViews(this).Any())
             {
                 updateIsNeeded = true;
-                foreach (var item in StateResolver.GetStates(this))
+                foreach (var item in RFO.SF0.AdaptiveViews(this))
                 {
-                    ApplyStyleState(item);
-                    Update(QuaratiaObject.UpdateParameters.Normal(CurrentAdaptiveView, false, false, false, true));
+                    B00k(item);
+                    Update(Qwt.awv.Normal(CurrentAdaptiveView, false, false, false, true));
                     // A state that leaves the shape unplaced is skipped.
                     if (Placed && CheckFallback(fallback, ref updateIsNeeded))
                     {
@@ -910,7 +925,7 @@ namespace Quaratia.DocumentModel.Objects
                         break;
                     }
                 }
-                ApplyStyleState(null);
+                B00k(null);
             }
             else
             {
@@ -918,7 +933,7 @@ namespace Quaratia.DocumentModel.Objects
             }
             if (updateIsNeeded)
             {
-                Update(QuaratiaObject.UpdateParameters.Normal(CurrentAdaptiveView, false, false, false, true));
+                Update(Qwt.awv.Normal(CurrentAdaptiveView, false, false, false, true));
             }
             return result;
         }
@@ -934,18 +949,18 @@ namespace Quaratia.DocumentModel.Objects
                 return true;
             }
 
-            foreach (var state in IxStyleStates.Alternates.Where(HasLocalStyleFor))
+            foreach (var state in IxStyleStates.Alternates.Where(alternate => V0Ml(alternate, CurrentAdaptiveView)))
             {
                 updateIsNeeded = true;
-                SetIxState(state);
+                SetStateStyle(state);
                 if (fallback())
                 {
-                    SetIxState(IxStyleState.Normal);
+                    SetStateStyle(IxStyleState.Normal);
                     return true;
                 }
             }
 
-            SetIxState(IxStyleState.Normal);
+            SetStateStyle(IxStyleState.Normal);
             return false;
         }
 
@@ -982,12 +997,12 @@ namespace Quaratia.DocumentModel.Objects
             {
                 return x1xs;
             }
-            var states = StateResolver.GetStates(this);
+            var states = RFO.SF0.J0xZ(this);
             if (cxTT.QxTG.LineEnds(Capabilities))
             {
                 bool hasDrawableEnds = DoesShapeHaveDoodads(HasDrawableLineEnds);
                 o1x9 = hasDrawableEnds || DoesShapeHaveDoodads(HasLineEnds);
-                if (o1x9 && ShapeStyleExtensions.IsLine(Shape))
+                if (o1x9 && global::Quaratia.Platform.PlatformEnumExtensions.IsLine(Shape))
                 {
                     double size = Math.Max(Math.Min(Height, Width), BorderWidth);
                     // Thin lines with ends go to the fallback. With drawable ends the cutoff is
@@ -1007,7 +1022,7 @@ namespace Quaratia.DocumentModel.Objects
                 ClearCachedImage();
                 foreach (var state in states)
                 {
-                    using (ApplyTemporaryState(IxStyleState.Normal, state, true, false))
+                    using (O0MG(IxStyleState.Normal, state, true, false))
                     {
                         if (!Placed)
                         {
