@@ -351,7 +351,7 @@ namespace AwX
                     }
 
                 // Runs on the folder path only, after every item has been evaluated.
-                jsN7();
+                ReportProgress();
                 return foldersChangesDictionary.Values;
             }
 
@@ -478,10 +478,10 @@ namespace AwX
 
                     bool isConflicted = CurrentAccount.Lsnp().GetFolderFlag(fileName);
                     // A stored conflict flag, or a change on both sides, marks the item Conflicted
-                    // unless Ws6q holds. The flag is persisted only the first time.
+                    // unless IsFolderMarked holds. The flag is persisted only the first time.
                     if (isConflicted || localState == RepositoryItemState.Modified && repositoryState == RepositoryItemState.Modified)
                     {
-                        if (!CurrentAccount.Lsnp().Ws6q(fileName))
+                        if (!CurrentAccount.Lsnp().IsFolderMarked(fileName))
                         {
                             if (!isConflicted)
                             {

@@ -116,9 +116,9 @@ namespace AwX
                     return state;
                 }
             }
-            // Reaching this point with Ws6q false marks a conflict. The manifest's commit author
+            // Reaching this point with IsFolderMarked false marks a conflict. The manifest's commit author
             // is attached so the caller can show who changed the item.
-            if (!this.CurrentAccount.Lsnp().Ws6q(key))
+            if (!this.CurrentAccount.Lsnp().IsFolderMarked(key))
             {
                 state.QsUP(RepositoryItemState.Conflicted);
                 state.ksUO(manifest.CommitAuthor);
@@ -193,9 +193,9 @@ namespace AwX
                 this.CurrentAccount.Lsnp().SetVariableVisibility(key, this.CurrentAccount.isnS().hBwL(key).Revision, null);
                 this.CurrentAccount.Lsnp().RemoveVariable(GetItemName(key));
             }
-            // Saving and jsN7 run on both paths.
+            // Saving and ReportProgress run on both paths.
             this.CurrentAccount.Lsnp().Save();
-            this.jsN7();
+            this.ReportProgress();
         }
 
         private static Lwp.KxC2 xsSE(bool full, object login, object shortcut, object type)
@@ -338,10 +338,10 @@ namespace AwX
             using (Stream download = AppRuntime.AppHost.Services.WClT())
             {
                 // The download is attempted up to 5 times with a 200 argument between tries, and
-                // failure is reported as an InvalidFormat error.
+                // failure is reported as an InvalidReturnValue error.
                 if (!Ewx.Rws.DownloadStream(info.Url, download, null, false, null, 5, 200))
                 {
-                    throw new global::MelsaVan.Valdero.ValderoException(ValderoErrorType.InvalidFormat, "", default(Guid?), "");
+                    throw new global::MelsaVan.Valdero.ValderoException(ValderoErrorType.InvalidReturnValue, "", default(Guid?), "");
                 }
                 // All copies share one timestamp so local, base and remote files carry the same
                 // write time.
@@ -385,7 +385,7 @@ namespace AwX
             closure.writeTime = DateTime.Now;
             if (!Ewx.Rws.DownloadStream(url, null, new Action<Stream>(closure.ExtractApproved), false, (Hvl.kvr)login, 5, 200))
             {
-                throw new global::MelsaVan.Valdero.ValderoException(ValderoErrorType.InvalidFormat, "", default(Guid?), "");
+                throw new global::MelsaVan.Valdero.ValderoException(ValderoErrorType.InvalidReturnValue, "", default(Guid?), "");
             }
         }
 
@@ -416,7 +416,7 @@ namespace AwX
                 string downloadUrl = Ewx.Rws.SendApiRequest<string>(url, parameters, this.GetActiveAccount(), wxDc.FxDB.bJku(395946), true, true, false, null, false, null).Payload;
                 closure.destStream = new MemoryStream();
                 mw7.WebRequestHelper.Send(downloadUrl, new Action<HttpWebRequest>(closure.mtt), true);
-                this.jsN7();
+                this.ReportProgress();
                 return closure.destStream;
             }
             return null;

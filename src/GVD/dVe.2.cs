@@ -79,5 +79,95 @@ namespace GVD
                 this.headerPages.AddRange(outStream.Pages);
             }
         }
+
+        /// <summary>
+        /// Writes the store as one archive (the format lTgd and aVu.hVq read, as the readable
+        /// StructuredContainer.WriteToStorage writes it): the 4-byte signature (221, 169, major,
+        /// minor), the length of the LZ4-compressed JSON index, the index, then every part as CRC,
+        /// length and data, in the order the index lists them. The filter picks top-level groups
+        /// only; null takes every group.
+        /// </summary>
+        public static void rTgH(object target, object store, System.Func<string, bool> initialFilter)
+        {
+            var output = (Stream)target;
+            var source = (dVe)store;
+            fXY.SXF version = iNq.lN7.TTb0();
+            output.Write(new byte[] { 221, 169, (byte)version.Major, (byte)version.Minor }, 0, 4);
+
+            using (var index = new MemoryStream())
+            {
+                using (var lz4 = LZ4Legacy.Encode(index, leaveOpen: true))
+                using (var writer = new JsonTextWriter(new StreamWriter(lz4)))
+                {
+                    long offset = 0;
+                    writer.WriteStartObject();
+                    writer.WritePropertyName("root");
+                    WriteGroupIndex(source.Header.Root, writer, ref offset, initialFilter);
+                    writer.WriteEndObject();
+                    writer.Flush();
+                }
+
+                index.Seek(0L, SeekOrigin.Begin);
+                output.Write(System.BitConverter.GetBytes((uint)index.Length), 0, 4);
+                index.CopyTo(output);
+            }
+
+            // The same walk as WriteGroupIndex, so the data lands at the offsets the index gives.
+            WriteGroupData(source.Header.Root, source, output, initialFilter);
+        }
+
+        private static IEnumerable<KeyValuePair<string, cVI.aV1>> FilterGroups(cVI.aV1 group, System.Func<string, bool> filter)
+        {
+            if (group.ChildGroups == null)
+                return Enumerable.Empty<KeyValuePair<string, cVI.aV1>>();
+            return filter == null ? group.ChildGroups : group.ChildGroups.Where(pair => filter(pair.Key));
+        }
+
+        private static void WriteGroupIndex(cVI.aV1 group, JsonWriter writer, ref long offset, System.Func<string, bool> filter)
+        {
+            writer.WriteStartObject();
+            var children = FilterGroups(group, filter).ToList();
+            if (children.Count > 0)
+            {
+                writer.WritePropertyName("childGroups");
+                writer.WriteStartObject();
+                foreach (var child in children)
+                {
+                    writer.WritePropertyName(child.Key, true);
+                    // Only the top-level groups are filtered.
+                    WriteGroupIndex(child.Value, writer, ref offset, null);
+                }
+                writer.WriteEndObject();
+            }
+            if (group.Items != null)
+            {
+                writer.WritePropertyName("items");
+                writer.WriteStartObject();
+                foreach (var item in group.Items)
+                {
+                    writer.WritePropertyName(item.Key, true);
+                    writer.WriteValue(offset);
+                    // Each part takes its CRC and length (8 bytes) and then its data.
+                    offset += 8 + item.Value.Length;
+                }
+                writer.WriteEndObject();
+            }
+            writer.WriteEndObject();
+        }
+
+        private static void WriteGroupData(cVI.aV1 group, dVe source, Stream output, System.Func<string, bool> filter)
+        {
+            foreach (var child in FilterGroups(group, filter))
+                WriteGroupData(child.Value, source, output, null);
+            if (group.Items == null)
+                return;
+            foreach (var item in group.Items)
+            {
+                output.Write(System.BitConverter.GetBytes(item.Value.Crc32), 0, 4);
+                output.Write(System.BitConverter.GetBytes((uint)item.Value.Length), 0, 4);
+                using (Stream data = source.NC5e(item.Value.Key))
+                    data.CopyTo(output);
+            }
+        }
     }
 }

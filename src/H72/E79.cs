@@ -23,6 +23,17 @@ namespace H72
             libraryManager.itsp(OnLibrariesChanged);
         }
 
+        /// <summary>
+        /// A new, empty widget library document named <paramref name="name"/> (null: the default
+        /// name), as build B's Jb5.qbF.nj2y makes it for a new team library.
+        /// </summary>
+        public static qoX.Dop etTd(object name)
+        {
+            qoX.Dop document = new qoX.Dop();
+            VJc.ProjectDocument.AddLibrary(document, Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.WidgetLibrary, (string)name);
+            return document;
+        }
+
         public override ToolBoxContext FCMQ()
         {
             return ToolBoxContext.InterfaceControl;

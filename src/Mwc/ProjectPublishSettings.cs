@@ -380,6 +380,12 @@ namespace Mwc
 			return this.markedFolders.Contains(AwX.Lwp.JoinPath(folder));
 		}
 
+		/// <summary>The marked folders (deleted here, not yet committed), each split back into its path.</summary>
+		public IEnumerable<string[]> es6a()
+		{
+			return this.markedFolders.ConvertAll(folder => AwX.Lwp.SplitPath(folder));
+		}
+
 		/// <summary>
 		/// Also forgets the folder's flag, so HasFolder returns false afterwards.
 		/// </summary>

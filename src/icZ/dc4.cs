@@ -11,6 +11,7 @@ namespace icZ
 		private bool generateMasters;
 		private string exportDir;
 		private bool useExportDir;
+		private So8.Soa documentSettings;
 
 		public dc4(Guid a, Guid b) : base(a, b)
 		{
@@ -19,6 +20,7 @@ namespace icZ
 		/// <summary>New settings of the document, in a package of their own.</summary>
 		public dc4(wxsG.ixs8 document) : base(document)
 		{
+			documentSettings = new So8.Soa(document);
 		}
 
 		public override string TypeName { get { return wxDc.FxDB.bJku(29542); } }
@@ -31,5 +33,11 @@ namespace icZ
 
 		public bool R0Lu() { return useExportDir; }
 		public void A0Lq(bool a) { useExportDir = a; }
+
+		/// <summary>The document settings of the export (template file, output file, options).</summary>
+		public So8.Soa x0Lh() { return documentSettings ?? (documentSettings = new So8.Soa(this)); }
+
+		/// <summary>The file the export writes: the stored folder when R0Lu holds, else the document settings' output file.</summary>
+		public string c0LO() { return R0Lu() ? H0LW() : x0Lh().HtmlFile; }
 	}
 }

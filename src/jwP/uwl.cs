@@ -51,6 +51,12 @@ namespace jwP
 
         public void nsUM(DateTime value) { nextUpdateTime = value; }
 
+        /// <summary>
+        /// Stores the last downloaded manifest (ssnY) in the workspace's store, under the entry that
+        /// AwX.Lwp.DownloadWorkspace reads and writes the downloaded revision map at.
+        /// </summary>
+        public void EsnF() { PsnV(latestManifest, new string[] { wxDc.FxDB.bJku(400118) }, store); }
+
         /// <summary>Reads a manifest stored as JSON at path.</summary>
         public static AwX.Lwp.KxC2 Osn5(string[] path, GVD.dVe store)
         {

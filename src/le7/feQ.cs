@@ -1129,7 +1129,7 @@ namespace le7
             {
                 fXY.SXF a2 = teamController.MvWv();
                 // If the project's version is newer than PTbY, the stream read from the provider
-                // decides, through Ks5d, whether it can be used.
+                // decides, through Hwj.EwC.Gseb, whether it can be used.
                 if (iNq.lN7.PTbY < a2)
                 {
                     using (System.IO.Stream stream = teamController.cvWj().wsSD(a2.ToString() + FxDB.bJku(202394), RevisionTag.Head))
@@ -1145,7 +1145,7 @@ namespace le7
                         {
                             string responseStr;
                             fXY.SXF sXF;
-                            c = Ww8.rwa.Ks5d(stream, true, out responseStr, out sXF);
+                            c = Hwj.EwC.Gseb(stream, true, out responseStr, out sXF);
                             if (!c)
                             {
                                 AppRuntime.AppHost.ShowWarningMessage(responseStr, null);

@@ -22,6 +22,28 @@ namespace qbs
 		/// </summary>
 		private List<Guid> acceptedIds;
 
+		static GRz()
+		{
+			CheckedMark = yV0.hVt.ST1F;
+			UncheckedMark = yV0.hVt.qT1V;
+		}
+
+		/// <summary>
+		/// One row for each package: its mark (all start unchecked), its name and the text given
+		/// with it. The checked packages are kept when the dialog closes (OnAccepted).
+		/// </summary>
+		public GRz(sPO.LPv<vzf.wzO, string> packages)
+		{
+			itemIds = new sPO.LPv<GnV.JnP, Guid>();
+			checkedIds = new List<Guid>();
+			BuildLayout();
+			foreach (KeyValuePair<vzf.wzO, string> package in packages)
+			{
+				itemIds[itemTable.MsMu(UncheckedMark, package.Key.rmhH(), package.Value)] = package.Key.PackageId;
+			}
+			qhp5().VhA8(OnAccepted);
+		}
+
 		private void BuildLayout()
 		{
 			global::MelsaVan.Models.Grid.GridTrackSizeList outerLayout = new global::MelsaVan.Models.Grid.GridTrackSizeList();

@@ -307,6 +307,11 @@ public partial class Dop
         {
             return Wgh.zgc.Select(Wgh.zgc.Select(hvBP.Q09P().Dm0R(), new YgM.igb<vzf.wzO, ahd<vzf.wzO, vB3.EBV>>(VvWV)), new YgM.igb<ahd<vzf.wzO, vB3.EBV>, vB3.EBV>(pair => pair.q0VR));
         }
+        /// <summary>The entries of the document's packages that another user holds locked (checked out).</summary>
+        public IEnumerable<vB3.EBV> svWq()
+        {
+            return Wgh.zgc.bTuF(NvsX(), entry => entry.C02q());
+        }
         /// <summary>
         /// Reads from XvBG while a refresh snapshot is being built, otherwise from OvBE. An unknown
         /// group gets a default state: New, with no lock.

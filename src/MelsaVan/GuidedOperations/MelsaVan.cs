@@ -102,6 +102,15 @@ namespace MelsaVan.Valdero
             this.ItemId = itemId;
             this.ProjectId = projectId;
         }
+
+        /// <summary>
+        /// True for an error the server did not classify (unknown, or a server error or exception
+        /// of its own): such an error is also reported as an exception, not only shown.
+        /// </summary>
+        public bool KTsg()
+        {
+            return ErrorType == ValderoErrorType.UnKnown || ErrorType == ValderoErrorType.ValdeRoError || ErrorType == ValderoErrorType.ValdeRoException;
+        }
     }
 }
 

@@ -122,7 +122,7 @@ namespace Quaratia.Client
             // When generating, the chosen export directory replaces the default one. An empty
             // path, or one that does not end with the required suffix, is rejected before the path
             // is parsed.
-            if(!AppRuntime.AppHost.Services.iCt8(_registryRecord.x0Lh().P0bX()))
+            if(!AppRuntime.AppHost.Services.iCt8(_registryRecord.x0Lh().BackgroundLayerImageFilePath()))
             {
                 AppRuntime.AppHost.ShowInformationMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(155084)));
                 return (false);
@@ -135,7 +135,7 @@ namespace Quaratia.Client
                     return (false);
                 }
             }
-            string exportDir = _registryRecord.x0Lh().G0bj();
+            string exportDir = _registryRecord.x0Lh().HtmlFile;
             if(_registryRecord.j0Lv())
             {
                 if(QCRF())
@@ -172,7 +172,7 @@ namespace Quaratia.Client
             // descriptor's own path, or the stored export directory.
             if(!_registryRecord.j0Lv() && QCRF())
             {
-                _registryRecord.x0Lh().A0bL(exportDirNormalized);
+                _registryRecord.x0Lh().HtmlFile = exportDirNormalized;
             }
             else
             {
