@@ -184,6 +184,27 @@ namespace FXl
         }
 
         /// <summary>
+        /// Replaces every match of the options in the file with newText. The matches are listed
+        /// before the first replacement; one that follows others in the same object is moved by
+        /// what the earlier replacements there added or removed (CalcOffset). Each replacement
+        /// goes out as a replace request, as Replace sends the current one.
+        /// </summary>
+        public void fTvu(xJ7.PJQ options, string newText, qoX.Dop file)
+        {
+            List<SearchMatches.SearchMatchInfo> matches = new List<SearchMatches.SearchMatchInfo>(dTvW(options, file));
+            for (int index = 0; index < matches.Count; index++)
+            {
+                SearchMatches.SearchMatchInfo match = matches[index];
+                SearchMatches.SearchMatchInfo moved = new SearchMatches.SearchMatchInfo(match.GetMatchType(), match.GetSource(), match.GetOwnerId(), match.GetStart() + CalcOffset(matches, index, newText), match.GetLength(), match.Options);
+                foreach (KeyValuePair<string, object> value in match.GetValues())
+                {
+                    moved.GetValues()[value.Key] = value.Value;
+                }
+                RaiseReplace(new NXU.cXX(new SearchEntries.SearchMatchEntry(moved, newText)));
+            }
+        }
+
+        /// <summary>
         /// 返回与Pojects相匹配的Diagram
         /// </summary>
         /// <param name="options">搜索条件</param>

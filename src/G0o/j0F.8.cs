@@ -201,6 +201,23 @@ namespace G0o
             return trailingColumn;
         }
 
+        /// <summary>
+        /// Sets whether the columns sort by their text when their header is clicked, for the
+        /// columns there are and those a later Header makes (build A: hUXG.TUXY.mUSy).
+        /// </summary>
+        public void vsy1(bool value)
+        {
+            if (zs0L == value)
+            {
+                return;
+            }
+            zs0L = value;
+            foreach (xxCP column in Columns)
+            {
+                column.IsSortable = value;
+            }
+        }
+
         public global::Geometry.Vector2D osyp()
         {
             return Hsyk().Isg3();

@@ -207,6 +207,12 @@ namespace H4h
         }
 
         /// <summary>
+        /// The space kept between the dialog's edge and its content (build A's twin lNUB takes it
+        /// from its single-child host dUED.iUEk); contents read it to size their window.
+        /// </summary>
+        public global::Quaratia.RectD Padding { get; set; }
+
+        /// <summary>
         /// The text the host shows as its title.
         /// </summary>
         public virtual string Caption

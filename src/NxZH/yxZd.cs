@@ -115,6 +115,45 @@ namespace NxZH
                         || this.values.CCnO(wxDc.FxDB.bJku(114204));
         }
 
+        /// <summary>
+        /// Reads a key as CCnO tests it. The derived keys are worked out from the stored ones: the
+        /// image key from an image stored under it, the first dropped file (OpenSource), a bitmap
+        /// or image stream the subclass turns into an image (UCdc), or the subclass's raw bitmap
+        /// (aCd5); the file key opens the first dropped file as a stream; the table key parses
+        /// the texts StoreImage wrote (the typed text when there is one, else the plain text),
+        /// with their images; the alias key reads its stored twin. Any other key reads the store.
+        /// </summary>
+        public object sCnb(string key)
+        {
+            if (key == wxDc.FxDB.bJku(66654)) {
+                if (this.values.CCnO(key))
+                    return this.values.sCnb(key);
+                if (this.values.CCnO(wxDc.FxDB.bJku(189814)))
+                    return this.OpenSource(false);
+                foreach (string format in new string[] { wxDc.FxDB.bJku(18688), wxDc.FxDB.bJku(563840), wxDc.FxDB.bJku(563790) }) {
+                    object image;
+                    if (this.values.CCnO(format) && (image = this.UCdc(this.values.sCnb(format), false)) != null)
+                        return image;
+                }
+                if (this.values.CCnO(wxDc.FxDB.bJku(561326)))
+                    return this.aCd5();
+                return null;
+            }
+            if (key == wxDc.FxDB.bJku(68528))
+                return this.CCnO(key) ? this.OpenSource(true) : null;
+            if (key == wxDc.FxDB.bJku(116922)) {
+                if (!this.HasImageData())
+                    return null;
+                object typed = this.values.CCnO(wxDc.FxDB.bJku(563964)) ? this.values.sCnb(wxDc.FxDB.bJku(563964)) : null;
+                object plain = this.values.CCnO(wxDc.FxDB.bJku(114204)) ? this.values.sCnb(wxDc.FxDB.bJku(114204)) : this.values.sCnb(wxDc.FxDB.bJku(80194));
+                System.Collections.Generic.List<byte[]> mips = this.values.CCnO(wxDc.FxDB.bJku(563988)) ? (System.Collections.Generic.List<byte[]>)this.values.sCnb(wxDc.FxDB.bJku(563988)) : null;
+                return CreateSource(typed, plain, mips);
+            }
+            if (key == wxDc.FxDB.bJku(208346))
+                return this.values.sCnb(wxDc.FxDB.bJku(198554));
+            return this.values.sCnb(key);
+        }
+
         public bool CCnO(string key)
         {
             string[] paths;

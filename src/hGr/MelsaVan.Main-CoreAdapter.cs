@@ -244,8 +244,8 @@ namespace hGr {
             chooser.nMZj(true);
             chooser.eMCx(ytAo);
             chooser.gMZn(SpecialWidgets.Image,
-                Quaratia.Platform.Containers.Vector,
-                Quaratia.Platform.Containers.Bitmap,
+                Quaratia.Platform.Containers.DynamicPanel,
+                Quaratia.Platform.Containers.All,
                 x => x.IsSpecialWidget || x is IWidgetGroupDescriptor);
             // The chooser's control is keyed in both maps, so handlers can recover the ids and
             // property from it.

@@ -726,7 +726,7 @@ namespace uLn
 		/// </summary>
 		private string Uhcb(SearchMatches.SearchMatchInfo a)
 		{
-			string text = ((yxdN.yxd3)a.GetSource()).Text;
+			string text = ((YJv.oJ2)a.GetSource()).Text;
 			int num = Math.Max(0, a.GetStart() - 10);
 			int num2 = Math.Min(text.Length - num, num + 30);
 			string text2 = text.Substring(num, num2);
@@ -739,6 +739,27 @@ namespace uLn
 				text2 += wxDc.FxDB.bJku(32214);
 			}
 			return text2;
+		}
+
+		/// <summary>
+		/// One row of four cells a match, in the order of the matches: the page it is on, the
+		/// widget it is in, what kind of text matched, and the text around the match (the widget's
+		/// name for a label match).
+		/// </summary>
+		private IEnumerable<IEnumerable<string>> ohcD(IEnumerable<SearchMatches.SearchMatchInfo> a)
+		{
+			foreach (SearchMatches.SearchMatchInfo match in a)
+			{
+				vzf.wzO page = Client.PCAU().Q09P().Wm04(match.GetOwnerId());
+				YJv.oJ2 widget = match.GetSource() as YJv.oJ2;
+				yield return new string[4]
+				{
+					page != null ? page.rmhH() : "",
+					widget != null ? widget.DisplayName : "",
+					match.GetMatchType().ToString(),
+					match.IsTextObject() ? Uhcb(match) : (widget != null ? widget.Name : "")
+				};
+			}
 		}
 
 		private void FillResults()
