@@ -1047,7 +1047,7 @@ namespace iqm
                 }
                 QxsQ.uxsA documentObject = Client.rCA5().Wm04(packageId).mmhi(objectId);
                 tab.SetObjectName(documentObject.Name);
-                tab.SetParentName(documentObject.QmTK().JsAC());
+                tab.SetParentName(documentObject.QmTK().DisplayName);
             }
             return tab;
         }

@@ -18,6 +18,12 @@ namespace vzf
         private string packageText;
         private List<UzB.xzo> dependencies = new List<UzB.xzo>();
 
+        /// <summary>
+        /// The package's sub-package records (nested diagrams) by sub-package id (readable twin:
+        /// DiagramObjectGenerationRenderPackage._subPackageCache).
+        /// </summary>
+        private readonly Dictionary<Guid, QxsQ.uxsA> subPackages = new Dictionary<Guid, QxsQ.uxsA>();
+
         public wzO(gzw.qzn context, Guid id) : base(context, id)
         {
         }
@@ -151,6 +157,12 @@ namespace vzf
                 }
             }
         }
+
+        /// <summary>
+        /// The record of the nested diagram with the given id, or null when the package holds none
+        /// (readable twin: DiagramObjectGenerationRenderPackage.SubPackageById).
+        /// </summary>
+        public QxsQ.uxsA mmhi(Guid id) => subPackages.TryGetValue(id, out QxsQ.uxsA record) ? record : null;
 
         /// <summary>
         /// True when the package links the package id strongly and directly; weak links are not

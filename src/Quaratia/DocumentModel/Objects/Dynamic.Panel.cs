@@ -172,6 +172,15 @@ namespace Quaratia.DocumentModel.Objects
             m_panelStateMovedHandlers = new rVz.qVm();
         }
 
+        /// <summary>
+        /// Told by the nested diagram that holds the panel once that diagram's base diagram is set
+        /// (oFz.G0gw): the state diagrams are invalidated so they are drawn again with it.
+        /// </summary>
+        public void BaseDiagramSet()
+        {
+            InvalidatePanelDiagrams();
+        }
+
         void InvalidatePanelDiagrams()
         {
             PanelDiagrams.ToList().ForEach(InvalidatePanelDiagram);
