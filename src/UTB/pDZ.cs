@@ -88,6 +88,25 @@ namespace UTB
                 e.evkM(true);
             }
 
+            /// <summary>
+            /// Updates the change marker (the readable twin's UpdateChangeMarker): while the row is
+            /// collapsed and its state has a style of its own, the dropdown icon and its click area sit
+            /// just right of the title, so the user sees the state is styled and can open it there;
+            /// otherwise both are hidden. Runs after each layout and when the editor is toggled.
+            /// </summary>
+            private void eyfh()
+            {
+                bool show = !this.IsActive && this.Qyft() != null;
+                this.dropdownIcon.Visible = show;
+                this.dropdownArea.Visible = show;
+                if (!show)
+                    return;
+                V0H.TextLabel title = this.GetTitleLabel();
+                this.dropdownIcon.Location = new global::Geometry.Vector2D(title.Right + 4.0, title.Y);
+                this.dropdownIcon.Height = title.Height;
+                this.dropdownArea.Location = new global::Geometry.Vector2D(title.Right + 4.0, title.Y + (title.Height - this.dropdownArea.Height) / 2.0);
+            }
+
             public gL8.dLa kyf4()
             {
                 return this.styleEditor;

@@ -1185,7 +1185,7 @@ namespace g7n
                                 prototypeId = response.Payload.Item2;
                                 // The stored source address is the domain plus the shortcut id,
                                 // which is what btsx and cache matching compare against later.
-                                RegisterDownload(localFilePath, cachedFile, userId, shortcutId, prototypeId, projectType, currentDomain + uTj.DInT(31) + shortcutId);
+                                RegisterDownload(localFilePath, cachedFile, userId, shortcutId, prototypeId, projectType, currentDomain + wxDc.FxDB.bJku(29808) + shortcutId);
                             }
 
                             break;

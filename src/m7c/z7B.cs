@@ -223,7 +223,7 @@ namespace m7c
 
         private void OnEditCompleted(object sender, ValueEventArgs<CommandEditBase> e)
         {
-            tCDw().cCDz();
+            tCDw().zHT();
             tCDw().Focus();
         }
 
@@ -301,7 +301,7 @@ namespace m7c
                 qtye.Visible = true;
                 qtye.Text = savedSearchText;
                 qtye.Focus();
-                tCDw().cCDz();
+                tCDw().zHT();
             }
             else
             {
@@ -311,7 +311,7 @@ namespace m7c
                 savedSearchText = qtye.Text;
                 qtye.Visible = false;
                 qtye.Text = "";
-                tCDw().cCDz();
+                tCDw().zHT();
                 tCDw().Focus();
             }
             togglingSearch = false;

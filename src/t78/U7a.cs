@@ -403,21 +403,24 @@ namespace t78
 
 		private void CreateSwatchLists(IEnumerable<hxuX.Dxup> firstSwatches, IEnumerable<Gx7D.LinearGradient> secondSwatches, IEnumerable<Jx7p.ThreePointGradient> thirdSwatches)
 		{
-			firstSwatchList = new ColorSwatchGrid.ContextMenuSwatchGrid(this, 8, 0);
+			// The lists' context menus are shown by the current client and offer its one command
+			// that deletes a favourite fill (FillInvoked then removes it here).
+			Ppf.opO client = hdw.Xdn.kxd();
+			firstSwatchList = new ColorSwatchGrid.ContextMenuSwatchGrid(this, NxQk.zmAM, 8, client, client.DCA6().DeleteFavoriteFill);
 			firstSwatchList.Margin = listPadding;
 			firstSwatchList.Fills = NxQk.zmAM;
 			firstSwatchList.Qs8T(true);
 			firstSwatchList.AddClicked += AddToFirstSwatches;
 			firstSwatchList.FillInvoked += RemoveFromFirstSwatches;
 			firstSwatchList.SwatchMoved += MoveInFirstSwatches;
-			secondSwatchList = new ColorSwatchGrid.ContextMenuSwatchGrid(this, 8, 0);
+			secondSwatchList = new ColorSwatchGrid.ContextMenuSwatchGrid(this, NxQk.OmAy, 8, client, client.DCA6().DeleteFavoriteFill);
 			secondSwatchList.Margin = listPadding;
 			secondSwatchList.Fills = NxQk.OmAy;
 			secondSwatchList.Qs8T(true);
 			secondSwatchList.AddClicked += AddToSecondSwatches;
 			secondSwatchList.FillInvoked += RemoveFromSecondSwatches;
 			secondSwatchList.SwatchMoved += MoveInSecondSwatches;
-			thirdSwatchList = new ColorSwatchGrid.ContextMenuSwatchGrid(this, 8, 0);
+			thirdSwatchList = new ColorSwatchGrid.ContextMenuSwatchGrid(this, NxQk.KmAT, 8, client, client.DCA6().DeleteFavoriteFill);
 			thirdSwatchList.Margin = listPadding;
 			thirdSwatchList.Fills = NxQk.KmAT;
 			thirdSwatchList.Qs8T(true);
