@@ -70,6 +70,24 @@ namespace IVT
             return HasExtension(path, wxDc.FxDB.bJku(2594));
         }
 
+        /// <summary>
+        /// Whether the path names an autosave copy, by the autosave extension (the one iHA gives
+        /// the backups of team files), ignoring case. Null gives false.
+        /// </summary>
+        public static bool DetectAutoSaveFile(object path)
+        {
+            return HasExtension(path, wxDc.FxDB.bJku(10384));
+        }
+
+        /// <summary>
+        /// Whether the path names a project file, by the project extension, ignoring case. Null
+        /// gives false.
+        /// </summary>
+        public static bool DetectProjectRtpFile(object path)
+        {
+            return HasExtension(path, wxDc.FxDB.bJku(8480));
+        }
+
         private static bool HasExtension(object path, string extension)
         {
             // EndsWith rather than Path.GetExtension, which throws on characters a path cannot hold.

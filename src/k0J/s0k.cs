@@ -46,5 +46,27 @@ namespace k0J
         protected override void IC48(object sender, rvy.pvb e)
         {
         }
+
+        /// <summary>
+        /// Gives every column the same whole width so that together they fill the width of the
+        /// rows; the last column takes what the rounding leaves (build A: hUXG.TUXY.XUXE). Widths
+        /// stay as they are when each column would be 30 or narrower.
+        /// </summary>
+        public void UpdateColumnSizes()
+        {
+            int count = Columns.Count;
+            double available = Hsyk().Width;
+            double columnWidth = System.Math.Floor(available / count);
+            if (columnWidth <= 30d)
+            {
+                return;
+            }
+            double[] widths = new double[count];
+            for (int index = 0; index < count; index++)
+            {
+                widths[index] = index == count - 1 ? available - (count - 1) * columnWidth : columnWidth;
+            }
+            PsMy(widths);
+        }
     }
 }

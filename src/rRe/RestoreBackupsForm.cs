@@ -3,11 +3,27 @@ using System.Collections.Generic;
 using Quaratia.Platform;
 using System.IO;
 using System.Text.RegularExpressions;
-using Common.Main;
 using StringUtil = global::MelsaVan.StringExtensions;
-using GridLayout = global::Quaratia.Platform.GridPanel;
-using Label = global::Quaratia.Platform.UI.Controls.Label;
-using Grid = global::Quaratia.Platform.GridPanel;
+using GridLayout = global::MelsaVan.Models.Grid.GridTrackSizeList;
+using Label = global::V0H.TextLabel;
+using Grid = global::k0J.s0k;
+using ScreenForm = global::H4h.k4c;
+using NumericTextBox = global::R0q.G07;
+using BoxContainer = global::VnM.jni;
+using SafeDictionary = global::sPO.LPv<global::VnM.jni, string>;
+using SizeMode = global::MelsaVan.Models.Grid.GridTrackSize;
+using AlignmentContainer = global::Tto.JnPProvider;
+using Thickness = global::Quaratia.RectD;
+using Control = global::GnV.JnP;
+using LanguageStringUtility = global::hVv.VV2;
+using StartupOptions = global::a3j.f3C;
+using BackupSettings = global::UVR.EV6;
+using MainApplication = global::AppRuntime.AppHost;
+using IOUtility = global::IVT.HVG;
+using SaveFileDialog = global::JxCi.txCy;
+using DialogResultCheck = global::Quaratia.Platform.PlatformEnumExtensions;
+using ClosingEventArgs = global::h2J.VariableEventArgs;
+using ItemEventArgs = global::k2n.VariableEventArgs<global::GnV.JnP>;
 
 namespace rRe
 {
@@ -18,7 +34,7 @@ namespace rRe
 
         private string restoredPath;
 
-        private readonly SafeDictionary<BoxContainer, string> rowPaths;
+        private readonly SafeDictionary rowPaths;
 
         /// <summary>
         /// Lists the recent backups at once; column widths are fitted when the window is shown,
@@ -27,10 +43,10 @@ namespace rRe
         /// </summary>
         public RestoreBackupsForm(string message)
         {
-            rowPaths = new SafeDictionary<BoxContainer, string>();
+            rowPaths = new SafeDictionary();
             InitializeComponent();
-            GetWindow().Shown += OnGridSizeChanged;
-            GetWindow().Closing += OnClosing;
+            qhp5().Shown += OnGridSizeChanged;
+            qhp5().VhA8(OnClosing);
             RefreshBackups();
         }
 
@@ -40,14 +56,14 @@ namespace rRe
         {
             //  - Layout
             GridLayout mainLayout = new GridLayout();
-            mainLayout.SetRows(new SizeMode[] { SizeMode.Auto, SizeMode.Fill });
-            mainLayout.SetColumns(new SizeMode[] { SizeMode.Fill });
-            mainLayout.SetSpacing(10d);
+            mainLayout.nshJ(new SizeMode[] { SizeMode.Fit, SizeMode.OneProportion });
+            mainLayout.Oshq(new SizeMode[] { SizeMode.OneProportion });
+            mainLayout.eshP(10d);
 
             GridLayout topLayout = new GridLayout();
-            topLayout.SetRows(new SizeMode[] { SizeMode.Auto });
-            topLayout.SetColumns(new SizeMode[] { SizeMode.Auto, SizeMode.Fill, SizeMode.Auto });
-            topLayout.SetSpacing(10d);
+            topLayout.nshJ(new SizeMode[] { SizeMode.Fit });
+            topLayout.Oshq(new SizeMode[] { SizeMode.Fit, SizeMode.OneProportion, SizeMode.Fit });
+            topLayout.eshP(10d);
 
             AlignmentContainer alignmentContainer = new AlignmentContainer(LayoutAlignment.Fit, LayoutAlignment.Fit, default(Thickness));
             alignmentContainer.VerticalAlignment = LayoutAlignment.Near;
@@ -55,40 +71,40 @@ namespace rRe
 
             BoxContainer hBoxContainer = new BoxContainer(true, 0d, true, (IEnumerable<Control>)null);
             hBoxContainer.Vertical = false;
-            hBoxContainer.SetSpacing(5d);
+            hBoxContainer.zsCZ(5d);
 
             //  - Controls
             Label label1 = new Label("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-            label1.Text = LanguageStringUtility.GetDefaultLanguageString(EncryptedStrings.Get(167922));
+            label1.Text = LanguageStringUtility.DT1g(EncryptedStrings.Get(167922));
 
             maxDaysBox = new NumericTextBox(true);
-            maxDaysBox.SetMinimum(1d);
-            maxDaysBox.SetMaximum(30d);
+            maxDaysBox.jvpI(1d);
+            maxDaysBox.gvpC(30d);
             maxDaysBox.Width = 30d;
             maxDaysBox.Value = 5d;
-            this.maxDaysBox.ValueChanged += new EventHandler(this.OnMaxDaysChanged);
+            this.maxDaysBox.pvXv(new EventHandler(this.OnMaxDaysChanged));
 
             Label label2 = new Label("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-            label2.Text = LanguageStringUtility.GetDefaultLanguageString(EncryptedStrings.Get(167966));
+            label2.Text = LanguageStringUtility.DT1g(EncryptedStrings.Get(167966));
 
             Control spacer = new Control();
 
             Label label3 = new Label("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-            label3.Text = LanguageStringUtility.GetDefaultLanguageString(EncryptedStrings.Get(167978));
+            label3.Text = LanguageStringUtility.DT1g(EncryptedStrings.Get(167978));
 
             backupGrid = new Grid();
             backupGrid.Header = new string[]
             {
-                LanguageStringUtility.GetDefaultLanguageString(EncryptedStrings.Get(168218)),
-                LanguageStringUtility.GetDefaultLanguageString(EncryptedStrings.Get(168258))
+                LanguageStringUtility.DT1g(EncryptedStrings.Get(168218)),
+                LanguageStringUtility.DT1g(EncryptedStrings.Get(168258))
             };
-            backupGrid.SetFullRowSelect(true);
-            this.backupGrid.RowActivated += new EventHandler<ItemEventArgs<Control>>(this.OnRowActivated);
+            backupGrid.vsy1(true);
+            this.backupGrid.js0C += new EventHandler<ItemEventArgs>(this.OnRowActivated);
 
-            hBoxContainer.AddChildren(new Control[] { label1, maxDaysBox, label2 });
-            alignmentContainer.SetChild(hBoxContainer, true);
-            topLayout.AddChildren(new Control[] { alignmentContainer, spacer, label3 });
-            mainLayout.AddChildren(new Control[] { topLayout, backupGrid });
+            hBoxContainer.AddControls(new Control[] { label1, maxDaysBox, label2 });
+            alignmentContainer.AddControl(hBoxContainer, true);
+            topLayout.AddControls(new Control[] { alignmentContainer, spacer, label3 });
+            mainLayout.AddControls(new Control[] { topLayout, backupGrid });
 
             Content = mainLayout;
         }
@@ -99,22 +115,22 @@ namespace rRe
         {
             // With restore disabled at startup, the last-check marker is still reset so the
             // pending restore is not offered again.
-            if (StartupOptions.IsRestoreDisabled())
+            if (StartupOptions.zTGu())
             {
-                BackupSettings.SetLastRestoreCheck(double.MinValue);
+                BackupSettings.xTil(double.MinValue);
                 return "";
             }
 
             string one = "";
 
-            string message = BackupSettings.GetPendingRestoreMessage();
+            string message = BackupSettings.cTiE();
 
             if (StringUtil.HasText(message))
             {
                 // The marker is reset before asking, so the prompt appears once whether the user
                 // accepts or declines.
-                BackupSettings.SetLastRestoreCheck(double.MinValue);
-                if (MainApplication.AskYesNo(LanguageStringUtility.GetDefaultLanguageString(EncryptedStrings.Get(168280)), null))
+                BackupSettings.xTil(double.MinValue);
+                if (MainApplication.AskYesQuestion(LanguageStringUtility.DT1g(EncryptedStrings.Get(168280)), null))
                     one = ShowRestoreDialog(message);
             }
 
@@ -130,9 +146,9 @@ namespace rRe
         {
             RestoreBackupsForm one = new RestoreBackupsForm(Message);
 
-            one.ShowModal();
+            one.Khp2();
 
-            if (!DialogResultCheck.OK(one.GetWindow().GetDialogResult()))
+            if (!DialogResultCheck.OK(one.qhp5().DialogResult))
                 return "";
 
             return one.RestoredPath;
@@ -153,13 +169,13 @@ namespace rRe
 
         private void OnClosing(object sender, ClosingEventArgs e)
         {
-            if (!DialogResultCheck.OK(GetWindow().GetDialogResult()))
+            if (!DialogResultCheck.OK(qhp5().DialogResult))
                 return;
 
             // Closing with OK is cancelled when no copy was saved (no selection, dialog cancelled
             // or target not writable), keeping the form open.
             RestoredPath = SaveSelectedBackup();
-            e.SetCancel(StringUtil.IsNullOrEmpty(RestoredPath));
+            e.Value = StringUtil.IsNullOrEmpty(RestoredPath);
         }
 
         #region MyRegion
@@ -168,29 +184,29 @@ namespace rRe
         {
             // The selected row's file path is captured before the rows are cleared, so the same
             // backup can be reselected after the refresh.
-            string selectedPath = backupGrid.GetSelectedIndex() != -1 ? rowPaths[backupGrid.GetSelectedRow()] : null;
+            string selectedPath = backupGrid.YsTi() != -1 ? rowPaths[backupGrid.usTS()] : null;
 
-            backupGrid.BeginUpdate();
-            backupGrid.ClearRows();
-            backupGrid.SetSelectedIndex(-1);
+            backupGrid.isML();
+            backupGrid.esyw();
+            backupGrid.LsTg(-1);
 
-            DirectoryInfo directory = new System.IO.DirectoryInfo(MainApplication.Current().GetPreferences().GetBackupDirectory());
+            DirectoryInfo directory = new System.IO.DirectoryInfo(MainApplication.Services.eCt4().yCY5());
 
             // rowPaths must be emptied together with the grid rows, or it would keep entries for
             // rows that no longer exist.
             rowPaths.Clear();
 
-            this.AddBackupRows(IOUtility.GetFilesWithExtension(directory, EncryptedStrings.Get(8480), false), new System.Text.RegularExpressions.Regex(EncryptedStrings.Get(168704), System.Text.RegularExpressions.RegexOptions.IgnoreCase), EncryptedStrings.Get(8480));
-            this.AddBackupRows(IOUtility.GetFilesWithExtension(directory, EncryptedStrings.Get(10384), false), new System.Text.RegularExpressions.Regex(EncryptedStrings.Get(168744), System.Text.RegularExpressions.RegexOptions.IgnoreCase), EncryptedStrings.Get(10384));
+            this.AddBackupRows(IOUtility.XTxY(directory, EncryptedStrings.Get(8480), false), new System.Text.RegularExpressions.Regex(EncryptedStrings.Get(168704), System.Text.RegularExpressions.RegexOptions.IgnoreCase), EncryptedStrings.Get(8480));
+            this.AddBackupRows(IOUtility.XTxY(directory, EncryptedStrings.Get(10384), false), new System.Text.RegularExpressions.Regex(EncryptedStrings.Get(168744), System.Text.RegularExpressions.RegexOptions.IgnoreCase), EncryptedStrings.Get(10384));
 
-            backupGrid.SortByColumn(0, true);
+            backupGrid.Tshr(0, true);
 
             // Rows are new objects after the refresh, so the old selection is found again through
             // its path in rowPaths.
             if (selectedPath != null)
-                backupGrid.SelectRow(rowPaths.GetKeyFromValue(selectedPath));
+                backupGrid.osTn(rowPaths.GetKeyFromValue(selectedPath));
 
-            backupGrid.EndUpdate();
+            backupGrid.YsMz();
         }
         private void AddBackupRows(IEnumerable<FileInfo> file_infos, Regex regex, string suffix)
         {
@@ -222,7 +238,7 @@ namespace rRe
                         realLastWriteTime = DateTime.MinValue;
                     }
 
-                    BoxContainer one = backupGrid.AddRow(new string[] { realLastWriteTime.ToString(), projectPath });
+                    BoxContainer one = backupGrid.MsMu(new string[] { realLastWriteTime.ToString(), projectPath });
 
                     rowPaths[one] = current.FullName;
                 }
@@ -230,7 +246,7 @@ namespace rRe
         }
         private string SaveSelectedBackup()
         {
-            BoxContainer gridRow = backupGrid.GetSelectedRow();
+            BoxContainer gridRow = backupGrid.usTS();
 
             if (gridRow == null)
                 return "";
@@ -251,11 +267,11 @@ namespace rRe
             saveFileDialog.FileName = output_fileName + EncryptedStrings.Get(168790);
 
             if (autoSaveSelected)
-                saveFileDialog.SetFilter(new string[] { LanguageStringUtility.GetDefaultLanguageString(EncryptedStrings.Get(24050)), EncryptedStrings.Get(24098) });
+                saveFileDialog.xWXF(new string[] { LanguageStringUtility.DT1g(EncryptedStrings.Get(24050)), EncryptedStrings.Get(24098) });
             else
-                saveFileDialog.SetFilter(new string[] { LanguageStringUtility.GetDefaultLanguageString(EncryptedStrings.Get(9026)), EncryptedStrings.Get(24130) });
+                saveFileDialog.xWXF(new string[] { LanguageStringUtility.DT1g(EncryptedStrings.Get(9026)), EncryptedStrings.Get(24130) });
 
-            if (saveFileDialog.ShowDialog() != Quaratia.Platform.AxDialogResult.OK)
+            if (MainApplication.Services.VCtd(saveFileDialog) != Quaratia.Platform.AxDialogResult.OK)
                 return "";
 
             string output_choice = saveFileDialog.FileName;
@@ -276,7 +292,7 @@ namespace rRe
 
             if (!string.IsNullOrEmpty(error))
             {
-                MainApplication.ShowMessage(error, null);
+                MainApplication.ShowWarningMessage(error, null);
                 return "";
             }
 
@@ -299,12 +315,12 @@ namespace rRe
                 return null;
 
             if (fileInfo.IsReadOnly)
-                return LanguageStringUtility.GetDefaultLanguageString(EncryptedStrings.Get(23890));
+                return LanguageStringUtility.DT1g(EncryptedStrings.Get(23890));
 
-            if (MainApplication.Current().CanOverwrite((string)path))
+            if (MainApplication.Services.iCt8((string)path))
                 return null;
 
-            return LanguageStringUtility.GetDefaultLanguageString(EncryptedStrings.Get(168814));
+            return LanguageStringUtility.DT1g(EncryptedStrings.Get(168814));
         }
 
         private void OnMaxDaysChanged(object sender, EventArgs e)
@@ -316,10 +332,10 @@ namespace rRe
         /// Activating a row accepts the dialog, which runs the same save path as the OK button
         /// through OnClosing.
         /// </summary>
-        private void OnRowActivated(object sender, ItemEventArgs<Control> e)
+        private void OnRowActivated(object sender, ItemEventArgs e)
         {
-            e.AllowDrilldownEvent(true);
-            GetWindow().Accept();
+            e.IvgF(true);
+            qhp5().Accept();
         } 
         #endregion
     }

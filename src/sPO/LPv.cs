@@ -8,5 +8,20 @@ namespace sPO
 	/// </summary>
 	public class LPv<TKey, TValue> : Dictionary<TKey, TValue>
 	{
+		/// <summary>
+		/// The first key, in the order added, whose value equals the given one; default when no
+		/// entry holds it (build A: TwoWayDictionary.GetKeyFromValue).
+		/// </summary>
+		public TKey GetKeyFromValue(TValue value)
+		{
+			foreach (KeyValuePair<TKey, TValue> entry in this)
+			{
+				if (EqualityComparer<TValue>.Default.Equals(entry.Value, value))
+				{
+					return entry.Key;
+				}
+			}
+			return default(TKey);
+		}
 	}
 }

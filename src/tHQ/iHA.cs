@@ -486,7 +486,7 @@ namespace tHQ
             // Every registered recent-file command gets the same array instance.
             foreach (jxTc.fxTB command in recentFileCommands)
             {
-                ((BxC8.vxCa)command.Info).Items = items;
+                ((ListControls.ListControl)command.Info).Items = items;
             }
         }
 
@@ -504,7 +504,7 @@ namespace tHQ
             this.UpdateCurrentFile();
             // A reload signal keeps the existing backup list and takes no new backup. Every other
             // change starts a fresh list and copies the file once.
-            if (b.Value != Quaratia.DocumentModel.Saving.DocumentChangeAction.ReloadSignal)
+            if (b.Value != Quaratia.DocumentModel.Saving.DocumentChangeAction.Refresh)
             {
                 this.ClearBackups();
                 this.BackupDocument();
@@ -585,7 +585,7 @@ namespace tHQ
             }
             // Cancel blocks the action, Yes saves first, and any other answer discards the
             // changes.
-            Quaratia.Platform.AxDialogResult result = AppRuntime.AppHost.ShowMessage(hVv.VV2.DT1g(message), null);
+            Quaratia.Platform.AxDialogResult result = AppRuntime.AppHost.AskYesNoCancelQuestion(hVv.VV2.DT1g(message), null);
             if (result == Quaratia.Platform.AxDialogResult.Cancel)
             {
                 return false;
@@ -1166,7 +1166,7 @@ namespace tHQ
             {
                 return;
             }
-            BxC8.vxCa item = (BxC8.vxCa)a;
+            ListControls.ListControl item = (ListControls.ListControl)a;
             // Compares against the same placeholder text that OnClearRecentFiles puts in the list.
             if (item.Value.Equals(hVv.VV2.DT1g(wxDc.FxDB.bJku(16122))))
             {
@@ -1819,7 +1819,7 @@ namespace tHQ
             DateTime? lastAccess = null;
             if (info != null)
             {
-                lastAccess = info.rvUE();
+                lastAccess = info.lastCheckedDate;
             }
             TtF.CommunityLoginForQuaratia.GetLoginDetails(account, false, lastAccess, default(Guid), null);
         }
