@@ -28,6 +28,12 @@ public abstract class LKf : tp9.spE, gXH.XXd, System.IDisposable, uXQ.IMasterCac
 
   readonly PM6.RMZ diagramEditor;
 
+  /// <summary>The panel belongs to the given diagram editor for its whole life.</summary>
+  protected LKf(PM6.RMZ a)
+  {
+    diagramEditor = a;
+  }
+
   protected doj.UoC DocumentSettings => Client.PCAU().DocumentSettings;
 
   protected void MyG9()

@@ -32,9 +32,10 @@ namespace Quaratia.DocumentModel.Expressions
 
         /// <summary>
         /// Re-resolves the view by its stored name before notifying the base, so listeners see the
-        /// updated view; nothing changes when no name is held or no view set is found.
+        /// updated view; nothing changes when no name is held or no view set is found. Build C's
+        /// model object has no Modified hook; the view set is complete once loading ends.
         /// </summary>
-        protected override void Modified()
+        protected override void OnLoadComplete()
         {
             if (_literalTextValue != null)
             {
@@ -42,15 +43,16 @@ namespace Quaratia.DocumentModel.Expressions
                 if (parser != null)
                     _adaptiveView = parser.AspN(_literalTextValue);
             }
-            base.Modified();
+            base.OnLoadComplete();
         }
 
         /// <summary>
-        /// A missing view reports the compiler default view's id as text, not a name.
+        /// A missing view reports the compiler default view's id as text, not a name (the default
+        /// view of a build C view set always has the id AdaptiveView.BaseId).
         /// </summary>
         public override string LiteralTextValue
         {
-            get { return _adaptiveView == null ? Compiler.DefaultAdaptiveView.DeliverableViewId : _adaptiveView.Name; }
+            get { return _adaptiveView == null ? AdaptiveView.BaseId.ToString() : _adaptiveView.Name; }
         }
 
         public override object LiteralValue

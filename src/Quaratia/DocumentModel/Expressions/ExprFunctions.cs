@@ -260,6 +260,24 @@ namespace Quaratia.DocumentModel.Expressions
         }
 
         /// <summary>
+        /// The display text of a call's arguments from index first on, each through
+        /// ToDisplayString, joined by the separator the list functions put between their items.
+        /// </summary>
+        public static string FormatArgs(this FCall call, int first, bool resolveLiteral, bool strWithQuote)
+        {
+            string str = "";
+            for (int i = first; i < call.ArgCount; i++)
+            {
+                if (i > first)
+                {
+                    str += StringTable.Instance.Get(12766);
+                }
+                str += call.GetArg(i).ToDisplayString(resolveLiteral, strWithQuote);
+            }
+            return str;
+        }
+
+        /// <summary>
         /// Joins the sub-expressions of a Block, which the cast requires, with a joining word
         /// between them and none before the first. An empty block gives an empty string.
         /// </summary>

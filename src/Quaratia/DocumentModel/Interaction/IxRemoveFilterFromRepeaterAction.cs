@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Quaratia.DocumentModel.Objects;
-using Quaratia.DocumentModel.Variables;
+using Umy;
 using Quaratia.Localization;
 using Quaratia.Resources;
 using Quaratia.Utilities;
@@ -362,11 +362,11 @@ namespace Quaratia.DocumentModel.Interaction
         /// <summary>
         /// Handles variable name changes by inspecting this action model class and updating the names where they occur.
         /// </summary>
-        public void HandleVariableNameChange(VariableRenamer<Guid, Guid, string> a)
+        public void HandleVariableNameChange(ValueRemapRegistry<Guid, Guid, string> a)
         {
             // Documents at or above the VariableRepeaterExpression version skip this pass
             // entirely, so stored filter names are left untouched for them.
-            if (GetDocumentVersion() >= DocumentVersions.VariableRepeaterExpression)
+            if (LmsG() >= DocumentVersions.VariableRepeaterExpression)
                 return;
             foreach (var (path, removeInfo) in RepeaterPathsToRemoveFilterInfos.Select(pair => (pair.Key, pair.Value)))
             {
@@ -378,7 +378,7 @@ namespace Quaratia.DocumentModel.Interaction
                 // empty name (the current filter), hold no variable reference. The current name is
                 // passed as both the old and the fallback value, so the renamer decides the
                 // result, keyed by the resolved repeater's object id and the filter type id.
-                removeInfo.FilterToRemove = a.Rename(GetActualPath(path).d0J3(), AddFilterToRepeaterInfo.AddedFilterId, removeInfo.FilterToRemove, removeInfo.FilterToRemove);
+                removeInfo.FilterToRemove = a.Resolve(GetActualPath(path).d0J3(), AddFilterToRepeaterInfo.AddedFilterId, removeInfo.FilterToRemove, removeInfo.FilterToRemove);
             }
         }
     }

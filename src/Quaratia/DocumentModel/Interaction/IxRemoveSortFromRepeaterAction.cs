@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Quaratia.References;
+using Umy;
 using Path = global::CF6.oFZ;
 
 namespace Quaratia.DocumentModel.Interaction
@@ -241,7 +241,7 @@ namespace Quaratia.DocumentModel.Interaction
         public string GetLabel(Path path) => RepeaterPathsToRemoveSortInfos[path].Label;
 
 
-        public void FixLocalVarNames(LocalVarNameFixer<Guid, Guid, string> fixLocalVarName)
+        public void FixLocalVarNames(ValueRemapRegistry<Guid, Guid, string> fixLocalVarName)
         {
             // Runs only for projects saved before ProjectVersions.LocalVarNames; newer projects
             // already hold fixed names.
@@ -250,7 +250,7 @@ namespace Quaratia.DocumentModel.Interaction
 
             foreach (var (path, info) in RepeaterPathsToRemoveSortInfos.Select(pair => (pair.Key, pair.Value)))
                 if (!info.RemoveAll && !string.IsNullOrEmpty(info.Label))
-                    info.Label = fixLocalVarName.Fix(GetActualPath(path).d0J3(), AddSortToRepeaterInfo.TypeGuid, info.Label, info.Label);
+                    info.Label = fixLocalVarName.Resolve(GetActualPath(path).d0J3(), AddSortToRepeaterInfo.TypeGuid, info.Label, info.Label);
         }
 
         public class RemoveSortFromRepeaterInfo : ActionInfo

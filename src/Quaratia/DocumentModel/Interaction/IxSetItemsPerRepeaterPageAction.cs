@@ -99,14 +99,14 @@ namespace Quaratia.DocumentModel.Interaction
 			return PathsInfoMap[path].ItemsPerPage;
 		}
 
-		protected override string GetExportActionName(ProductVersion version)
+		protected override string GetPathsElementName(fXY.SXF version)
 		{
 			// Export names depend on the target version, so files saved for versions before
 			// ItemsPerPageChange keep the legacy name.
 			return version >= ProductVersions.ItemsPerPageChange ? "ExportActionNameCurrent" : "ExportActionNameLegacy";
 		}
 
-		protected override string GetExportRepeaterActionName(ProductVersion version)
+		protected override string GetInfosElementName(fXY.SXF version)
 		{
 			return version >= ProductVersions.ItemsPerPageChange ? "ExportRepeaterActionNameCurrent" : "ExportRepeaterActionNameLegacy";
 		}

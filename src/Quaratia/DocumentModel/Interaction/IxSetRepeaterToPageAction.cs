@@ -60,6 +60,16 @@ public class IxSetRepeaterToPageAction : IxRepeaterAction<SetRepeaterToPageInfo>
 		return section;
 	}
 
+	/// <summary>
+	/// Whether the path is the "this" placeholder (f0Jl, which GetActualPath resolves to this
+	/// action's object) while that object sits in a repeater item: the case IxSetWidgetSizeAction
+	/// offers as SpecialWidgets.ThisItem.
+	/// </summary>
+	private bool IsThisItemSection(CF6.oFZ repeater)
+	{
+		return repeater.f0Jl() && ThisObject?.v0TC() != null;
+	}
+
 	protected override SetRepeaterToPageInfo CreateInfoForPath(CF6.oFZ repeater)
 	{
 		// Every repeater starts from the same default, so the repeater argument is not read.

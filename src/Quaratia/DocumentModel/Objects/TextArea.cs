@@ -78,21 +78,21 @@ namespace Quaratia.DocumentModel.Objects {
 		public override string TypeName => "Text Area";
 		public override bool NaturalFocus => true;
 
-		public override void InitAppearance(IRectangleShape shape) {
-			var gfx = shape.Gfx();
+		public override void Render(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext c) {
+			var gfx = c.U0uJ();
 			var rect = Rect;
 			// Opacity applies to the whole drawing scope. The path is built inside it so fill and
 			// border share the same opacity.
 			using(exQj.dxQC.km68(gfx, default(PointD), Opacity, double.NaN)) {
-				RectanglePath(shape);
+				RenderBackground(c);
 				// The border is only stroked when it is visible. The antialias setting is captured
 				// and restored afterwards, so later drawing on the same gfx is unaffected by
 				// whatever DrawPath sets.
-				if(shape.BorderVisible())
+				if(!IsBorderHidden())
 					using(RUk.lUN.kTWc(value => gfx.rCyS(value), gfx.sCyU()))
 						DrawPath(gfx, rect);
 			}
-			base.InitAppearance(shape);
+			base.Render(c);
 		}
 		
 		/// <summary>
