@@ -152,6 +152,11 @@ namespace OpacitySliders
 	{
 		private nxAg.NxAU baseColor;
 
+		public OpacitySlider()
+			: base(false, new OpacityThumbs.OpacityThumb())
+		{
+		}
+
 		public nxAg.NxAU BaseColor
 		{
 			get { return baseColor; }
@@ -206,6 +211,12 @@ namespace HueSliders
 	/// </summary>
 	public class HueSlider : hnq.Gn7
 	{
+		// Vertical: the hue runs down the height, and HueThumb is a vertical thumb.
+		public HueSlider()
+			: base(true, new HueThumbs.HueThumb())
+		{
+		}
+
 		public double Hue
 		{
 			get { return Value; }
