@@ -25,6 +25,18 @@ namespace BGQ
 			return dFt.oFv.i0xg(document, new Guid(a), false);
 		}
 
+		/// <summary>
+		/// Pages are found by id (dC6l, GetHiDpiImage), not by name, so a name lookup is not
+		/// supported (as in build B's twin uAV.uAK).
+		/// </summary>
+		ox7b.IImage ix7i.yx7y.this[string a]
+		{
+			get
+			{
+				throw new NotSupportedException();
+			}
+		}
+
 		public override string yC6E(Guid a)
 		{
 			return dFt.oFv.p0xP(document, a);

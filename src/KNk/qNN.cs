@@ -417,10 +417,10 @@ namespace KNk
                     switch (field)
                     {
                         case AnnotationTableSpecialField.Footnote:
-                        case AnnotationTableSpecialField.FootnoteLabel:
+                        case AnnotationTableSpecialField.FootnoteNumber:
                             this.AppendValue(row.Footnote, ref text, ref allEmpty);
                             break;
-                        case AnnotationTableSpecialField.WidgetName:
+                        case AnnotationTableSpecialField.Name:
                             this.AppendValue((row.LTnE() != null) ? row.LTnE().Name : null, ref text, ref allEmpty);
                             break;
                         case AnnotationTableSpecialField.WidgetType:
@@ -432,19 +432,19 @@ namespace KNk
                         case AnnotationTableSpecialField.WidgetTooltip:
                             this.AppendValue((row.LTnE() != null) ? row.LTnE().ToolTip : null, ref text, ref allEmpty);
                             break;
-                        case AnnotationTableSpecialField.PackageId:
+                        case AnnotationTableSpecialField.PageMasterId:
                             this.AppendValue(row.PackageId, ref text, ref allEmpty);
                             break;
-                        case AnnotationTableSpecialField.Location:
+                        case AnnotationTableSpecialField.PageMasterName:
                             this.AppendValue(row.jTnZ(), ref text, ref allEmpty);
                             break;
-                        case AnnotationTableSpecialField.WidgetId:
+                        case AnnotationTableSpecialField.ObjectId:
                             this.AppendValue((row.LTnE() != null) ? row.LTnE().EmsJ().ToString(wxDc.FxDB.bJku(50340)) : null, ref text, ref allEmpty);
                             break;
                         case AnnotationTableSpecialField.ListOptions:
                             this.AppendValue(GetListOptions(row.LTnE()), ref text, ref allEmpty);
                             break;
-                        case AnnotationTableSpecialField.Bounds:
+                        case AnnotationTableSpecialField.LocationAndSize:
                             this.AppendValue(GetBounds(row.LTnE()), ref text, ref allEmpty);
                             break;
                         default:

@@ -111,6 +111,49 @@ namespace dFt
             return null;
         }
 
+        /// <summary>
+        /// The library tile image of the page (a library document's page, as CGA lists them): the
+        /// icon stored with the page (LoadMockupSitemap), or else the page drawn into a 50 by 50
+        /// thumbnail, the tile size the image library (TGH.zGd) uses too. Without throwOnError a
+        /// page that cannot be read gives null, as the image library's dC6l does.
+        /// </summary>
+        public static IImage F0xx(object mockup, Guid id, FGa.TGu library, bool throwOnError)
+        {
+            return LoadPageImage(mockup, id, new global::Quaratia.SizeD(50d, 50d), throwOnError);
+        }
+
+        /// <summary>
+        /// F0xx for high-DPI screens: the stored icon, or else the page drawn at twice the tile
+        /// size.
+        /// </summary>
+        public static IImage i0xg(object mockup, Guid id, bool throwOnError)
+        {
+            return LoadPageImage(mockup, id, new global::Quaratia.SizeD(100d, 100d), throwOnError);
+        }
+
+        private static IImage LoadPageImage(object mockup, Guid id, global::Quaratia.SizeD thumbnailSize, bool throwOnError)
+        {
+            try
+            {
+                IImage icon = LoadMockupSitemap(mockup, id);
+                if (icon != null)
+                {
+                    return icon;
+                }
+                SFf page = ((Dop)mockup).a0d8(id, FxDB.bJku(13500)) as SFf;
+                if (page == null)
+                {
+                    return null;
+                }
+                page.s0xj(true, false, false, true);
+                return page.g0xe(thumbnailSize, true);
+            }
+            catch (Exception) when (!throwOnError)
+            {
+                return null;
+            }
+        }
+
         protected override void OnLoadComplete()
         {
             base.OnLoadComplete();

@@ -115,6 +115,33 @@ namespace ets
         }
 
         /// <summary>
+        /// The filter entry (file type) last chosen in the export-image dialog, 1 for the first, so
+        /// the next dialog starts on the same type. The key is named here, since build C's own key
+        /// would be a hidden string that no caller gives.
+        /// </summary>
+        private static int ImageExportFilterIndex
+        {
+            get
+            {
+                int index;
+                return int.TryParse(Store[nameof(ImageExportFilterIndex)], out index) ? index : 1;
+            }
+            set { Store[nameof(ImageExportFilterIndex)] = value.ToString(); }
+        }
+
+        /// <summary>The filter entry last chosen in the export-image dialog (ImageExportFilterIndex).</summary>
+        public static int dvVe()
+        {
+            return ImageExportFilterIndex;
+        }
+
+        /// <summary>Stores the filter entry chosen in the export-image dialog (ImageExportFilterIndex).</summary>
+        public static void YvVc(int index)
+        {
+            ImageExportFilterIndex = index;
+        }
+
+        /// <summary>
         /// Runs once per session: with no first-run date stored, this run is the first one and now
         /// is stored as its date. The key is the name build A's settings (yUsD.YUs7) use.
         /// </summary>

@@ -133,7 +133,7 @@ namespace iHx
         private void OnExportAllImages(object sender, EventArgs e)
         {
             Client.CommitOuterObject(true);
-            rR1.CR5 folderDialog = new(true);
+            RP10.Core.ImageExportEditor folderDialog = new(true);
             if (folderDialog.Khp2() != AxDialogResult.OK)
             {
                 return;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using QxsL;
@@ -16,7 +17,7 @@ using cmL = global::Quaratia.Platform.ObjectPersistence;
 namespace pdN
 {
   // The members of Yd3 that wait on what the tree lacks: nG6 (lGR, missing), the snapshot pair
-  // psU/OsY (lost bodies) and ToolboxLayoutInfo's kmo conversion zttF/XttV (lost bodies).
+  // psU/OsY and ToolboxLayoutInfo's kmo conversion zttF/XttV.
   public abstract partial class Yd3
   {
     [SpecialName]
@@ -99,6 +100,154 @@ namespace pdN
       catch
       {
       }
+    }
+
+    /// <summary>
+    /// The snapshot Xsp writes, taken under the shared lock: every public static setting with a
+    /// public setter whose value is text, a number, a flag, an id or an enum (enums as their
+    /// names), each under the property's name; then the two key lists (emZ, Km8) and the toolbox
+    /// layouts (Nqc). The keys are the property names, as build A's settings (yUsD.YUs7) name
+    /// theirs; build C's own keys would be hidden strings.
+    /// </summary>
+    private static kmo psU()
+    {
+      object obj = Yd3.Tmi();
+      bool lockTaken = false;
+      try
+      {
+        Monitor.Enter(obj, ref lockTaken);
+        kmo data = new kmo();
+        foreach (PropertyInfo property in Yd3.Props)
+        {
+          if (property.GetSetMethod() == null || property.GetGetMethod() == null || property.GetIndexParameters().Length != 0)
+            continue;
+          kxsj value;
+          try
+          {
+            value = Yd3.ToStoredValue(property.GetValue(null, null));
+          }
+          catch (Exception)
+          {
+            // A setting that cannot be read now is left out of this snapshot.
+            continue;
+          }
+          if (value != null)
+            data.Add(property.Name, value);
+        }
+        if (Yd3.cmD() != null)
+          data.Add(nameof (emZ), Yd3.emZ());
+        if (Yd3.LmH() != null)
+          data.Add(nameof (Km8), Yd3.Km8());
+        if (Yd3.Nqc != null)
+          data.Add(nameof (Nqc), new Azg((IEnumerable<kxsj>) Yd3.Nqc));
+        return data;
+      }
+      finally
+      {
+        if (lockTaken)
+          Monitor.Exit(obj);
+      }
+    }
+
+    /// <summary>
+    /// Applies a snapshot psU made: each stored setting is set back through its property; a value
+    /// that no longer fits its property is skipped, and settings missing from the snapshot keep
+    /// their current values.
+    /// </summary>
+    private static void OsY(kmo a)
+    {
+      if (a == null)
+        return;
+      object obj = Yd3.Tmi();
+      bool lockTaken = false;
+      try
+      {
+        Monitor.Enter(obj, ref lockTaken);
+        foreach (PropertyInfo property in Yd3.Props)
+        {
+          if (property.GetSetMethod() == null || property.GetIndexParameters().Length != 0)
+            continue;
+          kxsj stored = a.Vszu(property.Name);
+          if (stored == null)
+            continue;
+          try
+          {
+            object value;
+            if (Yd3.TryReadStoredValue(stored, property.PropertyType, out value))
+              property.SetValue(null, value, null);
+          }
+          catch (Exception)
+          {
+          }
+        }
+        Yd3.omC(a.Vszu(nameof (emZ)));
+        Yd3.qmd(a.Vszu(nameof (Km8)));
+        Azg layouts = a.Vszu(nameof (Nqc)) as Azg;
+        if (layouts != null)
+        {
+          Yd3.Nqc = new List<kmo>();
+          foreach (kxsj layout in layouts)
+          {
+            if (layout is kmo)
+              Yd3.Nqc.Add((kmo) layout);
+          }
+        }
+      }
+      finally
+      {
+        if (lockTaken)
+          Monitor.Exit(obj);
+      }
+    }
+
+    /// <summary>The stored form of a setting's value, or null for a kind that is not stored.</summary>
+    private static kxsj ToStoredValue(object value)
+    {
+      switch (value)
+      {
+        case string text:
+          return text;
+        case bool flag:
+          return flag;
+        case int number:
+          return number;
+        case long number:
+          return number;
+        case float number:
+          return number;
+        case double number:
+          return number;
+        case Guid id:
+          return id;
+        case Enum item:
+          return item.ToString();
+        default:
+          return null;
+      }
+    }
+
+    private static bool TryReadStoredValue(kxsj stored, Type type, out object value)
+    {
+      value = null;
+      if (type == typeof (string))
+        value = (string) stored;
+      else if (type == typeof (bool))
+        value = (bool) stored;
+      else if (type == typeof (int))
+        value = (int) stored;
+      else if (type == typeof (long))
+        value = (long) stored;
+      else if (type == typeof (float))
+        value = (float) stored;
+      else if (type == typeof (double))
+        value = (double) stored;
+      else if (type == typeof (Guid))
+        value = (Guid) stored;
+      else if (type.IsEnum)
+        value = Enum.Parse(type, (string) stored);
+      else
+        return false;
+      return true;
     }
 
     /// <summary>

@@ -62,6 +62,30 @@ namespace wRW
 			Content = rootPanel;
 		}
 		
+		/// <summary>
+		/// A picker over the document's pages (the module tree, its sitemap) and, with
+		/// includeMasters, its masters (the node tree, its default configuration); the trees only
+		/// pick, they open nothing. It starts on the module tree.
+		/// </summary>
+		public PRD(VJc.ProjectDocument document, Guid preselectedId, bool includeMasters)
+		{
+			VxDz.txDm.oWct5B();
+			this.preselectedId = preselectedId;
+			InitializeComponents();
+			moduleTree.Yt8s(false);
+			moduleTree.Rt8B(document);
+			moduleTree.QCDk(document.Sitemap);
+			nodeTree.Yt8s(false);
+			nodeTree.Rt8B(document);
+			nodeTree.QCDk(document.DefaultConfiguration);
+			nodeButton.Visible = includeMasters;
+			// Selecting the mode button raises the switch's change, which shows the module tree
+			// and selects the preselected id in it.
+			moduleButton.Selected = true;
+			AttachFocusHandler();
+			qhp5().VhA8(new EventHandler<h2J.VariableEventArgs>(OnAccepted));
+		}
+
 		private void OnAccepted(object a, h2J.VariableEventArgs b)
 		{
 			// Reads from whichever tree is visible, so the stored id always matches the mode the

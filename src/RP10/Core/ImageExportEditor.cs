@@ -87,6 +87,28 @@ namespace RP10.Core
             Content = layout;
         }
 
+        /// <summary>
+        /// Builds the panel and checks the choice when its dialog closes with OK. With
+        /// useLastFolder, the folder box starts on the last export folder (the one the export
+        /// stores after each run).
+        /// </summary>
+        public ImageExportEditor(bool useLastFolder)
+        {
+            Margin = ehXM;
+            BuildLayout();
+            if (useLastFolder)
+            {
+                folderTextBox.Text = ets.AppSettings.LastExportFolder;
+            }
+            qhp5().VhA8(new EventHandler<ClosingArgs>(OnClosing));
+        }
+
+        /// <summary>The chosen folder (FolderPath).</summary>
+        public string PMgi()
+        {
+            return FolderPath;
+        }
+
         public string FolderPath
         {
             get

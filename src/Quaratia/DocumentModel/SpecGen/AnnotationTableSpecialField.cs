@@ -20,6 +20,8 @@ namespace Quaratia.DocumentModel.SpecGen
 		FootnoteNumber,
 		ListOptions,
 		LocationAndSize,
-		Notes
+		Notes,
+		/// <summary>The widget's type name, a column of build C's annotation CSV export (KNk.qNN).</summary>
+		WidgetType
 	}
 }

@@ -141,6 +141,100 @@ namespace Quaratia.RP.Pages.Common
             return defaultInfos;
         }
 
+        /// <summary>
+        /// The layout as a stored dictionary, for the settings file (pdN.Yd3.nmw keeps one per
+        /// group): bounds, state, dock, size, place, page name and the tabs in order, each under
+        /// its member's name. The owner is not stored.
+        /// </summary>
+        public CmB.kmo zttF()
+        {
+            CmB.kmo data = new CmB.kmo();
+            data.Add(nameof(Bounds) + nameof(Bounds.X), Bounds.X);
+            data.Add(nameof(Bounds) + nameof(Bounds.Y), Bounds.Y);
+            data.Add(nameof(Bounds) + nameof(Bounds.Width), Bounds.Width);
+            data.Add(nameof(Bounds) + nameof(Bounds.Height), Bounds.Height);
+            data.Add(nameof(State), State.ToString());
+            data.Add(nameof(Dock), Dock.ToString());
+            data.Add(nameof(Weight), Weight);
+            data.Add(nameof(Width), Width);
+            data.Add(nameof(Column), Column);
+            data.Add(nameof(Row), Row);
+            if (pageName != null)
+            {
+                data.Add(nameof(PageName), pageName);
+            }
+            yz5.Azg tabs = new yz5.Azg();
+            foreach (ToolboxTabLayoutInfo tab in Tabs)
+            {
+                CmB.kmo tabData = new CmB.kmo();
+                tabData.Add(nameof(tab.Key), tab.Key);
+                tabData.Add(nameof(tab.Name), tab.Name);
+                tabData.Add(nameof(tab.Visible), tab.Visible);
+                tabs.Add(tabData);
+            }
+            data.Add(nameof(Tabs), tabs);
+            return data;
+        }
+
+        /// <summary>
+        /// The layout read back from zttF's dictionary; a value that is missing keeps the
+        /// layout's default (a missing tab list gives no tabs).
+        /// </summary>
+        public static ToolboxLayoutInfo XttV(CmB.kmo data)
+        {
+            ToolboxLayoutInfo info = new ToolboxLayoutInfo();
+            QxsL.kxsj x = data.Vszu(nameof(Bounds) + nameof(Bounds.X));
+            QxsL.kxsj y = data.Vszu(nameof(Bounds) + nameof(Bounds.Y));
+            QxsL.kxsj width = data.Vszu(nameof(Bounds) + nameof(Bounds.Width));
+            QxsL.kxsj height = data.Vszu(nameof(Bounds) + nameof(Bounds.Height));
+            if (x != null && y != null && width != null && height != null)
+            {
+                info.Bounds = new gxqi.Qxqy((double)x, (double)y, (double)width, (double)height);
+            }
+            ToolBoxLayoutState state;
+            if (Enum.TryParse((string)data.Vszu(nameof(State)), out state))
+            {
+                info.State = state;
+            }
+            DockStyle dock;
+            if (Enum.TryParse((string)data.Vszu(nameof(Dock)), out dock))
+            {
+                info.Dock = dock;
+            }
+            if (data.Vszu(nameof(Weight)) != null)
+            {
+                info.Weight = (double)data.Vszu(nameof(Weight));
+            }
+            if (data.Vszu(nameof(Width)) != null)
+            {
+                info.Width = (double)data.Vszu(nameof(Width));
+            }
+            if (data.Vszu(nameof(Column)) != null)
+            {
+                info.Column = (int)data.Vszu(nameof(Column));
+            }
+            if (data.Vszu(nameof(Row)) != null)
+            {
+                info.Row = (int)data.Vszu(nameof(Row));
+            }
+            info.pageName = (string)data.Vszu(nameof(PageName));
+            yz5.Azg tabs = data.Vszu(nameof(Tabs)) as yz5.Azg;
+            if (tabs != null)
+            {
+                foreach (QxsL.kxsj item in tabs)
+                {
+                    CmB.kmo tabData = item as CmB.kmo;
+                    if (tabData == null)
+                    {
+                        continue;
+                    }
+                    QxsL.kxsj visible = tabData.Vszu(nameof(ToolboxTabLayoutInfo.Visible));
+                    info.Tabs.Add(new ToolboxTabLayoutInfo((string)tabData.Vszu(nameof(ToolboxTabLayoutInfo.Key)), visible == null || (bool)visible, (string)tabData.Vszu(nameof(ToolboxTabLayoutInfo.Name)) ?? ""));
+                }
+            }
+            return info;
+        }
+
         public IEnumerable<string> ToolboxKeys => Wgh.zgc.Select<ToolboxTabLayoutInfo, string>(Tabs, tab => tab.Key);
 
         /// <summary>
