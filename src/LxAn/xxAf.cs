@@ -1740,5 +1740,45 @@ namespace LxAn
 		{
 			return emn6.Evaluate(t);
 		}
+
+		/// <summary>
+		/// The crossings of this curve with the ray from point toward +X. With the three rays
+		/// below (-X, +Y, -Y) these are the inside tests of the readable VectorShape (byzy): an
+		/// even number of crossings, summed over a closed outline, puts the point outside.
+		/// </summary>
+		public List<Bxqr.AxqI[]> HsccH70(global::Geometry.Vector2D point)
+		{
+			return RayCrossings(point, new global::Geometry.Vector2D(1.0, 0.0));
+		}
+
+		/// <summary>The crossings with the ray from point toward -X.</summary>
+		public List<Bxqr.AxqI[]> UJwLH70(global::Geometry.Vector2D point)
+		{
+			return RayCrossings(point, new global::Geometry.Vector2D(-1.0, 0.0));
+		}
+
+		/// <summary>The crossings with the ray from point toward +Y.</summary>
+		public List<Bxqr.AxqI[]> KaJGH70(global::Geometry.Vector2D point)
+		{
+			return RayCrossings(point, new global::Geometry.Vector2D(0.0, 1.0));
+		}
+
+		/// <summary>The crossings with the ray from point toward -Y.</summary>
+		public List<Bxqr.AxqI[]> AGuZH70(global::Geometry.Vector2D point)
+		{
+			return RayCrossings(point, new global::Geometry.Vector2D(0.0, -1.0));
+		}
+
+		/// <summary>
+		/// The ray is a straight segment from point along the unit direction, long enough to pass
+		/// the whole of this curve's bounds, so every crossing on that side is found.
+		/// </summary>
+		private List<Bxqr.AxqI[]> RayCrossings(global::Geometry.Vector2D point, global::Geometry.Vector2D direction)
+		{
+			gxqi.Qxqy bounds = VCxa();
+			double reach = (bounds.Center - point).Length() + bounds.Width + bounds.Height + 1.0;
+			xxAf ray = new xxAf(point, point + direction * reach, wWTS);
+			return Dmng(ray, false);
+		}
 	}
 }

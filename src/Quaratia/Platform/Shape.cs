@@ -50,6 +50,14 @@ namespace Quaratia.Platform
         /// <summary>
         /// Vector sits alone at 300.
         /// </summary>
-        Vector = 300
+        Vector = 300,
+
+        /// <summary>
+        /// The icon shapes, which take the icon style type (VectorShape.GetStyleTypeName), except
+        /// the group and frame inside the range. Build C draws no icon, so no shape has these
+        /// values; they are a guess at a free range after Vector.
+        /// </summary>
+        FirstIconShape = 400, IconGroup, IconFrame,
+        LastIconShape = 499
     }
 }

@@ -9,6 +9,12 @@ namespace Quaratia.DocumentModel.Objects
 		FlowShape,
 		RoundedFlowShape,
 		HorizontalLine,
-		VerticalLine
+		VerticalLine,
+		/// <summary>
+		/// Older image and icon content, which takes the icon style type
+		/// (VectorShape.GetStyleTypeName); build C makes neither.
+		/// </summary>
+		Image,
+		Icon
 	}
 }

@@ -25,6 +25,9 @@ namespace Quaratia.DocumentModel.Objects
     // LayoutRect, NotchGeometry), the style-state resolver and the icon/label shape kinds.
     public partial class VectorShape
     {
+        /// <summary>The last result of NeedsImage for root attributes.</summary>
+        private bool t1xF;
+
         // from VectorShape.3.cs
         public override void Render(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext context)
         {
@@ -150,13 +153,13 @@ namespace Quaratia.DocumentModel.Objects
             double borderOut = BorderWidth / 2d;
             foreach (var path in paths)
             {
-                AllCompoundRectangles.AddRange(eVaz.mVap.Select<FA45.EA4P, FA45.EA4P>(vyp0(path), box => rype(box, borderOut)));
+                AllCompoundRectangles.AddRange(eVaz.mVap.Select<SxqS.SxqM, SxqS.SxqM>(vyp0(path), box => rype(box, borderOut)));
             }
         }
 
-        internal static FA45.EA4P rype(object box, double borderOut)
+        internal static SxqS.SxqM rype(object box, double borderOut)
         {
-            var rotatedBox = (FA45.EA4P)box;
+            var rotatedBox = (SxqS.SxqM)box;
             // The box rotation is rounded to a whole angle, and the leftover error grows the
             // rectangle instead. For example, with a 10 by 2 box and an error of 0.3, the growth
             // is 12 times wVuw(0.3), plus at least 0.5.
@@ -165,36 +168,39 @@ namespace Quaratia.DocumentModel.Objects
             // The border term is never below 0.5, so even zero-width borders get a half-unit
             // margin.
             double delta = (rotatedBox.Height + rotatedBox.Width) * global::Utilities.Numerics.NumericExtensions.ToRadians(rotationError) + Math.Max(borderOut, 0.5);
-            global::Geometry.Rect twistRect = rotatedBox.mFcV() + delta;
-            return new FA45.EA4P(twistRect.WA5K(true), roundedRotation);
+            gxqi.Qxqy twistRect = rotatedBox.pWTJ() + delta;
+            return new SxqS.SxqM(twistRect.lWMF(true), roundedRotation);
         }
 
         /// <summary>
         /// Groups segment boxes into merged boxes, then adds line-end cap boxes. A path whose
         /// segments are all degenerate yields an empty list, so it adds no boxes and no caps.
         /// </summary>
-        private List<FA45.EA4P> vyp0(List<CAed.aAet> segments)
+        private List<SxqS.SxqM> vyp0(List<LxAn.xxAf> segments)
         {
-            var degenerate = new Dictionary<CAed.aAet, bool>();
+            var degenerate = new Dictionary<LxAn.xxAf, bool>();
             var allDegenerate = true;
             foreach (var segment in segments)
             {
-                var isDegenerate = segment.yFNE(0.0001);
+                var isDegenerate = segment.SCxS(0.0001);
                 degenerate[segment] = isDegenerate;
                 allDegenerate = allDegenerate & isDegenerate;
             }
             if (allDegenerate)
-                return new List<FA45.EA4P>();
+                return new List<SxqS.SxqM>();
 
-            var boxes = eVaz.mVap.lVD1<FA45.EA4P>(eVaz.mVap.Select<CAed.aAet, FA45.EA4P>(eVaz.mVap.CVkx<CAed.aAet>(segments, kfc), kfd));
+            // Only drawn (LmUt) segments of some length get a box: the closing edge of an open
+            // path is not stroked, and pmnl gives a degenerate segment the unit box at the origin.
+            // Each box is the segment's bounds in the frame of its chord.
+            var boxes = eVaz.mVap.lVD1<SxqS.SxqM>(eVaz.mVap.Select<LxAn.xxAf, SxqS.SxqM>(eVaz.mVap.CVkx<LxAn.xxAf>(segments, segment => segment.LmUt && !segment.SCxS(0.0001)), segment => segment.pmnl()));
 
             // This sentinel can never equal a real quadrant, so the first box never extends a
             // group. Because the group is still empty at that point, nothing is flushed.
             const int dummyAngleDirection = -1000;
             int oldRad4 = dummyAngleDirection;
 
-            var group = new List<FA45.EA4P>();
-            var result = new List<FA45.EA4P>();
+            var group = new List<SxqS.SxqM>();
+            var result = new List<SxqS.SxqM>();
 
             foreach (var box in boxes)
             {
@@ -207,10 +213,10 @@ namespace Quaratia.DocumentModel.Objects
                 // forces the break.
                 if (quadrant != oldRad4 || 0.03 > aspect || 30.0 < aspect)
                 {
-                    if (eVaz.mVap.yV7Q<FA45.EA4P>(group))
+                    if (eVaz.mVap.yV7Q<SxqS.SxqM>(group))
                     {
-                        result.Add(gypW(group));
-                        group = new List<FA45.EA4P>();
+                        result.Add(GetFullRect(group));
+                        group = new List<SxqS.SxqM>();
                     }
                 }
 
@@ -218,46 +224,57 @@ namespace Quaratia.DocumentModel.Objects
                 oldRad4 = quadrant;
             }
             // The last group is flushed here because the loop only flushes when a break is found.
-            if (eVaz.mVap.yV7Q<FA45.EA4P>(group))
+            if (eVaz.mVap.yV7Q<SxqS.SxqM>(group))
             {
-                result.Add(gypW(group));
+                result.Add(GetFullRect(group));
             }
 
-            if (o1x9)
+            // The walks below need a drawn segment of some length to stop at; without one (only
+            // the undrawn closing edge has length) there is no line end to cap.
+            if (o1x9 && segments.Any(segment => segment.LmUt && !degenerate[segment]))
             {
-                QMVN.oMVg.UMI1<CAed.aAet>(segments);
-                foreach (CAed.aAet segment in eVaz.mVap.CVkx<CAed.aAet>(segments, kfe))
+                // The segments are linked into a ring, each to the next and the last to the first,
+                // so the walks below can step past the ends of the list.
+                LxAn.xxAf previous = segments[segments.Count - 1];
+                foreach (LxAn.xxAf segment in segments)
                 {
-                    CAed.aAet first = segment;
-                    CAed.aAet last = segment;
-                    // These walks step off degenerate or non-UA0e segments toward neighbours. They
+                    previous.Link(segment);
+                    previous = segment;
+                }
+                // An undrawn (closing) edge marks a gap: the drawn run after it starts a line
+                // and the drawn run before it ends one.
+                foreach (LxAn.xxAf segment in eVaz.mVap.CVkx<LxAn.xxAf>(segments, segment => !segment.LmUt))
+                {
+                    LxAn.xxAf first = segment;
+                    LxAn.xxAf last = segment;
+                    // These walks step off degenerate or undrawn segments toward neighbours. They
                     // rely on such a neighbour existing, which holds because at least one segment
                     // is known to be non-degenerate.
-                    while (!first.UA0e || degenerate[first])
-                        first = (CAed.aAet)first.tA82();
-                    while (!last.UA0e || degenerate[last])
-                        last = (CAed.aAet)last.lA84();
+                    while (!first.LmUt || degenerate[first])
+                        first = (LxAn.xxAf)first.nWTF();
+                    while (!last.LmUt || degenerate[last])
+                        last = (LxAn.xxAf)last.LWTd();
 
-                    if (first.UA0e && !degenerate[first])
+                    if (first.LmUt && !degenerate[first])
                     {
-                        FA45.EA4P startCap = AAbz.ArrowHeadEndpointCalculator.GetStartArrowHeadBounds(first, LineEnds.fWDR, BorderWidth);
+                        SxqS.SxqM startCap = TxAj.LxAC.WmDB(first, LineEnds.fWDR, BorderWidth);
                         if (startCap != null)
                         {
-                            // Caps whose rectangle satisfies xA4n are dropped and never enter the
-                            // result.
-                            if (!startCap.mFcV().xA4n())
+                            // Caps whose rectangle has a NaN component are dropped and never
+                            // enter the result.
+                            if (!startCap.pWTJ().jWyl())
                                 result.Add(startCap);
                         }
                     }
 
-                    if (last.UA0e && !degenerate[last])
+                    if (last.LmUt && !degenerate[last])
                     {
-                        // The end cap takes last.SFNb() while the start cap takes first as it is,
-                        // so each cap is computed from its own end of the path.
-                        FA45.EA4P endCap = AAbz.ArrowHeadEndpointCalculator.GetStartArrowHeadBounds(last.SFNb(), LineEnds.fWDx, BorderWidth);
+                        // The end cap takes the reversed last segment while the start cap takes
+                        // first as it is, so each cap is computed from its own end of the path.
+                        SxqS.SxqM endCap = TxAj.LxAC.WmDB(last.SCxP(), LineEnds.fWDx, BorderWidth);
                         if (endCap != null)
                         {
-                            if (!endCap.mFcV().xA4n())
+                            if (!endCap.pWTJ().jWyl())
                                 result.Add(endCap);
                         }
                     }
@@ -296,15 +313,19 @@ namespace Quaratia.DocumentModel.Objects
         // from VectorShape.cs
         public static bool VectorIsUniformBorder(List<CxA6.lxAZ> l1)
         {
-            return l1.TrueForAll(p => p.IsUniformBorder);
+            // The border runs uniformly round a path when every point has a segment after it
+            // (build C's node keeps that as HigherSegmentExists).
+            return l1.TrueForAll(p => p.HigherSegmentExists);
         }
 
-        protected override void OnPaintContainer(System.EventArgs e)
+        // Build C's model has no paint hook (it paints through Render); the flags are recomputed
+        // where Size changes instead, which is what the readable paint hook guarded against.
+        protected internal override void OnResized(System.EventArgs e)
         {
             // Flags are recomputed before painting because Size may have changed since the last
             // calculation, and the line tests depend on it.
             CalculateSizingFlags();
-            base.OnPaintContainer(e);
+            base.OnResized(e);
         }
         // from VectorShape.6.cs
         protected override void FixupAfterLoad()
@@ -513,9 +534,9 @@ namespace Quaratia.DocumentModel.Objects
         /// Merges the given rectangles into one covering rectangle. Returns null for a null or
         /// empty list, and the single rectangle as-is for one entry.
         /// </summary>
-        private Rectangle GetFullRect(List<Rectangle> rects)
+        private SxqS.SxqM GetFullRect(List<SxqS.SxqM> rects)
         {
-            if (rects.IsNullOrEmpty())
+            if (rects == null || rects.Count == 0)
                 return null;
             if (rects.Count == 1)
                 return rects.First();
@@ -525,10 +546,10 @@ namespace Quaratia.DocumentModel.Objects
             var points = new List<PointD>(rects.Count * 4);
             foreach (var rect in rects)
             {
-                points.Add(rect.TopLeft);
-                points.Add(rect.TopRight);
-                points.Add(rect.BottomRight);
-                points.Add(rect.BottomLeft);
+                points.Add(rect.wChI());
+                points.Add(rect.dCh9());
+                points.Add(rect.QChL());
+                points.Add(rect.LChf());
             }
 
             var minY = points.Min(p => p.Y);
@@ -564,7 +585,7 @@ namespace Quaratia.DocumentModel.Objects
                 p2 = new PointD(minX, maxY);
             }
 
-            var projections = points.Select(p => HtmlRenderHelpers.GetProjectionOrTangent(p, p1, diagonalVector)).ToList();
+            var projections = points.Select(p => GetProjectionOrTangent(p, p1, diagonalVector)).ToList();
 
             // Both limits start at zero, so the span always includes the diagonal's start point
             // p1.
@@ -587,25 +608,36 @@ namespace Quaratia.DocumentModel.Objects
             {
                 // Builds a rectangle along the chosen diagonal, with 2 as the width passed in,
                 // instead of the axis-aligned box.
-                return Rectangle.RectFromVector(p2, p1, diagonalLength, 2, projMax, projMin, false);
+                return SxqS.SxqM.MWyp(p2, p1, diagonalLength, 2, projMax, projMin, false);
             }
-            return new Rectangle(bRect, 0.0);
+            return new SxqS.SxqM(bRect, 0.0);
+        }
+
+        /// <summary>
+        /// The signed distance of point from the line through origin along direction, times the
+        /// direction's length (the cross product of point - origin with direction). A span of
+        /// these values is the area of the box along the line, and its middle over the length is
+        /// the box's offset from the line, as SxqM.MWyp takes them.
+        /// </summary>
+        private static double GetProjectionOrTangent(PointD point, PointD origin, PointD direction)
+        {
+            return (point - origin) ^ direction;
         }
 
         /// <summary>
         /// The fallback decision is recomputed only for root attributes. Any other call returns the
         /// value cached from the last root call.
         /// </summary>
-        internal override bool CheckForImageExportAttributes(bool rootAttrs, IRendererServices rendererServices)
+        internal override bool NeedsImage(bool rootAttrs, cBB.QBo rendererServices)
         {
-            if (rendererServices.GetImage(Id()).HasImage)
+            if (rendererServices.HasImageOverride(EmsJ()))
             {
                 return true;
             }
             if (rootAttrs)
             {
                 // Pre7 box models and non-rectangle shapes always need an image.
-                if (GetEffectiveStyle().BoxModel == BoxModel.Pre7 || Shape != Quaratia.Platform.Shape.Rectangle)
+                if (BoxModel == BoxModel.Pre7 || Shape != Quaratia.Platform.Shape.Rectangle)
                 {
                     t1xF = true;
                 }
@@ -875,6 +907,34 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
+        /// <summary>
+        /// A path node given in unit coordinates of the shape, placed in the speech bubble's body
+        /// (its Bounds, also in unit coordinates of the shape): 0 and 1 land on the body's edges.
+        /// Values outside 0 to 1 are carried on past those edges rather than clamped, so the notch,
+        /// which lies outside the body, keeps its place relative to it. Missing handles (NaN)
+        /// stay missing, and a shape without a speech bubble descriptor keeps the node as it is.
+        /// </summary>
+        private CxA6.lxAZ TransformToInnerRectValueExtrapolative(CxA6.lxAZ node)
+        {
+            if (!(SmartInfo is Shapes.Speech.SpeechBubble pathDescriptor))
+            {
+                return node;
+            }
+            Rect inner = pathDescriptor.Bounds;
+            Func<PointD, PointD> toInner = point => point.IsNaN() ? point : new PointD(inner.Left + point.X * inner.Width, inner.Top + point.Y * inner.Height);
+            return new CxA6.lxAZ(toInner(node.Mm7B), toInner(node.ym7J), toInner(node.Gm7u), node.HigherSegmentExists);
+        }
+
+        /// <summary>
+        /// Lays the text out again after the geometry of a special shape (speech bubble, pie, drop)
+        /// changed, so the text follows the shape's body; PaddingForText gives the output the same
+        /// body. The rect itself is kept (no remeasure), only the text panel is placed again.
+        /// </summary>
+        private void GenerateSpecialTextShape()
+        {
+            UpdateRect(false);
+        }
+
         private Rect TransformToInnerRectValue(Rect rect, nxqb.IPointQuad currentRect, nxqb.IPointQuad previousRect)
         {
             RectU.GetOffsetAndScale(currentRect, previousRect, out PointD offset, out PointD scale);
@@ -1051,6 +1111,45 @@ namespace Quaratia.DocumentModel.Objects
                 }
             }
             return x1xs;
+        }
+
+        /// <summary>
+        /// Drops the drawing caches built from the points and measures the compound pieces again,
+        /// so AllCompoundRectangles, which the compound output reads right after the decision,
+        /// matches the current geometry.
+        /// </summary>
+        private void ClearCachedImage()
+        {
+            cachedPolyLines = null;
+            cachedPath = null;
+            CompoundVectorBounds();
+        }
+
+        /// <summary>
+        /// A vector shape can be drawn as pieces of its outline only when it has a path of at
+        /// least two points and a border that shows: a width above zero and a paint that is not
+        /// transparent.
+        /// </summary>
+        private bool IsRenderableVector()
+        {
+            if (vectorPoints == null || !vectorPoints.Any(path => path.Count > 1))
+            {
+                return false;
+            }
+            return BorderWidth > 0d && BorderFill != null && !BorderFill.IsTransparent;
+        }
+
+        /// <summary>
+        /// Styles a plain box can't show without an image: an inner shadow, or a visible border
+        /// whose paint is not a single colour.
+        /// </summary>
+        private bool UsesAdvancedStyle()
+        {
+            if (InnerShadow.On)
+            {
+                return true;
+            }
+            return BorderWidth > 0d && BorderFill != null && !(BorderFill is hxuX.Dxup);
         }
 
         private bool IsPlainVector()
