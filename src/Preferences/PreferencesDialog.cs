@@ -63,7 +63,7 @@ namespace Preferences {
 			// carry the current name and the project-based default paths stay the same.
 			string name = Configuration.OutputFolderName;
 			jcQ.vcA defaults = (jcQ.vcA)DHZ.nH4.Ilg(Client, Configuration.PackageId);
-			defaults.T0Yt(name);
+			defaults.OutputFolderName = name;
 			// Assigning through the property sends the defaults back through uCsc, which refreshes
 			// the visible pane.
 			Configuration = defaults;

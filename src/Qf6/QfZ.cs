@@ -657,6 +657,18 @@ namespace Qf6
 			UpdateLineHeight(base.Font);
 			vsPx();
 		}
+		/// <summary>
+		/// Applies the theme height of the control size (the readable combo box's RefreshStyle,
+		/// as H0b.KClh does for the text box) and redraws. Runs on a size change, on switching into
+		/// the icon-list or main-toolbar context, and once at the end of construction.
+		/// </summary>
+		private void vsPx()
+		{
+			double height = AppRuntime.AppHost.Assets.xveN(Hsko());
+			MinimumHeight = height;
+			Height = height;
+			Invalidate(true, false);
+		}
 		protected virtual void wCG1()
 		{
 			zsKT = new Quaratia.ObjectListboxScrollView<GnV.JnP>("mainPanel");

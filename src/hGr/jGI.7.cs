@@ -425,7 +425,7 @@ namespace hGr
 						List<ImageBox> images = Wgh.zgc.ITqD<ImageBox>(this.Editor.Widgets.OfTypeName<ImageBox>(this.RyVy()));
 						// Applies the image only when at least one shape fails this check. If
 						// every shape passes, nothing is changed.
-						if (!Wgh.zgc.All<ImageBox>(images, (ImageBox shape) => !this.RyVy().Contains(hVv.VV2.DT1g(wxDc.FxDB.bJku(17840))) || shape is ShapeWithText))
+						if (!Wgh.zgc.All<ImageBox>(images, (ImageBox shape) => !this.RyVy().Contains(hVv.VV2.DT1g(wxDc.FxDB.bJku(17840))) || shape.Image == imageRef))
 						{
 							this.Editor.ltXh(hKg.eKU.oyK1<ImageBox>(images, imageRef, this.Editor.DiagramEditor), true);
 						}
@@ -434,7 +434,7 @@ namespace hGr
 					{
 						List<VectorShape> shapes = Wgh.zgc.ITqD<VectorShape>(this.Editor.Widgets.OfTypeName<VectorShape>(this.RyVy()));
 						// Same rule as above, but plain text objects also pass the check.
-						if (!Wgh.zgc.All<VectorShape>(shapes, (VectorShape shape) => !this.RyVy().Contains(hVv.VV2.DT1g(wxDc.FxDB.bJku(17840))) || shape is PlainTextObject || shape is ShapeWithText))
+						if (!Wgh.zgc.All<VectorShape>(shapes, (VectorShape shape) => !this.RyVy().Contains(hVv.VV2.DT1g(wxDc.FxDB.bJku(17840))) || shape is PlainTextObject || shape.Image == imageRef))
 						{
 							this.Editor.ltXh(hKg.eKU.oyK1<VectorShape>(shapes, imageRef, this.Editor.DiagramEditor), true);
 						}

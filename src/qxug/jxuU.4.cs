@@ -61,7 +61,7 @@ namespace qxug
             foreach (var item in multipleLinesIndex)
             {
                 var nLines = item.Select(i => shapeIndex[i]).ToList();
-                if (hasLineEnds) yWq1(nLines, ls, differenceContourLineCaps);
+                if (hasLineEnds) AddLineCaps(nLines, ls, differenceContourLineCaps);
                 // Under this fill rule each run gets a single overlap contour built with side 0,
                 // instead of a union of its segments.
                 if (fillRule)

@@ -100,6 +100,20 @@ namespace Quaratia.DocumentModel.Interaction
             }
         }
 
+        /// <summary>
+        /// The condition as display text, the part the interaction map puts in parentheses after
+        /// the description ("Case 1 (If x > 1)"). The two flags go to ToDisplayString as its
+        /// resolveLiteral and strWithQuote. A case without a condition gives an empty string.
+        /// </summary>
+        public string GetFullConditionDescription(bool includeConditionText, bool usesSameCaseFormatting = false)
+        {
+            if (Condition == null)
+            {
+                return "";
+            }
+            return ExprFunctions.ToDisplayString(Condition, includeConditionText, usesSameCaseFormatting);
+        }
+
         private string DefaultDescription_Parenthetical_GrayOut()
         {
             if (IxMap == null)
