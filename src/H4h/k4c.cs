@@ -27,6 +27,11 @@ namespace H4h
         /// empty on all sides.
         /// </summary>
         public readonly global::Quaratia.RectD ChXh;
+        /// <summary>
+        /// Margin of a content's own button row when the dialog has no right padding; build A's
+        /// twin (lNUB.iNU5) leaves it unset too, so it is empty on all sides.
+        /// </summary>
+        public readonly global::Quaratia.RectD chX0;
 
         private readonly h49.O4E host;
         private GnV.JnP content;

@@ -24,5 +24,17 @@ namespace k3T
         {
             return new Exception(UVR.EV6.dTiZ(stackTrace, null), (Exception)exception);
         }
+
+        /// <summary>
+        /// Throws NullReferenceException naming the value when it is null (build A's ThrowIfNull,
+        /// build B's zXg.RXS.o2du).
+        /// </summary>
+        public static void aTQ3(object value, object name)
+        {
+            if (value == null)
+            {
+                throw new NullReferenceException((string)name + " is null");
+            }
+        }
     }
 }

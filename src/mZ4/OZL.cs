@@ -23,6 +23,38 @@ namespace mZ4 {
 		ctw.ltn pagesOpenViewOption;
 		ctw.ltn playerMinimizedViewOption;
 
+		/// <summary>
+		/// Builds the panel for the client's document. The configuration ids are the four that
+		/// build B's twin (o4E.i4T) keys by selector position; the browser and view options start
+		/// on the stored choices, and the choices are stored when the dialog closes.
+		/// </summary>
+		public OZL( Ppf.opO client ) {
+			VxDz.txDm.oWct5B();
+			this.client = client;
+			configIds = new Dictionary<int, Guid> {
+				{ 0, Guid.Parse( "f87b8340-da69-4c66-aa19-81f44e2f4f70" ) },
+				{ 1, Guid.Parse( "5990dfb7-5c92-4eea-b573-26f3bc0a295f" ) },
+				{ 2, Guid.Parse( "c93b0b03-6645-473d-9c17-b81c1a1a4035" ) },
+				{ 3, Guid.Parse( "6bc77db2-c248-42ca-8756-39b842f1a0a2" ) }
+			};
+			InitializeLayout();
+
+			Quaratia.Platform.Browser browser = ets.AppSettings.LastBrowser;
+			defaultBrowserOption.Selected = browser == Quaratia.Platform.Browser.Default;
+			internetExplorerOption.Selected = browser == Quaratia.Platform.Browser.InternetExplorer;
+			firefoxOption.Selected = browser == Quaratia.Platform.Browser.Firefox;
+			safariOption.Selected = browser == Quaratia.Platform.Browser.Safari;
+			chromeOption.Selected = browser == Quaratia.Platform.Browser.Chrome;
+			edgeOption.Selected = browser == Quaratia.Platform.Browser.Edge;
+
+			Quaratia.Platform.PrototypeViewOptions view = ets.AppSettings.LastViewOptions;
+			defaultViewOption.Selected = view == Quaratia.Platform.PrototypeViewOptions.Default;
+			pagesOpenViewOption.Selected = view == Quaratia.Platform.PrototypeViewOptions.PagesOpen;
+			playerMinimizedViewOption.Selected = view == Quaratia.Platform.PrototypeViewOptions.PlayerMinimized;
+
+			qhp5().VhA8( new EventHandler<h2J.VariableEventArgs>( OnSettingsApplied ) );
+		}
+
 		void OnSettingsApplied( object sender, h2J.VariableEventArgs e ) {
 			ApplySettings();
 		}

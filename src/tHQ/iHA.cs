@@ -160,6 +160,102 @@ namespace tHQ
             this.CreateTimers();
         }
 
+        /// <summary>
+        /// Attaches this component's handlers to the client's commands and registers the client's
+        /// recent-file list, which OnClientClosed unregisters again (the binding method of builds A
+        /// and B, P36.N32 and hNK.TdG, is lost in both). Each pairing follows the command's name and
+        /// what its handler does; handlers whose command the tree does not show stay unattached.
+        /// </summary>
+        private void xKM()
+        {
+            uxCs.jxTz commands = Client.DCA6();
+            commands.FileNew.hWds(new EventHandler(this.OnNewDocument));
+            commands.FileNewWidgetLibrary.hWds(new EventHandler(this.OnNewWidgetLibrary));
+            commands.FileNewTeamProject.hWds(new EventHandler(this.OnNewTeamProject));
+            commands.FileNewTeamLibrary.hWds(new EventHandler(this.OnNewTeamLibrary));
+            commands.FileGetTeamProject.hWds(new EventHandler(this.OnGetTeamProject));
+            commands.FileOpen.hWds(new EventHandler(this.OnOpenDocument));
+            commands.FileSave.hWds(new EventHandler(this.OnSave));
+            commands.FileSaveAs.hWds(new EventHandler(this.OnSaveAs));
+            commands.FileConvertToCurrentVersion.hWds(new EventHandler(this.OnConvertDocument));
+            commands.FileImport.hWds(new EventHandler(this.OnImportFromFile));
+            // The autosave entry opens the preferences on their autosave page; recover opens the
+            // restore-backups dialog.
+            commands.FileAutoSave.hWds(new EventHandler(this.OnShowPreferencesPage));
+            commands.FileRecover.hWds(new EventHandler(this.OnOpenPickedFile));
+            commands.FileClearRecent.hWds(new EventHandler(this.OnClearRecentFiles));
+            commands.FileExit.hWds(new EventHandler(this.OnExit));
+            commands.Preferences.hWds(new EventHandler(this.OnShowPreferences));
+            commands.Undo.hWds(new EventHandler(this.OnUndo));
+            commands.Redo.hWds(new EventHandler(this.OnRedo));
+            commands.Cut.hWds(new EventHandler(this.OnCut));
+            commands.Copy.hWds(new EventHandler(this.OnCopy));
+            commands.Paste.hWds(new EventHandler(this.OnPaste));
+            commands.SelectAll.hWds(new EventHandler(this.OnSelectAll));
+            commands.Delete.hWds(new EventHandler(this.OnDelete));
+            commands.Find.hWds(new EventHandler(this.OnFind));
+            commands.Replace.hWds(new EventHandler(this.OnReplace));
+            commands.SpellCheck.hWds(new EventHandler(this.OnSpellCheck));
+            commands.WidgetStyleDialog.hWds(new EventHandler(this.OnShowClientOptions));
+            commands.PreviewPrototype.hWds(new EventHandler(this.OnGenerate));
+            commands.PreviewPrototypeOptions.hWds(new EventHandler(this.OnGenerateWithOptions));
+            // One-page prototype is the command whose enable state tracks the page type that
+            // OnRepublish requires (see OnSelectionChanged).
+            commands.PrototypeOnePage.hWds(new EventHandler(this.OnRepublish));
+            commands.Specification.hWds(new EventHandler(this.OnGenerateOutput));
+            commands.ValdeRo.hWds(new EventHandler(this.OnPublishTo));
+            commands.PublishOptions.hWds(new EventHandler(this.OnPublish));
+            commands.SignInValdeRo.hWds(new EventHandler(this.OnShowAccountDialog));
+            uxCs.jxTz.SignOutValdeRo.hWds(new EventHandler(this.OnAccountAction));
+            commands.ProxySettings.hWds(new EventHandler(hQO));
+            commands.ManageServers.hWds(new EventHandler(this.OnShowInfoDialog));
+            commands.AboutUbiquity.hWds(new EventHandler(this.OnShowClientSettings));
+            commands.Help.hWds(new EventHandler(this.OnOpenHelpLink));
+            commands.Search.hWds(new EventHandler(this.OnOpenSearchLink));
+            commands.Forum.hWds(new EventHandler(this.OnOpenForumLink));
+            commands.SubmitFeedback.hWds(new EventHandler(this.OnOpenFeedbackLink));
+            commands.StartDialog.hWds(new EventHandler(this.OnShowStartWindow));
+            commands.CheckForUpdate.hWds(new EventHandler(this.OnCheckForUpdate));
+            // The team menu's commands: the project-wide ones and the per-page ones.
+            commands.AddTeamProject.hWds(new EventHandler(this.OnShareAsTeamProject));
+            commands.GetTeamProject.hWds(new EventHandler(this.OnGetTeamProjectDirect));
+            commands.UpdateTeamProject.hWds(new EventHandler(this.OnUpdateTeamProject));
+            commands.CommitTeamProject.hWds(new EventHandler(this.OnCommitTeamProject));
+            commands.CheckOutTeamProject.hWds(new EventHandler(this.OnCheckOutTeamProject));
+            commands.CheckInTeamProject.hWds(new EventHandler(this.OnCheckInTeamProject));
+            commands.UndoCheckOutTeamProject.hWds(new EventHandler(this.OnUndoCheckOutTeamProject));
+            commands.UpdateOuterObject.hWds(new EventHandler(this.OnUpdateSelection));
+            commands.CommitOuterObject.hWds(new EventHandler(this.OnCommitSelection));
+            commands.CheckOutOuterObject.hWds(new EventHandler(this.OnCheckOutSelection));
+            commands.CheckInOuterObject.hWds(new EventHandler(this.OnCheckInSelection));
+            // Undoing a page's check-out takes the server's copy back over the local one.
+            commands.UndoCheckOutOuterObject.hWds(new EventHandler(this.OnUpdateSelectionForced));
+            // The three team pages follow build A's handlers in the same order (history, project
+            // page, invite users): the history browser opens the first page and invite users the
+            // third.
+            commands.TeamGetHistoryBrowser.hWds(new EventHandler(this.OnOpenTeamProjectPage));
+            commands.TeamInviteUsers.hWds(new EventHandler(this.OnOpenTeamManagerPage));
+            commands.TeamRepointProject.hWds(new EventHandler(this.OnRepointTeamProject));
+            // The recent-file list of every window shows the same entries; LKg fills them all.
+            // OnOpenRecent and LKg read the command as a list, so a recent-file command made
+            // without one is left out rather than failing on every document load.
+            if (commands.FileRecent.Info is ListControls.ListControl)
+            {
+                commands.FileRecent.hWds(new EventHandler(this.OnOpenRecent));
+                recentFileCommands.Add(commands.FileRecent);
+                LKg(recentFiles);
+            }
+        }
+
+        /// <summary>
+        /// Shows the start screen for the given client window while a document is open (build A's
+        /// P36.wEj, called the same way from its client's new-document path).
+        /// </summary>
+        private void wQQ(hdw.Xdn a)
+        {
+            TdI.AppEngine.esm().tCsR(a);
+        }
+
         private void OnProductNameChanged(object a, EventArgs b)
         {
             this.UpdateProductName();

@@ -37,11 +37,27 @@ namespace zCN
 
 		private Gfl.ffr nextButton;
 
+		/// <summary>
+		/// Shows the steps of the given import in a dialog that has its own Back, Skip, Next and
+		/// Cancel buttons, so the host adds none. The flag the callers pass (false in every call,
+		/// here and in build B's twin uhi.dhX) has no use left in this class.
+		/// </summary>
+		public bC3(bC0.jCt a, bool b)
+		{
+			VxDz.txDm.oWct5B();
+			importController = a;
+			checkBoxText = "";
+			qhp5().ShowButtons = false;
+			InitializeLayout();
+			ShowCurrentPage();
+			UpdateNavigation();
+		}
+
 		private void InitializeLayout()
 		{
 			global::MelsaVan.Models.Grid.GridTrackSizeList h05 = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			h05.nshJ(global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit);
-			h05.Oshq(global::MelsaVan.Models.Grid.GridTrackSize.OneProportion);
+			h05.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+			h05.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 			h05.eshP(15.0);
 			pageLayout = h05;
 			jni headerRow = new jni(true, 0.0, true, (System.Collections.Generic.IEnumerable<JnP>)null);
@@ -51,8 +67,8 @@ namespace zCN
 			description.JvrU(ControlSize.Small);
 			descriptionLabel = description;
 			global::MelsaVan.Models.Grid.GridTrackSizeList navigationBar = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			navigationBar.nshJ(global::MelsaVan.Models.Grid.GridTrackSize.Fit);
-			navigationBar.Oshq(global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion);
+			navigationBar.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+			navigationBar.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 			fnN.xn3.TsF3<int>(navigationBar, global::Quaratia.RP.Native.Grid.GridLayout.RowProperty, 2);
 			backButton = new tfi(hVv.VV2.DT1g(wxDc.FxDB.bJku(93974)));
 			backButton.osDP(OnBackClicked);
@@ -78,8 +94,8 @@ namespace zCN
 			ftY.Margin = (Padding.Right != 0.0) ? global::Quaratia.RectD.Zero : chX0;
 			global::MelsaVan.Models.Grid.GridTrackSizeList buttonGroup = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			buttonGroup.eshP(10.0);
-			buttonGroup.Oshq(global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit);
-			buttonGroup.nshJ(global::MelsaVan.Models.Grid.GridTrackSize.Fit);
+			buttonGroup.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+			buttonGroup.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
 			buttonGroup.AddControls(dfb, skipButton, nextButton);
 			ftY.AddControl(buttonGroup, true);
 			navigationBar.AddControls(backButton, optionCheckBox, ftY);
