@@ -130,14 +130,95 @@ namespace VjU
         }
 
         /// <summary>
-        /// Anchors the popup to the client, places it next to target a and shows it. A target with
-        /// no Host stops after anchoring, so nothing is shown for that step.
+        /// Builds the tour for window a and shows its first step. The content panel (index 2 is
+        /// the body text the arrow points from) sits 10 inside this control, where PaintFrame
+        /// draws the frame; the header row holds the step dots painted at y 21 and the close
+        /// button. The tour lives in its own popup, bhGX.
+        /// </summary>
+        public BjX(hdw.Xdn a)
+            : base(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, new global::Quaratia.RectD(10.0))
+        {
+            VxDz.txDm.oWct5B();
+            this.client = a;
+            this.diagramEditor = a.Editor;
+            this.horizontalPadding = 20;
+            this.plainFrame = false;
+            this.GhEm = Quaratia.Platform.WindowlessControls.PopupShape.Normal;
+            // Whether the 7994 pane shows now: the tour brings other panes forward, and closing
+            // it shows that pane again only when it was showing before.
+            this.doNotShowAgain = this.IsDismissalSaved();
+            this.Width = 300.0;
+
+            // The header row text has no known string, so it starts empty.
+            this.headerLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Small, true);
+            this.headerLabel.Margin = new global::Quaratia.RectD((double)this.horizontalPadding, 0.0, 0.0, 0.0);
+            this.closeButton = new EfK.efS();
+            this.closeButton.osDP(this.OnCloseClicked);
+            this.closeHost = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(global::Quaratia.RectD))
+            {
+                HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far,
+                VerticalAlignment = Quaratia.Platform.LayoutAlignment.Center,
+                Content = this.closeButton
+            };
+            this.closeHost.Margin = new global::Quaratia.RectD(0.0, 0.0, 6.0, 0.0);
+            this.footerPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
+            this.footerPanel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(30.0, double.MinValue) });
+            this.footerPanel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+            this.footerPanel.BackColorWidget = nameof(global::Themes.ColorTheme.TourPopUpHeader);
+            this.footerPanel.AddControls(new GnV.JnP[] { this.headerLabel, this.closeHost });
+
+            this.titleLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            this.titleLabel.Margin = new global::Quaratia.RectD((double)this.horizontalPadding, 15.0, (double)this.horizontalPadding, 5.0);
+            this.bodyLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.ControlSize.Regular, true);
+            this.bodyLabel.Margin = new global::Quaratia.RectD((double)this.horizontalPadding, 0.0, (double)this.horizontalPadding, 5.0);
+            this.bodyLabel.Qs8T(true);
+            this.detailLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.ControlSize.Small, true);
+            this.detailLabel.Margin = new global::Quaratia.RectD((double)this.horizontalPadding, 0.0, (double)this.horizontalPadding, 5.0);
+            this.detailLabel.Qs8T(true);
+
+            // Back is a link-like label, hidden on the first step; the middle cell only keeps Back
+            // and Next apart until the final step removes both.
+            this.backLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(94000)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            this.backLabel.osDP(this.OnBackClicked);
+            this.progressElement = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(global::Quaratia.RectD));
+            this.nextButton = new Eff.wfO
+            {
+                Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(94020)),
+                Default = true
+            };
+            this.nextButton.MinimumWidth = 80.0;
+            this.nextButton.osDP(this.OnNextClicked);
+            this.buttonPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
+            this.buttonPanel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+            this.buttonPanel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+            this.buttonPanel.Margin = new global::Quaratia.RectD((double)this.horizontalPadding, 10.0, (double)this.horizontalPadding, 15.0);
+            this.buttonPanel.AddControls(new GnV.JnP[] { this.backLabel, this.progressElement, this.nextButton });
+
+            this.contentPanel = new VnM.jni(true, 0.0, true, (IEnumerable<GnV.JnP>)null);
+            this.contentPanel.BackColorWidget = nameof(global::Themes.ColorTheme.TourPopUpBodyColor);
+            this.contentPanel.CornerRadius = 3.0;
+            this.contentPanel.AddControls(new GnV.JnP[] { this.footerPanel, this.titleLabel, this.bodyLabel, this.detailLabel, this.buttonPanel });
+            this.Content = this.contentPanel;
+
+            this.bhGX = new nfA.afH(false);
+            this.bhGX.fsxn(this);
+
+            this.CreateSteps();
+            this.currentStep = 0;
+            this.ShowCurrentStep();
+        }
+
+        /// <summary>
+        /// Anchors the popup to the client, places it next to target a and shows it. A missing
+        /// target, or one with no Host, stops after anchoring, so nothing is shown for that step.
         /// </summary>
         private void PositionAt(GnV.JnP a)
         {
             this.bhGX.jsay(this.Client.RCAD());
             this.bhGX.qsxc(a);
-            if (a.Host == null)
+            // A step whose element is missing leaves the popup where it is (build A's
+            // TourView.PositionAt checks the same).
+            if (a == null || a.Host == null)
             {
                 return;
             }

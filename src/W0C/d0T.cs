@@ -109,6 +109,17 @@ namespace W0C
             textView.rvjz(value);
         }
 
+        /// <summary>A read-only box keeps the inner view from being edited (build B's jCg.ReadOnly).</summary>
+        public override bool ReadOnly
+        {
+            get => base.ReadOnly;
+            set
+            {
+                base.ReadOnly = value;
+                textView.BvjI(!value);
+            }
+        }
+
         public override string Text
         {
             get

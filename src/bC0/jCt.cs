@@ -20,6 +20,7 @@ namespace bC0
 		private List<Guid> selectedPageIds;
 		private List<Guid> selectedMasterIds;
 		private List<Guid> selectedAdaptiveViewIds;
+		private IEnumerable<Guid> generatorConfigIds;
 		private bool overwritePageFragments;
 		private bool overwriteAnnotationFields;
 		private bool importPublishNotes;
@@ -32,6 +33,9 @@ namespace bC0
 		private List<Bxsc.sxsB> defaultPageStyleItems;
 		private List<Bxsc.sxsB> customPageStyleItems;
 		private List<Bxsc.sxsB> variableItems;
+		private readonly global::Events.WeakEvent<EventArgs> nextStepChangedHandlers = new global::Events.WeakEvent<EventArgs>();
+		private readonly global::Events.WeakEvent<EventArgs> currentStepChangedHandlers = new global::Events.WeakEvent<EventArgs>();
+		private readonly global::Events.WeakEvent<EventArgs> finishedHandlers = new global::Events.WeakEvent<EventArgs>();
 
 		public jCt()
 		{
@@ -53,6 +57,72 @@ namespace bC0
 				client = value;
 			}
 		}
+
+		#region Events
+
+		/// <summary>
+		/// Raised when a step page sets the step that Next leads to (build B: F7S2/s7Sg), so the
+		/// wizard updates its buttons.
+		/// </summary>
+		public event EventHandler NextStepChanged
+		{
+			add
+			{
+				nextStepChangedHandlers.Add(value, true);
+			}
+			remove
+			{
+				nextStepChangedHandlers.Remove(value);
+			}
+		}
+
+		/// <summary>
+		/// Raised when a step is pushed or popped (build B: c7SY/E7Sn), so the wizard shows the
+		/// page of the new current step.
+		/// </summary>
+		public event EventHandler CurrentStepChanged
+		{
+			add
+			{
+				currentStepChangedHandlers.Add(value, true);
+			}
+			remove
+			{
+				currentStepChangedHandlers.Remove(value);
+			}
+		}
+
+		/// <summary>
+		/// Raised at the end of Finish, after the import ran.
+		/// </summary>
+		public event EventHandler Finished
+		{
+			add
+			{
+				finishedHandlers.Add(value, true);
+			}
+			remove
+			{
+				finishedHandlers.Remove(value);
+			}
+		}
+
+		private void OnNextStepChanged(EventArgs e)
+		{
+			nextStepChangedHandlers.Raise(this, e);
+		}
+
+		private void OnCurrentStepChanged(EventArgs e)
+		{
+			currentStepChangedHandlers.Raise(this, e);
+		}
+
+		private void OnFinished(EventArgs e)
+		{
+			finishedHandlers.Raise(this, e);
+		}
+
+		#endregion
 
 		#region Documents
 
@@ -102,6 +172,7 @@ namespace bC0
 		public void ihiN(ImportSteps value)
 		{
 			nextStep = value;
+			OnNextStepChanged(EventArgs.Empty);
 		}
 
 		private ImportSteps CurrentStep
@@ -145,6 +216,7 @@ namespace bC0
 		public void Ghal()
 		{
 			steps.Push(ImportSteps.ImportSummary);
+			OnCurrentStepChanged(EventArgs.Empty);
 		}
 
 		/// <summary>
@@ -158,6 +230,7 @@ namespace bC0
 				return;
 			}
 			steps.Push(nextStep);
+			OnCurrentStepChanged(EventArgs.Empty);
 		}
 
 		/// <summary>
@@ -167,11 +240,12 @@ namespace bC0
 		{
 			nextStep = CurrentStep;
 			steps.Pop();
+			OnCurrentStepChanged(EventArgs.Empty);
 		}
 
 		/// <summary>
-		/// The page of the current step. The review, generator config and summary steps have no
-		/// build C page in the tree yet, and Finish has none, so those give null.
+		/// The page of the current step. The review and generator config steps have no build C
+		/// page in the tree yet, and Finish has none, so those give null.
 		/// </summary>
 		public GnV.JnP Phab()
 		{
@@ -195,6 +269,8 @@ namespace bC0
 					return new QCJ.WCk(this);
 				case ImportSteps.ImportAdaptiveViewSets:
 					return new oCV.hCP(this);
+				case ImportSteps.ImportSummary:
+					return new ImportSummaryStep(this);
 			}
 			return null;
 		}
@@ -234,6 +310,20 @@ namespace bC0
 		public void YhiG(IEnumerable<Guid> value)
 		{
 			selectedAdaptiveViewIds = new List<Guid>(value);
+		}
+
+		/// <summary>
+		/// The generator configurations the generator config step picked (build B: o7FG/i7FO);
+		/// stored as given.
+		/// </summary>
+		public IEnumerable<Guid> rhi3()
+		{
+			return generatorConfigIds;
+		}
+
+		public void shi1(IEnumerable<Guid> value)
+		{
+			generatorConfigIds = value;
 		}
 
 		public bool QhiI()
@@ -339,6 +429,7 @@ namespace bC0
 			ImportAnnotationFields();
 			ImportVariables();
 			ImportAdaptiveViews();
+			OnFinished(EventArgs.Empty);
 		}
 
 		private void ImportVariables()

@@ -311,7 +311,9 @@ namespace uxCs
             FileSaveAs = hWHt(FxDB.bJku(547862), AxKeys.Control | AxKeys.Capital | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.Back | AxKeys.LineFeed | AxKeys.Shift);
             FileConvertToCurrentVersion = TWHM(FxDB.bJku(547886));
 
-            FileRecent = TWHM(FxDB.bJku(21950));
+            // A list command, as the recent-file handlers (tHQ.iHA.LKg and OnOpenRecent, and
+            // builds A and B's twins) read it: unsorted, so the newest file stays first.
+            FileRecent = TWHM(FxDB.bJku(21950), new ListControls.ListControl(Quaratia.Platform.Component.Commands.ListStyle.List, new string[0], 0, false, Quaratia.Platform.Component.Commands.CommandType.List));
 
             FileClearRecent = TWHM(FxDB.bJku(547944));
 

@@ -49,6 +49,11 @@ namespace zCN
 			checkBoxText = "";
 			qhp5().ShowButtons = false;
 			InitializeLayout();
+			// A push or pop shows the new step's page; a page setting the next step (which every
+			// page does when it is built) refreshes the buttons; Finish closes the dialog.
+			importController.CurrentStepChanged += OnPageChanged;
+			importController.NextStepChanged += OnStateChanged;
+			importController.Finished += OnCloseRequested;
 			ShowCurrentPage();
 			UpdateNavigation();
 		}
