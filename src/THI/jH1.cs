@@ -37,6 +37,19 @@ public class jH1 : oHX
 		sC2(new SxQx(5.0, 0.0, 0.0, 0.0));
 	}
 
+	/// <summary>
+	/// A new select list with the given caption and entries (none when null) next to the button.
+	/// </summary>
+	public jH1(IImage button, string text, System.Collections.Generic.IEnumerable<string> items, double spacing = 0.0)
+		: this(button, new QfZ(), spacing)
+	{
+		GetSelectList().Text = text;
+		if (items != null)
+		{
+			GetSelectList().Ms3A(items);
+		}
+	}
+
 	protected override void zCMS()
 	{
 		nshJ(new GridTrackSize[1] { GridTrackSize.Fit });
