@@ -89,11 +89,11 @@ namespace DHZ
             qoX.Dop.Y9a team = document.PCAU().Team;
             qBP.SBl teamSettings = team.JvWY();
 
-            // For a team project the stored settings are cleared first, so values written below
-            // are always fresh.
+            // For a team project the team settings are read before any dialog (build A's twin
+            // reads its settings' name the same way and drops the value).
             if (team.FvBh())
             {
-                teamSettings.Clear();
+                teamSettings.H0VK();
             }
             Quaratia.Platform.AxDialogResult dialogResult;
 

@@ -57,6 +57,25 @@ namespace jwP
         /// </summary>
         public void EsnF() { PsnV(latestManifest, new string[] { wxDc.FxDB.bJku(400118) }, store); }
 
+        /// <summary>
+        /// Loads the workspace from its store: the manifest stored under the EsnF entry, when
+        /// there is one, stands for the working copy, the last download and the server alike (as
+        /// AwX.Lwp.Connect sets all three after a download).
+        /// </summary>
+        public void Ysnf()
+        {
+            string[] path = new string[] { wxDc.FxDB.bJku(400118) };
+            if (!store.tTgZ(path))
+                return;
+            AwX.Lwp.KxC2 manifest = Osn5(path, store);
+            currentManifest = manifest;
+            latestManifest = manifest;
+            serverManifest = manifest;
+        }
+
+        /// <summary>Saves the workspace to its store after a connect: its manifest goes to the EsnF entry.</summary>
+        public void ysn9() { EsnF(); }
+
         /// <summary>Reads a manifest stored as JSON at path.</summary>
         public static AwX.Lwp.KxC2 Osn5(string[] path, GVD.dVe store)
         {

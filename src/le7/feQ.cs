@@ -453,11 +453,42 @@ namespace le7
             return RunWithProgress(a, b, Quaratia.Client.Operations.TeamOperationTypes.Update);
         }
 
-        private static bool RunWithProgress(object a, IEnumerable<System.Guid> b, Quaratia.Client.Operations.TeamOperationTypes type)
+        // Get the server's changes for the whole project (UpdateAll). b skips the provider check.
+        public static void UpdateTeamProject(object a, bool b)
+        {
+            RunWithProgress(a, null, Quaratia.Client.Operations.TeamOperationTypes.UpdateAll, b ? N8U.TeamOperation.CheckProviderMode.Skip : N8U.TeamOperation.CheckProviderMode.LeaveToUser);
+        }
+
+        // Send the changes of every locally modified package (SendAllChanges).
+        public static void xyIV(object a)
+        {
+            RunWithProgress(a, null, Quaratia.Client.Operations.TeamOperationTypes.SendAllChanges);
+        }
+
+        // Check out every package of the project (CheckOutAll).
+        public static void ByIF(object a)
+        {
+            RunWithProgress(a, null, Quaratia.Client.Operations.TeamOperationTypes.CheckOutAll);
+        }
+
+        // Check in every package checked out by the user (CheckInAll).
+        public static void KyIf(object a)
+        {
+            RunWithProgress(a, null, Quaratia.Client.Operations.TeamOperationTypes.CheckInAll);
+        }
+
+        // Undo the checkout of every package that can be undone (UndoCheckoutAll).
+        public static void hyI5(object a)
+        {
+            RunWithProgress(a, null, Quaratia.Client.Operations.TeamOperationTypes.UndoCheckoutAll);
+        }
+
+        // The "all" variants pass no ids: RunTeamOperation collects them from the document.
+        private static bool RunWithProgress(object a, IEnumerable<System.Guid> b, Quaratia.Client.Operations.TeamOperationTypes type, N8U.TeamOperation.CheckProviderMode mode = N8U.TeamOperation.CheckProviderMode.LeaveToUser)
         {
             N8U.TeamOperation operation = new N8U.TeamOperation();
             operation.OperationType = type;
-            operation.SetCheckProviderMode(N8U.TeamOperation.CheckProviderMode.LeaveToUser);
+            operation.SetCheckProviderMode(mode);
             operation.Client = (Ppf.opO)a;
             operation.File = ((Ppf.opO)a).PCAU();
             operation.TargetIds = b;

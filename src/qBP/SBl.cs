@@ -76,6 +76,32 @@ namespace qBP
             fileType = value;
         }
 
+        // The export target and its option that the export dialog starts from in a team project
+        // (DHZ.nH4.rl3; build A's twin keeps them as a second text and flag).
+        private string exportTarget;
+
+        private bool exportOption;
+
+        public string GetInvokeScriptletScriptlet()
+        {
+            return exportTarget;
+        }
+
+        public void SetInvokeScriptletScriptlet(string value)
+        {
+            exportTarget = value;
+        }
+
+        public bool GetInvokeScriptletBlocking()
+        {
+            return exportOption;
+        }
+
+        public void SetInvokeScriptletBlocking(bool value)
+        {
+            exportOption = value;
+        }
+
         public bool r0Vk(Guid id)
         {
             return ids.Contains(id);
