@@ -24,6 +24,25 @@ namespace CF1
         {
         }
 
+        /// <summary>
+        /// A folder of this project rebuilt from a folder object read back from a stored sitemap
+        /// item (GxsV.hxsP): it keeps that object's id and, when it is a folder, its folder id and
+        /// name.
+        /// </summary>
+        public MF5(qzn diagramObject, gxsT stored) : base(diagramObject, stored.EmsJ())
+        {
+            MF5 folder = stored as MF5;
+            if (folder != null)
+            {
+                folderId = folder.FolderId;
+                folderName = folder.Name;
+            }
+            else
+            {
+                FolderId = Guid.NewGuid();
+            }
+        }
+
 
         public override string TypeName => wxDc.FxDB.bJku(296476);
 

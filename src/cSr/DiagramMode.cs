@@ -70,6 +70,13 @@ namespace cSr
 		{
 			return _enabled;
 		}
+		/// <summary>
+		/// Switches the mode on or off (build B's twin is E0G.Q0q.vO3T).
+		/// </summary>
+		public void Qyi1(bool value)
+		{
+			_enabled = value;
+		}
 		public virtual IDiagramEditor Editor
 		{
 			get

@@ -55,6 +55,37 @@ namespace gR7
 
 		protected abstract void lCsy(object sender, C20.a2t args);
 
+		/// <summary>
+		/// Builds the page: server list on top, the panel host in the middle and the team button
+		/// at the bottom, plus the overlay that SMRo lays over them while an action runs.
+		/// </summary>
+		protected lRQ(Ppf.opO context)
+		{
+			VxDz.txDm.oWct5B();
+			VMxT = context;
+			teamSession = new Xjt.gjv();
+			navigationEnabled = true;
+			serverList = new Qf6.QfZ();
+			serverList.Bs1I(new EventHandler<tvx.evs>(OnServerSelectionChanged));
+			contentHost = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(global::Quaratia.RectD));
+			teamButton = new MRu.hRq();
+			teamButton.osDP(new EventHandler<C20.a2t>(lCsy));
+			// The overlay fills the page and only paints a translucent cover; it is added and
+			// removed by wMRE and eMRI.
+			defaultControl = new GnV.JnP { Anchor = Quaratia.Platform.Position.All };
+			defaultControl.KeyPress += new EventHandler<rvy.pvb>(PaintOverlay);
+			InitializeStatusContent();
+			((global::MelsaVan.Models.Grid.GridTrackSizeList)Content).AddControls(new GnV.JnP[] { serverList, contentHost, teamButton });
+			// The selection is read before the handler can see it, so loading does not count as
+			// a server change.
+			suppressServerChange = true;
+			LoadServers();
+			selectedServerIndex = serverList.sskJ();
+			suppressServerChange = false;
+			// Closing the dialog is refused while an action runs (see OnTabSelecting).
+			qhp5().VhA8(new EventHandler<h2J.VariableEventArgs>(OnTabSelecting));
+		}
+
 		private void InitializeStatusContent()
 		{
 			global::MelsaVan.Models.Grid.GridTrackSizeList status = new global::MelsaVan.Models.Grid.GridTrackSizeList();
