@@ -12,6 +12,8 @@ using Quaratia.DocumentModel.Objects;
 using Quaratia.Geometry;
 using Quaratia.Platform;
 using Rect = global::gxqi.Qxqy;
+using Size = global::Quaratia.SizeD;
+using Vector = global::Geometry.Vector2D;
 
 namespace Quaratia.Axvg
 {
@@ -525,7 +527,7 @@ namespace Quaratia.Axvg
 				// Line-end decorations are read only from the first subpath.
 				var startDecoration = IntermediateFormatExtensions.ToArrowStyle(v.StartDecoration);
 				var endDecoration = IntermediateFormatExtensions.ToArrowStyle(v.EndDecoration);
-				diagramObject.LineEnds = new LineEnds(startDecoration, endDecoration);
+				diagramObject.r00O().LineEnds = new LineEnds(startDecoration, endDecoration);
 			}
 
 			foreach (var subPath in path.Paths)
@@ -782,12 +784,12 @@ namespace Quaratia.Axvg
 
 			// 72 is passed as the resolution for converting text sizes.
 			TrySet(() => IntermediateFormatExtensions.ToAttributedString(shape.Text, 72d), attributedString => diagramObject.AttributedString = attributedString);
-			TrySet(() => IntermediateFormatExtensions.GetLetterCasing(shape.Text), letterCase => diagramObject.GetStyle().LetterCase = letterCase);
-			TrySet(() => IntermediateFormatExtensions.ToVerticalAlignment(shape.TextAlignment), verticalAlignment => diagramObject.GetStyle().VerticalAlignment = verticalAlignment);
-			TrySet(() => IntermediateFormatExtensions.ToTextShadow(shape.TextShadows), textShadow => diagramObject.GetStyle().TextShadow = textShadow);
-			TrySet(() => GetBorderFill(shape.Strokes, new SxqS.SxqM(rect, 0d)), borderFill => diagramObject.GetStyle().BorderFill = borderFill);
+			TrySet(() => IntermediateFormatExtensions.GetLetterCasing(shape.Text), letterCase => diagramObject.r00O().SetProp(PName.LETTER_CASE, letterCase));
+			TrySet(() => IntermediateFormatExtensions.ToVerticalAlignment(shape.TextAlignment), verticalAlignment => diagramObject.r00O().SetProp(PName.VERTICAL_ALIGNMENT, verticalAlignment));
+			TrySet(() => IntermediateFormatExtensions.ToTextShadow(shape.TextShadows), textShadow => diagramObject.r00O().SetProp(PName.TEXT_SHADOW, textShadow));
+			TrySet(() => GetBorderFill(shape.Strokes, new SxqS.SxqM(rect, 0d)), borderFill => diagramObject.r00O().SetProp(PName.BORDER_FILL, borderFill));
 			TrySet(() => shape.StrokeThickness, borderWidth => diagramObject.BorderWidth = borderWidth);
-			TrySet(() => shape.Opacity, opacity => diagramObject.GetStyle().Opacity = opacity);
+			TrySet(() => shape.Opacity, opacity => diagramObject.r00O().SetProp(PName.OPACITY, opacity));
 			TrySet(() => shape.Visible, visible => diagramObject.Visible = visible);
 			TrySet(() => shape.IsLocked, isLocked => diagramObject.IsLocked = isLocked);
 
@@ -889,10 +891,10 @@ namespace Quaratia.Axvg
 
 		private void ApplyResizingConstraints(DiagramObject diagramObject, Graphics.SceneItem item)
 		{
-			TrySet(() => IntermediateFormatExtensions.GetHorizontalPin(item.ResizingConstraints), pinHorizontal => diagramObject.GetStyle().SetPinHorizontal(pinHorizontal));
-			TrySet(() => IntermediateFormatExtensions.GetVerticalPin(item.ResizingConstraints), pinVertical => diagramObject.GetStyle().SetPinVertical(pinVertical));
-			TrySet(() => item.ResizingConstraints.HasFixedWidth, fixedWidth => diagramObject.GetStyle().SetFixedWidth(fixedWidth));
-			TrySet(() => item.ResizingConstraints.HasFixedHeight, fixedHeight => diagramObject.GetStyle().SetFixedHeight(fixedHeight));
+			TrySet(() => IntermediateFormatExtensions.GetHorizontalPin(item.ResizingConstraints), pinHorizontal => diagramObject.r00O().Ami3(pinHorizontal));
+			TrySet(() => IntermediateFormatExtensions.GetVerticalPin(item.ResizingConstraints), pinVertical => diagramObject.r00O().VmiQ(pinVertical));
+			TrySet(() => item.ResizingConstraints.HasFixedWidth, fixedWidth => diagramObject.r00O().umiI(fixedWidth));
+			TrySet(() => item.ResizingConstraints.HasFixedHeight, fixedHeight => diagramObject.r00O().FmiC(fixedHeight));
 		}
 
 		private void ApplyFill(DiagramObject diagramObject, Graphics.Shape shape, Rect rect, pJE.tJh diagram)
@@ -904,9 +906,9 @@ namespace Quaratia.Axvg
 			TrySet(() => GetImageFill(shape.BackgroundFills), imageFill =>
 			{
 				var (image, alignment, repeat) = imageFill;
-				diagramObject.GetStyle().SetValue(PName.BACK_IMAGE, image);
-				diagramObject.GetStyle().SetValue(PName.IMAGE_ALIGNMENT, alignment);
-				diagramObject.GetStyle().SetValue(PName.IMAGE_REPEAT, repeat);
+				diagramObject.r00O().SetProp(PName.BACK_IMAGE, image);
+				diagramObject.r00O().SetProp(PName.IMAGE_ALIGNMENT, alignment);
+				diagramObject.r00O().SetProp(PName.IMAGE_REPEAT, repeat);
 				hasBackgroundImageFill = image != ImageFill.Empty;
 			});
 
@@ -955,33 +957,42 @@ namespace Quaratia.Axvg
 		/// </summary>
 		private void SetTextPadding(DiagramObject diagramObject, double[] padding)
 		{
-			var style = diagramObject.GetStyle();
+			var style = diagramObject.r00O();
 
 			if (padding == null || padding.Length == 0)
 			{
-				style.PaddingTop = style.PaddingRight = style.PaddingBottom = style.PaddingLeft = 0d;
+				style.SetProp(PName.PADDING_TOP, 0d);
+				style.SetProp(PName.PADDING_RIGHT, 0d);
+				style.SetProp(PName.PADDING_BOTTOM, 0d);
+				style.SetProp(PName.PADDING_LEFT, 0d);
 				return;
 			}
 
 			switch (padding.Length)
 			{
 				case 1:
-					style.PaddingTop = style.PaddingRight = style.PaddingBottom = style.PaddingLeft = padding[0];
+					style.SetProp(PName.PADDING_TOP, padding[0]);
+					style.SetProp(PName.PADDING_RIGHT, padding[0]);
+					style.SetProp(PName.PADDING_BOTTOM, padding[0]);
+					style.SetProp(PName.PADDING_LEFT, padding[0]);
 					break;
 				case 2:
-					style.PaddingTop = style.PaddingBottom = padding[0];
-					style.PaddingRight = style.PaddingLeft = padding[1];
+					style.SetProp(PName.PADDING_TOP, padding[0]);
+					style.SetProp(PName.PADDING_BOTTOM, padding[0]);
+					style.SetProp(PName.PADDING_RIGHT, padding[1]);
+					style.SetProp(PName.PADDING_LEFT, padding[1]);
 					break;
 				case 3:
-					style.PaddingTop = padding[0];
-					style.PaddingRight = style.PaddingLeft = padding[1];
-					style.PaddingBottom = padding[2];
+					style.SetProp(PName.PADDING_TOP, padding[0]);
+					style.SetProp(PName.PADDING_RIGHT, padding[1]);
+					style.SetProp(PName.PADDING_LEFT, padding[1]);
+					style.SetProp(PName.PADDING_BOTTOM, padding[2]);
 					break;
 				default:
-					style.PaddingTop = padding[0];
-					style.PaddingRight = padding[1];
-					style.PaddingBottom = padding[2];
-					style.PaddingLeft = padding[3];
+					style.SetProp(PName.PADDING_TOP, padding[0]);
+					style.SetProp(PName.PADDING_RIGHT, padding[1]);
+					style.SetProp(PName.PADDING_BOTTOM, padding[2]);
+					style.SetProp(PName.PADDING_LEFT, padding[3]);
 					break;
 			}
 		}
@@ -1008,10 +1019,10 @@ namespace Quaratia.Axvg
 			switch (effect.ShadowType)
 			{
 				case Graphics.ShadowType.Outer:
-					diagramObject.OuterShadow = IntermediateFormatExtensions.ToShadow(effect);
+					diagramObject.r00O().SetProp(PName.OUTER_SHADOW, IntermediateFormatExtensions.ToShadow(effect));
 					break;
 				case Graphics.ShadowType.Inner:
-					diagramObject.InnerShadow = IntermediateFormatExtensions.ToShadow(effect);
+					diagramObject.r00O().SetProp(PName.INNER_SHADOW, IntermediateFormatExtensions.ToShadow(effect));
 					break;
 			}
 		}
@@ -1025,53 +1036,53 @@ namespace Quaratia.Axvg
 			if (corners == null || corners.Length == 0 || corners.All(corner => MathUtils.IsZero(corner, 1e-05)))
 			{
 				diagramObject.CornerRadius = 0d;
-				diagramObject.GetStyle().CornerVisibility = Position.All;
+				diagramObject.r00O().SetProp(PName.CORNER_VISIBILITY, Position.All);
 				return;
 			}
 
-			diagramObject.CornerRadius = Array.Find(corners, corner => corner > 0d);
-			diagramObject.GetStyle().CornerVisibility = Position.None;
+			diagramObject.CornerRadius = System.Array.Find(corners, corner => corner > 0d);
+			diagramObject.r00O().SetProp(PName.CORNER_VISIBILITY, Position.None);
 
 			switch (corners.Length)
 			{
 				case 1:
-					diagramObject.GetStyle().CornerVisibility = Position.All;
+					diagramObject.r00O().SetProp(PName.CORNER_VISIBILITY, Position.All);
 					break;
 				case 2:
 					if (corners[0] > 0d)
 					{
-						diagramObject.GetStyle().CornerVisibility |= Position.Left;
-						diagramObject.GetStyle().CornerVisibility |= Position.Right;
+						diagramObject.r00O().SetProp(PName.CORNER_VISIBILITY, diagramObject.CornerVisibility | Position.Left);
+						diagramObject.r00O().SetProp(PName.CORNER_VISIBILITY, diagramObject.CornerVisibility | Position.Right);
 					}
 
 					if (corners[1] > 0d)
 					{
-						diagramObject.GetStyle().CornerVisibility |= Position.Top;
-						diagramObject.GetStyle().CornerVisibility |= Position.Bottom;
+						diagramObject.r00O().SetProp(PName.CORNER_VISIBILITY, diagramObject.CornerVisibility | Position.Top);
+						diagramObject.r00O().SetProp(PName.CORNER_VISIBILITY, diagramObject.CornerVisibility | Position.Bottom);
 					}
 					break;
 				case 3:
 					if (corners[0] > 0d)
-						diagramObject.GetStyle().CornerVisibility |= Position.Left;
+						diagramObject.r00O().SetProp(PName.CORNER_VISIBILITY, diagramObject.CornerVisibility | Position.Left);
 
 					if (corners[1] > 0d)
 					{
-						diagramObject.GetStyle().CornerVisibility |= Position.Top;
-						diagramObject.GetStyle().CornerVisibility |= Position.Bottom;
+						diagramObject.r00O().SetProp(PName.CORNER_VISIBILITY, diagramObject.CornerVisibility | Position.Top);
+						diagramObject.r00O().SetProp(PName.CORNER_VISIBILITY, diagramObject.CornerVisibility | Position.Bottom);
 					}
 
 					if (corners[2] > 0d)
-						diagramObject.GetStyle().CornerVisibility |= Position.Right;
+						diagramObject.r00O().SetProp(PName.CORNER_VISIBILITY, diagramObject.CornerVisibility | Position.Right);
 					break;
 				case 4:
 					if (corners[0] > 0d)
-						diagramObject.GetStyle().CornerVisibility |= Position.Left;
+						diagramObject.r00O().SetProp(PName.CORNER_VISIBILITY, diagramObject.CornerVisibility | Position.Left);
 					if (corners[1] > 0d)
-						diagramObject.GetStyle().CornerVisibility |= Position.Top;
+						diagramObject.r00O().SetProp(PName.CORNER_VISIBILITY, diagramObject.CornerVisibility | Position.Top);
 					if (corners[2] > 0d)
-						diagramObject.GetStyle().CornerVisibility |= Position.Right;
+						diagramObject.r00O().SetProp(PName.CORNER_VISIBILITY, diagramObject.CornerVisibility | Position.Right);
 					if (corners[3] > 0d)
-						diagramObject.GetStyle().CornerVisibility |= Position.Bottom;
+						diagramObject.r00O().SetProp(PName.CORNER_VISIBILITY, diagramObject.CornerVisibility | Position.Bottom);
 					break;
 			}
 		}
@@ -1082,7 +1093,7 @@ namespace Quaratia.Axvg
 				return null;
 
 			// Only the first enabled stroke is used.
-			var stroke = Array.Find(strokes, s => s.Fill.Enabled);
+			var stroke = System.Array.Find(strokes, s => s.Fill.Enabled);
 			if (stroke == null)
 				return null;
 

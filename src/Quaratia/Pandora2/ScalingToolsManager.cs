@@ -919,7 +919,7 @@ namespace Quaratia.Pandora2
                     var startRect = offset.HasValue ? Edit.GetInitialRect(obj) : Edit.GetStartRect(obj);
                     var startObjectBounds = offset.HasValue ? Edit.GetInitialBounds(obj) : Edit.GetStartBounds(obj);
                     bool isLayer = obj is Layer;
-                    UpdateAutoFit(dx, dy, obj, isChild && obj.GetPinning().FixedWidth, isChild && obj.GetPinning().FixedHeight);
+                    UpdateAutoFit(dx, dy, obj, isChild && obj.FixedWidth, isChild && obj.FixedHeight);
                     // A stretched pin overrides aspect ratio for this node;
                     // RestoreScalingOnDispose puts the flag back so siblings are not affected.
                     IsScaling = IsScaling && (pinInfo == null || !pinInfo.IsStretched());
@@ -1025,9 +1025,9 @@ namespace Quaratia.Pandora2
                 var obj = (DiagramObject)diagramObject;
                 // An object that cannot resize on an axis is treated as fixed on that axis
                 // whatever its pinning says.
-                bool fixedWidth = CapabilityHelper.CanResizeWidth(obj.Capabilities) ? obj.GetPinning().FixedWidth : true;
-                bool fixedHeight = CapabilityHelper.CanResizeHeight(obj.Capabilities) ? obj.GetPinning().FixedHeight : true;
-                return new IxEvaluator.PinInfo(obj.GetPinning().Horizontal, obj.GetPinning().Vertical, fixedWidth, fixedHeight, oldRect, newRect);
+                bool fixedWidth = CapabilityHelper.CanResizeWidth(obj.Capabilities) ? obj.FixedWidth : true;
+                bool fixedHeight = CapabilityHelper.CanResizeHeight(obj.Capabilities) ? obj.FixedHeight : true;
+                return new IxEvaluator.PinInfo(obj.PinHorizontal, obj.PinVertical, fixedWidth, fixedHeight, oldRect, newRect);
             }
 
             private void UpdateAutoFit(double dx, double dy, DiagramObject obj, bool keepWidth, bool keepHeight)

@@ -717,10 +717,10 @@ namespace MelsaVan.Core.BuildEditorActivatedByDefault
                                     // in _tempRects. This only works because GetSortedObjects puts
                                     // layers before their children.
                                     Rectangle parentRect = _tempRects.ContainsKey(parent) ? _tempRects[parent] : parent.Rect;
-                                    Position horizontalPin = obj.GetPinning().HorizontalPin();
-                                    Position verticalPin = obj.GetPinning().VerticalPin();
-                                    bool horizontalLink = obj.GetPinning().IsHorizontallyLinked();
-                                    bool verticalLink = obj.GetPinning().IsVerticallyLinked();
+                                    Position horizontalPin = obj.PinHorizontal;
+                                    Position verticalPin = obj.PinVertical;
+                                    bool horizontalLink = obj.FixedWidth;
+                                    bool verticalLink = obj.FixedHeight;
                                     Rectangle? originalParentRect = Edit.GetParentRectangle(obj);
                                     pinInfo = new IxEvaluator.PinInfo(horizontalPin, verticalPin, horizontalLink, verticalLink, originalParentRect.Value, parentRect);
                                 }
@@ -752,8 +752,8 @@ namespace MelsaVan.Core.BuildEditorActivatedByDefault
                                 }
 
                                 UpdateAutoFit(dx, dy, obj,
-                                    inInteractingLayer && obj.GetPinning().IsHorizontallyLinked(),
-                                    inInteractingLayer && obj.GetPinning().IsVerticallyLinked());
+                                    inInteractingLayer && obj.FixedWidth,
+                                    inInteractingLayer && obj.FixedHeight);
 
                                 // The first rectangle seen for each object is kept for the whole
                                 // drag, so every step resizes from the same starting geometry and
@@ -887,16 +887,16 @@ namespace MelsaVan.Core.BuildEditorActivatedByDefault
 
             private static bool IsPinned(DiagramObject obj)
             {
-                if (obj.GetPinning().HorizontalPin() != Position.None)
+                if (obj.PinHorizontal != Position.None)
                     return true;
-                return obj.GetPinning().VerticalPin() != Position.None;
+                return obj.PinVertical != Position.None;
             }
 
             private static bool IsLinked(DiagramObject obj)
             {
-                if (obj.GetPinning().IsHorizontallyLinked())
+                if (obj.FixedWidth)
                     return true;
-                return obj.GetPinning().IsVerticallyLinked();
+                return obj.FixedHeight;
             }
 
             private void RotateObject(DiagramObject obj, Vector offset)

@@ -237,10 +237,10 @@ namespace Quaratia.Client.DiagramEditing
                     //Arrows
                     vector.LineEnds = new ArrowStyles(ArrowStyle.None, ArrowStyle.None);
 
-                    vector.GetStyle().CornerVisibility = Quaratia.Platform.Position.All;
-                    vector.GetStyle().BorderVisibility = Quaratia.Platform.Position.All;
+                    vector.GetStyle().SetProp(PName.CORNER_VISIBILITY, Quaratia.Platform.Position.All);
+                    vector.GetStyle().SetProp(PName.BORDER_VISIBILITY, Quaratia.Platform.Position.All);
 
-                    vector.GetStyle().Opacity = lineOuts.Opacity;
+                    vector.GetStyle().SetProp(PName.OPACITY, lineOuts.Opacity);
                 }
                 else
                 {

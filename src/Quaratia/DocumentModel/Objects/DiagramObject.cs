@@ -54,6 +54,69 @@ namespace Quaratia.DocumentModel.Objects
             return new global::Quaratia.RectD(PaddingLeft, PaddingTop, PaddingRight, PaddingBottom);
         }
 
+        /// <summary>The style chain the object renders with and writes its style edits to (C's r00O).</summary>
+        public Sxxh.ixxc GetStyle() => r00O();
+
+        /// <summary>The style chain, under the property name some callers use (C's r00O).</summary>
+        public Sxxh.ixxc Style => r00O();
+
+        /// <summary>
+        /// The style of a state: for a state other than normal the object's style of that state;
+        /// for normal the object's own style when <paramref name="topLevel"/> is set, else the
+        /// style sheet's default style (twins: FRF.Element.GetStyleForState, widget.GetStyleForState).
+        /// </summary>
+        public HxxX.lxxp GetStyleForState(Quaratia.Platform.ObjectPersistanceContext.IxStyleState state, bool topLevel = false)
+        {
+            if (state != Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal)
+                return W00C()[state];
+            return topLevel ? MyStyle : DefaultStyle;
+        }
+
+        /// <summary>The side the object is pinned to horizontally in its layer, in the current style chain.</summary>
+        public Quaratia.Platform.Position PinHorizontal => ((yxda.Cxdq<Quaratia.Platform.Position>)r00O()[Quaratia.Constants.PName.PIN_HORIZONTAL]).Value;
+
+        /// <summary>The side the object is pinned to vertically in its layer, in the current style chain.</summary>
+        public Quaratia.Platform.Position PinVertical => ((yxda.Cxdq<Quaratia.Platform.Position>)r00O()[Quaratia.Constants.PName.PIN_VERTICAL]).Value;
+
+        /// <summary>Whether the width stays fixed when the layer resizes (the horizontal link of the pinning).</summary>
+        public bool FixedWidth => ((yxda.Cxdq<bool>)r00O()[Quaratia.Constants.PName.FIXED_WIDTH]).Value;
+
+        /// <summary>Whether the height stays fixed when the layer resizes (the vertical link of the pinning).</summary>
+        public bool FixedHeight => ((yxda.Cxdq<bool>)r00O()[Quaratia.Constants.PName.FIXED_HEIGHT]).Value;
+
+        /// <summary>The object holding this one, when it is an object (C's R0Tc).</summary>
+        public DiagramObject GetParent() => R0Tc() as DiagramObject;
+
+        /// <summary>The parent object of a contained object (C's JCa9).</summary>
+        public DiagramObject TopParent => JCa9() as DiagramObject;
+
+        /// <summary>The diagram that holds the object (C's M0TD).</summary>
+        public pJE.tJh OwningDiagram => M0TD();
+
+        /// <summary>The diagram (page content) the object lies on (C's M0TD).</summary>
+        public pJE.tJh GetPage() => M0TD();
+
+        /// <summary>The object's place in its diagram's object tree, -1 outside it (C's U0TJ).</summary>
+        public int GetZIndex() => U0TJ();
+
+        /// <summary>The object's id, kept across save and load (C's EmsJ).</summary>
+        public Guid GetPersistentId() => EmsJ();
+
+        /// <summary>The name shown for the object (its DisplayName).</summary>
+        public string GetDisplayName() => DisplayName;
+
+        /// <summary>The smallest size the object may be resized to (C's c0Tl).</summary>
+        public global::Quaratia.SizeD GetMinimumSize() => c0Tl();
+
+        /// <summary>Sets the location (C's q0h3).</summary>
+        public void MoveTo(global::Geometry.Vector2D location, bool editAllAdaptive = false, bool updateInvalidate = true) => q0h3(location, editAllAdaptive, updateInvalidate);
+
+        /// <summary>Sets location and size from the rectangle (C's j0hZ).</summary>
+        public void SetRect(gxqi.Qxqy rect, bool editAllAdaptive = false) => j0hZ(rect, editAllAdaptive);
+
+        /// <summary>The object's interaction map (C's IxMap).</summary>
+        public IFe.lFK interactionMap => IxMap;
+
         /// <summary>
         /// True when no border is drawn: no visible side, no width, no line or a transparent border
         /// fill (the test the readable Repeater makes for its own border).

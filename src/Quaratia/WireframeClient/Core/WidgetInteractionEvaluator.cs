@@ -647,7 +647,7 @@ namespace Quaratia.WireframeClient.Core
 
             PointD newScreenLocation = widget.Location;
 
-            Quaratia.DocumentModel.Objects.Diagram parentDiagram = widget.OwningDiagram;
+            pJE.tJh parentDiagram = widget.OwningDiagram;
 
             PointD deltaInPanel = new PointD(0, 0);
 
