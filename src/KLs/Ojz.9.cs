@@ -43,6 +43,29 @@ namespace KLs
             return data;
         }
 
+        /// <summary>
+        /// Shows the given table data: the header gets the data's column names and the rows one
+        /// row of cell texts per data row; null leaves an empty grid.
+        /// </summary>
+        public void Eho0(UJo.BJY value)
+        {
+            data = value;
+            Header = value == null ? new List<string>() : new List<string>(value.ITLI());
+            if (value == null)
+            {
+                return;
+            }
+            for (int row = 0; row < value.lTjr(); row++)
+            {
+                List<string> texts = new List<string>();
+                for (int column = 0; column < value.dTj8(); column++)
+                {
+                    texts.Add(value.eTLs(row, column).PTAL());
+                }
+                fsMq(texts);
+            }
+        }
+
         private bool Sh8D;
 
         /// <summary>Set when the grid lays its records out across instead of down.</summary>

@@ -82,6 +82,12 @@ namespace UJo
             return owner;
         }
 
+        /// <summary>Sets the widget (a repeater) the data set belongs to.</summary>
+        public void SetOwner(YJv.oJ2 value)
+        {
+            owner = value;
+        }
+
         private void OnValueChanging(fJF.oJJ args)
         {
             valueChanging.Raise(this, args);
