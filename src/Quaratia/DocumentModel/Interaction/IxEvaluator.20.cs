@@ -7,8 +7,8 @@ using Quaratia.Utils;
 using WidgetPath = global::CF6.oFZ;
 
 // Out half of IxEvaluator: members moved here from IxEvaluator.12.cs because they wait on build A's
-// lost engine steps: ReloadRepeater runs its rows inside l1VL() (a scope of build A's that no file
-// of the tree declares) and calls the setup step T1g2 (lost as well, see IxEvaluator.17.cs);
+// lost engine steps: ReloadRepeater runs its rows inside l1VL() (a scope of build A's) and calls the
+// setup step T1g2 (both written since in IxEvaluator.25.cs);
 // EvalDelayed, ResetCyclicTrap and FireEvent reload repeaters through it.
 namespace Quaratia.DocumentModel.Interaction
 {

@@ -370,7 +370,7 @@ public partial class IxEvaluator
         }
 
         f1Ve = System.Linq.Enumerable.ToDictionary(variables, keySelector);
-        f1V7 = uqp8.kqp4.pqpJ(document.GlobalVariableSet);
+        f1V7 = uqp8.kqp4.pqpJ(new IxEvaluator.GlobalVariableTable(f1Ve));
         i1VZ = new CF6.oFZ(C1VQ.Vmsi(), null, null, default(System.Guid));
         PropagateStates(diagram.DiagramObjects, false, false, false);
         if (initialStep)

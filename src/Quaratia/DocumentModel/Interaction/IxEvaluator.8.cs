@@ -7,6 +7,12 @@ namespace Quaratia.DocumentModel.Interaction
 {
 	public partial class IxEvaluator
 	{
+		/// <summary>
+		/// The image of the last item cell read as an image (build C's image; H1VS still has build
+		/// A's type).
+		/// </summary>
+		private BmV.ImageAsset imageResult;
+
 		private static DateTime AddToDate(DateTime a, int b, object c)
 		{
 			// Unknown unit names leave the date unchanged.
@@ -105,12 +111,13 @@ namespace Quaratia.DocumentModel.Interaction
 				{
 					return Error();
 				}
-				CIaT.wIaH varByName = (CIaT.wIaH)Data.GetVarByName(obj.Name);
+				// The item's column and its cell in the current row, on build C's data set.
+				fJ1.EJ5 varByName = Data.hTjH(obj.gLxJ());
 				if (varByName == null)
 				{
 					return Error();
 				}
-				RepeaterValues.CellValue cIa = z1cx(varByName);
+				NJk.BJN cIa = Data.eTLs(O1VW, Data.Columns.IndexOf(varByName));
 				if (cIa.IsEmpty())
 				{
 					return Error();
@@ -118,11 +125,11 @@ namespace Quaratia.DocumentModel.Interaction
 				string text = a.FLrG().Name;
 				if (text == "text")
 				{
-					return cIa.GetText();
+					return cIa.PTAL();
 				}
 				if (text == "ItemId")
 				{
-					H1VS = cIa.GetImage();
+					imageResult = cIa.aTjw();
 					return "ItemId";
 				}
 				if (text == "Count")
@@ -137,7 +144,7 @@ namespace Quaratia.DocumentModel.Interaction
 			}
 			if (text2 == "Item" && A1VK != null)
 			{
-				bool flag = A1VK is Repeater || W1Vl.Lygm().Count == W1Vl.Oygw().Count;
+				bool flag = A1VK is Repeater || W1Vl.F0Ja().Count == W1Vl.H0JO().Count;
 				// Disposes the value from K1co only when flag is set. A using block accepts null,
 				// so nothing is disposed otherwise.
 				using (flag ? K1co() : null)
@@ -150,25 +157,25 @@ namespace Quaratia.DocumentModel.Interaction
 						{
 							if (repeater.PageNoLimit)
 							{
-								return repeater.Data.pI7c().ToString();
+								return repeater.Data.lTjr().ToString();
 							}
 							// Offset of the current page, capped at the item count. For example,
 							// 25 items, 10 per page and StartPage 3 give min(25, 20) = 20.
-							int num3 = Math.Min(repeater.Data.pI7c(), repeater.ItemsPerPage * (repeater.StartPage - 1));
+							int num3 = Math.Min(repeater.Data.lTjr(), repeater.ItemsPerPage * (repeater.StartPage - 1));
 							// Items on the current page. Continuing the example, min(25, 30) - 20
 							// = 5.
-							num3 = Math.Min(repeater.Data.pI7c(), num3 + repeater.ItemsPerPage) - num3;
+							num3 = Math.Min(repeater.Data.lTjr(), num3 + repeater.ItemsPerPage) - num3;
 							return num3.ToString();
 						}
 						if (repeaterProperty == "length" || repeaterProperty == "last")
 						{
-							return repeater.Data.pI7c().ToString();
+							return repeater.Data.lTjr().ToString();
 						}
 						if (repeaterProperty == "middle")
 						{
 							// Page count rounds up, so 25 items at 10 per page gives 3. With no
 							// page limit it is always 1.
-							int pageCount = ((!repeater.PageNoLimit) ? ((int)Math.Ceiling((double)repeater.Data.pI7c() / (double)repeater.ItemsPerPage)) : 1);
+							int pageCount = ((!repeater.PageNoLimit) ? ((int)Math.Ceiling((double)repeater.Data.lTjr() / (double)repeater.ItemsPerPage)) : 1);
 							return pageCount.ToString();
 						}
 						if (repeaterProperty == "pagenumber")

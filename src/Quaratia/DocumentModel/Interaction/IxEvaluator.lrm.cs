@@ -309,7 +309,7 @@ namespace Quaratia.DocumentModel.Interaction {
             }
 
             // Functions on a date target
-            DateTime? parsedDate = q1cM(target);
+            DateTime? parsedDate = ParseDateTime(target);
             if (parsedDate.HasValue)
             {
                 DateTime date = parsedDate.Value;
@@ -328,7 +328,7 @@ namespace Quaratia.DocumentModel.Interaction {
                     }
                     // The first three characters of the function name are stripped, so the
                     // remainder names the unit passed on to the arithmetic.
-                    return J1c1(F1cy(date, amount, functionName.Substring(3)), false, false);
+                    return FormatDateTime(AddToDate(date, amount, functionName.Substring(3)), false, false);
                 }
                 if (functionName == lLQ0.ELQe.ULf1(343092))
                 {
@@ -338,7 +338,7 @@ namespace Quaratia.DocumentModel.Interaction {
                 }
                 if (functionName == lLQ0.ELQe.ULf1(343398))
                 {
-                    return J1c1(date, true, false);
+                    return FormatDateTime(date, true, false);
                 }
                 if (functionName == lLQ0.ELQe.ULf1(342814) || functionName == lLQ0.ELQe.ULf1(342846))
                 {
@@ -368,7 +368,7 @@ namespace Quaratia.DocumentModel.Interaction {
                 }
                 if (functionName == lLQ0.ELQe.ULf1(343230))
                 {
-                    return S1cU(date, false, false);
+                    return FormatDate(date, false, false);
                 }
                 if (functionName == lLQ0.ELQe.ULf1(342706) || functionName == lLQ0.ELQe.ULf1(342730))
                 {
@@ -376,7 +376,7 @@ namespace Quaratia.DocumentModel.Interaction {
                 }
                 if (functionName == lLQ0.ELQe.ULf1(343366))
                 {
-                    return J1c1(date, false, true);
+                    return FormatDateTime(date, false, true);
                 }
                 if (functionName == lLQ0.ELQe.ULf1(343120) || functionName == lLQ0.ELQe.ULf1(343150))
                 {
@@ -384,25 +384,25 @@ namespace Quaratia.DocumentModel.Interaction {
                 }
                 if (functionName == lLQ0.ELQe.ULf1(343326))
                 {
-                    return u1cO(date, false, true);
+                    return FormatTime(date, false, true);
                 }
                 if (functionName == lLQ0.ELQe.ULf1(343286))
                 {
-                    return S1cU(date, false, true);
+                    return FormatDate(date, false, true);
                 }
                 if (functionName == lLQ0.ELQe.ULf1(343466))
                 {
-                    return P1cc(date);
+                    return ToTimestamp(date);
                 }
                 if (functionName == lLQ0.ELQe.ULf1(343258))
                 {
-                    return u1cO(date, false, false);
+                    return FormatTime(date, false, false);
                 }
                 if (functionName == lLQ0.ELQe.ULf1(343424) || functionName == lLQ0.ELQe.ULf1(343450))
                 {
                     // Every field except the year is zero-padded: two digits for month through
                     // second, three for milliseconds.
-                    return string.Format(lLQ0.ELQe.ULf1(343646), new object[] { date.Year, T1cA(date.Month, 2, false), T1cA(date.Day, 2, false), T1cA(date.Hour, 2, false), T1cA(date.Minute, 2, false), T1cA(date.Second, 2, false), T1cA(date.Millisecond, 3, true) });
+                    return string.Format(lLQ0.ELQe.ULf1(343646), new object[] { date.Year, PadNumber(date.Month, 2, false), PadNumber(date.Day, 2, false), PadNumber(date.Hour, 2, false), PadNumber(date.Minute, 2, false), PadNumber(date.Second, 2, false), PadNumber(date.Millisecond, 3, true) });
                 }
                 if (functionName == lLQ0.ELQe.ULf1(342872) || functionName == lLQ0.ELQe.ULf1(342898))
                 {
@@ -410,7 +410,7 @@ namespace Quaratia.DocumentModel.Interaction {
                 }
                 if (functionName == lLQ0.ELQe.ULf1(343192))
                 {
-                    return G1cI(date).ToString();
+                    return GetTimeZoneOffset(date).ToString();
                 }
             }
 
@@ -423,7 +423,7 @@ namespace Quaratia.DocumentModel.Interaction {
                     // none a fixed result is returned.
                     if (args.Count != 0)
                     {
-                        return w1cg(args[0]);
+                        return NameEval(args[0]);
                     }
                     return lLQ0.ELQe.ULf1(343748);
                 }
@@ -480,7 +480,7 @@ namespace Quaratia.DocumentModel.Interaction {
                         }
                         millisecond = parsedMillisecond;
                     }
-                    return W1cV(year, month, day, hour, minute, second, millisecond, true);
+                    return MakeTimestamp(year, month, day, hour, minute, second, millisecond, true);
                 }
             }
 
