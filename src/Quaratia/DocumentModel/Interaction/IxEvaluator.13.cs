@@ -440,9 +440,10 @@ namespace Quaratia.DocumentModel.Interaction
 			public static Predicate<int> kmc;
 
 			/// <summary>
-			/// The key of a global variable in the evaluator's variable map: its name.
+			/// The key of a global variable in the evaluator's variable map: its name, lower-cased
+			/// (readers look names up lower-cased).
 			/// </summary>
-			internal string kmd(XmI.zm1 variable) { return variable.Name; }
+			internal string kmd(XmI.zm1 variable) { return variable.Name.ToLower(); }
 			internal bool kme(IxAction action) { return action.TypeName != lLQ0.ELQe.ULf1(2280); }
 			internal string kmi(string s) { return s; }
 			/// <summary>
