@@ -277,6 +277,34 @@ namespace DHZ
         }
 
         /// <summary>
+        /// Publishes what the publish dialog chose (build A's twin is
+        /// CtxMenuGroupsForDocOperations.Publish). In a team project the local copy folder and flag
+        /// are saved to the team settings first, the reverse of what the republish command reads
+        /// from them. A local publish is generated in process. The hand-off of any other publish
+        /// type to the upload operation has no class in build C yet (nor in the other builds), so
+        /// it is not done here.
+        /// </summary>
+        public static void ql1(object dialog, object client)
+        {
+            Ppf.opO document = (Ppf.opO)client;
+            sZ2.nZ9 publishDialog = (sZ2.nZ9)dialog;
+            qca.fcu settings = publishDialog.PublishSettings;
+            qoX.Dop.Y9a team = document.PCAU().Team;
+            if (team.FvBh())
+            {
+                team.JvWY().SetPublishText(settings.f0YQ());
+                team.JvWY().SetPublishFlag(settings.e0Y3());
+                team.Wvmc(true);
+            }
+
+            if (publishDialog.OMT2() == Quaratia.Platform.WindowlessControls.PublishType.Local)
+            {
+                Generate(document.PCAU(), settings, client);
+                GC.Collect();
+            }
+        }
+
+        /// <summary>
         /// Runs the generator for the settings' type name. The settings under 29256 are generated
         /// directly, so their exceptions reach the caller; other names do nothing. The other
         /// builds also run the kinds under 29542 and 29354 as modal progress tasks and report

@@ -40,7 +40,7 @@ namespace MZ6 {
 			IstK.osx6(true);
 			IstK.rsaJ(true);
 			tCsB(wxDc.FxDB.bJku(132284));
-			hs7F(isPC ? BorderStyle.Single : BorderStyle.None);
+			hs7F(isPC ? BorderStyle.FixedSingle : BorderStyle.None);
 			rsw2(isPC);
 			IstK.Wsxg(false);
 			IstK.Lsx3(false);
@@ -222,6 +222,25 @@ namespace MZ6 {
 			copyFeedbackTimer.Start();
 		}
 
+		/// <summary>
+		/// The action button cancels a publish that is still uploading, and the cancel is then
+		/// reported; once the links are shown it copies the prototype link and shows the copied
+		/// text for 2000 ms. What it does after a failure is not known from any build, so it does
+		/// nothing then.
+		/// </summary>
+		void ihzR(object sender, C20.a2t e) {
+			var state= FhZi().ktca();
+			if (state== ValdeRoPublishState.Uploading) {
+				reportCancel= true;
+				FhZi().Cancel();
+				return;
+			}
+			if ((state== ValdeRoPublishState.Generating || state== ValdeRoPublishState.Success) && !global::MelsaVan.StringExtensions.IsEmpty(PrototypeUrl)) {
+				System.Windows.Forms.Clipboard.SetText(PrototypeUrl);
+				ShowCopiedText(actionButton.Text);
+			}
+		}
+
 		void OnCopyFeedbackTick(object sender, EventArgs e) {
 			actionButton.lsG2(false);
 			actionButton.Text= buttonText;
@@ -235,13 +254,13 @@ namespace MZ6 {
 		/// Subscribes to publish state changes here and unsubscribes in the paired override, so
 		/// events only arrive within that window.
 		/// </summary>
-		protected override void wC45() {
-			base.wC45();
+		protected override void OnModelAttached() {
+			base.OnModelAttached();
 			FhZi().TtcP(new EventHandler(OnPublishStateChanged));
 		}
 
-		protected override void gC4F() {
-			base.gC4F();
+		protected override void OnModelDetaching() {
+			base.OnModelDetaching();
 			FhZi().ltck(new EventHandler(OnPublishStateChanged));
 		}
 

@@ -22,6 +22,11 @@ namespace mjF
             }
         }
 
+        // The model under the names build C's views call it by (MZ6.oZZ).
+        public TModel FhZi() { return Model; }
+
+        public void ihZg(TModel value) { Model = value; }
+
         protected virtual void OnModelAttached()
         { }
 

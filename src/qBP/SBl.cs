@@ -66,6 +66,18 @@ namespace qBP
             return publishFlag;
         }
 
+        // Written by DHZ.nH4.ql1 from the publish settings' local copy folder and flag (build A's
+        // twin sets its text and flag the same way).
+        public void SetPublishText(string value)
+        {
+            publishText = value;
+        }
+
+        public void SetPublishFlag(bool value)
+        {
+            publishFlag = value;
+        }
+
         public ShortcutFileType p0VV()
         {
             return fileType;
