@@ -3,8 +3,8 @@ using System.Collections.Generic;
 namespace D1Fz
 {
 	/// <summary>
-	/// The web font and font mapping lists of the prototype settings; their item types
-	/// (FyHT.hyHH, pyHf.hyHQ) are not in the tree yet.
+	/// The web font and font mapping lists of the prototype settings (items FyHT.hyHH,
+	/// pyHf.hyHQ; build C's twin is qca.fcu).
 	/// </summary>
 	public partial class b1Fp
 	{

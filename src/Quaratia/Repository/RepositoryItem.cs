@@ -18,6 +18,11 @@ namespace Quaratia.Repository
         private string[] _pathInRepo;
         private Locker _lock;
 
+        // Parent-path segments, the same hidden strings build C's twin cw3.twV compares with.
+        private static readonly string localCommentsOn = wxDc.FxDB.bJku(215234);
+        private static readonly string localCommentsStored = wxDc.FxDB.bJku(223802);
+        private static readonly string localCommentsDefault = wxDc.FxDB.bJku(42134);
+
         public string Text { get { return _text; } set { _text = value; } }
         public Guid Id { get { return _guid; } set { _guid = value; } }
         public RepositoryItemState LocalState { get { return _localState; } set { _localState = value; } }
