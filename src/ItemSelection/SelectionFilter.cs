@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Wintellect.PowerCollections;
 using pJE;
 using YJv;
+using DiagramObject = global::Quaratia.DocumentModel.Objects.DiagramObject;
 
 namespace ItemSelection
 {

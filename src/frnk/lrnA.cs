@@ -12,6 +12,15 @@ namespace frnk
 
 		private bool inverted;
 
+		/// <summary>
+		/// A pie's handles for shape a; build A's factory (NMgO.IMgU.lMgF) makes its pie from the shape alone.
+		/// </summary>
+		public lrnA(Shape a)
+			: base(a)
+		{
+			Lraj.eraw.uYtZJ6();
+		}
+
 		public override bool Equals(object a)
 		{
 			return ccnB(a as lrnA);

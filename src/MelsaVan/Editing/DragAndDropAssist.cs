@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using AxObject = global::pxsC.gxsT;
 
 namespace MelsaVan.Editing
 {

@@ -16,5 +16,13 @@ namespace Quaratia.DocumentModel.Interaction
         public virtual string EditorText { get { return ""; } }
 
         public override string TypeName { get { return WidgetModelStrings.IxCondition; } }
+
+        /// <summary>Raised by OnModelChanged when a condition's value is edited.</summary>
+        public event EventHandler ModelChanged;
+
+        protected void OnModelChanged()
+        {
+            ModelChanged?.Invoke(this, EventArgs.Empty);
+        }
     }
 }
