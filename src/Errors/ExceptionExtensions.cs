@@ -5,6 +5,14 @@ namespace Errors
 {
     public static class ExceptionExtensions
     {
+        /// <summary>
+        /// The name Quaratia.Diagnostics.Logger calls ToDetailedString by.
+        /// </summary>
+        public static string Describe(object a)
+        {
+            return a.ToDetailedString();
+        }
+
         public static string ToDetailedString(this object a)
         {
             // Aggregates are handed off entirely; their inner exceptions are listed by

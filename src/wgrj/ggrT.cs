@@ -12,19 +12,19 @@ namespace wgrj
 
         private readonly string name;
 
-        private readonly crXc category;
+        private readonly Category category;
 
         /// <summary>
-        /// A null category is replaced by crXc.irXs, so qgrG never returns null.
+        /// A null category is replaced by Category.Empty, so qgrG never returns null.
         /// </summary>
-        public ggrT(Guid nodeId, string Name, crXc Category = null)
+        public ggrT(Guid nodeId, string Name, Category Category = null)
         {
             this.nodeId = nodeId;
             this.name = Name;
-            crXc documentLibraryItem = Category;
+            Category documentLibraryItem = Category;
             if (documentLibraryItem == null)
             {
-                documentLibraryItem = crXc.irXs;
+                documentLibraryItem = Category.Empty;
             }
             this.category = documentLibraryItem;
         }
@@ -38,7 +38,7 @@ namespace wgrj
         /// </summary>
         public string KgrY() { return AIVB.sIVi.UIVh(Name); }
 
-        public crXc qgrG() { return category; }
+        public Category qgrG() { return category; }
 
         private zgrf library;
 

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
+using Config = DebugTools.DebugSettings;
+using ExceptionExt = Errors.ExceptionExtensions;
 
 namespace Quaratia.Diagnostics
 {
@@ -154,7 +156,7 @@ namespace Quaratia.Diagnostics
         /// </summary>
         public static void PopScope(object name)
         {
-            if (!scopes.IsEmpty())
+            if (!CollectionUtil.IsEmpty(scopes))
             {
                 var popped = scopes.Pop();
                 if (popped != (name as string))
@@ -345,13 +347,13 @@ namespace Quaratia.Diagnostics
             {
                 Info(message, Array.Empty<object>());
             }
-            if (!scopes.IsEmpty())
+            if (!CollectionUtil.IsEmpty(scopes))
             {
                 Message("[XF-Empty]", Array.Empty<object>());
             }
             // Each pop passes the top name, so no mismatch is reported while the stack unwinds.
             // Every scope still writes its closing line.
-            while (!scopes.IsEmpty())
+            while (!CollectionUtil.IsEmpty(scopes))
             {
                 PopScope(scopes.Peek());
             }
