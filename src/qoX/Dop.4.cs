@@ -198,12 +198,12 @@ namespace qoX
             /// <param name="packageIds">The package ids.</param>
             private List<string[]> uvmv(IEnumerable<Guid> packageIds)
             {
-                // Only items not edited in place are eligible; each is matched by the package id
+                // Only items whose key has a path are eligible; each is matched by the package id
                 // read from its path (Lwp.GetItemName). A file matching more than one package is
                 // added once per match.
                 Vvs5(wxDc.FxDB.bJku(362034));
                 List<string[]> result = new List<string[]>();
-                List<string[]> updatableFiles = ivWS().Items.Where((item) => !item.EditInPlace.Booleanize())
+                List<string[]> updatableFiles = ivWS().Items.Where((item) => item.Key.Path != null)
                     .Select((item) => item.Key.Path).ToList();
                 foreach (var packageId in packageIds)
                 {
@@ -474,8 +474,8 @@ namespace qoX
                 var pkgIdSet = new Jr9.brh<Guid>(packageIds);
                 var updatedList = dDocRefUpdatedList.Where(x => pkgIdSet.Contains(x.PackageId));
                 // The server update runs if either design-document copy has updated packages or
-                // any requested package passes ySfn, and only when Jvmx did not already update.
-                if (!(Wgh.zgc.IsEmpty(dDocNewUpdatedList) && Wgh.zgc.IsEmpty(dDocRefUpdatedList)) || pkgIdSet.Any(x => pIZ.nIwr.Dmhf(x).ySfn()))
+                // any requested package passes f02h, and only when Jvmx did not already update.
+                if (!(Wgh.zgc.IsEmpty(dDocNewUpdatedList) && Wgh.zgc.IsEmpty(dDocRefUpdatedList)) || pkgIdSet.Any(x => BvsA(x).f02h()))
                 {
                     Vvs5(wxDc.FxDB.bJku(362284));
                     if (Wgh.zgc.qTOt(pkgIds))

@@ -252,7 +252,7 @@ namespace qoX
             private static IEnumerable<XVU.lVX> FilterItems(object repository, string prefix = "")
             {
                 List<XVU.lVX> children = Wgh.zgc.ITqD(((GVD.dVe)repository).Items);
-                // The prefix filter is skipped when hTsc(prefix) is true. Items whose Item is null
+                // The prefix filter is skipped when hTsc(prefix) is true. Items whose key has no path
                 // are always dropped.
                 if (!global::MelsaVan.StringExtensions.IsEmpty(prefix))
                 {
@@ -263,7 +263,7 @@ namespace qoX
                 }
                 Wgh.zgc.pTqe(children, delegate (XVU.lVX item)
                 {
-                    return item.Item == null;
+                    return item.Key.Path == null;
                 });
                 return children;
             }
@@ -282,7 +282,7 @@ namespace qoX
                 SyncResources();
                 XVU.lVX[] existing = Wgh.zgc.vTqL(Wgh.zgc.bTuF(ivWS().Items, delegate (XVU.lVX item)
                 {
-                    return item.Item != null;
+                    return item.Key.Path != null;
                 }));
                 // Only the first stored item is checked. It is deleted when its path differs from
                 // the current cache file.
