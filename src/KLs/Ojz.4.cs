@@ -102,7 +102,7 @@ namespace KLs
         /// </summary>
         private void HhDO(int selectedRow, int selectedColumn)
         {
-            bool enabled = Client.LCQL();
+            bool enabled = Client.IsEditMode;
             ch8n.eWdI(enabled);
             Nh8U.eWdI(enabled);
             rh8Y.eWdI(enabled && khD8(selectedRow));

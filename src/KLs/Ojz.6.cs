@@ -117,12 +117,12 @@ namespace KLs
             image.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
             image.Content = viewer;
             GnV.JnP host = control;
-            nfA.afH popup = new nfA.afH(animated: false);
+            nfA.afH popup = new nfA.afH(false);
             popup.fsxn(image);
             // The popup's vertical offset is the negative of the image height minus 2, so it opens
             // above the control rather than over it, flush with the control's right edge.
-            popup.ssxQ(new global::Geometry.Vector2D(control.Width, new double?(0.0 - image.Height - 2.0)));
-            popup.dsRp(requestFocus: true);
+            popup.ssxQ(new global::Geometry.Vector2D(control.Width, 0.0 - image.Height - 2.0));
+            popup.dsRp(true);
             host.Register(popup);
             // Records that a preview popup is open; the hover, leave and refresh handlers below
             // act only while this is true.
@@ -177,8 +177,8 @@ namespace KLs
             Eff.wfO pageButton = new Eff.wfO();
             pageButton.Size = new global::Quaratia.SizeD(-6.0, 0.0);
             pageButton.EsQz(Quaratia.Platform.WindowlessControls.CustomDrawType.Page);
-            pageButton.vsGA(withTextShadow: false);
-            pageButton.BsG8(readOnly: false);
+            pageButton.vsGA(false);
+            pageButton.BsG8(false);
             UsMc(row, column, pageButton);
             pageButton.osDP(Rh7W);
         }
@@ -196,8 +196,8 @@ namespace KLs
         private Eff.wfO Ah7g(int row, int column, ox7b.IImage kind)
         {
             Eff.wfO button = new Eff.wfO(kind, new global::Quaratia.SizeD(-6.0, 0.0), false, false, null);
-            button.vsGA(withTextShadow: false);
-            button.BsG8(readOnly: false);
+            button.vsGA(false);
+            button.BsG8(false);
             UsMc(row, column, button);
             return button;
         }
@@ -241,7 +241,7 @@ namespace KLs
             }
             // The pending undo group is committed first, so the command built below starts a
             // separate undo step.
-            PsT4(commitUndoGroup: true);
+            PsT4(true);
             string name = fnN.xn3.AsF1<string>(e.nvgd(), GnV.JnP.ksFi);
             oP8.sPq<int, int> position = DsMd(e.nvgd());
             closure.row = position.First;
@@ -356,7 +356,7 @@ namespace KLs
             }
             // The row insert itself saves no undo entry; the undo flag applies only to the
             // per-cell writes below.
-            csM4(vals, target.Row, saveUndo: false);
+            csM4(vals, target.Row, false);
             for (int i = 0; i < qhoT().dTj8(); i++)
             {
                 // Columns in this set get an empty-literal value and an expression button instead

@@ -451,7 +451,7 @@ namespace KLs
 					// themselves, passing the vertical position.
 					if (header.ty5j())
 					{
-						this.ehbo(header, e.Location.Y);
+						this.BeginRowDrag(header, e.Location.Y);
 						return;
 					}
 					this.jh75(header);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace KLs
 {
@@ -64,6 +65,139 @@ namespace KLs
                 }
                 fsMq(texts);
             }
+        }
+
+        /// <summary>
+        /// Runs an edit of the table through the client's undo history, so it can be undone. A
+        /// null edit (one that would change nothing) and an empty group are skipped.
+        /// </summary>
+        private void dhb1(global::MelsaVanLib.Edits.CommandEditBase edit)
+        {
+            if (edit == null)
+            {
+                return;
+            }
+            if (edit is gcD.wce group && !group.C0Lr().Any())
+            {
+                return;
+            }
+            Client.nCA0().OCQ5(edit, false);
+        }
+
+        /// <summary>
+        /// Whether rows may be added, removed and moved: not for a read-only repeater (mh7U).
+        /// </summary>
+        private bool yhoJ()
+        {
+            return !mh7U();
+        }
+
+        /// <summary>
+        /// Whether the columns are locked: for a read-only repeater no column is added, removed,
+        /// moved or cleared.
+        /// </summary>
+        private bool ghoq()
+        {
+            return mh7U();
+        }
+
+        /// <summary>
+        /// Builds the menu actions and the three context menus, and turns text typed into a cell
+        /// into an undoable edit of the bound data (xh7P).
+        /// </summary>
+        public Ojz()
+        {
+            VxDz.txDm.oWct5B();
+            khDq();
+            yhD4();
+            TextValidating += new EventHandler<tvx.evs>(xh7P);
+        }
+
+        /// <summary>
+        /// The last column index of the body rows; the trailing column that Vsy2 reserves for a
+        /// new column is not counted.
+        /// </summary>
+        private int Lh7S()
+        {
+            return Columns.Count - 1 - (Vsy2() ? 1 : 0);
+        }
+
+        /// <summary>The last row index, the end of a whole-column selection.</summary>
+        private int Ah7c()
+        {
+            return qsTJ();
+        }
+
+        /// <summary>
+        /// The repeater scope of the string literals the grid makes: the bound data, as build B's
+        /// twin falls back to its bound data when no other scope is set.
+        /// </summary>
+        public UJo.BJY Vhoh()
+        {
+            return qhoT();
+        }
+
+        /// <summary>The target repeater scope of the string literals the grid makes (none unless set).</summary>
+        private UJo.BJY targetRepeaterScope;
+
+        public UJo.BJY Jh7z()
+        {
+            return targetRepeaterScope;
+        }
+
+        /// <summary>
+        /// The object a cell's string literal belongs to, for the literal editor: the widget (a
+        /// repeater) that owns the bound data.
+        /// </summary>
+        private uJ0.ILifeCycleItem Wh7r()
+        {
+            return qhoT() == null ? null : qhoT().PTLO();
+        }
+
+        /// <summary>The literal editor's target object: the same widget, whose data the cells are.</summary>
+        private Gxd9.MxdE fh7A()
+        {
+            return qhoT() == null ? null : qhoT().PTLO();
+        }
+
+        /// <summary>Set while the auto-scroll timer runs for a drag or a selection past the edge.</summary>
+        private bool autoScrolling;
+
+        private bool nhoR()
+        {
+            return autoScrolling;
+        }
+
+        private void jhox(bool value)
+        {
+            autoScrolling = value;
+        }
+
+        /// <summary>The document settings, where the column widths are kept.</summary>
+        private doj.UoC DocumentSettings
+        {
+            get
+            {
+                return Client.DocumentSettings;
+            }
+        }
+
+        /// <summary>
+        /// A column header: an ajw with the column's name and width, 50 wide at least, and the
+        /// text inset 3 in grid mode and 11 otherwise.
+        /// </summary>
+        protected override E0c.G0B eC4c(string text, double width, int index, G0o.j0F<E0c.G0B> owner, bool gridMode)
+        {
+            pjm.ajw header = new pjm.ajw();
+            header.esGr(false);
+            header.Qs8T(false);
+            header.Text = text;
+            header.MinimumWidth = width;
+            header.PsvH(owner);
+            header.hsv5(50d);
+            header.jsvN(gridMode ? 3d : 11d);
+            header.Font = Wsye();
+            return header;
         }
 
         private bool Sh8D;

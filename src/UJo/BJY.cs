@@ -61,6 +61,31 @@ namespace UJo
             return BmV.ImageAsset.Empty;
         }
 
+        /// <summary>
+        /// Stores an image in the data set under a name no other of its images has (the name,
+        /// then name1, name2 and so on); an image already stored keeps its name. Returns the
+        /// stored image and its name.
+        /// </summary>
+        public oP8.sPq<BmV.ImageAsset, string> VTj3(BmV.ImageAsset image, string name)
+        {
+            string key = image.GetHash();
+            if (imageNamesByKey.TryGetValue(key, out string storedName))
+            {
+                return new oP8.sPq<BmV.ImageAsset, string>(imagesByName[storedName], storedName);
+            }
+            string uniqueName = name;
+            int suffix = 1;
+            while (imagesByName.ContainsKey(uniqueName))
+            {
+                uniqueName = name + suffix.ToString();
+                suffix++;
+            }
+            imageNamesByKey[key] = uniqueName;
+            imagesByName[uniqueName] = image;
+            imageReferenceCounts[uniqueName] = 0;
+            return new oP8.sPq<BmV.ImageAsset, string>(image, uniqueName);
+        }
+
         /// <summary>The image must already be registered, or the lookup throws.</summary>
         public void NTjG(BmV.ImageAsset image)
         {

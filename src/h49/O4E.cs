@@ -168,6 +168,16 @@ namespace h49
         /// which return early because Content is still null; a content assigned later is not
         /// updated until the flags change or the update methods are called.
         /// </summary>
+        /// <summary>
+        /// Opens the dialog over the frame that hosts the given control (the dialog centres on its
+        /// owner); a control not shown anywhere leaves the host as it is.
+        /// </summary>
+        public void ShXH(GnV.JnP owner) {
+            if (owner.Host != null && owner.Host.FsVc() != null) {
+                Host = owner.Host.FsVc();
+            }
+        }
+
         public O4E() {
             Title = "";
             ReleaseContentOnClose = true;
