@@ -53,6 +53,15 @@ namespace IVT
         }
 
         /// <summary>
+        /// Whether the path names a widget library file, by the library extension
+        /// (Quaratia.Define.CustomLibExtensionName), ignoring case. Null gives false.
+        /// </summary>
+        public static bool sTxD(object path)
+        {
+            return HasExtension(path, Quaratia.Define.CustomLibExtensionName);
+        }
+
+        /// <summary>
         /// Whether the path (or a bare extension) is an SVG file, by its extension ignoring case:
         /// the extension vxu2 gives the SVG it writes. Null gives false.
         /// </summary>

@@ -387,5 +387,181 @@ namespace hGr
             dtjN[iconPicker.yyVm()] = WidgetSpecificProps.TreeNodeIcon;
             return iconPicker;
         }
+
+        /// <summary>
+        /// The table toolbar (readable twin: ValidateTableButtons; build B's eAq.cj0y): insert a row
+        /// above or below, delete rows, insert a column left or right, delete columns. The strip is
+        /// keyed to the paths before any click, because every handler finds them through the
+        /// clicked button's parent.
+        /// </summary>
+        private GnV.JnP XtX2(ICollection<string> types)
+        {
+            jni strip = new jni(false, 0d, true, (IEnumerable<GnV.JnP>)null);
+            Etjc[strip] = types;
+            strip.AddControls(
+                CreateToolbarButton(uvO.Hv0.TableInsertRowAboveIcon, Strings.TableInsertRowAboveToolTip, OnInsertRowAboveClick),
+                CreateToolbarButton(uvO.Hv0.TableInsertRowAfterIcon, Strings.TableInsertRowAfterToolTip, OnInsertRowBelowClick),
+                CreateToolbarButton(uvO.Hv0.TableDeleteRowIcon, Strings.TableDeleteRowToolTip, OnDeleteRowsClick),
+                CreateToolbarButton(uvO.Hv0.TableInsertColumnBeforeIcon, Strings.TableInsertColumnBeforeToolTip, OnInsertColumnLeftClick),
+                CreateToolbarButton(uvO.Hv0.TableInsertColumnAfterIcon, Strings.TableInsertColumnAfterToolTip, OnInsertColumnRightClick),
+                CreateToolbarButton(uvO.Hv0.TableDeleteColumnIcon, Strings.TableDeleteColumnToolTip, OnDeleteColumnsClick));
+            return strip;
+        }
+
+        /// <summary>
+        /// The tree toolbar (readable twin: ValidateTreeButtons; build B's eAq.Mj0H), horizontal with
+        /// no spacing. The order matters: UpdateEditors enables buttons 3 to 7 (delete, up, down,
+        /// indent, outdent) by index.
+        /// </summary>
+        private GnV.JnP ttAv(ICollection<string> types)
+        {
+            jni strip = new jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
+            strip.Vertical = false;
+            strip.zsCZ(0d);
+            Etjc[strip] = types;
+            strip.AddControls(
+                CreateToolbarButton(uvO.Hv0.TreeInsertSiblingBeforeIcon, Strings.TreeInsertSiblingBeforeToolTip, OnInsertNodeBeforeClick),
+                CreateToolbarButton(uvO.Hv0.TreeInsertSiblingAfterIcon, Strings.TreeInsertSiblingAfterToolTip, OnInsertNodeAfterClick),
+                CreateToolbarButton(uvO.Hv0.TreeInsertChildIcon, Strings.TreeInsertChildToolTip, OnInsertChildNodeClick),
+                CreateToolbarButton(uvO.Hv0.TreeDeleteIcon, Strings.TreeDeleteToolTip, OnDeleteNodesClick),
+                CreateToolbarButton(uvO.Hv0.move_dynamic_panel_state_up, Strings.TreeMoveUpToolTip, OnMoveNodesUpClick),
+                CreateToolbarButton(uvO.Hv0.move_dynamic_panel_state_down, Strings.TreeMoveDownToolTip, OnMoveNodesDownClick),
+                CreateToolbarButton(uvO.Hv0.indent_16, Strings.TreeDemotionToolTip, OnIndentNodesClick),
+                CreateToolbarButton(uvO.Hv0.outdent_16, Strings.TreePromotionToolTip, FtA1));
+            return strip;
+        }
+
+        private static Eff.wfO CreateToolbarButton(ox7b.IImage image, string toolTip, EventHandler<C20.a2t> click)
+        {
+            Eff.wfO button = new Eff.wfO();
+            button.WsGT(ControlSize.Regular);
+            button.Image = image;
+            button.ToolTip = toolTip;
+            button.osDP(click);
+            return button;
+        }
+
+        /// <summary>The paths the clicked button's strip was built for.</summary>
+        private ICollection<string> ToolbarPaths(object sender)
+        {
+            return Etjc[((Eff.wfO)sender).Parent];
+        }
+
+        private void OnInsertRowAboveClick(object sender, EventArgs e)
+        {
+            Quaratia.DocumentModel.Objects.TableCell cell = stX5(ToolbarPaths(sender));
+            // The new row takes the cell's place and copies the cell's row.
+            btXU(DiagramEditor, cell.ContainingTable, cell.Row, cell.Row, 1);
+        }
+
+        private void OnInsertRowBelowClick(object sender, EventArgs e)
+        {
+            Quaratia.DocumentModel.Objects.TableCell cell = stX5(ToolbarPaths(sender));
+            btXU(DiagramEditor, cell.ContainingTable, cell.Row + 1, cell.Row, 1);
+        }
+
+        private void OnInsertColumnLeftClick(object sender, EventArgs e)
+        {
+            Quaratia.DocumentModel.Objects.TableCell cell = stX5(ToolbarPaths(sender));
+            OtXL(DiagramEditor, cell.ContainingTable, cell.Column, cell.Column, 1);
+        }
+
+        private void OnInsertColumnRightClick(object sender, EventArgs e)
+        {
+            Quaratia.DocumentModel.Objects.TableCell cell = stX5(ToolbarPaths(sender));
+            OtXL(DiagramEditor, cell.ContainingTable, cell.Column + 1, cell.Column, 1);
+        }
+
+        private void OnDeleteRowsClick(object sender, EventArgs e)
+        {
+            DeleteTableLines(DiagramEditor, LJz.DiagramObjectExtensions.OfTypeName<Quaratia.DocumentModel.Objects.TableCell>(Widgets, ToolbarPaths(sender)), true);
+        }
+
+        private void OnDeleteColumnsClick(object sender, EventArgs e)
+        {
+            DeleteTableLines(DiagramEditor, LJz.DiagramObjectExtensions.OfTypeName<Quaratia.DocumentModel.Objects.TableCell>(Widgets, ToolbarPaths(sender)), false);
+        }
+
+        /// <summary>
+        /// Deletes the rows (or columns) of the cells as one edit (readable twin: DeleteRows and
+        /// DeleteColumns). The cells are taken to share the first cell's table; deleting every row
+        /// or column is refused with a message. Indices go highest first, so removing one does not
+        /// shift those still waiting.
+        /// </summary>
+        private static void DeleteTableLines(object editor, IEnumerable<Quaratia.DocumentModel.Objects.TableCell> cells, bool rows)
+        {
+            List<Quaratia.DocumentModel.Objects.TableCell> list = Wgh.zgc.ITqD<Quaratia.DocumentModel.Objects.TableCell>(cells);
+            Quaratia.DocumentModel.Objects.Table table = list[0].ContainingTable;
+            List<int> indices = new List<int>(new HashSet<int>(System.Linq.Enumerable.Select(list, cell => rows ? cell.Row : cell.Column)));
+            if (indices.Count == 0)
+            {
+                return;
+            }
+            if (indices.Count == (rows ? table.Rows : table.Columns))
+            {
+                AppRuntime.AppHost.ShowInformationMessage(Strings.MustKeepOneItem);
+                return;
+            }
+            indices.Sort();
+            indices.Reverse();
+            ftXy(editor, new Quaratia.DocumentModel.Objects.Table.RowColumnEdit(table, indices, rows ? Quaratia.DocumentModel.Objects.Table.RowColumnEditAction.DeleteRow : Quaratia.DocumentModel.Objects.Table.RowColumnEditAction.DeleteColumn, null), true);
+        }
+
+        private void OnInsertNodeBeforeClick(object sender, EventArgs e)
+        {
+            ptAG(DiagramEditor, SingleNode(ToolbarPaths(sender)), Quaratia.DocumentModel.Objects.TreeNodeObjectEditType.InsertSiblingBefore);
+        }
+
+        private void OnInsertNodeAfterClick(object sender, EventArgs e)
+        {
+            ptAG(DiagramEditor, SingleNode(ToolbarPaths(sender)), Quaratia.DocumentModel.Objects.TreeNodeObjectEditType.InsertSiblingAfter);
+        }
+
+        private void OnInsertChildNodeClick(object sender, EventArgs e)
+        {
+            ptAG(DiagramEditor, SingleNode(ToolbarPaths(sender)), Quaratia.DocumentModel.Objects.TreeNodeObjectEditType.InsertChild);
+        }
+
+        /// <summary>The only tree node of the paths, or null when there is none or several.</summary>
+        private Quaratia.DocumentModel.Objects.TreeNodeObject SingleNode(ICollection<string> types)
+        {
+            List<Quaratia.DocumentModel.Objects.TreeNodeObject> nodes = Wgh.zgc.ITqD<Quaratia.DocumentModel.Objects.TreeNodeObject>(otAs(types));
+            return nodes.Count == 1 ? nodes[0] : null;
+        }
+
+        /// <summary>
+        /// Deletes the nodes, unless the first has no parent (the root) or they are all the root's
+        /// children, which is refused with a message (readable twin: DeleteNodes).
+        /// </summary>
+        private void OnDeleteNodesClick(object sender, EventArgs e)
+        {
+            List<Quaratia.DocumentModel.Objects.TreeNodeObject> nodes = Wgh.zgc.ITqD<Quaratia.DocumentModel.Objects.TreeNodeObject>(otAs(ToolbarPaths(sender)));
+            if (!etA4(nodes))
+            {
+                return;
+            }
+            Quaratia.DocumentModel.Objects.TreeNodeObject parent = nodes[0].ParentNode;
+            if (parent.IsTreeRoot && nodes.Count == parent.NumberChildren)
+            {
+                AppRuntime.AppHost.ShowInformationMessage(Strings.MustKeepOneItem);
+                return;
+            }
+            AtAE(DiagramEditor, nodes, Quaratia.DocumentModel.Objects.TreeNodeObjectEditType.Delete);
+        }
+
+        private void OnMoveNodesUpClick(object sender, EventArgs e)
+        {
+            itAR(DiagramEditor, otAs(ToolbarPaths(sender)));
+        }
+
+        private void OnMoveNodesDownClick(object sender, EventArgs e)
+        {
+            dtAi(DiagramEditor, otAs(ToolbarPaths(sender)));
+        }
+
+        private void OnIndentNodesClick(object sender, EventArgs e)
+        {
+            ntAk(DiagramEditor, otAs(ToolbarPaths(sender)));
+        }
     }
 }

@@ -28,8 +28,8 @@ namespace oCV
 		/// </summary>
 		public hCP(bC0.jCt controller)
 		{
-			nshJ(global::MelsaVan.Models.Grid.GridTrackSize.OneProportion);
-			Oshq(global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit);
+			nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+			Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
 			eshP(15.0);
 
 			importController = controller;

@@ -294,5 +294,15 @@ namespace uvO
         public static ox7b.IImage welcome_banner_no_recent_2x => rvCz(nameof(welcome_banner_no_recent_2x));
         public static ox7b.IImage widgets_below => rvCz(nameof(widgets_below));
         public static ox7b.IImage widgets_right => rvCz(nameof(widgets_right));
+        public static ox7b.IImage TableDeleteColumnIcon => rvCz(nameof(TableDeleteColumnIcon));
+        public static ox7b.IImage TableDeleteRowIcon => rvCz(nameof(TableDeleteRowIcon));
+        public static ox7b.IImage TableInsertColumnAfterIcon => rvCz(nameof(TableInsertColumnAfterIcon));
+        public static ox7b.IImage TableInsertColumnBeforeIcon => rvCz(nameof(TableInsertColumnBeforeIcon));
+        public static ox7b.IImage TableInsertRowAboveIcon => rvCz(nameof(TableInsertRowAboveIcon));
+        public static ox7b.IImage TableInsertRowAfterIcon => rvCz(nameof(TableInsertRowAfterIcon));
+        public static ox7b.IImage TreeDeleteIcon => rvCz(nameof(TreeDeleteIcon));
+        public static ox7b.IImage TreeInsertChildIcon => rvCz(nameof(TreeInsertChildIcon));
+        public static ox7b.IImage TreeInsertSiblingAfterIcon => rvCz(nameof(TreeInsertSiblingAfterIcon));
+        public static ox7b.IImage TreeInsertSiblingBeforeIcon => rvCz(nameof(TreeInsertSiblingBeforeIcon));
     }
 }

@@ -148,6 +148,17 @@ namespace Quaratia.DocumentModel.Objects
       return size.ToRect();
     }
 
+    /// <summary>
+    /// The area the text is laid out in, in the object's own coordinates (0,0 at its top left);
+    /// here the whole object. Exporters write it as fractions of the size, so an area that fills
+    /// the object writes nothing. A shape whose body is smaller than its box (speech bubble, pie)
+    /// gives its body's rectangle instead.
+    /// </summary>
+    public virtual gxqi.Qxqy RelativeRectangleForText()
+    {
+      return OriginalRect();
+    }
+
     protected override global::Quaratia.SizeD XLRH(global::Quaratia.SizeD a)
     {
       return GetMinSize(a);
