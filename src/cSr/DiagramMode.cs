@@ -98,6 +98,13 @@ namespace cSr
 		public virtual void Enter()
 		{
 		}
+		/// <summary>
+		/// Starts the mode's work once it is entered and attached to the editor (the readable
+		/// SliceController calls it as Begin); the base has nothing to start, like Enter and Leave.
+		/// </summary>
+		public virtual void uCMR()
+		{
+		}
 		public virtual void Leave()
 		{
 		}

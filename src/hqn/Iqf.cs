@@ -14,6 +14,19 @@ namespace hqn {
         public readonly wfO Ft3O;
        
     /// <summary>
+    /// The small style menu button that sits right of a base style box (readable twin:
+    /// StyleMenuButton.Create; build A's Yrdj.krdT.Srdb): a picture button of the given control
+    /// size that runs onClick when pressed (the property panels open the style manager from it).
+    /// showBorder draws the button's border. The icon is the style pane's.
+    /// </summary>
+    public static wfO Jt34(Quaratia.Platform.ControlSize size, System.EventHandler<C20.a2t> onClick, bool showBorder) {
+      wfO button = new wfO(uvO.Hv0.style_pane, global::Quaratia.SizeD.Zero, false, showBorder, null);
+      button.WsGT(size);
+      button.osDP(onClick);
+      return button;
+    }
+
+    /// <summary>
     /// Both the style picker list and the Ft3O control always receive the same enabled value, so
     /// they switch on and off together.
     /// </summary>
