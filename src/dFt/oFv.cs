@@ -162,7 +162,7 @@ namespace dFt
         public override bool sCab()
         {
             // The inner sitemap flag alone can make this true; otherwise the base result decides.
-            if (SitemapInner != null && SitemapInner.u0z0())
+            if (SitemapInner != null && SitemapInner.IsStart)
                 return true;
 
             return base.sCab();
@@ -173,7 +173,7 @@ namespace dFt
             // The value is passed to the inner sitemap as well as to the base, so both stay in
             // step.
             if (SitemapInner != null)
-                SitemapInner.U0zv(value);
+                SitemapInner.IsStart = value;
 
             base.tCaO(value);
         }

@@ -12,7 +12,7 @@ namespace iQO
 
 		public readonly qQm.WQw vYK;
 
-		private readonly IQc.GQB hueSlider;
+		private readonly HueSliders.HueSlider hueSlider;
 
 		private bool updating;
 
@@ -26,7 +26,7 @@ namespace iQO
 			zsCZ(9.0);
 			Qs8T(true);
 			host = a;
-			hueSlider = new IQc.GQB();
+			hueSlider = new HueSliders.HueSlider();
 			vYK = new qQm.WQw(this, new global::Quaratia.SizeD(178.0, 122.0));
 			AddControls(new GnV.JnP[] { vYK, hueSlider });
 			// The initial color is applied before the handlers are attached below, so construction
@@ -59,7 +59,7 @@ namespace iQO
 
 		public double wYR()
 		{
-			return hueSlider.wnC();
+			return hueSlider.Hue;
 		}
 
 		public double GYa()
@@ -81,7 +81,7 @@ namespace iQO
 			// skip OnChanged for the whole programmatic update.
 			using (RUk.lUN.kTWc(new ugr.Callback<bool>(SetUpdating), updating))
 			{
-				hueSlider.cnb(color.fmo8());
+				hueSlider.Hue = color.fmo8();
 				vYK.sYV(color);
 			}
 		}
@@ -228,6 +228,19 @@ namespace qQm
 		private bool notifying;
 
 		private readonly rVz.qVm changedHandlers;
+
+		public WQw(iQO.BQ0 picker, global::Quaratia.SizeD size)
+		{
+			VxDz.txDm.oWct5B();
+			changedHandlers = new rVz.qVm();
+			this.picker = picker;
+			s6t = new K7s.rQz(this);
+			AddControl(s6t, true);
+			Size = size;
+			// Marker moves notify the picker's listeners; picker changes (the hue) only repaint.
+			s6t.LocationChanged += OnThumbChanged;
+			picker.LYP(OnThumbMoved);
+		}
 
 		private ox7b.IImage GetGradientImage()
 		{
