@@ -323,8 +323,10 @@ namespace Ecx
             var index = new int[1];
 
             // Rectangles of 1 or less in width or height are skipped, and the index counts only
-            // the rectangles that are kept.
-            foreach (var name in conn.GeneratorRectangles().Where(r => r.BoundingRect.Width > 1 && r.BoundingRect.Height > 1).Select(nxqb.IPointQuad.b0Ba)) 
+            // the rectangles that are kept. Each kept segment is rendered under the name the markup
+            // pass gives it (WriteConnector and WriteImageElement in Rcs.8: the id, a separator and
+            // the running index), so both passes point at the same image.
+            foreach (var name in conn.GeneratorRectangles().Where(r => r.BoundingRect.Width > 1 && r.BoundingRect.Height > 1).Select(r => conn.y0nO(hrc, r.BoundingRect, string.Concat(id, wxDc.FxDB.bJku(68758), string.Format(wxDc.FxDB.bJku(285060), index[0])), double.NaN))) 
             {
                 hrc.F05d(conn, name, index[0], null, null);
                 index[0]++;

@@ -187,6 +187,15 @@ namespace Tul
             Client.Ixc().OCQ5(rename, false);
         }
 
+        /// <summary>
+        /// The box takes focus first so the replaced text is visible to the user (build B's rnG.Replace).
+        /// </summary>
+        public void Replace(int start, int length, string text)
+        {
+            nameBox.Focus();
+            nameBox.Replace(start, length, text);
+        }
+
         private void OnNameBoxCommitted(object sender, EventArgs e)
         {
             CommitName();

@@ -186,6 +186,15 @@ namespace nqo
             grid.ohDh();
         }
 
+        /// <summary>
+        /// Scrolls the grid so its current cell is in view (build B's axI.EjiA, run after the
+        /// repeater window is shown).
+        /// </summary>
+        public void YtxN()
+        {
+            grid.SsMb();
+        }
+
         /// <summary>Cut copies the selected cells, as the grid's cut path does.</summary>
         public void stxj()
         {

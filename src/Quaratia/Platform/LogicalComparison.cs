@@ -47,6 +47,11 @@ namespace Quaratia.Platform
         /// <summary>
         /// Represents a less than or equal to (&lt;=) operator.
         /// </summary>
-        LessThanEqualTo = 8
+        LessThanEqualTo = 8,
+
+        /// <summary>
+        /// Represents a contains operator (the left text holds the right one).
+        /// </summary>
+        Contains = 9
     }
 }
