@@ -14,7 +14,7 @@ namespace AwX
     private Hvl.kvr overrideAccount;
     private readonly global::Events.WeakEvent<Messaging.MessageEventArgs> messageHandlers;
     private bool suppressMessages;
-    public static readonly string[] RootFolders;
+    public static readonly string[] RootFolders = { wxDc.FxDB.bJku(400382), wxDc.FxDB.bJku(362770), wxDc.FxDB.bJku(361778) };
     private bool isSyncing;
     private Task<bool> pendingTask;
     private static readonly object CacheLock;
