@@ -1120,6 +1120,12 @@ using Quaratia.Platform.WindowlessControls;
             }
         }
 
+        /// <summary>The brush of the background color; null when the button has no color key.</summary>
+        public yxAb.GxAR xs8o()
+        {
+            return BackgroundColor?.Pm7S();
+        }
+
         public string JsEC()
         {
             return hoverColorKey;

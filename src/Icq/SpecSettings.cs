@@ -25,6 +25,16 @@ public class SpecSettings : gzw.qzn {
 
     public string OutputFolderPath => Path.Combine(DvI.Yv1.DefaultPrototypePath, OutputFolderName);
 
+    /// <summary>
+    /// The project label: the name of the project file the settings were last used with (every
+    /// kind of settings has one: cZR sets it on any configuration, ExportPage on dc4, MxZJ on fcu).
+    /// </summary>
+    private string projectLabel;
+
+    public string M0Yw() { return projectLabel; }
+
+    public void T0Yt(string a) { projectLabel = a; }
+
     public override string TypeName => wxDc.FxDB.bJku(351796);
 
     protected override void OnLoadComplete() {

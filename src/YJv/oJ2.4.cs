@@ -367,6 +367,18 @@ namespace YJv
 			}
 		}
 
+		/// <summary>
+		/// The style of a state: for a state other than normal the object's style of that state;
+		/// for normal the object's own style when topLevel is set, else the style sheet's default
+		/// style (as DiagramObject.GetStyleForState; twin: FRF.Element.GetStyleForState).
+		/// </summary>
+		public HxxX.lxxp GetStyleForState(Quaratia.Platform.ObjectPersistanceContext.IxStyleState state, bool topLevel = false)
+		{
+			if (state != Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal)
+				return W00C()[state];
+			return topLevel ? MyStyle : DefaultStyle;
+		}
+
 		protected Sxxh.ixxc i00W()
 		{
 			if (!IsContained)

@@ -27,7 +27,6 @@ namespace qca
 		private bool localCopy;
 		private string localCopyFolder;
 		private string teamFolder;
-		private string projectLabel;
 		private bool includeAllPages;
 		private IEnumerable<Guid> pageIds = new List<Guid>();
 		private List<sxsB> firstColumns = new List<sxsB>();
@@ -86,8 +85,6 @@ namespace qca
 
 		public string i0Yg() { return teamFolder; }
 
-		public string M0Yw() { return projectLabel; }
-		public void T0Yt(string a) { projectLabel = a; }
 
 		public bool w0Y8() { return includeAllPages; }
 		public void i0Yd(bool a) { includeAllPages = a; }

@@ -60,18 +60,6 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>The style chain, under the property name some callers use (C's r00O).</summary>
         public Sxxh.ixxc Style => r00O();
 
-        /// <summary>
-        /// The style of a state: for a state other than normal the object's style of that state;
-        /// for normal the object's own style when <paramref name="topLevel"/> is set, else the
-        /// style sheet's default style (twins: FRF.Element.GetStyleForState, widget.GetStyleForState).
-        /// </summary>
-        public HxxX.lxxp GetStyleForState(Quaratia.Platform.ObjectPersistanceContext.IxStyleState state, bool topLevel = false)
-        {
-            if (state != Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal)
-                return W00C()[state];
-            return topLevel ? MyStyle : DefaultStyle;
-        }
-
         /// <summary>The side the object is pinned to horizontally in its layer, in the current style chain.</summary>
         public Quaratia.Platform.Position PinHorizontal => ((yxda.Cxdq<Quaratia.Platform.Position>)r00O()[Quaratia.Constants.PName.PIN_HORIZONTAL]).Value;
 
