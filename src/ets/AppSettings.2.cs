@@ -164,5 +164,127 @@ namespace ets
             }
             _firstRunDate = stored;
         }
+
+        // The stored licence state that the licence logic (dxAu.IxAq) reads and writes. Build C's
+        // keys for these settings are hidden strings that no file holds, so each is stored under
+        // its own name, as ShowStartupDialog above is. A missing value reads as no licence.
+
+        /// <summary>The account licence from the server, licensee, separator and key.</summary>
+        private static string AccountLicense
+        {
+            get { return Store[nameof(AccountLicense)] ?? ""; }
+            set { Store[nameof(AccountLicense)] = value; }
+        }
+
+        /// <summary>The licence key applied on this machine, licensee, separator and key.</summary>
+        private static string AppliedLicense
+        {
+            get { return Store[nameof(AppliedLicense)] ?? ""; }
+            set { Store[nameof(AppliedLicense)] = value; }
+        }
+
+        /// <summary>The licence key the user entered, licensee, separator and key.</summary>
+        private static string EnteredLicense
+        {
+            get { return Store[nameof(EnteredLicense)] ?? ""; }
+            set { Store[nameof(EnteredLicense)] = value; }
+        }
+
+        public static string OvVB()
+        {
+            return AccountLicense;
+        }
+
+        public static void YvVJ(string value)
+        {
+            AccountLicense = value;
+        }
+
+        public static string SvVw()
+        {
+            return AppliedLicense;
+        }
+
+        public static void yvVt(string value)
+        {
+            AppliedLicense = value;
+        }
+
+        public static string fvVs()
+        {
+            return EnteredLicense;
+        }
+
+        public static void QvVm(string value)
+        {
+            EnteredLicense = value;
+        }
+
+        /// <summary>The server's expiry date of the account licence in ticks, 0 for none.</summary>
+        public static long bvVq()
+        {
+            return Get<long>(nameof(bvVq), long.TryParse);
+        }
+
+        public static void WvV4(long ticks)
+        {
+            Store[nameof(bvVq)] = ticks.ToString();
+        }
+
+        /// <summary>Whether the account licence renews by itself.</summary>
+        public static bool hvVR()
+        {
+            return Get<bool>(nameof(hvVR), bool.TryParse);
+        }
+
+        public static void NvVx(bool value)
+        {
+            Store[nameof(hvVR)] = value.ToString();
+        }
+
+        /// <summary>The stored licence status, a Quaratia.Platform.LicenseStatusMessage number.</summary>
+        public static int xvVi()
+        {
+            return Get<int>(nameof(xvVi), int.TryParse);
+        }
+
+        public static void uvVg(int status)
+        {
+            Store[nameof(xvVi)] = status.ToString();
+        }
+
+        /// <summary>Whether a trial was started on top of the licence.</summary>
+        public static bool AvVk()
+        {
+            return Get<bool>(nameof(AvVk), bool.TryParse);
+        }
+
+        public static void VvV3(bool value)
+        {
+            Store[nameof(AvVk)] = value.ToString();
+        }
+
+        /// <summary>Stores the trial key.</summary>
+        public static void cvVQ(string key)
+        {
+            Store[nameof(cvVQ)] = key;
+        }
+
+        /// <summary>Whether the licence notice is kept back unless it is forced; nothing sets it.</summary>
+        public static bool cvVH()
+        {
+            return Get<bool>(nameof(cvVH), bool.TryParse);
+        }
+
+        /// <summary>Whether the applied key has been reported.</summary>
+        public static bool RvVT()
+        {
+            return Get<bool>(nameof(RvVT), bool.TryParse);
+        }
+
+        public static void LvV0(bool value)
+        {
+            Store[nameof(RvVT)] = value.ToString();
+        }
     }
 }
