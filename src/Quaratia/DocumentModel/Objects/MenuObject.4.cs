@@ -12,14 +12,15 @@ namespace Quaratia.DocumentModel.Objects
     /// <summary>
     /// The members of MenuObject that wait on pieces build C's model lacks (moved unchanged out of
     /// MenuObject.3.cs, which is built): DefaultFills (the menu table's fill; no build declares it
-    /// and no caller shows its value), the old container base's SyncFromParent/
-    /// SyncStyleFromParent/GetChildNames/GetCachedValues/ParseAndInstantiate overrides with
-    /// StyleUpdateInfo, IHaveGeometry and GeometryCollection (build C's oJ2, DiagramObjectContainer
-    /// and Table have no such members), the model's GetVisibilityFlag and SetParentObject for
-    /// cells (the menu's own joins oJ2.p0TN, which takes a container only; a TableCell is none),
-    /// TableCell's hosted objects and a
-    /// Table.UpdateSize that refits the table to its cells. AddSubmenu(TableCell) needs the
-    /// constructor below; out of build until those exist.
+    /// and no caller shows its value), the old container base's SyncFromParent/GetChildNames/
+    /// GetCachedValues overrides (build C's oJ2, DiagramObjectContainer and Table have no such
+    /// members), the model's GetVisibilityFlag (C's Visible is its stored flag itself) and
+    /// SetParentObject for cells (the menu's own joins oJ2.p0TN, which takes a container only; a
+    /// TableCell is none), TableCell's hosted objects (C's cells host none) and a Table.UpdateSize
+    /// (C's Table refits itself to its rows and columns in the private UpdateTableFromCells).
+    /// SyncStyleFromParent and ParseAndInstantiate are joined to C's I0Mm and OnLoadComplete, the
+    /// old IHaveGeometry children to oJ2. AddSubmenu(TableCell) needs the constructor below; out
+    /// of build until those exist.
     /// </summary>
     public partial class MenuObject
     {
@@ -60,13 +61,18 @@ namespace Quaratia.DocumentModel.Objects
             return this.ContainedTable.GetChildNames();
         }
 
-        public override bool SyncStyleFromParent(StyleUpdateInfo info)
+        /// <summary>
+        /// Build C's I0Mm (the readable SyncStyleFromParent; Table's I0Mm forwards to its cells
+        /// the same way). The submenus are updated too, but only the menu's and the table's
+        /// changes count in the result.
+        /// </summary>
+        public override bool I0Mm(Oxxk.dxxN info)
         {
-            bool result = base.SyncStyleFromParent(info);
-            result |= this.ContainedTable.SyncStyleFromParent(info);
+            bool result = base.I0Mm(info);
+            result |= this.ContainedTable.I0Mm(info);
             foreach (MenuObject menu in this.SubMenuObjects)
             {
-                menu.SyncStyleFromParent(info);
+                menu.I0Mm(info);
             }
             return result;
         }
@@ -78,17 +84,18 @@ namespace Quaratia.DocumentModel.Objects
         }
 
         /// <summary>
-        /// After the base parse, drops child menus that are not registered as submenus, and any
-        /// object listed in DiagramObjects more than once (later copies only), then clears hosted
-        /// cell content before rebuilding submenus.
+        /// Build C's OnLoadComplete (the readable ParseAndInstantiate). After the base load, drops
+        /// child menus that are not registered as submenus, and any object listed in
+        /// DiagramObjects more than once (later copies only), then clears hosted cell content
+        /// before rebuilding submenus.
         /// </summary>
-        protected override void ParseAndInstantiate()
+        protected override void OnLoadComplete()
         {
-            base.ParseAndInstantiate();
+            base.OnLoadComplete();
             this.Visible = this.GetVisibilityFlag();
-            var list = new GeometryCollection();
-            List<IHaveGeometry> list2 = new List<IHaveGeometry>();
-            foreach (IHaveGeometry current in DiagramObjects)
+            var list = new List<YJv.oJ2>();
+            List<YJv.oJ2> list2 = new List<YJv.oJ2>();
+            foreach (YJv.oJ2 current in DiagramObjects)
             {
                 MenuObject menu = current as MenuObject;
                 // A menu child is kept only on its first appearance and only if some cell maps to
@@ -102,7 +109,7 @@ namespace Quaratia.DocumentModel.Objects
                     list2.Add(current);
                 }
             }
-            foreach (IHaveGeometry geom in list)
+            foreach (YJv.oJ2 geom in list)
             {
                 this.DiagramObjects.Remove(geom);
             }

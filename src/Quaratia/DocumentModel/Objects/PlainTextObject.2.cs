@@ -17,7 +17,7 @@ using AdaptiveView = global::Jm8.Pma;
 namespace Quaratia.DocumentModel.Objects
 {
     /// <summary>
-    /// PlainTextObject's members that wait on pieces the tree lacks (DuplicateContext, TargetedText,
+    /// PlainTextObject's members that wait on pieces the tree lacks (DuplicateContext,
     /// RenderUtilities, AdaptiveViews, DocumentModeling.TextRun/StyleUpdating, the render
     /// context's IsDrawingText and text export, RoundedRectangles/ShapePath.GetPointLists/
     /// VectorShape.CreatePath, the painter's inner shadow yxqY.VApP and the model's Font); out of
@@ -38,12 +38,17 @@ namespace Quaratia.DocumentModel.Objects
             base.Duplicate(a);
         }
 
-        public override void ResetTargetedText()
+        /// <summary>
+        /// Replaces the text with its translation (build C's Translate, the readable
+        /// ResetTargetedText; TextRectObject and DynamicPanel translate their texts the same way).
+        /// </summary>
+        public override void Translate()
         {
-            Text = TargetedText.Validate(Text);
+            Text = global::Quaratia.Localization.Localizer.Translate(Text);
         }
 
-        public override IEnumerable<string> GetTextChoices()
+        /// <summary>The text a translation covers (build C's GetTranslationStrings, the readable GetTextChoices).</summary>
+        public override IEnumerable<string> GetTranslationStrings()
         {
             yield return Text;
         }
