@@ -527,6 +527,23 @@ namespace HxxX
             set { JmWf(PName.IMAGE, value); }
         }
 
+        /// <summary>
+        /// The background image setting of older files, which loading moves to Image
+        /// (VectorShape's after-load upgrade).
+        /// </summary>
+        public BmV.ImageAsset BackImage
+        {
+            get { return ValueOf<BmV.ImageAsset>(PName.BACK_IMAGE); }
+            set { JmWf(PName.BACK_IMAGE, value); }
+        }
+
+        /// <summary>The sides whose border is drawn.</summary>
+        public Position BorderVisibility
+        {
+            get { return ValueOf<Position>(PName.BORDER_VISIBILITY); }
+            set { JmWf(PName.BORDER_VISIBILITY, value); }
+        }
+
         // The resize constraints: the pins and the fixed size settings the constraints editor
         // reads and writes.
         public Position amu5() => ValueOf<Position>(PName.PIN_HORIZONTAL);

@@ -28,6 +28,15 @@ namespace IVT
             wxDc.FxDB.bJku(2606)
         };
 
+        /// <summary>
+        /// The open and save dialogs' filter pattern for prototype files, paired with the label
+        /// bJku(9026). iHA's Save As passes the same string (24130) inline after that label, and
+        /// build B's twin Gfg.FileHelper holds it as its third filter (qESJ(24130)). The other
+        /// filters the open dialogs read here (XTah, TTaT, ATa0, NTav, GTat, tTay) are hidden
+        /// strings no file of this build holds, so they are not written.
+        /// </summary>
+        public static readonly string PTaM = wxDc.FxDB.bJku(24130);
+
         public static bool JTxE(object value)
         {
             return NameList.Contains((string)value);

@@ -34,6 +34,14 @@ namespace Ix7j
         /// <summary>Sets how images drawn scaled are resampled.</summary>
         void PCys(Quaratia.Platform.Drawing.InterpolationMode mode);
 
+        /// <summary>
+        /// The colour filter images drawn next go through, and its setter (build A's twin is
+        /// PAk1.zFgn/uFge, build B's FrbA.kF5y/NF5a); null or off draws them plainly.
+        /// </summary>
+        ColorTransforms.ImageColorTransform bCyl();
+
+        void bCy1(ColorTransforms.ImageColorTransform value);
+
         /// <summary>Fills the whole surface with the color.</summary>
         void Clear(nxAg.NxAU color);
 

@@ -56,6 +56,8 @@ namespace Nxuv
 
         private bool opacityLocked;
 
+        private ColorTransforms.ImageColorTransform imageFilter;
+
         public vxu2(LineHeightOptions options)
         {
             VxDz.txDm.oWct5B();
@@ -225,6 +227,21 @@ namespace Nxuv
 
         /// <summary>SVG output keeps images as they are; the viewer resamples them.</summary>
         public void PCys(Quaratia.Platform.Drawing.InterpolationMode mode) { }
+
+        /// <summary>
+        /// The colour filter images drawn next go through. Build B's twin Trn1 also adds a filter
+        /// element to those images; its names are strings build C hides, so here the filter is
+        /// only kept and images are written unfiltered.
+        /// </summary>
+        public ColorTransforms.ImageColorTransform bCyl()
+        {
+            return imageFilter;
+        }
+
+        public void bCy1(ColorTransforms.ImageColorTransform value)
+        {
+            imageFilter = value;
+        }
 
         /// <summary>SVG output is not clipped to an area, so the visible area is unbounded.</summary>
         public Qxqy dCyR()

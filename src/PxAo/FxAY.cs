@@ -767,6 +767,10 @@ namespace PxAo
 
         public void PCys(Quaratia.Platform.Drawing.InterpolationMode mode) => throw new NotSupportedException();
 
+        public ColorTransforms.ImageColorTransform bCyl() => throw new NotSupportedException();
+
+        public void bCy1(ColorTransforms.ImageColorTransform value) => throw new NotSupportedException();
+
         public IEnumerable<gxqi.Qxqy> FCyP() => throw new NotSupportedException();
 
         public Ix7j.jx7C pCy5() => throw new NotSupportedException();

@@ -10,7 +10,7 @@ namespace UJo
     /// The data set of a repeater (build C; the readable RepeaterDataset): its columns, rows and
     /// cell values.
     /// </summary>
-    public abstract class BJY : pxsC.gxsT
+    public class BJY : pxsC.gxsT
     {
         /// <summary>The value of an empty cell (set by NJk.BJN's static constructor).</summary>
         public static NJk.BJN uTL2;
@@ -25,19 +25,26 @@ namespace UJo
         private readonly global::Overrides.OverridableValue<List<fJ1.EJ5>> columns = new global::Overrides.OverridableValue<List<fJ1.EJ5>>(null, true);
         private readonly global::Overrides.OverridableValue<List<yJ3.NJV>> rows = new global::Overrides.OverridableValue<List<yJ3.NJV>>(null, true);
 
-        // The class stays abstract while TypeName (a hidden string) is left out; the first default
-        // column the readable twin adds here is left out too, as its name is a hidden string.
-        protected BJY(gzw.qzn owner) : base(owner)
+        // As in the readable twin, a new data set starts with one default-named column and no
+        // rows (build C's callers rely on it: AddItemsToDataSetInfo renames column 0 in place).
+        // The hidden ids here, in TypeName, wTj6 and GetValue are the twin's StringTable ids, which
+        // are build C's ids for the same strings (C's own files use 1512, 92988, 184272 and 289568
+        // as the twin does: BmV.ImageAsset, fJ1.EJ5, Des.RepeaterView, QxbM.axbi).
+        public BJY(gzw.qzn owner) : base(owner)
         {
             Columns = new List<fJ1.EJ5>();
             Rows = new List<yJ3.NJV>();
+            DTj5(dTj8(), true, null);
         }
 
-        protected BJY(gzw.qzn owner, Guid id) : base(owner, id)
+        public BJY(gzw.qzn owner, Guid id) : base(owner, id)
         {
             Columns = new List<fJ1.EJ5>();
             Rows = new List<yJ3.NJV>();
+            DTj5(dTj8(), true, null);
         }
+
+        public override string TypeName => wxDc.FxDB.bJku(291722);
 
         #region Images
 
@@ -255,18 +262,56 @@ namespace UJo
 
         /// <summary>
         /// Inserts a column at index and gives every row an empty cell for it; listeners are told
-        /// before the change. A null name leaves the column unnamed: the twin's default name
-        /// (NextColumnName) is a hidden string and is left out.
+        /// before the change. A null name gives the next unused default name (NextColumnName).
         /// </summary>
         public void DTj5(int index, bool fireEvents = true, string name = null)
         {
             if (fireEvents)
                 OnDatasetChanged();
-            fJ1.EJ5 column = new fJ1.EJ5(Vmsi(), name);
+            fJ1.EJ5 column = new fJ1.EJ5(Vmsi(), name ?? NextColumnName());
             Columns.Insert(index, column);
             foreach (yJ3.NJV row in Rows)
             {
                 row.Add(CreateEmptyCell(column));
+            }
+        }
+
+        private string NextColumnName()
+        {
+            return wTj6(1).First();
+        }
+
+        /// <summary>
+        /// Default column names (the prefix and a number) whose numbers no column uses yet, the
+        /// lowest first (readable twin: GetUnusedColumnNames).
+        /// </summary>
+        public IEnumerable<string> wTj6(int count)
+        {
+            List<int> numbers = new List<int>();
+            IEnumerable<string> suffixes = ITLI()
+                .Where(columnName => columnName.StartsWith(wxDc.FxDB.bJku(184272)))
+                .Select(columnName => columnName.Substring(wxDc.FxDB.bJku(184272).Length));
+            foreach (string suffix in suffixes)
+            {
+                int number;
+                if (int.TryParse(suffix, out number))
+                {
+                    numbers.Add(number);
+                }
+            }
+            IOrderedEnumerable<int> usedNumbers = numbers.OrderBy(x => x);
+
+            int candidate = 1;
+            for (int produced = 0; produced < count; produced++)
+            {
+                while (usedNumbers.Contains(candidate))
+                {
+                    candidate++;
+                }
+                yield return wxDc.FxDB.bJku(184272) + candidate.ToString();
+                // The candidate moves past each number it yields, so one call never returns the
+                // same name twice.
+                candidate++;
             }
         }
 
@@ -519,6 +564,31 @@ namespace UJo
         public static NJk.BJN OTLM(object literal)
         {
             return new NJk.BJN((Quaratia.DocumentModel.Expressions.StringLiteral)literal);
+        }
+
+        /// <summary>
+        /// A cell value made from a widget's content: an image box gives its image (labelled with
+        /// the translated image label), or the empty value when it has none; any other widget
+        /// (which must be an oJ2) gives its text, or the empty value when that is blank (readable
+        /// twin: RepeaterDataset.CreateValueFromWidget).
+        /// </summary>
+        public static NJk.BJN GetValue(object widget)
+        {
+            Quaratia.DocumentModel.Objects.ImageBox imageBox = widget as Quaratia.DocumentModel.Objects.ImageBox;
+            if (imageBox != null)
+            {
+                BmV.ImageAsset image = imageBox.Image;
+                if (!image.IsEmpty())
+                {
+                    return KTLh(imageBox.Image, Localizer.Translate(wxDc.FxDB.bJku(198898)));
+                }
+                return uTL2;
+            }
+            if (global::MelsaVan.StringExtensions.IsBlank(((YJv.oJ2)widget).Text))
+            {
+                return uTL2;
+            }
+            return mTLw(((YJv.oJ2)widget).Text);
         }
     }
 }

@@ -410,6 +410,20 @@ namespace XxxR
             pendingChanges = null;
         }
 
+        /// <summary>
+        /// Reports a change of one setting to the listeners as a change of its value would: held
+        /// back inside EmWn and raised with the others when it ends.
+        /// </summary>
+        public void OnPropertyChanged(PName name)
+        {
+            if (pendingChanges != null)
+            {
+                pendingChanges.Add(name);
+                return;
+            }
+            propChangedHandlers?.Raise(this, new uv8.Tvu<PName>(name));
+        }
+
         private void OnPropValueChanged(object sender, S2p.ValueEventArgs<PName> e)
         {
             if (pendingChanges != null)

@@ -178,6 +178,18 @@ namespace exQj
             return new RUk.lUN(() => gfx.fCxo(), null);
         }
 
+        /// <summary>
+        /// Sets the colour filter that images drawn next go through; Dispose puts the previous
+        /// filter back (build A's twin is eAZd.PAZt.SAZn, build B's lrVk.hrVA.znvz).
+        /// </summary>
+        public static IDisposable PushImageFilter(object graphics, object filter)
+        {
+            var gfx = (Ix7j.jx7C)graphics;
+            var oldFilter = gfx.bCyl();
+            gfx.bCy1((ColorTransforms.ImageColorTransform)filter);
+            return new RUk.lUN(() => gfx.bCy1(oldFilter), null);
+        }
+
         /// <summary>A square handle (build A's twin is eAZd.PAZt.sASb); dynamicPanel outlines it in the dynamic-panel colour.</summary>
         public static void hmrG(object graphics, gxqi.Qxqy rect, bool inactive, bool selected = false, bool dynamicPanel = false)
         {

@@ -67,6 +67,10 @@ namespace ixuW
 
         public void PCys(Quaratia.Platform.Drawing.InterpolationMode mode) => innerSurface.PCys(mode);
 
+        public ColorTransforms.ImageColorTransform bCyl() => innerSurface.bCyl();
+
+        public void bCy1(ColorTransforms.ImageColorTransform value) => innerSurface.bCy1(value);
+
         public IEnumerable<gxqi.Qxqy> FCyP() => innerSurface.FCyP();
 
         public void tCyc(bool value) => innerSurface.tCyc(value);

@@ -52,6 +52,10 @@ public static class IxConstants {
 	// The rotate action's starting angle and X/Y offsets (a guess: no rotation, no offset).
 	public static readonly string DefaultDegreesValue = "0";
 	public static readonly string DefaultOffsetValue = "0";
+	// The rotate action's default anchor: the centre cell of the anchor picker (build C's
+	// Editors.Positioning.PositionPicker.PositionNames[4]), which build C's rotate panel lyb.GyR
+	// also shows when an action's anchor is empty.
+	public static readonly string DefaultAnchorValue = wxDc.FxDB.bJku(180778);
 
 	public static string LogicalComparisonOperatorFromPlatformEvalType(object a) {
 		// Looks up by stored name. The argument must be a string, or the cast throws.

@@ -4,19 +4,21 @@ using DiagramObjectPath = global::CF6.oFZ;
 namespace Quaratia.DocumentModel.Interaction
 {
     /// <summary>
-    /// The half that needs what the tree lacks: the info's data set name (GetDataSetName), the
-    /// case name overrides and their strings, the document version constants (Instinct4Version)
-    /// and the info's load hooks (EdgeCaseHooks, FiddleRowSelectors, Version).
+    /// The half that needs what the tree lacks: the case name overrides and their strings, the
+    /// document version constants (Instinct4Version) and the info's load hooks (EdgeCaseHooks,
+    /// FiddleRowSelectors, Version); no base in any build declares GetCaseName,
+    /// GetCaseNameIdentifier or an info Load(). The entry text reads the info's GetText(null)
+    /// (the readable GetDataSetName, which no build holds).
     /// </summary>
     public partial class IxDeleteItemsFromDataSetAction
     {
         /// <summary>
-        /// The data set name is looked up with a null argument here, and the key's display name
-        /// names the target widget.
+        /// The info's own text (its row selection, read with a null path as the sibling data set
+        /// actions do) and the key's display name, which names the target widget.
         /// </summary>
         protected override string GetInfoText(KeyValuePair<DiagramObjectPath, DeleteItemsFromDataSetInfo> kvp)
         {
-            return Strings.DeleteItemsFromDataSetDescription(kvp.Value.GetDataSetName(null), kvp.Key.C0Jv());
+            return Strings.DeleteItemsFromDataSetDescription(kvp.Value.GetText(null), kvp.Key.C0Jv());
         }
 
         protected override string GetCaseName(VersionNumber version)

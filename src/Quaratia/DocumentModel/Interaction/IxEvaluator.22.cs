@@ -7,10 +7,11 @@ using System.Collections.Generic;
 using PointD = global::Geometry.Vector2D;
 using DiagramObjectPath = global::CF6.oFZ;
 
-// Out half of IxEvaluator: members moved here from IxEvaluator.19.cs because they wait on pieces the
-// tree does not hold: the evaluated SetSize(path, obj, Func<SizeD?>, anchor) (its anchor names are
-// hidden strings in build A's closure ayl, IxEvaluator.15.cs), build A's show/hide step v1c7
-// (EvaluateTransition), and the layer's IsGroup test (PushPullSiblings, with PushPullWidgets).
+// Out half of IxEvaluator: members moved here from IxEvaluator.19.cs because they waited on pieces the
+// tree did not hold: the evaluated SetSize(path, obj, Func<SizeD?>, anchor) (build A's closure ayl in
+// IxEvaluator.15.cs, here with the anchor names CalculateSpacing tests), build A's show/hide step
+// v1c7 (EvaluateTransition, here SetVisible), and the layer's IsGroup test (PushPullSiblings, with
+// PushPullWidgets), which still has no twin.
 namespace Quaratia.DocumentModel.Interaction
 {
     public partial class IxEvaluator
@@ -54,6 +55,71 @@ namespace Quaratia.DocumentModel.Interaction
                     return null;
             }
             return new SizeD(width, height);
+        }
+
+        /// <summary>
+        /// Sets the widget to the evaluated size in each scope the path names (build A's SetSize
+        /// with its closure ayl in IxEvaluator.15.cs). No size or an equal size changes nothing. A
+        /// layer gives each child its own new rectangle (CalculateSpacing) and raises OnResize once
+        /// for itself; any other widget is shifted so that the anchor point stays put, then
+        /// resized. The enclosing panels are refitted at the end.
+        /// </summary>
+        private void SetSize(DiagramObjectPath path, DiagramObject obj, Func<SizeD?> eval, string anchor)
+        {
+            Visit(() =>
+            {
+                var newSize = eval();
+                if (!newSize.HasValue)
+                    return;
+                var size = newSize.Value;
+                if (obj.Size == size)
+                    return;
+                if (obj is Layer layer)
+                {
+                    var bounds = CalculateSpacing(layer, size, anchor);
+                    foreach (var child in bounds.Keys)
+                    {
+                        var rect = bounds[child];
+                        MoveWidget(path, child, rect.Location, true, true);
+                        SetSize(path, child, rect.Size, false);
+                    }
+                    RaiseEvent(layer, path, Quaratia.Constants.IxEventType.OnResize);
+                }
+                else
+                {
+                    // Growing a widget by 40 with a horizontally centred anchor shifts it left by
+                    // 20; a right-side anchor shifts it by the full 40. The anchor names are the
+                    // ones CalculateSpacing tests.
+                    var delta = size - obj.Size;
+                    double offsetX = 0d, offsetY = 0d;
+                    if (anchor == "Top" || anchor == "Middle" || anchor == "Bottom")
+                        offsetX = -delta.Width / 2d;
+                    else if (anchor != null && anchor.Contains("Right"))
+                        offsetX = -delta.Width;
+                    if (anchor == "Left" || anchor == "Middle" || anchor == "Right")
+                        offsetY = -delta.Height / 2d;
+                    else if (anchor != null && anchor.Contains("Bottom"))
+                        offsetY = -delta.Height;
+                    // The offset is relative, so a top-left anchor leaves the location unchanged.
+                    MoveWidget(path, obj, new PointD(offsetX, offsetY), false, true);
+                    // A size set explicitly turns off FitToContent, which would otherwise override
+                    // the new size.
+                    if (obj is DynamicPanel panel)
+                        panel.FitToContent = false;
+                    SetSize(path, obj, size, true);
+                }
+                FitParentPanels(path, obj);
+            }, path);
+        }
+
+        /// <summary>
+        /// Shows or hides the widget and raises OnShow or OnHide for it, as SetSelected raises
+        /// OnSelect or OnUnselect (build A's step v1c7, whose body no build holds).
+        /// </summary>
+        private void SetVisible(DiagramObjectPath path, DiagramObject obj, bool visible)
+        {
+            obj.Visible = visible;
+            RaiseEvent(obj, path, visible ? Quaratia.Constants.IxEventType.OnShow : Quaratia.Constants.IxEventType.OnHide);
         }
 
         private void PushPullWidgets(DynamicPanel panel, int oldState, int newState, bool fromHidden, bool vertical, DiagramObjectPath path)
@@ -142,7 +208,7 @@ namespace Quaratia.DocumentModel.Interaction
                 // Only applies when the action asks for it for this key and the panel is hidden.
                 var applied = info.ShowWhenSet(key) ? !visible : false;
                 if (applied)
-                    v1c7(path, panel, true);
+                    SetVisible(path, panel, true);
                 var needsUpdate = applied;
                 // When the panel fits its content, switching state can change its size, so the
                 // panel is resized only when the two states' sizes differ.

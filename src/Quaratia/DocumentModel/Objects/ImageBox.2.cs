@@ -29,14 +29,13 @@ using ShapeRect = global::nxqb.IPointQuad;
 namespace Quaratia.DocumentModel.Objects
 {
     /// <summary>
-    /// The members of ImageBox that wait on pieces the tree lacks (ImagesEnabled, the base's
-    /// ShouldAdapt, OnParentAdaptiveViewsChanged and _OnStateAdaptiveViewsChanged, AppHost's
-    /// Preferences, UseHighResolution and Imaging, the render context's SmoothScaling, jx7C's
-    /// IsPreview, InterpolationMode.None,
-    /// SmoothImageScaling, StyleUtil, ImageProxyFactory, ApplyInteractionStateImage, the model's
-    /// GetNotes, SetNotes, SetOwner and GetConnections, DocumentObject, ConnectionEdit,
-    /// StreamUtil, vxu2's PushGroup and PopGroup (their group element name is a string build C
-    /// hides), RenderUtil, ApplyImageStateToFormat, FileVersion); out of build until those exist.
+    /// The members of ImageBox that wait on pieces the tree lacks (the base's ShouldAdapt,
+    /// OnParentAdaptiveViewsChanged and _OnStateAdaptiveViewsChanged, AppHost's Preferences and
+    /// UseHighResolution, the render context's SmoothScaling, jx7C's IsPreview,
+    /// SmoothImageScaling, vxu2's PushGroup and PopGroup (their group element name is a string
+    /// build C hides), ApplyImageStateToFormat, FileVersion.ImageBorderReset); out of build until
+    /// those exist. The image filter scope is build C's exQj.dxQC.PushImageFilter, and a widget's
+    /// notes are build C's a0vQ, moved with HJi.qJy edits.
     /// </summary>
     public partial class ImageBox
     {
@@ -47,6 +46,14 @@ namespace Quaratia.DocumentModel.Objects
         protected override bool AllowAdaptiveLocation => ImagesEnabled();
 
         public override bool ShouldAdapt() => ImagesEnabled();
+
+        /// <summary>
+        /// Whether the box acts as a widget of its own: not when it is the expand or icon image
+        /// of a tree node, which the node places and selects for it (the outline panels,
+        /// kcJS.mcJZ and Wej.keC, skip these images the same way, and Table's CanBeInteracted
+        /// makes the same test for the item table of a menu).
+        /// </summary>
+        private bool ImagesEnabled() => !(R0Tc() is TreeNodeObject);
 
         public override bool IsTransparent
         {
@@ -139,7 +146,7 @@ namespace Quaratia.DocumentModel.Objects
                                 }
                                 else
                                 {
-                                    using (RenderUtil.PushImageFilter(gfx, ImageFilter))
+                                    using (exQj.dxQC.PushImageFilter(gfx, ImageFilter))
                                     {
                                         if (image.IsSvg())
                                             image.Draw(gfx, renderRect, 1d, false);
@@ -154,7 +161,7 @@ namespace Quaratia.DocumentModel.Objects
                         }
                         else
                         {
-                            using (RenderUtil.PushImageFilter(gfx, ImageFilter))
+                            using (exQj.dxQC.PushImageFilter(gfx, ImageFilter))
                             using (PushCornerClip(gfx, cornerRadius, hasOuterShadow, renderRect))
                             {
                                 if (image.IsSvg())
@@ -276,7 +283,7 @@ namespace Quaratia.DocumentModel.Objects
 
             using (exQj.dxQC.km68(gfx, default(PointD), double.NaN, double.NaN))
             {
-                using (RenderUtil.PushImageFilter(gfx, ImageFilter))
+                using (exQj.dxQC.PushImageFilter(gfx, ImageFilter))
                 using (PushCornerClip(gfx, cornerRadius * scale, hasOuterShadow, rect))
                 {
                     if (_preserveCornersRect == QuadRect.rWyH || IsBaseImageVector)
@@ -507,10 +514,40 @@ namespace Quaratia.DocumentModel.Objects
             imageBox.AttributedString = placedObject.AttributedString.Ov43();
             imageBox.Name = placedObject.Name;
             imageBox.ToolTip = placedObject.ToolTip;
-            imageBox.SetNotes(placedObject.a0vQ());
+            // The source's notes are not set on the image here: build C keeps notes on the
+            // diagram by owner id, and the callers (PM6.RMZ, sQP.HQ4) move them to the image with
+            // undoable HJi.qJy edits.
             imageBox.SetOwner(((pxsC.gxsT)source).Vmsi());
 
             return imageBox;
+        }
+
+        /// <summary>
+        /// Gives the snapshot the look of its source in one interaction state, the way
+        /// CombineToImageBox builds its state styles: only a state the source has a style for
+        /// gets a state style here, holding the source drawn in that state.
+        /// </summary>
+        private static void ApplyInteractionStateImage(IxStyleState state, ImageBox imageBox, object source, bool asVector, bool hasText, double scale)
+        {
+            var placedObject = (PlacedObject)source;
+            if (placedObject.W00C()[state] == null)
+                return;
+
+            var styleName = asVector ? @"Vector Snapshot" : @"Bitmap Snapshot";
+            var stateStyle = CreateImageStyle(new List<dxd7.PropertyValue>(), styleName, imageBox, false);
+            imageBox.W00C()[state] = stateStyle;
+
+            if (asVector)
+            {
+                stateStyle.Image = RenderSvgImage(new[] { placedObject }, state, out _);
+                return;
+            }
+
+            using (placedObject.O0MG(state, placedObject.CurrentAdaptiveView))
+            using (var bitmap = ((TextRectObject)source).RenderToBitmap(hasText, scale))
+            {
+                stateStyle.Image = lvt.gvv.LvCe(bitmap, string.Empty, -1, true);
+            }
         }
 
         public static ImageBox CombineToImageBox(object diagram, List<PlacedObject> selectedObjects, object objectsToRender, bool asVector, out List<MelsaVanLib.Edits.CommandEditBase> edits)
@@ -546,9 +583,11 @@ namespace Quaratia.DocumentModel.Objects
                     }
                 }
 
-                foreach (var connection in obj.GetConnections())
+                // The object's notes move to the image (build C's a0vQ and HJi.qJy, as PM6.RMZ
+                // does for a shape turned into an image).
+                foreach (var connection in obj.a0vQ())
                 {
-                    edits.Add(new ConnectionEdit(connection, ((pJE.tJh)diagram).BaseDiagram, img));
+                    edits.Add(new HJi.qJy(connection, ((pJE.tJh)diagram).BaseDiagram, img));
                 }
 
                 foreach (var conn in connectors)

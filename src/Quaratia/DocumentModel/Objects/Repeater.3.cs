@@ -26,8 +26,7 @@ namespace Quaratia.DocumentModel.Objects
     //   AdaptiveRepeaterStyle (hidden strings; no wxDc.FxDB.bJku id for them is known): the new-
     //   repeater constructor, UpdateOverrides and AdaptiveRepeaterStyle, and what is built on the
     //   last (AdaptiveStylesFor, AdaptiveRepeaterChain, MyRepeaterStyle, DefaultRepeaterChain,
-    //   SetRepeaterStyle, MoveAdaptiveStyle, CopyViewToAll, Update); also a concrete UJo.BJY
-    //   (abstract while its TypeName is left out). Joined to C: chain.Head.CopyFrom(chain.Flatten(
+    //   SetRepeaterStyle, MoveAdaptiveStyle, CopyViewToAll, Update). Joined to C: chain.Head.CopyFrom(chain.Flatten(
     //   AugmentedElement.Empty), true, true) is head.Head.smWr(chain.SelectProps(
     //   AugmentedElement.amRk), true, true) (oJ2.G0yB), style.ModifyBeyondBase(list) is
     //   new AugmentedElementChain(style).ClearProps(list) (oJ2.ClearOverriddenProperty) and
@@ -37,15 +36,15 @@ namespace Quaratia.DocumentModel.Objects
     //   PaintOverlays (build C's oJ2 has none of them);
     // - the document's repeater index (qzn.GetRepeaterIndex) and AdaptiveViewUtils.GetReference:
     //   RepeaterObjectAdded (AdaptiveViewUtils.ForEachView is written);
-    // - the paint API: Skin, RenderContext's
-    //   IsGeneratingThumbnail, GetRenderMode and GetOverlayGraphics, yYH.PushRendering and
-    //   IxEvaluator.PushDiagram: Render, PaintItem, RenderInvisible, PaintMask;
-    // - the item-reference and function names ItemExpressions and FunctionNames (hidden strings),
-    //   IxSetImageAction.SupportedTypeNames and the data set's
-    //   GetUnusedColumnNames (wTj6), RegisterImage (VTj3) and one-argument GetValue (their
-    //   twins in RepeaterDataset need hidden strings: the default column-name prefix, the name
-    //   format on collision and the image value's label): the data-from-widgets and item-load
-    //   action members.
+    // - the paint API: RenderContext's IsGeneratingThumbnail, GetRenderMode and
+    //   GetOverlayGraphics, yYH.PushRendering and the repeater mask colour (Skin.DynamicVersions
+    //   .GetRepeaterMaskColor): Render, RenderInvisible, PaintMask. Joined to C: Skin.Current is
+    //   norratra.HtN.Current (its default font TClS), Skin.DynamicVersions the current colour
+    //   theme HtN.avcn(), a colour's Modified() fill NxAU.Pm7S(), IxEvaluator.PushDiagram is
+    //   v1g5 (as ReferenceDiagramObject enters a repeater scope);
+    // - the item-reference and function names ItemExpressions and FunctionNames (hidden strings):
+    //   the item-load action members. Joined to C: IxSetImageAction.SupportedTypeNames is the
+    //   action's type filter StateName (IxAction.PassesFilter tests ActualTypeName against it).
     public partial class Repeater
     {
         public Repeater(gzw.qzn context) : base(context, Guid.NewGuid())
@@ -301,11 +300,11 @@ namespace Quaratia.DocumentModel.Objects
 
             if (IsInnerRepeater)
             {
-                graphics.tCym(Skin.DynamicVersions.WarningColor.Modified(), Rect);
+                graphics.tCym(global::norratra.HtN.avcn().WarningColor.Pm7S(), Rect);
                 string s = StringResources.PrebuildRendererDiagramView_SetEditOnRepeaterShowChild;
                 graphics.fCxL(s
-                                , Skin.Current.GetDefaultFont()
-                                , Skin.DynamicVersions.PrimaryTextColor.Modified()
+                                , global::norratra.HtN.Current.TClS()
+                                , global::norratra.HtN.avcn().PrimaryTextColor.Pm7S()
                                 , Rect);
             }
             else if (!BaseDiagram.t0wr() || context.IsExporting() || context.IsGeneratingThumbnail())
@@ -383,7 +382,7 @@ namespace Quaratia.DocumentModel.Objects
             using (exQj.dxQC.km68(graphics, itemRect.Location + LocationInDiagram, double.NaN, double.NaN))
             using (itemId.HasValue ? PushItemKey(itemId.Value) : null)
             using (BaseDiagram.gTze())
-            using (context.Evaluator.PushDiagram(BaseDiagram))
+            using (context.Evaluator.v1g5(BaseDiagram))
             {
                 Rect localRect = itemRect.FWM7(Point.Zero);
                 Rect contentBounds = EvaluateObjectBounds(true, true, false, false, false);
@@ -458,8 +457,8 @@ namespace Quaratia.DocumentModel.Objects
                     data.STjj(data.lTjr(), false);
                 }
 
-                // With no widgets the data set still gets one unnamed column, so it is never left
-                // without columns.
+                // With no widgets the data set still gets one default-named column, so it is never
+                // left without columns.
                 if (widgetCount == 0)
                 {
                     data.DTj5(0, false, null);
@@ -543,7 +542,7 @@ namespace Quaratia.DocumentModel.Objects
 
         private void AddItemLoadAction(fJ1.EJ5 column, iFk.TreeMapNode caseNode, DiagramObject widget)
         {
-            if (IxSetImageAction.SupportedTypeNames.Contains(widget.ActualTypeName))
+            if (IxSetImageAction.StateName.Contains(widget.ActualTypeName))
             {
                 AddSetImageAction(column, caseNode);
                 return;

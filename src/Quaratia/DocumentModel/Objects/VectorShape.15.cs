@@ -19,8 +19,9 @@ namespace Quaratia.DocumentModel.Objects
     // yxqY.3), the pruning predicates keu/kev/kew and zIPU; CompoundVectorBounds/rype/vyp0 build A's
     // FA45.EA4P/CAed.aAet with kfc/kfd/kfe and gypW; byzy the ray tests of LxAn.xxAf;
     // VectorIsUniformBorder lxAZ.IsUniformBorder; OnPaintContainer a base paint hook C lacks.
-    // Also moved out of VectorShape.12.cs: the members that wait on the upgrade chain (base
-    // FixupAfterLoad, LoadedVersion/FileVersion), the readable rotated Rectangle, ImageTile and
+    // Also moved out of VectorShape.12.cs: the members that wait on the upgrade chain (the
+    // after-load fixup, now on C's hook OnLoadComplete and LmsG, still waits on the FileVersion
+    // feature versions, d1xG and the upgrade steps), the readable rotated Rectangle, ImageTile and
     // IRendererServices of the image export, the smart-point descriptor (PathGeometryDescriptor,
     // LayoutRect, NotchGeometry), the style-state resolver and the icon/label shape kinds.
     public partial class VectorShape
@@ -77,7 +78,9 @@ namespace Quaratia.DocumentModel.Objects
                     // the plain border width is used.
                     double frameWidth = renderState != null ? strokeScale + renderState.Width : BorderWidth;
 
-                    jxqo.yxqY painter = jxqo.yxqY.dWvW(e00q(), Shape, _CachedInternalSizingRect.RCh7(), frameWidth, BoxModel, SmartInfo?.Copy(), renderScale, false);
+                    // Build C's painter only reads the smart-point descriptor (as RenderInvisible
+                    // passes it), so the shape's own descriptor is given rather than a copy.
+                    jxqo.yxqY painter = jxqo.yxqY.dWvW(e00q(), Shape, _CachedInternalSizingRect.RCh7(), frameWidth, BoxModel, SmartInfo, renderScale, false);
                     painter.iCh4();
                     painter.YA2S(styleState);
 
@@ -327,18 +330,18 @@ namespace Quaratia.DocumentModel.Objects
             CalculateSizingFlags();
             base.OnResized(e);
         }
-        // from VectorShape.6.cs
-        protected override void FixupAfterLoad()
+        // from VectorShape.6.cs (the readable FixupAfterLoad: build C's after-load hook is OnLoadComplete)
+        protected override void OnLoadComplete()
         {
             if (Location.IsNaN())
             {
-                Logger.Warn(StringTable.Get(339390), new object[] { ToString(), Shape, Location, Size });
+                DebugTools.DebugSettings.PrintInfo(StringTable.Get(339390), new object[] { ToString(), Shape, Location, Size });
                 q0h3(new Point(100, 100), false, true);
             }
 
             if (Size.HasUndefined)
             {
-                Logger.Warn(StringTable.Get(339464), new object[] { ToString(), Shape, Location, Size });
+                DebugTools.DebugSettings.PrintInfo(StringTable.Get(339464), new object[] { ToString(), Shape, Location, Size });
                 G0hG(new Size(100, 100), false, true);
             }
             else if (Size.Width > 20000 || Size.Height > 20000)
@@ -349,33 +352,33 @@ namespace Quaratia.DocumentModel.Objects
                 {
                     clipped = new Rect(Point.Zero, Math.Min(bounds.Width, 20000), Math.Min(bounds.Height, 20000));
                 }
-                Logger.Warn(StringTable.Get(339530), new object[] { ToString(), Shape, Location, Size });
+                DebugTools.DebugSettings.PrintInfo(StringTable.Get(339530), new object[] { ToString(), Shape, Location, Size });
                 G0hG(clipped.Size, false, true);
                 q0h3(clipped.Location, false, true);
             }
 
             // The base fixup runs after the location and size repairs, so it sees the repaired
             // geometry.
-            base.FixupAfterLoad();
+            base.OnLoadComplete();
 
-            if (LoadedVersion() < FileVersion.BackImageToImage)
+            if (LmsG() < FileVersion.BackImageToImage)
             {
-                IEnumerable<Style> styles = StyleOverrides.Values.Concat(new Style[] { MyStyle });
-                foreach (Style style in styles.Where(style => style != null))
+                IEnumerable<HxxX.lxxp> styles = G0sF.Values.Concat(new HxxX.lxxp[] { MyStyle });
+                foreach (HxxX.lxxp style in styles.Where(style => style != null))
                 {
                     style.Image = style.BackImage;
                     style.OnPropertyChanged(PName.BACK_IMAGE);
                 }
             }
 
-            if (LoadedVersion() < FileVersion.ShapeUpdate)
+            if (LmsG() < FileVersion.ShapeUpdate)
             {
                 SetShape(Shape, true, true, false);
             }
 
             var sizingRect = SizingRect;
-            bool rotated90 = Tools.IsRotated90(sizingRect.Rotation);
-            bool rotated270 = Tools.IsRotated270(sizingRect.Rotation);
+            bool rotated90 = sizingRect.Rotation.IsAngle90();
+            bool rotated270 = sizingRect.Rotation.IsAngle270();
             bool rotatedSideways = rotated90 | rotated270;
             bool oddWidth = sizingRect.Width.IsOdd();
             bool oddHeight = sizingRect.Height.IsOdd();
@@ -383,9 +386,10 @@ namespace Quaratia.DocumentModel.Objects
             // The legacy line offsets depend on rotation and odd or even sizes, so the line stays
             // on the same pixel row or column after the upgrade.
             Point location;
-            switch (r1x3)
+            switch (LegacyType)
             {
-                case VectorLegacyType.RoundedRectangle:
+                // The rounded legacy kind (RoundedRectangle in the readable twin).
+                case VectorLegacyType.RoundedFlowShape:
                     double ratio;
                     if (Shape != Quaratia.Platform.Shape.StackedRect)
                     {
@@ -462,9 +466,9 @@ namespace Quaratia.DocumentModel.Objects
                     break;
             }
             // The legacy marker is cleared so these adjustments run only once.
-            r1x3 = VectorLegacyType.None;
+            LegacyType = VectorLegacyType.None;
 
-            if (LoadedVersion() < FileVersion.BorderVisibilityShapes)
+            if (LmsG() < FileVersion.BorderVisibilityShapes)
             {
                 UpgradeLegacyShape();
                 // Legacy shapes that showed only one border become rectangles with a single
@@ -473,19 +477,19 @@ namespace Quaratia.DocumentModel.Objects
                 {
                     case Quaratia.Platform.Shape.RoundedTop:
                         shape = Quaratia.Platform.Shape.Rectangle;
-                        GetOwnStyle().BorderVisibility = Quaratia.Platform.Position.TopFill;
+                        AdaptiveStyle(CurrentAdaptiveView).BorderVisibility = Quaratia.Platform.Position.TopFill;
                         break;
                     case Quaratia.Platform.Shape.RoundedBottom:
                         shape = Quaratia.Platform.Shape.Rectangle;
-                        GetOwnStyle().BorderVisibility = Quaratia.Platform.Position.BottomFill;
+                        AdaptiveStyle(CurrentAdaptiveView).BorderVisibility = Quaratia.Platform.Position.BottomFill;
                         break;
                     case Quaratia.Platform.Shape.RoundedLeft:
                         shape = Quaratia.Platform.Shape.Rectangle;
-                        GetOwnStyle().BorderVisibility = Quaratia.Platform.Position.LeftFill;
+                        AdaptiveStyle(CurrentAdaptiveView).BorderVisibility = Quaratia.Platform.Position.LeftFill;
                         break;
                     case Quaratia.Platform.Shape.RoundedRight:
                         shape = Quaratia.Platform.Shape.Rectangle;
-                        GetOwnStyle().BorderVisibility = Quaratia.Platform.Position.RightFill;
+                        AdaptiveStyle(CurrentAdaptiveView).BorderVisibility = Quaratia.Platform.Position.RightFill;
                         break;
                     default:
                         if (shape >= Quaratia.Platform.Shape.LegacyRectangleFirst && shape <= Quaratia.Platform.Shape.LegacyRectangleLast)
@@ -496,7 +500,7 @@ namespace Quaratia.DocumentModel.Objects
                 }
                 Shape = ShapeGeometry.Build(SizingRect, CornerRadius, ref SmartInfo, Shape);
             }
-            else if (LoadedVersion() < FileVersion.ParagraphShape)
+            else if (LmsG() < FileVersion.ParagraphShape)
             {
                 if (Shape == Quaratia.Platform.Shape.Paragraph)
                 {
@@ -508,7 +512,7 @@ namespace Quaratia.DocumentModel.Objects
                 }
             }
 
-            if (LoadedVersion() < FileVersion.ShapeUpdate)
+            if (LmsG() < FileVersion.ShapeUpdate)
             {
                 UpgradeCurvePoints();
             }
@@ -520,7 +524,7 @@ namespace Quaratia.DocumentModel.Objects
             // fill and no border.
             if (!vectorPoints.Any())
             {
-                if (ShapeTools.IsCustomShape(Shape))
+                if (global::Quaratia.Platform.PlatformEnumExtensions.IsVector(Shape))
                 {
                     Shape = Quaratia.Platform.Shape.Rectangle;
                     Fill = FillFactory.DefaultFill();
@@ -680,7 +684,7 @@ namespace Quaratia.DocumentModel.Objects
             Shape = PathGeometryDescriptor.ApplyCustomizations(SizingRect, CornerRadius, ref SmartInfo, Shape);
             // The previous kind is checked too, so special text is regenerated when a shape leaves
             // a special kind as well as when it enters one.
-            if (ShapeUtil.IsSpecialShape(Shape) || ShapeUtil.IsSpecialShape(previousShape))
+            if (global::Quaratia.Platform.PlatformEnumExtensions.IsRoundedPointShape(Shape) || global::Quaratia.Platform.PlatformEnumExtensions.IsRoundedPointShape(previousShape))
             {
                 GenerateSpecialTextShape();
             }
