@@ -28,8 +28,8 @@ namespace qoX
   // - IVT.HVG.sTxD(path), the folder-form test, whose extension the code hides, used by c086 and
   //   y08p (hdw._67.Okplh uses it too);
   // - Ww8.rwa, build C's package part reader (Rs58; dFt.oFv uses it too), used by
-  //   OpenPackageStream (and so Dop.12's i0do and M09T) and Y9a.SyncResources (Ls59) and
-  //   Y9a.RvmS (Ks5d);
+  //   OpenPackageStream (and so Dop.12's i0do and M09T) and Y9a.SyncResources (Ls59); Y9a.RvmS
+  //   reads the update info with Hwj.EwC.Gseb, as EwC.bseC does;
   // - Quaratia.DocumentModel.Collaboration.DesignWidgetGhostLocator and wYP.wYl.y0Dt/a0Dw (the
   //   container's ids and ghost locators), used by Y9a.Ovm5, which nothing calls yet.
   public partial class Dop
@@ -132,7 +132,7 @@ namespace qoX
         }
         using (Stream input = pVo.jT39(((dVe)storage).NC5e(newestItem.Key.Path)))
         {
-          return rwa.Ks5d(input, false, out errorMessage, out version);
+          return Hwj.EwC.Gseb(input, false, out errorMessage, out version);
         }
       }
 

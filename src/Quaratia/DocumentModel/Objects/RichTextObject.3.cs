@@ -17,7 +17,7 @@ namespace Quaratia.DocumentModel.Objects
     /// container base's SerializeStyle(IxStyleState) and UpdateChildren, InlineLink's
     /// SerializeStyle, InteractionStyle with GetActiveInteractionStyle, TextStyles,
     /// WidgetStateStyleManager.OffsetsText, RichTextPanel's GetTextOffset and Update,
-    /// GetTextPadding, RenderHelper.ApplySizeHint, the render context's TextCollector and
+    /// GetTextPadding, the render context's TextCollector and
     /// IsCollectingText, jx7C.ToMatrix, AttributedStringHelper, DocumentVersion,
     /// GetSavedProperties, LegacyRichTextPanel.Detach, IUpgradeListener/UpgradeListeners; out of
     /// build until those exist.
@@ -77,7 +77,7 @@ namespace Quaratia.DocumentModel.Objects
             if (w == null)
                 return InvalidRect(true);
 
-            return RenderHelper.ApplySizeHint(InvalidRect(true), w.Value, true);
+            return exQj.dxQC.Em6r(InvalidRect(true), w.Value, true);
         }
 
         /// <summary>
