@@ -39,6 +39,20 @@ namespace eRg
             Content = TMgW;
         }
 
+        /// <summary>
+        /// The submit button picker of gM2.bM9: the list offers the page's widgets, filled the way
+        /// Fyd.hyx.iMZY fills its own list, and only one item stays checked, since SubmitButton
+        /// reads a single value.
+        /// </summary>
+        public eRU(pJE.tJh diagram)
+        {
+            VMgq = true;
+            InitializeComponents();
+            OMgu.tyZ3(diagram.Vmsi());
+            OMgu.DiagramObjects = diagram.L0wy();
+            OMgu.QCRL();
+        }
+
         private void OnFocusRequested(object a, System.EventArgs b)
         {
             searchBox.Focus();

@@ -16,13 +16,16 @@ namespace gM2
     /// Members of bM9 that wait on lost or out-of-build pieces (kept out of the build; moved here
     /// unchanged from bM9.7.cs): HymW and the lost per-section menu builders it calls (QyBG, uyBt,
     /// vyWa, Kym1, Yymu, oymA, AyWo, eym9, myWu, cyWk, Kymn, QyWc, ByWs, declared nowhere); the
-    /// dialogs that the tree lacks (jRF.KRJ, AR6.FRZ, jR3.ORV, SRP.MRl) or whose constructors it
-    /// lacks (Yyc.NyB with six arguments, eRg.eRU with one), with IymL, which calls lymj; the
-    /// row/column deletes and the node icon dialog that hGr.jGI lacks (otAw, mtX6, JtA0: build B's
-    /// twins eAq.sj0T, ij0m and yj0a need hidden strings whose build C ids are unknown);
-    /// lMo.IMY.DysK; gL3.GLV.dh5k; and the paste-inside test of XyBI (F3Ml: the twins call
-    /// sR1.Wg23 and FI6j.iIJN, declared nowhere; TxCT.pxCG there is build C's name of
-    /// ValueListControls.ValueListControl).
+    /// dialogs that the tree lacks (AR6.FRZ, jR3.ORV, SRP.MRl; build B's twins lsX.Hsf and
+    /// Jsd.Rs3 are declared nowhere either) or whose constructors it lacks (Yyc.NyB with six
+    /// arguments), with IymL, which calls lymj; the row/column deletes and the node icon dialog
+    /// that hGr.jGI lacks (otAw, mtX6, JtA0: build B's twins eAq.sj0T, ij0m and yj0a need hidden
+    /// strings whose build C ids are unknown); gL3.GLV.dh5k; and the paste-inside test of XyBI
+    /// (F3Ml: the twins call sR1.Wg23 and FI6j.iIJN, declared nowhere). The max-length dialog is
+    /// RP10.Core.MaxLengthEditor (build B's bs9.vsR), the submit button dialog eRg.eRU, the list
+    /// cast TxCT.pxCG is ValueListControls.ValueListControl (its DataItems, as PropertyMap seeds
+    /// iyux), and lMo.IMY.DysK is IMY.DeleteSelectedVectorPoints (build B's GQI.rOqZ, called by
+    /// the twin handler LQ5.rQF.OnEditorAction).
     /// </summary>
     public abstract partial class bM9
     {
@@ -58,7 +61,7 @@ namespace gM2
         // moved from bM9.2.cs
         private static void pymU(object sender, object e)
         {
-            jRF.KRJ dialog = new jRF.KRJ();
+            RP10.Core.MaxLengthEditor dialog = new RP10.Core.MaxLengthEditor();
             // The dialog is seeded from the first selected item, which must be a TextBox or the
             // cast throws.
             dialog.MaxLength = ((TextBox)Wgh.zgc.First<YJv.oJ2>(GetAllObjects(true))).MaxLength;
@@ -191,7 +194,7 @@ namespace gM2
 
         private static void oyBk(Object sender, Object e)
         {
-            EditorModel.DysK(true);
+            EditorModel.DeleteSelectedVectorPoints(true);
         }
 
         private static void QyBE(Object sender, Object e)
@@ -262,13 +265,13 @@ namespace gM2
                 Byuk.Info.gW9T(frames.All(f => f.Scrollbars == FrameScrollBars.Scroll));
                 Tyu3.Info.gW9T(frames.All(f => f.Scrollbars == FrameScrollBars.Hidden));
                 var preview = ((InlineFrame)first).Preview;
-                ((TxCT.pxCG)ayu1.Info).GWpr(new[] { InlineFrame.GetFramePreviewString(preview) });
+                ((ValueListControls.ValueListControl)ayu1.Info).DataItems = new object[] { InlineFrame.GetFramePreviewString(preview) };
                 ayu1.Info.gW9T(InlineFrame.GetFramePreviewString(preview));
             }
             else if (first is TextBox)
             {
                 var inputType = ((TextBox)first).Type;
-                ((TxCT.pxCG)iyux.Info).GWpr(new[] { InputTypeFunctions.Name(inputType) });
+                ((ValueListControls.ValueListControl)iyux.Info).DataItems = new object[] { InputTypeFunctions.Name(inputType) };
             }
             else if (first is Screenshot)
             {

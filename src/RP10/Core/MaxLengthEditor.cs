@@ -17,6 +17,14 @@ namespace RP10.Core {
     private NumericField fMPt;
     private string AMPh;
 
+    /// <summary>
+    /// Builds the label and number field, so MaxLength can be set before the dialog is shown
+    /// (gM2.bM9's max-length command does so).
+    /// </summary>
+    public MaxLengthEditor() {
+      BuildLayout();
+    }
+
     private void BuildLayout() {
       GridLayout engine = new GridLayout();
       engine.Oshq(new UnitSize[] { UnitSize.Fit, UnitSize.OneProportion });
