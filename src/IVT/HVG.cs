@@ -98,6 +98,15 @@ namespace IVT
         }
 
         /// <summary>
+        /// Whether a file is at the path. The clipboard data (NxZH.yxZd) tests a dropped file with
+        /// this before it opens it with FileMode.Open, whose missing-file error it does not catch.
+        /// </summary>
+        public static bool qTxo(object path)
+        {
+            return File.Exists((string)path);
+        }
+
+        /// <summary>
         /// Whether the path names a project file, by the project extension, ignoring case. Null
         /// gives false.
         /// </summary>

@@ -426,7 +426,9 @@ namespace hGr {
         }
 
         private void FtA2(object sender, L2v.n22 e) {
-            FtAp().KtZy();
+            // Build B's twin clears the header bar's focus here (rnG.ResetState, the control's
+            // OYUP); build C's name of that call is Blur.
+            FtAp().Blur();
             if (e.Rvga()) {
                 qtA6().InteractionTree.NFg(null);
             }

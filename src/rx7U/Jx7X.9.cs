@@ -219,6 +219,25 @@ namespace rx7U
             return bmLw(list2);
         }
 
+        /// <summary>
+        /// True once every exit of the node has been taken (HmzJ, which HmLM sets as the walk
+        /// leaves a node, holds no false). Build A's twin of zmL9 (HAk7.QADY) prefers nodes whose
+        /// exit map still holds a false.
+        /// </summary>
+        private bool CmLN
+        {
+            get { return !HmzJ.ContainsValue(false); }
+        }
+
+        /// <summary>
+        /// True for a node that is not a crossing (Tmzm unset). Build A's twin of zmL9 falls back
+        /// to the crossing nodes (HAk7.jADK) when no node has an exit left.
+        /// </summary>
+        private bool AmLg
+        {
+            get { return !Tmzm; }
+        }
+
         private static IEnumerable<List<xxAf>> zmL9(List<List<xxAf>> thisIntersectingPaths,
             List<List<xxAf>> otherIntersectingPaths, Manifold<xxAf> shape1, Manifold<xxAf> shape2,
             List<sPq<int, int>> intersections)
