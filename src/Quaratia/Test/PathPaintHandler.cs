@@ -1,6 +1,7 @@
 using Quaratia.Client;
-using Quaratia.WindowlessControls.OData;
-using Quaratia.WindowlessControls;
+using ListViewItemChangeHandlerShim = global::XOFN.YOFg;
+using IPathElement = global::YAA2.NAAJ;
+using IVisualDrawingContext = global::f1JK.i1Ju;
 using Newtonsoft.Json.Converters;
 using System.ServiceModel.Channels;
 using Quaratia.Platform;
@@ -14,7 +15,7 @@ namespace Quaratia.Test {
 		/// because the path is null.
 		/// </summary>
 		public override void OnPaint(IVisualDrawingContext r) {
-			PathElementPainter.Paint(path, r.Translate(), GetPaintStyle(), path.TypeName);
+			global::Grlw.srlE.grlm(path, r.a1Jl(), wO9U(), path.TypeName);
 			base.OnPaint(r);
 		}
 

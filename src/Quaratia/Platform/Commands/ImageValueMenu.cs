@@ -1,16 +1,14 @@
 using System.Collections.Generic;
 using Quaratia.Platform;
 using Quaratia.Platform.Component.Commands;
-using Quaratia.Platform.DataObject;
 using ImageUriLocator = Quaratia.Platform.ImageUri.Locator;
-using IComparablePropertyValue = Quaratia.Platform.Properties.DataObject.IComparablePropertyValue;
 
 namespace Quaratia.Platform.Commands
 {
     /// <summary>
     /// Menu listing values shown with an icon and a text.
     /// </summary>
-    public class ImageValueMenu : HoverList
+    public class ImageValueMenu : BasicCommand
     {
         #region Fields
 

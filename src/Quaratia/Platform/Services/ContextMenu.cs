@@ -1,9 +1,7 @@
-using Quaratia.Platform.Command.Debug;
-using Quaratia.Platform.Command.Diagram.Selection;
 using Quaratia.Platform.Commands;
 using Quaratia.Platform.Component.Commands;
-using Quaratia.Platform.DataObject;
-using Quaratia.Platform.Value;
+using MenuModel = global::lMoT.MMoH;
+using MenuValue = global::Menus.MenuItem;
 using System;
 
 namespace Quaratia.Platform.Services
@@ -11,7 +9,7 @@ namespace Quaratia.Platform.Services
     /// <summary>
     /// Context menu trigger that accepts only menu values.
     /// </summary>
-    public class ContextMenu : HoverList
+    public class ContextMenu : BasicCommand
     {
         public ContextMenu() : base(CommandType.ContextMenu)
         {

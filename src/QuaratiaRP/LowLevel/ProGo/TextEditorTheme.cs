@@ -1,3 +1,6 @@
+using UiFont = global::FontServices.FontSpec;
+using UiColor = global::KABK.fABu;
+
 namespace QuaratiaRP.LowLevel.ProGo
 {
 	public abstract class TextEditorTheme
@@ -12,7 +15,7 @@ namespace QuaratiaRP.LowLevel.ProGo
 		{
 			get
 			{
-				return TextResources.Lookup(EncodedStrings.Get(441164));
+				return global::Quaratia.Localization.Localizer.Translate(EncodedStrings.Get(441164));
 			}
 		}
 
@@ -37,7 +40,7 @@ namespace QuaratiaRP.LowLevel.ProGo
 		{
 			get
 			{
-				return UiColor.FromRgb(49, 106, 197);
+				return UiColor.iABR(49, 106, 197);
 			}
 		}
 	}

@@ -8,7 +8,7 @@ namespace Quaratia.Platform.Component.Commands
     /// </summary>
     public class RectangleCommandArgument : CommandArgument
     {
-        private readonly Dispatcher _optionsEventDispatcher = new Dispatcher();
+        private readonly global::pIyO.SimpleWeakEvent _optionsEventDispatcher = new global::pIyO.SimpleWeakEvent();
         private bool _xEnabled;
         private bool _yEnabled;
         private bool _widthEnabled;
@@ -44,7 +44,7 @@ namespace Quaratia.Platform.Component.Commands
 
         private void FireOptionsChanged()
         {
-            _optionsEventDispatcher.Fire(this, EventArgs.Empty);
+            _optionsEventDispatcher.Raise(this, EventArgs.Empty);
         }
 
         public bool XEnabled

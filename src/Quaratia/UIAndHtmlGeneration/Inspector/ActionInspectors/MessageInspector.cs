@@ -1,4 +1,5 @@
-using Quaratia.Client.Resources;
+using SectionInspector = global::JbL.sbj;
+using LabelControl = global::V0H.TextLabel;
 using Quaratia.Platform;
 
 namespace Quaratia.UIAndHtmlGeneration.Inspector.ActionInspectors
