@@ -338,7 +338,9 @@ namespace AwX
                     var currentManifest = CurrentAccount.ssnY();
                     CurrentAccount.Vsnn(currentManifest);
                     CurrentAccount.Usnj(currentManifest);
-                    CurrentAccount.gsnH();
+                    // The swapped manifests are stored at once (as Lwp.5's commit does after setting
+                    // all three): the workspace keeps one stored manifest, written by EsnF.
+                    CurrentAccount.EsnF();
 
                     storeDirty = true;
                 }

@@ -15,7 +15,6 @@ using Quaratia.International;
 using System.IO;
 using Vwo;
 using wxDc;
-using dFD;
 using sPO;
 using cw3;
 using xwk;

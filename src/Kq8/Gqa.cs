@@ -129,7 +129,8 @@ namespace Kq8
 			xEr.TreeEdit treeEditArgs = GetDiagram().ctD5(TreeEditType.MoveNode, GetNodeModel().ltDO());
 			treeEditArgs.TargetParent = parentNode;
 			treeEditArgs.InsertIndex = position;
-			GetDiagram().BCRM(treeEditArgs);
+			// The tree's edit submission (wQx.ExecuteDropCommand, build C's BCRM).
+			GetDiagram().ExecuteDropCommand(treeEditArgs);
 		}
 
 		private void OnEditCommitted(object a, EventArgs b)
@@ -334,7 +335,9 @@ namespace Kq8
 				bool flag2 = dragData != null;
 				if (flag2)
 				{
-					GetDiagram().rHQ(Aes(), a, dragData);
+					// Shows the row's menu at the point (wQx.OnCommentHover, build C's rHQ, as the
+					// rows of fTi and wQK do).
+					GetDiagram().OnCommentHover(Aes(), a, dragData);
 				}
 			}
 

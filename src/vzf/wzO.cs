@@ -171,6 +171,18 @@ namespace vzf
         public bool SmhR(Guid id) => Bmhu(true, false).Contains(id);
 
         /// <summary>
+        /// The ids of the package's nested sub-packages, whose content the document stores under
+        /// the package beside its own (the search reads each with Dop.M09T(package, id)). The
+        /// package info keeps no list of them, so the list is empty, as in build A's twin
+        /// mOlh.vOll; the readable twin, DiagramObjectGenerationRenderPackage.GetNestedSubPackageIds,
+        /// walks the loaded pages instead.
+        /// </summary>
+        public IEnumerable<Guid> rmhE(bool includeAll = true)
+        {
+            return new List<Guid>();
+        }
+
+        /// <summary>
         /// Two packages are equal when id, name and type text match. Diagram type is not compared.
         /// </summary>
         public virtual bool UCEt(wzO other)

@@ -95,6 +95,22 @@ namespace yFn
             get { return ownStyle ?? (ownStyle = new Rxx1.cxx5(this, Guid.NewGuid())); }
         }
 
+        /// <summary>
+        /// The object's own style as stored (null while it has none yet), read and put back whole by
+        /// the state of a page style edit (IEx.I9l).
+        /// </summary>
+        internal Rxx1.cxx5 StoredOwnStyle
+        {
+            get { return ownStyle; }
+            set { ownStyle = value; }
+        }
+
+        /// <summary>The style of each view that has one, by view id (see StoredOwnStyle).</summary>
+        internal Dictionary<Guid, Rxx1.cxx5> StoredAdaptiveStyles
+        {
+            get { return adaptiveStyles; }
+        }
+
         /// <summary>The styles in force in the current view (see x0aT).</summary>
         public IxxO.hxx0 f0aU()
         {
