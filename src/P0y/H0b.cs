@@ -1018,7 +1018,7 @@ namespace P0y
 
 			((JOT.cOG)FvzP).XC1S(new EventHandler<h2J.VariableEventArgs>(this.vvjW));
 			((JOT.cOG)FvzP).JC1s(new EventHandler(this.OnEditorTextChanged));
-			((JOT.cOG)FvzP).XCQ4(new System.EventHandler(OnEditorChanged));
+			((JOT.cOG)FvzP).YCQs(new System.EventHandler(OnEditorChanged));
 		}
 
 		/// <summary>
