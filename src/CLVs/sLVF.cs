@@ -45,7 +45,7 @@ namespace CLVs
         {
             // One delegate instance is kept so that the removal after the loop matches the
             // registration exactly.
-            Action action = () => YLsh.zLsf(0);
+            Action action = () => hLHR.dLHC.wLb0(0);
             if (loop != null)
                 loop.pLLp(action);
             int result = tFyq();

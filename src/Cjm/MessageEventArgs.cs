@@ -7,14 +7,14 @@ namespace Cjm
    /// </summary>
    public class MessageEventArgs : EventArgs
    {
-      private readonly jju.zj6 message;
+      private readonly Dwr.ProviderMessage message;
 
-      public MessageEventArgs(jju.zj6 message)
+      public MessageEventArgs(Dwr.ProviderMessage message)
       {
          this.message = message;
       }
 
-      public jju.zj6 Message
+      public Dwr.ProviderMessage Message
       {
          get
          {

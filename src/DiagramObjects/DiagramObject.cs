@@ -108,7 +108,7 @@ namespace DiagramObjects
         /// <summary>
         /// Computed from TypeName on every call, so it follows later changes to TypeName.
         /// </summary>
-        public string FriendlyTypeName { get { return TypeName.FriendlyTypeName(); } }
+        public string FriendlyTypeName { get { return hmT.NmG.XsAJ(TypeName); } }
         #endregion
     }
 }

@@ -55,13 +55,13 @@ namespace Logging {
             return ((UInt16)code, color);
         }
         public static void BeginSignpost(object key, SignPostColor color = SignPostColor.NameBased) {
-            if (OXk.DebugSettings.o2k4()) {
+            if (OXk.DebugSettings.GetOption12()) {
                 var signpost = GetSignpost(key, color);
                 SignpostStart((UInt16)signpost.Item1, 0, 0, 0, signpost.Item2);
             }
         }
         public static void EndSignpost(object key, SignPostColor color = SignPostColor.NameBased) {
-            if (OXk.DebugSettings.o2k4()) {
+            if (OXk.DebugSettings.GetOption12()) {
                 var signpost = GetSignpost(key, color);
                 SignpostEnd((UInt16)signpost.Item1, 0, 0, 0, signpost.Item2);
             }

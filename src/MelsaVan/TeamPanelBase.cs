@@ -8,15 +8,15 @@ namespace MelsaVan
     /// Base for team dialog panels. It provides a readiness event and a hook for incoming panel
     /// data.
     /// </summary>
-    public abstract class TeamPanelBase : PageModule
+    public abstract class TeamPanelBase : VnM.jni
     {
-        private readonly HandlerList<ValueEventArgs<bool>> m_ReadyChanged;
+        private readonly lIy9.WeakEvent<ValueEventArgs<bool>> m_ReadyChanged;
 
         protected TeamPanelBase()
-            : base(true, 0d, true, (IEnumerable<Component>)null)
+            : base(true, 0d, true, (IEnumerable<GnV.JnP>)null)
         {
             ThreadGuard.EnsureMainThread();
-            m_ReadyChanged = new HandlerList<ValueEventArgs<bool>>();
+            m_ReadyChanged = new lIy9.WeakEvent<ValueEventArgs<bool>>();
         }
 
         /// <summary>
@@ -42,7 +42,7 @@ namespace MelsaVan
         /// <summary>
         /// Does nothing by default. Panels that accept data override it.
         /// </summary>
-        protected internal virtual void OnPanelData(object sender, PanelDataEventArgs e)
+        protected internal virtual void OnPanelData(object sender, fQd.wQx.Pee e)
         {
         }
     }

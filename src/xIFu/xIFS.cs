@@ -50,6 +50,12 @@ namespace xIFu
         /// <summary>The same text for the 8.1 form, from the version 8.1 files normalise to.</summary>
         public static readonly string HIsW = string.Format("{0} {1}.{2}+", hIFR(), hIFR().Major, hIFR().Minor);
 
+        /// <summary>
+        /// The year text, from today's year capped at 2035 and fixed when the class loads (build C's
+        /// lN7.ATbr, the string that list holds beside the program version).
+        /// </summary>
+        public static readonly string QIsv = Math.Min(DateTime.Today.Year, 2035).ToString();
+
         /// <summary>The format version this program writes.</summary>
         public static TV0l rIFl()
         {
