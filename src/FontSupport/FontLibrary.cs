@@ -310,6 +310,22 @@ namespace FontSupport
         {
             _systemFontNames.Add(v);
         }
+
+        // Build A's callers reach this class through cqAG.NqA3.tqAn() under the obfuscated names
+        // below; each forwards to the member above that it names.
+        public Dictionary<int, string[]> rqLC { get { return FontLookupCache; } }
+
+        public Factory1 DqLe() { return Factory(); }
+
+        public SharpDX.DirectWrite.FontCollection bqLt(string name) { return GetFontCollection(name); }
+
+        public SharpDX.DirectWrite.FontCollection KqLd(string name, int weight, int stretch, Quaratia.Platform.AxFontStyle style) { return GetFontCollection(name, weight, stretch, style); }
+
+        public IEnumerable<FontFamily> kqLo(string name) { return GetFontFamiliesFromName(name); }
+
+        public void XqLf(string path) { LoadBundledFonts(path); }
+
+        public Font JqLv(string name, Quaratia.Platform.AxFontStyle style, int weight, int stretch, string faceName = null) { return GetConcreteFont(name, style, weight, stretch, faceName); }
     }
 
 }

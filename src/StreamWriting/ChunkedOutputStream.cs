@@ -12,6 +12,11 @@ namespace StreamWriting
         {
             Lraj.eraw.uYtZJ6();
         }
+        public ChunkedOutputStream(Stream stream, int size) : base(size)
+        {
+            Lraj.eraw.uYtZJ6();
+            output = stream;
+        }
         /// <summary>
         /// Each flushed buffer becomes one data chunk of exactly the given length.
         /// </summary>

@@ -1,5 +1,5 @@
 using System;
-using erzD;
+using rrz7 = global::Quaratia.Editors.Variables.LocalVariableRow;
 using dLvA;
 
 namespace Trzu

@@ -9,7 +9,7 @@ namespace WebEndpoints
         public static IEndpointConventionBuilder MapSimulate(this object a, object path)
         {
             // Each call builds a separate pipeline containing only SimulateEndpoint.
-            RequestDelegate pipeline = ((IEndpointRouteBuilder)a).CreateApplicationBuilder().UseMiddleware<SimulateEndpoint>().Build();
+            RequestDelegate pipeline = ((IEndpointRouteBuilder)a).CreateApplicationBuilder().UseMiddleware<global::Or4Z.InvokePage>().Build();
             // Only POST requests to this exact route reach it.
             return ((IEndpointRouteBuilder)a).MapPost((string)path, pipeline);
         }

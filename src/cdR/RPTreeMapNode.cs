@@ -4,7 +4,10 @@ using Quaratia.Document;
 using wdx;
 using iFk;
 using txn;
-using EdZ;
+using TreeMapNodeModel = global::iFk.TreeMapNode;
+using IFolder = global::CF1.MF5;
+using IDocNodeLookup = global::wYP.wYl;
+using IDocContext = global::txn.gxf;
 using wYP;
 using CF1;
 
@@ -88,7 +91,7 @@ namespace cdR
         {
             get
             {
-                return _context.GetModel<IDocNodeLookup>().GetRequiredModelObject(q0F<TreeMapNodeModel>());
+                return _context.q0F<IDocNodeLookup>().J01S(q0F<TreeMapNodeModel>());
             }
         }
     }

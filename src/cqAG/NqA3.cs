@@ -10,7 +10,7 @@ namespace cqAG
         private static MqM9.mqMs Direct3D { get; set; }
         private static qqA7.RqAk Direct2D { get; set; }
         private static VqLP.NqL6 ThirdPart { get; set; }
-        private static JqL3.OqLY FourthPart { get; set; }
+        private static global::FontSupport.FontLibrary FourthPart { get; set; }
         private static TqBw.DqBE FifthPart { get; set; }
 
         public static MqM9.mqMs BqAw()
@@ -28,7 +28,7 @@ namespace cqAG
             return ThirdPart;
         }
 
-        public static JqL3.OqLY tqAn()
+        public static global::FontSupport.FontLibrary tqAn()
         {
             return FourthPart;
         }
@@ -46,7 +46,7 @@ namespace cqAG
             Direct3D = new MqM9.mqMs();
             Direct2D = new qqA7.RqAk();
             ThirdPart = new VqLP.NqL6();
-            FourthPart = new JqL3.OqLY();
+            FourthPart = new global::FontSupport.FontLibrary();
             FifthPart = new TqBw.DqBE();
         }
 

@@ -2,7 +2,7 @@ using System;
 using Quaratia.DocumentModel.Saving.Team;
 using Quaratia.Platform;
 using Quaratia.Platform.Storage.RevisionTracking;
-using pjd;
+using nj3 = global::Quaratia.Repository.RepositoryItem;
 
 namespace otd
 {

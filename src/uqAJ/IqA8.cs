@@ -81,7 +81,7 @@ namespace uqAJ
             this.Target.Resize(new SharpDX.Size2(size.Width, size.Height));
             this.SetContext(this.Target.QueryInterface<D2D1.DeviceContext>());
             // Publishes the device's largest bitmap size for other code to read.
-            dqHE.aqHG.DqTL = this.zqMU().MaximumBitmapSize;
+            global::Quaratia.Platform.Win32.Direct2d.AxImage.MaxAssetDimension = this.zqMU().MaximumBitmapSize;
             this.SetDevice(this.zqMU().Device);
         }
 
@@ -119,7 +119,7 @@ namespace uqAJ
             {
                 // A new context is made each time; any earlier one is not disposed here.
                 this.SetContext(new D2D1.DeviceContext(this.OqMc(), D2D1.DeviceContextOptions.None));
-                dqHE.aqHG.DqTL = this.zqMU().MaximumBitmapSize;
+                global::Quaratia.Platform.Win32.Direct2d.AxImage.MaxAssetDimension = this.zqMU().MaximumBitmapSize;
                 var bitmapProperties = new D2D1.BitmapProperties1 {
                     BitmapOptions = D2D1.BitmapOptions.Target | D2D1.BitmapOptions.CannotDraw,
                     PixelFormat = new D2D1.PixelFormat(DXGI.Format.B8G8R8A8_UNorm, D2D1.AlphaMode.Premultiplied)

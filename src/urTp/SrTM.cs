@@ -15,8 +15,8 @@ namespace urTp
         /// </summary>
         private static OrTQ.QrTm direct2D;
         private static Rendering.DxgiFactoryProvider thirdResources;
-        private static OrTi.TrTX fourthResources;
-        private static ErEp.TrEM fifthResources;
+        private static global::Ortro.Text.FontManager fourthResources;
+        private static global::AxEngine.Design.Modules.Views.WpfGraphicsBundle fifthResources;
         [System.Runtime.CompilerServices.SpecialName]
         public static urTa.nrTZ wIIj()
         {
@@ -48,24 +48,24 @@ namespace urTp
             thirdResources = (Rendering.DxgiFactoryProvider)value;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public static OrTi.TrTX JIIc()
+        public static global::Ortro.Text.FontManager JIIc()
         {
             return fourthResources;
         }
         [System.Runtime.CompilerServices.SpecialName]
         private static void SetFourthResources(object value)
         {
-            fourthResources = (OrTi.TrTX)value;
+            fourthResources = (global::Ortro.Text.FontManager)value;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public static ErEp.TrEM lIIe()
+        public static global::AxEngine.Design.Modules.Views.WpfGraphicsBundle lIIe()
         {
             return fifthResources;
         }
         [System.Runtime.CompilerServices.SpecialName]
         private static void SetFifthResources(object value)
         {
-            fifthResources = (ErEp.TrEM)value;
+            fifthResources = (global::AxEngine.Design.Modules.Views.WpfGraphicsBundle)value;
         }
         /// <summary>
         /// 初始化
@@ -77,8 +77,8 @@ namespace urTp
             // object, so the order only matters inside the constructors themselves.
             SetDirect2D(new OrTQ.QrTm());
             SetThirdResources(new Rendering.DxgiFactoryProvider());
-            SetFourthResources(new OrTi.TrTX());
-            SetFifthResources(new ErEp.TrEM());
+            SetFourthResources(new global::Ortro.Text.FontManager());
+            SetFifthResources(new global::AxEngine.Design.Modules.Views.WpfGraphicsBundle());
         }
         public SrTM()
         {

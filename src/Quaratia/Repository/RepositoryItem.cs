@@ -114,5 +114,12 @@ namespace Quaratia.Repository
                 return IsSubPackage;
             }
         }
+
+        // Build B's names (its callers know this class as pjd.nj3, e.g. otd.Pt3).
+        public RepositoryItemState WYDP() { return LocalState; }
+
+        public RepositoryItemState bYDM() { return RemoteState; }
+
+        public Locker qYDz() { return Lock; }
     }
 }

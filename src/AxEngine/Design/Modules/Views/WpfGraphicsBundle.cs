@@ -33,5 +33,13 @@ namespace AxEngine.Design.Modules.Views
                 return imagingFactory;
             }
         }
+
+        /// <summary>
+        /// Build B's name for ImagingFactory (its callers reach the bundle through urTp.SrTM.lIIe()).
+        /// </summary>
+        public ImagingFactory DISt()
+        {
+            return imagingFactory;
+        }
     }
 }
