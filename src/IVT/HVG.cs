@@ -89,6 +89,26 @@ namespace IVT
         }
 
         /// <summary>
+        /// Whether the path is a JPEG file, by either JPEG extension of NameList (72610, 72622),
+        /// ignoring case: Fxjf names its JPEG stream 72610, and the HTML server serves both with
+        /// one content type (72636). Null gives false.
+        /// </summary>
+        public static bool KTx9(object path)
+        {
+            return HasExtension(path, wxDc.FxDB.bJku(72610)) || HasExtension(path, wxDc.FxDB.bJku(72622));
+        }
+
+        /// <summary>
+        /// Whether the path is a GIF file, by the first extension of NameList (72554), ignoring
+        /// case: build B's twin list (Gfg.FileHelper.NameList) starts with the extension HQ4 gives
+        /// GIF images (qESJ(72166)). Null gives false.
+        /// </summary>
+        public static bool VTxd(object path)
+        {
+            return HasExtension(path, wxDc.FxDB.bJku(72554));
+        }
+
+        /// <summary>
         /// Whether the path names an autosave copy, by the autosave extension (the one iHA gives
         /// the backups of team files), ignoring case. Null gives false.
         /// </summary>

@@ -16,6 +16,19 @@ namespace tQW
             VxDz.txDm.oWct5B();
         }
 
+        /// <summary>
+        /// The height of one text line of a row: a sample text measured once in the rows' font
+        /// (build B's HV8.UVa.Maz, which measures qESJ(33154); build C measures the same sample as
+        /// bJku(33518) in LinesPanel, twin of B's ListWidget).
+        /// </summary>
+        public static readonly int ycJ;
+
+        static oQD()
+        {
+            VxDz.txDm.oWct5B();
+            ycJ = (int)AppRuntime.AppHost.MeasureString(wxDc.FxDB.bJku(33518), AppRuntime.AppHost.Assets.BvNx(), Quaratia.Platform.RichTextServices.LineHeightOptions.Default).Height;
+        }
+
         /// <summary>True while the row's text is being edited; the label is not drawn then.</summary>
         public bool Acm()
         {
