@@ -5,6 +5,20 @@ namespace Lq1
         private readonly fqX.Eqp selection;
         public readonly du7.wuQ wt4p;
 
+        /// <summary>
+        /// The inspector's geometry section for fqX.Eqp (its only caller, "new Eq5(this, c)"): the
+        /// multi-object geometry editor in inspector mode, with the caller's extra pane, is the
+        /// section's content. No build keeps this constructor (build A's twin OrbE.hrbG and build
+        /// B's Oxu.Yx6 lack it too), so the header text and setting key are not known: the header
+        /// is left empty and the collapsed state is not stored.
+        /// </summary>
+        public Eq5(fqX.Eqp selection, GnV.JnP customExtraPane = null) : base(string.Empty)
+        {
+            this.selection = selection;
+            this.wt4p = new du7.wuQ(selection.Client, Quaratia.Client.ToolBoxes.Components.GeometryEditorMode.Inspector, "", customExtraPane);
+            this.Content = this.wt4p;
+        }
+
         public override void mCDS()
         {
         }

@@ -50,7 +50,7 @@ namespace Editors.Ordering
 
 namespace Editors.Options
 {
-    public class OptionsActionPanel : hGS.LGi<sCy.HCb>
+    public class OptionsActionPanel : hGS.LGi<WidgetSizeActionViewModels.SetWidgetSizeActionViewModel>
     {
         public OptionsActionPanel(pJE.tJh context, IxAction action, hdw.Xdn host) : base(context, action, host)
         {
@@ -58,10 +58,10 @@ namespace Editors.Options
             UMIZ(hVv.VV2.DT1g(wxDc.FxDB.bJku(182770)));
         }
 
-        protected override jGp.oGD<sCy.HCb> MC6H(hdw.Xdn host)
+        protected override jGp.oGD<WidgetSizeActionViewModels.SetWidgetSizeActionViewModel> MC6H(hdw.Xdn host)
         {
             Yiu.ziq editor = new Yiu.ziq(host);
-            editor.KtpZ((sCy.HCb)uMIE().GetSelectedItem());
+            editor.KtpZ((WidgetSizeActionViewModels.SetWidgetSizeActionViewModel)uMIE().GetSelectedItem());
             editor.MinimumHeight = 115d;
             return editor;
         }
