@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Quaratia.DocumentModel.Objects;
+using ObjectEditOperation = MelsaVanLib.Edits.CommandEditBase;
+using AxObject = YJv.oJ2;
+using InstrumentedObject = gzw.qzn;
 
 namespace MelsaVan.Transformations
 {
@@ -63,7 +66,7 @@ namespace MelsaVan.Transformations
         public override IEnumerable<AxObject> GetObjectsToSelect(bool followingEdit = false)
         {
             // Nothing should be selected after an undo of this edit.
-            if (!IsCommitted() && IsRolledBack())
+            if (IsNotCurrentState && CanRollBack)
             {
                 return null;
             }
@@ -75,7 +78,7 @@ namespace MelsaVan.Transformations
             get
             {
                 // Throws when no objects were given, because First needs at least one.
-                yield return ((AxNode)(object)Objects.First()).ToInstrumentedObject();
+                yield return Objects.First().qCEh();
             }
         }
     }

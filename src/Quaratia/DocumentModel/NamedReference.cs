@@ -2,7 +2,7 @@ using System;
 
 namespace Quaratia.DocumentModel
 {
-    public class NamedReference : ModelObject, IReferenceItem
+    public class NamedReference : MryA.pryg, IReferenceItem
     {
         private string _name;
         private Guid _referenceId;
@@ -12,14 +12,14 @@ namespace Quaratia.DocumentModel
         /// A new reference gets a fresh ReferenceId; the Guid constructor leaves it empty and Name
         /// null.
         /// </summary>
-        public NamedReference(Document doc, string name)
+        public NamedReference(SzW.rz2 doc, string name)
             : base(doc)
         {
             ReferenceId = Guid.NewGuid();
             Name = name;
         }
 
-        public NamedReference(Document doc, Guid id)
+        public NamedReference(SzW.rz2 doc, Guid id)
             : base(doc, id)
         {
         }

@@ -150,6 +150,16 @@ public class Element : Gxd9.MxdE
   public IEnumerable<Gxd9.MxdE> SubObjects => this.subObjects;
 
   /// <summary>
+  /// Replaces the child list: a setter for SubObjects under the obfuscated name that the web
+  /// publisher's PanelRecord overrides (marked SpecialName there) to ignore the value.
+  /// </summary>
+  [System.Runtime.CompilerServices.SpecialName]
+  public virtual void uCyv(IEnumerable<Gxd9.MxdE> value)
+  {
+    this.subObjects = value;
+  }
+
+  /// <summary>
   /// An element counts as placed once its style gives it a location.
   /// </summary>
   public bool Placed => this.style != null && this.style.Location.HasValue;

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using Quaratia.Axvg.Graphics;
-using Quaratia.Interactivity.Whiteboard;
+using Shape = NA5v.GA5f;
+using GradientStop = AAl4.DAl5;
+using Point = Quaratia.Geometry.Vector2D;
 using Math = System.Math;
 
 namespace Quaratia.Axvg.Extensions
@@ -21,14 +23,14 @@ namespace Quaratia.Axvg.Extensions
             // The angle is reported through the out parameter and the stop offsets are measured
             // along this vector.
             var vector = end - start;
-            angle = vector.Angle();
+            angle = Quaratia.Platform.MathUtil.RadiansToDegrees(Math.Atan2(vector.Y, vector.X));
             var length = vector.LengthSquared();
-            var projectedPoint1 = (start - ((Shape) shape).Center).Dot(vector);
+            var projectedPoint1 = (start - ((Shape) shape).Center) * vector;
             var point = ((Shape) shape).rFN8() - ((Shape) shape).Center;
-            var projectedPoint2 = point.Dot(vector);
+            var projectedPoint2 = point * vector;
             // Half-width of the shape along the vector, taken as the larger of the two projected
             // corner offsets from the center.
-            var projectedRadius = Math.Max(Math.Abs(projectedPoint2), Math.Abs((((Shape) shape).lFNJ() - ((Shape) shape).Center).Dot(vector)));
+            var projectedRadius = Math.Max(Math.Abs(projectedPoint2), Math.Abs((((Shape) shape).lFNJ() - ((Shape) shape).Center) * vector));
 
             var gradientStops = new List<GradientStop>();
             foreach (var gradientStop in source)

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using AdaptiveView = global::dln.ulx;
+using EventHandlers = global::rVz.qVm;
 using Quaratia.Platform;
 
 namespace Quaratia.Epub.Components
@@ -21,7 +22,7 @@ namespace Quaratia.Epub.Components
         /// </summary>
         private void OnItemChanged(object a, ItemEventArgs<AdaptiveViewItem> b)
         {
-            selectionChanged.Invoking(this, System.EventArgs.Empty);
+            selectionChanged.Raise(this, System.EventArgs.Empty);
         }
 
         /// <summary>

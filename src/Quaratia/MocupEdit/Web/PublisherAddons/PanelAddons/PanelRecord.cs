@@ -7,7 +7,7 @@ namespace Quaratia.MocupEdit.Web.PublisherAddons.PanelAddons
 	/// <summary>
 	/// Record with panel state ids and a map from id to panel state.
 	/// </summary>
-	public class PanelRecord : MxHq.TxH7, GxHH.HxHd, Gxd9.MxdE
+	public class PanelRecord : MelsaVan.Model.Diagram.Element, GxHH.HxHd, Gxd9.MxdE
 	{
 		private readonly IEnumerable<Guid> _panelStateIds;
 		private readonly Dictionary<Guid, pxdB.IPackage> _panelStates;
