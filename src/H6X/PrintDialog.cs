@@ -426,7 +426,7 @@ namespace H6X
                 // The flag is cleared before the manage dialog opens so that LoadConfigurations,
                 // which sets the dropdown index, is handled as a normal selection.
                 _changingSelection = false;
-                if (new cLi.TLy(Client).Khp2() == Quaratia.Platform.AxDialogResult.Cancel)
+                if (new Quaratia.ProjectManagerViewer.SpecManager.SpecView(Client).Khp2() == Quaratia.Platform.AxDialogResult.Cancel)
                 {
                     // Configurations are reloaded only when the manage dialog returns Cancel.
                     LoadConfigurations();

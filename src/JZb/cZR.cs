@@ -458,7 +458,7 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 		if (index == manageItemIndex)
 		{
 			configurationSelector.BsPj();
-			if (new cLi.TLy(Client).Khp2() == AxDialogResult.Cancel)
+			if (new Quaratia.ProjectManagerViewer.SpecManager.SpecView(Client).Khp2() == AxDialogResult.Cancel)
 			{
 				RefreshConfigurationList();
 			}

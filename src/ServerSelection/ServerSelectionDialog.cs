@@ -10,6 +10,21 @@ namespace ServerSelection
         private int newServerIndex;
         private int previousIndex;
 
+        /// <summary>
+        /// The repoint dialog of a team project (C's callers know it as I6c.w6B; build A's twin
+        /// is BNmL.yNmq): lists the servers, and an OK close switches the project to the chosen
+        /// one through serverValidator (see OnClosing). No build keeps the constructor; the
+        /// caller passes the project's team file (Dop.Team.cvWj()). The title is left unset: no
+        /// file holds its hidden string.
+        /// </summary>
+        public ServerSelectionDialog(AwX.Lwp serverValidator)
+        {
+            VxDz.txDm.oWct5B();
+            this.serverValidator = serverValidator;
+            BuildContent(-1);
+            qhp5().VhA8(new EventHandler<h2J.VariableEventArgs>(OnClosing));
+        }
+
         private void OnClosing(object sender, h2J.VariableEventArgs e)
         {
             // Only an OK close is checked; cancelling always closes without validation.

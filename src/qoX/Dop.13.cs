@@ -47,6 +47,75 @@ namespace qoX
 		}
 
 		/// <summary>
+		/// Copies the stored entries of the packages from source into this file (build A's
+		/// IymE.jyhb, build B's eDa.CopyPackagesFrom). A package found in idMap is stored under its
+		/// new id; its package data is read, given the new owner id, has its package references
+		/// moved through pageMap, and is written back. Every other entry is copied byte for byte.
+		/// Load errors are collected while W0db's scope is open, so one bad entry does not stop the
+		/// rest.
+		/// </summary>
+		public void w0dF(Dop source, System.Collections.ICollection packages, System.Collections.Generic.IDictionary<System.Guid, System.Guid> idMap, System.Collections.Generic.Dictionary<System.Guid, System.Guid> pageMap)
+		{
+			lock (syncRoot)
+			{
+				using (W0db(true))
+				{
+					foreach (vzf.wzO package in packages)
+					{
+						foreach (ewT.ItemReference entry in Wgh.zgc.ITqD<ewT.ItemReference>(source.g09R().FseT(package.PackageId, default(System.Guid), null)))
+						{
+							ewT.ItemReference target = entry;
+							// Entries of packages absent from idMap keep their original key here.
+							if (idMap.ContainsKey(package.PackageId))
+							{
+								target = entry.Copy(idMap[package.PackageId]);
+							}
+							using (System.IO.Stream input = source.g09R().Dset(entry))
+							{
+								if (entry.Name == wxDc.FxDB.bJku(215234) && HasMinimumLength(input))
+								{
+									using (System.IO.Stream reader = KVB.pVo.jT39(input))
+									using (System.IO.Stream writer = KVB.pVo.pT3d(g09R().Create(target)))
+									{
+										zzz.yzm document;
+										try
+										{
+											document = (zzz.yzm)global::Quaratia.Platform.ObjectPersistence.Load(reader, 96d, false);
+										}
+										catch (MelsaVan.Packages.PackageException ex)
+										{
+											ex.PackageId = package.PackageId;
+											ex.SetFriendlyMessage(package.rmhH());
+											if (HasCollectedItems)
+											{
+												entryList.Add(ex);
+												continue;
+											}
+											throw;
+										}
+										// Package references are moved only when the data's own
+										// package id is in idMap.
+										if (idMap.ContainsKey(document.jmyG()))
+										{
+											document.zmyE(idMap[document.jmyG()]);
+											zzz.yzm.RemapPackageIds(document, pageMap);
+										}
+										global::Quaratia.Platform.ObjectPersistence.Save(document, writer);
+									}
+									continue;
+								}
+								using (System.IO.Stream output = g09R().Create(target))
+								{
+									input.CopyTo(output);
+								}
+							}
+						}
+					}
+				}
+			}
+		}
+
+		/// <summary>
 		/// A refresh resets the document name, so the name and the IsModified flag are captured
 		/// first and restored afterwards.
 		/// </summary>

@@ -1379,7 +1379,7 @@ namespace tHQ
         private void OnShowProjectDialog(object a, EventArgs b)
         {
             Client.CommitOuterObject(true);
-            new cLi.TLy(Client).Khp2();
+            new Quaratia.ProjectManagerViewer.SpecManager.SpecView(Client).Khp2();
         }
 
         private void OnRunUtility(object a, EventArgs b)
@@ -1689,7 +1689,7 @@ namespace tHQ
 
         private void OnRepointTeamProject(object a, EventArgs b)
         {
-            if (new I6c.w6B(Client.PCAU().Team.cvWj()).Khp2() == Quaratia.Platform.AxDialogResult.OK)
+            if (new ServerSelection.ServerSelectionDialog(Client.PCAU().Team.cvWj()).Khp2() == Quaratia.Platform.AxDialogResult.OK)
             {
                 AppRuntime.AppHost.ShowErrorMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(25408)), hVv.VV2.DT1g(wxDc.FxDB.bJku(25528)));
             }

@@ -73,6 +73,45 @@ namespace wxsG
         }
 
         /// <summary>
+        /// Moves the set at index by offset places; a move past either end is ignored (build A's
+        /// DOD9.PODW, used by the adaptive views list AjZ.cj4).
+        /// </summary>
+        public void MoveAdaptiveViewSet(int index, int offset)
+        {
+            gmu.Cmq set = adaptiveViewSets[index];
+            int target = index + offset;
+            if (offset == 0 || target < 0 || target >= adaptiveViewSets.Count)
+                return;
+            adaptiveViewSets.Remove(set);
+            adaptiveViewSets.Insert(target, set);
+        }
+
+        /// <summary>Removes the set at index (build A's DOD9.UODX).</summary>
+        public void RemoveAdaptiveViewSetAt(int index)
+        {
+            adaptiveViewSets.RemoveAt(index);
+        }
+
+        /// <summary>
+        /// Drops a current set that is no longer listed, then looks the current view up again by
+        /// id in the current set; when it is missing the view becomes null (build A's DOD9.nODZ).
+        /// </summary>
+        public void ValidateAdaptiveViewSet()
+        {
+            if (adaptiveViewSet != null && !adaptiveViewSets.Contains(adaptiveViewSet))
+                PmTX(null);
+
+            if (adaptiveViewSet == null)
+            {
+                vm0T(null, null, true);
+                return;
+            }
+
+            if (CurrentAdaptiveView != null)
+                vm0T(adaptiveViewSet.FspS(CurrentAdaptiveView.Id, null), null, true);
+        }
+
+        /// <summary>
         /// The default view of the current set, or the baseline view when there is none.
         /// </summary>
         public Jm8.Pma DefaultAdaptiveView => adaptiveViewSet != null ? adaptiveViewSet.DefaultAdaptiveView : DmvG;

@@ -110,6 +110,28 @@ namespace zzz
         }
 
         /// <summary>
+        /// Moves the package references and package ids found in idMap to their new ids, for data
+        /// copied under another package id (build B's Qzj.ezw.Wn76; used by qoX.Dop.w0dF).
+        /// </summary>
+        public static void RemapPackageIds(yzm context, Dictionary<Guid, Guid> idMap)
+        {
+            foreach (var package in context.packages)
+                RemapPackageReference(package, idMap);
+        }
+
+        private static void RemapPackageReference(QxsL.kxsj node, Dictionary<Guid, Guid> idMap)
+        {
+            var reference = node as Uz4.TzL;
+            if (reference != null) { if (reference.Type == ObjectReferenceType.Package && idMap.ContainsKey(reference.pmw5())) reference.SetTargetId(idMap[reference.pmw5()]); return; }
+            var id = node as UxsM.lxsi;
+            if (id != null) { if (idMap.ContainsKey(id.Value)) id.SetValue(idMap[id.Value]); return; }
+            var list = node as yz5.Azg;
+            if (list != null) { foreach (var item in list) RemapPackageReference(item, idMap); return; }
+            var map = node as CmB.kmo;
+            if (map != null) { foreach (var entry in map) RemapPackageReference(entry.Value, idMap); }
+        }
+
+        /// <summary>
         /// Points the package references at the root object, when it is a package, by the id of
         /// the package that owns it (build A's cOk9, BindStrongReferences); references to any
         /// other package are left pointing at nothing.

@@ -17,6 +17,24 @@ namespace Quaratia.ProjectManagerViewer.SpecManager
         private Ppf.opO client;
 
         /// <summary>
+        /// Builds the list for the client's project and attaches the handlers that Dispose
+        /// detaches (host shown and closing, document save). Neither twin (build B's BTm.OTp,
+        /// build A's fg5u.Lg5S) keeps its constructor; C's callers (cLi.TLy in tHQ.iHA,
+        /// H6X.PrintDialog, JZb.cZR) pass only the client. The dialog title is left unset: no
+        /// file holds its hidden string.
+        /// </summary>
+        public SpecView(Ppf.opO client)
+        {
+            VxDz.txDm.oWct5B();
+            Client = client;
+            manual_OnCreated();
+            InitSpecList();
+            qhp5().Shown += new EventHandler(OnHostShown);
+            qhp5().VhA8(new EventHandler<h2J.VariableEventArgs>(OnHostClosing));
+            Client.PCAU().X09V(new EventHandler<S2p.ValueEventArgs<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(OnDocumentSave));
+        }
+
+        /// <summary>
         /// Handlers are detached before Client is cleared, because the save handler is reached
         /// through Client.PCAU(); clearing Client first would make that call fail.
         /// </summary>
