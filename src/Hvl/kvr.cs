@@ -120,6 +120,18 @@ namespace Hvl
             set { host = value; }
         }
 
+        /// <summary>
+        /// The host name shown for the login: the fixed service text for Quaratia logins, else the
+        /// host part of Host, which must then be an absolute URI (build B's User.GetActualHost,
+        /// build A's LoginAccount.GetHostName). Id 149564 is pinned by kZ3.BZV.FormatServerName,
+        /// which shows it for Quaratia logins where B's ServerSelectorHostAddTab shows qESJ(149214),
+        /// B's GetActualHost text (B to C +350, as 148806/149156 and 149034/149384).
+        /// </summary>
+        public string IvKc()
+        {
+            return !SvQT() ? new Uri(Host).Host : wxDc.FxDB.bJku(149564);
+        }
+
         public Guid UserId
         {
             get { return userId; }
