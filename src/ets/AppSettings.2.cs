@@ -265,9 +265,9 @@ namespace ets
         }
 
         /// <summary>Stores the trial key.</summary>
-        public static void cvVQ(string key)
+        public static void cvVQ(object key)
         {
-            Store[nameof(cvVQ)] = key;
+            Store[nameof(cvVQ)] = (string)key;
         }
 
         /// <summary>Whether the licence notice is kept back unless it is forced; nothing sets it.</summary>
