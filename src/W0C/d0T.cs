@@ -183,6 +183,16 @@ namespace W0C
             textView.Select(start, length);
         }
 
+        /// <summary>
+        /// The formatted text of the inner view, runs and styles as given (build B's
+        /// jCg.AttributedString); Text instead rebuilds it with the default style.
+        /// </summary>
+        public Y2a.I2u AttributedString
+        {
+            get { return textView.AttributedString; }
+            set { textView.AttributedString = value; }
+        }
+
         /// <summary>Whether the inner view keeps its editor when it loses the focus.</summary>
         public void mvAK(bool value)
         {
