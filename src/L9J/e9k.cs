@@ -110,7 +110,7 @@ namespace L9J
         }
 
         /// <summary>
-        /// Tries each occurrence of the symbol as the split point, from left to right, until both
+        /// Tries each occurrence of the symbol as the split point, from right to left, until both
         /// sides evaluate. For "(1+2)*3" the '+' fails first because "(1" is not valid, and then
         /// the '*' split succeeds.
         /// </summary>
@@ -124,12 +124,12 @@ namespace L9J
                 value = cached;
                 return true;
             }
-            int index = -1;
+            int index = ((string)expression).Length;
             char symbol = (char)op;
             value = null;
             while (true)
             {
-                index = ((string)expression).IndexOf(symbol, index + 1);
+                index = index > 0 ? ((string)expression).LastIndexOf(symbol, index - 1) : -1;
                 if (index == -1)
                 {
                     return false;
@@ -140,13 +140,13 @@ namespace L9J
                 {
                     case ArithmeticOperator.Plus:
                     case ArithmeticOperator.Minus:
-                        // The right side is parsed at the same level, so "8-2-1" splits as
-                        // 8-(2-1)=7.
-                        value = Apply(ParseProduct(left, false), op, ParseSum(right, false));
+                        // The left side is parsed at the same level, so "8-2-1" splits as
+                        // (8-2)-1=5.
+                        value = Apply(ParseSum(left, false), op, ParseProduct(right, false));
                         break;
                     case ArithmeticOperator.Multiply:
                     case ArithmeticOperator.Divide:
-                        value = Apply(ParsePower(left, false), op, ParseProduct(right, false));
+                        value = Apply(ParseProduct(left, false), op, ParsePower(right, false));
                         break;
                     case ArithmeticOperator.Power:
                         // Power takes a single operand on the left, so "2^3^2" is 2^(3^2)=512.

@@ -161,7 +161,7 @@ namespace mFi
     }
 
     /// <summary>
-    /// Tries each occurrence of the symbol as the split point, from left to right, until both sides
+    /// Tries each occurrence of the symbol as the split point, from right to left, until both sides
     /// evaluate. For "(1+2)*3" the '+' inside the brackets fails first because "(1" is not valid,
     /// and then the '*' split succeeds.
     /// </summary>
@@ -175,12 +175,12 @@ namespace mFi
         value = new double?(cached);
         return true;
       }
-      int index = -1;
+      int index = ((string)expression).Length;
       char symbol = (char)op;
       value = null;
       while (true)
       {
-        index = ((string)expression).IndexOf(symbol, index + 1);
+        index = index > 0 ? ((string)expression).LastIndexOf(symbol, index - 1) : -1;
         if (index == -1)
         {
           return false;
@@ -192,12 +192,12 @@ namespace mFi
         {
           case Formatting.ArithmeticOperator.Plus:
           case Formatting.ArithmeticOperator.Minus:
-            // The right side is parsed at the same level, so "8-2-1" splits as 8-(2-1)=7, not 5.
-            value = Formatting.Apply(Formatting.ParseProduct(parts.First, false), op, Formatting.ParseSum(parts.D2ld(), false));
+            // The left side is parsed at the same level, so "8-2-1" splits as (8-2)-1=5.
+            value = Formatting.Apply(Formatting.ParseSum(parts.First, false), op, Formatting.ParseProduct(parts.D2ld(), false));
             break;
           case Formatting.ArithmeticOperator.Multiply:
           case Formatting.ArithmeticOperator.Divide:
-            value = Formatting.Apply(Formatting.ParsePower(parts.First, false), op, Formatting.ParseProduct(parts.D2ld(), false));
+            value = Formatting.Apply(Formatting.ParseProduct(parts.First, false), op, Formatting.ParsePower(parts.D2ld(), false));
             break;
           case Formatting.ArithmeticOperator.Power:
             // Power takes a single operand on the left, so "2^3^2" becomes 2^(3^2)=512.
