@@ -89,6 +89,13 @@ namespace vzf
         public Quaratia.Platform.DiagramType umh5() => diagramType;
 
         /// <summary>
+        /// The icon key of the package: the flow icon's key for a flow diagram, the page icon's key
+        /// otherwise (build A's mOlh.zOlz). Both are the keys norratra.BaseWidgetUiDrawing maps to
+        /// sitemap_flow_icon and page.
+        /// </summary>
+        public string ymh2() => umh5() != Quaratia.Platform.DiagramType.Flow ? wxDc.FxDB.bJku(207514) : wxDc.FxDB.bJku(51588);
+
+        /// <summary>
         /// Listeners are notified only when the type actually changes.
         /// </summary>
         public void Amhe(Quaratia.Platform.DiagramType value)
