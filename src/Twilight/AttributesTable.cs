@@ -1,9 +1,12 @@
 using System.IO;
 using Quaratia.Platform;
-using Quaratia.Platform.Layout;
+using Panel = global::CNUY.lNUB;
 using Quaratia.Client;
 using Quaratia.Client.Dialogs;
-using Quaratia.Client.Drawing;
+using DrawingFont = global::FontServices.FontSpec;
+using DownloadEventArgs = global::O155.J15P;
+using AppData = global::Y1pD.T1p7;
+using RadioGroup = global::FUoH.WUo9;
 using ClickEventArgs = global::C20.a2t;
 
 namespace Twilight
@@ -67,13 +70,13 @@ namespace Twilight
         private void HandleProviderChange(object sender, SelectionChangedEventArgs e)
         {
             // Pinned only while the first option is selected.
-            this._isPinned = ((RadioGroup)sender).SelectedIndex == 0;
+            this._isPinned = ((RadioGroup)sender).MUod() == 0;
         }
 
         private void HandleCancel(object sender, ClickEventArgs e)
         {
             OpenLibraryResult = OpenLibraryOptions.None;
-            GetHostDialog().Cancel();
+            TNUd().Cancel();
         }
 
         private void HandleOpen(object sender, ClickEventArgs e)
@@ -81,13 +84,13 @@ namespace Twilight
             // A read-only table reports None on Open, so DownloadToBrowser skips the move; Edit
             // ignores this flag.
             OpenLibraryResult = _isReadOnly ? OpenLibraryOptions.None : OpenLibraryOptions.Open;
-            GetHostDialog().Accept();
+            TNUd().Accept();
         }
 
         private void HandleEdit(object sender, ClickEventArgs e)
         {
             OpenLibraryResult = OpenLibraryOptions.Edit;
-            GetHostDialog().Accept();
+            TNUd().Accept();
         }
     }
 }

@@ -1,6 +1,9 @@
 using System.Collections.Generic;
 using Quaratia.DocumentModel;
 using Quaratia.DocumentModel.Objects;
+using Edit = global::MelsaVanLib.Edits.CommandEditBase;
+using Widget = global::YJv.oJ2;
+using OuterObject = global::gzw.qzn;
 
 namespace Edits.AdaptiveViews
 {
@@ -39,7 +42,7 @@ namespace Edits.AdaptiveViews
     public override IEnumerable<Widget> GetObjectsToSelect(bool rollBack = false)
     {
       // After undo nothing is selected; otherwise the renamed widget is.
-      if (!IsUndone)
+      if (!CanRollBack)
         yield return Widget;
     }
 
@@ -47,7 +50,7 @@ namespace Edits.AdaptiveViews
     {
       get
       {
-        yield return Widget.GetOuterObject();
+        yield return Widget.Vmsi();
       }
     }
   }

@@ -3,7 +3,7 @@ using Gxd9;
 
 namespace Quaratia.MocupEdit.Web.ScriptAddons.PlacementRecords
 {
-	public class ContainerRecord : MxHq.TxH7, Bxd0.bxdt, Gxd9.MxdE
+	public class ContainerRecord : MelsaVan.Model.Diagram.Element, Bxd0.bxdt, Gxd9.MxdE
 	{
 		private IEnumerable<MxdE> _children;
 		/// <summary>

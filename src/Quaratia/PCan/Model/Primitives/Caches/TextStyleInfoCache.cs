@@ -17,7 +17,7 @@ public class TextStyleInfoCache
 
     private FontStyle _fontStyle;
 
-    private Color3 _color;
+    private global::nxAg.NxAU _color;
 
     private bool _isItalic;
 
@@ -25,13 +25,13 @@ public class TextStyleInfoCache
 
     private double _characterSpacing;
 
-    private TextAlignment _horizontalAlignment;
+    private SharpDX.DirectWrite.TextAlignment _horizontalAlignment;
 
     private double _lineSpacing;
 
-    private TextListInfoCache _listInfo;
+    private global::TextLists.TextListStyle _listInfo;
 
-    private Baseline _textBaseline;
+    private Quaratia.Platform.Baseline _textBaseline;
 
     /// <summary>
     /// Only these fields get explicit defaults. The others start at the language defaults: no
@@ -40,14 +40,14 @@ public class TextStyleInfoCache
     /// </summary>
     public TextStyleInfoCache()
     {
-        _fontName = FontDefaults.DefaultFontName;
+        _fontName = global::xxAk.dxAN.smfz;
         // The size of 9.75 goes through the normalizer, so the stored value is whatever
-        // FontSizeHelper returns for it.
-        _fontSize = FontSizeHelper.Normalize(9.75);
+        // NumberExtensions.PointsToPixels returns for it.
+        _fontSize = global::Shared.Numerics.NumberExtensions.PointsToPixels(9.75);
         _fontWeight = FontWeight.Normal;
         _fontStretch = FontStretch.Normal;
-        _fontStyle = FontStyleConverter.ToDirectWrite(AxFontStyle.Normal);
-        _color = Color3.Black;
+        _fontStyle = global::txLv.FxL2.RBx4(AxFontStyle.Normal);
+        _color = global::nxAg.NxAU.Black;
     }
 
     /// <summary>
@@ -108,7 +108,7 @@ public class TextStyleInfoCache
         set => _fontStyle = value;
     }
 
-    public Color3 Color
+    public global::nxAg.NxAU Color
     {
         get => _color;
         set => _color = value;
@@ -137,7 +137,7 @@ public class TextStyleInfoCache
         set => _characterSpacing = value;
     }
 
-    public TextAlignment HorizontalAlignment
+    public SharpDX.DirectWrite.TextAlignment HorizontalAlignment
     {
         get => _horizontalAlignment;
         set => _horizontalAlignment = value;
@@ -149,13 +149,13 @@ public class TextStyleInfoCache
         set => _lineSpacing = value;
     }
 
-    public TextListInfoCache ListInfo
+    public global::TextLists.TextListStyle ListInfo
     {
         get => _listInfo;
         set => _listInfo = value;
     }
 
-    public Baseline TextBaseline
+    public Quaratia.Platform.Baseline TextBaseline
     {
         get => _textBaseline;
         set => _textBaseline = value;

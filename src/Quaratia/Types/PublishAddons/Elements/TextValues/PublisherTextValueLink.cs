@@ -1,6 +1,6 @@
 namespace Quaratia.Types.PublishAddons.Elements.TextValues
 {
-	public class PublisherTextValueLink : MxHq.TxH7, qxdv.rxd2, Gxd9.MxdE
+	public class PublisherTextValueLink : MelsaVan.Model.Diagram.Element, qxdv.rxd2, Gxd9.MxdE
 	{
 		/// <summary>
 		/// The com argument is accepted but not stored.
