@@ -13,7 +13,7 @@ namespace Dko
 		private readonly string existingPath;
 		private readonly string outputPath;
 		
-		private bkc.ckB relationship;
+		private DocumentRelations.DocumentRelationship relationship;
 		private int nextNumId;
 		private int nextAbstractNumId;
 		private List<pkF.BkJ> lists;
@@ -44,7 +44,12 @@ namespace Dko
     			Center = 1
 			}
 			
-			private readonly gkO.Qk0 writer;
+			private readonly XmlOutput.RawXmlWriter writer;
+
+			public NumberingLevel(XmlOutput.RawXmlWriter writer)
+			{
+				this.writer = writer;
+			}
 			
             public int Indent { get { return indent; } set { indent = value; } }
             public NumberingText Text { get { return this.text; } set { text = value; } }
@@ -63,86 +68,86 @@ namespace Dko
 			/// </summary>
 			public void Write(int level)
 			{
-				writer.VTnm(wxDc.FxDB.bJku(281704));
-				writer.STnq(wxDc.FxDB.bJku(270732), level.ToString());
-				writer.VTnm(wxDc.FxDB.bJku(281730));
-				writer.STnq(wxDc.FxDB.bJku(270732), level.ToString());
-				writer.VTnm(wxDc.FxDB.bJku(281740));
-				writer.STnq(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(119118));
-				writer.GTn4();
+				writer.WriteStartElement(wxDc.FxDB.bJku(281704));
+				writer.WriteAttribute(wxDc.FxDB.bJku(270732), level.ToString());
+				writer.WriteStartElement(wxDc.FxDB.bJku(281730));
+				writer.WriteAttribute(wxDc.FxDB.bJku(270732), level.ToString());
+				writer.WriteStartElement(wxDc.FxDB.bJku(281740));
+				writer.WriteAttribute(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(119118));
+				writer.WriteEndElement();
 				WriteNumberFormat(writer, Format);
 				WriteLevelText(writer, level, Text);
 				WriteJustification(writer, Justification);
-				writer.VTnm(wxDc.FxDB.bJku(270492));
+				writer.WriteStartElement(wxDc.FxDB.bJku(270492));
 				WriteIndentation(writer, Indent);
-				writer.GTn4();
-				writer.GTn4();
-				writer.GTn4();
+				writer.WriteEndElement();
+				writer.WriteEndElement();
+				writer.WriteEndElement();
 			}
 			
 			/// <summary>
 			/// Level placeholders are 1-based while level is 0-based, hence level + 1. For example,
 			/// level 0 refers to placeholder 1.
 			/// </summary>
-			private static void WriteLevelText(gkO.Qk0 writer, int level, NumberingText text)
+			private static void WriteLevelText(XmlOutput.RawXmlWriter writer, int level, NumberingText text)
 			{
-				writer.VTnm(wxDc.FxDB.bJku(281770));
+				writer.WriteStartElement(wxDc.FxDB.bJku(281770));
 				switch (text)
 				{
 					case NumberingText.TrailingPeriod:
-						writer.STnq(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(19288) + (level +1) + wxDc.FxDB.bJku(1512));
+						writer.WriteAttribute(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(19288) + (level +1) + wxDc.FxDB.bJku(1512));
 						break;
 					case NumberingText.TrailingParen:
-						writer.STnq(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(19288) + (level +1) + wxDc.FxDB.bJku(22070));
+						writer.WriteAttribute(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(19288) + (level +1) + wxDc.FxDB.bJku(22070));
 						break;
 					case NumberingText.SurroundingParens:
-						writer.STnq(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(281788) + (level +1) + wxDc.FxDB.bJku(22070));
+						writer.WriteAttribute(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(281788) + (level +1) + wxDc.FxDB.bJku(22070));
 						break;
 				}
-				writer.GTn4();
+				writer.WriteEndElement();
 			}
 			
-			private static void WriteNumberFormat(gkO.Qk0 writer, NumberingFormat value)
+			private static void WriteNumberFormat(XmlOutput.RawXmlWriter writer, NumberingFormat value)
 			{
-				writer.VTnm(wxDc.FxDB.bJku(281796));
+				writer.WriteStartElement(wxDc.FxDB.bJku(281796));
                 switch (value)
 				{
 					case NumberingFormat.Decimal:
-						writer.STnq(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(281812));
+						writer.WriteAttribute(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(281812));
 						break;
 					case NumberingFormat.LowerLetter:
-						writer.STnq(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(281830));
+						writer.WriteAttribute(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(281830));
 						break;
 					case NumberingFormat.LowerRoman:
-						writer.STnq(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(281856));
+						writer.WriteAttribute(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(281856));
 						break;
 				}
-				writer.GTn4();
+				writer.WriteEndElement();
 			}
 			
 			/// <summary>
 			/// A value other than Left or Center still writes the element, but with no attribute.
 			/// </summary>
-			private static void WriteJustification(gkO.Qk0 writer, NumberingJustification value)
+			private static void WriteJustification(XmlOutput.RawXmlWriter writer, NumberingJustification value)
 			{
-				writer.VTnm(wxDc.FxDB.bJku(281880));
+				writer.WriteStartElement(wxDc.FxDB.bJku(281880));
                 if (value == NumberingJustification.Left)
 				{
-					writer.STnq(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(80928));
+					writer.WriteAttribute(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(80928));
 				}
 				else if (value == NumberingJustification.Center)
 				{
-					writer.STnq(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(180778));
+					writer.WriteAttribute(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(180778));
 				}
-				writer.GTn4();
+				writer.WriteEndElement();
 			}
 			
-			private static void WriteIndentation(gkO.Qk0 writer, int value)
+			private static void WriteIndentation(XmlOutput.RawXmlWriter writer, int value)
 			{
-				writer.VTnm(wxDc.FxDB.bJku(281894));
-				writer.STnq(wxDc.FxDB.bJku(80928), value.ToString());
-                writer.STnq(wxDc.FxDB.bJku(281904), wxDc.FxDB.bJku(281922));
-				writer.GTn4();
+				writer.WriteStartElement(wxDc.FxDB.bJku(281894));
+				writer.WriteAttribute(wxDc.FxDB.bJku(80928), value.ToString());
+                writer.WriteAttribute(wxDc.FxDB.bJku(281904), wxDc.FxDB.bJku(281922));
+				writer.WriteEndElement();
 			}
 		}
 		
@@ -175,7 +180,7 @@ namespace Dko
             }
         }
         
-        public bkc.ckB Relationship
+        public DocumentRelations.DocumentRelationship Relationship
         {
             get { return relationship; }
             private set { relationship = value; }
@@ -275,12 +280,12 @@ namespace Dko
             xmlWriter.WriteEndElement();
             xmlWriter.WriteEndDocument();
             xmlWriter.Flush();
-            bkc.ckB value = new bkc.ckB
+            DocumentRelations.DocumentRelationship value = new DocumentRelations.DocumentRelationship
             {
                 Path = Path.GetFileName(OutputPath)
             };
             // Relationship is only set here, so after a merge it stays as it was.
-            value.QTSB(DocxGenerator.RelationType.Numbering);
+            value.Type = Quaratia.Generators.FormattedDocument.Generators.DocxGenerator.RelationType.Numbering;
             value.ID = zkk.GkN.NTcH();
             Relationship = value;
         }
@@ -297,27 +302,27 @@ namespace Dko
             {
                 CloseInput = true
             };
-            gkO.Qk0 scope = new gkO.Qk0(fileStream);
+            XmlOutput.RawXmlWriter scope = new XmlOutput.RawXmlWriter(fileStream);
             using (XmlReader xmlReader = XmlReader.Create(File.Open(ExistingPath, FileMode.Open), xmlReaderSettings))
             {
                 while (xmlReader.Read())
                 {
                     if (xmlReader.IsStartElement() && xmlReader.LocalName == wxDc.FxDB.bJku(273126))
                     {
-                        scope.uTnx(xmlReader);
-                        scope.bTnO(BuildAbstractNums());
+                        scope.CopyNode(xmlReader);
+                        scope.WriteRaw(BuildAbstractNums());
                     }
                     else if (xmlReader.LocalName == wxDc.FxDB.bJku(273126))
                     {
-                        scope.bTnO(BuildNums());
-                        scope.uTnx(xmlReader);
+                        scope.WriteRaw(BuildNums());
+                        scope.CopyNode(xmlReader);
                     }
                     else
                     {
-                        scope.uTnx(xmlReader);
+                        scope.CopyNode(xmlReader);
                     }
                 }
-                scope.DTni();
+                scope.Close();
             }
         }
 
@@ -366,12 +371,12 @@ namespace Dko
         private string BuildAbstractNum(int id)
         {
             StringBuilder stringBuilder = new StringBuilder();
-            gkO.Qk0 qk= new gkO.Qk0(stringBuilder);
+            XmlOutput.RawXmlWriter qk= new XmlOutput.RawXmlWriter(stringBuilder);
 			
-            qk.VTnm(wxDc.FxDB.bJku(273048));
-            qk.STnq(wxDc.FxDB.bJku(273478), id.ToString());
-            qk.GTn4();
-            qk.DTni();
+            qk.WriteStartElement(wxDc.FxDB.bJku(273048));
+            qk.WriteAttribute(wxDc.FxDB.bJku(273478), id.ToString());
+            qk.WriteEndElement();
+            qk.Close();
 			
             return stringBuilder.ToString();
         }
@@ -383,16 +388,16 @@ namespace Dko
         private string BuildNum(int id, int indent)
         {
             StringBuilder stringBuilder = new StringBuilder();
-            gkO.Qk0 a = new gkO.Qk0(stringBuilder);
+            XmlOutput.RawXmlWriter a = new XmlOutput.RawXmlWriter(stringBuilder);
 			
-            a.VTnm(wxDc.FxDB.bJku(270548));
-            a.STnq(wxDc.FxDB.bJku(270744), id.ToString());
-            a.VTnm(wxDc.FxDB.bJku(273478));
-            a.STnq(wxDc.FxDB.bJku(270502), indent.ToString());
-            a.GTn4();
+            a.WriteStartElement(wxDc.FxDB.bJku(270548));
+            a.WriteAttribute(wxDc.FxDB.bJku(270744), id.ToString());
+            a.WriteStartElement(wxDc.FxDB.bJku(273478));
+            a.WriteAttribute(wxDc.FxDB.bJku(270502), indent.ToString());
+            a.WriteEndElement();
             WriteLevelOverrides(a, NumberingType.TrailingDecimalParens);
-            a.GTn4();
-            a.DTni();
+            a.WriteEndElement();
+            a.Close();
 			
             return stringBuilder.ToString();
         }
@@ -401,7 +406,7 @@ namespace Dko
         /// Levels run from 0 to 8. Each indent grows by 360 per level, so level 0 gets 360 and
         /// level 8 gets 3240.
         /// </summary>
-        private static void WriteLevelOverrides(gkO.Qk0 writer, NumberingType type)
+        private static void WriteLevelOverrides(XmlOutput.RawXmlWriter writer, NumberingType type)
         {
             NumberingLevel level = new NumberingLevel(writer);
             level.Justification = NumberingLevel.NumberingJustification.Left;

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Newtonsoft.Json;
+using PageRange = VNQ.sNA;
 
 namespace Quaratia.Collections
 {
@@ -41,7 +42,7 @@ namespace Quaratia.Collections
             {
                 // The new sequence replaces the list as given, without sorting or merging, so the
                 // caller must supply it in descending Start order.
-                _ranges = CollectionUtils.ToList<PageRange>(value);
+                _ranges = Wgh.zgc.ITqD<PageRange>(value);
                 OnRangesChanged();
             }
         }
@@ -74,10 +75,10 @@ namespace Quaratia.Collections
         {
             get
             {
-                if (CollectionUtils.HasItems<PageRange>(_ranges))
+                if (Wgh.zgc.PTqx<PageRange>(_ranges))
                 {
                     // The last range has the lowest Start, so this is the lowest listed page.
-                    return _ranges[_ranges.Count - 1].Start;
+                    return _ranges[_ranges.Count - 1].OTbM;
                 }
 
                 return 0;
@@ -111,17 +112,17 @@ namespace Quaratia.Collections
         {
             // Existing range ends where the added one begins: keep the existing Start and sum the
             // lengths, e.g. lengths 2 and 1 give length 3.
-            if (existing.End == added.Start)
+            if (existing.End == added.OTbM)
             {
-                merged = (PageRange)(existing.Start, existing.Length + added.Length);
+                merged = (PageRange)(existing.OTbM, existing.gTby + added.gTby);
                 return true;
             }
 
             // Added range ends where the existing one begins, so the merged range starts at the
             // added Start.
-            if (added.End == existing.Start)
+            if (added.End == existing.OTbM)
             {
-                merged = (PageRange)(added.Start, existing.Length + added.Length);
+                merged = (PageRange)(added.OTbM, existing.gTby + added.gTby);
                 return true;
             }
 
@@ -153,7 +154,7 @@ namespace Quaratia.Collections
                 {
                     _ranges[0] = single;
                 }
-                else if (range.Start < _ranges[0].Start)
+                else if (range.OTbM < _ranges[0].OTbM)
                 {
                     _ranges.Add(range);
                 }
@@ -173,11 +174,11 @@ namespace Quaratia.Collections
                 PageRange pivot = _ranges[middle];
 
                 // A higher Start belongs nearer the front, at smaller indexes.
-                if (range.Start > pivot.Start)
+                if (range.OTbM > pivot.OTbM)
                 {
                     high = middle;
                 }
-                else if (range.Start < pivot.Start)
+                else if (range.OTbM < pivot.OTbM)
                 {
                     low = middle;
                 }
@@ -185,9 +186,9 @@ namespace Quaratia.Collections
                 {
                     // Same Start: a range no longer than the stored one is dropped silently, and a
                     // longer one throws.
-                    if (range.Length > pivot.Length)
+                    if (range.gTby > pivot.gTby)
                     {
-                        throw new ArgumentOutOfRangeException(string.Format(Strings.Get(224182), (object)range.Start, (object)range.Length));
+                        throw new ArgumentOutOfRangeException(string.Format(Strings.Get(224182), (object)range.OTbM, (object)range.gTby));
                     }
 
                     return;
@@ -210,11 +211,11 @@ namespace Quaratia.Collections
 
             // Below the high element's Start: goes after it, which covers the case of a new lowest
             // range.
-            if (range.Start < _ranges[high].Start)
+            if (range.OTbM < _ranges[high].OTbM)
             {
                 _ranges.Insert(high + 1, range);
             }
-            else if (range.Start <= _ranges[low].Start)
+            else if (range.OTbM <= _ranges[low].OTbM)
             {
                 // Between the two neighbours: inserting at high places it after low.
                 _ranges.Insert(high, range);
@@ -254,16 +255,16 @@ namespace Quaratia.Collections
             PageRange last = _ranges[index];
 
             // A one-page range is used up, so it is removed rather than left with length zero.
-            if (last.Length == 1)
+            if (last.gTby == 1)
             {
                 _ranges.RemoveAt(index);
-                return last.Start;
+                return last.OTbM;
             }
 
             // Takes the lowest page and shrinks the range from below, e.g. (5, 3) returns 5 and
             // becomes (6, 2).
-            _ranges[index] = (PageRange)(last.Start + 1, last.Length - 1);
-            return last.Start;
+            _ranges[index] = (PageRange)(last.OTbM + 1, last.gTby - 1);
+            return last.OTbM;
         }
 
         /// <summary>

@@ -4,6 +4,9 @@ using System.Xml;
 using System.Collections.Generic;
 using System.IO;
 using Quaratia.Generators.FormattedDocument.Generators.DocxGenerator;
+using NumberingItem = pkF.BkJ;
+using OxmlWriter = XmlOutput.RawXmlWriter;
+using SemFileObject = DocumentRelations.DocumentRelationship;
 
 namespace Quaratia.QuaratiaNetExtensions
 {
@@ -198,7 +201,7 @@ namespace Quaratia.QuaratiaNetExtensions
 
                 semObj.Path = System.IO.Path.GetFileName(sem_Numbering_Filename);
 
-                semObj.addRelationship(RelationType.Numbering);
+                semObj.Type = RelationType.Numbering;
 
                 // Each generated part gets a fresh id from IdGenerator, taken once per
                 // CreateNumbering call.
@@ -227,22 +230,22 @@ namespace Quaratia.QuaratiaNetExtensions
                     {
                         if (reader.LocalName == "numbering")
                         {
-                            writer.WriteNode(reader);
+                            writer.CopyNode(reader);
                             writer.WriteRaw(GetNumberingElements());
                         }
                         else
                         {
-                            writer.WriteNode(reader);
+                            writer.CopyNode(reader);
                         }
                     }
                     else if (reader.LocalName == "numbering")
                     {
                         writer.WriteRaw(GetAbstractNumberingElements());
-                        writer.WriteNode(reader);
+                        writer.CopyNode(reader);
                     }
                     else
                     {
-                        writer.WriteNode(reader);
+                        writer.CopyNode(reader);
                     }
                 }
                 // Closing the writer here flushes the merged output before Generate closes the
@@ -281,9 +284,9 @@ namespace Quaratia.QuaratiaNetExtensions
             // Throws if Numberings was never set, since numberings stays null.
             foreach (NumberingItem numbering in numberings)
             {
-                if (numbering.Bulleted || numbering.Numbered)
+                if (numbering.UTND() || numbering.Numbered)
                 {
-                    res.Append(GetAbstractNumElement(numbering.itemNumberingValue, numId));
+                    res.Append(GetAbstractNumElement(numbering.eTNC(), numId));
                 }
             }
             return res.ToString();
