@@ -18,7 +18,7 @@ namespace Quaratia.Axvg.Serialization
         /// This key is derived from GradientFill.Type, not Fill.Type, so it can differ from the
         /// fill key if GradientFill declares its own Type member.
         /// </summary>
-        private readonly string GT = nameof(GradientFill.Type).LowercaseFirst();
+        private readonly string GT = nameof(GradientFill.GradientType).LowercaseFirst();
         
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
