@@ -4,6 +4,12 @@ namespace TUz
 {
     public class cUl : XUW.PolynomialRootSolver
     {
+		private double a2Ip;
+
+		private double z2Iv;
+
+		private double t2IX;
+
         public cUl(pUC.Polynomial equation) : base(equation)
         {
 			// Coefficients are read from highest degree down: index 2 is the squared term, 1 the
@@ -18,15 +24,15 @@ namespace TUz
 			double discriminant;
 			double root;
 			double doubleRoot;
-			if (!this.a2I8)
+			if (!this.completed)
 			{
 				// With a negligible leading coefficient, the equation is solved as bx + c = 0,
 				// avoiding a division by 2a near zero.
 				bool isLinear = global::MathUtilities.MathExtensions.IsZero(this.a2Ip, 1E-05) && !global::MathUtilities.MathExtensions.IsZero(this.z2Iv, 1E-05);
 				if (isLinear)
 				{
-					this.pF6E(-this.t2IX / this.z2Iv, 1);
-					this.a2I8 = true;
+					this.AddRoot(-this.t2IX / this.z2Iv, 1);
+					this.completed = true;
 					return;
 				}
 				else
@@ -35,7 +41,7 @@ namespace TUz
 					bool hasNoRealRoot = discriminant < 0.0;
 					if (hasNoRealRoot)
 					{
-						this.a2I8 = true;
+						this.completed = true;
 						return;
 					}
 					// A discriminant within 1E-06 of zero is treated as one root of multiplicity 2
@@ -44,14 +50,14 @@ namespace TUz
 					if (isDoubleRoot)
 					{
 						doubleRoot = -1.0 * this.z2Iv / (2.0 * this.a2Ip);
-						this.pF6E(doubleRoot, 2);
-						this.a2I8 = true;
+						this.AddRoot(doubleRoot, 2);
+						this.completed = true;
 						return;
 					}
 					root = Math.Sqrt(discriminant);
-					this.pF6E((-1.0 * this.z2Iv - root) / (2.0 * this.a2Ip), 1);
-					this.pF6E((-1.0 * this.z2Iv + root) / (2.0 * this.a2Ip), 1);
-					this.a2I8 = true;
+					this.AddRoot((-1.0 * this.z2Iv - root) / (2.0 * this.a2Ip), 1);
+					this.AddRoot((-1.0 * this.z2Iv + root) / (2.0 * this.a2Ip), 1);
+					this.completed = true;
 				}
 			}
 		}

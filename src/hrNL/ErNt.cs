@@ -9,15 +9,7 @@ using qrN5;
 using rHg;
 using OldDocumentDatas;
 using hrN1;
-using Quaratia.Model.Reporting;
 using kHp;
-using SzCp;
-using CFcB;
-using DzQ5;
-using Xzsc;
-using PTep;
-using PBep;
-using yEgg;
 using FHt;
 using Lraj;
 using SzW;
@@ -58,7 +50,7 @@ namespace hrNL {
         public void WnAC(List<hrNc> a) {
             views = a;
             foreach (hrNc item in views) {
-                item.WFsD(OnViewChanged);
+                item.pn6z += OnViewChanged;
                 Dn6r().Kns7(item.Pn6F);
             }
             hnAW(EventArgs.Empty);
@@ -98,7 +90,7 @@ namespace hrNL {
         }
         public override void Dispose() {
             foreach (hrNc item in views) {
-                item.rFsL(OnViewChanged);
+                item.pn6z -= OnViewChanged;
                 Dn6r().ynsG(item.Pn6F);
             }
             base.Dispose();
@@ -170,12 +162,12 @@ namespace hrNL {
         public void EnAV(hrNc a) {
             // Unlike WnAC, this does not register the view's Pn6F with the data.
             views.Add(a);
-            a.WFsD(OnViewChanged);
+            a.pn6z += OnViewChanged;
             hnAW(EventArgs.Empty);
         }
         void AttachViews() {
             foreach (hrNc item in views) {
-                item.WFsD(OnViewChanged);
+                item.pn6z += OnViewChanged;
                 Dn6r().Kns7(item.Pn6F);
             }
         }
@@ -184,7 +176,7 @@ namespace hrNL {
         /// </summary>
         public void WnAp(hrNc a) {
             views.Remove(a);
-            a.rFsL(OnViewChanged);
+            a.pn6z -= OnViewChanged;
             Dn6r().ynsG(a.Pn6F);
             hnAW(EventArgs.Empty);
         }
