@@ -9,6 +9,14 @@ namespace SHr
 {
 	public class gHy : XUW.PolynomialRootSolver
 	{
+		private double a2Ip;
+
+		private double z2Iv;
+
+		private double t2IX;
+
+		private double g2IB;
+
 		public gHy(Polynomial equation) : base(equation)
 		{
 			// Index 3 holds the cubic coefficient, down to index 0 for the constant.
@@ -20,7 +28,7 @@ namespace SHr
 
 		public void b2EE()
 		{
-			bool unsolved = !this.a2I8;
+			bool unsolved = !this.completed;
 			if (unsolved)
 			{
 				// delta0 = b² − 3ac and delta1 = 2b³ − 9abc + 27a²d; for example, x³ − 1 gives
@@ -37,14 +45,14 @@ namespace SHr
 					bool isDelta0Zero = global::MathUtilities.MathExtensions.IsClose(delta0, 0.0, 1E-06);
 					if (isDelta0Zero)
 					{
-						this.pF6E(-this.z2Iv / (3.0 * this.a2Ip), 3);
+						this.AddRoot(-this.z2Iv / (3.0 * this.a2Ip), 3);
 					}
 					else
 					{
-						this.pF6E((9.0 * this.a2Ip * this.g2IB - this.z2Iv * this.t2IX) / (2.0 * delta0), 2);
-						this.pF6E((4.0 * this.a2Ip * this.z2Iv * this.t2IX - 9.0 * Polynomial.Square(this.a2Ip) * this.g2IB - Polynomial.Cube(this.z2Iv)) / (this.a2Ip * delta0), 1);
+						this.AddRoot((9.0 * this.a2Ip * this.g2IB - this.z2Iv * this.t2IX) / (2.0 * delta0), 2);
+						this.AddRoot((4.0 * this.a2Ip * this.z2Iv * this.t2IX - 9.0 * Polynomial.Square(this.a2Ip) * this.g2IB - Polynomial.Cube(this.z2Iv)) / (this.a2Ip * delta0), 1);
 					}
-					this.a2I8 = true;
+					this.completed = true;
 					return;
 				}
 
@@ -98,9 +106,9 @@ namespace SHr
 					.Where(this.IsRoot);
 				foreach (double root in roots)
 				{
-					this.pF6E(root, 1);
+					this.AddRoot(root, 1);
 				}
-				this.a2I8 = true;
+				this.completed = true;
 			}
 		}
 
@@ -108,7 +116,7 @@ namespace SHr
 		{
 			// The tolerance here is 0.01, much looser than the 1E-06 used to filter imaginary
 			// parts.
-			return global::MathUtilities.MathExtensions.IsClose(F2I0.M2Ik(value), 0.0, 0.01);
+			return global::MathUtilities.MathExtensions.IsClose(this.polynomial.Evaluate(value), 0.0, 0.01);
 		}
 
 		private static readonly double Sqrt3 = Math.Sqrt(3.0);
