@@ -415,10 +415,13 @@ namespace Quaratia.DocumentModel.Objects
             if (!RenderMaskOverride)
                 return;
 
-            if (!hiddenOnly && (IgnoresVisibility() || IsVisible(context)))
+            // Build C's visibility test (IgnoresVisibility/IsVisible), as the master mask
+            // ReferenceDiagramObject.qy6C makes it; the mask goes on the document surface z0uW
+            // (the overlay graphics), where qy6C and DynamicPanel draw theirs.
+            if (!hiddenOnly && (Y0yS() || IsForcedVisible(context)))
             {
                 if (context.MaskRepeaters)
-                    context.GetOverlayGraphics().DrawMask(Skin.DynamicVersions.GetRepeaterMaskColor().WithOpacity(1d), bounds);
+                    context.z0uW().DrawMask(Skin.DynamicVersions.GetRepeaterMaskColor().WithOpacity(1d), bounds);
 
                 return;
             }

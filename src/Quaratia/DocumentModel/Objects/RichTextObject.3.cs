@@ -112,7 +112,7 @@ namespace Quaratia.DocumentModel.Objects
             // Only documents saved before rich text panels existed hold their text in a child
             // LegacyRichTextPanel; newer files skip this conversion and go straight to the base
             // OnLoadComplete.
-            if (DocumentVersion.Loaded() < DocumentVersion.RichTextPanels)
+            if (LmsG() < DocumentVersion.RichTextPanels)
             {
                 LegacyRichTextPanel dependency = DiagramObjects.FirstOrDefault() as LegacyRichTextPanel;
                 if (dependency != null)

@@ -209,6 +209,13 @@ namespace Quaratia.TypeDictionaryAutogen.Wrappers
         public void w0qw(bool value) => 
             this.allLayers = value;
 
+        /// <summary>
+        /// The readable name of the flag above: the thumbnail renderer pJE.tJh.F0wa sets it with
+        /// w0qw(true) where its readable twin (Diagram.RenderThumbnail) sets IsThumbnail.
+        /// </summary>
+        public bool IsGeneratingThumbnail() => 
+            this.T0uz();
+
         public bool w0uY() => 
             this.isolationOverride;
 
