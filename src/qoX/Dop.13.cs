@@ -47,6 +47,15 @@ namespace qoX
 		}
 
 		/// <summary>
+		/// The load errors collected so far while W0db's scope is open, null outside it (build A's
+		/// IymE.DyhL). HNo.hNY.Generate adds them to its own report.
+		/// </summary>
+		public System.Collections.Generic.IReadOnlyList<MelsaVan.Packages.PackageException> CollectedErrors()
+		{
+			return entryList;
+		}
+
+		/// <summary>
 		/// Copies the stored entries of the packages from source into this file (build A's
 		/// IymE.jyhb, build B's eDa.CopyPackagesFrom). A package found in idMap is stored under its
 		/// new id; its package data is read, given the new owner id, has its package references
