@@ -24,6 +24,16 @@ namespace E92
 
         public mRL.NRt Diagram => diagram;
 
+        /// <summary>
+        /// Drops the diagram without disposing it (a master loaded only to copy its objects from;
+        /// build C: SFf.d0xY). Build A also stamps a trace with the time and the caller's stack;
+        /// that trace's separator is a hidden string, so that part is left out.
+        /// </summary>
+        public void OgRT()
+        {
+            diagram = null;
+        }
+
         public AnnotationModel.Annotation Annotation => annotation;
 
         public virtual bool CanAnnotate => true;

@@ -685,7 +685,7 @@ namespace Hwj
 			{
 				if (!AcquireLock())
 				{
-					error = AppRuntime.AppHost.tv3A;
+					error = hVv.VV2.DT1g(wxDc.FxDB.bJku(168814));
 					return null;
 				}
 			}

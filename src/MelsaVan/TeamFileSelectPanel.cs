@@ -112,10 +112,10 @@ namespace MelsaVan
             }
         }
 
-        protected internal override void OnPanelData(object sender, PanelDataEventArgs e)
+        protected internal override void OnPanelData(object sender, fQd.wQx.Pee e)
         {
             // Data of any other type is ignored, so the previous selection stays.
-            ProjectFileInfo fileInfo = e.GetData() as ProjectFileInfo;
+            ProjectFileInfo fileInfo = e.ayD2() as ProjectFileInfo;
             if (fileInfo == null)
                 return;
             // FilePath is set first, so ReadyChanged fires before FileName and the other fields

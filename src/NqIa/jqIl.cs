@@ -685,13 +685,13 @@ namespace NqIa
       if (originalSize != targetSize)
       {
         using (xAkT resized = imageProcessor.YqLj(image.GetImage(), targetSize))
-          jpegStream = ((dqHE.aqHG)resized).kqHZ(0.5f);
+          jpegStream = ((global::Quaratia.Platform.Win32.Direct2d.AxImage)resized).ToJpegStream(0.5f);
       }
       else
       {
-        dqHE.aqHG bitmap = image.GetImage() as dqHE.aqHG;
+        global::Quaratia.Platform.Win32.Direct2d.AxImage bitmap = image.GetImage() as global::Quaratia.Platform.Win32.Direct2d.AxImage;
         if (bitmap != null)
-          jpegStream = bitmap.kqHZ(0.5f);
+          jpegStream = bitmap.ToJpegStream(0.5f);
         else
           jpegStream = image.GetImage().bFNq(AxImageFormat.Jpg, false);
       }

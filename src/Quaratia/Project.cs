@@ -69,7 +69,7 @@ namespace gD8
 			private otd.Pt3 DqqL(System.Guid a, string[] b)
 			{
 				bool c = Dqnm().HgZG(a);
-				pjd.nj3 f = HqnK().PYHa(a, b, Eqns(), c);
+				global::Quaratia.Repository.RepositoryItem f = HqnK().PYHa(a, b, Eqns(), c);
 				otd.Pt3 e = new otd.Pt3();
 				e.RgPE(f);
 				e.PackageId = a;
@@ -103,7 +103,7 @@ namespace gD8
 				}
 				otd.Pt3 e = new otd.Pt3();
 				e.PackageId = a;
-				pjd.nj3 g = new pjd.nj3();
+				global::Quaratia.Repository.RepositoryItem g = new global::Quaratia.Repository.RepositoryItem();
 				g.DYDW(Quaratia.Platform.Storage.RevisionTracking.RepositoryItemState.New);
 				jjX.RepositoryInformation j = new jjX.RepositoryInformation();
 				j.SetLockType(Quaratia.Platform.Storage.RevisionTracking.RepositoryLockType.None);

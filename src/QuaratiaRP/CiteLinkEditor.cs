@@ -205,7 +205,7 @@ namespace QuaratiaRP
 
         private void RowList_RowChosen(object sender, Trzu.RrzS args)
         {
-            erzD.rrz7 row = args.Row;
+            global::Quaratia.Editors.Variables.LocalVariableRow row = args.Row;
             pLxA.ALxO link = new pLxA.ALxO();
             link.eLxM(args.Text, row.Name);
             uqp8.kqp4.Hqp2(null);

@@ -4,7 +4,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.RichTextServices;
 using B12G;
 using dLvA;
-using dqHE;
+using aqHG = global::Quaratia.Platform.Win32.Direct2d.AxImage;
 using EAkj;
 using FA45;
 using KABK;
@@ -79,7 +79,7 @@ namespace SqLT
 		public xAkT QFND(Size2D size, LineHeightOptions options, out PAk1 graphics, bool flagA = false, bool flagB = true)
 		{
 			aqHG bitmap = new aqHG(size, (DeviceContext)null);
-			graphics = bitmap.hqHu(options);
+			graphics = bitmap.GetRenderedTextImage(options);
 			return bitmap;
 		}
 
@@ -90,7 +90,7 @@ namespace SqLT
 
 		public PAk1 OFNR(xAkT image, LineHeightOptions options, dAPE adorner = default, bool flagA = false, bool flagB = true)
 		{
-			return ((aqHG)image).hqHu(options);
+			return ((aqHG)image).GetRenderedTextImage(options);
 		}
 
 		public PAk1 wFN6(LineHeightOptions options)

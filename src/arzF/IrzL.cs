@@ -8,7 +8,7 @@ using BIpd;
 using CU60;
 using Variables;
 using dLvA;
-using erzD;
+using rrz7 = global::Quaratia.Editors.Variables.LocalVariableRow;
 using eVaz;
 using ggAc;
 using hUl8;

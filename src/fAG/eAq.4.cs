@@ -320,7 +320,7 @@ namespace fAG
 
         private void OnEditorSelectionChanged(object sender, t5F.d51 e)
         {
-            kjCQ().Njxw();
+            kjCQ().ResetState();
             // Every item is cleared when QqFG reports true; otherwise Ij8G keeps its selection.
             if (e.oq3z())
                 vjCm().MjAR().jZY(null);

@@ -395,7 +395,7 @@ namespace qqFq
 
         public void bFg8(EAkj.xAkT img, global::Geometry.Rect rect, double[][] colorMatrix)
         {
-            dqHE.aqHG image = (dqHE.aqHG)(object)img;
+            global::Quaratia.Platform.Win32.Direct2d.AxImage image = (global::Quaratia.Platform.Win32.Direct2d.AxImage)(object)img;
             Effect colorMatrixEffect = CreateColorMatrixEffect(colorMatrix);
             try
             {
@@ -446,7 +446,7 @@ namespace qqFq
             {
                 return;
             }
-            dqHE.aqHG image = (dqHE.aqHG)(object)img;
+            global::Quaratia.Platform.Win32.Direct2d.AxImage image = (global::Quaratia.Platform.Win32.Direct2d.AxImage)(object)img;
             // A color transform other than the one flagged by JAZ1 sends the draw through the
             // color-matrix path, because plain DrawBitmap cannot recolour.
             if (zFgn() != null && !zFgn().JAZ1())
@@ -472,7 +472,7 @@ namespace qqFq
             }
         }
 
-        private YVS5.dVSP AcquireBitmap(dqHE.aqHG image, global::Geometry.Size2D? size, out Bitmap bitmap)
+        private YVS5.dVSP AcquireBitmap(global::Quaratia.Platform.Win32.Direct2d.AxImage image, global::Geometry.Size2D? size, out Bitmap bitmap)
         {
             // Bitmaps are created on the effect context so they match the device the effects and
             // composite run on.
@@ -496,7 +496,7 @@ namespace qqFq
 
         public void bFg8(EAkj.xAkT img, global::Geometry.Rect rect, global::Geometry.Rect croppingRect, double[][] colorMatrix = null)
         {
-            dqHE.aqHG image = (dqHE.aqHG)(object)img;
+            global::Quaratia.Platform.Win32.Direct2d.AxImage image = (global::Quaratia.Platform.Win32.Direct2d.AxImage)(object)img;
             global::Geometry.Rect source = image.PqHo(croppingRect);
             if (zFgn() != null && !zFgn().JAZ1())
             {
@@ -532,7 +532,7 @@ namespace qqFq
             return new RawVector2((float)Math.Round(rect.Left - src.Left * x), (float)Math.Round(rect.Top - src.Top * y));
         }
 
-        private void DrawCroppedImage(dqHE.aqHG image, global::Geometry.Rect rect, global::Geometry.Rect croppingRect, double[][] colorMatrix)
+        private void DrawCroppedImage(global::Quaratia.Platform.Win32.Direct2d.AxImage image, global::Geometry.Rect rect, global::Geometry.Rect croppingRect, double[][] colorMatrix)
         {
             global::Geometry.Rect source = image.PqHo(croppingRect);
             Effect composition = CreateScaleEffect(rect.Size, source.Size, out float xScale, out float yScale);
@@ -577,7 +577,7 @@ namespace qqFq
             }
         }
 
-        private void DrawScaledImage(dqHE.aqHG image, global::Geometry.Rect source, float xScale, float yScale, RawVector2 position, Effect composition, Effect effects)
+        private void DrawScaledImage(global::Quaratia.Platform.Win32.Direct2d.AxImage image, global::Geometry.Rect source, float xScale, float yScale, RawVector2 position, Effect composition, Effect effects)
         {
             // The crop rectangle is given in scaled space, because it follows the scale effect in
             // the chain.
@@ -1515,7 +1515,7 @@ namespace qqFq
         /// </summary>
         public void zqFW(EAkj.xAkT image, global::Geometry.Size2D size)
         {
-            Bitmap cachedBitmap = ((dqHE.aqHG)(object)image).KqHW(JqFu(), size, out bool cached);
+            Bitmap cachedBitmap = ((global::Quaratia.Platform.Win32.Direct2d.AxImage)(object)image).FastReplica(JqFu(), size, out bool cached);
             ((RenderTarget)JqFu()).DrawBitmap(cachedBitmap, 1f, BitmapInterpolationMode.Linear);
             if (!cached)
             {
@@ -1530,13 +1530,13 @@ namespace qqFq
 
         public void lqFZ(EAkj.xAkT image, global::Geometry.Rect location, global::Geometry.Rect rect)
         {
-            Bitmap img = ((dqHE.aqHG)(object)image).EqHe(JqFu(), location);
+            Bitmap img = ((global::Quaratia.Platform.Win32.Direct2d.AxImage)(object)image).GetBitmapPart(JqFu(), location);
             ((RenderTarget)JqFu()).DrawBitmap(img, global::Quaratia.Platform.Tools.WindowsHelper.ToRawRectangleF(rect), 1f, BitmapInterpolationMode.Linear);
         }
 
         public void WqFS(EAkj.xAkT image, double scale)
         {
-            Bitmap img = ((dqHE.aqHG)(object)image).eqH0(JqFu(), scale);
+            Bitmap img = ((global::Quaratia.Platform.Win32.Direct2d.AxImage)(object)image).GetRotatedBitmap(JqFu(), scale);
             // The drawn size comes from the image bounds transformed by the scale, using their
             // bounding rectangle.
             global::Geometry.Rect size = FA45.EA4P.JA8x(new global::Geometry.Rect(global::Quaratia.Geometry.Vector2D.Zero, image.Size), scale).BoundingRect;
