@@ -9,37 +9,37 @@ namespace Nk3
 {
     public class WkV : IDisposable
     {
-        private readonly gkO.Qk0 _writer;
-        private readonly List<bkc.ckB> _attachments = new List<bkc.ckB>();
+        private readonly XmlOutput.RawXmlWriter _writer;
+        private readonly List<DocumentRelations.DocumentRelationship> _attachments = new List<DocumentRelations.DocumentRelationship>();
         private readonly Stack<pkF.BkJ> _listLevels = new Stack<pkF.BkJ>();
         private VkP.skl _pageSetup;
         private readonly List<pkF.BkJ> _lists = new List<pkF.BkJ>();
         private int _fileCounter;
 
         private int _drawingId = -1;
-        private XN2.pN9 _document;
+        private Document _document;
         private readonly Dkg.xkU _contentTypes = new Dkg.xkU();
         private string _outputFolder;
         private string _mediaFolder;
         private goT.RoG _styles;
-        private Dictionary<string, dk2.Qk9> _styleMap = new Dictionary<string, dk2.Qk9>();
+        private Dictionary<string, Quaratia.Generators.FormattedDocument.Generators.DocxGenerator.NamedItem> _styleMap = new Dictionary<string, Quaratia.Generators.FormattedDocument.Generators.DocxGenerator.NamedItem>();
 
-        public WkV(gkO.Qk0 writer)
+        public WkV(XmlOutput.RawXmlWriter writer)
         {
             _writer = writer;
         }
 
-        public void JTeA(XN2.pN9 value)
+        public void JTeA(Document value)
         {
             _document = value;
         }
 
-        public XN2.pN9 pTeX()
+        public Document pTeX()
         {
             return _document;
         }
 
-        public IEnumerable<bkc.ckB> VTeL()
+        public IEnumerable<DocumentRelations.DocumentRelationship> VTeL()
         {
             return _attachments;
         }
@@ -84,12 +84,12 @@ namespace Nk3
             _styles = value;
         }
 
-        public Dictionary<string, dk2.Qk9> JTcu()
+        public Dictionary<string, Quaratia.Generators.FormattedDocument.Generators.DocxGenerator.NamedItem> JTcu()
         {
             return _styleMap;
         }
 
-        public void BTcq(Dictionary<string, dk2.Qk9> value)
+        public void BTcq(Dictionary<string, Quaratia.Generators.FormattedDocument.Generators.DocxGenerator.NamedItem> value)
         {
             _styleMap = value;
         }
@@ -111,11 +111,11 @@ namespace Nk3
 
         public void WT5e()
         {
-            using (IEnumerator<lkT.QkG> enumerator = pTeX().tT94().GetEnumerator())
+            using (IEnumerator<Section> enumerator = pTeX().Sections.GetEnumerator())
             {
                 while (enumerator.MoveNext())
                 {
-                    lkT.QkG current = enumerator.Current;
+                    Section current = enumerator.Current;
                     WriteSection(current);
                 }
             }
@@ -123,16 +123,16 @@ namespace Nk3
 
         public void FT5c()
         {
-            _writer.DTni();
+            _writer.Flush();
         }
 
         /// <summary>
         /// A section's blocks come first and its section properties last, because a paragraph
         /// carrying sectPr ends the section that precedes it.
         /// </summary>
-        private void WriteSection(lkT.QkG section)
+        private void WriteSection(Section section)
         {
-            WriteBlocks(section.YTH4());
+            WriteBlocks(section.Content);
             WriteSectionProperties(section);
         }
 
@@ -140,63 +140,63 @@ namespace Nk3
         /// Emits an empty paragraph whose properties hold the section settings: columns, page size
         /// and margins, and a next-page section break.
         /// </summary>
-        private void WriteSectionProperties(lkT.QkG section)
+        private void WriteSectionProperties(Section section)
         {
-            _writer.VTnm("p");
-            _writer.VTnm("pPr");
-            _writer.VTnm("sectPr");
+            _writer.WriteStartElement("p");
+            _writer.WriteStartElement("pPr");
+            _writer.WriteStartElement("sectPr");
             // Column settings are written only for more than one column. Only the first two widths
             // are read, so nTHJ must return at least two entries whenever fTHm is above 1.
-            if (section.fTHm() > 1)
+            if (section.ColumnCount > 1)
             {
-                _writer.VTnm("cols");
-                _writer.STnq("num", section.fTHm().ToString());
-                _writer.STnq("equalWidth", "0");
-                var pages = section.nTHJ();
+                _writer.WriteStartElement("cols");
+                _writer.WriteAttribute("num", section.ColumnCount.ToString());
+                _writer.WriteAttribute("equalWidth", "0");
+                var pages = section.ColumnWidths;
 
-                _writer.VTnm("col");
-                _writer.STnq("w", pages[0].ToString());
+                _writer.WriteStartElement("col");
+                _writer.WriteAttribute("w", pages[0].ToString());
                 // 720 is the gap after the first column, in twentieths of a point (720 / 20 = 36
                 // pt, half an inch).
-                _writer.STnq("space", "720");
-                _writer.GTn4();
+                _writer.WriteAttribute("space", "720");
+                _writer.WriteEndElement();
 
-                _writer.VTnm("col");
-                _writer.STnq("w", pages[1].ToString());
-                _writer.GTn4();
+                _writer.WriteStartElement("col");
+                _writer.WriteAttribute("w", pages[1].ToString());
+                _writer.WriteEndElement();
 
                 // Closes the cols element; the two calls above it close each col.
-                _writer.GTn4();
+                _writer.WriteEndElement();
             }
 
-            _writer.VTnm("pgSz");
+            _writer.WriteStartElement("pgSz");
             // The orient attribute is written only for landscape. Width and height are emitted as
             // given and are not swapped, so _pageSetup must already hold them in landscape order.
             if (_pageSetup.Landscape)
             {
-                _writer.STnq("orient", "landscape");
+                _writer.WriteAttribute("orient", "landscape");
             }
 
-            _writer.STnq("w", _pageSetup.Width.ToString());
-            _writer.STnq("h", _pageSetup.Height.ToString());
-            _writer.GTn4();
+            _writer.WriteAttribute("w", _pageSetup.Width.ToString());
+            _writer.WriteAttribute("h", _pageSetup.Height.ToString());
+            _writer.WriteEndElement();
 
-            _writer.VTnm("pgMar");
-            _writer.STnq("top", _pageSetup.mT5g().ToString());
-            _writer.STnq("right", _pageSetup.jT53().ToString());
-            _writer.STnq("bottom", _pageSetup.TT54().ToString());
-            _writer.STnq("left", _pageSetup.CT5x().ToString());
-            _writer.STnq("header", _pageSetup.Header.ToString());
-            _writer.STnq("footer", _pageSetup.qT5E().ToString());
-            _writer.STnq("gutter", _pageSetup.gT5Z().ToString());
-            _writer.GTn4();
+            _writer.WriteStartElement("pgMar");
+            _writer.WriteAttribute("top", _pageSetup.mT5g().ToString());
+            _writer.WriteAttribute("right", _pageSetup.jT53().ToString());
+            _writer.WriteAttribute("bottom", _pageSetup.TT54().ToString());
+            _writer.WriteAttribute("left", _pageSetup.CT5x().ToString());
+            _writer.WriteAttribute("header", _pageSetup.Header.ToString());
+            _writer.WriteAttribute("footer", _pageSetup.qT5E().ToString());
+            _writer.WriteAttribute("gutter", _pageSetup.gT5Z().ToString());
+            _writer.WriteEndElement();
 
             WriteElement("type", "val", "nextPage");
 
             // Three closes, matching the sectPr, pPr and p opened at the top of this method.
-            _writer.GTn4();
-            _writer.GTn4();
-            _writer.GTn4();
+            _writer.WriteEndElement();
+            _writer.WriteEndElement();
+            _writer.WriteEndElement();
         }
 
         /// <summary>
@@ -205,7 +205,7 @@ namespace Nk3
         /// recorded before the list that contains them. Block types not matched here are skipped
         /// silently.
         /// </summary>
-        private void WriteBlocks(IEnumerable<jNc.uNB> blocks)
+        private void WriteBlocks(IEnumerable<Block> blocks)
         {
             using (var enumerator = blocks.GetEnumerator())
             {
@@ -214,13 +214,13 @@ namespace Nk3
                     var current = enumerator.Current;
                     switch (current)
                     {
-                        case bk7.rkQ paragraph:
+                        case Paragraph paragraph:
                             WriteParagraph(paragraph);
                             break;
-                        case Vkj.QkC table:
+                        case Table table:
                             WriteTable(table);
                             break;
-                        case UNO.oN0 heading:
+                        case Heading heading:
                             WriteHeading(heading);
                             break;
                         case iku.dkq rtf:
@@ -246,7 +246,7 @@ namespace Nk3
         /// Same as WriteBlocks except that table-cell paragraphs get the cell style. The children
         /// of a list inside a cell go through WriteBlocks, so they lose the cell style.
         /// </summary>
-        private void WriteCellBlocks(IEnumerable<jNc.uNB> blocks, string style)
+        private void WriteCellBlocks(IEnumerable<Block> blocks, string style)
         {
             using (var enumerator = blocks.GetEnumerator())
             {
@@ -255,13 +255,13 @@ namespace Nk3
                     var current = enumerator.Current;
                     switch (current)
                     {
-                        case bk7.rkQ paragraph:
+                        case Paragraph paragraph:
                             WriteCellParagraph(paragraph, style);
                             break;
-                        case Vkj.QkC table:
+                        case Table table:
                             WriteTable(table);
                             break;
-                        case UNO.oN0 heading:
+                        case Heading heading:
                             WriteHeading(heading);
                             break;
                         case iku.dkq rtf:
@@ -285,9 +285,9 @@ namespace Nk3
         /// other type get no pPr at all, so they carry no list numbering either. Runs always use
         /// the normal style, whatever the paragraph type.
         /// </summary>
-        private void WriteParagraph(bk7.rkQ paragraph)
+        private void WriteParagraph(Paragraph paragraph)
         {
-            _writer.VTnm("p");
+            _writer.WriteStartElement("p");
             if (paragraph.Type == default(ParagraphType))
             {
                 // Style ids are stored with a leading '#', which is removed here so the value
@@ -304,31 +304,31 @@ namespace Nk3
             }
 
             WriteInlines(paragraph.Content, eTcW().K0De().Replace("#", ""));
-            _writer.GTn4();
+            _writer.WriteEndElement();
         }
 
-        private void WriteCellParagraph(bk7.rkQ paragraph, string style)
+        private void WriteCellParagraph(Paragraph paragraph, string style)
         {
-            _writer.VTnm("p");
+            _writer.WriteStartElement("p");
             WriteParagraphProperties(paragraph, style);
             WriteInlines(paragraph.Content, style);
-            _writer.GTn4();
+            _writer.WriteEndElement();
         }
 
         /// <summary>
         /// Writes pPr only when there is something to put in it: alignment, list numbering, or a
         /// style found in the map. Otherwise the element is omitted rather than left empty.
         /// </summary>
-        private void WriteParagraphProperties(bk7.rkQ paragraph, string style)
+        private void WriteParagraphProperties(Paragraph paragraph, string style)
         {
             // The first flag is set when the paragraph has its own style properties; only
             // alignment is read from them.
-            var applyStyle = paragraph.oT9a() != null;
+            var applyStyle = paragraph.Style != null;
             var started = _listLevels.Count != 0;
             var set = !String.IsNullOrEmpty(style);
             if (!applyStyle && !started && !set) return;
 
-            _writer.VTnm("pPr");
+            _writer.WriteStartElement("pPr");
             if (applyStyle)
             {
                 WriteAlignmentProperties(paragraph);
@@ -351,7 +351,7 @@ namespace Nk3
                 }
             }
 
-            _writer.GTn4();
+            _writer.WriteEndElement();
         }
 
         /// <summary>
@@ -360,19 +360,19 @@ namespace Nk3
         /// </summary>
         private void WriteNumbering()
         {
-            _writer.VTnm("numPr");
+            _writer.WriteStartElement("numPr");
             WriteElement("ilvl", "val", (_listLevels.Count - 1).ToString());
             WriteElement("numId", "val", _listLevels.Peek().eTNC().ToString());
-            _writer.GTn4();
+            _writer.WriteEndElement();
         }
 
         /// <summary>
         /// Only ParagraphAlignment is read from the block's style properties; any other key is
         /// ignored.
         /// </summary>
-        private void WriteAlignmentProperties(jNc.uNB block)
+        private void WriteAlignmentProperties(Block block)
         {
-            using var enumerator = block.oT9a().rTH8().GetEnumerator();
+            using var enumerator = block.Style.Properties.GetEnumerator();
             while (enumerator.MoveNext())
             {
                 var current = enumerator.Current;
@@ -388,53 +388,53 @@ namespace Nk3
 
         private void WriteAlignment(KeyValuePair<StyleProperty, object> property)
         {
-            _writer.VTnm("jc");
+            _writer.WriteStartElement("jc");
             // The value must be a HorizontalAlignment, or the cast throws. Values other than the
             // four handled still produce a jc element, but with no val.
             switch ((HorizontalAlignment) property.Value)
             {
                 case HorizontalAlignment.Left:
-                    _writer.STnq("val", "left");
+                    _writer.WriteAttribute("val", "left");
                     break;
                 case HorizontalAlignment.Right:
-                    _writer.STnq("val", "right");
+                    _writer.WriteAttribute("val", "right");
                     break;
                 case HorizontalAlignment.Center:
-                    _writer.STnq("val", "center");
+                    _writer.WriteAttribute("val", "center");
                     break;
                 case HorizontalAlignment.Justified:
-                    _writer.STnq("val", "both");
+                    _writer.WriteAttribute("val", "both");
                     break;
             }
 
-            _writer.GTn4();
+            _writer.WriteEndElement();
         }
 
-        private void WriteHeading(UNO.oN0 heading)
+        private void WriteHeading(Heading heading)
         {
-            _writer.VTnm("p");
+            _writer.WriteStartElement("p");
             WriteHeadingProperties(heading);
 
             WriteInlines(heading.Content, null);
-            _writer.GTn4();
+            _writer.WriteEndElement();
         }
 
         /// <summary>
         /// Headings always get keepNext, which keeps a heading on the same page as the paragraph
         /// after it.
         /// </summary>
-        private void WriteHeadingProperties(UNO.oN0 heading)
+        private void WriteHeadingProperties(Heading heading)
         {
-            _writer.VTnm("pPr");
-            if (heading.oT9a() != null)
+            _writer.WriteStartElement("pPr");
+            if (heading.Style != null)
             {
                 WriteAlignmentProperties(heading);
             }
 
-            WriteHeadingStyle(heading.mT9G());
-            _writer.MTnB("keepNext", "");
+            WriteHeadingStyle(heading.Level);
+            _writer.WriteElementString("keepNext", "");
 
-            _writer.GTn4();
+            _writer.WriteEndElement();
         }
 
         /// <summary>
@@ -470,10 +470,10 @@ namespace Nk3
         /// </summary>
         private void WriteRtfChunk(iku.dkq rtf)
         {
-            var attachment = new bkc.ckB();
+            var attachment = new DocumentRelations.DocumentRelationship();
             attachment.ID = zkk.GkN.NTcH();
             attachment.Path = Path.GetFileName(rtf.Data);
-            attachment.QTSB(DocxGenerator.RelationType.RTF);
+            attachment.Type = Quaratia.Generators.FormattedDocument.Generators.DocxGenerator.RelationType.RTF;
 
             _attachments.Add(attachment);
             // Tells the content-type list that an RTF part is present.
@@ -481,27 +481,27 @@ namespace Nk3
             var outputPath = Path.Combine(Path.Combine(ITcy(), eTcv()), Path.GetFileName(attachment.Path));
             File.Copy(rtf.Data, outputPath);
 
-            _writer.VTnm("altChunk");
-            _writer.HTnu("r", "id", attachment.ID);
-            _writer.GTn4();
+            _writer.WriteStartElement("altChunk");
+            _writer.WriteAttribute("r", "id", attachment.ID);
+            _writer.WriteEndElement();
         }
 
         /// <summary>
         /// Writes a table in which row 0 is the header and the remaining rows alternate banding.
         /// </summary>
-        private void WriteTable(Vkj.QkC table)
+        private void WriteTable(Table table)
         {
-            _writer.VTnm("tbl");
-            _writer.VTnm("tblPr");
+            _writer.WriteStartElement("tbl");
+            _writer.WriteStartElement("tblPr");
             WriteElement("tblStyle", "val", eTcW().r0D8().Replace("#", ""));
-            _writer.GTn4();
+            _writer.WriteEndElement();
 
-            _writer.VTnm("tblGrid");
+            _writer.WriteStartElement("tblGrid");
 
             // The grid column count comes from the number of cells in the first row, so RTHG must
             // supply at least that many widths or the indexer throws.
-            var columnCount = table.CTHk(0).Count;
-            var columnWidths = new List<int>(table.RTHG());
+            var columnCount = table.GetRow(0).Count;
+            var columnWidths = new List<int>(table.ColumnWidths);
             int columnIndex = 0;
             while (columnIndex < columnCount)
             {
@@ -509,24 +509,24 @@ namespace Nk3
                 columnIndex++;
             }
 
-            _writer.GTn4();
+            _writer.WriteEndElement();
 
-            WriteTableRow(table.CTHk(0), true, false);
+            WriteTableRow(table.GetRow(0), true, false);
             // Row 1 is treated as odd and gets the first band. For example, rows 1, 3 and 5 get
             // the odd cnfStyle, and rows 2 and 4 get the even one.
-            for (var row = 1; row < table.LTHK(); row++)
+            for (var row = 1; row < table.RowCount; row++)
             {
-                WriteTableRow(table.CTHk(row), false, row % 2 != 0);
+                WriteTableRow(table.GetRow(row), false, row % 2 != 0);
             }
 
-            _writer.GTn4();
+            _writer.WriteEndElement();
         }
 
-        private void WriteTableRow(Aki.tky row, bool isHeader, bool isOddRow)
+        private void WriteTableRow(TableRow row, bool isHeader, bool isOddRow)
         {
-            _writer.VTnm("tr");
+            _writer.WriteStartElement("tr");
             WriteRowProperties(isHeader, isOddRow);
-            using (var enumerator = row.zTH2().GetEnumerator())
+            using (var enumerator = row.Cells.GetEnumerator())
             {
                 while (enumerator.MoveNext())
                 {
@@ -535,23 +535,23 @@ namespace Nk3
                 }
             }
 
-            _writer.GTn4();
+            _writer.WriteEndElement();
         }
 
-        private void WriteTableCell(bool isHeader, bk4.dkL cell)
+        private void WriteTableCell(bool isHeader, TableCell cell)
         {
-            _writer.VTnm("tc");
+            _writer.WriteStartElement("tc");
             // No width is passed, so tcW is never written from here.
             WriteCellProperties(cell, null);
             string style = isHeader ? eTcW().c0DH().Replace("#", "") : eTcW().v0D2().Replace("#", "");
             WriteCellBlocks(cell.Content, style);
 
-            _writer.GTn4();
+            _writer.WriteEndElement();
         }
 
         private void WriteRowProperties(bool isHeader, bool isOddRow)
         {
-            _writer.VTnm("trPr");
+            _writer.WriteStartElement("trPr");
             // When Y0DS is true, rows may break across pages. Otherwise a bare cantSplit keeps
             // each row whole.
             if (eTcW().Y0DS())
@@ -560,13 +560,13 @@ namespace Nk3
             }
             else
             {
-                _writer.MTnB("cantSplit", "");
+                _writer.WriteElementString("cantSplit", "");
             }
 
             if (isHeader)
             {
                 // tblHeader repeats this row at the top of each page the table spans.
-                _writer.MTnB("tblHeader", "");
+                _writer.WriteElementString("tblHeader", "");
                 // The cnfStyle bitmasks follow the standard's order. The first bit set marks the
                 // first row, the seventh an odd horizontal band, and the eighth an even horizontal
                 // band, so the table style's conditional formats apply.
@@ -581,7 +581,7 @@ namespace Nk3
                 WriteElement("cnfStyle", "val", "000000010000");
             }
 
-            _writer.GTn4();
+            _writer.WriteEndElement();
         }
 
         /// <summary>
@@ -589,12 +589,12 @@ namespace Nk3
         /// are written directly while scanning the properties; borders are collected first and
         /// written once at the end.
         /// </summary>
-        private void WriteCellProperties(bk4.dkL cell, double? width)
+        private void WriteCellProperties(TableCell cell, double? width)
         {
-            Ak6.MkZ properties;
-            if ((properties = cell.oT9a()) != null)
+            Style properties;
+            if ((properties = cell.Style) != null)
             {
-                _writer.VTnm("tcPr");
+                _writer.WriteStartElement("tcPr");
 
                 if (width.HasValue)
                 {
@@ -603,14 +603,14 @@ namespace Nk3
                 }
 
                 var data = new CellBorders();
-                foreach (KeyValuePair<StyleProperty, object> pair in properties.rTH8())
+                foreach (KeyValuePair<StyleProperty, object> pair in properties.Properties)
                 {
                     ApplyCellProperty(pair, data);
                 }
 
                 WriteCellBorders(data);
 
-                _writer.GTn4();
+                _writer.WriteEndElement();
             }
         }
 
@@ -618,17 +618,17 @@ namespace Nk3
         {
             switch (property.Key)
             {
-                case StyleProperty.TableCellBorderLeft:
+                case StyleProperty.TableCellLeftBorderWidth:
                     // Border sizes must be boxed ints; any other type makes the cast throw.
                     borders.SetLeft((int) property.Value);
                     break;
-                case StyleProperty.TableCellBorderBottom:
+                case StyleProperty.TableCellBottomBorderWidth:
                     borders.SetBottom((int) property.Value);
                     break;
-                case StyleProperty.TableCellBorderTop:
+                case StyleProperty.TableCellTopBorderWidth:
                     borders.SetTop((int) property.Value);
                     break;
-                case StyleProperty.TableCellBorderRight:
+                case StyleProperty.TableCellRightBorderWidth:
                     borders.SetRight((int) property.Value);
                     break;
                 case StyleProperty.TableCellBorderColor:
@@ -645,7 +645,7 @@ namespace Nk3
                     }
 
                     break;
-                case StyleProperty.TableCellBackgroundColor:
+                case StyleProperty.TableCellFillColor:
                     if (property.Value is nxAg.NxAU)
                     {
                         var color2 = (nxAg.NxAU) property.Value;
@@ -661,7 +661,7 @@ namespace Nk3
                 case StyleProperty.TableCellVerticalAlignment:
                     WriteElement("vAlign", "val", property.Value.ToString());
                     break;
-                case StyleProperty.TableCellBorderStyle:
+                case StyleProperty.TableBorderStyle:
                     borders.SetStyle((TableBorderStyle) property.Value);
                     break;
             }
@@ -673,7 +673,7 @@ namespace Nk3
         /// </summary>
         private void WriteCellBorders(CellBorders borders)
         {
-            _writer.VTnm("tcBorders");
+            _writer.WriteStartElement("tcBorders");
             if (borders.GetStyle() != TableBorderStyle.None)
             {
                 if (borders.GetLeft() != -1)
@@ -697,39 +697,39 @@ namespace Nk3
                 }
             }
 
-            _writer.GTn4();
+            _writer.WriteEndElement();
         }
 
         private void WriteBorder(string side, string color, int size, TableBorderStyle style)
         {
-            _writer.VTnm(side);
+            _writer.WriteStartElement(side);
             // Only the default border style gets an explicit "single" val. None gets an empty val,
             // and other styles get no val attribute.
             if (style == default(TableBorderStyle))
             {
-                _writer.STnq("val", "single");
+                _writer.WriteAttribute("val", "single");
             }
             else if (style == TableBorderStyle.None)
             {
-                _writer.STnq("val", "");
+                _writer.WriteAttribute("val", "");
             }
 
-            _writer.STnq("space", "0");
-            _writer.STnq("color", color);
-            _writer.STnq("sz", size.ToString());
-            _writer.GTn4();
+            _writer.WriteAttribute("space", "0");
+            _writer.WriteAttribute("color", color);
+            _writer.WriteAttribute("sz", size.ToString());
+            _writer.WriteEndElement();
         }
 
         private void WriteSimpleBorder(string side, string color)
         {
-            _writer.VTnm(side);
-            _writer.STnq("val", "single");
-            _writer.STnq("space", "0");
-            _writer.STnq("color", color);
-            _writer.GTn4();
+            _writer.WriteStartElement(side);
+            _writer.WriteAttribute("val", "single");
+            _writer.WriteAttribute("space", "0");
+            _writer.WriteAttribute("color", color);
+            _writer.WriteEndElement();
         }
 
-        private void WriteInlines(IEnumerable<dNm.VNw> inlines, string style)
+        private void WriteInlines(IEnumerable<Inline> inlines, string style)
         {
             using var enumerator = inlines.GetEnumerator();
             while (enumerator.MoveNext())
@@ -739,26 +739,26 @@ namespace Nk3
             }
         }
 
-        private void WriteInline(string style, dNm.VNw inline)
+        private void WriteInline(string style, Inline inline)
         {
             switch (inline)
             {
-                case Xk8.Uka text:
+                case TextRun text:
                     WriteText(text, style);
                     break;
-                case Jkb.JkR tab:
+                case Tab tab:
                     WriteTab(tab);
                     break;
-                case gks.yNz _:
+                case LineBreak _:
                     WriteLineBreak();
                     break;
-                case mkA.ckH _:
+                case PageBreak _:
                     WritePageBreak();
                     break;
-                case ONE.sNh _:
+                case SoftBreak _:
                     WriteBreak();
                     break;
-                case iNn.TNf image:
+                case Image image:
                     WriteImage(image);
                     break;
             }
@@ -766,60 +766,60 @@ namespace Nk3
 
         private void WriteBreak()
         {
-            _writer.VTnm("br");
-            _writer.STnq("type", "line");
-            _writer.GTn4();
+            _writer.WriteStartElement("br");
+            _writer.WriteAttribute("type", "line");
+            _writer.WriteEndElement();
         }
 
         private void WritePageBreak()
         {
-            _writer.VTnm("r");
-            _writer.VTnm("br");
-            _writer.STnq("type", "page");
-            _writer.GTn4();
-            _writer.GTn4();
+            _writer.WriteStartElement("r");
+            _writer.WriteStartElement("br");
+            _writer.WriteAttribute("type", "page");
+            _writer.WriteEndElement();
+            _writer.WriteEndElement();
         }
 
         private void WriteLineBreak()
         {
-            _writer.VTnm("r");
-            _writer.MTnB("br", "");
-            _writer.GTn4();
+            _writer.WriteStartElement("r");
+            _writer.WriteElementString("br", "");
+            _writer.WriteEndElement();
         }
 
         /// <summary>
         /// xml:space="preserve" keeps leading, trailing and repeated spaces in the text.
         /// </summary>
-        private void WriteText(Xk8.Uka text, string style)
+        private void WriteText(TextRun text, string style)
         {
-            _writer.VTnm("r");
+            _writer.WriteStartElement("r");
             WriteRunProperties(text, style);
-            _writer.VTnm("t");
-            _writer.HTnu("xml", "space", "preserve");
-            _writer.kTna(text.Text);
-            _writer.GTn4();
-            _writer.GTn4();
+            _writer.WriteStartElement("t");
+            _writer.WriteAttribute("xml", "space", "preserve");
+            _writer.WriteText(text.Text);
+            _writer.WriteEndElement();
+            _writer.WriteEndElement();
         }
 
-        private void WriteTab(Jkb.JkR tab)
+        private void WriteTab(Tab tab)
         {
-            _writer.VTnm("r");
-            _writer.MTnB("tab", "");
-            _writer.GTn4();
+            _writer.WriteStartElement("r");
+            _writer.WriteElementString("tab", "");
+            _writer.WriteEndElement();
         }
 
         /// <summary>
         /// rPr is written when the run has its own properties or when the style is in the map. The
         /// style reference goes first, then the direct properties, which override it.
         /// </summary>
-        private void WriteRunProperties(dNm.VNw run, string style)
+        private void WriteRunProperties(Inline run, string style)
         {
-            Ak6.MkZ properties = run.oT9a();
+            Style properties = run.Style;
             var hasProperties = properties != null && properties.Count > 0;
             var set = !String.IsNullOrEmpty(style) && JTcu().ContainsKey(style);
             if (hasProperties || set)
             {
-                _writer.VTnm("rPr");
+                _writer.WriteStartElement("rPr");
                 if (set)
                 {
                     WriteRunStyle(style);
@@ -827,7 +827,7 @@ namespace Nk3
 
                 if (properties != null)
                 {
-                    using var e = properties.rTH8().GetEnumerator();
+                    using var e = properties.Properties.GetEnumerator();
                     while (e.MoveNext())
                     {
                         var current = e.Current;
@@ -865,7 +865,7 @@ namespace Nk3
                     }
                 }
 
-                _writer.GTn4();
+                _writer.WriteEndElement();
             }
         }
 
@@ -928,24 +928,24 @@ namespace Nk3
 
         private void WriteElement(string name, string attribute, string value)
         {
-            _writer.VTnm(name);
-            _writer.STnq(attribute, value);
-            _writer.GTn4();
+            _writer.WriteStartElement(name);
+            _writer.WriteAttribute(attribute, value);
+            _writer.WriteEndElement();
         }
 
         private void WriteElement(string name, string attribute, string value, string attribute2, string value2)
         {
-            _writer.VTnm(name);
-            _writer.STnq(attribute, value);
-            _writer.STnq(attribute2, value2);
-            _writer.GTn4();
+            _writer.WriteStartElement(name);
+            _writer.WriteAttribute(attribute, value);
+            _writer.WriteAttribute(attribute2, value2);
+            _writer.WriteEndElement();
         }
 
         /// <summary>
         /// The docPr and cNvPr ids use _drawingId before it is incremented. The counter starts at
         /// -1, so BTch must set a valid starting id before any image is written.
         /// </summary>
-        private void WriteImage(iNn.TNf image)
+        private void WriteImage(Image image)
         {
             var attachment = CreateImageAttachment(image);
 
@@ -954,22 +954,22 @@ namespace Nk3
             _drawingId++;
         }
 
-        private void WriteDrawing(bkc.ckB attachment, int width, int height, bool hasBorder, int borderWidth)
+        private void WriteDrawing(DocumentRelations.DocumentRelationship attachment, int width, int height, bool hasBorder, int borderWidth)
         {
-            _writer.VTnm("r");
-            _writer.VTnm("drawing");
+            _writer.WriteStartElement("r");
+            _writer.WriteStartElement("drawing");
             WriteInlineDrawing(attachment, width, height, hasBorder, borderWidth);
-            _writer.GTn4();
-            _writer.GTn4();
+            _writer.WriteEndElement();
+            _writer.WriteEndElement();
         }
 
         /// <summary>
         /// When a border is present, effectExtent reserves space around the image on all sides
         /// equal to the border width, so the outline is not clipped.
         /// </summary>
-        private void WriteInlineDrawing(bkc.ckB attachment, int width, int height, bool hasBorder, int borderWidth)
+        private void WriteInlineDrawing(DocumentRelations.DocumentRelationship attachment, int width, int height, bool hasBorder, int borderWidth)
         {
-            _writer.FTnW("wp", "inline");
+            _writer.WriteStartElement("wp", "inline");
             WriteExtent(width, height);
 
             if (hasBorder)
@@ -980,38 +980,38 @@ namespace Nk3
             WriteDocumentProperties(attachment);
             WriteGraphicFrameProperties(true);
             WriteGraphic(attachment, width, height, hasBorder, borderWidth);
-            _writer.GTn4();
+            _writer.WriteEndElement();
         }
 
-        private void WriteGraphic(bkc.ckB attachment, int width, int height, bool hasBorder, int borderWidth)
+        private void WriteGraphic(DocumentRelations.DocumentRelationship attachment, int width, int height, bool hasBorder, int borderWidth)
         {
-            _writer.FTnW("a", "graphic");
-            _writer.HTnu("xmlns", "a", "http://schemas.openxmlformats.org/drawingml/2006/main");
+            _writer.WriteStartElement("a", "graphic");
+            _writer.WriteAttribute("xmlns", "a", "http://schemas.openxmlformats.org/drawingml/2006/main");
             WriteGraphicData(attachment, width, height, hasBorder, borderWidth);
-            _writer.GTn4();
+            _writer.WriteEndElement();
         }
 
-        private void WriteGraphicData(bkc.ckB attachment, int width, int height, bool hasBorder, int borderWidth)
+        private void WriteGraphicData(DocumentRelations.DocumentRelationship attachment, int width, int height, bool hasBorder, int borderWidth)
         {
-            _writer.FTnW("a", "graphicData");
-            _writer.RTnJ("uri", "http://schemas.openxmlformats.org/drawingml/2006/picture");
+            _writer.WriteStartElement("a", "graphicData");
+            _writer.WriteAttribute("uri", "http://schemas.openxmlformats.org/drawingml/2006/picture");
             WritePicture(attachment, width, height, hasBorder, borderWidth);
-            _writer.GTn4();
+            _writer.WriteEndElement();
         }
 
-        private void WritePicture(bkc.ckB attachment, int width, int height, bool hasBorder, int borderWidth)
+        private void WritePicture(DocumentRelations.DocumentRelationship attachment, int width, int height, bool hasBorder, int borderWidth)
         {
-            _writer.FTnW("pic", "pic");
-            _writer.HTnu("xmlns", "pic", "http://schemas.openxmlformats.org/drawingml/2006/picture");
+            _writer.WriteStartElement("pic", "pic");
+            _writer.WriteAttribute("xmlns", "pic", "http://schemas.openxmlformats.org/drawingml/2006/picture");
             WritePictureNonVisualProperties(attachment);
             WriteBlipFill(attachment);
             WriteShapeProperties(width, height, hasBorder, borderWidth);
-            _writer.GTn4();
+            _writer.WriteEndElement();
         }
 
         private void WriteShapeProperties(int width, int height, bool hasBorder, int borderWidth)
         {
-            _writer.FTnW("pic", "spPr");
+            _writer.WriteStartElement("pic", "spPr");
             WriteTransform(width, height);
             WritePresetGeometry();
             if (hasBorder)
@@ -1019,119 +1019,119 @@ namespace Nk3
                 WriteOutline(borderWidth);
             }
 
-            _writer.GTn4();
+            _writer.WriteEndElement();
         }
 
         private void WritePresetGeometry()
         {
-            _writer.FTnW("a", "prstGeom");
-            _writer.RTnJ("prst", "rect");
-            _writer.GTn4();
+            _writer.WriteStartElement("a", "prstGeom");
+            _writer.WriteAttribute("prst", "rect");
+            _writer.WriteEndElement();
         }
 
         private void WriteTransform(int width, int height)
         {
-            _writer.FTnW("a", "xfrm");
+            _writer.WriteStartElement("a", "xfrm");
             WriteOffset();
             WriteExtents(width, height);
-            _writer.GTn4();
+            _writer.WriteEndElement();
         }
 
         private void WriteExtents(int width, int height)
         {
-            _writer.FTnW("a", "ext");
+            _writer.WriteStartElement("a", "ext");
             // Pixels are converted at 96 dpi. For example, 200 px becomes 200 × 9525 = 1,905,000
             // EMU.
-            _writer.RTnJ("cx", ToEmu(width, 96).ToString());
-            _writer.RTnJ("cy", ToEmu(height, 96).ToString());
-            _writer.GTn4();
+            _writer.WriteAttribute("cx", ToEmu(width, 96).ToString());
+            _writer.WriteAttribute("cy", ToEmu(height, 96).ToString());
+            _writer.WriteEndElement();
         }
 
         private void WriteOffset()
         {
-            _writer.FTnW("a", "off");
-            _writer.RTnJ("x", "0");
-            _writer.RTnJ("y", "0");
-            _writer.GTn4();
+            _writer.WriteStartElement("a", "off");
+            _writer.WriteAttribute("x", "0");
+            _writer.WriteAttribute("y", "0");
+            _writer.WriteEndElement();
         }
 
-        private void WriteBlipFill(bkc.ckB attachment)
+        private void WriteBlipFill(DocumentRelations.DocumentRelationship attachment)
         {
-            _writer.FTnW("pic", "blipFill");
-            _writer.FTnW("a", "blip");
-            _writer.HTnu("r", "embed", attachment.ID);
-            _writer.GTn4();
-            _writer.FTnW("a", "stretch");
-            _writer.FTnW("a", "fillRect");
-            _writer.GTn4();
-            _writer.GTn4();
-            _writer.GTn4();
+            _writer.WriteStartElement("pic", "blipFill");
+            _writer.WriteStartElement("a", "blip");
+            _writer.WriteAttribute("r", "embed", attachment.ID);
+            _writer.WriteEndElement();
+            _writer.WriteStartElement("a", "stretch");
+            _writer.WriteStartElement("a", "fillRect");
+            _writer.WriteEndElement();
+            _writer.WriteEndElement();
+            _writer.WriteEndElement();
         }
 
-        private void WritePictureNonVisualProperties(bkc.ckB attachment)
+        private void WritePictureNonVisualProperties(DocumentRelations.DocumentRelationship attachment)
         {
-            _writer.FTnW("pic", "nvPicPr");
+            _writer.WriteStartElement("pic", "nvPicPr");
             WritePictureName(attachment);
             WritePictureLocks();
-            _writer.GTn4();
+            _writer.WriteEndElement();
         }
 
         private void WritePictureLocks()
         {
-            _writer.FTnW("pic", "cNvPicPr");
-            _writer.FTnW("a", "picLocks");
-            _writer.RTnJ("noChangeAspect", "1");
-            _writer.RTnJ("noChangeArrowheads", "1");
-            _writer.GTn4();
-            _writer.GTn4();
+            _writer.WriteStartElement("pic", "cNvPicPr");
+            _writer.WriteStartElement("a", "picLocks");
+            _writer.WriteAttribute("noChangeAspect", "1");
+            _writer.WriteAttribute("noChangeArrowheads", "1");
+            _writer.WriteEndElement();
+            _writer.WriteEndElement();
         }
 
-        private void WritePictureName(bkc.ckB attachment)
+        private void WritePictureName(DocumentRelations.DocumentRelationship attachment)
         {
-            _writer.FTnW("pic", "cNvPr");
-            _writer.RTnJ("id", _drawingId.ToString());
-            _writer.RTnJ("name", attachment.Path);
-            _writer.GTn4();
+            _writer.WriteStartElement("pic", "cNvPr");
+            _writer.WriteAttribute("id", _drawingId.ToString());
+            _writer.WriteAttribute("name", attachment.Path);
+            _writer.WriteEndElement();
         }
 
         private void WriteGraphicFrameProperties(bool lockAspect)
         {
-            _writer.FTnW("wp", "cNvGraphicFramePr");
-            _writer.FTnW("a", "graphicFrameLocks");
-            _writer.HTnu("xmlns", "a", "http://schemas.openxmlformats.org/drawingml/2006/main");
+            _writer.WriteStartElement("wp", "cNvGraphicFramePr");
+            _writer.WriteStartElement("a", "graphicFrameLocks");
+            _writer.WriteAttribute("xmlns", "a", "http://schemas.openxmlformats.org/drawingml/2006/main");
             if (lockAspect)
             {
-                _writer.RTnJ("noChangeAspect", "1");
+                _writer.WriteAttribute("noChangeAspect", "1");
             }
 
-            _writer.GTn4();
-            _writer.GTn4();
+            _writer.WriteEndElement();
+            _writer.WriteEndElement();
         }
 
-        private void WriteDocumentProperties(bkc.ckB attachment)
+        private void WriteDocumentProperties(DocumentRelations.DocumentRelationship attachment)
         {
-            _writer.FTnW("wp", "docPr");
-            _writer.RTnJ("name", attachment.Path);
-            _writer.RTnJ("id", _drawingId.ToString());
-            _writer.GTn4();
+            _writer.WriteStartElement("wp", "docPr");
+            _writer.WriteAttribute("name", attachment.Path);
+            _writer.WriteAttribute("id", _drawingId.ToString());
+            _writer.WriteEndElement();
         }
 
         private void WriteEffectExtent(int size)
         {
-            _writer.FTnW("wp", "effectExtent");
-            _writer.RTnJ("b", size.ToString());
-            _writer.RTnJ("t", size.ToString());
-            _writer.RTnJ("l", size.ToString());
-            _writer.RTnJ("r", size.ToString());
-            _writer.GTn4();
+            _writer.WriteStartElement("wp", "effectExtent");
+            _writer.WriteAttribute("b", size.ToString());
+            _writer.WriteAttribute("t", size.ToString());
+            _writer.WriteAttribute("l", size.ToString());
+            _writer.WriteAttribute("r", size.ToString());
+            _writer.WriteEndElement();
         }
 
         private void WriteExtent(int width, int height)
         {
-            _writer.FTnW("wp", "extent");
-            _writer.RTnJ("cx", ToEmu(width, 96).ToString());
-            _writer.RTnJ("cy", ToEmu(height, 96).ToString());
-            _writer.GTn4();
+            _writer.WriteStartElement("wp", "extent");
+            _writer.WriteAttribute("cx", ToEmu(width, 96).ToString());
+            _writer.WriteAttribute("cy", ToEmu(height, 96).ToString());
+            _writer.WriteEndElement();
         }
 
         /// <summary>
@@ -1143,11 +1143,11 @@ namespace Nk3
         {
             hasBorder = false;
             borderWidth = -1;
-            // The image must also be a KNt.fNv, or the cast throws.
-            Ak6.MkZ properties = ((KNt.fNv) image).kT9k();
+            // The image must also be a Element, or the cast throws.
+            Style properties = ((Element) image).GetComputedStyle();
             if (properties == null) return;
 
-            using var enumerator = properties.rTH8().GetEnumerator();
+            using var enumerator = properties.Properties.GetEnumerator();
             while (enumerator.MoveNext())
             {
                 var current = enumerator.Current;
@@ -1161,9 +1161,9 @@ namespace Nk3
             }
         }
 
-        private bkc.ckB CreateImageAttachment(iNn.TNf image)
+        private DocumentRelations.DocumentRelationship CreateImageAttachment(Image image)
         {
-            var attachment = new bkc.ckB
+            var attachment = new DocumentRelations.DocumentRelationship
             {
                 ID = zkk.GkN.NTcH()
             };
@@ -1181,18 +1181,18 @@ namespace Nk3
 
             // The relationship type is set after the file has been placed, so a failed copy or
             // save leaves no attachment in the list.
-            attachment.QTSB(DocxGenerator.RelationType.Image);
+            attachment.Type = Quaratia.Generators.FormattedDocument.Generators.DocxGenerator.RelationType.Image;
             _attachments.Add(attachment);
 
             return attachment;
         }
 
-        private void SaveRenderedImage(iNn.TNf image, bkc.ckB attachment)
+        private void SaveRenderedImage(Image image, DocumentRelations.DocumentRelationship attachment)
         {
             attachment.Path = NextFileName(".png");
             var cFilepath = Path.Combine(Path.Combine(ITcy(), eTcv()), attachment.Path);
 
-            ox7b.IImage rendered = (ox7b.IImage) image.TT9D();
+            ox7b.IImage rendered = (ox7b.IImage) image.Data;
             lvt.gvv.MvC5(rendered, cFilepath, AxImageFormat.Png);
 
             cTcw().ET2b(true);
@@ -1203,9 +1203,9 @@ namespace Nk3
         /// ".PNG" throws. The source file is moved rather than copied, so it no longer exists at
         /// its original path afterwards.
         /// </summary>
-        private void CopyImageFile(iNn.TNf image, bkc.ckB attachment)
+        private void CopyImageFile(Image image, DocumentRelations.DocumentRelationship attachment)
         {
-            var curPath = (string) image.TT9D();
+            var curPath = (string) image.Data;
             var curExt = Path.GetExtension(curPath);
             if (curExt == ".jpg")
             {
@@ -1226,24 +1226,24 @@ namespace Nk3
 
             attachment.Path = NextFileName(".png");
             var cFilepath = Path.Combine(Path.Combine(ITcy(), eTcv()), attachment.Path);
-            File.Move((string) image.TT9D(), cFilepath);
+            File.Move((string) image.Data, cFilepath);
         }
 
         private void WriteOutline(int width)
         {
-            _writer.FTnW("a", "ln");
+            _writer.WriteStartElement("a", "ln");
             // The line width is in EMU; the default border gives 6350, which is half a point.
-            _writer.RTnJ("w", width.ToString());
-            _writer.RTnJ("cmpd", "sng");
-            _writer.FTnW("a", "solidFill");
-            _writer.FTnW("a", "srgbClr");
-            _writer.RTnJ("val", "000000");
-            _writer.GTn4();
-            _writer.GTn4();
-            _writer.FTnW("a", "miter");
-            _writer.RTnJ("lim", "800000");
-            _writer.GTn4();
-            _writer.GTn4();
+            _writer.WriteAttribute("w", width.ToString());
+            _writer.WriteAttribute("cmpd", "sng");
+            _writer.WriteStartElement("a", "solidFill");
+            _writer.WriteStartElement("a", "srgbClr");
+            _writer.WriteAttribute("val", "000000");
+            _writer.WriteEndElement();
+            _writer.WriteEndElement();
+            _writer.WriteStartElement("a", "miter");
+            _writer.WriteAttribute("lim", "800000");
+            _writer.WriteEndElement();
+            _writer.WriteEndElement();
         }
 
         /// <summary>
@@ -1252,14 +1252,14 @@ namespace Nk3
         /// </summary>
         private static bool AppendToFirstParagraph(object section, object inline)
         {
-            using (var enumerator = ((lkT.QkG) section).YTH4().GetEnumerator())
+            using (var enumerator = ((Section) section).Content.GetEnumerator())
             {
                 while (enumerator.MoveNext())
                 {
                     var current = enumerator.Current;
-                    if (current is bk7.rkQ)
+                    if (current is Paragraph)
                     {
-                        ((bk7.rkQ) current).aT9p((dNm.VNw) inline);
+                        ((Paragraph) current).Add((Inline) inline);
                         return true;
                     }
                 }

@@ -1,141 +1,59 @@
+// Using directives of namespaces that no file declares and that nothing below names were dropped
+// (helper djj): Quaratia.Diagram.Converter, Quaratia.Diagram.Element,
+// Quaratia.Diagram.Element.Annotation, Quaratia.Diagram.Elements, Quaratia.Diagram.Elements.action,
+// Quaratia.Diagram.Elements.UI, Quaratia.Diagram.Filter.CommandFilter, Quaratia.Diagram.Org,
+// Quaratia.Diagram.Org.Elements, Quaratia.Diagram.Visitor, Quaratia.Expression,
+// Quaratia.Features.UI.Builder, Quaratia.Features.UI.Builder.Project, Quaratia.Features.UI.Components,
+// Quaratia.Features.UI.Diagram, Quaratia.Features.UI.Editors, Quaratia.Features.UI.Libraries,
+// Quaratia.SharpvectorAdaptor, cbx, fry, kwH, MsP.zPK, o49, O9u, Ykz, A90, Ix8, Qwd, eqU, S0s, GCm,
+// wRn, wag, UxM, xbl, liT, MfN, CMI, YhG, cB1, XPb, m81, NCa, QBH, Kal, Fiu, mUR, Ofm, Ewj, WbU, aPD,
+// AWb, LsR, XZl, Wwq, cto, wGP, Afx, CJg, Imn, KRa, VxY, IJw, EaK, nKF, xMz, oNv, hFs, fIJ, Wxt, Yaa,
+// KFY, gUg, d4Q, cWl, J0Q, WNF, Caw, Ykj, fOZ, bFI, BZr, Int, Rkq, Otb, WYV, WzQ, xdp, HOW, woj, Q2F,
+// Zfn, gKt, Ekn.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using Quaratia.Diagram.Converter;
-using Quaratia.Diagram.Element;
-using Quaratia.Diagram.Element.Annotation;
-using Quaratia.Diagram.Elements;
-using Quaratia.Diagram.Elements.action;
-using Quaratia.Diagram.Elements.UI;
-using Quaratia.Diagram.Filter.CommandFilter;
-using Quaratia.Diagram.Org;
-using Quaratia.Diagram.Org.Elements;
-using Quaratia.Diagram.Visitor;
-using Quaratia.Expression;
-using Quaratia.Features.UI.Builder;
-using Quaratia.Features.UI.Builder.Project;
-using Quaratia.Features.UI.Components;
-using Quaratia.Features.UI.Diagram;
-using Quaratia.Features.UI.Editors;
-using Quaratia.Features.UI.Libraries;
 using Quaratia.Platform;
-using Quaratia.SharpvectorAdaptor;
 using TwoWayCollections;
 using Quaratia;
-using cbx;
 using global::MelsaVan.Models.Grid;
-using fry;
 using gfv;
 using gmu;
 using hdw;
-using kwH;
-using MsP.zPK;
 using AppRuntime;
-using o49;
-using O9u;
 using R0q;
 using VJc;
 using wxsG;
-using Ykz;
 using dFt;
 using Tto;
-using A90;
-using Ix8;
 using norratra;
 using Cmd;
-using Qwd;
-using eqU;
-using S0s;
 using gwn;
 using Wgh;
-using GCm;
-using wRn;
 using KxP;
 using hVv;
 using Jm8;
 using yFn;
-using wag;
 using SxQx = global::Quaratia.RectD;
 using MelsaVan.Models.Grid;
 using Ppf;
 using wxDc;
-using UxM;
 using Ems;
 using Pcy;
-using xbl;
 using WwO;
-using liT;
-using MfN;
-using CMI;
 using yO2;
 using gzw;
 using fwm;
 using V0H;
-using YhG;
 using P0y;
 using Eff;
-using cB1;
-using XPb;
-using m81;
-using NCa;
-using QBH;
 using h2J;
-using Kal;
-using Fiu;
-using mUR;
-using Ofm;
-using Ewj;
-using WbU;
-using aPD;
-using AWb;
-using LsR;
 using YgM;
-using XZl;
-using Wwq;
-using cto;
-using wGP;
-using Afx;
-using CJg;
-using Imn;
-using KRa;
-using VxY;
-using IJw;
 using UcM;
-using EaK;
-using nKF;
 using tvx;
-using xMz;
-using oNv;
-using hFs;
-using fIJ;
-using Wxt;
-using Yaa;
-using KFY;
-using gUg;
-using d4Q;
-using cWl;
-using J0Q;
-using WNF;
-using Caw;
-using Ykj;
-using fOZ;
-using bFI;
-using BZr;
-using Int;
-using Rkq;
-using Otb;
 using C20;
-using WYV;
-using WzQ;
-using xdp;
-using HOW;
-using woj;
-using Q2F;
 using HgT;
-using Zfn;
-using gKt;
-using Ekn;
 using pxsC;
 
 namespace sjL
@@ -146,7 +64,7 @@ namespace sjL
         private bool compactMode;
         private readonly gmu.Cmq viewSet;
         private global::MelsaVan.Models.Grid.GridTrackSizeList toolbarPanel;
-        private yO2.qOE<Cmd.Pmx> viewList;
+        private MelsaVan.DotNet.Forms.Controls.LinesPanel<Cmd.Pmx> viewList;
         private readonly Jm8.Pma defaultView;
         private System.Collections.Generic.List<Jm8.Pma> views;
         private global::MelsaVan.Models.Grid.GridTrackSizeList detailsPanel;
@@ -202,6 +120,27 @@ namespace sjL
             oh33[hVv.VV2.DT1g(wxDc.FxDB.bJku(54450))] = new KxP.KxI<double, double>(800d, 1280d);
         }
 
+        /// <summary>
+        /// The dialog edits copies of the set's default view and views; the callers write them back
+        /// to the set only when the dialog closes with OK. The given view, when there is one, starts
+        /// selected (matched by id). Ported from build A's twin Hgv3.AdaptiveViewsDialog.
+        /// </summary>
+        public Djj(gmu.Cmq viewSet, Jm8.Pma initialView, bool compactMode)
+        {
+            VxDz.txDm.oWct5B();
+            this.viewSet = viewSet;
+            this.compactMode = compactMode;
+            defaultView = (Jm8.Pma)viewSet.DefaultAdaptiveView.Copy();
+            views = Wgh.zgc.ITqD<Jm8.Pma>(Wgh.zgc.Select<Jm8.Pma, Jm8.Pma>(viewSet.AdaptiveViews, new YgM.igb<Jm8.Pma, Jm8.Pma>(view => (Jm8.Pma)view.Copy())));
+            BuildLayout();
+            qhp5().VhA8(new System.EventHandler<h2J.VariableEventArgs>(OnCommitting));
+            RefreshViewList();
+            if (pxsC.gxsT.op_Inequality(initialView, null))
+            {
+                SelectedView = initialView;
+            }
+        }
+
         private gmu.Cmq ViewSet
         {
             get { return viewSet; }
@@ -232,10 +171,10 @@ namespace sjL
         {
             get
             {
-                Cmd.Pmx item = viewList.JsqK();
+                Cmd.Pmx item = viewList.SelectedItem;
                 if (item != null)
                 {
-                    return item.Wspg();
+                    return item.Page();
                 }
 
                 return null;
@@ -246,7 +185,7 @@ namespace sjL
                 // stored in views. An id that matches nothing gives IndexOf(null) = -1, so row 0,
                 // the default view, is selected.
                 System.Guid id = WwO.Gw0.BinId(value);
-                viewList.MsqP(views.IndexOf(Wgh.zgc.dTqq<Jm8.Pma>(views, new HgT.ag8<Jm8.Pma>(view => view.Id == id))) + 1);
+                viewList.SelectedIndex = views.IndexOf(Wgh.zgc.dTqq<Jm8.Pma>(views, new HgT.ag8<Jm8.Pma>(view => view.Id == id))) + 1;
             }
         }
 
@@ -414,11 +353,11 @@ namespace sjL
             listPanel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             listPanel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 
-            yO2.qOE<Cmd.Pmx> list = new MelsaVan.DotNet.Forms.Controls.LinesPanel<Cmd.Pmx>(wxDc.FxDB.bJku(99554));
+            MelsaVan.DotNet.Forms.Controls.LinesPanel<Cmd.Pmx> list = new MelsaVan.DotNet.Forms.Controls.LinesPanel<Cmd.Pmx>(wxDc.FxDB.bJku(99554));
             list.SetStyleName(wxDc.FxDB.bJku(15078));
             viewList = list;
-            viewList.es4b(new System.EventHandler(OnViewListSelectionChanged));
-            viewList.fs4U(new System.EventHandler(OnViewListStateChanged));
+            viewList.SelectionChanged += new System.EventHandler(OnViewListSelectionChanged);
+            viewList.CanRemoveChanged += new System.EventHandler(OnViewListStateChanged);
             listPanel.AddControls(new GnV.JnP[] { toolbarPanel, viewList });
 
             Qf6.QfZ presets = new Qf6.QfZ();
@@ -507,7 +446,7 @@ namespace sjL
         {
             // Both Duplicate and Delete follow whether a row exists. Selection changes then narrow
             // Delete further.
-            bool hasSelection = viewList.Ds4a();
+            bool hasSelection = viewList.CanRemove;
             DuplicateButton.SetActive(hasSelection);
             DeleteButton.SetActive(hasSelection);
         }
@@ -545,7 +484,7 @@ namespace sjL
         private void OnBaseViewSelected(object sender, tvx.evs e)
         {
             object selected = e.nvgd();
-            SelectedView.SetParentView(((Cmd.Pmx)selected).Wspg());
+            SelectedView.SetParentView(((Cmd.Pmx)selected).Page());
             RefreshViewList();
         }
 
@@ -555,12 +494,12 @@ namespace sjL
         /// </summary>
         private void OnViewListSelectionChanged(object sender, System.EventArgs e)
         {
-            if (viewList.xsqg() != -1)
+            if (viewList.SelectedIndex != -1)
             {
                 ShowDetails(SelectedView);
             }
 
-            bool canChangeBase = viewList.xsqg() > 0;
+            bool canChangeBase = viewList.SelectedIndex > 0;
             DeleteButton.SetActive(canChangeBase);
             baseViewCombo.SetActive(canChangeBase);
             baseLabel.SetActive(canChangeBase);
@@ -578,17 +517,18 @@ namespace sjL
                 select = SelectedView;
             }
 
-            int previousIndex = viewList.xsqg();
+            int previousIndex = viewList.SelectedIndex;
             gwn.Awf tree = new gwn.Awf(defaultView, views);
-            views = Wgh.zgc.ITqD<Jm8.Pma>(tree.vspm());
+            views = Wgh.zgc.ITqD<Jm8.Pma>(tree.ViewList);
             // Row numbering assumes the default view sits at row 0 and views[i] at row i + 1, as
             // SelectedView and the selection logic rely on.
-            viewList.Items = Wgh.zgc.vTql<Cmd.Pmx>(Wgh.zgc.Select<gwn.Awf.zxCf, Cmd.Pmx>(tree.gspv(), new YgM.igb<gwn.Awf.zxCf, Cmd.Pmx>(CreateListItem)), new Cmd.Pmx[] { new Cmd.Pmx(defaultView, 0, compactMode) });
+            // vTql is Concat, so the default view's row goes first to land at row 0 (A's twin prepends it).
+            viewList.Items = Wgh.zgc.vTql<Cmd.Pmx>(new Cmd.Pmx[] { new Cmd.Pmx(defaultView, 0, compactMode) }, Wgh.zgc.Select<gwn.Awf.zxCf, Cmd.Pmx>(tree.Nodes, new YgM.igb<gwn.Awf.zxCf, Cmd.Pmx>(CreateListItem)));
             // A view not in views, including the default view, gives 0. The previous row index is
             // then kept instead of jumping to the default row.
             int index = views.IndexOf(select) + 1;
-            viewList.MsqP(index != 0 ? index : previousIndex);
-            viewList.Dsu6(false, false);
+            viewList.SelectedIndex = index != 0 ? index : previousIndex;
+            viewList.UpdateItems(false, false);
             ShowDetails(SelectedView);
         }
 
@@ -634,12 +574,12 @@ namespace sjL
                     // Candidate bases come from the tree after osp0 is applied to the selected
                     // view, together with the default view.
                     gwn.Awf tree = new gwn.Awf(defaultView, views);
-                    tree.osp0(SelectedView);
-                    System.Collections.Generic.List<Cmd.Pmx> candidates = Wgh.zgc.ITqD<Cmd.Pmx>(Wgh.zgc.Select<Jm8.Pma, Cmd.Pmx>(Wgh.zgc.vTql<Jm8.Pma>(tree.vspm(), new Jm8.Pma[] { defaultView }), new YgM.igb<Jm8.Pma, Cmd.Pmx>(CreateBaseItem)));
+                    tree.Remove(SelectedView);
+                    System.Collections.Generic.List<Cmd.Pmx> candidates = Wgh.zgc.ITqD<Cmd.Pmx>(Wgh.zgc.Select<Jm8.Pma, Cmd.Pmx>(Wgh.zgc.vTql<Jm8.Pma>(tree.ViewList, new Jm8.Pma[] { defaultView }), new YgM.igb<Jm8.Pma, Cmd.Pmx>(CreateBaseItem)));
                     baseViewCombo.Items = candidates;
                     // A missing or dangling BaseViewId falls back to the default view.
                     Jm8.Pma baseView = Wgh.zgc.dTqq<Jm8.Pma>(views, new HgT.ag8<Jm8.Pma>(IsBaseOfSelected)) ?? defaultView;
-                    Cmd.Pmx baseItem = Wgh.zgc.dTqq<Cmd.Pmx>(candidates, new HgT.ag8<Cmd.Pmx>(item => pxsC.gxsT.op_Equality(item.Wspg(), baseView)));
+                    Cmd.Pmx baseItem = Wgh.zgc.dTqq<Cmd.Pmx>(candidates, new HgT.ag8<Cmd.Pmx>(item => pxsC.gxsT.op_Equality(item.Page(), baseView)));
                     // If the resolved base is not among the candidates, the first candidate is
                     // shown instead, so the combo never stays empty.
                     if (baseItem == null)
@@ -716,7 +656,7 @@ namespace sjL
 
         private Cmd.Pmx CreateListItem(gwn.Awf.zxCf node)
         {
-            return new Cmd.Pmx(node.View, node.QBtY(), compactMode);
+            return new Cmd.Pmx(node.View, node.Level(), compactMode);
         }
 
         private Cmd.Pmx CreateBaseItem(Jm8.Pma view)

@@ -10,10 +10,10 @@ namespace vkr
 		private readonly VkP.skl pageSettings;
 		private string documentPath;
 		private string sectionProperties;
-		private XN2.pN9 content;
+		private Quaratia.Generators.FormattedDocument.Document content;
 		private readonly string tempPath;
 		private Dkg.xkU flags;
-		private IEnumerable<bkc.ckB> results;
+		private IEnumerable<DocumentRelations.DocumentRelationship> results;
 		private readonly string insertionId;
 		private int nextElementId;
 		private static readonly string AlternateInsertionMarker;
@@ -25,7 +25,7 @@ namespace vkr
 
 		private goT.RoG renderOptions;
 
-		private Dictionary<string, dk2.Qk9> entries;
+		private Dictionary<string, Quaratia.Generators.FormattedDocument.Generators.DocxGenerator.NamedItem> entries;
 
 		private DocumentInsertion.DocumentPartStatus status;
 
@@ -59,17 +59,17 @@ namespace vkr
 		public string GetTempPath() => this.tempPath;
 
 		public void SetContent(
-			XN2.pN9 value)
+			Quaratia.Generators.FormattedDocument.Document value)
 		{
 			this.content = value;
 		}
 
-		public XN2.pN9 GetContent() => this.content;
+		public Quaratia.Generators.FormattedDocument.Document GetContent() => this.content;
 
-		public IEnumerable<bkc.ckB> GetResults() => this.results;
+		public IEnumerable<DocumentRelations.DocumentRelationship> GetResults() => this.results;
 
 		private void SetResults(
-			IEnumerable<bkc.ckB> value)
+			IEnumerable<DocumentRelations.DocumentRelationship> value)
 		{
 			this.results = value;
 		}
@@ -126,12 +126,12 @@ namespace vkr
 		public goT.RoG GetRenderOptions() => this.renderOptions;
 
 		public void SetEntries(
-			Dictionary<string, dk2.Qk9> value)
+			Dictionary<string, Quaratia.Generators.FormattedDocument.Generators.DocxGenerator.NamedItem> value)
 		{
 			this.entries = value;
 		}
 
-		public Dictionary<string, dk2.Qk9> GetEntries() => this.entries;
+		public Dictionary<string, Quaratia.Generators.FormattedDocument.Generators.DocxGenerator.NamedItem> GetEntries() => this.entries;
 
 		public IEnumerable<pkF.BkJ> GetOutputItems() => this.outputItems;
 
@@ -152,7 +152,7 @@ namespace vkr
 			{
 				using (Stream stream = File.Create(this.GetTempPath()))
 				{
-					using (gkO.Qk0 writer = new gkO.Qk0(stream))
+					using (XmlOutput.RawXmlWriter writer = new XmlOutput.RawXmlWriter(stream))
 					{
 						using (Nk3.WkV builder = new Nk3.WkV(writer))
 						{
@@ -171,7 +171,7 @@ namespace vkr
 								this.SetStatus(DocumentInsertion.DocumentPartStatus.DidNotFindInsertionId);
 							}
 							this.CopyRemainder(writer, reader);
-							writer.DTni();
+							writer.Flush();
 						}
 					}
 				}
@@ -218,9 +218,9 @@ namespace vkr
 			XmlReader reader)
 		{
 			StringBuilder builder = new StringBuilder();
-			using (gkO.Qk0 writer = new gkO.Qk0(builder))
+			using (XmlOutput.RawXmlWriter writer = new XmlOutput.RawXmlWriter(builder))
 			{
-				writer.uTnx(reader);
+				writer.CopyNode(reader);
 				string localName;
 				// The element's nodes are re-serialized into a string, so WriteSectionBreak can
 				// replay them verbatim. Page size and margins are read as the loop passes them.
@@ -229,7 +229,7 @@ namespace vkr
 				do
 				{
 					reader.Read();
-					writer.uTnx(reader);
+					writer.CopyNode(reader);
 					localName = reader.LocalName;
 					if (!(localName == wxDc.FxDB.bJku(270206)))
 					{
@@ -244,7 +244,7 @@ namespace vkr
 					}
 				}
 				while (reader.LocalName != wxDc.FxDB.bJku(270190));
-				writer.DTni();
+				writer.Flush();
 				this.sectionProperties = builder.ToString();
 			}
 		}
@@ -391,7 +391,7 @@ namespace vkr
 		}
 
 		private bool CopyUntilInsertionPoint(
-			gkO.Qk0 writer,
+			XmlOutput.RawXmlWriter writer,
 			XmlReader reader)
 		{
 			while (reader.Read())
@@ -403,12 +403,12 @@ namespace vkr
 					reader.Read();
 					DocumentInsertion.CopyUntilStartElement(writer, reader);
 					this.WriteSectionBreak(writer);
-					writer.DTni();
+					writer.Flush();
 					return true;
 				}
-				writer.uTnx(reader);
+				writer.CopyNode(reader);
 			}
-			writer.DTni();
+			writer.Flush();
 			return false;
 		}
 
@@ -421,13 +421,13 @@ namespace vkr
 		}
 
 		private static void CopyUntilStartElement(
-			gkO.Qk0 writer,
+			XmlOutput.RawXmlWriter writer,
 			XmlReader reader)
 		{
 			// This stops at the next start element, or at a node with the given name.
 			while (!reader.IsStartElement() && reader.LocalName != wxDc.FxDB.bJku(270474))
 			{
-				writer.uTnx(reader);
+				writer.CopyNode(reader);
 				reader.Read();
 			}
 		}
@@ -438,37 +438,37 @@ namespace vkr
 		/// above, so the element nesting stays balanced.
 		/// </summary>
 		public void WriteSectionBreak(
-			gkO.Qk0 writer)
+			XmlOutput.RawXmlWriter writer)
 		{
-			writer.VTnm(wxDc.FxDB.bJku(270486));
-			writer.VTnm(wxDc.FxDB.bJku(270492));
+			writer.WriteStartElement(wxDc.FxDB.bJku(270486));
+			writer.WriteStartElement(wxDc.FxDB.bJku(270492));
 			// If no section properties were captured after the marker, this writes a null string.
-			writer.bTnO(this.sectionProperties);
-			writer.VTnm(wxDc.FxDB.bJku(215044));
-			writer.STnq(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(270512));
-			writer.GTn4();
-			writer.GTn4();
-			writer.GTn4();
+			writer.WriteRaw(this.sectionProperties);
+			writer.WriteStartElement(wxDc.FxDB.bJku(215044));
+			writer.WriteAttribute(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(270512));
+			writer.WriteEndElement();
+			writer.WriteEndElement();
+			writer.WriteEndElement();
 		}
 
 		private void CopyRemainder(
-			gkO.Qk0 writer,
+			XmlOutput.RawXmlWriter writer,
 			XmlReader reader)
 		{
 			bool atParagraphEnd = true;
 			// The first node is checked before it is copied, because the reader may already rest
 			// on it when CopyUntilInsertionPoint returns.
 			bool inSectionProperties = reader.LocalName == wxDc.FxDB.bJku(270190);
-			writer.uTnx(reader);
+			writer.CopyNode(reader);
 			while (reader.Read())
 			{
 				DocumentInsertion.ProcessTrailingNode(writer, reader, ref atParagraphEnd, ref inSectionProperties);
-				writer.uTnx(reader);
+				writer.CopyNode(reader);
 			}
 		}
 
 		private static void ProcessTrailingNode(
-			gkO.Qk0 writer,
+			XmlOutput.RawXmlWriter writer,
 			XmlReader reader,
 			ref bool atParagraphEnd,
 			ref bool inSectionProperties)
@@ -485,9 +485,9 @@ namespace vkr
 			// element as in WriteSectionBreak is written before each copied node.
 			if (inSectionProperties && atParagraphEnd)
 			{
-				writer.VTnm(wxDc.FxDB.bJku(215044));
-				writer.STnq(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(270512));
-				writer.GTn4();
+				writer.WriteStartElement(wxDc.FxDB.bJku(215044));
+				writer.WriteAttribute(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(270512));
+				writer.WriteEndElement();
 			}
 		}
 

@@ -26,6 +26,11 @@ namespace Quaratia.Generators.FormattedDocument
         TableCellFillColor,
         TableCellHorizontalSpan,
         TableType,
-        TableBorderStyle
+        TableBorderStyle,
+        /// <summary>
+        /// The value's text is written as the cell's vAlign (Nk3.WkV); added last so the others keep
+        /// their values.
+        /// </summary>
+        TableCellVerticalAlignment
     }
 }

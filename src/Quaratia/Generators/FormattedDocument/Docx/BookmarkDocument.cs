@@ -6,15 +6,15 @@ using Quaratia.Generators.FormattedDocument;
 namespace Quaratia.Generators.FormattedDocument.Docx
 {
 	/// <summary>
-	/// Writes the body of a Word document through an IOoxmlGenerator and collects, as it goes, the
+	/// Writes the body of a Word document through an XmlOutput.RawXmlWriter and collects, as it goes, the
 	/// relationships, numbering lists and content-type flags that packaging needs afterwards. Set
 	/// PageSetup, StyleNames, DocumentStyles, DocPath, MediaFolderName and DrawingId before calling
 	/// Generate.
 	/// </summary>
 	public class BookmarkDocument : IDisposable
 	{
-		private readonly IOoxmlGenerator _package;
-		private readonly List<Relationship> _relationShips = new List<Relationship>();
+		private readonly XmlOutput.RawXmlWriter _package;
+		private readonly List<DocumentRelations.DocumentRelationship> _relationShips = new List<DocumentRelations.DocumentRelationship>();
 		private readonly Stack<NumberingList> _lists = new Stack<NumberingList>();
 		private PageSetup _pageSetup;
 		private readonly List<NumberingList> _addedLists = new List<NumberingList>();
@@ -32,7 +32,7 @@ namespace Quaratia.Generators.FormattedDocument.Docx
 		private StyleNames _styleNames;
 		private Dictionary<string, DocumentStyle> _styles = new Dictionary<string, DocumentStyle>();
 
-		public BookmarkDocument(IOoxmlGenerator package)
+		public BookmarkDocument(XmlOutput.RawXmlWriter package)
 		{
 			_package = package;
 		}
@@ -43,7 +43,7 @@ namespace Quaratia.Generators.FormattedDocument.Docx
 			set { _content = value; }
 		}
 
-		public IEnumerable<Relationship> RelationShips
+		public IEnumerable<DocumentRelations.DocumentRelationship> RelationShips
 		{
 			get { return _relationShips; }
 		}
@@ -131,54 +131,54 @@ namespace Quaratia.Generators.FormattedDocument.Docx
 		/// </summary>
 		private void WriteSectionProperties(DocumentSection section)
 		{
-			_package.StartElement(StringTable.Get(270136));
-			_package.StartElement(StringTable.Get(270142));
-			_package.StartElement(StringTable.Get(269840));
+			_package.WriteStartElement(StringTable.Get(270136));
+			_package.WriteStartElement(StringTable.Get(270142));
+			_package.WriteStartElement(StringTable.Get(269840));
 
 			// Only the first two widths are written. When ColumnCount is above 1, ColumnWidths
 			// must hold at least two entries.
 			if (section.ColumnCount > 1)
 			{
-				_package.StartElement(StringTable.Get(270186));
-				_package.WriteAttribute(StringTable.Get(270198), section.ColumnCount.ToString());
-				_package.WriteAttribute(StringTable.Get(270208), StringTable.Get(32072));
+				_package.WriteStartElement(StringTable.Get(270186));
+				_package.WriteAttributeString(StringTable.Get(270198), section.ColumnCount.ToString());
+				_package.WriteAttributeString(StringTable.Get(270208), StringTable.Get(32072));
 
 				List<int> columnWidths = section.ColumnWidths;
-				_package.StartElement(StringTable.Get(270232));
-				_package.WriteAttribute(StringTable.Get(182556), columnWidths[0].ToString());
-				_package.WriteAttribute(StringTable.Get(270242), StringTable.Get(270256));
-				_package.EndElement();
-				_package.StartElement(StringTable.Get(270232));
-				_package.WriteAttribute(StringTable.Get(182556), columnWidths[1].ToString());
-				_package.EndElement();
-				_package.EndElement();
+				_package.WriteStartElement(StringTable.Get(270232));
+				_package.WriteAttributeString(StringTable.Get(182556), columnWidths[0].ToString());
+				_package.WriteAttributeString(StringTable.Get(270242), StringTable.Get(270256));
+				_package.WriteEndElement();
+				_package.WriteStartElement(StringTable.Get(270232));
+				_package.WriteAttributeString(StringTable.Get(182556), columnWidths[1].ToString());
+				_package.WriteEndElement();
+				_package.WriteEndElement();
 			}
 
-			_package.StartElement(StringTable.Get(269856));
+			_package.WriteStartElement(StringTable.Get(269856));
 			// _pageSetup must be assigned before Generate. Every section reads it and would throw
 			// on null.
 			if (_pageSetup.Landscape)
 			{
-				_package.WriteAttribute(StringTable.Get(270266), StringTable.Get(270050));
+				_package.WriteAttributeString(StringTable.Get(270266), StringTable.Get(270050));
 			}
-			_package.WriteAttribute(StringTable.Get(182556), _pageSetup.Width.ToString());
-			_package.WriteAttribute(StringTable.Get(182562), _pageSetup.Height.ToString());
-			_package.EndElement();
+			_package.WriteAttributeString(StringTable.Get(182556), _pageSetup.Width.ToString());
+			_package.WriteAttributeString(StringTable.Get(182562), _pageSetup.Height.ToString());
+			_package.WriteEndElement();
 
-			_package.StartElement(StringTable.Get(269868));
-			_package.WriteAttribute(StringTable.Get(80530), _pageSetup.TopMargin.ToString());
-			_package.WriteAttribute(StringTable.Get(80566), _pageSetup.RightMargin.ToString());
-			_package.WriteAttribute(StringTable.Get(80552), _pageSetup.BottomMargin.ToString());
-			_package.WriteAttribute(StringTable.Get(80540), _pageSetup.LeftMargin.ToString());
-			_package.WriteAttribute(StringTable.Get(270282), _pageSetup.Header.ToString());
-			_package.WriteAttribute(StringTable.Get(270298), _pageSetup.Footer.ToString());
-			_package.WriteAttribute(StringTable.Get(270314), _pageSetup.Gutter.ToString());
-			_package.EndElement();
+			_package.WriteStartElement(StringTable.Get(269868));
+			_package.WriteAttributeString(StringTable.Get(80530), _pageSetup.TopMargin.ToString());
+			_package.WriteAttributeString(StringTable.Get(80566), _pageSetup.RightMargin.ToString());
+			_package.WriteAttributeString(StringTable.Get(80552), _pageSetup.BottomMargin.ToString());
+			_package.WriteAttributeString(StringTable.Get(80540), _pageSetup.LeftMargin.ToString());
+			_package.WriteAttributeString(StringTable.Get(270282), _pageSetup.Header.ToString());
+			_package.WriteAttributeString(StringTable.Get(270298), _pageSetup.Footer.ToString());
+			_package.WriteAttributeString(StringTable.Get(270314), _pageSetup.Gutter.ToString());
+			_package.WriteEndElement();
 
 			WriteValueElement(StringTable.Get(214688), StringTable.Get(270152), StringTable.Get(270162));
-			_package.EndElement();
-			_package.EndElement();
-			_package.EndElement();
+			_package.WriteEndElement();
+			_package.WriteEndElement();
+			_package.WriteEndElement();
 		}
 
 		private void WriteItems(IEnumerable<DocumentItem> items)
@@ -266,7 +266,7 @@ namespace Quaratia.Generators.FormattedDocument.Docx
 
 		private void WriteParagraph(TextParagraph paragraph)
 		{
-			_package.StartElement(StringTable.Get(270136));
+			_package.WriteStartElement(StringTable.Get(270136));
 
 			if (paragraph.Type == ParagraphType.Normal)
 			{
@@ -286,15 +286,15 @@ namespace Quaratia.Generators.FormattedDocument.Docx
 			// The run style id is always the normal style, whatever the paragraph type. Only the
 			// paragraph properties differ by type.
 			WriteRuns(paragraph.Content, StyleNames.NormalStyle.Replace(StringTable.Get(3272), ""));
-			_package.EndElement();
+			_package.WriteEndElement();
 		}
 
 		private void WriteParagraph(TextParagraph paragraph, string styleId)
 		{
-			_package.StartElement(StringTable.Get(270136));
+			_package.WriteStartElement(StringTable.Get(270136));
 			WriteParagraphProperties(paragraph, styleId);
 			WriteRuns(paragraph.Content, styleId);
-			_package.EndElement();
+			_package.WriteEndElement();
 		}
 
 		private void WriteParagraphProperties(TextParagraph paragraph, string styleId)
@@ -310,7 +310,7 @@ namespace Quaratia.Generators.FormattedDocument.Docx
 				return;
 			}
 
-			_package.StartElement(StringTable.Get(270142));
+			_package.WriteStartElement(StringTable.Get(270142));
 
 			if (hasProperties)
 			{
@@ -333,17 +333,17 @@ namespace Quaratia.Generators.FormattedDocument.Docx
 				}
 			}
 
-			_package.EndElement();
+			_package.WriteEndElement();
 		}
 
 		private void WriteNumbering()
 		{
-			_package.StartElement(StringTable.Get(270368));
+			_package.WriteStartElement(StringTable.Get(270368));
 			// The list level is the nesting depth minus one: the outermost open list is level 0.
 			// The numbering id always comes from the innermost open list.
 			WriteValueElement(StringTable.Get(270382), StringTable.Get(270152), (_lists.Count - 1).ToString());
 			WriteValueElement(StringTable.Get(270394), StringTable.Get(270152), _lists.Peek().NumberingId.ToString());
-			_package.EndElement();
+			_package.WriteEndElement();
 		}
 
 		private void WriteAlignment(DocumentItem item)
@@ -359,46 +359,46 @@ namespace Quaratia.Generators.FormattedDocument.Docx
 
 		private void WriteJustification(KeyValuePair<StyleProperty, object> property)
 		{
-			_package.StartElement(StringTable.Get(270408));
+			_package.WriteStartElement(StringTable.Get(270408));
 			HorizontalAlignment alignment = (HorizontalAlignment)property.Value;
 			// Alignment values not named here leave the element without a value attribute.
 			switch (alignment)
 			{
 				case HorizontalAlignment.Left:
-					_package.WriteAttribute(StringTable.Get(270152), StringTable.Get(80540));
+					_package.WriteAttributeString(StringTable.Get(270152), StringTable.Get(80540));
 					break;
 				case HorizontalAlignment.Right:
-					_package.WriteAttribute(StringTable.Get(270152), StringTable.Get(80566));
+					_package.WriteAttributeString(StringTable.Get(270152), StringTable.Get(80566));
 					break;
 				case HorizontalAlignment.Center:
-					_package.WriteAttribute(StringTable.Get(270152), StringTable.Get(180428));
+					_package.WriteAttributeString(StringTable.Get(270152), StringTable.Get(180428));
 					break;
 				case HorizontalAlignment.Justified:
-					_package.WriteAttribute(StringTable.Get(270152), StringTable.Get(270416));
+					_package.WriteAttributeString(StringTable.Get(270152), StringTable.Get(270416));
 					break;
 			}
-			_package.EndElement();
+			_package.WriteEndElement();
 		}
 
 		private void WriteListItem(DocumentListItem item)
 		{
-			_package.StartElement(StringTable.Get(270136));
+			_package.WriteStartElement(StringTable.Get(270136));
 			WriteListItemProperties(item);
 			// Passing null means list runs never receive a run style.
 			WriteRuns(item.Content, null);
-			_package.EndElement();
+			_package.WriteEndElement();
 		}
 
 		private void WriteListItemProperties(DocumentListItem item)
 		{
-			_package.StartElement(StringTable.Get(270142));
+			_package.WriteStartElement(StringTable.Get(270142));
 			if (item.Style != null)
 			{
 				WriteAlignment(item);
 			}
 			WriteListStyle(item.Level);
 			_package.WriteElementString(StringTable.Get(270440), "");
-			_package.EndElement();
+			_package.WriteEndElement();
 		}
 
 		/// <summary>
@@ -428,7 +428,7 @@ namespace Quaratia.Generators.FormattedDocument.Docx
 
 		private void WriteEmbeddedFile(EmbeddedFile file)
 		{
-			Relationship relationship = new Relationship();
+			DocumentRelations.DocumentRelationship relationship = new DocumentRelations.DocumentRelationship();
 			relationship.ID = IdGenerator.NewRelationshipId();
 			// The relationship points to the bare file name, so the packaged file must sit in the
 			// media folder under that name.
@@ -443,19 +443,19 @@ namespace Quaratia.Generators.FormattedDocument.Docx
 			string target = Path.Combine(Path.Combine(DocPath, MediaFolderName), Path.GetFileName(relationship.Path));
 			File.Copy(file.Data, target);
 
-			_package.StartElement(StringTable.Get(270460));
+			_package.WriteStartElement(StringTable.Get(270460));
 			_package.WriteAttribute(StringTable.Get(270480), StringTable.Get(53298), relationship.ID);
-			_package.EndElement();
+			_package.WriteEndElement();
 		}
 
 		private void WriteTable(DocumentTable table)
 		{
-			_package.StartElement(StringTable.Get(270486));
-			_package.StartElement(StringTable.Get(270496));
+			_package.WriteStartElement(StringTable.Get(270486));
+			_package.WriteStartElement(StringTable.Get(270496));
 			WriteValueElement(StringTable.Get(270510), StringTable.Get(270152), StyleNames.TableStyle.Replace(StringTable.Get(3272), ""));
-			_package.EndElement();
+			_package.WriteEndElement();
 
-			_package.StartElement(StringTable.Get(270530));
+			_package.WriteStartElement(StringTable.Get(270530));
 			// The first row fixes the column count. The table must have at least one row, and
 			// ColumnWidths must hold at least that many entries, or indexing throws.
 			int columnCount = table.GetRow(0).Count;
@@ -464,7 +464,7 @@ namespace Quaratia.Generators.FormattedDocument.Docx
 			{
 				WriteValueElement(StringTable.Get(270548), StringTable.Get(182556), columnWidths[i].ToString());
 			}
-			_package.EndElement();
+			_package.WriteEndElement();
 
 			// Row 0 is always written as the header. Data rows alternate by their index, so rows
 			// 1, 3 and 5 are marked alternate, and rows 2 and 4 are not.
@@ -474,23 +474,23 @@ namespace Quaratia.Generators.FormattedDocument.Docx
 				WriteRow(table.GetRow(i), false, i % 2 != 0);
 			}
 
-			_package.EndElement();
+			_package.WriteEndElement();
 		}
 
 		private void WriteRow(TableRow row, bool isHeader, bool isAlternate)
 		{
-			_package.StartElement(StringTable.Get(270566));
+			_package.WriteStartElement(StringTable.Get(270566));
 			WriteRowProperties(isHeader, isAlternate);
 			foreach (TableCell cell in row.Cells)
 			{
 				WriteCell(isHeader, cell);
 			}
-			_package.EndElement();
+			_package.WriteEndElement();
 		}
 
 		private void WriteCell(bool isHeader, TableCell cell)
 		{
-			_package.StartElement(StringTable.Get(270574));
+			_package.WriteStartElement(StringTable.Get(270574));
 			WriteCellProperties(cell, null);
 
 			string styleId;
@@ -504,12 +504,12 @@ namespace Quaratia.Generators.FormattedDocument.Docx
 			}
 
 			WriteCellItems(cell.Content, styleId);
-			_package.EndElement();
+			_package.WriteEndElement();
 		}
 
 		private void WriteRowProperties(bool isHeader, bool isAlternate)
 		{
-			_package.StartElement(StringTable.Get(270582));
+			_package.WriteStartElement(StringTable.Get(270582));
 
 			// Both branches write the same element. The difference lies in whether an explicit
 			// value is given or its empty form is used.
@@ -538,7 +538,7 @@ namespace Quaratia.Generators.FormattedDocument.Docx
 				WriteValueElement(StringTable.Get(270648), StringTable.Get(270152), StringTable.Get(270724));
 			}
 
-			_package.EndElement();
+			_package.WriteEndElement();
 		}
 
 		private void WriteCellProperties(TableCell cell, double? width)
@@ -550,7 +550,7 @@ namespace Quaratia.Generators.FormattedDocument.Docx
 			// are written for it.
 			if (properties != null)
 			{
-				_package.StartElement(StringTable.Get(270752));
+				_package.WriteStartElement(StringTable.Get(270752));
 
 				if (width.HasValue)
 				{
@@ -563,7 +563,7 @@ namespace Quaratia.Generators.FormattedDocument.Docx
 				}
 
 				WriteCellBorders(borders);
-				_package.EndElement();
+				_package.WriteEndElement();
 			}
 		}
 
@@ -616,7 +616,7 @@ namespace Quaratia.Generators.FormattedDocument.Docx
 
 		private void WriteCellBorders(CellBorders borders)
 		{
-			_package.StartElement(StringTable.Get(270840));
+			_package.WriteStartElement(StringTable.Get(270840));
 
 			// Border style None suppresses every side, even when widths are set. A width of -1
 			// means that side was never given a value.
@@ -643,26 +643,26 @@ namespace Quaratia.Generators.FormattedDocument.Docx
 				}
 			}
 
-			_package.EndElement();
+			_package.WriteEndElement();
 		}
 
 		private void WriteBorder(string name, string color, int size, TableBorderStyle style)
 		{
-			_package.StartElement(name);
+			_package.WriteStartElement(name);
 
 			if (style == TableBorderStyle.Solid)
 			{
-				_package.WriteAttribute(StringTable.Get(270152), StringTable.Get(270862));
+				_package.WriteAttributeString(StringTable.Get(270152), StringTable.Get(270862));
 			}
 			else if (style == TableBorderStyle.None)
 			{
-				_package.WriteAttribute(StringTable.Get(270152), "");
+				_package.WriteAttributeString(StringTable.Get(270152), "");
 			}
 
-			_package.WriteAttribute(StringTable.Get(270242), StringTable.Get(32072));
-			_package.WriteAttribute(StringTable.Get(270878), color);
-			_package.WriteAttribute(StringTable.Get(270892), size.ToString());
-			_package.EndElement();
+			_package.WriteAttributeString(StringTable.Get(270242), StringTable.Get(32072));
+			_package.WriteAttributeString(StringTable.Get(270878), color);
+			_package.WriteAttributeString(StringTable.Get(270892), size.ToString());
+			_package.WriteEndElement();
 		}
 
 		private void WriteRuns(IEnumerable<DocumentRun> runs, string styleId)
@@ -716,43 +716,43 @@ namespace Quaratia.Generators.FormattedDocument.Docx
 
 		private void WriteColumnBreak()
 		{
-			_package.StartElement(StringTable.Get(270900));
-			_package.WriteAttribute(StringTable.Get(214688), StringTable.Get(270908));
-			_package.EndElement();
+			_package.WriteStartElement(StringTable.Get(270900));
+			_package.WriteAttributeString(StringTable.Get(214688), StringTable.Get(270908));
+			_package.WriteEndElement();
 		}
 
 		private void WritePageBreak()
 		{
-			_package.StartElement(StringTable.Get(270480));
-			_package.StartElement(StringTable.Get(270900));
-			_package.WriteAttribute(StringTable.Get(214688), StringTable.Get(265418));
-			_package.EndElement();
-			_package.EndElement();
+			_package.WriteStartElement(StringTable.Get(270480));
+			_package.WriteStartElement(StringTable.Get(270900));
+			_package.WriteAttributeString(StringTable.Get(214688), StringTable.Get(265418));
+			_package.WriteEndElement();
+			_package.WriteEndElement();
 		}
 
 		private void WriteLineBreak()
 		{
-			_package.StartElement(StringTable.Get(270480));
+			_package.WriteStartElement(StringTable.Get(270480));
 			_package.WriteElementString(StringTable.Get(270900), "");
-			_package.EndElement();
+			_package.WriteEndElement();
 		}
 
 		private void WriteTextRun(TextRun run, string styleId)
 		{
-			_package.StartElement(StringTable.Get(270480));
+			_package.WriteStartElement(StringTable.Get(270480));
 			WriteRunProperties(run, styleId);
-			_package.StartElement(StringTable.Get(270924));
+			_package.WriteStartElement(StringTable.Get(270924));
 			_package.WriteAttribute(StringTable.Get(270930), StringTable.Get(270242), StringTable.Get(270940));
 			_package.WriteText(run.Text);
-			_package.EndElement();
-			_package.EndElement();
+			_package.WriteEndElement();
+			_package.WriteEndElement();
 		}
 
 		private void WriteTab(TabRun tab)
 		{
-			_package.StartElement(StringTable.Get(270480));
+			_package.WriteStartElement(StringTable.Get(270480));
 			_package.WriteElementString(StringTable.Get(270960), "");
-			_package.EndElement();
+			_package.WriteEndElement();
 		}
 
 		private void WriteRunProperties(DocumentRun run, string styleId)
@@ -768,7 +768,7 @@ namespace Quaratia.Generators.FormattedDocument.Docx
 				return;
 			}
 
-			_package.StartElement(StringTable.Get(270970));
+			_package.WriteStartElement(StringTable.Get(270970));
 
 			if (hasStyle)
 			{
@@ -808,7 +808,7 @@ namespace Quaratia.Generators.FormattedDocument.Docx
 				}
 			}
 
-			_package.EndElement();
+			_package.WriteEndElement();
 		}
 
 		private void WriteFont(string font)
@@ -859,22 +859,22 @@ namespace Quaratia.Generators.FormattedDocument.Docx
 
 		private void WriteValueElement(string element, string attribute, string value)
 		{
-			_package.StartElement(element);
-			_package.WriteAttribute(attribute, value);
-			_package.EndElement();
+			_package.WriteStartElement(element);
+			_package.WriteAttributeString(attribute, value);
+			_package.WriteEndElement();
 		}
 
 		private void WriteElementWithAttributes(string element, string firstAttribute, string firstValue, string secondAttribute, string secondValue)
 		{
-			_package.StartElement(element);
-			_package.WriteAttribute(firstAttribute, firstValue);
-			_package.WriteAttribute(secondAttribute, secondValue);
-			_package.EndElement();
+			_package.WriteStartElement(element);
+			_package.WriteAttributeString(firstAttribute, firstValue);
+			_package.WriteAttributeString(secondAttribute, secondValue);
+			_package.WriteEndElement();
 		}
 
 		private void WriteImage(ImageRun image)
 		{
-			Relationship relationship = CreateImageRelationship(image);
+			DocumentRelations.DocumentRelationship relationship = CreateImageRelationship(image);
 			bool hasBorder;
 			int borderWidth;
 			GetBorder(image, out hasBorder, out borderWidth);
@@ -884,21 +884,21 @@ namespace Quaratia.Generators.FormattedDocument.Docx
 			_drawingId++;
 		}
 
-		private void WriteDrawing(Relationship relationship, int width, int height, bool hasBorder, int borderWidth)
+		private void WriteDrawing(DocumentRelations.DocumentRelationship relationship, int width, int height, bool hasBorder, int borderWidth)
 		{
-			_package.StartElement(StringTable.Get(270480));
-			_package.StartElement(StringTable.Get(271088));
+			_package.WriteStartElement(StringTable.Get(270480));
+			_package.WriteStartElement(StringTable.Get(271088));
 			WriteInline(relationship, width, height, hasBorder, borderWidth);
-			_package.EndElement();
-			_package.EndElement();
+			_package.WriteEndElement();
+			_package.WriteEndElement();
 		}
 
-		private void WriteInline(Relationship relationship, int width, int height, bool hasBorder, int borderWidth)
+		private void WriteInline(DocumentRelations.DocumentRelationship relationship, int width, int height, bool hasBorder, int borderWidth)
 		{
 			// Child order follows the sequence the drawing schema expects: extent, optional effect
 			// extent, document properties, frame properties, then graphic. Reordering them can
 			// make the file unreadable.
-			_package.StartElement(StringTable.Get(271106), StringTable.Get(271114));
+			_package.WriteStartElement(StringTable.Get(271106), StringTable.Get(271114));
 			WriteExtent(width, height);
 			if (hasBorder)
 			{
@@ -907,158 +907,158 @@ namespace Quaratia.Generators.FormattedDocument.Docx
 			WriteDocumentProperties(relationship);
 			WriteGraphicFrameProperties(true);
 			WriteGraphic(relationship, width, height, hasBorder, borderWidth);
-			_package.EndElement();
+			_package.WriteEndElement();
 		}
 
-		private void WriteGraphic(Relationship relationship, int width, int height, bool hasBorder, int borderWidth)
+		private void WriteGraphic(DocumentRelations.DocumentRelationship relationship, int width, int height, bool hasBorder, int borderWidth)
 		{
-			_package.StartElement(StringTable.Get(33154), StringTable.Get(271130));
+			_package.WriteStartElement(StringTable.Get(33154), StringTable.Get(271130));
 			_package.WriteAttribute(StringTable.Get(271148), StringTable.Get(33154), StringTable.Get(271162));
 			WriteGraphicData(relationship, width, height, hasBorder, borderWidth);
-			_package.EndElement();
+			_package.WriteEndElement();
 		}
 
-		private void WriteGraphicData(Relationship relationship, int width, int height, bool hasBorder, int borderWidth)
+		private void WriteGraphicData(DocumentRelations.DocumentRelationship relationship, int width, int height, bool hasBorder, int borderWidth)
 		{
-			_package.StartElement(StringTable.Get(33154), StringTable.Get(271272));
-			_package.WriteLocalAttribute(StringTable.Get(254254), StringTable.Get(271298));
+			_package.WriteStartElement(StringTable.Get(33154), StringTable.Get(271272));
+			_package.WriteAttribute(StringTable.Get(254254), StringTable.Get(271298));
 			WritePicture(relationship, width, height, hasBorder, borderWidth);
-			_package.EndElement();
+			_package.WriteEndElement();
 		}
 
-		private void WritePicture(Relationship relationship, int width, int height, bool hasBorder, int borderWidth)
+		private void WritePicture(DocumentRelations.DocumentRelationship relationship, int width, int height, bool hasBorder, int borderWidth)
 		{
-			_package.StartElement(StringTable.Get(271414), StringTable.Get(271414));
+			_package.WriteStartElement(StringTable.Get(271414), StringTable.Get(271414));
 			_package.WriteAttribute(StringTable.Get(271148), StringTable.Get(271414), StringTable.Get(271298));
 			WriteNonVisualPictureProperties(relationship);
 			WriteBlipFill(relationship);
 			// Transform and geometry must come before the optional outline inside the shape
 			// properties.
 			WriteShapeProperties(width, height, hasBorder, borderWidth);
-			_package.EndElement();
+			_package.WriteEndElement();
 		}
 
 		private void WriteShapeProperties(int width, int height, bool hasBorder, int borderWidth)
 		{
-			_package.StartElement(StringTable.Get(271414), StringTable.Get(271424));
+			_package.WriteStartElement(StringTable.Get(271414), StringTable.Get(271424));
 			WriteTransform(width, height);
 			WritePresetGeometry();
 			if (hasBorder)
 			{
 				WriteOutline(borderWidth);
 			}
-			_package.EndElement();
+			_package.WriteEndElement();
 		}
 
 		private void WritePresetGeometry()
 		{
-			_package.StartElement(StringTable.Get(33154), StringTable.Get(271436));
-			_package.WriteLocalAttribute(StringTable.Get(271456), StringTable.Get(271468));
-			_package.EndElement();
+			_package.WriteStartElement(StringTable.Get(33154), StringTable.Get(271436));
+			_package.WriteAttribute(StringTable.Get(271456), StringTable.Get(271468));
+			_package.WriteEndElement();
 		}
 
 		private void WriteTransform(int width, int height)
 		{
-			_package.StartElement(StringTable.Get(33154), StringTable.Get(271480));
+			_package.WriteStartElement(StringTable.Get(33154), StringTable.Get(271480));
 			WriteOffset();
 			WriteExtents(width, height);
-			_package.EndElement();
+			_package.WriteEndElement();
 		}
 
 		private void WriteExtents(int width, int height)
 		{
-			_package.StartElement(StringTable.Get(33154), StringTable.Get(271492));
+			_package.WriteStartElement(StringTable.Get(33154), StringTable.Get(271492));
 			// Both extents use the fixed 96 dpi conversion, so image sizes are taken to be in
 			// 96-dpi pixels.
-			_package.WriteLocalAttribute(StringTable.Get(271502), PixelsToEmu(width, 96).ToString());
-			_package.WriteLocalAttribute(StringTable.Get(271510), PixelsToEmu(height, 96).ToString());
-			_package.EndElement();
+			_package.WriteAttribute(StringTable.Get(271502), PixelsToEmu(width, 96).ToString());
+			_package.WriteAttribute(StringTable.Get(271510), PixelsToEmu(height, 96).ToString());
+			_package.WriteEndElement();
 		}
 
 		private void WriteOffset()
 		{
-			_package.StartElement(StringTable.Get(33154), StringTable.Get(270616));
-			_package.WriteLocalAttribute(StringTable.Get(80440), StringTable.Get(32072));
-			_package.WriteLocalAttribute(StringTable.Get(80446), StringTable.Get(32072));
-			_package.EndElement();
+			_package.WriteStartElement(StringTable.Get(33154), StringTable.Get(270616));
+			_package.WriteAttribute(StringTable.Get(80440), StringTable.Get(32072));
+			_package.WriteAttribute(StringTable.Get(80446), StringTable.Get(32072));
+			_package.WriteEndElement();
 		}
 
-		private void WriteBlipFill(Relationship relationship)
+		private void WriteBlipFill(DocumentRelations.DocumentRelationship relationship)
 		{
-			_package.StartElement(StringTable.Get(271414), StringTable.Get(271518));
-			_package.StartElement(StringTable.Get(33154), StringTable.Get(271538));
+			_package.WriteStartElement(StringTable.Get(271414), StringTable.Get(271518));
+			_package.WriteStartElement(StringTable.Get(33154), StringTable.Get(271538));
 			_package.WriteAttribute(StringTable.Get(270480), StringTable.Get(271550), relationship.ID);
-			_package.EndElement();
-			_package.StartElement(StringTable.Get(33154), StringTable.Get(271564));
-			_package.StartElement(StringTable.Get(33154), StringTable.Get(271582));
-			_package.EndElement();
-			_package.EndElement();
-			_package.EndElement();
+			_package.WriteEndElement();
+			_package.WriteStartElement(StringTable.Get(33154), StringTable.Get(271564));
+			_package.WriteStartElement(StringTable.Get(33154), StringTable.Get(271582));
+			_package.WriteEndElement();
+			_package.WriteEndElement();
+			_package.WriteEndElement();
 		}
 
-		private void WriteNonVisualPictureProperties(Relationship relationship)
+		private void WriteNonVisualPictureProperties(DocumentRelations.DocumentRelationship relationship)
 		{
-			_package.StartElement(StringTable.Get(271414), StringTable.Get(271602));
+			_package.WriteStartElement(StringTable.Get(271414), StringTable.Get(271602));
 			WritePictureName(relationship);
 			WriteNonVisualPictureDrawingProperties();
-			_package.EndElement();
+			_package.WriteEndElement();
 		}
 
 		private void WriteNonVisualPictureDrawingProperties()
 		{
-			_package.StartElement(StringTable.Get(271414), StringTable.Get(271620));
-			_package.StartElement(StringTable.Get(33154), StringTable.Get(271640));
-			_package.WriteLocalAttribute(StringTable.Get(271660), StringTable.Get(118768));
-			_package.WriteLocalAttribute(StringTable.Get(271692), StringTable.Get(118768));
-			_package.EndElement();
-			_package.EndElement();
+			_package.WriteStartElement(StringTable.Get(271414), StringTable.Get(271620));
+			_package.WriteStartElement(StringTable.Get(33154), StringTable.Get(271640));
+			_package.WriteAttribute(StringTable.Get(271660), StringTable.Get(118768));
+			_package.WriteAttribute(StringTable.Get(271692), StringTable.Get(118768));
+			_package.WriteEndElement();
+			_package.WriteEndElement();
 		}
 
-		private void WritePictureName(Relationship relationship)
+		private void WritePictureName(DocumentRelations.DocumentRelationship relationship)
 		{
-			_package.StartElement(StringTable.Get(271414), StringTable.Get(271732));
-			_package.WriteLocalAttribute(StringTable.Get(53298), _drawingId.ToString());
-			_package.WriteLocalAttribute(StringTable.Get(53306), relationship.Path);
-			_package.EndElement();
+			_package.WriteStartElement(StringTable.Get(271414), StringTable.Get(271732));
+			_package.WriteAttribute(StringTable.Get(53298), _drawingId.ToString());
+			_package.WriteAttribute(StringTable.Get(53306), relationship.Path);
+			_package.WriteEndElement();
 		}
 
 		private void WriteGraphicFrameProperties(bool lockAspectRatio)
 		{
-			_package.StartElement(StringTable.Get(271106), StringTable.Get(271746));
-			_package.StartElement(StringTable.Get(33154), StringTable.Get(271784));
+			_package.WriteStartElement(StringTable.Get(271106), StringTable.Get(271746));
+			_package.WriteStartElement(StringTable.Get(33154), StringTable.Get(271784));
 			_package.WriteAttribute(StringTable.Get(271148), StringTable.Get(33154), StringTable.Get(271162));
 			if (lockAspectRatio)
 			{
-				_package.WriteLocalAttribute(StringTable.Get(271660), StringTable.Get(118768));
+				_package.WriteAttribute(StringTable.Get(271660), StringTable.Get(118768));
 			}
-			_package.EndElement();
-			_package.EndElement();
+			_package.WriteEndElement();
+			_package.WriteEndElement();
 		}
 
-		private void WriteDocumentProperties(Relationship relationship)
+		private void WriteDocumentProperties(DocumentRelations.DocumentRelationship relationship)
 		{
-			_package.StartElement(StringTable.Get(271106), StringTable.Get(270072));
-			_package.WriteLocalAttribute(StringTable.Get(53306), relationship.Path);
-			_package.WriteLocalAttribute(StringTable.Get(53298), _drawingId.ToString());
-			_package.EndElement();
+			_package.WriteStartElement(StringTable.Get(271106), StringTable.Get(270072));
+			_package.WriteAttribute(StringTable.Get(53306), relationship.Path);
+			_package.WriteAttribute(StringTable.Get(53298), _drawingId.ToString());
+			_package.WriteEndElement();
 		}
 
 		private void WriteEffectExtent(int borderWidth)
 		{
-			_package.StartElement(StringTable.Get(271106), StringTable.Get(271822));
-			_package.WriteLocalAttribute(StringTable.Get(28308), borderWidth.ToString());
-			_package.WriteLocalAttribute(StringTable.Get(270924), borderWidth.ToString());
-			_package.WriteLocalAttribute(StringTable.Get(271850), borderWidth.ToString());
-			_package.WriteLocalAttribute(StringTable.Get(270480), borderWidth.ToString());
-			_package.EndElement();
+			_package.WriteStartElement(StringTable.Get(271106), StringTable.Get(271822));
+			_package.WriteAttribute(StringTable.Get(28308), borderWidth.ToString());
+			_package.WriteAttribute(StringTable.Get(270924), borderWidth.ToString());
+			_package.WriteAttribute(StringTable.Get(271850), borderWidth.ToString());
+			_package.WriteAttribute(StringTable.Get(270480), borderWidth.ToString());
+			_package.WriteEndElement();
 		}
 
 		private void WriteExtent(int width, int height)
 		{
-			_package.StartElement(StringTable.Get(271106), StringTable.Get(271856));
-			_package.WriteLocalAttribute(StringTable.Get(271502), PixelsToEmu(width, 96).ToString());
-			_package.WriteLocalAttribute(StringTable.Get(271510), PixelsToEmu(height, 96).ToString());
-			_package.EndElement();
+			_package.WriteStartElement(StringTable.Get(271106), StringTable.Get(271856));
+			_package.WriteAttribute(StringTable.Get(271502), PixelsToEmu(width, 96).ToString());
+			_package.WriteAttribute(StringTable.Get(271510), PixelsToEmu(height, 96).ToString());
+			_package.WriteEndElement();
 		}
 
 		/// <summary>
@@ -1092,9 +1092,9 @@ namespace Quaratia.Generators.FormattedDocument.Docx
 			}
 		}
 
-		private Relationship CreateImageRelationship(ImageRun image)
+		private DocumentRelations.DocumentRelationship CreateImageRelationship(ImageRun image)
 		{
-			Relationship relationship = new Relationship();
+			DocumentRelations.DocumentRelationship relationship = new DocumentRelations.DocumentRelationship();
 			relationship.ID = IdGenerator.NewRelationshipId();
 
 			// The relationship path is set by the helper methods below. The type is set and the
@@ -1114,7 +1114,7 @@ namespace Quaratia.Generators.FormattedDocument.Docx
 			return relationship;
 		}
 
-		private void SaveImage(ImageRun image, Relationship relationship)
+		private void SaveImage(ImageRun image, DocumentRelations.DocumentRelationship relationship)
 		{
 			relationship.Path = GenerateImageName(StringTable.Get(2594));
 			string target = Path.Combine(Path.Combine(DocPath, MediaFolderName), relationship.Path);
@@ -1124,7 +1124,7 @@ namespace Quaratia.Generators.FormattedDocument.Docx
 			ContentTypes.HasPng = true;
 		}
 
-		private void MoveImageFile(ImageRun image, Relationship relationship)
+		private void MoveImageFile(ImageRun image, DocumentRelations.DocumentRelationship relationship)
 		{
 			string extension = Path.GetExtension((string)image.Data);
 
@@ -1152,18 +1152,18 @@ namespace Quaratia.Generators.FormattedDocument.Docx
 
 		private void WriteOutline(int borderWidth)
 		{
-			_package.StartElement(StringTable.Get(33154), StringTable.Get(271930));
-			_package.WriteLocalAttribute(StringTable.Get(182556), borderWidth.ToString());
-			_package.WriteLocalAttribute(StringTable.Get(271938), StringTable.Get(271950));
-			_package.StartElement(StringTable.Get(33154), StringTable.Get(271960));
-			_package.StartElement(StringTable.Get(33154), StringTable.Get(271982));
-			_package.WriteLocalAttribute(StringTable.Get(270152), StringTable.Get(34422));
-			_package.EndElement();
-			_package.EndElement();
-			_package.StartElement(StringTable.Get(33154), StringTable.Get(272000));
-			_package.WriteLocalAttribute(StringTable.Get(272014), StringTable.Get(272024));
-			_package.EndElement();
-			_package.EndElement();
+			_package.WriteStartElement(StringTable.Get(33154), StringTable.Get(271930));
+			_package.WriteAttribute(StringTable.Get(182556), borderWidth.ToString());
+			_package.WriteAttribute(StringTable.Get(271938), StringTable.Get(271950));
+			_package.WriteStartElement(StringTable.Get(33154), StringTable.Get(271960));
+			_package.WriteStartElement(StringTable.Get(33154), StringTable.Get(271982));
+			_package.WriteAttribute(StringTable.Get(270152), StringTable.Get(34422));
+			_package.WriteEndElement();
+			_package.WriteEndElement();
+			_package.WriteStartElement(StringTable.Get(33154), StringTable.Get(272000));
+			_package.WriteAttribute(StringTable.Get(272014), StringTable.Get(272024));
+			_package.WriteEndElement();
+			_package.WriteEndElement();
 		}
 
 		/// <summary>

@@ -23,8 +23,8 @@ namespace Quaratia.RP.Document.Generators
     /// </summary>
     public class DocxGeneratorContext : IDisposable
     {
-        private readonly DocxXmlWriter _writer;
-        private readonly List<Relationship> _images;
+        private readonly XmlOutput.RawXmlWriter _writer;
+        private readonly List<DocumentRelations.DocumentRelationship> _images;
         private readonly Stack<NumberingList> _listStack;
         private PageSettings _pageSettings;
         private readonly List<NumberingList> _lists;
@@ -37,9 +37,9 @@ namespace Quaratia.RP.Document.Generators
         private StyleConfiguration _styleConfig;
         private Dictionary<string, DocumentStyle> _styles;
 
-        public DocxGeneratorContext(DocxXmlWriter package)
+        public DocxGeneratorContext(XmlOutput.RawXmlWriter package)
         {
-            _images = new List<Relationship>();
+            _images = new List<DocumentRelations.DocumentRelationship>();
             _listStack = new Stack<NumberingList>();
             _lists = new List<NumberingList>();
             _drawingId = -1;
@@ -54,7 +54,7 @@ namespace Quaratia.RP.Document.Generators
             set { _document = value; }
         }
 
-        public IEnumerable<Relationship> Images
+        public IEnumerable<DocumentRelations.DocumentRelationship> Images
         {
             get { return _images; }
         }
@@ -401,12 +401,12 @@ namespace Quaratia.RP.Document.Generators
         /// </summary>
         private void WriteAttachment(RtfAttachment block)
         {
-            var chunk = new Relationship
+            var chunk = new DocumentRelations.DocumentRelationship
             {
                 ID = IdGenerator.NewId(),
                 Path = Path.GetFileName(block.Data)
             };
-            chunk.SetType(RelationType.RTF);
+            chunk.Type = RelationType.RTF;
             _images.Add(chunk);
             // This marks the package as containing RTF so its content type gets declared.
             ContentTypes.SetHasRtf(true);
@@ -414,7 +414,7 @@ namespace Quaratia.RP.Document.Generators
                 Path.GetFileName(chunk.Path));
             File.Copy(block.Data, src);
             _writer.WriteStartElement("altChunk");
-            _writer.WritePrefixedAttribute("r", "id", chunk.ID);
+            _writer.WriteAttribute("r", "id", chunk.ID);
             _writer.WriteEndElement();
         }
 
@@ -723,8 +723,8 @@ namespace Quaratia.RP.Document.Generators
             _writer.WriteStartElement("t");
             // Setting xml:space to preserve keeps leading and trailing spaces in the text, which
             // would otherwise be dropped when the document is read.
-            _writer.WritePrefixedAttribute("xml", "space", "preserve");
-            _writer.WriteString(block.Text);
+            _writer.WriteAttribute("xml", "space", "preserve");
+            _writer.WriteText(block.Text);
             _writer.WriteEndElement();
 
             _writer.WriteEndElement();
@@ -859,7 +859,7 @@ namespace Quaratia.RP.Document.Generators
             _drawingId++;
         }
 
-        private void WriteImageRun(Relationship img, int width, int height, bool hasBorder, int borderWidth)
+        private void WriteImageRun(DocumentRelations.DocumentRelationship img, int width, int height, bool hasBorder, int borderWidth)
         {
             _writer.WriteStartElement("r");
             _writer.WriteStartElement("drawing");
@@ -868,7 +868,7 @@ namespace Quaratia.RP.Document.Generators
             _writer.WriteEndElement();
         }
 
-        private void WriteDrawing(Relationship img, int width, int height, bool hasBorder, int borderWidth)
+        private void WriteDrawing(DocumentRelations.DocumentRelationship img, int width, int height, bool hasBorder, int borderWidth)
         {
             // The order of children here follows the wp:inline schema sequence: extent,
             // effectExtent, docPr, cNvGraphicFramePr, then graphic. Reordering them breaks schema
@@ -882,27 +882,27 @@ namespace Quaratia.RP.Document.Generators
             _writer.WriteEndElement();
         }
 
-        private void WriteGraphic(Relationship img, int width, int height, bool hasBorder, int borderWidth)
+        private void WriteGraphic(DocumentRelations.DocumentRelationship img, int width, int height, bool hasBorder, int borderWidth)
         {
             _writer.WriteStartElement("a", "graphic");
             // The namespace is declared here for the a: elements written below this point.
-            _writer.WritePrefixedAttribute("xmlns", "a", "http://schemas.openxmlformats.org/drawingml/2006/main");
+            _writer.WriteAttribute("xmlns", "a", "http://schemas.openxmlformats.org/drawingml/2006/main");
             WriteGraphicData(img, width, height, hasBorder, borderWidth);
             _writer.WriteEndElement();
         }
 
-        private void WriteGraphicData(Relationship img, int width, int height, bool hasBorder, int borderWidth)
+        private void WriteGraphicData(DocumentRelations.DocumentRelationship img, int width, int height, bool hasBorder, int borderWidth)
         {
             _writer.WriteStartElement("a", "graphicData");
-            _writer.WriteLocalAttribute("uri", "http://schemas.openxmlformats.org/drawingml/2006/picture");
+            _writer.WriteAttribute("uri", "http://schemas.openxmlformats.org/drawingml/2006/picture");
             WritePicture(img, width, height, hasBorder, borderWidth);
             _writer.WriteEndElement();
         }
 
-        private void WritePicture(Relationship img, int width, int height, bool hasBorder, int borderWidth)
+        private void WritePicture(DocumentRelations.DocumentRelationship img, int width, int height, bool hasBorder, int borderWidth)
         {
             _writer.WriteStartElement("pic", "pic");
-            _writer.WritePrefixedAttribute("xmlns", "pic", "http://schemas.openxmlformats.org/drawingml/2006/picture");
+            _writer.WriteAttribute("xmlns", "pic", "http://schemas.openxmlformats.org/drawingml/2006/picture");
             WriteNonVisualPictureProperties(img);
             WriteBlipFill(img);
             WriteShapeProperties(width, height, hasBorder, borderWidth);
@@ -922,7 +922,7 @@ namespace Quaratia.RP.Document.Generators
         {
             _writer.WriteStartElement("a", "prstGeom");
 
-            _writer.WriteLocalAttribute("prst", "rect");
+            _writer.WriteAttribute("prst", "rect");
 
             _writer.WriteEndElement();
         }
@@ -938,8 +938,8 @@ namespace Quaratia.RP.Document.Generators
         private void WriteTransformExtents(int width, int height)
         {
             _writer.WriteStartElement("a", "ext");
-            _writer.WriteLocalAttribute("cx", ToEmu(width, 96).ToString());
-            _writer.WriteLocalAttribute("cy", ToEmu(height, 96).ToString());
+            _writer.WriteAttribute("cx", ToEmu(width, 96).ToString());
+            _writer.WriteAttribute("cy", ToEmu(height, 96).ToString());
             _writer.WriteEndElement();
         }
 
@@ -947,20 +947,20 @@ namespace Quaratia.RP.Document.Generators
         {
             _writer.WriteStartElement("a", "off");
 
-            _writer.WriteLocalAttribute("x", "0");
+            _writer.WriteAttribute("x", "0");
 
-            _writer.WriteLocalAttribute("y", "0");
+            _writer.WriteAttribute("y", "0");
 
             _writer.WriteEndElement();
         }
 
-        private void WriteBlipFill(Relationship img)
+        private void WriteBlipFill(DocumentRelations.DocumentRelationship img)
         {
             _writer.WriteStartElement("pic", "blipFill");
             _writer.WriteStartElement("a", "blip");
             // This points at the relationship created in CreateImageRelationship, so the package's
             // relationship list must include that id.
-            _writer.WritePrefixedAttribute("r", "embed", img.ID);
+            _writer.WriteAttribute("r", "embed", img.ID);
             _writer.WriteEndElement();
             _writer.WriteStartElement("a", "stretch");
             _writer.WriteStartElement("a", "fillRect");
@@ -969,7 +969,7 @@ namespace Quaratia.RP.Document.Generators
             _writer.WriteEndElement();
         }
 
-        private void WriteNonVisualPictureProperties(Relationship img)
+        private void WriteNonVisualPictureProperties(DocumentRelations.DocumentRelationship img)
         {
             _writer.WriteStartElement("pic", "nvPicPr");
             WriteNonVisualDrawingProperties(img);
@@ -983,17 +983,17 @@ namespace Quaratia.RP.Document.Generators
             _writer.WriteStartElement("a", "picLocks");
             // Setting noChangeAspect locks the aspect ratio when the image is resized in an
             // editor.
-            _writer.WriteLocalAttribute("noChangeAspect", "1");
-            _writer.WriteLocalAttribute("noChangeArrowheads", "1");
+            _writer.WriteAttribute("noChangeAspect", "1");
+            _writer.WriteAttribute("noChangeArrowheads", "1");
             _writer.WriteEndElement();
             _writer.WriteEndElement();
         }
 
-        private void WriteNonVisualDrawingProperties(Relationship img)
+        private void WriteNonVisualDrawingProperties(DocumentRelations.DocumentRelationship img)
         {
             _writer.WriteStartElement("pic", "cNvPr");
-            _writer.WriteLocalAttribute("id", _drawingId.ToString());
-            _writer.WriteLocalAttribute("name", img.Path);
+            _writer.WriteAttribute("id", _drawingId.ToString());
+            _writer.WriteAttribute("name", img.Path);
             _writer.WriteEndElement();
         }
 
@@ -1001,20 +1001,20 @@ namespace Quaratia.RP.Document.Generators
         {
             _writer.WriteStartElement("wp", "cNvGraphicFramePr");
             _writer.WriteStartElement("a", "graphicFrameLocks");
-            _writer.WritePrefixedAttribute("xmlns", "a", "http://schemas.openxmlformats.org/drawingml/2006/main");
+            _writer.WriteAttribute("xmlns", "a", "http://schemas.openxmlformats.org/drawingml/2006/main");
             if (lockAspect)
             {
-                _writer.WriteLocalAttribute("noChangeAspect", "1");
+                _writer.WriteAttribute("noChangeAspect", "1");
             }
             _writer.WriteEndElement();
             _writer.WriteEndElement();
         }
 
-        private void WriteDocProperties(Relationship img)
+        private void WriteDocProperties(DocumentRelations.DocumentRelationship img)
         {
             _writer.WriteStartElement("wp", "docPr");
-            _writer.WriteLocalAttribute("name", img.Path);
-            _writer.WriteLocalAttribute("id", _drawingId.ToString());
+            _writer.WriteAttribute("name", img.Path);
+            _writer.WriteAttribute("id", _drawingId.ToString());
             _writer.WriteEndElement();
         }
 
@@ -1025,33 +1025,33 @@ namespace Quaratia.RP.Document.Generators
         private void WriteEffectExtent(int borderWidth)
         {
             _writer.WriteStartElement("wp", "effectExtent");
-            _writer.WriteLocalAttribute("b", borderWidth.ToString());
-            _writer.WriteLocalAttribute("t", borderWidth.ToString());
-            _writer.WriteLocalAttribute("l", borderWidth.ToString());
-            _writer.WriteLocalAttribute("r", borderWidth.ToString());
+            _writer.WriteAttribute("b", borderWidth.ToString());
+            _writer.WriteAttribute("t", borderWidth.ToString());
+            _writer.WriteAttribute("l", borderWidth.ToString());
+            _writer.WriteAttribute("r", borderWidth.ToString());
             _writer.WriteEndElement();
         }
 
         private void WriteExtent(int width, int height)
         {
             _writer.WriteStartElement("wp", "extent");
-            _writer.WriteLocalAttribute("cx", ToEmu(width, 96).ToString());
-            _writer.WriteLocalAttribute("cy", ToEmu(height, 96).ToString());
+            _writer.WriteAttribute("cx", ToEmu(width, 96).ToString());
+            _writer.WriteAttribute("cy", ToEmu(height, 96).ToString());
             _writer.WriteEndElement();
         }
 
         private void WriteOutline(int width)
         {
             _writer.WriteStartElement("a", "ln");
-            _writer.WriteLocalAttribute("w", width.ToString());
-            _writer.WriteLocalAttribute("cmpd", "sng");
+            _writer.WriteAttribute("w", width.ToString());
+            _writer.WriteAttribute("cmpd", "sng");
             _writer.WriteStartElement("a", "solidFill");
             _writer.WriteStartElement("a", "srgbClr");
-            _writer.WriteLocalAttribute("val", "000000");
+            _writer.WriteAttribute("val", "000000");
             _writer.WriteEndElement();
             _writer.WriteEndElement();
             _writer.WriteStartElement("a", "miter");
-            _writer.WriteLocalAttribute("lim", "800000");
+            _writer.WriteAttribute("lim", "800000");
             _writer.WriteEndElement();
             _writer.WriteEndElement();
         }
@@ -1097,9 +1097,9 @@ namespace Quaratia.RP.Document.Generators
         /// Every image is given a new relationship id and added to Images. That id is what the
         /// blip's r:embed attribute points to.
         /// </summary>
-        private Relationship CreateImageRelationship(ImageInline block)
+        private DocumentRelations.DocumentRelationship CreateImageRelationship(ImageInline block)
         {
-            var img = new Relationship
+            var img = new DocumentRelations.DocumentRelationship
             {
                 ID = IdGenerator.NewId()
             };
@@ -1113,7 +1113,7 @@ namespace Quaratia.RP.Document.Generators
                 SaveImage(block, img);
             }
 
-            img.SetType(RelationType.Image);
+            img.Type = RelationType.Image;
             _images.Add(img);
             return img;
         }
@@ -1122,7 +1122,7 @@ namespace Quaratia.RP.Document.Generators
         /// Images held in memory are always saved as PNG under the next counter name. The png
         /// content type is marked so the package declares it.
         /// </summary>
-        private void SaveImage(ImageInline block, Relationship img)
+        private void SaveImage(ImageInline block, DocumentRelations.DocumentRelationship img)
         {
             img.Path = NextImageName(".png");
             var destinationPath = Path.Combine(Path.Combine(OutputPath, MediaFolder), img.Path);
@@ -1130,7 +1130,7 @@ namespace Quaratia.RP.Document.Generators
             ContentTypes.SetHasPng(true);
         }
 
-        private void MoveImageFile(ImageInline block, Relationship img)
+        private void MoveImageFile(ImageInline block, DocumentRelations.DocumentRelationship img)
         {
             var extension = Path.GetExtension((string) block.GetData());
             string destinationPath;
