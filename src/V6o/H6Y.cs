@@ -27,5 +27,15 @@ namespace V6o
             Content = content;
             qhp5().Title = title;
         }
+
+        /// <summary>
+        /// Reports the pages a generator run could not write, out of the count it had (the readable
+        /// GeneratorTask calls GenerationReport.Show(errors, pageCount) at the same place). C's
+        /// PackageErrorDialog.ShowPackagesNotLoaded takes the same pair and holds the body.
+        /// </summary>
+        public static void EMqb(object exception, int totalCount)
+        {
+            PackageErrors.PackageErrorDialog.ShowPackagesNotLoaded(exception, totalCount);
+        }
     }
 }

@@ -22,17 +22,14 @@ namespace qca
 		private bool thirdOption;
 		private bool fourthOption;
 		private bool generatorFlag;
-		private string outputRoot;
 		private string outputFolder;
 		private bool localCopy;
 		private string localCopyFolder;
-		private string teamFolder;
 		private bool includeAllPages;
 		private IEnumerable<Guid> pageIds = new List<Guid>();
 		private List<sxsB> firstColumns = new List<sxsB>();
 		private List<sxsB> secondColumns = new List<sxsB>();
 		private bool copied;
-		private List<Guid> copiedPackageIds = new List<Guid>();
 
 		public fcu(Guid a, Guid b) : base(a, b)
 		{
@@ -72,7 +69,11 @@ namespace qca
 
 		public void v06N(bool a) { generatorFlag = a; }
 
-		public string T0YC() { return outputRoot; }
+		/// <summary>
+		/// The folder the generator writes to: the local copy folder when a run switched to it
+		/// (b0Yl, set by the republish command), otherwise the destination (A's b1Fp.v1sB).
+		/// </summary>
+		public string T0YC() { return copied ? localCopyFolder : outputFolder; }
 
 		public string Y0YM() { return outputFolder; }
 		public void T0YP(string a) { outputFolder = a; }
@@ -83,7 +84,8 @@ namespace qca
 		public string f0YQ() { return localCopyFolder; }
 		public void x0YG(string a) { localCopyFolder = a; }
 
-		public string i0Yg() { return teamFolder; }
+		/// <summary>The destination that T0YP sets (A's b1Fp.a1sA, B's dgvj).</summary>
+		public string i0Yg() { return outputFolder; }
 
 
 		public bool w0Y8() { return includeAllPages; }
@@ -98,6 +100,42 @@ namespace qca
 
 		public void b0Yl(bool a) { copied = a; }
 
-		public List<Guid> f0YH() { return copiedPackageIds; }
+		/// <summary>
+		/// Every sitemap page and folder when all pages are generated; otherwise the chosen pages
+		/// followed by the folders above them, nearest first, each folder once, so the published
+		/// sitemap keeps the path down to every page (A's b1Fp.V1sm).
+		/// </summary>
+		public IEnumerable<Guid> f0YH()
+		{
+			VJc.ProjectDocument document = (VJc.ProjectDocument)uCEn();
+			if (w0Y8())
+			{
+				return document.GetPageFolderIds(true);
+			}
+			List<Guid> pages = new List<Guid>(pageIds);
+			List<Guid> result = new List<Guid>(pages);
+			foreach (iFk.TreeMapNode node in document.Sitemap.Tree.GetAllNodesInSubTree())
+			{
+				object value = document.Sitemap.J01S(node);
+				if (!(value is Guid) || !pages.Contains((Guid)value))
+				{
+					continue;
+				}
+				// The walk stops at the first ancestor that is not a folder.
+				for (iFk.TreeMapNode parent = node.ParentNode; parent != null; parent = parent.ParentNode)
+				{
+					CF1.MF5 folder = document.Sitemap.J01S(parent) as CF1.MF5;
+					if (folder == null)
+					{
+						break;
+					}
+					if (!result.Contains(folder.FolderId))
+					{
+						result.Add(folder.FolderId);
+					}
+				}
+			}
+			return result;
+		}
 	}
 }
