@@ -21,17 +21,11 @@ using YgM;
 
 namespace qoX
 {
-  // Members of Dop (moved out of Dop.cs, Dop.6.cs, Dop.7.cs) that wait on something lost, so this
-  // half stays out of the build until those exist:
-  // - aVu.hVq, build C's folder store (eTRp tests a path for the folder form's major/minor; EwC,
-  //   P7f and AwX.cs use it too), used by c086;
-  // - IVT.HVG.sTxD(path), the folder-form test, whose extension the code hides, used by c086 and
-  //   y08p (hdw._67.Okplh uses it too);
-  // - Ww8.rwa, build C's package part reader (Rs58; dFt.oFv uses it too), used by
-  //   OpenPackageStream (and so Dop.12's i0do and M09T) and Y9a.SyncResources (Ls59); Y9a.RvmS
-  //   reads the update info with Hwj.EwC.Gseb, as EwC.bseC does;
-  // - Quaratia.DocumentModel.Collaboration.DesignWidgetGhostLocator and wYP.wYl.y0Dt/a0Dw (the
-  //   container's ids and ghost locators), used by Y9a.Ovm5, which nothing calls yet.
+  // Members of Dop (moved out of Dop.cs, Dop.6.cs, Dop.7.cs). The folder store aVu.hVq, the
+  // folder-form test IVT.HVG.sTxD and the package part reader Ww8.rwa they waited on are written;
+  // what still waits is Y9a.Ovm5 (nothing calls it), on
+  // Quaratia.DocumentModel.Collaboration.DesignWidgetGhostLocator and wYP.wYl.y0Dt/a0Dw (the
+  // container's ids and ghost locators), which no build declares.
   public partial class Dop
   {
     /// <summary>
