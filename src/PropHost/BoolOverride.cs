@@ -55,7 +55,7 @@ namespace PropHost
         /// </summary>
         public void SetValue(bool value)
         {
-            Value = value.ToBool();
+            Value = value.ToBoolOverride();
         }
 
         public static BoolOverride Load(PName name, object dict, object version)
