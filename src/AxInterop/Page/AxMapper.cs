@@ -583,6 +583,10 @@ namespace AxInterop.Templates
     public class TemplateText : TemplateNode
     {
         private readonly string text;
+        public TemplateText(string name, string text) : base(name)
+        {
+            this.text = text;
+        }
         public string Text
         {
             get

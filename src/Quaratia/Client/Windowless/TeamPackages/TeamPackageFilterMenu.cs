@@ -1,12 +1,13 @@
 using Quaratia.Client.NutMessages;
 using Quaratia.Client.WindowlessControls;
 using Quaratia.Platform;
+using TwoWayCollections;
 
 namespace Quaratia.Client.Windowless.TeamPackages
 {
     public class TeamPackageFilterMenu : FilterMenuBase
     {
-        private readonly BiDiDictionary<CheckBoxControl, TeamPackageFilter> filterItems;
+        private readonly TwoWayDictionary<CheckBoxControl, TeamPackageFilter> filterItems;
 
         private TeamPackageFilter team;
 
@@ -25,7 +26,7 @@ namespace Quaratia.Client.Windowless.TeamPackages
         public TeamPackageFilterMenu(TeamPackageFilter a, string b)
         {
             this.Team = a;
-            BiDiDictionary<CheckBoxControl, TeamPackageFilter> c = new BiDiDictionary<CheckBoxControl, TeamPackageFilter>();
+            TwoWayDictionary<CheckBoxControl, TeamPackageFilter> c = new TwoWayDictionary<CheckBoxControl, TeamPackageFilter>();
             // The caller's suffix is appended to the "show" label of the All item only.
             CheckBoxControl d = base.AddCheckBox(Strings.StatusBar_TeamPackageFilter_Show + b, this.Team == TeamPackageFilter.All, SelectedType.Radio, null);
             c[d] = TeamPackageFilter.All;
