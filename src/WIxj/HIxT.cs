@@ -991,6 +991,31 @@ namespace WIxj
 			return lLDG(new PackageStore.Keys.KeyData(a), b);
 		}
 
+		/// <summary>
+		/// A write stream for a new item under the key; the item replaces the old one in the header
+		/// when the stream is closed (ported from build B's twin UfB.If0.MF6q).
+		/// </summary>
+		public Stream lLDG(PackageStore.Keys.KeyData a, DateTime? b = null)
+		{
+			using (Lock())
+			{
+				var info = new haz();
+				info.Key = a;
+				// Id 0 is the header's, so a new item takes one more than the highest in use.
+				long id = 0L;
+				foreach (var item in Header.Root.GetItems(true))
+				{
+					id = Math.Max(id, item.Id);
+				}
+				info.Id = id + 1L;
+				if (b.HasValue)
+				{
+					info.LastWriteTime = b.Value;
+				}
+				return new PageStream(this, info, vaz.Write);
+			}
+		}
+
 		public Stream EIxe(string a)
 		{
 			return gLD9(PackageStore.Keys.KeyData.Parse(a, '/'));
