@@ -19,6 +19,21 @@ namespace PackageErrors
         private static string PossibleSolutions => hVv.VV2.DT1g(wxDc.FxDB.bJku(160460));
 
         /// <summary>
+        /// The title names what failed. The error, when there is one, is reported or logged when the
+        /// dialog closes (DialogClosed); details, when given, head the content.
+        /// </summary>
+        public PackageErrorDialog(string title, string details, Exception exception)
+        {
+            error = exception;
+            qhp5().Title = title;
+            qhp5().VhA8(new EventHandler<h2J.VariableEventArgs>(DialogClosed));
+            if (details != null)
+            {
+                AddControl(CreateMessageLabel(details), true);
+            }
+        }
+
+        /// <summary>
         /// Resizes the dialog height to the first child's measured height plus padding and a
         /// 10-unit margin; the width stays as it is.
         /// </summary>
