@@ -57,7 +57,7 @@ namespace MzC
         public void nnjS(EventHandler handler) => changedHandlers -= handler;
 
         /// <summary>The short text of PackageId in radix 36, as page links use it.</summary>
-        public string MnrC() => NumberFormatting.RadixConverter.EncodeGuidShort(PackageId, 36u);
+        public string MnrC() => Shared.Radix.RadixEncoder.EncodeGuidShort(PackageId, 36u);
 
         /// <summary>
         /// Gives the package a fresh id without touching its dependencies. Other packages that

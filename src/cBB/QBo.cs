@@ -271,7 +271,7 @@ namespace cBB
                 //Generate a unique name
                 do
                 {
-                    widgetName = NumberFormatting.RadixConverter.Encode(count++, 26u, NumberFormatting.RadixConverter.Ordering.LowerUpperNumbers);
+                    widgetName = Shared.Radix.RadixEncoder.Encode(count++, 26u, Shared.Radix.RadixEncoder.Ordering.LowerUpperNumbers);
                 } while (PageIdToNameMapping.ContainsValue(widgetName));
 
                 PageIdToNameMapping[view.Id] = widgetName;

@@ -4,17 +4,17 @@ namespace lVuO
 {
     /// <summary>
     /// Build A's name for the number-to-text converter in a chosen radix and digit order
-    /// (NumberFormatting.RadixConverter, whose digit tables and Ordering it uses).
+    /// (Shared.Radix.RadixEncoder, whose digit tables and Ordering it uses).
     /// </summary>
-    public abstract class SVuU : NumberFormatting.RadixConverter
+    public abstract class SVuU : Shared.Radix.RadixEncoder
     {
-        /// <summary>A Guid as text in radix (see RadixConverter.EncodeGuid).</summary>
+        /// <summary>A Guid as text in radix (see RadixEncoder.EncodeGuid).</summary>
         public static string cVuF(Guid guid, uint radix)
         {
             return EncodeGuid(guid, radix);
         }
 
-        /// <summary>The last 6 characters, lower case, of cVuF (see RadixConverter.EncodeGuidShort).</summary>
+        /// <summary>The last 6 characters, lower case, of cVuF (see RadixEncoder.EncodeGuidShort).</summary>
         public static string iVus(Guid guid, uint radix)
         {
             return EncodeGuidShort(guid, radix);

@@ -119,7 +119,7 @@ namespace tVy
                 // always yields the same name. If a generated name is in the reserved set, the
                 // loop advances the counter and tries again, so reserved words never become
                 // variable names.
-                str = NumberFormatting.RadixConverter.Encode(this.nameCounter, 52u, NumberFormatting.RadixConverter.Ordering.LowerUpperNumbers);
+                str = Shared.Radix.RadixEncoder.Encode(this.nameCounter, 52u, Shared.Radix.RadixEncoder.Ordering.LowerUpperNumbers);
             }
             while (reservedNames.Contains(str));
             this.names.Add(value, str);

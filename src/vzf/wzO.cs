@@ -67,7 +67,7 @@ namespace vzf
         public string gmh8() => packageText;
 
         /// <summary>The short text of PackageId in radix 36, as page file names use it.</summary>
-        public string Tmh7() => NumberFormatting.RadixConverter.EncodeGuidShort(PackageId, 36u);
+        public string Tmh7() => Shared.Radix.RadixEncoder.EncodeGuidShort(PackageId, 36u);
 
         public void Mmhd(string value) => packageText = value;
 

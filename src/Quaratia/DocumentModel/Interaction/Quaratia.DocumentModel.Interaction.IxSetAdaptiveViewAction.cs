@@ -157,7 +157,7 @@ namespace Quaratia.DocumentModel.Interaction
 				{
 					// The key derives from the view's position in the list, so reordering views
 					// changes the key; null means no view or it is not found.
-					return NumberFormatting.RadixConverter.Encode(index, 26u, NumberFormatting.RadixConverter.Ordering.LowerUpperNumbers);
+					return Shared.Radix.RadixEncoder.Encode(index, 26u, Shared.Radix.RadixEncoder.Ordering.LowerUpperNumbers);
 				}
 			}
 			return null;
