@@ -250,7 +250,7 @@ namespace NTq
                 group.SetController(this);
                 GroupItem o = group;
                 TH4(o);
-                // Each root name must have an entry in groups, or the indexer throws.
+                // Each root name must have an entry in groups: a missing one reads as null.
                 AddChildren(groups[item], 0, o);
             }
             base.QCRL();

@@ -265,8 +265,7 @@ namespace hGr
     IImage yx7y.this[string key] => throw new NotSupportedException();
 
     /// <summary>
-    /// Throws KeyNotFoundException for a key whose large icon has not been cached yet. The scale
-    /// argument b is ignored.
+    /// Null for a key whose large icon has not been cached yet. The scale argument b is ignored.
     /// </summary>
     public IImage GetHiDpiImage(string a, int b = 2) => jGI.nameLookup[a];
 

@@ -9,6 +9,16 @@ namespace sPO
 	public class LPv<TKey, TValue> : Dictionary<TKey, TValue>
 	{
 		/// <summary>
+		/// Reading a missing key gives default(TValue) instead of throwing (callers null-check the
+		/// read, as with the readable twin SafeCollections.SafeDictionary); setting adds or overwrites.
+		/// </summary>
+		public new TValue this[TKey key]
+		{
+			get { TryGetValue(key, out TValue value); return value; }
+			set { base[key] = value; }
+		}
+
+		/// <summary>
 		/// The first key, in the order added, whose value equals the given one; default when no
 		/// entry holds it (build A: TwoWayDictionary.GetKeyFromValue).
 		/// </summary>
