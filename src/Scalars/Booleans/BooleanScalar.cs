@@ -19,6 +19,12 @@ namespace Scalars.Booleans
 
 		public static BooleanScalar False => falseValue;
 
+		static BooleanScalar()
+		{
+			trueValue = new BooleanScalar(true);
+			falseValue = new BooleanScalar(false);
+		}
+
 		/// <summary>
 		/// Private, so True and False are the only instances and Create(bool) never allocates.
 		/// </summary>
