@@ -203,9 +203,9 @@ namespace Quaratia.QuaratiaNetExtensions
 
                 semObj.Type = RelationType.Numbering;
 
-                // Each generated part gets a fresh id from IdGenerator, taken once per
+                // Each generated part gets a fresh id from zkk.GkN, taken once per
                 // CreateNumbering call.
-                semObj.ID = IdGenerator.NextId();
+                semObj.ID = zkk.GkN.NTcH();
             }
 
             SemFile = semObj;

@@ -429,7 +429,7 @@ namespace Quaratia.Generators.FormattedDocument.Docx
 		private void WriteEmbeddedFile(EmbeddedFile file)
 		{
 			DocumentRelations.DocumentRelationship relationship = new DocumentRelations.DocumentRelationship();
-			relationship.ID = IdGenerator.NewRelationshipId();
+			relationship.ID = zkk.GkN.NTcH();
 			// The relationship points to the bare file name, so the packaged file must sit in the
 			// media folder under that name.
 			relationship.Path = Path.GetFileName(file.Data);
@@ -1095,7 +1095,7 @@ namespace Quaratia.Generators.FormattedDocument.Docx
 		private DocumentRelations.DocumentRelationship CreateImageRelationship(ImageRun image)
 		{
 			DocumentRelations.DocumentRelationship relationship = new DocumentRelations.DocumentRelationship();
-			relationship.ID = IdGenerator.NewRelationshipId();
+			relationship.ID = zkk.GkN.NTcH();
 
 			// The relationship path is set by the helper methods below. The type is set and the
 			// relationship recorded only after the media file has been written, so an exception

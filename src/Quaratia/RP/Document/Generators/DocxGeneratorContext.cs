@@ -403,7 +403,7 @@ namespace Quaratia.RP.Document.Generators
         {
             var chunk = new DocumentRelations.DocumentRelationship
             {
-                ID = IdGenerator.NewId(),
+                ID = zkk.GkN.NTcH(),
                 Path = Path.GetFileName(block.Data)
             };
             chunk.Type = RelationType.RTF;
@@ -1101,7 +1101,7 @@ namespace Quaratia.RP.Document.Generators
         {
             var img = new DocumentRelations.DocumentRelationship
             {
-                ID = IdGenerator.NewId()
+                ID = zkk.GkN.NTcH()
             };
 
             if (block.Source == ImageSource.File)
