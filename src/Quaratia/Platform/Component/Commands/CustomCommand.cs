@@ -3,6 +3,7 @@ using Quaratia.Component;
 using Quaratia.Platform.Component.Commands;
 using Quaratia.Themes;
 using Quaratia.UIElements;
+using Keys = global::System.Windows.Forms.Keys;
 
 namespace Quaratia.Platform.Component.Commands
 {

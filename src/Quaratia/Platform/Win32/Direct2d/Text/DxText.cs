@@ -3,6 +3,7 @@ namespace Quaratia.Platform.Win32.Direct2d.Text
     using System;
     using System.Collections.Generic;
     using System.Linq;
+    using System.Text;
     using Quaratia.Platform.RichTextServices;
     using Extensions;
     using SharpDX;
