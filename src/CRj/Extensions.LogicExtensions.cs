@@ -5,6 +5,7 @@ using Quaratia.DocumentModel.Objects;
 using Rect = global::gxqi.Qxqy;
 using Seq = global::Wgh.zgc;
 using PanelDiagram = global::yYd.cYx;
+using PageObject = global::Quaratia.DocumentModel.Objects.DiagramObject;
 
 namespace CRj
 {

@@ -42,6 +42,7 @@ Quaratia.Serialization;
 using Quaratia.DocumentModel.ProtoAccess.ExternalWrappers;
 using Quaratia.Platform.Rulers;
 using Quaratia.Localization;
+using XmlPersistAttribute = global::SdV.ValueAttribute;
 
 #pragma warning disable 1591 // To turn off missing XML comment warnings
 #pragma warning disable 1572 // To turn off error for XML comment has param tag for X but there is no parameter named X
@@ -750,7 +751,7 @@ namespace Quaratia.Platform
 		/// </summary>
 		private static void SetInitAppValue(object info, object xmlpersist)
         {
-            ((PropertyInfo)info).SetValue(null, ((XmlPersistAttribute)xmlpersist).Value(), BindingFlags.Static, null, null, null);
+            ((PropertyInfo)info).SetValue(null, ((XmlPersistAttribute)xmlpersist).Value, BindingFlags.Static, null, null, null);
         }
 
         public static GuideLayer CurrentGuide { get; private set; }

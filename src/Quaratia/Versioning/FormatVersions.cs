@@ -1,5 +1,6 @@
 using Quaratia.Common;
 using System;
+using FormatVersion = System.Version;
 
 namespace Quaratia.Versioning
 {

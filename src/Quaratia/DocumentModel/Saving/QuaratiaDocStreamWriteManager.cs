@@ -9,6 +9,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using Quaratia.Versioning;
+using FormatVersion = System.Version;
 
 namespace Quaratia.DocumentModel.Saving
 {
@@ -448,7 +450,7 @@ namespace Quaratia.DocumentModel.Saving
 							// Folder storage writes the current format version without
 							// compression. Other storage passes a null version and wraps the
 							// output in GZip.
-							FormatVersion version = PackageFileManager.IsFolderStorage() ? FormatVersions.GetCurrent() : null;
+							FormatVersion version = PackageFileManager.IsFolderStorage() ? FormatVersions.Current : null;
 							ProtoBreader protoBreader = new ProtoBreader(package, version);
 							protoBreader.SetStorageContext(this.GetPackageManager().GetStorageContext());
 							Dictionary<ObjectKey, object> packageObjects;

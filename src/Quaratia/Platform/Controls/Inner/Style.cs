@@ -16,6 +16,8 @@ using TextUtil = global::MelsaVan.StringExtensions;
 using AxColor = global::XrKJ.WrKo;
 using AxPoint = global::Quaratia.Geometry.Vector2D;
 using AxSize = global::Geometry.Size2D;
+using yxda;
+using PropHelpers = global::Jxxn.nxxf;
 namespace Quaratia.Platform.Controls.Inner
 {
 	[System.Diagnostics.DebuggerDisplay("{ToString()} -ID:{Id} -Lib:{LibraryName}")]
@@ -124,11 +126,11 @@ namespace Quaratia.Platform.Controls.Inner
 		#region Shortcuts
 		public object ValueAsObject(Quaratia.Constants.PName name)
 		{
-			return PropHelpers.ValueOf(this[name]);
+			return PropHelpers.Fm3h(this[name]) ? this[name].LCyV() : null;
 		}
-		public TypedProp<System.Guid> BaseStyleProp()
+		public Cxdq<System.Guid> BaseStyleProp()
 		{
-			return (TypedProp<System.Guid>)this[PName.BASE_STYLE];
+			return (Cxdq<System.Guid>)this[PName.BASE_STYLE];
 		}
 		public FontDescriptor Font
 		{
@@ -136,15 +138,15 @@ namespace Quaratia.Platform.Controls.Inner
 			// from elsewhere is ignored and read as false.
 			get { var a = new FontDescriptor(FontNameProp().Value, FontSizeProp().Value); a.CopyTypefaceDataFrom(TypefaceForRender); a.Underline = UnderlineProp().Overridden ? UnderlineProp().Value : false; return a; }
 		}
-		public TypedProp<string> FontNameProp()
+		public Cxdq<string> FontNameProp()
 		{
-			return (TypedProp<string>)this[PName.FONT_NAME];
+			return (Cxdq<string>)this[PName.FONT_NAME];
 		}
 		public string FontName
 		{
 			// Each shortcut getter below follows the same rule: the style's own value when the
 			// prop has one, otherwise the value from DefaultInstance.
-			get { if (PropHelpers.HasValue(FontNameProp())) return FontNameProp().Value; return DefaultInstance.FontName; }
+			get { if (PropHelpers.Fm3h(FontNameProp())) return FontNameProp().Value; return DefaultInstance.FontName; }
 			set { SetProperty(Quaratia.Constants.PName.FONT_NAME, value); }
 		}
 		public Quaratia.DrawingOverlay.Rendering.Typeface Typeface
@@ -178,7 +180,7 @@ namespace Quaratia.Platform.Controls.Inner
 			get
 			{
 				var a = Typeface;
-				if (PropHelpers.OverriddenAndSet(BoldProp()) || PropHelpers.OverriddenAndSet(ItalicProp()))
+				if (PropHelpers.Xm3y(BoldProp()) || PropHelpers.Xm3y(ItalicProp()))
 				{
 					a.ApplyBold(BoldProp());
 					a.ApplyItalic(ItalicProp());
@@ -199,8 +201,8 @@ namespace Quaratia.Platform.Controls.Inner
 		{
 			get
 			{
-				return PropHelpers.IsSpecified(FontNameProp()) || PropHelpers.IsSpecified(FontWeightProp()) || PropHelpers.IsSpecified(FontStyleProp())
-					|| PropHelpers.IsSpecified(FontStretchProp()) || PropHelpers.IsSpecified(BoldProp()) || PropHelpers.IsSpecified(ItalicProp());
+				return PropHelpers.Fm3h(FontNameProp()) || PropHelpers.Fm3h(FontWeightProp()) || PropHelpers.Fm3h(FontStyleProp())
+					|| PropHelpers.Fm3h(FontStretchProp()) || PropHelpers.Fm3h(BoldProp()) || PropHelpers.Fm3h(ItalicProp());
 			}
 		}
 		public bool GetTextDecoration(out bool underline, out bool strikethrough)
@@ -230,7 +232,7 @@ namespace Quaratia.Platform.Controls.Inner
 			var propValue = ((Quaratia.Platform.Props.Inner.Prop)prop).GetValue();
 			if (propValue == null) return;
 			value = (bool)propValue;
-			if (PropHelpers.HasValue(prop)) isSet = true;
+			if (PropHelpers.Fm3h(prop)) isSet = true;
 		}
 		/// <summary>
 		/// Reads the raw location and size props. Unlike the Location and Size shortcuts, it does
@@ -240,303 +242,303 @@ namespace Quaratia.Platform.Controls.Inner
 		{
 			get { return new AxRect(LocationProp().Value, SizeProp().Value); }
 		}
-		public TypedProp<AxPoint> LocationProp() { return (TypedProp<AxPoint>)this[PName.LOCATION]; }
-		public TypedProp<AxSize> SizeProp() { return (TypedProp<AxSize>)this[PName.SIZE]; }
-		public TypedProp<double> ButtonSizeProp() { return (TypedProp<double>)this[PName.BUTTON_SIZE]; }
-		public TypedProp<Quaratia.Platform.Position> PinHorizontalProp() { return (TypedProp<Quaratia.Platform.Position>)this[PName.PIN_HORIZONTAL]; }
-		public TypedProp<Quaratia.Platform.Position> PinVerticalProp() { return (TypedProp<Quaratia.Platform.Position>)this[PName.PIN_VERTICAL]; }
-		public TypedProp<bool> FixedHeightProp() { return (TypedProp<bool>)this[PName.FIXED_HEIGHT]; }
-		public TypedProp<bool> FixedWidthProp() { return (TypedProp<bool>)this[PName.FIXED_WIDTH]; }
-		public TypedProp<bool> VisibleProp() { return (TypedProp<bool>)this[PName.VISIBLE]; }
+		public Cxdq<AxPoint> LocationProp() { return (Cxdq<AxPoint>)this[PName.LOCATION]; }
+		public Cxdq<AxSize> SizeProp() { return (Cxdq<AxSize>)this[PName.SIZE]; }
+		public Cxdq<double> ButtonSizeProp() { return (Cxdq<double>)this[PName.BUTTON_SIZE]; }
+		public Cxdq<Quaratia.Platform.Position> PinHorizontalProp() { return (Cxdq<Quaratia.Platform.Position>)this[PName.PIN_HORIZONTAL]; }
+		public Cxdq<Quaratia.Platform.Position> PinVerticalProp() { return (Cxdq<Quaratia.Platform.Position>)this[PName.PIN_VERTICAL]; }
+		public Cxdq<bool> FixedHeightProp() { return (Cxdq<bool>)this[PName.FIXED_HEIGHT]; }
+		public Cxdq<bool> FixedWidthProp() { return (Cxdq<bool>)this[PName.FIXED_WIDTH]; }
+		public Cxdq<bool> VisibleProp() { return (Cxdq<bool>)this[PName.VISIBLE]; }
 		public BoolOverrideProp PlacedProp() { return (BoolOverrideProp)this[PName.PLACED]; }
-		public TypedProp<int> FontWeightProp() { return (TypedProp<int>)this[PName.FONT_WEIGHT]; }
-		public TypedProp<Quaratia.Platform.AxFontStyle> FontStyleProp() { return (TypedProp<Quaratia.Platform.AxFontStyle>)this[PName.FONT_STYLE]; }
-		public TypedProp<int> FontStretchProp() { return (TypedProp<int>)this[PName.FONT_STRETCH]; }
-		public TypedProp<double> FontSizeProp() { return (TypedProp<double>)this[PName.FONT_SIZE]; }
+		public Cxdq<int> FontWeightProp() { return (Cxdq<int>)this[PName.FONT_WEIGHT]; }
+		public Cxdq<Quaratia.Platform.AxFontStyle> FontStyleProp() { return (Cxdq<Quaratia.Platform.AxFontStyle>)this[PName.FONT_STYLE]; }
+		public Cxdq<int> FontStretchProp() { return (Cxdq<int>)this[PName.FONT_STRETCH]; }
+		public Cxdq<double> FontSizeProp() { return (Cxdq<double>)this[PName.FONT_SIZE]; }
 		public BoolOverrideProp BoldProp() { return (BoolOverrideProp)this[PName.BOLD]; }
 		public BoolOverrideProp ItalicProp() { return (BoolOverrideProp)this[PName.ITALIC]; }
-		public TypedProp<bool> UnderlineProp() { return (TypedProp<bool>)this[PName.UNDERLINE]; }
-		public TypedProp<double> CharacterSpacingProp() { return (TypedProp<double>)this[PName.CHARACTER_SPACING]; }
-		public TypedProp<Quaratia.Platform.Baseline> TextBaselineProp() { return (TypedProp<Quaratia.Platform.Baseline>)this[PName.TEXT_BASELINE]; }
-		public TypedProp<Quaratia.Platform.LetterCasing> LetterCaseProp() { return (TypedProp<Quaratia.Platform.LetterCasing>)this[PName.LETTER_CASE]; }
-		public TypedProp<bool> StrikethroughProp() { return (TypedProp<bool>)this[PName.STRIKETHROUGH]; }
-		public TypedProp<System.Guid> MasterViewProp() { return (TypedProp<System.Guid>)this[PName.MASTER_VIEW]; }
-		public TypedProp<LinearGradientFill> ForeGroundFillProp() { return (TypedProp<LinearGradientFill>)this[PName.FORE_GROUND_FILL]; }
-		public TypedProp<LinearGradientFill> FillProp() { return (TypedProp<LinearGradientFill>)this[PName.FILL]; }
-		public TypedProp<LinearGradientFill> BorderFillProp() { return (TypedProp<LinearGradientFill>)this[PName.BORDER_FILL]; }
-		public TypedProp<double> OpacityProp() { return (TypedProp<double>)this[PName.OPACITY]; }
-		public TypedProp<double> CornerRadiusProp() { return (TypedProp<double>)this[PName.CORNER_RADIUS]; }
-		public TypedProp<Quaratia.Platform.AxStringAlignment> HorizontalAlignmentProp() { return (TypedProp<Quaratia.Platform.AxStringAlignment>)this[PName.HORIZONTAL_ALIGNMENT]; }
-		public TypedProp<Quaratia.Platform.AxStringAlignment> VerticalAlignmentProp() { return (TypedProp<Quaratia.Platform.AxStringAlignment>)this[PName.VERTICAL_ALIGNMENT]; }
-		public TypedProp<double> PaddingLeftProp() { return (TypedProp<double>)this[PName.PADDING_LEFT]; }
-		public TypedProp<double> PaddingTopProp() { return (TypedProp<double>)this[PName.PADDING_TOP]; }
-		public TypedProp<double> PaddingRightProp() { return (TypedProp<double>)this[PName.PADDING_RIGHT]; }
-		public TypedProp<double> PaddingBottomProp() { return (TypedProp<double>)this[PName.PADDING_BOTTOM]; }
-		public TypedProp<double> BorderWidthProp() { return (TypedProp<double>)this[PName.BORDER_WIDTH]; }
-		public TypedProp<Quaratia.Platform.LineStyle> LinePatternProp() { return (TypedProp<Quaratia.Platform.LineStyle>)this[PName.LINE_PATTERN]; }
-		public TypedProp<IDashPattern> LineEndsProp() { return (TypedProp<IDashPattern>)this[PName.LINE_ENDS]; }
-		public TypedProp<double> LineSpacingProp() { return (TypedProp<double>)this[PName.LINE_SPACING]; }
-		public TypedProp<ListInfo> ListInfoProp() { return (TypedProp<ListInfo>)this[PName.BULLETED_LIST]; }
-		public TypedProp<ImageInfo> ImageProp() { return (TypedProp<ImageInfo>)this[PName.IMAGE]; }
-		public TypedProp<ImageInfo> BackImageProp() { return (TypedProp<ImageInfo>)this[PName.BACK_IMAGE]; }
-		public TypedProp<Quaratia.Platform.ImageAlignment> ImageAlignmentProp() { return (TypedProp<Quaratia.Platform.ImageAlignment>)this[PName.IMAGE_ALIGNMENT]; }
-		public TypedProp<Quaratia.Platform.ImageRepeat> ImageRepeatProp() { return (TypedProp<Quaratia.Platform.ImageRepeat>)this[PName.IMAGE_REPEAT]; }
-		public TypedProp<ColorFilter> ImageFilterProp() { return (TypedProp<ColorFilter>)this[PName.IMAGE_FILTER]; }
+		public Cxdq<bool> UnderlineProp() { return (Cxdq<bool>)this[PName.UNDERLINE]; }
+		public Cxdq<double> CharacterSpacingProp() { return (Cxdq<double>)this[PName.CHARACTER_SPACING]; }
+		public Cxdq<Quaratia.Platform.Baseline> TextBaselineProp() { return (Cxdq<Quaratia.Platform.Baseline>)this[PName.TEXT_BASELINE]; }
+		public Cxdq<Quaratia.Platform.LetterCasing> LetterCaseProp() { return (Cxdq<Quaratia.Platform.LetterCasing>)this[PName.LETTER_CASE]; }
+		public Cxdq<bool> StrikethroughProp() { return (Cxdq<bool>)this[PName.STRIKETHROUGH]; }
+		public Cxdq<System.Guid> MasterViewProp() { return (Cxdq<System.Guid>)this[PName.MASTER_VIEW]; }
+		public Cxdq<LinearGradientFill> ForeGroundFillProp() { return (Cxdq<LinearGradientFill>)this[PName.FORE_GROUND_FILL]; }
+		public Cxdq<LinearGradientFill> FillProp() { return (Cxdq<LinearGradientFill>)this[PName.FILL]; }
+		public Cxdq<LinearGradientFill> BorderFillProp() { return (Cxdq<LinearGradientFill>)this[PName.BORDER_FILL]; }
+		public Cxdq<double> OpacityProp() { return (Cxdq<double>)this[PName.OPACITY]; }
+		public Cxdq<double> CornerRadiusProp() { return (Cxdq<double>)this[PName.CORNER_RADIUS]; }
+		public Cxdq<Quaratia.Platform.AxStringAlignment> HorizontalAlignmentProp() { return (Cxdq<Quaratia.Platform.AxStringAlignment>)this[PName.HORIZONTAL_ALIGNMENT]; }
+		public Cxdq<Quaratia.Platform.AxStringAlignment> VerticalAlignmentProp() { return (Cxdq<Quaratia.Platform.AxStringAlignment>)this[PName.VERTICAL_ALIGNMENT]; }
+		public Cxdq<double> PaddingLeftProp() { return (Cxdq<double>)this[PName.PADDING_LEFT]; }
+		public Cxdq<double> PaddingTopProp() { return (Cxdq<double>)this[PName.PADDING_TOP]; }
+		public Cxdq<double> PaddingRightProp() { return (Cxdq<double>)this[PName.PADDING_RIGHT]; }
+		public Cxdq<double> PaddingBottomProp() { return (Cxdq<double>)this[PName.PADDING_BOTTOM]; }
+		public Cxdq<double> BorderWidthProp() { return (Cxdq<double>)this[PName.BORDER_WIDTH]; }
+		public Cxdq<Quaratia.Platform.LineStyle> LinePatternProp() { return (Cxdq<Quaratia.Platform.LineStyle>)this[PName.LINE_PATTERN]; }
+		public Cxdq<IDashPattern> LineEndsProp() { return (Cxdq<IDashPattern>)this[PName.LINE_ENDS]; }
+		public Cxdq<double> LineSpacingProp() { return (Cxdq<double>)this[PName.LINE_SPACING]; }
+		public Cxdq<ListInfo> ListInfoProp() { return (Cxdq<ListInfo>)this[PName.BULLETED_LIST]; }
+		public Cxdq<ImageInfo> ImageProp() { return (Cxdq<ImageInfo>)this[PName.IMAGE]; }
+		public Cxdq<ImageInfo> BackImageProp() { return (Cxdq<ImageInfo>)this[PName.BACK_IMAGE]; }
+		public Cxdq<Quaratia.Platform.ImageAlignment> ImageAlignmentProp() { return (Cxdq<Quaratia.Platform.ImageAlignment>)this[PName.IMAGE_ALIGNMENT]; }
+		public Cxdq<Quaratia.Platform.ImageRepeat> ImageRepeatProp() { return (Cxdq<Quaratia.Platform.ImageRepeat>)this[PName.IMAGE_REPEAT]; }
+		public Cxdq<ColorFilter> ImageFilterProp() { return (Cxdq<ColorFilter>)this[PName.IMAGE_FILTER]; }
 		public InteractionStylesProp IxStylesProp() { return (InteractionStylesProp)this[PName.IX_STYLES]; }
-		public TypedProp<double> RotationProp() { return (TypedProp<double>)this[PName.ROTATION]; }
-		public TypedProp<IShadow> OuterShadowProp() { return (TypedProp<IShadow>)this[PName.OUTER_SHADOW]; }
-		public TypedProp<IShadow> InnerShadowProp() { return (TypedProp<IShadow>)this[PName.INNER_SHADOW]; }
-		public TypedProp<IShadow> TextShadowProp() { return (TypedProp<IShadow>)this[PName.TEXT_SHADOW]; }
-		public TypedProp<Quaratia.Platform.Position> BorderVisibilityProp() { return (TypedProp<Quaratia.Platform.Position>)this[PName.BORDER_VISIBILITY]; }
-		public TypedProp<Quaratia.Platform.Position> CornerVisibilityProp() { return (TypedProp<Quaratia.Platform.Position>)this[PName.CORNER_VISIBILITY]; }
+		public Cxdq<double> RotationProp() { return (Cxdq<double>)this[PName.ROTATION]; }
+		public Cxdq<IShadow> OuterShadowProp() { return (Cxdq<IShadow>)this[PName.OUTER_SHADOW]; }
+		public Cxdq<IShadow> InnerShadowProp() { return (Cxdq<IShadow>)this[PName.INNER_SHADOW]; }
+		public Cxdq<IShadow> TextShadowProp() { return (Cxdq<IShadow>)this[PName.TEXT_SHADOW]; }
+		public Cxdq<Quaratia.Platform.Position> BorderVisibilityProp() { return (Cxdq<Quaratia.Platform.Position>)this[PName.BORDER_VISIBILITY]; }
+		public Cxdq<Quaratia.Platform.Position> CornerVisibilityProp() { return (Cxdq<Quaratia.Platform.Position>)this[PName.CORNER_VISIBILITY]; }
 		public Quaratia.Platform.AxPoint Location
 		{
-			get { if (PropHelpers.HasValue(LocationProp())) return LocationProp().Value; return DefaultInstance.Location; }
+			get { if (PropHelpers.Fm3h(LocationProp())) return LocationProp().Value; return DefaultInstance.Location; }
 			set { SetProperty(Quaratia.Constants.PName.LOCATION, value); }
 		}
 		public Quaratia.Platform.AxSize Size
 		{
-			get { if (PropHelpers.HasValue(SizeProp())) return SizeProp().Value; return DefaultInstance.Size; }
+			get { if (PropHelpers.Fm3h(SizeProp())) return SizeProp().Value; return DefaultInstance.Size; }
 			set { SetProperty(Quaratia.Constants.PName.SIZE, value); }
 		}
 		public double ButtonSize
 		{
-			get { if (PropHelpers.HasValue(ButtonSizeProp())) return ButtonSizeProp().Value; return DefaultInstance.ButtonSize; }
+			get { if (PropHelpers.Fm3h(ButtonSizeProp())) return ButtonSizeProp().Value; return DefaultInstance.ButtonSize; }
 			set { SetProperty(Quaratia.Constants.PName.BUTTON_SIZE, value); }
 		}
 		public Quaratia.Platform.Position PinHorizontal
 		{
-			get { if (PropHelpers.HasValue(PinHorizontalProp())) return PinHorizontalProp().Value; return DefaultInstance.PinHorizontal; }
+			get { if (PropHelpers.Fm3h(PinHorizontalProp())) return PinHorizontalProp().Value; return DefaultInstance.PinHorizontal; }
 			set { SetProperty(Quaratia.Constants.PName.PIN_HORIZONTAL, value); }
 		}
 		public Quaratia.Platform.Position PinVertical
 		{
-			get { if (PropHelpers.HasValue(PinVerticalProp())) return PinVerticalProp().Value; return DefaultInstance.PinVertical; }
+			get { if (PropHelpers.Fm3h(PinVerticalProp())) return PinVerticalProp().Value; return DefaultInstance.PinVertical; }
 			set { SetProperty(Quaratia.Constants.PName.PIN_VERTICAL, value); }
 		}
 		public bool FixedHeight
 		{
-			get { if (PropHelpers.HasValue(FixedHeightProp())) return FixedHeightProp().Value; return DefaultInstance.FixedHeight; }
+			get { if (PropHelpers.Fm3h(FixedHeightProp())) return FixedHeightProp().Value; return DefaultInstance.FixedHeight; }
 			set { SetProperty(Quaratia.Constants.PName.FIXED_HEIGHT, value); }
 		}
 		public bool FixedWidth
 		{
-			get { if (PropHelpers.HasValue(FixedWidthProp())) return FixedWidthProp().Value; return DefaultInstance.FixedWidth; }
+			get { if (PropHelpers.Fm3h(FixedWidthProp())) return FixedWidthProp().Value; return DefaultInstance.FixedWidth; }
 			set { SetProperty(Quaratia.Constants.PName.FIXED_WIDTH, value); }
 		}
 		public bool Visible
 		{
-			get { if (PropHelpers.HasValue(VisibleProp())) return VisibleProp().Value; return DefaultInstance.Visible; }
+			get { if (PropHelpers.Fm3h(VisibleProp())) return VisibleProp().Value; return DefaultInstance.Visible; }
 			set { SetProperty(Quaratia.Constants.PName.VISIBLE, value); }
 		}
 		public Quaratia.Constants.BoolOverride Placed
 		{
-			get { if (PropHelpers.HasValue(PlacedProp())) return PlacedProp().Value; return DefaultInstance.Placed; }
+			get { if (PropHelpers.Fm3h(PlacedProp())) return PlacedProp().Value; return DefaultInstance.Placed; }
 			set { SetProperty(Quaratia.Constants.PName.PLACED, value); }
 		}
 		public int FontWeight
 		{
-			get { if (PropHelpers.HasValue(FontWeightProp())) return FontWeightProp().Value; return DefaultInstance.FontWeight; }
+			get { if (PropHelpers.Fm3h(FontWeightProp())) return FontWeightProp().Value; return DefaultInstance.FontWeight; }
 			set { SetProperty(Quaratia.Constants.PName.FONT_WEIGHT, value); }
 		}
 		public Quaratia.Platform.AxFontStyle FontStyle
 		{
-			get { if (PropHelpers.HasValue(FontStyleProp())) return FontStyleProp().Value; return DefaultInstance.FontStyle; }
+			get { if (PropHelpers.Fm3h(FontStyleProp())) return FontStyleProp().Value; return DefaultInstance.FontStyle; }
 			set { SetProperty(Quaratia.Constants.PName.FONT_STYLE, value); }
 		}
 		public int FontStretch
 		{
-			get { if (PropHelpers.HasValue(FontStretchProp())) return FontStretchProp().Value; return DefaultInstance.FontStretch; }
+			get { if (PropHelpers.Fm3h(FontStretchProp())) return FontStretchProp().Value; return DefaultInstance.FontStretch; }
 			set { SetProperty(Quaratia.Constants.PName.FONT_STRETCH, value); }
 		}
 		public double FontSize
 		{
-			get { if (PropHelpers.HasValue(FontSizeProp())) return FontSizeProp().Value; return DefaultInstance.FontSize; }
+			get { if (PropHelpers.Fm3h(FontSizeProp())) return FontSizeProp().Value; return DefaultInstance.FontSize; }
 			set { SetProperty(Quaratia.Constants.PName.FONT_SIZE, value); }
 		}
 		public Quaratia.Constants.BoolOverride Bold
 		{
-			get { if (PropHelpers.HasValue(BoldProp())) return BoldProp().Value; return DefaultInstance.Bold; }
+			get { if (PropHelpers.Fm3h(BoldProp())) return BoldProp().Value; return DefaultInstance.Bold; }
 			set { SetProperty(Quaratia.Constants.PName.BOLD, value); }
 		}
 		public Quaratia.Constants.BoolOverride Italic
 		{
-			get { if (PropHelpers.HasValue(ItalicProp())) return ItalicProp().Value; return DefaultInstance.Italic; }
+			get { if (PropHelpers.Fm3h(ItalicProp())) return ItalicProp().Value; return DefaultInstance.Italic; }
 			set { SetProperty(Quaratia.Constants.PName.ITALIC, value); }
 		}
 		public bool Underline
 		{
-			get { if (PropHelpers.HasValue(UnderlineProp())) return UnderlineProp().Value; return DefaultInstance.Underline; }
+			get { if (PropHelpers.Fm3h(UnderlineProp())) return UnderlineProp().Value; return DefaultInstance.Underline; }
 			set { SetProperty(Quaratia.Constants.PName.UNDERLINE, value); }
 		}
 		public double CharacterSpacing
 		{
-			get { if (PropHelpers.HasValue(CharacterSpacingProp())) return CharacterSpacingProp().Value; return DefaultInstance.CharacterSpacing; }
+			get { if (PropHelpers.Fm3h(CharacterSpacingProp())) return CharacterSpacingProp().Value; return DefaultInstance.CharacterSpacing; }
 			set { SetProperty(Quaratia.Constants.PName.CHARACTER_SPACING, value); }
 		}
 		public Quaratia.Platform.Baseline TextBaseline
 		{
-			get { if (PropHelpers.HasValue(TextBaselineProp())) return TextBaselineProp().Value; return DefaultInstance.TextBaseline; }
+			get { if (PropHelpers.Fm3h(TextBaselineProp())) return TextBaselineProp().Value; return DefaultInstance.TextBaseline; }
 			set { SetProperty(Quaratia.Constants.PName.TEXT_BASELINE, value); }
 		}
 		public Quaratia.Platform.LetterCasing LetterCase
 		{
-			get { if (PropHelpers.HasValue(LetterCaseProp())) return LetterCaseProp().Value; return DefaultInstance.LetterCase; }
+			get { if (PropHelpers.Fm3h(LetterCaseProp())) return LetterCaseProp().Value; return DefaultInstance.LetterCase; }
 			set { SetProperty(Quaratia.Constants.PName.LETTER_CASE, value); }
 		}
 		public bool Strikethrough
 		{
-			get { if (PropHelpers.HasValue(StrikethroughProp())) return StrikethroughProp().Value; return DefaultInstance.Strikethrough; }
+			get { if (PropHelpers.Fm3h(StrikethroughProp())) return StrikethroughProp().Value; return DefaultInstance.Strikethrough; }
 			set { SetProperty(Quaratia.Constants.PName.STRIKETHROUGH, value); }
 		}
 		public System.Guid MasterView
 		{
-			get { if (PropHelpers.HasValue(MasterViewProp())) return MasterViewProp().Value; return DefaultInstance.MasterView; }
+			get { if (PropHelpers.Fm3h(MasterViewProp())) return MasterViewProp().Value; return DefaultInstance.MasterView; }
 			set { SetProperty(Quaratia.Constants.PName.MASTER_VIEW, value); }
 		}
 		public Quaratia.Platform.LinearGradientFill ForeGroundFill
 		{
-			get { if (PropHelpers.HasValue(ForeGroundFillProp())) return ForeGroundFillProp().Value; return DefaultInstance.ForeGroundFill; }
+			get { if (PropHelpers.Fm3h(ForeGroundFillProp())) return ForeGroundFillProp().Value; return DefaultInstance.ForeGroundFill; }
 			set { SetProperty(Quaratia.Constants.PName.FORE_GROUND_FILL, value); }
 		}
 		public Quaratia.Platform.LinearGradientFill Fill
 		{
-			get { if (PropHelpers.HasValue(FillProp())) return FillProp().Value; return DefaultInstance.Fill; }
+			get { if (PropHelpers.Fm3h(FillProp())) return FillProp().Value; return DefaultInstance.Fill; }
 			set { SetProperty(Quaratia.Constants.PName.FILL, value); }
 		}
 		public Quaratia.Platform.LinearGradientFill BorderFill
 		{
-			get { if (PropHelpers.HasValue(BorderFillProp())) return BorderFillProp().Value; return DefaultInstance.BorderFill; }
+			get { if (PropHelpers.Fm3h(BorderFillProp())) return BorderFillProp().Value; return DefaultInstance.BorderFill; }
 			set { SetProperty(Quaratia.Constants.PName.BORDER_FILL, value); }
 		}
 		public double Opacity
 		{
-			get { if (PropHelpers.HasValue(OpacityProp())) return OpacityProp().Value; return DefaultInstance.Opacity; }
+			get { if (PropHelpers.Fm3h(OpacityProp())) return OpacityProp().Value; return DefaultInstance.Opacity; }
 			set { SetProperty(Quaratia.Constants.PName.OPACITY, value); }
 		}
 		public double CornerRadius
 		{
-			get { if (PropHelpers.HasValue(CornerRadiusProp())) return CornerRadiusProp().Value; return DefaultInstance.CornerRadius; }
+			get { if (PropHelpers.Fm3h(CornerRadiusProp())) return CornerRadiusProp().Value; return DefaultInstance.CornerRadius; }
 			set { SetProperty(Quaratia.Constants.PName.CORNER_RADIUS, value); }
 		}
 		public Quaratia.Platform.AxStringAlignment HorizontalAlignment
 		{
-			get { if (PropHelpers.HasValue(HorizontalAlignmentProp())) return HorizontalAlignmentProp().Value; return DefaultInstance.HorizontalAlignment; }
+			get { if (PropHelpers.Fm3h(HorizontalAlignmentProp())) return HorizontalAlignmentProp().Value; return DefaultInstance.HorizontalAlignment; }
 			set { SetProperty(Quaratia.Constants.PName.HORIZONTAL_ALIGNMENT, value); }
 		}
 		public Quaratia.Platform.AxStringAlignment VerticalAlignment
 		{
-			get { if (PropHelpers.HasValue(VerticalAlignmentProp())) return VerticalAlignmentProp().Value; return DefaultInstance.VerticalAlignment; }
+			get { if (PropHelpers.Fm3h(VerticalAlignmentProp())) return VerticalAlignmentProp().Value; return DefaultInstance.VerticalAlignment; }
 			set { SetProperty(Quaratia.Constants.PName.VERTICAL_ALIGNMENT, value); }
 		}
 		public double PaddingLeft
 		{
-			get { if (PropHelpers.HasValue(PaddingLeftProp())) return PaddingLeftProp().Value; return DefaultInstance.PaddingLeft; }
+			get { if (PropHelpers.Fm3h(PaddingLeftProp())) return PaddingLeftProp().Value; return DefaultInstance.PaddingLeft; }
 			set { SetProperty(Quaratia.Constants.PName.PADDING_LEFT, value); }
 		}
 		public double PaddingTop
 		{
-			get { if (PropHelpers.HasValue(PaddingTopProp())) return PaddingTopProp().Value; return DefaultInstance.PaddingTop; }
+			get { if (PropHelpers.Fm3h(PaddingTopProp())) return PaddingTopProp().Value; return DefaultInstance.PaddingTop; }
 			set { SetProperty(Quaratia.Constants.PName.PADDING_TOP, value); }
 		}
 		public double PaddingRight
 		{
-			get { if (PropHelpers.HasValue(PaddingRightProp())) return PaddingRightProp().Value; return DefaultInstance.PaddingRight; }
+			get { if (PropHelpers.Fm3h(PaddingRightProp())) return PaddingRightProp().Value; return DefaultInstance.PaddingRight; }
 			set { SetProperty(Quaratia.Constants.PName.PADDING_RIGHT, value); }
 		}
 		public double PaddingBottom
 		{
-			get { if (PropHelpers.HasValue(PaddingBottomProp())) return PaddingBottomProp().Value; return DefaultInstance.PaddingBottom; }
+			get { if (PropHelpers.Fm3h(PaddingBottomProp())) return PaddingBottomProp().Value; return DefaultInstance.PaddingBottom; }
 			set { SetProperty(Quaratia.Constants.PName.PADDING_BOTTOM, value); }
 		}
 		public double BorderWidth
 		{
-			get { if (PropHelpers.HasValue(BorderWidthProp())) return BorderWidthProp().Value; return DefaultInstance.BorderWidth; }
+			get { if (PropHelpers.Fm3h(BorderWidthProp())) return BorderWidthProp().Value; return DefaultInstance.BorderWidth; }
 			set { SetProperty(Quaratia.Constants.PName.BORDER_WIDTH, value); }
 		}
 		public Quaratia.Platform.LineStyle LinePattern
 		{
-			get { if (PropHelpers.HasValue(LinePatternProp())) return LinePatternProp().Value; return DefaultInstance.LinePattern; }
+			get { if (PropHelpers.Fm3h(LinePatternProp())) return LinePatternProp().Value; return DefaultInstance.LinePattern; }
 			set { SetProperty(Quaratia.Constants.PName.LINE_PATTERN, value); }
 		}
 		public Quaratia.DrawingOverlay.IDashPattern LineEnds
 		{
-			get { if (PropHelpers.HasValue(LineEndsProp())) return LineEndsProp().Value; return DefaultInstance.LineEnds; }
+			get { if (PropHelpers.Fm3h(LineEndsProp())) return LineEndsProp().Value; return DefaultInstance.LineEnds; }
 			set { SetProperty(Quaratia.Constants.PName.LINE_ENDS, value); }
 		}
 		public double LineSpacing
 		{
-			get { if (PropHelpers.HasValue(LineSpacingProp())) return LineSpacingProp().Value; return DefaultInstance.LineSpacing; }
+			get { if (PropHelpers.Fm3h(LineSpacingProp())) return LineSpacingProp().Value; return DefaultInstance.LineSpacing; }
 			set { SetProperty(Quaratia.Constants.PName.LINE_SPACING, value); }
 		}
 		public Quaratia.Platform.ListInfo ListInfo
 		{
-			get { if (PropHelpers.HasValue(ListInfoProp())) return ListInfoProp().Value; return DefaultInstance.ListInfo; }
+			get { if (PropHelpers.Fm3h(ListInfoProp())) return ListInfoProp().Value; return DefaultInstance.ListInfo; }
 			set { SetProperty(Quaratia.Constants.PName.BULLETED_LIST, value); }
 		}
 		public Quaratia.Platform.ImageInfo Image
 		{
-			get { if (PropHelpers.HasValue(ImageProp())) return ImageProp().Value; return DefaultInstance.Image; }
+			get { if (PropHelpers.Fm3h(ImageProp())) return ImageProp().Value; return DefaultInstance.Image; }
 			set { SetProperty(Quaratia.Constants.PName.IMAGE, value); }
 		}
 		public Quaratia.Platform.ImageInfo BackImage
 		{
-			get { if (PropHelpers.HasValue(BackImageProp())) return BackImageProp().Value; return DefaultInstance.BackImage; }
+			get { if (PropHelpers.Fm3h(BackImageProp())) return BackImageProp().Value; return DefaultInstance.BackImage; }
 			set { SetProperty(Quaratia.Constants.PName.BACK_IMAGE, value); }
 		}
 		public Quaratia.Platform.ImageAlignment ImageAlignment
 		{
-			get { if (PropHelpers.HasValue(ImageAlignmentProp())) return ImageAlignmentProp().Value; return DefaultInstance.ImageAlignment; }
+			get { if (PropHelpers.Fm3h(ImageAlignmentProp())) return ImageAlignmentProp().Value; return DefaultInstance.ImageAlignment; }
 			set { SetProperty(Quaratia.Constants.PName.IMAGE_ALIGNMENT, value); }
 		}
 		public Quaratia.Platform.ImageRepeat ImageRepeat
 		{
-			get { if (PropHelpers.HasValue(ImageRepeatProp())) return ImageRepeatProp().Value; return DefaultInstance.ImageRepeat; }
+			get { if (PropHelpers.Fm3h(ImageRepeatProp())) return ImageRepeatProp().Value; return DefaultInstance.ImageRepeat; }
 			set { SetProperty(Quaratia.Constants.PName.IMAGE_REPEAT, value); }
 		}
 		public Quaratia.Platform.ColorFilter ImageFilter
 		{
-			get { if (PropHelpers.HasValue(ImageFilterProp())) return ImageFilterProp().Value; return DefaultInstance.ImageFilter; }
+			get { if (PropHelpers.Fm3h(ImageFilterProp())) return ImageFilterProp().Value; return DefaultInstance.ImageFilter; }
 			set { SetProperty(Quaratia.Constants.PName.IMAGE_FILTER, value); }
 		}
 		public Quaratia.DrawingOverlay.IXStyles IxStyles
 		{
-			get { if (PropHelpers.HasValue(IxStylesProp())) return IxStylesProp().Value; return DefaultInstance.IxStyles; }
+			get { if (PropHelpers.Fm3h(IxStylesProp())) return IxStylesProp().Value; return DefaultInstance.IxStyles; }
 			set { SetProperty(Quaratia.Constants.PName.IX_STYLES, value); }
 		}
 		public double Rotation
 		{
-			get { if (PropHelpers.HasValue(RotationProp())) return RotationProp().Value; return DefaultInstance.Rotation; }
+			get { if (PropHelpers.Fm3h(RotationProp())) return RotationProp().Value; return DefaultInstance.Rotation; }
 			set { SetProperty(Quaratia.Constants.PName.ROTATION, value); }
 		}
 		public Quaratia.DrawingOverlay.IShadow OuterShadow
 		{
-			get { if (PropHelpers.HasValue(OuterShadowProp())) return OuterShadowProp().Value; return DefaultInstance.OuterShadow; }
+			get { if (PropHelpers.Fm3h(OuterShadowProp())) return OuterShadowProp().Value; return DefaultInstance.OuterShadow; }
 			set { SetProperty(Quaratia.Constants.PName.OUTER_SHADOW, value); }
 		}
 		public Quaratia.DrawingOverlay.IShadow InnerShadow
 		{
-			get { if (PropHelpers.HasValue(InnerShadowProp())) return InnerShadowProp().Value; return DefaultInstance.InnerShadow; }
+			get { if (PropHelpers.Fm3h(InnerShadowProp())) return InnerShadowProp().Value; return DefaultInstance.InnerShadow; }
 			set { SetProperty(Quaratia.Constants.PName.INNER_SHADOW, value); }
 		}
 		public Quaratia.DrawingOverlay.IShadow TextShadow
 		{
-			get { if (PropHelpers.HasValue(TextShadowProp())) return TextShadowProp().Value; return DefaultInstance.TextShadow; }
+			get { if (PropHelpers.Fm3h(TextShadowProp())) return TextShadowProp().Value; return DefaultInstance.TextShadow; }
 			set { SetProperty(Quaratia.Constants.PName.TEXT_SHADOW, value); }
 		}
 		public Quaratia.Platform.Position BorderVisibility
 		{
-			get { if (PropHelpers.HasValue(BorderVisibilityProp())) return BorderVisibilityProp().Value; return DefaultInstance.BorderVisibility; }
+			get { if (PropHelpers.Fm3h(BorderVisibilityProp())) return BorderVisibilityProp().Value; return DefaultInstance.BorderVisibility; }
 			set { SetProperty(Quaratia.Constants.PName.BORDER_VISIBILITY, value); }
 		}
 		public Quaratia.Platform.Position CornerVisibility
 		{
-			get { if (PropHelpers.HasValue(CornerVisibilityProp())) return CornerVisibilityProp().Value; return DefaultInstance.CornerVisibility; }
+			get { if (PropHelpers.Fm3h(CornerVisibilityProp())) return CornerVisibilityProp().Value; return DefaultInstance.CornerVisibility; }
 			set { SetProperty(Quaratia.Constants.PName.CORNER_VISIBILITY, value); }
 		}
 		public System.Guid BaseStyleId
 		{
-			get { if (PropHelpers.HasValue(BaseStyleProp())) return BaseStyleProp().Value; return DefaultInstance.BaseStyleId; }
+			get { if (PropHelpers.Fm3h(BaseStyleProp())) return BaseStyleProp().Value; return DefaultInstance.BaseStyleId; }
 			set { SetProperty(Quaratia.Constants.PName.BASE_STYLE, value); }
 		}
 		#endregion
@@ -548,7 +550,7 @@ namespace Quaratia.Platform.Controls.Inner
 		public Quaratia.Platform.Controls.Inner.Style GetBaseStyle()
 		{
 			var a = BaseStyleProp();
-			if (!PropHelpers.HasValue(a)) return null;
+			if (!PropHelpers.Fm3h(a)) return null;
 			if (a.Value == BaseStyleSheet.EMPTY_ID) return null;
 			return this.StyleSheet.GetById(a.Value, true);
 		}
@@ -561,11 +563,11 @@ namespace Quaratia.Platform.Controls.Inner
 		{
 			var bold = source.BoldProp();
 			var weight = FontWeightProp();
-			if (PropHelpers.OverriddenAndSet(bold) && (weight.Indeterminate || weight.Value != Typeface.WeightFor(bold.ToBool())))
+			if (PropHelpers.Xm3y(bold) && (weight.Indeterminate || weight.Value != Typeface.WeightFor(bold.ToBool())))
 				Bold = Quaratia.Constants.BoolOverride.IGNORE;
 			var italic = source.ItalicProp();
 			var style = FontStyleProp();
-			if (PropHelpers.OverriddenAndSet(italic) && (style.Indeterminate || style.Value != Typeface.StyleFor(italic.ToBool())))
+			if (PropHelpers.Xm3y(italic) && (style.Indeterminate || style.Value != Typeface.StyleFor(italic.ToBool())))
 				Italic = Quaratia.Constants.BoolOverride.IGNORE;
 			return this;
 		}
