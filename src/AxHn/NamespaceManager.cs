@@ -165,12 +165,13 @@ namespace AxHn
         }
 
         /// <summary>
-        /// Renaming leaves the old name's entry in the map; all positions are rewritten so the new
+        /// Renaming drops the old name's entry from the map; all positions are rewritten so the new
         /// name resolves.
         /// </summary>
         public void wmlZ(string name, string newName)
         {
             types[nameIndexMap[name]].BmlX().Name = newName;
+            nameIndexMap.Remove(name);
             ReindexFrom(0);
             namesChanged.Raise(this, EventArgs.Empty);
         }
