@@ -148,6 +148,12 @@ namespace Gei
 
         public static bool ShowGrid { get; set; }
 
+        /// <summary>
+        /// Whether dragging and resizing snap to the grid; off until set, as in build C's
+        /// pdN.Yd3.SnapToGrid. The editor's SnapToGrid (sQP.HQ4) reads and writes it.
+        /// </summary>
+        public static bool SnapToGrid { get; set; }
+
         public static bool ShowBackgroundStyles { get; set; }
 
         public static bool ShowAdaptiveGuides { get; set; }

@@ -16,10 +16,15 @@ using Quaratia.Platform.Utulity;
 using Quaratia.Support.FontResolution;
 using Quaratia.Support.Utility;
 using Quaratia.Transporter.Client;
+using EditorConfiguration = global::Gei.deX;
+using DiagramObject = global::FRF.sR1;
 
-namespace Quaratia.DiagramEditor
+namespace sQP
 {
-	public partial class EditorControl : ViewerBase
+	// The readable half of build B's editor control: its fields (POrT, QOrP, OOrw ...) are
+	// declared in HQ4.cs, seeded from Gei.deX in HQ4.7.cs, and the other halves read these
+	// properties (ShowGrid, GridSize, GridDotColor ...).
+	public partial class HQ4 : GridDefinitions.GridDefinition
 	{
 
 		public bool ShowBackgroundStyles
@@ -70,14 +75,13 @@ namespace Quaratia.DiagramEditor
                 OnCapabilitiesChanged(EventArgs.Empty);
             }
         }
-        public Selection Selection => YOrZ;
-        public Selection CopySelection
+        public p9K.U9N CopySelection
         {
             // Each read builds a new Selection, so changes to the result do not affect the
             // editor's selection.
-            get { return new Selection(Selection); }
+            get { return new p9K.U9N(Selection); }
         }
-        public Selection ExcludeGlobal
+        public p9K.U9N ExcludeGlobal
         {
             get { return Selection; }
         }
@@ -174,7 +178,7 @@ namespace Quaratia.DiagramEditor
                 // at zoom 0.3 gives 3.0 and is not drawn, at zoom 0.4 gives 4.0 and is.
                 // Presentation mode and a hidden-grid state also suppress it, whatever the stored
                 // setting says.
-                return EditorConfiguration.ShowGrid && (gs.Width * Zoom) >= 4.0 && !IsPresentationMode() && !IsGridHidden(); }
+                return EditorConfiguration.ShowGrid && (gs.Width * xGCy()) >= 4.0 && !IsPresentationMode() && !IsGridHidden(); }
             set
             {
                 var changed = qOrW != value;
@@ -201,7 +205,7 @@ namespace Quaratia.DiagramEditor
         /// <summary>
         /// Gets or sets the color to internediate points of grid lines
         /// </summary>
-        public Color GridDotColor
+        public XrKJ.WrKo GridDotColor
         {
             get { return EditorConfiguration.GridDotColor; }
             set
@@ -219,7 +223,7 @@ namespace Quaratia.DiagramEditor
         /// <summary>
 		/// Gets or sets the color of interior grid lines.
 		/// </summary>
-        public Color GridLineColor
+        public XrKJ.WrKo GridLineColor
 		{
             get { return EditorConfiguration.GridLineColor; }
             set
@@ -258,7 +262,7 @@ namespace Quaratia.DiagramEditor
         /// <summary>
         /// Gets or sets the size of the grid in the editor window.
         /// </summary>
-        public SizeF GridSize
+        public xrnm.wrnp GridSize
         {
             get { 
                 return EditorConfiguration.GridSize; }
@@ -308,7 +312,7 @@ namespace Quaratia.DiagramEditor
                 }
             }
 		}
-		public Color PrintGuideColor
+		public XrKJ.WrKo PrintGuideColor
 		{
             get { return EditorConfiguration.PrintGuideColor; }
             set
@@ -352,7 +356,7 @@ namespace Quaratia.DiagramEditor
             }
 		}
 
-		public Color AdaptiveGuideColor
+		public XrKJ.WrKo AdaptiveGuideColor
 		{
             get { return EditorConfiguration.AdaptiveGuideColor; }
             set
@@ -454,8 +458,14 @@ namespace Quaratia.DiagramEditor
             if (!this.yOrN || force)
                 GetGuideRenderer().Invalidate();
 
-            this.jGzB.InvalidateContents(false, false);
-            this.PGzb.InvalidateContents(false, false);
+            this.jGzB.WYUT(false, false);
+            this.PGzb.WYUT(false, false);
+        }
+
+        // Build B's other halves (HQ4.11.cs) know InvalidateGuides by this name.
+        private void zGDB(bool force)
+        {
+            InvalidateGuides(force);
         }
 
         #region Global Guides
