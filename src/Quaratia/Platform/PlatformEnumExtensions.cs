@@ -542,8 +542,8 @@ namespace Quaratia.Platform {
         /// The receiver is the target and the first argument is the source. Each overload therefore
         /// calls source.ConvertTo(target, ...), with the order the other way round.
         /// </summary>
-        public static global::Geometry.Rect ConvertFrom(this Quaratia.Platform.DiagramUnits target, Quaratia.Platform.DiagramUnits source, global::Geometry.Rect rectangle) {
-            return new global::Geometry.Rect(target.ConvertFrom(source, rectangle.Location), target.ConvertFrom(source, rectangle.Size));
+        public static gxqi.Qxqy ConvertFrom(this Quaratia.Platform.DiagramUnits target, Quaratia.Platform.DiagramUnits source, gxqi.Qxqy rectangle) {
+            return new gxqi.Qxqy(source.ConvertTo(target, rectangle.X), source.ConvertTo(target, rectangle.Y), source.ConvertTo(target, rectangle.Width), source.ConvertTo(target, rectangle.Height));
         }
         
         public static global::Quaratia.Geometry.Vector2D ConvertFrom(this Quaratia.Platform.DiagramUnits target, Quaratia.Platform.DiagramUnits source, global::Quaratia.Geometry.Vector2D point) {

@@ -43,14 +43,14 @@ namespace Quaratia.DocumentModel.Interaction {
                 }
             }
             // Every nested expression is visited, not only top-level ones. Any call that rejects
-            // the type name has its target passed to xLPa.
+            // the type name has its target passed to ReplacePath.
             foreach (Quaratia.DocumentModel.Expressions.Expr expr in eVaz.mVap.lVD1<Quaratia.DocumentModel.Expressions.Expr>(Action.SubExpressions)) {
                 Quaratia.DocumentModel.Expressions.FCall call = expr as Quaratia.DocumentModel.Expressions.FCall;
                 if (call == null) {
                     continue;
                 }
                 if (!call.HasTypeName(typeName)) {
-                    xLPa(GetTarget(call), CF6.oFZ.e0Bz(Vmsi()));
+                    ReplacePath(GetTarget(call), CF6.oFZ.e0Bz(Vmsi()));
                 }
             }
         }
@@ -132,7 +132,7 @@ namespace Quaratia.DocumentModel.Interaction {
         /// With no block, this yields a single null instead of an empty sequence. Every top-level
         /// subexpression is cast to FCall, so any other kind throws during enumeration.
         /// </summary>
-        public System.Collections.Generic.IEnumerable<iygO.AygU> d1yr() {
+        public System.Collections.Generic.IEnumerable<CF6.oFZ> d1yr() {
             if (Action == null) {
                 yield return null;
                 yield break;
@@ -144,33 +144,33 @@ namespace Quaratia.DocumentModel.Interaction {
 
         /// <summary>
         /// A path literal in the first argument wins. Otherwise a call named by the 87930 string
-        /// targets the path built by QygA from Vmsi(). Any other call has no target and returns
+        /// targets the path built by e0Bz from Vmsi(). Any other call has no target and returns
         /// null.
         /// </summary>
-        private iygO.AygU GetTarget(Quaratia.DocumentModel.Expressions.FCall call) {
+        private CF6.oFZ GetTarget(Quaratia.DocumentModel.Expressions.FCall call) {
             Quaratia.DocumentModel.Expressions.DiagramObjectPathLiteral path = call.GetArg(0) as Quaratia.DocumentModel.Expressions.DiagramObjectPathLiteral;
             if (path != null) {
-                return (iygO.AygU)path.LiteralValue;
+                return (CF6.oFZ)path.LiteralValue;
             }
             if (call.FunctionName == lLQ0.ELQe.ULf1(87930)) {
-                return iygO.AygU.QygA(Vmsi());
+                return CF6.oFZ.e0Bz(Vmsi());
             }
             return null;
         }
 
         /// <summary>
-        /// A path literal is matched by Wyg1. A call named by the 87930 string without a path
-        /// matches only when target.QygS() holds. The first match is returned, and null when none
+        /// A path literal is matched by s0Jq().Equals. A call named by the 87930 string without a path
+        /// matches only when target.f0Jl() holds. The first match is returned, and null when none
         /// matches.
         /// </summary>
-        public Quaratia.DocumentModel.Expressions.Expr X1yN(iygO.AygU target) {
+        public Quaratia.DocumentModel.Expressions.Expr X1yN(CF6.oFZ target) {
             foreach (Quaratia.DocumentModel.Expressions.FCall call in Action.SubExpressions) {
                 Quaratia.DocumentModel.Expressions.DiagramObjectPathLiteral path = call.GetArg(0) as Quaratia.DocumentModel.Expressions.DiagramObjectPathLiteral;
                 if (path != null) {
-                    if (gygy.FygI.Wyg1((iygO.AygU)path.LiteralValue, target)) {
+                    if (CF6.oFZ.s0Jq().Equals((CF6.oFZ)path.LiteralValue, target)) {
                         return call;
                     }
-                } else if (call.FunctionName == lLQ0.ELQe.ULf1(87930) && target.QygS()) {
+                } else if (call.FunctionName == lLQ0.ELQe.ULf1(87930) && target.f0Jl()) {
                     return call;
                 }
             }
@@ -181,13 +181,13 @@ namespace Quaratia.DocumentModel.Interaction {
         /// Each first argument is cast straight to GlobalVariableLiteral, so any other kind throws.
         /// A call matches either by its stored VariableId or by the bLCT of its resolved value.
         /// </summary>
-        public Quaratia.DocumentModel.Expressions.Expr F1yc(NOWU.GOW1 variable) {
+        public Quaratia.DocumentModel.Expressions.Expr F1yc(XmI.zm1 variable) {
             foreach (Quaratia.DocumentModel.Expressions.FCall call in Action.SubExpressions) {
                 Quaratia.DocumentModel.Expressions.GlobalVariableLiteral literal = (Quaratia.DocumentModel.Expressions.GlobalVariableLiteral)call.GetArg(0);
-                if (literal.VariableId == variable.bLCT()) {
+                if (literal.VariableId == variable.RCFt()) {
                     return call;
                 }
-                if (literal.LiteralValue != null && ((NOWU.GOW1)literal.LiteralValue).bLCT() == variable.bLCT()) {
+                if (literal.LiteralValue != null && ((XmI.zm1)literal.LiteralValue).RCFt() == variable.RCFt()) {
                     return call;
                 }
             }
@@ -215,25 +215,25 @@ namespace Quaratia.DocumentModel.Interaction {
         }
 
         /// <summary>
-        /// The path is returned unchanged when QygS holds, when it resolves to nothing, or when
-        /// SIpf gives null or the same object. Only when SIpf finds a different object is a copy
+        /// The path is returned unchanged when f0Jl holds, when it resolves to nothing, or when
+        /// Q0sL gives null or the same object. Only when Q0sL finds a different object is a copy
         /// returned, pointed at that object, and the passed value is not modified.
         /// </summary>
-        public static iygO.AygU y1yV(object value) {
-            iygO.AygU path = (iygO.AygU)value;
-            if (path.QygS()) {
+        public static CF6.oFZ y1yV(object value) {
+            CF6.oFZ path = (CF6.oFZ)value;
+            if (path.f0Jl()) {
                 return path;
             }
-            eI6b.FI6j target = path.fygi(null);
+            YJv.oJ2 target = path.j0JW(null);
             if (target == null) {
                 return path;
             }
-            eI6b.FI6j resolved = qIpQ.WidgetTreeExtensions.GetSelectableWidget(target, false);
+            YJv.oJ2 resolved = rJw.PJn.Q0sL(target, false);
             if (resolved == null || resolved == target) {
                 return path;
             }
-            iygO.AygU copy = (iygO.AygU)((wORE.RORG)value).Copy(((wORE.RORG)value).FORD());
-            copy.Wygn(resolved.bORZ());
+            CF6.oFZ copy = (CF6.oFZ)((pxsC.gxsT)value).Copy(((pxsC.gxsT)value).Vmsi());
+            copy.SetWidgetId(resolved.EmsJ());
             return copy;
         }
     }

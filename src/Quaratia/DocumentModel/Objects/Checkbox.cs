@@ -18,8 +18,8 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         protected override void PaintSelectionMark(Ix7j.jx7C graphics, Rect rect)
         {
-            // Left on A's theme: the check-mark painter sUBx is declared in no build, so C's twin has no name yet.
-            gUig.yUir.Current.sUBx(graphics, rect, this.Disabled, base.r00O().BorderFill);
+            // On C's renderer (HtN, A's yUir); the check-mark painter sUBx is declared in no build, so it keeps A's name.
+            norratra.HtN.Current.sUBx(graphics, rect, this.Disabled, base.r00O().BorderFill);
         }
 
         /// <summary>

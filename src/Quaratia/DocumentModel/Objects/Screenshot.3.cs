@@ -12,8 +12,8 @@ namespace Quaratia.DocumentModel.Objects
     /// merge of a nested document (A's RM1o; its group and namespace names are strings build C
     /// hides), no constructor that shares a target document (A's fM1T(options, target)) and no
     /// public current transform (A's WMUx). Also missing in C: jx7C's on-screen flag (A's
-    /// GFgt) and RenderContext's iyND; and Screenshot.cs still keeps the image (Image,
-    /// DisplayImage, DrawErrorImage) on build A's image and painter types. The
+    /// GFgt) and RenderContext's iyND. The image (Image, DisplayImage) is C's BmV.ImageAsset
+    /// (A's SOWk.CacheableImageSource) and DrawErrorImage paints on jx7C. The
     /// export mark below still uses build A's hidden string id, for which C's id is unknown.
     /// </summary>
     public partial class Screenshot
@@ -107,7 +107,7 @@ namespace Quaratia.DocumentModel.Objects
                 }
             }
             else
-                Image = default(SOWk.CacheableImageSource);
+                Image = default(BmV.ImageAsset);
 
             rect = u0hj(hA1L, false, false);
             global::Geometry.Vector2D origin = new global::Geometry.Vector2D(0d, 0d);
@@ -339,14 +339,14 @@ namespace Quaratia.DocumentModel.Objects
         {
             if (IsNullOrBadScreenshot || ReferredPage == null)
             {
-                Image = default(SOWk.CacheableImageSource);
+                Image = default(BmV.ImageAsset);
                 return;
             }
             ox7b.IImage surface = CreateCachedImage(ScaleToFit, 1, renderContext);
             try
             {
                 if (renderContext == null)
-                    Image = VUyP.qUy6.YUyp(surface, "", -1d, true);
+                    Image = lvt.gvv.LvCe(surface, "", -1d, true);
             }
             finally
             {

@@ -35,7 +35,7 @@ namespace Quaratia.DocumentModel.Objects
         bool circularChainDirty = true;
         public List<Guid> CircularChainIds;
         bool containsCircularChain;
-        SOWk.CacheableImageSource image;
+        BmV.ImageAsset image;
         Nxuv.vxu2 deferredContext;
 
         static readonly IxEventType[] imageMapEventTypes = new IxEventType[]
@@ -179,7 +179,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             get
             {
-                return Diagram != null && Diagram.Vmsi() is MasterEvents.MasterRootObject;
+                return Diagram != null && Diagram.Vmsi() is xFg.gFU;
             }
         }
 
@@ -501,11 +501,11 @@ namespace Quaratia.DocumentModel.Objects
         /// Draws a placeholder icon sized to 30% of the area, with a width-to-height ratio of 0.8,
         /// and centers it.
         /// </summary>
-        private void DrawErrorImage(xAkU.PAk1 context, global::Geometry.Rect r)
+        private void DrawErrorImage(Ix7j.jx7C context, gxqi.Qxqy r)
         {
             // For example, a 100x200 area scales to 30x60. Width is not greater than height, so
             // the height becomes 36.
-            global::Geometry.Rect imageRect = r.Scale(0.3);
+            gxqi.Qxqy imageRect = r.Scale(0.3);
             if (imageRect.Width > imageRect.Height)
             {
                 imageRect.Width = imageRect.Height * 0.8;
@@ -514,31 +514,31 @@ namespace Quaratia.DocumentModel.Objects
             {
                 imageRect.Height = imageRect.Width * 1.2;
             }
-            imageRect = eAZd.PAZt.Center(imageRect, r);
+            imageRect = exQj.dxQC.Center(imageRect, r);
 
             var size = imageRect.Height * 0.3;
 
-            AAfl.ShapePath frameAttrs = new AAfl.ShapePath(null, Quaratia.Platform.BoxModel.BorderBox);
-            frameAttrs.XAvW(new BAW8.BoundingBox(1.0));
-            FA45.EA4P frame = frameAttrs.AddCutCornerRectangle((NA5v.GA5f)imageRect, size);
-            frameAttrs.Close();
+            rxAc.PathData frameAttrs = new rxAc.PathData((global::Quaratia.RectD?)null, Quaratia.Platform.BoxModel.BorderBox);
+            frameAttrs.VmNu(new global::Quaratia.RectD(1.0));
+            SxqS.SxqM frame = frameAttrs.AddFoldedRectangle(imageRect, size);
+            frameAttrs.ClosePath();
 
-            AAfl.ShapePath strokeAttrs = new AAfl.ShapePath(null, Quaratia.Platform.BoxModel.BorderBox);
-            strokeAttrs.XAvW(new BAW8.BoundingBox(1.0));
+            rxAc.PathData strokeAttrs = new rxAc.PathData((global::Quaratia.RectD?)null, Quaratia.Platform.BoxModel.BorderBox);
+            strokeAttrs.VmNu(new global::Quaratia.RectD(1.0));
             var widthRatio = size / frame.Width;
             var heightRatio = size / frame.Height;
-            strokeAttrs.AddOrthogonalLines(new[]
+            strokeAttrs.AddLines(new[]
                 {
-                    eAZd.PAZt.jAS1(frame.lFNJ(), frame.rFN8(), widthRatio).Round(0, MidpointRounding.AwayFromZero),
-                    eAZd.PAZt.JAZ4(frame, 1 - widthRatio, heightRatio).Round(0, MidpointRounding.AwayFromZero),
-                    eAZd.PAZt.jAS1(frame.lFNJ(), frame.WFNp(), heightRatio).Round(0, MidpointRounding.AwayFromZero)
+                    exQj.dxQC.hmr4(frame.dCh9(), frame.wChI(), widthRatio).Round(0, MidpointRounding.AwayFromZero),
+                    exQj.dxQC.Imrt(frame, 1 - widthRatio, heightRatio).Round(0, MidpointRounding.AwayFromZero),
+                    exQj.dxQC.hmr4(frame.dCh9(), frame.QChL(), heightRatio).Round(0, MidpointRounding.AwayFromZero)
                 },
                 Rotation);
-            context.nFgu(
-                new AxShape.AxLinePen(KABK.fABu.jAt1(), 2.0),
+            context.tCyd(
+                new global::Strokes.StrokePen(nxAg.NxAU.gmHA(), 2.0),
                 frameAttrs);
-            context.nFgu(
-                new AxShape.AxLinePen(KABK.fABu.jAt1(), 2.0),
+            context.tCyd(
+                new global::Strokes.StrokePen(nxAg.NxAU.gmHA(), 2.0),
                 strokeAttrs);
         }
 
@@ -593,7 +593,7 @@ namespace Quaratia.DocumentModel.Objects
             base.OnParentChanged();
         }
 
-        private EAkj.xAkT DisplayImage
+        private ox7b.IImage DisplayImage
         {
             get
             {
@@ -601,7 +601,7 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        private SOWk.CacheableImageSource Image
+        private BmV.ImageAsset Image
         {
             get
             {

@@ -70,7 +70,7 @@ namespace Quaratia.DocumentModel.Objects
         private List<global::Geometry.Vector2D> cachedOutlinePoints;
         private List<global::Geometry.Vector2D> cachedHandlePoints;
         public VectorLegacyType LegacyType;
-        private readonly global::Geometry.Rect originalBounds;
+        private readonly gxqi.Qxqy originalBounds;
         private Guid pointsId;
         private readonly pIyO.SimpleWeakEvent shapeChangedHandlers = new pIyO.SimpleWeakEvent();
         private Shape shape;
@@ -124,12 +124,12 @@ namespace Quaratia.DocumentModel.Objects
                         capabilities |= Capabilities.BorderVisibility;
                         break;
                     case Shape.Placeholder:
-                        capabilities = StyleSupport.CapabilityExtensions.Remove(capabilities, Capabilities.CornerRadius | Capabilities.CornerVisibility);
+                        capabilities = cxTT.QxTG.Remove(capabilities, Capabilities.CornerRadius | Capabilities.CornerVisibility);
                         break;
                     case Shape.HorizontalLine:
                     case Shape.VerticalLine:
                     case Shape.Vector:
-                        capabilities = StyleSupport.CapabilityExtensions.Remove(capabilities, Capabilities.CornerRadius | Capabilities.CornerVisibility);
+                        capabilities = cxTT.QxTG.Remove(capabilities, Capabilities.CornerRadius | Capabilities.CornerVisibility);
                         // Line ends are offered for shapes where d1PB is false, and for the others
                         // only when CustomHasOpenCurves holds.
                         if (!G2e.a2K.Svac(Shape) || CustomHasOpenCurves())
