@@ -54,7 +54,9 @@ namespace GVD
                 using (var lz4Out = LZ4Legacy.Encode(bufferStream, leaveOpen: true))
                 using (var writer = new StreamWriter(lz4Out))
                 {
-                    FileTreeSerialization.FileTreeSummaryWriter.WriteTree(this.Header, new tVy.TVb(writer));
+                    // Plain JSON, the form LoadHeader reads back with a JsonTextReader (build A's
+                    // twin writes its header with its CompactJsonWriter too).
+                    FileTreeSerialization.FileTreeSummaryWriter.WriteTree(this.Header, new CompactJsonWriter(writer));
                     writer.Flush();
                 }
 

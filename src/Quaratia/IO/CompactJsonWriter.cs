@@ -1,12 +1,17 @@
 using System;
 using System.IO;
+using Quaratia.IO.Extensions;
+using Quaratia.Writer;
 
 namespace Quaratia.IO
 {
     /// <summary>
-    /// Writes JSON text without whitespace.
+    /// Writes JSON text without whitespace. Build C's JSON writer on PrimitiveWriter (the base
+    /// this file knows as JsonTextWriterBase); it overrides the writing primitives under the
+    /// names PrimitiveWriter declares them by, and the readable WriteName/WriteValue/WriteNull
+    /// forwards there reach them.
     /// </summary>
-    public class CompactJsonWriter : JsonTextWriterBase
+    public class CompactJsonWriter : PrimitiveWriter
     {
         /// <summary>
         /// Initializes a new instance of the <see cref="CompactJsonWriter"/> class.
@@ -17,30 +22,30 @@ namespace Quaratia.IO
         {
         }
 
-        public override void WritePropertyName(string name, bool raw = false)
+        public override void oC5t(string name, bool raw = false)
         {
-            GetState();
+            PeekState();
             WriteSeparator();
-            WriteStringLiteral(name, raw);
+            WriteStringValue(name, raw);
             // No separator follows the colon; the value written next sees ExpectingValue and
             // skips its comma.
-            GetOutput().Write(':');
-            OnPropertyNameWritten();
+            Writer.CTxg(':');
+            SetExpectingValue();
         }
 
-        public override void WritePropertyName(Guid name)
+        public override void oC5t(Guid name)
         {
-            WritePropertyName(name.ToString(Strings.Get(49976)), true);
+            WriteName(name.ToString(Strings.Get(49976)), true);
         }
 
-        public override void WriteNull()
+        public override void BC51()
         {
             WriteSeparator();
-            GetOutput().WriteRaw(Strings.Get(31236));
-            OnValueWritten();
+            Writer.TTx3(Strings.Get(31236));
+            ClearExpectingValue();
         }
 
-        public override void WriteValue(string value, bool raw = false)
+        public override void JC5l(string value, bool raw = false)
         {
             // A null string is written as the null literal, not as an empty string.
             if (value == null)
@@ -50,46 +55,46 @@ namespace Quaratia.IO
             }
 
             WriteSeparator();
-            WriteStringLiteral(value, raw);
-            OnValueWritten();
+            WriteStringValue(value, raw);
+            ClearExpectingValue();
         }
 
-        public override void WriteValue(long value, bool raw = false)
+        public override void JC5l(long value, bool raw = false)
         {
             WriteSeparator();
-            WriteInt64Literal(value, raw);
-            OnValueWritten();
+            WriteInt64Value(value, raw);
+            ClearExpectingValue();
         }
 
-        public override void WriteValue(int value, bool raw = false)
+        public override void JC5l(int value, bool raw = false)
         {
             WriteSeparator();
-            WriteInt32Literal(value, raw);
-            OnValueWritten();
+            WriteInt32Value(value, raw);
+            ClearExpectingValue();
         }
 
-        public override void WriteValue(double value)
+        public override void JC5l(double value)
         {
             WriteSeparator();
-            WriteDoubleLiteral(value);
-            OnValueWritten();
+            WriteNumberValue(value);
+            ClearExpectingValue();
         }
 
-        public override void WriteValue(bool value)
+        public override void JC5l(bool value)
         {
             WriteSeparator();
-            WriteBooleanLiteral(value);
-            OnValueWritten();
+            WriteBooleanValue(value);
+            ClearExpectingValue();
         }
 
-        public override void WriteValue(DateTime value)
+        public override void JC5l(DateTime value)
         {
             WriteSeparator();
-            WriteDateTimeLiteral(value);
-            OnValueWritten();
+            WriteDateTimeValue(value);
+            ClearExpectingValue();
         }
 
-        public override void WriteValue(Guid value)
+        public override void JC5l(Guid value)
         {
             WriteValue(value.ToString(Strings.Get(49976)), true);
         }
@@ -97,7 +102,7 @@ namespace Quaratia.IO
         private void WriteSeparator()
         {
             // Decides what goes before the next item in the current container.
-            StateFlags state = GetState();
+            StateFlags state = PeekState();
 
             // A value directly after a property name follows the colon, so no comma.
             if ((state & StateFlags.WritingObject) != 0 && (state & StateFlags.ExpectingValue) != 0)
@@ -107,48 +112,48 @@ namespace Quaratia.IO
 
             // The first item in a container gets no comma; clearing the flag makes every later
             // item get one.
-            if (StateFlagsHelper.IsFirst(state))
+            if (state.IsFirst())
             {
                 ClearFirst();
                 return;
             }
 
-            GetOutput().Write(',');
+            Writer.CTxg(',');
         }
 
-        public override void WriteStartObject()
+        public override void OC5G()
         {
             WriteSeparator();
-            GetOutput().Append('{');
+            Writer.CTxg('{');
             // Pushed after the brace so the first member starts with no comma.
             PushState(StateFlags.WritingObject | StateFlags.IsFirst);
         }
 
-        public override void WriteEndObject()
+        public override void KC5E()
         {
             // Closing needs no separator; PopState comes before OnValueWritten so the object
             // counts as one value in its parent.
-            GetOutput().Write('}');
+            Writer.CTxg('}');
             PopState();
-            OnValueWritten();
+            ClearExpectingValue();
         }
 
-        public override void WriteStartArray()
+        public override void UC5y()
         {
             WriteSeparator();
-            GetOutput().Write('[');
+            Writer.CTxg('[');
             // Same as for objects: the new array level starts with IsFirst so its first element
             // has no comma.
             PushState(StateFlags.WritingArray | StateFlags.IsFirst);
         }
 
-        public override void WriteEndArray()
+        public override void nC5x()
         {
-            GetOutput().Write(']');
+            Writer.CTxg(']');
             PopState();
             // Marks the finished array as a value in the enclosing container, so a following
             // sibling gets a comma.
-            OnValueWritten();
+            ClearExpectingValue();
         }
     }
 }
