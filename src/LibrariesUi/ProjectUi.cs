@@ -1304,9 +1304,9 @@ namespace LibrariesUi
             List<Layer> layers = objects.OfType<Layer>().ToList();
             IEnumerable<DiagramObject> layerChildren = DiagramObjectQuery.GetLayerDescendants(layers, true);
             List<ImageBox> images = objects.OfType<ImageBox>().ToList();
-            long imageBytes = images.Where(box => box.Image.HasData()).Sum(box => box.Image.GetSize());
+            long imageBytes = images.Where(box => box.Image.HasStream()).Sum(box => box.Image.GetMemorySize());
             long totalBytes = imageBytes;
-            totalBytes = totalBytes + objects.OfType<InlineFrame>().Where(frame => frame.CustomImage.HasData()).Sum(frame => frame.CustomImage.GetSize());
+            totalBytes = totalBytes + objects.OfType<InlineFrame>().Where(frame => frame.CustomImage.HasStream()).Sum(frame => frame.CustomImage.GetMemorySize());
             int repeaterRows = 0;
             int repeaterColumns = 0;
             long repeaterBytes = 0L;

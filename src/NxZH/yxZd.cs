@@ -205,7 +205,7 @@ namespace NxZH
             }
             // This key's string is passed through a conversion before it is stored.
             if (key == wxDc.FxDB.bJku(80194))
-                this.values.GCn3(key, global::MelsaVan.StringExtensions.OTso((string)value));
+                this.values.GCn3(key, global::MelsaVan.StringExtensions.ReplaceLineBreaks((string)value));
             else if (key == wxDc.FxDB.bJku(116922))
                 this.StoreImage(value as NJk.BJN[][]);
             else if (key != wxDc.FxDB.bJku(66654))

@@ -151,6 +151,21 @@ namespace V0H
         public void jvrC(bool value) => toggleUnderline(value);
 
         /// <summary>
+        /// The name the readable callers use for toggleUnderline (set in initializers only; the
+        /// label keeps no flag of its own to read back).
+        /// </summary>
+        public bool Underline { set => toggleUnderline(value); }
+
+        /// <summary>
+        /// The name the readable callers use for sizing to the text: vs8y and Qs8T of the base.
+        /// </summary>
+        public bool AutoSize
+        {
+            get => vs8y();
+            set => Qs8T(value);
+        }
+
+        /// <summary>
         /// The name the obfuscated callers use for getFixedMaxWidth.
         /// </summary>
         public double gvr6() => getFixedMaxWidth();

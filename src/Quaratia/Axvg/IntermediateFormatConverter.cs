@@ -664,7 +664,7 @@ namespace Quaratia.Axvg
 
 		private static void CopyStyleValue(PName pName, VectorShape from, PName toName, DynamicPanelState to)
 		{
-			TrySet(() => from.GetStyle()[pName], value => to.GetStyle().SetValue(toName, value.ToInternalObject()));
+			TrySet(() => from.GetStyle()[pName], value => to.GetStyle().SetValue(toName, value.xCyo()));
 		}
 
 		private static void CopyStyleValues(IEnumerable<PName> pNames, VectorShape from, DynamicPanelState to)

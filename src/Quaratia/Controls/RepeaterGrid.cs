@@ -317,15 +317,15 @@ namespace Quaratia.Controls
             // sitemap; with no match the value passes on as plain text.
             if (current.Type == DataType.Page && isText)
             {
-                var currentPage = hdw.Xdn.kxd().rCA5().GetPage(current.PageId);
+                var currentPage = hdw.Xdn.kxd().rCA5().Wm04(current.PageId);
                 string pageName = value.Text;
-                if (currentPage != null && currentPage.Name == pageName)
+                if (currentPage != null && currentPage.rmhH() == pageName)
                 {
                     return null;
                 }
                 foreach (Guid pageId in hdw.Xdn.kxd().rCA5().Sitemap.GetPageIds())
                 {
-                    if (hdw.Xdn.kxd().rCA5().GetPage(pageId).Name == pageName)
+                    if (hdw.Xdn.kxd().rCA5().Wm04(pageId).rmhH() == pageName)
                     {
                         value.PageId = pageId;
                         return value;
@@ -351,8 +351,8 @@ namespace Quaratia.Controls
             // exists.
             if (row == -1 && value.Type == DataType.Page)
             {
-                var page = hdw.Xdn.kxd().rCA5().GetPage(value.PageId);
-                value.Text = page != null ? page.Name : string.Empty;
+                var page = hdw.Xdn.kxd().rCA5().Wm04(value.PageId);
+                value.Text = page != null ? page.rmhH() : string.Empty;
                 return value;
             }
             return value;

@@ -237,17 +237,17 @@ namespace Quaratia.Core
         {
             Pair<int, int> coordinates = DataModel.IndexOf(ids.First, ids.Second);
             CellData cell = DataModel.CellAt(coordinates.First, coordinates.Second);
-            AxPageInfo page = hdw.Xdn.kxd().rCA5().GetPage(cell.PageId);
+            vzf.wzO page = hdw.Xdn.kxd().rCA5().Wm04(cell.PageId);
             // Unless the cell is still a page link to an existing page, its text is left as it is.
             if (cell.Type != DataType.Page || page == null)
                 return;
-            SetCellText(coordinates.First, coordinates.Second, page.Name);
+            SetCellText(coordinates.First, coordinates.Second, page.rmhH());
         }
 
         private void OnCellChanging(CellValueEventArgs e)
         {
             CellData cell = e.OldValue;
-            AxPageInfo page = hdw.Xdn.kxd().rCA5().GetPage(cell.PageId);
+            vzf.wzO page = hdw.Xdn.kxd().rCA5().Wm04(cell.PageId);
             // Only page cells with an existing page have a rename subscription to remove.
             if (cell.Type != DataType.Page)
                 return;
@@ -260,7 +260,7 @@ namespace Quaratia.Core
                 LinkedPageHandler entry = l7o4[i];
                 if (e.Row != entry.Row || e.Column != entry.Column)
                     continue;
-                page.Renamed -= entry.Handler;
+                page.Jmhz(entry.Handler);
                 l7o4.RemoveAt(i);
                 return;
             }
@@ -270,7 +270,7 @@ namespace Quaratia.Core
         {
             CellData newCell = e.NewValue;
             CellData oldCell = e.OldValue;
-            AxPageInfo page = hdw.Xdn.kxd().rCA5().GetPage(newCell.PageId);
+            vzf.wzO page = hdw.Xdn.kxd().rCA5().Wm04(newCell.PageId);
             bool isPage = newCell.Type == DataType.Page && page != null;
             ImageId imageId = newCell.ImageId;
             bool isImage = newCell.Type == DataType.Image && imageId != ImageId.Empty;
@@ -308,7 +308,7 @@ namespace Quaratia.Core
             {
                 // Each new page link subscribes a rename handler tied to this row and column, and
                 // keeps it so OnCellChanging can detach it later.
-                page.Renamed += CreatePageRenamedHandler(e.Row, e.Column);
+                page.AmhL(CreatePageRenamedHandler(e.Row, e.Column));
                 UpdatePageCell(e.Row, e.Column);
                 InvalidateCell(GetCellBounds(e.Row, e.Column));
             }
@@ -328,7 +328,7 @@ namespace Quaratia.Core
 
             string text;
             if (newCell.Type == DataType.Page)
-                text = hdw.Xdn.kxd().rCA5().GetPage(newCell.PageId).Name;
+                text = hdw.Xdn.kxd().rCA5().Wm04(newCell.PageId).rmhH();
             else
                 text = newCell.Text;
             SetCellText(e.Row, e.Column, text);

@@ -477,7 +477,7 @@ namespace Quaratia.Platform
             /// </summary>
             public string GetRootName()
             {
-                string path = StringUtil.Replace(GetPath(), StringTable.Get(150498), "", 0);
+                string path = StringUtil.ReplaceFirst(GetPath(), StringTable.Get(150498), "", 0);
                 int index = path.IndexOf('\\');
                 if (index > 0)
                 {

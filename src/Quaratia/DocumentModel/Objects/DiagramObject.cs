@@ -93,6 +93,13 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>The name shown for the object (its DisplayName).</summary>
         public string GetDisplayName() => DisplayName;
 
+        /// <summary>
+        /// The object's path through its containers, as error messages name it (C's K00w; build C's
+        /// hbB joins ActualTypeName and K00w with the same text the readable callers put between
+        /// ActualTypeName and GetDescription).
+        /// </summary>
+        public string GetDescription() => K00w();
+
         /// <summary>The smallest size the object may be resized to (C's c0Tl).</summary>
         public global::Quaratia.SizeD GetMinimumSize() => c0Tl();
 

@@ -1245,10 +1245,10 @@ public abstract class DocumentObjectBase : ProjectObject, IUpdatable, IHasAnnota
             IdReallocations = new Dictionary<Guid, Guid>();
         }
 
-        DiagramObject source = obj.GetSource();
+        DiagramObject source = obj.TopParent;
         while (source.IsContained)
         {
-            source = source.GetSource();
+            source = source.TopParent;
         }
 
         IdReallocations[obj.GetPersistentId()] = source.GetPersistentId();
@@ -1735,7 +1735,7 @@ public abstract class DocumentObjectBase : ProjectObject, IUpdatable, IHasAnnota
         foreach (DiagramObject item in DiagramObjectQuery.Flatten(DiagramObjects, false, true, true, true, false, false, null))
         {
             AddRecentFill(item.ForeGroundFill);
-            if (!item.IsLineShape())
+            if (!item.IsStateVisible())
             {
                 AddRecentFill(item.BorderFill);
             }
