@@ -185,7 +185,7 @@ public partial class nNy : GridDefinitions.GridDefinition, BJx.qJb, yoj.Kow, RJr
 	private void OnOpenRepeater(object a, C5a.j5B<Repeater> b)
 	{
 		Client.CommitOuterObject(true);
-		Client.uFYD(b.Value.TngZ().PFVq(), b.Value.BaseDiagram.vngU(), false);
+		Client.uFYD(b.Value.TngZ().PFVq(), b.Value.BaseDiagram.EmsJ(), false);
 	}
 
 	private void OnZoomValueChanged(object a, EventArgs b)

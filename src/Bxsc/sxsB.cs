@@ -37,6 +37,12 @@ namespace Bxsc
             return item as string ?? ((global::DocumentNames.DocumentNameProperty)item)?.Name;
         }
 
+        /// <summary>The readable callers' name for lmmb (SelectObject.DisplayName): the option's text.</summary>
+        public string Text
+        {
+            get { return lmmb(); }
+        }
+
         /// <summary>The name is stored as the item, so lmmb then returns it.</summary>
         public void WmmD(string name)
         {

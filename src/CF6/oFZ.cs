@@ -71,6 +71,12 @@ namespace CF6
             return isCustomTarget;
         }
 
+        /// <summary>Build B's name for l0JB (k9T.jgcz), used by B's callers of this class.</summary>
+        public bool jgcz()
+        {
+            return l0JB();
+        }
+
         public bool q0JQ()
         {
             return d0J3() == anyTarget;
@@ -155,6 +161,12 @@ namespace CF6
         public IEnumerable<Guid> c0JP()
         {
             return F0Ja().Concat(new Guid[] { d0J3() });
+        }
+
+        /// <summary>Build B's name for c0JP (k9T.sgIc: the path followed by the target id).</summary>
+        public IEnumerable<Guid> sgIc()
+        {
+            return c0JP();
         }
 
         public bool v0Js(IEnumerable<Guid> ids)
@@ -290,6 +302,15 @@ namespace CF6
                 return diagram.DiagramObjects.B0WC(d0J3(), true);
             }
             return diagram.DiagramObjects.J0Wb(d0J3(), true, true, true, false);
+        }
+
+        /// <summary>
+        /// Build B's name for j0JW (k9T.vgct: the target object looked up through the path on the
+        /// given, or else the current, diagram).
+        /// </summary>
+        public YJv.oJ2 vgct(pJE.tJh diagram = null)
+        {
+            return j0JW(diagram);
         }
 
         private sealed class Scope : IDisposable

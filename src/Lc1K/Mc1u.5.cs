@@ -67,7 +67,7 @@ namespace Lc1K
 						this.FcUW(args, panel.CurrentPanelDiagram, highlight);
 						if (includeBounds)
 						{
-							bounds = eAZd.PAZt.zAZk(bounds, panel.CurrentPanelDiagram.mL6S(), true);
+							bounds = eAZd.PAZt.zAZk(bounds, panel.CurrentPanelDiagram.FitBoundingRectInEditor(), true);
 						}
 					}
 				}

@@ -220,7 +220,7 @@ namespace PanelStateActions
                 var index = 0;
                 foreach (var i in ((Quaratia.DocumentModel.Objects.DynamicPanel)base.DiagramObject).PanelDiagrams)
                     {
-                        this.stateIdsByIndex.Add(index, i.vngU());
+                        this.stateIdsByIndex.Add(index, i.EmsJ());
                         index += 1;
                     }
             }

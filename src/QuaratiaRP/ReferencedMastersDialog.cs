@@ -82,7 +82,7 @@ namespace QuaratiaRP
 			// The edit is created before the style changes, so it can capture the state that undo
 			// restores.
 			var edit = new ObjectStateEdit(EnumerableExtensions.Yield(Master), false);
-			Master.Style.SetMasterView(((SwitchItem<AdaptiveView>)MasterViews.SelectedItem).Value.Id);
+			Master.Style.dmgw(((SwitchItem<AdaptiveView>)MasterViews.SelectedItem).Value.Id);
 			ApplyEdit(edit);
 		}
 		

@@ -111,7 +111,7 @@ namespace TycJ
         public MasterEvents.MasterRootObject Wyc2()
         {
             ReferenceDiagramObject reference = target as ReferenceDiagramObject;
-            if (reference == null || reference.ReferredMaster == null || reference.ReferredMaster.XOaW())
+            if (reference == null || reference.ReferredMaster == null || reference.ReferredMaster.FmMK())
             {
                 return null;
             }

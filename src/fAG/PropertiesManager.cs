@@ -100,7 +100,7 @@ namespace fAG {
 			List<string> designValue = null;
 			foreach (var listObject in listObjects) {
 				if (first) {
-					designValue = listObject.Options.Select (o => o.PnqN ()).ToList ();
+					designValue = listObject.Options.Select (o => o.lmmb ()).ToList ();
 					first = false;
 				}
 				else {
@@ -109,7 +109,7 @@ namespace fAG {
 						return;
 					}
 					for (var i = 0; i < designValue.Count; i++) {
-						if (designValue[i] != listObject.Options[i].PnqN ()) {
+						if (designValue[i] != listObject.Options[i].lmmb ()) {
 							itemLabel.Text = "";
 							return;
 						}

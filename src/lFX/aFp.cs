@@ -16,6 +16,17 @@ namespace lFX
             literals.Add(literal);
         }
 
+        /// <summary>
+        /// A new scope with the same literals in the same order, so a filter that keeps it is not
+        /// changed by later additions to this one. The literals themselves are shared.
+        /// </summary>
+        public aFp Copy()
+        {
+            aFp copy = new aFp();
+            copy.literals.AddRange(literals);
+            return copy;
+        }
+
         public IEnumerator<NFW.LFD> GetEnumerator()
         {
             return literals.GetEnumerator();

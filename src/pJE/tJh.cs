@@ -195,6 +195,21 @@ namespace pJE
             markedFlag = value;
         }
 
+        /// <summary>
+        /// Build A's name for F0wp (xID2.nIRH): marks the diagram as the one the editor shows, as
+        /// the editor does for the open panel state and repeater diagrams.
+        /// </summary>
+        public void nIRH(bool shown)
+        {
+            F0wp(shown);
+        }
+
+        /// <summary>The readable callers' name for F0wp (off when the editor leaves the container).</summary>
+        public void SetEditing(bool editing)
+        {
+            F0wp(editing);
+        }
+
         public bool A0wA()
         {
             return layerFilterEnabled;
@@ -1238,6 +1253,23 @@ namespace pJE
             X0w2();
             C0wf();
             pendingLayerGroups = null;
+        }
+
+        /// <summary>
+        /// The readable callers' name for b0wE, the once-per-load step that turns the layer groups
+        /// read with the diagram into layers (WidgetBase.PrepareDiagrams runs it on the page, each
+        /// repeater's and each panel state's diagram after loading). A guess by role: no build's
+        /// caller of b0wE is in the tree.
+        /// </summary>
+        public void Prepare()
+        {
+            b0wE();
+        }
+
+        /// <summary>The name DocumentObjectBase's twin of PrepareDiagrams uses for Prepare.</summary>
+        public void ResetHandles()
+        {
+            b0wE();
         }
 
         public virtual VJX.JJp FCcI() => itemTree;

@@ -92,7 +92,7 @@ namespace qIpQ
         }
         public static bool CheckCurrentPanelDiagram(this object widget)
         {
-            if (widget is DynamicPanel panel && !panel.InAllStatesMode) { return panel.CurrentPanelDiagram.EIRL(); }
+            if (widget is DynamicPanel panel && !panel.InAllStatesMode) { return panel.CurrentPanelDiagram.t0wr(); }
             return false;
         }
     }

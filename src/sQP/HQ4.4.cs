@@ -375,7 +375,7 @@ namespace sQP
                     var dynamicPanel = container as DynamicPanel;
                     if (!(dynamicPanel is null))
                     {
-                        bounds = outer ? dynamicPanel.CurrentPanelDiagram.zgFO() : dynamicPanel.BoundingRect;
+                        bounds = outer ? dynamicPanel.CurrentPanelDiagram.j0gx() : dynamicPanel.BoundingRect;
                     }
                     else
                     {

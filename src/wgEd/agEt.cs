@@ -29,7 +29,7 @@ namespace wgEd
 		this.stateIdsByIndex = new VVJB.cVJj<int, Guid> ();
 		var index = 0;
 		foreach (var panelDiagram in (DiagramObject as Objects.DynamicPanel).PanelDiagrams) {
-			stateIdsByIndex.Add (index, panelDiagram.bORZ ());
+			stateIdsByIndex.Add (index, panelDiagram.EmsJ ());
 			index += 1;
 		}
 	}

@@ -80,8 +80,8 @@ namespace y90
             ReferenceDiagramObject selectedNode = this.SelectedNode as ReferenceDiagramObject;
             if (selectedNode == null)
                 return null;
-            // Returns null both when the master is missing and when YnjH reports true for it.
-            if (selectedNode.ReferredMaster == null || selectedNode.ReferredMaster.YnjH())
+            // Returns null both when the master is missing and when it has been disposed (FmMK).
+            if (selectedNode.ReferredMaster == null || selectedNode.ReferredMaster.FmMK())
                 return null;
             return selectedNode.ReferredMaster;
         }
@@ -121,7 +121,7 @@ namespace y90
             {
                 ReferenceDiagramObject selectedNode = this.SelectedNode as ReferenceDiagramObject;
                 if (selectedNode != null && selectedNode.ReferredMaster != null)
-                    return selectedNode.ReferredMaster.Ug1N();
+                    return selectedNode.ReferredMaster.r0O0();
                 return new List<IxRaisedEventInfo>();
             }
         }

@@ -656,6 +656,15 @@ namespace yFn
             diagram = null;
         }
 
+        /// <summary>
+        /// The name the page, master or panel state is shown under: its name, as a master
+        /// reference shows its page (ReferenceDiagramObject.FriendlyTypeName).
+        /// </summary>
+        public string DisplayName
+        {
+            get { return Name; }
+        }
+
         public virtual bool CanAnnotate
         {
             get { return true; }

@@ -67,6 +67,17 @@ namespace yYd
             get { return p0gZ() ? locationInDiagram : E0gT(); }
         }
 
+        /// <summary>
+        /// The origin of the state's content in the editor's diagram: its location moved by the
+        /// offset to the editor diagram (build B's G9z.HFsF, the readable twin's
+        /// PanelStateDiagram.Origin). The editor uses it as the container offset in all-states
+        /// mode.
+        /// </summary>
+        public global::Geometry.Vector2D GetOrigin()
+        {
+            return LocationInDiagram + OffsetToEditorDiagram(null);
+        }
+
         public void LFsM(global::Geometry.Vector2D location)
         {
             locationInDiagram = location;

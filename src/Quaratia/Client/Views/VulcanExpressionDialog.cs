@@ -725,7 +725,7 @@ namespace Quaratia.Client.Views
       DynamicPanel panel)
     {
       foreach (PanelDiagram diagram in panel.PanelDiagrams)
-        yield return new DynamicPanelDiagramLiteral((IExprParent) this.fHostElement, path, diagram.Id);
+        yield return new DynamicPanelDiagramLiteral((IExprParent) this.fHostElement, path, diagram.EmsJ());
     }
 
     private List<ReadValueOperation> AllowedOperations { get; }
@@ -874,7 +874,7 @@ namespace Quaratia.Client.Views
             // stays null.
             foreach (PanelDiagram diagram in panel.PanelDiagrams)
             {
-              value = (object) new Pair<WidgetPath, Guid>(panelPath, diagram.Id);
+              value = (object) new Pair<WidgetPath, Guid>(panelPath, diagram.EmsJ());
               break;
             }
           }

@@ -42,9 +42,9 @@ namespace Quaratia.DocumentModel.Objects
 						var diagram = this.PageForRender.Diagram;
 						// The embedded page is laid out for this frame's size; the adaptive view
 						// is undone when the using block ends.
-						using (diagram.PageFragment.WithAdaptiveView(Quaratia.Utilities.DocumentModelUtilities.GetAdaptiveView(this.PageForRender, bounds.Size)))
+						using (diagram.PageFragment.M0ay(Quaratia.Utilities.DocumentModelUtilities.GetAdaptiveView(this.PageForRender, bounds.Size)))
 						{
-							diagram.PageFragment.WithAdaptiveWidgetsForcedVisible(true, false, false, true);
+							diagram.PageFragment.s0xj(true, false, false, true);
 
 							try
 							{

@@ -928,7 +928,7 @@ namespace Quaratia.DocumentModel.Objects
             var fonts = new TrackedSet<string>();
             foreach (DiagramObject obj in DiagramObjectUtils.Flatten(DiagramObjects, true, false, false, true, false, false, null).OfType<IHasText>().Cast<DiagramObject>())
             {
-                StyleProperty<string> fontFamily = obj.GetStyle().GetFontFamily();
+                StyleProperty<string> fontFamily = obj.GetStyle().WmxH();
                 if (fontFamily.Indeterminate)
                     fonts.Add(obj.AttributedString.GetRuns().Select(run => run.Family));
                 else
