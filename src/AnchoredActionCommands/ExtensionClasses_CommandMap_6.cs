@@ -350,10 +350,10 @@ namespace AnchoredActionEditors {
             if (Wgce() == null) {
                 return;
             }
-            firstValueLocals = Wgce().OgGL();
-            secondValueLocals = Wgce().WgGH();
-            firstValueBox.Text = Wgce().HgGM();
-            secondValueBox.Text = Wgce().HgGs();
+            firstValueLocals = Wgce().WidthScope;
+            secondValueLocals = Wgce().HeightScope;
+            firstValueBox.Text = Wgce().Width;
+            secondValueBox.Text = Wgce().Height;
             AnchorGrids.AnchorGrid grid = anchorGrid;
             // When the action has no anchor stored, the grid falls back to the same name as the
             // first AnchorNames entry, so a cell is always selected after loading.
@@ -364,13 +364,13 @@ namespace AnchoredActionEditors {
             durationBox.Value = Wgce().Duration;
         }
         private void OnFirstValueChanged(object sender, EventArgs val) {
-            Wgce().dgGO(firstValueBox.Text, firstValueLocals);
+            Wgce().SetWidth(firstValueBox.Text, firstValueLocals);
         }
         private void OnFirstValueButtonClicked(object sender, b14t.c14w val) {
             Qgcv(deps, firstValueLocals, firstValueBox.Text, false, RestoreFirstValue);
         }
         private void OnSecondValueChanged(object sender, EventArgs val) {
-            Wgce().OgGA(secondValueBox.Text, secondValueLocals);
+            Wgce().SetHeight(secondValueBox.Text, secondValueLocals);
         }
         private void OnSecondValueButtonClicked(object sender, b14t.c14w val) {
             Qgcv(deps, secondValueLocals, secondValueBox.Text, false, RestoreSecondValue);
@@ -390,12 +390,12 @@ namespace AnchoredActionEditors {
         private void RestoreFirstValue(lyIT.IyIH prevColor, string prevValue) {
             firstValueLocals = prevColor;
             firstValueBox.Text = prevValue;
-            Wgce().dgGO(firstValueBox.Text, firstValueLocals);
+            Wgce().SetWidth(firstValueBox.Text, firstValueLocals);
         }
         private void RestoreSecondValue(lyIT.IyIH prevColor, string prevValue) {
             secondValueLocals = prevColor;
             secondValueBox.Text = prevValue;
-            Wgce().OgGA(secondValueBox.Text, secondValueLocals);
+            Wgce().SetHeight(secondValueBox.Text, secondValueLocals);
         }
     }
 }
@@ -408,7 +408,7 @@ namespace FadeActionCommands {
             if (x.Wgce() != null) {
                 // The fade action's current value is stored as the default for later fade actions,
                 // but only when the editor has an action bound.
-                x.Wgce().Ggca().DefaultFadeAction = x.Wgce().xgYv();
+                x.Wgce().Ggca().DefaultFadeAction = x.Wgce().FadeType;
             }
             return x;
         }

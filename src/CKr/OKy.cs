@@ -110,7 +110,7 @@ namespace CKr
 			panel.VYeW(value: false);
 			panel.OYej(value: false);
 			panel.cYea(value: false);
-			panel.UYe1(new prKz(oFrL().Width + RFr1(), verticalPosition));
+			panel.Padding = new prKz(oFrL().Width + RFr1(), verticalPosition);
 			panel.PYL2(new prKz(0.0, 7.0));
 			return panel;
 		}

@@ -97,7 +97,7 @@ namespace COxV
 		}
 		protected override global::Geometry.Size2D MeasureDropDown()
 		{
-			double val = this.ItemList.AUC4();
+			double val = this.ItemList.GetMaxItemWidth();
 			if (this.YOg5() > 0.0)
 			{
 				val = Math.Min(val, this.YOg5());
@@ -105,11 +105,11 @@ namespace COxV
 			// The width is never narrower than the control, and the height is the list height
 			// rounded up plus the text box height and top offset.
 			global::Geometry.Size2D size = new global::Geometry.Size2D(Math.Max(val, this.Width), Math.Ceiling(this.ItemList.Height) + this.listScroller.SUzF().Height + this.listScroller.Top);
-			if (this.MaxDropDownItems > 0 && this.ItemList.UUDQ() > this.MaxDropDownItems)
+			if (this.MaxDropDownItems > 0 && this.ItemList.GetCount() > this.MaxDropDownItems)
 			{
 				// With more rows than uOgR, the height stops at the bottom edge of the last
 				// allowed row.
-				double bottom = this.ItemList.eUDo(this.MaxDropDownItems - 1).Bottom;
+				double bottom = this.ItemList.GetContainerAt(this.MaxDropDownItems - 1).Bottom;
 				size.Height = global::Utilities.Numerics.NumericExtensions.Min(bottom, this.ItemList.Height) + this.listScroller.Top;
 			}
 			size = LimitDropDownSize(size);

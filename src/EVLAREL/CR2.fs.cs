@@ -10,7 +10,7 @@ namespace EvlaRel
     /// it stands for, so a click can be resolved to a value and the current value resolved back to
     /// the item to clear.
     /// </summary>
-    public class WidgetFilterMenu : gRf.TRQ
+    public class WidgetFilterMenu : FilterMenus.FilterMenuBase
     {
         /// <summary>
         /// Kind-of-element radio group. The four-argument constructor builds all four choices; the
@@ -73,42 +73,42 @@ namespace EvlaRel
             this.AltTextOptionSelected = false;
 
             global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, WidgetFilter> widgets = new global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, WidgetFilter>();
-            // The kind and visibility items come from URe, not CreateOptionItem, so they are not
+            // The kind and visibility items come from CreateItem, not CreateOptionItem, so they are not
             // wired to OnOptionItemClicked. Their clicks reach the menu through the RLZR override
             // instead.
-            FilterMenuItem allItem = this.URe(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32700)), this.Widget == WidgetFilter.All, SelectedType.Radio, null);
+            FilterMenuItem allItem = this.CreateItem(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32700)), this.Widget == WidgetFilter.All, SelectedType.Radio, null);
             widgets[allItem] = WidgetFilter.All;
-            FilterMenuItem dynamicPanelItem = this.URe(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32726)), this.Widget == WidgetFilter.DynamicPanel, SelectedType.Radio, null);
+            FilterMenuItem dynamicPanelItem = this.CreateItem(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32726)), this.Widget == WidgetFilter.DynamicPanel, SelectedType.Radio, null);
             widgets[dynamicPanelItem] = WidgetFilter.DynamicPanel;
-            FilterMenuItem mastersItem = this.URe(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32758)), this.Widget == WidgetFilter.Masters, SelectedType.Radio, null);
+            FilterMenuItem mastersItem = this.CreateItem(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32758)), this.Widget == WidgetFilter.Masters, SelectedType.Radio, null);
             widgets[mastersItem] = WidgetFilter.Masters;
-            FilterMenuItem dynamicPanelOrMasterItem = this.URe(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32782)), this.Widget == WidgetFilter.DynamicPanelOrMaster, SelectedType.Radio, null);
+            FilterMenuItem dynamicPanelOrMasterItem = this.CreateItem(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32782)), this.Widget == WidgetFilter.DynamicPanelOrMaster, SelectedType.Radio, null);
             widgets[dynamicPanelOrMasterItem] = WidgetFilter.DynamicPanelOrMaster;
             this.widgetItems = widgets;
-            this.gRv(new c67.n6k());
+            this.AddItem(new c67.n6k());
 
             global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, bool> firstOptions = new global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, bool>();
-            FilterMenuItem firstOptionItem = this.URe(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32842)), this.FirstOptionChecked, SelectedType.CheckBox, null);
+            FilterMenuItem firstOptionItem = this.CreateItem(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32842)), this.FirstOptionChecked, SelectedType.CheckBox, null);
             firstOptions[firstOptionItem] = true;
             this.firstOptionItems = firstOptions;
 
             global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, bool> secondOptions = new global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, bool>();
-            FilterMenuItem secondOptionItem = this.URe(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32862)), this.SecondOptionChecked, SelectedType.CheckBox, null);
+            FilterMenuItem secondOptionItem = this.CreateItem(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32862)), this.SecondOptionChecked, SelectedType.CheckBox, null);
             secondOptions[secondOptionItem] = true;
             this.secondOptionItems = secondOptions;
-            this.gRv(new c67.n6k());
+            this.AddItem(new c67.n6k());
 
             // This compares the visibility parameter rather than the property; both hold the same
             // value at this point.
             global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, VisibilityFilter> visibilities = new global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, VisibilityFilter>();
-            FilterMenuItem bothItem = this.URe(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32890)), visibility == VisibilityFilter.Both, SelectedType.Radio, null);
+            FilterMenuItem bothItem = this.CreateItem(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32890)), visibility == VisibilityFilter.Both, SelectedType.Radio, null);
             visibilities[bothItem] = VisibilityFilter.Both;
-            FilterMenuItem visibleItem = this.URe(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32930)), visibility == VisibilityFilter.Visible, SelectedType.Radio, null);
+            FilterMenuItem visibleItem = this.CreateItem(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32930)), visibility == VisibilityFilter.Visible, SelectedType.Radio, null);
             visibilities[visibleItem] = VisibilityFilter.Visible;
-            FilterMenuItem hiddenItem = this.URe(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32946)), visibility == VisibilityFilter.Hidden, SelectedType.Radio, null);
+            FilterMenuItem hiddenItem = this.CreateItem(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32946)), visibility == VisibilityFilter.Hidden, SelectedType.Radio, null);
             visibilities[hiddenItem] = VisibilityFilter.Hidden;
             this.visibilityItems = visibilities;
-            this.gRv(new c67.n6k());
+            this.AddItem(new c67.n6k());
 
             global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, OrderSort> orders = new global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, OrderSort>();
             // The order and alt-caption items are wired to OnOptionItemClicked. A click on them
@@ -118,7 +118,7 @@ namespace EvlaRel
             FilterMenuItem backToFrontItem = this.CreateOptionItem(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(33006)), order == OrderSort.BackToFront, SelectedType.Radio, null);
             orders[backToFrontItem] = OrderSort.BackToFront;
             this.orderItems = orders;
-            this.gRv(new c67.n6k());
+            this.AddItem(new c67.n6k());
 
             global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, bool> altTexts = new global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, bool>();
             // The same resource string is used for both the caption and the alternate caption. The
@@ -127,7 +127,7 @@ namespace EvlaRel
             FilterMenuItem altTextItem = this.CreateOptionItem(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(33046)), this.AltTextOptionSelected, SelectedType.AltText, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(33046)));
             altTexts[altTextItem] = true;
             this.altTextItems = altTexts;
-            this.fRn();
+            this.LayoutItems();
         }
 
         /// <summary>
@@ -148,28 +148,28 @@ namespace EvlaRel
             this.Order = Quaratia.Client.ClientSettings.WidgetManagerOrderSort;
 
             global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, WidgetFilter> widgets = new global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, WidgetFilter>();
-            FilterMenuItem allItem = this.URe(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32700)), this.Widget == WidgetFilter.All, SelectedType.Radio, null);
+            FilterMenuItem allItem = this.CreateItem(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32700)), this.Widget == WidgetFilter.All, SelectedType.Radio, null);
             widgets[allItem] = WidgetFilter.All;
-            FilterMenuItem dynamicPanelItem = this.URe(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32726)), this.Widget == WidgetFilter.DynamicPanel, SelectedType.Radio, null);
+            FilterMenuItem dynamicPanelItem = this.CreateItem(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32726)), this.Widget == WidgetFilter.DynamicPanel, SelectedType.Radio, null);
             widgets[dynamicPanelItem] = WidgetFilter.DynamicPanel;
             this.widgetItems = widgets;
-            this.gRv(new c67.n6k());
+            this.AddItem(new c67.n6k());
 
             global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, bool> firstOptions = new global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, bool>();
-            FilterMenuItem firstOptionItem = this.URe(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32842)), this.FirstOptionChecked, SelectedType.CheckBox, null);
+            FilterMenuItem firstOptionItem = this.CreateItem(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32842)), this.FirstOptionChecked, SelectedType.CheckBox, null);
             firstOptions[firstOptionItem] = true;
             this.firstOptionItems = firstOptions;
-            this.gRv(new c67.n6k());
+            this.AddItem(new c67.n6k());
 
             global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, VisibilityFilter> visibilities = new global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, VisibilityFilter>();
-            FilterMenuItem bothItem = this.URe(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32890)), visibility == VisibilityFilter.Both, SelectedType.Radio, null);
+            FilterMenuItem bothItem = this.CreateItem(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32890)), visibility == VisibilityFilter.Both, SelectedType.Radio, null);
             visibilities[bothItem] = VisibilityFilter.Both;
-            FilterMenuItem visibleItem = this.URe(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32930)), visibility == VisibilityFilter.Visible, SelectedType.Radio, null);
+            FilterMenuItem visibleItem = this.CreateItem(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32930)), visibility == VisibilityFilter.Visible, SelectedType.Radio, null);
             visibilities[visibleItem] = VisibilityFilter.Visible;
-            FilterMenuItem hiddenItem = this.URe(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32946)), visibility == VisibilityFilter.Hidden, SelectedType.Radio, null);
+            FilterMenuItem hiddenItem = this.CreateItem(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32946)), visibility == VisibilityFilter.Hidden, SelectedType.Radio, null);
             visibilities[hiddenItem] = VisibilityFilter.Hidden;
             this.visibilityItems = visibilities;
-            this.fRn();
+            this.LayoutItems();
         }
 
         public WidgetFilter Widget
@@ -268,16 +268,16 @@ namespace EvlaRel
         {
             FilterMenuItem item = new FilterMenuItem(text, selected, B12G.C123.v128().iUY9(), type, altText);
             item.GOLJ(new EventHandler<b14t.c14w>(this.OnOptionItemClicked));
-            this.gRv(item);
+            this.AddItem(item);
             return item;
         }
 
         /// <summary>
-        /// Handles clicks on items built by URe and applies them to the state. Radio groups return
+        /// Handles clicks on items built by CreateItem and applies them to the state. Radio groups return
         /// early when the choice does not change, so no notification is sent. A click on an item in
-        /// none of the maps still reaches SR0.
+        /// none of the maps still reaches RaiseFilterChanged.
         /// </summary>
-        protected override void RLZR(object sender, b14t.c14w e)
+        protected override void OnItemClicked(object sender, b14t.c14w e)
         {
             FilterMenuItem item = (FilterMenuItem)sender;
             // The order of these membership checks is safe to change, because each item belongs to
@@ -332,7 +332,7 @@ namespace EvlaRel
                 item.Selected = true;
                 this.Order = newOrder;
             }
-            this.SR0();
+            this.RaiseFilterChanged();
         }
 
         /// <summary>

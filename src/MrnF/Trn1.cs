@@ -525,7 +525,7 @@ namespace MrnF {
 
 		private void ApplyEffect(XElement element)
 		{
-			XElement filter = NrSo.FilterDefinition.Wciw(kF5y().WnvU()).kcia();
+			XElement filter = NrSo.FilterDefinition.CreateColorMatrix(kF5y().WnvU()).ToXml();
 			definitions.Add(filter);
 			LcuJ(element, xraI.qESJ(287336), GetUrlReference(filter));
 		}
@@ -575,7 +575,7 @@ namespace MrnF {
 		public void YFQM(BrbP.Jrb4 image, DrxM.prxs rect, double[][] colorMatrix)
 		{
 			XElement element = CreateImageElement(image, rect.X, rect.Y, rect.Width, rect.Height);
-			XElement filter = NrSo.FilterDefinition.Wciw(colorMatrix).kcia();
+			XElement filter = NrSo.FilterDefinition.CreateColorMatrix(colorMatrix).ToXml();
 			definitions.Add(filter);
 			LcuJ(element, xraI.qESJ(287336), GetUrlReference(filter));
 			AddElement(element);
@@ -860,9 +860,9 @@ namespace MrnF {
 		/// </summary>
 		public void nFQ0()
 		{
-			NrSo.FilterDefinition filterBuilder = NrSo.FilterDefinition.DciZ(shadow);
-			filterBuilder.JciP(shadowBounds);
-			XElement filter = filterBuilder.kcia();
+			NrSo.FilterDefinition filterBuilder = NrSo.FilterDefinition.CreateShadow(shadow);
+			filterBuilder.SetRegion(shadowBounds);
+			XElement filter = filterBuilder.ToXml();
 			if (!definitions.Contains(filter))
 			{
 				AddDefinition(filter);
@@ -934,7 +934,7 @@ namespace MrnF {
 		/// </summary>
 		public void KFQF(DrxM.prxs rect, List<ShapeGeometry.ShapePath> figures, double width, VrxX.brxf glow)
 		{
-			XElement filter = NrSo.FilterDefinition.dciW(glow).kcia();
+			XElement filter = NrSo.FilterDefinition.CreateBlurredOffset(glow).ToXml();
 			NU7.LU5 transform = acuf();
 			prVB.NrV0 clipPath = new prVB.NrV0(double.NaN, (MrSQ.brSm)null, (double[])null, (MrSQ.brSm)null, FillRuleSvg.Unspecified);
 			clipPath.Enbx(figures, transform);

@@ -81,7 +81,7 @@ public class QBI : E0G.Q0q
         {
             return;
         }
-        if (this.GetWindow().VOAx())
+        if (this.GetWindow().HasHostWindow)
         {
             // Detaches the move handler before closing so a later Update can attach it again
             // without it firing twice.
@@ -135,7 +135,7 @@ public class QBI : E0G.Q0q
             this.SetWindow(new XBw.FloatingEditorFrame(this.GetPanel()));
         }
 
-        if (this.GetWindow().VOAx())
+        if (this.GetWindow().HasHostWindow)
         {
             // Already showing this repeater, so it returns without reopening the window or
             // attaching another move handler.

@@ -158,7 +158,7 @@ namespace Nod {
 
 		public static Bo3 Create (object editor, object manager, prxs r) {
 			Bo3 window = CreateWindow (editor, manager, r);
-			((XBw.FloatingEditorFrame)editor).ROAd (window);
+			((XBw.FloatingEditorFrame)editor).HostWindow = window;
 			return window;
 		}
 

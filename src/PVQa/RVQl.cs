@@ -61,7 +61,7 @@ namespace PVQa
 			// one empty instance.
 			b.MouseDownAttachedRightForResize = b.MouseDownAttachedBottomForResize = NoAttachedWindows;
 			((XOFN.YOFg)toolBox).Location = new global::Quaratia.Geometry.Vector2D(0, 0);
-			((grNJ.ToolBoxPanel)toolBox).Rrcu(b);
+			((grNJ.ToolBoxPanel)toolBox).FloatingWindow = b;
 			b.UpdateContentSize();
 			// The same value is used for both the minimum width and the minimum height.
 			var minimum = gUig.yUir.Current.QUGF();
@@ -106,7 +106,7 @@ namespace PVQa
 			if (ToolboxContainer != null)
 			{
 				// The panel's position follows the window whenever the window moves.
-				ToolboxContainer.arcl().FrIO.Location = oqVl.KqVK.tqV8(base.Location);
+				ToolboxContainer.Definition.Host.Location = oqVl.KqVK.tqV8(base.Location);
 			}
 			base.OnLocationChanged(e);
 		}
@@ -132,7 +132,7 @@ namespace PVQa
 			if (ToolboxContainer != null)
 			{
 				ToolboxContainer.Size = size;
-				ToolboxContainer.arcl().FrIO.Size = ToolboxContainer.Size;
+				ToolboxContainer.Definition.Host.Size = ToolboxContainer.Size;
 			}
 		}
 
@@ -152,7 +152,7 @@ namespace PVQa
 			WindowManager = null;
 			if (ToolboxContainer != null)
 			{
-				ToolboxContainer.Rrcu(null);
+				ToolboxContainer.FloatingWindow = null;
 				ToolboxContainer = null;
 			}
 			this.UqO3().Dispose();

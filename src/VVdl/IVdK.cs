@@ -194,7 +194,7 @@ namespace VVdl
 
             // The source is only flagged when its location is not being restored.
             if (!restoreLocation)
-                source.srNz(true);
+                source.ShowHeader(true);
 
             PVQa.RVQl child = PVQa.RVQl.owu(source, NHN(), bounds);
 
@@ -205,7 +205,7 @@ namespace VVdl
             }
 
             if (restoreLocation)
-                source.IrcE(location);
+                source.BeginFloatingMove(location);
 
             OnChildWindowCreated(child);
         }

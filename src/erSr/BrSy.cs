@@ -1769,7 +1769,7 @@ namespace erSr
                             {
                                 var mergeInput = mergeChild.Attribute(fraD.xraI.qESJ(158568));
                                 if (mergeInput != null)
-                                    merge.Jc3E.Add(filter.yciQ(bcRq(mergeInput, ""), true));
+                                    merge.Jc3E.Add(filter.ResolveNode(bcRq(mergeInput, ""), true));
                             }
                         }
                     }
@@ -1785,16 +1785,16 @@ namespace erSr
                         var linkAttribute = child.Attribute(fraD.xraI.qESJ(533762));
                         if (linkAttribute != null)
                         {
-                            var linked = filter.yciQ(bcRq(linkAttribute, ""), true);
+                            var linked = filter.ResolveNode(bcRq(linkAttribute, ""), true);
                             linkedEffect.yc3n = linked;
-                            linked.Ucit = linkedEffect;
+                            linked.Consumer = linkedEffect;
                         }
 
                         effect = linkedEffect;
                     }
                 }
 
-                filter.rciH.Add(effect);
+                filter.primitives.Add(effect);
             }
 
             return filter;
@@ -1803,9 +1803,9 @@ namespace erSr
         private static void ConnectEffect(NrSo.FilterDefinition filter, WrSU.FilterPrimitive effect, XAttribute input, XAttribute result)
         {
             if (input != null)
-                effect.iciX(filter.yciQ(bcRq(input, ""), true));
+                effect.SetInput(filter.ResolveNode(bcRq(input, ""), true));
             if (result != null)
-                effect.wciB(filter.yciQ(bcRq(result, ""), false));
+                effect.SetResult(filter.ResolveNode(bcRq(result, ""), false));
         }
 
         private enum PrevToken

@@ -31,7 +31,7 @@ namespace frSq
 			return color.R * row[0] + color.lnQH() * row[1] + color.B * row[2] + color.A * row[3] + row[4] * 255.0;
 		}
 
-		public override System.Xml.Linq.XElement dFWH()
+		public override System.Xml.Linq.XElement ToXml()
 		{
 			XElement xElement = new XElement(Quaratia.View.Core.VectorElement.StandardNamespace + fraD.xraI.qESJ(530888));
 			MrnF.Trn1.LcuJ(xElement, fraD.xraI.qESJ(214688), fraD.xraI.qESJ(532716));
@@ -50,7 +50,7 @@ namespace frSq
 				stringBuilder.Append(fraD.xraI.qESJ(3272));
 			}
 			MrnF.Trn1.LcuJ(xElement, fraD.xraI.qESJ(533626), stringBuilder.ToString());
-			Kcib(xElement);
+			WriteReferences(xElement);
 			return xElement;
 		}
 
@@ -74,12 +74,12 @@ namespace lrS3
 			Vc3O = 0.0;
 		}
 
-		public override System.Xml.Linq.XElement dFWH()
+		public override System.Xml.Linq.XElement ToXml()
 		{
 			XElement xElement = new XElement(Quaratia.View.Core.VectorElement.StandardNamespace + fraD.xraI.qESJ(531324));
 			MrnF.Trn1.CcuS(xElement, fraD.xraI.qESJ(378438), Vc3O);
 			MrnF.Trn1.LcuJ(xElement, fraD.xraI.qESJ(533690), cc3G ? fraD.xraI.qESJ(533710) : fraD.xraI.qESJ(538484));
-			Kcib(xElement);
+			WriteReferences(xElement);
 			return xElement;
 		}
 	}
@@ -90,11 +90,11 @@ namespace MrSf
 	{
 		internal irxv.srxh dc32;
 
-		public override System.Xml.Linq.XElement dFWH()
+		public override System.Xml.Linq.XElement ToXml()
 		{
 			XElement xElement = new XElement(Quaratia.View.Core.VectorElement.StandardNamespace + fraD.xraI.qESJ(531352));
 			SvgImport.Transforms.Transform.AssignCoordinates(xElement, dc32, fraD.xraI.qESJ(403908), fraD.xraI.qESJ(533726));
-			Kcib(xElement);
+			WriteReferences(xElement);
 			return xElement;
 		}
 
@@ -110,11 +110,11 @@ namespace JrSi
 	{
 		internal double Oc3g;
 
-		public override System.Xml.Linq.XElement dFWH()
+		public override System.Xml.Linq.XElement ToXml()
 		{
 			XElement xElement = new XElement(Quaratia.View.Core.VectorElement.StandardNamespace + fraD.xraI.qESJ(531230));
 			MrnF.Trn1.CcuS(xElement, fraD.xraI.qESJ(533734), Oc3g);
-			Kcib(xElement);
+			WriteReferences(xElement);
 			return xElement;
 		}
 
@@ -143,10 +143,10 @@ namespace IrSR
 			}
 		}
 
-		public override System.Xml.Linq.XElement dFWH()
+		public override System.Xml.Linq.XElement ToXml()
 		{
 			XElement xElement = new XElement(Quaratia.View.Core.VectorElement.StandardNamespace + fraD.xraI.qESJ(530960));
-			xElement.Add(yc3n.xciC(fraD.xraI.qESJ(533762)));
+			xElement.Add(yc3n.ToAttribute(fraD.xraI.qESJ(533762)));
 			// Each parameter starts as NaN and is written only when o2c1 rejects it, so unset
 			// offsets stay out of the XML.
 			if (!global::MathUtilities.MathExtensions.IsNaN(parameters[0]))
@@ -166,7 +166,7 @@ namespace IrSR
 				MrnF.Trn1.CcuS(xElement, fraD.xraI.qESJ(538522), parameters[3]);
 			}
 			MrnF.Trn1.LcuJ(xElement, fraD.xraI.qESJ(533690), operationsByName.GetKeyFromValue(dc3Y));
-			Kcib(xElement);
+			WriteReferences(xElement);
 			return xElement;
 		}
 
@@ -189,15 +189,15 @@ namespace GrSI
 	{
 		internal readonly List<jrS6.FilterNode> Jc3E;
 
-		public override System.Xml.Linq.XElement dFWH()
+		public override System.Xml.Linq.XElement ToXml()
 		{
 			XElement xElement = new XElement(Quaratia.View.Core.VectorElement.StandardNamespace + fraD.xraI.qESJ(531280));
-			// Each layer is wrapped in its own child element. Unlike the other writers here, Kcib
+			// Each layer is wrapped in its own child element. Unlike the other writers here, WriteReferences
 			// is not called on this one.
 			foreach (jrS6.FilterNode item in Jc3E)
 			{
 				XElement xElement2 = new XElement(Quaratia.View.Core.VectorElement.StandardNamespace + fraD.xraI.qESJ(531298));
-				xElement2.Add(item.xciC(fraD.xraI.qESJ(158568)));
+				xElement2.Add(item.ToAttribute(fraD.xraI.qESJ(158568)));
 				xElement.Add(xElement2);
 			}
 			return xElement;

@@ -117,17 +117,17 @@ namespace mrVY
             ToolBoxPanel dockGroup = sender as ToolBoxPanel;
             if (dockGroup != null)
             {
-                dockGroup.srNz(false);
+                dockGroup.ShowHeader(false);
                 // The disposable is released in the finally block, so it is disposed even if
                 // docking throws.
-                IDisposable disposable = dockGroup.Krc4.zLW();
+                IDisposable disposable = dockGroup.MainWindow.zLW();
                 try
                 {
                     kn5 dropTarget = (kn5)rL0l();
                     CrVy dockItem = new CrVy();
                     dockItem.neI(dockGroup.PrcC(), dockGroup, DockStyle.None);
                     // by default, add as new row
-                    dockGroup.arcl().Row = 0;
+                    dockGroup.Definition.Row = 0;
                     int containerColumn;
                     int targetIndex = COix.tOiI<int>(dropTarget, Uem());
                     containerColumn = 0;
@@ -152,12 +152,12 @@ namespace mrVY
                     cey(targetIndex, dockItem.qrVL(), dockItem, dropTarget.Tn2());
 
                     // reorient docked groups to conform with new configuration
-                    ReorientDockedGroups(dockGroup.Krc4, containerColumn, dropTarget.Tn2());
+                    ReorientDockedGroups(dockGroup.MainWindow, containerColumn, dropTarget.Tn2());
 
                     dockItem.urVM(containerColumn);
 
-                    dockGroup.arcl().erIF = ToolBoxLayoutState.DockedExpanded;
-                    dockGroup.arcl().grIs = dropTarget.Tn2();
+                    dockGroup.Definition.erIF = ToolBoxLayoutState.DockedExpanded;
+                    dockGroup.Definition.grIs = dropTarget.Tn2();
 
                     // and note no render fill
                     vL0a(null);

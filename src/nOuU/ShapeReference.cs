@@ -73,5 +73,13 @@ namespace nOuU
         {
             SetConnectedBlobToProj(shapeData);
         }
+
+        // Build A's names for GetShapeData, GetId and UnsafeSetId, which its callers
+        // (OOa2.PackageContext) use.
+        public QO0k mOus() => GetShapeData();
+
+        public Guid MOuq() => GetId();
+
+        internal void oOuO(Guid id) => UnsafeSetId(id);
     }
 }

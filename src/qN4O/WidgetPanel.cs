@@ -265,9 +265,9 @@ namespace CN57
 
 			// The stored state decides the mode; loading selects the dropdown index, which also
 			// swaps the visible editor through OnModeChanged.
-			if (Wgce().lg33(State))
+			if (Wgce().HasImageSource(State))
 			{
-				SOWk.CacheableImageSource swatch = Wgce().qg3G(State);
+				SOWk.CacheableImageSource swatch = Wgce().GetImageSourceType(State);
 				modeDropdown.MOrh(0);
 				swatchButton.aUk9(swatch);
 			}
@@ -275,8 +275,8 @@ namespace CN57
 			{
 				// selectedAsset is set before the text so writes triggered by the text change
 				// carry the matching asset.
-				selectedAsset = Wgce().wg3w(State);
-				string assetText = Wgce().Ig3E(State);
+				selectedAsset = Wgce().GetImageScope(State);
+				string assetText = Wgce().GetImageSource(State);
 				modeDropdown.MOrh(1);
 				assetTextBox.Text = assetText;
 			}
@@ -328,7 +328,7 @@ namespace CN57
 			// egcZ guards against writing back while values are being loaded into the controls.
 			if (!egcZ)
 			{
-				Wgce().kg3t(swatchButton.jUks(), State);
+				Wgce().SetImageSourceType(swatchButton.jUks(), State);
 			}
 		}
 
@@ -336,7 +336,7 @@ namespace CN57
 		{
 			if (!egcZ)
 			{
-				Wgce().Vg3d(assetTextBox.Text, selectedAsset, State);
+				Wgce().SetImageSource(assetTextBox.Text, selectedAsset, State);
 			}
 		}
 
@@ -351,7 +351,7 @@ namespace CN57
 			assetTextBox.Text = assetText;
 			// Written explicitly since the text box event is skipped while egcZ is set and the
 			// asset changes even when the text does not.
-			Wgce().Vg3d(assetTextBox.Text, selectedAsset, State);
+			Wgce().SetImageSource(assetTextBox.Text, selectedAsset, State);
 		}
 
 		private nUd5.yUdP headerLabel;

@@ -59,8 +59,8 @@ namespace uryR
             // setup sets its state.
             UpdateFilterButton();
             filterOptions = new EvlaRel.WidgetFilterMenu(widgetFilter, visibilityFilter, namedOnly, footnotesOnly, orderSort);
-            filterOptions.hRW(new System.EventHandler(OnFilterChanged));
-            filterOptions.K6H(new System.EventHandler(OnSortChanged));
+            ((FilterMenus.FilterMenuBase)filterOptions).FilterChanged += new System.EventHandler(OnFilterChanged);
+            filterOptions.FilterChanged += new System.EventHandler(OnSortChanged);
             filters = CreateFilters();
             // This needs the search box from the filter setup above; called earlier, the search
             // box would still be null.
@@ -169,8 +169,8 @@ namespace uryR
         {
             widgetFilter = filterOptions.Widget;
             visibilityFilter = filterOptions.Visibility;
-            namedOnly = filterOptions.k6I();
-            footnotesOnly = filterOptions.A6U();
+            namedOnly = filterOptions.FirstOptionChecked;
+            footnotesOnly = filterOptions.SecondOptionChecked;
             outline.lrkz(footnotesOnly);
             // The search is reapplied before the settings are written so the tree reflects the new
             // filters even if saving the settings fails.
@@ -185,13 +185,13 @@ namespace uryR
         {
             // When the options report this state the outline does its own action and the state is
             // reset; the sort order and the saved setting stay unchanged.
-            if (filterOptions.z6F())
+            if (filterOptions.AltTextOptionSelected)
             {
                 outline.arkA();
-                filterOptions.a6s(false);
+                filterOptions.AltTextOptionSelected = false;
                 return;
             }
-            orderSort = filterOptions.F6M();
+            orderSort = filterOptions.Order;
             outline.xr7g(orderSort);
             Quaratia.Client.ClientSettings.WidgetManagerOrderSort = orderSort;
             UpdateFilterButton();

@@ -116,17 +116,17 @@ namespace xN21
             {
                 nO94(true);
                 showAnimationPicker.MOrh(Wgce().Easing);
-                showDurationInput.Text = Wgce().VgYJ();
-                showEasingPicker.MOrh(Wgce().rgYY());
+                showDurationInput.Text = Wgce().zDurProperty;
+                showEasingPicker.MOrh(Wgce().AnimationEasingShow);
                 hideAnimationPicker.MOrh(Wgce().EasingHide);
-                hideDurationInput.Text = Wgce().CgYp();
-                hideEasingPicker.MOrh(Wgce().hgYm());
+                hideDurationInput.Text = Wgce().zDurHideProperty;
+                hideEasingPicker.MOrh(Wgce().AnimationEasingHide);
                 // Store the context before filling the custom distance text, because
                 // OnCustomDistanceChanged writes the text back together with this context.
-                customDistanceContext = Wgce().hgYP();
-                customDistanceInput.Text = Wgce().sgY4();
+                customDistanceContext = Wgce().OptionalPackage_Tag;
+                customDistanceInput.Text = Wgce().OptionalPackage_Name;
                 bringToFrontOption.Selected = Wgce().BringToFront;
-                switch (Wgce().xgYv())
+                switch (Wgce().FadeType)
                 {
                     case Quaratia.DocumentModel.Interaction.FadeActionType.Hide:
                         hideOption.NO1x(true);
@@ -140,7 +140,7 @@ namespace xN21
                 }
                 // Placement values are loaded only for show types that pass Compress, the same test
                 // UpdateOptionRows uses to show the placement row.
-                if (Quaratia.DocumentModel.Interaction.ShowTypeExtensions.Compress(Wgce().SgY0()))
+                if (Quaratia.DocumentModel.Interaction.ShowTypeExtensions.Compress(Wgce().AnimateIn))
                 {
                     UpdatePlacement();
                 }
@@ -165,7 +165,7 @@ namespace xN21
         /// </summary>
         void UpdateOptionRows()
         {
-            if (Wgce().SgY0() == Quaratia.DocumentModel.Interaction.ShowType.Lightbox)
+            if (Wgce().AnimateIn == Quaratia.DocumentModel.Interaction.ShowType.Lightbox)
             {
                 UpdateFillColor();
                 fillRow.Visible = true;
@@ -174,7 +174,7 @@ namespace xN21
             {
                 fillRow.Visible = false;
             }
-            if (Quaratia.DocumentModel.Interaction.ShowTypeExtensions.Compress(Wgce().SgY0()))
+            if (Quaratia.DocumentModel.Interaction.ShowTypeExtensions.Compress(Wgce().AnimateIn))
             {
                 UpdatePlacement();
                 placementRow.Visible = true;
@@ -188,16 +188,16 @@ namespace xN21
         }
         void UpdateFillColor()
         {
-            fillColorPicker.b5F(Wgce().wgYZ().PAB2());
+            fillColorPicker.b5F(Wgce().Widgets.PAB2());
         }
         void UpdatePlacement()
         {
-            placementInput.Value = Wgce().SgYk();
-            placementPicker.MOrh(Wgce().wgYK());
+            placementInput.Value = Wgce().AnimateInDuration;
+            placementPicker.MOrh(Wgce().AnimateInEasing);
         }
         void OnFillColorChanged(Object a, EventArgs b)
         {
-            Wgce().GgYS(fillColorPicker.H5L().Color);
+            Wgce().Widgets = fillColorPicker.H5L().Color;
         }
         /// <summary>
         /// Returns a scope that sets isSyncing through SetSyncing and passes the current value in.
@@ -209,14 +209,14 @@ namespace xN21
             return YVS5.dVSP.QVS4(new bVak.tVal<bool>(SetSyncing), isSyncing);
         }
         /// <summary>
-        /// For Show or Hide, and for Toggle when dg3x holds, the new show animation is mirrored to
+        /// For Show or Hide, and for Toggle when zIsCompatible holds, the new show animation is mirrored to
         /// the hide picker before the model is written.
         /// </summary>
         void OnShowAnimationChanged(Object a, B148.r144 b)
         {
             using (sgcQ(null))
             {
-                if (!isSyncing && (Wgce().xgYv() != Quaratia.DocumentModel.Interaction.FadeActionType.Toggle || Wgce().dg3x()))
+                if (!isSyncing && (Wgce().FadeType != Quaratia.DocumentModel.Interaction.FadeActionType.Toggle || Wgce().zIsCompatible))
                 {
                     SyncAnimation(true);
                 }
@@ -231,11 +231,11 @@ namespace xN21
         {
             using (sgcQ(null))
             {
-                if (!isSyncing && (Wgce().xgYv() != Quaratia.DocumentModel.Interaction.FadeActionType.Toggle || Wgce().dg3x()))
+                if (!isSyncing && (Wgce().FadeType != Quaratia.DocumentModel.Interaction.FadeActionType.Toggle || Wgce().zIsCompatible))
                 {
                     SyncEasing(true);
                 }
-                Wgce().bgY3(showEasingPicker.cOrm());
+                Wgce().AnimationEasingShow = showEasingPicker.cOrm();
             }
         }
         /// <summary>
@@ -246,7 +246,7 @@ namespace xN21
         {
             using (sgcQ(null))
             {
-                if (!isSyncing && (Wgce().xgYv() != Quaratia.DocumentModel.Interaction.FadeActionType.Toggle || Wgce().Duration == Wgce().DurationHide))
+                if (!isSyncing && (Wgce().FadeType != Quaratia.DocumentModel.Interaction.FadeActionType.Toggle || Wgce().Duration == Wgce().DurationHide))
                 {
                     SyncDuration(true);
                 }
@@ -263,7 +263,7 @@ namespace xN21
         {
             using (sgcQ(null))
             {
-                if (!isSyncing && Wgce().xgYv() != Quaratia.DocumentModel.Interaction.FadeActionType.Toggle) SyncAnimation(false);
+                if (!isSyncing && Wgce().FadeType != Quaratia.DocumentModel.Interaction.FadeActionType.Toggle) SyncAnimation(false);
                 Wgce().EasingHide = hideAnimationPicker.cOrm();
                 hideDurationInput.nO94((Wgce().EasingHide >= 1));
                 hideEasingPicker.Visible = (Quaratia.DocumentModel.Expressions.IxConstants.IsSlideType((Quaratia.DocumentModel.Expressions.FadeEasingType)Wgce().EasingHide));
@@ -273,27 +273,27 @@ namespace xN21
         {
             using (sgcQ(null))
             {
-                if (!isSyncing && Wgce().xgYv() != Quaratia.DocumentModel.Interaction.FadeActionType.Toggle) SyncEasing(false);
-                Wgce().egYh((hideEasingPicker.cOrm()));
+                if (!isSyncing && Wgce().FadeType != Quaratia.DocumentModel.Interaction.FadeActionType.Toggle) SyncEasing(false);
+                Wgce().AnimationEasingHide = (hideEasingPicker.cOrm());
             }
         }
         void OnHideDurationChanged(Object a, EventArgs b)
         {
             using (sgcQ(null))
             {
-                if (!isSyncing && Wgce().xgYv() != Quaratia.DocumentModel.Interaction.FadeActionType.Toggle) SyncDuration(false);
+                if (!isSyncing && Wgce().FadeType != Quaratia.DocumentModel.Interaction.FadeActionType.Toggle) SyncDuration(false);
                 Wgce().DurationHide = hideDurationInput.Value;
             }
         }
         /// <summary>
         /// a is true when mirroring show to hide and false for hide to show. The animation value
-        /// passes through r1yW before it is applied to the other picker.
+        /// passes through GetEasingReverse before it is applied to the other picker.
         /// </summary>
         void SyncAnimation(bool a = true)
         {
             using (hN2q())
             {
-                int easing = Quaratia.DocumentModel.Interaction.IxFadeWidgetAction.r1yW(a ? showAnimationPicker.cOrm() : hideAnimationPicker.cOrm());
+                int easing = Quaratia.DocumentModel.Interaction.IxFadeWidgetAction.GetEasingReverse(a ? showAnimationPicker.cOrm() : hideAnimationPicker.cOrm());
                 if (a) hideAnimationPicker.MOrh(easing);
                 else showAnimationPicker.MOrh(easing);
             }
@@ -327,7 +327,7 @@ namespace xN21
         /// </summary>
         void UpdateShowTypes()
         {
-            if (Wgce().xgYv() == Quaratia.DocumentModel.Interaction.FadeActionType.Show)
+            if (Wgce().FadeType == Quaratia.DocumentModel.Interaction.FadeActionType.Show)
             {
                 showTypePicker.Items = new CNaS.FNaZ[]
                 {
@@ -342,9 +342,9 @@ namespace xN21
             {
                 showTypePicker.Items = new CNaS.FNaZ[]
                 {
-                    new CNaS.FNaZ(Quaratia.DocumentModel.Interaction.ShowType.None, Wgce().xgYv()),
-                    new CNaS.FNaZ(Quaratia.DocumentModel.Interaction.ShowType.CompressVertical, Wgce().xgYv()),
-                    new CNaS.FNaZ(Quaratia.DocumentModel.Interaction.ShowType.CompressRight, Wgce().xgYv()),
+                    new CNaS.FNaZ(Quaratia.DocumentModel.Interaction.ShowType.None, Wgce().FadeType),
+                    new CNaS.FNaZ(Quaratia.DocumentModel.Interaction.ShowType.CompressVertical, Wgce().FadeType),
+                    new CNaS.FNaZ(Quaratia.DocumentModel.Interaction.ShowType.CompressRight, Wgce().FadeType),
                 };
             }
             // If no item matches the current show type, the lookup falls back to the first item,
@@ -358,9 +358,9 @@ namespace xN21
         /// </summary>
         void UpdateCompressOptions()
         {
-            compressDistancePicker.PONF(FNaU.aNa1.nNa3(false, Quaratia.DocumentModel.Interaction.ShowTypeExtensions.Vertical(Wgce().SgY0())));
-            compressDistancePicker.MOrh((int)Wgce().qgYC());
-            customDistanceInput.xUfe((GetCustomDistanceHint(Quaratia.DocumentModel.Interaction.ShowTypeExtensions.Vertical(Wgce().SgY0()))));
+            compressDistancePicker.PONF(FNaU.aNa1.nNa3(false, Quaratia.DocumentModel.Interaction.ShowTypeExtensions.Vertical(Wgce().AnimateIn)));
+            compressDistancePicker.MOrh((int)Wgce().CompressDistance);
+            customDistanceInput.xUfe((GetCustomDistanceHint(Quaratia.DocumentModel.Interaction.ShowTypeExtensions.Vertical(Wgce().AnimateIn))));
         }
         string GetCustomDistanceHint(bool a)
         {
@@ -378,9 +378,9 @@ namespace xN21
             {
                 if (showOption.dOyz())
                 {
-                    Wgce().cgYn(Quaratia.DocumentModel.Interaction.FadeActionType.Show);
+                    Wgce().FadeType = Quaratia.DocumentModel.Interaction.FadeActionType.Show;
                     UpdateShowTypes();
-                    if (Wgce().SgY0() == Quaratia.DocumentModel.Interaction.ShowType.Lightbox)
+                    if (Wgce().AnimateIn == Quaratia.DocumentModel.Interaction.ShowType.Lightbox)
                     {
                         UpdateFillColor();
                         fillRow.Visible = true;
@@ -396,7 +396,7 @@ namespace xN21
                 {
                     if (hideOption.dOyz())
                     {
-                        Wgce().cgYn(Quaratia.DocumentModel.Interaction.FadeActionType.Hide);
+                        Wgce().FadeType = Quaratia.DocumentModel.Interaction.FadeActionType.Hide;
                         UpdateShowTypes();
                         hideAnimationLabel.Text = (AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(186060)));
                         hideAnimationRow.Visible = true;
@@ -405,7 +405,7 @@ namespace xN21
                     }
                     else if (toggleOption.dOyz())
                     {
-                        Wgce().cgYn(Quaratia.DocumentModel.Interaction.FadeActionType.Toggle);
+                        Wgce().FadeType = Quaratia.DocumentModel.Interaction.FadeActionType.Toggle;
                         UpdateShowTypes();
                         showAnimationLabel.Text = (AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(186078)));
                         showAnimationRow.Visible = true;
@@ -416,9 +416,9 @@ namespace xN21
                     // Lightbox and Flyout are offered only for Show. A show type that fails Compress
                     // is reset to None so it is not left unlisted under Hide or Toggle.
                     fillRow.Visible = false;
-                    if (!Quaratia.DocumentModel.Interaction.ShowTypeExtensions.Compress(Wgce().SgY0()))
+                    if (!Quaratia.DocumentModel.Interaction.ShowTypeExtensions.Compress(Wgce().AnimateIn))
                     {
-                        Wgce().kgYW((Quaratia.DocumentModel.Interaction.ShowType.None));
+                        Wgce().AnimateIn = (Quaratia.DocumentModel.Interaction.ShowType.None);
                     }
                 }
                 // Called last so that row visibility reflects any show type reset made above.
@@ -451,21 +451,21 @@ namespace xN21
         /// </summary>
         void OnShowTypeChanged(Object a, B148.r144 b)
         {
-            Wgce().kgYW(((CNaS.FNaZ)showTypePicker.hOrQ()).INau());
+            Wgce().AnimateIn = ((CNaS.FNaZ)showTypePicker.hOrQ()).INau();
             UpdateOptionRows();
             UpdateCompressOptions();
         }
         void OnPlacementChanged(Object a, B148.r144 b)
         {
-            Wgce().jgYl(placementPicker.cOrm());
+            Wgce().AnimateInEasing = placementPicker.cOrm();
             // The numeric placement input is enabled only when the placement choice is above 0.
-            placementInput.nO94(Wgce().wgYK() > 0);
+            placementInput.nO94(Wgce().AnimateInEasing > 0);
         }
         void OnCompressDistanceChanged(Object a, B148.r144 b)
         {
-            Wgce().tgYR((Quaratia.DocumentModel.Interaction.CompressDistance)compressDistancePicker.cOrm());
+            Wgce().CompressDistance = (Quaratia.DocumentModel.Interaction.CompressDistance)compressDistancePicker.cOrm();
             // The custom distance editor appears only when the distance is Custom.
-            customDistanceRow.Visible = Wgce().qgYC() == Quaratia.DocumentModel.Interaction.CompressDistance.Custom;
+            customDistanceRow.Visible = Wgce().CompressDistance == Quaratia.DocumentModel.Interaction.CompressDistance.Custom;
         }
         /// <summary>
         /// Guarded against a missing action, because text changes can arrive while no action is
@@ -476,7 +476,7 @@ namespace xN21
             var action = Wgce();
             if (action != null)
             {
-                action.wgYT(customDistanceInput.Text, customDistanceContext);
+                action.OptionalPackage_Set(customDistanceInput.Text, customDistanceContext);
             }
         }
         /// <summary>
@@ -489,7 +489,7 @@ namespace xN21
         }
         void OnPlacementValueChanged(Object a, EventArgs b)
         {
-            Wgce().HgY7(placementInput.Value);
+            Wgce().AnimateInDuration = placementInput.Value;
         }
         void OnBringToFrontChanged(Object a, EventArgs b)
         {
@@ -501,7 +501,7 @@ namespace xN21
         }
         bool MatchesShowType(XOFN.YOFg a)
         {
-            return ((CNaS.FNaZ)a).INau() == Wgce().SgY0();
+            return ((CNaS.FNaZ)a).INau() == Wgce().AnimateIn;
         }
         /// <summary>
         /// The context must be stored before the text is set, because setting the text also
@@ -512,7 +512,7 @@ namespace xN21
         {
             customDistanceContext = a;
             customDistanceInput.Text = b;
-            Wgce().wgYT(customDistanceInput.Text, customDistanceContext);
+            Wgce().OptionalPackage_Set(customDistanceInput.Text, customDistanceContext);
         }
     }
 }

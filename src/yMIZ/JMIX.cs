@@ -384,13 +384,13 @@ namespace yMIZ
             key.CornerVisibility = this.sMyy().CornerVisibility;
             key.BorderVisibility = this.sMyy().BorderVisibility;
             key.SketchFactor = this.iMyH;
-            key.BMy0(this.fMyT);
-            key.MMyt = this.sMyy().ImageAlignment;
-            key.EMym = this.sMyy().ImageRepeat;
-            key.aMyd = fill;
-            key.tMyh = innerShadow;
-            key.zMyo = bounds - this.cMyj.Location;
-            key.EMyQ = context.xA2n;
+            key.Cells = this.fMyT;
+            key.Mode = this.sMyy().ImageAlignment;
+            key.Repeat = this.sMyy().ImageRepeat;
+            key.Image = fill;
+            key.Bounds = innerShadow;
+            key.Alignment = bounds - this.cMyj.Location;
+            key.Opacity = context.xA2n;
             rMgl.OMgK cached = useCache ? JMIX.imageCache[key] : null;
             // A cached image is skipped when TA2v is set on the context.
             if (cached != null && !context.TA2v)

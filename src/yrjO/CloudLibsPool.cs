@@ -454,7 +454,7 @@ namespace yrjO
 					// header.
 					int insertIndex = num + 1;
 					num = insertIndex;
-					this.ItemList.aUD9(insertIndex, item);
+					this.ItemList.InsertItem(insertIndex, item);
 				}
 				this.RefreshFilter();
 			}
@@ -481,9 +481,9 @@ namespace yrjO
 		private int InsertHeader(ErTo.KrTh header)
 		{
 			int insertIndex = -1;
-			for (int i = 0; i < this.ItemList.UUDQ(); i++)
+			for (int i = 0; i < this.ItemList.GetCount(); i++)
 			{
-				ErTo.KrTh existing = this.ItemList.zUDh(i) as ErTo.KrTh;
+				ErTo.KrTh existing = this.ItemList.GetItemAt(i) as ErTo.KrTh;
 				if (existing == null)
 				{
 					continue;
@@ -502,7 +502,7 @@ namespace yrjO
 			{
 				insertIndex = eVaz.mVap.Count(this.Items);
 			}
-			this.ItemList.aUD9(insertIndex, header);
+			this.ItemList.InsertItem(insertIndex, header);
 			return insertIndex;
 		}
 
@@ -515,10 +515,10 @@ namespace yrjO
 			}
 			// The header is removed only when it is last or directly followed by another header,
 			// meaning it has no items left under it.
-			XOFN.YOFg next = this.ItemList.zUDh(index + 1);
+			XOFN.YOFg next = this.ItemList.GetItemAt(index + 1);
 			if (next == null || next is ErTo.KrTh)
 			{
-				this.ItemList.zUDt(index);
+				this.ItemList.RemoveAt(index);
 			}
 		}
 
@@ -538,7 +538,7 @@ namespace yrjO
 					{
 						foreach (XOFN.YOFg current in list)
 						{
-							this.ItemList.lUDE(current);
+							this.ItemList.RemoveItem(current);
 						}
 						// Only the host and current user can own items under the shared host
 						// header, so only then can it be left empty.
@@ -562,7 +562,7 @@ namespace yrjO
 			}
 			if (EVXj.StringExtensions.IsNotNullOrEmpty(this.COxF()))
 			{
-				this.ItemList.bU7z(this.COxF(), false);
+				this.ItemList.Filter(this.COxF(), false);
 			}
 			this.MeasureDropDown();
 		}
