@@ -186,7 +186,7 @@ namespace UVR
                 if (b != LogType.error) return (string)a;
 
                 return string.Format("{0}==============================================================================" + System.Environment.NewLine + "{1:F} @ {2} ms: {3}",
-                    System.Environment.NewLine, "", DateTime.Now, Environment.TickCount, ((string)a).Trim(new char[] { '\n', '\r' }));
+                    System.Environment.NewLine, DateTime.Now, Environment.TickCount, ((string)a).Trim(new char[] { '\n', '\r' }));
             }
         }
 
