@@ -32,13 +32,14 @@ namespace Quaratia.DocumentModel.Objects
     //   new AugmentedElementChain(style).ClearProps(list) (oJ2.ClearOverriddenProperty) and
     //   pen.SetDashStyle(style) is G2e.a2K.bvxH(pen, style) (oJ2.y0Mw); ExxI got lxxp's Overrides
     //   setter, StyleExtensions.ResetRecords walks styles as oJ2.FlattenChain does;
-    // - the model base's OnAttached, ResetState/ResetStateCore, IsVisible, IgnoresVisibility and
-    //   PaintOverlays (build C's oJ2 has none of them);
+    // - the model base's OnAttached, ResetState/ResetStateCore, IsVisible and IgnoresVisibility
+    //   (build C's oJ2 has none of them; PaintOverlays is its PaintBoxModel);
     // - the document's repeater index (qzn.GetRepeaterIndex) and AdaptiveViewUtils.GetReference:
     //   RepeaterObjectAdded (AdaptiveViewUtils.ForEachView is written);
     // - the paint API: RenderContext's IsGeneratingThumbnail, GetRenderMode and
-    //   GetOverlayGraphics, yYH.PushRendering and the repeater mask colour (Skin.DynamicVersions
-    //   .GetRepeaterMaskColor): Render, RenderInvisible, PaintMask. Joined to C: Skin.Current is
+    //   GetOverlayGraphics and yYH.PushRendering: Render. Joined to C: the repeater mask colour
+    //   (Skin.DynamicVersions.GetRepeaterMaskColor) is the theme's repeater colour HtN.avcn().dvIi(),
+    //   DrawMask strokes the overlay as the master mask qy6C does (JCyH); Skin.Current is
     //   norratra.HtN.Current (its default font TClS), Skin.DynamicVersions the current colour
     //   theme HtN.avcn(), a colour's Modified() fill NxAU.Pm7S(), IxEvaluator.PushDiagram is
     //   v1g5 (as ReferenceDiagramObject enters a repeater scope);
@@ -370,7 +371,9 @@ namespace Quaratia.DocumentModel.Objects
 
             base.Render(context);
 
-            PaintOverlays(graphics);
+            // The readable PaintOverlays is oJ2's box-model overlay PaintBoxModel (build A's zIPU,
+            // which its widgets call at the same place, after the base render).
+            PaintBoxModel(graphics);
         }
 
         private void PaintItem(RenderContext context, Ix7j.jx7C graphics, Rect itemRect, int? itemId, bool even)
@@ -420,8 +423,10 @@ namespace Quaratia.DocumentModel.Objects
             // (the overlay graphics), where qy6C and DynamicPanel draw theirs.
             if (!hiddenOnly && (Y0yS() || IsForcedVisible(context)))
             {
+                // As the master mask qy6C: the overlay strokes the bounds with a pen of the colour
+                // theme's repeater colour (dvIi, the readable GetRepeaterMaskColor) at opacity 1.
                 if (context.MaskRepeaters)
-                    context.z0uW().DrawMask(Skin.DynamicVersions.GetRepeaterMaskColor().WithOpacity(1d), bounds);
+                    context.z0uW().JCyH(norratra.HtN.avcn().dvIi().lm7n(1d), bounds);
 
                 return;
             }

@@ -15,8 +15,9 @@ using PointD = global::Geometry.Vector2D;
 namespace Quaratia.DocumentModel.Objects
 {
     // Moved out of VectorShape.13.cs: the members that wait on pieces no build of the tree holds
-    // (see the note there): Render needs RenderContext.rycA, vxua.Copy, yxqY.VApP (and vWsv from
-    // yxqY.3), the pruning predicates keu/kev/kew and zIPU; CompoundVectorBounds/rype/vyp0 build A's
+    // (see the note there): Render needs yxqY.VApP (and vWsv from yxqY.3) and the pruning
+    // predicates keu/kev/kew (rycA is C's IsForkedForMerge, zIPU oJ2.PaintBoxModel, SetShape
+    // wypY); CompoundVectorBounds/rype/vyp0 build A's
     // FA45.EA4P/CAed.aAet with kfc/kfd/kfe and gypW; byzy the ray tests of LxAn.xxAf;
     // VectorIsUniformBorder lxAZ.IsUniformBorder; OnPaintContainer a base paint hook C lacks.
     // Also moved out of VectorShape.12.cs: the members that wait on the upgrade chain (the
@@ -38,9 +39,10 @@ namespace Quaratia.DocumentModel.Objects
             kxuF.SxuJ.fW4G(graphics, out renderScale, out strokeScale);
 
             bool drawInnerShadow;
-            // Inner shadows are drawn only on Mac, and only when context.rycA() is false.
+            // Inner shadows are drawn only on Mac, and only when the context is not forked for merge
+            // (build A's rycA, its IsParentOutputDocument; C's IsForkedForMerge, as Connector.9 reads it).
             if (B12G.C123.Information.oLJQ() == OS.Mac)
-                drawInnerShadow = !context.rycA();
+                drawInnerShadow = !context.IsForkedForMerge;
             else
                 drawInnerShadow = false;
 
@@ -139,13 +141,13 @@ namespace Quaratia.DocumentModel.Objects
                         vectorData.JW4P(clip, styleState, image, true);
                         if (renderState != null)
                             vectorData.jW4Y = renderState;
-                        vectorData.PW43(graphics, context.rycA());
+                        vectorData.PW43(graphics, context.IsForkedForMerge);
                     }
                 }
             }
 
             base.Render(context);
-            zIPU(graphics);
+            PaintBoxModel(graphics);
         }
 
         public void CompoundVectorBounds()
@@ -373,7 +375,7 @@ namespace Quaratia.DocumentModel.Objects
 
             if (LmsG() < FileVersion.ShapeUpdate)
             {
-                SetShape(Shape, true, true, false);
+                wypY(Shape, true, true, false);
             }
 
             var sizingRect = SizingRect;
@@ -527,7 +529,8 @@ namespace Quaratia.DocumentModel.Objects
                 if (global::Quaratia.Platform.PlatformEnumExtensions.IsVector(Shape))
                 {
                     Shape = Quaratia.Platform.Shape.Rectangle;
-                    Fill = FillFactory.DefaultFill();
+                    // The default fill is build C's (oJ2's default look: a solid gmHA fill).
+                    Fill = new hxuX.Dxup(nxAg.NxAU.gmHA());
                     BorderWidth = 0;
                 }
             }
