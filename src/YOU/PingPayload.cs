@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Threading.Tasks;
+using Localization = global::Quaratia.Localization.Localizer;
 
 namespace YOU
 {

@@ -238,6 +238,19 @@ namespace Quaratia.Localization {
 		{
 			return Translate(text);
 		}
+		/// <summary>
+		/// Whether translated texts may be shown: the lookup's option flag (build B's update window
+		/// asks nf1.j2J1 at the place where the readable one asks IsLoaded).
+		/// </summary>
+		public static bool IsLoaded()
+		{
+			return IsOptionEnabled;
+		}
+		/// <summary>The language the loaded table names (what builds A, B and C send as the language).</summary>
+		public static string Language
+		{
+			get { return LanguageName; }
+		}
 		/// <summary>The same lookup, for callers that reach it through an instance.</summary>
 		public static readonly Lookup Instance = new Lookup();
 		public static readonly Lookup Current = Instance;
@@ -258,6 +271,11 @@ namespace Quaratia.Localization {
 			public string Format(object text, params object[] args)
 			{
 				return Localizer.TranslateFormat(text, args);
+			}
+			/// <summary>The language the loaded table names, as build C's ping sends it (VV2.iT1E).</summary>
+			public string LanguageFile
+			{
+				get { return Localizer.LanguageName; }
 			}
 		}
 		public static string Translate(object text)

@@ -13,6 +13,7 @@ using Quaratia.UI;
 using Quaratia.Utility;
 
 namespace Quaratia.Updates {
+	using Localization = global::Quaratia.Localization.Localizer;
 
 	public class UpdateWindow : AxDialogWindow {
 		private static UpdateWindow instance;

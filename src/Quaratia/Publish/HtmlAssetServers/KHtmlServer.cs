@@ -13,6 +13,7 @@ using Quaratia.Util;
 
 namespace Quaratia.Publish.HtmlAssetServers
 {
+    using Localization = global::Quaratia.Localization.Localizer;
     public class KHtmlServer : HtmlAssetServer
     {
         private readonly Random rand;
