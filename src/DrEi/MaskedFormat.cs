@@ -38,6 +38,25 @@ namespace DrEi
 
 		public DxTextProps Props { get; set; }
 
+		// The names below are the ones the B-build callers use; each forwards to the readable member.
+		public DxTextProps xI6h () => Props;
+
+		public void sI6o (DxTextProps value) => Props = value;
+
+		public string? qI6f () => FontFamilyName;
+
+		public int? oI6W () => FontWeightAsInt;
+
+		public Quaratia.Platform.AxFontStyle? tI6D () => AxFontStyle;
+
+		public int? hI6a () => FontStretchAsInt;
+
+		public bool? dI6b () => IsUnderlined;
+
+		public bool OI6U (MaskedFormat other) => DiffersFrom (other);
+
+		public void TI69 (HrEf.OrEd resultantFormat) => SelectWhatever (resultantFormat);
+
 		/// <summary>
 		/// Passing false still sets the weight bit, so the preset asserts Normal weight instead of
 		/// leaving the weight unset.

@@ -145,6 +145,80 @@ namespace ErVo
 			}
 		}
 
+		// The names below are the ones the A-build callers use; each forwards to the readable member.
+		public pA5n FrIO
+		{
+			get { return this.Host; }
+			set { this.Host = value; }
+		}
+
+		public Quaratia.Platform.ToolBoxLayoutState erIF
+		{
+			get { return this.LayoutState; }
+			set { this.LayoutState = value; }
+		}
+
+		public Quaratia.Platform.DockStyle grIs
+		{
+			get { return this.DockSide; }
+			set { this.DockSide = value; }
+		}
+
+		public List<DataDocker.TabInfo> rrIT
+		{
+			get { return this.Tabs; }
+		}
+
+		public IEnumerable<DataDocker.TabInfo> irIc()
+		{
+			return this.Tabs;
+		}
+
+		public void PrVz(ToolBoxPanel value)
+		{
+			this.Selected = value;
+		}
+
+		public double VrVk()
+		{
+			return this.Size;
+		}
+
+		public void IrV7(double value)
+		{
+			this.Size = value;
+		}
+
+		public double hrVC()
+		{
+			return this.ExpandedSize;
+		}
+
+		public void FrVR(double value)
+		{
+			this.ExpandedSize = value;
+		}
+
+		public void yrVv(string tabNameKey)
+		{
+			this.AddTab(tabNameKey);
+		}
+
+		public void urVf(string tabKey, string afterTabKey)
+		{
+			this.InsertTabAfter(tabKey, afterTabKey);
+		}
+
+		public void IrVQ(string fromTabKey, string toTabKey)
+		{
+			this.MoveTab(fromTabKey, toTabKey);
+		}
+
+		public void trVe(string tabKey)
+		{
+			this.RemoveTab(tabKey);
+		}
+
 		public IEnumerable<DataDocker.TabInfo> AllVisibleTabs
 		{
 			get

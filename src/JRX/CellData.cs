@@ -40,6 +40,23 @@ namespace JRX
         }
 
         /// <summary>
+        /// True for data like Empty: no type and no value.
+        /// </summary>
+        public bool IsEmpty()
+        {
+            return Type == DataType.Unknown && Value == null;
+        }
+
+        // The names below are the ones the B-build callers use; each forwards to the readable member.
+        public string B20B() { return GetTypeName(); }
+
+        public string t20a() { return GetText(); }
+
+        public object t20p() { return GetDatum(); }
+
+        public void F20Z(string text) { SetText(text); }
+
+        /// <summary>
         /// Gets the data contained in this piece of Data.
         ///       
         /// null if there is no data

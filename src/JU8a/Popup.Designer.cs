@@ -680,6 +680,110 @@ namespace JU8a
             set { identifier = value; }
         }
 
+        // The names below are the ones the A-build callers use; each forwards to the readable member.
+        public void XU2m(EventHandler handler)
+        {
+            Closed += handler;
+        }
+
+        public void hU8k(EventArgs e)
+        {
+            OnOpened(e);
+        }
+
+        public bool dUJF()
+        {
+            return IsRecentlyShown;
+        }
+
+        public void JUJD(BoundingBox value)
+        {
+            Opacity = value;
+        }
+
+        // The mappings below follow build C's twin nfA.afH, whose members stand in the same order
+        // as this class's, and its callers (PtU.PopupHandlerBackend for ImplBase, Wire.ColorPickerWire
+        // for UPw.ColorFillSelector).
+        public void QUJg(string value)
+        {
+            Title = value;
+        }
+
+        public void GUJV(bool value)
+        {
+            IsPersistent = value;
+        }
+
+        public void rU2W(EventHandler handler)
+        {
+            IsEnabledChanged += handler;
+        }
+
+        public void jU2l(EventHandler handler)
+        {
+            ContentChanged += handler;
+        }
+
+        public void iU27(EventHandler<P1J1> handler)
+        {
+            ContentMouseUp += handler;
+        }
+
+        public xURP PU2A()
+        {
+            return HideTimer;
+        }
+
+        public bool GUJJ()
+        {
+            return IsSticky;
+        }
+
+        public void bU2I(bool value)
+        {
+            CloseOnEscape = value;
+        }
+
+        public object WU21()
+        {
+            return Tag;
+        }
+
+        public void cUJB(bool value)
+        {
+            UseHostHitTest = value;
+        }
+
+        public void MUJa(bool value)
+        {
+            IsTopMost = value;
+        }
+
+        public void XU2x(YOFg value)
+        {
+            Owner = value;
+        }
+
+        public bool eUJq()
+        {
+            return IsRecentlyHidden;
+        }
+
+        public bool gUJc()
+        {
+            return IsPersistent;
+        }
+
+        public bool aU88(dAPE point, bool strict)
+        {
+            return HitTestHost(point, strict);
+        }
+
+        public bool MU8J(dAPE point, bool strict)
+        {
+            return IsHitTestTarget(point, strict);
+        }
+
         public bool HitTestHost(dAPE point, bool strict)
         {
             if (Host != null && UseHostHitTest)

@@ -85,8 +85,8 @@ namespace Lc1K
             Hcsj().Scrolled += ocOH;
             Hcsj().Layout += ucO9;
             // The same two options are passed to both calls.
-            bUWD(new List<GridSize> { GridSize.VUWy, GridSize.PUWI });
-            iUWR(new List<GridSize> { GridSize.VUWy, GridSize.PUWI });
+            bUWD(new List<GridSize> { iU02.GridSize.VUWy, iU02.GridSize.PUWI });
+            iUWR(new List<GridSize> { iU02.GridSize.VUWy, iU02.GridSize.PUWI });
             // Order of this array is the order the button, both rulers and the last element are
             // handed over.
             WOFX(new YOFg[] { ici7, RciD, fciC, Kcsi() });

@@ -59,6 +59,21 @@ var result = new ArrayList();
 foreach (var package in Packages) CollectStrongReferences(package, result);
 return result; } }
 public Quaratia.Platform.ObjectPersistanceContext.SubPackageHandling SubPackageHandling { get => subPackageHandling; set => subPackageHandling = value; }
+// The names below are the ones the A-build callers use; each forwards to the readable member.
+public void DOkh(eOKA.DOKO value) { Settings = value; }
+public void pOkf(RIxs.VIxF value) { Owner = value; }
+public void lOke(bool value) { IsIsolated = value; }
+public void YOkK(Guid value) { OwnerPackageId = value; }
+public Guid SOka() { return RootObjectId; }
+public wORE.RORG jOk6() { return RootObject; }
+public void TOkr(out Dictionary<yOlc.Dependency, object> dependencies) { CollectDependencies(out dependencies); }
+public void QOkN() { Reload(); }
+public void GOkA(cOam.GOad document) { SetDocument(document); }
+public void gOkU() { SetDocumentFromRoot(); }
+public void xOkM() { Attach(); }
+public void kOkq() { ResetObjects(); }
+public static void cOk9(object context) { BindStrongReferences(context); }
+public static void HOkB(object context, Dictionary<Guid, Guid> idMap) { RemapStrongReferences(context, idMap); }
 public IEnumerable<NamedReference> GetNamedStrongReferences() {
 var result = new NamedReferenceList();
 foreach (var package in Packages) CollectNamedReferences(package, result);

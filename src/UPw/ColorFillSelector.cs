@@ -97,6 +97,49 @@ namespace UPw
 			return selector;
 		}
 
+		/// <summary>
+		/// Creates a selector with its own button of the given size; the A-build callers use this
+		/// form. compactPanel picks the compact fill panel, which keeps the popup's size.
+		/// </summary>
+		/// <param name="fill">The initial fill.</param>
+		/// <param name="icon">The icon.</param>
+		/// <param name="size">The button size.</param>
+		/// <param name="compactPanel">Whether the popup shows the compact panel.</param>
+		public ColorFillSelector(gAlY.qAlB fill, EAkj.xAkT icon, Quaratia.Platform.ControlSize size, bool compactPanel)
+			: this(NewButton(size), icon, fill)
+		{
+			_compactPanel = compactPanel;
+			Button.GOLJ(new EventHandler<b14t.c14w>(OnButtonClicked));
+			Button.JO1X(new EventHandler<q1JU.P1J1>(OnMouseDown));
+		}
+
+		private static oOIL.zOIq NewButton(Quaratia.Platform.ControlSize size)
+		{
+			oOIL.zOIq button = new oOIL.zOIq();
+			button.BOyW(true);
+			button.nOIp(size);
+			button.TOIt(Quaratia.Platform.ControlContext.Panel);
+			return button;
+		}
+
+		// The names below are the ones the A-build callers use; each forwards to the readable member.
+		public oOIL.zOIq e5y() { return Button; }
+		public vUEa.oUEl X5j() { return Layout; }
+		public JU8a.Popup y5f() { return Popup; }
+		public gAlY.qAlB H5L() { return Fill; }
+		public void b5F(gAlY.qAlB value) { Fill = value; }
+		public Quaratia.Constants.PName c59() { return PropertyName; }
+		public void t5H(Quaratia.Constants.PName value) { PropertyName = value; }
+		public void W5o(bool value) { AllowOpacity = value; }
+		public void u5d(bool value) { AllowGradients = value; }
+		public void TPS(Quaratia.DataModel.Properties.DataProperty<gAlY.qAlB> value) { SetFill(value); }
+		public void H5K(EventHandler handler) { FillCommitted += handler; }
+		public void A5k(EventHandler handler) { PopupOpening += handler; }
+		public void a4c(EventHandler handler) { Cancelled += handler; }
+		public void n5C(EventHandler<V15o.N15m<gAlY.qAlB>> handler) { FillPreviewing += handler; }
+		public void j5P(EventHandler<V15o.N15m<gAlY.qAlB>> handler) { FillPicked += handler; }
+		public void y58(EventHandler<V15o.N15m<gAlY.qAlB>> handler) { HexEditFinished += handler; }
+
 		public event EventHandler FillCommitted
 		{
 			add { _fillCommitted.Add(value, true); }

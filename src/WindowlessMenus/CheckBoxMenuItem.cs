@@ -101,7 +101,7 @@ namespace WindowlessMenus
             {
                 // The size covers both texts, so swapping to the alt text when selected never
                 // changes the item's size.
-                box = box.Union(TextUtils.StringSize(this._altText, this.Font, 10000, true));
+                box = box.Max(TextUtils.StringSize(this._altText, this.Font, 10000, true));
             }
 
             // This pads 35 on the width for the left gutter (text starts at x=25) and 10 on the

@@ -99,6 +99,15 @@ namespace dIDy {
             return this.packageIds;
         }
 
+        // The names below are the ones the A-build callers use; each forwards to the readable member.
+        public IEnumerable<Guid> fIDh() {
+            return this.GetPackageIds();
+        }
+
+        public void JIDO(Guid packageId) {
+            this.AddPackageId(packageId);
+        }
+
         public IEnumerable<uOlo.mOlh> GetPackageInfos() {
             return
                 this.packageIds

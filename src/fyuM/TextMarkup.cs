@@ -119,6 +119,15 @@ namespace fyuM
             return name.ToLowerInvariant();
         }
 
+        // The names below are the ones the A-build callers use; each forwards to the readable member.
+        public static string Kyuq(object value) { return ToIdentifier(value); }
+
+        public static string tyuL(object value) { return ToSafeName(value); }
+
+        public static string xyuF(object value) { return EscapeText(value); }
+
+        public static string Qyus(object value, bool isFirst) { return EscapeContent(value, isFirst); }
+
         public static string EscapeText(this object value)
         {
             // The Replace calls run in order on the converted value. Reordering them can change

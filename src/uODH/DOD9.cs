@@ -210,6 +210,9 @@ namespace uODH
             }
         }
 
+        /// <summary>The view set of the current layout (the overriding set while overridden), or null.</summary>
+        public iOnT.AdaptiveViewSet JOCI() => AdaptiveViewSet;
+
         public void AODB(iOnT.AdaptiveViewSet set)
         {
             AdaptiveViewSet = set;

@@ -621,7 +621,7 @@ namespace MelsaVan.UI.Commands
 			AxSize size = ((AxControl)control).Size;
 			// Location plus half the size gives the centre; a control at 100,40 sized 200 by 60
 			// has centre 200,70.
-			return location + size.ToVector() * 0.5;
+			return location + size.ToPoint() * 0.5;
 		}
 	}
 }

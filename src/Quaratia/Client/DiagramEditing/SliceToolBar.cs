@@ -198,7 +198,7 @@ namespace Quaratia.Client.DiagramEditing
 			// height.
 			double x = location.X - 3d;
 			AxGraphics graphics = e.GetGraphics();
-			AxColor color = Theme.GetActive().ExtTextColor;
+			AxColor color = Theme.Current.ExtTextColor;
 			graphics.dF52(color.cnQc(1d), new Point(x, 0d), new Point(x, Height));
 		}
 	}

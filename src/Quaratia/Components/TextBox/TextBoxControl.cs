@@ -1121,7 +1121,7 @@ namespace Quaratia.Components.TextBox
 
         public ThemeColor EditorBackgroundColor
         {
-            get { return Theme.GetColors().GetColor(EditorBackgroundColorName); }
+            get { return Theme.GetColors().GetThemeColor(EditorBackgroundColorName); }
         }
 
         public string EditorTextColorName
@@ -1137,7 +1137,7 @@ namespace Quaratia.Components.TextBox
 
         public ThemeColor EditorTextColor
         {
-            get { return Theme.GetColors().GetColor(EditorTextColorName); }
+            get { return Theme.GetColors().GetThemeColor(EditorTextColorName); }
         }
 
         public event EventHandler SelectionChanged
