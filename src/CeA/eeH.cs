@@ -123,8 +123,8 @@ namespace CeA {
 			// never attached twice.
 			this.ClearControls();
 			item.AmhL(new EventHandler(this.OnItemChanged));
-			vB3.EBV status = this.Client.PCAU().Team.mvmM(id);
-			this.actionButton.Action = status.R02i()
+			Quaratia.Platform.TeamStatus.TeamItemStatus status = this.Client.PCAU().Team.mvmM(id);
+			this.actionButton.Action = status.CanCheckIn
 				? Quaratia.Client.Common.Team.CheckInAction.CheckIn
 				: Quaratia.Client.Common.Team.CheckInAction.CheckOut;
 
@@ -159,18 +159,18 @@ namespace CeA {
 			y0m.v0w statusIcon = new y0m.v0w();
 			statusIcon.zssn(false);
 			statusIcon.Wsmt(false);
-			statusIcon.csmg(hKg.eKU.IyKk(norratra.HtN.Current.Ovc8(status.P0VL()), "", 0, true));
+			statusIcon.csmg(hKg.eKU.IyKk(norratra.HtN.Current.Ovc8(status.GetIconModifier()), "", 0, true));
 
 			string statusText = "";
 			// The checks run in order, so only the first matching status sets the text; if none
 			// matches, the text stays empty.
-			if (status.Q02s() || status.q02J() || status.C02q()) {
+			if (status.IsNew || status.IsCheckedOut || status.IsCheckedOutByOther) {
 				statusText = hVv.VV2.DT1g(wxDc.FxDB.bJku(199822));
-			} else if (status.f02h()) {
+			} else if (status.CanCheckOut) {
 				statusText = hVv.VV2.IT1i(wxDc.FxDB.bJku(199848), new object[] { changedByShortname });
-			} else if (status.H02y()) {
+			} else if (status.IsUnsafeOrConflicted) {
 				statusText = hVv.VV2.IT1i(wxDc.FxDB.bJku(199872), new object[] { changedByShortname });
-			} else if (status.v02W()) {
+			} else if (status.IsConflicted) {
 				statusText = hVv.VV2.IT1i(wxDc.FxDB.bJku(199908), new object[] { changedByShortname });
 			}
 

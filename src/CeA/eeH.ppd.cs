@@ -143,14 +143,14 @@ namespace CeA {
 				}
 				// Status here is looked up by the item's PackageId, while the strip looks it up by
 				// the item id.
-				vB3.EBV status = this.Client.PCAU().Team.BvsA(item.PackageId);
+				Quaratia.Platform.TeamStatus.TeamItemStatus status = this.Client.PCAU().Team.BvsA(item.PackageId);
 				// The enabled state is refreshed on every open, so a status that changed since the
 				// last open is reflected.
-				this.GetChangesItem.SWoF().eWdI(status.B023());
-				this.CheckOutItem.SWoF().eWdI(status.Q02O());
-				this.UndoCheckOutItem.SWoF().eWdI(status.T02x());
-				this.CheckInItem.SWoF().eWdI(status.R02i());
-				this.SendChangesItem.SWoF().eWdI(status.q02J());
+				this.GetChangesItem.SWoF().eWdI(status.IsCheckedIn);
+				this.CheckOutItem.SWoF().eWdI(status.CanGetLatest);
+				this.UndoCheckOutItem.SWoF().eWdI(status.CanUndoCheckOut);
+				this.CheckInItem.SWoF().eWdI(status.CanCheckIn);
+				this.SendChangesItem.SWoF().eWdI(status.IsCheckedOut);
 				target.ShowPopup(this.menu);
 			}
 

@@ -565,8 +565,8 @@ namespace H6X
                 // configuration.
                 if (IsTeamProject)
                 {
-                    vB3.EBV access = Client.PCAU().Team.BvsA(_configuration.PackageId);
-                    bool enabled = access.Q02s() || access.q02J() || access.H02y();
+                    Quaratia.Platform.TeamStatus.TeamItemStatus access = Client.PCAU().Team.BvsA(_configuration.PackageId);
+                    bool enabled = access.IsNew || access.IsCheckedOut || access.IsUnsafeOrConflicted;
 
                     foreach (GnV.JnP page in _tabs.Pages)
                     {
@@ -650,8 +650,8 @@ namespace H6X
             // written to the file.
             if (IsTeamProject)
             {
-                vB3.EBV access = File.Team.BvsA(Configuration.PackageId);
-                if (!(access.Q02s() || access.q02J() || access.H02y()))
+                Quaratia.Platform.TeamStatus.TeamItemStatus access = File.Team.BvsA(Configuration.PackageId);
+                if (!(access.IsNew || access.IsCheckedOut || access.IsUnsafeOrConflicted))
                 {
                     return;
                 }

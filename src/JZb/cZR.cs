@@ -418,8 +418,8 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 			// three checks, the same rule bCR5 uses before saving.
 			if (uMwZ())
 			{
-				vB3.EBV status = Client.PCAU().Team.BvsA(configuration.PackageId);
-				bool num = status.Q02s() || status.q02J() || status.H02y();
+				Quaratia.Platform.TeamStatus.TeamItemStatus status = Client.PCAU().Team.BvsA(configuration.PackageId);
+				bool num = status.IsNew || status.IsCheckedOut || status.IsUnsafeOrConflicted;
 				foreach (GnV.JnP page in pageTabs.Pages)
 				{
 					page.SetActive(num);
@@ -641,8 +641,8 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 	{
 		if (uMwZ())
 		{
-			vB3.EBV status = Client.PCAU().Team.BvsA(Configuration.PackageId);
-			if (!status.Q02s() && !status.q02J() && !status.H02y())
+			Quaratia.Platform.TeamStatus.TeamItemStatus status = Client.PCAU().Team.BvsA(Configuration.PackageId);
+			if (!status.IsNew && !status.IsCheckedOut && !status.IsUnsafeOrConflicted)
 			{
 				return;
 			}

@@ -88,7 +88,7 @@ namespace QaQ
 
 		/// <summary>
 		/// Each guard returns without feedback except two: a dynamic panel target and a team
-		/// package that fails the Y02P check both show a message first. Generation only starts
+		/// package that fails the CanSubmit check both show a message first. Generation only starts
 		/// after the dialog returns OK.
 		/// </summary>
 		private void CreateFlowFromPageBranch()
@@ -124,11 +124,11 @@ namespace QaQ
 				return;
 			}
 
-			// In a team project the target page's package must pass the Y02P check before shapes
+			// In a team project the target page's package must pass the CanSubmit check before shapes
 			// are added; otherwise the user gets a message and nothing changes.
 			if (this.Client.PCAU().Team.FvBh())
 			{
-				if (!this.Client.PCAU().Team.BvsA(page.PackageId).Y02P())
+				if (!this.Client.PCAU().Team.BvsA(page.PackageId).CanSubmit)
 				{
 					AppRuntime.AppHost.ShowInformationMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(67112)));
 					return;

@@ -71,7 +71,7 @@ namespace X8p
             {
                 editorDocument.DCAH(nodeObjectRef.PackageId, Guid.Empty, false);
                 // If this check fails after the package has been opened, no image is touched.
-                if (!editorDocument.PCAU().Team.BvsA(nodeObjectRef.PackageId).Q02O())
+                if (!editorDocument.PCAU().Team.BvsA(nodeObjectRef.PackageId).CanGetLatest)
                 {
                     return;
                 }

@@ -12,7 +12,7 @@ namespace hdw
 			}
 			if (PCAU().Team.FvBh())
 			{
-				return PCAU().Team.BvsA(cCAx().WCEd()).Y02P();
+				return PCAU().Team.BvsA(cCAx().WCEd()).CanSubmit;
 			}
 			return true;
 		}

@@ -142,13 +142,13 @@ public partial class QHs : global::MelsaVan.Models.Grid.GridTrackSizeList, AXa.E
 
     private void ygr() {
         Guid projectId = this.Client.ux6();
-        vB3.EBV teamState = this.Client.PCAU().Team.BvsA(projectId);
-        bool isOwner = teamState.v02W();
-        // notifyingExtension.Jy3g gets true only for a user who is not the owner and for whom f02h is false.
-        this.notifyingExtension.Jy3g(!isOwner && !teamState.f02h());
-        // notifyingExtension.Qyi1 gets true for the owner, or when f02h and Q02O are both true.
-        this.notifyingExtension.Qyi1(isOwner || (teamState.f02h() && teamState.Q02O()));
-        bool flag = teamState.Y02P();
+        Quaratia.Platform.TeamStatus.TeamItemStatus teamState = this.Client.PCAU().Team.BvsA(projectId);
+        bool isOwner = teamState.IsConflicted;
+        // notifyingExtension.Jy3g gets true only for a user who is not the owner and for whom CanCheckOut is false.
+        this.notifyingExtension.Jy3g(!isOwner && !teamState.CanCheckOut);
+        // notifyingExtension.Qyi1 gets true for the owner, or when CanCheckOut and CanGetLatest are both true.
+        this.notifyingExtension.Qyi1(isOwner || (teamState.CanCheckOut && teamState.CanGetLatest));
+        bool flag = teamState.CanSubmit;
         this.Editor.SetEditable(flag);
         this.Editor.AMXJ(flag);
         this.l3U(flag);

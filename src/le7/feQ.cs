@@ -76,7 +76,7 @@ namespace le7
 
             // Only packages that still need work are committed: a checkout whose lock is held when
             // locks are being released, or a change that is sent without releasing locks.
-            List<System.Guid> commitIds = Wgh.zgc.ITqD<System.Guid>(FilterPackages(teamController, packageIds, (vB3.EBV info) => releaseLocks ? info.R02i() : info.q02J()));
+            List<System.Guid> commitIds = Wgh.zgc.ITqD<System.Guid>(FilterPackages(teamController, packageIds, (Quaratia.Platform.TeamStatus.TeamItemStatus info) => releaseLocks ? info.CanCheckIn : info.IsCheckedOut));
             // When the filter dropped some ids, those are looked up a second time before the
             // commit starts.
             if (commitIds.Count != Wgh.zgc.Count(packageIds))
@@ -119,10 +119,10 @@ namespace le7
                         OBr.ChangeSet changes;
                         teamController.DvmU(commitIds, out changes);
                         IEnumerable<System.Guid> source = changes.ChangedIds;
-                        // When changes are only being sent, packages marked by Q02s are kept as
-                        // well as those passing q02J. In both cases they are added to the changed
+                        // When changes are only being sent, packages marked by IsNew are kept as
+                        // well as those passing IsCheckedOut. In both cases they are added to the changed
                         // set below, so they go out with this commit.
-                        source = FilterPackages(teamController, source, (vB3.EBV info) => releaseLocks ? info.R02i() : info.q02J() | info.Q02s());
+                        source = FilterPackages(teamController, source, (Quaratia.Platform.TeamStatus.TeamItemStatus info) => releaseLocks ? info.CanCheckIn : info.IsCheckedOut | info.IsNew);
                         List<System.Guid> unchangedIds;
                         List<System.Guid> changedIds;
                         bool isInReadOnlyMode;
@@ -194,7 +194,7 @@ namespace le7
             // allIds is the union of the commit, local and purge sets without duplicates. The
             // dialog uses it for the full file list.
             IEnumerable<System.Guid> allIds = Wgh.zgc.OTqZ<System.Guid>(new Jr9.brh<System.Guid>(packageIds).JTOa(new Jr9.brh<System.Guid>(localIds)), new Jr9.brh<System.Guid>(purgeIds));
-            List<System.Guid> input = Wgh.zgc.ITqD<System.Guid>(FilterPackages(teamController, ((OBr.ChangeSet)changes).ChangedIds, (vB3.EBV info) => releaseLocks ? info.R02i() : info.q02J() | info.Q02s()));
+            List<System.Guid> input = Wgh.zgc.ITqD<System.Guid>(FilterPackages(teamController, ((OBr.ChangeSet)changes).ChangedIds, (Quaratia.Platform.TeamStatus.TeamItemStatus info) => releaseLocks ? info.CanCheckIn : info.IsCheckedOut | info.IsNew));
             IEnumerable<vzf.wzO> fileInfo = GetFileInfos(allIds, ((Ppf.opO)client).rCA5());
             IEnumerable<vzf.wzO> fileInfo2 = GetFileInfos(purgeIds, ((Ppf.opO)client).rCA5());
             IEnumerable<vzf.wzO> fileInfo3 = GetFileInfos(localIds, ((Ppf.opO)client).rCA5());
@@ -204,11 +204,11 @@ namespace le7
             // changed.
             if (!((OBr.ChangeSet)changes).HasChanges && Wgh.zgc.prs(input))
             {
-                foreach (vB3.EBV current in teamController.evWh(packageIds))
+                foreach (Quaratia.Platform.TeamStatus.TeamItemStatus current in teamController.evWh(packageIds))
                 {
-                    // A package counts as changed if it is modified, is marked by Q02s, or is
+                    // A package counts as changed if it is modified, is marked by IsNew, or is
                     // about to be purged. Otherwise committing it would only release its lock.
-                    if (current.IsModified || current.Q02s() || Wgh.zgc.zT4Q<System.Guid>(purgeIds, current.PackageId))
+                    if (current.IsModified || current.IsNew || Wgh.zgc.zT4Q<System.Guid>(purgeIds, current.PackageId))
                     {
                         changedIds.Add(current.PackageId);
                     }
@@ -256,18 +256,18 @@ namespace le7
         private static List<System.Guid> GetPackagesToCommit(object client, object team, List<System.Guid> packageIds)
         {
             List<System.Guid> list = new List<System.Guid>();
-            IEnumerable<vB3.EBV> enumerable = ((qoX.Dop.Y9a)team).evWh(packageIds);
+            IEnumerable<Quaratia.Platform.TeamStatus.TeamItemStatus> enumerable = ((qoX.Dop.Y9a)team).evWh(packageIds);
             List<System.Guid> list2 = new List<System.Guid>();
             List<System.Guid> list3 = new List<System.Guid>();
-            foreach (vB3.EBV current in enumerable)
+            foreach (Quaratia.Platform.TeamStatus.TeamItemStatus current in enumerable)
             {
                 System.Guid packageId = current.PackageId;
-                // Packages marked by Q02s are always included and are appended last.
-                if (current.Q02s())
+                // Packages marked by IsNew are always included and are appended last.
+                if (current.IsNew)
                 {
                     list.Add(packageId);
                 }
-                else if (current.c02l().esUd().vsYR())
+                else if (current.Status.esUd().vsYR())
                 {
                     if (current.IsModified)
                     {
@@ -286,7 +286,7 @@ namespace le7
                 list3.AddRange(collection);
             }
             // Order of the result: packages with no prompt, then the ones the user chose, then the
-            // ones marked by Q02s.
+            // ones marked by IsNew.
             list3.AddRange(list);
             return list3;
         }
@@ -337,8 +337,8 @@ namespace le7
                             List<System.Guid> list = new List<System.Guid>();
                             foreach (System.Guid current in Wgh.zgc.Select<vzf.wzO, System.Guid>(client.rCA5().Dm0R(), (vzf.wzO info) => info.PackageId))
                             {
-                                vB3.EBV eBV = client.PCAU().Team.BvsA(current);
-                                if (eBV.R02i())
+                                Quaratia.Platform.TeamStatus.TeamItemStatus eBV = client.PCAU().Team.BvsA(current);
+                                if (eBV.CanCheckIn)
                                 {
                                     list.Add(current);
                                 }
@@ -354,7 +354,7 @@ namespace le7
                             List<System.Guid> list2 = new List<System.Guid>();
                             foreach (System.Guid current in Wgh.zgc.Select<vzf.wzO, System.Guid>(client.rCA5().Dm0R(), (vzf.wzO info) => info.PackageId))
                             {
-                                if (client.PCAU().Team.BvsA(current).q02J())
+                                if (client.PCAU().Team.BvsA(current).IsCheckedOut)
                                 {
                                     list2.Add(current);
                                 }
@@ -415,7 +415,7 @@ namespace le7
                             List<System.Guid> list3 = new List<System.Guid>();
                             foreach (System.Guid current in Wgh.zgc.Select<vzf.wzO, System.Guid>(client.rCA5().Dm0R(), (vzf.wzO info) => info.PackageId))
                             {
-                                if (client.PCAU().Team.BvsA(current).T02x())
+                                if (client.PCAU().Team.BvsA(current).CanUndoCheckOut)
                                 {
                                     list3.Add(current);
                                 }
@@ -509,9 +509,9 @@ namespace le7
             ((Ppf.opO)a).PCAU().Team.nvsU();
             ((Ppf.opO)a).CommitOuterObject(true);
             qoX.Dop.Y9a teamController = ((Ppf.opO)a).PCAU().Team;
-            // Only packages that pass Q02O are checked out. The rest of b are dropped before any
+            // Only packages that pass CanGetLatest are checked out. The rest of b are dropped before any
             // server work.
-            b = FilterPackages(teamController, b, (vB3.EBV t) => t.Q02O());
+            b = FilterPackages(teamController, b, (Quaratia.Platform.TeamStatus.TeamItemStatus t) => t.CanGetLatest);
             List<System.Guid> checkedOutList = new List<System.Guid>();
             Jr9.brh<System.Guid> unmodifiedPackages = new Jr9.brh<System.Guid>();
             List<System.Guid> forceLockBreakPackages = new List<System.Guid>();
@@ -534,26 +534,26 @@ namespace le7
                         // checkedOutList.
                         unmodifiedPackages.UnionWith(b);
                         unmodifiedPackages.ExceptWith(Wgh.zgc.Select<vzf.wzO, System.Guid>(packageInfo, (vzf.wzO info) => info.PackageId));
-                        IEnumerable<vB3.EBV> tInfos = teamController.evWh(b);
+                        IEnumerable<Quaratia.Platform.TeamStatus.TeamItemStatus> tInfos = teamController.evWh(b);
                         List<string> locked = new List<string>();
-                        foreach (vB3.EBV current in tInfos)
+                        foreach (Quaratia.Platform.TeamStatus.TeamItemStatus current in tInfos)
                         {
                             System.Guid packageId = current.PackageId;
-                            // f02h packages are checked out and also listed as conflicts to
-                            // report. Packages that pass neither f02h nor C02q are checked out
+                            // CanCheckOut packages are checked out and also listed as conflicts to
+                            // report. Packages that pass neither CanCheckOut nor IsCheckedOutByOther are checked out
                             // without a report.
-                            if (current.f02h())
+                            if (current.CanCheckOut)
                             {
                                 teamController.pvmI(current.PackageId);
                                 checkedOutList.Add(packageId);
                             }
                             else
                             {
-                                if (current.C02q())
+                                if (current.IsCheckedOutByOther)
                                 {
                                     // Locks held by others go into a single message. Locks failing
-                                    // H02y are offered for a forced break.
-                                    if (current.H02y())
+                                    // IsUnsafeOrConflicted are offered for a forced break.
+                                    if (current.IsUnsafeOrConflicted)
                                     {
                                         locked.Add(((Ppf.opO)a).rCA5().Wm04(packageId).rmhH());
                                     }
@@ -646,8 +646,8 @@ namespace le7
             }
             ((Ppf.opO)client).PCAU().Team.nvsU();
             qoX.Dop.Y9a teamController = ((Ppf.opO)client).PCAU().Team;
-            // Only packages that pass T02x are kept, so the undo list can end up empty.
-            packageIds = FilterPackages(teamController, packageIds, (vB3.EBV t) => t.T02x());
+            // Only packages that pass CanUndoCheckOut are kept, so the undo list can end up empty.
+            packageIds = FilterPackages(teamController, packageIds, (Quaratia.Platform.TeamStatus.TeamItemStatus t) => t.CanUndoCheckOut);
             ((Ppf.opO)client).CommitOuterObject(true);
             teamController.jvmC(packageIds, false);
             try
@@ -714,11 +714,11 @@ namespace le7
                 {
                     System.Guid current = enumerator.Current;
                     flag = true;
-                    vB3.EBV eBV = ((Ppf.opO)a).PCAU().Team.BvsA(current);
+                    Quaratia.Platform.TeamStatus.TeamItemStatus eBV = ((Ppf.opO)a).PCAU().Team.BvsA(current);
                     vzf.wzO fileInfo = ((Ppf.opO)a).rCA5().Wm04(current);
                     // Each file is keyed by its file info. Two ids that map to the same file info
                     // overwrite each other, so the last one wins.
-                    optionals[fileInfo] = eBV.c02l().fsU4();
+                    optionals[fileInfo] = eBV.Status.fsU4();
                 }
             }
             // With no conflicts there is no dialog and the result is OK with empty lists. The
@@ -752,7 +752,7 @@ namespace le7
                     System.Guid current = enumerator.Current;
                     flag = true;
                     vzf.wzO fileInfo = ((Ppf.opO)client).rCA5().Wm04(current);
-                    vB3.EBV eBV = ((Ppf.opO)client).PCAU().Team.BvsA(current);
+                    Quaratia.Platform.TeamStatus.TeamItemStatus eBV = ((Ppf.opO)client).PCAU().Team.BvsA(current);
                     vzf.wzO key = fileInfo;
                     string owner;
                     // When owners are not shown, the dialog is built for a forced lock break, and
@@ -763,7 +763,7 @@ namespace le7
                     }
                     else
                     {
-                        owner = eBV.c02l().esUd().dsYM();
+                        owner = eBV.Status.esUd().dsYM();
                     }
                     optionals[key] = owner;
                 }
@@ -792,7 +792,7 @@ namespace le7
                     System.Guid current = enumerator.Current;
                     flag = true;
                     vzf.wzO fileInfo = ((Ppf.opO)client).rCA5().Wm04(current);
-                    optionals[fileInfo] = ((Ppf.opO)client).PCAU().Team.BvsA(current).c02l().esUd().dsYM();
+                    optionals[fileInfo] = ((Ppf.opO)client).PCAU().Team.BvsA(current).Status.esUd().dsYM();
                 }
             }
             if (flag)
@@ -874,13 +874,13 @@ namespace le7
             qoX.Dop.Y9a teamController = ((Ppf.opO)a).PCAU().Team;
             foreach (System.Guid current in b)
             {
-                vB3.EBV eBV = teamController.BvsA(current);
+                Quaratia.Platform.TeamStatus.TeamItemStatus eBV = teamController.BvsA(current);
                 // Ids with no team status are skipped, and end up in neither output list.
                 if (eBV != null)
                 {
-                    // Packages that pass Y02P go to the output without asking. The rest are listed
+                    // Packages that pass CanSubmit go to the output without asking. The rest are listed
                     // in the overwrite dialog.
-                    if (eBV.Y02P())
+                    if (eBV.CanSubmit)
                     {
                         list3.Add(current);
                     }
@@ -891,7 +891,7 @@ namespace le7
                     }
                 }
             }
-            // d is set before the dialog, so after a cancel it still holds the Y02P packages.
+            // d is set before the dialog, so after a cancel it still holds the CanSubmit packages.
             d = list3;
             if (list2.Count > 0)
             {
@@ -899,7 +899,7 @@ namespace le7
                 if (dialog.Khp2() == Quaratia.Platform.AxDialogResult.OK)
                 {
                     List<System.Guid> ignorePkgIds = Wgh.zgc.ITqD<System.Guid>(dialog.FM1N());
-                    // If the dialog selects nothing, OK is returned and d keeps only the Y02P
+                    // If the dialog selects nothing, OK is returned and d keeps only the CanSubmit
                     // packages.
                     if (ignorePkgIds.Count == 0)
                     {
@@ -1014,7 +1014,7 @@ namespace le7
         }
 
         // Keep the packages whose team status passes the test.
-        private static IEnumerable<System.Guid> FilterPackages(object team, IEnumerable<System.Guid> packageIds, Predicate<vB3.EBV> test)
+        private static IEnumerable<System.Guid> FilterPackages(object team, IEnumerable<System.Guid> packageIds, Predicate<Quaratia.Platform.TeamStatus.TeamItemStatus> test)
         {
             qoX.Dop.Y9a teamController = (qoX.Dop.Y9a)team;
             // ITqD is called on the filtered result, so the test runs once here. Later enumeration
@@ -1025,14 +1025,14 @@ namespace le7
         // Convert the package's team status to a state number.
         public static int zyl0(object a, System.Guid b)
         {
-            vB3.EBV teamStatus = ((Ppf.opO)a).PCAU().Team.BvsA(b);
-            // Checks are made in order, and the first that passes decides: q02J gives 1, f02h
-            // gives 5, H02y gives 3, Q02s gives 6, anything else 0. A status that passes both q02J
-            // and f02h gives 1.
-            return (teamStatus.q02J() ? 1 :
-                (teamStatus.f02h() ? 5 :
-                (teamStatus.H02y() ? 3 :
-                (teamStatus.Q02s() ? 6 :
+            Quaratia.Platform.TeamStatus.TeamItemStatus teamStatus = ((Ppf.opO)a).PCAU().Team.BvsA(b);
+            // Checks are made in order, and the first that passes decides: IsCheckedOut gives 1, CanCheckOut
+            // gives 5, IsUnsafeOrConflicted gives 3, IsNew gives 6, anything else 0. A status that passes both IsCheckedOut
+            // and CanCheckOut gives 1.
+            return (teamStatus.IsCheckedOut ? 1 :
+                (teamStatus.CanCheckOut ? 5 :
+                (teamStatus.IsUnsafeOrConflicted ? 3 :
+                (teamStatus.IsNew ? 6 :
                 0))));
         }
 
@@ -1065,13 +1065,13 @@ namespace le7
                     text = hVv.VV2.DT1g(FxDB.bJku(201998));
                     Jr9.brh<string> brh = new Jr9.brh<string>();
                     bool flag = false;
-                    using (IEnumerator<vB3.EBV> enumerator = teamController.svWq().GetEnumerator())
+                    using (IEnumerator<Quaratia.Platform.TeamStatus.TeamItemStatus> enumerator = teamController.svWq().GetEnumerator())
                     {
                         while (enumerator.MoveNext())
                         {
-                            vB3.EBV current = enumerator.Current;
+                            Quaratia.Platform.TeamStatus.TeamItemStatus current = enumerator.Current;
                             flag = true;
-                            string text2 = current.c02l().esUd().dsYM();
+                            string text2 = current.Status.esUd().dsYM();
                             // Each owner name is listed once, even when they hold several
                             // packages.
                             if (!brh.Contains(text2))

@@ -109,11 +109,11 @@ public partial class Dop
             Vvs5(wxDc.FxDB.bJku(361596));
             BvsF();
             rvWX(true);
-            XvBG = new Dictionary<Guid, vB3.EBV>();
+            XvBG = new Dictionary<Guid, Quaratia.Platform.TeamStatus.TeamItemStatus>();
             Hvmi(false, null);
             if (OvBE.Count == 0)
             {
-                OvBE = new Dictionary<Guid, vB3.EBV>(XvBG);
+                OvBE = new Dictionary<Guid, Quaratia.Platform.TeamStatus.TeamItemStatus>(XvBG);
             }
             Wvmc(true);
         }
@@ -152,34 +152,34 @@ public partial class Dop
             // Compares the previous snapshot (OvBE) with the fresh one (XvBG). A group missing
             // from the new snapshot, or whose state differs, is reported as StatusChanged. The
             // group returned by Q09P is always skipped.
-            foreach (vB3.EBV previous in OvBE.Values)
+            foreach (Quaratia.Platform.TeamStatus.TeamItemStatus previous in OvBE.Values)
             {
                 if (previous.PackageId == hvBP.Q09P().PackageId)
                 {
                     continue;
                 }
 
-                if (!XvBG.TryGetValue(previous.PackageId, out vB3.EBV current))
+                if (!XvBG.TryGetValue(previous.PackageId, out Quaratia.Platform.TeamStatus.TeamItemStatus current))
                 {
                     vvBI.Add(new oP8.sPq<Guid, TeamPackageAction>(previous.PackageId, TeamPackageAction.StatusChanged));
 
                     if (updateAll)
                     {
-                        HvBV[previous.PackageId] = ovsp(previous.PackageId, previous.c02l().vsUQ());
+                        HvBV[previous.PackageId] = ovsp(previous.PackageId, previous.Status.vsUQ());
                     }
                     continue;
                 }
 
                 // Even with equal snapshots, when HsNr reports an update the group is still
                 // reported if its tracked state in HvBV differs from the previous one.
-                if (!previous.b0Vj(current))
+                if (!previous.DiffersFrom(current))
                 {
                     if (!updateAll)
                     {
                         continue;
                     }
 
-                    if (!HvBV.TryGetValue(previous.PackageId, out vB3.EBV tracked) || !tracked.b0Vj(previous))
+                    if (!HvBV.TryGetValue(previous.PackageId, out Quaratia.Platform.TeamStatus.TeamItemStatus tracked) || !tracked.DiffersFrom(previous))
                     {
                         continue;
                     }
@@ -189,7 +189,7 @@ public partial class Dop
 
                 if (updateAll)
                 {
-                    HvBV[previous.PackageId] = ovsp(previous.PackageId, previous.c02l().vsUQ());
+                    HvBV[previous.PackageId] = ovsp(previous.PackageId, previous.Status.vsUQ());
                 }
             }
 
@@ -201,7 +201,7 @@ public partial class Dop
 
                 if (updateAll)
                 {
-                    HvBV[packageId] = ovsp(packageId, mvmM(packageId).c02l().vsUQ());
+                    HvBV[packageId] = ovsp(packageId, mvmM(packageId).Status.vsUQ());
                 }
             }
 
@@ -214,7 +214,7 @@ public partial class Dop
 
             // OvBE becomes a copy of the new snapshot, so the next pass compares against it. XvBG
             // is set to null so BvsA falls back to OvBE.
-            OvBE = new Dictionary<Guid, vB3.EBV>(XvBG);
+            OvBE = new Dictionary<Guid, Quaratia.Platform.TeamStatus.TeamItemStatus>(XvBG);
             vvBI.Clear();
             XvBG = null;
 
@@ -243,23 +243,23 @@ public partial class Dop
                     continue;
                 }
 
-                vB3.EBV item = mvmM(entry.Key);
+                Quaratia.Platform.TeamStatus.TeamItemStatus item = mvmM(entry.Key);
 
                 // A group not in changes and still Unlocked has nothing new and is skipped; only
                 // changed or locked groups are recomputed.
-                if (!changes.ContainsKey(entry.Key) && item.W02G() == TeamLockType.None)
+                if (!changes.ContainsKey(entry.Key) && item.LockType == TeamLockType.None)
                 {
                     continue;
                 }
 
-                vB3.EBV state = ovsp(entry.Key, entry.Value.c02l().vsUQ());
+                Quaratia.Platform.TeamStatus.TeamItemStatus state = ovsp(entry.Key, entry.Value.Status.vsUQ());
 
-                HvBV.TryGetValue(entry.Key, out vB3.EBV tracked);
+                HvBV.TryGetValue(entry.Key, out Quaratia.Platform.TeamStatus.TeamItemStatus tracked);
 
-                // A notification goes out only when no state is tracked yet or b0Vj reports a
+                // A notification goes out only when no state is tracked yet or DiffersFrom reports a
                 // difference from the recomputed state. That keeps repeated polls from re-raising
                 // the same status.
-                if (tracked == null || tracked.b0Vj(state))
+                if (tracked == null || tracked.DiffersFrom(state))
                 {
                     HvBV[entry.Key] = state;
                     actions.Add(new oP8.sPq<Guid, TeamPackageAction>(entry.Key, TeamPackageAction.StatusChanged));
@@ -282,43 +282,43 @@ public partial class Dop
         /// Builds a group's state from the repository item state. It is marked Unsafe when another
         /// party holds the lock, or when JsY4 holds together with wsYP or vsYa.
         /// </summary>
-        private vB3.EBV ovsp(Guid packageId, string[] paths)
+        private Quaratia.Platform.TeamStatus.TeamItemStatus ovsp(Guid packageId, string[] paths)
         {
             var lockedElsewhere = JvWY().r0Vk(packageId);
             var itemState = cvWj().ssS1(packageId, paths, ivWS(), lockedElsewhere);
             
-            var result = new vB3.EBV();
-            result.I02Z(itemState);
+            var result = new Quaratia.Platform.TeamStatus.TeamItemStatus();
+            result.Status = itemState;
 
             result.PackageId = packageId;
 
             if (lockedElsewhere)
             {
-                result.b02E(TeamLockType.Unsafe);
+                result.LockType = TeamLockType.Unsafe;
             }
             else if (itemState.esUd().JsY4() && (itemState.esUd().wsYP() || itemState.esUd().vsYa()))
             {
-                result.b02E(TeamLockType.Unsafe);
+                result.LockType = TeamLockType.Unsafe;
             }
 
             return result;
         }
-        public IEnumerable<vB3.EBV> NvsX()
+        public IEnumerable<Quaratia.Platform.TeamStatus.TeamItemStatus> NvsX()
         {
-            return Wgh.zgc.Select(Wgh.zgc.Select(hvBP.Q09P().Dm0R(), new YgM.igb<vzf.wzO, ahd<vzf.wzO, vB3.EBV>>(VvWV)), new YgM.igb<ahd<vzf.wzO, vB3.EBV>, vB3.EBV>(pair => pair.q0VR));
+            return Wgh.zgc.Select(Wgh.zgc.Select(hvBP.Q09P().Dm0R(), new YgM.igb<vzf.wzO, ahd<vzf.wzO, Quaratia.Platform.TeamStatus.TeamItemStatus>>(VvWV)), new YgM.igb<ahd<vzf.wzO, Quaratia.Platform.TeamStatus.TeamItemStatus>, Quaratia.Platform.TeamStatus.TeamItemStatus>(pair => pair.q0VR));
         }
         /// <summary>The entries of the document's packages that another user holds locked (checked out).</summary>
-        public IEnumerable<vB3.EBV> svWq()
+        public IEnumerable<Quaratia.Platform.TeamStatus.TeamItemStatus> svWq()
         {
-            return Wgh.zgc.bTuF(NvsX(), entry => entry.C02q());
+            return Wgh.zgc.bTuF(NvsX(), entry => entry.IsCheckedOutByOther);
         }
         /// <summary>
         /// Reads from XvBG while a refresh snapshot is being built, otherwise from OvBE. An unknown
         /// group gets a default state: New, with no lock.
         /// </summary>
-        public vB3.EBV BvsA(Guid packageId)
+        public Quaratia.Platform.TeamStatus.TeamItemStatus BvsA(Guid packageId)
         {
-            vB3.EBV item = null;
+            Quaratia.Platform.TeamStatus.TeamItemStatus item = null;
 
             if (XvBG == null)
             {
@@ -334,7 +334,7 @@ public partial class Dop
                 return item;
             }
 
-            item = new vB3.EBV();
+            item = new Quaratia.Platform.TeamStatus.TeamItemStatus();
             item.PackageId = packageId;
 
             var itemState = new cw3.twV();
@@ -344,7 +344,7 @@ public partial class Dop
             lockInfo.osYu(RepositoryLockType.None);
             itemState.QsU9(lockInfo);
 
-            item.I02Z(itemState);
+            item.Status = itemState;
 
             return item;
         }
@@ -373,12 +373,12 @@ public partial class Dop
 
                     // XvBG must exist while Hvmi fills it; the snapshot is then copied into OvBE
                     // and XvBG is reset to null, which makes BvsA read from OvBE from here on.
-                    XvBG = new Dictionary<Guid, vB3.EBV>();
+                    XvBG = new Dictionary<Guid, Quaratia.Platform.TeamStatus.TeamItemStatus>();
                     vvBI.Clear();
 
                     Hvmi(false, null);
 
-                    OvBE = new Dictionary<Guid, vB3.EBV>(XvBG);
+                    OvBE = new Dictionary<Guid, Quaratia.Platform.TeamStatus.TeamItemStatus>(XvBG);
                     XvBG = null;
 
                     // Tracked states from a previously opened project must not survive into this
@@ -554,9 +554,9 @@ public partial class Dop
         /// <summary>
         /// HvBV takes priority; otherwise BvsA supplies the snapshot state or a default.
         /// </summary>
-        public vB3.EBV mvmM(Guid packageId)
+        public Quaratia.Platform.TeamStatus.TeamItemStatus mvmM(Guid packageId)
         {
-            if (!HvBV.TryGetValue(packageId, out vB3.EBV item))
+            if (!HvBV.TryGetValue(packageId, out Quaratia.Platform.TeamStatus.TeamItemStatus item))
             {
                 return BvsA(packageId);
             }
@@ -566,7 +566,7 @@ public partial class Dop
 
         public IconModifierType Yvmy(System.Guid packageId)
         {
-            return mvmM(packageId).P0VL();
+            return mvmM(packageId).GetIconModifier();
         }
     }
 }

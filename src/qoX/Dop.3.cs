@@ -28,9 +28,9 @@ namespace qoX
 
             private static bool tvBx;
 
-            private Dictionary<Guid, vB3.EBV> XvBG;
+            private Dictionary<Guid, Quaratia.Platform.TeamStatus.TeamItemStatus> XvBG;
 
-            private Dictionary<Guid, vB3.EBV> OvBE;
+            private Dictionary<Guid, Quaratia.Platform.TeamStatus.TeamItemStatus> OvBE;
 
             private readonly List<oP8.sPq<Guid, TeamPackageAction>> vvBI;
 
@@ -50,7 +50,7 @@ namespace qoX
 
             private LO1.jO5 xvBZ;
 
-            private readonly Dictionary<Guid, vB3.EBV> HvBV;
+            private readonly Dictionary<Guid, Quaratia.Platform.TeamStatus.TeamItemStatus> HvBV;
 
             private bool DvBb;
 
@@ -121,13 +121,13 @@ namespace qoX
             public Y9a(Dop parent)
             {
                 VxDz.txDm.oWct5B();
-                OvBE = new Dictionary<Guid, vB3.EBV>();
+                OvBE = new Dictionary<Guid, Quaratia.Platform.TeamStatus.TeamItemStatus>();
                 vvBI = new List<oP8.sPq<Guid, TeamPackageAction>>();
                 hvBo = new global::Events.WeakEvent<Ooe.aoK>();
                 GvB8 = new global::Events.WeakEvent<EventArgs>();
                 gvBd = new global::Events.WeakEvent<Quaratia.Team.TeamPackageActionsEventArgs>();
                 QvB9 = new rVz.qVm();
-                HvBV = new Dictionary<Guid, vB3.EBV>();
+                HvBV = new Dictionary<Guid, Quaratia.Platform.TeamStatus.TeamItemStatus>();
                 PvBn = true;
                 hvBP = parent;
                 // The handler is registered at construction, so the parent raises change events to
@@ -296,9 +296,9 @@ namespace qoX
             selectedIds = null;
         }
 
-        private ahc<KeyValuePair<UzB.xzo, object>, vB3.EBV> s09J(KeyValuePair<UzB.xzo, object> entry)
+        private ahc<KeyValuePair<UzB.xzo, object>, Quaratia.Platform.TeamStatus.TeamItemStatus> s09J(KeyValuePair<UzB.xzo, object> entry)
         {
-            return new ahc<KeyValuePair<UzB.xzo, object>, vB3.EBV>(entry, Team.BvsA(entry.Key.Emhw()));
+            return new ahc<KeyValuePair<UzB.xzo, object>, Quaratia.Platform.TeamStatus.TeamItemStatus>(entry, Team.BvsA(entry.Key.Emhw()));
         }
 
         internal static bool Kyc6()

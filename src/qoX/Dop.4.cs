@@ -26,24 +26,24 @@ namespace qoX
 
                 Guid id;
                 TtF.CommunityLoginForQuaratia info;
-                if (status.f02h())
+                if (status.CanCheckOut)
                 {
-                    id = status.c02l().nsUx();
+                    id = status.Status.nsUx();
                     info = DvI.Yv1.Xv14(id);
                     if (info == null)
                     {
                         info = new TtF.CommunityLoginForQuaratia();
-                        info.name = status.c02l().fsU4();
+                        info.name = status.Status.fsU4();
                     }
                 }
                 else
                 {
-                    id = status.c02l().esUd().KsYG();
+                    id = status.Status.esUd().KsYG();
                     info = DvI.Yv1.Xv14(id);
                     if (info == null)
                     {
                         info = new TtF.CommunityLoginForQuaratia();
-                        info.name = status.c02l().esUd().lsY1();
+                        info.name = status.Status.esUd().lsY1();
                     }
                 }
 
@@ -233,12 +233,12 @@ namespace qoX
                 }
 
                 Jr9.brh<Guid> candidates = new Jr9.brh<Guid>();
-                // Candidates are packages of either of two kinds whose status passes Q02s.
+                // Candidates are packages of either of two kinds whose status passes IsNew.
                 foreach (var package in hvBP.Q09P().Dm0R())
                 {
                     if (package.gmh8() == wxDc.FxDB.bJku(13500) || package.gmh8() == wxDc.FxDB.bJku(2338))
                     {
-                        if (BvsA(package.PackageId).Q02s())
+                        if (BvsA(package.PackageId).IsNew)
                         {
                             candidates.Add(package.PackageId);
                         }
@@ -251,7 +251,7 @@ namespace qoX
                     if (package.gmh8() == wxDc.FxDB.bJku(13500))
                     {
                         var status = BvsA(package.PackageId);
-                        if (status.Q02s())
+                        if (status.IsNew)
                         {
                             var node = hvBP.Q09P().Sitemap.C016(package.PackageId);
                             if (node != null)
@@ -260,7 +260,7 @@ namespace qoX
                                 {
                                     var childId = hvBP.Q09P().Sitemap.SCay(child);
                                     var childStatus = BvsA(childId);
-                                    if (childStatus.v02W() || childStatus.C02q())
+                                    if (childStatus.IsConflicted || childStatus.IsCheckedOutByOther)
                                     {
                                         // A qualifying package is added to the caller's list once,
                                         // on the first matching child; break avoids duplicates
@@ -456,7 +456,7 @@ namespace qoX
             /// <summary>
             /// Updates the given packages: pushes local design-document changes, updates from the
             /// server, syncs the design document, then reports which of the requested packages pass
-            /// f02h. Always returns true.
+            /// CanCheckOut. Always returns true.
             /// </summary>
             public bool gvmO(IEnumerable<Guid> packageIds, out IEnumerable<Guid> updatedIds, out IEnumerable<vzf.wzO> updatedPackages)
             {
@@ -474,8 +474,8 @@ namespace qoX
                 var pkgIdSet = new Jr9.brh<Guid>(packageIds);
                 var updatedList = dDocRefUpdatedList.Where(x => pkgIdSet.Contains(x.PackageId));
                 // The server update runs if either design-document copy has updated packages or
-                // any requested package passes f02h, and only when Jvmx did not already update.
-                if (!(Wgh.zgc.IsEmpty(dDocNewUpdatedList) && Wgh.zgc.IsEmpty(dDocRefUpdatedList)) || pkgIdSet.Any(x => BvsA(x).f02h()))
+                // any requested package passes CanCheckOut, and only when Jvmx did not already update.
+                if (!(Wgh.zgc.IsEmpty(dDocNewUpdatedList) && Wgh.zgc.IsEmpty(dDocRefUpdatedList)) || pkgIdSet.Any(x => BvsA(x).CanCheckOut))
                 {
                     Vvs5(wxDc.FxDB.bJku(362284));
                     if (Wgh.zgc.qTOt(pkgIds))
@@ -498,7 +498,7 @@ namespace qoX
                 var p = !Wgh.zgc.PTqx(dDocNewUpdatedList) ? new List<Guid>() : dDocNewUpdatedList.Select(n1 => n1.PackageId).ToList();
                 if (!Wgh.zgc.qTOt(pkgIds))
                 {
-                    p.AddRange(Wgh.zgc.bTuF(pkgIds, (id) => BvsA(id).f02h()));
+                    p.AddRange(Wgh.zgc.bTuF(pkgIds, (id) => BvsA(id).CanCheckOut));
                 }
 
                 if (Wgh.zgc.PTqx(p))
@@ -510,7 +510,7 @@ namespace qoX
                 foreach (var packageId in pkgIdSet)
                 {
                     var status = BvsA(packageId);
-                    if (status != null && status.f02h())
+                    if (status != null && status.CanCheckOut)
                     {
                         updated.Add(packageId);
                     }
@@ -535,7 +535,7 @@ namespace qoX
             }
 
             /// <summary>
-            /// Updates from the server when the design-document status passes j020. Both documents
+            /// Updates from the server when the design-document status passes IsContentModified. Both documents
             /// are loaded only if that update ran or the updated copy is newer than the reference;
             /// otherwise empty lists and null documents are returned.
             /// </summary>
@@ -545,7 +545,7 @@ namespace qoX
                 Vvs5(wxDc.FxDB.bJku(362414));
 
                 IEnumerable<Guid> pkgIds = null;
-                if (BvsA(hvBP.Q09P().PackageId).j020())
+                if (BvsA(hvBP.Q09P().PackageId).IsContentModified)
                 {
                     cvWj().LsS4(IvBQ.Path, ivWS());
                     pkgIds = cvWj().Update(ivWS());

@@ -69,17 +69,17 @@ namespace qoX
 						}
 						Guid packageId = id;
 						guids.Add(packageId);
-						vB3.EBV newEntry = new vB3.EBV();
+						Quaratia.Platform.TeamStatus.TeamItemStatus newEntry = new Quaratia.Platform.TeamStatus.TeamItemStatus();
 						newEntry.PackageId = packageId;
-						newEntry.I02Z(statusOnServerIncludeDeleted);
-						vB3.EBV oldEntry;
+						newEntry.Status = statusOnServerIncludeDeleted;
+						Quaratia.Platform.TeamStatus.TeamItemStatus oldEntry;
 						if (XvBG.TryGetValue(packageId, out oldEntry))
 						{
-							// Events fire only when b0Vj reports a difference, and a package that
+							// Events fire only when DiffersFrom reports a difference, and a package that
 							// became Deleted is raised as Removed rather than StatusChanged.
-							if (oldEntry.b0Vj(newEntry))
+							if (oldEntry.DiffersFrom(newEntry))
 							{
-								if (newEntry.c02l().csUg() != RepositoryItemState.Deleted)
+								if (newEntry.Status.csUg() != RepositoryItemState.Deleted)
 								{
 									rvsN(new Quaratia.Team.TeamPackageActionsEventArgs(packageId, TeamPackageAction.StatusChanged, false));
 								}
@@ -93,11 +93,11 @@ namespace qoX
 								// A full refresh keeps the locally known lock and its holder from
 								// the old entry; a pass with onlyGetUptodate set replaces the
 								// entry with server data alone.
-								newEntry.c02l().HsU1(oldEntry.c02l().zsU3());
-								if (oldEntry.c02l().esUd().vsYR())
+								newEntry.Status.HsU1(oldEntry.Status.zsU3());
+								if (oldEntry.Status.esUd().vsYR())
 								{
-									newEntry.c02l().Locked = oldEntry.c02l().Locked;
-									newEntry.c02l().QsU9(oldEntry.c02l().esUd());
+									newEntry.Status.Locked = oldEntry.Status.Locked;
+									newEntry.Status.QsU9(oldEntry.Status.esUd());
 								}
 							}
 							XvBG[packageId] = newEntry;
@@ -130,8 +130,8 @@ namespace qoX
 				{
 					if (hvBP.Q09P().Wm04(id) != null)
 					{
-						vB3.EBV entry = BvsA(id);
-						if (entry.f02h())
+						Quaratia.Platform.TeamStatus.TeamItemStatus entry = BvsA(id);
+						if (entry.CanCheckOut)
 						{
 							list.Add(entry.PackageId);
 						}
@@ -151,8 +151,8 @@ namespace qoX
 				{
 					if (hvBP.Q09P().Wm04(id) != null)
 					{
-						vB3.EBV entry = BvsA(id);
-						if (entry != null && entry.f02h())
+						Quaratia.Platform.TeamStatus.TeamItemStatus entry = BvsA(id);
+						if (entry != null && entry.CanCheckOut)
 						{
 							list.Add(id);
 						}
@@ -169,7 +169,7 @@ namespace qoX
 				}
 				// Entries are read from XvBG before the status refresh at the end replaces them;
 				// an id missing from XvBG throws KeyNotFoundException here.
-				List<vB3.EBV> entries = new List<vB3.EBV>();
+				List<Quaratia.Platform.TeamStatus.TeamItemStatus> entries = new List<Quaratia.Platform.TeamStatus.TeamItemStatus>();
 				foreach (Guid id in packageIds)
 				{
 					entries.Add(XvBG[id]);
@@ -182,13 +182,13 @@ namespace qoX
 				bvWi(packageIds, loaded, current, current);
 				SaveDesignDocument();
 				loaded.Dispose();
-				foreach (vB3.EBV entry in entries)
+				foreach (Quaratia.Platform.TeamStatus.TeamItemStatus entry in entries)
 				{
-					string path = AwX.Lwp.GetItemName(entry.c02l().nsU7());
-					string firstPathPart = Wgh.zgc.First<string>(entry.c02l().nsU7());
-					string firstStatusPart = Wgh.zgc.First<string>(entry.c02l().vsUQ());
+					string path = AwX.Lwp.GetItemName(entry.Status.nsU7());
+					string firstPathPart = Wgh.zgc.First<string>(entry.Status.nsU7());
+					string firstStatusPart = Wgh.zgc.First<string>(entry.Status.vsUQ());
 					CvWu(path, firstPathPart, firstStatusPart);
-					cvWj().UsSG(entry.c02l().vsUQ(), ivWS(), false);
+					cvWj().UsSG(entry.Status.vsUQ(), ivWS(), false);
 				}
 				SvmD(packageIds);
 				Hvmi(false, null);
@@ -200,7 +200,7 @@ namespace qoX
 				{
 					return;
 				}
-				List<vB3.EBV> entries = new List<vB3.EBV>();
+				List<Quaratia.Platform.TeamStatus.TeamItemStatus> entries = new List<Quaratia.Platform.TeamStatus.TeamItemStatus>();
 				foreach (Guid id in packageIds)
 				{
 					entries.Add(XvBG[id]);
@@ -213,7 +213,7 @@ namespace qoX
 				loaded.Dispose();
 				// Same steps as qvmk, but all status paths are passed to esSO in a single call
 				// instead of copying files one by one.
-				cvWj().esSO(Wgh.zgc.Select<vB3.EBV, string[]>(entries, entry => entry.c02l().vsUQ()), ivWS());
+				cvWj().esSO(Wgh.zgc.Select<Quaratia.Platform.TeamStatus.TeamItemStatus, string[]>(entries, entry => entry.Status.vsUQ()), ivWS());
 				SvmD(packageIds);
 				Hvmi(false, null);
 			}
@@ -224,17 +224,17 @@ namespace qoX
 				{
 					return;
 				}
-				List<vB3.EBV> entries = new List<vB3.EBV>();
+				List<Quaratia.Platform.TeamStatus.TeamItemStatus> entries = new List<Quaratia.Platform.TeamStatus.TeamItemStatus>();
 				foreach (Guid id in packageIds)
 				{
 					entries.Add(XvBG[id]);
 				}
-				foreach (vB3.EBV entry in entries)
+				foreach (Quaratia.Platform.TeamStatus.TeamItemStatus entry in entries)
 				{
-					cvWj().UsSG(entry.c02l().vsUQ(), ivWS(), true);
-					// When R02i is false, every id in packageIds is marked Unsafe, not just this
+					cvWj().UsSG(entry.Status.vsUQ(), ivWS(), true);
+					// When CanCheckIn is false, every id in packageIds is marked Unsafe, not just this
 					// entry's; this runs once per such entry.
-					if (!entry.R02i())
+					if (!entry.CanCheckIn)
 					{
 						wvmE(packageIds);
 					}
@@ -248,10 +248,10 @@ namespace qoX
 				List<string[]> paths = new List<string[]>();
 				foreach (Guid id in packageIds)
 				{
-					vB3.EBV entry = BvsA(id);
-					// Entries that are missing, or for which Q02s is true, are skipped; Lock is
+					Quaratia.Platform.TeamStatus.TeamItemStatus entry = BvsA(id);
+					// Entries that are missing, or for which IsNew is true, are skipped; Lock is
 					// still called even if the list ends up empty.
-					if (entry != null && !entry.Q02s())
+					if (entry != null && !entry.IsNew)
 					{
 						string[] path = GetPackagePath(id, null);
 						paths.Add(path);
@@ -267,13 +267,13 @@ namespace qoX
 				List<string[]> paths = new List<string[]>();
 				foreach (Guid id in packageIds)
 				{
-					vB3.EBV entry = BvsA(id);
-					if (entry != null && !entry.Q02s())
+					Quaratia.Platform.TeamStatus.TeamItemStatus entry = BvsA(id);
+					if (entry != null && !entry.IsNew)
 					{
 						string[] path = GetPackagePath(id, null);
-						// Only entries where q02J is true are sent to the server, but the local
+						// Only entries where IsCheckedOut is true are sent to the server, but the local
 						// lock is cleared for every entry that passes the check above.
-						if (entry.q02J())
+						if (entry.IsCheckedOut)
 						{
 							paths.Add(path);
 						}
@@ -302,7 +302,7 @@ namespace qoX
 			{
 				foreach (Guid id in packageIds)
 				{
-					BvsA(id).b02E(TeamLockType.Unsafe);
+					BvsA(id).LockType = TeamLockType.Unsafe;
 					JvWY().l0V3(id);
 				}
 				Wvmc(true);
@@ -321,12 +321,12 @@ namespace qoX
 				bool changed = false;
 				foreach (Guid id in packageIds)
 				{
-					vB3.EBV entry = BvsA(id);
+					Quaratia.Platform.TeamStatus.TeamItemStatus entry = BvsA(id);
 					// The state is rewritten and a notification sent only for a package that has a
 					// lock, so Wvmc runs only when something changed.
-					if (entry.W02G() != TeamLockType.None)
+					if (entry.LockType != TeamLockType.None)
 					{
-						entry.b02E(TeamLockType.None);
+						entry.LockType = TeamLockType.None;
 						JvWY().q0V1(id);
 						changed = true;
 					}
@@ -342,7 +342,7 @@ namespace qoX
 				using (d3M.d3i.Time(wxDc.FxDB.bJku(363020)))
 				{
 					Vvs5(wxDc.FxDB.bJku(363068));
-					IEnumerable<Guid> packageIds = Wgh.zgc.Select(Wgh.zgc.bTuF(NvsX(), entry => !entry.c02l().bserY), entry => entry.PackageId);
+					IEnumerable<Guid> packageIds = Wgh.zgc.Select(Wgh.zgc.bTuF(NvsX(), entry => !entry.Status.bserY), entry => entry.PackageId);
 					jvmC(packageIds, true);
 					Rvm2(OvB1.Path);
 					cvWj().CsSy(ivWS());
@@ -364,7 +364,7 @@ namespace qoX
 						{
 							// If options is false, the packages to copy are the ones whose bserY
 							// flag is set, and designPackageIds is used only for the empty check.
-							currentPackagesUnless = Wgh.zgc.ITqD(Wgh.zgc.Select(Wgh.zgc.bTuF(NvsX(), entry => entry.c02l().bserY), entry => entry.PackageId));
+							currentPackagesUnless = Wgh.zgc.ITqD(Wgh.zgc.Select(Wgh.zgc.bTuF(NvsX(), entry => entry.Status.bserY), entry => entry.PackageId));
 						}
 						else
 						{

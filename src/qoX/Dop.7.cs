@@ -73,11 +73,11 @@ namespace qoX
                 foreach (Guid id in delIds)
                 {
                     vzf.wzO package = hvBP.Q09P().Wm04(id);
-                    vB3.EBV state = BvsA(id);
+                    Quaratia.Platform.TeamStatus.TeamItemStatus state = BvsA(id);
                     string action;
-                    // Missing state or a Q02s state gets one label, and a modified state reuses
+                    // Missing state or an IsNew state gets one label, and a modified state reuses
                     // the add-count markup. Every other state is left out of the summary.
-                    if (state == null || state.Q02s())
+                    if (state == null || state.IsNew)
                     {
                         action = hVv.VV2.DT1g(wxDc.FxDB.bJku(363942));
                     }
@@ -327,7 +327,7 @@ namespace qoX
                 }
             }
 
-            public IEnumerable<vB3.EBV> evWh(IEnumerable<Guid> ids)
+            public IEnumerable<Quaratia.Platform.TeamStatus.TeamItemStatus> evWh(IEnumerable<Guid> ids)
             {
                 foreach (Guid id in ids)
                 {
@@ -336,7 +336,7 @@ namespace qoX
             }
 
             /// <summary>
-            /// Splits ids by BvsA(id).Q02s(). Ids where it is true go to addedIds, and the rest are
+            /// Splits ids by BvsA(id).IsNew. Ids where it is true go to addedIds, and the rest are
             /// returned. BvsA must not return null here.
             /// </summary>
             public IEnumerable<Guid> xvWM(IEnumerable<Guid> ids, out IEnumerable<Guid> addedIds)
@@ -345,7 +345,7 @@ namespace qoX
                 List<Guid> added = new List<Guid>();
                 foreach (Guid id in ids)
                 {
-                    if (BvsA(id).Q02s())
+                    if (BvsA(id).IsNew)
                     {
                         added.Add(id);
                     }

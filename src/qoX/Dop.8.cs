@@ -14,7 +14,7 @@ using Newtonsoft.Json.Linq;
 using pxsC;
 using rYS;
 using TYi;
-using vB3;
+using Quaratia.Platform.TeamStatus;
 using VJc;
 using VV5;
 using vzf;
@@ -102,11 +102,11 @@ namespace qoX
             }
 
             /// <summary>
-            /// False when any of j020, Q02s or g02w holds; otherwise the result of c02l().XsU6().
+            /// False when any of IsContentModified, IsNew or IsDeleted holds; otherwise the result of Status.XsU6().
             /// </summary>
-            private static bool tvWR(EBV paramPath) => paramPath.j020() || paramPath.Q02s() || paramPath.g02w()
+            private static bool tvWR(TeamItemStatus paramPath) => paramPath.IsContentModified || paramPath.IsNew || paramPath.IsDeleted
                                                            ? false
-                                                           : paramPath.c02l().XsU6();
+                                                           : paramPath.Status.XsU6();
 
             private void SyncDesignDocument(brh<Guid> checkedOutPagesMasters, IEnumerable<Guid> updatedPackages,
                 VJc.ProjectDocument workingDoc = null, VJc.ProjectDocument refDoc = null)
@@ -195,7 +195,7 @@ namespace qoX
                     // Three-way rule for each local id. If it is neither on the server nor in the
                     // base, the designer added it, so it is copied in. If it is not on the server
                     // but is in the base, the local copy is restored only for a start-setting page
-                    // or when BvsA reports j020(). If it is present on the server, it is left to
+                    // or when BvsA reports IsContentModified. If it is present on the server, it is left to
                     // the merges further down.
                     var addNewPkg = !oldSitemapIds.Contains(pkg) && !ancestorsIds.Contains(pkg);
                     if (addNewPkg)
@@ -221,7 +221,7 @@ namespace qoX
                     }
 
                     var ancestorPkg = this.BvsA(pkg);
-                    if (ancestorPkg.j020())
+                    if (ancestorPkg.IsContentModified)
                     {
                         latestDoc.AddDocumentFolder(pkg);
                         latestDoc.im0a(designPkg);
@@ -435,7 +435,7 @@ namespace qoX
 
             /// <summary>
             /// Gathers ids from the local sitemap children, the master children and DocumentFolderIds whose
-            /// BvsA entry reports q02J() or H02y().
+            /// BvsA entry reports IsCheckedOut or IsUnsafeOrConflicted.
             /// </summary>
             private brh<Guid> VvWg(VJc.ProjectDocument tempDoc)
             {
@@ -443,7 +443,7 @@ namespace qoX
                 foreach (var ancestorChildId in tempDoc.Sitemap.GetTopLevelIds())
                 {
                     var ancestorNode = this.BvsA(ancestorChildId);
-                    if (ancestorNode.q02J() || ancestorNode.H02y())
+                    if (ancestorNode.IsCheckedOut || ancestorNode.IsUnsafeOrConflicted)
                     {
                         modifiedServerPages.Add(ancestorChildId);
                     }
@@ -452,7 +452,7 @@ namespace qoX
                 foreach (var ancestorChildId in tempDoc.DefaultConfiguration.GetTopLevelIds())
                 {
                     var ancestorNode = this.BvsA(ancestorChildId);
-                    if (ancestorNode.q02J() || ancestorNode.H02y())
+                    if (ancestorNode.IsCheckedOut || ancestorNode.IsUnsafeOrConflicted)
                     {
                         modifiedServerPages.Add(ancestorChildId);
                     }
@@ -461,7 +461,7 @@ namespace qoX
                 foreach (var deleteId in tempDoc.DocumentFolderIds)
                 {
                     var ancestorNode = this.BvsA(deleteId);
-                    if (ancestorNode.q02J() || ancestorNode.H02y())
+                    if (ancestorNode.IsCheckedOut || ancestorNode.IsUnsafeOrConflicted)
                     {
                         modifiedServerPages.Add(deleteId);
                     }

@@ -281,9 +281,9 @@ namespace qoX
 				return Wgh.zgc.ITqD<TItem>(Wgh.zgc.TTqj<TItem, TKey>(Wgh.zgc.Select<System.Collections.Generic.KeyValuePair<int, TItem>, TItem>(ordered, toItem), state.selector));
 			}
 
-			private ahd<vzf.wzO, vB3.EBV> VvWV(vzf.wzO packageInfo)
+			private ahd<vzf.wzO, Quaratia.Platform.TeamStatus.TeamItemStatus> VvWV(vzf.wzO packageInfo)
 			{
-				return new ahd<vzf.wzO, vB3.EBV>(packageInfo, BvsA(packageInfo.PackageId));
+				return new ahd<vzf.wzO, Quaratia.Platform.TeamStatus.TeamItemStatus>(packageInfo, BvsA(packageInfo.PackageId));
 			}
 
 			private void EvW2(bool value)

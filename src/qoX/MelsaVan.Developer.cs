@@ -127,8 +127,8 @@ namespace qoX {
                         // Guid-valued entries are handled as document items, all others are cast
                         // to folders; the cast throws if an entry is neither.
                         if ((item is System.Guid)) {
-                            // Items for which BvsA(id).Q02s() is true are left unchanged.
-                            if ((BvsA(id).Q02s() == false)) {
+                            // Items for which BvsA(id).IsNew is true are left unchanged.
+                            if ((BvsA(id).IsNew == false)) {
                                 vzf.wzO targetItem = targetDoc.Wm04(id);
                                 vzf.wzO sourceItem = sourceDoc.Wm04(id);
                                 vzf.wzO baselineItem = baselineDoc.Wm04(id);

@@ -13,7 +13,7 @@ using CeA;
 using AppRuntime;
 using Quaratia.Team;
 using UVw;
-using vB3;
+using Quaratia.Platform.TeamStatus;
 using h49;
 using GnV;
 using h2J;
@@ -104,8 +104,8 @@ namespace sQ7
 			banner.gyIM(s2V());
 			Invalidate(true, false);
 			Content.Initialize();
-			EBV team = Client.PCAU().Team.BvsA(s2V());
-			Content.SetIsDirty(!team.Y02P());
+			TeamItemStatus team = Client.PCAU().Team.BvsA(s2V());
+			Content.SetIsDirty(!team.CanSubmit);
 		}
 
 		public Guid s2V()
@@ -146,8 +146,8 @@ namespace sQ7
 			}
 			banner.Visible = true;
 			banner.gyIM(s2V());
-			EBV team = Client.PCAU().Team.BvsA(s2V());
-			Content.SetIsDirty(!team.Y02P());
+			TeamItemStatus team = Client.PCAU().Team.BvsA(s2V());
+			Content.SetIsDirty(!team.CanSubmit);
 		}
 
 		private void OnTeamStatusChanged(object a, TeamPackageActionsEventArgs b)
@@ -160,9 +160,9 @@ namespace sQ7
 			if (Client.rCA5().Wm04(s2V()) != null)
 			{
 				banner.gyIM(s2V());
-				EBV team = Client.PCAU().Team.BvsA(s2V());
+				TeamItemStatus team = Client.PCAU().Team.BvsA(s2V());
 				rQu.ILayoutNode view = Content;
-				view.SetIsDirty(!(team.q02J() || team.H02y()));
+				view.SetIsDirty(!(team.IsCheckedOut || team.IsUnsafeOrConflicted));
 			}
 			else
 			{
@@ -189,15 +189,15 @@ namespace sQ7
 		private void OnBannerGetChanges(object a, EventArgs b)
 		{
 			Content.Initialize();
-			EBV team = Client.PCAU().Team.BvsA(s2V());
-			Content.SetIsDirty(!team.Y02P());
+			TeamItemStatus team = Client.PCAU().Team.BvsA(s2V());
+			Content.SetIsDirty(!team.CanSubmit);
 		}
 
 		private void OnBannerCheckOut(object a, EventArgs b)
 		{
 			Content.Initialize();
-			EBV team = Client.PCAU().Team.BvsA(s2V());
-			Content.SetIsDirty(!team.Y02P());
+			TeamItemStatus team = Client.PCAU().Team.BvsA(s2V());
+			Content.SetIsDirty(!team.CanSubmit);
 		}
 
 		public bool M2e()
@@ -224,18 +224,18 @@ namespace sQ7
 				return;
 			if (M2e())
 				return;
-			EBV team = Client.PCAU().Team.BvsA(s2V());
-			if (!team.Q02s() && !team.q02J() && !team.H02y())
+			TeamItemStatus team = Client.PCAU().Team.BvsA(s2V());
+			if (!team.IsNew && !team.IsCheckedOut && !team.IsUnsafeOrConflicted)
 				return;
 			wzO item = Client.rCA5().Wm04(s2V());
 			if (item == null)
 				return;
 			string text = item.rmhH();
-			// The message suffix depends on which status holds; Q02s or q02J take precedence over
-			// H02y.
-			if (team.Q02s() || team.q02J())
+			// The message suffix depends on which status holds; IsNew or IsCheckedOut take precedence over
+			// IsUnsafeOrConflicted.
+			if (team.IsNew || team.IsCheckedOut)
 				text = string.Concat(text, hVv.VV2.DT1g(wxDc.FxDB.bJku(32930)));
-			else if (team.H02y())
+			else if (team.IsUnsafeOrConflicted)
 				text = string.Concat(text, hVv.VV2.DT1g(wxDc.FxDB.bJku(32966)));
 			if (AppRuntime.AppHost.AskYesQuestion(string.Concat(text, wxDc.FxDB.bJku(2700), hVv.VV2.DT1g(wxDc.FxDB.bJku(33020))), AppRuntime.AppHost.DefaultCaption))
 				banner.FyIs();

@@ -418,7 +418,7 @@ namespace tHQ
                 // after the second separator there. Reordering that menu must keep these indices
                 // in step.
                 SxTg.ExTU teamMenu = this.JCQv().uW77()[4];
-                vB3.EBV state = this.Team.BvsA(page.WCEd());
+                Quaratia.Platform.TeamStatus.TeamItemStatus state = this.Team.BvsA(page.WCEd());
                 string pageName = global::MelsaVan.StringExtensions.Truncate(Client.rCA5().Wm04(page.WCEd()).rmhH(), 13, false);
                 // The same page name is used for all five captions. It is cut to 13 characters by
                 // DTs5.
@@ -427,11 +427,11 @@ namespace tHQ
                 teamMenu.UWoc()[12].Text = hVv.VV2.IT1i(wxDc.FxDB.bJku(22362), new object[] { pageName });
                 teamMenu.UWoc()[11].Text = hVv.VV2.IT1i(wxDc.FxDB.bJku(22392), new object[] { pageName });
                 teamMenu.UWoc()[13].Text = hVv.VV2.IT1i(wxDc.FxDB.bJku(22424), new object[] { pageName });
-                update.eWdI(state.B023());
-                checkOut.eWdI(state.Q02O());
-                undoCheckOut.eWdI(state.T02x());
-                checkIn.eWdI(state.R02i());
-                commit.eWdI(state.q02J());
+                update.eWdI(state.IsCheckedIn);
+                checkOut.eWdI(state.CanGetLatest);
+                undoCheckOut.eWdI(state.CanUndoCheckOut);
+                checkIn.eWdI(state.CanCheckIn);
+                commit.eWdI(state.IsCheckedOut);
             }
             else
             {
@@ -1491,10 +1491,10 @@ namespace tHQ
             {
                 settings.x0YG(team.JvWY().d0Vl());
                 settings.Y0Y1(team.JvWY().G0Vb());
-                vB3.EBV state = team.BvsA(settings.PackageId);
-                // A team project that the state does not mark with q02J or H02y, and whose
+                Quaratia.Platform.TeamStatus.TeamItemStatus state = team.BvsA(settings.PackageId);
+                // A team project that the state does not mark with IsCheckedOut or IsUnsafeOrConflicted, and whose
                 // settings report e0Y3, publishes to the f0YQ folder.
-                if (!state.q02J() && !state.H02y() && settings.e0Y3())
+                if (!state.IsCheckedOut && !state.IsUnsafeOrConflicted && settings.e0Y3())
                 {
                     folder = settings.f0YQ();
                     settings.b0Yl(true);

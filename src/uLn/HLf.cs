@@ -593,12 +593,12 @@ namespace uLn
 			}
 			else
 			{
-				vB3.EBV packageState = team.BvsA(selection.dTvq().GetOwnerId());
+				Quaratia.Platform.TeamStatus.TeamItemStatus packageState = team.BvsA(selection.dTvq().GetOwnerId());
 				// In team projects, an edit goes ahead only when the package state of the match
 				// allows it. Otherwise the user is asked, with the master's name, and on
 				// confirmation yyIU is called for that single package. The text is not replaced in
 				// that pass.
-				if (packageState.Y02P())
+				if (packageState.CanSubmit)
 				{
 					selection.Replace(replaceTextBox.Text, Client);
 				}

@@ -96,8 +96,8 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
         private void TeamChanged(object sender, Quaratia.Team.TeamPackageActionsEventArgs e)
         {
             Guid projectId = Client.ux6();
-            vB3.EBV team = Client.PCAU().Team.BvsA(projectId);
-            navigatorHost.FyQX(team.Y02P());
+            Quaratia.Platform.TeamStatus.TeamItemStatus team = Client.PCAU().Team.BvsA(projectId);
+            navigatorHost.FyQX(team.CanSubmit);
         }
 
         private void GlobalCurrentPanelIndexChanged(object sender, EventArgs e)
