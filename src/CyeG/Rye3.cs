@@ -7,7 +7,7 @@ namespace CyeG
 {
     /// <summary>
     /// Team-sharing state of one stored item, derived on each read from the tracked status (nyez)
-    /// and a local unsafe-lock flag (build C holds it as Quaratia.Platform.TeamStatus.TeamItemStatus; the readable copy is
+    /// and a local unsafe-lock flag (build C uses the readable copy,
     /// Quaratia.Platform.TeamStatus.TeamItemStatus). In iOhd.vOht, State is the local state,
     /// Action the server state and ItemManifest the lock.
     /// </summary>
