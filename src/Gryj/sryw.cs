@@ -246,5 +246,77 @@ namespace Gryj
         {
             return props.Where(prop => prop.Indeterminate);
         }
+
+        /// <summary>
+        /// Takes the sketch effects off every page style of the stack (build A's oOP2.WO5R, build
+        /// C's Xxsz.fxsm.amWx): the sketch factor and border width are zeroed and the colour style
+        /// forced to Grayscale whenever either showed an effect. A null argument does nothing; any
+        /// other argument must be a list of page styles.
+        /// </summary>
+        public static void knYf(object styles)
+        {
+            if (styles == null)
+            {
+                return;
+            }
+            bool isGrayscale;
+            // Each style is reset on its own: the flag restarts as false, so grayscale found on one
+            // style never carries into the next.
+            foreach (errH.zrrU item in (List<errH.zrrU>)styles)
+            {
+                isGrayscale = false;
+                if (item.dn12() != null && item.dn12().Value != 0.0)
+                {
+                    isGrayscale = true;
+                    item.dn12().Value = 0.0;
+                }
+                if (item.jn1I() != null && item.jn1I().Value != 0.0)
+                {
+                    isGrayscale = true;
+                    item.jn1I().Value = 0.0;
+                }
+                // The colour style counts as grayscale when it already is Grayscale or when the
+                // values above were just zeroed; it is only written when it differs.
+                if (item.yn1q() != null)
+                {
+                    isGrayscale = item.yn1q().Value == Quaratia.Platform.Drawing.ColorStyle.Grayscale | isGrayscale;
+                    if (item.yn1q().Value != Quaratia.Platform.Drawing.ColorStyle.Grayscale && isGrayscale)
+                    {
+                        item.yn1q().Value = Quaratia.Platform.Drawing.ColorStyle.Grayscale;
+                    }
+                }
+                // Runs after the colour style step, so the written value follows the final
+                // grayscale state of this style (the two names the properties editor hEV.TEK
+                // writes for its grayscale and colour buttons).
+                if (item.bn1n() != null)
+                {
+                    item.bn1n().Value = isGrayscale ? fraD.xraI.qESJ(207560) : fraD.xraI.qESJ(207532);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A new chain of the same kind with the style ahead of all existing entries (build A's
+        /// oOP2.MO5I, build C's Xxsz.fxsm.Smmc). With c the new style becomes the head;
+        /// otherwise the same style stays the head, one slot further on.
+        /// </summary>
+        public static TChain cnYY<TChain, T>(TChain chain, T style, bool c = false) where TChain : errR.jrri<T> where T : Vrr4.GroupElement
+        {
+            TChain result = (TChain)chain.Create();
+            if (style != null)
+            {
+                result.Add(style);
+            }
+            result.AddRange(chain);
+            if (c)
+            {
+                result.CnlU(0);
+            }
+            else if (style != null)
+            {
+                result.CnlU(chain.jnlm() + 1);
+            }
+            return result;
+        }
     }
 }

@@ -847,6 +847,21 @@ namespace KABK
         }
 
         /// <summary>
+        /// The colour seen when above is laid over this one (source-over): an opaque above gives
+        /// above, a fully transparent above gives this colour; two fully transparent colours give
+        /// transparent black. Build C's twin is nxAg.NxAU.vWJt.
+        /// </summary>
+        public fABu Mkhp(fABu above)
+        {
+            double top = above.DAYo();
+            double under = this.DAYo() * (1.0 - top);
+            double alpha = top + under;
+            if (alpha == 0.0)
+                return default(fABu);
+            return fABu.MAB7(alpha, (above.R * top + this.R * under) / alpha / byte.MaxValue, (above.NAYn() * top + this.NAYn() * under) / alpha / byte.MaxValue, (above.B * top + this.B * under) / alpha / byte.MaxValue);
+        }
+
+        /// <summary>
         /// Only a boxed fABu can be equal; anything else, null included, gives false.
         /// </summary>
         public override bool Equals(object obj)

@@ -16,6 +16,12 @@ namespace MzC
         private EventHandler changedHandlers;
         private List<yOlc.Dependency> dependencies = new List<yOlc.Dependency>();
 
+        /// <summary>
+        /// The package's sub-package records (nested diagrams) by sub-package id, as build C's
+        /// twin vzf.wzO keeps them.
+        /// </summary>
+        private readonly Dictionary<Guid, KryN.Jrye> subPackages = new Dictionary<Guid, KryN.Jrye>();
+
         public xzO(SzW.rz2 document) : base(document)
         {
             Lraj.eraw.uYtZJ6();
@@ -67,6 +73,12 @@ namespace MzC
         {
             PackageId = Guid.NewGuid();
         }
+
+        /// <summary>
+        /// The record of the nested diagram with the given id, or null when the package holds none
+        /// (build C: vzf.wzO.mmhi).
+        /// </summary>
+        public KryN.Jrye YnrZ(Guid id) => subPackages.TryGetValue(id, out KryN.Jrye record) ? record : null;
 
         /// <summary>The packages this one links to (build A: uOlo.mOlh.hOa1).</summary>
         public IReadOnlyList<yOlc.Dependency> Wnje() => dependencies;

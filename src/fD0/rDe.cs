@@ -95,6 +95,13 @@ namespace fD0
 
         public bool OCf() { return nCS() != null && nCS().LS0(this); }
         public bool QCn() { return nCS() != null && nCS().vSW(this); }
+
+        // The row views ask these three where build C's twin view tQW.oQD (of MITEVEX.cDA) asks
+        // its row IsDisposed, HasChildren and HasVisibleChildren; the row holds the same checks
+        // as uDl, OCf and QCn (the tree's Collapse/Expand and first-child walk use those).
+        public bool pRN() { return uDl(); }
+        public bool zDC() { return OCf(); }
+        public bool WLZB() { return QCn(); }
         public rDe UDX(int index) { return cC0().ElementAt(index); }
         public int YRr() { return cC0().Count(); }
 

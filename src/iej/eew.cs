@@ -282,6 +282,27 @@ namespace iej
             }
         }
 
+        /// <summary>
+        /// Reopens the page and object that were current when the document's settings were
+        /// saved, if that page is still in the document; a failure is logged and not passed on
+        /// (build A: qsM.MsA.k96, build C: hdw.Xdn.exq). A finished server fetch calls it.
+        /// </summary>
+        public void Ki1()
+        {
+            var current = DocumentSettings.GetCurrentPair();
+            try
+            {
+                if (bF35().UnOh(current.First) != null)
+                {
+                    uFYD(current.First, current.D2ld(), false);
+                }
+            }
+            catch (Exception ex)
+            {
+                Rf4.Logger.LogException(ex);
+            }
+        }
+
         private void SelectObject(Guid objectId)
         {
             if (objectId != Guid.Empty)

@@ -130,6 +130,24 @@ namespace mEc
             hideSeparator = value;
         }
 
+        /// <summary>
+        /// Takes the content out of the control host it was shown in, once its dialog has closed
+        /// (build C's twin k4c.Whpf; KEF.BlazorUCDialog calls it after its modal loop).
+        /// </summary>
+        public void FocusOwner()
+        {
+            Host = null;
+        }
+
+        /// <summary>
+        /// The name the dialog stores its window bounds under, so every dialog with this content
+        /// type shares them (build C's twin k4c.TypeName).
+        /// </summary>
+        public virtual string TypeName
+        {
+            get { return GetType().Name; }
+        }
+
         protected void C7Ng(object sender, P57.H55 e)
         {
             D7NI().Cancel();

@@ -46,6 +46,16 @@ namespace q0Y
             return shapeMode.YO1r();
         }
 
+        /// <summary>
+        /// True for the widget insert tool (C0n.i0x, the tool mOFy asks for its key). Build C's
+        /// twin, jSk.DiagramModeExtMethods.Shape, asks the state's aCUm, which only the insert
+        /// state ySu.zSq (i0x's twin) answers true.
+        /// </summary>
+        public static bool Shape(object mode)
+        {
+            return mode is C0n.i0x;
+        }
+
         public static bool Paragraph(object mode)
         {
             return mode is P0g.p0S;

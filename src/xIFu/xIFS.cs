@@ -16,6 +16,9 @@ namespace xIFu
 
         public static readonly TV0l KIsr = new TV0l(4, 6, 0, 0);
 
+        /// <summary>Style upgrade step 1 (build C's lN7.bTbP; the pairing is MelsaVan's FileVersion.StyleRevision1).</summary>
+        public static readonly TV0l mIsx = new TV0l(4, 5, 0, 0);
+
         public static readonly TV0l uIsg = new TV0l(4, 7, 0, 0);
 
         /// <summary>Fills of older files are wrapped as they load (build C's lN7.WTb1).</summary>
@@ -27,14 +30,29 @@ namespace xIFu
         /// <summary>From this version a stored text set also holds its two options (build C's lN7.wTbG).</summary>
         public static readonly TV0l RIsI = new TV0l(6, 0, 0, 0);
 
+        /// <summary>Style upgrade step 4 (build C's lN7.STbZ; FileVersion.StyleRevision4).</summary>
+        public static readonly TV0l TIsO = new TV0l(6, 5, 0, 0);
+
         /// <summary>From this version link styles are stored as a map (build C's lN7.xTbD).</summary>
         public static readonly TV0l aIsq = new TV0l(7, 0, 0, 0);
+
+        /// <summary>Older files force the default style to override (build C's lN7.rTb8; FileVersion.StyleRevision5).</summary>
+        public static readonly TV0l JIss = new TV0l(7, 0, 3, 0);
 
         public static readonly TV0l LIsH = new TV0l(8, 0, 0, 0);
 
         private static readonly TV0l compatibleVersion = new TV0l(8, 0, 5, 0);
 
         public static readonly TV0l gIsG = new TV0l(9, 0, 0, 0);
+
+        /// <summary>
+        /// The placeholder versions of the style upgrade, above every real version, so the steps
+        /// they guard run for every file: build C's lN7.aTbe (FileVersion.StyleRevision7) and
+        /// lN7.UTbS (FileVersion.StyleRevision10).
+        /// </summary>
+        public static readonly TV0l HIs3 = new TV0l(50, 0, 0, 0);
+
+        public static readonly TV0l pIsw = new TV0l(50, 0, 0, 0);
 
         private static readonly TV0l currentVersion = new TV0l(10, 0, 1, 0);
 
