@@ -51,5 +51,18 @@ namespace oU7I
         void Select(long start, long length = 0L);
 
         void SelectAll();
+
+        /// <summary>The text with its formatting.</summary>
+        c17M.P17A gLzX();
+
+        void PLzZ(c17M.P17A text);
+
+        /// <summary>Pastes the clipboard as plain text.</summary>
+        void uLz0();
+
+        /// <summary>The document the text box edits in (sqj4.Mqj5 implements these two explicitly).</summary>
+        object dLRx();
+
+        void tLzD(object document);
     }
 }

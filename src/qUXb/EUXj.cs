@@ -7,5 +7,13 @@ namespace qUXb
     public interface EUXj
     {
         void jLpz(bool sorted);
+
+        /// <summary>Whether the column can be resized by dragging its header.</summary>
+        void SLzr(bool resizable);
+
+        /// <summary>Adds a handler raised when a drag has resized the column.</summary>
+        void sLzg(System.EventHandler handler);
+
+        void zLzN(System.EventHandler handler);
     }
 }
