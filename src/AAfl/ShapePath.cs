@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using ArrowStyle = Quaratia.Platform.ArrowStyle;
 using BoxModel = Quaratia.Platform.BoxModel;
-using Geometry = eAZd.PAZt;
+using GeometryHelper = eAZd.PAZt;
 using IBox = NA5v.GA5f;
 using MathEx = global::Utilities.Numerics.NumericExtensions;
 using Matrix = VAvR.IAvC;
@@ -207,10 +207,10 @@ namespace AAfl
 			// Each quarter is a cubic bezier from one edge midpoint to the next. Its control
 			// points sit 0.56 of the way toward the shared corner, which approximates an
 			// elliptical quarter.
-			AddBezierSegment(segments, new PointD[] { aligned.wFcg(), Geometry.jAS1(aligned.wFcg(), aligned.SFN2(), 0.56), Geometry.jAS1(aligned.NFNz(), aligned.SFN2(), 0.56), aligned.NFNz() }, true);
-			AddBezierSegment(segments, new PointD[] { aligned.NFNz(), Geometry.jAS1(aligned.NFNz(), aligned.rFN8(), 0.56), Geometry.jAS1(aligned.AFcx(), aligned.rFN8(), 0.56), aligned.AFcx() }, true);
-			AddBezierSegment(segments, new PointD[] { aligned.AFcx(), Geometry.jAS1(aligned.AFcx(), aligned.lFNJ(), 0.56), Geometry.jAS1(aligned.aFcr(), aligned.lFNJ(), 0.56), aligned.aFcr() }, true);
-			AddBezierSegment(segments, new PointD[] { aligned.aFcr(), Geometry.jAS1(aligned.aFcr(), aligned.WFNp(), 0.56), Geometry.jAS1(aligned.wFcg(), aligned.WFNp(), 0.56), aligned.wFcg() }, true);
+			AddBezierSegment(segments, new PointD[] { aligned.wFcg(), GeometryHelper.jAS1(aligned.wFcg(), aligned.SFN2(), 0.56), GeometryHelper.jAS1(aligned.NFNz(), aligned.SFN2(), 0.56), aligned.NFNz() }, true);
+			AddBezierSegment(segments, new PointD[] { aligned.NFNz(), GeometryHelper.jAS1(aligned.NFNz(), aligned.rFN8(), 0.56), GeometryHelper.jAS1(aligned.AFcx(), aligned.rFN8(), 0.56), aligned.AFcx() }, true);
+			AddBezierSegment(segments, new PointD[] { aligned.AFcx(), GeometryHelper.jAS1(aligned.AFcx(), aligned.lFNJ(), 0.56), GeometryHelper.jAS1(aligned.aFcr(), aligned.lFNJ(), 0.56), aligned.aFcr() }, true);
+			AddBezierSegment(segments, new PointD[] { aligned.aFcr(), GeometryHelper.jAS1(aligned.aFcr(), aligned.WFNp(), 0.56), GeometryHelper.jAS1(aligned.wFcg(), aligned.WFNp(), 0.56), aligned.wFcg() }, true);
 		}
 
 		public void AddLine(double x1, double y1, double x2, double y2)
@@ -594,7 +594,7 @@ namespace AAfl
 			GetCorners(box, sweep, out PointD first, out PointD second, out PointD third, out PointD fourth);
 			// The apex is the midpoint of the first edge. The two lines run from the opposite
 			// corners to the apex; the closing base edge comes from Close.
-			PointD apex = Geometry.jAS1(first, second, 0.5);
+			PointD apex = GeometryHelper.jAS1(first, second, 0.5);
 			AddLineSegments(target, fourth, apex, third);
 		}
 
@@ -645,16 +645,16 @@ namespace AAfl
 				double fractionY = origin.Y - MathEx.Floor(origin.Y);
 				if (MathEx.Is0Degrees(rect.Rotation))
 				{
-					point = Geometry.jAS1(rect.rFN8(), rect.lFNJ(), width);
+					point = GeometryHelper.jAS1(rect.rFN8(), rect.lFNJ(), width);
 					width = (MathEx.Ceiling(point.X) - fractionX - rect.rFN8().X) / rect.Width;
-					point = Geometry.jAS1(rect.rFN8(), rect.WFNp(), height);
+					point = GeometryHelper.jAS1(rect.rFN8(), rect.WFNp(), height);
 					height = (MathEx.Ceiling(point.Y) - fractionY - rect.rFN8().Y) / rect.Height;
 				}
 				else
 				{
-					point = Geometry.jAS1(rect.rFN8(), rect.lFNJ(), width);
+					point = GeometryHelper.jAS1(rect.rFN8(), rect.lFNJ(), width);
 					width = (MathEx.Floor(point.X) + fractionX - rect.rFN8().X) / rect.Width;
-					point = Geometry.jAS1(rect.rFN8(), rect.WFNp(), height);
+					point = GeometryHelper.jAS1(rect.rFN8(), rect.WFNp(), height);
 					height = (MathEx.Floor(point.Y) + fractionY - rect.rFN8().Y) / rect.Height;
 				}
 			}
@@ -665,16 +665,16 @@ namespace AAfl
 				double fractionX = Math.Abs(origin.X - MathEx.Floor(origin.X));
 				if (MathEx.Is270Degrees(rect.Rotation))
 				{
-					point = Geometry.jAS1(rect.rFN8(), rect.lFNJ(), width);
+					point = GeometryHelper.jAS1(rect.rFN8(), rect.lFNJ(), width);
 					width = (MathEx.Floor(point.Y) + fractionY - rect.rFN8().Y) / rect.Width;
-					point = Geometry.jAS1(rect.rFN8(), rect.WFNp(), height);
+					point = GeometryHelper.jAS1(rect.rFN8(), rect.WFNp(), height);
 					height = (MathEx.Floor(point.X) - fractionX - rect.rFN8().X) / rect.Height;
 				}
 				else
 				{
-					point = Geometry.jAS1(rect.rFN8(), rect.lFNJ(), width);
+					point = GeometryHelper.jAS1(rect.rFN8(), rect.lFNJ(), width);
 					width = (MathEx.Ceiling(point.Y) - fractionY - rect.rFN8().Y) / rect.Width;
-					point = Geometry.jAS1(rect.rFN8(), rect.WFNp(), height);
+					point = GeometryHelper.jAS1(rect.rFN8(), rect.WFNp(), height);
 					height = (MathEx.Ceiling(point.X) + fractionX - rect.rFN8().X) / rect.Height;
 				}
 			}
@@ -702,7 +702,7 @@ namespace AAfl
 			// overshoots past the corner.
 			double ratioX = cutSize / box.Width;
 			double ratioY = cutSize / box.Height;
-			AddLineSegments(target, box.rFN8(), Geometry.jAS1(box.lFNJ(), box.rFN8(), ratioX), Geometry.jAS1(box.lFNJ(), box.WFNp(), ratioY), box.WFNp(), box.SFN2(), box.rFN8());
+			AddLineSegments(target, box.rFN8(), GeometryHelper.jAS1(box.lFNJ(), box.rFN8(), ratioX), GeometryHelper.jAS1(box.lFNJ(), box.WFNp(), ratioY), box.WFNp(), box.SFN2(), box.rFN8());
 		}
 
 		public RotatedBox AddRoundedRectangle(IBox box, double radius, Position corners = Position.All)
@@ -712,7 +712,7 @@ namespace AAfl
 			// box-model-adjusted value instead, which is not clamped.
 			double clamped = ClampRadius(radius, aligned, 0.5, 0.5);
 			double adjusted = AdjustRadius(radius);
-			StrokeThickness radii = corners != Position.All ? Geometry.WAZ6(corners, adjusted) : new StrokeThickness(clamped);
+			StrokeThickness radii = corners != Position.All ? GeometryHelper.WAZ6(corners, adjusted) : new StrokeThickness(clamped);
 			AddRoundedOutline(segments, aligned, radii, TurnDirection.None);
 			return aligned;
 		}
@@ -787,10 +787,10 @@ namespace AAfl
 			}
 			AddBezierSegment(target, new PointD[]
 			{
-				Geometry.jAS1(corner, towardStart, startRatio),
-				Geometry.jAS1(corner, towardStart, startRatio * 0.445),
-				Geometry.jAS1(corner, towardEnd, endRatio * 0.445),
-				Geometry.jAS1(corner, towardEnd, endRatio)
+				GeometryHelper.jAS1(corner, towardStart, startRatio),
+				GeometryHelper.jAS1(corner, towardStart, startRatio * 0.445),
+				GeometryHelper.jAS1(corner, towardEnd, endRatio * 0.445),
+				GeometryHelper.jAS1(corner, towardEnd, endRatio)
 			}, true);
 		}
 
@@ -800,7 +800,7 @@ namespace AAfl
 			// from corner to corner.
 			startRatio = MathEx.IsNaNOrInfinity(startRatio) ? 0.0 : startRatio;
 			endRatio = MathEx.IsNaNOrInfinity(endRatio) ? 0.0 : endRatio;
-			AddLineSegment(target, Geometry.jAS1(from, to, startRatio), Geometry.jAS1(to, from, endRatio));
+			AddLineSegment(target, GeometryHelper.jAS1(from, to, startRatio), GeometryHelper.jAS1(to, from, endRatio));
 		}
 
 		private void AddRoundedOutline(List<PathSegment> target, RotatedBox box, StrokeThickness radii, TurnDirection sweep)
@@ -867,24 +867,24 @@ namespace AAfl
 				case PathDataType.Arc:
 				{
 					ArcSegment arc = (ArcSegment)segment;
-					PointD location = Geometry.HAZ8(aligned, new PointD(arc.X, arc.Y));
+					PointD location = GeometryHelper.HAZ8(aligned, new PointD(arc.X, arc.Y));
 					AddArc(location.X, location.Y, arc.Width * aligned.Width, arc.Height * aligned.Height, arc.StartAngle, arc.SweepAngle);
 					break;
 				}
 				case PathDataType.Line:
 				{
 					LineSegment line = (LineSegment)segment;
-					AddLine(Geometry.HAZ8(aligned, line.Start), Geometry.HAZ8(aligned, line.End));
+					AddLine(GeometryHelper.HAZ8(aligned, line.Start), GeometryHelper.HAZ8(aligned, line.End));
 					break;
 				}
 				case PathDataType.TrueArc:
 				{
 					EllipticalArcSegment arc = (EllipticalArcSegment)segment;
-					PointD start = Geometry.HAZ8(aligned, new PointD(arc.StartX, arc.StartY));
-					PointD end = Geometry.HAZ8(aligned, new PointD(arc.EndX, arc.EndY));
+					PointD start = GeometryHelper.HAZ8(aligned, new PointD(arc.StartX, arc.StartY));
+					PointD end = GeometryHelper.HAZ8(aligned, new PointD(arc.EndX, arc.EndY));
 					// The Y of the center is scaled by width over height before mapping, which
 					// undoes the scale the matrix will apply.
-					PointD center = Geometry.HAZ8(aligned, new PointD(arc.CenterX, arc.CenterY * aligned.Width / aligned.Height));
+					PointD center = GeometryHelper.HAZ8(aligned, new PointD(arc.CenterX, arc.CenterY * aligned.Width / aligned.Height));
 					EllipticalArcSegment transformed = new EllipticalArcSegment(start.X, start.Y, end.X, end.Y, arc.Width * aligned.Width, arc.Height * aligned.Height, arc.IsCounterClockwise, arc.Rotation);
 					transformed.Transform = transform;
 					transformed.StartAngle = arc.StartAngle + rotation;
@@ -973,10 +973,10 @@ namespace AAfl
 				zAia.PathAdjuster next = i >= points.Count ? points[0] : points[i];
 				if (!zAia.PathAdjuster.HasConnectionInSegmentsExceptIgnoring(current, next))
 				{
-					PointD start = Geometry.HAZ8(box, current.Start) + offset;
-					PointD end = Geometry.HAZ8(box, next.Start) + offset;
-					PointD startControl = current.ConnectorStart.IsZero ? start : Geometry.HAZ8(box, current.ConnectorStart) + offset;
-					PointD endControl = next.End.IsZero ? end : Geometry.HAZ8(box, next.End) + offset;
+					PointD start = GeometryHelper.HAZ8(box, current.Start) + offset;
+					PointD end = GeometryHelper.HAZ8(box, next.Start) + offset;
+					PointD startControl = current.ConnectorStart.IsZero ? start : GeometryHelper.HAZ8(box, current.ConnectorStart) + offset;
+					PointD endControl = next.End.IsZero ? end : GeometryHelper.HAZ8(box, next.End) + offset;
 					// Runs of bezier segments are kept open with EndsRun false. A gap ends the run
 					// that came before and marks the whole path as not closed.
 					if (current.HigherSegmentExists)
@@ -1058,18 +1058,18 @@ namespace AAfl
 			case ArrowStyle.Triangle:
 				// Arrow points are given in a 12 unit design grid and divided by the box width. A
 				// box 24 wide therefore places them at twice the spacing.
-				AddLineSegments(target, Geometry.JAZ4(box, 1.0 / box.Width, 11.0 / box.Width), Geometry.JAZ4(box, 6.0 / box.Width, 6.0 / box.Width), Geometry.JAZ4(box, 11.0 / box.Width, 11.0 / box.Width));
+				AddLineSegments(target, GeometryHelper.JAZ4(box, 1.0 / box.Width, 11.0 / box.Width), GeometryHelper.JAZ4(box, 6.0 / box.Width, 6.0 / box.Width), GeometryHelper.JAZ4(box, 11.0 / box.Width, 11.0 / box.Width));
 				return;
 			case ArrowStyle.Stealth:
-				AddLineSegments(target, Geometry.JAZ4(box, 6.0 / box.Width, 6.0 / box.Width), Geometry.JAZ4(box, 2.0 / box.Width, 11.0 / box.Width), Geometry.JAZ4(box, 6.0 / box.Width, 9.0 / box.Width), Geometry.JAZ4(box, 10.0 / box.Width, 11.0 / box.Width));
+				AddLineSegments(target, GeometryHelper.JAZ4(box, 6.0 / box.Width, 6.0 / box.Width), GeometryHelper.JAZ4(box, 2.0 / box.Width, 11.0 / box.Width), GeometryHelper.JAZ4(box, 6.0 / box.Width, 9.0 / box.Width), GeometryHelper.JAZ4(box, 10.0 / box.Width, 11.0 / box.Width));
 				return;
 			case ArrowStyle.Diamond:
-				AddLineSegments(target, Geometry.JAZ4(box, 6.0 / box.Width, 6.0 / box.Width), Geometry.JAZ4(box, 3.0 / box.Width, 9.0 / box.Width), Geometry.JAZ4(box, 6.0 / box.Width, 12.0 / box.Width), Geometry.JAZ4(box, 9.0 / box.Width, 9.0 / box.Width));
+				AddLineSegments(target, GeometryHelper.JAZ4(box, 6.0 / box.Width, 6.0 / box.Width), GeometryHelper.JAZ4(box, 3.0 / box.Width, 9.0 / box.Width), GeometryHelper.JAZ4(box, 6.0 / box.Width, 12.0 / box.Width), GeometryHelper.JAZ4(box, 9.0 / box.Width, 9.0 / box.Width));
 				return;
 			case ArrowStyle.Bar:
 			{
-				PointD start = Geometry.JAZ4(box, 1.0 / box.Width, 12.0 / box.Width);
-				PointD end = Geometry.JAZ4(box, 11.0 / box.Width, 12.0 / box.Width);
+				PointD start = GeometryHelper.JAZ4(box, 1.0 / box.Width, 12.0 / box.Width);
+				PointD end = GeometryHelper.JAZ4(box, 11.0 / box.Width, 12.0 / box.Width);
 				// The bar is extended by half a pixel at each end, so a thin stroke covers its
 				// full length.
 				if (MathEx.IsOdd(Thickness.Left))

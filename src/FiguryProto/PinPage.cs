@@ -7,6 +7,7 @@ using V0H;
 using PointD = global::Quaratia.Geometry.Vector2D;
 using GridLayout = global::Quaratia.Platform.GridPanel;
 using StackPanel = global::Quaratia.Platform.StackPanel;
+using LayoutElement = global::Qw3.kwG;
 
 namespace FiguryProto
 {

@@ -34,6 +34,8 @@ using AxPoint = global::Quaratia.Geometry.Vector2D;
 using AxSize = global::Geometry.Size2D;
 using AxImage = global::BrbP.Jrb4;
 using Theme = global::Quaratia.RP.Core.Theme;
+using StackLayout = global::Quaratia.Platform.StackPanel;
+using AlignLayout = global::sO9.UIBase;
 
 
 namespace Quaratia

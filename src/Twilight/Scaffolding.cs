@@ -11,6 +11,7 @@ using Quaratia.Platform.Drawing;
 using Quaratia.Platform.Layout;
 using Quaratia.Platform.RichTextServices;
 using ClickEventArgs = global::C20.a2t;
+using StackLayout = global::Quaratia.Platform.StackPanel;
 
 namespace Twilight
 {

@@ -6,6 +6,10 @@ using SharpDX.Mathematics.Interop;
 
 namespace qqFq
 {
+    // SharpDX's Direct2D geometries; the global namespaces Geometry and PathGeometry would hide them.
+    using Geometry = global::SharpDX.Direct2D1.Geometry;
+    using PathGeometry = global::SharpDX.Direct2D1.PathGeometry;
+
     public partial class CqFM : xAkU.PAk1, ttR.INativeWrapper, IDisposable
     {
         private DeviceContext _deviceContext;

@@ -13,6 +13,7 @@ using ClickEventArgs = global::C20.a2t;
 using StringHelper = global::MelsaVan.StringExtensions;
 using Label = global::Quaratia.Platform.UI.Controls.Label;
 using Grid = global::Quaratia.Platform.GridPanel;
+using StackLayout = global::Quaratia.Platform.StackPanel;
 
 namespace BR1.MessageBox
 {

@@ -21,6 +21,7 @@ using ClickEventArgs = global::C20.a2t;
 using PointD = global::Quaratia.Geometry.Vector2D;
 using RectangleD = global::Geometry.Rect;
 using AxControl = global::Qw3.kwG;
+using AxGridPanel = global::Quaratia.Platform.GridPanel;
 using AxGraphics = global::lrbk.FrbA;
 using AxImage = global::BrbP.Jrb4;
 using Theme = global::Quaratia.RP.Core.Theme;

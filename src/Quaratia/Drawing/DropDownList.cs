@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Quaratia.Core;
 using Quaratia.Core.Drawing;
 using Quaratia.Platform.WindowlessControls;
+using GridPanel = global::Quaratia.Platform.GridPanel;
 
 namespace Quaratia.Drawing
 {

@@ -7,6 +7,7 @@ using V0H;
 using AxSize = global::Geometry.Size2D;
 using AxThickness = global::NrVy.prKz;
 using StackPanel = global::Quaratia.Platform.StackPanel;
+using GridPanel = global::Quaratia.Platform.GridPanel;
 
 namespace Quaratia.Expressions
 {

@@ -11,6 +11,7 @@ using Quaratia.Widgets;
 using PointD = global::Quaratia.Geometry.Vector2D;
 using Localizer = global::Quaratia.Localization.Localizer;
 using UIElement = global::Qw3.kwG;
+using ClickEventArgs = global::P57.H55;
 
 namespace Quaratia.Platform
 {

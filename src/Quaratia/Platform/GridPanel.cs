@@ -41,6 +41,18 @@ namespace Quaratia.Platform
             CYrC(sizes);
         }
 
+        /// <summary>Adds a row of each given size, in order, as SetRows.</summary>
+        public void SetRowLengths(IEnumerable<GridSizing.GridSize> sizes)
+        {
+            qYrN(sizes);
+        }
+
+        /// <summary>Adds a column of each given size, in order, as SetColumns.</summary>
+        public void SetColumnLengths(IEnumerable<GridSizing.GridSize> sizes)
+        {
+            CYrC(sizes);
+        }
+
         /// <summary>Set in an initializer: adds the rows, as SetRows.</summary>
         public IEnumerable<GridSizing.GridSize> Rows
         {

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
+using ClickEventArgs = global::P57.H55;
+using AlignmentPanel = global::sO9.UIBase;
 
 namespace Adaptive.ButtonShape.Config
 {

@@ -6,6 +6,8 @@ namespace Quaratia.Editing.Editors {
     using Quaratia.Platform;
     using System;
     using System.Collections.Generic;
+    using StackLayout = global::Quaratia.Platform.StackPanel;
+    using LayoutElement = global::Qw3.kwG;
 
     /// <summary>
     /// Lets a target either use its default item, stored as a null SelectedItem, or pick one from

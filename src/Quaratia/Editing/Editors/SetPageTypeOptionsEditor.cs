@@ -6,6 +6,7 @@ namespace Quaratia.Editing.Editors {
     using Quaratia.Localization;
     using Quaratia.Platform;
     using System;
+    using LayoutElement = global::Qw3.kwG;
 
     /// <summary>
     /// Only page type index 0 has a value row; every other type hides it and drops the value.

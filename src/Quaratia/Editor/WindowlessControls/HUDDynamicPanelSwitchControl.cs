@@ -11,6 +11,7 @@ using Quaratia.Platform.Drawing;
 using Quaratia.Platform.WindowlessControls;
 using Quaratia.Platform.Layout;
 using DynamicPanel = Quaratia.DocumentModel.Objects.DynamicPanel;
+using GridLength = global::GridSizing.GridSize;
 
 namespace Quaratia.Editor.WindowlessControls
 {

@@ -3,9 +3,13 @@ using Quaratia.Parser.DocumentScripting;
 using Quaratia.Platform;
 using Label = global::Quaratia.Platform.UI.Controls.Label;
 using Padding = global::Quaratia.Platform.Thickness;
+using StackLayout = global::Quaratia.Platform.StackPanel;
 
 namespace Quaratia.GenerationStrategy.RTFWithImages
 {
+    // The alignment box; declared here, inside the namespace, as the global namespace Layout would clash with it at the top.
+    using Layout = global::sO9.UIBase;
+
     public class ExportWidgetNotesOptionsView : GenerationScopeOptionsView
     {
         private readonly TreeGridView TreeGrid;

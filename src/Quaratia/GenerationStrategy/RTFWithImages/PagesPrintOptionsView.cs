@@ -2,9 +2,13 @@ using Quaratia.DocumentModel;
 using Quaratia.Parser;
 using Quaratia.Platform;
 using Padding = global::Quaratia.Platform.Thickness;
+using StackLayout = global::Quaratia.Platform.StackPanel;
 
 namespace Quaratia.GenerationStrategy.RTFWithImages
 {
+	// The alignment box; declared here, inside the namespace, as the global namespace Layout would clash with it at the top.
+	using Layout = global::sO9.UIBase;
+
 	public class PagesPrintOptionsView : PrintScopeOptionsView
 	{
 		private readonly SitemapTreeView TreeGrid;

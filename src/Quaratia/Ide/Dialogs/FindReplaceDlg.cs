@@ -15,6 +15,8 @@ using Quaratia.Client.Dialogs;
 using Size = global::Geometry.Size2D;
 using Localizer = global::Quaratia.Localization.Localizer;
 using Padding = global::NrVy.prKz;
+using GridLength = global::GridSizing.GridSize;
+using ClickEventArgs = global::P57.H55;
 
 namespace Quaratia.IDE.Dialogs
 {

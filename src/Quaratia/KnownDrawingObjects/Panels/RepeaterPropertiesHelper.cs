@@ -18,6 +18,7 @@ using Quaratia.Utils;
 using StringUtil = global::MelsaVan.StringExtensions;
 using AxControl = global::Qw3.kwG;
 using GridLayout = global::Quaratia.Platform.GridPanel;
+using AlignmentBox = global::sO9.UIBase;
 using S2p;
 
 namespace Quaratia.KnownDrawingObjects.Panels

@@ -6,6 +6,7 @@ using Quaratia.Platform;
 using Quaratia.Widgets;
 using Quaratia.Localization;
 using AxControl = global::Qw3.kwG;
+using AxGridPanel = global::Quaratia.Platform.GridPanel;
 using AxMouseEventArgs = global::K7T.C7v;
 using S2p;
 using Icons = global::t7O.c77;

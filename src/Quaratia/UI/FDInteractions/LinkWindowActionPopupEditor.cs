@@ -5,6 +5,7 @@ using System;
 using Quaratia.Model;
 using System.Text;
 using Grid = global::Quaratia.Platform.GridPanel;
+using LayoutElement = global::Qw3.kwG;
 
 #pragma warning disable 1591
 

@@ -12,6 +12,10 @@ using Quaratia.Platform.Reactive;
 using Quaratia.Platform.WindowlessControls;
 using Rect = global::Geometry.Rect;
 using UIElement = global::Qw3.kwG;
+using GridLength = global::GridSizing.GridSize;
+using GridLayout = global::Quaratia.Platform.GridPanel;
+using ClickEventArgs = global::P57.H55;
+using AxColor = global::XrKJ.WrKo;
 
 namespace Quaratia.UI.Panels
 {
@@ -82,7 +86,7 @@ namespace Quaratia.UI.Panels
         private void ChoicesClicked(object sender, ClickEventArgs e)
         {
             var canvas = (UIClickable)sender;
-            Point point = e.GetPosition();
+            Point point = e.GqFY();
             bool clickedYes = m_yesArea.Contains(point);
             // A point inside both areas counts as yes, so yes and no are never both true.
             bool clickedNo = !clickedYes && m_noArea.Contains(point);

@@ -10,6 +10,7 @@ using Quaratia.Platform.UI;
 using Quaratia.Platform.UI.Layout;
 using Quaratia.Platform.UI.Questions;
 using Quaratia.Localization;
+using LayoutElement = global::Qw3.kwG;
 
 namespace Quaratia.UI.Settings
 {

@@ -8,6 +8,8 @@ using Quaratia.UI;
 using Quaratia.Windows.Controls;
 using Quaratia.Windows.Media;
 using Size = global::Geometry.Size2D;
+using GridLength = global::GridSizing.GridSize;
+using ClickEventArgs = global::P57.H55;
 
 namespace Quaratia.Windows.Editors {
     /// <summary>

@@ -10,6 +10,8 @@ using Quaratia.DocumentModel.Expressions;
 using Quaratia.DocumentModel.Interaction;
 using Quaratia.Localization;
 using Quaratia.Utils;
+using GridPanel = global::Quaratia.Platform.GridPanel;
+using SizeMode = global::GridSizing.GridSize;
 
 namespace Quaratia.Client.Interaction.SetFunction
 {

@@ -7,6 +7,8 @@ using System.Globalization;
 using System.Linq;
 using AxColor = global::XrKJ.WrKo;
 using AxSize = global::Geometry.Size2D;
+using Thickness = global::Quaratia.Platform.Thickness;
+using YStackLayout = global::Quaratia.Platform.StackPanel;
 
 namespace Quaratia.Main.Settings.Form.Tabs
 {

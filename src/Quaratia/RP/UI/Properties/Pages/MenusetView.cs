@@ -1,6 +1,7 @@
 using System;
 using Quaratia.Platform;
 using Localizer = global::Quaratia.Localization.Localizer;
+using ClickEventArgs = global::b14t.c14w;
 
 namespace Quaratia.RP.UI.Properties.Pages
 {

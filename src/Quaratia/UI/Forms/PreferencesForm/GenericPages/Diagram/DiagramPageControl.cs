@@ -14,6 +14,7 @@ using V0H;
 using AxColor = global::XrKJ.WrKo;
 using StackPanel = global::Quaratia.Platform.StackPanel;
 using Icons = global::t7O.c77;
+using AlignmentBox = global::sO9.UIBase;
 
 namespace Quaratia.UI.Forms.PreferencesForm.GenericPages.Diagram
 {
