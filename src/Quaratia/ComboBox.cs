@@ -113,7 +113,7 @@ namespace Quaratia
                 ItemList.VURL(OnItemListSelectionChanged);
                 ItemList.wUR1(OnItemListItemActivated);
                 var popup = new JU8a.Popup(false);
-                popup.Owner = this;
+                popup.Host = this;
                 popup.IsDetached = false;
                 popup.cUJB(true);
                 popup.MUJa(false);

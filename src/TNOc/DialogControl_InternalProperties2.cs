@@ -61,6 +61,12 @@ namespace TNOc
         /// </summary>
         public void CNAt(EventHandler<O155.J15P> handler) => closingHandlers.Add(handler, true);
 
+        /// <summary>
+        /// Removes a handler added with CNAt; build A's dialog contents call it from Dispose (build
+        /// B's twin: s7CO).
+        /// </summary>
+        public void JNAd(EventHandler<O155.J15P> handler) => closingHandlers.Remove(handler);
+
         public virtual void CLle(O155.J15P e) => closingHandlers.Raise(this, e);
 
         public event EventHandler Loaded

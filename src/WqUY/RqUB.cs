@@ -86,7 +86,7 @@ namespace WqUY
         {
             var popupInfo = (PopupInfo)info;
             var parent = (TqOI.DqOV)popupInfo.WU21();
-            var owner = parent ?? ((QqHV.BqHc)(object)popupInfo.Owner?.Host)?.rqHL()?.Root?.Window;
+            var owner = parent ?? ((QqHV.BqHc)(object)popupInfo.Host?.Host)?.rqHL()?.Root?.Window;
 
             RqUB form;
             if (popupInfo.CUJz() != null)

@@ -32,8 +32,8 @@ namespace fg5u
         {
             // Handlers are detached before Client is cleared, since every handler reaches through
             // Client.
-            TNUd().Shown += OnShown;
-            TNUd().CNAt(OnDialogClosing);
+            TNUd().Shown -= OnShown;
+            TNUd().JNAd(OnDialogClosing);
             Client.QLna().Eyo3(new EventHandler<V15o.N15m<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(OnDocumentChanged));
             Client = null;
             base.Dispose();

@@ -6,7 +6,7 @@ namespace Quaratia.Generators.FormattedDocument.Generators.DocxGenerator
         /// Indexed by the integer value of RelationType, so its order must match that enum; a value
         /// of 4 or more throws.
         /// </summary>
-        private static readonly string[] relation_Type = { "image", "hyperlink", "hyperlink", "hyperlink" };
+        private static readonly string[] relation_Type = { "image", "hyperlink", "numbering", "aFChunk" };
         private string id;
         public string ID
         {

@@ -97,13 +97,13 @@ namespace Quaratia.Generators.FormattedDocument.Generators.DocxGenerator
                     if (rel.Type.Equals(RelationType.Hyperlink))
                     {
 
-                        // Hyperlink and RTF targets are marked External, so Path is written as
-                        // given rather than as a part inside the package.
+                        // Hyperlink targets are marked External, so Path is written as given
+                        // rather than as a part inside the package; RTF chunks are parts inside it.
                         xw.WriteAttributeString("TargetMode", "External");
                     }
                     else if (rel.Type.Equals(RelationType.RTF))
                     {
-                        xw.WriteAttributeString("TargetMode", "External");
+                        xw.WriteAttributeString("TargetMode", "Internal");
                     }
                     xw.WriteEndElement();
                     xw.Flush();
