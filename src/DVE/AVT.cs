@@ -111,7 +111,7 @@ namespace DVE
 			}
 
 			var state = ControlStates.Get(this);
-			Theme.Current.PaintPopupHeader(
+			global::hOX.TOf.Current.qqaY(
 				e.OqSN(), Text ?? "", GetBounds(),
 				!PopupRequiresHoverState, HeaderControlIndicatorType.down,
 				RenderContext.Current().Scale, RenderContext.Current().TextOptions, Theme.Current.MediumTextColor.mnQn(), null, state,

@@ -26,7 +26,7 @@ namespace MelsaVan
             var fillColor = (Enabled) ? ArgbLinearColor.Transparent : Theme.Current.MediumUiColor;
             var fillBrush = new SolidBrush(fillColor);
 
-            var color = (Enabled) ? ((Focused) ? Theme.Current.PrimaryUiAccentColor : Theme.Current.SoftContrastUiColor) : Theme.Current.DefaultUiColor;
+            var color = (Enabled) ? ((Focused) ? Theme.Current.PrimaryUiAccentColor : Theme.Current.SoftContrastUiColor) : Theme.Current.SecondaryBackgroundColor;
             var pen = new Pen(color, 2d);
 
             // Background is drawn before the border so the 2-unit stroke sits on top of the fill

@@ -286,7 +286,7 @@ namespace MelsaVan
         case global::Quaratia.Platform.WindowlessControls.PopupShape.ArrowLeft:
           // The body starts 10 in and is narrowed by 20 in total, so on the right it stops 10
           // short of the edge even though no arrow is drawn there.
-          surface.FillGeometry(new ColorBrush(this.Background), Geometry.CreateRoundedRectangle(new RectangleD(10.0, 0.0, this.Width - 10.0 - 10.0, this.Height), this.RoundedCorners ? Theme.Current.GetCornerRadius() : 0.0, new Thickness?(new Thickness(0.0)), BoxModel.BorderBox, Position.All));
+          surface.FillGeometry(new ColorBrush(this.Background), Geometry.CreateRoundedRectangle(new RectangleD(10.0, 0.0, this.Width - 10.0 - 10.0, this.Height), this.RoundedCorners ? this.CornerRadius : 0.0, new Thickness?(new Thickness(0.0)), BoxModel.BorderBox, Position.All));
           surface.FillGeometry(new ColorBrush(this.Background), new Geometry(new PointD[]
           {
             new PointD(0.0, this.Height / 2.0),
@@ -298,7 +298,7 @@ namespace MelsaVan
         // side.
         case global::Quaratia.Platform.WindowlessControls.PopupShape.ArrowRight:
         case global::Quaratia.Platform.WindowlessControls.PopupShape.ArrowUp:
-          surface.FillGeometry(new ColorBrush(this.Background), Geometry.CreateRoundedRectangle(new RectangleD(0.0, 0.0, this.Width - 10.0, this.Height), this.RoundedCorners ? Theme.Current.GetCornerRadius() : 0.0, new Thickness?(new Thickness(0.0)), BoxModel.BorderBox, Position.All));
+          surface.FillGeometry(new ColorBrush(this.Background), Geometry.CreateRoundedRectangle(new RectangleD(0.0, 0.0, this.Width - 10.0, this.Height), this.RoundedCorners ? this.CornerRadius : 0.0, new Thickness?(new Thickness(0.0)), BoxModel.BorderBox, Position.All));
           surface.FillGeometry(new ColorBrush(this.Background), new Geometry(new PointD[]
           {
             new PointD(this.Width, this.Height / 2.0),
@@ -309,7 +309,7 @@ namespace MelsaVan
         case global::Quaratia.Platform.WindowlessControls.PopupShape.ArrowDown:
           // Here the strip is along the bottom, and the arrow is centred horizontally with its tip
           // at the bottom edge.
-          surface.FillGeometry(new ColorBrush(this.Background), Geometry.CreateRoundedRectangle(new RectangleD(0.0, 0.0, this.Width, this.Height - 10.0), this.RoundedCorners ? Theme.Current.GetCornerRadius() : 0.0, new Thickness?(new Thickness(0.0)), BoxModel.BorderBox, Position.All));
+          surface.FillGeometry(new ColorBrush(this.Background), Geometry.CreateRoundedRectangle(new RectangleD(0.0, 0.0, this.Width, this.Height - 10.0), this.RoundedCorners ? this.CornerRadius : 0.0, new Thickness?(new Thickness(0.0)), BoxModel.BorderBox, Position.All));
           surface.FillGeometry(new ColorBrush(this.Background), new Geometry(new PointD[]
           {
             new PointD(this.Width / 2.0, this.Height),
@@ -343,7 +343,7 @@ namespace MelsaVan
       ComponentPopup componentPopup = new ComponentPopup((string) title, (string) description, 300.0, global::Quaratia.Platform.WindowlessControls.PopupShape.Normal);
       componentPopup.BoldTitle = true;
       componentPopup.AutoHide = autoHide;
-      componentPopup.CornerRadius = Theme.Current.GetCornerRadius();
+      componentPopup.CornerRadius = 3.0;
       componentPopup.Show(location);
     }
 

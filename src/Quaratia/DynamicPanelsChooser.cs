@@ -270,7 +270,7 @@ namespace Quaratia
         {
             if (AllStatesButton.IsMouseOver())
             {
-                ThemeColor accent = Theme.Current().AccentColor();
+                ThemeColor accent = Theme.Current.AccentColor;
                 return accent.ToColor(1d);
             }
             return color;

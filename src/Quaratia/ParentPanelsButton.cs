@@ -84,7 +84,7 @@ namespace Quaratia
 
         public override void OnPaint(PaintArgs args)
         {
-            ThemeColor color = IsMouseOver() ? Theme.Current().AccentColor() : Theme.Current().IconColor();
+            ThemeColor color = IsMouseOver() ? Theme.Current.AccentColor : Theme.Current.StrongContrastUiColor;
 
             DrawingContext graphics = args.Graphics;
             Rect bounds = GetContentBounds();

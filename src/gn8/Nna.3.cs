@@ -287,7 +287,7 @@ namespace gn8
               foreach (var action in screenshot.PreviewMap.yyVI())
               {
                  gjxU.AddControl(new Label_Control_Plugin(action.Description,
-                     Theme.Current.GetTextColor(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
+                     global::hOX.TOf.Current.EqHg(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
                  {
                     EditorCommandPackageName = "RP10_WidgetEditorCommandPackage"
                  }, true);

@@ -80,7 +80,7 @@ namespace PublishPanels.Team
             locationLabel.ControlSize = ControlSize.RegularTall;
             locationLabel.HorizontalAlignment = AxStringAlignment.Center;
             locationLabel.Margin = new Thickness(0d, 2d, 0d, 0d);
-            locationLabel.Font = Theme.Current.DefaultFont().Plain();
+            locationLabel.Font = Theme.Current.DefaultFont.KnWZ();
             locationLabel.Cursor = Cursors.Hand();
             // This must run after the font is set, because fitting measures with
             // locationLabel.Font.
@@ -89,7 +89,7 @@ namespace PublishPanels.Team
             locationLabel.HoverChanged += Label_HoverChanged;
 
             urlLabel = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-            urlLabel.Font = Theme.Current.DefaultFont().Plain();
+            urlLabel.Font = Theme.Current.DefaultFont.KnWZ();
             urlLabel.SetToolTip(StringPool.Get(136058));
             urlLabel.Cursor = Cursors.Hand();
             urlLabel.Click += UrlLabel_Click;

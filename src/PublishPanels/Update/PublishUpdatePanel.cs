@@ -79,7 +79,7 @@ namespace PublishPanels.Update
 
             locationLabel = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             locationLabel.HorizontalAlignment = AxStringAlignment.Center;
-            locationLabel.Font = Theme.Current.DefaultFont().Bold();
+            locationLabel.Font = Theme.Current.DefaultFont.UnWP();
             locationLabel.Cursor = Cursors.Hand();
             locationLabel.Text = PathText.Fit(name, path, 190d, locationLabel.Font);
             locationLabel.Click += LocationLabel_Click;
@@ -94,7 +94,7 @@ namespace PublishPanels.Update
 
             urlContainer = new Container(LayoutAlignment.Start, LayoutAlignment.Fit, default(Thickness));
             urlLabel = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-            urlLabel.Font = Theme.Current.DefaultFont().Plain();
+            urlLabel.Font = Theme.Current.DefaultFont.KnWZ();
             urlLabel.SetToolTip(StringPool.Get(136058));
             urlLabel.Cursor = Cursors.Hand();
             urlContainer.Content = urlLabel;

@@ -187,7 +187,7 @@ namespace Quaratia.Client
 		welcomePanel.StretchChildren = true;
 		welcomePanel.ClipChildren = false;
 
-		FontInfo headingFont = new FontInfo(Theme.Current.GetFontFamily(), 21d);
+		FontInfo headingFont = new FontInfo(global::hOX.TOf.Current.kqah(), 21d);
 		headingFont.Bold = true;
 		Label headingLabel = new Label(Localizer.GetString(EncryptedStrings.Get(142244)), headingFont, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 		headingLabel.StyleKey = EncryptedStrings.Get(142296);
@@ -251,7 +251,7 @@ namespace Quaratia.Client
 	    _licensePanel.Margin = new Thickness(16d);
 	    RegisterWidget(_licensePanel);
 
-	    _licenseMessageLabel = new Label(LicenseRequiredMessage, Theme.Current.GetSmallFont(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+	    _licenseMessageLabel = new Label(LicenseRequiredMessage, global::hOX.TOf.Current.uqHr(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 	    _licenseMessageLabel.StyleKey = EncryptedStrings.Get(142840);
 
 	    _licenseButton = new CustomButton();
@@ -354,15 +354,15 @@ namespace Quaratia.Client
 	    context.DrawImage(Resources.quaratia_welcome_logo_2x, new RectD(PointD.Zero, logoSize));
 
 	    string productName = Configurations.AppendVersion(true, false);
-	    FontInfo productFont = new FontInfo(Theme.Current.GetFontFamily(), 22.5);
+	    FontInfo productFont = new FontInfo(global::hOX.TOf.Current.kqah(), 22.5);
 	    SizeD productNameSize = Platform.MeasureText(productName, productFont, LineHeightOptions.Default, 10000d, true);
 	    // The product name and edition are drawn at fixed offsets to the right of the logo. The
 	    // 10000 width limit keeps the text on one line when measured.
 	    context.DrawText(productName, productFont, ThemeColors.GetCurrent().GetTextColor(), new RectD(130d, 40d, productNameSize));
 
 	    string editionText = GetEditionText();
-	    SizeD editionSize = Platform.MeasureText(editionText, Theme.Current.GetCaptionFont(), LineHeightOptions.Default, 10000d, true);
-	    context.DrawText(editionText, Theme.Current.GetCaptionFont(), ThemeColors.GetCurrent().GetTextColor(), new RectD(132d, 80d, editionSize));
+	    SizeD editionSize = Platform.MeasureText(editionText, global::hOX.TOf.Current.BqaN(), LineHeightOptions.Default, 10000d, true);
+	    context.DrawText(editionText, global::hOX.TOf.Current.BqaN(), ThemeColors.GetCurrent().GetTextColor(), new RectD(132d, 80d, editionSize));
 	}
 
 	private void Banner_Paint(object sender, PaintEventArgs e)
@@ -413,7 +413,7 @@ namespace Quaratia.Client
 
 	private Label CreateLinkLabel(string text, string url, string toolTip = "", bool isLink = true, double? fontSize = null)
 	{
-	    FontInfo font = new FontInfo(Theme.Current.GetFontFamily(), fontSize ?? Theme.Current.GetDefaultFontSize());
+	    FontInfo font = new FontInfo(global::hOX.TOf.Current.kqah(), fontSize ?? global::hOX.TOf.Current.dqaa());
 	    Label label = new Label(text, font, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 	    label.ToolTip = toolTip;
 
@@ -558,7 +558,7 @@ namespace Quaratia.Client
 	{
 	    _recentFilesGrid = new Grid(new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Star }, new GridSizing.GridSize[] { GridSizing.GridSize.Star });
 
-	    Label headerLabel = new Label(Localizer.GetString(EncryptedStrings.Get(144098)), Theme.Current.GetHeaderFont(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+	    Label headerLabel = new Label(Localizer.GetString(EncryptedStrings.Get(144098)), global::hOX.TOf.Current.YqaX(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 	    headerLabel.Margin = new Thickness(14d, 10d);
 
 	    ScrollListPanel recentList = new ScrollListPanel();
@@ -588,7 +588,7 @@ namespace Quaratia.Client
 		Widget icon = CreateFileIcon(FileHelper.Extension(fileName).ToLower());
 		// Names longer than 45 characters are cut short. isLink is false, so these labels do not
 		// open a URL; the whole row handles the click.
-		Label nameLabel = CreateLinkLabel(TextHelper.Truncate(FileHelper.FileName(fileName, false), 45, true), fileName, "", false, Theme.Current.GetDefaultFontSize());
+		Label nameLabel = CreateLinkLabel(TextHelper.Truncate(FileHelper.FileName(fileName, false), 45, true), fileName, "", false, global::hOX.TOf.Current.dqaa());
 		row.SetChildren(new Widget[] { icon, nameLabel });
 
 		recentList.Add(row);
@@ -764,7 +764,7 @@ namespace Quaratia.Client
 
 	internal static Label CreateHyperlinkLabel(object text, object url)
 	{
-	    Label label = new Label("", Theme.Current.GetSmallFont(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+	    Label label = new Label("", global::hOX.TOf.Current.uqHr(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 	    label.SetRichText(EncryptedStrings.Get(144440) + (string)url + EncryptedStrings.Get(83206) + (string)text + EncryptedStrings.Get(144450), null, null);
 	    return label;
 	}

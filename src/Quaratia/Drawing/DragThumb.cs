@@ -35,7 +35,7 @@ namespace Quaratia.Drawing
             if (Enabled)
                 strokeColor = IsActive() ? Theme.Current.PrimaryUiAccentColor : Theme.Current.SoftContrastUiColor;
             else
-                strokeColor = Theme.Current.GetDisabledColor();
+                strokeColor = Theme.Current.SecondaryBackgroundColor;
             var stroke = new StrokePen(strokeColor, 2d);
 
             // Fill comes before the border so the stroke is drawn on top of it.

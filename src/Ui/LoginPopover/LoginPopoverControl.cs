@@ -61,8 +61,8 @@ namespace UI.LoginPopover
             _dismissTimer = PlatformInfo.CreateTimer(TimetoClose, true, this.OnDismissTimerTick, "Login Dismiss Timer", false);
             // Measuring the message unwrapped shows whether it needs more than one line in the
             // 215-wide text column.
-            var unwrappedSize = Widget.MeasureText(detailedMessage, Theme.Current.GetDialogFont(), 10000d, true);
-            var wrappedSize = Widget.MeasureText(detailedMessage, Theme.Current.GetDialogFont(), 215d, true);
+            var unwrappedSize = Widget.MeasureText(detailedMessage, global::norratra.HtN.Current.yvN3(), 10000d, true);
+            var wrappedSize = Widget.MeasureText(detailedMessage, global::norratra.HtN.Current.yvN3(), 215d, true);
             // Width is fixed at 360; the height adds 45 when the text wraps and 30 otherwise, e.g.
             // a 32-high wrapped text gives 77.
             var desiredSize = new Size(360d, wrappedSize.Height + (unwrappedSize.Width > 215d ? 45 : 30));
@@ -123,7 +123,7 @@ namespace UI.LoginPopover
             this._loginTitlve = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
             {
                 ControlSize = ControlSize.Small,
-                Font = Theme.Current.GetDialogFont().ToBold(),
+                Font = global::norratra.HtN.Current.yvN3().Pm5K(),
                 Text = Module.Localize(message)
             };
             // Create detailed message text.

@@ -67,7 +67,7 @@ namespace Views.BelfastStylePublish
             };
             locationLabel = new AxLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
             {
-                Font = Theme.Current.GetDefaultFont().ToUnderlined(),
+                Font = Theme.Current.GetDefaultFont().gnWw(),
                 Trimming = AxStringTrimming.EllipsisCharacter,
                 MaxWidth = 150.0,
                 Text = StringTable.Get(146782)
@@ -106,7 +106,7 @@ namespace Views.BelfastStylePublish
             noteTextArea = new TextArea
             {
                 ReadOnly = false,
-                Font = Theme.Current.GetBodyFont(),
+                Font = global::hOX.TOf.Current.EqHg(),
                 Height = 80.0,
                 BorderStyle = BorderStyle.FixedSingle,
                 Margin = new Thickness(0.0, 5.0, 0.0, 0.0)

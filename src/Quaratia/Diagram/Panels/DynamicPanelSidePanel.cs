@@ -348,7 +348,7 @@ namespace Quaratia.Diagram.Panels
 		{
 			TextControl label = new TextControl("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			label.SetSize(ControlSize.Small);
-			label.SetForeColor(new AxColor?(Theme.Current().LinkMouseoverColor));
+			label.SetForeColor(new AxColor?(Theme.Current.LinkMouseoverColor));
 			label.Cursor = AxCursors.Hand();
 			label.Font = label.Font.WithUnderline();
 			return label;

@@ -1003,7 +1003,7 @@ namespace Quaratia.Platform.Controls
                 this.EditBox.SetTextColor(this.GetForeground().Color);
                 if (!StringUtility.IsBlank(this.GetEditorColorKey()))
                 {
-                    this.TextChrome.SetBackground(Theme.Palette().GetColor(this.GetEditorColorKey()));
+                    this.TextChrome.SetBackground(Theme.GetColors().GetThemeColor(this.GetEditorColorKey()));
                 }
             }
             else
@@ -1026,7 +1026,7 @@ namespace Quaratia.Platform.Controls
             this.settingEditorText = false;
             // The editor is placed at the text bounds shifted right by the theme text indent, so
             // edited text lines up with painted text.
-            this.editorHost.Location = this.textBounds.Location + new AxPoint(Theme.Current.GetTextIndent(), 0d);
+            this.editorHost.Location = this.textBounds.Location + new AxPoint(global::hOX.TOf.Current.bqHC(), 0d);
             this.Redraw(true, false);
         }
 
@@ -1566,7 +1566,7 @@ namespace Quaratia.Platform.Controls
 
         private static TextItem CreateCaptionItem(object caption)
         {
-            TextItem item = new TextItem((string)caption, Theme.Current.CaptionFont(), AxStringAlignment.Center, AxStringAlignment.Center, ControlSize.Regular, true);
+            TextItem item = new TextItem((string)caption, global::hOX.TOf.Current.EqHg(), AxStringAlignment.Center, AxStringAlignment.Center, ControlSize.Regular, true);
             item.SetStyleClass(EncodedStrings.Get(393768));
             item.SetMargin(new Thickness(1d, 0d, 1d, 5d));
             PropertyStore.Set<bool>(item, IsHeaderProperty, true);
@@ -1606,9 +1606,9 @@ namespace Quaratia.Platform.Controls
                 AxDrawingFont font = this.Font;
                 // Fonts below the theme minimum are replaced by the minimum size at the same
                 // family.
-                if (font.GetSize() < Theme.Current.GetMinimumFontSize())
+                if (font.GetSize() < global::hOX.TOf.Current.dqaa())
                 {
-                    font = new AxDrawingFont(font.Family, Theme.Current.GetMinimumFontSize());
+                    font = new AxDrawingFont(font.Family, global::hOX.TOf.Current.dqaa());
                     AxSize size = Control.MeasureText(EncodedStrings.Get(33154), this.Font, 10000d, true);
                     height = size.Height + 1d;
                 }
@@ -1637,9 +1637,9 @@ namespace Quaratia.Platform.Controls
             this.SetItemPadding(new Thickness(10d, this.GetItemPadding().Top, 10d, this.GetItemPadding().Bottom));
             double height = this.GetTextHeight();
             AxDrawingFont font = this.Font;
-            if (font.GetSize() < Theme.Current.GetMinimumFontSize())
+            if (font.GetSize() < global::hOX.TOf.Current.dqaa())
             {
-                font = new AxDrawingFont(font.Family, Theme.Current.GetMinimumFontSize());
+                font = new AxDrawingFont(font.Family, global::hOX.TOf.Current.dqaa());
                 AxSize size = Control.MeasureText(EncodedStrings.Get(33154), this.Font, 10000d, true);
                 height = size.Height + 1d;
             }
@@ -1662,7 +1662,7 @@ namespace Quaratia.Platform.Controls
             AxSize size = new AxSize(this.ItemLib.Width - 20d, height);
             if (graphics != null)
             {
-                font = new AxDrawingFont(text, Theme.Current.GetMinimumFontSize());
+                font = new AxDrawingFont(text, global::hOX.TOf.Current.dqaa());
                 var measured = graphics.YFQT(text, font, 65000d, true);
                 size.Height = measured.Height;
             }
@@ -1834,7 +1834,7 @@ namespace Quaratia.Platform.Controls
                 offset.X = point.X;
             }
             this.Popup.SetOffset(offset);
-            double border = Theme.Current.GetPopupBorderWidth();
+            double border = global::hOX.TOf.Current.uqHi();
             PopupHost popup = this.Popup;
             Thickness thickness;
             if (this.IsSelectOnly())
@@ -2142,7 +2142,7 @@ namespace Quaratia.Platform.Controls
 
             if (this.GetButtonStyle())
             {
-                Theme.Current.DrawButton(e.OqSN(), state, this.GetDrawBackground(), false, null, this.GetContentOffset(), this.GetBounds(), this.GetControlSize(), this.GetEditContext(), 0d, false, null, null, this.GetFlatStyle(), null, 2d);
+                global::hOX.TOf.Current.FqMi(e.OqSN(), state, this.GetDrawBackground(), false, null, this.GetContentOffset(), this.GetBounds(), this.GetControlSize(), this.GetEditContext(), 0d, false, null, null, this.GetFlatStyle(), null, 2d);
             }
             else if (!this.IsListOnly() && this.IsEditable())
             {

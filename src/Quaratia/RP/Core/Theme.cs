@@ -36,6 +36,22 @@ namespace Quaratia.RP.Core
             return ThemePool.ActiveTheme;
         }
 
+        /// <summary>The theme in use, as Current (the name several readable callers use).</summary>
+        public static Theme GetCurrent() => Current;
+
+        // The readable callers reach the fonts of this build's UI renderer, hOX.TOf (whose colour
+        // theme this class is, see TOf.Uqam), through the theme. These forward to TOf's member
+        // that build C's twins use at the same place under norratra.HtN.
+
+        /// <summary>
+        /// The medium (9) default font, TOf.uqHr: the font of a Regular-size control (TOf.sqwB),
+        /// norratra.HtN.BvNx in build C, whose labels and links use it.
+        /// </summary>
+        public orKY.DrKi GetDefaultFont() => global::hOX.TOf.Current.uqHr();
+
+        /// <summary>Same font as GetDefaultFont, under the property name other callers use.</summary>
+        public orKY.DrKi DefaultFont => global::hOX.TOf.Current.uqHr();
+
         public abstract ThemeColor PrimaryBackgroundColor { get; }
         public abstract ThemeColor MediumUiColor { get; }
 

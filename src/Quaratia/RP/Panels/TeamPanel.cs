@@ -434,7 +434,7 @@ namespace Quaratia.RP.Panels
                     renderState |= ButtonRenderState.Disabled;
                 }
 
-                theme.RenderButton(dc, renderState, true, null, PointD.Zero, BackgroundColor, ControlSize.Regular, ControlContext.Panel, theme.DefaultIconOverlayAlpha, ShowArrow, false);
+                global::hOX.TOf.Current.qqMl(dc, renderState, true, null, PointD.Zero, BackgroundColor, ControlSize.Regular, ControlContext.Panel, global::hOX.TOf.Current.rqVO(), ShowArrow, false);
 
                 // Text is kept clear of the arrow area at the right edge of the button.
                 DrawRect buttonRect = new DrawRect(3, 2, Width - 14 - 4, Height - 4);

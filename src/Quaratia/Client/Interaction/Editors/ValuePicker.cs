@@ -367,7 +367,7 @@ namespace Quaratia.Client.Interaction.Editors
         private void OnWidgetPickerButtonPaint(object sender, PaintEventArgs e)
         {
             var graphics = e.OqSN();
-            Theme.Current.DrawDropDownArrow(graphics, new Rect(5d, 5d, 10d, 10d), false);
+            global::hOX.TOf.Current.DqaJ(graphics, new global::DrxM.prxs(5d, 5d, 10d, 10d), false);
         }
 
         public WidgetPicker WidgetPicker

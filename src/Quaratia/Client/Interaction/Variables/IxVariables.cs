@@ -126,7 +126,7 @@ namespace Quaratia.Client.Interaction.Variables.Nodes
         RenderedText text = base.RenderString;
         // Selected nodes always use the normal color, so the assigned highlight shows only on
         // unselected rows.
-        text.Color = !IsSelected && IsAssigned() ? Theme.Current.AssignedTextColor : Theme.Current.NodeTextColor;
+        text.Color = !IsSelected && IsAssigned() ? Theme.Current.Bqdb() : Theme.Current.NodeTextColor;
         return text;
       }
     }

@@ -299,7 +299,7 @@ namespace Quaratia.Controller.Properties.Headers
 		optionsButton.AddClick(new EventHandler<ClickEventArgs>(OnShadowOptionsClicked));
 		StackPanel content = new StackPanel(true, 0d, true, (IEnumerable<Element>)null);
 		content.SetSpacing(5d);
-		Label innerShadowLabel = new Label(Localizer.Translate(StringTable.Get(63562)).ToUpper(), Theme.Current.CaptionFont(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+		Label innerShadowLabel = new Label(Localizer.Translate(StringTable.Get(63562)).ToUpper(), global::hOX.TOf.Current.IqHu(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 		innerShadowLabel.SetMargin(new Thickness(10d, 12d, 0d, 0d));
 		// The inner shadow editor lives only inside the options popup. Its own header is hidden
 		// because the caption label above it already names it.

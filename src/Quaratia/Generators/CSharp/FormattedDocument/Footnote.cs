@@ -70,7 +70,7 @@ namespace Quaratia.Generators.CSharp.FormattedDocument
             x1 = x1.Within(this.BBox);
             x1 = x1.Round(0);
             var circleFormat = AxEllipse.FromBounds(x1, 1d, Quaratia.Platform.BoxModel.BorderBox);
-            var circleBackground = Theme.Current().AccentColor();
+            var circleBackground = Theme.Current.AccentColor;
             this.Context.FillShape(circleBackground.ToBrush(), circleFormat);
             this.Context.DrawShape(new AxPen(AxColor.Black()), circleFormat);
             var alignment = new AxStringFormat(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None) {

@@ -37,7 +37,7 @@ namespace Quaratia.Plugin.Runtime.Adaptive
 			// The root panel stacks the on/off check box above the settings panel, so only the
 			// settings can be disabled while the check box stays usable.
 			AutoStackPanel rootPanel = new AutoStackPanel(true, 0d, true, (IEnumerable<Control>)null);
-			rootPanel.Spacing = Theme.ItemSpacing;
+			rootPanel.Spacing = global::mEc.hEL.L7Nx;
 
 			this.enabledCheckBox = new CheckBox("", ControlSize.Regular, true, false, false, true)
 			{
@@ -46,7 +46,7 @@ namespace Quaratia.Plugin.Runtime.Adaptive
 			this.enabledCheckBox.AddSelectedChangedHandler(new EventHandler(this.enabledCheckBox_SelectedChanged));
 
 			this.settingsPanel = new AutoStackPanel(true, 0d, true, (IEnumerable<Control>)null);
-			this.settingsPanel.Spacing = Theme.ItemSpacing;
+			this.settingsPanel.Spacing = global::mEc.hEL.L7Nx;
 
 			this.listPanel = new AutoStackPanel(false, 10d, true, (IEnumerable<Control>)null);
 
@@ -68,7 +68,7 @@ namespace Quaratia.Plugin.Runtime.Adaptive
 			{
 				Text = Localizer.Translate(StringTable.Get(155636))
 			};
-			settingsHeader.Margin = new Thickness(0d, Theme.LabelTopMargin, 0d, 0d);
+			settingsHeader.Margin = new Thickness(0d, global::mEc.hEL.j7N9, 0d, 0d);
 
 			GridPanel grid = new GridPanel();
 			grid.RowSpacing = 10d;
@@ -144,7 +144,7 @@ namespace Quaratia.Plugin.Runtime.Adaptive
 			{
 				Text = Localizer.Translate(StringTable.Get(155776))
 			};
-			optionHeader.Margin = new Thickness(0d, Theme.LabelTopMargin, 0d, 0d);
+			optionHeader.Margin = new Thickness(0d, global::mEc.hEL.j7N9, 0d, 0d);
 
 			this.optionCheckBox = new CheckBox("", ControlSize.Regular, true, false, false, true)
 			{
@@ -162,7 +162,7 @@ namespace Quaratia.Plugin.Runtime.Adaptive
 			{
 				VerticalAlignment = LayoutAlignment.FitCenter,
 				HorizontalAlignment = LayoutAlignment.Fill,
-				Padding = Theme.PanelPadding + new Thickness(-5d, 0d, 0d, 0d),
+				Padding = global::mEc.hEL.s7Ns + new Thickness(-5d, 0d, 0d, 0d),
 				Content = rootPanel
 			};
 			Content = alignmentPanel;

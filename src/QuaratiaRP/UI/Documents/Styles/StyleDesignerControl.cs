@@ -196,14 +196,14 @@ namespace QuaratiaRP.UI.Documents.Styles
             _btnDown.Click += OnMoveDownClick;
 
             var toolbar = new Grid();
-            toolbar.Margin = Theme.Current.GetPanelMargin();
+            toolbar.Margin = global::hOX.TOf.Current.rqVU();
             toolbar.ColumnSpacing = 10d;
             toolbar.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Auto });
             toolbar.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Fill });
             toolbar.SetChildren(new Control[] { btnAdd, _btnDupicate, _btnUp, _btnDown, deleteContainer });
 
             var defaultList = new StyleListBox<StyleListItem<StyleType>>(null);
-            defaultList.Margin = Theme.Current.GetPanelMargin();
+            defaultList.Margin = global::hOX.TOf.Current.rqVU();
             defaultList.IsScrollable = false;
             _defaultList = defaultList;
             _defaultList.SelectionChanged += OnDefaultListSelectionChanged;

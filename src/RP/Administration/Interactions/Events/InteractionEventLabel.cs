@@ -139,7 +139,7 @@ namespace RP.Administration.Interactions.Events {
 			}
 			return height;
 		}
-		public override AxFont Font => Theme.Current.LabelFont();
+		public override AxFont Font => global::hOX.TOf.Current.uqHr();
 
 		public override AbstractLabelRenderer CreateRenderer() {
 			return new LabelRenderer(this);
