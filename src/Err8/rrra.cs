@@ -263,6 +263,22 @@ namespace Err8
 
         public GreV<drVX> tnIg() => (GreV<drVX>)this[PName.FORE_GROUND_FILL];
 
+        // The text settings a text style reads and fills (A: UO8i.zO8b hOJT, xOJb, HOJE, WOJX,
+        // IOJz, TOJ2, POJB).
+        public GreV<bool> YncN() => (GreV<bool>)this[PName.UNDERLINE];
+
+        public GreV<double> oncC() => (GreV<double>)this[PName.CHARACTER_SPACING];
+
+        public GreV<bool> WnI7() => (GreV<bool>)this[PName.STRIKETHROUGH];
+
+        public GreV<AxStringAlignment> rnIl() => (GreV<AxStringAlignment>)this[PName.HORIZONTAL_ALIGNMENT];
+
+        public GreV<zalrevo.TextIndent> RnIL() => (GreV<zalrevo.TextIndent>)this[PName.BULLETED_LIST];
+
+        public GreV<double> NnIU() => (GreV<double>)this[PName.LINE_SPACING];
+
+        public GreV<Baseline> Hnct() => (GreV<Baseline>)this[PName.TEXT_BASELINE];
+
         public GreV<drVX> tnIY() => (GreV<drVX>)this[PName.FILL];
 
         public GreV<drVX> RnIc() => (GreV<drVX>)this[PName.BORDER_FILL];

@@ -137,6 +137,15 @@ namespace Trex
         }
 
         /// <summary>
+        /// Sets BaseValue: marks the setting overridden, and a null marks it mixed while keeping
+        /// Value (A: DataProperty.wFgc, the setter of the same property).
+        /// </summary>
+        public void dF5P(Object value)
+        {
+            BaseValue = value;
+        }
+
+        /// <summary>
         /// Like BaseValue, but setting it leaves the overridden flag untouched.
         /// </summary>
         public override Object StoredValue

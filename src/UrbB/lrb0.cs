@@ -21,6 +21,41 @@ namespace UrbB
         /// <summary>The size of the shape the fill was last given (GroupElement sets it with the element's size).</summary>
         public xrnm.wrnp Qn0H;
 
+        /// <summary>
+        /// The angle in degrees at which the axis is to be laid over the shape, kept until En0f
+        /// turns it into the axis points; NaN when none is pending (C: LinearGradient.Length).
+        /// </summary>
+        private double length = double.NaN;
+
+        public double hn0P()
+        {
+            return length;
+        }
+
+        public void zn0W(double value)
+        {
+            length = value;
+        }
+
+        /// <summary>
+        /// Lays the axis through the shape at the pending angle, mapped back into the unit square
+        /// of the shape, and clears the angle so it is not applied twice (C: ApplyLength).
+        /// </summary>
+        public void En0f(zrxP.Erx4 frame)
+        {
+            if (double.IsNaN(length))
+            {
+                return;
+            }
+            srxh center;
+            srxh end;
+            lrVk.hrVA.InXr(frame, length, out center, out end);
+            NU7.LU5 inverse = frame.qFWI().D2c8();
+            Center = inverse * center;
+            BnNo(inverse * end);
+            length = double.NaN;
+        }
+
         /// <summary>A gradient over the default axis with the given stops.</summary>
         public lrb0(params SrVL[] stops) : this(Bn0M)
         {
@@ -52,6 +87,7 @@ namespace UrbB
         {
             lrb0 copy = new lrb0(EnNT);
             copy.Qn0H = Qn0H;
+            copy.length = length;
             foreach (SrVL stop in TnN9())
             {
                 copy.inNA(stop);

@@ -21,5 +21,11 @@ namespace arNh
         {
             return XrKJ.WrKo.rnQO((int)(dryh.Vryk)a);
         }
+
+        /// <summary>The colour as a stored 0xAARRGGBB int (C: LxHj.NmGu); endQ reads it back.</summary>
+        public static int GndU(this XrKJ.WrKo a)
+        {
+            return a.VnQg();
+        }
     }
 }

@@ -195,6 +195,19 @@ namespace drnJ
         }
 
         /// <summary>
+        /// True only for a loop of exactly two curves of which one has KnDi set, and that one is a
+        /// straight segment (FcOg): a line drawn out and back, as arrows are (C: jxuU.hWuj).
+        /// </summary>
+        public static bool YcE1<T>(List<T> curves) where T : ErKC
+        {
+            if (curves.Count == 2 && curves.Count(curve => curve.KnDi) == 1)
+            {
+                return !curves.Any(curve => curve.KnDi && !curve.FcOg);
+            }
+            return false;
+        }
+
+        /// <summary>
         /// Moves each end, with its neighbouring handle, toward center by displacement on each
         /// axis where it lies farther than that.
         /// </summary>

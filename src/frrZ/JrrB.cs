@@ -62,6 +62,12 @@ namespace frrZ
             set { GetSetPropValue(PName.HORIZONTAL_ALIGNMENT, value); }
         }
 
+        public double LineSpacing
+        {
+            get { return TextValue<double>(PName.LINE_SPACING); }
+            set { GetSetPropValue(PName.LINE_SPACING, value); }
+        }
+
         public zalrevo.TextIndent ListInfo
         {
             get { return TextValue<zalrevo.TextIndent>(PName.BULLETED_LIST); }

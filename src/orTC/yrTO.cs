@@ -45,7 +45,16 @@ namespace orTC
 
         void PFH4(double dx, double dy, bool update = true);
 
+        /// <summary>Takes the mouse capture for this node (PFXu releases it).</summary>
+        void FFXh();
+
         void PFXu();
+
+        /// <summary>Gives this node the keyboard focus.</summary>
+        void yFXM();
+
+        /// <summary>The handle of the root's window; IntPtr.Zero for a node not in a tree.</summary>
+        IntPtr bFXF();
 
         void Update();
     }

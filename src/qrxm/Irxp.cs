@@ -273,6 +273,80 @@ namespace qrxm
             return this + delta;
         }
 
+        /// <summary>
+        /// Whether the point lies in the shape: the point is turned back by -Rotation about the
+        /// pivot into the unturned frame of the rect and tested there (build C: SxqM.Contains).
+        /// </summary>
+        public bool Contains(srxh point)
+        {
+            srxh local = point;
+            if (!IsZero(rotation))
+            {
+                double radians = -rotation * Math.PI / 180d;
+                double sin = Math.Sin(radians);
+                double cos = Math.Cos(radians);
+                double dx = point.X - pivot.X;
+                double dy = point.Y - pivot.Y;
+                local = new srxh(pivot.X + dx * cos - dy * sin, pivot.Y + dx * sin + dy * cos);
+            }
+            return rect.Contains(local);
+        }
+
+        /// <summary>
+        /// Whether the shape and the rect overlap, touching included. An unturned shape is tested
+        /// as its rect; a turned one passes when no edge of either shape has all corners of the
+        /// other strictly on its far side (build C: SxqM.MChw).
+        /// </summary>
+        public bool EFWK(prxs other)
+        {
+            if (IsZero(rotation))
+            {
+                return rect.EFWK(other);
+            }
+            return !HasSeparatingEdge(this, other) && !HasSeparatingEdge(other, this);
+        }
+
+        private static bool HasSeparatingEdge(zrxP.Erx4 a, zrxP.Erx4 b)
+        {
+            return IsSeparatingEdge(a.OFWM(), a.lFWF(), a.GFWh(), b)
+                || IsSeparatingEdge(a.OFWM(), a.GFWh(), a.lFWF(), b)
+                || IsSeparatingEdge(a.GFWh(), a.YFWe(), a.OFWM(), b)
+                || IsSeparatingEdge(a.lFWF(), a.YFWe(), a.OFWM(), b);
+        }
+
+        /// <summary>
+        /// Edge a-b separates when every corner of d lies on the side away from c, a corner of the
+        /// edge's own shape off that edge. A degenerate edge (a equals b) never separates.
+        /// </summary>
+        private static bool IsSeparatingEdge(srxh a, srxh b, srxh c, zrxP.Erx4 d)
+        {
+            if (a.Equals(b))
+            {
+                return false;
+            }
+            srxh[] corners = { d.OFWM(), d.GFWh(), d.lFWF(), d.YFWe() };
+            double e = SideOfLine(a, b, c);
+            // With the reference corner on the edge line, all four corners of d must share one
+            // side.
+            if (e == 0d)
+            {
+                double f = SideOfLine(a, b, corners[0]);
+                return Array.TrueForAll(corners, corner => SideOfLine(a, b, corner) == f);
+            }
+            return Array.TrueForAll(corners, corner =>
+            {
+                double side = SideOfLine(a, b, corner);
+                return side != 0d && side != e;
+            });
+        }
+
+        /// <summary>-1, 0 or 1: the side of the line through a and b that c lies on.</summary>
+        private static double SideOfLine(srxh a, srxh b, srxh c)
+        {
+            srxh d = a - b;
+            return Math.Sign(-d.Y * (c.X - b.X) + d.X * (c.Y - b.Y));
+        }
+
         /// <summary>A copy moved by delta: the rect, the pivot and the corners move together, so
         /// the turn and the shape stay the same.</summary>
         public static Irxp operator +(Irxp shape, srxh delta)

@@ -16,6 +16,14 @@ namespace rMT
     /// </summary>
     public abstract class uMv : sO9.UIBase
     {
+        /// <summary>The section the editor sits in (C: JbL.sbj's section); null when it has none.</summary>
+        private Quaratia.Controls.SectionHeading section;
+
+        public void oGkt(Quaratia.Controls.SectionHeading value)
+        {
+            section = value;
+        }
+
         /// <summary>
         /// Empty hook; editors that follow an item by id override it.
         /// </summary>
@@ -108,6 +116,27 @@ namespace rMT
             eCr.MCy label = new eCr.MCy(text, null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             label.SetMargin(new prKz(2.0, 0.0, 0.0, 0.0));
             return label;
+        }
+
+        /// <summary>The extra-small spaced theme font the section headers use (C: JbL.sbj.lMG8).</summary>
+        public static orKY.DrKi hGAG => hOX.TOf.Current.IqHu();
+
+        /// <summary>
+        /// An expanded section with no title whose content is a stack that callers add their
+        /// controls into (C: JbL.sbj.mMGk).
+        /// </summary>
+        public static Quaratia.Controls.SectionHeading pGkD()
+        {
+            Quaratia.Controls.SectionHeading expander = new Quaratia.Controls.SectionHeading("", null, false, true, -1.0, true);
+            expander.HeaderFont = hGAG;
+            // C sets kEc(false) and aEr(0.0) here; read as no separator and no content indent.
+            expander.ShowSeparator = false;
+            expander.Indent = 0.0;
+            expander.ContentIndent = 0.0;
+            cwp.AwM content = new cwp.AwM(true, 14.0, true, (System.Collections.Generic.IEnumerable<kwG>)null);
+            content.SetMargin(new prKz(0.0, 14.0, 0.0, 0.0));
+            expander.Content = content;
+            return expander;
         }
 
         public static nCs.HCP mGkT()
