@@ -734,7 +734,7 @@ namespace CNFY
 
 		public override void Dispose()
 		{
-			TNUd().CNAt(new EventHandler<J15P>(TLlJ));
+			TNUd().JNAd(new EventHandler<J15P>(TLlJ));
 			base.Dispose();
 		}
 

@@ -44,7 +44,7 @@ namespace ControlImplementation
                 return null;
             }
 
-            return popupImplementations.GetKeyFromValue(hostImplementations[host]).Owner;
+            return popupImplementations.GetKeyFromValue(hostImplementations[host]).Host;
         }
 
         public void Open(JU8a.Popup popup, global::Quaratia.Geometry.Vector2D location, Quaratia.UI.Controls.ControlHost host = null)
@@ -84,9 +84,9 @@ namespace ControlImplementation
 
             // If this popup's owner matches another open popup, that popup is told about the new
             // window; only the first match is notified.
-            if (popup.Owner != null) {
+            if (popup.Host != null) {
                 foreach (var other in popupImplementations.Keys) {
-                    if (popup.Owner.COFm(other.Content)) {
+                    if (popup.Host.COFm(other.Content)) {
                         other.OnCommitted(new B148.r144(popup.Content));
                         break;
                     }

@@ -222,7 +222,7 @@ public partial class NXF : M08.w04
         {
             return;
         }
-        popup.Owner = this;
+        popup.Host = this;
         // Buttons are rebuilt on every opening so pressed state matches the active command at that
         // moment.
         popup.Content = new xmp.xm2.uczd(popup, CreateButtons(true));

@@ -91,7 +91,7 @@ namespace Fg6v
 		{
 			// Unhook both handlers before disposing so the dialog and file picker no longer call
 			// into this panel.
-			TNUd().CNAt(new EventHandler<J15P>(OnDialogClosing));
+			TNUd().JNAd(new EventHandler<J15P>(OnDialogClosing));
 			VgPV.SglC(new EventHandler<SZF.TZL.BVxn>(OnFileSelected));
 			VgPV.Dispose();
 			base.Dispose();

@@ -218,7 +218,7 @@ namespace HUt6
             this.container.vOFS(this.dropDownButton, true);
             this.vOFS(this.container, true);
             JU8a.Popup calendarPopup = new JU8a.Popup(false);
-            calendarPopup.Owner = this;
+            calendarPopup.Host = this;
             this.popup = calendarPopup;
             this.fUdB().VisibleChanged += new EventHandler(this.OnPopupVisibleChanged);
             this.textHost.MouseDown += new EventHandler<q1JU.P1J1>(this.OnTextHostMouseDown);

@@ -1185,7 +1185,7 @@ namespace HrFi
                 staticFieldsEditor = new PRl.lRK(srsH().StaticFields);
                 staticFieldsEditor.hRW(new System.EventHandler(OnStaticFieldsApplied));
                 JU8a.Popup popup = new JU8a.Popup(true);
-                popup.Owner = overflowButton;
+                popup.Host = overflowButton;
                 popup.Content = staticFieldsEditor;
                 staticFieldsPopup = popup;
             }

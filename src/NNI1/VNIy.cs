@@ -17,7 +17,7 @@ namespace NNI1
             Width = width;
             JU8a.Popup newPopup = new JU8a.Popup(false);
             newPopup.IsDetached = false;
-            newPopup.Owner = this;
+            newPopup.Host = this;
             newPopup.Content = content;
             newPopup.HitTestEnabled = false;
             newPopup.UseHostHitTest = true;

@@ -197,9 +197,9 @@ namespace QuaratiaRP
         public override void Dispose()
         {
             AATQ.QATo.gAbj(new EventHandler(OnAuthenticationChanged));
-            TNUd().Shown += new EventHandler(OnDialogShown);
-            TNUd().CNAt(new EventHandler<O155.J15P>(OnDialogClosing));
-            TNUd().Loaded += new EventHandler(OnDialogActivated);
+            TNUd().Shown -= new EventHandler(OnDialogShown);
+            TNUd().JNAd(new EventHandler<O155.J15P>(OnDialogClosing));
+            TNUd().Loaded -= new EventHandler(OnDialogActivated);
             yUsD.YUs7.WUTY(new wUsS.MUsZ(UpdatedLicenseInfoCallback));
             Client = null;
             StopPollTimer();
@@ -548,7 +548,7 @@ namespace QuaratiaRP
 
                 JU8a.Popup popup = new JU8a.Popup(true);
                 popup.Content = border;
-                popup.Owner = helpLink;
+                popup.Host = helpLink;
                 popup.Position = new global::Quaratia.Geometry.Vector2D(helpLink.Width - border.Width, -border.Height - 5d);
                 helpPopup = popup;
             }

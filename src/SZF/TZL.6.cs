@@ -126,7 +126,7 @@ namespace SZF
             global::Quaratia.Geometry.Vector2D location = popup.Position;
             location.Y += (double)this.UZu(this.JZH(node));
             popup.Position = location;
-            popup.Owner = this;
+            popup.Host = this;
             this.Host.BeginDrag(popup);
         }
 

@@ -77,7 +77,7 @@ namespace Tours
         {
             Popup.bU2U(Client.KLnS());
 
-            Popup.Owner = target;
+            Popup.Host = target;
 
             // A step whose pane or toolbar could not be found returns here with the popup left
             // hidden rather than placed against a missing target.
@@ -367,7 +367,7 @@ namespace Tours
                 default:
                     Popup.bU2U(Client.KLnS());
                     Popup.StartupLocation = StartupLocationMode.CenterOwner;
-                    target = Popup.Owner;
+                    target = Popup.Host;
                     break;
             }
 

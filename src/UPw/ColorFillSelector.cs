@@ -54,7 +54,7 @@ namespace UPw
 			Fill = fill;
 			JU8a.Popup popup = new JU8a.Popup(true);
 			popup.CloseOnClickOutside = true;
-			popup.Owner = Button;
+			popup.Host = Button;
 			popup.Position = new global::Quaratia.Geometry.Vector2D(0d, Button.Height);
 			popup.IsDetached = true;
 			popup.sUpf = true;

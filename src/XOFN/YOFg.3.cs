@@ -402,7 +402,7 @@ namespace XOFN
 		{
 			// The item is bound to this element before it is handed to the host. Host must be
 			// non-null.
-			item.Owner = this;
+			item.Host = this;
 			Host.BeginDrag(item);
 		}
 

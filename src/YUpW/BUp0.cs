@@ -35,7 +35,7 @@ namespace YUpW
 			: this()
 		{
 			DLvO.MTTr();
-			Owner = a;
+			Host = a;
 			// A null font keeps the default set by the parameterless constructor.
 			if (c != null)
 			{

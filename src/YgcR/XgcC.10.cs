@@ -198,7 +198,7 @@ namespace YgcR
 				pickerButton = button;
 				eeX.qeW info = new eeX.qeW(Editor.Client, false, true);
 				info.XUJh(new global::Quaratia.Geometry.Vector2D(0.0, 20.0));
-				info.Owner = PickerButton;
+				info.Host = PickerButton;
 				info.CloseOnClickOutside = true;
 				popupInfo = info;
 				// Both the click event and the second event open the same popup.

@@ -74,7 +74,7 @@ namespace cryr
                 return;
             }
 
-            overflowPopup.Owner = moreButton;
+            overflowPopup.Host = moreButton;
             // Keeps the popup rows the same height as the toolbar so the moved groups look as they
             // do on the bar.
             overflowPanel.Height = Height;

@@ -156,7 +156,7 @@ namespace frvO
             popupContent.vOFS(grid, true);
             var popup = new JU8a.Popup(true);
             popup.CloseOnClickOutside = true;
-            popup.Owner = optionsButton;
+            popup.Host = optionsButton;
             // Offsetting by the button's height places the popup just below the button rather than
             // on top of it. The height is read here, so the button size must already be set.
             popup.Position = new global::Quaratia.Geometry.Vector2D(0.0, optionsButton.Height);
@@ -226,7 +226,7 @@ namespace frvO
             popupContent.vOFS(popupPanel, true);
             var popup = new JU8a.Popup(true);
             popup.CloseOnClickOutside = true;
-            popup.Owner = menuButton;
+            popup.Host = menuButton;
             popup.Position = new global::Quaratia.Geometry.Vector2D(0.0, menuButton.Height);
             popup.Content = popupContent;
             // The shadow popup is kept in qre4, just as the border popup is kept in Are8.

@@ -183,7 +183,7 @@ namespace iNcD
             popupContent.vOFS(optionsPanel, true);
             var popup = new Popup(true);
             popup.CloseOnClickOutside = true;
-            popup.Owner = overflowButton;
+            popup.Host = overflowButton;
             // The popup's offset is the button's height at this moment, 20, so it opens just below
             // the button. The button's size must be set before this line.
             popup.Position = new global::Quaratia.Geometry.Vector2D(0.0, overflowButton.Height);

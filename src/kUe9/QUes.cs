@@ -212,7 +212,7 @@ namespace kUe9
 		/// </summary>
 		private void ShowPopup(XOFN.YOFg a)
 		{
-			this.BUeZ.Owner = a;
+			this.BUeZ.Host = a;
 			this.BuildContent();
 			this.BUeZ.Position = this.qUeS;
 			this.BUeZ.Show();

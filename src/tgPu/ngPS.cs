@@ -331,7 +331,7 @@ namespace tgPu {
 			// the previous one before this point.
 			calloutPopup = new ug5U.og51(text, shape);
 			calloutPopup.cU05.bU2U(Client.KLnS());
-			calloutPopup.cU05.Owner = target;
+			calloutPopup.cU05.Host = target;
 			calloutPopup.Show(target.uOFt(target.Location + GetCalloutOffset(currentStep)));
 		}
 
@@ -345,7 +345,7 @@ namespace tgPu {
 			}
 
 			if (calloutPopup.Visible) {
-				XOFN.YOFg target = calloutPopup.cU05.Owner;
+				XOFN.YOFg target = calloutPopup.cU05.Host;
 				calloutPopup.cU05.XUJh(target.uOFt(target.Location + GetCalloutOffset(currentStep)));
 			}
 		}

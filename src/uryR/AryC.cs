@@ -389,7 +389,7 @@ namespace uryR
             {
                 {
                     JU8a.Popup menu = new JU8a.Popup(true);
-                    menu.Owner = filterButton;
+                    menu.Host = filterButton;
                     menu.Content = filterOptions;
                     filterMenu = menu;
                 }

@@ -490,16 +490,16 @@ namespace wNRh
             WUWq.GridDefinition content = rNkU.Content;
             double? width = aNkg();
             // Without an explicit width the content is at least 210 wide, or wider to match
-            // FNa2().Owner.Width.
-            content.Size = new global::Geometry.Size2D(width.HasValue ? width.GetValueOrDefault() : Math.Max(FNa2().Owner.Width, 210d), height);
+            // FNa2().Host.Width.
+            content.Size = new global::Geometry.Size2D(width.HasValue ? width.GetValueOrDefault() : Math.Max(FNa2().Host.Width, 210d), height);
 
-            // The difference between FNa2().Owner.Width and the content width is used as the
+            // The difference between FNa2().Host.Width and the content width is used as the
             // first coordinate passed to XUJh.
             if (ShouldResizePopup())
             {
                 FNa2().XUJh(new global::Quaratia.Geometry.Vector2D(
-                    FNa2().Owner.Width - rNkU.Content.Size.Width,
-                    FNa2().Owner.Height));
+                    FNa2().Host.Width - rNkU.Content.Size.Width,
+                    FNa2().Host.Height));
             }
 
             FNa2().Show();

@@ -211,7 +211,7 @@ namespace Quaratia.UI.Controls
 
 		public void BeginDrag(JU8a.Popup drag)
 		{
-			B12G.C123.O127().dL2S(drag, drag.Owner.uOFt(drag.Position), this);
+			B12G.C123.O127().dL2S(drag, drag.Host.uOFt(drag.Position), this);
 		}
 
 		public void EndDrag()

@@ -246,7 +246,7 @@ namespace Quaratia.Viewer.Components {
         JU8a.Popup host = new JU8a.Popup(true);
         host.CloseOnClickOutside = true;
         host.Position = new global::Quaratia.Geometry.Vector2D(0d, anchor.Height);
-        host.Owner = anchor;
+        host.Host = anchor;
         host.Content = this;
         PopupHost = host;
         PopupHost.VisibleChanged += OnPopupVisibleChanged;
@@ -326,7 +326,7 @@ namespace Quaratia.Viewer.Components {
           extraHeight += 26;
         }
 
-        Size = new global::Geometry.Size2D(System.Math.Max(PopupHost.Owner.Width, 210d), System.Math.Min(PageTree.Cuv() + extraHeight, 400));
+        Size = new global::Geometry.Size2D(System.Math.Max(PopupHost.Host.Width, 210d), System.Math.Min(PageTree.Cuv() + extraHeight, 400));
         PopupHost.Show();
         SearchBox.rLSC();
       }
