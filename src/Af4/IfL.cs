@@ -144,8 +144,7 @@ namespace Af4
         protected override void PCGy(double a)
         {
             qsPw(null);
-            // The filter picks visible items and sets each to visible, so every item's visibility
-            // is left unchanged.
+            // The filter leaves out the visible items, so every hidden item is shown again.
             foreach (GnV.JnP item in Wgh.zgc.aTu2<GnV.JnP>(xskC().rs7e(), entry => entry.Visible))
             {
                 item.Visible = true;

@@ -1172,13 +1172,13 @@ namespace Wgh
             return iTuS(first, second);
         }
 
-        /// <summary>A new list of the items that pass the test (FindAll).</summary>
+        /// <summary>A new list of the items that fail the test: the test names the items to leave out.</summary>
         public static List<T> aTu2<T>(IEnumerable<T> source, igb<T, bool> predicate)
         {
             List<T> result = new List<T>();
             foreach (T item in source)
             {
-                if (predicate(item))
+                if (!predicate(item))
                 {
                     result.Add(item);
                 }

@@ -359,12 +359,12 @@ namespace YJv
             public System.Collections.Generic.List<Quaratia.Constants.IxEventType> currentTypes;
 
             /// <summary>
-            /// Keeps only interactions whose event type is not on the map yet (the twins FRF.sR1 and
-            /// eI6b.FI6j negate the same test; it was missing here).
+            /// Whether the interaction's event type is on the map already; aTu2 leaves those out, so
+            /// only interactions not on the map yet are offered.
             /// </summary>
             internal bool iiu((Quaratia.Constants.IxEventType type, string name) ix)
             {
-                return (!currentTypes.Contains(ix.type));
+                return (currentTypes.Contains(ix.type));
             }
         }
     }

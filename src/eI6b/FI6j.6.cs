@@ -438,14 +438,14 @@ namespace eI6b
             public bool overridden;
         }
 
-        /// <summary>The filter of kI5i: common interactions whose event type the widget does not have yet.</summary>
+        /// <summary>The filter of kI5i: whether the widget has the interaction's event type already; gVkc leaves those out.</summary>
         private sealed class akh
         {
             public List<IxEventType> currentTypes;
 
             internal bool iay((IxEventType eventType, string label) interaction)
             {
-                return !this.currentTypes.Contains(interaction.eventType);
+                return this.currentTypes.Contains(interaction.eventType);
             }
         }
 

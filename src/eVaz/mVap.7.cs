@@ -302,9 +302,10 @@ namespace eVaz
             return source.Skip(count);
         }
 
+        /// <summary>The items that fail the test: the test names the items to leave out.</summary>
         public static IEnumerable<T> gVkc<T>(IEnumerable<T> source, gVah<T, bool> predicate)
         {
-            return CVkx(source, predicate);
+            return WhereNotIterator(source, predicate);
         }
 
         public static IEnumerable<T> JVRQ<T>(IEnumerable<T> source)

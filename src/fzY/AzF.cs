@@ -129,7 +129,7 @@ namespace fzY
 				List<Guid> objA = zgc.aTu2(zgc.ITqD(this.cache.bTRR()), new igb<Guid, bool>(list.Contains));
 				this.RemoveKeys(objA);
 			}
-			// current survives only if its key was among the removed keys passed in.
+			// current survives only if its key was among the keys passed in, which are the ones kept.
 			if (this.current != null && !list.Contains(this.current.Key))
 			{
 				this.current = null;
