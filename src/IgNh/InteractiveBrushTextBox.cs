@@ -287,8 +287,8 @@ namespace IgNh
 
 		public IEnumerable<WidgetObject> GetObjectList()
 		{
-			// Only layers, tables, menus and tree roots take part. Other widgets in ObjectList are
-			// ignored here.
+			// Layers, tables, menus and tree roots are left out; the other widgets in ObjectList
+			// take part.
 			return mVap.gVkc<WidgetObject>(ObjectList, (WidgetObject w) => w is Layer || w is Table || w is MenuObject || (w is TreeNodeObject treeNode && treeNode.IsTreeRoot));
 		}
 

@@ -236,7 +236,7 @@ namespace Jymw
                     ((Fyv4.byv5)changes).syvp(true);
                 }
                 List<MelsaVan.Project.PageGuides.RulerGuide> removedGuides = new List<MelsaVan.Project.PageGuides.RulerGuide>();
-                // Only reference guides passing aysd are checked for removal; a guide in the
+                // Reference guides that aysd rejects are checked for removal; a guide in the
                 // reference that is gone from the source is also removed from the target, if the
                 // target has it.
                 foreach (MelsaVan.Project.PageGuides.RulerGuide guide in eVaz.mVap.gVkc<MelsaVan.Project.PageGuides.RulerGuide>(referenceGuides.RysK(), new LVaf.gVah<MelsaVan.Project.PageGuides.RulerGuide, bool>(referenceGuides.aysd)))

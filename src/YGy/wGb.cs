@@ -113,8 +113,8 @@ namespace YGy
 				);
 		}
 		/// <summary>
-		/// Limits the selection to layers, tables, menus and tree roots. A tree node that is not a
-		/// root is left out.
+		/// Leaves layers, tables, menus and tree roots out of the selection. A tree node that is not a
+		/// root stays in.
 		/// </summary>
 		public IEnumerable<YJv.oJ2> JtpT()
 		{

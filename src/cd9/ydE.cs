@@ -459,7 +459,7 @@ namespace cd9
         }
 
         /// <summary>
-        /// Disposes each toolbox selected by Ls7z and then the client area.
+        /// Disposes each toolbox that Ls7z rejects and then the client area.
         /// </summary>
         public void B4G()
         {

@@ -87,7 +87,7 @@ namespace gD8
                 System.Collections.Generic.List<RulerGuides.RulerGuide> removedGuides =
                     new System.Collections.Generic.List<RulerGuides.RulerGuide>();
 
-                // Only original guides passing the DgyP filter are considered for removal.
+                // Original guides that the DgyP filter rejects are considered for removal.
                 foreach (RulerGuides.RulerGuide guide in FHt.jHD.n2EQ<RulerGuides.RulerGuide>(originalGuides.vgyC(),
                     new kHp.VHP<RulerGuides.RulerGuide, bool>(originalGuides.DgyP)))
                 {

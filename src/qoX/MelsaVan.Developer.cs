@@ -384,7 +384,7 @@ namespace qoX {
                     ((OBr.ChangeSet)(result)).a0Fb(true);
                 }
                 System.Collections.Generic.List<TYi.RulerGuide> removed = new System.Collections.Generic.List<TYi.RulerGuide>();
-                // Only baseline guides passing IsJustAdded are checked for removal.
+                // Baseline guides that IsJustAdded rejects are checked for removal.
                 guides = Wgh.zgc.aTu2<TYi.RulerGuide>(baselineGuides.RulerGuides, new YgM.igb<TYi.RulerGuide, bool>(baselineGuides.IsJustAdded)).GetEnumerator();
                 try {
                     while (guides.MoveNext()) {

@@ -443,7 +443,7 @@ namespace reF
         }
         
         /// <summary>
-        /// Only toolboxes matching the filter are disposed, followed by the central panel.
+        /// Toolboxes the filter rejects are disposed, followed by the central panel.
         /// </summary>
         public void FuA() {
             foreach (yb0.pbQ toolbox in jHD.n2EQ(this.toolboxes.Values, box => box.CYQ4())) {
