@@ -30,6 +30,21 @@ namespace Cvq
 
         public void RvPa(bool value) => handled = value;
 
+        // Readable names that the readable halves (as AxKeyEventArgs) use; each forwards to the member above or below.
+        public bool Handled { get => rvPx(); set => RvPa(value); }
+
+        public bool IsHandled() => rvPx();
+
+        public void SetHandled(bool value) => RvPa(value);
+
+        /// <summary>The key code with its modifier flags (ivPu).</summary>
+        public AxKeys KeyData => ivPu();
+
+        public AxKeys GetKeyData() => ivPu();
+
+        /// <summary>The key code without the modifier flags (evPk).</summary>
+        public AxKeys KeyCode => evPk();
+
         /// <summary>The key code with its modifier flags.</summary>
         public AxKeys ivPu() => keys;
 

@@ -6,6 +6,7 @@ using Quaratia.Constants;
 using Quaratia.Platform;
 using MelsaVan.Editor;
 using MelsaVan.Editor.Data;
+using DocumentObject = global::pxsC.gxsT;
 
 namespace MelsaVan
 {

@@ -7,6 +7,7 @@ using Quaratia.DocumentModel.Objects;
 using AdaptiveView = global::dln.ulx;
 using BaseDiagram = global::pJE.tJh;
 using DiagramObjectCollection = global::nF8.qFa;
+using DocumentObject = global::pxsC.gxsT;
 
 namespace Quaratia
 {

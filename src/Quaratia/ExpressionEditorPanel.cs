@@ -28,7 +28,7 @@ namespace Quaratia
 
 		private InsertPicker _insertPicker;
 
-		private readonly Quaratia.DocumentModel.Objects.Diagram _diagram;
+		private readonly global::pJE.tJh _diagram;
 
 		private readonly Client _client;
 
@@ -36,7 +36,7 @@ namespace Quaratia
 
 		private ExpressionContext _context;
 
-		private Quaratia.DocumentModel.Objects.Diagram Diagram
+		private global::pJE.tJh Diagram
 		{
 			get
 			{

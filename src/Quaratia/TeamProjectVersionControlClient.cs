@@ -63,22 +63,22 @@ namespace Quaratia {
 			if( kind == EncodedStrings.Get( 291694 ) ) {
 				TeamPackage.MarkAsRoot( package );
 			} else if( kind == EncodedStrings.Get( 296844 ) ) {
-				if( ( (Document)document ).ContainsPackage( packageId ) )
-					( (Document)document ).GlobalVariableSet = (GlobalVariableSet)package.GetContent();
+				if( ( (global::wxsG.ixs8)document ).ContainsPackage( packageId ) )
+					( (global::wxsG.ixs8)document ).GlobalVariableSet = (GlobalVariableSet)package.GetContent();
 			} else if( kind == EncodedStrings.Get( 296808 ) ) {
-				if( ( (Document)document ).ContainsPackage( packageId ) )
-					( (Document)document ).StyleSheet = (StyleSheet)package.GetContent();
+				if( ( (global::wxsG.ixs8)document ).ContainsPackage( packageId ) )
+					( (global::wxsG.ixs8)document ).StyleSheet = (StyleSheet)package.GetContent();
 			} else if( kind == EncodedStrings.Get( 301154 ) ) {
-				if( ( (Document)document ).ContainsPackage( packageId ) )
-					( (Document)document ).PageStyleSheet = (PageStyleSheet)package.GetContent();
+				if( ( (global::wxsG.ixs8)document ).ContainsPackage( packageId ) )
+					( (global::wxsG.ixs8)document ).PageStyleSheet = (PageStyleSheet)package.GetContent();
 			} else if( kind == EncodedStrings.Get( 296756 ) ) {
-				if( ( (Document)document ).ContainsPackage( packageId ) ) {
+				if( ( (global::wxsG.ixs8)document ).ContainsPackage( packageId ) ) {
 					// Annotation fields of the root package, or of a direct child of rootId, go to
 					// page fragments. All others go to diagram objects.
 					if( packageId == rootId || package.GetParentId() == rootId )
-						( (Document)document ).PageFragmentAnnotationFieldSet = (AnnotationFieldSet)package.GetContent();
+						( (global::wxsG.ixs8)document ).PageFragmentAnnotationFieldSet = (AnnotationFieldSet)package.GetContent();
 					else
-						( (Document)document ).DiagramObjectAnnotationFieldSet = (AnnotationFieldSet)package.GetContent();
+						( (global::wxsG.ixs8)document ).DiagramObjectAnnotationFieldSet = (AnnotationFieldSet)package.GetContent();
 				}
 			}
 

@@ -1,6 +1,7 @@
 using System;
 using Quaratia.DocumentModel;
 using Quaratia.DocumentModel.Objects;
+using Diagram = global::pJE.tJh;
 
 namespace Edits.ChangeTheme
 {

@@ -6,6 +6,7 @@ using MelsaVan.Editing;
 using MelsaVan.Events;
 using MelsaVan.Model;
 using S2p;
+using AxKeyEventArgs = global::Cvq.gv7;
 
 namespace MelsaVan.Drawers
 {

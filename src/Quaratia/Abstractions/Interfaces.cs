@@ -123,7 +123,7 @@ namespace Quaratia.Abstractions
     public interface IDiagramObject
     {
         Guid UniqueIdentifier { get; }
-        Quaratia.DocumentModel.Objects.Diagram ParentDiagram { get; }
+        global::pJE.tJh ParentDiagram { get; }
         string TypeName { get; }
         string FriendlyTypeName { get; }
         string Name { get; }
@@ -494,7 +494,7 @@ namespace Quaratia.Abstractions
         /// added; the interface alone does not decide which.
         /// </summary>
         CacheEntry GetOrAdd(Guid id, Guid variantId = default, CacheEntry entry = null);
-        Quaratia.DocumentModel.Objects.Diagram GetDiagram(Guid id, Guid variantId = default);
+        global::pJE.tJh GetDiagram(Guid id, Guid variantId = default);
         void Clear();
     }
 
@@ -614,7 +614,7 @@ namespace Quaratia.Abstractions
     public interface IDynamicPanel : IDiagramObject
     {
         IEnumerable<Guid> PanelStateIds { get; }
-        IEnumerable<Quaratia.DocumentModel.Objects.Diagram> PanelStates { get; }
+        IEnumerable<global::pJE.tJh> PanelStates { get; }
     }
 
     /// <summary>

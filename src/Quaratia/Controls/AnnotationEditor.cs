@@ -67,7 +67,7 @@ namespace Quaratia.Controls
 
         void InitializeComponents()
         {
-            Quaratia.DocumentModel.Objects.Diagram currentDiagram = Client.GetCurrentDiagram();
+            global::pJE.tJh currentDiagram = Client.GetCurrentDiagram();
             FieldsView = new AnnotationFieldsView(Client, FieldsViewNameKey, currentDiagram == null ? null : currentDiagram.BaseDiagram);
             FieldsView.ContentChanged += FieldsView_ContentChanged;
 
@@ -379,18 +379,18 @@ namespace Quaratia.Controls
             // The handler is detached from the current diagram before the switch.
             // Client_DiagramChanged then attaches it to the new diagram, so only one diagram
             // notifies this editor.
-            Quaratia.DocumentModel.Objects.Diagram diagram = Client.GetCurrentDiagram();
+            global::pJE.tJh diagram = Client.GetCurrentDiagram();
             if (diagram != null)
-                diagram.BaseDiagram.AnnotationsChanged -= Diagram_AnnotationsChanged;
+                diagram.BaseDiagram.s0tC(Diagram_AnnotationsChanged);
         }
 
         void Client_DiagramChanged(object sender, EventArgs e)
         {
             SetEnabled(Client.CanEdit());
 
-            Quaratia.DocumentModel.Objects.Diagram diagram = Client.GetCurrentDiagram();
+            global::pJE.tJh diagram = Client.GetCurrentDiagram();
             if (diagram != null)
-                diagram.BaseDiagram.AnnotationsChanged += Diagram_AnnotationsChanged;
+                diagram.BaseDiagram.o0tZ(Diagram_AnnotationsChanged);
         }
 
         void Client_SelectionChanged(object sender, EventArgs e)
@@ -538,8 +538,8 @@ namespace Quaratia.Controls
 
         public void ResetView(bool forcePageReset = false)
         {
-            Quaratia.DocumentModel.Objects.Diagram currentDiagram = Client.GetCurrentDiagram();
-            Quaratia.DocumentModel.Objects.Diagram diagram = currentDiagram == null ? null : currentDiagram.BaseDiagram;
+            global::pJE.tJh currentDiagram = Client.GetCurrentDiagram();
+            global::pJE.tJh diagram = currentDiagram == null ? null : currentDiagram.BaseDiagram;
 
             using (AnnotationTree.BeginUpdate())
             {

@@ -4,6 +4,8 @@ using Quaratia.DocumentModel.Interaction;
 
 namespace Quaratia.DocumentModel
 {
+    using Document = global::mryS.bryn;
+    using ModelObject = global::MryA.pryg;
     /// <summary>
     /// Holds an event's handler and its interaction event, case and action lists; the lists are
     /// null until assigned.

@@ -29,7 +29,7 @@ namespace Quaratia.Impl
         /// Runs the export without the preview; the progress indicator is marked complete only when
         /// PdfPrint reports success.
         /// </summary>
-        public void IterateDiagram(IHistory history, List<Quaratia.DocumentModel.Objects.Diagram> diagrams, PageIterationOptions options, IPrintOptions printOptions, IProgressIndicator indicator)
+        public void IterateDiagram(IHistory history, List<global::pJE.tJh> diagrams, PageIterationOptions options, IPrintOptions printOptions, IProgressIndicator indicator)
         {
             // The ordered dictionary scope is held for the whole export and is disposed when it
             // returns or throws.
@@ -57,10 +57,10 @@ namespace Quaratia.Impl
         /// Renders every sheet of every diagram into preview images and exports only if the dialog
         /// is confirmed with OK.
         /// </summary>
-        public void InitialConfiguration(IHistory history, List<Quaratia.DocumentModel.Objects.Diagram> diagrams, PageIterationOptions options, IPrintOptions printOptions, IProgressIndicator indicator)
+        public void InitialConfiguration(IHistory history, List<global::pJE.tJh> diagrams, PageIterationOptions options, IPrintOptions printOptions, IProgressIndicator indicator)
         {
             var previewImages = new List<AxImage>();
-            foreach (Quaratia.DocumentModel.Objects.Diagram diagram in diagrams)
+            foreach (global::pJE.tJh diagram in diagrams)
             {
                 previewImages.AddRange(RenderPreviewPages(diagram, printOptions, options));
             }
@@ -126,7 +126,7 @@ namespace Quaratia.Impl
         /// Adds one Direct2D command list per sheet to the print control. The tiling must stay the
         /// same as in RenderPreviewPages so the preview matches the output.
         /// </summary>
-        static void DrawPagesAsCommandLists(Quaratia.DocumentModel.Objects.Diagram diagram, SharpDX.Direct2D1.DeviceContext context, IRenderCommands renderCommands, SharpDX.Direct2D1.PrintControl printControl, IPrintOptions printOptions, PageIterationOptions options, SizeValueType pageOuterSize)
+        static void DrawPagesAsCommandLists(global::pJE.tJh diagram, SharpDX.Direct2D1.DeviceContext context, IRenderCommands renderCommands, SharpDX.Direct2D1.PrintControl printControl, IPrintOptions printOptions, PageIterationOptions options, SizeValueType pageOuterSize)
         {
             SizeValueType scaledInnerSize;
             RectValueType printMargins;
@@ -226,7 +226,7 @@ namespace Quaratia.Impl
         /// Returns the scale from diagram units to sheet units. Percent and default modes return
         /// early and skip the ScaleDownOnly cap below.
         /// </summary>
-        static double GetPrintOutputScale(Quaratia.DocumentModel.Objects.Diagram diagram, SizeValueType printArea, PageIterationOptions options, double printResolution, bool isMetric)
+        static double GetPrintOutputScale(global::pJE.tJh diagram, SizeValueType printArea, PageIterationOptions options, double printResolution, bool isMetric)
         {
             var diagramBounds = diagram.Bounds;
             SizeValueType diagramSize = diagramBounds.BottomRight.ToSize();
@@ -287,7 +287,7 @@ namespace Quaratia.Impl
         /// Builds the preview the same way as DrawPagesAsCommandLists, but each sheet gets its own
         /// render commands and is rasterized into an image. The caller owns the returned images.
         /// </summary>
-        static List<AxImage> RenderPreviewPages(Quaratia.DocumentModel.Objects.Diagram diagram, IPrintOptions printOptions, PageIterationOptions options)
+        static List<AxImage> RenderPreviewPages(global::pJE.tJh diagram, IPrintOptions printOptions, PageIterationOptions options)
         {
             var previewImages = new List<AxImage>();
 

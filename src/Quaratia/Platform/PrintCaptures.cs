@@ -58,7 +58,7 @@ namespace Quaratia.Platform
                 (int)(thickness.Bottom * mulitplyingFactor));
         }
 
-        private static void RenderPage(Quaratia.DocumentModel.Objects.Diagram diagram, SharpDX.Direct2D1.DeviceContext target, IGraphics graphics, SharpDX.Direct2D1.PrintControl printControl, PageData info, PrintScaleInfo scaleInfo, Size pageSize)
+        private static void RenderPage(global::pJE.tJh diagram, SharpDX.Direct2D1.DeviceContext target, IGraphics graphics, SharpDX.Direct2D1.PrintControl printControl, PageData info, PrintScaleInfo scaleInfo, Size pageSize)
         {
             Thickness pageMargins;
             Size printableSize;
@@ -151,7 +151,7 @@ namespace Quaratia.Platform
             scaledPageSizeInDips = printableSize * resolutionToMeterMultiplier;
         }
 
-        private static double GetScaleToMakePagesWhenUnscaled(Quaratia.DocumentModel.Objects.Diagram renderContent, Size scaledPageSizeInDips, PrintScaleInfo printInfo, double printResolution, bool isMetricOn)
+        private static double GetScaleToMakePagesWhenUnscaled(global::pJE.tJh renderContent, Size scaledPageSizeInDips, PrintScaleInfo printInfo, double printResolution, bool isMetricOn)
         {
             double num;
             Rect bounds = renderContent.Bounds;
@@ -216,7 +216,7 @@ namespace Quaratia.Platform
             return new Size(height, width);
         }
 
-        public void Execute(Project project, List<Quaratia.DocumentModel.Objects.Diagram> selectedCaptures, PrintScaleInfo scaling, PageData printControl, ProgressOperation currOp)
+        public void Execute(Project project, List<global::pJE.tJh> selectedCaptures, PrintScaleInfo scaling, PageData printControl, ProgressOperation currOp)
         {
             using (OperationsManager.Scope())
             {
@@ -241,10 +241,10 @@ namespace Quaratia.Platform
             get { return false; }
         }
 
-        public void ExecutePreview(Project project, List<Quaratia.DocumentModel.Objects.Diagram> selectedCaptures, PrintScaleInfo scaling, PageData printControl, ProgressOperation currOp)
+        public void ExecutePreview(Project project, List<global::pJE.tJh> selectedCaptures, PrintScaleInfo scaling, PageData printControl, ProgressOperation currOp)
         {
             var list = new List<IBitmap>();
-            foreach (Quaratia.DocumentModel.Objects.Diagram diagram in selectedCaptures)
+            foreach (global::pJE.tJh diagram in selectedCaptures)
                 list.AddRange(GetPageInfosForDiagram(diagram, printControl, scaling));
 
             var previewForm = new PrintPreviewForm(list);
@@ -260,7 +260,7 @@ namespace Quaratia.Platform
             }
         }
 
-        private static List<IBitmap> GetPageInfosForDiagram(Quaratia.DocumentModel.Objects.Diagram diagram, PageData printControl, PrintScaleInfo scaling)
+        private static List<IBitmap> GetPageInfosForDiagram(global::pJE.tJh diagram, PageData printControl, PrintScaleInfo scaling)
         {
             var list = new List<IBitmap>();
             Thickness pageMargins;

@@ -37,6 +37,7 @@ using Newtonsoft.Json;
 using System.Collections;
 using Quaratia.DocumentModel.JsonConverters;
 using AdaptiveView = global::dln.ulx;
+using DocumentObject = global::pxsC.gxsT;
 
 namespace Quaratia.Rp10
 {

@@ -73,7 +73,7 @@ namespace Quaratia.Search
                 return;
             }
             // The active view is either a Diagram or a Page. For a Page, its diagram is used.
-            Quaratia.DocumentModel.Objects.Diagram diagram = client.ActiveView as Quaratia.DocumentModel.Objects.Diagram;
+            global::pJE.tJh diagram = client.ActiveView as global::pJE.tJh;
             if (diagram == null) {
                 diagram = ((Page)client.ActiveView).Diagram;
             }

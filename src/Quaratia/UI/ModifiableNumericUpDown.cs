@@ -5,6 +5,7 @@ using Quaratia.Core;
 using Quaratia.DataModel;
 using Quaratia.UI.CONTROLS;
 using TextHelper = global::MelsaVan.StringExtensions;
+using AxKeyEventArgs = global::Cvq.gv7;
 namespace Quaratia.UI
 {
     #region class ModifiableNumericUpDown

@@ -16,7 +16,7 @@ namespace Quaratia.AmLibrary.CustomMap
 
         private bool _layoutPending;
 
-        private Quaratia.DocumentModel.Objects.Diagram _diagram;
+        private global::pJE.tJh _diagram;
 
         private readonly Dictionary<Guid, Point2D> _itemPositions;
 
@@ -353,7 +353,7 @@ namespace Quaratia.AmLibrary.CustomMap
 
         public static ISelectionTarget CreateDiagramTarget(object diagram)
         {
-            return new DiagramTarget((Quaratia.DocumentModel.Objects.Diagram) diagram);
+            return new DiagramTarget((global::pJE.tJh) diagram);
         }
 
         /// <summary>

@@ -5,6 +5,7 @@ using Quaratia.DocumentModel;
 using Quaratia.DocumentModel.Edit;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Utilities;
+using DocumentObject = global::pxsC.gxsT;
 
 namespace Quaratia.App.Edit
 {
@@ -16,7 +17,7 @@ namespace Quaratia.App.Edit
         private int editedIndex = -1;
         private DiagramObject upper_bound;
 
-        protected ZOrderEdits(Quaratia.DocumentModel.Objects.Diagram diagram, ZOrderEditAction action, IEnumerable<DiagramObject> objs, int index = -1,
+        protected ZOrderEdits(global::pJE.tJh diagram, ZOrderEditAction action, IEnumerable<DiagramObject> objs, int index = -1,
             DiagramObject upper_bound = null) : base(true)
         {
             Diagram = diagram;
@@ -26,7 +27,7 @@ namespace Quaratia.App.Edit
             UpperBound = upper_bound;
         }
 
-        protected Quaratia.DocumentModel.Objects.Diagram Diagram { get; }
+        protected global::pJE.tJh Diagram { get; }
 
         public List<DiagramObject> Objects { get; }
 
@@ -63,12 +64,12 @@ namespace Quaratia.App.Edit
 
         public static ZOrderEdits MakeZEditWithObjectsAtIndex(object a, IEnumerable<DiagramObject> b, int c)
         {
-            return new ZOrderEdits((Quaratia.DocumentModel.Objects.Diagram)a, ZOrderEditAction.Index, b, c);
+            return new ZOrderEdits((global::pJE.tJh)a, ZOrderEditAction.Index, b, c);
         }
 
         public static ZOrderEdits MakeZEditWithObjectsInsertedBelowObject(object a, IEnumerable<DiagramObject> b, object c)
         {
-            return new ZOrderEdits((Quaratia.DocumentModel.Objects.Diagram)a, ZOrderEditAction.Index, b, -1, (DiagramObject)c);
+            return new ZOrderEdits((global::pJE.tJh)a, ZOrderEditAction.Index, b, -1, (DiagramObject)c);
         }
 
         /// <summary>
@@ -78,7 +79,7 @@ namespace Quaratia.App.Edit
         public static ZOrderEdits MakeZEdit(ZOrderEditAction a, object b, IEnumerable<DiagramObject> c)
         {
             var adjusted = AdjustedObjects(a, b, c);
-            return LinqExtensions.IsCollectionEqual(adjusted, ((Quaratia.DocumentModel.Objects.Diagram)b).DiagramObjects, true) ? null : new ZOrderEdits((Quaratia.DocumentModel.Objects.Diagram)b, a, c);
+            return LinqExtensions.IsCollectionEqual(adjusted, ((global::pJE.tJh)b).DiagramObjects, true) ? null : new ZOrderEdits((global::pJE.tJh)b, a, c);
         }
 
         public static List<DiagramObject> AdjustedObjects(ZOrderEditAction a, object b, IEnumerable<DiagramObject> c)
@@ -86,13 +87,13 @@ namespace Quaratia.App.Edit
             switch (a)
             {
                 case ZOrderEditAction.BringToFront:
-                    return ((Quaratia.DocumentModel.Objects.Diagram)b).DiagramObjects.BringToFront(c);
+                    return ((global::pJE.tJh)b).DiagramObjects.BringToFront(c);
                 case ZOrderEditAction.SendToBack:
-                    return ((Quaratia.DocumentModel.Objects.Diagram)b).DiagramObjects.SendToBack(c);
+                    return ((global::pJE.tJh)b).DiagramObjects.SendToBack(c);
                 case ZOrderEditAction.BringForward:
-                    return ((Quaratia.DocumentModel.Objects.Diagram)b).DiagramObjects.BringForward(c);
+                    return ((global::pJE.tJh)b).DiagramObjects.BringForward(c);
                 case ZOrderEditAction.SendBackward:
-                    return ((Quaratia.DocumentModel.Objects.Diagram)b).DiagramObjects.SendBackward(c);
+                    return ((global::pJE.tJh)b).DiagramObjects.SendBackward(c);
                 default:
                     // Index moves are not handled here. They are built through the index factories
                     // and resolved in Commit.
@@ -102,8 +103,8 @@ namespace Quaratia.App.Edit
 
         internal static void UpdateDiagram(object obj, IEnumerable<DiagramObject> @new_objects)
         {
-            ((Quaratia.DocumentModel.Objects.Diagram)obj).DiagramObjects.ReplaceWith(@new_objects);
-            ((Quaratia.DocumentModel.Objects.Diagram)obj).Invalidate();
+            ((global::pJE.tJh)obj).DiagramObjects.ReplaceWith(@new_objects);
+            ((global::pJE.tJh)obj).Invalidate();
         }
 
         public override IEnumerable<DocumentObject> EditedOuterObjects

@@ -12,7 +12,7 @@ namespace Quaratia.App.Edit
         private readonly Dictionary<DiagramObject, Layer> SrcLayers;
         private readonly Layer TargetLayer;
 
-        public ZOrderLayerEdits(Quaratia.DocumentModel.Objects.Diagram diagram, IEnumerable<DiagramObject> objs, int index, bool should_edit = false,
+        public ZOrderLayerEdits(global::pJE.tJh diagram, IEnumerable<DiagramObject> objs, int index, bool should_edit = false,
             Layer target_layer = null) : base(diagram, ZOrderEditAction.Index, objs, index)
         {
             SrcLayers = new Dictionary<DiagramObject, Layer>();

@@ -14,6 +14,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.Controls;
 using Quaratia.Platform.Primitives;
 using Size = global::Geometry.Size2D;
+using AxKeyEventArgs = global::Cvq.gv7;
 
 namespace Quaratia.Client.Extension
 {

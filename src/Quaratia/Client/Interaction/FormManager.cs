@@ -19,6 +19,7 @@ using WidgetPath = global::CF6.oFZ;
 
 namespace Quaratia.Client.Interaction
 {
+    using Document = global::wxsG.ixs8;
     /// <summary>
     /// Keeps one widget picker per read operation and shows it in a popup.
     /// Listeners are notified when a widget gets selected in a picker.

@@ -42,7 +42,7 @@ namespace Quaratia.DocumentModel.Extensions
 	    /// non-nested diagram, which is returned. The cast throws if o is neither a diagram nor
 	    /// nested.
 	    /// </summary>
-	    public static Quaratia.DocumentModel.Objects.Diagram FindIsolatingDiagram(this object o, Func<IIsolates, bool> isMatch)
+	    public static global::pJE.tJh FindIsolatingDiagram(this object o, Func<IIsolates, bool> isMatch)
 	    {
 	        var repeaterDiagram = o as RepeaterDiagram;
 	        if (repeaterDiagram != null && isMatch(repeaterDiagram.Repeater))
@@ -50,7 +50,7 @@ namespace Quaratia.DocumentModel.Extensions
 
 	        var nested = o as NestedDiagram;
 	        if (nested == null)
-	            return (Quaratia.DocumentModel.Objects.Diagram) o;
+	            return (global::pJE.tJh) o;
 
 	        return FindIsolatingDiagram(nested.GetParentDiagram(), isMatch);
 	    }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Quaratia.DocumentModel.Expressions;
 using Element = global::CF6.oFZ;
+using DocumentObject = global::pxsC.gxsT;
 
 namespace Quaratia.DocumentModel.Interaction
 {

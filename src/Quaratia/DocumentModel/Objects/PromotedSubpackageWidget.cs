@@ -14,6 +14,7 @@ using BaseDiagram = global::pJE.tJh;
 
 namespace Quaratia.DocumentModel.Objects
 {
+    using Document = global::wxsG.ixs8;
     public class PromotedSubpackageWidget : BaseFolder, IInteractiveNotes
     {
         public bool IsMarked;

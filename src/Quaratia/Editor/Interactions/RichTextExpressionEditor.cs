@@ -6,6 +6,7 @@ using Quaratia.Localization;
 using V0H;
 using StringUtils = global::MelsaVan.StringExtensions;
 using Theme = global::Quaratia.RP.Core.Theme;
+using AxKeyEventArgs = global::Cvq.gv7;
 
 namespace Quaratia.Editor.Interactions
 {

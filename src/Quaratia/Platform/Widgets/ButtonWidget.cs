@@ -13,6 +13,7 @@ using AxPaintEventArgs = global::N7s.v7P;
 using AxSize = global::Geometry.Size2D;
 using AxBrush = global::PrKP.xrK4;
 using AxImage = global::BrbP.Jrb4;
+using AxKeyEventArgs = global::Cvq.gv7;
 
 namespace Quaratia.Platform.Widgets
 {
@@ -962,7 +963,7 @@ namespace Quaratia.Platform.Widgets
 
         protected internal override void OnKeyDown(AxKeyEventArgs e)
         {
-            Quaratia.Constants.AxKeys key = e.GetKey();
+            Quaratia.Constants.AxKeys key = e.evPk();
             if (key == Quaratia.Constants.AxKeys.Space)
             {
                 if (GetClickOnSpace())

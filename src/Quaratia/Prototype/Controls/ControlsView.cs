@@ -18,6 +18,7 @@ using AxColor = global::XrKJ.WrKo;
 using DoubleUtil = global::Quaratia.Platform.MathUtil;
 using AxPoint = global::Quaratia.Geometry.Vector2D;
 using AxSize = global::Geometry.Size2D;
+using AxKeyEventArgs = global::Cvq.gv7;
 
 namespace Quaratia.Prototype.Controls
 {

@@ -43,7 +43,7 @@ namespace Quaratia.WireframeClient.Core
         {
             // Prepares repeaters before the evaluate info is built, so repeated items exist when
             // it is created.
-            Quaratia.DocumentModel.Objects.Diagram diagram = node.GetLazyValue<Quaratia.DocumentModel.Objects.Diagram>();
+            global::pJE.tJh diagram = node.GetLazyValue<global::pJE.tJh>();
             RepeaterFunctions.InitializeRepeaters(diagram, true);
             // Kept as the widget used when the placeholder text is replaced during evaluation.
             curEvaluatingWidget = (DiagramOwner)diagram.Owner;
@@ -53,12 +53,12 @@ namespace Quaratia.WireframeClient.Core
 
         public void TriggerOnLoadEvents(ILazyValueProvider node, ActivePageView pageView, bool triggerRefDiagramEvent, List<Guid> loadedDiagrams)
         {
-            Quaratia.DocumentModel.Objects.Diagram diagram = node.GetLazyValue<Quaratia.DocumentModel.Objects.Diagram>();
+            global::pJE.tJh diagram = node.GetLazyValue<global::pJE.tJh>();
             curEvaluatingWidget = (DiagramOwner)diagram.Owner;
             TriggerOnLoadEvents(diagram, pageView, triggerRefDiagramEvent, loadedDiagrams);
         }
 
-        private void TriggerOnLoadEvents(Quaratia.DocumentModel.Objects.Diagram diagram, ActivePageView pageView, bool triggerRefDiagramEvent, List<Guid> loadedDiagrams)
+        private void TriggerOnLoadEvents(global::pJE.tJh diagram, ActivePageView pageView, bool triggerRefDiagramEvent, List<Guid> loadedDiagrams)
         {
             // Non-short-circuit "&" is used. Both operands are plain booleans, so the result
             // equals "&&".
@@ -84,7 +84,7 @@ namespace Quaratia.WireframeClient.Core
                         }
                     }
 
-                    foreach (DiagramObject obj in diagram.GetAllWidgets<DiagramObject>(true, false, true))
+                    foreach (DiagramObject obj in diagram.T0wv<DiagramObject>(true, false, true))
                     {
                         if (obj.IsCustomTemplateObject)
                         {
@@ -108,7 +108,7 @@ namespace Quaratia.WireframeClient.Core
                     PerformFormOperationsAfterFirstEvaluate(diagram, actions);
                 }
 
-                foreach (ReferenceDiagramObject refDiagramObject in diagram.GetAllWidgets<ReferenceDiagramObject>(true, false, true))
+                foreach (ReferenceDiagramObject refDiagramObject in diagram.T0wv<ReferenceDiagramObject>(true, false, true))
                 {
                     if (!refDiagramObject.IsNullOrBadMaster)
                     {
@@ -221,7 +221,7 @@ namespace Quaratia.WireframeClient.Core
             }
         }
 
-        private void PerformFormOperationsAfterFirstEvaluate(Quaratia.DocumentModel.Objects.Diagram diagram, List<IxAction> actions)
+        private void PerformFormOperationsAfterFirstEvaluate(global::pJE.tJh diagram, List<IxAction> actions)
         {
             if (actions.Count == 0)
             {
@@ -460,13 +460,13 @@ namespace Quaratia.WireframeClient.Core
             return val;
         }
 
-        private void AdjustWidthForAllInlineFrames(Quaratia.DocumentModel.Objects.Diagram diagram, ActivePageView pageView, List<Guid> traveledDiagrams)
+        private void AdjustWidthForAllInlineFrames(global::pJE.tJh diagram, ActivePageView pageView, List<Guid> traveledDiagrams)
         {
             // Records this diagram as visited before descending, so frames that point back to a
             // page already on the current path are skipped. Each branch gets its own copy, so
             // sibling frames may still load the same page.
             traveledDiagrams.Add(diagram.TreeID);
-            IEnumerable<InlineFrame> inlines = diagram.GetAllWidgets<InlineFrame>(true, true, true);
+            IEnumerable<InlineFrame> inlines = diagram.T0wv<InlineFrame>(true, true, true);
             foreach (InlineFrame inline in inlines)
             {
                 IxTarget defaultTarget = inline.DefaultTarget;
@@ -487,7 +487,7 @@ namespace Quaratia.WireframeClient.Core
             }
         }
 
-        private void EvaluateIxActions(Quaratia.DocumentModel.Objects.Diagram diagram, IEnumerable<IxAction> actions, ActivePageView pageView, ICollection<Guid> traveledDiagrams)
+        private void EvaluateIxActions(global::pJE.tJh diagram, IEnumerable<IxAction> actions, ActivePageView pageView, ICollection<Guid> traveledDiagrams)
         {
             // Marks this diagram as visited. The list is the caller's, so later visits through the
             // same traversal see it.
@@ -495,7 +495,7 @@ namespace Quaratia.WireframeClient.Core
             // performance optimization: create link actions only for linking additional pages.
             List<IxAction> additionalLinkActions = new List<IxAction>(GetIxActionsByType(actions, typeof(IxLinkFrameAction)));
 
-            foreach (InlineFrame inline in diagram.GetAllWidgets<InlineFrame>(true, true, true))
+            foreach (InlineFrame inline in diagram.T0wv<InlineFrame>(true, true, true))
             {
                 IxTarget foundLinkActionTarget = null;
                 foreach(IxAction linkAction in additionalLinkActions)
@@ -538,7 +538,7 @@ namespace Quaratia.WireframeClient.Core
             }
         }
 
-        private static void SetVisibilityOfDelayedWidgetsAfterFirstEvaluate(Quaratia.DocumentModel.Objects.Diagram diagram, List<IxAction> actions)
+        private static void SetVisibilityOfDelayedWidgetsAfterFirstEvaluate(global::pJE.tJh diagram, List<IxAction> actions)
         {
             if (actions.Count == 0)
             {

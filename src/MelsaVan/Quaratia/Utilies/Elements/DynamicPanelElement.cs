@@ -4,6 +4,7 @@ using System.Linq;
 using Quaratia.DocumentModel;
 using Quaratia.DocumentModel.Objects;
 using AdaptiveView = global::dln.ulx;
+using Diagram = global::pJE.tJh;
 
 namespace MelsaVan.Quaratia.Utilies.Elements
 {
@@ -154,7 +155,7 @@ namespace MelsaVan.Quaratia.Utilies.Elements
                 // Each id in ActionStack must name a reference object in the diagram reached so
                 // far; the walk then continues in the diagram of the page it refers to. A broken
                 // link yields an empty path rather than a partial one.
-                var pelem = (ReferenceDiagramObject)diagram.DiagramObjects.GetValueOrDefault(panelId, false);
+                var pelem = (ReferenceDiagramObject)diagram.DiagramObjects.B0WC(panelId, false);
                 if (pelem == null) return "";
                 if (first)
                     path = pelem.DisplayName;
@@ -168,7 +169,7 @@ namespace MelsaVan.Quaratia.Utilies.Elements
             // Only the last id is looked up with the second argument set to true, unlike the ids
             // in ActionStack; the result is then passed through ObjectResolver before its name is
             // used.
-            var found = diagram.DiagramObjects.GetValueOrDefault(UniqueId, true);
+            var found = diagram.DiagramObjects.B0WC(UniqueId, true);
             var target = found != null ? ObjectResolver.Resolve(found, false) : null;
             if (target != null) return path + target.DisplayName;
             return "";
@@ -182,7 +183,7 @@ namespace MelsaVan.Quaratia.Utilies.Elements
             {
                 // A missing link stops the walk and returns the view resolved up to that point, so
                 // a stale chain degrades to an outer view instead of failing.
-                var panel = (ReferenceDiagramObject)diagram.DiagramObjects.GetValueOrDefault(panelId, false);
+                var panel = (ReferenceDiagramObject)diagram.DiagramObjects.B0WC(panelId, false);
                 if (panel == null) return currentView;
                 // The view is carried through each reference, so the result depends on the order
                 // of ActionStack.
@@ -213,11 +214,11 @@ namespace MelsaVan.Quaratia.Utilies.Elements
             {
                 // Unlike the other walks, a non-reference object here gives null through the "as"
                 // cast instead of an exception.
-                var panel = diagram.DiagramObjects.GetValueOrDefault(panelId, false) as ReferenceDiagramObject;
+                var panel = diagram.DiagramObjects.B0WC(panelId, false) as ReferenceDiagramObject;
                 if (panel == null) return null;
                 diagram = panel.ReferredPage.Diagram;
             }
-            return diagram.DiagramObjects.GetValueOrDefault(UniqueId, true);
+            return diagram.DiagramObjects.B0WC(UniqueId, true);
         }
 
         public bool IsRoot => UniqueId == ROOT_ID;

@@ -19,6 +19,7 @@ using Size = global::Geometry.Size2D;
 using Label = global::Quaratia.Platform.UI.Controls.Label;
 using StackPanel = global::Quaratia.Platform.StackPanel;
 using Padding = global::Quaratia.Platform.Thickness;
+using AxKeyEventArgs = global::Cvq.gv7;
 
 namespace MelsaVan.UI.Authoring.Windows
 {

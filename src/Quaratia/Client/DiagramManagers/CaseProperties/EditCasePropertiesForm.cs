@@ -40,7 +40,7 @@ namespace Quaratia.Client.DiagramManagers.CaseProperties
         private Label2 _summaryLabel = null!;
         private GridContainer _summaryGrid = null!;
         private GridContainer _artGrid = null!;
-        private Quaratia.DocumentModel.Objects.Diagram _diagram = null!;
+        private global::pJE.tJh _diagram = null!;
         private ExprDialogMode _mode = ExprDialogMode.Condition;
 
         #endregion
@@ -60,7 +60,7 @@ namespace Quaratia.Client.DiagramManagers.CaseProperties
         /// <param name="diagram">Diagram that contains selectedCase.</param>
         /// <param name="client">Client that contains diagram.</param>
         /// <param name="reopen">Adds an empty condition row when the case has no condition.</param>
-        public EditCasePropertiesForm(IDiagramObject host, IxCase selectedCase, Quaratia.DocumentModel.Objects.Diagram diagram, Client client, bool reopen)
+        public EditCasePropertiesForm(IDiagramObject host, IxCase selectedCase, global::pJE.tJh diagram, Client client, bool reopen)
             : base(host)
         {
             // SelectedCase must be set before InitializeComponent, because ConditionPanel reads
@@ -125,7 +125,7 @@ namespace Quaratia.Client.DiagramManagers.CaseProperties
             set => _expressionContext.ContextObject = value;
         }
 
-        public Quaratia.DocumentModel.Objects.Diagram Diagram
+        public global::pJE.tJh Diagram
         {
             get => _diagram;
             set

@@ -23,7 +23,7 @@ namespace Quaratia.MasterDocumentModel.Exporter.Reports {
                     WriteElement(DocxFactory.Heading(view.Name, Options.FixedViewHeadingLevel() ? 4 : headingLevel));
                 }
                 object diagram = page.Diagrams().Get(view.Name);
-                WriteImages(DocxFactory.Screenshot((Quaratia.DocumentModel.Objects.Diagram)diagram, ScreenshotMode.Full).ToList());
+                WriteImages(DocxFactory.Screenshot((global::pJE.tJh)diagram, ScreenshotMode.Full).ToList());
             }
             if (Options.IncludeMasters() && !Options.SkipMasterScreenshots()) {
                 var writtenMasters = new UniqueSet<ObjectId>();
@@ -33,7 +33,7 @@ namespace Quaratia.MasterDocumentModel.Exporter.Reports {
                         object masterDiagram = master.Diagrams().Get(view.Name);
                         if (!master.Diagrams().IsBlank(view.Name)) {
                             WriteElement(DocxFactory.Heading(master.Name(), 4));
-                            WriteImages(DocxFactory.Screenshot((Quaratia.DocumentModel.Objects.Diagram)masterDiagram, ScreenshotMode.Full).ToList());
+                            WriteImages(DocxFactory.Screenshot((global::pJE.tJh)masterDiagram, ScreenshotMode.Full).ToList());
                         }
                         // A master is marked as written even when its diagram was blank, so
                         // duplicate uses are not checked again.

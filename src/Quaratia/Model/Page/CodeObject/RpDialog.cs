@@ -24,6 +24,7 @@ using StringUtil = global::MelsaVan.StringExtensions;
 using AxPaintEventArgs = global::N7s.v7P;
 using AxPoint = global::Quaratia.Geometry.Vector2D;
 using Padding = global::Quaratia.Platform.Thickness;
+using AxKeyEventArgs = global::Cvq.gv7;
 
 namespace Quaratia.Model.Page.CodeObject
 {

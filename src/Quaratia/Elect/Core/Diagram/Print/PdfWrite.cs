@@ -60,7 +60,7 @@ namespace Quaratia.Elect.Core.Diagram.Print
         }
 
         private static void WritePages(
-            Quaratia.DocumentModel.Objects.Diagram diagram,
+            global::pJE.tJh diagram,
             DeviceContext deviceContext,
             IDrawingContext drawingContext,
             PrintControl printControl,
@@ -156,7 +156,7 @@ namespace Quaratia.Elect.Core.Diagram.Print
         }
 
         private static double GetScaleByScaleType(
-            Quaratia.DocumentModel.Objects.Diagram diagram,
+            global::pJE.tJh diagram,
             SizeD printArea,
             DiagramOptions options,
             double printResolution,
@@ -215,7 +215,7 @@ namespace Quaratia.Elect.Core.Diagram.Print
 
         public void DrawDiagramsAndSaveAsPdf(
         IDialogOwner owner,
-        List<Quaratia.DocumentModel.Objects.Diagram> diagrams,
+        List<global::pJE.tJh> diagrams,
         DiagramOptions options,
         PageConfig pageConfig,
         ConfigPdfPageNumber configPdfPageNumber)
@@ -253,14 +253,14 @@ namespace Quaratia.Elect.Core.Diagram.Print
 
         public void PreviewDiagramsAndSaveAsPdf(
         IDialogOwner owner,
-        List<Quaratia.DocumentModel.Objects.Diagram> diagrams,
+        List<global::pJE.tJh> diagrams,
         DiagramOptions options,
         PageConfig pageConfig,
         ConfigPdfPageNumber configPdfPageNumber)
         {
             List<PageItemControl> tabPageItemList = new List<PageItemControl>();
             PageItemsDialog itemsDialog;
-            foreach (Quaratia.DocumentModel.Objects.Diagram diagram in diagrams)
+            foreach (global::pJE.tJh diagram in diagrams)
                 tabPageItemList.AddRange(SaveAsPdfPageItem(diagram, pageConfig, options));
             itemsDialog = new PageItemsDialog(tabPageItemList);
             // The page items are released right after the dialog is built from them. The dialog is
@@ -284,7 +284,7 @@ namespace Quaratia.Elect.Core.Diagram.Print
         }
 
         private static List<PageItemControl> SaveAsPdfPageItem(
-      Quaratia.DocumentModel.Objects.Diagram diagram,
+      global::pJE.tJh diagram,
       PageConfig pageConfig,
       DiagramOptions options)
         {
