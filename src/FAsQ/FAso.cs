@@ -63,6 +63,19 @@ namespace FAsQ {
     }
     public override string TypeName => "Folder";
 
+    /// <summary>
+    /// The field set keeps no data of its own in the stored object: build B's twin (hrNL.erNt,
+    /// same views, dictionary, rename and copy members) overrides neither CommitObjectData nor
+    /// LoadObjectData, which B's objects with data of their own override.
+    /// </summary>
+    public override void TLCO()
+    {
+    }
+
+    public override void sLCA()
+    {
+    }
+
     public void mAs8(EventHandler value)
     {
       dictionaryChanged.Add(value, true);

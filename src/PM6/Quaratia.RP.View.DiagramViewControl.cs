@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using Quaratia.RP.Document;
-
 using Quaratia.Controller;
 
 using Quaratia.Platform.Controls;

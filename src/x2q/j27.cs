@@ -184,6 +184,27 @@ namespace x2q
         public xxAk.dxAN TypefaceForRender => Typeface;
 
         /// <summary>
+        /// Applies the page's view conditions to the run (build B's I5K.Sqej, build A's
+        /// g1kh.L1kQ): only when they override the colour style, the run takes their font
+        /// family unless its own family is a style variant, and its colour takes their
+        /// saturation.
+        /// </summary>
+        public void SetStyleResolver(IxxO.hxx0 source)
+        {
+            if (!Xxsz.fxsm.QmWR(source))
+            {
+                return;
+            }
+            xxAk.dxAN typeface = Typeface;
+            if (!pxAF.gxAJ.fm59(typeface.Family))
+            {
+                typeface.Family = source.umk5().Value;
+                Typeface = typeface.am2A();
+            }
+            Color = Color.nm7U(Xxsz.fxsm.ColorSaturation(source));
+        }
+
+        /// <summary>
         /// Returns null for a run property whose value equals the filter's override, so callers
         /// treat it as not set on this run. Paragraph properties come from Paragraph.
         /// </summary>
