@@ -309,6 +309,15 @@ namespace Quaratia.DocumentModel.Interaction
 
         }
 
+        /// <summary>
+        /// Hook for actions that hold widget references: an override drops the ones that no
+        /// longer resolve (IxScrollToWidgetAction clears a broken target path) and then calls
+        /// this base, which holds no references of its own and does nothing.
+        /// </summary>
+        protected virtual void ValidateReferences()
+        {
+        }
+
         public virtual YJv.oJ2 ThisObject
         {
             get
