@@ -14,6 +14,9 @@ namespace Jtq
         /// <summary>The double-click area.</summary>
         global::Quaratia.SizeD qCnQ();
 
+        /// <summary>Pixels per inch of the screen (build A's IAppInformation.aLJE, B's dFA6).</summary>
+        double uCnM();
+
         /// <summary>The vertical scroll bar width.</summary>
         int LCn2();
 

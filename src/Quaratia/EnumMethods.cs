@@ -14,7 +14,7 @@ using AxBrush = global::PrKP.xrK4;
 using AxCursor = global::srkn.frkx;
 using AxPen = global::Rendering.Stroke;
 using AxSolidBrush = global::FrKM.ErKs;
-using Infos = global::B7o.O78;
+using Infos = global::AppRuntime.AppHost;
 
 namespace Quaratia {
     /// <summary>
@@ -347,7 +347,7 @@ namespace Quaratia {
                 case DiagramUnits.Pixels:
                     // Pixel conversions depend on the DPI of the current monitor, so the same
                     // pixel value can convert to different lengths on different screens.
-                    inches = value / Infos.Information.dFA6();
+                    inches = value / Infos.Options.uCnM();
                     break;
                 case DiagramUnits.Centimeters:
                     // 2.54 cm per inch, so centimetres are divided to reach inches and multiplied
@@ -362,7 +362,7 @@ namespace Quaratia {
                 case DiagramUnits.Inches:
                     return inches;
                 case DiagramUnits.Pixels:
-                    return inches * Infos.Information.dFA6();
+                    return inches * Infos.Options.uCnM();
                 case DiagramUnits.Centimeters:
                     return inches * 2.54;
                 default:

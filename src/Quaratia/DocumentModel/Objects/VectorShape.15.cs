@@ -41,7 +41,7 @@ namespace Quaratia.DocumentModel.Objects
             bool drawInnerShadow;
             // Inner shadows are drawn only on Mac, and only when the context is not forked for merge
             // (build A's rycA, its IsParentOutputDocument; C's IsForkedForMerge, as Connector.9 reads it).
-            if (B12G.C123.Information.oLJQ() == OS.Mac)
+            if (AppRuntime.AppHost.OperatingSystem == OS.Mac)
                 drawInnerShadow = !context.IsForkedForMerge;
             else
                 drawInnerShadow = false;
