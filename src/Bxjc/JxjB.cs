@@ -1,4 +1,3 @@
-using Quaratia.RP.Desktop;
 using SharpDX.Direct2D1;
 using Quaratia.RP;
 using Quaratia.Constants;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Quaratia.DocumentModel;
 using Quaratia.DocumentModel.Objects;
-using Quaratia.Host;
 using Quaratia.Platform;
 using Quaratia.Util;
 

@@ -4,7 +4,6 @@ using Quaratia.Constants;
 using Quaratia.DocumentModel;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.DocumentModel.Saving;
-using Quaratia.Licensing;
 using Microsoft.Win32;
 using Point = System.Drawing.Point;
 

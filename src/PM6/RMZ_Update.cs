@@ -4,7 +4,6 @@ using System.Linq;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.DocumentModel.Saving;
 using Quaratia.DocumentModel;
-using Quaratia.Licensing;
 using Point = System.Drawing.Point;
 
 namespace PM6

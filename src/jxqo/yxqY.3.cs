@@ -137,6 +137,30 @@ namespace jxqo
 		}
 
 		/// <summary>
+		/// Called after vWsv with the shape's inner shadow: build C's twin of Effects.PrepareInnerShadow
+		/// (linestyler.RenderShadow, build B's copy). With the shadow on, fill segments and some
+		/// outline, the twins close the outline loops in place and build the shadow paths of the
+		/// closed and open runs clipped to the shadow bounds, then drop those paths and draw nothing
+		/// on the canvas (the shadow itself is drawn by vWsv's layer through InnerShadowPaths), so
+		/// only the closing of the outline loops (CWsX) is kept here.
+		/// </summary>
+		public void VApP(Ix7j.jx7C canvas, Uxqk.uxqN shadow)
+		{
+			if (!shadow.On || !YAzB.Any())
+			{
+				return;
+			}
+			if (!CWsX.Any() && !iWsA.Any())
+			{
+				return;
+			}
+			if (CWsX.Any())
+			{
+				qxug.jxuU.fWqH(ref CWsX);
+			}
+		}
+
+		/// <summary>
 		/// Reads shadowLoop, which BWvZ sets only when the inner shadow is on. The loop is closed
 		/// and turned into one zero-width path.
 		/// </summary>

@@ -3,7 +3,6 @@ using Quaratia.Platform;
 using Quaratia.Constants;
 using Quaratia.DocumentModel;
 using System.Drawing.Printing;
-using Quaratia.Application;
 
 namespace y6P
 {

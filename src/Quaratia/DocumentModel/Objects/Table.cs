@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Quaratia.Constants;
 using Quaratia.DocumentModel.Interaction;
-using Quaratia.DocumentModel.Widgets;
 using Quaratia.Platform.Controls;
 using Shared.Numerics;
 using Size = global::Quaratia.SizeD;
