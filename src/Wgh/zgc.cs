@@ -688,8 +688,13 @@ namespace Wgh
             }
         }
 
-        /// <summary>The distinct items of both sequences, first sequence first (Union).</summary>
+        /// <summary>The items of the first sequence that are not among the second (Except).</summary>
         public static IEnumerable<T> iTuS<T>(IEnumerable<T> first, IEnumerable<T> second)
+        {
+            return FTuY(first, second);
+        }
+
+        private static IEnumerable<T> UnionOf<T>(IEnumerable<T> first, IEnumerable<T> second)
         {
             HashSet<T> seen = new HashSet<T>();
             foreach (T item in first)
@@ -1169,7 +1174,7 @@ namespace Wgh
         /// <summary>The distinct items of both sequences, first sequence first (Union).</summary>
         public static IEnumerable<T> vTqG<T>(IEnumerable<T> first, IEnumerable<T> second)
         {
-            return iTuS(first, second);
+            return UnionOf(first, second);
         }
 
         /// <summary>A new list of the items that fail the test: the test names the items to leave out.</summary>
