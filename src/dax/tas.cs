@@ -335,6 +335,54 @@ namespace dax
 			}
 		}
 
+		/// <summary>
+		/// Ticks every page row; folder rows are left as they are (build B's import tree does the
+		/// same in tFry, which VQs.tAz's first button calls).
+		/// </summary>
+		public void SelectAllPages()
+		{
+			foreach (Ou9.euE row in hVH.QyDo().OfType<Ou9.euE>().ToList())
+			{
+				if (model != null && row.ltDO() != null && model.J01S(row.ltDO()) is Guid && !row.IsSelected())
+				{
+					row.SetSelected(true);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Unticks every row (build B: iFra).
+		/// </summary>
+		public void DeselectAll()
+		{
+			foreach (tQX.ElementBase row in hVH.QyDo().ToList())
+			{
+				if (row.IsSelected())
+				{
+					row.SetSelected(false);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Ticks the given row and the rows under it; jC2G takes the rows under it out again
+		/// (build B: yFrf, which ticks the node's whole subtree).
+		/// </summary>
+		public void SelectDescendants(tQX.ElementBase row)
+		{
+			if (!row.IsSelected())
+			{
+				row.SetSelected(true);
+			}
+			foreach (tQX.ElementBase child in hVH.ByDK(row))
+			{
+				if (!child.IsSelected())
+				{
+					child.SetSelected(true);
+				}
+			}
+		}
+
 		private tQX.ElementBase FindPageRow(Guid pageId)
 		{
 			if (pageId == Guid.Empty || model == null)

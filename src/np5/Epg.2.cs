@@ -1,12 +1,12 @@
 namespace np5
 {
-	// The bodies of three dialogs of Epg that wait on lost parts, so this half stays out of the
-	// build until they exist:
+	// The bodies of three dialogs of Epg; the first two wait on lost parts, so this half stays out
+	// of the build until they exist:
 	// - ShowStyleDialog (bCs2): QLz.gLm has lost its constructor from the client;
 	// - ShowPreferences (dCsD): the preferences dialog mLS.RLM is missing, and its page names
 	//   (ghVj, lhVL, whVz, oh2w, QhVA) are hidden strings;
-	// - ShowSingleKeyPrompt (HCs6): the single-key prompt G4x.o4s is missing (build B's GEr.fEy),
-	//   its texts are hidden strings.
+	// - ShowSingleKeyPrompt (HCs6): the single-key prompt G4x.o4s (port of build B's GEr.fEy,
+	//   without its texts, which are hidden strings).
 	public partial class Epg
 	{
 		partial void ShowStyleDialog(Ppf.opO client)

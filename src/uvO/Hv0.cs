@@ -121,6 +121,7 @@ namespace uvO
         public static ox7b.IImage cut_16 => rvCz(nameof(cut_16));
         public static ox7b.IImage datagrid_add => rvCz(nameof(datagrid_add));
         public static ox7b.IImage delete => rvCz(nameof(delete));
+        public static ox7b.IImage deselect_all_children => rvCz(nameof(deselect_all_children));
         public static ox7b.IImage distribute_horizontally => rvCz(nameof(distribute_horizontally));
         public static ox7b.IImage down => rvCz(nameof(down));
         public static ox7b.IImage duplicate => rvCz(nameof(duplicate));
@@ -243,12 +244,17 @@ namespace uvO
         public static ox7b.IImage rp_logo => rvCz(nameof(rp_logo));
         public static ox7b.IImage save_16 => rvCz(nameof(save_16));
         public static ox7b.IImage search => rvCz(nameof(search));
+        public static ox7b.IImage select_all => rvCz(nameof(select_all));
+        public static ox7b.IImage select_all_children => rvCz(nameof(select_all_children));
+        public static ox7b.IImage select_none => rvCz(nameof(select_none));
         public static ox7b.IImage send_bottom => rvCz(nameof(send_bottom));
         public static ox7b.IImage send_top => rvCz(nameof(send_top));
         public static ox7b.IImage settings_less => rvCz(nameof(settings_less));
         public static ox7b.IImage settings_more => rvCz(nameof(settings_more));
         public static ox7b.IImage show => rvCz(nameof(show));
         public static ox7b.IImage show_layer => rvCz(nameof(show_layer));
+        public static ox7b.IImage single_key_no => rvCz(nameof(single_key_no));
+        public static ox7b.IImage single_key_yes => rvCz(nameof(single_key_yes));
         public static ox7b.IImage sitemap_flow_icon => rvCz(nameof(sitemap_flow_icon));
         public static ox7b.IImage spec => rvCz(nameof(spec));
         public static ox7b.IImage strikethrough => rvCz(nameof(strikethrough));
@@ -271,6 +277,7 @@ namespace uvO
         public static ox7b.IImage team_send_changes_directory => rvCz(nameof(team_send_changes_directory));
         public static ox7b.IImage team_unsafe => rvCz(nameof(team_unsafe));
         public static ox7b.IImage text_color => rvCz(nameof(text_color));
+        public static ox7b.IImage toolbar_account_button_caret => rvCz(nameof(toolbar_account_button_caret));
         public static ox7b.IImage top => rvCz(nameof(top));
         public static ox7b.IImage transparency_checkerbox => rvCz(nameof(transparency_checkerbox));
         public static ox7b.IImage trash => rvCz(nameof(trash));
