@@ -5,8 +5,8 @@ namespace Quaratia.DocumentModel.Expressions
     /// <summary>
     /// The members of FCall that wait on pieces the tree lacks: the function and widget type names
     /// (Common.Glyph, Common.WidgetType), ExprFunctions.ExprToString, the normalizing of Expr
-    /// (NormalizeArgs, Expr.Normalize), the file-version constants DocumentVersions
-    /// and IxEnableDisableWidgetsAction.SupportedWidgetTypes.
+    /// (NormalizeArgs, Expr.Normalize) and the file-version constants DocumentVersions. The
+    /// enable/disable widget list is that action's WidgetFilter.
     /// </summary>
     public partial class FCall
     {
@@ -150,7 +150,7 @@ namespace Quaratia.DocumentModel.Expressions
             if (name == Common.Glyph.SetText || name == Common.Glyph.SetTextRich)
                 return textWidgetTypes;
             if (name == Common.Glyph.EnableWidget || name == Common.Glyph.DisableWidget)
-                return Quaratia.DocumentModel.Interaction.IxEnableDisableWidgetsAction.SupportedWidgetTypes;
+                return Quaratia.DocumentModel.Interaction.IxEnableDisableWidgetsAction.WidgetFilter;
             if (name == Common.Glyph.ValueOf)
                 return ValueWidgetTypes;
             if (name == Common.Glyph.ItemNumOf)

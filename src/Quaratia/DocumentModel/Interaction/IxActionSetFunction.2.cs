@@ -10,7 +10,7 @@ namespace Quaratia.DocumentModel.Interaction
     // The members of IxActionSetFunction that wait on lost pieces: FCall's function-name
     // constants and argument lists (SetError, TryParse*, BinaryAnd, Equal, GetArgList,
     // IsSelectable, GetContainers: hidden strings whose build C ids are not known), ContainerFlags,
-    // ArgString, the path display helpers and ExprFunctions.ToDisplayText.
+    // ArgString and the path display helpers (SelectablePaths, IxExprAction.ToWidgetPath).
     public partial class IxActionSetFunction
     {
         private string[] _cachedFilter;
@@ -100,7 +100,7 @@ namespace Quaratia.DocumentModel.Interaction
             }
 
             var call = expr as FCall;
-            if (!StringExtensions.HasText(name))
+            if (!global::MelsaVan.StringExtensions.HasText(name))
                 return DefaultDisplayInfo;
 
             // Argument 0 is the target itself, so the shown value is argument 1; a call with only
@@ -110,7 +110,7 @@ namespace Quaratia.DocumentModel.Interaction
                 : "";
             var text = string.Concat("", name, "", Localizer.Instance.Translate(""), " = ", argText);
             // Returns the row text, an empty second part, and the full expression text.
-            return (text, "", ExprFunctions.ToDisplayText(expr, false, false, true));
+            return (text, "", ExprFunctions.ToDisplayString(expr, false, false, true));
         }
 
 

@@ -10,8 +10,8 @@ namespace Quaratia.DocumentModel.Interaction
     /// <summary>
     /// The half that needs what the tree lacks: the path's display name (oFZ.C0Jv), the base's
     /// out half (GetInfoText of an entry, the path/info element names), the legacy label
-    /// registry (MultiKeyDictionary) and the version constants xIFS.rIst/aIsF, whose build C
-    /// twins are not known.
+    /// registry (MultiKeyDictionary) and the version constant xIFS.aIsF, whose build C twin is
+    /// not known (A's xIFS.rIst is ProjectVersions.RepeaterActionConversion).
     /// </summary>
     public partial class IxAddFilterToRepeaterAction
     {
@@ -27,9 +27,9 @@ namespace Quaratia.DocumentModel.Interaction
 
         public void ConvertLegacy(MultiKeyDictionary<Guid, Guid, string> lookup)
         {
-            // Legacy labels are registered only for documents from editors older than xIFS.rIst;
+            // Legacy labels are registered only for documents from editors older than RepeaterActionConversion;
             // newer documents return without touching the lookup.
-            if (LmsG() >= xIFS.rIst) return;
+            if (LmsG() >= ProjectVersions.RepeaterActionConversion) return;
             foreach (var pair in PathsInfoMap)
             {
                 var id = pair.Key;

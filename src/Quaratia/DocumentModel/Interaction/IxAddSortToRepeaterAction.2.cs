@@ -8,8 +8,8 @@ namespace Quaratia.DocumentModel.Interaction
     /// <summary>
     /// The half that needs what the tree lacks: the path's display name (oFZ.C0Jv), the base's
     /// out half (GetInfoText of an entry, the path/info element names, LoadVersion), the legacy
-    /// label registry (MultiKeyDictionary) and the version constants xIFS.rIst/aIsF, whose
-    /// build C twins are not known.
+    /// label registry (MultiKeyDictionary) and the version constant xIFS.aIsF, whose build C
+    /// twin is not known (A's xIFS.rIst is ProjectVersions.RepeaterActionConversion).
     /// </summary>
     public partial class IxAddSortToRepeaterAction
     {
@@ -34,9 +34,9 @@ namespace Quaratia.DocumentModel.Interaction
         /// </summary>
         public void ConvertLegacy(MultiKeyDictionary<Guid, Guid, string> translator)
         {
-            // Documents loaded at or after xIFS.rIst are skipped; only earlier ones carry legacy
+            // Documents loaded at or after RepeaterActionConversion are skipped; only earlier ones carry legacy
             // labels.
-            if (LmsG() >= xIFS.rIst)
+            if (LmsG() >= ProjectVersions.RepeaterActionConversion)
             {
                 return;
             }

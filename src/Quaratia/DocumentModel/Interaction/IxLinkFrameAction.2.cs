@@ -139,7 +139,7 @@ namespace Quaratia.DocumentModel.Interaction
                 : SR.DefaultDisplayInfo;
         }
 
-        public override (string linkText, string specialTarget, string description) GetDisplayInfo(Guid defaultViewId)
+        public override (string, string, string) GetDisplayInfo(Guid defaultViewId)
         {
             if (this.CurrentLinkType == LinkType.ParentFrame)
             {

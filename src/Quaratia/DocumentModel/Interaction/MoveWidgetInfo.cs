@@ -1,4 +1,3 @@
-using c17M;
 using Variables;
 using dLvA;
 using eLxi;
@@ -11,7 +10,6 @@ using EVXj;
 using lLQ0;
 using lyIT;
 using dAPE = global::Geometry.Vector2D;
-using yIS3;
 using Quaratia.DocumentModel.Expressions;
 using Quaratia.StringFunctionsParser;
 using Quaratia.Platform;
@@ -320,7 +318,7 @@ namespace Quaratia.DocumentModel.Interaction
 				{
 					BinaryExpr binaryExpr = (BinaryExpr)expr;
 					string directionString = ((BoundaryDirectionLiteral)binaryExpr.LeftExpr).DirectionString;
-					string text = XISY.qIu7(binaryExpr.Operation);
+					string text = QJL.uJj.ITpv(binaryExpr.Operation);
 					string literalTextValue = ((StringLiteral)binaryExpr.RightExpr).LiteralTextValue;
 					str = string.Concat(new string[]
 					{
