@@ -82,8 +82,8 @@ namespace Quaratia {
           a.Width > b.Width && 
           a.Height > b.Height;
 
-        public SizeD Min(SizeD a) => new SizeD(global::Shared.Numerics.NumberExtensions.Max(Width, a.Width), global::Shared.Numerics.NumberExtensions.Max(Height, a.Height));
-        public SizeD Max(SizeD a) => new SizeD(global::Shared.Numerics.NumberExtensions.Min(Width, a.Width), global::Shared.Numerics.NumberExtensions.Min(Height, a.Height));
+        public SizeD Min(SizeD a) => new SizeD(global::Shared.Numerics.NumberExtensions.Min(Width, a.Width), global::Shared.Numerics.NumberExtensions.Min(Height, a.Height));
+        public SizeD Max(SizeD a) => new SizeD(global::Shared.Numerics.NumberExtensions.Max(Width, a.Width), global::Shared.Numerics.NumberExtensions.Max(Height, a.Height));
         public SizeD Clamp(SizeD a, SizeD b) => new SizeD(global::Shared.Numerics.NumberExtensions.Clamp(Width, a.Width, b.Width), global::Shared.Numerics.NumberExtensions.Clamp(Height, a.Height, b.Height));
         public SizeD Round(int a = 0, MidpointRounding b = MidpointRounding.AwayFromZero) => new SizeD(global::Shared.Numerics.NumberExtensions.Round(Width, a, b), global::Shared.Numerics.NumberExtensions.Round(Height, a, b));
         public SizeD Floor() => new SizeD(global::Shared.Numerics.NumberExtensions.Floor(Width), global::Shared.Numerics.NumberExtensions.Floor(Height));

@@ -384,7 +384,7 @@ namespace Tx40
             var source = (C99.H9E)paragraph;
             var position = 0;
             // DirectWrite throws for a negative layout size, so the size is kept at least zero.
-            size = size.Min(global::Quaratia.SizeD.Zero);
+            size = size.Max(global::Quaratia.SizeD.Zero);
             TextLayout1 returnValue;
             using (var textFormat = CreateTextFormat(source, ToRun(source.eCYb())))
             using (var textLayout = new SharpDX.DirectWrite.TextLayout((Factory)OxLM.RxLi.FBJz().Factory, textString, textFormat, (float)size.Width, (float)size.Height))

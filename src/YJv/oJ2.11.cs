@@ -418,7 +418,7 @@ namespace YJv
         /// </summary>
         public void G0hG(global::Quaratia.SizeD size, bool editAllAdaptive = false, bool updateInvalidate = true)
         {
-            size = size.Min(c0Tl());
+            size = size.Max(c0Tl());
             if (LocalSize == size)
             {
                 return;
