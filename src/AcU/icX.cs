@@ -37,6 +37,29 @@ public class icX : CommandEditBase
         m_newLinkText = linkText;
     }
 
+    /// <summary>
+    /// Renames only (the library settings panel's name box); the other values stay as they are.
+    /// </summary>
+    public icX(Lcp.JcW link, string linkText) : this(link, link.Custom, link.AllowableDragOperations, link.DropEffect, linkText)
+    {
+    }
+
+    /// <summary>
+    /// Switches only the custom flag (the panel's default/custom icon radios).
+    /// </summary>
+    public icX(Lcp.JcW link, bool custom) : this(link, custom, link.AllowableDragOperations, link.DropEffect, link.LinkText)
+    {
+    }
+
+    /// <summary>
+    /// Replaces one image: the second one (the retina icon) when retina is set, else the first
+    /// (the icon), as build B's panel passes its image and retina flag to the same edit.
+    /// </summary>
+    public icX(Lcp.JcW link, ImageAsset image, bool retina)
+        : this(link, link.Custom, retina ? link.AllowableDragOperations : image, retina ? image : link.DropEffect, link.LinkText)
+    {
+    }
+
     public override void Commit()
     {
         // IsStart is set to true both on commit and on rollback; its previous value is not

@@ -38,7 +38,7 @@ namespace AqS
         {
             // When the event names a signed-out login, only that user is removed. Otherwise every
             // cached user whose login is missing or no longer signed in is removed.
-            int? logout = e.cvFP();
+            int? logout = e.GetValue();
             if (logout.HasValue)
             {
                 Hvl.kvr loggedOut = ets.AppSettings.wvF9(logout.Value);

@@ -82,13 +82,13 @@ namespace EMj
                     AccountInfo currentAccount = AccountStore.Xv14(current.UserId);
                     // No stored account yet, so a placeholder carrying only the e-mail is used.
                     // Name and avatar then fall back to login data.
-                    if (currentAccount == null) { currentAccount = new AccountInfo(); currentAccount.svU7(current.Email); }
+                    if (currentAccount == null) { currentAccount = new AccountInfo(); currentAccount.email = current.Email; }
                     currentUserPanel = CreateCurrentUserPanel(current, currentAccount, mCM3());
                     userPanels.Add(login.cvKF(), currentUserPanel);
                     continue;
                 }
                 AccountInfo account = AccountStore.Xv14(login.UserId);
-                if (account == null) { account = new AccountInfo(); account.svU7(login.Email); }
+                if (account == null) { account = new AccountInfo(); account.email = login.Email; }
                 StackPanel row = CreateUserRow(account, login, mCM3());
                 // Inactive logins show a hand cursor to mark them as clickable for signing in
                 // again.
@@ -118,7 +118,7 @@ namespace EMj
             foreach (UserLogin login in logins) {
                 if (TextUtil.IsEmpty(login.Email)) continue;
                 AccountInfo account = AccountStore.Xv14(login.UserId);
-                AccountInfo.GetLoginDetails(login, false, account?.rvUE(), default(Guid), null);
+                AccountInfo.GetLoginDetails(login, false, account?.lastCheckedDate, default(Guid), null);
             }
             logInButton.osDP(new EventHandler<ClickEventArgs>(OnLogInClick));
         }
@@ -193,7 +193,7 @@ namespace EMj
             return panel;
         }
         public void AddNameLabel(StackPanel background, AccountInfo account, UserLogin login, double maxWidth, FontPack pack) {
-            string txt = account.XvUk();
+            string txt = account.name;
             if (string.IsNullOrWhiteSpace(txt)) { txt = login.HvK6(); }
             if (!TextUtil.IsNotEmpty(txt)) return;
             TextLabel nameLabel = new TextLabel(txt, pack.Pm5K(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
@@ -344,7 +344,7 @@ namespace EMj
         private void OnLogInClick(object a, ClickEventArgs b) {
             I7k.Hide();
             LoginDialog dialog = new LoginDialog();
-            dialog.qhp5().ghAG(StartupLocationMode.CenterOwner);
+            dialog.qhp5().StartupLocation = StartupLocationMode.CenterOwner;
             dialog.Khp2();
         }
 

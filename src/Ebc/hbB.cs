@@ -101,7 +101,7 @@ namespace Ebc
             _actionPickerScroll = actionPickerScroll;
 
             NTq.VT7 actionPicker = new NTq.VT7();
-            actionPicker.cFx(true);
+            actionPicker.SetDetached(true);
             actionPicker.tCsB(wxDc.FxDB.bJku(31478));
             _actionPicker = actionPicker;
             _actionPicker.zhTd(new EventHandler<NTq.VT7.mDT>(OnActionPicked));
@@ -214,7 +214,7 @@ namespace Ebc
             // New delegate instances still remove the earlier subscriptions, because delegate
             // equality compares target and method; this must run before base.Dispose so the tree
             // no longer calls back into a disposed panel.
-            _actionTree.SVs(new EventHandler(OnSelectedActionChanged));
+            _actionTree.RemoveSelectionChangedHandler(new EventHandler(OnSelectedActionChanged));
             _actionTree.yhvZ(new EventHandler(OnTreeItemsChanged));
             _actionTree.rt74(new EventHandler<S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>>(OnTreeEditCommitted));
             base.Dispose();
@@ -455,7 +455,7 @@ namespace Ebc
             else if (actionType == wxDc.FxDB.bJku(58756))
                 editor = new wyg.NyU();
             else if (actionType == wxDc.FxDB.bJku(4708))
-                editor = new giT.YiG(Diagram, _selectedAction, _eventType, Client);
+                editor = new Editors.Moving.MoveActionPanel(Diagram, _selectedAction, _eventType, Client);
             else if (actionType == wxDc.FxDB.bJku(60060))
                 editor = new yyi.uyy(Diagram, _selectedAction, Client);
             else if (actionType == wxDc.FxDB.bJku(61354))
@@ -463,7 +463,7 @@ namespace Ebc
             else if (actionType == wxDc.FxDB.bJku(61802))
                 editor = new mik.ActionEditorHost(Diagram, _selectedAction, Client);
             else if (actionType == wxDc.FxDB.bJku(4638))
-                editor = new Di8.Yia(Diagram, _selectedAction, Client);
+                editor = new Editors.Fading.FadeActionPanel(Diagram, _selectedAction, Client);
             else if (actionType == wxDc.FxDB.bJku(61540))
                 editor = new iib.uiR(Diagram, _selectedAction, Client);
             else if (actionType == wxDc.FxDB.bJku(60532))
@@ -497,7 +497,7 @@ namespace Ebc
             else if (actionType == wxDc.FxDB.bJku(59994))
                 editor = new iyW.TyD(Diagram, _selectedAction, Client);
             else if (actionType == wxDc.FxDB.bJku(4852))
-                editor = new iiA.niH(Diagram, _selectedAction, Client);
+                editor = new Editors.Options.OptionsActionPanel(Diagram, _selectedAction, Client);
             else if (actionType == wxDc.FxDB.bJku(60138))
                 editor = new Nyk.MyN((IxSetAdaptiveViewAction)_selectedAction, Client, RFO.SF0.AdaptiveViewSet(Diagram));
             else if (actionType == wxDc.FxDB.bJku(61264))

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Quaratia.Constants;
 using Quaratia.DocumentModel.Interaction;
 using Quaratia.Platform;
-using Quaratia.Application;
 
 namespace T63
 {

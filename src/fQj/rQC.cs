@@ -208,13 +208,13 @@ namespace fQj
 
 		private void ShowItem(eQZ a)
 		{
-			shownItems[a.f5H()] = a;
+			shownItems[a.ID] = a;
 			AddControl(a, true);
 		}
 
 		private void HideItem(eQZ a)
 		{
-			shownItems.Remove(a.f5H());
+			shownItems.Remove(a.ID);
 			cC2p(a);
 		}
 
@@ -286,7 +286,7 @@ namespace fQj
 							continue;
 						}
 						eQZ item = Sff().EtbQ(index);
-						item.R54();
+						item.FetchIconImage();
 						PlaceItem(item);
 						// Items are created in index order, so the first new item placed outside
 						// the viewport ends the loop; it is never shown, and the rest of this
@@ -303,7 +303,7 @@ namespace fQj
 				void PlaceItem(eQZ item)
 				{
 					item.Size = itemSize;
-					int offset = item.f5H() - header.tyDj();
+					int offset = item.ID - header.tyDj();
 					int row = offset / Columns;
 					int column = offset % Columns;
 					item.Location = new vxqL(column * itemSize.Width, header.Top + 30.0 + row * itemSize.Height);

@@ -245,6 +245,21 @@ namespace gM2
             {
                 return n.IndexInParent();
             }
+
+            /// <summary>
+            /// The input type list's label and value selectors of the static constructor
+            /// (Quaratia/Platform/PropertyMap.cs): both give the localized name, as bM9.8 fills the
+            /// list's items and build B's twins fsb/fsc do.
+            /// </summary>
+            internal string fsy(InputType x)
+            {
+                return InputTypeFunctions.Name(x);
+            }
+
+            internal string fsz(InputType x)
+            {
+                return InputTypeFunctions.Name(x);
+            }
         }
     }
 }

@@ -12,6 +12,16 @@ namespace hAx
         protected VnM.jni I7K;
         protected VnM.jni J7Q;
 
+        /// <summary>
+        /// The popup that shows this page; b7P and Escape hide it (the accounts popup EMj.LMC
+        /// passes its manager here).
+        /// </summary>
+        protected QAs(nfA.afH manager)
+        {
+            VxDz.txDm.oWct5B();
+            I7k = manager;
+        }
+
         [SpecialName]
         protected abstract global::Quaratia.SizeD jCMb();
 
@@ -50,7 +60,7 @@ namespace hAx
 
             if (entry != null)
             {
-                string name = entry.XvUk();
+                string name = entry.name;
                 if (global::MelsaVan.StringExtensions.IsNotEmpty(name))
                 {
                     V0H.TextLabel nameLabel = new V0H.TextLabel(name, AppRuntime.AppHost.Assets.yvN3().Pm5K(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
@@ -69,7 +79,7 @@ namespace hAx
                     textColumn.AddControl(nameLabel, true);
                 }
 
-                string description = entry.vvUD();
+                string description = entry.email;
                 if (global::MelsaVan.StringExtensions.IsNotEmpty(description))
                 {
                     V0H.TextLabel descriptionLabel = new V0H.TextLabel(description, AppRuntime.AppHost.Assets.yvN3(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
@@ -99,7 +109,7 @@ namespace hAx
 
         protected yO2.qOE<V0H.TextLabel> I7i(int height)
         {
-            yO2.qOE<V0H.TextLabel> result = new MelsaVan.DotNet.Forms.Controls.LinesPanel<V0H.TextLabel>(null);
+            MelsaVan.DotNet.Forms.Controls.LinesPanel<V0H.TextLabel> result = new MelsaVan.DotNet.Forms.Controls.LinesPanel<V0H.TextLabel>(null);
             result.PsqS(true);
             result.Ssqp(true);
             result.Ys4w(false);
@@ -108,7 +118,7 @@ namespace hAx
             global::Quaratia.SizeD iconSize = jCMb();
             // The list is as wide as one icon plus the wCMO margin (4 unless overridden), with the
             // height the caller passes.
-            result.AsqZ(new global::Quaratia.RectD(iconSize.Width + wCMO(), (double)height));
+            result.ItemPadding = new global::Quaratia.RectD(iconSize.Width + wCMO(), (double)height);
             result.Margin = new global::Quaratia.RectD(0.0, 7.0);
             return result;
         }

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using Quaratia.Platform;
 using hVv;
-using jqw.uJs;
-using uqj;
 
 namespace jRE
 {

@@ -302,7 +302,7 @@ namespace bZF
 			// A null argument is treated as a change to every server; otherwise only updates for
 			// the current server's id are forwarded. This dereferences XMyH(), so a non-null
 			// update with no current server assigned throws.
-			if (A_1 == null || A_1.cvFP() == XMyH().SvKd())
+			if (A_1 == null || A_1.GetValue() == XMyH().SvKd())
 			{
 				changedHandlers.Raise(this, EventArgs.Empty);
 			}

@@ -332,11 +332,11 @@ namespace pqj
 				}
 				// In default mode both icon views show the empty image, even if custom images are
 				// still stored.
-				this.iconView.csmg(custom ? this.iconSettings.b0zw() : ImageAsset.Empty);
-				this.retinaIconView.csmg(custom ? this.iconSettings.H0zM() : ImageAsset.Empty);
-				this.nameBox.Text = this.iconSettings.P0zJ;
+				this.iconView.csmg(custom ? this.iconSettings.AllowableDragOperations : ImageAsset.Empty);
+				this.retinaIconView.csmg(custom ? this.iconSettings.DropEffect : ImageAsset.Empty);
+				this.nameBox.Text = this.iconSettings.LinkText;
 				// Kept in step with the box so an unchanged name raises no command.
-				this.lastName = this.iconSettings.P0zJ;
+				this.lastName = this.iconSettings.LinkText;
 			}
 			finally
 			{

@@ -98,6 +98,69 @@ namespace yYd
         }
 
         /// <summary>
+        /// The editor bounds of this state joined with the invalid rects of its objects (build B's
+        /// G9z.InvalidRect, the readable GetObjectsBounds): an object with an unplaced override
+        /// counts when it is visible (Y0yS), any other one when it is also placed on a shown layer
+        /// (h0yX). In all-states mode the result grows by the state frame q0gF, which is drawn
+        /// outside the state.
+        /// </summary>
+        public gxqi.Qxqy InvalidRect(bool footnote = true)
+        {
+            gxqi.Qxqy rect = FitBoundingRectInEditor();
+            foreach (YJv.oJ2 obj in DiagramObjects)
+            {
+                if (obj.UnplacedOverride ? obj.Y0yS() : (obj.h0yX() && obj.Y0yS()))
+                {
+                    rect = exQj.dxQC.Em6r(rect, obj.InvalidRect(footnote), true);
+                }
+            }
+            return p0gZ() ? H0g1(rect, q0gF) : rect;
+        }
+
+        /// <summary>
+        /// The outline of the state's box (build B's G9z.LgFj, the readable GetClipShape): a
+        /// positive corner radius gives a rounded box on the corners the style names, with no
+        /// explicit thickness; otherwise a plain box of thickness 0 when no border shows (width 0
+        /// or less, or a transparent border fill) and 1 when one does.
+        /// </summary>
+        public rxAc.PathData GetOutlineGeometry(gxqi.Qxqy rect)
+        {
+            IxxO.hxx0 style = aCcJ();
+            bool borderHidden = style.dmkc().Value <= 0d || style.emkS().Value.IsTransparent;
+            double radius = style.jmkU().Value;
+            Quaratia.Platform.Position position = style.smkp().Value;
+            if (radius > 0d)
+            {
+                var box = new rxAc.PathData((global::Quaratia.RectD?)null, Quaratia.Platform.BoxModel.BorderBox);
+                box.AddRoundedRectangle((nxqb.IPointQuad)rect, radius, position);
+                return box;
+            }
+            return rxAc.PathData.FromRoundedRectangle(rect, new global::Quaratia.RectD(borderHidden ? 0d : 1d), Quaratia.Platform.BoxModel.BorderBox, 0d);
+        }
+
+        /// <summary>
+        /// The shapes of the state's content (build B's G9z.BgF2, the readable
+        /// EnumerateContentBounds): the bounds of the placed objects, normalized, moved to this
+        /// state's location and grown by the state's outer shadow when shadow is set, with a floor
+        /// of 1×1 when there are objects and the panel's DefaultFitSize when there are none; then
+        /// the panel's footnote and state markers when footnote is set. hidden and fixed are not
+        /// read, as in build B.
+        /// </summary>
+        public IEnumerable<nxqb.IPointQuad> GetShapes(bool shadow, bool border, bool footnote, bool hidden, bool @fixed)
+        {
+            gxqi.Qxqy contentRect = LJz.DiagramObjectExtensions.BoundingRect(p0tW(), shadow, border, false, false, false);
+            gxqi.Qxqy offsetRect = contentRect.Normalized() + LocationInDiagram;
+            Uxqk.uxqN outerShadow = ((yxda.Cxdq<Uxqk.uxqN>)aCcJ().tmkA()).Value;
+            gxqi.Qxqy expanded = DynamicPanel.AdjustShapeForShadow(shadow, outerShadow, (nxqb.IPointQuad)offsetRect).BoundingRect;
+            global::Quaratia.SizeD floor = Wgh.zgc.PTqx(p0tW()) ? global::Quaratia.SizeD.One : DynamicPanel.DefaultFitSize;
+            yield return (nxqb.IPointQuad)new gxqi.Qxqy(expanded.Location, new global::Quaratia.SizeD(Math.Max(expanded.Width, floor.Width), Math.Max(expanded.Height, floor.Height)));
+            if (footnote)
+            {
+                yield return (nxqb.IPointQuad)j0gK().GetStatesAndEventsRect();
+            }
+        }
+
+        /// <summary>
         /// True only in all-states mode, and only for the state that is the panel's current
         /// diagram.
         /// </summary>

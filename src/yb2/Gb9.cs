@@ -46,7 +46,7 @@ namespace yb2
 			};
 			labelPanel.Margin = new global::Quaratia.RectD(0.0, 5.0, 0.0, 5.0);
 			V0H.TextLabel titleLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-			titleLabel.Text = hVv.VV2.DT1g(180150);
+			titleLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(180150));
 			titleLabel.Qs8T(true);
 			Tto.JnPProvider linkPanel = new Tto.JnPProvider(LayoutAlignment.Fit, LayoutAlignment.Fit, default(global::Quaratia.RectD))
 			{
@@ -55,14 +55,14 @@ namespace yb2
 			};
 			linkPanel.Margin = new global::Quaratia.RectD(0.0, 5.0, 0.0, 5.0);
 			Eff.wfO variablesLink = new Eff.wfO();
-			variablesLink.Text = hVv.VV2.DT1g(180208);
+			variablesLink.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(180208));
 			variablesLink.Link = true;
 			variablesLink.Qs8T(true);
 			variablesLink.osDP(new EventHandler<C20.a2t>(OnManageVariablesClicked));
 			listView = new wfu.Ofq();
 			listView.psgq(false);
 			V0H.TextLabel valueLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-			valueLabel.Text = hVv.VV2.DT1g(180236);
+			valueLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(180236));
 			valueLabel.Qs8T(true);
 			valuePanel = new Tto.JnPProvider(LayoutAlignment.Fit, LayoutAlignment.Fit, default(global::Quaratia.RectD));
 			valuePanel.MinimumHeight = 50.0;

@@ -4,11 +4,16 @@ using Localizer = global::Quaratia.Localization.Localizer;
 
 namespace Quaratia.DocumentPanel
 {
-    public class FunctionListTree : TreeListView
+    public class FunctionListTree : fQd.wQx
     {
 		public class FunctionSelectedEventArgs : System.EventArgs
 		{
 			private readonly string insertText;
+
+			public FunctionSelectedEventArgs(string insertText)
+			{
+				this.insertText = insertText;
+			}
 
 			public string InsertText
 			{
@@ -18,7 +23,7 @@ namespace Quaratia.DocumentPanel
 				}
 			}
 		}
-		private abstract class NodeBase : TreeListNode
+		private abstract class NodeBase : tQX.ElementBase
 		{
 			public string Key
 			{
@@ -33,40 +38,37 @@ namespace Quaratia.DocumentPanel
 		{
 			private readonly Guid id;
 
-			public override Guid Id
+			public override Guid GetId()
 			{
-				get
-				{
-					return this.id;
-				}
+				return this.id;
 			}
 
 			public CategoryNode()
 			{
 				// Category nodes are headers and are neither draggable nor renamable. Only
 				// FunctionNode entries raise FunctionSelected.
-				base.SetHeader(true);
-				this.SetDraggable(false);
-                this.SetRenamable(false);
+				base.SetHighlighted(true);
+				this.SetDropTarget(false);
+                this.SetOutlineVisible(false);
                 // A fresh Guid per node means rebuilt nodes never share identity with earlier
                 // ones.
                 this.id = Guid.NewGuid();
 			}
 
 			/// <summary>
-			/// Toggle flips the current state through the owner, so the owner's collapse and expand
+			/// OnToggle flips the current state through the owner, so the owner's collapse and expand
 			/// callbacks, and with them the stored preference, stay in step.
 			/// </summary>
-			public override void Toggle()
+			public override void OnToggle()
 			{
 				bool expanded = this.IsExpanded();
 				if (expanded)
 				{
-					base.GetOwner().Collapse(this, true, true);
+					base.GetController().Collapse(this, true, true);
 				}
 				else
 				{
-					base.GetOwner().Expand(this, true, true, true);
+					base.GetController().Expand(this, true, true, true);
 				}
 			}
 		}
@@ -77,12 +79,9 @@ namespace Quaratia.DocumentPanel
 
 			private string functionName;
 
-			public override Guid Id
+			public override Guid GetId()
 			{
-				get
-				{
-					return this.id;
-				}
+				return this.id;
 			}
 
 			public string FunctionName
@@ -99,14 +98,14 @@ namespace Quaratia.DocumentPanel
 
 			public FunctionNode()
 			{
-                this.SetDraggable(false);
-				this.SetRenamable(false);
+                this.SetDropTarget(false);
+				this.SetOutlineVisible(false);
 				this.id = Guid.NewGuid();
 			}
 		}
-        private readonly WeakEventList<FunctionListTree.FunctionSelectedEventArgs> functionSelected;
+        private readonly global::Events.WeakEvent<FunctionListTree.FunctionSelectedEventArgs> functionSelected;
         private static readonly string[] dynamicCategories;
-        private static readonly OrderedMap<string, System.Collections.Generic.IEnumerable<string>> categoryItems;
+        private static readonly sPO.LPv<string, System.Collections.Generic.IEnumerable<string>> categoryItems;
         private static readonly string localVariablesCategory;
         private static readonly string globalVariablesCategory;
         private static readonly string mathCategory;
@@ -123,7 +122,7 @@ namespace Quaratia.DocumentPanel
         private static readonly System.Collections.Generic.List<string> categoryOrder;
         public FunctionListTree()
         {
-            this.functionSelected = new WeakEventList<FunctionListTree.FunctionSelectedEventArgs>();
+            this.functionSelected = new global::Events.WeakEvent<FunctionListTree.FunctionSelectedEventArgs>();
         }
         public event System.EventHandler<FunctionListTree.FunctionSelectedEventArgs> FunctionSelected
         {
@@ -144,14 +143,14 @@ namespace Quaratia.DocumentPanel
         {
             get
             {
-                return UserPreferences.GetCollapsedFunctionCategories();
+                return pdN.Yd3.LmH();
             }
         }
         /// <summary>
         /// Collapsed state is matched by node text. Category names are translated, so the stored
         /// set only matches for the language it was saved in.
         /// </summary>
-        public override void RestoreCollapsedState(System.Collections.Generic.IEnumerable<TreeListNode> nodes)
+        public override void HCRp(System.Collections.Generic.IEnumerable<tQX.ElementBase> nodes)
         {
             System.Collections.Generic.List<string> b = this.CollapsedCategories;
             foreach (FunctionListTree.NodeBase current in nodes)
@@ -166,39 +165,39 @@ namespace Quaratia.DocumentPanel
         /// Each collapse and expand writes the preference immediately, so the stored set always
         /// follows the last user action.
         /// </summary>
-        public override void OnNodeCollapsed(TreeListNode node)
+        public override void TCRV(tQX.ElementBase node)
         {
-            UserPreferences.AddCollapsedFunctionCategory(((FunctionListTree.NodeBase)node).Key);
+            pdN.Yd3.Ks2(((FunctionListTree.NodeBase)node).Key);
         }
-        public override void OnNodeExpanded(TreeListNode node)
+        public override void xCRC(tQX.ElementBase node)
         {
-            UserPreferences.RemoveCollapsedFunctionCategory(((FunctionListTree.NodeBase)node).Key);
+            pdN.Yd3.ysV(((FunctionListTree.NodeBase)node).Key);
         }
-        public override void OnNodeDoubleClick(NodeMouseEventArgs e)
+        public override void KC2e(tvx.evs e)
         {
-            if (this.GetSelectedNode() is FunctionListTree.FunctionNode)
+            if (this.GetSelectedItem() is FunctionListTree.FunctionNode)
             {
-                string text = ((FunctionListTree.FunctionNode)this.GetSelectedNode()).FunctionName;
+                string text = ((FunctionListTree.FunctionNode)this.GetSelectedItem()).FunctionName;
                 // A name with no insert-text entry is inserted as it stands.
                 string text2 = (!FunctionListTree.insertTexts.ContainsKey(text)) ? text : FunctionListTree.insertTexts[text];
                 this.OnFunctionSelected(new FunctionListTree.FunctionSelectedEventArgs(text2));
-                e.SetHandled(true);
+                e.IvgF(true);
             }
             // The base handler still runs after the event has been raised and marked handled.
-            base.OnNodeDoubleClick(e);
+            base.KC2e(e);
         }
-        protected internal override void ProcessKeyDown(ControlKeyEventArgs e)
+        protected internal override void OnKeyStroke(Cvq.gv7 e)
         {
-            if (e.GetKeyCode() == Quaratia.Constants.AxKeys.Enter && this.GetSelectedNode() is FunctionListTree.FunctionNode)
+            if (e.ivPu() == Quaratia.Constants.AxKeys.Enter && this.GetSelectedItem() is FunctionListTree.FunctionNode)
             {
-                string text = ((FunctionListTree.FunctionNode)this.GetSelectedNode()).FunctionName;
+                string text = ((FunctionListTree.FunctionNode)this.GetSelectedItem()).FunctionName;
                 // This must pick the same text as the double-click path so that Enter and
                 // double-click insert identical text.
                 string text2 = FunctionListTree.insertTexts.ContainsKey(text) ? FunctionListTree.insertTexts[text] : text;
                 this.OnFunctionSelected(new FunctionListTree.FunctionSelectedEventArgs(text2));
-                e.SetHandled(true);
+                e.RvPa(true);
             }
-            base.ProcessKeyDown(e);
+            base.OnKeyStroke(e);
         }
         static FunctionListTree()
         {
@@ -227,7 +226,7 @@ namespace Quaratia.DocumentPanel
             // categoryOrder fixes the display order. categoryItems holds each category's entries
             // and is also consulted to tell category names from item names.
             categoryOrder = new System.Collections.Generic.List<string>();
-            categoryItems = new OrderedMap<string, System.Collections.Generic.IEnumerable<string>>();
+            categoryItems = new sPO.LPv<string, System.Collections.Generic.IEnumerable<string>>();
 
             categoryOrder.Add(localVariablesCategory);
             categoryItems.Add(localVariablesCategory, new string[0]);
@@ -382,14 +381,14 @@ namespace Quaratia.DocumentPanel
                     key => !System.Linq.Enumerable.Contains<string>(FunctionListTree.dynamicCategories, key)));
             }
         }
-		protected override void OnAttached(System.EventArgs e)
+		protected override void BC23(System.EventArgs e)
 		{
 			// Nodes are built only once a host is present.
 			if (this.Host != null)
 			{
-				this.RebuildNodes();
+				this.QCRL();
 			}
-			base.OnAttached(e);
+			base.BC23(e);
 		}
 		public void UpdateDynamicCategories(ExpressionContext context, ProjectVariables variables, WidgetReference thisWidget, WidgetReference targetWidget, bool includeTarget)
 		{
@@ -464,14 +463,14 @@ namespace Quaratia.DocumentPanel
 				FunctionListTree.insertTexts[text] = itemPrefix + wxDc.FxDB.bJku(1512) + text;
 			}
 			// The widget category is assigned last, after all of its insert texts exist.
-			// RebuildNodes then shows the new lists.
+			// QCRL then shows the new lists.
 			FunctionListTree.categoryItems[FunctionListTree.widgetCategory] = list;
-			this.RebuildNodes();
+			this.QCRL();
 		}
-		public override void RebuildNodes()
+		public override void QCRL()
 		{
 			// Existing nodes are cleared first, so a rebuild never duplicates categories.
-			this.ClearNodes();
+			this.YHJ();
 			FunctionListTree.CategoryNode categoryNode = null;
 			System.Collections.Generic.List<string>.Enumerator enumerator = FunctionListTree.categoryOrder.GetEnumerator();
 			try
@@ -488,10 +487,10 @@ namespace Quaratia.DocumentPanel
                         {
                             Text = text
                         };
-                        // The owner must be set before adding, because Toggle reaches the tree
-                        // through GetOwner.
-                        categoryNode.SetOwner(this);
-                        this.AddNode(categoryNode);
+                        // The owner must be set before adding, because OnToggle reaches the tree
+                        // through GetController.
+                        categoryNode.SetController(this);
+                        this.TH4(categoryNode);
                         this.AddItemNodes(FunctionListTree.categoryItems[text], 0, categoryNode);
                     }
                 }
@@ -500,9 +499,9 @@ namespace Quaratia.DocumentPanel
 			{
 				enumerator.Dispose();
 			}
-			base.RebuildNodes();
+			base.QCRL();
 		}
-		private void AddItemNodes(System.Collections.Generic.IEnumerable<string> items, int level, TreeListNode parent)
+		private void AddItemNodes(System.Collections.Generic.IEnumerable<string> items, int level, tQX.ElementBase parent)
 		{
 			System.Collections.Generic.IEnumerator<string> enumerator = items.GetEnumerator();
 			try
@@ -522,11 +521,11 @@ namespace Quaratia.DocumentPanel
 							Text = text
 						};
                         functionNode2.FunctionName = text;
-						functionNode2.SetOwner(this);
+						functionNode2.SetController(this);
 						functionNode2.Indent = level + 1;
-						functionNode2.SetParentNode(parent);
+						functionNode2.SetParent(parent);
 						FunctionListTree.FunctionNode functionNode = functionNode2;
-						this.AddNode(functionNode);
+						this.TH4(functionNode);
 					}
 					else if (FunctionListTree.insertTexts.ContainsKey(text))
 					{
@@ -535,11 +534,11 @@ namespace Quaratia.DocumentPanel
 							Text = text
 						};
                         functionNode2.FunctionName = text;
-						functionNode2.SetOwner(this);
+						functionNode2.SetController(this);
 						functionNode2.Indent = level + 1;
-						functionNode2.SetParentNode(parent);
+						functionNode2.SetParent(parent);
 						FunctionListTree.FunctionNode functionNode = functionNode2;
-						this.AddNode(functionNode);
+						this.TH4(functionNode);
 						this.AddItemNodes(FunctionListTree.categoryItems[text], level + 1, functionNode);
 					}
 					else
@@ -548,11 +547,11 @@ namespace Quaratia.DocumentPanel
 						{
 							Text = text
 						};
-						categoryNode2.SetOwner(this);
+						categoryNode2.SetController(this);
 						categoryNode2.Indent = level + 1;
-						categoryNode2.SetParentNode(parent);
+						categoryNode2.SetParent(parent);
 						FunctionListTree.CategoryNode categoryNode = categoryNode2;
-						this.AddNode(categoryNode);
+						this.TH4(categoryNode);
 						this.AddItemNodes(FunctionListTree.categoryItems[text], level + 1, categoryNode);
 					}
 				}

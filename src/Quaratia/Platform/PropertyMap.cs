@@ -1,17 +1,18 @@
 using System;
 using Quaratia.Constants;
 using Quaratia.DocumentModel.Objects;
+using Quaratia.Platform;
 using Quaratia.Platform.Component.Commands;
 
-namespace Quaratia.Platform
+namespace gM2
 {
-    public abstract partial class PropertyMap
+    public abstract partial class bM9
     {
         /// <summary>
         /// Builds every panel entry once, on first use of PropertyMap; the fields set here are
         /// shared by all instances, so any entry can be read once this constructor has finished.
         /// </summary>
-        static PropertyMap()
+        static bM9()
         {
             fyJU = new jxTc.fxTB(wxDc.FxDB.bJku(193772), new uxTo.NxTY(null, null, Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>()), null, null, null, null);
             NyJY = new jxTc.fxTB(wxDc.FxDB.bJku(193798), new uxTo.NxTY(null, null, Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>()), null, null, null, null);
@@ -38,18 +39,18 @@ namespace Quaratia.Platform
             wyus = hVv.VV2.DT1g(wxDc.FxDB.bJku(194322));
 
             string inputTypeLabel = wxDc.FxDB.bJku(194360);
-            // Labels and values come from two passes over InputTypeFunctions.AllTypes(), one
+            // Labels and values come from two passes over InputTypeFunctions.Values(), one
             // through fsy and one through fsz, so the two arrays line up by index only if
             // AllTypes() gives the same order each time.
-            string[] inputTypeLabels = Wgh.zgc.vTqL<string>(Wgh.zgc.Select<InputType, string>(InputTypeFunctions.AllTypes(), new YgM.igb<InputType, string>(Lambdas.Instance.fsy)));
-            object[] inputTypeValues = Wgh.zgc.vTqL<string>(Wgh.zgc.Select<InputType, string>(InputTypeFunctions.AllTypes(), new YgM.igb<InputType, string>(Lambdas.Instance.fsz)));
+            string[] inputTypeLabels = Wgh.zgc.vTqL<string>(Wgh.zgc.Select<InputType, string>(InputTypeFunctions.Values(), new YgM.igb<InputType, string>(vd.fks.fsy)));
+            object[] inputTypeValues = Wgh.zgc.vTqL<string>(Wgh.zgc.Select<InputType, string>(InputTypeFunctions.Values(), new YgM.igb<InputType, string>(vd.fks.fsz)));
             // Drop-down list built from the paired label and value arrays; a change to one array
             // without the other breaks the pairing between what is shown and what is stored.
             ValueListControls.ValueListControl inputTypeList = new ValueListControls.ValueListControl(ListStyle.List, inputTypeLabels, inputTypeValues, 0, false, true);
             // Shows the first input type as the initial choice; this calls First, so AllTypes()
             // must not be empty or the static constructor throws and the whole type fails to
             // initialise.
-            inputTypeList.DataItems = new object[] { InputTypeFunctions.ToDisplayString(Wgh.zgc.First<InputType>(InputTypeFunctions.AllTypes())) };
+            inputTypeList.DataItems = new object[] { InputTypeFunctions.Name(Wgh.zgc.First<InputType>(InputTypeFunctions.Values())) };
             iyux = new jxTc.fxTB(inputTypeLabel, inputTypeList, null, null, null, null);
 
             lyui = new jxTc.fxTB(wxDc.FxDB.bJku(194382), new uxTo.NxTY(null, null, Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>()), null, null, null, null);
@@ -95,136 +96,6 @@ namespace Quaratia.Platform
             oyqx = new jxTc.fxTB(wxDc.FxDB.bJku(195574), new uxTo.NxTY(null, null, Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>()), null, null, null, null);
             Iyqa = new jxTc.fxTB(wxDc.FxDB.bJku(195610), new uxTo.NxTY(null, null, Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>()), null, null, null, null);
             Lyqi = new jxTc.fxTB(wxDc.FxDB.bJku(195654), new uxTo.NxTY(null, null, Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>()), null, null, null, null);
-        }
-
-        /// <summary>
-        /// Holds an edit so that it can be applied later through ryms.
-        /// </summary>
-        private sealed class EditAction
-        {
-            public global::MelsaVanLib.Edits.CommandEditBase edit;
-
-            internal void Perform()
-            {
-                PropertyMap.ryms(edit);
-            }
-        }
-
-        /// <summary>
-        /// Holds a captured flag so that a PreserveCornersEdit can be made later for a given image
-        /// box through vymg.
-        /// </summary>
-        private sealed class PreserveCornersAction
-        {
-            public bool value;
-
-            internal PreserveCornersEdit CreateEdit(ImageBox imageBox)
-            {
-                return PropertyMap.vymg(imageBox, value);
-            }
-        }
-
-        [Serializable]
-        private sealed partial class Lambdas
-        {
-            /// <summary>
-            /// The single shared instance whose methods are handed out as delegates, as in the
-            /// input type selectors above.
-            /// </summary>
-            public static readonly Lambdas Instance;
-
-            /// <summary>
-            /// True for raster base images; false when the base image is a vector.
-            /// </summary>
-            internal bool IsNotVectorImage(ImageBox imageBox)
-            {
-                return !imageBox.IsBaseImageVector;
-            }
-
-            internal bool GetIsPercentWidth(DynamicPanel obj)
-            {
-                return obj.IsPercentWidth;
-            }
-
-            internal void SetIsPercentWidth(DynamicPanel obj, bool val)
-            {
-                obj.IsPercentWidth = val;
-            }
-
-            internal PanelScrollbars GetScrollbars(DynamicPanel obj)
-            {
-                return obj.Scrollbars;
-            }
-
-            internal void SetScrollbars(DynamicPanel obj, PanelScrollbars value)
-            {
-                obj.Scrollbars = value;
-            }
-
-            /// <summary>
-            /// Radio group isolation is offered only for objects that implement IIsolates.
-            /// </summary>
-            internal bool CanIsolateRadioGroups(YJv.oJ2 obj)
-            {
-                return obj is IIsolates;
-            }
-
-            /// <summary>
-            /// Casts without checking, so it must only be called after CanIsolateRadioGroups has
-            /// returned true for the same object; any other object throws InvalidCastException.
-            /// </summary>
-            internal bool GetIsolateRadioGroups(YJv.oJ2 obj)
-            {
-                return ((IIsolates)obj).IsolateRadioGroups;
-            }
-
-            /// <summary>
-            /// Same precondition as the getter: the object must implement IIsolates.
-            /// </summary>
-            internal void SetIsolateRadioGroups(YJv.oJ2 obj, bool val)
-            {
-                ((IIsolates)obj).IsolateRadioGroups = val;
-            }
-
-            /// <summary>
-            /// Selection group isolation is offered only for objects that implement IIsolates.
-            /// </summary>
-            internal bool CanIsolateSelectionGroups(YJv.oJ2 obj)
-            {
-                return obj is IIsolates;
-            }
-
-            /// <summary>
-            /// Casts without checking, so it must only be called after CanIsolateSelectionGroups
-            /// has returned true for the same object.
-            /// </summary>
-            internal bool GetIsolateSelectionGroups(YJv.oJ2 obj)
-            {
-                return ((IIsolates)obj).IsolateSelectionGroups;
-            }
-
-            /// <summary>
-            /// Same precondition as the getter: the object must implement IIsolates.
-            /// </summary>
-            internal void SetIsolateSelectionGroups(YJv.oJ2 obj, bool val)
-            {
-                ((IIsolates)obj).IsolateSelectionGroups = val;
-            }
-
-            internal int GetMaxLength(TextBox obj)
-            {
-                return obj.MaxLength;
-            }
-
-            internal void SetMaxLength(TextBox obj, int value)
-            {
-                obj.MaxLength = value;
-            }
-
-            internal string GetPlaceholderText(PlainTextObject obj)
-            {
-                return obj.PlaceholderText;
-            }
         }
     }
 }

@@ -157,7 +157,7 @@ namespace RepeaterEdits.Rows
 
         private void ShowError(string message)
         {
-            AppRuntime.AppHost.Services.dCth(message, AppRuntime.AppHost.Ov3z, Quaratia.Platform.AxMessageBoxButtons.OK, Quaratia.Platform.AxMessageBoxIcon.None);
+            AppRuntime.AppHost.Services.dCth(message, AppRuntime.AppHost.InformationTitle, Quaratia.Platform.AxMessageBoxButtons.OK, Quaratia.Platform.AxMessageBoxIcon.None);
             HasFailed = true;
         }
 

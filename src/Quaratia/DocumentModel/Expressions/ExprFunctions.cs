@@ -100,6 +100,15 @@ namespace Quaratia.DocumentModel.Expressions
         }
 
         /// <summary>
+        /// The name the readable callers (and build C's zT0.calteVex and WidgetStyleComboBox) use
+        /// for StripLowerCase: one outer lowerCase wrapper removed.
+        /// </summary>
+        public static Expr WithoutToLowerCaseWrapper(object a)
+        {
+            return StripLowerCase(a);
+        }
+
+        /// <summary>
         /// Builds readable text by recursion; expression kinds not handled below give an empty
         /// string. forAdaptiveViewRuleName affects only a top-level literal, because nested calls
         /// do not pass it on.

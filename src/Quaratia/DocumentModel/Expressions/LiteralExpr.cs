@@ -109,6 +109,15 @@ namespace Quaratia.DocumentModel.Expressions
             private set { _keys = value; }
         }
 
+        /// <summary>
+        /// The keys and the character as one pair (keys first), the value the key-press picker of
+        /// the value editors stores and reads back with First and OTRD().
+        /// </summary>
+        public oP8.sPq<Quaratia.Constants.AxKeys, char> GetPair()
+        {
+            return new oP8.sPq<Quaratia.Constants.AxKeys, char>(Keys, Character);
+        }
+
         public override string LiteralTextValue
         {
             get

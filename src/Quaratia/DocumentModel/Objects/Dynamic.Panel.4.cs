@@ -17,18 +17,25 @@ namespace Quaratia.DocumentModel.Objects
 {
     /// <summary>
     /// The members of DynamicPanel that wait on pieces the tree lacks; out of build until those
-    /// exist (moved unchanged from Dynamic.Panel.2.cs):
+    /// exist (moved from Dynamic.Panel.2.cs):
     /// - base members that build C's oJ2 (and its base pxsC.gxsT) does not have: OnPostImport,
-    ///   Activate, GetAccumulatedRect, RenderedSize, UnloadRecursively, ReloadRecursively,
-    ///   InspectorLoad, ReplacePackageId, ApplyEdit (and the EditContext type);
-    /// - members of the panel state diagram yYd.cYx: RefreshLayout, IncludesHiddenObjects,
-    ///   GetAccumulatedRect, GetShapes, GetPinnedObjects, GetFixedDimensionObjects,
-    ///   GetConstrainedObjects, GetOutlineGeometry, BeginRender, RenderHighlights, GetClipRegions;
-    /// - RenderContext.GetRenderMode, BoxRenderer, Color, RenderHelper.DrawMask, MaskColors
-    ///   (Render, RenderMaskedState and RenderInvisible that calls it);
-    /// - ObjectHelper (GetOwnerState, GetChangeScope), GetProject and its change log, and ChangeSet
-    ///   (RenderScrollbars, SetPanelStates; build C's callers use ApplyNewValues in
-    ///   Dynamic.Panel.cs instead).
+    ///   Activate, RenderedSize, UnloadRecursively, ReloadRecursively, InspectorLoad,
+    ///   ReplacePackageId, ApplyEdit (and the EditContext type);
+    /// - members of the panel state diagram yYd.cYx: RefreshLayout, GetPinnedObjects,
+    ///   GetFixedDimensionObjects, GetConstrainedObjects, BeginRender, RenderHighlights,
+    ///   GetClipRegions (cYx's GetShapes and GetOutlineGeometry are build B's G9z.BgF2 and LgFj);
+    /// - RenderContext.GetRenderMode and BoxRenderer (Render).
+    /// Joined to C: the readable GetAccumulatedRect(footnote) is oJ2.InvalidRect (build B's
+    /// panel state diagram G9z.InvalidRect(footnote) unions its objects' InvalidRect(footnote) as
+    /// the readable one unions GetAccumulatedRect; cYx.InvalidRect is that body of B's); the
+    /// state diagram's IncludesHiddenObjects is all-states mode (cYx.p0gZ; the readable "showing
+    /// hidden objects" flag is declared nowhere); the dynamic panel mask is
+    /// drawn as the master mask ReferenceDiagramObject.qy6C draws its own (JCyH with a pen of the
+    /// theme's DynamicPanelColor, evEr); Color.Transparent() is NxAU.Lmoe();
+    /// ObjectHelper.GetOwnerState is RFO.SF0.X0xG (the owner package as yFn.SFf) and its
+    /// GetViewportSize SFf.m0iB (the current adaptive view's size, else the page size). The
+    /// readable SetPanelStates was a duplicate of ApplyNewValues in Dynamic.Panel.cs (build C's
+    /// form, which its callers use) and is left out.
     /// Bounds() and RefreshPanelDiagrams() only forward to members above.
     /// </summary>
     public partial class DynamicPanel
@@ -88,25 +95,25 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// Gets the accumulated bounds of this panel and the objects it shows.
         /// </summary>
-        public override Rect GetAccumulatedRect(bool footnote = true)
+        public override Rect InvalidRect(bool footnote = true)
         {
             if (InAllStatesMode)
             {
-                return CurrentPanelDiagram.GetAccumulatedRect(footnote);
+                return CurrentPanelDiagram.InvalidRect(footnote);
             }
 
             // Content outside the panel is added to the bounds only when the panel fits to content
             // or the current diagram includes hidden objects. Objects count when they are placed
             // or have an unplaced override, and when they are visible unless hidden objects are
             // included.
-            if ((CurrentPanelIndex >= 0 && CurrentPanelIndex < m_PanelStates.Count) && (FitToContent || CurrentPanelDiagram.IncludesHiddenObjects()))
+            if ((CurrentPanelIndex >= 0 && CurrentPanelIndex < m_PanelStates.Count) && (FitToContent || CurrentPanelDiagram.p0gZ()))
             {
                 return DiagramObjects
-                    .Where(x => (x.UnplacedOverride || x.Placed) && (CurrentPanelDiagram.IncludesHiddenObjects() || x.Visible))
-                    .Aggregate(base.GetAccumulatedRect(footnote), (current, diagramObj) => exQj.dxQC.Em6r(current, diagramObj.GetAccumulatedRect(footnote), true));
+                    .Where(x => (x.UnplacedOverride || x.Placed) && (CurrentPanelDiagram.p0gZ() || x.Visible))
+                    .Aggregate(base.InvalidRect(footnote), (current, diagramObj) => exQj.dxQC.Em6r(current, diagramObj.InvalidRect(footnote), true));
             }
 
-            return base.GetAccumulatedRect(footnote);
+            return base.InvalidRect(footnote);
         }
 
         /// <summary>
@@ -114,7 +121,7 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         public Rect Bounds()
         {
-            return GetAccumulatedRect(false);
+            return InvalidRect(false);
         }
 
         /// <summary>
@@ -277,7 +284,7 @@ namespace Quaratia.DocumentModel.Objects
                         fill.MWvs = fill.MWvs.Value - OffsetToEditorDiagram(null);
                     }
 
-                    boxRenderer.Render(fill, Color.Transparent().WithOpacity(1d), style.Rmkb().Value, null, false, true);
+                    boxRenderer.Render(fill, nxAg.NxAU.Lmoe().lm7n(1d), style.Rmkb().Value, null, false, true);
 
                     // The clip is replaced rather than intersected, so the saved state must be
                     // restored before the border is drawn. Otherwise the border would be cut by
@@ -367,7 +374,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 if (context.MaskDynamicPanels)
                 {
-                    RenderHelper.DrawMask(context.Document, rect, 1d, MaskColors.DynamicPanel(), BoxModel, false);
+                    context.Document.JCyH(norratra.HtN.avcn().evEr().lm7n(1d), rect);
                 }
             }
             else if (context.MaskHiddenObjects)
@@ -410,7 +417,7 @@ namespace Quaratia.DocumentModel.Objects
             bounds = bounds + DYNAMIC_PANEL_PADDING;
             int scrollbarWidth = AppRuntime.AppHost.Options.LCn2();
             int scrollbarHeight = AppRuntime.AppHost.Options.kCnR();
-            var viewportSize = ObjectHelper.GetOwnerState(this).GetViewportSize();
+            var viewportSize = RFO.SF0.X0xG(this).m0iB();
             // When the owner state has a viewport height, full scrollbars are drawn. Otherwise
             // only a track and arrows stand in for them.
             bool hasViewport = viewportSize.Height > 0d;
@@ -464,91 +471,6 @@ namespace Quaratia.DocumentModel.Objects
                     // of the vertical bar. The square fills the corner below it.
                     gfx.tCym(new bxAi.MxAy(nxAg.NxAU.gmHA()), new Rect(rect.Right, rect.Top, (double)scrollbarWidth, (double)scrollbarHeight));
                 }
-            }
-        }
-
-        /// <summary>
-        /// Replaces the panel states with the specified named states.
-        /// </summary>
-        public void SetPanelStates(List<Pair<string, PanelState>> states, out ChangeSet removedObjects, bool collectRemovedObjects = false)
-        {
-            using (SuspendSizeTracking())
-            {
-                // The current state is captured before the list is cleared. This lets the index
-                // follow the same state object to its new position, for example from index 2 to
-                // index 0 after a reorder.
-                var currentState = CurrentPanelState;
-                var requestedStates = new HashSet<PanelState>(states.Select(x => x.Second).Where(x => x != null));
-                // Requested states are matched by reference. Null entries in the request mean
-                // "create a new state" and never match an existing one.
-                var removedStates = m_PanelStates.Where(x => !requestedStates.Contains(x)).ToList();
-                var existingStates = new HashSet<PanelState>(m_PanelStates);
-                bool keptStates = false;
-
-                // The list is rebuilt in the requested order. Existing states are appended
-                // directly, without add events, and unknown or null entries are created through
-                // AddPanelState so that their add events fire.
-                m_PanelStates.Clear();
-                u0hF(false, true);
-
-                var addedStates = new List<Pair<PanelState, string>>();
-                foreach (var entry in states)
-                {
-                    if (entry.Second == null || !existingStates.Contains(entry.Second))
-                    {
-                        // A state object that was passed in but is not owned by this panel is
-                        // adopted as it is. Only a null entry gets a fresh PanelState with no
-                        // owner package.
-                        var newState = entry.Second ?? new PanelState(Guid.NewGuid(), WCEd());
-                        addedStates.Add(new Pair<PanelState, string>(newState, entry.First));
-                        AddPanelState(newState);
-                    }
-                    else
-                    {
-                        entry.Second.Name = entry.First;
-                        m_PanelStates.Add(entry.Second);
-                        keptStates = true;
-                    }
-                }
-
-                removedObjects = null;
-                if (removedStates.Any())
-                {
-                    RemovePanelStates(removedStates);
-
-                    if (collectRemovedObjects)
-                    {
-                        // The changed objects are taken from the base diagram of the first removed
-                        // state. This assumes all removed states share that base diagram.
-                        var baseDiagram = removedStates.First().StateDiagram.BaseDiagram;
-                        removedObjects = ChangeSet.Create(baseDiagram, removedStates.SelectMany(d => LJz.DiagramObjectExtensions.FlattenObjects(d.DiagramObjects, true, true, false, true, false, false, null)));
-                    }
-                }
-
-                if (addedStates.Count > 0 || removedStates.Count > 0)
-                {
-                    // Names of added states are assigned only after all adds and removes are done,
-                    // immediately before the change is recorded in the change log.
-                    foreach (var added in addedStates)
-                    {
-                        added.First.Name = added.Second;
-                    }
-                    GetProject().GetChangeLog().Record(ObjectHelper.GetChangeScope(this));
-                }
-
-                if (keptStates)
-                {
-                    // If the previous current state was removed, IndexOf returns -1 and Math.Max
-                    // clamps the index to 0. When no state was kept at all, the index is left
-                    // unchanged; CurrentPanelState clamps it on read.
-                    CurrentPanelIndex = Math.Max(0, m_PanelStates.IndexOf(currentState));
-                    OnPanelStateMoved();
-                }
-
-                // The preview override may point to a diagram that was just removed, so it is
-                // cleared on every state edit.
-                PreviewSelectionDiagramOverride = null;
-                OnPanelStatesEdit();
             }
         }
 

@@ -864,7 +864,7 @@ namespace Quaratia.DocumentModel.Objects {
 		{
 			if (renderer.l0uO())
 			{
-				renderer.z0uW().JCyH(norratra.HtN.avcn().GUci().lm7n(1.0), rect);
+				renderer.z0uW().JCyH(norratra.HtN.avcn().MasterColor.lm7n(1.0), rect);
 			}
 		}
 	}

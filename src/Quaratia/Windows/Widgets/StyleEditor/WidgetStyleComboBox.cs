@@ -569,7 +569,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
         }
       }
       else
-        names.Add(Jm8.Pma.jsAv);
+        names.Add(Jm8.Pma.DefaultViewName);
       this.adaptiveViewCombo.ns1P(new EventHandler(this.OnAdaptiveViewSelected));
       this.adaptiveViewCombo.Ms3A(names);
       this.adaptiveViewCombo.Ns1g(new EventHandler(this.OnAdaptiveViewSelected));
