@@ -3,30 +3,28 @@
 namespace Quaratia.DocumentModel.Objects
 {
 	/// <summary>
-	/// The member of InlineFrame that waits on pieces the tree lacks: its painting is written
-	/// against a paint API build C does not have (Quaratia.Platform.Drawing.RenderContext,
-	/// GraphicsExtensions, GfxColor, GfxBrush, CombineMode on that API, Quaratia.Maths geometry,
-	/// BoxModel.BoxGeometry, ScopedValue, DocumentModelUtilities.GetAdaptiveView, the page
-	/// diagram's PageFragment and t0wi(Wrappers.RenderContext, bool), ImageAsset.IsSet/Asset/Size, Logger and
-	/// CrashReport), and the model base has no Render of that kind to override (C's oJ2 renders
-	/// through Render(Wrappers.RenderContext)); out of build until those exist.
+	/// The painting of InlineFrame on build C's Render(Wrappers.RenderContext) and canvas
+	/// Ix7j.jx7C: the clip and origin scopes are exQj.dxQC's wm69 and km68, the scroll bar size the
+	/// host options' LCn2/kCnR, the view for the frame's size RFO.SF0.GetAdaptiveView, the preview
+	/// shapes C's fills (tCym, uCyb, gCy3 with rxAc.PathData) and the scroll bars
+	/// Quaratia.Platform.RenderUtilities, as Dynamic.Panel and ComboBox paint theirs.
 	/// </summary>
 	public partial class InlineFrame
 	{
-		public override void Render(Quaratia.Platform.Drawing.RenderContext context)
+		public override void Render(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext context)
 		{
 			var bounds = this.Rect;
-			var gfx = context.GetGraphics();
-			var scrollbarSize = new Quaratia.Maths.Size2D(Quaratia.Platform.Drawing.GraphicsExtensions.GetScrollbarWidth(), Quaratia.Platform.Drawing.GraphicsExtensions.GetScrollbarHeight());
+			Ix7j.jx7C gfx = context.U0uJ();
+			var scrollbarSize = new global::Quaratia.SizeD(AppRuntime.AppHost.Options.LCn2(), AppRuntime.AppHost.Options.kCnR());
 
 
 			// Everything drawn below, including the embedded page, is clipped to the frame bounds.
-			using (var clip = gfx.WithClip(bounds, Quaratia.Platform.Drawing.CombineMode.Intersect, default(Quaratia.Maths.Vector2D)))
+			using (var clip = exQj.dxQC.wm69(gfx, bounds, Quaratia.Platform.Drawing.CombineMode.Intersect, default(global::Geometry.Vector2D)))
 			{
 
-				using (Quaratia.Utilities.ScopedValue.Restore(new System.Action<bool>(value => gfx.SetAntialias(value)), gfx.GetAntialias()))
+				using (RUk.lUN.kTWc(value => gfx.rCyS(value), gfx.sCyU()))
 				{
-					gfx.FillRect(Quaratia.Platform.Drawing.GfxColor.GetTransparent().ToBrush(), bounds);
+					gfx.tCym(new bxAi.MxAy(nxAg.NxAU.Lmoe()), bounds);
 				}
 
 				// Both bars default to shown, so Scroll mode, a failed render and every preview
@@ -37,12 +35,12 @@ namespace Quaratia.DocumentModel.Objects
 				{
 					// The page draws in its own coordinates, so it is shifted to the frame's
 					// top-left corner.
-					using (gfx.WithTranslate(bounds.Location, double.NaN, double.NaN))
+					using (exQj.dxQC.km68(gfx, bounds.Location, double.NaN, double.NaN))
 					{
 						var diagram = this.PageForRender.Diagram;
 						// The embedded page is laid out for this frame's size; the adaptive view
 						// is undone when the using block ends.
-						using (diagram.PageFragment.M0ay(Quaratia.Utilities.DocumentModelUtilities.GetAdaptiveView(this.PageForRender, bounds.Size)))
+						using (diagram.PageFragment.M0ay(RFO.SF0.GetAdaptiveView(this.PageForRender, bounds.Size)))
 						{
 							diagram.PageFragment.s0xj(true, false, false, true);
 
@@ -72,7 +70,7 @@ namespace Quaratia.DocumentModel.Objects
 							}
 							catch (System.Exception ex)
 							{
-								Logger.ReportError(Quaratia.CrashReport.ExceptionError.CreateErrorFromCaughtException(ex, new System.Diagnostics.StackTrace()));
+								UVR.EV6.nTiJ(k3T.x3G.NTQi(k3T.x3G.bTQk(ex, new System.Diagnostics.StackTrace())));
 							}
 						}
 					}
@@ -87,9 +85,9 @@ namespace Quaratia.DocumentModel.Objects
 							var image = this.CustomImage;
 							// With no image set, the Custom preview draws nothing beyond the
 							// transparent fill.
-							if (image.IsSet())
+							if (image.HasStream())
 							{
-								gfx.DrawImage(this.CustomImage.Asset(), this.CustomImage.Size.WithPos(bounds.Location));
+								gfx.yCxI(this.CustomImage.GetImage(), new gxqi.Qxqy(bounds.Location, this.CustomImage.Size));
 							}
 							break;
 						}
@@ -98,34 +96,25 @@ namespace Quaratia.DocumentModel.Objects
 						{
 							// video
 							{
-								var geometry = new Quaratia.Platform.BoxModel.BoxGeometry(null, Quaratia.Platform.BoxModel.BorderBox);
-								geometry.SetRadius(new Quaratia.Maths.RadiusGeometry(0));
-								geometry.SetBounds(bounds);
-								var fillBrush = new Quaratia.Platform.Drawing.GfxBrush(Quaratia.Platform.Drawing.GfxColor.FromRgb(204, 204, 204));
-								gfx.FillPath(fillBrush, geometry);
+								var fillBrush = new bxAi.MxAy(nxAg.NxAU.Um7F(204, 204, 204));
+								gfx.tCym(fillBrush, bounds);
 							}
 							// The play circle is half the shorter side, e.g. 300x200 bounds give a
 							// diameter of 100, centered on the frame.
 							var outerDiameter = System.Math.Min(0.5 * bounds.Height, 0.5 * bounds.Width);
 							{
-								var circleRect = new Quaratia.Maths.Rectangle2D(bounds.Center - new Quaratia.Maths.Vector2D(outerDiameter / 2, outerDiameter / 2), new Quaratia.Maths.Size2D(outerDiameter, outerDiameter));
-								var geometry = new Quaratia.Platform.BoxModel.BoxGeometry(null, Quaratia.Platform.BoxModel.BorderBox);
-								geometry.SetRadius(new Quaratia.Maths.RadiusGeometry(0));
-								geometry.SetEllipse(circleRect);
-								var fillBrush = new Quaratia.Platform.Drawing.GfxBrush(Quaratia.Platform.Drawing.GfxColor.FromRgb(255, 255, 255));
-								gfx.FillPath(fillBrush, geometry);
+								var circleRect = new gxqi.Qxqy(bounds.Center - new global::Geometry.Vector2D(outerDiameter / 2, outerDiameter / 2), new global::Quaratia.SizeD(outerDiameter, outerDiameter));
+								var fillBrush = new bxAi.MxAy(nxAg.NxAU.Um7F(255, 255, 255));
+								gfx.uCyb(fillBrush, circleRect);
 							}
 
 							// triangle
 							var innerDiameter = 0.6 * outerDiameter;
 							{
 								const double distortion = 0.1;
-								var triangleRect = new Quaratia.Maths.Rectangle2D(bounds.Center - new Quaratia.Maths.Vector2D(innerDiameter / 2 - innerDiameter * distortion, innerDiameter / 2), new Quaratia.Maths.Size2D(innerDiameter, innerDiameter));
-								var geometry = new Quaratia.Platform.BoxModel.BoxGeometry(null, Quaratia.Platform.BoxModel.BorderBox);
-								geometry.SetRadius(new Quaratia.Maths.RadiusGeometry(0));
-								geometry.SetTriangle(new Quaratia.Maths.TriangleGeometry(triangleRect, 90), 0, Quaratia.Platform.Drawing.TurnDirection.None);
-								var fillBrush = new Quaratia.Platform.Drawing.GfxBrush(Quaratia.Platform.Drawing.GfxColor.FromRgb(204, 204, 204));
-								gfx.FillPath(fillBrush, geometry);
+								var triangleRect = new gxqi.Qxqy(bounds.Center - new global::Geometry.Vector2D(innerDiameter / 2 - innerDiameter * distortion, innerDiameter / 2), new global::Quaratia.SizeD(innerDiameter, innerDiameter));
+								var fillBrush = new bxAi.MxAy(nxAg.NxAU.Um7F(204, 204, 204));
+								gfx.gCy3(fillBrush, rxAc.PathData.FromTriangle(triangleRect, 90));
 							}
 							break;
 						}
@@ -134,113 +123,87 @@ namespace Quaratia.DocumentModel.Objects
 						{
 							// map
 							{
-								var geometry = new Quaratia.Platform.BoxModel.BoxGeometry(null, Quaratia.Platform.BoxModel.BorderBox);
-								geometry.SetRadius(new Quaratia.Maths.RadiusGeometry(0));
-								geometry.SetBounds(bounds);
-								var fillBrush = new Quaratia.Platform.Drawing.GfxBrush(Quaratia.Platform.Drawing.GfxColor.FromRgb(204, 204, 204));
-								gfx.FillPath(fillBrush, geometry);
+								var fillBrush = new bxAi.MxAy(nxAg.NxAU.Um7F(204, 204, 204));
+								gfx.tCym(fillBrush, bounds);
 							}
 
 							// Road width is 3% of the shorter side, e.g. 6 for a 300x200 frame;
 							// rectangles are rounded to whole units.
 							var roadWidth = System.Math.Min(0.03 * bounds.Width, 0.03 * bounds.Height);
 							{
-								var geometry = new Quaratia.Platform.BoxModel.BoxGeometry(null, Quaratia.Platform.BoxModel.BorderBox);
-								geometry.SetRadius(new Quaratia.Maths.RadiusGeometry(0));
-								geometry.SetBounds(new Quaratia.Maths.Rectangle2D(bounds.Location + new Quaratia.Maths.Vector2D(0.22 * bounds.Width, 0), new Quaratia.Maths.Size2D(roadWidth, bounds.Height)).Round(0));
-								var fillBrush = new Quaratia.Platform.Drawing.GfxBrush(Quaratia.Platform.Drawing.GfxColor.FromRgb(255, 255, 255));
-								gfx.FillPath(fillBrush, geometry);
+								var fillBrush = new bxAi.MxAy(nxAg.NxAU.Um7F(255, 255, 255));
+								gfx.tCym(fillBrush, new gxqi.Qxqy(bounds.Location + new global::Geometry.Vector2D(0.22 * bounds.Width, 0), new global::Quaratia.SizeD(roadWidth, bounds.Height)).MWMV(0));
 							}
 							{
-								var geometry = new Quaratia.Platform.BoxModel.BoxGeometry(null, Quaratia.Platform.BoxModel.BorderBox);
-								geometry.SetRadius(new Quaratia.Maths.RadiusGeometry(0));
-								geometry.SetBounds(new Quaratia.Maths.Rectangle2D(bounds.Location + new Quaratia.Maths.Vector2D(0.35 * bounds.Width, 0), new Quaratia.Maths.Size2D(roadWidth, bounds.Height)).Round(0));
-								var fillBrush = new Quaratia.Platform.Drawing.GfxBrush(Quaratia.Platform.Drawing.GfxColor.FromRgb(255, 255, 255));
-								gfx.FillPath(fillBrush, geometry);
+								var fillBrush = new bxAi.MxAy(nxAg.NxAU.Um7F(255, 255, 255));
+								gfx.tCym(fillBrush, new gxqi.Qxqy(bounds.Location + new global::Geometry.Vector2D(0.35 * bounds.Width, 0), new global::Quaratia.SizeD(roadWidth, bounds.Height)).MWMV(0));
 							}
 							{
-								var geometry = new Quaratia.Platform.BoxModel.BoxGeometry(null, Quaratia.Platform.BoxModel.BorderBox);
-								geometry.SetRadius(new Quaratia.Maths.RadiusGeometry(0));
-								geometry.SetBounds(new Quaratia.Maths.Rectangle2D(bounds.Location + new Quaratia.Maths.Vector2D(0.22 * bounds.Width, 0.5 * bounds.Height), new Quaratia.Maths.Size2D(0.78 * bounds.Width, roadWidth)).Round(0));
-								var fillBrush = new Quaratia.Platform.Drawing.GfxBrush(Quaratia.Platform.Drawing.GfxColor.FromRgb(255, 255, 255));
-								gfx.FillPath(fillBrush, geometry);
+								var fillBrush = new bxAi.MxAy(nxAg.NxAU.Um7F(255, 255, 255));
+								gfx.tCym(fillBrush, new gxqi.Qxqy(bounds.Location + new global::Geometry.Vector2D(0.22 * bounds.Width, 0.5 * bounds.Height), new global::Quaratia.SizeD(0.78 * bounds.Width, roadWidth)).MWMV(0));
 							}
 							{
-								var geometry = new Quaratia.Platform.BoxModel.BoxGeometry(null, Quaratia.Platform.BoxModel.BorderBox);
-								geometry.SetRadius(new Quaratia.Maths.RadiusGeometry(0));
-								geometry.SetBounds(new Quaratia.Maths.Rectangle2D(bounds.Location + new Quaratia.Maths.Vector2D(0.22 * bounds.Width, 0.7 * bounds.Height), new Quaratia.Maths.Size2D(0.78 * bounds.Width, roadWidth)).Round(0));
-								var fillBrush = new Quaratia.Platform.Drawing.GfxBrush(Quaratia.Platform.Drawing.GfxColor.FromRgb(255, 255, 255));
-								gfx.FillPath(fillBrush, geometry);
+								var fillBrush = new bxAi.MxAy(nxAg.NxAU.Um7F(255, 255, 255));
+								gfx.tCym(fillBrush, new gxqi.Qxqy(bounds.Location + new global::Geometry.Vector2D(0.22 * bounds.Width, 0.7 * bounds.Height), new global::Quaratia.SizeD(0.78 * bounds.Width, roadWidth)).MWMV(0));
 							}
 
 							{
-								var geometry = new Quaratia.Platform.BoxModel.BoxGeometry(null, Quaratia.Platform.BoxModel.BorderBox);
-								geometry.SetRadius(new Quaratia.Maths.RadiusGeometry(0));
-								geometry.SetBounds(new Quaratia.Maths.Rectangle2D(bounds.Location + new Quaratia.Maths.Vector2D(0.715 * bounds.Width, 0.295 * bounds.Height), new Quaratia.Maths.Size2D(0.285 * bounds.Width, 0.705 * bounds.Height)).Round(0));
-								var fillBrush = new Quaratia.Platform.Drawing.GfxBrush(Quaratia.Platform.Drawing.GfxColor.FromRgb(160, 160, 160));
-								gfx.FillPath(fillBrush, geometry);
+								var fillBrush = new bxAi.MxAy(nxAg.NxAU.Um7F(160, 160, 160));
+								gfx.tCym(fillBrush, new gxqi.Qxqy(bounds.Location + new global::Geometry.Vector2D(0.715 * bounds.Width, 0.295 * bounds.Height), new global::Quaratia.SizeD(0.285 * bounds.Width, 0.705 * bounds.Height)).MWMV(0));
 							}
 
 							{
-								var geometry = new Quaratia.Platform.BoxModel.BoxGeometry(null, Quaratia.Platform.BoxModel.BorderBox);
-								geometry.SetRadius(new Quaratia.Maths.RadiusGeometry(0));
-								geometry.SetPolygon(new Quaratia.Maths.Vector2D[]
+								var polygon = rxAc.PathData.FromPoints(new global::Geometry.Vector2D[]
 								{
 									bounds.Location,
-									bounds.Location + new Quaratia.Maths.Vector2D(0.19 * bounds.Width, 0),
-									bounds.Location + new Quaratia.Maths.Vector2D(0.15 * bounds.Width, 0.5 * bounds.Height),
-									bounds.Location + new Quaratia.Maths.Vector2D(0.15 * bounds.Width, bounds.Height),
-									bounds.Location + new Quaratia.Maths.Vector2D(0, bounds.Height),
+									bounds.Location + new global::Geometry.Vector2D(0.19 * bounds.Width, 0),
+									bounds.Location + new global::Geometry.Vector2D(0.15 * bounds.Width, 0.5 * bounds.Height),
+									bounds.Location + new global::Geometry.Vector2D(0.15 * bounds.Width, bounds.Height),
+									bounds.Location + new global::Geometry.Vector2D(0, bounds.Height),
 									bounds.Location
-								}, 0);
-								var fillBrush = new Quaratia.Platform.Drawing.GfxBrush(Quaratia.Platform.Drawing.GfxColor.FromRgb(22, 155, 213));
-								gfx.FillPath(fillBrush, geometry);
+								});
+								var fillBrush = new bxAi.MxAy(nxAg.NxAU.Um7F(22, 155, 213));
+								gfx.gCy3(fillBrush, polygon);
 							}
 
 							// The darker roads are 7% of the shorter side and end at 72% of the
 							// width and 30% of the height.
 							var thickness = System.Math.Min(0.07 * bounds.Width, 0.07 * bounds.Height);
 							{
-								var geometry = new Quaratia.Platform.BoxModel.BoxGeometry(null, Quaratia.Platform.BoxModel.BorderBox);
-								geometry.SetRadius(new Quaratia.Maths.RadiusGeometry(0));
-								geometry.SetBounds(new Quaratia.Maths.Rectangle2D(bounds.Location + new Quaratia.Maths.Vector2D(0.72 * bounds.Width - thickness, 0), new Quaratia.Maths.Size2D(thickness, bounds.Height)).Round(0));
-								var fillBrush = new Quaratia.Platform.Drawing.GfxBrush(Quaratia.Platform.Drawing.GfxColor.FromRgb(130, 130, 130));
-								gfx.FillPath(fillBrush, geometry);
+								var fillBrush = new bxAi.MxAy(nxAg.NxAU.Um7F(130, 130, 130));
+								gfx.tCym(fillBrush, new gxqi.Qxqy(bounds.Location + new global::Geometry.Vector2D(0.72 * bounds.Width - thickness, 0), new global::Quaratia.SizeD(thickness, bounds.Height)).MWMV(0));
 							}
 							{
-								var geometry = new Quaratia.Platform.BoxModel.BoxGeometry(null, Quaratia.Platform.BoxModel.BorderBox);
-								geometry.SetRadius(new Quaratia.Maths.RadiusGeometry(0));
-								geometry.SetBounds(new Quaratia.Maths.Rectangle2D(bounds.Location + new Quaratia.Maths.Vector2D(0, 0.3 * bounds.Height - thickness), new Quaratia.Maths.Size2D(bounds.Width, thickness)).Round(0));
-								var fillBrush = new Quaratia.Platform.Drawing.GfxBrush(Quaratia.Platform.Drawing.GfxColor.FromRgb(130, 130, 130));
-								gfx.FillPath(fillBrush, geometry);
+								var fillBrush = new bxAi.MxAy(nxAg.NxAU.Um7F(130, 130, 130));
+								gfx.tCym(fillBrush, new gxqi.Qxqy(bounds.Location + new global::Geometry.Vector2D(0, 0.3 * bounds.Height - thickness), new global::Quaratia.SizeD(bounds.Width, thickness)).MWMV(0));
 							}
 							break;
 						}
 					}
 				}
 
-				using (Quaratia.Utilities.ScopedValue.Restore(new System.Action<bool>(value => gfx.SetAntialias(value)), gfx.GetAntialias()))
+				using (RUk.lUN.kTWc(value => gfx.rCyS(value), gfx.sCyU()))
 				{
 					if (this.ShowBorder)
 					{
-						gfx.DrawRect(bounds);
+						gfx.JCyH(new global::Strokes.StrokePen(nxAg.NxAU.Black, 1d), bounds);
 					}
 
 					if (this.Scrollbars != Quaratia.DocumentModel.Objects.FrameScrollBars.Hidden)
 					{
 						// With a border the bars are inset 1 horizontally and 2 vertically so they
 						// sit inside the drawn outline.
-						Quaratia.Maths.Size2D margins;
+						global::Quaratia.SizeD margins;
 						if (!this.ShowBorder)
 						{
-							margins = new Quaratia.Maths.Size2D(0, 0);
+							margins = new global::Quaratia.SizeD(0, 0);
 						}
 						else
 						{
-							margins = new Quaratia.Maths.Size2D(1, 2);
+							margins = new global::Quaratia.SizeD(1, 2);
 						}
-						Quaratia.Maths.Rectangle2D vRect;
-						vRect = default(Quaratia.Maths.Rectangle2D);
+						gxqi.Qxqy vRect;
+						vRect = default(gxqi.Qxqy);
 						if (needScrollbarsV)
 						{
 							// A vertical bar is drawn only when the frame is taller than two
@@ -248,45 +211,45 @@ namespace Quaratia.DocumentModel.Objects
 							// vRect stays default.
 							if (this.Height > scrollbarSize.Height * 2)
 							{
-								vRect = new Quaratia.Maths.Rectangle2D(bounds.X + bounds.Width - margins.Width - scrollbarSize.Width, bounds.Y + margins.Height, scrollbarSize.Width, (bounds.Height - scrollbarSize.Height - margins.Height));
+								vRect = new gxqi.Qxqy(bounds.X + bounds.Width - margins.Width - scrollbarSize.Width, bounds.Y + margins.Height, scrollbarSize.Width, (bounds.Height - scrollbarSize.Height - margins.Height));
 
 								// draw bg
-								gfx.DrawScrollbarTrack(vRect, false, needScrollbarsH);
+								Quaratia.Platform.RenderUtilities.DrawScrollTrack(gfx, vRect, false, true);
 
 								// draw up arrow
-								var vUpArrowRect = new Quaratia.Maths.Rectangle2D(vRect.X, vRect.Y, vRect.Width, vRect.Width);
-								gfx.DrawScrollbarButton(vUpArrowRect, Quaratia.Platform.Direction.Up, false);
+								var vUpArrowRect = new gxqi.Qxqy(vRect.X, vRect.Y, vRect.Width, vRect.Width);
+								Quaratia.Platform.RenderUtilities.DrawScrollArrow(gfx, vUpArrowRect, Quaratia.Platform.Direction.Up, false);
 
 								// down
-								var vDownArrorRect = new Quaratia.Maths.Rectangle2D(vRect.X, vRect.Bottom - vRect.Width, vRect.Width, vRect.Width);
-								gfx.DrawScrollbarButton(vDownArrorRect, Quaratia.Platform.Direction.Down, false);
+								var vDownArrorRect = new gxqi.Qxqy(vRect.X, vRect.Bottom - vRect.Width, vRect.Width, vRect.Width);
+								Quaratia.Platform.RenderUtilities.DrawScrollArrow(gfx, vDownArrorRect, Quaratia.Platform.Direction.Down, false);
 							}
 						}
-						Quaratia.Maths.Rectangle2D hRect;
-						hRect = default(Quaratia.Maths.Rectangle2D);
+						gxqi.Qxqy hRect;
+						hRect = default(gxqi.Qxqy);
 						// Same rule horizontally: wider than two scrollbar widths, else hRect
 						// stays default.
 						if (needScrollbarsH && this.Width > scrollbarSize.Width * 2)
 						{
 							// The horizontal track stops one scrollbar width short of the right
 							// edge, leaving the corner to the vertical bar.
-							hRect = new Quaratia.Maths.Rectangle2D(bounds.X + margins.Width, bounds.Y + bounds.Height - scrollbarSize.Height, bounds.Width - scrollbarSize.Width - 2 * margins.Width, scrollbarSize.Height);
+							hRect = new gxqi.Qxqy(bounds.X + margins.Width, bounds.Y + bounds.Height - scrollbarSize.Height, bounds.Width - scrollbarSize.Width - 2 * margins.Width, scrollbarSize.Height);
 
 							// draw bg
-							gfx.DrawScrollbarTrack(hRect, true, needScrollbarsV);
+							Quaratia.Platform.RenderUtilities.DrawScrollTrack(gfx, hRect, true, true);
 
 							// draw left
-							var hLeftArrowRect = new Quaratia.Maths.Rectangle2D(hRect.X, hRect.Y, hRect.Height, hRect.Height);
-							gfx.DrawScrollbarButton(hLeftArrowRect, Quaratia.Platform.Direction.Left, false);
+							var hLeftArrowRect = new gxqi.Qxqy(hRect.X, hRect.Y, hRect.Height, hRect.Height);
+							Quaratia.Platform.RenderUtilities.DrawScrollArrow(gfx, hLeftArrowRect, Quaratia.Platform.Direction.Left, false);
 
 							// right
-							var hRightArrowRect = new Quaratia.Maths.Rectangle2D(hRect.Right - hRect.Height, hRect.Y, hRect.Height, hRect.Height);
-							gfx.DrawScrollbarButton(hRightArrowRect, Quaratia.Platform.Direction.Right, false);
+							var hRightArrowRect = new gxqi.Qxqy(hRect.Right - hRect.Height, hRect.Y, hRect.Height, hRect.Height);
+							Quaratia.Platform.RenderUtilities.DrawScrollArrow(gfx, hRightArrowRect, Quaratia.Platform.Direction.Right, false);
 						}
 						if (needScrollbarsH && needScrollbarsV)
 						{
 							// knock out corner
-							gfx.FillRect(Quaratia.Platform.Drawing.GfxColor.GetTransparent().ToBrush(), new Quaratia.Maths.Rectangle2D(hRect.TopRight(), vRect.Width, hRect.Height - 1));
+							gfx.tCym(new bxAi.MxAy(nxAg.NxAU.Lmoe()), new gxqi.Qxqy(hRect.Right, hRect.Top, vRect.Width, hRect.Height - 1));
 
 						}
 					}

@@ -202,7 +202,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             using (Ix7j.jx7C graphics = AppRuntime.AppHost.DebugConsole.QChJ(LineHeightOptions.Default))
             {
-                dLCQ(graphics);
+                ApplyCurrentTransform(graphics);
                 return CalculateButtonRect(graphics);
             }
         }

@@ -159,7 +159,7 @@ namespace Quaratia.DocumentModel.Objects
       return OriginalRect();
     }
 
-    protected override global::Quaratia.SizeD XLRH(global::Quaratia.SizeD a)
+    protected virtual global::Quaratia.SizeD XLRH(global::Quaratia.SizeD a)
     {
       return GetMinSize(a);
     }
@@ -378,13 +378,13 @@ namespace Quaratia.DocumentModel.Objects
       }
     }
 
-    public override void PLR2(IEnumerable<tA1v.lA1f> styles, bool overrideAll = false)
+    public override void SetStyle(IEnumerable<dxd7.PropertyValue> styles, bool overrideAll = false)
     {
       foreach (var link in this.InlineLinks)
       {
-        link.PLR2(VOPp.oOP2.JO5Q(styles, true), overrideAll);
+        link.SetStyle(Xxsz.fxsm.TmmA(styles, new HashSet<PName>(Xxsz.fxsm.NmWQ) { PName.IX_STYLES }), overrideAll);
       }
-      base.PLR2(styles, overrideAll);
+      base.SetStyle(styles, overrideAll);
     }
 
     public override void Update(Qwt.awv info)

@@ -14,9 +14,9 @@ using iOnT;
 using Quaratia.Constants;
 using VOPp;
 using gAg0;
-using uOlo;
+using vzf;
 using NyIZ;
-using dIDy;
+using VJc;
 
 namespace Quaratia.DocumentModel.Objects
 {

@@ -1,22 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using mAlW;
 using pA5n = gxqi.Qxqy;
-using UO8i;
-using NA5v;
 using dAPE = global::Geometry.Vector2D;
 using BoundingBox = global::Quaratia.RectD;
-using COnD;
-using tA1v;
 using kVK3 = global::Geometry.AffineTransform;
-using iOnT;
 using Quaratia.Constants;
-using VOPp;
-using gAg0;
-using uOlo;
-using NyIZ;
-using dIDy;
 
 namespace Quaratia.DocumentModel.Objects
 {
