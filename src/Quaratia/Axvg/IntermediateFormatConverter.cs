@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Quaratia.Appearance;
 using Quaratia.Axvg.Extensions;
 using Quaratia.Constants;
 using Quaratia.DocumentModel;
@@ -14,6 +13,15 @@ using Quaratia.Platform;
 using Rect = global::gxqi.Qxqy;
 using Size = global::Quaratia.SizeD;
 using Vector = global::Geometry.Vector2D;
+using AppFill = global::GxQJ.NxQk;
+using AppColor = global::hxuX.Dxup;
+using RgbaColor = global::nxAg.NxAU;
+using ImageFill = global::BmV.ImageAsset;
+using ImageAlignment = global::kxTj.XxTC;
+using DynamicPanelState = global::Quaratia.Diagram.Interface.PanelState;
+using LoopPoint = global::CxA6.lxAZ;
+using LineEnds = global::VxT4.pxTL;
+using Matrix = global::Geometry.AffineTransform;
 
 namespace Quaratia.Axvg
 {
@@ -183,7 +191,7 @@ namespace Quaratia.Axvg
 
 			Rotate(axLayer, GetRect(layer).Center, layer.Rotation);
 
-			TrySet(() => layer.Visible, visible => axLayer.SetVisible(visible));
+			TrySet(() => layer.Visible, visible => axLayer.Visible = visible);
 			TrySet(() => layer.IsLocked, isLocked => axLayer.IsLocked = isLocked);
 
 			ApplyResizingConstraints(axLayer, layer);
@@ -241,7 +249,7 @@ namespace Quaratia.Axvg
 				if (axVector == null)
 					continue;
 
-				var rotatedRect = RectExtensions.ToRotatedRect(ApplyTransformations(axVector, vector, diagram), axVector.Rotation);
+				var rotatedRect = new SxqS.SxqM(ApplyTransformations(axVector, vector, diagram), axVector.Rotation);
 				var currentLoops = axVector.Wypw(rotatedRect).ToList();
 
 				if (loops != null)
@@ -250,16 +258,16 @@ namespace Quaratia.Axvg
 					{
 						case Graphics.BooleanOperation.None:
 						case Graphics.BooleanOperation.Union:
-							loops = BooleanLoopOperations.Union(loops, currentLoops);
+							loops = rx7U.Jx7X.emLo(loops, currentLoops);
 							break;
 						case Graphics.BooleanOperation.Subtract:
-							loops = BooleanLoopOperations.Subtract(loops, currentLoops);
+							loops = rx7U.Jx7X.YmLj(loops, currentLoops);
 							break;
 						case Graphics.BooleanOperation.Intersect:
-							loops = BooleanLoopOperations.Intersection(loops, currentLoops);
+							loops = rx7U.Jx7X.Intersection(loops, currentLoops);
 							break;
 						case Graphics.BooleanOperation.Difference:
-							loops = BooleanLoopOperations.Xor(loops, currentLoops);
+							loops = rx7U.Jx7X.Smz0(loops, currentLoops);
 							break;
 					}
 				}
@@ -303,19 +311,18 @@ namespace Quaratia.Axvg
 			var dynamicPanel = new DynamicPanel(diagram.Vmsi());
 
 			var dynamicPanelState = dynamicPanel.GetPanelState(0);
-			dynamicPanelState.Diagram = diagram.CreateSubDiagram();
 
 			diagram.DiagramObjects.Add(dynamicPanel);
 
 			// This rect is not offset by the artboard: the artboard is on the stack, but that
 			// offset only applies when artboards import as layers.
-			var rect = IntermediateFormatExtensions.Convert(artboard.Rect);
+			var rect = IntermediateFormatExtensions.ToPlatformRect(artboard.Rect);
 
 			dynamicPanel.SetRect(rect, true);
 
 			// The background fill goes on the panel state, not the panel, so that it shows as the
 			// state's background.
-			TrySet(() => GetFill(artboard.BackgroundFill, null, new SxqS.SxqM(rect, 0d), null), fill => dynamicPanelState.GetStyle().SetValue(PName.FILL, fill));
+			TrySet(() => GetFill(artboard.BackgroundFill, null, new SxqS.SxqM(rect, 0d), null), fill => dynamicPanelState.f0aU().SetProp(PName.FILL, fill));
 
 			Add(artboard.Scene, dynamicPanelState.Diagram);
 
@@ -432,6 +439,55 @@ namespace Quaratia.Axvg
 			return diagramObject;
 		}
 
+		/// <summary>
+		/// An ellipse becomes the built-in ellipse shape. Its centre and radius are not read: the
+		/// shape's rect, applied afterwards, places and sizes it like a rect shape.
+		/// </summary>
+		private VectorShape ConvertEllipse(Graphics.EllipseShape ellipse, pJE.tJh diagram)
+		{
+			return new VectorShape(diagram.Vmsi(), Quaratia.Platform.Shape.Ellipse, "", VectorLegacyType.None, true);
+		}
+
+		/// <summary>
+		/// A line becomes an open vector outline from its first end point to its second. With two
+		/// control points it is one cubic curve, the first leaving the start and the second entering
+		/// the end; otherwise it is straight. Its two endings become the line ends. A line with fewer
+		/// than two end points yields no shape.
+		/// </summary>
+		private VectorShape? ConvertLine(Graphics.LineShape line, pJE.tJh diagram)
+		{
+			if (line.EndPoints == null || line.EndPoints.Length < 2)
+				return null;
+
+			var diagramObject = new VectorShape(diagram.Vmsi(), Quaratia.Platform.Shape.Vector, "", VectorLegacyType.None, true);
+
+			if (line.Endings != null && line.Endings.Length >= 2)
+			{
+				var startDecoration = IntermediateFormatExtensions.ToPlatformLineEnding(line.Endings[0]);
+				var endDecoration = IntermediateFormatExtensions.ToPlatformLineEnding(line.Endings[1]);
+				diagramObject.r00O().LineEnds = new LineEnds(startDecoration, endDecoration);
+			}
+
+			var start = new Graphics.BezierData { To = line.EndPoints[0] };
+			var end = new Graphics.BezierData { To = line.EndPoints[1] };
+			if (line.ControlPoints != null && line.ControlPoints.Length >= 2)
+			{
+				start.HigherHandle = line.ControlPoints[0];
+				end.LowerHandle = line.ControlPoints[1];
+			}
+
+			// The end point has no segment after it, which leaves the outline open.
+			var loop = new List<LoopPoint>
+			{
+				IntermediateFormatExtensions.ToPlatformBezierData(start, true),
+				IntermediateFormatExtensions.ToPlatformBezierData(end, false),
+			};
+
+			diagramObject.SetLocSizeAndControlPoints(new List<List<LoopPoint>> { loop }, false);
+
+			return diagramObject;
+		}
+
 		private DiagramObject ConvertImage(Graphics.ImageShape image, pJE.tJh diagram)
 		{
 			var diagramObject = CreateImageBox(diagram, GetImageFill(image));
@@ -525,8 +581,8 @@ namespace Quaratia.Axvg
 			{
 				var v = path.Paths[0];
 				// Line-end decorations are read only from the first subpath.
-				var startDecoration = IntermediateFormatExtensions.ToArrowStyle(v.StartDecoration);
-				var endDecoration = IntermediateFormatExtensions.ToArrowStyle(v.EndDecoration);
+				var startDecoration = IntermediateFormatExtensions.ToPlatformLineEnding(v.StartDecoration);
+				var endDecoration = IntermediateFormatExtensions.ToPlatformLineEnding(v.EndDecoration);
 				diagramObject.r00O().LineEnds = new LineEnds(startDecoration, endDecoration);
 			}
 
@@ -542,15 +598,15 @@ namespace Quaratia.Axvg
 					var closed = !ReferenceEquals(pathData, lastData) || subPath.Closed;
 
 					if (pathData is Graphics.BezierData bezierData)
-						loop.Add(IntermediateFormatExtensions.ToLoopPoint(bezierData, closed));
+						loop.Add(IntermediateFormatExtensions.ToPlatformBezierData(bezierData, closed));
 					else if (pathData is Graphics.LineData lineData)
-						loop.Add(IntermediateFormatExtensions.ToLoopPoint(lineData, closed));
+						loop.Add(IntermediateFormatExtensions.ToPlatformLineData(lineData, closed));
 				}
 
 				loops.Add(loop);
 			}
 
-			diagramObject.InitializeLoops(loops);
+			diagramObject.SetLocSizeAndControlPoints(loops, false);
 
 			return diagramObject;
 		}
@@ -602,10 +658,10 @@ namespace Quaratia.Axvg
 			if (axVector.Shape == Quaratia.Platform.Shape.Rectangle)
 				return true;
 
-			if (VectorShapeExtensions.IsCircle(shape))
+			if (VectorShapeExtensions.IsEllipse(shape))
 				return true;
 
-			return VectorShapeExtensions.IsRoundedRectangle(shape);
+			return VectorShapeExtensions.IsBezierRectangle(shape);
 		}
 
 		private DynamicPanel ConvertToDynamicPanel(Graphics.Shape shape, VectorShape axVector, pJE.tJh diagram)
@@ -614,13 +670,12 @@ namespace Quaratia.Axvg
 
 			// The layer and artboard stacks are handled by the unwind guards while the panel's
 			// children convert into its own sub-diagram.
-			using var unwindLayerStack = StackExtensions.OnStackUnwind(layers);
-			using var unwindArtboardStack = StackExtensions.OnStackUnwind(artboards);
+			using var unwindLayerStack = StackExtensions.Unwind(layers);
+			using var unwindArtboardStack = StackExtensions.Unwind(artboards);
 
 			dynamicPanels.Push(dynamicPanel);
 
 			var state = dynamicPanel.GetPanelState(0);
-			state.Diagram = diagram.CreateSubDiagram();
 
 			var location = shape.Rect.Location;
 			// The mask is styled at the origin inside the panel, and its location is restored
@@ -632,15 +687,15 @@ namespace Quaratia.Axvg
 			var rect = GetRect(shape);
 			dynamicPanel.SetRect(rect, true);
 
-			TrySet(() => axVector.Fill.Color.ToAppColor(), fill => state.GetStyle().SetValue(PName.FILL, fill));
-			TrySet(() => axVector.BorderFill.Color.ToAppColor(), borderFill => state.GetStyle().SetValue(PName.BORDER_FILL, borderFill));
-			TrySet(() => axVector.BorderWidth, borderWidth => state.GetStyle().SetValue(PName.BORDER_WIDTH, borderWidth));
+			TrySet(() => axVector.Fill.Color.Cm7N(), fill => state.f0aU().SetProp(PName.FILL, fill));
+			TrySet(() => axVector.BorderFill.Color.Cm7N(), borderFill => state.f0aU().SetProp(PName.BORDER_FILL, borderFill));
+			TrySet(() => axVector.BorderWidth, borderWidth => state.f0aU().SetProp(PName.BORDER_WIDTH, borderWidth));
 
-			if (VectorShapeExtensions.IsCircle(shape))
+			if (VectorShapeExtensions.IsEllipse(shape))
 			{
 				// A circle's corner radius is half its width. For example, a width of 40 gives a
 				// radius of 20.
-				TrySet(() => rect.Width / 2.0, radius => state.GetStyle().SetValue(PName.CORNER_RADIUS, radius));
+				TrySet(() => rect.Width / 2.0, radius => state.f0aU().SetProp(PName.CORNER_RADIUS, radius));
 			}
 			else
 			{
@@ -664,7 +719,7 @@ namespace Quaratia.Axvg
 
 		private static void CopyStyleValue(PName pName, VectorShape from, PName toName, DynamicPanelState to)
 		{
-			TrySet(() => from.GetStyle()[pName], value => to.GetStyle().SetValue(toName, value.xCyo()));
+			TrySet(() => from.GetStyle()[pName], value => to.f0aU().SetProp(toName, value.xCyo()));
 		}
 
 		private static void CopyStyleValues(IEnumerable<PName> pNames, VectorShape from, DynamicPanelState to)
@@ -756,23 +811,23 @@ namespace Quaratia.Axvg
 			{
 				var (master, symbolLayerRect) = masters.Peek();
 				rect = GetSymbolRect(shapeRect, symbolLayerRect, master);
-				rect = rect + IntermediateFormatExtensions.Convert(symbolLayerRect.Location);
+				rect = rect + IntermediateFormatExtensions.ToPlatformPoint(symbolLayerRect.Location);
 			}
 			else if (IsInsideDynamicPanel)
 			{
 				var dynamicPanel = dynamicPanels.Peek();
-				rect = IntermediateFormatExtensions.Convert(shapeRect);
+				rect = IntermediateFormatExtensions.ToPlatformRect(shapeRect);
 				rect = rect - dynamicPanel.Rect.Location;
 			}
 			else
 			{
-				rect = IntermediateFormatExtensions.Convert(shapeRect);
+				rect = IntermediateFormatExtensions.ToPlatformRect(shapeRect);
 			}
 
 			if (IsInsideArtboard && options.ImportArtboardsAsLayers)
 			{
 				var artboard = artboards.Peek();
-				rect = rect + IntermediateFormatExtensions.Convert(artboard.Rect).Location;
+				rect = rect + IntermediateFormatExtensions.ToPlatformRect(artboard.Rect).Location;
 			}
 
 			return rect;
@@ -783,10 +838,10 @@ namespace Quaratia.Axvg
 			diagramObject.Name = shape.Name;
 
 			// 72 is passed as the resolution for converting text sizes.
-			TrySet(() => IntermediateFormatExtensions.ToAttributedString(shape.Text, 72d), attributedString => diagramObject.AttributedString = attributedString);
-			TrySet(() => IntermediateFormatExtensions.GetLetterCasing(shape.Text), letterCase => diagramObject.r00O().SetProp(PName.LETTER_CASE, letterCase));
-			TrySet(() => IntermediateFormatExtensions.ToVerticalAlignment(shape.TextAlignment), verticalAlignment => diagramObject.r00O().SetProp(PName.VERTICAL_ALIGNMENT, verticalAlignment));
-			TrySet(() => IntermediateFormatExtensions.ToTextShadow(shape.TextShadows), textShadow => diagramObject.r00O().SetProp(PName.TEXT_SHADOW, textShadow));
+			TrySet(() => IntermediateFormatExtensions.ToPlatformString(shape.Text, 72d), attributedString => diagramObject.AttributedString = attributedString);
+			TrySet(() => IntermediateFormatExtensions.ToPlatformCasing(shape.Text), letterCase => diagramObject.r00O().SetProp(PName.LETTER_CASE, letterCase));
+			TrySet(() => IntermediateFormatExtensions.ToPlatformAlignment(shape.TextAlignment), verticalAlignment => diagramObject.r00O().SetProp(PName.VERTICAL_ALIGNMENT, verticalAlignment));
+			TrySet(() => IntermediateFormatExtensions.ToPlatformShadow(shape.TextShadows), textShadow => diagramObject.r00O().SetProp(PName.TEXT_SHADOW, textShadow));
 			TrySet(() => GetBorderFill(shape.Strokes, new SxqS.SxqM(rect, 0d)), borderFill => diagramObject.r00O().SetProp(PName.BORDER_FILL, borderFill));
 			TrySet(() => shape.StrokeThickness, borderWidth => diagramObject.BorderWidth = borderWidth);
 			TrySet(() => shape.Opacity, opacity => diagramObject.r00O().SetProp(PName.OPACITY, opacity));
@@ -840,7 +895,7 @@ namespace Quaratia.Axvg
 
 		private LineStyle MatchLineStyle(double[] pattern)
 		{
-			foreach (var key in LineStyleDashPatterns.Patterns.Keys)
+			foreach (var key in EnumMethods.LineStylePatterns.Keys)
 			{
 				var val = GetDashPattern(key);
 				if (IsMatch(pattern, val))
@@ -855,10 +910,10 @@ namespace Quaratia.Axvg
 		/// </summary>
 		private double[] GetDashPattern(LineStyle style)
 		{
-			if (!LineStyleDashPatterns.Patterns.ContainsKey(style))
+			if (!EnumMethods.LineStylePatterns.ContainsKey(style))
 				return new[] { -1d };
 
-			var foundPattern = LineStyleDashPatterns.Patterns[style];
+			var foundPattern = EnumMethods.LineStylePatterns[style];
 
 			if (foundPattern is double[] dashArray)
 				return dashArray;
@@ -891,8 +946,8 @@ namespace Quaratia.Axvg
 
 		private void ApplyResizingConstraints(DiagramObject diagramObject, Graphics.SceneItem item)
 		{
-			TrySet(() => IntermediateFormatExtensions.GetHorizontalPin(item.ResizingConstraints), pinHorizontal => diagramObject.r00O().Ami3(pinHorizontal));
-			TrySet(() => IntermediateFormatExtensions.GetVerticalPin(item.ResizingConstraints), pinVertical => diagramObject.r00O().VmiQ(pinVertical));
+			TrySet(() => IntermediateFormatExtensions.ToHorizontalPosition(item.ResizingConstraints), pinHorizontal => diagramObject.r00O().Ami3(pinHorizontal));
+			TrySet(() => IntermediateFormatExtensions.ToVerticalPosition(item.ResizingConstraints), pinVertical => diagramObject.r00O().VmiQ(pinVertical));
 			TrySet(() => item.ResizingConstraints.HasFixedWidth, fixedWidth => diagramObject.r00O().umiI(fixedWidth));
 			TrySet(() => item.ResizingConstraints.HasFixedHeight, fixedHeight => diagramObject.r00O().FmiC(fixedHeight));
 		}
@@ -914,7 +969,7 @@ namespace Quaratia.Axvg
 
 			if (hasBackgroundImageFill)
 			{
-				diagramObject.Fill = new AppColor(RgbaColor.Transparent());
+				diagramObject.Fill = new AppColor(RgbaColor.Lmoe());
 				return;
 			}
 
@@ -928,16 +983,16 @@ namespace Quaratia.Axvg
 
 		private Rect ScaleToSymbol(Graphics.Rect rect, Graphics.Rect symbolLayerRect, Graphics.SymbolMaster master)
 		{
-			var masterSize = IntermediateFormatExtensions.ToSize(master.Size);
-			var result = IntermediateFormatExtensions.Convert(rect);
+			var masterSize = IntermediateFormatExtensions.ToPlatformSize(master.Size);
+			var result = IntermediateFormatExtensions.ToPlatformRect(rect);
 			var sizeDelta = GetSizeDelta(rect, symbolLayerRect, masterSize);
-			return result.Expand(sizeDelta, Position.TopLeft);
+			return result.tWM5(sizeDelta, Position.TopLeft);
 		}
 
 		private Size GetSizeDelta(Graphics.Rect rect, Graphics.Rect symbolLayerRect, Size masterSize)
 		{
-			var converted = IntermediateFormatExtensions.Convert(rect);
-			var symbolRect = IntermediateFormatExtensions.Convert(symbolLayerRect);
+			var converted = IntermediateFormatExtensions.ToPlatformRect(rect);
+			var symbolRect = IntermediateFormatExtensions.ToPlatformRect(symbolLayerRect);
 			return GetSizeDelta(converted.Size, symbolRect.Size, masterSize);
 		}
 
@@ -1019,10 +1074,10 @@ namespace Quaratia.Axvg
 			switch (effect.ShadowType)
 			{
 				case Graphics.ShadowType.Outer:
-					diagramObject.r00O().SetProp(PName.OUTER_SHADOW, IntermediateFormatExtensions.ToShadow(effect));
+					diagramObject.r00O().SetProp(PName.OUTER_SHADOW, IntermediateFormatExtensions.ToPlatformEffect(effect));
 					break;
 				case Graphics.ShadowType.Inner:
-					diagramObject.r00O().SetProp(PName.INNER_SHADOW, IntermediateFormatExtensions.ToShadow(effect));
+					diagramObject.r00O().SetProp(PName.INNER_SHADOW, IntermediateFormatExtensions.ToPlatformEffect(effect));
 					break;
 			}
 		}
@@ -1033,7 +1088,7 @@ namespace Quaratia.Axvg
 		/// </summary>
 		private void SetCornerRadius(DiagramObject diagramObject, double[] corners)
 		{
-			if (corners == null || corners.Length == 0 || corners.All(corner => MathUtils.IsZero(corner, 1e-05)))
+			if (corners == null || corners.Length == 0 || corners.All(corner => MathHelper.IsZero(corner, 1e-05)))
 			{
 				diagramObject.CornerRadius = 0d;
 				diagramObject.r00O().SetProp(PName.CORNER_VISIBILITY, Position.All);
@@ -1103,7 +1158,7 @@ namespace Quaratia.Axvg
 		private AppFill? GetFill(Graphics.Fill[] fills, Graphics.Shape? shape, SxqS.SxqM rect, pJE.tJh? diagram)
 		{
 			if (fills == null || fills.Length == 0 || fills.All(d => !d.Enabled))
-				return new AppColor(RgbaColor.Transparent());
+				return new AppColor(RgbaColor.Lmoe());
 
 			var fill = fills.First(d => d.Enabled);
 			return GetFill(fill, shape, rect, diagram);
@@ -1121,7 +1176,7 @@ namespace Quaratia.Axvg
 			if (fills.First(d => d.Enabled && d.Type == Graphics.FillType.Pattern) is not Graphics.PatternFill patternFill)
 				return result;
 
-			return (GetImageFill(patternFill), IntermediateFormatExtensions.ToImageAlignment(patternFill.Alignment), IntermediateFormatExtensions.ToImageRepeat(patternFill.PatternFillType));
+			return (GetImageFill(patternFill), IntermediateFormatExtensions.ToPlatformAlignment(patternFill.Alignment), IntermediateFormatExtensions.ToPlatformRepetitionFromPatternFillType(patternFill.PatternFillType));
 		}
 
 		/// <summary>
@@ -1131,10 +1186,10 @@ namespace Quaratia.Axvg
 		private AppFill? GetFill(Graphics.Fill fill, Graphics.Shape? shape, SxqS.SxqM rect, pJE.tJh? diagram)
 		{
 			if (fill is Graphics.GradientFill gradientFill)
-				return IntermediateFormatExtensions.ToAppGradient(gradientFill, rect);
+				return IntermediateFormatExtensions.ToPlatformFill(gradientFill, rect);
 
 			if (fill is Graphics.SolidFill solidFill)
-				return IntermediateFormatExtensions.ToAppColor(solidFill);
+				return IntermediateFormatExtensions.ToPlatformFill(solidFill);
 
 			return null;
 		}
@@ -1214,9 +1269,9 @@ namespace Quaratia.Axvg
 			var item = (DiagramObject)diagramObject;
 			var rect = item.Rect;
 			var center = rect.Center;
-			var location = item.Location + (PointUtils.RotatePoint(center, rotationOrigin, angle) - center);
-			var rotation = MathUtils.NormalizeAngle(MathUtils.Round(item.Rotation + angle, 0, MidpointRounding.AwayFromZero));
-			var textRotation = MathUtils.NormalizeAngle(MathUtils.Round(item.Rotation + angle, 0, MidpointRounding.AwayFromZero));
+			var location = item.Location + (exQj.dxQC.CmrH(center, rotationOrigin, angle) - center);
+			var rotation = MathHelper.NormalizeAngle(MathHelper.Round(item.Rotation + angle, 0, MidpointRounding.AwayFromZero));
+			var textRotation = MathHelper.NormalizeAngle(MathHelper.Round(item.Rotation + angle, 0, MidpointRounding.AwayFromZero));
 
 			item.SetRotation(rotation, textRotation);
 			item.q0h3(location, false, true);
@@ -1269,11 +1324,11 @@ namespace Quaratia.Axvg
 		private static void Flip(VectorShape vectorShape, Rect rect, bool horizontal)
 		{
 			var origin = rect.Center;
-			var sizingRectMatrix = vectorShape.SizingRect.ToMatrix();
+			var sizingRectMatrix = vectorShape.SizingRect.RChr();
 
 			// A sizing matrix whose entries sum to 2 or less is taken as unset or unit, and the
 			// rect's size is used instead so that the points are scaled before flipping.
-			if (sizingRectMatrix.GetM11() + sizingRectMatrix.GetM12() + sizingRectMatrix.GetM21() + sizingRectMatrix.GetM22() + sizingRectMatrix.GetOffsetX() + sizingRectMatrix.GetOffsetY() <= 2d)
+			if (sizingRectMatrix.M11() + sizingRectMatrix.M12() + sizingRectMatrix.M21() + sizingRectMatrix.M22() + sizingRectMatrix.OffsetX() + sizingRectMatrix.OffsetY() <= 2d)
 			{
 				sizingRectMatrix = new Matrix(rect.Size.Width, 0d, 0d, rect.Size.Height, 0d, 0d);
 			}
@@ -1283,7 +1338,7 @@ namespace Quaratia.Axvg
 				: point => FlipVertical(origin, sizingRectMatrix * point);
 
 			var loops = vectorShape.MultipleControlPoints(0d)
-				.Select(loop => loop.Select(point => point.Transform(flip)).ToList())
+				.Select(loop => loop.Select(point => point.PmDp(p => flip(p))).ToList())
 				.ToList();
 
 			vectorShape.SetLocSizeAndControlPoints(loops, false);

@@ -82,16 +82,16 @@ namespace Quaratia.Axvg
         /// The input must be a Rect, and a null throws at the cast. Location and size are converted
         /// separately.
         /// </summary>
-        public static Platform.Geometry.Rect ToPlatformRect(this object rect)
+        public static global::gxqi.Qxqy ToPlatformRect(this object rect)
         {
-            return new Platform.Geometry.Rect(((Rect)rect).Location.ToPlatformPoint(), ((Rect)rect).Size.ToPlatformSize());
+            return new global::gxqi.Qxqy(((Rect)rect).Location.ToPlatformPoint(), ((Rect)rect).Size.ToPlatformSize());
         }
 
         #endregion
 
         #region Paths
 
-        public static Platform.Geometry.PathSegment ToPlatformBezierData(this object segment, bool canMergeAdventageously)
+        public static global::CxA6.lxAZ ToPlatformBezierData(this object segment, bool canMergeAdventageously)
         {
             var data = (BezierData)segment;
             // A missing handle falls back to the end point. If only one handle is present, the
@@ -103,21 +103,21 @@ namespace Quaratia.Axvg
             // degenerate curve.
             if (data.LowerHandle == null && data.HigherHandle == null)
             {
-                return new Platform.Geometry.PathSegment(
+                return new global::CxA6.lxAZ(
                     data.To.ToPlatformPoint(),
                     canMergeAdventageously);
             }
 
-            return new Platform.Geometry.PathSegment(
+            return new global::CxA6.lxAZ(
                 data.To.ToPlatformPoint(),
                 lowerHandle.ToPlatformPoint(), 
                 higherHandle.ToPlatformPoint(), 
                 canMergeAdventageously);
         }
 
-        public static Platform.Geometry.PathSegment ToPlatformLineData(this object segment, bool canMergeAdventageously)
+        public static global::CxA6.lxAZ ToPlatformLineData(this object segment, bool canMergeAdventageously)
         {
-            return new Platform.Geometry.PathSegment(((LineData)segment).To.ToPlatformPoint(), canMergeAdventageously);
+            return new global::CxA6.lxAZ(((LineData)segment).To.ToPlatformPoint(), canMergeAdventageously);
         }
 
         #endregion
@@ -127,10 +127,10 @@ namespace Quaratia.Axvg
         /// <summary>
         /// The input must be a sequence of Shadow. A null or empty sequence yields null.
         /// </summary>
-        public static Platform.Effect ToPlatformShadow(this object effects)
+        public static global::Uxqk.uxqN ToPlatformShadow(this object effects)
         {
             var shadows = (IEnumerable<Shadow>)effects;
-            if (shadows.IsNullOrEmpty()) { return null; }
+            if (CollectionUtil.IsNullOrEmpty(shadows)) { return null; }
             // Only the first enabled shadow is kept; later shadows are dropped. If every shadow is
             // disabled, the result is null, meaning no effect.
             var shadow = shadows.FirstOrDefault(s => s.Enabled);
@@ -138,12 +138,12 @@ namespace Quaratia.Axvg
             return shadow.ToPlatformEffect();
         }
 
-        public static Platform.Effect ToPlatformEffect(this object effect)
+        public static global::Uxqk.uxqN ToPlatformEffect(this object effect)
         {
             var shadow = (Shadow)effect;
             // Enabled is passed through, so this overload can also build a disabled effect when
             // called directly.
-            return new Platform.Effect(shadow.Enabled, shadow.Offset.X, shadow.Offset.Y, shadow.Blur, shadow.Spread, shadow.Color.ToPlatformColor());
+            return new global::Uxqk.uxqN(shadow.Enabled, shadow.Offset.X, shadow.Offset.Y, shadow.Blur, shadow.Spread, shadow.Color.ToPlatformColor());
         }
 
         #endregion
@@ -188,21 +188,21 @@ namespace Quaratia.Axvg
 
         #region Fills & Strokes
 
-        public static Platform.GradientStop ToPlatformStop(this object stop)
+        public static global::QxQ9.WxQE ToPlatformStop(this object stop)
         {
-            return new Platform.GradientStop(((GradientStop)stop).Offset, ((GradientStop)stop).Color.ToPlatformColor());
+            return new global::QxQ9.WxQE(((GradientStop)stop).Offset, ((GradientStop)stop).Color.ToPlatformColor());
         }
 
-        public static Platform.Fill ToPlatformFill(this object fill)
+        public static global::GxQJ.NxQk ToPlatformFill(this object fill)
         {
-            return new Platform.SolidFill(((SolidFill)fill).Color.ToPlatformColor());
+            return new global::hxuX.Dxup(((SolidFill)fill).Color.ToPlatformColor());
         }
 
         /// <summary>
         /// Dispatches on the runtime gradient type. Anything else, including a solid fill or null,
         /// yields null, so callers must handle solid fills separately.
         /// </summary>
-        public static Platform.Fill ToPlatformFill(this object fill, object attributes)
+        public static global::GxQJ.NxQk ToPlatformFill(this object fill, object attributes)
         {
             switch (fill)
             {
@@ -217,7 +217,7 @@ namespace Quaratia.Axvg
             }
         }
 
-        public static Platform.LinearGradientFill ToPlatformLinearFill(this object gradient, object attributes)
+        public static global::Gx7D.LinearGradient ToPlatformLinearFill(this object gradient, object attributes)
         {
             var fill = (GradientFill)gradient;
             // Stops are sorted by offset because the platform fill receives them in array order.
@@ -227,12 +227,12 @@ namespace Quaratia.Axvg
             var to = fill.To.ToPlatformPoint();
             // Center is set before SetEnd, so the end is applied to a fill whose start is already
             // known. The attributes argument is not read here.
-            var linear = new Platform.LinearGradientFill(stops) { Center = from };
-            linear.SetEnd(to);
+            var linear = new global::Gx7D.LinearGradient(stops) { Center = from };
+            linear.GmAg(to);
             return linear;
         }
 
-        public static Platform.RadialGradientFill ToPlatformRadialFill(this object gradient, object attributes)
+        public static global::Jx7p.ThreePointGradient ToPlatformRadialFill(this object gradient, object attributes)
         {
             var fill = (RadialGradientFill)gradient;
             var stops = fill.Stops.OrderBy(s => s.Offset).Select(s => s.ToPlatformStop()).ToArray();
@@ -240,41 +240,41 @@ namespace Quaratia.Axvg
             // attributes must be the shape's Dimensions. From and To are relative (0..1) and are
             // scaled by it into absolute units. For example, a size of 200×100 with From (0.5,
             // 0.5) gives a centre of (100, 50).
-            var size = (Platform.Geometry.Dimensions)attributes;
-            var center = new Platform.Geometry.Point(fill.From.X * size.Width, fill.From.Y * size.Height);
+            var size = (global::SxqS.SxqM)attributes;
+            var center = new global::Geometry.Vector2D(fill.From.X * size.Width, fill.From.Y * size.Height);
             // The vector from centre to end is in absolute units. With To (1, 0.5) in the example
             // above, this is (100, 0).
             var distanceX = fill.To.X * size.Width - center.X;
             var distanceY = fill.To.Y * size.Height - center.Y;
             // EllipseLength scales that vector to the ellipse's other axis. A value of 0.5 turns
             // (100, 0) into (50, 0).
-            var distance = new Platform.Geometry.Point(distanceX, distanceY) * fill.EllipseLength;
-            var end = distance.Normalize(true) + center;
+            var distance = new global::Geometry.Vector2D(distanceX, distanceY) * fill.EllipseLength;
+            var end = distance.Perpendicular(true) + center;
             // Dividing by the size returns the focus to relative coordinates, matching Center and
             // End. A zero width or height divides by zero and gives an infinite or NaN component.
-            var focus = new Platform.Geometry.Point(end.X / size.Width, end.Y / size.Height);
+            var focus = new global::Geometry.Vector2D(end.X / size.Width, end.Y / size.Height);
 
             var from = fill.From.ToPlatformPoint();
             var to = fill.To.ToPlatformPoint();
 
-            var radial = new Platform.RadialGradientFill();
+            var radial = new global::Jx7p.ThreePointGradient(global::Jx7p.ThreePointGradient.DefaultPoints);
             // Stops are set before the geometry. Center, End and Focus all stay in relative
             // coordinates.
-            radial.SetStops(stops);
+            radial.cmAO(stops);
             radial.Center = from;
-            radial.SetEnd(to);
-            radial.SetFocus(focus);
+            radial.GmAg(to);
+            radial.ThirdPoint = focus;
             return radial;
         }
 
-        public static Platform.Color ToPlatformColor(this Color a)
+        public static global::nxAg.NxAU ToPlatformColor(this Color a)
         {
-            return Platform.Color.FromARGB(a.A, a.R, a.G, a.B);
+            return global::nxAg.NxAU.Am7d(a.A, a.R, a.G, a.B);
         }
 
-        public static Platform.Geometry.Point ToPlatformPoint(this Point a)
+        public static global::Geometry.Vector2D ToPlatformPoint(this Point a)
         {
-            return new Platform.Geometry.Point(a.X, a.Y);
+            return new global::Geometry.Vector2D(a.X, a.Y);
         }
 
         /// <summary>
@@ -288,9 +288,9 @@ namespace Quaratia.Axvg
                 ((Rect)rect).Location.Y + 0.5 * ((Rect)rect).Size.Height);
         }
 
-        public static Platform.Geometry.Size ToPlatformSize(this Size a)
+        public static global::Quaratia.SizeD ToPlatformSize(this Size a)
         {
-            return new Platform.Geometry.Size(a.Width, a.Height);
+            return new global::Quaratia.SizeD(a.Width, a.Height);
         }
 
         #endregion
@@ -300,7 +300,25 @@ namespace Quaratia.Axvg
         /// <summary>
         /// A null string or null paragraph list yields null rather than an empty string.
         /// </summary>
-        public static Platform.AttributedString ToPlatformString(this object a, double dpi)
+        /// <summary>
+        /// A text length (size, line or character spacing) given at the dpi resolution, in the
+        /// model's 72-per-inch units. At 72, the resolution every caller passes, it is unchanged.
+        /// </summary>
+        public static double ToPlatformValue(this double value, double dpi)
+        {
+            return value * 72d / dpi;
+        }
+
+        /// <summary>
+        /// True when every item equals the first one; an empty sequence counts as all the same.
+        /// </summary>
+        private static bool AllTheSame<T>(this IEnumerable<T> items)
+        {
+            var first = items.FirstOrDefault();
+            return items.All(item => EqualityComparer<T>.Default.Equals(item, first));
+        }
+
+        public static global::Y2a.I2u ToPlatformString(this object a, double dpi)
         {
             if (a == null || ((AttributedString)a).Paragraphs == null) { return null; }
 
@@ -312,9 +330,9 @@ namespace Quaratia.Axvg
             return new (((AttributedString)a).Paragraphs.Select(paragraph => paragraph.ToPlatformParagraph(dpi, shouldTransformStringsInPlace)));
         }
 
-        public static Platform.Assets.Paragraph ToPlatformParagraph(this object a, double dpi, bool shouldTransformText)
+        public static global::T2Q.M2A ToPlatformParagraph(this object a, double dpi, bool shouldTransformText)
         {
-            return new Platform.Assets.Paragraph(((Quaratia.Axvg.Graphics.Paragraph)a).Inlines.Select(inline => inline.ToPlatformInline(dpi, shouldTransformText)))
+            return new global::T2Q.M2A(((Quaratia.Axvg.Graphics.Paragraph)a).Inlines.Select(inline => inline.ToPlatformInline(dpi, shouldTransformText)))
             {
                 LineSpacing = ((Quaratia.Axvg.Graphics.Paragraph)a).LineSpacing.ToPlatformValue(dpi),
                 HorizontalAlignment = ((Quaratia.Axvg.Graphics.Paragraph)a).HorizontalAlignment.ToPlatformAlignment(),
@@ -322,7 +340,7 @@ namespace Quaratia.Axvg
             };
         }
 
-        public static Platform.Assets.Inline ToPlatformInline(this object a, double dpi, bool shouldTransformText)
+        public static global::C9f.z9O ToPlatformInline(this object a, double dpi, bool shouldTransformText)
         {
             if (a is Run run)
             {
@@ -336,17 +354,17 @@ namespace Quaratia.Axvg
 
             // Inlines that are neither Run nor Span become an empty run, so paragraph structure is
             // kept but they contribute no text.
-            return new Platform.AttributedRun("");
+            return new global::x2q.j27("");
         }
 
-        public static Platform.Assets.Span ToPlatformSpan(this object a, double dpi, bool shouldTransformText)
+        public static global::n9w.N9n ToPlatformSpan(this object a, double dpi, bool shouldTransformText)
         {
             // A span is rebuilt as a Paragraph holding its converted children. The same dpi and
             // casing decision are passed down.
-            return new Platform.Assets.Paragraph(((Span)a).Inlines.Select(inline => inline.ToPlatformInline(dpi, shouldTransformText)));
+            return new global::T2Q.M2A(((Span)a).Inlines.Select(inline => inline.ToPlatformInline(dpi, shouldTransformText)));
         }
 
-        public static Platform.AttributedRun ToPlatformRun(this object a, double dpi, bool shouldTransformText)
+        public static global::x2q.j27 ToPlatformRun(this object a, double dpi, bool shouldTransformText)
         {
             var text = ((Run)a).Text;
             // When casing is not baked in, the text keeps its original letters, and the uniform
@@ -356,7 +374,7 @@ namespace Quaratia.Axvg
                 text = text.TransformText(((Run)a).Transform);
             }
 
-            var run = new Platform.AttributedRun(text)
+            var run = new global::x2q.j27(text)
             {
                 Typeface = a.ToPlatformTypeface(),
                 Size = ((Quaratia.Axvg.Graphics.Run)a).Size.ToPlatformValue(dpi),
@@ -400,7 +418,7 @@ namespace Quaratia.Axvg
         private static bool DetermineIfShouldTransformStrings(object a)
         {
             // Nested runs inside spans are included through TransformCasings' own recursion.
-            var casings = ((AttributedString)a).Paragraphs.SelectMany(paragraph => paragraph.Inlines, includeNested: false).TransformCasings();
+            var casings = ((AttributedString)a).Paragraphs.SelectMany(paragraph => paragraph.Inlines).TransformCasings();
 
             // A string with no runs has nothing to transform.
             if (!casings.Any())
@@ -418,7 +436,7 @@ namespace Quaratia.Axvg
             if (a == null) { return Platform.LetterCasing.Normal; }
             if (((AttributedString)a).Paragraphs == null) { return Platform.LetterCasing.Normal; }
 
-            var casings = ((AttributedString)a).Paragraphs.SelectMany(paragraph => paragraph.Inlines, includeNested: false).TransformCasings();
+            var casings = ((AttributedString)a).Paragraphs.SelectMany(paragraph => paragraph.Inlines).TransformCasings();
 
             if (casings.Any())
             {
@@ -474,7 +492,7 @@ namespace Quaratia.Axvg
             return Platform.LetterCasing.Normal;
         }
 
-        public static Quaratia.Platform.Typeface ToPlatformTypeface(this object a)
+        public static global::xxAk.dxAN ToPlatformTypeface(this object a)
         {
             // The input must be a Run. Weight and stretch pass through as raw enum values.
             return new (((Run)a).Family, ((Run)a).Weight.ToPlatformWeight(), ((Run)a).Style.ToPlatformStyle(), ((Run)a).Stretch.ToPlatformStretch());
@@ -586,12 +604,12 @@ namespace Quaratia.Axvg
 
         #region Text Properties
 
-        public static Platform.ObjectPersistanceContext.TextListInfo ToPlatformListInfo(this object a)
+        public static global::TextLists.TextListStyle ToPlatformListInfo(this object a)
         {
             // Null means the paragraph is not a list item, and maps to TextListInfo.None rather
             // than null.
-            if (a == null) { return Platform.ObjectPersistanceContext.TextListInfo.None; }
-            return new Platform.ObjectPersistanceContext.TextListInfo { IndentLevel = ((Quaratia.Axvg.Graphics.TextListInfo)a).IndentLevel, ListType = ((Quaratia.Axvg.Graphics.TextListInfo)a).ListType.ToPlatformListType() };
+            if (a == null) { return global::TextLists.TextListStyle.Unindented; }
+            return new global::TextLists.TextListStyle { IndentLevel = ((Quaratia.Axvg.Graphics.TextListInfo)a).IndentLevel, ListType = ((Quaratia.Axvg.Graphics.TextListInfo)a).ListType.ToPlatformListType() };
         }
 
         public static Platform.ObjectPersistanceContext.TextListType ToPlatformListType(this Quaratia.Axvg.Graphics.TextListType a)
@@ -603,11 +621,11 @@ namespace Quaratia.Axvg
 
         #region Symbol Instances
 
-        public static Platform.LayoutInformation.Alignment ToPlatformAlignment(this Quaratia.Axvg.Graphics.Alignment a)
+        public static global::kxTj.XxTC ToPlatformAlignment(this Quaratia.Axvg.Graphics.Alignment a)
         {
             var horizontal = a.Horizontal.ToPlatformLayoutAlignment();
             var vertical = a.Vertical.ToPlatformLayoutAlignment();
-            return new Platform.LayoutInformation.Alignment(horizontal, vertical);
+            return new global::kxTj.XxTC(horizontal, vertical);
         }
 
         public static Quaratia.Platform.LayoutAlignment ToPlatformLayoutAlignment(this HorizontalAlignment a)
