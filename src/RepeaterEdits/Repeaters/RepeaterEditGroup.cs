@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using global::MelsaVanLib.Edits;
 using gcD;
-using ThC;
+using RepeaterDataEdits;
 using UJo;
 using VhG;
 using Wgh;
@@ -61,6 +61,6 @@ namespace RepeaterEdits.Repeaters
             box.KTLu();
         }
 
-        public BJY Data => (zgc.First<CommandEditBase>(C0Lr()) as ghT).Data;
+        public BJY Data => (zgc.First<CommandEditBase>(C0Lr()) as RepeaterDataEdit).Data;
     }
 }

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using fJ1;
 using NJk;
 using RepeaterEdits.Repeaters;
-using ThC;
+using RepeaterDataEdits;
 using UJo;
 using Wgh;
 using Shared.Numerics;
@@ -13,7 +13,7 @@ namespace RepeaterEdits.Rows
     /// A paste edit; commit and rollback delegate to EditGroup, which must be assigned before
     /// either runs.
     /// </summary>
-    public class PasteDataEdit : ghT
+    public class PasteDataEdit : RepeaterDataEdit
     {
         public readonly Dictionary<int, BJN> ColumnsIndicesToAdd = new Dictionary<int, BJN>();
         public readonly int AddedColumnCount;
