@@ -28,7 +28,7 @@ namespace lGZ
 
 		private readonly QuaratiaRP.SearchTreeView searchBox;
 
-		private readonly lGR.nG6 linkList;
+		private readonly Quaratia.DocumentPanel.FunctionListTree linkList;
 
 		private readonly global::Events.WeakEvent<Yew> openLinkHandlers;
 
@@ -88,16 +88,16 @@ namespace lGZ
 			base.OnKeyStroke(a);
 		}
 
-		private void OnLinkChosen(object sender, lGR.nG6.dez e)
+		private void OnLinkChosen(object sender, Quaratia.DocumentPanel.FunctionListTree.FunctionSelectedEventArgs e)
 		{
 			// Hide before raising, so handlers that open the link find the pop-up already closed.
 			popup.Hide();
-			RaiseOpenLink(new Yew(e.vyFN()));
+			RaiseOpenLink(new Yew(e.InsertText));
 		}
 
 		public void jtrt(dml.smr source, lFX.aFp page, UJo.BJY first, UJo.BJY second, bool flag = false)
 		{
-			linkList.qtrW(source, page, first, second, flag);
+			linkList.UpdateDynamicCategories(source, page, first, second, flag);
 		}
 	}
 }
