@@ -19,7 +19,7 @@ namespace lyb {
 
         private readonly R0q.G07 durationInput;
         private readonly Qf6.QfZ easingComboBox;
-        private static readonly Quaratia.DocumentModel.Expressions.MoveBehavior[] MoveBehaviors;
+        private static readonly Quaratia.DocumentModel.Expressions.MoveBehavior[] MoveBehaviors = new Quaratia.DocumentModel.Expressions.MoveBehavior[] { Quaratia.DocumentModel.Expressions.MoveBehavior.Location, Quaratia.DocumentModel.Expressions.MoveBehavior.Delta };
         public GyR ( hdw.Xdn context, global::Quaratia.Platform.CollapsibleHeaderPanel anchorSection ){
 VxDz.txDm.oWct5B (  );
 
