@@ -1,16 +1,6 @@
 using System.Collections.Generic;
-using Ak6;
 using Quaratia.Generators.FormattedDocument;
-using bk4;
-using bk7;
 using UxuM = global::Quaratia.SizeD;
-using dNm;
-using Jkb;
-using jNc;
-using mkA;
-using UNO;
-using Vkj;
-using Xk8;
 
 namespace FormattedContent {
     /// <summary>
@@ -19,11 +9,11 @@ namespace FormattedContent {
     /// </summary>
     public class FormattedContentFactory
     {
-        public static QkC CreateDocument()
+        public static Table CreateDocument()
         {
-            QkC result = new QkC();
-            MkZ builder = new MkZ();
-            result.bT93(builder);
+            Table result = new Table();
+            Style builder = new Style();
+            result.Style = builder;
             return result;
         }
 
@@ -31,11 +21,11 @@ namespace FormattedContent {
         /// The source argument is ignored, so this overload builds the same empty document as the
         /// parameterless one.
         /// </summary>
-        public static QkC CreateDocument(object source)
+        public static Table CreateDocument(object source)
         {
-            QkC ret = new QkC();
-            MkZ builder = new MkZ();
-            ret.bT93(builder);
+            Table ret = new Table();
+            Style builder = new Style();
+            ret.Style = builder;
             return ret;
         }
 
@@ -43,16 +33,16 @@ namespace FormattedContent {
         /// Text must be a string or null, since it is cast directly; any other type throws
         /// InvalidCastException.
         /// </summary>
-        public static oN0 CreateListParagraph(object text, int start)
+        public static Heading CreateListParagraph(object text, int start)
         {
-            oN0 ret = new oN0();
-            ret.nT9E(start);
-            Uka t = new Uka();
+            Heading ret = new Heading();
+            ret.Level = start;
+            TextRun t = new TextRun();
             t.Text = (string) text;
             var textCommand = t;
-            List<VNw> vNws = new List<VNw>();
+            List<Inline> vNws = new List<Inline>();
             vNws.Add(textCommand);
-            List<VNw> content = vNws;
+            List<Inline> content = vNws;
             ret.Content = content;
             return ret;
         }
@@ -60,17 +50,17 @@ namespace FormattedContent {
         /// <summary>
         /// The marker element is placed before the text so it renders ahead of the item's words.
         /// </summary>
-        public static oN0 CreateListParagraphWithMarker(object text, int start)
+        public static Heading CreateListParagraphWithMarker(object text, int start)
         {
-            oN0 ret = new oN0();
-            ret.nT9E(start);
-            Uka t = new Uka();
+            Heading ret = new Heading();
+            ret.Level = start;
+            TextRun t = new TextRun();
             t.Text = (string) text;
             var textCommand = t;
-            List<VNw> vNws = new List<VNw>();
-            vNws.Add(new ckH());
+            List<Inline> vNws = new List<Inline>();
+            vNws.Add(new PageBreak());
             vNws.Add(textCommand);
-            List<VNw> content = vNws;
+            List<Inline> content = vNws;
             ret.Content = content;
             return ret;
         }
@@ -78,25 +68,25 @@ namespace FormattedContent {
         /// <summary>
         /// A tab element ahead of the text indents the item by one tab stop.
         /// </summary>
-        public static oN0 CreateIndentedListParagraph(object text, int start)
+        public static Heading CreateIndentedListParagraph(object text, int start)
         {
-            oN0 ret = new oN0();
-            ret.nT9E(start);
-            Uka t = new Uka();
+            Heading ret = new Heading();
+            ret.Level = start;
+            TextRun t = new TextRun();
             t.Text = (string) text;
             var textCommand = t;
-            List<VNw> vNws = new List<VNw>();
-            vNws.Add(new JkR());
+            List<Inline> vNws = new List<Inline>();
+            vNws.Add(new Tab());
             vNws.Add(textCommand);
-            List<VNw> content = vNws;
+            List<Inline> content = vNws;
             ret.Content = content;
             return ret;
         }
 
-        public static rkQ CreateMarkerParagraph()
+        public static Paragraph CreateMarkerParagraph()
         {
-            rkQ parRet = new rkQ();
-            parRet.aT9p(new ckH());
+            Paragraph parRet = new Paragraph();
+            parRet.Add(new PageBreak());
             return parRet;
         }
 
@@ -104,81 +94,81 @@ namespace FormattedContent {
         /// Runs are appended in enumeration order after the breaker is set; an empty sequence
         /// yields content with only the breaker.
         /// </summary>
-        public static dkL CreateContent(IEnumerable<uNB> pStyledRuns)
+        public static TableCell CreateContent(IEnumerable<Block> pStyledRuns)
         {
-            dkL r = new dkL();
-            r.bT93(new MkZ());
-            dkL fcr = r;
+            TableCell r = new TableCell();
+            r.Style = new Style();
+            TableCell fcr = r;
             foreach (var styledRun in pStyledRuns)
             {
-                fcr.tTHC(styledRun);
+                fcr.Add(styledRun);
             }
 
-            dkL dkl = fcr;
+            TableCell dkl = fcr;
             return dkl;
         }
 
-        public static dkL CreateTextContent(object text)
+        public static TableCell CreateTextContent(object text)
         {
-            dkL ret = new dkL();
-            rkQ ret1 = new rkQ();
-            Uka t = new Uka();
+            TableCell ret = new TableCell();
+            Paragraph ret1 = new Paragraph();
+            TextRun t = new TextRun();
             t.Text = (string) text;
-            Uka run = t;
-            ret1.aT9p(run);
-            dkL dkl = ret;
-            MkZ mkZ = new MkZ();
-            dkl.bT93(mkZ);
-            dkl.tTHC(ret1);
-            dkL fcr = ret;
+            TextRun run = t;
+            ret1.Add(run);
+            TableCell dkl = ret;
+            Style mkZ = new Style();
+            dkl.Style = mkZ;
+            dkl.Add(ret1);
+            TableCell fcr = ret;
             return fcr;
         }
 
         /// <summary>
         /// Unlike the one-argument overload, the paragraph is added before the breaker is set, and
-        /// the breaker must be an MkZ or the cast throws.
+        /// the breaker must be a Style or the cast throws.
         /// </summary>
-        public static dkL CreateTextContent(object text, object paraBreaker)
+        public static TableCell CreateTextContent(object text, object paraBreaker)
         {
-            dkL ret = new dkL();
-            rkQ ret1 = new rkQ();
-            Uka t = new Uka();
+            TableCell ret = new TableCell();
+            Paragraph ret1 = new Paragraph();
+            TextRun t = new TextRun();
             t.Text = (string) text;
-            Uka run = t;
-            ret1.aT9p(run);
-            dkL dkl = ret;
-            MkZ mkZ = (MkZ) paraBreaker;
-            dkl.tTHC(ret1);
-            dkl.bT93(mkZ);
-            dkL fcr = ret;
+            TextRun run = t;
+            ret1.Add(run);
+            TableCell dkl = ret;
+            Style mkZ = (Style) paraBreaker;
+            dkl.Add(ret1);
+            dkl.Style = mkZ;
+            TableCell fcr = ret;
             return fcr;
         }
 
         /// <summary>
         /// Zero or negative tabs add no tab elements, leaving a plain text paragraph.
         /// </summary>
-        public static rkQ CreateTabbedParagraph(object text, int tabs)
+        public static Paragraph CreateTabbedParagraph(object text, int tabs)
         {
-            rkQ ret = new rkQ();
+            Paragraph ret = new Paragraph();
             for (int i = 0; i < tabs; i = i + 1)
             {
-                ret.aT9p(new JkR());
+                ret.Add(new Tab());
             }
 
-            Uka t = new Uka((string) text);
-            ret.aT9p(t);
+            TextRun t = new TextRun((string) text);
+            ret.Add(t);
 
-            rkQ fcr = ret;
+            Paragraph fcr = ret;
 
             return fcr;
         }
 
-        public static rkQ CreateTextParagraph(object p)
+        public static Paragraph CreateTextParagraph(object p)
         {
-            rkQ ret = new rkQ();
-            Uka t = new Uka((string) p);
-            ret.aT9p(t);
-            rkQ fcr = ret;
+            Paragraph ret = new Paragraph();
+            TextRun t = new TextRun((string) p);
+            ret.Add(t);
+            Paragraph fcr = ret;
             return fcr;
         }
 
@@ -186,44 +176,44 @@ namespace FormattedContent {
         /// Only properties that differ from the base style are set on a run, so runs matching the
         /// base inherit it instead of carrying explicit values.
         /// </summary>
-        public static rkQ CreateStyledParagraph(object p, object baseStyle)
+        public static Paragraph CreateStyledParagraph(object p, object baseStyle)
         {
             HxxX.lxxp style = (HxxX.lxxp) baseStyle;
-            rkQ first = new rkQ();
+            Paragraph first = new Paragraph();
             foreach (var run in ((C9f.z9O) p).cCYH())
             {
-                Uka uka2 = new Uka(run.Text);
+                TextRun uka2 = new TextRun(run.Text);
                 if (run.Weight != style.FontWeight)
                 {
                     // Weights above 600 count as bold, so 700 is bold while 600 is not.
-                    uka2.kT9k().HTH7(StyleProperty.TextBold, run.Weight > 600);
+                    uka2.Style.Set(StyleProperty.TextBold, run.Weight > 600);
                 }
 
                 if (run.Style != style.FontStyle)
                 {
                     // Any style value above zero is treated as italic.
-                    uka2.kT9k().HTH7(StyleProperty.TextItalic, run.Style > 0);
+                    uka2.Style.Set(StyleProperty.TextItalic, run.Style > 0);
                 }
 
                 if (run.Underline != style.Underline)
                 {
-                    uka2.kT9k().HTH7(StyleProperty.TextUnderline, run.Underline);
+                    uka2.Style.Set(StyleProperty.TextUnderline, run.Underline);
                 }
 
                 if (run.Family != style.FontName)
                 {
-                    uka2.kT9k().HTH7(StyleProperty.TextFontFamily, run.Family);
+                    uka2.Style.Set(StyleProperty.TextFontFamily, run.Family);
                 }
 
                 if (run.Color != style.ForeGroundFill.Color)
                 {
-                    uka2.kT9k().HTH7(StyleProperty.TextFontColor, run.Color);
+                    uka2.Style.Set(StyleProperty.TextFontColor, run.Color);
                 }
 
-                first.aT9p(uka2);
+                first.Add(uka2);
             }
 
-            rkQ paragraph = first;
+            Paragraph paragraph = first;
 
             return paragraph;
         }
@@ -231,13 +221,13 @@ namespace FormattedContent {
         /// <summary>
         /// The style is applied to the whole paragraph, not to the single run inside it.
         /// </summary>
-        public static rkQ CreateStyledTextParagraph(object text, StyleProperty sp, object val)
+        public static Paragraph CreateStyledTextParagraph(object text, StyleProperty sp, object val)
         {
-            rkQ uriHtmlValueParagraph = new rkQ();
-            Uka uka = new Uka((string) text);
-            uriHtmlValueParagraph.aT9p(uka);
-            uriHtmlValueParagraph.kT9k().HTH7(sp, val);
-            rkQ fcr = uriHtmlValueParagraph;
+            Paragraph uriHtmlValueParagraph = new Paragraph();
+            TextRun uka = new TextRun((string) text);
+            uriHtmlValueParagraph.Add(uka);
+            uriHtmlValueParagraph.Style.Set(sp, val);
+            Paragraph fcr = uriHtmlValueParagraph;
             return fcr;
         }
 
@@ -245,32 +235,32 @@ namespace FormattedContent {
         /// The text is added only when the check on it passes; the leading tab, line break and
         /// trailing tab are always added, and the suffix only when non-null.
         /// </summary>
-        internal static rkQ CreateLabelParagraph(object text, object suffix)
+        internal static Paragraph CreateLabelParagraph(object text, object suffix)
         {
-            rkQ paragraph = new rkQ();
-            paragraph.aT9p(new JkR());
+            Paragraph paragraph = new Paragraph();
+            paragraph.Add(new Tab());
             if (global::MelsaVan.StringExtensions.IsNotEmpty(text))
             {
-                Uka t = new Uka((string) text);
-                paragraph.aT9p(t);
+                TextRun t = new TextRun((string) text);
+                paragraph.Add(t);
             }
 
-            paragraph.aT9p(new gks.yNz());
-            paragraph.aT9p(new JkR());
+            paragraph.Add(new LineBreak());
+            paragraph.Add(new Tab());
             if (suffix != null)
             {
-                paragraph.aT9p((VNw) suffix);
+                paragraph.Add((Inline) suffix);
             }
 
-            rkQ fcr = paragraph;
+            Paragraph fcr = paragraph;
             return fcr;
         }
 
-        public static iNn.TNf CreateImage(UxuM size, object source)
+        public static Image CreateImage(UxuM size, object source)
         {
-            iNn.TNf ret = new iNn.TNf();
+            Image ret = new Image();
             ret.Source = ImageSource.File;
-            ret.JT97(source);
+            ret.Data = source;
 
             // Casting to int truncates fractional sizes, so 12.9 becomes 12.
             ret.Height = (int) size.Height;
@@ -278,23 +268,23 @@ namespace FormattedContent {
             return ret;
         }
 
-        public static rkQ CreateParagraphWithBreakBefore(object text)
+        public static Paragraph CreateParagraphWithBreakBefore(object text)
         {
-            rkQ ret = new rkQ();
-            gks.yNz cr1 = new gks.yNz();
-            Uka t1 = new Uka((string) text);
-            ret.aT9p(cr1);
-            ret.aT9p(t1);
+            Paragraph ret = new Paragraph();
+            LineBreak cr1 = new LineBreak();
+            TextRun t1 = new TextRun((string) text);
+            ret.Add(cr1);
+            ret.Add(t1);
             return ret;
         }
 
-        public static rkQ CreateParagraphWithTabBefore(object p)
+        public static Paragraph CreateParagraphWithTabBefore(object p)
         {
-            rkQ ret = new rkQ();
-            JkR cr1 = new JkR();
-            Uka t1 = new Uka((string) p);
-            ret.aT9p(cr1);
-            ret.aT9p(t1);
+            Paragraph ret = new Paragraph();
+            Tab cr1 = new Tab();
+            TextRun t1 = new TextRun((string) p);
+            ret.Add(cr1);
+            ret.Add(t1);
             return ret;
         }
 
@@ -302,9 +292,9 @@ namespace FormattedContent {
         /// Splits on line feed only, so a carriage return from CRLF input stays at the end of each
         /// line; an empty input still yields one paragraph.
         /// </summary>
-        public static IEnumerable<rkQ> SplitIntoParagraphs(object s)
+        public static IEnumerable<Paragraph> SplitIntoParagraphs(object s)
         {
-            List<rkQ> ret = new List<rkQ>();
+            List<Paragraph> ret = new List<Paragraph>();
             string[] lines = global::MelsaVan.StringExtensions.ConvertChars(s).Split('\n');
             for (int i = 0; i < lines.Length; i = i + 1)
             {
@@ -315,53 +305,53 @@ namespace FormattedContent {
             return ret;
         }
 
-        public static IEnumerable<rkQ> ParseFormattedParagraphs(object html, object baseStyle)
+        public static IEnumerable<Paragraph> ParseFormattedParagraphs(object html, object baseStyle)
         {
             PxxW.gxxD style = (PxxW.gxxD) baseStyle;
             var reader = ((Y2a.I2u) html).Ov43();
             // Called before Paragraphs is read.
             reader.Pv4G();
-            return Wgh.zgc.Select<T2Q.M2A, rkQ>(reader.Paragraphs,
-                new YgM.igb<T2Q.M2A, rkQ>(par => { return CreateStyledParagraph(par, style); }));
+            return Wgh.zgc.Select<T2Q.M2A, Paragraph>(reader.Paragraphs,
+                new YgM.igb<T2Q.M2A, Paragraph>(par => { return CreateStyledParagraph(par, style); }));
         }
 
         /// <summary>
         /// Items that are run sequences become styled content; every other item must be a string or
         /// the cast throws.
         /// </summary>
-        public static Aki.tky CreateContentList(IEnumerable<object> content)
+        public static TableRow CreateContentList(IEnumerable<object> content)
         {
-            Aki.tky next = new Aki.tky();
+            TableRow next = new TableRow();
             foreach (var o in content)
             {
-                if (o is IEnumerable<uNB>)
+                if (o is IEnumerable<Block>)
                 {
-                    IEnumerable<uNB> ies = o as IEnumerable<uNB>;
-                    next.xTHF(CreateContent(ies));
+                    IEnumerable<Block> ies = o as IEnumerable<Block>;
+                    next.AddCells(new[] { CreateContent(ies) });
                 }
                 else
                 {
-                    next.xTHF(CreateTextContent((string) o));
+                    next.AddCells(new[] { CreateTextContent((string) o) });
                 }
             }
 
-            Aki.tky fcr = next;
+            TableRow fcr = next;
 
             return fcr;
         }
 
         /// <summary>
-        /// Scans every entry and keeps the last rkQ, ignoring other kinds; if none exists nothing
+        /// Scans every entry and keeps the last Paragraph, ignoring other kinds; if none exists nothing
         /// is appended.
         /// </summary>
         public static void AppendToLastParagraph(object paras, object after)
         {
-            rkQ last = null;
-            foreach (var par in ((lkT.QkG) paras).YTH4())
+            Paragraph last = null;
+            foreach (var par in ((Section) paras).Content)
             {
-                if (par is rkQ)
+                if (par is Paragraph)
                 {
-                    last = par as rkQ;
+                    last = par as Paragraph;
                 }
             }
 
@@ -370,32 +360,32 @@ namespace FormattedContent {
                 return;
             }
 
-            last.aT9p((VNw) after);
+            last.Add((Inline) after);
         }
 
         /// <summary>
-        /// Only the first rkQ or oN0 entry receives the element; the loop stops after one
+        /// Only the first Paragraph or Heading entry receives the element; the loop stops after one
         /// insertion.
         /// </summary>
         public static void PrependToFirstParagraph(object paras, object before)
         {
-            foreach (var par in ((lkT.QkG) paras).YTH4())
+            foreach (var par in ((Section) paras).Content)
             {
-                if (par is rkQ)
+                if (par is Paragraph)
                 {
                     // Content is replaced with a new list so the element lands at index 0 ahead of
                     // the existing items.
-                    List<VNw> content = new List<VNw>() {(VNw) before};
-                    content.AddRange((par as rkQ).Content);
-                    (par as rkQ).Content = content;
+                    List<Inline> content = new List<Inline>() {(Inline) before};
+                    content.AddRange((par as Paragraph).Content);
+                    (par as Paragraph).Content = content;
                     break;
                 }
 
-                if (par is oN0)
+                if (par is Heading)
                 {
-                    List<VNw> content = new List<VNw>() {(VNw) before};
-                    content.AddRange((par as oN0).Content);
-                    (par as oN0).Content = content;
+                    List<Inline> content = new List<Inline>() {(Inline) before};
+                    content.AddRange((par as Heading).Content);
+                    (par as Heading).Content = content;
                     break;
                 }
             }
