@@ -261,6 +261,38 @@ namespace UJo
         }
 
         /// <summary>
+        /// Column names as an expression refers to them, each behind GetColumnNamePrefix(target)
+        /// (readable RepeaterDataset; A: WIkm.wIk2, B: TRR.p2CQ).
+        /// </summary>
+        public IEnumerable<string> GetColumnNames(bool target)
+        {
+            return Columns.Select(column => GetColumnNamePrefix(target) + column.Name);
+        }
+
+        /// <summary>
+        /// The prefix without its last character; an empty prefix would make Substring throw
+        /// (A: WIkm.KIkp, B: TRR.J2CL).
+        /// </summary>
+        public static string GetTrimmedColumnNamePrefix(bool target)
+        {
+            string prefix = GetColumnNamePrefix(target);
+            return prefix.Substring(0, prefix.Length - 1);
+        }
+
+        /// <summary>
+        /// The target form or the plain form of the column prefix (ids as in the readable
+        /// RepeaterDataset; A: WIkm.tIkz, B: TRR.U2Ch).
+        /// </summary>
+        public static string GetColumnNamePrefix(bool target)
+        {
+            if (target)
+            {
+                return wxDc.FxDB.bJku(291672);
+            }
+            return wxDc.FxDB.bJku(92988);
+        }
+
+        /// <summary>
         /// Inserts a column at index and gives every row an empty cell for it; listeners are told
         /// before the change. A null name gives the next unused default name (NextColumnName).
         /// </summary>

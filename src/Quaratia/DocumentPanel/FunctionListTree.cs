@@ -390,24 +390,24 @@ namespace Quaratia.DocumentPanel
 			}
 			base.BC23(e);
 		}
-		public void UpdateDynamicCategories(ExpressionContext context, ProjectVariables variables, WidgetReference thisWidget, WidgetReference targetWidget, bool includeTarget)
+		public void UpdateDynamicCategories(dml.smr variableSet, lFX.aFp scope, UJo.BJY thisWidget, UJo.BJY targetWidget, bool includeTarget)
 		{
 			// categoryItems and insertTexts are static. Every instance sees the most recent
 			// update, and entries added to insertTexts are never removed, only overwritten.
-			FunctionListTree.categoryItems[FunctionListTree.localVariablesCategory] = context.GetLocalVariableNames();
-			FunctionListTree.categoryItems[FunctionListTree.globalVariablesCategory] = variables.GetGlobalVariableNames();
+			FunctionListTree.categoryItems[FunctionListTree.localVariablesCategory] = variableSet.Psj8();
+			FunctionListTree.categoryItems[FunctionListTree.globalVariablesCategory] = System.Linq.Enumerable.Select<NFW.LFD, string>(scope, literal => literal.Name);
 			System.Collections.Generic.List<string> list = new System.Collections.Generic.List<string>();
 			// thisWidget takes precedence over targetWidget for the unqualified reference and its
 			// properties. The target is listed here only when there is no thisWidget.
 			if (thisWidget != null)
 			{
-				list.Add(WidgetReference.GetReferenceName(false));
-				list.AddRange(thisWidget.GetPropertyNames(false));
+				list.Add(UJo.BJY.GetTrimmedColumnNamePrefix(false));
+				list.AddRange(thisWidget.GetColumnNames(false));
 			}
 			else if (targetWidget != null)
 			{
-				list.Add(WidgetReference.GetReferenceName(false));
-				list.AddRange(targetWidget.GetPropertyNames(false));
+				list.Add(UJo.BJY.GetTrimmedColumnNamePrefix(false));
+				list.AddRange(targetWidget.GetColumnNames(false));
 			}
 			// With includeTarget, the qualified target block is added whenever a target exists.
 			// Without it, the block is added only when both widgets exist and differ. This avoids
@@ -416,19 +416,19 @@ namespace Quaratia.DocumentPanel
 			{
 				if (targetWidget != null)
 				{
-					list.Add(WidgetReference.GetReferenceName(true));
-					list.AddRange(targetWidget.GetPropertyNames(true));
+					list.Add(UJo.BJY.GetTrimmedColumnNamePrefix(true));
+					list.AddRange(targetWidget.GetColumnNames(true));
 				}
 			}
 			else if (thisWidget != null && targetWidget != null && targetWidget != thisWidget)
 			{
-				list.Add(WidgetReference.GetReferenceName(true));
-				list.AddRange(targetWidget.GetPropertyNames(true));
+				list.Add(UJo.BJY.GetTrimmedColumnNamePrefix(true));
+				list.AddRange(targetWidget.GetColumnNames(true));
 			}
 			bool flag = thisWidget != null || targetWidget != null;
 			// The prefix form depends only on whether thisWidget is null, so a target-only context
 			// gets the other prefix.
-			string str = WidgetReference.GetReferencePrefix(thisWidget == null);
+			string str = UJo.BJY.GetColumnNamePrefix(thisWidget == null);
 			string itemPrefix;
 			if (flag)
 			{
