@@ -173,6 +173,8 @@ namespace uvO
         public static ox7b.IImage interactions_12 => rvCz(nameof(interactions_12));
         public static ox7b.IImage intersect => rvCz(nameof(intersect));
         public static ox7b.IImage italic => rvCz(nameof(italic));
+        public static ox7b.IImage ix_collapse => rvCz(nameof(ix_collapse));
+        public static ox7b.IImage ix_expand => rvCz(nameof(ix_expand));
         public static ox7b.IImage ix_hide => rvCz(nameof(ix_hide));
         public static ox7b.IImage ix_move_down => rvCz(nameof(ix_move_down));
         public static ox7b.IImage ix_move_up => rvCz(nameof(ix_move_up));

@@ -23,9 +23,9 @@ namespace Quaratia.DocumentModel.Extensions
 	    /// Returns the nearest repeater diagram at or above o, or null once the walk reaches a
 	    /// diagram that is not nested or a non-diagram object.
 	    /// </summary>
-	    public static RepeaterDiagram GetRepeaterDiagram(this object o)
+	    public static global::zYA.yYH GetRepeaterDiagram(this object o)
 	    {
-	        var repeaterDiagram = o as RepeaterDiagram;
+	        var repeaterDiagram = o as global::zYA.yYH;
 	        if (repeaterDiagram != null)
 	            return repeaterDiagram;
 	        var nested = o as NestedDiagram;
@@ -44,7 +44,7 @@ namespace Quaratia.DocumentModel.Extensions
 	    /// </summary>
 	    public static global::pJE.tJh FindIsolatingDiagram(this object o, Func<IIsolates, bool> isMatch)
 	    {
-	        var repeaterDiagram = o as RepeaterDiagram;
+	        var repeaterDiagram = o as global::zYA.yYH;
 	        if (repeaterDiagram != null && isMatch(repeaterDiagram.Repeater))
 	            return repeaterDiagram;
 
