@@ -3,7 +3,7 @@ using Quaratia.DocumentModel.Interaction;
 namespace wTM;
 
 // The action types of fTi.CreateEditor whose panels are lost in build C (gyr.HyI, wyg.NyU, qyF.UyJ,
-// Iis.uyz, ny6.HyZ, Xyn.wyf, iiA.niH, yyT.dyG, yyi.uyy, Nyk.MyN, Nyu.cyq, aim.siw, yii.niy, Ci1.fi5,
+// Iis.uyz, Xyn.wyf, iiA.niH, yyT.dyG, yyi.uyy, Nyk.MyN, aim.siw, yii.niy, Ci1.fi5,
 // iib.uiR, DiP.pil, kiE.wih, DbP.fbl) or have no constructor yet (sye.lyK, qio.ViY).
 public partial class fTi
 {
