@@ -32,6 +32,17 @@ namespace fqb
 			}
 		}
 
+		/// <summary>
+		/// User info and id are read-only, so they are fixed here from the login (A's twin
+		/// ErTo.KrTh(LoginAccount) takes the user id from the account the same way).
+		/// </summary>
+		public QqR(kvr userInfo)
+		{
+			VxDz.txDm.oWct5B();
+			this.userInfo = userInfo;
+			this.userId = userInfo.UserId;
+		}
+
 		static QqR()
 		{
 			// The caption is resolved once for all instances.
