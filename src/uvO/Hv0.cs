@@ -245,6 +245,9 @@ namespace uvO
         public static ox7b.IImage rp_lib_file_icon => rvCz(nameof(rp_lib_file_icon));
         public static ox7b.IImage rp_logo => rvCz(nameof(rp_logo));
         public static ox7b.IImage save_16 => rvCz(nameof(save_16));
+        public static ox7b.IImage scroll_both => rvCz(nameof(scroll_both));
+        public static ox7b.IImage scroll_horizontal => rvCz(nameof(scroll_horizontal));
+        public static ox7b.IImage scroll_vertical => rvCz(nameof(scroll_vertical));
         public static ox7b.IImage search => rvCz(nameof(search));
         public static ox7b.IImage select_all => rvCz(nameof(select_all));
         public static ox7b.IImage select_all_children => rvCz(nameof(select_all_children));
