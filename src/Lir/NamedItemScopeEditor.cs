@@ -15,6 +15,14 @@ namespace Lir
     
     private YCq.nC7 editedAction;
     
+    // The controls are built here, as B's twin nmG.Hmq does in its constructor; without it the
+    // EditedAction setter would run on unbuilt controls.
+    public NamedItemScopeEditor()
+    {
+      VxDz.txDm.oWct5B();
+      InitializeContent();
+    }
+    
     private void InitializeContent()
     {
       scopeGroup = new x0G.g08();

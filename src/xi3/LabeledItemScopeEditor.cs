@@ -16,6 +16,14 @@ namespace xi3
     
     private dCa.oCu editedAction;
     
+    // The controls are built here, as B's twin XmX.Qmf does in its constructor; without it the
+    // EditedAction setter would run on unbuilt controls.
+    public LabeledItemScopeEditor()
+    {
+      VxDz.txDm.oWct5B();
+      InitializeContent();
+    }
+    
     private void InitializeContent()
     {
       scopeGroup = new x0G.g08();

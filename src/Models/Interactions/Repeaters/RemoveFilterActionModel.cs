@@ -12,7 +12,7 @@ namespace Models.Interactions.Repeaters
     /// Editor model for removing a filter from a repeater; the action is taken from base.Action and
     /// cast, so it must be an IxRemoveFilterFromRepeaterAction.
     /// </summary>
-    public class RemoveFilterActionModel : xTK.vTS
+    public class RemoveFilterActionModel : xTK.vTS, YCq.nC7
     {
         public IxRemoveFilterFromRepeaterAction GetRepeaterAction() => (IxRemoveFilterFromRepeaterAction)base.Action;
         protected override void wC63()
@@ -41,5 +41,13 @@ namespace Models.Interactions.Repeaters
             // of duplicate labels.
             return this.fhsX<AddFilterToRepeaterInfo>().Select(info => info.Label).Distinct().Select(label => label);
         }
+
+        // YCq.nC7 is how Lir.NamedItemScopeEditor (on page Ci1.fi5) reads and writes this model:
+        // the default target is "remove all", the named one is the filter to remove.
+        IEnumerable<string> YCq.nC7.Chu5() => GetFilterLabels();
+        bool YCq.nC7.ghuN() => GetRemoveAll();
+        void YCq.nC7.ChuS(bool value) => SetRemoveAll(value);
+        string YCq.nC7.EhuU() => GetFilterToRemove();
+        void YCq.nC7.WhuY(string value) => SetFilterToRemove(value);
     }
 }

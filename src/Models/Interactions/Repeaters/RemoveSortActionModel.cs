@@ -12,7 +12,7 @@ namespace Models.Interactions.Repeaters
     /// Editor model for removing a sort from a repeater; base.Action must be an
     /// IxRemoveSortFromRepeaterAction or the cast throws.
     /// </summary>
-    public class RemoveSortActionModel : xTK.vTS
+    public class RemoveSortActionModel : xTK.vTS, dCa.oCu
     {
         public IxRemoveSortFromRepeaterAction GetRepeaterAction() => (IxRemoveSortFromRepeaterAction)base.Action;
         protected override void wC63()
@@ -38,6 +38,13 @@ namespace Models.Interactions.Repeaters
 
         public bool GetRemoveAll() => GetRepeaterAction().GetRemoveAll(VylF());
         public void SetRemoveAll(bool value) { GetRepeaterAction().SetRemoveAll(VylF(), value); }
+
+        // dCa.oCu is how xi3.LabeledItemScopeEditor (on page DiP.pil) reads and writes this model:
+        // the default target is "remove all", the labelled one is the sort to remove (Label).
+        IEnumerable<string> dCa.oCu.Thur() => GetSortLabels();
+        bool dCa.oCu.BhuA() => GetRemoveAll();
+        void dCa.oCu.Dhuj(bool value) => SetRemoveAll(value);
+
         /// <summary>
         /// Label names the single sort to remove when remove-all is off.
         /// </summary>
