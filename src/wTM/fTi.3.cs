@@ -2,9 +2,8 @@ using Quaratia.DocumentModel.Interaction;
 
 namespace wTM;
 
-// The action types of fTi.CreateEditor whose panels are lost in build C (gyr.HyI, wyg.NyU, qyF.UyJ,
-// Iis.uyz, Xyn.wyf, iiA.niH, yyT.dyG, yyi.uyy, Nyk.MyN, aim.siw, yii.niy, Ci1.fi5,
-// iib.uiR, DiP.pil, kiE.wih, DbP.fbl) or have no constructor yet (sye.lyK, qio.ViY).
+// The action types of fTi.CreateEditor whose panels are lost in build C (iiA.niH, yyT.dyG, yii.niy, iib.uiR,
+// DbP.fbl) or have no constructor yet (sye.lyK, qio.ViY).
 public partial class fTi
 {
     partial void CreateLostEditor(string typeName)
