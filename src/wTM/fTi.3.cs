@@ -2,7 +2,7 @@ using Quaratia.DocumentModel.Interaction;
 
 namespace wTM;
 
-// The action types of fTi.CreateEditor whose panels are lost in build C (iiA.niH, yyT.dyG, yii.niy, iib.uiR,
+// The action types of fTi.CreateEditor whose panels are lost in build C (yyT.dyG, yii.niy, iib.uiR,
 // DbP.fbl) or have no constructor yet (sye.lyK, qio.ViY).
 public partial class fTi
 {
@@ -34,7 +34,7 @@ public partial class fTi
         }
         else if (typeName == wxDc.FxDB.bJku(4852))
         {
-            this.ahsS(new iiA.niH(this.Diagram, this.GetAction(), this.GetClient()));
+            this.ahsS(new Editors.Options.OptionsActionPanel(this.Diagram, this.GetAction(), this.GetClient()));
         }
         else if (typeName == wxDc.FxDB.bJku(92768))
         {
