@@ -438,7 +438,7 @@ namespace Ebc
                 // Fire-events actions have two editors; Raised picks between them, and the two
                 // constructors take their arguments in a different order.
                 if (!fireEvents.Raised)
-                    editor = new RbX.Qbp(Diagram, fireEvents, Client);
+                    editor = new VariableDetails.VariableDetailsDropDown(Diagram, fireEvents, Client);
                 else
                     editor = new DbP.fbl(Client, Diagram, fireEvents);
             }
