@@ -184,6 +184,30 @@ namespace aGz
 			OnValueChanged();
 		}
 
+		/// <summary>
+		/// Rethrows a failure to read a widget's text with the widget's type and description, the
+		/// path, and the expression with the mode (A's ThrowWidgetTextError; the texts are the ids
+		/// the readable VulcanExpressionDialog.ThrowWidgetTextException holds). Vhhv rebuilds the
+		/// expression, so a failure in building it would replace the original error.
+		/// </summary>
+		private void ThrowWidgetTextError(Exception exception, YJv.oJ2 actual, CF6.oFZ path, YJv.oJ2 widget)
+		{
+			string message = string.Concat(wxDc.FxDB.bJku(88640), widget.ActualTypeName, wxDc.FxDB.bJku(88674), widget.K00w(), wxDc.FxDB.bJku(2700));
+			if (actual != null)
+			{
+				message += string.Format(wxDc.FxDB.bJku(88684), path, actual.ActualTypeName, actual.K00w());
+			}
+			else
+			{
+				message += string.Format(wxDc.FxDB.bJku(88756), path);
+			}
+			if (Vhhv() != null)
+			{
+				message += string.Format(wxDc.FxDB.bJku(88788), Vhhv().TypeName, dialogMode);
+			}
+			throw new Exception(message, exception);
+		}
+
 		private string GetActionFunctionName(ReadValueOperation readValue, object value)
 		{
 			switch (readValue)
@@ -396,28 +420,34 @@ namespace aGz
 				{
 					break;
 				}
-				// A's error wrapper (ThrowWidgetTextError) is not ported: its texts have no
-				// build C id; a widget without text fails here with the cast's own exception.
-				IHasText hasText = (IHasText)widget;
-				if (dialogMode == ExprDialogMode.Condition)
+				try
 				{
-					SetRightReadValues(ValueReadValues);
-					// In condition mode the right side is always plain text, so the default
-					// compares against the widget's current text.
-					value = hasText.Text;
+					IHasText hasText = (IHasText)widget;
+					if (dialogMode == ExprDialogMode.Condition)
+					{
+						SetRightReadValues(ValueReadValues);
+						// In condition mode the right side is always plain text, so the default
+						// compares against the widget's current text.
+						value = hasText.Text;
+					}
+					else if (hasText is PlainTextObject)
+					{
+						SetRightReadValues(ValueReadValues);
+						value = hasText.Text;
+					}
+					else
+					{
+						// In an action, a rich text widget also offers a rich text literal, and the
+						// default is a copy of its formatted text so edits don't change the widget.
+						SetRightReadValues(RichValueReadValues);
+						Y2a.I2u attributedText = hasText.AttributedString;
+						value = ((object)attributedText == null) ? null : attributedText.Ov43();
+					}
 				}
-				else if (hasText is PlainTextObject)
+				catch (Exception ex)
 				{
-					SetRightReadValues(ValueReadValues);
-					value = hasText.Text;
-				}
-				else
-				{
-					// In an action, a rich text widget also offers a rich text literal, and the
-					// default is a copy of its formatted text so edits don't change the widget.
-					SetRightReadValues(RichValueReadValues);
-					Y2a.I2u attributedText = hasText.AttributedString;
-					value = ((object)attributedText == null) ? null : attributedText.Ov43();
+					YJv.oJ2 actual = leftEditor.WidgetPicker.OhwH() as YJv.oJ2;
+					ThrowWidgetTextError(ex, actual, path, widget);
 				}
 				// The value is cleared only when the user's right value differs from the widget
 				// and the current right read value is still allowed. This keeps the user's text

@@ -17,7 +17,8 @@ namespace fyX
 	/// matched sites (A's ULf1(84232) is C's bJku(85148) for the image item of the image style
 	/// inspector, ULf1(89310) is bJku(90226) for the value key of a property value, ULf1(31572) is
 	/// bJku(32816) for the style name of a panel header). The header text (A: ULf1(185180) with
-	/// the state's name) has no pinned build C id and is left out, so the header is blank.
+	/// the state's name) is bJku(181072), held at the same site by the readable twin
+	/// Quaratia/Controls/StateFillEditor.cs, whose other ids there are the three above.
 	/// </remarks>
 	public class Qyp : jGp.oGD<Models.Interactions.Widgets.SetImageActionModel>
 	{
@@ -197,10 +198,20 @@ namespace fyX
 
 		private lFX.aFp selectedScope;
 
+		private IxStyleState state;
+
 		/// <summary>
-		/// The style state this editor shows. Build A also writes the state's name into the header
-		/// here; that text is left out (see the class remarks).
+		/// The style state this editor shows. Setting it also writes the state's name, upper-cased,
+		/// into the header, so the header label must exist first.
 		/// </summary>
-		public IxStyleState State { get; set; }
+		public IxStyleState State
+		{
+			get { return state; }
+			set
+			{
+				state = value;
+				headerLabel.Text = hVv.VV2.IT1i(wxDc.FxDB.bJku(181072), new object[] { global::Quaratia.AxDM.StyleInternal.IxStyleStateExt.GetName(State) }).ToUpper();
+			}
+		}
 	}
 }
