@@ -5,6 +5,21 @@ namespace My7
 {
 	public class oyQ : jGp.oGD<STz.aTm>
 	{
+		public oyQ()
+		{
+			VxDz.txDm.oWct5B();
+
+			// The three options go into one group, so checking one of them unchecks the others.
+			// Build A's disable label (ULf1(90590)) has no pinned build C id, so that option is
+			// shown without text.
+			enableOption = JbL.sbj.FMG1(uvO.Hv0.ix_enabled, hVv.VV2.DT1g(wxDc.FxDB.bJku(31826)));
+			disableOption = JbL.sbj.FMG1(uvO.Hv0.ix_disabled, string.Empty);
+			toggleOption = JbL.sbj.FMG1(uvO.Hv0.ix_visible_toggle, hVv.VV2.DT1g(wxDc.FxDB.bJku(90314)));
+			optionsPanel = JbL.sbj.WMGK(new Eff.wfO[] { enableOption, disableOption, toggleOption });
+			optionsPanel.Dsla(new EventHandler(OnOptionChanged));
+			Content = optionsPanel;
+		}
+
 		/// <summary>
 		/// Only the option that matches the current type is checked; an unknown type checks none.
 		/// </summary>

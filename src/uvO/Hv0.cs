@@ -174,6 +174,8 @@ namespace uvO
         public static ox7b.IImage intersect => rvCz(nameof(intersect));
         public static ox7b.IImage italic => rvCz(nameof(italic));
         public static ox7b.IImage ix_collapse => rvCz(nameof(ix_collapse));
+        public static ox7b.IImage ix_disabled => rvCz(nameof(ix_disabled));
+        public static ox7b.IImage ix_enabled => rvCz(nameof(ix_enabled));
         public static ox7b.IImage ix_expand => rvCz(nameof(ix_expand));
         public static ox7b.IImage ix_hide => rvCz(nameof(ix_hide));
         public static ox7b.IImage ix_move_down => rvCz(nameof(ix_move_down));
