@@ -110,6 +110,206 @@ namespace aGz
 			}
 		}
 
+		private hdw.Xdn client;
+
+		private bool showEvents;
+
+		private bool showExpressionOptions;
+
+		private bool showPrimaryFunctions;
+
+		private bool ignoreCase;
+
+		private EGw.qGn expressionContext;
+
+		/// <summary>
+		/// A's constructor (build C's callers so far only hold a built box; yii.niy builds one in
+		/// condition mode). Ported: the grid tracks, the two value pickers and action mode.
+		/// Not ported yet: the operator tabs, the title label, the validation options and the
+		/// add/delete buttons (A's CreateControls and CreateButtons), so the box has no operator
+		/// choice and condition mode builds no condition (Vhhv returns null there).
+		/// </summary>
+		public cGm(yFn.SFf scope, hdw.Xdn client, bool showEvents = true, bool showExpressionOptions = false, bool showPrimaryFunctions = false, IEnumerable<ReadValueOperation> allowedReadValues = null)
+		{
+			this.client = client;
+			this.scope = scope;
+			this.showEvents = showEvents;
+			this.showExpressionOptions = showExpressionOptions;
+			// Primary functions are only honoured when expression options are shown.
+			this.showPrimaryFunctions = this.showExpressionOptions & showPrimaryFunctions;
+			// With expression options the box stacks its parts in rows, otherwise it lays them
+			// out side by side in columns.
+			if (this.showExpressionOptions)
+			{
+				Oshq(new MelsaVan.Models.Grid.GridTrackSize[] { MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+				MelsaVan.Models.Grid.GridTrackSize[] rows;
+				if (this.showEvents)
+				{
+					rows = new MelsaVan.Models.Grid.GridTrackSize[]
+					{
+						MelsaVan.Models.Grid.GridTrackSize.OneProportion,
+						MelsaVan.Models.Grid.GridTrackSize.Fixed(130d, double.MinValue),
+						MelsaVan.Models.Grid.GridTrackSize.OneProportion,
+						MelsaVan.Models.Grid.GridTrackSize.Fixed(50d, double.MinValue)
+					};
+				}
+				else if (this.showPrimaryFunctions)
+				{
+					rows = new MelsaVan.Models.Grid.GridTrackSize[] { MelsaVan.Models.Grid.GridTrackSize.Fit, MelsaVan.Models.Grid.GridTrackSize.Fit };
+				}
+				else
+				{
+					rows = new MelsaVan.Models.Grid.GridTrackSize[] { MelsaVan.Models.Grid.GridTrackSize.Fit };
+				}
+				nshJ(rows);
+			}
+			else
+			{
+				nshJ(new MelsaVan.Models.Grid.GridTrackSize[] { MelsaVan.Models.Grid.GridTrackSize.Fit });
+				MelsaVan.Models.Grid.GridTrackSize[] columns;
+				if (this.showEvents)
+				{
+					columns = new MelsaVan.Models.Grid.GridTrackSize[]
+					{
+						MelsaVan.Models.Grid.GridTrackSize.OneProportion,
+						MelsaVan.Models.Grid.GridTrackSize.Fixed(130d, double.MinValue),
+						MelsaVan.Models.Grid.GridTrackSize.OneProportion,
+						MelsaVan.Models.Grid.GridTrackSize.Fixed(76d, double.MinValue)
+					};
+				}
+				else
+				{
+					columns = new MelsaVan.Models.Grid.GridTrackSize[] { MelsaVan.Models.Grid.GridTrackSize.OneProportion };
+				}
+				Oshq(columns);
+			}
+			CreateEditors();
+			// Action mode is applied right after the controls exist, so the left picker's read
+			// values are narrowed.
+			SetDialogMode(ExprDialogMode.Action);
+			// A null list leaves the allowed set empty, which SetRightReadValues treats as "no
+			// extra restriction".
+			if (allowedReadValues != null)
+			{
+				this.allowedReadValues.AddRange(allowedReadValues.Distinct());
+			}
+		}
+
+		/// <summary>
+		/// The right picker, then the left one, as A's CreateControls and CreateLeftEditor make
+		/// them. Placing the left picker first and the right one after it, on the box's one
+		/// stacking axis, is a guess (A places them by its layout switches, not ported).
+		/// </summary>
+		private void CreateEditors()
+		{
+			rightEditor = new Quaratia.Windows.Widgets.StyleEditor.WidgetStyleComboBox(showExpressionOptions, !showPrimaryFunctions);
+			rightEditor.Client = client;
+			rightEditor.EditorContext = scope;
+			rightEditor.WidgetPicker = expressionContext;
+			rightEditor.ValueChanged += new EventHandler(RightEditor_ValueChanged);
+			rightEditor.VariableAdded += new EventHandler(Editor_VariableAdded);
+			leftEditor = new Quaratia.Windows.Widgets.StyleEditor.WidgetStyleComboBox(showExpressionOptions, true);
+			leftEditor.Client = client;
+			leftEditor.EditorContext = scope;
+			leftEditor.Operations = new ReadValueOperation[]
+			{
+				ReadValueOperation.CheckState,
+				ReadValueOperation.SelectedOption,
+				ReadValueOperation.CheckDisabled,
+				ReadValueOperation.ValueOfVariable,
+				ReadValueOperation.WidgetText,
+				ReadValueOperation.FocusedWidgetText,
+				ReadValueOperation.ErrorState
+			};
+			leftEditor.ValueChanged += new EventHandler(LeftEditor_ValueChanged);
+			leftEditor.VariableAdded += new EventHandler(Editor_VariableAdded);
+			leftEditor.WidgetPicker = expressionContext;
+			pnc.hno<int> axis = showExpressionOptions ? global::Quaratia.RP.Native.Grid.GridLayout.RowProperty : global::Quaratia.RP.Native.Grid.GridLayout.ColumnProperty;
+			fnN.xn3.TsF3<int>(leftEditor, axis, 0);
+			fnN.xn3.TsF3<int>(rightEditor, axis, 1);
+			AddControls(new GnV.JnP[] { leftEditor, rightEditor });
+		}
+
+		private void LeftEditor_ValueChanged(object sender, EventArgs e)
+		{
+			UpdateRightEditor();
+			OnValueChanged();
+		}
+
+		private void RightEditor_ValueChanged(object sender, EventArgs e)
+		{
+			UpdateRightValueMatch();
+			OnValueChanged();
+		}
+
+		private void Editor_VariableAdded(object sender, EventArgs e)
+		{
+			editorActivatedHandlers.Raise(this, e);
+		}
+
+		/// <summary>
+		/// The widget picker both value pickers use (A's NgMe).
+		/// </summary>
+		public void SetExpressionContext(EGw.qGn context)
+		{
+			expressionContext = context;
+			leftEditor.WidgetPicker = context;
+			rightEditor.WidgetPicker = context;
+		}
+
+		/// <summary>
+		/// A's HgMX: narrows the left picker's read values to the mode's. A also swaps the title
+		/// label and the operator tabs here; those are not ported.
+		/// </summary>
+		public void SetDialogMode(ExprDialogMode value)
+		{
+			dialogMode = value;
+			if (dialogMode == ExprDialogMode.Action)
+			{
+				leftEditor.Operations = new ReadValueOperation[]
+				{
+					ReadValueOperation.CheckState,
+					ReadValueOperation.CheckDisabled,
+					ReadValueOperation.SelectedOption,
+					ReadValueOperation.ValueOfVariable,
+					ReadValueOperation.WidgetText,
+					ReadValueOperation.FocusedWidgetText,
+					ReadValueOperation.ErrorState
+				};
+			}
+			else if (dialogMode == ExprDialogMode.Condition)
+			{
+				leftEditor.Operations = new ReadValueOperation[]
+				{
+					ReadValueOperation.TextLiteral,
+					ReadValueOperation.ValueOfVariable,
+					ReadValueOperation.LengthOfVariable,
+					ReadValueOperation.WidgetText,
+					ReadValueOperation.FocusedWidgetText,
+					ReadValueOperation.LengthOfObject,
+					ReadValueOperation.SelectedOption,
+					ReadValueOperation.CheckDisabled,
+					ReadValueOperation.ErrorState,
+					ReadValueOperation.CheckState,
+					ReadValueOperation.PanelState,
+					ReadValueOperation.WidgetVisibility,
+					ReadValueOperation.KeyPressed,
+					ReadValueOperation.DragCursor,
+					ReadValueOperation.WidgetRectangle,
+					ReadValueOperation.AdaptiveView
+				};
+			}
+		}
+
+		/// <summary>
+		/// A's hgM7: whether a built condition compares text without case (read by A's
+		/// BuildCondition, not ported yet).
+		/// </summary>
+		public void SetIgnoreCase(bool value)
+		{
+			ignoreCase = value;
+		}
+
 		private void OnValueChanged()
 		{
 			valueChangedHandlers.Raise(this, EventArgs.Empty);

@@ -2,7 +2,7 @@ using Quaratia.DocumentModel.Interaction;
 
 namespace wTM;
 
-// The action types of fTi.CreateEditor whose panels are lost in build C (yyT.dyG, yii.niy, iib.uiR,
+// The action types of fTi.CreateEditor whose panels are lost in build C (yyT.dyG, iib.uiR,
 // DbP.fbl) or have no constructor yet (sye.lyK, qio.ViY).
 public partial class fTi
 {
