@@ -13,7 +13,7 @@ namespace aGz
 	/// as a set-value editor.
 	/// Ported from build A's LgAZ.TgAX (B: MelsaVan.Interaction.ExprDialogHandler, readable:
 	/// Quaratia.Client.Views.VulcanExpressionDialog, whose string ids are build C's) with only the
-	/// members build C's callers use. The constructor and the condition mode are not ported yet.
+	/// members build C's callers use. The title label and the add/delete buttons are not ported.
 	/// </summary>
 	public class cGm : MelsaVan.Models.Grid.GridTrackSizeList
 	{
@@ -122,12 +122,61 @@ namespace aGz
 
 		private EGw.qGn expressionContext;
 
+		// A's operator lists (TgAX.AllOperators and the rest); the readable VulcanExpressionDialog
+		// holds the same lists as TEXT_OPERATORS, EQ_OPERATORS, LOCATION_EVENTS and AT_OPERATORS.
+		private static readonly string[] AllOperators = new string[]
+		{
+			IxConstants.EQUAL,
+			IxConstants.NOT_EQUAL,
+			IxConstants.CONTAINS,
+			IxConstants.NOT_CONTAINS,
+			IxConstants.LESS_THAN,
+			IxConstants.GREATER_THAN,
+			IxConstants.LESS_THAN_EQUAL,
+			IxConstants.GREATER_THAN_EQUAL,
+			IxConstants.IS,
+			IxConstants.NOT_IS
+		};
+
+		private static readonly string[] EqualityOperators = new string[]
+		{
+			IxConstants.EQUAL,
+			IxConstants.NOT_EQUAL
+		};
+
+		private static readonly string[] PanelStateOperators = EqualityOperators;
+
+		private static readonly string[] KeyOperators = EqualityOperators;
+
+		private static readonly string[] AdaptiveViewOperators = EqualityOperators;
+
+		private static readonly string[] AreaOperators = new string[]
+		{
+			IxConstants.ENTERS,
+			IxConstants.LEAVES,
+			IxConstants.OVER,
+			IxConstants.NOT_OVER
+		};
+
+		private static readonly string[] OverlapOperators = new string[]
+		{
+			IxConstants.OVER,
+			IxConstants.NOT_OVER
+		};
+
+		// A's operatorTabs (Quaratia.Components.ComboBox, build C's Qf6.QfZ): the condition's
+		// operator, read by its text.
+		private Qf6.QfZ operatorTabs;
+
+		// A's validationOptions (cgsW.Ags0, build C's ETa.xTu): shown instead of the right picker
+		// for the two validation operators.
+		private ETa.xTu validationOptions;
+
 		/// <summary>
 		/// A's constructor (build C's callers so far only hold a built box; yii.niy builds one in
-		/// condition mode). Ported: the grid tracks, the two value pickers and action mode.
-		/// Not ported yet: the operator tabs, the title label, the validation options and the
-		/// add/delete buttons (A's CreateControls and CreateButtons), so the box has no operator
-		/// choice and condition mode builds no condition (Vhhv returns null there).
+		/// condition mode). Ported: the grid tracks, the two value pickers, the operator choice,
+		/// the validation options and action mode. Not ported: the title label and the add/delete
+		/// buttons (A's CreateControls and CreateButtons).
 		/// </summary>
 		public cGm(yFn.SFf scope, hdw.Xdn client, bool showEvents = true, bool showExpressionOptions = false, bool showPrimaryFunctions = false, IEnumerable<ReadValueOperation> allowedReadValues = null)
 		{
@@ -184,6 +233,7 @@ namespace aGz
 				Oshq(columns);
 			}
 			CreateEditors();
+			CreateConditionControls();
 			// Action mode is applied right after the controls exist, so the left picker's read
 			// values are narrowed.
 			SetDialogMode(ExprDialogMode.Action);
@@ -232,6 +282,7 @@ namespace aGz
 
 		private void LeftEditor_ValueChanged(object sender, EventArgs e)
 		{
+			UpdateOperators();
 			UpdateRightEditor();
 			OnValueChanged();
 		}
@@ -258,8 +309,8 @@ namespace aGz
 		}
 
 		/// <summary>
-		/// A's HgMX: narrows the left picker's read values to the mode's. A also swaps the title
-		/// label and the operator tabs here; those are not ported.
+		/// A's HgMX: narrows the left picker's read values to the mode's and shows or hides the
+		/// operator choice (A also swaps in its title label, not ported).
 		/// </summary>
 		public void SetDialogMode(ExprDialogMode value)
 		{
@@ -276,6 +327,7 @@ namespace aGz
 					ReadValueOperation.FocusedWidgetText,
 					ReadValueOperation.ErrorState
 				};
+				ShowActionLayout();
 			}
 			else if (dialogMode == ExprDialogMode.Condition)
 			{
@@ -298,12 +350,13 @@ namespace aGz
 					ReadValueOperation.WidgetRectangle,
 					ReadValueOperation.AdaptiveView
 				};
+				ShowConditionLayout();
 			}
 		}
 
 		/// <summary>
-		/// A's hgM7: whether a built condition compares text without case (read by A's
-		/// BuildCondition, not ported yet).
+		/// A's hgM7: whether a built condition compares text without case (read by
+		/// BuildCondition).
 		/// </summary>
 		public void SetIgnoreCase(bool value)
 		{
@@ -326,10 +379,14 @@ namespace aGz
 		}
 
 		/// <summary>
-		/// Only action mode is ported; A builds a condition in condition mode.
+		/// A condition in condition mode, a set-value call in action mode.
 		/// </summary>
 		public Expr Vhhv()
 		{
+			if (dialogMode == ExprDialogMode.Condition)
+			{
+				return BuildCondition();
+			}
 			if (dialogMode == ExprDialogMode.Action)
 			{
 				return BuildAction();
@@ -346,6 +403,10 @@ namespace aGz
 			if (dialogMode == ExprDialogMode.Action)
 			{
 				LoadAction((FCall)expr);
+			}
+			else if (dialogMode == ExprDialogMode.Condition)
+			{
+				LoadCondition(expr);
 			}
 		}
 
@@ -884,6 +945,548 @@ namespace aGz
 				return leftEditor.WidgetPicker.OhwH() as YJv.oJ2;
 			}
 			return actualPath.j0JW(null);
+		}
+
+		/// <summary>
+		/// The condition parts of A's CreateControls: the operator choice and the validation
+		/// options (A's title label and add/delete buttons are not ported). The operator choice
+		/// sits where A puts it; the validation options take the right picker's cell, since they
+		/// replace it (A sets no cell for either, a guess).
+		/// </summary>
+		private void CreateConditionControls()
+		{
+			Qf6.QfZ tabs = new Qf6.QfZ();
+			tabs.Cs1s(true);
+			tabs.zskA(false);
+			tabs.Bs3q(true);
+			tabs.Ms3A(AllOperators);
+			tabs.Fsku(0);
+			tabs.Width = 150d;
+			// Bottom padding when stacked in rows, right padding when placed in columns.
+			tabs.Margin = showExpressionOptions ? new global::Quaratia.RectD(0d, 0d, 0d, 18d) : new global::Quaratia.RectD(0d, 0d, 18d, 0d);
+			operatorTabs = tabs;
+			operatorTabs.Ns1g(new EventHandler(OperatorTabs_SelectedChanged));
+			fnN.xn3.TsF3<int>(operatorTabs, global::Quaratia.RP.Native.Grid.GridLayout.RowProperty, 0);
+			fnN.xn3.TsF3<int>(operatorTabs, global::Quaratia.RP.Native.Grid.GridLayout.ColumnProperty, showExpressionOptions ? 0 : 1);
+			AddControl(operatorTabs, true);
+			validationOptions = new ETa.xTu();
+			validationOptions.ah0M(new EventHandler(ValidationOptions_Changed));
+			pnc.hno<int> axis = showExpressionOptions ? global::Quaratia.RP.Native.Grid.GridLayout.RowProperty : global::Quaratia.RP.Native.Grid.GridLayout.ColumnProperty;
+			fnN.xn3.TsF3<int>(validationOptions, axis, 1);
+			AddControl(validationOptions, true);
+			// The box starts in condition layout with the right picker shown; the constructor then
+			// switches to action mode.
+			ShowConditionLayout();
+			ShowRightEditor();
+		}
+
+		/// <summary>
+		/// Narrows the operators to the ones that make sense for the left read value. The choice is
+		/// disabled while the left side has no value or a null literal.
+		/// </summary>
+		private void UpdateOperators()
+		{
+			if (leftEditor.Value == null || leftEditor.Value is NullLiteral)
+			{
+				operatorTabs.SetActive(false);
+				return;
+			}
+			string[] operators = null;
+			switch (leftEditor.Operation)
+			{
+			case ReadValueOperation.ValueOfVariable:
+			case ReadValueOperation.WidgetText:
+			case ReadValueOperation.SelectedOption:
+			case ReadValueOperation.TextLiteral:
+			case ReadValueOperation.LengthOfVariable:
+			case ReadValueOperation.LengthOfObject:
+			case ReadValueOperation.FocusedWidgetText:
+				operators = AllOperators;
+				break;
+			case ReadValueOperation.CheckState:
+			case ReadValueOperation.ErrorState:
+			case ReadValueOperation.WidgetVisibility:
+			case ReadValueOperation.CheckDisabled:
+				operators = EqualityOperators;
+				break;
+			case ReadValueOperation.PanelState:
+				operators = PanelStateOperators;
+				break;
+			case ReadValueOperation.WidgetRectangle:
+				operators = AreaOperators;
+				break;
+			case ReadValueOperation.DragCursor:
+				operators = OverlapOperators;
+				break;
+			case ReadValueOperation.KeyPressed:
+				operators = KeyOperators;
+				break;
+			case ReadValueOperation.AdaptiveView:
+				operators = AdaptiveViewOperators;
+				break;
+			}
+			// A left read value outside the switch keeps the current operators but still enables
+			// the choice.
+			if (operators != null && operators.Length != 0)
+			{
+				string selected = operatorTabs.Text;
+				operatorTabs.Ms3A(operators);
+				// The current operator is kept when the new list holds it, otherwise the first one
+				// is chosen.
+				string toSelect = operators.Contains(selected) ? selected : operators[0];
+				operatorTabs.Fsku(operatorTabs.ls3X().ToList().IndexOf(toSelect));
+			}
+			operatorTabs.SetActive(true);
+		}
+
+		private void ShowConditionLayout()
+		{
+			// With events and primary functions both off, the operator choice is never swapped.
+			if (!showEvents && !showPrimaryFunctions)
+			{
+				return;
+			}
+			if (operatorTabs.Parent == null)
+			{
+				AddControl(operatorTabs, true);
+			}
+		}
+
+		private void ShowActionLayout()
+		{
+			if (!showEvents)
+			{
+				return;
+			}
+			if (operatorTabs.Parent != null)
+			{
+				RemoveControl(operatorTabs);
+			}
+		}
+
+		private void OperatorTabs_SelectedChanged(object sender, EventArgs e)
+		{
+			OnValueChanged();
+			// This can fire while the controls are set up, before both exist.
+			if (validationOptions == null || rightEditor == null)
+			{
+				return;
+			}
+			// The two validation operators replace the right picker with the validation options.
+			if (operatorTabs.Text == IxConstants.IS || operatorTabs.Text == IxConstants.NOT_IS)
+			{
+				ShowValidationOptions();
+			}
+			else
+			{
+				ShowRightEditor();
+			}
+		}
+
+		private void ShowRightEditor()
+		{
+			if (validationOptions.Parent != null)
+			{
+				RemoveControl(validationOptions);
+			}
+			// The right choices are rebuilt only when the right picker is added back, so they follow
+			// the current left operand.
+			if (rightEditor.Parent == null)
+			{
+				AddControl(rightEditor, true);
+				UpdateRightEditor();
+			}
+		}
+
+		private void ShowValidationOptions()
+		{
+			if (rightEditor.Parent != null)
+			{
+				RemoveControl(rightEditor);
+			}
+			if (validationOptions.Parent != null)
+			{
+				return;
+			}
+			AddControl(validationOptions, true);
+			UpdateRightEditor();
+		}
+
+		private void ValidationOptions_Changed(object sender, EventArgs e)
+		{
+			OnValueChanged();
+		}
+
+		/// <summary>
+		/// The second validation operator (NOT_IS) picks the other function name of each rule.
+		/// Ids: the readable VulcanExpressionDialog.ValidationFunctionName's, at the same sites.
+		/// </summary>
+		private string GetValidationFunctionName(bool isType)
+		{
+			switch (validationOptions.whTL())
+			{
+			case ValidationOperations.Numeric:
+				return isType ? wxDc.FxDB.bJku(89074) : wxDc.FxDB.bJku(89042);
+			case ValidationOperations.Alpha:
+				return isType ? wxDc.FxDB.bJku(88918) : wxDc.FxDB.bJku(88890);
+			case ValidationOperations.AlphaNumeric:
+				return isType ? wxDc.FxDB.bJku(88994) : wxDc.FxDB.bJku(88952);
+			case ValidationOperations.OneOf:
+				return isType ? wxDc.FxDB.bJku(89140) : wxDc.FxDB.bJku(89112);
+			default:
+				return null;
+			}
+		}
+
+		private string GetAreaFunctionName()
+		{
+			if (operatorTabs.Text == IxConstants.ENTERS)
+			{
+				return wxDc.FxDB.bJku(89174);
+			}
+			if (operatorTabs.Text == IxConstants.LEAVES)
+			{
+				return wxDc.FxDB.bJku(89198);
+			}
+			if (operatorTabs.Text == IxConstants.OVER)
+			{
+				return wxDc.FxDB.bJku(89220);
+			}
+			if (operatorTabs.Text == IxConstants.NOT_OVER)
+			{
+				return wxDc.FxDB.bJku(89236);
+			}
+			return null;
+		}
+
+		private string GetTextFunctionName()
+		{
+			if (operatorTabs.Text == IxConstants.CONTAINS)
+			{
+				return wxDc.FxDB.bJku(89294);
+			}
+			if (operatorTabs.Text == IxConstants.NOT_CONTAINS)
+			{
+				return wxDc.FxDB.bJku(89258);
+			}
+			return null;
+		}
+
+		private Expr BuildCondition()
+		{
+			gzw.qzn parent = (gzw.qzn)scope;
+			string operation = operatorTabs.Text;
+			Expr left = leftEditor.GetExpression();
+			// With ignore case on, both sides are lower-cased before they are compared. Area tests
+			// use the original left value.
+			Expr comparedLeft = ignoreCase ? ExprFunctions.ToLowerCase(left) : left;
+			if (operation == IxConstants.IS || operation == IxConstants.NOT_IS)
+			{
+				FCall validation = new FCall(parent, GetValidationFunctionName(operation == IxConstants.NOT_IS), new Expr[] { comparedLeft });
+				if (validationOptions.whTL() == ValidationOperations.OneOf && validationOptions.Th0w() != null)
+				{
+					ArrayExpr items = new ArrayExpr(parent);
+					// Each one-of entry becomes a string literal, lower-cased too when ignore case is
+					// on, so it matches the lower-cased left side.
+					items.Items = ((IEnumerable<string>)validationOptions.Th0w()).Select<string, StringLiteral>(CreateStringLiteral).Select<StringLiteral, Expr>(ApplyIgnoreCase);
+					validation.AddArg(items);
+				}
+				return validation;
+			}
+			Expr right = rightEditor.GetExpression();
+			// For the other operators, an incomplete side means no expression.
+			if (left == null || right == null)
+			{
+				return null;
+			}
+			if (operation == IxConstants.ENTERS || operation == IxConstants.LEAVES || operation == IxConstants.OVER || operation == IxConstants.NOT_OVER)
+			{
+				return new FCall(parent, GetAreaFunctionName(), new Expr[] { left, right });
+			}
+			Expr comparedRight = ignoreCase ? ExprFunctions.ToLowerCase(right) : right;
+			if (operation == IxConstants.CONTAINS || operation == IxConstants.NOT_CONTAINS)
+			{
+				return new FCall(parent, GetTextFunctionName(), new Expr[] { comparedLeft, comparedRight });
+			}
+			BinaryExpr binaryExpr = new BinaryExpr(parent);
+			binaryExpr.Operation = IxConstants.DisplayStringToLogicalComparison(operation);
+			binaryExpr.LeftExpr = comparedLeft;
+			binaryExpr.RightExpr = comparedRight;
+			return binaryExpr;
+		}
+
+		/// <summary>
+		/// Ids: the readable VulcanExpressionDialog.SetLeftValueFromExpression's, at the same sites.
+		/// </summary>
+		private void LoadLeftOperand(Expr expr)
+		{
+			// The lower-case wrapper is removed first, so the tests below see the inner call or
+			// literal.
+			expr = ExprFunctions.WithoutToLowerCaseWrapper(expr);
+			ReadValueOperation readValue = ReadValueOperation.None;
+			object value = null;
+			FCall call = expr as FCall;
+			// A bare string literal becomes a text literal with its scope; anything that is neither
+			// a call nor a string leaves the left picker unchanged.
+			if ((object)call == null)
+			{
+				StringLiteral stringLiteral = expr as StringLiteral;
+				if ((object)stringLiteral != null)
+				{
+					leftEditor.SetValue(ReadValueOperation.TextLiteral, stringLiteral.LiteralValue);
+					leftEditor.Scope = stringLiteral.Scope;
+				}
+				return;
+			}
+			string functionName = call.FunctionName;
+			if (functionName == wxDc.FxDB.bJku(1884))
+			{
+				readValue = ReadValueOperation.ValueOfVariable;
+			}
+			else if (functionName == wxDc.FxDB.bJku(1810))
+			{
+				readValue = ReadValueOperation.WidgetText;
+			}
+			else if (functionName == wxDc.FxDB.bJku(89354))
+			{
+				readValue = ReadValueOperation.FocusedWidgetText;
+			}
+			else if (functionName == wxDc.FxDB.bJku(1772))
+			{
+				readValue = ReadValueOperation.SelectedOption;
+			}
+			else if (functionName == wxDc.FxDB.bJku(1706))
+			{
+				readValue = ReadValueOperation.CheckState;
+			}
+			else if (functionName == wxDc.FxDB.bJku(1736))
+			{
+				readValue = ReadValueOperation.CheckDisabled;
+			}
+			else if (functionName == wxDc.FxDB.bJku(89324))
+			{
+				readValue = ReadValueOperation.ErrorState;
+			}
+			else if (functionName == wxDc.FxDB.bJku(88530))
+			{
+				readValue = ReadValueOperation.PanelState;
+			}
+			else if (functionName == wxDc.FxDB.bJku(89398))
+			{
+				readValue = ReadValueOperation.WidgetVisibility;
+			}
+			else if (functionName == wxDc.FxDB.bJku(88560))
+			{
+				readValue = ReadValueOperation.WidgetRectangle;
+			}
+			else if (functionName == wxDc.FxDB.bJku(89440))
+			{
+				readValue = ReadValueOperation.DragCursor;
+			}
+			else if (functionName == wxDc.FxDB.bJku(1932))
+			{
+				readValue = ReadValueOperation.LengthOfVariable;
+			}
+			else if (functionName == wxDc.FxDB.bJku(1840))
+			{
+				readValue = ReadValueOperation.LengthOfObject;
+			}
+			else if (functionName == wxDc.FxDB.bJku(89482))
+			{
+				readValue = ReadValueOperation.KeyPressed;
+			}
+			else if (functionName == wxDc.FxDB.bJku(89512))
+			{
+				readValue = ReadValueOperation.AdaptiveView;
+			}
+			// A variable argument wins over a path literal, because it is checked second. An
+			// unknown function name still loads with read value None.
+			if (call.ArgCount > 0)
+			{
+				Expr argument = call.GetArg(0);
+				DiagramObjectPathLiteral pathLiteral = argument as DiagramObjectPathLiteral;
+				if ((object)pathLiteral != null)
+				{
+					value = pathLiteral.LiteralValue;
+				}
+				GlobalVariableLiteral variable = argument as GlobalVariableLiteral;
+				if ((object)variable != null && variable.LiteralValue != null)
+				{
+					value = ((XmI.zm1)variable.LiteralValue).RCFt();
+				}
+			}
+			leftEditor.SetValue(readValue, value);
+		}
+
+		private void LoadCondition(Expr expr)
+		{
+			BinaryExpr binaryExpr = expr as BinaryExpr;
+			if ((object)binaryExpr != null)
+			{
+				if (binaryExpr.LeftExpr != null)
+				{
+					LoadLeftOperand(binaryExpr.LeftExpr);
+				}
+				// The right picker is rebuilt for the loaded left side before the right value goes
+				// in; otherwise the reset would overwrite it.
+				UpdateRightEditor();
+				if (binaryExpr.RightExpr != null)
+				{
+					rightEditor.SetExpression(binaryExpr.RightExpr, leftEditor.Operation, ResolveWidget(leftEditor.Value as CF6.oFZ));
+				}
+				operatorTabs.Text = IxConstants.ToDisplayString(binaryExpr.Operation);
+				ShowRightEditor();
+				return;
+			}
+			FCall call = expr as FCall;
+			// Anything that is neither a binary expression nor a call selects the first operator
+			// and leaves the pickers as they are.
+			if ((object)call == null)
+			{
+				operatorTabs.Fsku(0);
+				return;
+			}
+			string functionName = call.FunctionName;
+			if (functionName == wxDc.FxDB.bJku(89236) || functionName == wxDc.FxDB.bJku(89220) || functionName == wxDc.FxDB.bJku(89198) || functionName == wxDc.FxDB.bJku(89174))
+			{
+				LoadAreaFunction(call);
+				ShowRightEditor();
+			}
+			else if (functionName == wxDc.FxDB.bJku(89258) || functionName == wxDc.FxDB.bJku(89294))
+			{
+				LoadTextFunction(call);
+				ShowRightEditor();
+			}
+			else
+			{
+				LoadValidationFunction(call);
+				ShowValidationOptions();
+			}
+		}
+
+		private void LoadTextFunction(FCall expr)
+		{
+			if (expr.ArgCount > 0)
+			{
+				LoadLeftOperand(expr.GetArg(0));
+			}
+			string functionName = expr.FunctionName;
+			if (functionName == wxDc.FxDB.bJku(89294))
+			{
+				operatorTabs.Text = IxConstants.CONTAINS;
+			}
+			else if (functionName == wxDc.FxDB.bJku(89258))
+			{
+				operatorTabs.Text = IxConstants.NOT_CONTAINS;
+			}
+			if (expr.ArgCount > 1)
+			{
+				rightEditor.SetExpression(expr.GetArg(1), leftEditor.Operation, null);
+			}
+		}
+
+		private void LoadAreaFunction(FCall expr)
+		{
+			if (expr.ArgCount > 0)
+			{
+				LoadLeftOperand(expr.GetArg(0));
+			}
+			string functionName = expr.FunctionName;
+			if (functionName == wxDc.FxDB.bJku(89174))
+			{
+				operatorTabs.Text = IxConstants.ENTERS;
+			}
+			else if (functionName == wxDc.FxDB.bJku(89198))
+			{
+				operatorTabs.Text = IxConstants.LEAVES;
+			}
+			else if (functionName == wxDc.FxDB.bJku(89220))
+			{
+				operatorTabs.Text = IxConstants.OVER;
+			}
+			else if (functionName == wxDc.FxDB.bJku(89236))
+			{
+				operatorTabs.Text = IxConstants.NOT_OVER;
+			}
+			if (expr.ArgCount > 1)
+			{
+				rightEditor.SetExpression(expr.GetArg(1), leftEditor.Operation, null);
+			}
+		}
+
+		private void LoadValidationFunction(FCall expr)
+		{
+			if (expr.ArgCount > 0)
+			{
+				LoadLeftOperand(expr.GetArg(0));
+			}
+			bool isType = false;
+			string functionName = expr.FunctionName;
+			if (functionName == wxDc.FxDB.bJku(89042) || functionName == wxDc.FxDB.bJku(89074))
+			{
+				validationOptions.fhTp(ValidationOperations.Numeric, null);
+				if (expr.FunctionName == wxDc.FxDB.bJku(89074))
+				{
+					isType = true;
+				}
+			}
+			else if (functionName == wxDc.FxDB.bJku(88890) || functionName == wxDc.FxDB.bJku(88918))
+			{
+				validationOptions.fhTp(ValidationOperations.Alpha, null);
+				if (expr.FunctionName == wxDc.FxDB.bJku(88918))
+				{
+					isType = true;
+				}
+			}
+			else if (functionName == wxDc.FxDB.bJku(88952) || functionName == wxDc.FxDB.bJku(88994))
+			{
+				validationOptions.fhTp(ValidationOperations.AlphaNumeric, null);
+				if (expr.FunctionName == wxDc.FxDB.bJku(88994))
+				{
+					isType = true;
+				}
+			}
+			else if (functionName == wxDc.FxDB.bJku(89112) || functionName == wxDc.FxDB.bJku(89140))
+			{
+				List<string> options = new List<string>();
+				if (expr.ArgCount > 1)
+				{
+					// A second argument that is not an array throws InvalidCastException. Entries
+					// that are not string literals are dropped.
+					ArrayExpr items = (ArrayExpr)expr.GetArg(1);
+					options.AddRange(items.Items.Select<Expr, string>(delegate(Expr item)
+					{
+						StringLiteral stringLiteral = ExprFunctions.WithoutToLowerCaseWrapper(item) as StringLiteral;
+						if ((object)stringLiteral == null)
+						{
+							return null;
+						}
+						return stringLiteral.LiteralValue as string;
+					}).Where(text => text != null));
+				}
+				validationOptions.fhTp(ValidationOperations.OneOf, options);
+				if (expr.FunctionName == wxDc.FxDB.bJku(89140))
+				{
+					isType = true;
+				}
+			}
+			// Picks the operator by its translated text, so the lookup depends on the choice
+			// holding the same translated strings (-1 when it doesn't).
+			operatorTabs.Fsku(operatorTabs.ls3X().ToList().IndexOf(hVv.VV2.DT1g(isType ? IxConstants.NOT_IS : IxConstants.IS)));
+		}
+
+		private StringLiteral CreateStringLiteral(string text)
+		{
+			return new StringLiteral((gzw.qzn)scope, text, (lFX.aFp)null, (UJo.BJY)null, (UJo.BJY)null);
+		}
+
+		private Expr ApplyIgnoreCase(StringLiteral literal)
+		{
+			if (ignoreCase)
+			{
+				return ExprFunctions.ToLowerCase(literal);
+			}
+			return literal;
 		}
 
 		internal static CF6.oFZ ChtU(object expr)

@@ -175,8 +175,7 @@ namespace yii
                 {
                     return;
                 }
-                // As A does, the row takes what the box builds (aGz.cGm's condition mode is not
-                // ported yet, so it gives null there).
+                // As A does, the row takes what the box builds.
                 Itpl().Condition = conditionBox.Vhhv();
             }
 
