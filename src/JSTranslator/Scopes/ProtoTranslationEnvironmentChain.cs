@@ -10,7 +10,7 @@ namespace JSTranslator.Scopes
     /// </summary>
     public class ProtoTranslationEnvironmentChain
     {
-        private readonly ArrayList _environments;
+        private readonly ArrayList _environments = new ArrayList();
 
         /// <summary>
         /// The most recently attached environment is the head. Returns null when the chain is

@@ -1,5 +1,4 @@
 using System.Text;
-using Quaratia.System.Xml;
 using Quaratia.Parsing.Ast;
 
 namespace JSTranslator.Scripts
