@@ -4,11 +4,10 @@ using DiagramObjectPath = global::CF6.oFZ;
 namespace Quaratia.DocumentModel.Interaction
 {
     /// <summary>
-    /// The half that needs what the tree lacks: the case name overrides and their strings, the
-    /// document version constants (Instinct4Version) and the info's load hooks (EdgeCaseHooks,
-    /// FiddleRowSelectors, Version); no base in any build declares GetCaseName,
-    /// GetCaseNameIdentifier or an info Load(). The entry text reads the info's GetText(null)
-    /// (the readable GetDataSetName, which no build holds).
+    /// The half that needs what the tree lacks: the strings of the paths and infos element names,
+    /// the document version constants (Instinct4Version) and the info's load hooks (EdgeCaseHooks,
+    /// FiddleRowSelectors, Version); no base in any build declares an info Load(). The entry text
+    /// reads the info's GetText(null) (the readable GetDataSetName, which no build holds).
     /// </summary>
     public partial class IxDeleteItemsFromDataSetAction
     {
@@ -21,12 +20,18 @@ namespace Quaratia.DocumentModel.Interaction
             return Strings.DeleteItemsFromDataSetDescription(kvp.Value.GetText(null), kvp.Key.C0Jv());
         }
 
-        protected override string GetCaseName(VersionNumber version)
+        /// <summary>
+        /// The paths element name (build C's GetPathsElementName, the readable GetCaseName; the
+        /// sibling path/info actions override this pair of version-taking names next to
+        /// LoadVersion the same way).
+        /// </summary>
+        protected override string GetPathsElementName(fXY.SXF version)
         {
             return LocalizableStrings.AddRowCaseName;
         }
 
-        protected override string GetCaseNameIdentifier(VersionNumber version)
+        /// <summary>The infos element name (build C's GetInfosElementName, the readable GetCaseNameIdentifier).</summary>
+        protected override string GetInfosElementName(fXY.SXF version)
         {
             return Instinct4LocalizableStrings.AddRowCaseNameId;
         }

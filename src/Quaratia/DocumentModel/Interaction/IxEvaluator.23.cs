@@ -13,8 +13,8 @@ using DiagramObjectPath = global::CF6.oFZ;
 
 // Out half of IxEvaluator: the data set, fire-event and adaptive view handlers moved here from
 // IxEvaluator.4.cs because they wait on pieces the tree does not hold: the evaluator's
-// PushItemSelectionChange, RefreshDiagramObjects and EvaluateAdaptiveViewEvents, and C-typed L1Ir
-// (still build A's COnD.eOn7). Joined since: GetKeyDOP -> ExtendTrap,
+// PushItemSelectionChange and EvaluateAdaptiveViewEvents, and C-typed L1Ir
+// (still build A's COnD.eOn7). Joined since: RefreshDiagramObjects -> T1g2, GetKeyDOP -> ExtendTrap,
 // PushUnresolvedItemContext -> K1co (steps out of the current item's scope), the page's interaction
 // map (GetPageObject/IInteractionMapOwner) -> PageFragment.jCaS, the page load (RaisePageLoad,
 // PageLoadEventArgs) -> the diagram's override step kTz5 with BUW.DUD,
@@ -482,7 +482,10 @@ namespace Quaratia.DocumentModel.Interaction
 			this.TopDiagram.kTz5(new BUW.DUD(OverridableAction.Reset, this.i1V5, false, true));
 			using (IDisposable stopWatch = DebuggingHelper.TimeIt(string.Empty))
 			{
-				this.RefreshDiagramObjects(null, false);
+				// The readable RefreshDiagramObjects(null, false) is the evaluator's setup step T1g2
+				// (null: every repeater of the top diagram is reloaded, inside l1VL, whose flag z1IA
+				// makes this action ignore view switches raised by the reload).
+				this.T1g2(null, false);
 				this.PropagateStates(this.TopDiagram.DiagramObjects, false, false, false);
 			}
 			// Adaptive view events fire last, after the diagram reflects the new view.

@@ -8,8 +8,8 @@ namespace Quaratia.DocumentModel.Interaction
     /// <summary>
     /// The half of the path/info map action that needs what the tree lacks: the path's display
     /// name (build C's oFZ.C0Jv, hidden text), the page-path and new-info tests of a path, the
-    /// section text formatter, the path info storage, and the load context and document versions
-    /// of the path/info elements.
+    /// section text formatter, and the load context and document versions of the path/info
+    /// elements.
     /// </summary>
     public abstract partial class IxPathInfoMapAction<T>
     {
@@ -112,11 +112,16 @@ namespace Quaratia.DocumentModel.Interaction
             OnActionChanged();
         }
 
-        public override void UpdateFromData(PathInfoStorage data)
+        /// <summary>
+        /// Build C's UpdateDataSet (the readable UpdateFromData): the widget's UpdateDataSetActions
+        /// hands every action its data set, and each info takes it together with its path's target
+        /// data set through ActionInfo.RegisterRepeaterScope (the readable ActionInfo.UpdateFromData).
+        /// </summary>
+        public override void UpdateDataSet(UJo.BJY data)
         {
             foreach (var pair in PathsInfoMap)
             {
-                ((ActionInfo)pair.Value).UpdateFromData(data, pair.Key.j0JW(null)?.Data);
+                ((ActionInfo)pair.Value).RegisterRepeaterScope(data, pair.Key.j0JW(null)?.Data);
             }
         }
 
