@@ -1,6 +1,4 @@
 using AIVB;
-using c17M;
-using cOam;
 using dLvA;
 using eLxi;
 using nLx6;
