@@ -12,8 +12,11 @@ namespace Nyk
     /// makes it, as C's Ebc.hbB and wTM.fTi make this; build B makes KpY.npi there); the readable
     /// twin is Quaratia.UI.FDInteractions.SetAdaptiveViewActionEditor. A's types map to C's:
     /// COnD.eOn7 to Jm8.Pma, COvE.KOvG to gwn.Awf, NOvD.wOv7 to Cmd.Pmx, the combo box to
-    /// Qf6.QfZ, iOnT.AdaptiveViewSet to gmu.Cmq. A's list caption (ULf1(185290)) has no pinned
-    /// build C id, so the list is shown without its caption.
+    /// Qf6.QfZ, iOnT.AdaptiveViewSet to gmu.Cmq. A's list caption (ULf1(185290)) is placed by
+    /// distance at bJku(181182): A - 4108, bracketed by 185254 -> 181146 (the link target title in
+    /// A's WidgetPanel and oyo.wyY), 185272 -> 181164 (the window type caption, which the
+    /// readable Quaratia/Controls/LinkWindowActionControl.cs holds) and 185704 -> 181596 (A's
+    /// LinkTargetPanel and oyo.wyY).
     /// </summary>
     public class MyN : JbL.sbj
     {
@@ -89,7 +92,7 @@ namespace Nyk
             viewList.fsPe(items);
             viewList.Bs1I(OnSelectedViewChanged);
             viewList.Fsku(selectedIndex);
-            Content = JbL.sbj.gMGs(viewList, null);
+            Content = JbL.sbj.IMGv(hVv.VV2.DT1g(wxDc.FxDB.bJku(181182)), viewList, true);
         }
 
         private void OnSelectedViewChanged(object sender, tvx.evs e)

@@ -30,15 +30,22 @@ namespace VQs
 			// The spacing between the buttons: build C's button rows (ojl.Mjr, sjL.Djj) set it
 			// through cshi where build B's (Ev3.JvG) use tYj7.
 			cshi(spacing);
-			// Only the first button's text has a build C id (the "select all" text of hx4L.Dx4j's
-			// menu); the other three texts are left out.
+			// Build B's DKz holds no texts. The four texts are the ones the readable
+			// Quaratia/Pages/Dialogs/AddToPagesPanel.cs (build C's ids) gives the same four icons in
+			// the same order: 100478 (also hx4L.Dx4j's "select all"), 100502, 32532, 32566. The
+			// distances confirm them: build B's Fvs.PagePlacementPanel pairs select_all/select_none
+			// with 100128/100152, and B + 350 holds from 99912 ... 100128 to 100310 (QEN.JEe,
+			// BTm.OTp, Xv4.gvE, As1.Rsc against AjZ.cj4, PercentOptionDialog); build A's
+			// IdRequiredContextMenu gives the four 99562, 99586, 31288, 31322, and A + 1244 holds
+			// from 31266, 31276 to 31572, 31606 (against Lir.NamedItemScopeEditor, Jqt.Jqv, Hbg.AbU,
+			// ObjectListboxItem).
 			this.firstButton = new gfv.Wf2(uvO.Hv0.select_all, hVv.VV2.DT1g(wxDc.FxDB.bJku(100478)), buttonSpacing);
 			this.firstButton.osDP(OnFirstButtonClick);
-			this.secondButton = new gfv.Wf2(uvO.Hv0.select_none, string.Empty, buttonSpacing);
+			this.secondButton = new gfv.Wf2(uvO.Hv0.select_none, hVv.VV2.DT1g(wxDc.FxDB.bJku(100502)), buttonSpacing);
 			this.secondButton.osDP(OnSecondButtonClick);
-			this.thirdButton = new gfv.Wf2(uvO.Hv0.select_all_children, string.Empty, buttonSpacing);
+			this.thirdButton = new gfv.Wf2(uvO.Hv0.select_all_children, hVv.VV2.DT1g(wxDc.FxDB.bJku(32532)), buttonSpacing);
 			this.thirdButton.osDP(OnThirdButtonClick);
-			this.fourthButton = new gfv.Wf2(uvO.Hv0.deselect_all_children, string.Empty, buttonSpacing);
+			this.fourthButton = new gfv.Wf2(uvO.Hv0.deselect_all_children, hVv.VV2.DT1g(wxDc.FxDB.bJku(32566)), buttonSpacing);
 			this.fourthButton.osDP(OnFourthButtonClick);
 			AddControls(new GnV.JnP[] { this.firstButton, this.secondButton, this.thirdButton, this.fourthButton });
 			SetActive(model.IsEffectivelyActive());

@@ -10,6 +10,14 @@ namespace XxxR
     /// <summary>
     /// Build C's style: a named set of property values with an id and capabilities. Build A holds
     /// the same class as CO4U.gO41, build B as Vrr4.GroupElement.
+    /// String ids placed by distance from build B's (B + 78): the prop-source prefixes 407854 ->
+    /// 407932 (JmWf) and 407894 -> 407972 (OmWp), the unknown-type message 407754 -> 407832
+    /// (hmW7) and ToString's format 407992 -> 408070. The pinned pairs that bracket them are all
+    /// B + 78: 407536 -> 407614 (Dryden ExpressionValue against Scalars.ScalarValue), 407824 ->
+    /// 407902 (GroupElement's default-prop prefix, which C's HxxX.lxxp, Rxx1.cxx5 and Wxxr.ExxI
+    /// write at the same call), and above them HrrX.Brrf's 408424, 408436 -> 408502, 408514
+    /// (Oxxk.dxxN) and qreK.PropertyValue's 408652, 408742, 408768 -> 408730, 408820, 408846
+    /// (dxd7.PropertyValue).
     /// </summary>
     public abstract class jxx6 : pxsC.gxsT
     {
@@ -165,7 +173,7 @@ namespace XxxR
             PropertyValue d = this[a];
             if (d == null)
             {
-                d = PropertyValue.Create(a, b, Name);
+                d = PropertyValue.Create(a, b, wxDc.FxDB.bJku(407932) + Name);
                 d.Indeterminate = c;
                 CmW5(d);
                 return;
@@ -198,7 +206,7 @@ namespace XxxR
             PropertyValue d = this[a.Name];
             if (d == null)
             {
-                d = PropertyValue.Create(a.Name, a.xCyo(), Name);
+                d = PropertyValue.Create(a.Name, a.xCyo(), string.Concat(wxDc.FxDB.bJku(407972), Name));
                 CmW5(d);
             }
             using (EmWn())
@@ -316,8 +324,7 @@ namespace XxxR
 
         /// <summary>
         /// A new, not default style of exactly the given type with the name. Build C holds two style
-        /// types; any other type throws (build B's twin: Vrr4.GroupElement.FromJsonName, whose
-        /// message is a hidden string with no C id known).
+        /// types; any other type throws (build B's twin: Vrr4.GroupElement.FromJsonName).
         /// </summary>
         public static T hmW7<T>(object name) where T : jxx6
         {
@@ -328,8 +335,13 @@ namespace XxxR
             else if (specific == typeof(Rxx1.cxx5))
                 result = new Rxx1.cxx5(null, (string)name, false);
             else
-                throw new NotSupportedException(specific.FullName);
+                throw new Exception(string.Format(wxDc.FxDB.bJku(407832), specific));
             return (T)result;
+        }
+
+        public override string ToString()
+        {
+            return string.Format(wxDc.FxDB.bJku(408070), Name, GetType().Name, props.Count);
         }
 
         /// <summary>Reading returns null for an absent name. Assigning null removes the entry.</summary>

@@ -13,10 +13,14 @@ namespace gyr
     /// LinkTargetEditor on C's oyo.wyY (A's LinkEditing twin of which takes the same five
     /// arguments). A's window type list gN4w.zN4E and popup editor JN4Q.QN4o have no build C
     /// twin and are the nested LinkTypeList and PopupOptions.
-    /// Texts left out (no build C file holds them at a matched site): the window type caption
-    /// (A ULf1(185272)) and the four window type names (A ULf1(89792), 89824, 89856, 89884).
-    /// The readable twin Quaratia/Controls/WindowLinkTypeComboBox.cs and LinkWindowActionControl.cs
-    /// hold 181164 and 90708, 90740, 90772, 90800 for them.
+    /// The window type caption and the four window type names are placed by distance (A id -> C
+    /// id), and the readable twins Quaratia/Controls/LinkWindowActionControl.cs and
+    /// WindowLinkTypeComboBox.cs hold the same C ids at the same sites: the caption 185272 ->
+    /// 181164 (A - 4108, bracketed by 185254 -> 181146, the target editor's title in A's
+    /// WidgetPanel and C's oyo.wyY, and 185704 -> 181596 in A's LinkTargetPanel and oyo.wyY);
+    /// the names 89792, 89824, 89856, 89884 -> 90708, 90740, 90772, 90800 (A + 916, bracketed by
+    /// 89572 ... 89670 -> 90488 ... 90586 in A's XISY.8/HtmlWriter/Hcma.2 against C's
+    /// WidgetStyleComboBox, and 89982 -> 90898 in A's bOe7.NOek against C's hmT.NmG).
     /// </summary>
     public class HyI : JbL.sbj
     {
@@ -37,7 +41,7 @@ namespace gyr
             Content.AddControl(targetSelector, true);
             LMGC(JbL.sbj.mMGk());
             LinkTypeList linkTypeList = new LinkTypeList(linkWindowAction);
-            VnM.jni linkTypeSection = JbL.sbj.IMGv(string.Empty, linkTypeList, true);
+            VnM.jni linkTypeSection = JbL.sbj.IMGv(hVv.VV2.DT1g(wxDc.FxDB.bJku(181164)), linkTypeList, true);
             Content.AddControl(linkTypeSection, true);
             PopupOptions options = new PopupOptions(linkWindowAction);
             // Popup options start hidden unless the action already opens a popup;
@@ -104,9 +108,8 @@ namespace gyr
             {
                 VxDz.txDm.oWct5B();
                 linkWindowAction = action;
-                // The four names are left out (see the page's summary); the positions still map
-                // to the link types below.
-                Ms3A(new string[] { string.Empty, string.Empty, string.Empty, string.Empty });
+                // The positions of the four names map to the link types below.
+                Ms3A(new string[] { hVv.VV2.DT1g(wxDc.FxDB.bJku(90708)), hVv.VV2.DT1g(wxDc.FxDB.bJku(90740)), hVv.VV2.DT1g(wxDc.FxDB.bJku(90772)), hVv.VV2.DT1g(wxDc.FxDB.bJku(90800)) });
                 // Any link type outside the four cases leaves the initial selection untouched
                 // before the handler is attached, so nothing is written back to the action here.
                 switch (linkWindowAction.CurrentLinkType)

@@ -13,7 +13,11 @@ namespace yii
     /// port of build A's Rcr2.KcrJ (made where A's tNDH.CaseEditorDialog makes it, as C's Ebc.hbB
     /// and wTM.fTi make this), with A's editor xcrY.UcrB as the nested FilterEditor; A's model
     /// rgBO.hgBU is C's zT0.calteVex.
-    /// A's page caption (ULf1(188086)) has no pinned build C id, so the page has none.
+    /// A's page caption (ULf1(188086)) stays out: the pinned pairs below it run at A - 4108 (see
+    /// FilterEditor), but no pinned pair above it confirms that distance (A's strings after it,
+    /// Ecrz.Pcrp's 188160 to 188326, have no matched build C site, and the next pinned pair,
+    /// 189202 -> 185188, the corner tooltip of A's hUXG.TUXY.2 and C's G0o.j0F, is A - 4014), so
+    /// the page has none.
     /// </summary>
     public class niy : hGS.LGi<zT0.calteVex>
     {
@@ -42,12 +46,15 @@ namespace yii
         /// SimpleButtonGroup.FromTexts is JbL.sbj.WMGK of XMG3 buttons, ggAc.pgAN is EGw.qGn,
         /// pcrq.scrM is AdiosAdapter.FilterComboEnumExtensionMethods, the readable twin of B's
         /// Hmv.Jmh).
-        /// Texts left out (no pinned build C id): the check box text ULf1(187778), the section
-        /// captions 187822 and 187848, the custom-value entry 187912 (kept as an empty entry so
-        /// the entry order holds), the value note (A's SharedStrings.nIV6) and the text box hint
-        /// (SharedStrings.pIVP), and the condition text that A builds around the column name
-        /// (ULf1(187950) + name + ULf1(1990)), so choosing a column does not rewrite the
-        /// condition's left value here.
+        /// String ids (build A id -> build C id), pinned at matched sites by the readable twin
+        /// MelsaVan/Code/Pages/Binding_Editing/Filter_Function_Editor.cs, which holds build C's ids
+        /// (its 54606 entry is C's, A's is 53624): the check box text 187778 -> 183670, the section
+        /// captions 187822 -> 183714 and 187848 -> 183740, the custom-value entry 187912 ->
+        /// 183804, and the condition text built around the column name 187950 -> 183842 (with
+        /// 1990, the same id in both). Build B's twin vmE.AddCasesDialog holds the same texts at
+        /// 183320, 183364, 183390, 183454, 183492 (C = B + 350).
+        /// Left out: the value note (A's SharedStrings.nIV6) and the text box hint
+        /// (SharedStrings.pIVP), whose ids no file holds.
         /// </summary>
         private class FilterEditor : jGp.oGD<zT0.calteVex>
         {
@@ -142,10 +149,11 @@ namespace yii
                 valueLayout.AddControls(new GnV.JnP[] { valueTextBox, valueButton, valueNote });
 
                 removeOtherFiltersCheckBox = new Htz.utm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
+                removeOtherFiltersCheckBox.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(183670));
                 removeOtherFiltersCheckBox.Av6m(new EventHandler(OnRemoveOtherFiltersChanged));
 
                 filterLayout.AddControls(new GnV.JnP[] { columnList, conditionBox, valueLayout, removeOtherFiltersCheckBox });
-                VnM.jni filterSection = JbL.sbj.IMGv(string.Empty, filterLayout, true);
+                VnM.jni filterSection = JbL.sbj.IMGv(hVv.VV2.DT1g(wxDc.FxDB.bJku(183714)), filterLayout, true);
 
                 global::MelsaVan.Models.Grid.GridTrackSizeList combineLayout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
                 combineLayout.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
@@ -158,7 +166,7 @@ namespace yii
                 combineDescription = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                 combineLayout.AddControls(new GnV.JnP[] { combineButtons, combineDescription });
 
-                combineSection = JbL.sbj.IMGv(string.Empty, combineLayout, true);
+                combineSection = JbL.sbj.IMGv(hVv.VV2.DT1g(wxDc.FxDB.bJku(183740)), combineLayout, true);
                 // The combine section shows only when other filters are kept;
                 // OnRemoveOtherFiltersChanged keeps this in step.
                 combineSection.Visible = false;
@@ -268,7 +276,7 @@ namespace yii
                 // Two extra entries follow the column names, and the custom-value entry stays
                 // last; IsValueSelected and the UseCondition branch below rely on that order.
                 names.Add(wxDc.FxDB.bJku(54606));
-                names.Add(string.Empty);
+                names.Add(hVv.VV2.DT1g(wxDc.FxDB.bJku(183804)));
                 columnList.Ms3A(names);
 
                 Guid columnId = Itpl().ColumnId;
@@ -366,12 +374,18 @@ namespace yii
             }
 
             /// <summary>
-            /// A also rewrites the condition's left value around the column name here; that text
-            /// has no pinned build C id, so only the name is stored.
+            /// The condition text is rebuilt around the column name each time the column changes.
+            /// The stored Condition is updated here only while btpb is set; otherwise the
+            /// condition box's change handler stores it.
             /// </summary>
             private void SetColumnName(string value)
             {
                 Itpl().ColumnName = value;
+                conditionBox.ahtR(ReadValueOperation.TextLiteral, wxDc.FxDB.bJku(183842) + value + wxDc.FxDB.bJku(1990));
+                if (btpb)
+                {
+                    Itpl().Condition = conditionBox.Vhhv();
+                }
             }
         }
     }
