@@ -94,6 +94,21 @@ namespace sxQR
         {
             VxDz.txDm.oWct5B();
         }
+
+        /// <summary>
+        /// The three namespaces, in the order of build A's SvgElement (428680, 428736, 428796) and
+        /// build B's VectorElement (442080, 442136, 442196): B + 78 here, pinned by C's SvgImage
+        /// (442158 for the element prefix 529060, 442214 for 529720) and by uxaH.pxad.2 reading
+        /// 442214 where build B's erSr.BrSy reads 442136; dBc writes SecondaryNamespace where A's
+        /// HtmlWriter writes CustomNamespace.
+        /// </summary>
+        static CWidgetBase()
+        {
+            VxDz.txDm.oWct5B();
+            PrimaryNamespace = wxDc.FxDB.bJku(442158);
+            SecondaryNamespace = wxDc.FxDB.bJku(442214);
+            TertiaryNamespace = wxDc.FxDB.bJku(442274);
+        }
     }
 }
 
