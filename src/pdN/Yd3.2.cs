@@ -5,7 +5,6 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using QxsL;
-using lGR;
 using Jr9;
 using Wgh;
 using yz5;
@@ -16,8 +15,8 @@ using cmL = global::Quaratia.Platform.ObjectPersistence;
 
 namespace pdN
 {
-  // The members of Yd3 that wait on what the tree lacks: nG6 (lGR, missing), the snapshot pair
-  // psU/OsY and ToolboxLayoutInfo's kmo conversion zttF/XttV.
+  // The members of Yd3 that wait on what the tree lacks: the snapshot pair psU/OsY and
+  // ToolboxLayoutInfo's kmo conversion zttF/XttV.
   public abstract partial class Yd3
   {
     [SpecialName]
@@ -34,8 +33,9 @@ namespace pdN
     [SpecialName]
     private static void ImF(List<string> a)
     {
-      // A null list falls back to nG6.Dtrq().
-      List<string> strings = a ?? nG6.Dtrq();
+      // A null list falls back to the function list's static categories (build A's
+      // ClientSettings takes ugNN.MgNg.rgNU() at the same place).
+      List<string> strings = a ?? global::Quaratia.DocumentPanel.FunctionListTree.StaticCategories;
       Yd3.Pu3 = strings;
     }
 

@@ -139,7 +139,7 @@ public partial class Dop
 
             if (enabled)
             {
-                bool reload = ovWy();
+                bool reload = IsRevisionProviderAvailable();
                 Hvmi(reload, reload);
             }
             else

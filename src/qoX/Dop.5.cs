@@ -342,7 +342,7 @@ namespace qoX
 				using (d3M.d3i.Time(wxDc.FxDB.bJku(363020)))
 				{
 					Vvs5(wxDc.FxDB.bJku(363068));
-					IEnumerable<Guid> packageIds = Wgh.zgc.Select(Wgh.zgc.bTuF(NvsX(), entry => !entry.Status.bserY), entry => entry.PackageId);
+					IEnumerable<Guid> packageIds = Wgh.zgc.Select(Wgh.zgc.bTuF(NvsX(), entry => !entry.IsNew), entry => entry.PackageId);
 					jvmC(packageIds, true);
 					Rvm2(OvB1.Path);
 					cvWj().CsSy(ivWS());
@@ -362,9 +362,9 @@ namespace qoX
 						List<Guid> currentPackagesUnless;
 						if (!options)
 						{
-							// If options is false, the packages to copy are the ones whose bserY
-							// flag is set, and designPackageIds is used only for the empty check.
-							currentPackagesUnless = Wgh.zgc.ITqD(Wgh.zgc.Select(Wgh.zgc.bTuF(NvsX(), entry => entry.Status.bserY), entry => entry.PackageId));
+							// If options is false, the packages to copy are the modified ones, and
+							// designPackageIds is used only for the empty check.
+							currentPackagesUnless = Wgh.zgc.ITqD(Wgh.zgc.Select(Wgh.zgc.bTuF(NvsX(), entry => entry.IsModified), entry => entry.PackageId));
 						}
 						else
 						{

@@ -387,9 +387,10 @@ namespace qoX
             }
 
             /// <summary>
-            /// Copies each given package from dDocSrc over dDocTarget, skipping those marked
-            /// deleted. If the server's rmhH() differs from the base, the server's name properties
-            /// are kept on the copy, so a server-side rename survives local edits. Returns the
+            /// Copies each given package from dDocSrc over dDocTarget, skipping ids dDocSrc has no
+            /// package for (build A's CopyUpdatedPackages filters the same way). If the server's
+            /// rmhH() differs from the base, the server's name properties are kept on the copy, so
+            /// a server-side rename survives local edits. Returns the
             /// source packages that were copied.
             /// </summary>
             private IEnumerable<wzO> bvWi(
@@ -406,7 +407,7 @@ namespace qoX
                                 kvp,
                                 serverDoc = dDocTarget.Wm04(kvp.key),
                             })
-                        .Where(pkg => !pkg.kvp.val.IsDeleted())
+                        .Where(pkg => pkg.kvp.val != null)
                         .Select(pkg => pkg.kvp.val)
                         .ToList();
 
