@@ -483,12 +483,30 @@ namespace hGr
         }
 
         /// <summary>
+        /// Deletes the columns of the cells as one edit, which carries the menu when the cells are a
+        /// menu's (build B's twin is eAq.sj0T; called by gM2.bM9.DeleteColumn).
+        /// </summary>
+        public static void otAw(object editor, IEnumerable<Quaratia.DocumentModel.Objects.TableCell> cells, Quaratia.DocumentModel.Objects.MenuObject menu = null)
+        {
+            DeleteTableLines(editor, cells, false, menu);
+        }
+
+        /// <summary>
+        /// Deletes the rows of the cells as one edit, which carries the menu when the cells are a
+        /// menu's (build B's twin is eAq.ij0m; called by gM2.bM9.DeleteRow).
+        /// </summary>
+        public static void mtX6(object editor, IEnumerable<Quaratia.DocumentModel.Objects.TableCell> cells, Quaratia.DocumentModel.Objects.MenuObject menu = null)
+        {
+            DeleteTableLines(editor, cells, true, menu);
+        }
+
+        /// <summary>
         /// Deletes the rows (or columns) of the cells as one edit (readable twin: DeleteRows and
         /// DeleteColumns). The cells are taken to share the first cell's table; deleting every row
         /// or column is refused with a message. Indices go highest first, so removing one does not
-        /// shift those still waiting.
+        /// shift those still waiting. The menu, if any, goes with the edit (B's sj0T/ij0m pass it).
         /// </summary>
-        private static void DeleteTableLines(object editor, IEnumerable<Quaratia.DocumentModel.Objects.TableCell> cells, bool rows)
+        private static void DeleteTableLines(object editor, IEnumerable<Quaratia.DocumentModel.Objects.TableCell> cells, bool rows, Quaratia.DocumentModel.Objects.MenuObject menu = null)
         {
             List<Quaratia.DocumentModel.Objects.TableCell> list = Wgh.zgc.ITqD<Quaratia.DocumentModel.Objects.TableCell>(cells);
             Quaratia.DocumentModel.Objects.Table table = list[0].ContainingTable;
@@ -504,7 +522,7 @@ namespace hGr
             }
             indices.Sort();
             indices.Reverse();
-            ftXy(editor, new Quaratia.DocumentModel.Objects.Table.RowColumnEdit(table, indices, rows ? Quaratia.DocumentModel.Objects.Table.RowColumnEditAction.DeleteRow : Quaratia.DocumentModel.Objects.Table.RowColumnEditAction.DeleteColumn, null), true);
+            ftXy(editor, new Quaratia.DocumentModel.Objects.Table.RowColumnEdit(table, indices, rows ? Quaratia.DocumentModel.Objects.Table.RowColumnEditAction.DeleteRow : Quaratia.DocumentModel.Objects.Table.RowColumnEditAction.DeleteColumn, menu), true);
         }
 
         private void OnInsertNodeBeforeClick(object sender, EventArgs e)
