@@ -126,11 +126,13 @@ namespace BmV
 
 		private Boolean isResized;
 
-		private static readonly bl0<String, IImage> smallImageCache;
+		// The five caches are created as build B's twin Yl3.ImageAsset creates them (unbounded, no
+		// removal handler); nothing else assigned them.
+		private static readonly bl0<String, IImage> smallImageCache = new bl0<String, IImage>();
 
-		private static readonly bl0<String, IImage> mediumImageCache;
+		private static readonly bl0<String, IImage> mediumImageCache = new bl0<String, IImage>();
 
-		private static readonly bl0<String, IImage> largeImageCache;
+		private static readonly bl0<String, IImage> largeImageCache = new bl0<String, IImage>();
 
 		private readonly Stream backingStream;
 
@@ -148,9 +150,9 @@ namespace BmV
 
 		private Nullable<UxuM> cachedSize;
 
-		private static readonly bl0<String, SvgImage> smallSvgCache;
+		private static readonly bl0<String, SvgImage> smallSvgCache = new bl0<String, SvgImage>();
 
-		private static readonly bl0<String, SvgImage> largeSvgCache;
+		private static readonly bl0<String, SvgImage> largeSvgCache = new bl0<String, SvgImage>();
 
 		public UxuM GetSize()
 		{

@@ -597,5 +597,35 @@ namespace MelsaVan
         {
             return FormatWith(format, args);
         }
+
+        /// <summary>
+        /// The five fields as build B's hUM.aUs and build A's EVXj.StringExtensions set them, in the
+        /// same order. The three patterns are the class's last strings (B 216044, 216054, 216084;
+        /// A 221634, 221644, 221674, the same gaps): placed at B + 356 / A - 5234, the distance of
+        /// every pinned pair in this class (215846 ... 216018 -> 216202 ... 216374; A 221608 ->
+        /// 216374 for the character list format). The next pinned pair above (A 223950 -> 218654,
+        /// Vector2D's text) is A - 5296, so the 62 bytes C lacks lie somewhere after this class.
+        /// FormatCulture is the invariant culture, so numbers format and parse the same on every
+        /// machine.
+        /// </summary>
+        static StringExtensions()
+        {
+            LineBreakRegex = new Regex(wxDc.FxDB.bJku(216400));
+            StripRegex = new Regex(wxDc.FxDB.bJku(216410));
+            CollapseRegex = new Regex(wxDc.FxDB.bJku(216440));
+            Jr9.brh<UnicodeCategory> categories = new Jr9.brh<UnicodeCategory>();
+            categories.Add(UnicodeCategory.DecimalDigitNumber);
+            categories.Add(UnicodeCategory.UppercaseLetter);
+            categories.Add(UnicodeCategory.ConnectorPunctuation);
+            categories.Add(UnicodeCategory.LowercaseLetter);
+            categories.Add(UnicodeCategory.OtherLetter);
+            categories.Add(UnicodeCategory.TitlecaseLetter);
+            categories.Add(UnicodeCategory.ModifierLetter);
+            // Non-spacing marks count as word characters so that combining accents do not split a
+            // word.
+            categories.Add(UnicodeCategory.NonSpacingMark);
+            WordCharCategories = categories;
+            FormatCulture = CultureInfo.InvariantCulture;
+        }
     }
 }
