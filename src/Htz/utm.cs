@@ -64,6 +64,16 @@ namespace Htz
             LayoutBox();
         }
 
+        /// <summary>
+        /// A check box for a list entry: it shows the entry's name and starts in the entry's chosen
+        /// state (build B's XOw(SelectableObject), whose entry is C's Bxsc.sxsB). Later changes are
+        /// not written back; callers hook the selected-changed event for that.
+        /// </summary>
+        public utm(Bxsc.sxsB entry)
+            : this(entry.lmmb(), ControlSize.Regular, true, entry.Selected, false, true)
+        {
+        }
+
         public bool Center
         {
             get { return center; }

@@ -266,6 +266,26 @@ namespace XxxR
             }
         }
 
+        /// <summary>
+        /// Adds a prop with its default value (oCyN) for each given name that has none yet;
+        /// existing props and their overridden state are left as they are; b marks the new ones
+        /// overridden (build B's Vrr4.GroupElement.AddDefaultProps). The id 407902 is B's 407824
+        /// + 78, as every pinned pair around it (B's 407754, 407854, 407894, 407992 -> 407832,
+        /// 407932, 407972, 408070 here), and HxxX.lxxp writes it at its own default-prop site.
+        /// </summary>
+        public void rmWF(IEnumerable<PName> a, bool b = false)
+        {
+            foreach (PName name in a)
+            {
+                if (this[name] == null)
+                {
+                    PropertyValue d = PropertyValue.Create(name, oCyN(name), wxDc.FxDB.bJku(407902) + Name);
+                    d.Overridden = b;
+                    CmW5(d);
+                }
+            }
+        }
+
         /// <summary>A null source applies nothing and returns false.</summary>
         public bool AmWY(jxx6 a, bool b = true, bool c = false)
         {

@@ -6,6 +6,23 @@ namespace qio {
 	public class ViY : YMd.CMx {
 		private readonly xic.OiB editor;
 
+		/// <summary>
+		/// Action page of the set-repeater-to-data-set action, laid out as C's other pages on
+		/// YMd.CMx (Ci1.fi5, DiP.pil): tree rows built by hM29, one xic.OiB editor (B's twin
+		/// umD.amI hosts its Amt the same way) loaded with the selected row on each update. B sets
+		/// no caption here, so the page has none.
+		/// </summary>
+		public ViY(pJE.tJh diagram, IxAction action, hdw.Xdn client) : base(client, diagram, action, hM29) {
+			VxDz.txDm.oWct5B();
+			editor = new xic.OiB();
+			HMI9.AddControl(editor, true);
+		}
+
+		protected override void UpdateEditors() {
+			ShowAction((RepeaterDataSetActionViewModels.SetRepeaterToDataSetActionViewModel)(object)uMIE().GetSelectedItem());
+			base.UpdateEditors();
+		}
+
 		private void OnChanged(object a, EventArgs b) {
 		}
 

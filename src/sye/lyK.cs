@@ -16,6 +16,30 @@ namespace sye {
 		private bool updating = false;
 		private readonly System.Collections.Generic.Dictionary<CF6.oFZ, Quaratia.DocumentModel.Expressions.Expr> expressionCache = new System.Collections.Generic.Dictionary<CF6.oFZ, Quaratia.DocumentModel.Expressions.Expr>();
 
+		/// <summary>
+		/// No version of this constructor is left (A's DN53.VN5Y and the readable
+		/// SetFunctionSubInspector have none); it is built as A's FNCF.SetVariableValueEditor,
+		/// which says it is "built like the generic set-function editor" (C's yb2.Gb9): the target
+		/// tree rows come from QMDu, the widget picker is made for the client and tied to the page,
+		/// and the value editor reads expressions on the page through it and reports its edits to
+		/// OnValueChanged (the handler Dispose unhooks).
+		/// </summary>
+		public lyK(hdw.Xdn client, pJE.tJh diagram, Quaratia.DocumentModel.Interaction.IxActionSetFunction action)
+			: base(client, diagram, action, QMDu) {
+			this.client = client;
+			editorContext = diagram;
+
+			EGw.qGn picker = new EGw.qGn(client);
+			picker.lhwc(diagram);
+			targetPicker = picker;
+
+			aGz.cGm editor = new aGz.cGm(diagram.PageFragment, client, false, true, false, null);
+			editor.SetExpressionContext(targetPicker);
+			valueEditor = editor;
+			valueEditor.ValueChanged += new System.EventHandler(this.OnValueChanged);
+			HMI9.AddControl(valueEditor, true);
+		}
+
 		public override void Dispose() {
 			// Unsubscribe first so a value change raised while tearing down does not write back
 			// into the action.

@@ -9,6 +9,42 @@ namespace yb2
 {
 	public class Gb9 : Tto.JnPProvider
 	{
+		/// <summary>
+		/// Ported from build A's twin FNCF.SetVariableValueEditor: the widget context is tied to
+		/// the page first, the layout is built, then the value editor (disabled until an entry is
+		/// chosen) reads expressions on the page with that context, and the list is filled with
+		/// every global variable. A's nO94 is C's SetActive (as in LoadItem), its IgM8/Jgqc are the
+		/// ValueChanged/EditorActivated events Dispose unhooks, and its tree's LKI/RKb are wQx's
+		/// nVv/AddUpdatedHandler (the same second and last of the seven tree events).
+		/// </summary>
+		public Gb9(hdw.Xdn client, pJE.tJh owner, IxActionSetFunction function)
+		{
+			VxDz.txDm.oWct5B();
+			this.client = client;
+			BMln = owner;
+			SMlU = function;
+
+			EGw.qGn context = new EGw.qGn(client);
+			context.lhwc(owner);
+			editorContext = context;
+
+			BuildLayout();
+
+			aGz.cGm editor = new aGz.cGm(owner.PageFragment, client, false, true, false, null);
+			editor.SetActive(false);
+			editor.SetExpressionContext(editorContext);
+			valueEditor = editor;
+			valueEditor.ValueChanged += new EventHandler(OnValueEdited);
+			valueEditor.EditorActivated += new EventHandler(OnVariablesChanged);
+			valuePanel.AddControl(valueEditor, true);
+
+			variableList = new vW8(this);
+			variableList.nVv(new EventHandler(OnListSelectionChanged));
+			variableList.AddUpdatedHandler(new EventHandler(OnListItemsChanged));
+			listView.Content = variableList;
+			variableList.vyNW(client.rCA5().GlobalVariableSet.YsjD());
+		}
+
 		private void BuildLayout()
 		{
 			global::MelsaVan.Models.Grid.GridTrackSizeList mainGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();

@@ -186,7 +186,7 @@ namespace Quaratia.Types.Repositorydef
         protected static void AddDefaultStyle(XxxR.jxx6 style, Jr9.brh<Quaratia.Constants.PName> dict, bool isTextStyle = false)
         {
             style.omBQ = true;
-            style.SmWH(dict);
+            style.KeepProps(dict);
             style.rmWF(dict, isTextStyle);
         }
 
