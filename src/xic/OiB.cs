@@ -13,6 +13,18 @@ namespace xic {
         private readonly List<CF6.oFZ> columns;
         private RepeaterDataSetActionViewModels.SetRepeaterToDataSetActionViewModel action;
 
+        /// <summary>
+        /// Starts the column list empty and builds the layout. A's twin
+        /// RepeaterActions.Controls.RepeaterDataSetLinkControl (same texts at A 188846/188900,
+        /// C = A - 4066) lost its constructor too; what it filled the list with is not known, so
+        /// nothing adds columns here and switching the toggle off needs a filled list.
+        /// </summary>
+        public OiB() {
+            VxDz.txDm.oWct5B();
+            columns = new List<CF6.oFZ>();
+            BuildLayout();
+        }
+
         private void BuildLayout() {
             VnM.jni layout = new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
             layout.Margin = new global::Quaratia.RectD(10d, 0d, 10d, 0d);

@@ -1,0 +1,46 @@
+using Quaratia.DocumentModel.Interaction;
+using Quaratia.Platform;
+
+namespace DbP
+{
+    /// <summary>
+    /// Action page of a raised fire-events action (C's type id 62108 with Raised set; Ebc.hbB
+    /// makes it where A's tNDH.CaseEditorDialog makes wN7n.JN7v). Build C's port of A's JN7v:
+    /// A's base FNaU.aNa1 is JbL.sbj, WUWq.GridDefinition is GridTrackSizeList (iUWR/bUWD are
+    /// Oshq/nshJ, PUWI/VUWy are OneProportion/Fit), nUd5.yUdP is V0H.TextLabel (NUmr is evr9),
+    /// vOFS is AddControl.
+    /// The caption id is A's 183488 - 4108: the pinned pairs on either side run at A - 4108, below
+    /// it A's UN7h.LN7m 183448 -> C's ebr.NbI 179340 (and A's gNk7.PNkk 183060..183352 -> C's
+    /// Hbg.AbU 178952..179244), above it A's zN74.qN75 183764 -> C's GbF.JbJ 179656 and the case
+    /// editor's own 183784 -> 179676 onwards.
+    /// Left out: A's second row, the raised-event list xNdn.uNdv(client, true) loaded with an
+    /// rgHl.ngHK row; no build C file holds uNdv's twin. Once it exists, the row is C's PTR.lT6
+    /// with Hyl9(diagram.Vmsi()) (A's ycJF(FORD())), DiagramObject =
+    /// Wej.keC.fyZM(action.Vmsi()) (A's kcJS.mcJZ.fcJl, declared there as CreatePageObject) and
+    /// Action = action, handed to the list by KtpZ (A's Rgc0), and the list goes in the second
+    /// row. A's never-assigned static instance field and its two accessors are left out too.
+    /// </summary>
+    public class fbl : JbL.sbj
+    {
+        public fbl(hdw.Xdn client, pJE.tJh diagram, IxFireEventsAction action)
+        {
+            VxDz.txDm.oWct5B();
+            global::MelsaVan.Models.Grid.GridTrackSizeList grid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
+            grid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[]
+            {
+                global::MelsaVan.Models.Grid.GridTrackSize.OneProportion
+            });
+            // The second row, 100 high, is where A puts the raised-event list (left out, see
+            // above).
+            grid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[]
+            {
+                global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+                global::MelsaVan.Models.Grid.GridTrackSize.Fixed(100d, double.MinValue)
+            });
+            V0H.TextLabel name = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            name.evr9(hVv.VV2.DT1g(wxDc.FxDB.bJku(179380)), null, null);
+            grid.AddControl(name, true);
+            Content = grid;
+        }
+    }
+}
