@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using jHN;
-using pUC;
+using Numerics;
 
 namespace SHr
 {
@@ -20,10 +20,10 @@ namespace SHr
 		public gHy(Polynomial equation) : base(equation)
 		{
 			// Index 3 holds the cubic coefficient, down to index 0 for the constant.
-			this.a2Ip = equation.GetCoefficients()[3];
-			this.z2Iv = equation.GetCoefficients()[2];
-			this.t2IX = equation.GetCoefficients()[1];
-			this.g2IB = equation.GetCoefficients()[0];
+			this.a2Ip = equation.Coefficients()[3];
+			this.z2Iv = equation.Coefficients()[2];
+			this.t2IX = equation.Coefficients()[1];
+			this.g2IB = equation.Coefficients()[0];
 		}
 
 		public void b2EE()

@@ -10,13 +10,13 @@ namespace TUz
 
 		private double t2IX;
 
-        public cUl(pUC.Polynomial equation) : base(equation)
+        public cUl(Numerics.Polynomial equation) : base(equation)
         {
 			// Coefficients are read from highest degree down: index 2 is the squared term, 1 the
 			// linear term, 0 the constant.
-			this.a2Ip = equation.GetCoefficients()[2];
-			this.z2Iv = equation.GetCoefficients()[1];
-			this.t2IX = equation.GetCoefficients()[0];
+			this.a2Ip = equation.Coefficients()[2];
+			this.z2Iv = equation.Coefficients()[1];
+			this.t2IX = equation.Coefficients()[0];
 		}
 
 		public void y2EI()

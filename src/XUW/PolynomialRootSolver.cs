@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using pUC;
+using Numerics;
 
 namespace XUW
 {

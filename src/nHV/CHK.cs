@@ -10,7 +10,7 @@ namespace nHV
         public readonly double R2E4;
         public CHK(jHN.jHe value)
         {
-			this.F2EJ = Math.Sqrt(pUC.Polynomial.Square(value.a2ES) + pUC.Polynomial.Square(value.J2E5));
+			this.F2EJ = Math.Sqrt(Numerics.Polynomial.Square(value.a2ES) + Numerics.Polynomial.Square(value.J2E5));
 			// Atan2 keeps the angle in (−π, π], with the quadrant taken from the signs of both
 			// parts.
 			this.R2E4 = Math.Atan2(value.J2E5, value.a2ES);
