@@ -1,6 +1,6 @@
 namespace BLBX
 {
-	using gLYl;
+	using IxKf;
 	using QL3m;
 	
 	/// <summary>

@@ -3,8 +3,8 @@ namespace UAAY {
         /// <summary>
         /// Properties is separate from the data returned by fAAE and is never set here.
         /// </summary>
-        private readonly qOZB.iOZi data; public qOZB.iOZi fAAE() => data; public qOZB.iOZi Properties { get; set; }
-        protected VAAB() => data = new qOZB.iOZi();
-        public VAAB(qOZB.iOZi properties) => data = properties;
+        private readonly CmB.kmo data; public CmB.kmo fAAE() => data; public CmB.kmo Properties { get; set; }
+        protected VAAB() => data = new CmB.kmo();
+        public VAAB(CmB.kmo properties) => data = properties;
     }
 }
