@@ -2,8 +2,8 @@ using Quaratia.DocumentModel.Interaction;
 
 namespace wTM;
 
-// The action types of fTi.CreateEditor whose panels are lost in build C (yyT.dyG, iib.uiR,
-// DbP.fbl) or have no constructor yet (sye.lyK, qio.ViY).
+// The action types of fTi.CreateEditor whose panels are lost in build C (DbP.fbl) or have no
+// constructor yet (sye.lyK, qio.ViY); yyT.dyG and iib.uiR are ports of their build A/B twins.
 public partial class fTi
 {
     partial void CreateLostEditor(string typeName)
