@@ -106,7 +106,7 @@ namespace yr1
         {
             // The shorter rgb form is used only when fully opaque.
             if (A != 255)
-                return $"rgba({R}, {G}, {B}, {A})";
+                return FormattableString.Invariant($"rgba({R}, {G}, {B}, {A / 255.0})");
             return $"rgb({R}, {G}, {B})";
         }
 
