@@ -14,11 +14,13 @@ namespace wxsG
         private readonly global::Events.WeakEvent<Bxsq.vxs7> packageRemovedHandlers = new global::Events.WeakEvent<Bxsq.vxs7>();
 
         /// <summary>
-        /// Stores a new info for the package, replacing any info held for the same id.
+        /// Stores a new info for the package, replacing any info held for the same id; a master's
+        /// info (type bJku(2338)) is a czA.DzH, which also keeps the master's mode (readable twin:
+        /// AbstractDomain.PackageUpdated).
         /// </summary>
         public vzf.wzO Am0W(Guid packageId, string type, string name)
         {
-            vzf.wzO info = new vzf.wzO(this, Guid.NewGuid());
+            vzf.wzO info = type == wxDc.FxDB.bJku(2338) ? new czA.DzH(this, Guid.NewGuid()) : new vzf.wzO(this, Guid.NewGuid());
             info.PackageId = packageId;
             info.Mmhd(type);
             info.QmhF(name);
