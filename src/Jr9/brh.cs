@@ -43,11 +43,21 @@ namespace Jr9
             }
         }
 
-        /// <summary>Adds every value of other to this set and returns this set.</summary>
+        /// <summary>Adds each of the values; values the set already holds change nothing.</summary>
+        public void Add(IEnumerable<T> items)
+        {
+            UnionWith(items);
+        }
+
+        /// <summary>
+        /// A new set of the values of this set that other does not hold (build A's PVPe.Difference,
+        /// build B's IGt.V2uc); this set is left unchanged.
+        /// </summary>
         public brh<T> JTOa(IEnumerable<T> other)
         {
-            UnionWith(other);
-            return this;
+            brh<T> result = new brh<T>(this);
+            result.ExceptWith(other);
+            return result;
         }
 
         /// <summary>A new set of the values that this set and other both hold.</summary>

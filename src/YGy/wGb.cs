@@ -274,7 +274,7 @@ namespace YGy
 				IEnumerable<Quaratia.Platform.ObjectPersistanceContext.IxStyleState> collection;
 				if(wGb.Ytp4.TryGetValue(key,out collection))
 				{
-					availableStates.JTOa(collection);
+					availableStates.Add(collection);
 				}
 			}
 			// The add button's visibility must be worked out after availableStates has been

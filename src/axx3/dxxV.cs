@@ -49,7 +49,7 @@ namespace axx3
         public void xmRC(IEnumerable<HxxX.lxxp> styles)
         {
             HmRE().Clear();
-            HmRE().JTOa(zgc.Select<HxxX.lxxp, Guid>(styles, style => style.Id));
+            HmRE().Add(zgc.Select<HxxX.lxxp, Guid>(styles, style => style.Id));
         }
     }
 }

@@ -663,9 +663,9 @@ namespace ets
       {
         try
         {
-          logins.JTOa(IVT.HVG.TTxn(AppRuntime.AppHost.Storage.DCY1()));
-          logins.JTOa(IVT.HVG.TTxn(System.IO.Path.Combine(AppRuntime.AppHost.Services.WClC(), wxDc.FxDB.bJku(253318))));
-          logins.JTOa(IVT.HVG.TTxn(System.IO.Path.Combine(AppRuntime.AppHost.Services.WClC(), wxDc.FxDB.bJku(4142))));
+          logins.Add(IVT.HVG.TTxn(AppRuntime.AppHost.Storage.DCY1()));
+          logins.Add(IVT.HVG.TTxn(System.IO.Path.Combine(AppRuntime.AppHost.Services.WClC(), wxDc.FxDB.bJku(253318))));
+          logins.Add(IVT.HVG.TTxn(System.IO.Path.Combine(AppRuntime.AppHost.Services.WClC(), wxDc.FxDB.bJku(4142))));
           // When this branch runs, three more values are added and the result is limited to 20
           // items. If any step throws, the plain list built above is returned instead.
           return Wgh.zgc.YT4w<string>(IVT.HVG.BTxr(logins), 20L);

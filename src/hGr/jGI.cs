@@ -363,7 +363,7 @@ namespace hGr
                 // with true, and an empty input leaves both sets empty.
                 if (Wgh.zgc.Count((object)value) == 1)
                 {
-                    expandedWidgets.JTOa(value);
+                    expandedWidgets.Add(value);
                 }
                 else
                 {

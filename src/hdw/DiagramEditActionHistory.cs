@@ -135,7 +135,7 @@ namespace hdw
 			}
 			if (targetDesign is AXa.EXu || targetDesign is QKn.LKf || G2e.a2K.AviT(((AXq.IX7)targetDesign).FCMQ()))
 			{
-				this.TiK.JTOa(Wgh.zgc.mTq7<gzw.qzn>(changes.EditedOuterObjects));
+				this.TiK.Add((IEnumerable<gzw.qzn>)Wgh.zgc.mTq7<gzw.qzn>(changes.EditedOuterObjects));
 				this.TiK.Add(this.Editor.GetActiveDiagram().Vmsi());
 			}
 			this.JxG(true);

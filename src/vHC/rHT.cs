@@ -414,7 +414,7 @@ namespace vHC {
                     return this.IsAttached(w, winRect, border) && !alreadyFound.Contains(w);
                 }).ToList<Prototyping.Windows.IToolWindow>();
                 if (list.Count > 0) {
-                    alreadyFound.JTOa(list);
+                    alreadyFound.Add(list);
                     foreach (var win in list) {
                         // The recursion follows only right and bottom neighbours. alreadyFound
                         // stops cycles and repeats.
