@@ -458,9 +458,12 @@ namespace eVaz
             return source.GroupBy(item => keySelector(item)).Select(group => (sVPy.lVPc<TKey, T>)new Grouping<TKey, T>(group.Key, group.ToList()));
         }
 
+        /// <summary>
+        /// A new list of the items; a null source gives an empty list (build B's j2ek), e.g. no repeater ids.
+        /// </summary>
         public static List<T> QVDO<T>(IEnumerable<T> source)
         {
-            return new List<T>(source);
+            return source == null ? new List<T>() : new List<T>(source);
         }
 
         public static void QV6r<TKey, TValue>(IDictionary<TKey, TValue> dictionary, IEnumerable<KeyValuePair<TKey, TValue>> pairs)
@@ -762,11 +765,12 @@ namespace eVaz
         }
 
         /// <summary>
-        /// Each formatted item followed by the separator; the last separator is left for the caller to trim.
+        /// The prefix followed by each formatted item, with no separator (build B's e2eC); a formatter that
+        /// ends its items with a separator leaves the last one for the caller to trim.
         /// </summary>
-        public static string QVCY<T>(IEnumerable<T> source, string separator, gVah<T, string> formatter)
+        public static string QVCY<T>(IEnumerable<T> source, string prefix, gVah<T, string> formatter)
         {
-            return string.Concat(source.Select(item => formatter(item) + separator));
+            return prefix + string.Concat(source.Select(item => formatter(item)));
         }
 
         public static Dictionary<TKey, T> aVR0<T, TKey>(IEnumerable<T> source, gVah<T, TKey> keySelector)
@@ -787,18 +791,24 @@ namespace eVaz
         }
 
         /// <summary>
-        /// A new list with the items last to first.
+        /// A new list of the items in ascending order (build B's N2eA; List.Sort, so not stable), e.g. selected
+        /// row indices or the keys of a pair table.
         /// </summary>
         public static List<T> pVDM<T>(IEnumerable<T> source)
         {
             List<T> list = new List<T>(source);
-            list.Reverse();
+            list.Sort();
             return list;
         }
 
+        /// <summary>
+        /// The items last to first, e.g. rollback of edits in reverse commit order.
+        /// </summary>
         public static IEnumerable<T> XVRw<T>(IEnumerable<T> source)
         {
-            return pVDM(source);
+            List<T> list = new List<T>(source);
+            list.Reverse();
+            return list;
         }
 
         public static List<T> nVDP<T>(T item)
