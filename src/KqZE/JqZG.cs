@@ -4,8 +4,9 @@
 // automaton is rebuilt here from what Lexer.token does with each of its 28 rules:
 //   0 blanks and tabs, 1 a line break (both skipped), 2 digits (int.Parse), 3 digits '.' digits
 //   (double.Parse), 4 true | false (bool.Parse), 5 a string in double or single quotes (kept with
-//   its quotes), 6 a name [A-Za-z_][A-Za-z0-9_]*, 7 and 8 (VARIABLE, GLOBAL): no written form
-//   survives, so no input reaches them here; 9-26 + - * / % == != <= < >= > && || ! ( ) . , ;
+//   its quotes; a backslash escapes the character after it), 6 a name [A-Za-z_][A-Za-z0-9_]*,
+//   7 and 8 (VARIABLE, GLOBAL): no written form survives, so no input reaches them here; 9-26
+//   + - * / % == != <= < >= > && || ! ( ) . , ;
 //   27 end of input.
 using System.Diagnostics;
 using FSharp.Text.Lexing;
@@ -40,8 +41,9 @@ namespace KqZE
             // States: 0 start, 1 blanks, 2 line break, 3 int, 4 int '.', 5 float, 6 name,
             // 7-10 "t" "tr" "tru" "true", 11-15 "f" "fa" "fal" "fals" "false", 16 in "..", 17 "..",
             // 18 in '..', 19 '..', 20 '=', 21 '==', 22 '!', 23 '!=', 24 '<', 25 '<=', 26 '>',
-            // 27 '>=', 28 '&', 29 '&&', 30 '|', 31 '||', 32-40 + - * / % ( ) . , and 41 end.
-            ushort[] accept = { None, 0, 1, 2, None, 3, 6, 6, 6, 6, 4, 6, 6, 6, 6, 4, None, 5, None, 5, None, 14, 22, 15, 17, 16, 19, 18, None, 20, None, 21, 9, 10, 11, 12, 13, 23, 24, 25, 26, 27 };
+            // 27 '>=', 28 '&', 29 '&&', 30 '|', 31 '||', 32-40 + - * / % ( ) . , and 41 end, 42 and 43
+            // a backslash in ".." and in '..'.
+            ushort[] accept = { None, 0, 1, 2, None, 3, 6, 6, 6, 6, 4, 6, 6, 6, 6, 4, None, 5, None, 5, None, 14, 22, 15, 17, 16, 19, 18, None, 20, None, 21, 9, 10, 11, 12, 13, 23, 24, 25, 26, 27, None, None };
             ushort[][] trans = new ushort[accept.Length][];
             for (int i = 0; i < trans.Length; i++)
             {
@@ -82,11 +84,16 @@ namespace KqZE
             Set(trans[12], "l", 13);
             Set(trans[13], "s", 14);
             Set(trans[14], "e", 15);
-            // Strings: anything up to the closing quote of the same kind.
+            // Strings: anything up to the closing quote of the same kind. A backslash takes the next
+            // character in whatever it is, so an escaped quote (which String resolves) does not end it.
             Fill(trans[16], 16);
             Set(trans[16], "\"", 17);
+            Set(trans[16], "\\", 42);
+            Fill(trans[42], 16);
             Fill(trans[18], 18);
             Set(trans[18], "'", 19);
+            Set(trans[18], "\\", 43);
+            Fill(trans[43], 18);
             Set(trans[20], "=", 21);
             Set(trans[22], "=", 23);
             Set(trans[24], "=", 25);
