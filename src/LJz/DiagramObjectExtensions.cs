@@ -327,7 +327,7 @@ namespace LJz
         }
 
         public static IEnumerable<oJ2> WhereType<T>(this IEnumerable<oJ2> objects) where T : oJ2 {
-            return zgc.STue(objects, typeof(T));
+            return zgc.bTuF(objects, obj => obj is T);
         }
 
         public static IEnumerable<oJ2> NotContained(this IEnumerable<oJ2> objects) {

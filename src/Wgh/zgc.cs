@@ -188,12 +188,15 @@ namespace Wgh
             }
         }
 
-        /// <summary>The items whose runtime type is the given type or derives from it.</summary>
+        /// <summary>
+        /// The items that are not of the given type (NotOfType, as build A's mVap and build B's jHD
+        /// have it); null items are kept.
+        /// </summary>
         public static IEnumerable<T> STue<T>(IEnumerable<T> source, Type type)
         {
             foreach (T item in source)
             {
-                if (item != null && type.IsInstanceOfType(item))
+                if (!type.IsInstanceOfType(item))
                 {
                     yield return item;
                 }
@@ -1292,17 +1295,21 @@ namespace Wgh
             return RTqu(source);
         }
 
-        /// <summary>The first item that passes the test, or the default value.</summary>
+        /// <summary>
+        /// The last item that passes the test, or the default value (LastOrDefault with a test;
+        /// the docking callers take the first match on the left and this, the last, on the right).
+        /// </summary>
         public static T STqQ<T>(IEnumerable<T> source, igb<T, bool> predicate)
         {
+            T last = default(T);
             foreach (T item in source)
             {
                 if (predicate(item))
                 {
-                    return item;
+                    last = item;
                 }
             }
-            return default(T);
+            return last;
         }
 
         /// <summary>The index of the first item equal to the value, or -1.</summary>

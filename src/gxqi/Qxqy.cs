@@ -423,7 +423,8 @@ namespace gxqi
         /// <summary>
         /// Left and top are rounded down and right and bottom up (values already within 1e-05 of
         /// a whole number stay), then width and height are worked out again from the edges. With
-        /// pad, each edge that lands on an even number moves one unit outward.
+        /// pad, each edge that lands on an odd number moves one unit outward (build A's
+        /// Geometry.Rect.ToPixelBounds tests the edges with its IsOdd, XVuG.zVuS).
         /// </summary>
         public Qxqy lWMF(bool pad = false)
         {
@@ -433,19 +434,19 @@ namespace gxqi
             double bottom = CeilingPixel(Bottom);
             if (pad)
             {
-                if (global::Shared.Numerics.NumberExtensions.IsEven(left))
+                if (global::Shared.Numerics.NumberExtensions.IsOdd(left))
                 {
                     left = left - 1d;
                 }
-                if (global::Shared.Numerics.NumberExtensions.IsEven(top))
+                if (global::Shared.Numerics.NumberExtensions.IsOdd(top))
                 {
                     top = top - 1d;
                 }
-                if (global::Shared.Numerics.NumberExtensions.IsEven(right))
+                if (global::Shared.Numerics.NumberExtensions.IsOdd(right))
                 {
                     right = right + 1d;
                 }
-                if (global::Shared.Numerics.NumberExtensions.IsEven(bottom))
+                if (global::Shared.Numerics.NumberExtensions.IsOdd(bottom))
                 {
                     bottom = bottom + 1d;
                 }

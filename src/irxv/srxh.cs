@@ -52,8 +52,8 @@ namespace irxv
         /// <summary>True when either coordinate is NaN.</summary>
         public bool jcjQ() => double.IsNaN(X) || double.IsNaN(Y);
 
-        /// <summary>True for the zero vector.</summary>
-        public bool Ncjx() => X == 0d && Y == 0d;
+        /// <summary>True for the zero vector, each axis within 1E-05 (the other builds' Vector2D.IsZero).</summary>
+        public bool Ncjx() => this == BcjK;
 
         /// <summary>Squared length.</summary>
         public double Vcji() => X * X + Y * Y;
@@ -82,10 +82,10 @@ namespace irxv
         public string xcju() => "(" + X.ToString(CultureInfo.InvariantCulture) + ", " + Y.ToString(CultureInfo.InvariantCulture) + ")";
 
         /// <summary>
-        /// The perpendicular of the same length: turned a quarter clockwise on the screen, or
-        /// counter-clockwise when neg is true.
+        /// The perpendicular of the same length: (-Y, X) when neg is true, (Y, -X) otherwise, as
+        /// the other builds' Vector2D.Perpendicular(counterClockwise) gives it.
         /// </summary>
-        public srxh IcjR(bool neg) => neg ? new srxh(Y, -X) : new srxh(-Y, X);
+        public srxh IcjR(bool neg) => neg ? new srxh(-Y, X) : new srxh(Y, -X);
 
         /// <summary>A copy of the point.</summary>
         public srxh Bcj1() => new srxh(X, Y);
@@ -93,17 +93,13 @@ namespace irxv
         /// <summary>The vector as a size (width X, height Y).</summary>
         public xrnm.wrnp qcjG() => new xrnm.wrnp(X, Y);
 
-        /// <summary>True when the two vectors are parallel: their cross product, taken on unit
-        /// vectors, is within tolerance.</summary>
+        /// <summary>True when the two vectors are parallel: the squared sine of their angle (cross
+        /// squared over both squared lengths) is under tolerance, as the other builds'
+        /// Vector2D.IsParallelTo has it.</summary>
         public bool bcjS(srxh v, double tolerance)
         {
-            double a = VcjF();
-            double b = v.VcjF();
-            if (a == 0d || b == 0d)
-            {
-                return true;
-            }
-            return Math.Abs((X * v.Y - Y * v.X) / (a * b)) <= tolerance;
+            double cross = X * v.Y - Y * v.X;
+            return cross * cross / (Vcji() * v.Vcji()) < tolerance;
         }
 
         /// <summary>Cross product (the z of the 3D cross product).</summary>
@@ -124,14 +120,14 @@ namespace irxv
         public srxh Ccr8(DrxM.prxs r) => new srxh(Math.Min(Math.Max(X, r.Left), r.Right), Math.Min(Math.Max(Y, r.Top), r.Bottom));
 
         /// <summary>
-        /// A square of the given side next to this point: on the side(s) that position names
-        /// (Right puts it right of the point, Left left of it), centred on an axis it names no side
-        /// of.
+        /// A square of the given side whose point named by position (as the rect indexer names
+        /// it) lands on this point, as the other builds' Vector2D.SquareAt does: BottomRight puts
+        /// the square above and left of the point, Center centres it.
         /// </summary>
         public DrxM.prxs Qcj2(double size, Position position)
         {
-            double x = (position & Position.Right) != 0 ? X : (position & Position.Left) != 0 ? X - size : X - size / 2d;
-            double y = (position & Position.Bottom) != 0 ? Y : (position & Position.Top) != 0 ? Y - size : Y - size / 2d;
+            double x = (position & Position.Right) != 0 ? X - size : (position & Position.Left) != 0 ? X : X - size / 2d;
+            double y = (position & Position.Bottom) != 0 ? Y - size : (position & Position.Top) != 0 ? Y : Y - size / 2d;
             return new DrxM.prxs(x, y, size, size);
         }
 
@@ -181,7 +177,8 @@ namespace irxv
         public static srxh operator *(srxh a, xrnm.wrnp s) => new srxh(a.X * s.Width, a.Y * s.Height);
         public static srxh operator /(srxh a, xrnm.wrnp s) => new srxh(a.X / s.Width, a.Y / s.Height);
 
-        public static bool operator ==(srxh a, srxh b) => a.X == b.X && a.Y == b.Y;
+        /// <summary>Each axis within 1E-05, as the other builds' Vector2D == compares.</summary>
+        public static bool operator ==(srxh a, srxh b) => Math.Abs(a.X - b.X) < 1E-05 && Math.Abs(a.Y - b.Y) < 1E-05;
         public static bool operator !=(srxh a, srxh b) => !(a == b);
 
         public static explicit operator srxh(ValueTuple<double, double> t) => new srxh(t.Item1, t.Item2);
