@@ -53,10 +53,13 @@ namespace FHt
             return Enumerable.Cast<T>(source);
         }
 
-        /// <summary>The items that are instances of the type.</summary>
+        /// <summary>
+        /// The items that are not instances of the type (the callers skip border handles, drop folder
+        /// ids; jHD.3's abc closure is the same filter for a list of types).
+        /// </summary>
         public static IEnumerable<T> Y2Eo<T>(this IEnumerable<T> source, Type type)
         {
-            return Enumerable.Where(source, item => type.IsInstanceOfType(item));
+            return Enumerable.Where(source, item => !type.IsInstanceOfType(item));
         }
 
         public static bool F2en<T>(this IEnumerable<T> source)
@@ -148,9 +151,13 @@ namespace FHt
             return Enumerable.FirstOrDefault(source, item => predicate(item));
         }
 
+        /// <summary>
+        /// The last item the predicate accepts, or the default (reF.Je1 takes the first matching column
+        /// on the left with i2e2 and the last on the right with this).
+        /// </summary>
         public static T j2ei<T>(this IEnumerable<T> source, wHn<T> predicate)
         {
-            return Enumerable.FirstOrDefault(source, item => predicate(item));
+            return Enumerable.LastOrDefault(source, item => predicate(item));
         }
 
         /// <summary>The index of the first item the predicate accepts, or -1.</summary>
