@@ -31,10 +31,22 @@ namespace CmB
 
         public void Add(string key, QxsL.kxsj val) { this.CszB(key, val); }
 
+        /// <summary>
+        /// A string key value is looked up under its string form, so the keys dsz8 gives back
+        /// find entries stored through the string overloads (as build B's PersistMap.GetValue).
+        /// </summary>
         public QxsL.kxsj aszJ(uxsR.yxs6 key)
         {
             QxsL.kxsj ret;
-            this.values.TryGetValue(key, out ret);
+            Scalars.ScalarValue scalar = key as Scalars.ScalarValue;
+            if (scalar == null || scalar.Type != Quaratia.Platform.ObjectPersistanceContext.ScalarType.String)
+            {
+                this.values.TryGetValue(key, out ret);
+            }
+            else
+            {
+                this.values.TryGetValue((string)key, out ret);
+            }
             return ret;
         }
 
