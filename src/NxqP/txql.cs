@@ -76,14 +76,14 @@ namespace NxqP
         }
 
         /// <summary>
-        /// Scales the perpendicular of l to length dist; neg picks the side. A zero-length l
+        /// Scales the perpendicular of l to length dist; neg picks the side, counter-clockwise
+        /// (the side an arc's offset with the same flag takes) when true. A zero-length l
         /// divides by zero.
         /// </summary>
         private static vxqL Normal(vxqL l, double dist, bool neg)
         {
             double length = l.Length();
-            vxqL perpendicular = neg ? new vxqL(l.Y, -l.X) : new vxqL(-l.Y, l.X);
-            return perpendicular * (dist / length);
+            return l.Perpendicular(neg) * (dist / length);
         }
 
         public override PathDataType hChM()
@@ -131,7 +131,9 @@ namespace NxqP
             matrix.SetM21(p2.Y);
             matrix.SetM22(q2.Y);
             global::Geometry.AffineTransform inverse = matrix.Invert();
-            bool singular = inverse.HasInvalidComponent();
+            // Invert gives the all-zero AffineTransform.Undefined for a singular matrix, which has
+            // no invalid component, so the matrix itself is asked as well.
+            bool singular = inverse.HasInvalidComponent() || matrix.IsSingular();
             // Near-parallel (singular or parallel within 0.0001) inputs are handled here unless
             // force is set; force goes straight to the inverse even when it is singular.
             if (!force && (singular || p2.IsParallelTo(q2, 0.0001)))

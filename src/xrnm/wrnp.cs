@@ -24,14 +24,15 @@ namespace xrnm
         /// <summary>The unit size, the smallest size an interactive rect is given.</summary>
         public static readonly wrnp qcIZ = new wrnp(1d, 1d);
 
-        /// <summary>The floor size used where a size must stay visible.</summary>
-        public static readonly wrnp HcIP = new wrnp(1d, 1d);
+        /// <summary>Ten by ten: the size a new element gets when none is given, and the floor used
+        /// where a size must stay visible (build A: Size2D.Ten).</summary>
+        public static readonly wrnp HcIP = new wrnp(10d, 10d);
 
         /// <summary>The empty size: no size set.</summary>
         public static readonly wrnp qcIW = new wrnp(double.NegativeInfinity, double.NegativeInfinity);
 
-        /// <summary>True for the empty size.</summary>
-        public bool IsEmpty() => Width < 0d || Height < 0d;
+        /// <summary>True for the empty size, and for a size with a zero or negative side.</summary>
+        public bool IsEmpty() => Width <= 0d || Height <= 0d;
 
         /// <summary>True for the empty size.</summary>
         public bool vcIx() => IsEmpty();
@@ -68,11 +69,12 @@ namespace xrnm
 
         public wrnp IcIE(int digits, MidpointRounding mode) => new wrnp(Math.Round(Width, digits, mode), Math.Round(Height, digits, mode));
 
-        /// <summary>Each side rounded up to a whole multiple of the grid's side.</summary>
+        /// <summary>Each side cut down to a whole multiple of the grid's side (build A: Size2D.Floor(Size2D),
+        /// build C: SizeD.Snap).</summary>
         public wrnp BcI1(wrnp grid)
         {
-            double w = grid.Width > 0d ? Math.Ceiling(Width / grid.Width) * grid.Width : Width;
-            double h = grid.Height > 0d ? Math.Ceiling(Height / grid.Height) * grid.Height : Height;
+            double w = grid.Width > 0d ? Width - Width % grid.Width : Width;
+            double h = grid.Height > 0d ? Height - Height % grid.Height : Height;
             return new wrnp(w, h);
         }
 
