@@ -72,11 +72,13 @@ namespace NU7
         /// <summary>The linear scale factor: the square root of the absolute determinant.</summary>
         public double k2ct() => Math.Sqrt(Math.Abs(m11 * m22 - m12 * m21));
 
-        /// <summary>The inverse; a singular matrix gives NaN parts.</summary>
+        /// <summary>The inverse; a singular or nearly singular matrix gives NaN parts, with the
+        /// tolerance of Geometry.Matrix.IsSingular (scaled by the squared size of the parts).</summary>
         public LU5 D2c8()
         {
             double det = m11 * m22 - m12 * m21;
-            if (det == 0d)
+            double cutoff = (m11 * m11 + m22 * m22 + m12 * m12 + m21 * m21) / 100000d;
+            if (det == 0d || Math.Abs(det) < cutoff && det < 0.01d)
             {
                 return O2Id;
             }

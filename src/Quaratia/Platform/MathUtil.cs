@@ -73,12 +73,13 @@ namespace Quaratia.Platform
         }
 
         /// <summary>
-        /// True for an odd whole number after rounding, so a 1 or 3 pixel line is odd and a
-        /// 2 pixel or 1.4 pixel one is not.
+        /// True when the remainder by 2 is within the tolerance of 1 (or -1 for a negative value),
+        /// so a 1 or 3 pixel line is odd and a 2 pixel or 1.4 pixel one is not.
         /// </summary>
         public static bool IsOdd(double a)
         {
-            return Math.Abs(Math.Round(a, MidpointRounding.AwayFromZero) % 2d) == 1d;
+            double remainder = a % 2d;
+            return IsOne(remainder) || IsOne(-remainder);
         }
 
         /// <summary>
