@@ -190,6 +190,12 @@ namespace pxsC
         {
         }
 
+        /// <summary>Ends the object's load once every package is read (build A's iOR0, B's pryg.EndLoad).</summary>
+        internal void EndLoad()
+        {
+            OnLoadComplete();
+        }
+
         /// <summary>True when other is an object with the same id.</summary>
         public bool SameObject(gxsT other)
         {

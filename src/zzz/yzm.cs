@@ -41,9 +41,12 @@ namespace zzz
         private void SetRootObject(pxsC.gxsT root)
         {
             rootObject = root;
-            if (root != null)
+            // The package id of a package root (build A's OwnerPackageId, B's ownerPackageId);
+            // any other root keeps the id read from the file.
+            var package = root as gzw.qzn;
+            if (package != null)
             {
-                rootObjectPackageId = root.EmsJ();
+                rootObjectPackageId = package.PackageId;
             }
         }
 
@@ -222,15 +225,17 @@ namespace zzz
         }
 
         /// <summary>
-        /// Detaches every object from its stored data: the other packages before the root, which
-        /// comes last, after everything that depends on it.
+        /// Ends every object's load (OnLoadComplete) and detaches it from its stored data: the
+        /// other packages before the root, which comes last, after everything that depends on it.
         /// </summary>
         public void ImMj()
         {
             foreach (var package in OtherPackages)
             {
+                package.VmwR().EndLoad();
                 package.VmwR().AttachStoredData(null);
             }
+            rootPackage.VmwR().EndLoad();
             rootPackage.VmwR().AttachStoredData(null);
         }
     }
