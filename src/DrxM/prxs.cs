@@ -207,23 +207,32 @@ namespace DrxM
         /// <summary>The rect grown outward to whole units.</summary>
         public prxs bc7r() => wcj8(false);
 
-        /// <summary>The rect snapped to whole units: shrunk inward when inward is true, grown
-        /// outward otherwise.</summary>
-        public prxs wcj8(bool inward)
+        /// <summary>The rect grown outward to whole units; with pad, an edge that lands on an odd
+        /// unit moves one more unit outward (build A's Geometry.Rect.ToPixelBounds(pad), which
+        /// build A's twin of LrK2.ErKC.hnVH calls as WA5K(true)).</summary>
+        public prxs wcj8(bool pad)
         {
             if (Kc7H())
             {
                 return this;
             }
-            double left = inward ? Math.Ceiling(Left) : Math.Floor(Left);
-            double top = inward ? Math.Ceiling(Top) : Math.Floor(Top);
-            double right = inward ? Math.Floor(Right) : Math.Ceiling(Right);
-            double bottom = inward ? Math.Floor(Bottom) : Math.Ceiling(Bottom);
+            double left = Math.Floor(Left);
+            double top = Math.Floor(Top);
+            double right = Math.Ceiling(Right);
+            double bottom = Math.Ceiling(Bottom);
+            if (pad)
+            {
+                left -= Math.Abs(left % 2d);
+                top -= Math.Abs(top % 2d);
+                right += Math.Abs(right % 2d);
+                bottom += Math.Abs(bottom % 2d);
+            }
             return new prxs(left, top, Math.Max(right - left, 0d), Math.Max(bottom - top, 0d));
         }
 
-        /// <summary>Location and size rounded to digits.</summary>
-        public prxs Vcjt(int digits) => new prxs(Math.Round(X, digits), Math.Round(Y, digits), Math.Round(Width, digits), Math.Round(Height, digits));
+        /// <summary>Location and size rounded to digits, halves away from zero (as build B's
+        /// MathExtensions.Round and build A's Geometry.Rect.Round do).</summary>
+        public prxs Vcjt(int digits) => new prxs(Math.Round(X, digits, MidpointRounding.AwayFromZero), Math.Round(Y, digits, MidpointRounding.AwayFromZero), Math.Round(Width, digits, MidpointRounding.AwayFromZero), Math.Round(Height, digits, MidpointRounding.AwayFromZero));
 
         /// <summary>Location and size rounded to digits.</summary>
         public prxs xcjz(int digits) => Vcjt(digits);
