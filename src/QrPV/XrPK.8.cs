@@ -8,11 +8,12 @@ namespace QrPV
 {
     /// <summary>
     /// The reductions of productions 15 to 37 and the token functions of the parser tables (see
-    /// DIKi, sIKu and uIK3), in the same order and with the same right-hand sides as build A's
-    /// parser (mqZo.TqZh): 15 subtract; 16 to 19 the multiplicative level; 20 to 23 the unary
-    /// level (operand is symbol 2; tags 7, 8 and 10 in production order, as Expressions.Ast names
+    /// DIKi, sIKu and uIK3), with the right-hand sides of those tables: 15 subtract; 16 to 19 the
+    /// multiplicative level; 20 to 23 the unary level (operand is symbol 2; MINUS, NOT and PLUS
+    /// build tags 9, 8 and 10, as build A's reductions for those tokens do and its evaluator reads
     /// them); 24 to 26 call, member access, atom; 27 to 34 the atoms (the three names, then int,
-    /// float, bool, string and the grouping); 35 to 37 the argument list, built right-recursively.
+    /// float, bool, string and the grouping, tag 7 as in build A); 35 to 37 the argument list,
+    /// built right-recursively.
     /// </summary>
     public abstract partial class XrPK
     {
@@ -24,8 +25,8 @@ namespace QrPV
         [Serializable] internal sealed class DrPI : FSharpFunc<IParseState, object> { internal DrPI() { Lraj.eraw.uYtZJ6(); } public override object Invoke(IParseState s) => Ursn.brsg.FIHO(In(s, 1), In(s, 3)); }
         [Serializable] internal sealed class QrPD : FSharpFunc<IParseState, object> { internal QrPD() { Lraj.eraw.uYtZJ6(); } public override object Invoke(IParseState s) => Ursn.brsg.bIHg(In(s, 1), In(s, 3)); }
         [Serializable] internal sealed class ErPt : FSharpFunc<IParseState, object> { internal ErPt() { Lraj.eraw.uYtZJ6(); } public override object Invoke(IParseState s) => In(s, 1); }
-        [Serializable] internal sealed class DrPL : FSharpFunc<IParseState, object> { internal DrPL() { Lraj.eraw.uYtZJ6(); } public override object Invoke(IParseState s) => Ursn.brsg.IIaB(In(s, 2)); }
-        [Serializable] internal sealed class WrPc : FSharpFunc<IParseState, object> { internal WrPc() { Lraj.eraw.uYtZJ6(); } public override object Invoke(IParseState s) => Ursn.brsg.cIaN(In(s, 2)); }
+        [Serializable] internal sealed class DrPL : FSharpFunc<IParseState, object> { internal DrPL() { Lraj.eraw.uYtZJ6(); } public override object Invoke(IParseState s) => Ursn.brsg.cIaN(In(s, 2)); }
+        [Serializable] internal sealed class WrPc : FSharpFunc<IParseState, object> { internal WrPc() { Lraj.eraw.uYtZJ6(); } public override object Invoke(IParseState s) => Ursn.brsg.IIaB(In(s, 2)); }
         [Serializable] internal sealed class yrP1 : FSharpFunc<IParseState, object> { internal yrP1() { Lraj.eraw.uYtZJ6(); } public override object Invoke(IParseState s) => Ursn.brsg.pIaC(In(s, 2)); }
         /// <summary>target DOT name LPAREN arguments RPAREN: a method call; then target DOT name.</summary>
         [Serializable] internal sealed class UrPF : FSharpFunc<IParseState, object> { internal UrPF() { Lraj.eraw.uYtZJ6(); } public override object Invoke(IParseState s) => Ursn.brsg.iIHJ(In(s, 1), (string)s.GetInput(3), (FSharpList<Ursn.brsg>)s.GetInput(5)); }
@@ -41,7 +42,7 @@ namespace QrPV
         [Serializable] internal sealed class qrPj : FSharpFunc<IParseState, object> { internal qrPj() { Lraj.eraw.uYtZJ6(); } public override object Invoke(IParseState s) => Ursn.brsg.GIaD((bool)s.GetInput(1)); }
         [Serializable] internal sealed class OrPl : FSharpFunc<IParseState, object> { internal OrPl() { Lraj.eraw.uYtZJ6(); } public override object Invoke(IParseState s) => Ursn.brsg.qIaW((string)s.GetInput(1)); }
 
-        /// <summary>LPAREN expr RPAREN: the grouping keeps its own node (tag 9, as in Expressions.Ast).</summary>
+        /// <summary>LPAREN expr RPAREN: the grouping keeps its own node (tag 7, as build A's grouping reduction builds it).</summary>
         [Serializable] internal sealed class trPz : FSharpFunc<IParseState, object> { internal trPz() { Lraj.eraw.uYtZJ6(); } public override object Invoke(IParseState s) => Ursn.brsg.eIav(In(s, 2)); }
         [Serializable] internal sealed class Xrsy : FSharpFunc<IParseState, object> { internal Xrsy() { Lraj.eraw.uYtZJ6(); } public override object Invoke(IParseState s) => FSharpList<Ursn.brsg>.Empty; }
         [Serializable] internal sealed class jrsr : FSharpFunc<IParseState, object> { internal jrsr() { Lraj.eraw.uYtZJ6(); } public override object Invoke(IParseState s) => FSharpList<Ursn.brsg>.Cons(In(s, 1), FSharpList<Ursn.brsg>.Empty); }
