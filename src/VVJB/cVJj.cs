@@ -3,8 +3,9 @@ using System.Collections.Generic;
 namespace VVJB
 {
     /// <summary>
-    /// Build A's dictionary: a plain hash map. Reading a missing key through the indexer throws,
-    /// as with Dictionary. Build B's twin is hdO.ydF.
+    /// Build A's dictionary: a hash map whose indexer reads a missing key as default(TValue), as
+    /// build B's twin hdO.ydF and the readable sPO.LPv do; build A's MultiMaps.MultiMap null-checks
+    /// map[key] before its first add.
     /// </summary>
     public class cVJj<TKey, TValue> : Dictionary<TKey, TValue>
     {
@@ -15,6 +16,16 @@ namespace VVJB
         /// <summary>Compares the keys with the given comparer.</summary>
         public cVJj(IEqualityComparer<TKey> comparer) : base(comparer)
         {
+        }
+
+        /// <summary>
+        /// Reading a missing key gives default(TValue) instead of throwing; setting adds or
+        /// overwrites.
+        /// </summary>
+        public new TValue this[TKey key]
+        {
+            get { TryGetValue(key, out TValue value); return value; }
+            set { base[key] = value; }
         }
     }
 }
