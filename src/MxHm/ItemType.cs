@@ -28,8 +28,10 @@ namespace MxHm
             Type = type;
         }
 
-        // Build C hides this name; the decoder id is not known, so the class name stands in.
-        public override string TypeName => nameof(ItemType);
+        // Build A's twin names its type ULf1(307402); placed by distance at bJku(299670), as the type
+        // names between the pinned pairs 307270 -> 299538 (Wxxr.ExxI) and 307448 -> 299716
+        // (AxHn.NamespaceManager) all sit at A - 7732.
+        public override string TypeName => wxDc.FxDB.bJku(299670);
 
         public DocumentDataType Type
         {

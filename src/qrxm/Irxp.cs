@@ -138,7 +138,7 @@ namespace qrxm
         /// <summary>
         /// A rect along the segment from start to end: as long as the segment and area / length
         /// thick, centred on its middle and shifted sideways by the two offsets. flip 1 snaps the
-        /// rect outward to whole units, flip 2 does so and moves each edge that lands on an even
+        /// rect outward to whole units, flip 2 does so and moves each edge that lands on an odd
         /// unit one unit further out; any other value leaves it as is. With vertical the segment
         /// runs along the height instead of the width.
         /// </summary>
@@ -491,24 +491,27 @@ namespace qrxm
             double bottom = CeilingUnit(r.Bottom);
             if (pad)
             {
-                if (IsEven(left)) left -= 1d;
-                if (IsEven(top)) top -= 1d;
-                if (IsEven(right)) right += 1d;
-                if (IsEven(bottom)) bottom += 1d;
+                if (IsOdd(left)) left -= 1d;
+                if (IsOdd(top)) top -= 1d;
+                if (IsOdd(right)) right += 1d;
+                if (IsOdd(bottom)) bottom += 1d;
             }
             return new prxs(left, top, right - left, bottom - top);
         }
 
+        /// <summary>A value just under the next unit, such as 2.9999999, is kept rather than floored
+        /// to 2 (as build A's Geometry.Rect.ToPixelBounds floors).</summary>
         private static double FloorUnit(double value)
         {
             double floor = Math.Floor(value);
-            return IsZero(value - floor) ? value : floor;
+            return IsZero(value - floor - 1d) ? value : floor;
         }
 
+        /// <summary>A value just over a unit, such as 3.0000001, is kept rather than raised to 4.</summary>
         private static double CeilingUnit(double value)
         {
             double ceiling = Math.Ceiling(value);
-            return IsZero(ceiling - value) ? value : ceiling;
+            return IsZero(ceiling - value - 1d) ? value : ceiling;
         }
 
         /// <summary>v turned a quarter turn: counter-clockwise gives (-Y, X), else (Y, -X).</summary>
@@ -517,7 +520,7 @@ namespace qrxm
             return counterClockwise ? new srxh(-v.Y, v.X) : new srxh(v.Y, -v.X);
         }
 
-        private static bool IsEven(double value) => IsZero(value % 2d);
+        private static bool IsOdd(double value) => IsZero(Math.Abs(value % 2d) - 1d);
 
         private static bool IsZero(double value) => Math.Abs(value) < Tolerance;
 
