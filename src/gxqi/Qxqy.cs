@@ -456,14 +456,12 @@ namespace gxqi
 
         private static double FloorPixel(double value)
         {
-            double floor = Math.Floor(value);
-            return global::Shared.Numerics.NumberExtensions.IsZero(value - floor, 1e-05) ? value : floor;
+            return global::Shared.Numerics.NumberExtensions.FloorTolerant(value);
         }
 
         private static double CeilingPixel(double value)
         {
-            double ceiling = Math.Ceiling(value);
-            return global::Shared.Numerics.NumberExtensions.IsZero(ceiling - value, 1e-05) ? value : ceiling;
+            return global::Shared.Numerics.NumberExtensions.CeilingTolerant(value);
         }
 
         /// <summary>Every component rounded to the digits, halves away from zero.</summary>
