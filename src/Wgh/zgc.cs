@@ -879,8 +879,34 @@ namespace Wgh
             }
         }
 
-        /// <summary>The item with the smallest key; the first of equal ones (MinBy).</summary>
+        /// <summary>
+        /// The item with the largest key; the first of equal ones (MaxBy, as build B's jHD.d21R and
+        /// build A's mVap.mVRV at the same callers: the last of the deleted tree nodes).
+        /// </summary>
         public static T qT4K<T, TKey>(IEnumerable<T> source, igb<T, TKey> keySelector)
+        {
+            Comparer<TKey> comparer = Comparer<TKey>.Default;
+            bool found = false;
+            T best = default(T);
+            TKey bestKey = default(TKey);
+            foreach (T item in source)
+            {
+                TKey key = keySelector(item);
+                if (!found || comparer.Compare(key, bestKey) > 0)
+                {
+                    found = true;
+                    best = item;
+                    bestKey = key;
+                }
+            }
+            return best;
+        }
+
+        /// <summary>
+        /// The item with the smallest key; the first of equal ones (MinBy, as build B's jHD.K21c and
+        /// build A's mVap.DVCC: the earliest-started process of the program).
+        /// </summary>
+        public static T AT4a<T, TKey>(IEnumerable<T> source, igb<T, TKey> keySelector)
         {
             Comparer<TKey> comparer = Comparer<TKey>.Default;
             bool found = false;
@@ -1312,10 +1338,22 @@ namespace Wgh
             return last;
         }
 
-        /// <summary>The index of the first item equal to the value, or -1.</summary>
+        /// <summary>
+        /// The index of the first item that is the value itself (by reference, as build B's
+        /// jHD.K21J at the same callers: an inline finds its own place among content-equal ones), or -1.
+        /// </summary>
         public static int RT4C<T>(IEnumerable<T> source, T value)
         {
-            return GT4Z(source, value);
+            int index = 0;
+            foreach (T item in source)
+            {
+                if (ReferenceEquals(item, value))
+                {
+                    return index;
+                }
+                index++;
+            }
+            return -1;
         }
 
         /// <summary>The items of the first sequence that are not among the second (Except).</summary>

@@ -1256,7 +1256,7 @@ namespace ixjn
         {
             // True only for the earliest-started process of this executable name, so a single
             // instance can take a primary role.
-            var process = Wgh.zgc.qT4K(Process.GetProcessesByName(Path.GetFileNameWithoutExtension(Assembly.GetEntryAssembly().Location)), x => x.StartTime);
+            var process = Wgh.zgc.AT4a(Process.GetProcessesByName(Path.GetFileNameWithoutExtension(Assembly.GetEntryAssembly().Location)), x => x.StartTime);
             return (Process.GetCurrentProcess().Id == process.Id);
         }
         #endregion
