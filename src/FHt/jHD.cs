@@ -199,16 +199,17 @@ namespace FHt {
             foreach (var item in source) {
                 // The post-increment skips exactly skipCount items, and a zero or negative
                 // skipCount yields everything. For example, skipCount 2 on [a,b,c] yields only c.
-                // Y2eX does the same with a long counter, for counts beyond the int range.
                 if (count++ < skipCount) continue;
                 yield return item;
             }
         }
         
-        public static IEnumerable<T> Y2eX<T>(this IEnumerable<T> source, long skipCount) {
+        public static IEnumerable<T> Y2eX<T>(this IEnumerable<T> source, long takeCount) {
+            // The first takeCount items (the cells before an index, a column's buttons, the lines
+            // before one), as build C's zgc.YT4w takes them.
             long count = 0;
             foreach (var item in source) {
-                if (count++ < skipCount) continue;
+                if (count++ >= takeCount) yield break;
                 yield return item;
             }
         }
