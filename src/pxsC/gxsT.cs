@@ -80,9 +80,18 @@ namespace pxsC
             return owner.WCEd();
         }
 
-        /// <summary>The package the object belongs to: its owner.</summary>
+        /// <summary>
+        /// The package the object belongs to: its owner, or, when the owner is a sub-package, the
+        /// package that holds it (KmMd, else the owner's package cache entry under its id), as
+        /// build A's RORG.PFrl and the readable OwningIdentifiedContainer have it.
+        /// </summary>
         public virtual gzw.qzn qCEh()
         {
+            if (owner != null && owner.IsSubPackage)
+            {
+                return owner.KmMd ?? owner.aCAs()[owner.WCEd(), Guid.Empty];
+            }
+
             return owner;
         }
 
