@@ -64,11 +64,11 @@ namespace irxv
         /// <summary>Length (Euclidean norm).</summary>
         public double Kcj3() => Math.Sqrt(X * X + Y * Y);
 
-        /// <summary>Exact equality of both coordinates.</summary>
-        public bool Jcjc(srxh p) => X == p.X && Y == p.Y;
+        /// <summary>Same X within 1E-05 (a vertical pair), as the other builds' Vector2D.XEquals.</summary>
+        public bool Jcjc(srxh p) => Math.Abs(X - p.X) < 1E-05;
 
-        /// <summary>Equality within a small tolerance on each coordinate.</summary>
-        public bool McjE(srxh p) => Math.Abs(X - p.X) < 1E-09 && Math.Abs(Y - p.Y) < 1E-09;
+        /// <summary>Same Y within 1E-05 (a horizontal pair), as the other builds' Vector2D.YEquals.</summary>
+        public bool McjE(srxh p) => Math.Abs(Y - p.Y) < 1E-05;
 
         /// <summary>Equality as Equals sees it: NaN coordinates equal NaN coordinates.</summary>
         public bool ycjY(srxh p) => Equals(p);
