@@ -62,9 +62,13 @@ namespace eVaz
             return source.FirstOrDefault();
         }
 
+        /// <summary>
+        /// The last item, or the default value when the sequence is empty (build B's f2el beside Q2eO), e.g. the
+        /// nearest next gradient stop of a list sorted far to near, or a panel's last control as drop target.
+        /// </summary>
         public static T IV7D<T>(IEnumerable<T> source)
         {
-            return source.FirstOrDefault();
+            return source.LastOrDefault();
         }
 
         /// <summary>
@@ -552,11 +556,12 @@ namespace eVaz
         }
 
         /// <summary>
-        /// The items that are instances of type (or of a type derived from it).
+        /// The items that are not instances of type (nor of a type derived from it); nulls are kept
+        /// (build B's Y2Eo, build C's STue), e.g. a selection less its connectors.
         /// </summary>
         public static IEnumerable<T> NVkO<T>(IEnumerable<T> source, Type type)
         {
-            return source.Where(item => type.IsInstanceOfType(item));
+            return NotOfTypeIterator(source, type);
         }
 
         /// <summary>
