@@ -39,8 +39,10 @@ namespace NU7
         /// <summary>Translation by (x, y).</summary>
         public static LU5 b2c0(double x, double y) => new LU5(1d, 0d, 0d, 1d, x, y);
 
-        /// <summary>True for the identity.</summary>
-        public bool G2cb() => m11 == 1d && m12 == 0d && m21 == 0d && m22 == 1d && dx == 0d && dy == 0d;
+        /// <summary>True for the identity, each part within 1E-05 (as Matrix2D.IsIdentity).</summary>
+        public bool G2cb() => Near(m11, 1d) && Near(m12, 0d) && Near(m21, 0d) && Near(m22, 1d) && Near(dx, 0d) && Near(dy, 0d);
+
+        static bool Near(double v, double target) => Math.Abs(v - target) < 1E-05;
 
         /// <summary>True when the matrix cannot be used: a NaN or infinite part (an inverted
         /// singular matrix comes out so).</summary>

@@ -106,12 +106,12 @@ namespace NxqP
         }
 
         /// <summary>
-        /// Returns the parameter of q along the segment, measuring by Y when the two end points are
-        /// exactly equal, otherwise by X. A zero direction component gives infinity or NaN.
+        /// Returns the parameter of q along the segment, measuring by Y when the two end points share
+        /// X within 1E-05 (a vertical segment), otherwise by X, as build A's GetDistance does.
         /// </summary>
         internal override double KChD(vxqL q)
         {
-            if (kWTe.X == VWT5.X && kWTe.Y == VWT5.Y)
+            if (kWTe.XEquals(VWT5))
             {
                 return (q.Y - kWTe.Y) / xW0q().Y;
             }
@@ -140,10 +140,11 @@ namespace NxqP
             {
                 hxAP.LineSegment distance = new hxAP.LineSegment(p, p + p2);
                 distance.Point = q;
-                // q lies on the infinite line through p along p2, so the lines coincide; q is
+                // q lies on the segment from p along p2 (within 0.0001, as the twins measure), so
+                // the lines coincide; q is
                 // reported as the meeting point with v fixed at 0 and s measured along whichever
                 // axis of p2 is not near zero.
-                if (global::Shared.Numerics.NumberExtensions.IsNear(distance.DistanceToLine, 0d, 0.0001))
+                if (global::Shared.Numerics.NumberExtensions.IsNear(distance.DistanceToSegment, 0d, 0.0001))
                 {
                     if (global::Shared.Numerics.NumberExtensions.IsZero(p2.X, 1E-05))
                     {
@@ -185,14 +186,16 @@ namespace NxqP
             return cross > 0d ? 1 : -1;
         }
 
+        /// <summary>X within 1E-05 (build A's XEquals; B's Jcjc in the same place).</summary>
         private static bool SamePoint(vxqL a, vxqL b)
         {
-            return a.X == b.X && a.Y == b.Y;
+            return a.XEquals(b);
         }
 
+        /// <summary>Y within 1E-05 (build A's YEquals; B's McjE in the same place).</summary>
         private static bool NearlySamePoint(vxqL a, vxqL b)
         {
-            return Math.Abs(a.X - b.X) < 1E-09 && Math.Abs(a.Y - b.Y) < 1E-09;
+            return a.YEquals(b);
         }
 
         public override List<AxqI[]> zChR(Oxq5.Axqg line, bool allowMidPoint, bool unlimited, bool isStraightLine = false)
@@ -228,8 +231,9 @@ namespace NxqP
                     {
                         return list;
                     }
-                    // The end-point checks let a meeting point that equals or is near an end point
-                    // pass even when rounding puts it just outside the X or Y range.
+                    // A meeting point level with an end point in X or in Y (a vertical or
+                    // horizontal segment, or a hit at an end) skips the strict range test, which
+                    // would otherwise reject it.
                     if (!SamePoint(point, kWTe) && !NearlySamePoint(point, kWTe) && !SamePoint(point, VWT5) && !NearlySamePoint(point, VWT5))
                     {
                         if (!(point.X < kWTe.X) ^ point.X < VWT5.X)
@@ -352,7 +356,7 @@ namespace NxqP
         }
 
         /// <summary>
-        /// Tests whether one end of source lies within tolerance of the line through target. The
+        /// Tests whether one end of source lies within tolerance of the segment target. The
         /// touches flag is set on any hit; when checkRange is set, parameters within 0.01 of an end,
         /// or points within tolerance of it, snap to exactly 0 or 1 and set the matching target
         /// flag.
@@ -373,7 +377,7 @@ namespace NxqP
             }
             hxAP.LineSegment distance = new hxAP.LineSegment(target.kWTe, target.VWT5);
             distance.Point = point;
-            if (!(distance.DistanceToLine < tolerance))
+            if (!(distance.DistanceToSegment < tolerance))
             {
                 return null;
             }
