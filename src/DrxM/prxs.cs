@@ -216,10 +216,10 @@ namespace DrxM
             {
                 return this;
             }
-            double left = Math.Floor(Left);
-            double top = Math.Floor(Top);
-            double right = Math.Ceiling(Right);
-            double bottom = Math.Ceiling(Bottom);
+            double left = FloorUnit(Left);
+            double top = FloorUnit(Top);
+            double right = CeilingUnit(Right);
+            double bottom = CeilingUnit(Bottom);
             if (pad)
             {
                 left -= Math.Abs(left % 2d);
@@ -228,6 +228,21 @@ namespace DrxM
                 bottom += Math.Abs(bottom % 2d);
             }
             return new prxs(left, top, Math.Max(right - left, 0d), Math.Max(bottom - top, 0d));
+        }
+
+        /// <summary>A value just under the next unit, such as 2.9999999, is kept rather than floored
+        /// to 2 (as build A's ToPixelBounds, build C's Qxqy.lWMF and build B's Irxp floor).</summary>
+        private static double FloorUnit(double value)
+        {
+            double floor = Math.Floor(value);
+            return Math.Abs(value - floor - 1d) < 1e-05 ? value : floor;
+        }
+
+        /// <summary>A value just over a unit, such as 3.0000001, is kept rather than raised to 4.</summary>
+        private static double CeilingUnit(double value)
+        {
+            double ceiling = Math.Ceiling(value);
+            return Math.Abs(ceiling - value - 1d) < 1e-05 ? value : ceiling;
         }
 
         /// <summary>Location and size rounded to digits, halves away from zero (as build B's

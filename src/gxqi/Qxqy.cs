@@ -825,19 +825,31 @@ namespace gxqi
             return enter <= leave;
         }
 
-        // The IPointQuad members a rect has no public twin of. A rect is never rotated, so its
-        // points map to themselves, its turn has sine 0 and cosine 1, and its transforms carry no
-        // turn.
+        // The IPointQuad members a rect has no public twin of. A rect is never rotated: its turn
+        // has sine 0 and cosine 1 and counts as a quarter turn (SxqM.UCh0), and its edge basis is
+        // the plain scale by width and height, so PChB and aChg take a vector into units of the
+        // size and LChv maps unit insets as ApplyInsets (SxqM at rotation 0; build A's ToUnit,
+        // InverseScale, IsAxisAligned and MapUnitRect).
         global::Geometry.Vector2D IPointQuad.GetBottomHalf() => Center;
         IPointQuad IPointQuad.gChX(global::Quaratia.SizeD size, Position anchor) => tWM5(size, anchor);
-        global::Geometry.Vector2D IPointQuad.PChB(global::Geometry.Vector2D point) => point;
+        global::Geometry.Vector2D IPointQuad.PChB(global::Geometry.Vector2D point) => new global::Geometry.Vector2D(point.X / Width, point.Y / Height);
         double IPointQuad.kChT() => 0d;
         double IPointQuad.aChq() => 1d;
-        bool IPointQuad.UCh0() => IsEmpty(false);
+        bool IPointQuad.UCh0() => true;
         /// <summary>The rect as a rotated rect turned about its centre by the angle.</summary>
         SxqS.SxqM IPointQuad.gChW(double angle) => new SxqS.SxqM(this, Center, angle);
-        global::Geometry.AffineTransform IPointQuad.aChg() => global::Geometry.AffineTransform.Translation(-X, -Y);
-        gxqi.Qxqy IPointQuad.LChv(global::Geometry.Vector2D start, global::Geometry.Vector2D end) => start.RectTo(end);
+        global::Geometry.AffineTransform IPointQuad.aChg()
+        {
+            global::Geometry.AffineTransform matrix = default(global::Geometry.AffineTransform);
+            matrix.SetM11(1d / Width);
+            matrix.SetM12(0d);
+            matrix.SetM21(0d);
+            matrix.SetM22(1d / Height);
+            matrix.SetOffsetX(0d);
+            matrix.SetOffsetY(0d);
+            return matrix;
+        }
+        gxqi.Qxqy IPointQuad.LChv(global::Geometry.Vector2D start, global::Geometry.Vector2D end) => ApplyInsets(start, end);
         IPointQuad IPointQuad.qChQ(double delta) => Minus(delta);
 
         static Qxqy()
