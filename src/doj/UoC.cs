@@ -4,7 +4,7 @@ namespace doj
     using System.Collections.Generic;
     using DalvoBex;
     using UxuM = global::Quaratia.SizeD;
-    using eo6;
+    using moZ = global::Quaratia.DocumentModel.Printing.PrintSetup;
     using fXY;
     using Scalars;
     using gzw;
