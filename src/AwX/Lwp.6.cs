@@ -1,4 +1,5 @@
 using System.IO;
+using System.IO.Compression;
 using System.Net;
 
 namespace AwX
@@ -10,14 +11,16 @@ namespace AwX
         {
             public MemoryStream destStream;
 
-            // Copies the response into destStream and rewinds it, so wsSD's caller reads from
-            // the start.
+            // Copies the gzip-compressed response, decompressed, into destStream and rewinds it, so
+            // wsSD's caller reads from the start (as build A's NOtZ.bit.mbz and the readable
+            // Lwp.DecompressionContext do).
             internal void mtt(HttpWebRequest request)
             {
                 using (WebResponse response = request.GetResponse())
                 using (Stream stream = response.GetResponseStream())
+                using (GZipStream gzip = new GZipStream(stream, CompressionMode.Decompress))
                 {
-                    stream.CopyTo(destStream);
+                    gzip.CopyTo(destStream);
                 }
                 destStream.Position = 0;
             }

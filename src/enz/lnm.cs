@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.IO;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using sPO;
 
@@ -7,13 +9,15 @@ namespace enz
     /// <summary>
     /// Reads a service response (a JSON object) into a map, as Ewx.Rws.SendForm needs it: nested
     /// objects become maps, arrays lists, and other values plain ones (build A: jO3Q.OO3o.sO3f).
-    /// Text before the first opening brace is skipped.
+    /// Text before the first opening brace is skipped. As in build A's reader, text that looks
+    /// like a date stays text and whole numbers come back as int, since callers unbox them so.
     /// </summary>
     public static class lnm
     {
         public static LPv<string, object> rsfZ(string json)
         {
-            return (LPv<string, object>)ToValue(JToken.Parse(json.Substring(json.IndexOf('{'))));
+            JsonTextReader reader = new JsonTextReader(new StringReader(json.Substring(json.IndexOf('{')))) { DateParseHandling = DateParseHandling.None };
+            return (LPv<string, object>)ToValue(JToken.ReadFrom(reader));
         }
 
         private static object ToValue(JToken token)
@@ -35,6 +39,10 @@ namespace enz
                     list.Add(ToValue(item));
                 }
                 return list;
+            }
+            if (token.Type == JTokenType.Integer)
+            {
+                return (int)token;
             }
             return ((JValue)token).Value;
         }
