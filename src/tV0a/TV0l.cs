@@ -90,36 +90,31 @@ namespace tV0a
         }
 
         /// <summary>
-        /// How many parts to show of this version and the other one so they are shown alike and
-        /// their difference is visible: up to the first part in which they differ, or, for equal
-        /// versions, up to the last part that is not 0; at least major and minor. For example
-        /// 10.0.0.3814 and 10.0.0.3900 need 4 parts, 10.1.0.3814 and 10.2.0.1 need 2.
+        /// The most significant part in which this version and the other one differ: 4 major,
+        /// 3 minor, 2 build, 1 revision, 0 all the same (as build B's VersionNumber.q2g9 and the
+        /// readable AppVersion.GetDifferenceLevel). jV07 takes it as its level, so both versions
+        /// are shown down to the part that differs.
         /// </summary>
         public int aV0C(TV0l other)
         {
-            int precision = 0;
             for (int i = 0; i < 4; i++)
             {
                 if (parts[i] != other.parts[i])
                 {
-                    precision = i + 1;
-                    break;
-                }
-                if (parts[i] != 0)
-                {
-                    precision = i + 1;
+                    return 4 - i;
                 }
             }
-            return Math.Max(precision, 2);
+            return 0;
         }
 
         /// <summary>
-        /// The first parts of the version joined by dots, e.g. 10.0.0.3814 with precision 2 is
-        /// "10.0"; the precision is kept between 1 and 4.
+        /// The version joined by dots: level 2 drops the revision, 3 keeps major.minor and 4 keeps
+        /// only the major part; any other level gives all four parts (as build B's
+        /// VersionNumber.S2gs and the readable AppVersion.ToString(int)).
         /// </summary>
-        public string jV07(int precision)
+        public string jV07(int level)
         {
-            int count = Math.Min(Math.Max(precision, 1), 4);
+            int count = level >= 2 && level <= 4 ? 5 - level : 4;
             string[] fields = new string[count];
             for (int i = 0; i < count; i++)
             {
@@ -130,7 +125,7 @@ namespace tV0a
 
         public override string ToString()
         {
-            return jV07(4);
+            return jV07(0);
         }
 
         public int CompareTo(TV0l other)

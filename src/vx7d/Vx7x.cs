@@ -76,8 +76,9 @@ namespace vx7d
             }
             else
             {
-                // sweep XOR largeArc picks which side of the chord the centre lies on.
-                vxqL center = focusPoint + chord.Perpendicular(!(sweep ^ largeArc)) * Math.Sqrt(offsetSquared);
+                // sweep XOR largeArc picks which side of the chord the centre lies on: (-Y, X) when
+                // they differ, as in the SVG arc rule and build B's twin.
+                vxqL center = focusPoint + chord.Perpendicular(sweep ^ largeArc) * Math.Sqrt(offsetSquared);
                 nonTrivialTrueArc = new Kxq3.kxqV(top, bottom, center, 1.0, !sweep);
             }
             List<Kxq3.kxqV> arcs;
