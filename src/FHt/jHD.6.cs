@@ -92,10 +92,14 @@ namespace FHt
             return Enumerable.All(source, item => predicate(item));
         }
 
-        /// <summary>Whether any item is of type T.</summary>
+        /// <summary>
+        /// Whether the sequence holds exactly one item and it is of type T (o2eY without the item),
+        /// as build A's mVap.CV7d and build C's zgc.VTqO at the same call sites: the paste test
+        /// pairs it with o2eY, and the inline tidy-up returns early for a lone run only.
+        /// </summary>
         public static bool c2eq<T>(this IEnumerable source)
         {
-            return Enumerable.OfType<T>(source).Any();
+            return o2eY<T>(source, out _);
         }
 
         /// <summary>Whether the sequence holds exactly one item and it is of type T; that item comes out.</summary>

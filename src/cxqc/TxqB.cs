@@ -48,23 +48,23 @@ namespace cxqc
         internal void VWmx(gxqi.Qxqy bounds, Position borderVisibility, Position cornerVisibility)
         {
             // Fixed shape types override the given visibility; other shapes keep the values passed
-            // in. The case names follow the sides kept (13 is BottomFill, 14 RightFill); a plain
+            // in. The case names follow the sides kept (13 is TopFill, 14 LeftFill); a plain
             // Rectangle keeps its own visibility.
             switch (base.Type)
             {
-                case Shape.RoundedBottom:
+                case Shape.RoundedTop:
                     cornerVisibility = (Position)13;
                     borderVisibility = (Position)13;
                     break;
-                case Shape.RoundedTop:
+                case Shape.RoundedBottom:
                     cornerVisibility = (Position)7;
                     borderVisibility = (Position)7;
                     break;
-                case Shape.RoundedRight:
+                case Shape.RoundedLeft:
                     cornerVisibility = (Position)14;
                     borderVisibility = (Position)14;
                     break;
-                case Shape.RoundedLeft:
+                case Shape.RoundedRight:
                     cornerVisibility = (Position)11;
                     borderVisibility = (Position)11;
                     break;

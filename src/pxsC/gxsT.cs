@@ -15,6 +15,7 @@ namespace pxsC
         private Guid id;
         private gzw.qzn owner;
         private Wzu.ezq storedData;
+        private bool loading = true;
 
         /// <summary>A new object of owner with a fresh id.</summary>
         protected gxsT(gzw.qzn owner) : this(owner, Guid.NewGuid())
@@ -121,13 +122,13 @@ namespace pxsC
         }
 
         /// <summary>
-        /// True while the object is being read: the loader attaches its stored data around
-        /// LoadObjectData (see AttachStoredData), and handlers that would react to changes stay
-        /// quiet meanwhile.
+        /// True while the object is loading: from construction until EndLoad, which clears it just
+        /// before OnLoadComplete (build A's RORG.DORa, cleared by iOR0; the readable IsLoading).
+        /// Handlers that would react to changes stay quiet meanwhile.
         /// </summary>
         public bool YmsR()
         {
-            return storedData != null;
+            return loading;
         }
 
         /// <summary>The file format version the object was stored with: its owner's.</summary>
@@ -202,6 +203,7 @@ namespace pxsC
         /// <summary>Ends the object's load once every package is read (build A's iOR0, B's pryg.EndLoad).</summary>
         internal void EndLoad()
         {
+            loading = false;
             OnLoadComplete();
         }
 
