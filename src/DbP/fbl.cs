@@ -13,12 +13,13 @@ namespace DbP
     /// it A's UN7h.LN7m 183448 -> C's ebr.NbI 179340 (and A's gNk7.PNkk 183060..183352 -> C's
     /// Hbg.AbU 178952..179244), above it A's zN74.qN75 183764 -> C's GbF.JbJ 179656 and the case
     /// editor's own 183784 -> 179676 onwards.
-    /// Left out: A's second row, the raised-event list xNdn.uNdv(client, true) loaded with an
-    /// rgHl.ngHK row; no build C file holds uNdv's twin. Once it exists, the row is C's PTR.lT6
-    /// with Hyl9(diagram.Vmsi()) (A's ycJF(FORD())), DiagramObject =
-    /// Wej.keC.fyZM(action.Vmsi()) (A's kcJS.mcJZ.fcJl, declared there as CreatePageObject) and
-    /// Action = action, handed to the list by KtpZ (A's Rgc0), and the list goes in the second
-    /// row. A's never-assigned static instance field and its two accessors are left out too.
+    /// The second row is the raised-event list, A's xNdn.uNdv(client, true) ported as
+    /// DbP.RaisedEventList (no build holds a C or B twin; see there for what it leaves out),
+    /// loaded with C's PTR.lT6 for A's rgHl.ngHK row: Hyl9(diagram.Vmsi()) (A's ycJF(FORD())),
+    /// DiagramObject = Wej.keC.fyZM(action.Vmsi()) (A's kcJS.mcJZ.fcJl, declared there as
+    /// CreatePageObject) and Action = action, handed to the list by KtpZ (A's Rgc0). The client
+    /// is kept in the signature the callers use, though the list no longer needs it.
+    /// A's never-assigned static instance field and its two accessors are left out.
     /// </summary>
     public class fbl : JbL.sbj
     {
@@ -30,8 +31,6 @@ namespace DbP
             {
                 global::MelsaVan.Models.Grid.GridTrackSize.OneProportion
             });
-            // The second row, 100 high, is where A puts the raised-event list (left out, see
-            // above).
             grid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[]
             {
                 global::MelsaVan.Models.Grid.GridTrackSize.Fit,
@@ -40,6 +39,15 @@ namespace DbP
             V0H.TextLabel name = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             name.evr9(hVv.VV2.DT1g(wxDc.FxDB.bJku(179380)), null, null);
             grid.AddControl(name, true);
+            RaisedEventList eventList = new RaisedEventList();
+            PTR.lT6 row = new PTR.lT6();
+            row.Hyl9(diagram.Vmsi());
+            // The list item points at the diagram object of the fired action, not of the editor's
+            // diagram.
+            row.DiagramObject = Wej.keC.fyZM(action.Vmsi());
+            row.Action = action;
+            eventList.KtpZ(row);
+            grid.AddControl(eventList, true);
             Content = grid;
         }
     }

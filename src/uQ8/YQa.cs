@@ -148,6 +148,15 @@ namespace uQ8
         }
 
         /// <summary>
+        /// The entry of the selected box, or null when none is selected (A's Xl8.mai, B's
+        /// CheckItemList.SelectedEntry).
+        /// </summary>
+        public Bxsc.sxsB SelectedEntry
+        {
+            get { return this.SelectedIndex == -1 ? null : this.entries[this.SelectedIndex]; }
+        }
+
+        /// <summary>
         /// Takes the box out together with its entry; the entry is kept aside in case the box is
         /// put back (a move).
         /// </summary>
