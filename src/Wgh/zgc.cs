@@ -1315,10 +1315,13 @@ namespace Wgh
             }
         }
 
-        /// <summary>The first item, or the default value where there is none.</summary>
+        /// <summary>
+        /// The last item, or the default value where there is none (build A's IV7D, build B's f2el:
+        /// ElementConnect's eC4A and fC4Q test for the last and the first child, as B's twin does).
+        /// </summary>
         public static T cTq1<T>(IEnumerable<T> source)
         {
-            return RTqu(source);
+            return mTqK(source);
         }
 
         /// <summary>

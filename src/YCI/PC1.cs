@@ -63,7 +63,7 @@ namespace YCI
 
             IxEvent z = events != null ? Wgh.zgc.cTq1(events) : null;
 
-			// True only when the first event of the owner has this row's event type; no owner or
+			// True only when the last event of the owner has this row's event type; no owner or
 			// no events gives false.
 			return z != null && z.EventType == currentEvent.EventType;
         }

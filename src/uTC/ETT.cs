@@ -1432,7 +1432,7 @@ namespace uTC
 
         private tQX.ElementBase Xh0rNode(ID4.jpC a)
         {
-            // A negative row index means "no row"; the first event node in the tree is used
+            // A negative row index means "no row"; the last event node in the tree is used
             // instead.
             if (a.byLA < 0)
             {
