@@ -3,18 +3,21 @@ using System;
 namespace txsy
 {
     /// <summary>
-    /// A stored package id with the type name of its package (build B's zrys.TryP): order and
-    /// equality come from the id.
+    /// A stored package id with the type name of its package (build B's zrys.TryP, A's pO6L): order
+    /// and equality come from the id given at construction, so SetValue does not move it.
     /// </summary>
     public class Sxsb : uxsR.yxs6
     {
-        private readonly Guid value;
+        private readonly Guid initialValue;
+
+        private Guid value;
 
         private readonly string typeName;
 
         public Sxsb(Guid value, string typeName)
         {
             this.value = value;
+            this.initialValue = value;
             this.typeName = typeName;
         }
 
@@ -33,7 +36,13 @@ namespace txsy
 
         public override IComparable uCEl()
         {
-            return this.value;
+            return this.initialValue;
+        }
+
+        /// <summary>Points the value at another package id (B's TryP.lnqr, A's pO6L.QO6s).</summary>
+        public void SetValue(Guid id)
+        {
+            this.value = id;
         }
     }
 }

@@ -45,8 +45,8 @@ namespace zzz
         /// Points the internal and weak references at the loaded objects (build A's
         /// ResolveReferences). With renewIds, every object first gets a fresh id, its data takes
         /// it, and the references are remapped: in two passes, since a reference to an object not
-        /// yet renewed would find no entry. Every reference target must be among the objects, or
-        /// the lookup throws.
+        /// yet renewed would find no entry. A reference whose target is not among the objects (a
+        /// null one, or one cleared by the remap) points at nothing, as build A's default-giving map.
         /// </summary>
         public static void nmML(yzm context, bool renewIds)
         {
@@ -76,7 +76,8 @@ namespace zzz
             var reference = node as Uz4.TzL;
             if (reference != null)
             {
-                if (reference.Type != ObjectReferenceType.Package) reference.SetTarget(objectsById[reference.pmw5()]);
+                pxsC.gxsT target;
+                if (reference.Type != ObjectReferenceType.Package) { objectsById.TryGetValue(reference.pmw5(), out target); reference.SetTarget(target); }
                 return;
             }
             var map = node as CmB.kmo;
@@ -110,8 +111,9 @@ namespace zzz
         }
 
         /// <summary>
-        /// Moves the package references and package ids found in idMap to their new ids, for data
-        /// copied under another package id (build B's Qzj.ezw.Wn76; used by qoX.Dop.w0dF).
+        /// Moves the package references and package ids (txsy.Sxsb, such as page links) found in
+        /// idMap to their new ids, for data copied under another package id (build B's
+        /// Qzj.ezw.Wn76, A's RemapStrongReferences; used by qoX.Dop.w0dF). Object ids are left.
         /// </summary>
         public static void RemapPackageIds(yzm context, Dictionary<Guid, Guid> idMap)
         {
@@ -123,8 +125,8 @@ namespace zzz
         {
             var reference = node as Uz4.TzL;
             if (reference != null) { if (reference.Type == ObjectReferenceType.Package && idMap.ContainsKey(reference.pmw5())) reference.SetTargetId(idMap[reference.pmw5()]); return; }
-            var id = node as UxsM.lxsi;
-            if (id != null) { if (idMap.ContainsKey(id.Value)) id.SetValue(idMap[id.Value]); return; }
+            var packageId = node as txsy.Sxsb;
+            if (packageId != null) { if (idMap.ContainsKey(packageId.Value)) packageId.SetValue(idMap[packageId.Value]); return; }
             var list = node as yz5.Azg;
             if (list != null) { foreach (var item in list) RemapPackageReference(item, idMap); return; }
             var map = node as CmB.kmo;
