@@ -49,6 +49,15 @@ namespace QxbM
             parser.Pop();
         }
 
+        /// <summary>
+        /// Sets (or, with null, drops) the host that ID and Item record name tokens into (B's
+        /// SrMM.vIBK); ExpressionConverter.ABdP sets it for one rewrite.
+        /// </summary>
+        public static void SetHost(Uxyx.TokenReplacer a)
+        {
+            host = a;
+        }
+
         public static void hBpE()
         {
             host.Clear();

@@ -140,18 +140,18 @@ namespace StringFunctions {
 			return string.Concat(wxDc.FxDB.bJku(1982), QxbM.axbi.JBp7(text), wxDc.FxDB.bJku(1990));
 		}
 		/// <summary>
-		/// The text with the tokens of its expressions replaced where the replacer has a
-		/// replacement for their name (build C's callers write LxZ0.jxZt.ABdP): names are looked
-		/// up in the variables table, the replacer's earlier tokens are dropped first, so one
-		/// replacer with its replacements serves text after text, and the rest of the text is kept.
+		/// The text with the names in its expressions replaced where the replacer has a
+		/// replacement for them (build C's callers write LxZ0.jxZt.ABdP): names are looked up in
+		/// the variables table, and each expression is rewritten on its own through FormatMatch
+		/// (MatchFormatting), which clears the replacer's tokens, records the expression's names at
+		/// their places in it and applies the replacements there; the rest of the text is kept.
 		/// </summary>
 		public static string ABdP(object text, HxbR.mxb6 variables, Uxyx.TokenReplacer replacer) {
 			SetState(variables);
-			replacer.Clear();
-			foreach (YxyQ.Token token in ParseAll(text, null)) {
-				replacer.AddToken(token);
-			}
-			return replacer.Apply((string)text);
+			QxbM.axbi.SetHost(replacer);
+			string result = ExpressionPattern.Replace((string)text, MatchFormatting.Format);
+			QxbM.axbi.SetHost(null);
+			return result;
 		}
 		public static void SetState(object state) {
 			QxbM.axbi.SBpQ((HxbR.mxb6)state);
