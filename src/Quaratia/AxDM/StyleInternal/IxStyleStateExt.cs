@@ -73,10 +73,14 @@ namespace Quaratia.AxDM.StyleInternal{
 
 		/// <summary>
 		/// Whether a widget with these capabilities can carry its own style for this state: the
-		/// five custom states need CustomStyleStates, every other state is the SupportsState test.
+		/// five custom states need CustomStyleStates, Normal (the base style, not a state style)
+		/// gives false as in C's kmJ.Amk.IsSupported and B's zli State, every other state is the
+		/// SupportsState test.
 		/// </summary>
 		public static bool SupportsCustomStyle(this IxStyleState a, Capabilities b){
 			switch (a){
+				case IxStyleState.Normal:
+				return false;
 				case IxStyleState.Custom1:
 				case IxStyleState.Custom2:
 				case IxStyleState.Custom3:
