@@ -139,7 +139,7 @@ namespace PelveTorLib.Collections
 		{
 			// Swaps keep the same shape. Only cell positions change.
 			T[,] result = new T[_items.GetLength(0), _items.GetLength(1)];
-			Copy(_items, result, new RowSwapTransform(indexA, count, indexB));
+			Copy(_items, result, new RowSwapTransform(indexA, indexB, count));
 			_items = result;
 		}
 
@@ -152,7 +152,7 @@ namespace PelveTorLib.Collections
 		public void SwapColumns(int indexA, int indexB, int count)
 		{
 			T[,] result = new T[_items.GetLength(0), _items.GetLength(1)];
-			Copy(_items, result, new ColumnSwapTransform(indexA, count, indexB));
+			Copy(_items, result, new ColumnSwapTransform(indexA, indexB, count));
 			_items = result;
 		}
 
