@@ -449,20 +449,20 @@ namespace DalvoBex
             var typeName = ((pxsC.gxsT)a).TypeName;
             if (typeName == wxDc.FxDB.bJku(300888))
             {
-                return new hxuX.Dxup(((nxHo.YxHY)a).Color);
+                return new hxuX.Dxup(((SolidFills.SolidFill)a).Color);
             }
 
             if (typeName == wxDc.FxDB.bJku(300994))
             {
                 var mna = new Gx7D.LinearGradient();
-                var source = (WxHF.DxHJ)a;
-                // xmEr is called before UmIm and OmEp are read. Keep this order when changing the
-                // reads.
-                source.xmEr();
-                mna.Length = source.UmIm();
-                foreach (mxHk.MxHN s in source.OmEp())
+                var source = (LinearGradients.LinearGradientFill)a;
+                // ApplyLoadedStops is called before Angle and Stops are read. Keep this order when
+                // changing the reads.
+                source.ApplyLoadedStops();
+                mna.Length = source.Angle;
+                foreach (GradientStops.GradientStop s in source.Stops)
                 {
-                    mna.KmAB(new QxQ9.WxQE(s.AmIt(), s.HmIy()));
+                    mna.KmAB(new QxQ9.WxQE(s.Position, s.Color));
                 }
                 mna.ApplyLength(b);
                 return mna;

@@ -47,6 +47,16 @@ namespace GradientStops
       this.Lmsk().CszB(wxDc.FxDB.bJku(271228), global::Scalars.ScalarValue.Create(this.Color.rm7e()));
     }
 
+    /// <summary>
+    /// Reads back what CommitObjectData writes: the position (truncated as the setter does) and
+    /// the colour from its packed value.
+    /// </summary>
+    public override void LoadObjectData()
+    {
+      this.Position = (float) this.Lmsk().Vszu(wxDc.FxDB.bJku(219402));
+      this.Color = NxAU.Um7f((int) this.Lmsk().Vszu(wxDc.FxDB.bJku(271228)));
+    }
+
     public bool IsSameAs(GradientStop other)
     {
       if (other == null)

@@ -10,9 +10,9 @@ namespace bBg
         private readonly Dictionary<PName, object> lockedProperties;
         private Dictionary<PName, object> overriddenProperties;
         private readonly string name;
-        private PxHP.XxHl firstState;
-        private PxHP.XxHl secondState;
-        private PxHP.XxHl thirdState;
+        private Fills.Fill firstState;
+        private Fills.Fill secondState;
+        private Fills.Fill thirdState;
         private readonly nxHc.DxHB firstEntry;
         private readonly nxHc.DxHB secondEntry;
         private readonly nxHc.DxHB thirdEntry;

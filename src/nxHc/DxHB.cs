@@ -4,7 +4,7 @@ using Quaratia.Platform.ObjectPersistanceContext.Legacy;
 using Quaratia.Constants;
 using CmB;
 using hzT;
-using PxHP;
+using XxHl = Fills.Fill;
 using sPO;
 using hxuX;
 using KNC;
