@@ -150,28 +150,11 @@ namespace PackageExtensions
 			}
 			
 			if (groupData.ChildGroups.TryGetValue((String)name, out cVI.aV1 result)) {
-				List<XVU.lVX> items = new List<XVU.lVX>();
-				CollectItems(result, items);
-				return items;
+				return result.pTku (true);
 			} else {
 				List<XVU.lVX> temp = new List<XVU.lVX>();
 				temp.Add(groupData.Items [(String)name]);
 				return temp;
-			}
-		}
-
-		/// <summary>
-		/// A group's own entries come before those of its child groups; null Items or ChildGroups
-		/// are skipped.
-		/// </summary>
-		private static void CollectItems(cVI.aV1 group, List<XVU.lVX> result) {
-			if (group.Items != null) {
-				result.AddRange(group.Items.Values);
-			}
-			if (group.ChildGroups != null) {
-				foreach (cVI.aV1 child in group.ChildGroups.Values) {
-					CollectItems(child, result);
-				}
 			}
 		}
     }
