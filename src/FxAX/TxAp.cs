@@ -34,12 +34,12 @@ namespace FxAX
       p2 = _d;
 
       {
-        if (_o.Length() < 0.001)
+        if (_o.ManhattanLength() < 0.001)
         {
           p1 = global::Geometry.Vector2D.Zero;
           return true;
         }
-        if (_d.Length() < 0.001)
+        if (_d.ManhattanLength() < 0.001)
         {
           p2 = global::Geometry.Vector2D.Zero;
           return true;

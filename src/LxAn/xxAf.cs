@@ -119,9 +119,9 @@ namespace LxAn
 			{
 				return wCx2(t);
 			}
-			double length = derivative.Length();
+			double length = derivative.ManhattanLength();
 			global::Geometry.Vector2D chord = VWT5 - kWTe;
-			if (length / chord.Length() < 0.01)
+			if (length / chord.ManhattanLength() < 0.01)
 			{
 				return wCx2(t);
 			}
@@ -479,9 +479,9 @@ namespace LxAn
 				return new Bxqr.AxqI(this, parameter, closest);
 			}
 			global::Geometry.Vector2D offset = projected - scaledStart;
-			double along = offset.Length();
+			double along = offset.ManhattanLength();
 			offset = scaledEnd - scaledStart;
-			double estimate = along / offset.Length();
+			double estimate = along / offset.ManhattanLength();
 			double refined = smnq(closest, estimate, 0.01);
 			return new Bxqr.AxqI(this, refined, closest);
 		}
@@ -688,12 +688,12 @@ namespace LxAn
 					if (global::Shared.Numerics.NumberExtensions.IsNaN(best))
 					{
 						best = smnq(point, parameter, 0.5);
-						bestDistance = (XCxR(best) - point).Length();
+						bestDistance = (XCxR(best) - point).ManhattanLength();
 					}
 					else
 					{
 						double candidate = smnq(point, parameter, 0.5);
-						double distance = (XCxR(candidate) - point).Length();
+						double distance = (XCxR(candidate) - point).ManhattanLength();
 						if (distance < bestDistance)
 						{
 							best = candidate;
@@ -908,9 +908,9 @@ namespace LxAn
 			global::Geometry.Vector2D chord = VWT5 - kWTe;
 			// The endpoint snap tolerance is 1% of the chord, clamped to [0.0001, 0.01]. A chord
 			// of 50 gives 0.01, and a chord of 0.5 gives 0.005.
-			double ownTolerance = Math.Max(Math.Min(chord.Length() / 100.0, 0.01), 0.0001);
+			double ownTolerance = Math.Max(Math.Min(chord.ManhattanLength() / 100.0, 0.01), 0.0001);
 			chord = other.VWT5 - other.kWTe;
-			double otherTolerance = Math.Max(Math.Min(chord.Length() / 100.0, 0.01), 0.0001);
+			double otherTolerance = Math.Max(Math.Min(chord.ManhattanLength() / 100.0, 0.01), 0.0001);
 			Bxqr.AxqI[] overlap = MatchEndpoint(this, otherCurve, otherTolerance, tolerance, toleranceSquared, startTangent, true, true, ref startOnOther, ref otherStartOnThis, ref otherEndOnThis);
 			if (overlap != null)
 			{

@@ -255,7 +255,7 @@ namespace OSb
                 global::Geometry.Vector2D vxqL = handle - tyX9();
                 // A drag within 10 units of the anchor collapses both handles instead of leaving a
                 // tiny handle.
-                if (!(vxqL.Length() > 10.0))
+                if (!(vxqL.ManhattanLength() > 10.0))
                 {
                     TyXZ();
                     return;

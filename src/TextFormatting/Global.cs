@@ -367,7 +367,7 @@ namespace MapProjection
                 while (dr < 3)
                 {
                     allStates[cr, dr] = Residual(new vxqL(current_x[cr], current_y[dr]));
-                    double new_vals_diff = allStates[cr, dr].Length();
+                    double new_vals_diff = allStates[cr, dr].ManhattanLength();
                     if (new_vals_diff < vals_diff)
                     {
                         vals_diff = new_vals_diff;
@@ -518,7 +518,7 @@ namespace MapProjection
                 }
                 // Both the step size and the residual must be small; a tiny step with a large
                 // residual keeps iterating until the count limit.
-                if (jump.Length() < threshold && current_errors.Length() < 1)
+                if (jump.ManhattanLength() < threshold && current_errors.ManhattanLength() < 1)
                 {// 精度足够
                     return current;
                 }

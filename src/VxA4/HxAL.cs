@@ -66,7 +66,7 @@ namespace VxA4
                     }
                 case 2: {
                         vxqL delta = points[1] - points[0];
-                        double length = delta.Length();
+                        double length = delta.ManhattanLength();
                         vxqL center = (points[1] + points[0]) * 0.5;
                         double size = margin * 2.0;
                         return new SxqM(new Qxqy(center.X - length / 2.0 - margin, center.Y - margin, length + size, size), delta.X, delta.Y);

@@ -75,7 +75,7 @@ namespace hxAP {
             this.dotProduct = this.direction * this.offset;
             vxqL closest;
             // A zero-length segment projects to Start, and both distances are measured to it.
-            if (NumberExtensions.IsZero(this.direction.Length(), 1E-05)) {
+            if (NumberExtensions.IsZero(this.direction.ManhattanLength(), 1E-05)) {
                 closest = vxqL.Zero;
                 this.projection = closest;
             }

@@ -61,8 +61,11 @@ namespace irxv
         /// <summary>Length.</summary>
         public double VcjF() => Math.Sqrt(X * X + Y * Y);
 
-        /// <summary>Length (Euclidean norm).</summary>
-        public double Kcj3() => Math.Sqrt(X * X + Y * Y);
+        /// <summary>
+        /// Manhattan length |X| + |Y| (build C's IWMh and build A's rAPz at the same sites, the readable
+        /// Vector2D.ManhattanLength); VcjF is the Euclidean length.
+        /// </summary>
+        public double Kcj3() => Math.Abs(X) + Math.Abs(Y);
 
         /// <summary>Same X within 1E-05 (a vertical pair), as the other builds' Vector2D.XEquals.</summary>
         public bool Jcjc(srxh p) => Math.Abs(X - p.X) < 1E-05;

@@ -513,7 +513,7 @@ namespace qxug
 			else
 			{
 				vxqL offset = start - end;
-				double length = offset.Length();
+				double length = offset.ManhattanLength();
 				foreach (vxqL point in points)
 				{
 					// This returns false as soon as any point is near end by Im6z, with the start

@@ -85,8 +85,8 @@ namespace rx7U
                         var point = node1.Fmzx.XCxR(middle);
 
 
-                        var dis1 = (point - seg2.kWTe).Length();
-                        var dis2 = (point - seg2.VWT5).Length();
+                        var dis1 = (point - seg2.kWTe).ManhattanLength();
+                        var dis2 = (point - seg2.VWT5).ManhattanLength();
                         // A midpoint more than one unit from both ends of seg2 is taken at once;
                         // otherwise the node whose nearer end is farthest away wins.
                         if (dis1 > 1 && dis2 > 1)

@@ -206,8 +206,8 @@ namespace rx7U
                         double nextParam = (next.Fmzx != curve) ? 1 : next.OmzO;
                         double midParam = (node.OmzO + nextParam) / 2;
                         global::Geometry.Vector2D midPoint = node.Fmzx.XCxR(midParam);
-                        var startDistance = ((global::Geometry.Vector2D)(midPoint - curve.VWT5)).Length();
-                        var endDistance = ((global::Geometry.Vector2D)(midPoint - curve.kWTe)).Length();
+                        var startDistance = ((global::Geometry.Vector2D)(midPoint - curve.VWT5)).ManhattanLength();
+                        var endDistance = ((global::Geometry.Vector2D)(midPoint - curve.kWTe)).ManhattanLength();
                         // A link whose midpoint has IWMh above 1 to both curve ends decides the
                         // run at once. Otherwise the link whose midpoint is farthest from its
                         // nearer end wins. If no link qualifies, inside stays true, and first and
@@ -304,8 +304,8 @@ namespace rx7U
                         double nextParam = (next.nmza != node.nmza) ? 1 : next.zmzR;
                         double midParam = (node.zmzR + nextParam) / 2;
                         global::Geometry.Vector2D midPoint = node.nmza.XCxR(midParam);
-                        var startDistance = ((global::Geometry.Vector2D)(midPoint - curve.VWT5)).Length();
-                        var endDistance = ((global::Geometry.Vector2D)(midPoint - curve.kWTe)).Length();
+                        var startDistance = ((global::Geometry.Vector2D)(midPoint - curve.VWT5)).ManhattanLength();
+                        var endDistance = ((global::Geometry.Vector2D)(midPoint - curve.kWTe)).ManhattanLength();
                         if (startDistance > 1 && endDistance > 1)
                         {
                             inside = shape1.isInside(node.imz4[Quaratia.Platform.Drawing.ExitDirection.Shape2Higher].XCxR(0.5));
