@@ -256,8 +256,8 @@ namespace Quaratia.DocumentModel.Objects
                         var bounds = LJz.DiagramObjectExtensions.BoundingRect(objectsToConsider, recursive, !ignoreMargin, false, !ignoreHidden, true);
                         var fitSize = new Size(bounds.Right, bounds.Bottom);
                         // Unless empty sizes are allowed, a very small content size is raised to
-                        // the minimum size (SizeD.Min keeps the larger of each side).
-                        return allowEmpty ? fitSize : fitSize.Min(c0Tl());
+                        // the minimum size (SizeD.Max keeps the larger of each side).
+                        return allowEmpty ? fitSize : fitSize.Max(c0Tl());
                     }
                 }
             }
