@@ -188,7 +188,7 @@ namespace hx4G
 			UxuM oldSize = this.SBiL();
 			Qxqy hostRect = this.SBiU().Rect;
 			UxuM hostSize = hostRect.Size;
-			UxuM newSize = hostSize.Floor();
+			UxuM newSize = hostSize.Ceiling();
 			UxuM requestedSize = newSize;
 			if ((this.SBiL() == requestedSize && this.SBiU().GetContext().GetDeviceContext() == this.rBgW && this.Bitmap != null) || requestedSize.Area <= 0.0)
 			{
@@ -207,7 +207,7 @@ namespace hx4G
 			}
 			else
 			{
-				this.TBiz(newSize.Floor());
+				this.TBiz(newSize.Ceiling());
 			}
 
 			// Newly exposed strips have never been drawn, so they are marked dirty. For example, a
@@ -228,7 +228,7 @@ namespace hx4G
 		{
 			Qxqy hostRect = this.SBiU().Rect;
 			UxuM hostSize = hostRect.Size;
-			UxuM bitmapSize = hostSize.Floor();
+			UxuM bitmapSize = hostSize.Ceiling();
 			// A zero-width or zero-height host creates no bitmap. IsEmpty then stays true and
 			// Update returns no rectangles.
 			if (NumberExtensions.IsNear(bitmapSize.Width, 0.0, 1E-05))
@@ -251,7 +251,7 @@ namespace hx4G
 			// example, a 500x300 host gets a 550x330 bitmap, limited to the device's maximum
 			// bitmap size. The logical size stays 500x300.
 			UxuM allocationSize = bitmapSize * 1.1;
-			allocationSize = allocationSize.Floor();
+			allocationSize = allocationSize.Ceiling();
 			UxuM clampedSize = allocationSize.Clamp(UxuM.Zero, new UxuM(this.rBgW.MaximumBitmapSize, this.rBgW.MaximumBitmapSize));
 			this.TBiz(bitmapSize);
 			this.Bitmap = new Bitmap1(this.rBgW, FxL2.WBRE(clampedSize), properties);

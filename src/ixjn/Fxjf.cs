@@ -690,11 +690,11 @@ namespace ixjn
             var size = image.Size;
             if (size.Width > 2048d)
             {
-                size = (originalSize * (2048d / originalSize.Width)).Floor();
+                size = (originalSize * (2048d / originalSize.Width)).Ceiling();
             }
             if (size.Height > 4096d)
             {
-                size = (size * (4096d / size.Height)).Floor();
+                size = (size * (4096d / size.Height)).Ceiling();
             }
             //
             Stream stream;

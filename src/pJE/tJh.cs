@@ -841,7 +841,7 @@ namespace pJE
                     // area and no translation is applied. Otherwise the canvas is only as big as
                     // the area, and it is moved by minus the area's location.
                     global::Quaratia.SizeD size = (includeOrigin ? rect.QChL().ToSize() : rect.Size);
-                    size = size.Floor().Max(global::Quaratia.SizeD.One);
+                    size = size.Ceiling().Max(global::Quaratia.SizeD.One);
                     Ix7j.jx7C target = Jx78.rx7a.xmjJ(AppRuntime.AppHost.DebugConsole, Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, size, true);
                     Ix7j.jx7C canvas = target;
                     if (withPageStyle)

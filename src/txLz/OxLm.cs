@@ -223,7 +223,7 @@ namespace txLz
 			{
 				double factor = 4096.0 / (pixelSize.Largest * this.nBa5());
 				global::Quaratia.SizeD scaled = size * factor;
-				return scaled.Floor();
+				return scaled.Ceiling();
 			}
 			return size;
 		}
