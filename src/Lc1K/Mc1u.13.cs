@@ -203,13 +203,13 @@ namespace Lc1K
 		public void ucMF()
 		{
 			cyNs.RenderContext image = Quaratia.DocumentModel.Objects.ImageBox.ryCw();
-			((oM1j.fM1T)image.GetParentModel()).cM1Q((NA5v.GA5f)this.Diagram.Bounds);
+			((oM1j.fM1T)image.GetRenderModel()).cM1Q((NA5v.GA5f)this.Diagram.Bounds);
 
 			// Assigning the diagram bounds first sets the area that pcUx draws into while the
 			// scope is open.
-			using (IDisposable scope = eAZd.PAZt.iAZm(image.GetParentModel(), this.Gcih, double.NaN, double.NaN))
+			using (IDisposable scope = eAZd.PAZt.iAZm(image.GetRenderModel(), this.Gcih, double.NaN, double.NaN))
 			{
-				this.pcUx(image.GetParentModel());
+				this.pcUx(image.GetRenderModel());
 			}
 			global::Quaratia.Client.DiagramEditing.Helpers.ReadWriteHelpers.SendInspectorImages(Diagram.DiagramObjects, image, true);
 		}

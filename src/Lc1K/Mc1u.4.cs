@@ -320,7 +320,7 @@ namespace Lc1K {
         }
 
         private void DcUh(cyNs.RenderContext context, System.Collections.Generic.ICollection<eI6b.FI6j> extraObjects, bool option) {
-            xAkU.PAk1 graphics = context.GetParentModel().pFgw();
+            xAkU.PAk1 graphics = context.GetRenderModel().pFgw();
             System.Collections.Generic.List<Quaratia.DocumentModel.Objects.IEditContainer> containers = xcLL();
             zVPW.PVPe<global::Geometry.Rect> regions = eVaz.mVap.hVCN<global::Geometry.Rect>(graphics.KFgb());
             // In this branch panel diagrams are rendered first and the main diagram last, so the
@@ -399,7 +399,7 @@ namespace Lc1K {
         private static void xcUf(object item, object context) {
             // The scope from iAZm wraps the render call and is disposed when it returns, even if
             // rendering throws.
-            using (eAZd.PAZt.iAZm(((cyNs.RenderContext)context).GetRenderModel(), ((eI6b.FI6j)item).FLRY(null), double.NaN, double.NaN))
+            using (eAZd.PAZt.iAZm(((cyNs.RenderContext)context).GetParentModel(), ((eI6b.FI6j)item).FLRY(null), double.NaN, double.NaN))
                 ((eI6b.FI6j)item).uI51(((cyNs.RenderContext)context), false);
         }
         private void ocUv(xAkU.PAk1 graphics) {
