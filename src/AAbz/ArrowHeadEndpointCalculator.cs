@@ -183,7 +183,7 @@ namespace AAbz
                 var secondDirection = path.iFNH(secondPosition);
                 // If this check fails, directionLength still holds the first direction's length.
                 // The second direction is then scaled by that value instead of its own length.
-                if (!secondPoint.IsZero)
+                if (!secondPoint.IsNaN)
                 {
                     directionLength = secondDirection.Length();
                 }

@@ -975,8 +975,8 @@ namespace AAfl
 				{
 					PointD start = GeometryHelper.HAZ8(box, current.Start) + offset;
 					PointD end = GeometryHelper.HAZ8(box, next.Start) + offset;
-					PointD startControl = current.ConnectorStart.IsZero ? start : GeometryHelper.HAZ8(box, current.ConnectorStart) + offset;
-					PointD endControl = next.End.IsZero ? end : GeometryHelper.HAZ8(box, next.End) + offset;
+					PointD startControl = current.ConnectorStart.IsNaN ? start : GeometryHelper.HAZ8(box, current.ConnectorStart) + offset;
+					PointD endControl = next.End.IsNaN ? end : GeometryHelper.HAZ8(box, next.End) + offset;
 					// Runs of bezier segments are kept open with EndsRun false. A gap ends the run
 					// that came before and marks the whole path as not closed.
 					if (current.HigherSegmentExists)

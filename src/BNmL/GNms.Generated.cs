@@ -13,7 +13,7 @@ namespace BNmL
       private void  OnDialogClosing(object  sender, O155.J15P  e)
       {
          string message;
-         if ((TNUd().ShowDialog() == Quaratia.Platform.AxDialogResult.OK))
+         if ((TNUd().GetDialogResult() == Quaratia.Platform.AxDialogResult.OK))
          {
             // If the settings call fails, cancel the close without showing the validator's error.
             if (! Quaratia.Client.ClientSettings.WAR(sNmj(), true))

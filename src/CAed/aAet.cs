@@ -143,7 +143,7 @@ namespace CAed
 		internal dAPE WAeo(double param)
 		{
 			dAPE firstDerivative = new dAPE(xA0d.Evaluate(param), GA0m.Evaluate(param));
-			if (!firstDerivative.IsNaN)
+			if (!firstDerivative.IsZero)
 			{
 				return firstDerivative;
 			}
@@ -275,10 +275,10 @@ namespace CAed
 		{
 			KA0n = true;
 			UA0e = true;
-			vAJI = control1.IsZero && control2.IsZero;
+			vAJI = control1.IsNaN && control2.IsNaN;
 			SAJr = end;
-			yA0G = ((!control2.IsZero) ? control2 : end);
-			WA0E = ((!control1.IsZero) ? control1 : start);
+			yA0G = ((!control2.IsNaN) ? control2 : end);
+			WA0E = ((!control1.IsNaN) ? control1 : start);
 			mAJg = start;
 			LA0w = null;
 			WA0t = null;
@@ -377,8 +377,8 @@ namespace CAed
 		public override nA8X CFNi(Func<dAPE, dAPE> offset)
 		{
 			dAPE start = offset(mAJg);
-			dAPE control1 = ((!WA0E.IsZero) ? offset(WA0E) : dAPE.NaN);
-			dAPE control2 = ((!yA0G.IsZero) ? offset(yA0G) : dAPE.NaN);
+			dAPE control1 = ((!WA0E.IsNaN) ? offset(WA0E) : dAPE.NaN);
+			dAPE control2 = ((!yA0G.IsNaN) ? offset(yA0G) : dAPE.NaN);
 			dAPE end = offset(SAJr);
 			return new aAet(start, control1, control2, end, YAJV);
 		}
@@ -682,7 +682,7 @@ namespace CAed
 				return eAeC(p, projection, 0.5);
 			}
 
-			if (!hint.IsNaN)
+			if (!hint.IsZero)
 			{
 				UVlR xRoots = new UVlR(xA0d);
 				xRoots.tVlP();
@@ -1206,7 +1206,7 @@ namespace CAed
 			}
 
 			dAPE center = sA0g(radius);
-			if (center.IsZero)
+			if (center.IsNaN)
 			{
 				return new hAJm.XAJd(mAJg, SAJr);
 			}
@@ -1396,12 +1396,12 @@ namespace CAed
 				return false;
 			}
 
-			if (!WA0E.IsZero && !mAJg.YEquals(WA0E))
+			if (!WA0E.IsNaN && !mAJg.YEquals(WA0E))
 			{
 				return false;
 			}
 
-			if (!yA0G.IsZero)
+			if (!yA0G.IsNaN)
 			{
 				return mAJg.YEquals(yA0G);
 			}
@@ -1416,12 +1416,12 @@ namespace CAed
 				return false;
 			}
 
-			if (!WA0E.IsZero && !mAJg.XEquals(WA0E))
+			if (!WA0E.IsNaN && !mAJg.XEquals(WA0E))
 			{
 				return false;
 			}
 
-			if (!yA0G.IsZero)
+			if (!yA0G.IsNaN)
 			{
 				return mAJg.XEquals(yA0G);
 			}
@@ -1526,7 +1526,7 @@ namespace CAed
 		/// </summary>
 		public IEnumerable<aAet> bA0q(double t, dAPE extremum, double epsilon = 0.5)
 		{
-			if (!(extremum.IsZero))
+			if (!(extremum.IsNaN))
 			{
 				t = eAeC(extremum, t, epsilon);
 			}
@@ -1776,7 +1776,7 @@ namespace CAed
 				return MAJx;
 			}
 
-			if (WA0E.IsZero && yA0G.IsZero)
+			if (WA0E.IsNaN && yA0G.IsNaN)
 			{
 				return SAJr.RectTo(mAJg);
 			}

@@ -144,7 +144,7 @@ namespace ControlImplementation
             }
 
             // No recorded mouse-down point means no drag has started.
-            if (dragStartLocation.IsZero) {
+            if (dragStartLocation.IsNaN) {
                 return;
             }
 

@@ -178,14 +178,14 @@ namespace CurveGeometry
             var true_RESULT = Refine(start, best_distance, nEXT_STEP);
             // If the best seed diverges or leaves the ranges, the other eight seeds are tried in
             // grid order.
-            if (IsInRange(true_RESULT) && !true_RESULT.IsZero) return true_RESULT;
+            if (IsInRange(true_RESULT) && !true_RESULT.IsNaN) return true_RESULT;
 
             for (var it_x_c = 0; it_x_c < 3; it_x_c++)
                 for (var it_y_c = 0; it_y_c < 3; it_y_c++)
                 {
                     if (it_x_c == best_x && it_y_c == best_y) continue;
                     true_RESULT = Refine(new global::Quaratia.Geometry.Vector2D(list_x[it_x_c], list_y[it_y_c]), distances[it_x_c, it_y_c], nEXT_STEP);
-                    if (IsInRange(true_RESULT) && !true_RESULT.IsZero) return true_RESULT;
+                    if (IsInRange(true_RESULT) && !true_RESULT.IsNaN) return true_RESULT;
                 }
 
             return global::Quaratia.Geometry.Vector2D.NaN;
@@ -236,7 +236,7 @@ namespace CurveGeometry
                 true_s = Math.Min(true_s, s2);
                 var diff = direction * true_s;
                 retVal = retVal - diff;
-                if (retVal.IsZero) return retVal;
+                if (retVal.IsNaN) return retVal;
 
                 // Gives up after 101 updates and returns the same marker as for no result.
                 if (iteration > 100) return global::Quaratia.Geometry.Vector2D.NaN;

@@ -51,7 +51,7 @@ namespace DNmE
                 return;
             }
             // Once the work is done and no result has been chosen yet, the dialog closes with OK.
-            if (worker.Gr26() && TNUd().ShowDialog() == default(AxDialogResult))
+            if (worker.Gr26() && TNUd().GetDialogResult() == default(AxDialogResult))
             {
                 e.d158(false);
                 TNUd().SetDialogResult(AxDialogResult.OK);
@@ -61,7 +61,7 @@ namespace DNmE
             // step 0. Any other result closes the dialog with Cancel.
             if (awaitingRetry)
             {
-                if (TNUd().ShowDialog() != AxDialogResult.OK)
+                if (TNUd().GetDialogResult() != AxDialogResult.OK)
                 {
                     awaitingRetry = false;
                     RefreshUpgradeState();
@@ -73,7 +73,7 @@ namespace DNmE
                 e.d158(false);
                 return;
             }
-            if (TNUd().ShowDialog() != AxDialogResult.OK)
+            if (TNUd().GetDialogResult() != AxDialogResult.OK)
             {
                 return;
             }

@@ -96,7 +96,7 @@ namespace DiagramObjectEdits
                 global::Quaratia.Geometry.Vector2D offset = GetAlignOffset(eIpl.DiagramObjectExtensions.OutlineBounds(group), bounds, vertical, horizontal);
                 // Groups whose offset is zero are not moved, so when nothing moves the result is
                 // null rather than an empty undo step.
-                if (!offset.IsNaN)
+                if (!offset.IsZero)
                 {
                     moved = true;
                     foreach (eI6b.FI6j diagramObject in group)
@@ -212,7 +212,7 @@ namespace DiagramObjectEdits
                     position = top + groupBounds.Height;
                 }
 
-                if (!offset.IsNaN)
+                if (!offset.IsZero)
                 {
                     moved = true;
                     foreach (eI6b.FI6j diagramObject in group)

@@ -69,11 +69,11 @@ namespace Dko
 			public void Write(int level)
 			{
 				writer.WriteStartElement(wxDc.FxDB.bJku(281704));
-				writer.WriteAttribute(wxDc.FxDB.bJku(270732), level.ToString());
+				writer.WriteAttributeString(wxDc.FxDB.bJku(270732), level.ToString());
 				writer.WriteStartElement(wxDc.FxDB.bJku(281730));
-				writer.WriteAttribute(wxDc.FxDB.bJku(270732), level.ToString());
+				writer.WriteAttributeString(wxDc.FxDB.bJku(270732), level.ToString());
 				writer.WriteStartElement(wxDc.FxDB.bJku(281740));
-				writer.WriteAttribute(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(119118));
+				writer.WriteAttributeString(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(119118));
 				writer.WriteEndElement();
 				WriteNumberFormat(writer, Format);
 				WriteLevelText(writer, level, Text);
@@ -95,13 +95,13 @@ namespace Dko
 				switch (text)
 				{
 					case NumberingText.TrailingPeriod:
-						writer.WriteAttribute(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(19288) + (level +1) + wxDc.FxDB.bJku(1512));
+						writer.WriteAttributeString(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(19288) + (level +1) + wxDc.FxDB.bJku(1512));
 						break;
 					case NumberingText.TrailingParen:
-						writer.WriteAttribute(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(19288) + (level +1) + wxDc.FxDB.bJku(22070));
+						writer.WriteAttributeString(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(19288) + (level +1) + wxDc.FxDB.bJku(22070));
 						break;
 					case NumberingText.SurroundingParens:
-						writer.WriteAttribute(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(281788) + (level +1) + wxDc.FxDB.bJku(22070));
+						writer.WriteAttributeString(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(281788) + (level +1) + wxDc.FxDB.bJku(22070));
 						break;
 				}
 				writer.WriteEndElement();
@@ -113,13 +113,13 @@ namespace Dko
                 switch (value)
 				{
 					case NumberingFormat.Decimal:
-						writer.WriteAttribute(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(281812));
+						writer.WriteAttributeString(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(281812));
 						break;
 					case NumberingFormat.LowerLetter:
-						writer.WriteAttribute(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(281830));
+						writer.WriteAttributeString(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(281830));
 						break;
 					case NumberingFormat.LowerRoman:
-						writer.WriteAttribute(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(281856));
+						writer.WriteAttributeString(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(281856));
 						break;
 				}
 				writer.WriteEndElement();
@@ -133,11 +133,11 @@ namespace Dko
 				writer.WriteStartElement(wxDc.FxDB.bJku(281880));
                 if (value == NumberingJustification.Left)
 				{
-					writer.WriteAttribute(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(80928));
+					writer.WriteAttributeString(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(80928));
 				}
 				else if (value == NumberingJustification.Center)
 				{
-					writer.WriteAttribute(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(180778));
+					writer.WriteAttributeString(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(180778));
 				}
 				writer.WriteEndElement();
 			}
@@ -145,8 +145,8 @@ namespace Dko
 			private static void WriteIndentation(XmlOutput.RawXmlWriter writer, int value)
 			{
 				writer.WriteStartElement(wxDc.FxDB.bJku(281894));
-				writer.WriteAttribute(wxDc.FxDB.bJku(80928), value.ToString());
-                writer.WriteAttribute(wxDc.FxDB.bJku(281904), wxDc.FxDB.bJku(281922));
+				writer.WriteAttributeString(wxDc.FxDB.bJku(80928), value.ToString());
+                writer.WriteAttributeString(wxDc.FxDB.bJku(281904), wxDc.FxDB.bJku(281922));
 				writer.WriteEndElement();
 			}
 		}
@@ -374,7 +374,7 @@ namespace Dko
             XmlOutput.RawXmlWriter qk= new XmlOutput.RawXmlWriter(stringBuilder);
 			
             qk.WriteStartElement(wxDc.FxDB.bJku(273048));
-            qk.WriteAttribute(wxDc.FxDB.bJku(273478), id.ToString());
+            qk.WriteAttributeString(wxDc.FxDB.bJku(273478), id.ToString());
             qk.WriteEndElement();
             qk.Close();
 			
@@ -391,9 +391,9 @@ namespace Dko
             XmlOutput.RawXmlWriter a = new XmlOutput.RawXmlWriter(stringBuilder);
 			
             a.WriteStartElement(wxDc.FxDB.bJku(270548));
-            a.WriteAttribute(wxDc.FxDB.bJku(270744), id.ToString());
+            a.WriteAttributeString(wxDc.FxDB.bJku(270744), id.ToString());
             a.WriteStartElement(wxDc.FxDB.bJku(273478));
-            a.WriteAttribute(wxDc.FxDB.bJku(270502), indent.ToString());
+            a.WriteAttributeString(wxDc.FxDB.bJku(270502), indent.ToString());
             a.WriteEndElement();
             WriteLevelOverrides(a, NumberingType.TrailingDecimalParens);
             a.WriteEndElement();

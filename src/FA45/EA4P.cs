@@ -413,7 +413,7 @@ namespace FA45 {
 			SetRect(rect);
 			Rotation = rotation;
 			// An empty pivot defaults to the rectangle center.
-			if (pivot.IsZero) {
+			if (pivot.IsNaN) {
 				SetPivot(rect.Center);
 			} else {
 				SetPivot(pivot);

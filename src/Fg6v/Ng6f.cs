@@ -127,7 +127,7 @@ namespace Fg6v
 		{
 			// Only an OK close is checked. Cancel and other results close the dialog without any
 			// server call.
-			if (TNUd().ShowDialog() == AxDialogResult.OK)
+			if (TNUd().GetDialogResult() == AxDialogResult.OK)
 			{
 				// When this check fails, the close is cancelled at once, so the dialog stays open.
 				if (ClientSettings.WAR(Wg6J(), false))

@@ -45,7 +45,7 @@ namespace IAb7 {
                 }
 
                 // Nothing is drawn or trimmed when EA5q holds for the located point.
-                if (!startPoint.IsZero)
+                if (!startPoint.IsNaN)
                 {
                     ArrowStyle startHead = global::Quaratia.Platform.PlatformEnumExtensions.l1RA(rAiS.Start);
                     // The start direction is negated so the head faces away from the line. The end
@@ -82,7 +82,7 @@ namespace IAb7 {
                     double startExtraOffset = SAii(rAiS.Start, RAiZ);
                     dAPE startExtraDirection;
                     dAPE startExtraPoint = CAin(XAbJ, startExtraOffset, out startExtraDirection);
-                    if (!startExtraPoint.IsZero)
+                    if (!startExtraPoint.IsNaN)
                     {
                         CAiu.AddRange(PAiB(-startExtraDirection, startExtraPoint, startExtra));
                     }
@@ -107,7 +107,7 @@ namespace IAb7 {
                 endDirection = endDirection / directionLength;
             }
 
-            if (!endPoint.IsZero)
+            if (!endPoint.IsNaN)
             {
                 ArrowStyle endHead = global::Quaratia.Platform.PlatformEnumExtensions.l1RA(rAiS.End);
                 CAiu.AddRange(PAiB(endDirection, endPoint, endHead));
@@ -137,7 +137,7 @@ namespace IAb7 {
             double endExtraOffset = SAii(rAiS.End, RAiZ);
             dAPE endExtraDirection;
             dAPE endExtraPoint = vAiW(uAb2, endExtraOffset, out endExtraDirection);
-            if (endExtraPoint.IsZero)
+            if (endExtraPoint.IsNaN)
             {
                 return;
             }
@@ -208,7 +208,7 @@ namespace IAb7 {
             // The forward pass cuts at the found point. If no point lies within the given length,
             // every segment in that set is cleared.
             dAPE point = findPointFromStart(length, ref curve, ref segment, ref forwardSegments);
-            if (!point.IsZero)
+            if (!point.IsNaN)
             {
                 QMVN.oMVg.OMV2(forwardSegments, 0, segment, point, curve);
             }
@@ -219,7 +219,7 @@ namespace IAb7 {
 
             List<FARw> backwardSegments = path.SegmentRowsAt(0).ToList<FARw>();
             point = findPointFromEnd(length, ref curve, ref segment, ref backwardSegments);
-            if (point.IsZero)
+            if (point.IsNaN)
             {
                 ptsToNull(backwardSegments);
                 return;
@@ -237,7 +237,7 @@ namespace IAb7 {
 
             IEnumerable<FARw> forwardSegments = path.SegmentRowsAt(0);
             dAPE point = findPointFromStart(length, ref curve, ref segment, ref forwardSegments);
-            if (!point.IsZero)
+            if (!point.IsNaN)
             {
                 QMVN.oMVg.OMV2(forwardSegments, 0, segment, point, curve);
             }
@@ -248,7 +248,7 @@ namespace IAb7 {
 
             List<FARw> backwardSegments = path.MarginRowsAt(0).ToList<FARw>();
             point = findPointFromEnd(length, ref curve, ref segment, ref backwardSegments);
-            if (point.IsZero)
+            if (point.IsNaN)
             {
                 ptsToNull(backwardSegments);
                 return;

@@ -213,7 +213,7 @@ namespace Lc1K
         public void ResetScroll()
         {
             PointD origin = bcjC();
-            if (origin.IsNaN)
+            if (origin.IsZero)
             {
                 ScrollLocation = PointD.HA5T;
                 return;

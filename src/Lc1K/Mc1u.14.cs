@@ -159,7 +159,7 @@ namespace Lc1K
         }
         dAPE offset;
         // A zero offset is not applied, so the reference keeps its location in that view.
-        if (viewToOffset.TryGetValue(sourceView, out offset) && !offset.IsNaN)
+        if (viewToOffset.TryGetValue(sourceView, out offset) && !offset.IsZero)
         {
           ((FI6j)referenceObject).cI6R(offset, sourceView);
         }
@@ -425,7 +425,7 @@ namespace Lc1K
       Dictionary<FI6j, FI6j> dictionary = new Dictionary<FI6j, FI6j>();
       List<FI6j> list = mVap.lVD1<FI6j>(((iyqy)source).Diagram.DiagramObjects.dyxi(((RORG)target).FORD(), dictionary, internalCopy));
       // The move pass is skipped when the offset is zero.
-      if (!offset.IsNaN)
+      if (!offset.IsZero)
       {
         using (List<FI6j>.Enumerator enumerator = list.GetEnumerator())
         {

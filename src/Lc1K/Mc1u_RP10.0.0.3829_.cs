@@ -110,7 +110,7 @@ namespace Lc1K
 						// A paste with no explicit location always enters the selected panel's
 						// current state; a positioned paste enters it only when
 						// ShouldMoveIntoPanel agrees.
-						if ((!location.IsNaN) || (ShouldMoveIntoPanel(dParentDynPanel, topLevelPasteObjects, material)))
+						if ((!location.IsZero) || (ShouldMoveIntoPanel(dParentDynPanel, topLevelPasteObjects, material)))
 						{
 							Editor.RcLH(dParentDynPanel.CurrentPanelDiagram, null);
 						}
@@ -153,7 +153,7 @@ namespace Lc1K
 				}
 
 				// Position Correction
-				if ((location.IsNaN) && (eVaz.mVap.jV7v<KeyValuePair<Guid, global::Quaratia.Geometry.Vector2D>>(material.ObjectIdToEditorOffset)))
+				if ((location.IsZero) && (eVaz.mVap.jV7v<KeyValuePair<Guid, global::Quaratia.Geometry.Vector2D>>(material.ObjectIdToEditorOffset)))
 				{
 					foreach (KeyValuePair<eI6b.FI6j, eI6b.FI6j> entry in pasteMap)
 					{
@@ -175,7 +175,7 @@ namespace Lc1K
 						// The move is a delta from the current position, so a zero delta skips the
 						// move call.
 						global::Quaratia.Geometry.Vector2D ptD = ptL - objectToCorrect.nI4W();
-						if (!ptD.IsNaN)
+						if (!ptD.IsZero)
 						{
 							objectToCorrect.lL6g(ptD, eVaz.mVap.yVDZ<eI6b.FI6j>(objectToCorrect), true);
 						}

@@ -97,7 +97,7 @@ namespace MasterEvents
       // The offset is recorded before the early return, so it is kept even when nothing is moved.
       this.DiagramOffsets[editArgs.aOeq()] = location;
       // Background masters and contents already at the origin are left where they are.
-      if (location.IsNaN || this.GetMaster().GetMasterMode() == Quaratia.Platform.ObjectPersistanceContext.MasterMode.Background)
+      if (location.IsZero || this.GetMaster().GetMasterMode() == Quaratia.Platform.ObjectPersistanceContext.MasterMode.Background)
         return;
       vyxV.tyxc diagramObjects = this.Diagram.DiagramObjects;
       foreach (FI6j diagramObject in diagramObjects)

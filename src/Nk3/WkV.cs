@@ -150,19 +150,19 @@ namespace Nk3
             if (section.ColumnCount > 1)
             {
                 _writer.WriteStartElement("cols");
-                _writer.WriteAttribute("num", section.ColumnCount.ToString());
-                _writer.WriteAttribute("equalWidth", "0");
+                _writer.WriteAttributeString("num", section.ColumnCount.ToString());
+                _writer.WriteAttributeString("equalWidth", "0");
                 var pages = section.ColumnWidths;
 
                 _writer.WriteStartElement("col");
-                _writer.WriteAttribute("w", pages[0].ToString());
+                _writer.WriteAttributeString("w", pages[0].ToString());
                 // 720 is the gap after the first column, in twentieths of a point (720 / 20 = 36
                 // pt, half an inch).
-                _writer.WriteAttribute("space", "720");
+                _writer.WriteAttributeString("space", "720");
                 _writer.WriteEndElement();
 
                 _writer.WriteStartElement("col");
-                _writer.WriteAttribute("w", pages[1].ToString());
+                _writer.WriteAttributeString("w", pages[1].ToString());
                 _writer.WriteEndElement();
 
                 // Closes the cols element; the two calls above it close each col.
@@ -174,21 +174,21 @@ namespace Nk3
             // given and are not swapped, so _pageSetup must already hold them in landscape order.
             if (_pageSetup.Landscape)
             {
-                _writer.WriteAttribute("orient", "landscape");
+                _writer.WriteAttributeString("orient", "landscape");
             }
 
-            _writer.WriteAttribute("w", _pageSetup.Width.ToString());
-            _writer.WriteAttribute("h", _pageSetup.Height.ToString());
+            _writer.WriteAttributeString("w", _pageSetup.Width.ToString());
+            _writer.WriteAttributeString("h", _pageSetup.Height.ToString());
             _writer.WriteEndElement();
 
             _writer.WriteStartElement("pgMar");
-            _writer.WriteAttribute("top", _pageSetup.mT5g().ToString());
-            _writer.WriteAttribute("right", _pageSetup.jT53().ToString());
-            _writer.WriteAttribute("bottom", _pageSetup.TT54().ToString());
-            _writer.WriteAttribute("left", _pageSetup.CT5x().ToString());
-            _writer.WriteAttribute("header", _pageSetup.Header.ToString());
-            _writer.WriteAttribute("footer", _pageSetup.qT5E().ToString());
-            _writer.WriteAttribute("gutter", _pageSetup.gT5Z().ToString());
+            _writer.WriteAttributeString("top", _pageSetup.mT5g().ToString());
+            _writer.WriteAttributeString("right", _pageSetup.jT53().ToString());
+            _writer.WriteAttributeString("bottom", _pageSetup.TT54().ToString());
+            _writer.WriteAttributeString("left", _pageSetup.CT5x().ToString());
+            _writer.WriteAttributeString("header", _pageSetup.Header.ToString());
+            _writer.WriteAttributeString("footer", _pageSetup.qT5E().ToString());
+            _writer.WriteAttributeString("gutter", _pageSetup.gT5Z().ToString());
             _writer.WriteEndElement();
 
             WriteElement("type", "val", "nextPage");
@@ -394,16 +394,16 @@ namespace Nk3
             switch ((HorizontalAlignment) property.Value)
             {
                 case HorizontalAlignment.Left:
-                    _writer.WriteAttribute("val", "left");
+                    _writer.WriteAttributeString("val", "left");
                     break;
                 case HorizontalAlignment.Right:
-                    _writer.WriteAttribute("val", "right");
+                    _writer.WriteAttributeString("val", "right");
                     break;
                 case HorizontalAlignment.Center:
-                    _writer.WriteAttribute("val", "center");
+                    _writer.WriteAttributeString("val", "center");
                     break;
                 case HorizontalAlignment.Justified:
-                    _writer.WriteAttribute("val", "both");
+                    _writer.WriteAttributeString("val", "both");
                     break;
             }
 
@@ -707,25 +707,25 @@ namespace Nk3
             // and other styles get no val attribute.
             if (style == default(TableBorderStyle))
             {
-                _writer.WriteAttribute("val", "single");
+                _writer.WriteAttributeString("val", "single");
             }
             else if (style == TableBorderStyle.None)
             {
-                _writer.WriteAttribute("val", "");
+                _writer.WriteAttributeString("val", "");
             }
 
-            _writer.WriteAttribute("space", "0");
-            _writer.WriteAttribute("color", color);
-            _writer.WriteAttribute("sz", size.ToString());
+            _writer.WriteAttributeString("space", "0");
+            _writer.WriteAttributeString("color", color);
+            _writer.WriteAttributeString("sz", size.ToString());
             _writer.WriteEndElement();
         }
 
         private void WriteSimpleBorder(string side, string color)
         {
             _writer.WriteStartElement(side);
-            _writer.WriteAttribute("val", "single");
-            _writer.WriteAttribute("space", "0");
-            _writer.WriteAttribute("color", color);
+            _writer.WriteAttributeString("val", "single");
+            _writer.WriteAttributeString("space", "0");
+            _writer.WriteAttributeString("color", color);
             _writer.WriteEndElement();
         }
 
@@ -767,7 +767,7 @@ namespace Nk3
         private void WriteBreak()
         {
             _writer.WriteStartElement("br");
-            _writer.WriteAttribute("type", "line");
+            _writer.WriteAttributeString("type", "line");
             _writer.WriteEndElement();
         }
 
@@ -775,7 +775,7 @@ namespace Nk3
         {
             _writer.WriteStartElement("r");
             _writer.WriteStartElement("br");
-            _writer.WriteAttribute("type", "page");
+            _writer.WriteAttributeString("type", "page");
             _writer.WriteEndElement();
             _writer.WriteEndElement();
         }
@@ -929,15 +929,15 @@ namespace Nk3
         private void WriteElement(string name, string attribute, string value)
         {
             _writer.WriteStartElement(name);
-            _writer.WriteAttribute(attribute, value);
+            _writer.WriteAttributeString(attribute, value);
             _writer.WriteEndElement();
         }
 
         private void WriteElement(string name, string attribute, string value, string attribute2, string value2)
         {
             _writer.WriteStartElement(name);
-            _writer.WriteAttribute(attribute, value);
-            _writer.WriteAttribute(attribute2, value2);
+            _writer.WriteAttributeString(attribute, value);
+            _writer.WriteAttributeString(attribute2, value2);
             _writer.WriteEndElement();
         }
 

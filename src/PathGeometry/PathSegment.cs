@@ -173,9 +173,9 @@ namespace PathGeometry
 				while (enumerator2.MoveNext())
 				{
 					PathSegment current = enumerator2.Current;
-					if (!current.mAJg.IsZero)
+					if (!current.mAJg.IsNaN)
 					{
-						_ = current.SAJr.IsZero;
+						_ = current.SAJr.IsNaN;
 					}
 				}
 			}

@@ -201,7 +201,7 @@ public partial class oMVg
             global::Quaratia.Geometry.Vector2D currentStart = eVaz.mVap.First<global::PathGeometry.PathSegment>(offsetCurves[index]).mAJg;
             // A join is added only when the previous end and the current start differ and both
             // points and the join point are usable.
-            if (!previousEnd.IsZero && previousEnd != currentStart && !joinPoint.IsZero)
+            if (!previousEnd.IsNaN && previousEnd != currentStart && !joinPoint.IsNaN)
             {
                 if (invert)
                 {
@@ -209,7 +209,7 @@ public partial class oMVg
                     if (next != null)
                     {
                         global::Quaratia.Geometry.Vector2D direction = next.SAJr - next.mAJg;
-                        if (!tangent.IsZero)
+                        if (!tangent.IsNaN)
                         {
                             global::Quaratia.Geometry.Vector2D sum = tangent + direction;
                             global::Quaratia.Geometry.Vector2D difference = tangent - direction;
@@ -230,7 +230,7 @@ public partial class oMVg
                     if (next != null)
                     {
                         global::Quaratia.Geometry.Vector2D direction = next.mAJg - next.SAJr;
-                        if (!tangent.IsZero)
+                        if (!tangent.IsNaN)
                         {
                             global::Quaratia.Geometry.Vector2D sum = tangent + direction;
                             global::Quaratia.Geometry.Vector2D difference = tangent - direction;
@@ -284,7 +284,7 @@ public partial class oMVg
             case Quaratia.Platform.Drawing.LineJoin.MiterClipped:
                 // Without a displacement point the miter falls back to a straight line between the
                 // offset ends.
-                if (displacement.IsZero)
+                if (displacement.IsNaN)
                 {
                     result.Add(new hAJm.XAJd(from, to));
                 }
@@ -346,12 +346,12 @@ public partial class oMVg
                         arc = new oAJZ.dAJX(from, to, center, radius, false);
                     }
 
-                    if (!originalFrom.IsZero)
+                    if (!originalFrom.IsNaN)
                     {
                         result.Add(new hAJm.XAJd(originalFrom, from));
                     }
                     result.AddRange(arc.MAJ8());
-                    if (!originalTo.IsZero)
+                    if (!originalTo.IsNaN)
                     {
                         result.Add(new hAJm.XAJd(to, originalTo));
                     }

@@ -94,7 +94,7 @@ public partial class oMVg
                 corner = dAPE.NaN;
             }
             previousEnd = junction.SAJr;
-            if (!corner.IsZero && !junction.headVectors[index].IsZero && corner != junction.headVectors[index])
+            if (!corner.IsNaN && !junction.headVectors[index].IsNaN && corner != junction.headVectors[index])
             {
                 List<dAPE> points = new() {
                     junction.mAJg,
@@ -113,7 +113,7 @@ public partial class oMVg
             }
             CARt.FARw lastSegment = junction.segmentRows.Last();
             dAPE end = lastSegment.tEVLAREL[index] == null ? lastSegment.gAR4[index] : lastSegment.tEVLAREL[index].SAJr;
-            if (end != corner && !junction.headVectors[index].IsZero)
+            if (end != corner && !junction.headVectors[index].IsNaN)
             {
                 List<dAPE> points = new() {
                     junction.mAJg,
@@ -214,7 +214,7 @@ public partial class oMVg
         object curve
     )
     {
-        if (point.IsZero)
+        if (point.IsNaN)
         {
             return;
         }
@@ -262,7 +262,7 @@ public partial class oMVg
         object curve
     )
     {
-        if (point.IsZero)
+        if (point.IsNaN)
         {
             return;
         }
@@ -312,7 +312,7 @@ public partial class oMVg
         global::PathGeometry.PathSegment lastCurve = lastPrevious.tEVLAREL[index];
         global::PathGeometry.PathSegment firstCurve = firstNext.tEVLAREL[index];
         // A fallback point on either side stops the crossing trim below.
-        bool hasFallback = !lastPrevious.gAR4[index].IsZero || !firstNext.gAR4[index].IsZero;
+        bool hasFallback = !lastPrevious.gAR4[index].IsNaN || !firstNext.gAR4[index].IsNaN;
         nA0X.BA0W startJunction = lastCurve.dAJ1;
         nA0X.BA0W endJunction = firstCurve.dAJ1;
         dAPE origin;
@@ -397,7 +397,7 @@ public partial class oMVg
                 if (offsetCrossings.Any())
                 {
                     corner = offsetCrossings[0][0].Point;
-                    if (!corner.IsZero)
+                    if (!corner.IsNaN)
                     {
                         dAPE delta = corner - origin;
                         double length = delta.Length();
@@ -412,7 +412,7 @@ public partial class oMVg
                         }
                     }
                 }
-                if (!corner.IsZero)
+                if (!corner.IsNaN)
                 {
                     if (forward)
                     {

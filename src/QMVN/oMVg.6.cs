@@ -236,11 +236,11 @@ namespace QMVN
                 {
                     prev_seg = segments[segIndex];
 
-                    if (prev_seg.ConnectorStart.IsZero)
+                    if (prev_seg.ConnectorStart.IsNaN)
                     {
                         prev_seg = segments[i];
 
-                        if (prev_seg.End.IsZero)
+                        if (prev_seg.End.IsNaN)
                         {
                             prev_seg = segments[i];
                             double prevX = prev_seg.Start.X;

@@ -674,7 +674,7 @@ namespace QuaratiaRP
         private void OnDialogClosing(object sender, O155.J15P e)
         {
             bool handled = false;
-            if (TNUd().ShowDialog() == AxDialogResult.OK)
+            if (TNUd().GetDialogResult() == AxDialogResult.OK)
             {
                 if (!isAuthenticated)
                 {

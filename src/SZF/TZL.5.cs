@@ -175,7 +175,7 @@ namespace SZF
             // Scrolling is restored only when a position was saved; jlU is then reset to
             // global::Quaratia.Geometry.Vector2D.NaN and olO to Guid.Empty, so a later event does not apply them a second
             // time.
-            if (!jlU.IsZero)
+            if (!jlU.IsNaN)
             {
                 Host.ScrollLocation = jlU;
             }

@@ -114,7 +114,7 @@ namespace TNew
             dialog.cNUw();
             // Any result other than OK gives an empty string, so callers treat "" as nothing
             // restored.
-            if (!global::Quaratia.Platform.PlatformEnumExtensions.OK(dialog.TNUd().ShowDialog()))
+            if (!global::Quaratia.Platform.PlatformEnumExtensions.OK(dialog.TNUd().GetDialogResult()))
             {
                 return "";
             }
@@ -138,7 +138,7 @@ namespace TNew
             // The copy only runs when the dialog closes with OK; the close is then held back when
             // the saved path comes back empty or fails the path check, such as after a cancelled
             // save dialog or a write error.
-            if (global::Quaratia.Platform.PlatformEnumExtensions.OK(base.TNUd().ShowDialog()))
+            if (global::Quaratia.Platform.PlatformEnumExtensions.OK(base.TNUd().GetDialogResult()))
             {
                 this.SelectedFile = this.SaveSelectedBackup();
                 e.d158(EVXj.StringExtensions.IsNullOrEmpty(this.SelectedFile));

@@ -144,6 +144,17 @@ namespace XmlOutput
             writer.WriteRaw(FxDB.bJku(38276));
         }
         
+        /// <summary>
+        /// An attribute in the prefix that WriteStartElement(localName) gives its elements (w:val on
+        /// a w:jc); WriteAttribute(name, value) writes the name bare, as DrawingML's a:/pic: elements
+        /// take them. The readable DocxGeneratorContext calls the two WriteAttributeString and
+        /// WriteLocalAttribute.
+        /// </summary>
+        public void WriteAttributeString(string name, string value)
+        {
+            WriteAttribute(FxDB.bJku(182906), name, value);
+        }
+        
         public void WriteNamespace(string prefix, string uri)
         {
             writer.WriteRaw(FxDB.bJku(281434));

@@ -73,7 +73,7 @@ namespace bN0n
         private void OnClosing(object sender, O155.J15P e)
         {
             var path = pathBox.Text;
-            if(TNUd().ShowDialog()!=AxDialogResult.OK)return;
+            if(TNUd().GetDialogResult()!=AxDialogResult.OK)return;
             // The file type is checked before the path, so when both are missing only the file
             // type warning shows.
             if(GetExtension().Length == 0){B12G.C123.u12S(sIVi.UIVh(lLQ0.ELQe.ULf1(175298)));e.d158(true);return;}

@@ -19,7 +19,7 @@ namespace bUM
         {
             get
             {
-                return point.IsNaN;
+                return point.IsZero;
             }
         }
 

@@ -123,7 +123,7 @@ namespace eNeq
         /// </summary>
         private void Dialog_Closing(object sender, J15P e)
         {
-            if (TNUd().ShowDialog() != AxDialogResult.OK)
+            if (TNUd().GetDialogResult() != AxDialogResult.OK)
             {
                 return;
             }

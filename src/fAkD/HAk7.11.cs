@@ -667,7 +667,7 @@ namespace fAkD
             {
                 var first = a.Segment.iFNH(a.Parameter);
                 var second = b.Segment.iFNH(b.Parameter);
-                if (!first.IsNaN && !second.IsNaN)
+                if (!first.IsZero && !second.IsZero)
                 {
                     var num = new WAmj(first).CompareTo(new WAmj(second));
                     if (num != 0)

@@ -126,7 +126,7 @@ namespace fAkD
 						// An arc whose XA2x fails EA5q or whose eA2g or xA2N is NaN is replaced by
 						// an XAJd between the same two points. The links and the YAJV id carry
 						// over, so later lookups by id still match.
-						if (arc.XA2x.IsZero || NumericExtensions.IsNaN(arc.eA2g) || NumericExtensions.IsNaN(arc.xA2N))
+						if (arc.XA2x.IsNaN || NumericExtensions.IsNaN(arc.eA2g) || NumericExtensions.IsNaN(arc.xA2N))
 						{
 							curves[i] = (TCurve)(nA8X)new XAJd(arc.mAJg, arc.SAJr);
 							curves[i].Link(arc.tA82());

@@ -47,7 +47,7 @@ namespace fg5u
             isClosing = true;
             // Accepting with OK cancels the close and opens the selected package instead;
             // isClosing is set first so that OpenPackage knows the request came from closing.
-            if (TNUd().ShowDialog() == Quaratia.Platform.AxDialogResult.OK)
+            if (TNUd().GetDialogResult() == Quaratia.Platform.AxDialogResult.OK)
             {
                 e.d158(true);
                 OnEditClick(this, EventArgs.Empty);

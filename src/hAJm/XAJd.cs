@@ -29,7 +29,7 @@ namespace hAJm
         {
             // The cached direction is reset to wA5i whenever either endpoint is set, so the EA5q
             // check recomputes it lazily on the next read.
-            if (this.cachedDirection.IsZero)
+            if (this.cachedDirection.IsNaN)
             {
                 // The direction is end minus start, not normalized, so a parameter of 1 along it
                 // lands exactly on the end point.

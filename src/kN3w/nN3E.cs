@@ -62,7 +62,7 @@ namespace kN3w {
 		}
 		public override void TLlJ(object a, O155.J15P b) {
 			base.TLlJ(a, b);
-			if (TNUd().ShowDialog() != Quaratia.Platform.AxDialogResult.OK) {
+			if (TNUd().GetDialogResult() != Quaratia.Platform.AxDialogResult.OK) {
 				return;
 			}
 			// Validation runs only when the dialog result is OK; a failure passes true to the

@@ -155,7 +155,7 @@ namespace mlw
 
         private void OnHeaderBarAction(object sender, O155.J15P e)
         {
-            if (Overflow.ShowDialog() == Quaratia.Platform.AxDialogResult.Cancel)
+            if (Overflow.GetDialogResult() == Quaratia.Platform.AxDialogResult.Cancel)
             {
                 return;
             }

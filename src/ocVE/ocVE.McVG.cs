@@ -77,7 +77,7 @@ namespace ocVE
 
 		private void OnDialogClosing(object sender, O155.J15P e)
 		{
-			if (TNUd().ShowDialog() != Quaratia.Platform.AxDialogResult.OK)
+			if (TNUd().GetDialogResult() != Quaratia.Platform.AxDialogResult.OK)
 			{
 				return;
 			}

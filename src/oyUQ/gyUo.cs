@@ -1402,7 +1402,7 @@ namespace oyUQ
                 if ((master.GetMaster().MasterModeIsBackground() && !wasBackground) || (!master.GetMaster().MasterModeIsBackground() & wasBackground))
                 {
                     dAPE offset;
-                    if (master.DiagramOffsets.TryGetValue(view.aOeq(), out offset) && !offset.IsNaN)
+                    if (master.DiagramOffsets.TryGetValue(view.aOeq(), out offset) && !offset.IsZero)
                     {
                         if (!wasBackground)
                         {

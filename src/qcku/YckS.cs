@@ -265,7 +265,7 @@ namespace qcku
 
 			// The first arrangement never scrolls; later ones follow the current state by its
 			// offset.
-			if (!offset.IsNaN && _arranged)
+			if (!offset.IsZero && _arranged)
 				Editor.ScrollLocation += offset;
 
 			Editor.BcA1();

@@ -289,7 +289,7 @@ namespace s1G4 {
 			if (!iL5i())
 				RestoreReferencedPackages();
 
-			if (!Placement.IsNaN) {
+			if (!Placement.IsZero) {
 				foreach (var obj in eVaz.mVap.CVkx<eI6b.FI6j>(Objects, o => !o.IsBackground)) {
 					IEnumerable<eI6b.FI6j> others;
 					// A connector is placed relative to the rest of the diagram, while other

@@ -318,7 +318,7 @@ public partial class Yc09 : dctP.uct6
             if (!Shape.QyzF())
             {
                 global::Quaratia.Geometry.Vector2D localPoint = Shape.TyzO(a - Ncdj(), Editor.Zoom);
-                bool hit = localPoint.IsZero;
+                bool hit = localPoint.IsNaN;
                 BMwZ.mMwX cursor;
                 if (Bcum.mcud.mcuo(Pcl9()))
                 {

@@ -311,7 +311,7 @@ namespace scKh {
         private void OnClickTimerTick(object sender, EventArgs e) {
             // The pending target is applied only when QA5A on the stored press point returns
             // false; the timer is disposed on every tick, so it fires at most once.
-            if (!YcKB.IsNaN) {
+            if (!YcKB.IsZero) {
                 jcKb.HcM2(pendingTarget, false, false);
             }
 

@@ -445,7 +445,7 @@ namespace vkr
 			// If no section properties were captured after the marker, this writes a null string.
 			writer.WriteRaw(this.sectionProperties);
 			writer.WriteStartElement(wxDc.FxDB.bJku(215044));
-			writer.WriteAttribute(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(270512));
+			writer.WriteAttributeString(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(270512));
 			writer.WriteEndElement();
 			writer.WriteEndElement();
 			writer.WriteEndElement();
@@ -486,7 +486,7 @@ namespace vkr
 			if (inSectionProperties && atParagraphEnd)
 			{
 				writer.WriteStartElement(wxDc.FxDB.bJku(215044));
-				writer.WriteAttribute(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(270512));
+				writer.WriteAttributeString(wxDc.FxDB.bJku(270502), wxDc.FxDB.bJku(270512));
 				writer.WriteEndElement();
 			}
 		}

@@ -353,7 +353,7 @@ namespace wgKQ
         {
             // Any result other than OK discards the session. Every account added here is passed to
             // SUs8, and nothing is saved.
-            if (this.TNUd().ShowDialog() != AxDialogResult.OK)
+            if (this.TNUd().GetDialogResult() != AxDialogResult.OK)
             {
                 foreach (Accounts.LoginAccount account in this.addedAccounts)
                 {

@@ -24,14 +24,14 @@ public partial struct PathAdjuster
 
     public bool IsZero()
     {
-        return Start.IsZero;
+        return Start.IsNaN;
     }
 
     public bool BlocksLeft()
     {
         // Without an End the adjuster never blocks, whatever ConnectorStart holds.
-        if (this.End.IsZero) return false;
-        return !ConnectorStart.IsZero;
+        if (this.End.IsNaN) return false;
+        return !ConnectorStart.IsNaN;
     }
 
     public PathAdjuster(dAPE globalStart, bool higherExists)
@@ -175,15 +175,15 @@ public partial struct PathAdjuster
     {
         var newZeroStart = transform.Invoke(Start);
 
-        var newMiddlePosition = End.IsZero ? dAPE.NaN : transform.Invoke(End);
-        var newEndPosition = ConnectorStart.IsZero ? dAPE.NaN : transform.Invoke(ConnectorStart);
+        var newMiddlePosition = End.IsNaN ? dAPE.NaN : transform.Invoke(End);
+        var newEndPosition = ConnectorStart.IsNaN ? dAPE.NaN : transform.Invoke(ConnectorStart);
 
         return new PathAdjuster(newZeroStart, newMiddlePosition, newEndPosition, HigherSegmentExists);
     }
 
     public bool HasNoSignificantLeft()
     {
-        if (ConnectorStart.IsZero)
+        if (ConnectorStart.IsNaN)
         {
             return true;
         }
@@ -193,7 +193,7 @@ public partial struct PathAdjuster
 
     public bool HasNoEnd()
     {
-        if (End.IsZero)
+        if (End.IsNaN)
         {
             return true;
         }

@@ -29,7 +29,7 @@ namespace Geometry.Hull
         public ConvexHull(IEnumerable<dAPE> points)
         {
             // Сначала удаляем все пустые точки и дубликаты.
-            dAPE[] distinct = points.Where(x => !x.IsZero)
+            dAPE[] distinct = points.Where(x => !x.IsNaN)
                 .GroupBy(z => z)
                 .Select(y => y.Key)
                 .ToArray();

@@ -75,7 +75,7 @@ namespace Quaratia.DocumentModel.Objects
             }
             // A call with both origin and delta passing the QA5A check changes nothing, so it
             // returns before any property write or change event.
-            if (origin.IsNaN() && delta.IsNaN())
+            if (origin.IsZero() && delta.IsZero())
             {
                 return;
             }
