@@ -84,7 +84,7 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         public override void Render(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext c)
         {
-            using (exQj.dxQC.km68(c.U0uJ(), default(global::Geometry.Vector2D), Opacity, double.NaN))
+            using (exQj.dxQC.km68(c.z0uW(), default(global::Geometry.Vector2D), Opacity, double.NaN))
             {
                 RenderBackground(c);
             }

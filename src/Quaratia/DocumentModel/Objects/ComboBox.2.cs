@@ -21,7 +21,7 @@ namespace Quaratia.DocumentModel.Objects
     {
         public override void Render(RenderContext graphics)
         {
-            PlatformContext gfxPlain = graphics.U0uJ();
+            PlatformContext gfxPlain = graphics.z0uW();
             using (exQj.dxQC.km68(gfxPlain, new Point(), Opacity, double.NaN))
             {
                 this.RenderBackground(graphics);

@@ -217,21 +217,21 @@ namespace Quaratia.DocumentModel.Objects
             if (IsOrthogonal)
             {
                 foreach (var q in GetHitRects())
-                    i0hX(rctx.U0uJ(), DiagramObject.J0s1, q.RCh7());
+                    i0hX(rctx.z0uW(), DiagramObject.J0s1, q.RCh7());
             }
             else
             {
                 var shpVarB = new ShapeVarBlocker(DiagramObject.J0s1, BorderWidth);
                 if(ConnType.Line())
-                    hyll(rctx.U0uJ(), shpVarB, RectangleD.rWyH);
+                    hyll(rctx.z0uW(), shpVarB, RectangleD.rWyH);
                 else
-                    dylK(rctx.U0uJ(), shpVarB, RectangleD.rWyH);
+                    dylK(rctx.z0uW(), shpVarB, RectangleD.rWyH);
             }
         }
 
         public override void Render(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext context)
         {
-            var renderTarget = context.U0uJ();
+            var renderTarget = context.z0uW();
             using (var st = exQj.dxQC.km68(renderTarget, default(Point), double.NaN, double.NaN))
             {
                 if (!IsStateVisible())

@@ -849,7 +849,7 @@ namespace Quaratia.DocumentModel.Objects {
 	/// </param>
 	public override void RenderInvisible(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext renderer) {
 		if (renderer.MaskHiddenObjects) {
-			using (exQj.dxQC.km68(renderer.z0uW(), LocationInDiagram, double.NaN, double.NaN))
+			using (exQj.dxQC.km68(renderer.U0uJ(), LocationInDiagram, double.NaN, double.NaN))
 			{
 				foreach (YJv.oJ2 diagramObject in LJz.DiagramObjectExtensions.FlattenContainers(DiagramObjects)) {
 					diagramObject.RenderInvisible(renderer);
@@ -864,7 +864,7 @@ namespace Quaratia.DocumentModel.Objects {
 		{
 			if (renderer.l0uO())
 			{
-				renderer.z0uW().JCyH(norratra.HtN.avcn().MasterColor.lm7n(1.0), rect);
+				renderer.U0uJ().JCyH(norratra.HtN.avcn().MasterColor.lm7n(1.0), rect);
 			}
 		}
 	}
@@ -887,7 +887,7 @@ namespace Quaratia.DocumentModel.Objects {
 		else
 			renderer.v0uX(true);
 
-		Ix7j.jx7C canvas = renderer.z0uW();
+		Ix7j.jx7C canvas = renderer.U0uJ();
 		gxqi.Qxqy rect = this.Rect;
 
 		if (this.ContainsCircularChain)

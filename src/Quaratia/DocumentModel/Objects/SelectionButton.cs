@@ -209,9 +209,9 @@ namespace Quaratia.DocumentModel.Objects
 
         public override void Render(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext ctx)
         {
-            using (RUk.lUN.kTWc(new ugr.Callback<bool>(val => ctx.U0uJ().rCyS(val)), ctx.U0uJ().sCyU()))
+            using (RUk.lUN.kTWc(new ugr.Callback<bool>(val => ctx.z0uW().rCyS(val)), ctx.z0uW().sCyU()))
             {
-                Ix7j.jx7C graphics = ctx.U0uJ();
+                Ix7j.jx7C graphics = ctx.z0uW();
                 var style = e00q();
                 using (exQj.dxQC.km68(graphics, default(global::Geometry.Vector2D), style.Value.Opacity, double.NaN))
                 {

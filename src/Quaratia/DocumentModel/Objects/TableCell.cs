@@ -581,7 +581,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             // The fill and borders are drawn before the base class draws its content, so the text
             // sits on top.
-            this.DrawCell(a.U0uJ());
+            this.DrawCell(a.z0uW());
             base.Render(a);
         }
 

@@ -34,7 +34,7 @@ namespace Quaratia.DocumentModel.Objects
         public override void Render(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext context)
         {
             nxqb.IPointQuad sizingRect = SizingRect;
-            Ix7j.jx7C graphics = context.U0uJ();
+            Ix7j.jx7C graphics = context.z0uW();
             double renderScale, strokeScale;
             kxuF.SxuJ.fW4G(graphics, out renderScale, out strokeScale);
 
