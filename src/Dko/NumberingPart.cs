@@ -322,7 +322,7 @@ namespace Dko
                         scope.CopyNode(xmlReader);
                     }
                 }
-                scope.Close();
+                scope.Flush();
             }
         }
 
@@ -376,7 +376,7 @@ namespace Dko
             qk.WriteStartElement(wxDc.FxDB.bJku(273048));
             qk.WriteAttributeString(wxDc.FxDB.bJku(273478), id.ToString());
             qk.WriteEndElement();
-            qk.Close();
+            qk.Flush();
 			
             return stringBuilder.ToString();
         }
@@ -397,7 +397,7 @@ namespace Dko
             a.WriteEndElement();
             WriteLevelOverrides(a, NumberingType.TrailingDecimalParens);
             a.WriteEndElement();
-            a.Close();
+            a.Flush();
 			
             return stringBuilder.ToString();
         }
