@@ -227,29 +227,33 @@ namespace G0o
         protected override void LCRI(EventArgs e)
         {
             base.LCRI(e);
-            // The style name is chosen by os8R() each time this runs, and SetStyleName passes it on to the
+            // The border colour name is chosen by os8R() each time this runs, and BorderFillWidget passes it on to the
             // inner parts.
-            SetStyleName(IsEffectivelyActive() ? wxDc.FxDB.bJku(145828) : wxDc.FxDB.bJku(32224));
+            BorderFillWidget = IsEffectivelyActive() ? wxDc.FxDB.bJku(145828) : wxDc.FxDB.bJku(32224);
         }
 
         /// <summary>
-        /// Forwards the style name to the base, then to each inner part; every part except the base
+        /// Forwards the border colour name to the base, then to each inner part; every part except the base
         /// is null-checked, so a part that does not exist yet is skipped.
         /// </summary>
-        public override void SetStyleName(string value)
+        public override string BorderFillWidget
         {
-            base.SetStyleName(value);
+            get { return base.BorderFillWidget; }
+            set
+            {
+            base.BorderFillWidget = value;
             if (Hsyk() != null)
             {
-                Hsyk().SetStyleName(value);
+                Hsyk().BorderFillWidget = value;
             }
             if (Gs0U != null)
             {
-                Gs0U.SetStyleName(value);
+                Gs0U.BorderFillWidget = value;
             }
             if (Cs06 != null)
             {
-                Cs06.SetStyleName(value);
+                Cs06.BorderFillWidget = value;
+            }
             }
         }
 

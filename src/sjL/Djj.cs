@@ -354,7 +354,7 @@ namespace sjL
             listPanel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 
             MelsaVan.DotNet.Forms.Controls.LinesPanel<Cmd.Pmx> list = new MelsaVan.DotNet.Forms.Controls.LinesPanel<Cmd.Pmx>(wxDc.FxDB.bJku(99554));
-            list.SetStyleName(wxDc.FxDB.bJku(15078));
+            list.BorderFillWidget = wxDc.FxDB.bJku(15078);
             viewList = list;
             viewList.SelectionChanged += new System.EventHandler(OnViewListSelectionChanged);
             viewList.CanRemoveChanged += new System.EventHandler(OnViewListStateChanged);

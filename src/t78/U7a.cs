@@ -317,7 +317,7 @@ namespace t78
 			h05.eshP(8.0);
 			h05.Margin = new SxQx(16.0, 6.0, 11.0, 0.0);
 			h05.hs7F(BorderStyle.None);
-			h05.SetStyleName(FxDB.bJku(32224));
+			h05.BorderFillWidget = FxDB.bJku(32224);
 			SetHeader(h05);
 			if (!isEmbedded)
 			{
