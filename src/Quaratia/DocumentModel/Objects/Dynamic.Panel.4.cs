@@ -374,12 +374,12 @@ namespace Quaratia.DocumentModel.Objects
             {
                 if (context.MaskDynamicPanels)
                 {
-                    context.Document.JCyH(norratra.HtN.avcn().evEr().lm7n(1d), rect);
+                    context.U0uJ().JCyH(norratra.HtN.avcn().evEr().lm7n(1d), rect);
                 }
             }
             else if (context.MaskHiddenObjects)
             {
-                context.Document.tCym(J0s1, rect + DYNAMIC_PANEL_PADDING);
+                context.U0uJ().tCym(J0s1, rect + DYNAMIC_PANEL_PADDING);
             }
 
             if (a3j.f3C.kTEF)

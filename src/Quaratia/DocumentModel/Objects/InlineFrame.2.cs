@@ -14,7 +14,7 @@ namespace Quaratia.DocumentModel.Objects
 		public override void Render(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext context)
 		{
 			var bounds = this.Rect;
-			Ix7j.jx7C gfx = context.U0uJ();
+			Ix7j.jx7C gfx = context.z0uW();
 			var scrollbarSize = new global::Quaratia.SizeD(AppRuntime.AppHost.Options.LCn2(), AppRuntime.AppHost.Options.kCnR());
 
 

@@ -166,7 +166,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public override void Render(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext renderer)
         {
-            var context = renderer.U0uJ();
+            var context = renderer.z0uW();
             Rect rect = this.Rect;
             double lineWidth = this.BorderWidth;
             rxAc.PathData style = rxAc.PathData.FromRectangle(rect, lineWidth, this.BoxModel);

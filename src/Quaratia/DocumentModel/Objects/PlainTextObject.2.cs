@@ -244,7 +244,7 @@ namespace Quaratia.DocumentModel.Objects
                 // twice its border width. This avoids negative layout sizes.
                 if (layoutArea.Width < padding.Width || layoutArea.Height < padding.Height || layoutArea.Width < borderThickness || layoutArea.Height < borderThickness)
                     return;
-                PlatformContext context = c.U0uJ();
+                PlatformContext context = c.z0uW();
                 using (exQj.dxQC.km68(context, default(Point), style.Opacity, double.NaN))
                 {
                     string text = RenderText ?? "";
@@ -325,7 +325,7 @@ namespace Quaratia.DocumentModel.Objects
         /// <param name="c">the rendering context</param>
         protected void RenderBackground(RenderContext c)
         {
-            PlatformContext context = c.U0uJ();
+            PlatformContext context = c.z0uW();
             Rectangle area = Rect;
             kxuF.SxuJ.fW4G(context, out var snapOffset, out var borderPadding);
             ElementStyle style = r00O();

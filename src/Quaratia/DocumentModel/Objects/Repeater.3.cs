@@ -297,7 +297,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public override void Render(RenderContext context)
         {
-            Ix7j.jx7C graphics = context.U0uJ();
+            Ix7j.jx7C graphics = context.z0uW();
 
             if (IsInnerRepeater)
             {
@@ -395,10 +395,10 @@ namespace Quaratia.DocumentModel.Objects
 
                 // Items entirely outside the clip are skipped after their key is pushed; the using
                 // scopes still unwind.
-                if (!contentBounds.MChw(context.U0uJ().dCyR()))
+                if (!contentBounds.MChw(context.z0uW().dCyR()))
                     return;
 
-                PaintBackground(context.U0uJ(), localRect, even, false);
+                PaintBackground(context.z0uW(), localRect, even, false);
 
                 using (exQj.dxQC.km68(graphics, new Point(), double.NaN, double.NaN))
                 {
@@ -419,14 +419,14 @@ namespace Quaratia.DocumentModel.Objects
                 return;
 
             // Build C's visibility test (IgnoresVisibility/IsVisible), as the master mask
-            // ReferenceDiagramObject.qy6C makes it; the mask goes on the document surface z0uW
-            // (the overlay graphics), where qy6C and DynamicPanel draw theirs.
+            // ReferenceDiagramObject.qy6C makes it; both masks go on the parent surface U0uJ
+            // (the readable overlay graphics, not the page-styled z0uW), where qy6C draws its own.
             if (!hiddenOnly && (Y0yS() || IsForcedVisible(context)))
             {
                 // As the master mask qy6C: the overlay strokes the bounds with a pen of the colour
                 // theme's repeater colour (dvIi, the readable GetRepeaterMaskColor) at opacity 1.
                 if (context.MaskRepeaters)
-                    context.z0uW().JCyH(norratra.HtN.avcn().dvIi().lm7n(1d), bounds);
+                    context.U0uJ().JCyH(norratra.HtN.avcn().dvIi().lm7n(1d), bounds);
 
                 return;
             }

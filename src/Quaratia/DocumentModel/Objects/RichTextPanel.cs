@@ -359,7 +359,7 @@ namespace Quaratia.DocumentModel.Objects
             if (RichTextParent.AutoFitWidth && HorizontalAlignment.Near())
                 textRect.Width = 10000d;
 
-            var g = context.U0uJ();
+            var g = context.z0uW();
             var rotation = Rotation;
             // The outer transform rotates and applies opacity about the parent's centre; the inner
             // one shifts back by that centre, so the text rect stays in unrotated coordinates.

@@ -79,7 +79,7 @@ namespace Quaratia.DocumentModel.Objects {
 		public override bool NaturalFocus => true;
 
 		public override void Render(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext c) {
-			var gfx = c.U0uJ();
+			var gfx = c.z0uW();
 			var rect = Rect;
 			// Opacity applies to the whole drawing scope. The path is built inside it so fill and
 			// border share the same opacity.

@@ -88,7 +88,7 @@ namespace Quaratia.DocumentModel.Objects {
 		/// level.
 		/// </summary>
 		public override void Render(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext c) {
-			using(exQj.dxQC.km68(c.U0uJ(), default(PointD), Opacity, double.NaN)) {
+			using(exQj.dxQC.km68(c.z0uW(), default(PointD), Opacity, double.NaN)) {
 				RenderBackground(c);
 			}
 			base.Render(c);
