@@ -270,9 +270,9 @@ namespace AwX
                 aVu.hVq.prt(stream, out archive, out _);
                 foreach (cxC9 info in keyinfos)
                 {
-                    var firstKey = new VV5.HVg(Lwp.PrefixFirstRoot(info.Path));
-                    var secondKey = new VV5.HVg(Lwp.PrefixSecondRoot(info.Path));
-                    var thirdKey = new VV5.HVg(Lwp.PrefixThirdRoot(info.Path));
+                    var firstKey = new VV5.HVg(Lwp.PrefixThirdRoot(info.Path));
+                    var secondKey = new VV5.HVg(Lwp.PrefixFirstRoot(info.Path));
+                    var thirdKey = new VV5.HVg(Lwp.PrefixSecondRoot(info.Path));
                     // Without current repository info nothing is written to the store, yet every
                     // entry still has its Url cleared below.
                     if (currentRepoInfo != null)

@@ -268,9 +268,9 @@ namespace AwX
 
                         if (packageFileInfo == null || tempStoreKeyinfo.Revision != packageFileInfo.Revision)
                         {
-                            var partArchivePath = PrefixThirdRoot(tempStoreKeyinfo.Path);
-                            var sourceArchivePath = PrefixFirstRoot(tempStoreKeyinfo.Path);
-                            var packageArchivePath = PrefixSecondRoot(tempStoreKeyinfo.Path);
+                            var partArchivePath = PrefixSecondRoot(tempStoreKeyinfo.Path);
+                            var sourceArchivePath = PrefixThirdRoot(tempStoreKeyinfo.Path);
+                            var packageArchivePath = PrefixFirstRoot(tempStoreKeyinfo.Path);
 
                             string partStoragePath;
                             if (!tempStoreKeyinfo.rBwN())
@@ -329,7 +329,7 @@ namespace AwX
                     {
                         // Delete the package and all the parts it contains.
                         CurrentAccount.isnS().KeyInfos.Remove(JoinPath(t));
-                        store.Delete(PrefixSecondRoot(t), false);
+                        store.Delete(PrefixFirstRoot(t), false);
                     }
 
                     // The archive is saved before the manifests are swapped, so the recorded

@@ -76,7 +76,7 @@ namespace AwX
             string[] key = StripRootFolder(path);
             // If the store has no entry under the derived key, the item reports as New and the
             // manifest is never consulted.
-            if (!store.tTgZ(PrefixSecondRoot(key)))
+            if (!store.tTgZ(PrefixFirstRoot(key)))
             {
                 state.QsUP(RepositoryItemState.New);
                 return state;
@@ -332,9 +332,9 @@ namespace AwX
         {
             bool noRepoInfo = repoInfo == null;
             Lwp.cxC9 info = (Lwp.cxC9)keyInfo;
-            VV5.HVg localPath = new VV5.HVg(PrefixFirstRoot(info.Path));
-            VV5.HVg basePath = new VV5.HVg(PrefixSecondRoot(info.Path));
-            VV5.HVg remotePath = new VV5.HVg(PrefixThirdRoot(info.Path));
+            VV5.HVg localPath = new VV5.HVg(PrefixThirdRoot(info.Path));
+            VV5.HVg basePath = new VV5.HVg(PrefixFirstRoot(info.Path));
+            VV5.HVg remotePath = new VV5.HVg(PrefixSecondRoot(info.Path));
             using (Stream download = AppRuntime.AppHost.Services.WClT())
             {
                 // The download is attempted up to 5 times with a 200 argument between tries, and

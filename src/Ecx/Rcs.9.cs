@@ -299,7 +299,7 @@ namespace Ecx
 			Func<string, string> resolvePath = new Func<string, string>(context.GetOutputPath);
 			// Images that carry their source stream are copied byte for byte from its start. The
 			// position is rewound because earlier reads may have moved it.
-			if (image.HasStream())
+			if (image.IsSvg())
 			{
 				using (FileStream fileStream = new FileStream(resolvePath((string)name), FileMode.Create))
 				{

@@ -156,7 +156,7 @@ namespace Lc1K
                     // Files with no source image get a placeholder size of 200 by 200.
                     var size = new sb { size = source == null ? new global::Geometry.Size2D(200, 200) : VUyP.qUy6.IU11(source) };
                     var bounds = fVHf(ref placement, ref size);
-                    if (info.Value.HasValue())
+                    if (info.Value.IsVector())
                     {
                         try
                         {

@@ -284,7 +284,7 @@ namespace eNoc
             string error;
             bool result = NOtZ.OOd5(QNfV(), createPanel.YNhv(), folderId, shortcutFileType, null, out item, out error);
             // The error is shown whenever it is non-empty, even if the call still reports success.
-            if (StringExtensions.IsNotNullOrEmpty(error))
+            if (StringExtensions.IsNotBlank(error))
             {
                 MNfN(error, true, null);
             }
