@@ -25,7 +25,7 @@ namespace AEU
 
             // Moves focus to the row count whenever the content is activated, so the user can type
             // a number right away.
-            content.Activated += OnActivated;
+            content.Shown += OnActivated;
         }
 
         /// <summary>

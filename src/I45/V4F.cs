@@ -112,7 +112,7 @@ namespace I45 {
 				updatePanel.IG7F(XG2O().GetEndPoint(PrototypeId));
 				aFE5(updatePanel);
 			}
-			D7NI().Loaded += OnDialogLoaded;
+			D7NI().Shown += OnDialogLoaded;
 		}
 		
 		private void OnDialogLoaded(object sender, EventArgs e)

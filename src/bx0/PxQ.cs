@@ -349,7 +349,7 @@ namespace bx0
 
       using var batch = this.cYUy(true);
       foreach (var item in placeholders)
-        this.VY5u().AddItem(item);
+        this.VY5u().RemoveItem(item);
       this.RefreshLibraryLayout();
     }
 

@@ -333,7 +333,7 @@ namespace fQd
                 foreach (var pvt in hVH)
                 {
                     pvt.HcF(true);
-                    pvt.SetEnabled(true);
+                    pvt.SetExpanded(true);
                 }
                 UHi(Wgh.zgc.ITqD<tQX.ElementBase>(hVH));
                 // The redraw and host update are skipped while the client is busy. kHx replays
