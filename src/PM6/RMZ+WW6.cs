@@ -101,8 +101,8 @@ namespace PM6
                     }
                 }
                 fcl.Dcr location = Editor.Client.qCQ9();
-                bool samePage = location.First == data.L0PC();
-                bool sameContainer = location.Third == data.J0PI() && Editor.GetActiveDiagram().EmsJ() == data.X0PQ();
+                bool samePage = location.Fourth == data.L0PC();
+                bool sameContainer = location.First == data.J0PI() && Editor.GetActiveDiagram().EmsJ() == data.X0PQ();
                 // Pasting from another page into the same container can offer to select the
                 // existing objects instead. Choosing OK selects them and stops the paste.
                 if (fromClipboard && !samePage)

@@ -79,11 +79,13 @@ namespace gYu
 
         /// <summary>
         /// The Guid members below read or write ClientState and need it to be non-null. The
-        /// package id of the copied page is kept in its First (the selected package id).
+        /// package id of the copied page is kept in its First (the selected package id, set by
+        /// q0Pl, read by J0PI); L0PC reads the adaptive view id (Fourth). Build A's paste twin
+        /// (Mc1u_RP10) compares the client's fourth id with uyqZ and its first with fyq0 the same way.
         /// </summary>
         public Guid L0PC()
         {
-            return ClientState.First;
+            return ClientState.Fourth;
         }
 
         public void q0Pl(Guid value)
@@ -98,7 +100,7 @@ namespace gYu
 
         public Guid J0PI()
         {
-            return ClientState.Third;
+            return ClientState.First;
         }
 
         /// <summary>

@@ -44,10 +44,10 @@ namespace kxQI
                 switch(this.StrokeAlignment)
                 {
                     case StrokeAlignment.Centered:
-                        r = this.Geometry + this.StrokeWidth*0.5;
+                        r = this.Geometry + this.RenderedStrokeWidth*0.5;
                         break;
                     case StrokeAlignment.Outwards:
-                        r = this.Geometry + this.StrokeWidth;
+                        r = this.Geometry + this.RenderedStrokeWidth;
                         break;
                     default:
                         break;
