@@ -17,10 +17,11 @@ namespace Geometry
         private double offsetY;
 
         /// <summary>
-        /// This is never assigned here, so it keeps the default all-zero matrix. Invert returns it
+        /// All components NaN, so HasInvalidComponent reports it (SxqM's cached frame is reset to it
+        /// and rebuilt on that test; B's twin uses Identity with IsIdentity). Invert returns it
         /// for singular input.
         /// </summary>
-        public static readonly AffineTransform Undefined;
+        public static readonly AffineTransform Undefined = new AffineTransform(double.NaN, double.NaN, double.NaN, double.NaN, double.NaN, double.NaN);
 
         public readonly double M11()
         {

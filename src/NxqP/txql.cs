@@ -131,8 +131,8 @@ namespace NxqP
             matrix.SetM21(p2.Y);
             matrix.SetM22(q2.Y);
             global::Geometry.AffineTransform inverse = matrix.Invert();
-            // Invert gives the all-zero AffineTransform.Undefined for a singular matrix, which has
-            // no invalid component, so the matrix itself is asked as well.
+            // Invert gives AffineTransform.Undefined for a singular matrix; the matrix itself is
+            // asked as well.
             bool singular = inverse.HasInvalidComponent() || matrix.IsSingular();
             // Near-parallel (singular or parallel within 0.0001) inputs are handled here unless
             // force is set; force goes straight to the inverse even when it is singular.

@@ -36,7 +36,7 @@ namespace bxaG
 
 		public static string wWaF(global::Geometry.Vector2D offset)
 		{
-			return wxDc.FxDB.bJku(534292) + offset.ToShortString() + wxDc.FxDB.bJku(22070);
+			return wxDc.FxDB.bJku(534292) + offset.ToFormattedString() + wxDc.FxDB.bJku(22070);
 		}
 
 		public global::Geometry.Vector2D bWaV;

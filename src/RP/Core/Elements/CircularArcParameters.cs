@@ -19,7 +19,7 @@ namespace Rp.Core.Elements
         public override string Serialize()
         {
             return wxDc.FxDB.bJku(526240) +
-                (Location).ToShortString() + wxDc.FxDB.bJku(3272);
+                (Location).ToFormattedString() + wxDc.FxDB.bJku(3272);
         }
     }
 }

@@ -31,9 +31,9 @@ namespace Rp.Core.Elements
         public override string Serialize()
         {
             string u0 = wxDc.FxDB.bJku(526570);
-            u0 += (MiddlePoint).ToShortString();
+            u0 += (MiddlePoint).ToFormattedString();
             u0 += wxDc.FxDB.bJku(3272);
-            u0 += (Location).ToShortString() + 
+            u0 += (Location).ToFormattedString() + 
                 wxDc.FxDB.bJku(3272);
 
             return u0;
