@@ -117,7 +117,7 @@ namespace ENds
 			}
 			promptLabel.Visible = false;
 			eventComboBox.Visible = true;
-			eventComboBox.ShowDropDown();
+			eventComboBox.TryOpenDropDown();
 		}
 
 		private void OnEventChosen(object sender, B148.r144 e)

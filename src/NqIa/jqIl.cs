@@ -659,7 +659,7 @@ namespace NqIa
 
     public SOWk.CacheableImageSource OptimizeImage(SOWk.CacheableImageSource image)
     {
-      if (image.GetFormat() != AxImageFormat.Png)
+      if (image.GetRawFormat() != AxImageFormat.Png)
         return OptimizeAsJpeg(image);
       return OptimizePng(image);
     }

@@ -61,8 +61,9 @@ namespace xrnm
         /// <summary>A rect of this size centred on center.</summary>
         public DrxM.prxs BcIY(irxv.srxh center) => new DrxM.prxs(center.X - Width / 2d, center.Y - Height / 2d, Width, Height);
 
-        /// <summary>Rounded to whole units (halves away from zero).</summary>
-        public wrnp HcIe() => new wrnp(Math.Round(Width, MidpointRounding.AwayFromZero), Math.Round(Height, MidpointRounding.AwayFromZero));
+        /// <summary>Rounded up to whole units, as its twins at the same sites (A's Size2D GMcI, C's SizeD NWJA,
+        /// the readable BitmapLayer: Ceiling) size bitmaps.</summary>
+        public wrnp HcIe() => new wrnp(Math.Ceiling(Width), Math.Ceiling(Height));
 
         /// <summary>Rounded up to whole units.</summary>
         public wrnp CcIu() => new wrnp(Math.Ceiling(Width), Math.Ceiling(Height));
