@@ -311,7 +311,7 @@ namespace Ecx
 			{
 				try
 				{
-					image.SaveToFile(resolvePath((string)name), image.GetFormat());
+					image.SaveToFile(resolvePath((string)name), image.GetExportFormat());
 				}
 				catch (Exception ex)
 				{
