@@ -91,7 +91,7 @@ namespace AxQ5
         public IEnumerable<j27> ImX2(double magnification)
         {
             // Splits the text into lines and drops empty ones, so blank lines yield no runs.
-            return from line in Regex.Split(global::MelsaVan.StringExtensions.ConvertChars(this.dmXN), FxDB.bJku(442752)) where line.Length > 0 select this.CreateRun(magnification, line);
+            return from line in Regex.Split(global::MelsaVan.StringExtensions.NormalizeLineBreaks(this.dmXN), FxDB.bJku(442752)) where line.Length > 0 select this.CreateRun(magnification, line);
         }
 
         private j27 CreateRun(double magnification, string line)

@@ -295,7 +295,7 @@ namespace FormattedContent {
         public static IEnumerable<Paragraph> SplitIntoParagraphs(object s)
         {
             List<Paragraph> ret = new List<Paragraph>();
-            string[] lines = global::MelsaVan.StringExtensions.ConvertChars(s).Split('\n');
+            string[] lines = global::MelsaVan.StringExtensions.NormalizeLineBreaks(s).Split('\n');
             for (int i = 0; i < lines.Length; i = i + 1)
             {
                 var l = lines[i];

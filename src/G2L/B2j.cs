@@ -146,9 +146,9 @@ namespace G2L
         internal B2j(string text, gxAJ font, NxAU color)
         {
             VxDz.txDm.oWct5B();
-            // Text goes through global::MelsaVan.StringExtensions.ConvertChars before storage, and Length counts the converted
+            // Text goes through global::MelsaVan.StringExtensions.NormalizeLineBreaks before storage, and Length counts the converted
             // string.
-            this.text = global::MelsaVan.StringExtensions.ConvertChars(text);
+            this.text = global::MelsaVan.StringExtensions.NormalizeLineBreaks(text);
             this.length = this.Text.Length;
             this.Family = font.Family;
             this.size = font.nm5U();

@@ -995,7 +995,7 @@ namespace LxAn
 			double bestCross = 2.0;
 			foreach (GxQs.jxAz interval in near)
 			{
-				double cross = Math.Abs(tangent.Cross(other.xCxM(interval.AmY0)));
+				double cross = Math.Abs(tangent.ParallelDeviation(other.xCxM(interval.AmY0)));
 				if (cross < bestCross)
 				{
 					bestCross = cross;

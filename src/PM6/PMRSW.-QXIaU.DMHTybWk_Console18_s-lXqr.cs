@@ -412,7 +412,7 @@ namespace PM6
                     {
                         rtPasteMatch = richText != null
                             ? richText.Fv4P(vs.AttributedString)
-                            : vs.Text == global::MelsaVan.StringExtensions.ConvertChars(data);
+                            : vs.Text == global::MelsaVan.StringExtensions.NormalizeLineBreaks(data);
                     }
                     else if (item is Quaratia.DocumentModel.Objects.InlineLink il && richText != null)
                     {
@@ -436,7 +436,7 @@ namespace PM6
                         data = richText.Text;
 
                     // Longer text gets a fixed width of 300px, shorter text fits its width.
-                    if (Wgh.zgc.Count(data) > 25 || global::MelsaVan.StringExtensions.ConvertChars(data).Contains("{{"))
+                    if (Wgh.zgc.Count(data) > 25 || global::MelsaVan.StringExtensions.NormalizeLineBreaks(data).Contains("{{"))
                         vectorLabel.G0hG(new global::Quaratia.SizeD(300, 10), true, true);
                     else
                         vectorLabel.AutoFitWidth = true;

@@ -317,7 +317,7 @@ namespace SvgImport
             Stream stream = (Stream)source;
             bool ignoreDtd;
             stream.Position = 0L;
-            string text = global::MelsaVan.StringExtensions.NormalizeLineBreaks(StripDoctype(new StreamReader(stream).ReadToEnd(), out ignoreDtd));
+            string text = global::MelsaVan.StringExtensions.CleanText(StripDoctype(new StreamReader(stream).ReadToEnd(), out ignoreDtd));
             Dictionary<string, string> entities = ReadEntities(text, ignoreDtd);
             stream.Position = 0L;
             foreach (string name in entities.Keys)

@@ -271,7 +271,7 @@ namespace XmlOutput
         public void WriteText(string text)
         {
             text = this.EscapeCharacters(text);
-            string encoded = uUy.ConvertChars(text);
+            string encoded = uUy.NormalizeLineBreaks(text);
             encoded = encoded.Replace(FxDB.bJku(2700), FxDB.bJku(281492));
             this.WriteRaw(encoded);
         }

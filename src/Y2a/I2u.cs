@@ -172,7 +172,7 @@ namespace Y2a
         {
             // Each newline-separated piece becomes a paragraph, and hv4Q then puts the separators
             // back on all paragraphs except the last.
-            var result = new I2u(global::MelsaVan.StringExtensions.ConvertChars(a).Split('\n').Select(text => new M2A(text, b)));
+            var result = new I2u(global::MelsaVan.StringExtensions.NormalizeLineBreaks(a).Split('\n').Select(text => new M2A(text, b)));
             result.hv4Q(false);
 
             return result;
@@ -606,7 +606,7 @@ namespace Y2a
                 // paragraph takes that formatting.
                 var firstRun = eCYb();
 
-                var array = global::MelsaVan.StringExtensions.ConvertChars(value).Split('\n');
+                var array = global::MelsaVan.StringExtensions.NormalizeLineBreaks(value).Split('\n');
 
                 Paragraphs = array.Select(text => new M2A(text, firstRun)).ToList();
 
@@ -652,7 +652,7 @@ namespace Y2a
             {
                 var x2Run = current.jCiC();
 
-                x2Run.Text = global::MelsaVan.StringExtensions.ConvertChars(x2Run.Text).TrimEnd('\n');
+                x2Run.Text = global::MelsaVan.StringExtensions.NormalizeLineBreaks(x2Run.Text).TrimEnd('\n');
             }
         }
 
