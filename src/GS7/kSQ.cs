@@ -86,7 +86,7 @@ namespace GS7
 			// only when the final widget is created.
 			if (bindData)
 			{
-				repeater.CreateDataFromWidgets(Quaratia.DocumentModel.Objects.RepeaterFunctions.RepeaterPopups(repeater), rows);
+				repeater.CreateDataFromWidgets(Quaratia.DocumentModel.Objects.RepeaterFunctions.LinkableDiagramObjectData(repeater), rows);
 				kSQ.FillSampleData(repeater);
 				return repeater;
 			}
@@ -116,7 +116,7 @@ namespace GS7
 				vectorShape2,
 				vectorShape3
 			});
-			repeater.CreateDataFromWidgets(Quaratia.DocumentModel.Objects.RepeaterFunctions.RepeaterPopups(repeater), 3);
+			repeater.CreateDataFromWidgets(Quaratia.DocumentModel.Objects.RepeaterFunctions.LinkableDiagramObjectData(repeater), 3);
 			kSQ.FillSampleData(repeater);
 			return repeater;
 		}

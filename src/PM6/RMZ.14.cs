@@ -264,7 +264,7 @@ namespace PM6
       Guid[] copiedIds;
       RMZ.CopyObjectsToDiagram((object) this.JMS6(this.Diagram, jFQ, false, out copiedIds, true, true), -location, (object) m.BaseDiagram, true);
       // The new repeater's data set is filled from the linkable objects with a row count of 3.
-      m.CreateDataFromWidgets(RepeaterFunctions.RepeaterPopups(m), 3);
+      m.CreateDataFromWidgets(RepeaterFunctions.LinkableDiagramObjectData(m), 3);
       Dictionary<Jm8.Pma, IDictionary<YJv.oJ2, HxxX.lxxp>> dictionary = RMZ.CaptureObjectRects((object) diagram, list);
       this.mMUh(new RepeaterEdits.RepeaterUpdateEdit(Wgh.zgc.WTqS<Repeater>(m), diagram, null, new global::MelsaVanLib.Edits.CommandEditBase[3]{ this.fMUv(list, false, Quaratia.DocumentModel.RetainAnn.All), this.OMYW(m, layer, location, null), wEP.uEl.fv0S(diagram, m, depth) }), true);
       RMZ.ApplySubDiagramViewState((object) diagram, (object) m, (object) m.BaseDiagram, dictionary);

@@ -116,7 +116,7 @@ namespace TR8
 			// linkable objects.
 			_widgetList = new Jne.WnS<WidgetItem>(true, 0, true, null);
 			_widgetList.zsCZ(5);
-			_widgetList.AddControlRange(Wgh.zgc.Select<PFT.WidgetSelectionContext, WidgetItem>(RepeaterFunctions.RepeaterPopups(_repeater),
+			_widgetList.AddControlRange(Wgh.zgc.Select<PFT.WidgetSelectionContext, WidgetItem>(RepeaterFunctions.LinkableDiagramObjectData(_repeater),
 				objAndPath => new WidgetItem(objAndPath, (global::Quaratia.SizeD)(15d, 15d), 10, ControlSize.RegularDoubleTall)));
 
 			var expander = new wfu.Ofq(wxDc.FxDB.bJku(166098), false, false, null)

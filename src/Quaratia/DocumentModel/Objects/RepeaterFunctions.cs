@@ -65,22 +65,34 @@ namespace Quaratia.DocumentModel.Objects
         }
 
         /// <summary>
+        /// The widgets of the repeater's item that a data set column can be linked to (the rows of
+        /// the link list, the columns CreateDataFromWidgets makes): the same walk and paths as
+        /// RepeaterPopups, but it yields the widgets inside groups, panel states and referenced
+        /// pages instead of the panels and references that hold them.
+        /// </summary>
+        public static IEnumerable<PFT.WidgetSelectionContext> LinkableDiagramObjectData(this object o)
+        {
+            return ((Repeater)o).BaseDiagram.zRepeaterPopups(new List<Guid>(),new List<Guid>(){((DiagramObject)o).EmsJ()}, true);
+        }
+
+        /// <summary>
         /// Walks one diagram lazily and yields every dynamic panel or page reference found,
         /// descending into panel diagrams and referenced pages. Exceptions surface only when the
         /// sequence is enumerated, not when this is called.
         /// </summary>
         static IEnumerable<PFT.WidgetSelectionContext> zRepeaterPopups(this object o
             , IReadOnlyList<Guid> rdoPath
-            , IReadOnlyList<Guid> repeaterPath)
+            , IReadOnlyList<Guid> repeaterPath
+            , bool widgets = false)
         {
             var diagram = (pJE.tJh)o;
-            foreach (var dobj in diagram.DiagramObjects)
+            foreach (var dobj in widgets ? LJz.DiagramObjectExtensions.FlattenLayers(diagram.DiagramObjects, false) : diagram.DiagramObjects)
             {
                 // A repeater nested anywhere below the starting repeater aborts the whole
                 // enumeration.
                 if (dobj is Repeater)
                     throw new Exception(@"Repeater inside a repeater");
-                if (dobj.IsDynamicPanel())
+                if (dobj.IsDynamicPanel() != widgets)
                     yield return new PFT.WidgetSelectionContext(dobj, rdoPath, repeaterPath);
 
                 switch (dobj)
@@ -94,7 +106,7 @@ namespace Quaratia.DocumentModel.Objects
                             throw new Exception(@"unhandled empty panel diagram");
 
                         foreach (var p in dp.PanelDiagrams
-                            .SelectMany(panelDiagram => panelDiagram.zRepeaterPopups(rdoPath, repeaterPath)))
+                            .SelectMany(panelDiagram => panelDiagram.zRepeaterPopups(rdoPath, repeaterPath, widgets)))
                             yield return p;
                         break;
                     case ReferenceDiagramObject rdo:
@@ -117,7 +129,7 @@ namespace Quaratia.DocumentModel.Objects
                         rdoPath2.Add(rdo.EmsJ());
                         var repeaterPath2 = new List<Guid>(repeaterPath);
                         repeaterPath2.Add(rdo.EmsJ());
-                        foreach (var p in rdo.ReferredPage.Diagram.zRepeaterPopups(rdoPath2, repeaterPath2))
+                        foreach (var p in rdo.ReferredPage.Diagram.zRepeaterPopups(rdoPath2, repeaterPath2, widgets))
                             yield return p;
                         
                         break;
