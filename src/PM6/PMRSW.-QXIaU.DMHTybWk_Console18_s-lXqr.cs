@@ -247,7 +247,7 @@ namespace PM6
                 table.q0h3(exQj.dxQC.Center(table.Size, VisibleArea).Location, true, true);
 
                 // Autosize row heights
-                table.AutoResizeRows();
+                table.UpdateRowHeightsToMinimum();
 
                 // Give the editor a chance to paste the table first
                 if (Editor.pMp3().Paste(Wgh.zgc.WTqS<YJv.oJ2>(table)))

@@ -59,10 +59,10 @@ namespace QJL
 
                 // The scope entry is written only when a scope is set, so a reader has to treat
                 // its absence as "no scope".
-                if (moveInfo.BoundaryVars != null)
+                if (moveInfo.BoundaryStoScope != null)
                 {
                     writer.oC5t(wxDc.FxDB.bJku(361092), false);
-                    uJj.tTpa(moveInfo.BoundaryVars, writer, hrc);
+                    uJj.tTpa(moveInfo.BoundaryStoScope, writer, hrc);
                 }
             }
         }

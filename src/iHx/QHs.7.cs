@@ -243,7 +243,7 @@ namespace iHx
 				// The table state is recorded before rows shrink, so the resize can be undone with
 				// the style change.
 				edit.Hvt5(table, new Quaratia.DocumentModel.Objects.Table.TableState(table));
-				table.AutoResizeRows();
+				table.UpdateRowHeightsToMinimum();
 			}
 
 			if (applyNow)

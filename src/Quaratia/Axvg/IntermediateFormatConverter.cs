@@ -658,7 +658,7 @@ namespace Quaratia.Axvg
 			if (axVector.Shape == Quaratia.Platform.Shape.Rectangle)
 				return true;
 
-			if (VectorShapeExtensions.IsEllipse(shape))
+			if (VectorShapeExtensions.IsCircle(shape))
 				return true;
 
 			return VectorShapeExtensions.IsBezierRectangle(shape);
@@ -691,7 +691,7 @@ namespace Quaratia.Axvg
 			TrySet(() => axVector.BorderFill.Color.Cm7N(), borderFill => state.f0aU().SetProp(PName.BORDER_FILL, borderFill));
 			TrySet(() => axVector.BorderWidth, borderWidth => state.f0aU().SetProp(PName.BORDER_WIDTH, borderWidth));
 
-			if (VectorShapeExtensions.IsEllipse(shape))
+			if (VectorShapeExtensions.IsCircle(shape))
 			{
 				// A circle's corner radius is half its width. For example, a width of 40 gives a
 				// radius of 20.

@@ -24,6 +24,14 @@ namespace Quaratia.Axvg.Extensions
             return path.Data.Length == 4 && path.Data.All(segment => IsEllipseArc(segment));
         }
 
+        /// <summary>
+        /// An ellipse (as IsEllipse) whose bounds are square, within the same 0.001 as the arc test.
+        /// </summary>
+        public static bool IsCircle(this Shape shape)
+        {
+            return IsEllipse(shape) && Math.Abs(shape.Rect.Size.Width - shape.Rect.Size.Height) < 1.0/1000.0;
+        }
+
         public static bool IsEllipseArc(this PathData path)
         {
             var bezierData = path as BezierData;

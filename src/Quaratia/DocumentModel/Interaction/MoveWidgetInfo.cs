@@ -353,6 +353,24 @@ namespace Quaratia.DocumentModel.Interaction
 		public readonly IyIH BoundaryVars;
 
 		/// <summary>
+		/// The boundary variables that GetBoundaryExpressions last made, as an expression scope:
+		/// each name stands for its term's right-hand expression. Null when there are none.
+		/// </summary>
+		public lFX.aFp BoundaryStoScope
+		{
+			get
+			{
+				lFX.aFp scope = null;
+				foreach (Variable boundVar in this.BoundaryVars)
+				{
+					scope = scope ?? new lFX.aFp();
+					scope.P04A(new NFW.LFD(boundVar.Name, boundVar.GetExpression()));
+				}
+				return scope;
+			}
+		}
+
+		/// <summary>
 		/// Rebuilds BoundaryVars from scratch on each call, so variable names are indexed only by
 		/// term position within the current condition.
 		/// </summary>

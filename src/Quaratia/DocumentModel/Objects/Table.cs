@@ -628,6 +628,35 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
+        /// <summary>
+        /// Like AutoResizeRows, but each row is set to its minimum height, so rows taller than
+        /// their content shrink as well (after a style change to a smaller font, say).
+        /// </summary>
+        public void UpdateRowHeightsToMinimum()
+        {
+            if (_disableAutoResize || _cells == null) return;
+
+            var heightAdded = 0.0;
+            for (var row = 0; row < Rows; ++row)
+            {
+                var newHeight = GetRowMinimumHeight(row);
+                heightAdded += newHeight - _rowHeights[row];
+                _rowHeights[row] = newHeight;
+            }
+
+            using (ApplyUpdateFromCell())
+            {
+                var size = Size;
+                size.Height = size.Height + heightAdded;
+                G0hG(size, true, true);
+            }
+
+            using (ApplyDisableAutoResize())
+            {
+                RedrawCells();
+            }
+        }
+
         private void ResizeFirstColumn(Point cellPoint)
         {
             var oldWidth = _columnWidths[0];
