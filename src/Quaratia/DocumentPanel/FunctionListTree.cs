@@ -48,8 +48,8 @@ namespace Quaratia.DocumentPanel
 				// Category nodes are headers and are neither draggable nor renamable. Only
 				// FunctionNode entries raise FunctionSelected.
 				base.SetHighlighted(true);
-				this.SetDropTarget(false);
-                this.SetOutlineVisible(false);
+				this.SetMovable(false);
+                this.SetLocked(true);
                 // A fresh Guid per node means rebuilt nodes never share identity with earlier
                 // ones.
                 this.id = Guid.NewGuid();
@@ -98,8 +98,8 @@ namespace Quaratia.DocumentPanel
 
 			public FunctionNode()
 			{
-                this.SetDropTarget(false);
-				this.SetOutlineVisible(false);
+                this.SetMovable(false);
+				this.SetLocked(true);
 				this.id = Guid.NewGuid();
 			}
 		}
