@@ -199,7 +199,7 @@ namespace Bcc7
             {
                 addRowLink.Visible = false;
                 addRowList.Visible = true;
-                addRowList.HOxu();
+                addRowList.TryOpenDropDown();
             }
         }
 

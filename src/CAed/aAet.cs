@@ -301,9 +301,9 @@ namespace CAed
 		/// and with both handles empty the segment is a line.
 		/// </summary>
 		public aAet(zAia.PathAdjuster from, zAia.PathAdjuster to)
-			: this(from.Start, from.ConnectorStart.HasNaN ? from.Start : from.ConnectorStart, to.End.HasNaN ? to.Start : to.End, to.Start, 0)
+			: this(from.Start, from.ConnectorStart.IsNaN ? from.Start : from.ConnectorStart, to.End.IsNaN ? to.Start : to.End, to.Start, 0)
 		{
-			vAJI = from.ConnectorStart.HasNaN && to.End.HasNaN;
+			vAJI = from.ConnectorStart.IsNaN && to.End.IsNaN;
 		}
 
 		/// <summary>

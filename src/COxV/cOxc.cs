@@ -154,7 +154,7 @@ namespace COxV
 				return;
 			}
 			this.savedText = Text;
-			this.VOrF();
+			this.ShowDropDown();
 			using (YVS5.dVSP.QVS4((bool focusing) => this.isFocusing = focusing, this.isFocusing))
 			{
 				this.InnerTextBox().Focus();

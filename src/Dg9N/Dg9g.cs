@@ -1719,7 +1719,7 @@ namespace Dg9N
             this.NgHn.Visible = true;
             this.NgHn.Location = location;
             this.NgHn.dOrf(null);
-            this.NgHn.HOxu();
+            this.NgHn.TryOpenDropDown();
 
             if (!this.NgHn.bVOZ)
             {

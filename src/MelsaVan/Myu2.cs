@@ -191,7 +191,7 @@ namespace MelsaVan
             {
                 try
                 {
-                    source.BOW5(resolvePath(fileName), source.VOXb());
+                    source.BOW5(resolvePath(fileName), source.GetFormat());
                 }
                 catch (Exception ex)
                 {

@@ -172,7 +172,7 @@ namespace YAWH
             global::Quaratia.Geometry.Vector2D parameters = solver.FindIntersection(precision);
             // FindIntersection gives NaN when the curves do not cross; any other result is a
             // crossing.
-            if (!parameters.HasNaN) return PairAt(first, second, precision, parameters.X, parameters.Y);
+            if (!parameters.IsNaN) return PairAt(first, second, precision, parameters.X, parameters.Y);
             return new vAW9[] { };
         }
 

@@ -118,7 +118,7 @@ namespace uhN
 
         private void ShowError(string message)
         {
-            AppRuntime.AppHost.ShowMessage(message);
+            AppRuntime.AppHost.ShowInformationMessage(message);
             cancelled = true;
         }
 

@@ -1242,7 +1242,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
                 var imageProperty = style.IO2r();
                 // A null crop result clears the image of this state instead of keeping the old
                 // one.
-                imageProperty.Value = image == null ? SOWk.CacheableImageSource.Empty : VUyP.qUy6.uUyz(image, oldImage.cOXT());
+                imageProperty.Value = image == null ? SOWk.CacheableImageSource.Empty : VUyP.qUy6.uUyz(image, oldImage.GetRawFormat());
             }
         }
 
@@ -1287,7 +1287,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
 
             // The new image is written to the state's style, even when it was read from the
             // object's main image.
-            style.Image = VUyP.qUy6.uUyz(crop, imageData.cOXT());
+            style.Image = VUyP.qUy6.uUyz(crop, imageData.GetRawFormat());
             crop.Dispose();
         }
 
