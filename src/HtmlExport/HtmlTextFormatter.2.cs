@@ -223,7 +223,7 @@ namespace HtmlExport
                 dictionary[StringTable.Get(314214)] = Quaratia.Rapid.Exporting.CssStyleConverter.ToCssPoints(fontSize, null);
                 // The first run that has text supplies its properties to the paragraph CSS, so
                 // that run itself is written without CSS below.
-                G2L.B2j firstRun = Wgh.zgc.STqQ<G2L.B2j>(paragraph.Runs, run => run.Length != 0);
+                G2L.B2j firstRun = Wgh.zgc.dTqq<G2L.B2j>(paragraph.Runs, run => run.Length != 0);
                 if (firstRun != null)
                 {
                     Wgh.zgc.kT45<string, string>(dictionary, Quaratia.Rapid.Exporting.CssStyleConverter.GetRunStyleDifferences(firstRun, null, fontSize));

@@ -15,8 +15,8 @@ namespace Quaratia.Axvg.Serialization
 
         private readonly string FT = nameof(Fill.Type).LowercaseFirst();
         /// <summary>
-        /// This key is derived from GradientFill.Type, not Fill.Type, so it can differ from the
-        /// fill key if GradientFill declares its own Type member.
+        /// This key is derived from GradientFill.GradientType (the gradient kind), not from
+        /// Fill.Type, so it differs from the fill key.
         /// </summary>
         private readonly string GT = nameof(GradientFill.GradientType).LowercaseFirst();
         
