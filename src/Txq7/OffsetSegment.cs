@@ -349,7 +349,7 @@ namespace Txq7
 				OffsetSegment.OffsetAt(xdGroupState, distances[i], i, reversed);
 			}
 			XxAm.OffsetCurve group = (XxAm.OffsetCurve)xdGroupState;
-			group.marginNodes = OffsetSegment.ReverseSegments(group.baseNodes);
+			group.baseNodes = OffsetSegment.ReverseSegments(group.marginNodes);
 		}
 
 		internal static void OffsetGroups(object xdGroupStates, object offsets, bool reversed)
@@ -369,7 +369,7 @@ namespace Txq7
 			// distance of 5 lets a gap of up to 0.5 be closed by a straight extension instead of a
 			// separate join.
 			double side = distance / 10.0;
-			foreach (OffsetSegment segment in group.baseNodes)
+			foreach (OffsetSegment segment in group.marginNodes)
 			{
 				segment.RawOffsets[index] = segment.Reference.xChP(distance, !reversed);
 				segment.Distances[index] = distance;
@@ -379,13 +379,13 @@ namespace Txq7
 			OffsetSegment current = null;
 			vxqL lastEnd = vxqL.NaN;
 			int firstIndex = 0;
-			int count = group.baseNodes.Length;
+			int count = group.marginNodes.Length;
 			// Walk backwards so that current and firstIndex end at the lowest-index segment with a
 			// raw offset, while lastEnd is set only once, from the highest-index one. The lWM1
 			// start value means "not set yet", and vWMO tests for it.
 			for (int i = count - 1; i >= 0; i--)
 			{
-				OffsetSegment segment = group.baseNodes[i];
+				OffsetSegment segment = group.marginNodes[i];
 				if (segment.RawOffsets[index] != null)
 				{
 					if (lastEnd.IsNaN())
@@ -404,7 +404,7 @@ namespace Txq7
 			vxqL previousPoint = current.RawOffsets[index].kWTe;
 			for (int i = firstIndex; i < count - 1; i++)
 			{
-				OffsetSegment next = group.baseNodes[i + 1];
+				OffsetSegment next = group.marginNodes[i + 1];
 				if (next.RawOffsets[index] == null || current == next)
 				{
 					continue;
@@ -440,7 +440,7 @@ namespace Txq7
 			// The highest-index offset keeps its own raw end, since there is no later neighbour to
 			// trim against.
 			last.ExtendTo(index, lastEnd, ref previousPoint);
-			foreach (OffsetSegment segment in group.baseNodes.Where((OffsetSegment x) => x.Offsets[index] != null))
+			foreach (OffsetSegment segment in group.marginNodes.Where((OffsetSegment x) => x.Offsets[index] != null))
 			{
 				segment.Offsets[index].aWTY = group;
 				segment.Offsets[index].sWTU = true;
@@ -453,7 +453,7 @@ namespace Txq7
 			List<OffsetSegment> reversedPath = new List<OffsetSegment>();
 			for (int i = groups.Length - 1; i >= 0; i--)
 			{
-				reversedPath.AddRange(((XxAm.OffsetCurve)groups[i]).marginNodes);
+				reversedPath.AddRange(((XxAm.OffsetCurve)groups[i]).baseNodes);
 			}
 			for (int j = 0; j < reversedPath[0].PointCount; j++)
 			{
@@ -464,7 +464,7 @@ namespace Txq7
 		private static void FillAllPoints(object xdGroupStates)
 		{
 			OffsetSegment.FillReversedPoints(xdGroupStates);
-			List<OffsetSegment> path = ((IEnumerable<XxAm.OffsetCurve>)xdGroupStates).SelectMany((XxAm.OffsetCurve x) => x.baseNodes).ToList<OffsetSegment>();
+			List<OffsetSegment> path = ((IEnumerable<XxAm.OffsetCurve>)xdGroupStates).SelectMany((XxAm.OffsetCurve x) => x.marginNodes).ToList<OffsetSegment>();
 			for (int i = 0; i < path[0].PointCount; i++)
 			{
 				OffsetSegment.FillMissingPoints(path, i, ((lxqe.mxqK)((object[])xdGroupStates)[0]).kWTe);
@@ -528,7 +528,7 @@ namespace Txq7
 					for (int i = 0; i < distances.Length; i++)
 					{
 						OffsetSegment.RemoveLoops(group, i);
-						foreach (OffsetSegment segment in group.baseNodes)
+						foreach (OffsetSegment segment in group.marginNodes)
 						{
 							segment.Offsets[i] = null;
 							segment.Joins[i] = null;
@@ -552,13 +552,13 @@ namespace Txq7
 					{
 						forward.Offsets[i] = line;
 					}
-					group.baseNodes = new OffsetSegment[] { forward };
+					group.marginNodes = new OffsetSegment[] { forward };
 					OffsetSegment backward = new OffsetSegment(line, distances.Length);
 					for (int i = 0; i < distances.Length; i++)
 					{
 						backward.Offsets[i] = copy;
 					}
-					group.marginNodes = new OffsetSegment[] { backward };
+					group.baseNodes = new OffsetSegment[] { backward };
 				}
 			}
 			OffsetSegment.FillAllPoints(xdGroupStates);
@@ -567,7 +567,7 @@ namespace Txq7
 		private static void RemoveLoops(object xdGroupState, int index)
 		{
 			XxAm.OffsetCurve group = (XxAm.OffsetCurve)xdGroupState;
-			OffsetSegment.LinkSegments(group.baseNodes, index);
+			OffsetSegment.LinkSegments(group.marginNodes, index);
 			if (((lxqe.mxqK)xdGroupState).kWTn)
 			{
 				return;
@@ -577,12 +577,12 @@ namespace Txq7
 				return;
 			}
 			// Outlines are taken before any cut, so later overlap tests see the uncut geometry.
-			List<Axqg>[] outlines = group.baseNodes.Select((OffsetSegment x) => x.GetOutline(out _, index)).ToArray<List<Axqg>>();
-			List<Axqg> segments = new List<Axqg>(2 * group.baseNodes.Length);
+			List<Axqg>[] outlines = group.marginNodes.Select((OffsetSegment x) => x.GetOutline(out _, index)).ToArray<List<Axqg>>();
+			List<Axqg> segments = new List<Axqg>(2 * group.marginNodes.Length);
 			// Ids follow path order, offset before join, so consecutive pieces differ by exactly
 			// 1.
 			int id = 0;
-			foreach (OffsetSegment segment in group.baseNodes)
+			foreach (OffsetSegment segment in group.marginNodes)
 			{
 				Axqg part = segment.Offsets[index];
 				if (part != null)
@@ -623,7 +623,7 @@ namespace Txq7
 				return (found.Count == 1) ? found.First<Bxqr.AxqI[]>() : null;
 			}
 
-			OffsetSegment[] all = group.baseNodes;
+			OffsetSegment[] all = group.marginNodes;
 			for (int last = all.Length - 1; last >= 0; last--)
 			{
 				for (int first = 0; first < last; first++)
@@ -895,7 +895,7 @@ namespace Txq7
 
 		internal static void Validate(object xdGroupState)
 		{
-			foreach (OffsetSegment segment in ((XxAm.OffsetCurve)xdGroupState).baseNodes)
+			foreach (OffsetSegment segment in ((XxAm.OffsetCurve)xdGroupState).marginNodes)
 			{
 				for (int i = 0; i < segment.PointCount; i++)
 				{

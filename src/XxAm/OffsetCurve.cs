@@ -143,11 +143,10 @@ namespace XxAm
 		/// Order follows the node arrays, each primary node coming before its optional paired Joins
 		/// node.
 		/// </summary>
-		internal List<Oxq5.Axqg> CollectNodes(bool fromMargin, int index)
+		internal List<Oxq5.Axqg> CollectNodes(bool fromBase, int index)
 		{
 			List<Oxq5.Axqg> list = new List<Oxq5.Axqg>();
-			// false gives the base nodes: its caller (wxqd.exqx.SWwK) offsets only the base nodes.
-			IEnumerable<Txq7.OffsetSegment> source = fromMargin ? this.GetMarginNodesWithMargin(index) : this.GetBaseNodesWithMargin(index);
+			IEnumerable<Txq7.OffsetSegment> source = (!fromBase) ? this.GetMarginNodesWithMargin(index) : this.GetBaseNodesWithMargin(index);
 			foreach (Txq7.OffsetSegment uxqQ in source)
 			{
 				list.Add(uxqQ.Offsets[index]);
@@ -655,9 +654,7 @@ namespace XxAm
 					list.AddRange(xxAf.Kmnd(0.1));
 				}
 			}
-			// The sampled nodes are the base nodes: OffsetSegment.OffsetAt offsets baseNodes, and
-			// OffsetGroup then builds marginNodes from them.
-			this.baseNodes = Wgh.zgc.vTqL<Txq7.OffsetSegment>(Wgh.zgc.Select<Oxq5.Axqg, Txq7.OffsetSegment>(list, (Oxq5.Axqg x) => new Txq7.OffsetSegment(x, numberOfMargins)));
+			this.marginNodes = Wgh.zgc.vTqL<Txq7.OffsetSegment>(Wgh.zgc.Select<Oxq5.Axqg, Txq7.OffsetSegment>(list, (Oxq5.Axqg x) => new Txq7.OffsetSegment(x, numberOfMargins)));
 			foreach (Oxq5.Axqg axqg in list)
 			{
 				axqg.aWTY = owner;
@@ -677,8 +674,7 @@ namespace XxAm
 					list.AddRange(xxAf.Umn9(0.1));
 				}
 			}
-			// As in AttachMarginNodes, the sampled nodes are the base nodes.
-			this.baseNodes = Wgh.zgc.vTqL<Txq7.OffsetSegment>(Wgh.zgc.Select<oP8.sPq<Oxq5.Axqg, global::Geometry.Vector2D>, Txq7.OffsetSegment>(list, (oP8.sPq<Oxq5.Axqg, global::Geometry.Vector2D> x) => new Txq7.OffsetSegment(x.First, numberOfMargins, x.OTRD())));
+			this.marginNodes = Wgh.zgc.vTqL<Txq7.OffsetSegment>(Wgh.zgc.Select<oP8.sPq<Oxq5.Axqg, global::Geometry.Vector2D>, Txq7.OffsetSegment>(list, (oP8.sPq<Oxq5.Axqg, global::Geometry.Vector2D> x) => new Txq7.OffsetSegment(x.First, numberOfMargins, x.OTRD())));
 			foreach (oP8.sPq<Oxq5.Axqg, global::Geometry.Vector2D> sPq in list)
 			{
 				sPq.First.aWTY = owner;

@@ -37,7 +37,7 @@ namespace kxqu
         private IntervalType type;
 
         /// <summary>
-        /// Cuts the curve's base nodes into the links of the pattern's dashes (and dots), repeating
+        /// Cuts the curve's margin nodes into the links of the pattern's dashes (and dots), repeating
         /// the pattern from the curve's start until its end. Spaces give no link. A pattern with no
         /// positive length (no intervals, as an empty custom pattern gives) is drawn solid: one link
         /// over the whole curve.
@@ -45,7 +45,7 @@ namespace kxqu
         internal static List<uxqq> TWtq(OffsetCurve curve, vxq8.LineDashPattern pattern)
         {
             List<uxqq> links = new List<uxqq>();
-            OffsetSegment[] nodes = curve.baseNodes;
+            OffsetSegment[] nodes = curve.marginNodes;
             if (nodes == null || nodes.Length == 0)
             {
                 return links;
@@ -132,8 +132,8 @@ namespace kxqu
 
         /// <summary>
         /// Mirrors the link onto the reversed run: node i becomes count - 1 - i and ratio r becomes
-        /// 1 - r, with start and end swapped. A link cut along the marginNodes so lies on the
-        /// baseNodes, and back.
+        /// 1 - r, with start and end swapped. A link cut along the baseNodes so lies on the
+        /// marginNodes, and back.
         /// </summary>
         internal uxqq MWtO()
         {
@@ -171,7 +171,7 @@ namespace kxqu
                 {
                     firstCurve = curve;
                 }
-                int count = curve.baseNodes == null ? 0 : curve.baseNodes.Length;
+                int count = curve.marginNodes == null ? 0 : curve.marginNodes.Length;
                 uxqq first = null;
                 uxqq last = null;
                 foreach (uxqq link in curve.links ?? new List<uxqq>())
@@ -273,18 +273,18 @@ namespace kxqu
         }
 
         /// <summary>
-        /// The link's two sides: [0] walks forward along the base nodes' offsets, [1] walks back
-        /// along the margin nodes' offsets, the other side of the stroke. Null when the link has no
+        /// The link's two sides: [0] walks forward along the margin nodes' offsets, [1] walks back
+        /// along the base nodes' offsets, the other side of the stroke. Null when the link has no
         /// length or either side has nothing.
         /// </summary>
         private List<Axqg>[] GetSides(OffsetCurve curve)
         {
-            if (curve.marginNodes == null)
+            if (curve.baseNodes == null)
             {
                 return null;
             }
-            List<Axqg> forwards = GetSide(curve.baseNodes);
-            List<Axqg> backwards = MWtO().GetSide(curve.marginNodes);
+            List<Axqg> forwards = GetSide(curve.marginNodes);
+            List<Axqg> backwards = MWtO().GetSide(curve.baseNodes);
             if (!forwards.Any() || !backwards.Any())
             {
                 return null;
@@ -372,11 +372,11 @@ namespace kxqu
         /// </summary>
         private List<Axqg> GetDot(OffsetCurve curve)
         {
-            if (dotIndex < 0 || curve.baseNodes == null || dotIndex >= curve.baseNodes.Length)
+            if (dotIndex < 0 || curve.marginNodes == null || dotIndex >= curve.marginNodes.Length)
             {
                 return null;
             }
-            OffsetSegment node = curve.baseNodes[dotIndex];
+            OffsetSegment node = curve.marginNodes[dotIndex];
             double radius = node.Distances[0];
             if (radius < Tolerance)
             {

@@ -8,8 +8,8 @@ namespace kxqu
     /// <remarks>
     /// Build C's twin of the readable Quaratia.RP.Platform.LineInterval. A link is kept as node
     /// indices and ratios along the nodes' references: it starts at StartRatio of node FirstIndex
-    /// and ends at EndRatio of node LastIndex. The indices count the curve's baseNodes; MWtO mirrors
-    /// them onto the marginNodes, which hold the same run backwards on the other side.
+    /// and ends at EndRatio of node LastIndex. The indices count the curve's marginNodes; MWtO mirrors
+    /// them onto the baseNodes, which hold the same run backwards on the other side.
     /// </remarks>
     internal partial class uxqq
     {

@@ -146,7 +146,7 @@ namespace lxAT
         {
             double num = 0;
             // The circle starts at the path's cmUK point, with a radius of half the diameter.
-            uxqq curves1 = uxqq.UWt4(0, 0.0, diameter, path.baseNodes, diameter / 2.0, out num);
+            uxqq curves1 = uxqq.UWt4(0, 0.0, diameter, path.marginNodes, diameter / 2.0, out num);
             // This overwrites the path's hmUI curves with the circle, so the path is changed as a
             // side effect. Only the first outline list produced from it is returned. An empty list
             // means nothing is added.
@@ -165,7 +165,7 @@ namespace lxAT
         private static List<Axqg> BuildEndCircle(object path, double diameter)
         {
             double num = 0;
-            uxqq curves1 = uxqq.UWt4(0, 0.0, diameter, ((OffsetCurve)path).marginNodes, diameter / 2.0, out num);
+            uxqq curves1 = uxqq.UWt4(0, 0.0, diameter, ((OffsetCurve)path).baseNodes, diameter / 2.0, out num);
             ((OffsetCurve)path).links = new List<uxqq> { curves1.MWtO() };
             List<List<Axqg>> list = new List<List<Axqg>>();
             List<OffsetCurve> paths = new List<OffsetCurve> { (OffsetCurve)path };

@@ -46,10 +46,10 @@ namespace qxug {
                         // The join radius is read from this piece's displacement at
                         // displacementIndex; later pieces reuse it, so one radius applies to every
                         // join in the outline.
-                        displacement = previous.baseNodes.First().Distances[displacementIndex];
+                        displacement = previous.marginNodes.First().Distances[displacementIndex];
                     }
                     else {
-                        displacement = previous.marginNodes.First().Distances[displacementIndex];
+                        displacement = previous.baseNodes.First().Distances[displacementIndex];
                     }
 
                     offset = displacement;

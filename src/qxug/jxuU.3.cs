@@ -264,7 +264,7 @@ namespace qxug
             {
               segment.AttachMarginNodes(segment, 1);
               List<Axqg> target = shapes;
-              OffsetSegment[] points = segment.baseNodes;
+              OffsetSegment[] points = segment.marginNodes;
               igb<OffsetSegment, Axqg> selector = jxuU.bvr.osm ?? (jxuU.bvr.osm = new igb<OffsetSegment, Axqg>(jxuU.bvr.osc.oub));
               IEnumerable<Axqg> collection = zgc.Select<OffsetSegment, Axqg>(((IEnumerable<OffsetSegment>) points), selector);
               target.AddRange(collection);

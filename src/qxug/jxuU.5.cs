@@ -36,9 +36,9 @@ namespace qxug
 				if (segment.LmUt)
 				{
 					pieces.AddRange(segment.GetBaseNodesWithMargin(side));
-					if (widths == null && Wgh.zgc.PTqx<OffsetSegment>(segment.marginNodes))
+					if (widths == null && Wgh.zgc.PTqx<OffsetSegment>(segment.baseNodes))
 					{
-						widths = Wgh.zgc.First<OffsetSegment>((IEnumerable<OffsetSegment>)segment.marginNodes).Distances;
+						widths = Wgh.zgc.First<OffsetSegment>((IEnumerable<OffsetSegment>)segment.baseNodes).Distances;
 					}
 				}
 			}
@@ -191,7 +191,7 @@ namespace qxug
 			}
 			Manifold<Axqg> sourceIndex = new Manifold<Axqg>(sources, 0.5);
 			// This needs at least one segment whose first piece exists, otherwise indexing throws.
-			double[] widths = segments[0].marginNodes[0].Distances;
+			double[] widths = segments[0].baseNodes[0].Distances;
 			if (xWqG(source, widths[0]) && !xWqG(outline, widths[side]))
 			{
 				return new List<List<Axqg>>();
@@ -375,7 +375,7 @@ namespace qxug
 		internal static List<sPq<Qxqy, List<Axqg>>> zWqZ(List<OffsetCurve> segments, int side)
 		{
 			List<sPq<Qxqy, List<Axqg>>> list = new List<sPq<Qxqy, List<Axqg>>>();
-			OffsetSegment piece = Wgh.zgc.Last<OffsetSegment>((IList<OffsetSegment>)Wgh.zgc.Last<OffsetCurve>((IList<OffsetCurve>)segments).marginNodes);
+			OffsetSegment piece = Wgh.zgc.Last<OffsetSegment>((IList<OffsetSegment>)Wgh.zgc.Last<OffsetCurve>((IList<OffsetCurve>)segments).baseNodes);
 			vxqL lastPoint;
 			bool hasOffset = piece.Offsets[side] != null;
 			if (hasOffset)
@@ -411,7 +411,7 @@ namespace qxug
 					list.Add(entry);
 					previousPoint = segment.startOffsets[side];
 				}
-				piece = Wgh.zgc.Last<OffsetSegment>((IList<OffsetSegment>)segment.marginNodes);
+				piece = Wgh.zgc.Last<OffsetSegment>((IList<OffsetSegment>)segment.baseNodes);
 				vxqL endPoint;
 				bool hasEndOffset = piece.Offsets[side] != null;
 				if (hasEndOffset)
@@ -434,7 +434,7 @@ namespace qxug
 					entry.lTR7(Axqg.UWTX(closing));
 					list.Add(entry);
 				}
-				OffsetSegment[] pieces = segment.marginNodes;
+				OffsetSegment[] pieces = segment.baseNodes;
 				for (int i = 0; i < pieces.Length; i++)
 				{
 					Qxqy bounds;
@@ -446,7 +446,7 @@ namespace qxug
 				}
 				// The next segment's wedge starts from this segment's first piece start, not from
 				// its end.
-				piece = Wgh.zgc.First<OffsetSegment>((IEnumerable<OffsetSegment>)segment.marginNodes);
+				piece = Wgh.zgc.First<OffsetSegment>((IEnumerable<OffsetSegment>)segment.baseNodes);
 				vxqL startPoint;
 				if (piece.Offsets[side] != null)
 				{

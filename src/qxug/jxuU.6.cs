@@ -75,22 +75,22 @@ namespace qxug
                 OffsetSegment outerLast;
                 if (forward == false)
                 {
-                    outerLast = zgc.Last(lastOwner.baseNodes);
+                    outerLast = zgc.Last(lastOwner.marginNodes);
                 }
                 else
                 {
-                    outerLast = zgc.Last(lastOwner.marginNodes);
+                    outerLast = zgc.Last(lastOwner.baseNodes);
                 }
 
                 Axqg outerStart = outerLast.RawOffsets[displacementIndex];
                 OffsetSegment outerFirst;
                 if (forward == false)
                 {
-                    outerFirst = zgc.First(firstOwner.baseNodes);
+                    outerFirst = zgc.First(firstOwner.marginNodes);
                 }
                 else
                 {
-                    outerFirst = zgc.First(firstOwner.marginNodes);
+                    outerFirst = zgc.First(firstOwner.baseNodes);
                 }
                 Axqg outerEnd = outerFirst.RawOffsets[displacementIndex];
                 // When an owner has no outer path at that end, its own displaced path stands in
@@ -310,11 +310,11 @@ namespace qxug
                         // Gathers the gmUQ nodes of every owner from lastOwner's neighbour up to
                         // firstOwner. This walk assumes firstOwner can be reached by LWTd;
                         // otherwise owner becomes null and the loop throws.
-                        List<OffsetSegment> branches = lastOwner.marginNodes.ITqD();
+                        List<OffsetSegment> branches = lastOwner.baseNodes.ITqD();
                         OffsetCurve owner = (OffsetCurve)lastOwner.LWTd();
                         while (owner != firstOwner)
                         {
-                            branches.AddRange(owner.marginNodes.ITqD());
+                            branches.AddRange(owner.baseNodes.ITqD());
                             owner = owner.LWTd() as OffsetCurve;
                         }
                         Axqg path = null;
@@ -369,11 +369,11 @@ namespace qxug
 
                         // The same walk in reverse, from firstOwner back to lastOwner by nWTF, is
                         // used to trim the front of previous.
-                        branches = firstOwner.marginNodes.ITqD();
+                        branches = firstOwner.baseNodes.ITqD();
                         owner = (OffsetCurve)firstOwner.nWTF();
                         while (owner != lastOwner)
                         {
-                            branches.AddRange(owner.marginNodes.ITqD());
+                            branches.AddRange(owner.baseNodes.ITqD());
                             owner = owner.nWTF() as OffsetCurve;
                         }
                         path = null;

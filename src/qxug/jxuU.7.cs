@@ -140,7 +140,7 @@ namespace qxug
             for (int i = first; i <= last; i++)
             {
                 // A wrong element type throws InvalidCastException here.
-                list.AddRange(((OffsetCurve)((object[])items)[i]).baseNodes.Select<OffsetSegment, Axqg>(jxuU.bvr.osc.ovh));
+                list.AddRange(((OffsetCurve)((object[])items)[i]).marginNodes.Select<OffsetSegment, Axqg>(jxuU.bvr.osc.ovh));
             }
             return list;
         }
