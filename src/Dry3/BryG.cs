@@ -221,6 +221,11 @@ namespace Dry3
             public override ObjectPersistanceContext.ScalarType Type => ObjectPersistanceContext.ScalarType.String;
 
             protected override object Value => text;
+
+            /// <summary>The text read as true or false, as build A's eO6m and build C's StringScalar parse it.</summary>
+            public override bool BF5c() { return bool.Parse(text); }
+
+            public override Guid sF51() { return new Guid(text); }
         }
 
         private sealed class IntegerValue : BryG

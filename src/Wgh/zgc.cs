@@ -1104,7 +1104,7 @@ namespace Wgh
             return removed;
         }
 
-        /// <summary>Puts newItem in the place of every occurrence of oldItem in the list.</summary>
+        /// <summary>Puts newItem in the place of the first occurrence of oldItem in the list (build B's jHD.Replace).</summary>
         public static void Replace<T>(IList<T> list, T oldItem, T newItem)
         {
             EqualityComparer<T> comparer = EqualityComparer<T>.Default;
@@ -1113,6 +1113,7 @@ namespace Wgh
                 if (comparer.Equals(list[i], oldItem))
                 {
                     list[i] = newItem;
+                    return;
                 }
             }
         }
@@ -1178,24 +1179,20 @@ namespace Wgh
 
         /// <summary>
         /// The items of the sequences the selector gives for each item, one after the other
-        /// (SelectMany); with distinct, each item only once.
+        /// (SelectMany); with ignoreNull, a null sequence is skipped (build A's mVap.eVbb).
         /// </summary>
-        public static IEnumerable<TResult> ATqM<T, TResult>(IEnumerable<T> source, igb<T, IEnumerable<TResult>> selector, bool distinct)
+        public static IEnumerable<TResult> ATqM<T, TResult>(IEnumerable<T> source, igb<T, IEnumerable<TResult>> selector, bool ignoreNull)
         {
-            HashSet<TResult> seen = distinct ? new HashSet<TResult>() : null;
             foreach (T item in source)
             {
                 IEnumerable<TResult> inner = selector(item);
-                if (inner == null)
+                if (ignoreNull && inner == null)
                 {
                     continue;
                 }
                 foreach (TResult result in inner)
                 {
-                    if (seen == null || seen.Add(result))
-                    {
-                        yield return result;
-                    }
+                    yield return result;
                 }
             }
         }
@@ -1228,7 +1225,7 @@ namespace Wgh
 
         /// <summary>
         /// Whether both sequences hold the same items: in the same order when ordered is set,
-        /// otherwise in any order, with repeats counted.
+        /// otherwise as many items, each of the first held by the second (build B's jHD.y2e4).
         /// </summary>
         public static bool LTqb<T>(this IEnumerable<T> first, IEnumerable<T> second, bool ordered)
         {
@@ -1236,48 +1233,9 @@ namespace Wgh
             {
                 return lTqC(first, second);
             }
-            Dictionary<T, int> counts = new Dictionary<T, int>();
-            int nulls = 0;
-            foreach (T item in first)
-            {
-                if (item == null)
-                {
-                    nulls++;
-                    continue;
-                }
-                int count;
-                counts.TryGetValue(item, out count);
-                counts[item] = count + 1;
-            }
-            foreach (T item in second)
-            {
-                if (item == null)
-                {
-                    if (--nulls < 0)
-                    {
-                        return false;
-                    }
-                    continue;
-                }
-                int count;
-                if (!counts.TryGetValue(item, out count) || count == 0)
-                {
-                    return false;
-                }
-                counts[item] = count - 1;
-            }
-            if (nulls != 0)
-            {
-                return false;
-            }
-            foreach (int count in counts.Values)
-            {
-                if (count != 0)
-                {
-                    return false;
-                }
-            }
-            return true;
+            List<T> firstItems = new List<T>(first);
+            List<T> secondItems = new List<T>(second);
+            return firstItems.Count == secondItems.Count && All(firstItems, item => secondItems.Contains(item));
         }
 
         /// <summary>A new list of the items in ascending order.</summary>

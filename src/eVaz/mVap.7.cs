@@ -586,11 +586,12 @@ namespace eVaz
         }
 
         /// <summary>
-        /// The largest selected value, or defaultValue for an empty sequence.
+        /// The largest selected value, or defaultValue where that is larger or the sequence is empty (build B's jHD.v21l).
         /// </summary>
         public static TResult aVRr<T, TResult>(IEnumerable<T> source, gVah<T, TResult> selector, TResult defaultValue)
         {
-            return source.Any() ? source.Max(item => selector(item)) : defaultValue;
+            TResult max = source.Any() ? source.Max(item => selector(item)) : defaultValue;
+            return Comparer<TResult>.Default.Compare(defaultValue, max) > 0 ? defaultValue : max;
         }
 
         public static int RVC5(IEnumerable<int> source)
@@ -843,19 +844,20 @@ namespace eVaz
         }
 
         /// <summary>
-        /// With ordered, the same items in the same order; otherwise the same set of items.
+        /// With ordered, the same items in the same order; otherwise as many items, each of first held by second (build B's jHD.y2e4).
         /// </summary>
         public static bool QVDI<T>(IEnumerable<T> first, IEnumerable<T> second, bool ordered)
         {
-            return ordered ? first.SequenceEqual(second) : new HashSet<T>(first).SetEquals(second);
+            List<T> firstItems = first.ToList(), secondItems = second.ToList();
+            return ordered ? firstItems.SequenceEqual(secondItems) : firstItems.Count == secondItems.Count && firstItems.All(secondItems.Contains);
         }
 
         /// <summary>
-        /// The values of the given keys that the dictionary holds, in key order.
+        /// The values of the given keys, in key order; a key the dictionary lacks gives the default value (build B's jHD.p21P).
         /// </summary>
         public static IEnumerable<TValue> NV6B<TKey, TValue>(IDictionary<TKey, TValue> dictionary, IEnumerable<TKey> keys)
         {
-            return keys.Where(dictionary.ContainsKey).Select(key => dictionary[key]);
+            return keys.Select(key => bV6M(dictionary, key, default(TValue)));
         }
 
         /// <summary>

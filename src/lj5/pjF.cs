@@ -83,7 +83,8 @@ namespace lj5
 
         /// <summary>
         /// Applies only while animation is off and target is the object the pass started from: the
-        /// scope turns animation off when it is disposed. It gives null otherwise.
+        /// scope turns animation on, and off again when it is disposed (build A's oOfP.hOfJ through
+        /// dVSP.QVS4). It gives null otherwise.
         /// </summary>
         public System.IDisposable jYXt(object target)
         {
@@ -95,6 +96,7 @@ namespace lj5
             {
                 return null;
             }
+            animate = true;
             return new AnimateScope(this, false);
         }
 
