@@ -108,7 +108,7 @@ namespace exQj
             double radians = global::Shared.Numerics.NumberExtensions.ToRadians(angle);
             double sine = Math.Sin(radians);
             double cosine = Math.Cos(radians);
-            return new global::Geometry.Vector2D(point.X * cosine - point.Y * sine, point.X * sine + point.Y * cosine);
+            return umr9(point, new global::Geometry.Vector2D(0d, 0d), sine, cosine);
         }
 
         /// <summary>
@@ -297,7 +297,7 @@ namespace exQj
         public static global::Geometry.Vector2D CmrH(global::Geometry.Vector2D point, global::Geometry.Vector2D pivot, double angle)
         {
             double radians = Shared.Numerics.NumberExtensions.ToRadians(angle);
-            return global::Geometry.Vector2D.CreateRotation(pivot, Math.Sin(radians), Math.Cos(radians)) * point;
+            return umr9(point, pivot, Math.Sin(radians), Math.Cos(radians));
         }
 
         /// <summary>
