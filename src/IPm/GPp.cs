@@ -80,7 +80,7 @@ namespace IPm
 			OVo node = e.tOUo();
 			if (node != null)
 			{
-				if (node.GetIsHighlighted())
+				if (node.GetIsChecked())
 				{
 					UpdateParent(node);
 				}
@@ -104,11 +104,11 @@ namespace IPm
 				UpdateParent(parent);
 				return;
 			}
-			if (parent == null || parent.GetIsHighlighted())
+			if (parent == null || parent.GetIsChecked())
 			{
 				return;
 			}
-			parent.SetIsHighlighted(true);
+			parent.SetIsChecked(true);
 		}
 
 		/// <summary>

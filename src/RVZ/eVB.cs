@@ -118,11 +118,11 @@ namespace RVZ
         {
             get
             {
-                return this.JM0().GetIsHighlighted();
+                return this.JM0().GetIsChecked();
             }
             set
             {
-                this.JM0().SetIsHighlighted(value);
+                this.JM0().SetIsChecked(value);
             }
         }
         

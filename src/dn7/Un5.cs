@@ -743,7 +743,7 @@ namespace dn7
                 {
                     VisualNode tn = FindNode(nodeGuid);
                     if (tn != null)
-                        tn.SetIsHighlighted(true);
+                        tn.SetIsChecked(true);
                 }
             }
         }
@@ -796,7 +796,7 @@ namespace dn7
                 _MouseNodes.Add(g);
                 VisualNode tn = DfY(node.vngU());
                 if (tn != null)
-                    tn.SetIsHighlighted(true);
+                    tn.SetIsChecked(true);
             }
         }
 
@@ -810,7 +810,7 @@ namespace dn7
                 {
                     VisualNode tn = DfY(node.vngU());
                     if (tn != null)
-                        tn.SetIsHighlighted(false);
+                        tn.SetIsChecked(false);
                 }
             }
         }
@@ -831,7 +831,7 @@ namespace dn7
                             _MouseNodes.Add(g);
                             VisualNode tn2 = DfY(node.vngU());
                             if (tn2 != null)
-                                tn2.SetIsHighlighted(true);
+                                tn2.SetIsChecked(true);
                         }
                     }
                 }
@@ -850,7 +850,7 @@ namespace dn7
                     _MouseNodes.Remove(g);
                     VisualNode tn = DfY(node.vngU());
                     if (tn != null)
-                        tn.SetIsHighlighted(false);
+                        tn.SetIsChecked(false);
                 }
             }
         }

@@ -143,7 +143,7 @@ namespace eVe
         {
             get
             {
-                return FHt.jHD.G2Em<jVJ.OVo>(YTh(), (jVJ.OVo item) => item.GetIsEnabled());
+                return FHt.jHD.G2Em<jVJ.OVo>(YTh(), (jVJ.OVo item) => item.IsExpanded());
             }
         }
         protected virtual int vFdo(jVJ.OVo item)

@@ -247,7 +247,7 @@ namespace eVe {
       BGc.IGt<jVJ.OVo> hiddenNodes = new BGc.IGt<jVJ.OVo>();
       foreach (jVJ.OVo node in nodes) {
         hiddenNodes.Add((IEnumerable<jVJ.OVo>)mPA.XOUF(node));
-        node.SetIsEnabled(false);
+        node.SetExpanded(false);
       }
       mPA.rOU3(hiddenNodes);
     }
@@ -256,7 +256,7 @@ namespace eVe {
       if (node == null) {
         return;
       }
-      if (node.XHg()) {
+      if (node.GetIsDisposed()) {
         return;
       }
       if (!FHt.jHD.D21i<jVJ.OVo>(mPA, node)) {
@@ -265,7 +265,7 @@ namespace eVe {
 
       // The node's visible descendants are taken out of mPA before the node's flag is cleared.
       mPA.rOU3(mPA.XOUF(node));
-      node.SetIsEnabled(false);
+      node.SetExpanded(false);
       if (saveCollapsed) {
         hFdB(node);
       }
@@ -280,7 +280,7 @@ namespace eVe {
       if (node == null) {
         return;
       }
-      if (node.XHg()) {
+      if (node.GetIsDisposed()) {
         return;
       }
       if (node.IsExpanded()) {
@@ -291,7 +291,7 @@ namespace eVe {
         return;
       }
 
-      node.SetIsEnabled(true);
+      node.SetExpanded(true);
       BGc.IGt<jVJ.OVo> shownNodes = mPA.XOUF(node);
       foreach (jVJ.OVo shownNode in shownNodes) {
         mPA.mOU5(shownNode);

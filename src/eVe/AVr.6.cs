@@ -306,7 +306,7 @@ namespace eVe
                     {
                         OVo node = enumerator.Current;
                         node.OH6(true);
-                        node.SetIsEnabled(true);
+                        node.SetExpanded(true);
                     }
                 }
 
@@ -323,7 +323,7 @@ namespace eVe
 
                 if (selectFirstFilteredNode)
                 {
-                    jZY(FHt.jHD.i2e2(mPA, node => node.IsExpanded()));
+                    jZY(FHt.jHD.i2e2(mPA, node => node.HasChildren()));
                 }
             }
 
@@ -348,7 +348,7 @@ namespace eVe
 
         public virtual void CFdn(IEnumerable<OVo> nodes)
         {
-            Collapse(FHt.jHD.G2Em(FHt.jHD.p2EH(nodes, BFdT(), node => node.GetId()), node => node.IsExpanded()));
+            Collapse(FHt.jHD.G2Em(FHt.jHD.p2EH(nodes, BFdT(), node => node.GetId()), node => node.HasChildren()));
         }
 
         public virtual void cFdJ(OVo node)

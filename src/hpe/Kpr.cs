@@ -218,7 +218,7 @@ namespace hpe
                     return;
                 bV0.OwnedItem node = e.GqF3() as bV0.OwnedItem;
                 if (node != null)
-                    node.JM0().SetIsHighlighted(!node.JM0().GetIsHighlighted());
+                    node.JM0().SetIsChecked(!node.JM0().GetIsChecked());
                 return;
             }
             this.zGAe().Hide();

@@ -11,7 +11,7 @@ namespace jVJ
     {
         readonly BGc.IGt<int> _skippedLevels;
         P5x.t5b _attributedText;
-        bool _isLocked, _isPlainText, _isHighlighted, _isMarked;
+        bool _isLocked, _isPlainText, _isChecked, _isMarked;
         public t5S.a5n CachedRenderString;
         bool _isPinned, _useBoldFont, _isDraggable, _isDropTarget, _isGroup, _isSelectable;
         Quaratia.Platform.ButtonState _buttonState;
@@ -22,7 +22,7 @@ namespace jVJ
         eVe.AVr _tree;
         bool _usesAttributedText;
         string _plainText;
-        bool _isEnabled;
+        bool _isExpanded;
         int _indent, _level;
         OVo _parent;
         private static readonly P5x.t5b EmptyAttributedText;
@@ -35,8 +35,8 @@ namespace jVJ
         public bool IsLevelSkipped(int level) { return _skippedLevels.Contains(level); }
         public virtual bool AcceptsAction(int action, bool value) { return true; }
         public virtual bool GetCanSelect() { return true; }
-        public virtual bool GetIsEnabled() { return _isEnabled; }
-        internal virtual void SetIsEnabled(bool value) { _isEnabled = value; }
+        public virtual bool IsExpanded() { return _isExpanded; }
+        internal virtual void SetExpanded(bool value) { _isExpanded = value; }
         public bool GetIsLocked() { return _isLocked; }
         public void SetIsLocked(bool value) { _isLocked = value; }
         /// <summary>
@@ -51,12 +51,12 @@ namespace jVJ
         }
 
         /// <summary>
-        /// Renaming needs the item to be editable and also expanded.
+        /// Renaming needs the item to be editable and also to have children in the tree.
         /// </summary>
         internal virtual bool CanRename()
         {
             if (IsEditable())
-                return IsExpanded();
+                return HasChildren();
             else
                 return false;
         }
@@ -64,17 +64,17 @@ namespace jVJ
         internal bool CanEdit() { return IsEditable(); }
         public bool GetIsPlainText() { return _isPlainText; }
         public void SetIsPlainText(bool value) { _isPlainText = value; }
-        public bool GetIsHighlighted() { return _isHighlighted; }
+        public bool GetIsChecked() { return _isChecked; }
 
         /// <summary>
         /// The tree is told to redraw only on a real change, which avoids repaint work when the
         /// same value is set again.
         /// </summary>
-        public void SetIsHighlighted(bool value)
+        public void SetIsChecked(bool value)
         {
-            if (_isHighlighted != value)
+            if (_isChecked != value)
             {
-                _isHighlighted = value;
+                _isChecked = value;
                 GetTree().hfC(this, -1);
             }
         }
@@ -82,7 +82,7 @@ namespace jVJ
         public bool GetIsMarked() { return _isMarked; }
 
         /// <summary>
-        /// As with highlighting, the tree is notified only when the flag flips.
+        /// As with the check state, the tree is notified only when the flag flips.
         /// </summary>
         public void SetIsMarked(bool value)
         {
@@ -179,7 +179,7 @@ namespace jVJ
         }
 
         public void SetIsIconVisible(bool value) { _isIconVisible = value; }
-        public bool IsExpanded() { return GetTree().nTs(this); }
+        public bool HasChildren() { return GetTree().nTs(this); }
         public bool IsInView() { return GetTree().sTx(this); }
 
         /// <summary>
@@ -298,7 +298,7 @@ namespace jVJ
         }
 
         /// <summary>
-        /// Defaults: draggable, icon visible, plain text and enabled. Selection, highlight and lock
+        /// Defaults: draggable, icon visible, plain text and expanded. Selection, check and lock
         /// start off.
         /// </summary>
         protected OVo()
@@ -310,7 +310,7 @@ namespace jVJ
             SetIsDraggable(true);
             SetIsIconVisible(true);
             SetIsPlainText(true);
-            SetIsEnabled(true);
+            SetExpanded(true);
         }
 
         /// <summary>

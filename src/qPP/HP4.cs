@@ -110,7 +110,7 @@ namespace qPP
 			OVo node = e.tOUo();
 			if (node != null)
 			{
-				if (node.GetIsHighlighted())
+				if (node.GetIsChecked())
 				{
 					UpdateParent(node);
 				}
@@ -135,11 +135,11 @@ namespace qPP
 				UpdateParent(parent);
 				return;
 			}
-			if (parent == null || parent.GetIsHighlighted())
+			if (parent == null || parent.GetIsChecked())
 			{
 				return;
 			}
-			parent.SetIsHighlighted(true);
+			parent.SetIsChecked(true);
 		}
 
 		private void SaveCheckedPages()
