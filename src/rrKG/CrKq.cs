@@ -35,14 +35,15 @@ namespace rrKG
         }
 
         /// <summary>
-        /// A zero-length segment projects to the start; parameter stays NaN then, so it is
+        /// A zero-length segment (Manhattan length within 1E-05, as build A's Segment and build
+        /// C's LineSegment test it) projects to the start; parameter stays NaN then, so it is
         /// recomputed on every call.
         /// </summary>
         private void Compute()
         {
             if (!double.IsNaN(parameter)) return;
             srxh closest;
-            if (global::MathUtilities.MathExtensions.IsClose(direction.VcjF(), 0d, 1E-05))
+            if (global::MathUtilities.MathExtensions.IsClose(direction.Kcj3(), 0d, 1E-05))
             {
                 closest = srxh.BcjK;
                 projection = closest;

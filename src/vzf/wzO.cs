@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace vzf
 {
@@ -190,7 +191,9 @@ namespace vzf
         }
 
         /// <summary>
-        /// Two packages are equal when id, name and type text match. Diagram type is not compared.
+        /// Two packages are equal when id, name, type text and links match (the links in package
+        /// id order, each by id and kind, as build A's mOlh.oFrZ compares them through
+        /// Dependency.EqualsExactForPackageConversion). Diagram type is not compared.
         /// </summary>
         public virtual bool UCEt(wzO other)
         {
@@ -206,7 +209,24 @@ namespace vzf
             {
                 return false;
             }
-            return gmh8() == other.gmh8();
+            if (gmh8() != other.gmh8())
+            {
+                return false;
+            }
+            List<UzB.xzo> links = dependencies.OrderBy(link => link.Emhw()).ToList();
+            List<UzB.xzo> otherLinks = other.dependencies.OrderBy(link => link.Emhw()).ToList();
+            if (links.Count != otherLinks.Count)
+            {
+                return false;
+            }
+            for (int i = 0; i < links.Count; i++)
+            {
+                if (links[i].Emhw() != otherLinks[i].Emhw() || links[i].IsStrong != otherLinks[i].IsStrong || links[i].IsWeak != otherLinks[i].IsWeak)
+                {
+                    return false;
+                }
+            }
+            return true;
         }
 
         // The stored type name is a hidden string whose build C id is not known (A: ULf1(307968));

@@ -119,7 +119,8 @@ namespace xrnm
         public static wrnp operator -(wrnp a, wrnp b) => new wrnp(a.Width - b.Width, a.Height - b.Height);
         public static wrnp operator *(wrnp a, double d) => new wrnp(a.Width * d, a.Height * d);
         public static wrnp operator /(wrnp a, double d) => new wrnp(a.Width / d, a.Height / d);
-        public static bool operator ==(wrnp a, wrnp b) => a.Width == b.Width && a.Height == b.Height;
+        /// <summary>Sides within 1E-05 are equal, as build A's Size2D and build C's SizeD compare sizes.</summary>
+        public static bool operator ==(wrnp a, wrnp b) => MathUtil.AreClose(a.Width, b.Width, 1E-05) && MathUtil.AreClose(a.Height, b.Height, 1E-05);
         public static bool operator !=(wrnp a, wrnp b) => !(a == b);
 
         public static explicit operator wrnp(ValueTuple<double, double> t) => new wrnp(t.Item1, t.Item2);
