@@ -75,7 +75,7 @@ namespace GVD
                 var outStream = new PageStream(this, HeaderInfo(), AccessMode.Write);
                 bufferStream.CopyTo(outStream);
                 outStream.Close();
-                this.Header.Heap.UT3k(oldRanges);
+                this.FreeRanges(oldRanges);
 
                 this.stream.Flush();
                 this.headerPages.AddRange(outStream.Pages);

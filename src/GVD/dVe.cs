@@ -22,6 +22,7 @@ namespace GVD
         private readonly List<long> headerPages = new List<long>();
         private Dictionary<string, DateTime> folderWriteTimes = new Dictionary<string, DateTime>();
         private bool batchActive;
+        private readonly List<VNQ.sNA> pendingFree = new List<VNQ.sNA>();
         private bool closed;
         private bool isDirty = true;
 
@@ -103,6 +104,8 @@ namespace GVD
             return new Scope(() =>
             {
                 this.batchActive = false;
+                this.FreeRanges(this.pendingFree);
+                this.pendingFree.Clear();
                 this.Save();
             });
         }
@@ -184,8 +187,12 @@ namespace GVD
                 if (parent != null)
                 {
                     var name = path[path.Length - 1];
+                    if (parent.Items != null && parent.Items.TryGetValue(name, out var item))
+                        this.ReleaseItem(item);
                     parent.Items?.Remove(name);
                     // Recursive delete also drops the group of that name, with all below it.
+                    if (recurse && parent.ChildGroups != null && parent.ChildGroups.TryGetValue(name, out var group))
+                        CollectItems(group).ForEach(this.ReleaseItem);
                     if (recurse)
                         parent.ChildGroups?.Remove(name);
                 }
@@ -396,6 +403,8 @@ namespace GVD
                 var group = this.FindGroup(info.Key.Path, info.Key.Path.Length - 1, true);
                 if (group.Items == null)
                     group.Items = new Dictionary<string, XVU.lVX>();
+                else if (group.Items.TryGetValue(info.Key.Path[info.Key.Path.Length - 1], out var replaced))
+                    this.ReleaseItem(replaced);
                 group.Items[info.Key.Path[info.Key.Path.Length - 1]] = info;
 
                 // Only the folders above the item get its time.
@@ -404,6 +413,24 @@ namespace GVD
 
                 this.isDirty = true;
             }
+        }
+
+        /// <summary>
+        /// A replaced or deleted item's pages go back to the free heap (build B's Kf3.vfG
+        /// ReleaseItem); during a batch they wait until the batch ends.
+        /// </summary>
+        private void ReleaseItem(XVU.lVX item)
+        {
+            if (this.batchActive)
+                this.pendingFree.AddRange(item.PageRanges);
+            else
+                this.FreeRanges(item.PageRanges);
+        }
+
+        /// <summary>Adds ranges to the free heap, keeping its order by descending start page.</summary>
+        private void FreeRanges(IEnumerable<VNQ.sNA> ranges)
+        {
+            this.Header.Heap.UT3k(this.Header.Heap.Ranges.Concat(ranges).OrderByDescending(r => r.OTbM).ToList());
         }
 
         /// <summary>Takes the lowest free page, growing the file by 256 pages when none is free.</summary>
@@ -694,7 +721,7 @@ namespace GVD
                         this.Info.StartPage = this.startPage;
 
                         // The header is not one of the items. Commit replaces an earlier entry
-                        // under the same key; the old entry's pages are not released.
+                        // under the same key and frees the old entry's pages.
                         if (this.Info.Id != 0)
                             this.store.Commit(this);
                         this.closed = true;

@@ -29,7 +29,7 @@ namespace MryA
         {
             if (id == Guid.Empty)
             {
-                throw new ArgumentException("A stored object needs a non-empty id.", nameof(id));
+                throw new InvalidOperationException("A stored object needs a non-empty id.");
             }
 
             if (owner == null && this is SzW.rz2)

@@ -79,6 +79,12 @@ namespace y1l8
             return dataFolder;
         }
 
+        /// <summary>The folder of the backup copies, as u1ar set it (build C's twin: P9N.f93.yCY5).</summary>
+        public string oL5e()
+        {
+            return backupFolder;
+        }
+
         /// <summary>The folder the user's settings files are kept in.</summary>
         public string VL50()
         {
