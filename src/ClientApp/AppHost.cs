@@ -42,7 +42,7 @@ namespace ClientApp
                     // Cancel only when the dialog does not return OK and the test on the target
                     // also holds.
                     args.Cancel = ncVi.PcV3(args.DOtH(), false, false, false) != Quaratia.Platform.AxDialogResult.OK
-                        && (args.DOtH().GetLoginType() != default || !args.DOtH().HasLogin());
+                        && (args.DOtH().GetLoginType() != default || !args.DOtH().HasCredentials());
                 }), true);
                 return;
             }

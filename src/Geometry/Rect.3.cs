@@ -127,10 +127,10 @@ namespace Geometry
             return IsAxisAligned;
         }
 
-        /// <summary>Contains(Rect), as the shape box asks it.</summary>
+        /// <summary>IntersectsWith(Rect), the overlap test, as the shape box asks it.</summary>
         public bool HFcI(Rect a)
         {
-            return Contains(a);
+            return IntersectsWith(a);
         }
 
         /// <summary>Contains(Rect).</summary>

@@ -1433,22 +1433,22 @@ namespace Quaratia.Client {
         
         /// <summary>
         /// With checkConfiguration set, returns false at once when bMmQ returns true. Otherwise
-        /// returns true when HasLogin already holds; if not, calls Login once and, if HasLogin is still
-        /// false, calls PcV3 before returning HasLogin's final result.
+        /// returns true when HasCredentials already holds; if not, calls Login once and, if HasCredentials is still
+        /// false, calls PcV3 before returning HasCredentials's final result.
         /// </summary>
         public static bool WAR(object target, bool checkConfiguration = false) {
             Accounts.LoginAccount item = (Accounts.LoginAccount)target;
             if (checkConfiguration && Quaratia.Platform.Configuration.Configurations.IsActive(target, true)) {
                 return false;
             }
-            if (item.HasLogin()) {
+            if (item.HasCredentials()) {
                 return true;
             }
             item.Login();
-            if (!item.HasLogin()) {
+            if (!item.HasCredentials()) {
                 WcVB.ncVi.PcV3(target, false, false, false);
             }
-            return item.HasLogin();
+            return item.HasCredentials();
         }
         
         /// <summary>
