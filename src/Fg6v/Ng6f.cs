@@ -120,7 +120,7 @@ namespace Fg6v
 			serverSelector.Visible = Configurations.Active.AllowMultipleServers && yUsD.YUs7.gUsJ() > 1;
 			// Show the signed-in email when there is a signed-in account; otherwise show the
 			// fallback text.
-			accountPanel.ANje().Text = ((Wg6J() != null && Wg6J().HasLogin()) ? Wg6J().Email : KglV.LglB);
+			accountPanel.ANje().Text = ((Wg6J() != null && Wg6J().HasCredentials()) ? Wg6J().Email : KglV.LglB);
 		}
 
 		private void OnDialogClosing(object sender, J15P e)

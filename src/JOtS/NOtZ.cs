@@ -318,7 +318,7 @@ namespace JOtS
 		{
 			lock (yOmo)
 			{
-				if (qOmL() && login != null && login.HasLogin())
+				if (qOmL() && login != null && login.HasCredentials())
 				{
 					gOmh = Task.Run(() => GetUpdateResult(interactWithUi: false, skipLoggingPost: false, newManifest));
 				}

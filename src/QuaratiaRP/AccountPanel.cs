@@ -150,9 +150,9 @@ namespace QuaratiaRP
             }
             if (!AATQ.QATo.mAj8())
             {
-                // An unlicensed but authenticated user is split by license.HasLogin(). The same split
+                // An unlicensed but authenticated user is split by license.HasCredentials(). The same split
                 // picks the email label, the links and the button visibility in RefreshPage.
-                mMode = license.HasLogin() ? Mode.UnlicensedSignedIn : Mode.UnlicensedSignedOut;
+                mMode = license.HasCredentials() ? Mode.UnlicensedSignedIn : Mode.UnlicensedSignedOut;
                 return;
             }
             // Each status check compares the whole flag combination for equality, so a status
@@ -1035,7 +1035,7 @@ namespace QuaratiaRP
             {
                 heading = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(192108));
             }
-            else if (SignIn && license.HasLogin())
+            else if (SignIn && license.HasCredentials())
             {
                 heading = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(192072));
             }
@@ -1054,7 +1054,7 @@ namespace QuaratiaRP
                 {
                     AATQ.QATo.iAjd(),
                     AATQ.QATo.iAjd() != 1 ? AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(172086)) : AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(193272)),
-                    license.HasLogin() ? "" : lLQ0.ELQe.ULf1(194322)
+                    license.HasCredentials() ? "" : lLQ0.ELQe.ULf1(194322)
                 });
             }
             else if (UnlicensedSignedOut)
@@ -1087,7 +1087,7 @@ namespace QuaratiaRP
             }
             else if (LicensedAssigned)
             {
-                message = string.Concat(lLQ0.ELQe.ULf1(193018), license.HasLogin() ? lLQ0.ELQe.ULf1(162) : lLQ0.ELQe.ULf1(1512));
+                message = string.Concat(lLQ0.ELQe.ULf1(193018), license.HasCredentials() ? lLQ0.ELQe.ULf1(162) : lLQ0.ELQe.ULf1(1512));
             }
             else if (LicensedKey)
             {
@@ -1097,7 +1097,7 @@ namespace QuaratiaRP
             {
                 message = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(192826));
             }
-            else if (SignIn && license.HasLogin())
+            else if (SignIn && license.HasCredentials())
             {
                 message = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(192716));
             }
@@ -1136,7 +1136,7 @@ namespace QuaratiaRP
             {
                 primaryText = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(194538));
             }
-            else if (license.HasLogin())
+            else if (license.HasCredentials())
             {
                 primaryText = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(194474));
             }
@@ -1151,7 +1151,7 @@ namespace QuaratiaRP
             string actionText;
             if (UnlicensedGracePeriod)
             {
-                actionText = license.HasLogin() ? AIVB.sIVi.UIVh("") : AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(190442));
+                actionText = license.HasCredentials() ? AIVB.sIVi.UIVh("") : AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(190442));
             }
             else if (UnlicensedSignedOut)
             {
@@ -1163,7 +1163,7 @@ namespace QuaratiaRP
             }
             else if (LicensedAssignedNearExpiration || LicensedAssignedNeedsRefresh || LicensedAssigned)
             {
-                actionText = license.HasLogin() ? AIVB.sIVi.UIVh("") : AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(190442));
+                actionText = license.HasCredentials() ? AIVB.sIVi.UIVh("") : AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(190442));
             }
             else if (LicensedKey)
             {
@@ -1177,7 +1177,7 @@ namespace QuaratiaRP
             {
                 actionText = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(190442));
             }
-            else if (license.HasLogin())
+            else if (license.HasCredentials())
             {
                 actionText = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(194668));
             }
@@ -1187,11 +1187,11 @@ namespace QuaratiaRP
             }
             actionButton.Text = actionText;
 
-            // In assigned and grace modes the secondary button is hidden when license.HasLogin()
+            // In assigned and grace modes the secondary button is hidden when license.HasCredentials()
             // holds, matching its empty text in those cases.
             if (LicensedAssignedNearExpiration || LicensedAssignedNeedsRefresh || LicensedAssigned || UnlicensedGracePeriod)
             {
-                actionButton.Visible = !license.HasLogin();
+                actionButton.Visible = !license.HasCredentials();
             }
             else
             {
@@ -1199,7 +1199,7 @@ namespace QuaratiaRP
             }
             actionButton.Cursor = (Trial || UnlicensedSignedIn || LicensedKey) ? BMwZ.mMwX.Default : BMwZ.mMwX.wMwR();
 
-            if ((SignIn && license.HasLogin()) || UnlicensedSignedIn || (LicensedAssigned && license.HasLogin()))
+            if ((SignIn && license.HasCredentials()) || UnlicensedSignedIn || (LicensedAssigned && license.HasCredentials()))
             {
                 emailLabel.Text = license.Email ?? "";
             }
@@ -1239,7 +1239,7 @@ namespace QuaratiaRP
             }
             else if (LicensedAssignedNearExpiration || LicensedAssignedNeedsRefresh || LicensedAssigned)
             {
-                if (!license.HasLogin())
+                if (!license.HasCredentials())
                 {
                     linksPanel.WOFX(new XOFN.YOFg[] { CreateKeyLink(), CreateSeparator(), CreateBuyLink(false), CreateSeparator(), CreateManageLink() });
                     if (isPc)
@@ -1258,7 +1258,7 @@ namespace QuaratiaRP
             }
             else if (Trial)
             {
-                if (!license.HasLogin())
+                if (!license.HasCredentials())
                 {
                     linksPanel.WOFX(new XOFN.YOFg[] { CreateContinueLink(true), CreateSeparator() });
                 }
@@ -1267,7 +1267,7 @@ namespace QuaratiaRP
             else if (UnlicensedGracePeriod)
             {
                 linksPanel.WOFX(new XOFN.YOFg[] { CreateKeyLink(), CreateSeparator(), CreateBuyLink(false), CreateSeparator() });
-                if (license.HasLogin())
+                if (license.HasCredentials())
                 {
                     // This inserts the Continue link through vOFS instead of adding it, so it goes
                     // after the trailing separator added above.
@@ -1326,13 +1326,13 @@ namespace QuaratiaRP
             }
 
             /// <summary>
-            /// If license.HasLogin() is still false after the credentials are stored, the method
+            /// If license.HasCredentials() is still false after the credentials are stored, the method
             /// returns early. pollingSignIn stays true, so an activation or timer tick retries.
             /// </summary>
             internal void ApplyResponse()
             {
                 owner.license.Update(response.userEmail, HVW7.qVWk.yVWC(lLQ0.ELQe.ULf1(132068)), response.authToken, new Guid?(response.userId), new bool?(true), "", null, null);
-                if (!owner.license.HasLogin())
+                if (!owner.license.HasCredentials())
                 {
                     return;
                 }

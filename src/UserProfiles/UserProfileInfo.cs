@@ -77,7 +77,7 @@ namespace UserProfiles
 			{
 				id = userLogin.UserId;
 			}
-			if (userLogin == null || !userLogin.HasLogin())
+			if (userLogin == null || !userLogin.HasCredentials())
 			{
 				return;
 			}

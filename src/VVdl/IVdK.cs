@@ -370,7 +370,7 @@ namespace VVdl
             bool shown = false;
             if (AATQ.QATo.GAjQ())
             {
-                if (!yUsD.YUs7.VUHm().HasLogin() || AATQ.QATo.RAjv())
+                if (!yUsD.YUs7.VUHm().HasCredentials() || AATQ.QATo.RAjv())
                 {
                     WcVB.ncVi.PcV3(yUsD.YUs7.VUHm(), false, false, true);
                     shown = true;

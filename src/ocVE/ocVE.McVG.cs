@@ -8,7 +8,7 @@ namespace ocVE
 		private bool CanSkipDialog()
 		{
 			// Skipping is only possible before the first dialog has been shown.
-			return !yUsD.YUs7.VUHm().HasLogin() && !hasShown && yUsD.YUs7.mUHS();
+			return !yUsD.YUs7.VUHm().HasCredentials() && !hasShown && yUsD.YUs7.mUHS();
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]

@@ -198,9 +198,9 @@ namespace wgKQ
             // until Replace swaps the copy in.
             Accounts.LoginAccount copy = this.SelectedAccount().Copy();
             // An edit counts as a change when the dialog returns OK. It also counts when the copy
-            // reports GetLoginType() == 0 and HasLogin() is true, even though the dialog was not confirmed.
+            // reports GetLoginType() == 0 and HasCredentials() is true, even though the dialog was not confirmed.
             bool changed = WcVB.ncVi.PcV3(copy, false, false, false) == AxDialogResult.OK
-                || (copy.GetLoginType() == 0 && copy.HasLogin());
+                || (copy.GetLoginType() == 0 && copy.HasCredentials());
             if (changed)
             {
                 int selectedIndex = this.accountGrid.HUuV();
@@ -225,8 +225,8 @@ namespace wgKQ
             {
                 text += lLQ0.ELQe.ULf1(113802);
             }
-            // The suffix text is appended for accounts where HasLogin() is false.
-            if (!account.HasLogin())
+            // The suffix text is appended for accounts where HasCredentials() is false.
+            if (!account.HasCredentials())
             {
                 text = text + lLQ0.ELQe.ULf1(21116) + AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(113826)) + lLQ0.ELQe.ULf1(21124);
             }

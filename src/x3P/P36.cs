@@ -209,7 +209,7 @@ namespace x3P
 				return;
 			}
 
-			OMn7.VMnk.SignOutValdeRo.oMvq(yUsD.YUs7.VUHm().HasLogin());
+			OMn7.VMnk.SignOutValdeRo.oMvq(yUsD.YUs7.VUHm().HasCredentials());
 		}
 
 		private void OnRecentCommandRemoved(object sender, N15m<HMfC.RMfD> e)
@@ -2067,7 +2067,7 @@ namespace x3P
 			}
 
 			UpdateTeamMenus();
-			OMn7.VMnk.SignOutValdeRo.oMvq(yUsD.YUs7.VUHm().HasLogin());
+			OMn7.VMnk.SignOutValdeRo.oMvq(yUsD.YUs7.VUHm().HasCredentials());
 		}
 
 		private void UpdateTeamMenus()

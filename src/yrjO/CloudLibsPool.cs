@@ -84,7 +84,7 @@ namespace yrjO
 			foreach (Guid userId in userIds)
 			{
 				Accounts.LoginAccount login = yUsD.YUs7.IU9x(userId, true);
-				if (login != null && login.HasLogin())
+				if (login != null && login.HasCredentials())
 				{
 					continue;
 				}
@@ -115,7 +115,7 @@ namespace yrjO
 
 		private bool CanLoad(Accounts.LoginAccount login)
 		{
-			return login.HasLogin() && !this.loadTasks.ContainsKey(login.UserId);
+			return login.HasCredentials() && !this.loadTasks.ContainsKey(login.UserId);
 		}
 
 		private Task LoadHostLibraries()
@@ -205,7 +205,7 @@ namespace yrjO
 					if (login.UserId == Guid.Empty)
 					{
 						login.Login();
-						if (!login.HasLogin() || login.UserId == Guid.Empty)
+						if (!login.HasCredentials() || login.UserId == Guid.Empty)
 						{
 							return;
 						}
@@ -214,7 +214,7 @@ namespace yrjO
 					// signs out or switches account while the fetch runs.
 					Guid userId = login.UserId;
 					List<Pglm.Cgld.YVMi> list = this.FetchLibraries(login);
-					if (login.HasLogin() && userId == login.UserId)
+					if (login.HasCredentials() && userId == login.UserId)
 					{
 						this.UpdateLibraries(userId, list);
 					}
@@ -398,7 +398,7 @@ namespace yrjO
 			else
 			{
 				login = yUsD.YUs7.IU9x(userId, true);
-				if (login == null || !login.HasLogin())
+				if (login == null || !login.HasCredentials())
 				{
 					return;
 				}

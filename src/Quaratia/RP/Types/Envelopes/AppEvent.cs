@@ -332,13 +332,13 @@ namespace Quaratia.RP.Types.Envelopes
 
         /// <summary>
         /// Adds the signed-in account to a base report. Token and Email are filled only when
-        /// account.HasLogin() holds; otherwise they stay null and become "" in ToJson.
+        /// account.HasCredentials() holds; otherwise they stay null and become "" in ToJson.
         /// </summary>
         public static AppEvent CreateWithAccount(bool manualCheck = false, bool includeBeta = false, bool includeLicensee = false)
         {
             var info = AppEvent.Create(manualCheck, includeBeta);
             Accounts.LoginAccount account = yUsD.YUs7.VUHm();
-            if (account.HasLogin())
+            if (account.HasCredentials())
             {
                 info.Token = account.Token;
                 info.Email = account.Email;
@@ -412,7 +412,7 @@ namespace Quaratia.RP.Types.Envelopes
         /// </summary>
         public static void SendLoggedIn(bool logIn)
         {
-            if (!yUsD.YUs7.VUHm().HasLogin())
+            if (!yUsD.YUs7.VUHm().HasCredentials())
                 return;
             try
             {
