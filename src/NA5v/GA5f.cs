@@ -69,7 +69,7 @@ namespace NA5v
         /// <summary>The unrotated rectangle.</summary>
         global::Geometry.Rect mFcV();
 
-        /// <summary>Whether the axis-aligned rectangle lies inside the box.</summary>
+        /// <summary>Whether the axis-aligned rectangle and the box overlap.</summary>
         bool HFcI(global::Geometry.Rect a);
 
         /// <summary>Whether the point lies inside the box.</summary>
