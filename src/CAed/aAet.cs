@@ -881,7 +881,7 @@ namespace CAed
 				AVl4.GVl5 gVl = new AVl4.GVl5(WA0t.Minus(pickTrail.Y).Minus(p.Scale(num2 / num)));
 				gVl.SetVisibleRange(0.0, 1.0);
 				gVl.jVl8();
-				foreach (double current in gVl.VisibleValues())
+				foreach (double current in gVl.VisibleMajorValues())
 				{
 					if (XVl9.AxisTicks.IsInRange(p.Evaluate(current), 0.0, num))
 					{
@@ -895,7 +895,7 @@ namespace CAed
 				AVl4.GVl5 gVl2 = new AVl4.GVl5(LA0w.Minus(pickTrail.X).Minus(p3.Scale(num / num2)));
 				gVl2.SetVisibleRange(0.0, 1.0);
 				gVl2.jVl8();
-				foreach (double current2 in gVl2.VisibleValues())
+				foreach (double current2 in gVl2.VisibleMajorValues())
 				{
 					if (XVl9.AxisTicks.IsInRange(p3.Evaluate(current2), 0.0, num2))
 					{

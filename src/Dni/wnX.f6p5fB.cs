@@ -115,7 +115,7 @@ namespace Dni
         void BuildLayout()
         {
             SjmQ = new Exb.AnnotationFieldPanel(this.Client, fraD.xraI.qESJ(35156), this.Client.SFY9()?.BaseDiagram);
-            SjmQ.ContentChanged += OnEditorContentChanged;
+            SjmQ.FieldsChanged += OnEditorContentChanged;
 
             this._editorPanel = new cwp.AwM(true, 0d, true, (IEnumerable<Qw3.kwG>)null);
             this._editorPanel.PYL2(new NrVy.prKz(0d, 1d, 0d, 0d));

@@ -639,7 +639,7 @@ namespace Jb5
 				{
 					// An ordinary item is selected directly. The update check is skipped when
 					// either of the item's two flags is set.
-					SelectLibrary(item.Caption, !item.Fj1Q && !item.hj1K);
+					SelectLibrary(item.Caption, !item.IsShared && !item.hj1K);
 					return;
 				}
 				Quaratia.User nN = item.GetUser();
@@ -648,7 +648,7 @@ namespace Jb5
 				// nothing.
 				if (item.FileType == Quaratia.Platform.ShortcutFileType.Unknown)
 				{
-					(string, Quaratia.Platform.ShortcutFileType) tuple = MwC.ShortcutDownloader.LookupShortcutExchange(nN, item.Url, out string error);
+					(string, Quaratia.Platform.ShortcutFileType) tuple = MwC.ShortcutDownloader.LookupShortcutExchange(nN, item.Location, out string error);
 					string item2 = tuple.Item1;
 					Quaratia.Platform.ShortcutFileType item3 = tuple.Item2;
 					if (hUM.aUs.Y2qf(error))
@@ -658,7 +658,7 @@ namespace Jb5
 					}
 					if (item3 != Quaratia.Platform.ShortcutFileType.Lib && item3 != Quaratia.Platform.ShortcutFileType.TeamLib)
 					{
-						B7o.O78.bq5P(global::Quaratia.International.MessageText.GetLicenseTrackMessage(item.Url));
+						B7o.O78.bq5P(global::Quaratia.International.MessageText.GetLicenseTrackMessage(item.Location));
 						return;
 					}
 					item.FileType = item3;
@@ -667,7 +667,7 @@ namespace Jb5
 				// The library is registered first, then the list is rebuilt, and only then is it
 				// selected. Selecting before the refresh would look up a name that is not yet in
 				// libraryIdsByName.
-				LibraryManager.HjYj(nN.Host + fraD.xraI.qESJ(29808) + item.Url, item.Caption, item.FileType, item.Url, item.UserId, false, false, false);
+				LibraryManager.HjYj(nN.Host + fraD.xraI.qESJ(29808) + item.Location, item.Caption, item.FileType, item.Location, item.UserId, false, false, false);
 				RefreshLibraryList();
 				SelectLibrary(item.Caption);
 			}

@@ -58,7 +58,7 @@ namespace Qxg
             // MouseDown and Dispose.
             if (treeNode.TjUB())
             {
-                editor.FieldEditingStarted += txtEditor_ReceivedFocus;
+                editor.ContentChanged += txtEditor_ReceivedFocus;
                 editor.ValueUnchanged += txtEditor_LostFocus;
                 editor.LayoutChanging += OnTxtEditor_MouseUp;
                 editor.ObjectInserted += OnTxtEditor_MouseDown;
@@ -153,7 +153,7 @@ namespace Qxg
             qje7();
 
             // Handlers are detached so this conversion runs once per editor.
-            editor.FieldEditingStarted -= txtEditor_ReceivedFocus;
+            editor.ContentChanged -= txtEditor_ReceivedFocus;
             editor.ValueUnchanged -= txtEditor_LostFocus;
             editor.LayoutChanging -= OnTxtEditor_MouseUp;
             editor.ObjectInserted -= OnTxtEditor_MouseDown;
@@ -254,7 +254,7 @@ namespace Qxg
             if (editor != null)
             {
                 editor.ValueUnchanged -= txtEditor_LostFocus;
-                editor.FieldEditingStarted -= txtEditor_ReceivedFocus;
+                editor.ContentChanged -= txtEditor_ReceivedFocus;
                 editor.GYhS(txtEditor_TextChanged);
                 editor.FootnoteChanged -= txtEditor_TextHyperlinked;
                 editor.LayoutChanging -= OnTxtEditor_MouseUp;

@@ -258,11 +258,11 @@ namespace bx0
 
       var libItem = new ShortcutItem(name.Replace(fraD.xraI.qESJ(53272) + info.COh2 + fraD.xraI.qESJ(22070), ""))
       {
-        Url = info.COh2,
+        Location = info.COh2,
         FileType = info.WOhO,
         FilePath = info.xOhG,
-        Fj1Q = info.IOh7,
-        wj1o = key,
+        IsShared = info.IOh7,
+        Url = key,
         ToolTip = info.qOhj
       };
 
@@ -285,7 +285,7 @@ namespace bx0
 
       // Only libraries not already listed under the same Hj1x value are added; when none are new
       // nothing is inserted.
-      var newLibs = rootNodeList.Where(lib => !this.Hj1w().Any(item => item.Url == lib.LOw4())).ToList();
+      var newLibs = rootNodeList.Where(lib => !this.Hj1w().Any(item => item.Location == lib.LOw4())).ToList();
       if (!newLibs.Any())
         return;
 
@@ -305,7 +305,7 @@ namespace bx0
       {
         var item = new ShortcutItem(libNode.Text.Replace(string.Concat(fraD.xraI.qESJ(22062), libNode.LOw4(), fraD.xraI.qESJ(22070)), ""))
         {
-          Url = libNode.LOw4(),
+          Location = libNode.LOw4(),
           FileType = libNode.EOw5(),
         };
         item.SetIsActive(true);
