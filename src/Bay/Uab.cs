@@ -32,29 +32,29 @@ namespace Bay
                 if (!ReferenceEquals(node.GetParent(), UHp()))
                 {
                     tQX.ElementBase parent = node.GetParent();
-                    parent.SetSelected(true);
+                    parent.SetHighlighted(true);
                     highlightedObjects.Add(parent);
                     Ctdc(parent);
                 }
             }
 
-            // Removing the nodes just selected leaves only those that dropped out, so hcI(false)
-            // runs once per node that really lost selection.
+            // Removing the nodes just highlighted leaves only those that dropped out, so
+            // SetHighlighted(false) runs once per node that really lost its highlight.
             toBeDeselected.ExceptWith(highlightedObjects);
             foreach (var deselect in toBeDeselected)
             {
-                deselect.SetSelected(false);
+                deselect.SetHighlighted(false);
             }
         }
 
         private void Ctdc(tQX.ElementBase node)
         {
-            foreach (tQX.ElementBase child in node.GetChildren())
+            foreach (tQX.ElementBase child in node.GetDescendants())
             {
-                // The current child is left out, so only the other children are marked selected.
+                // The current one is left out, so only the other descendants are highlighted.
                 if (child.Current) continue;
                 highlightedObjects.Add(child);
-                child.SetSelected(true);
+                child.SetHighlighted(true);
             }
         }
 

@@ -249,7 +249,7 @@ namespace ControlImplementation
         private void OnCloseOnOuterClickChanged(object sender, EventArgs args)
         {
             var popup = (JU8a.Popup)sender;
-            popupImplementations[popup].CloseOnOuterMouseClick = popup.CloseOnClickOutside;
+            popupImplementations[popup].CloseOnOuterMouseClick = popup.IsEnabled;
         }
 
         private void OnPopupWindowAdded(object sender, B148.r144 args)

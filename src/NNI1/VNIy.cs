@@ -34,7 +34,7 @@ namespace NNI1
         private void OnContentChanged(object sender, EventArgs e)
         {
             // The companion popup is enabled only while the content reports false from YOs7.
-            this.companionPopup.CloseOnClickOutside = !((XOFN.YOFg)sender).YOs7();
+            this.companionPopup.IsEnabled = !((XOFN.YOFg)sender).YOs7();
         }
 
         private void OnCompanionVisibilityChanged(object sender, EventArgs e)

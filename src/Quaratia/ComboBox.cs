@@ -390,7 +390,7 @@ namespace Quaratia
                     isEditable = value;
                     if (isEditable) { return; }
                     editorHost.Size = ZeroSize;
-                    Popup.CloseOnClickOutside = true;
+                    Popup.IsEnabled = true;
                 }
             }
 

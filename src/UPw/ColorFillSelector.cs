@@ -511,7 +511,7 @@ namespace UPw
 			{
 				Popup.XU2x(panel.H2P());
 			}
-			Popup.CloseOnClickOutside = true;
+			Popup.IsEnabled = true;
 			panel.WpO(Fill);
 			// Handlers are attached to each new panel after it is set as the popup content.
 			// DetachPopupHandlers removes them when the popup hides, unless gUJc() holds.
@@ -541,7 +541,7 @@ namespace UPw
 			panel.Op0(new EventHandler<V15o.N15m<int>>(OnPanelOpacityPreviewing));
 			panel.ppZ(new EventHandler<V15o.N15m<gAlY.qAlB>>(OnPanelFillPicked));
 			panel.lpo(new EventHandler<b14t.c14w>(OnPanelClosed));
-			popup.VisibleChanged += new EventHandler(OnPopupVisibleChanged);
+			popup.VisibleChanged -= new EventHandler(OnPopupVisibleChanged);
 		}
 
 		public void AttachTo(ucEy.wcEI source)
@@ -593,7 +593,7 @@ namespace UPw
 			// every other mode both are set to true.
 			bool value = ((I2T.D2H)sender).ApG() ? _compactPanel : true;
 			sizedPopup.bU2I(value);
-			popup.CloseOnClickOutside = value;
+			popup.IsEnabled = value;
 		}
 
 		private void OnPanelClosed(object sender, b14t.c14w e)

@@ -184,7 +184,7 @@ namespace WqUY
 
         }
 
-        public bool CloseOnOuterMouseClick { get => ContainerInfo.CloseOnClickOutside; set => ContainerInfo.CloseOnClickOutside = value; }
+        public bool CloseOnOuterMouseClick { get => ContainerInfo.IsEnabled; set => ContainerInfo.IsEnabled = value; }
 
         private void OnGlobalMouseDown(object a, CLgV.qLgc b)
         {

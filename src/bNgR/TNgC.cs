@@ -1799,14 +1799,14 @@ namespace bNgR {
 
             private void OnPickClicked(object sender, b14t.c14w e) {
                 if (Info != null) {
-                    Info.CloseOnClickOutside = false;
+                    Info.IsEnabled = false;
                 }
 
                 // Info is turned off during the pick and back on after it; a cancelled pick
                 // changes nothing.
                 System.Nullable<SOWk.CacheableImageSource> picked = global::Quaratia.Client.DiagramEditing.Helpers.ReadWriteHelpers.PickImage(true);
                 if (Info != null) {
-                    Info.CloseOnClickOutside = true;
+                    Info.IsEnabled = true;
                 }
 
                 if (!picked.HasValue) {

@@ -24,7 +24,7 @@ namespace kUe9
 			this.VerticalAlignment = LayoutAlignment.Fit;
 			JU8a.Popup popup = new JU8a.Popup(true);
 			popup.sUpf = true;
-			popup.CloseOnClickOutside = true;
+			popup.IsEnabled = true;
 			popup.IsDetached = true;
 			popup.EU29(true);
 			popup.Opacity = BAW8.BoundingBox.Zero;

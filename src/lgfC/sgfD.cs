@@ -8,7 +8,7 @@ namespace lgfC {
             BUaS.PUaZ footerIcon;
             dLvA.DLvO.MTTr();
             popup = new JU8a.Popup(true);
-            popup.CloseOnClickOutside = true;
+            popup.IsEnabled = true;
 
             mgfR = popup;
             // The fixed 340 by 340 size is what the logo and label positions below are laid out

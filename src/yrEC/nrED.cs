@@ -1473,12 +1473,12 @@ namespace yrEC
         {
             if (jrdr.Info != null)
             {
-                jrdr.Info.CloseOnClickOutside = false;
+                jrdr.Info.IsEnabled = false;
             }
             SOWk.CacheableImageSource? image = global::Quaratia.Client.DiagramEditing.Helpers.ReadWriteHelpers.PickImage(true);
             if (jrdr.Info != null)
             {
-                jrdr.Info.CloseOnClickOutside = true;
+                jrdr.Info.IsEnabled = true;
             }
             if (image.HasValue)
             {
