@@ -9,11 +9,12 @@ namespace k3T
     {
         /// <summary>
         /// The exception in full for a log: type, message, the chain of inner exceptions and the
-        /// stack traces (build A's ToDetailedString). Anything but an exception throws on the cast.
+        /// stack traces (build A's ToDetailedString, build C's Errors.ExceptionExtensions). Anything
+        /// but an exception throws on the cast.
         /// </summary>
         public static string NTQi(object exception)
         {
-            return ((Exception)exception).ToString();
+            return global::Errors.ExceptionExtensions.ToDetailedString(exception);
         }
 
         /// <summary>
@@ -27,14 +28,11 @@ namespace k3T
 
         /// <summary>
         /// Throws NullReferenceException naming the value when it is null (build A's ThrowIfNull,
-        /// build B's zXg.RXS.o2du).
+        /// build B's zXg.RXS.o2du, build C's Errors.ExceptionExtensions.EnsureNotNull).
         /// </summary>
         public static void aTQ3(object value, object name)
         {
-            if (value == null)
-            {
-                throw new NullReferenceException((string)name + " is null");
-            }
+            global::Errors.ExceptionExtensions.EnsureNotNull(value, name);
         }
     }
 }

@@ -5,29 +5,31 @@ namespace pG2
 {
     /// <summary>
     /// Ordered list that the user arranges (favourite fills, annotation groups): new items go to
-    /// the end, items can be moved, and past the capacity the oldest item at the front falls off.
+    /// the end, an item added again moves to the end, and items can be moved (the readable
+    /// Quaratia.Collections.RecentItemsList, build A's OrderedSets.OrderedSet). The capacity only
+    /// sizes the list.
     /// </summary>
     public class JGO<T> : IEnumerable<T>
     {
-        private readonly List<T> items = new List<T>();
-        private readonly int capacity;
+        private readonly List<T> items;
 
-        public JGO() : this(int.MaxValue)
+        public JGO()
         {
+            items = new List<T>();
         }
 
         public JGO(int capacity)
         {
-            this.capacity = capacity;
+            items = new List<T>(capacity);
         }
 
         public void Add(T item)
         {
-            items.Add(item);
-            if (items.Count > capacity)
+            if (items.Contains(item))
             {
-                items.RemoveAt(0);
+                items.Remove(item);
             }
+            items.Add(item);
         }
 
         public bool Remove(T item) => items.Remove(item);

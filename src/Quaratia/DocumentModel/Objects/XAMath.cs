@@ -3,7 +3,9 @@ using System;
 namespace Quaratia.DocumentModel.Objects
 {
     /// <summary>
-    /// Tells whether a rotation in degrees is (to within Tolerance) one of the quarter turns.
+    /// Tells whether a rotation in degrees is (to within Tolerance) one of the quarter turns. As in
+    /// MathUtil.IsAngle90 and the builds' Is90Degrees, the remainder of a full turn keeps the sign of
+    /// the angle, so a negative angle only matches 0 (-90 is not 270).
     /// </summary>
     public static class XAMath
     {
@@ -16,8 +18,8 @@ namespace Quaratia.DocumentModel.Objects
 
         private static bool IsRotation(double degrees, double quarter)
         {
-            double d = ((degrees - quarter) % 360 + 360) % 360;
-            return d < Tolerance || 360 - d < Tolerance;
+            double rest = degrees % 360;
+            return Math.Abs(rest - quarter) < Tolerance || Math.Abs(rest - quarter - 360) < Tolerance;
         }
     }
 }
