@@ -9,11 +9,8 @@ namespace Aj8
     /// </summary>
     public partial class tja
     {
-        /// <summary>
-        /// Joins path segments with '_', e.g. {"a","b"} gives "a_b" (build C's Lwp.JoinPath, which
-        /// Mwc.ProjectPublishSettings calls where XjD.MjI calls this).
-        /// </summary>
-        public static string RYaB(object paths) => string.Join("_", (IEnumerable<string>)paths);
+        /// <summary>Joins path segments with '/', e.g. {"a","b"} gives "a/b".</summary>
+        public static string RYaB(object paths) => string.Join("/", (IEnumerable<string>)paths);
 
         /// <summary>A repository's manifest (build C: Lwp.KxC2).</summary>
         public class Urh1
