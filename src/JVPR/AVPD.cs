@@ -5,30 +5,26 @@ namespace JVPR
 {
     /// <summary>
     /// Ordered list of distinct items kept in the order the user gives (build A's twin of build
-    /// C's hrn.frO): added items go last, an item already held is not added again, and past the
-    /// capacity the oldest (first) items are dropped. Move reorders.
+    /// C's hrn.frO): added items go last, an item added again moves to the end, and Move reorders
+    /// (the readable Quaratia.Collections.RecentItemsList, build A's OrderedSets.OrderedSet). The
+    /// capacity only sizes the list.
     /// </summary>
     public class AVPD<T> : IEnumerable<T>
     {
-        private readonly List<T> items = new List<T>();
-        private readonly int capacity;
+        private readonly List<T> items;
 
         public AVPD(int capacity)
         {
-            this.capacity = capacity;
+            items = new List<T>(capacity);
         }
 
         public void Add(T item)
         {
             if (items.Contains(item))
             {
-                return;
+                items.Remove(item);
             }
             items.Add(item);
-            if (items.Count > capacity)
-            {
-                items.RemoveRange(0, items.Count - capacity);
-            }
         }
 
         public bool Remove(T item) => items.Remove(item);

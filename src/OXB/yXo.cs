@@ -1,34 +1,29 @@
 namespace OXB
 {
     /// <summary>
-    /// Character classes for the text code: right-to-left letters, characters of no direction, and the
-    /// conversion of soft breaks to the line break that text layout splits lines on.
+    /// Character classes for the text code: right-to-left letters, punctuation and white space (which take the
+    /// direction of the text around them), and case toggling (the readable Platform.Text.CharExtensions, build A's
+    /// FVWN.cVWg).
     /// </summary>
     public static class yXo
     {
-        /// <summary>A letter of a right-to-left script (Hebrew, Arabic, Syriac, Thaana, N'Ko and their presentation forms).</summary>
+        /// <summary>Hebrew, Arabic, Syriac and the Arabic presentation forms, by UTF-16 code unit.</summary>
         public static bool QTv6(char ch)
         {
-            return (ch >= '\u0590' && ch <= '\u08FF') || (ch >= '\uFB1D' && ch <= '\uFDFF') || (ch >= '\uFE70' && ch <= '\uFEFF');
+            return (ch >= 1424 && ch <= 1791) || (ch >= 1872 && ch <= 1919) ||
+                (ch >= 64285 && ch <= 65023) || (ch >= 65136 && ch <= 65279);
         }
 
-        /// <summary>A character of no reading direction of its own: anything but a letter.</summary>
+        /// <summary>Punctuation and white space, which take the direction of the text around them.</summary>
         public static bool jTvr(char ch)
         {
-            return !char.IsLetter(ch);
+            return char.IsPunctuation(ch) || char.IsWhiteSpace(ch);
         }
 
+        /// <summary>Upper case becomes lower and everything else goes through ToUpper.</summary>
         public static char xTvp(char ch)
         {
-            switch (ch)
-            {
-                case '\v':
-                case '\u2028':
-                case '\u2029':
-                    return '\n';
-                default:
-                    return ch;
-            }
+            return char.IsUpper(ch) ? char.ToLower(ch) : char.ToUpper(ch);
         }
     }
 }

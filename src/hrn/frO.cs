@@ -5,21 +5,22 @@ namespace hrn
 {
     /// <summary>
     /// Ordered list of distinct items kept in the order the user gives (build C): added items go
-    /// last, an item already held is not added again, and past the capacity the oldest (first)
-    /// items are dropped. Move reorders.
+    /// last, an item added again moves to the end, and Move reorders (the readable
+    /// Quaratia.Collections.RecentItemsList, build A's OrderedSets.OrderedSet). The capacity only
+    /// sizes the list.
     /// </summary>
     public class frO<T> : ICollection<T>
     {
-        private readonly List<T> items = new List<T>();
-        private readonly int capacity;
+        private readonly List<T> items;
 
-        public frO() : this(int.MaxValue)
+        public frO()
         {
+            items = new List<T>();
         }
 
         public frO(int capacity)
         {
-            this.capacity = capacity;
+            items = new List<T>(capacity);
         }
 
         public int Count => items.Count;
@@ -32,13 +33,9 @@ namespace hrn
         {
             if (items.Contains(item))
             {
-                return;
+                items.Remove(item);
             }
             items.Add(item);
-            if (items.Count > capacity)
-            {
-                items.RemoveRange(0, items.Count - capacity);
-            }
         }
 
         public bool Remove(T item) => items.Remove(item);
