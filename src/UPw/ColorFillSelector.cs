@@ -708,17 +708,17 @@ namespace UPw
 			get { return gAlY.qAlB.eAlG; }
 		}
 
-		private JVPR.AVPD<global::QuaratiaRP.QMc4> FavoriteSolidFills
+		private OrderedSets.OrderedSet<global::QuaratiaRP.QMc4> FavoriteSolidFills
 		{
 			get { return gAlY.qAlB.rAlE; }
 		}
 
-		private JVPR.AVPD<qAkw.xAkE> FavoriteLinearFills
+		private OrderedSets.OrderedSet<qAkw.xAkE> FavoriteLinearFills
 		{
 			get { return gAlY.qAlB.bAlw; }
 		}
 
-		private JVPR.AVPD<iAkX.lAkW> FavoriteRadialFills
+		private OrderedSets.OrderedSet<iAkX.lAkW> FavoriteRadialFills
 		{
 			get { return gAlY.qAlB.JAlt; }
 		}

@@ -1,6 +1,6 @@
 using qAkw;
 using uABq;
-using JVPR;
+using OrderedSets;
 using NA5v;
 using pA5n = global::Geometry.Rect;
 using System;
@@ -18,11 +18,11 @@ namespace gAlY
 
         public static Common.Collections.RecentList<qAlB> eAlG;
 
-        public static AVPD<global::QuaratiaRP.QMc4> rAlE;
+        public static OrderedSet<global::QuaratiaRP.QMc4> rAlE;
 
-        public static AVPD<qAkw.xAkE> bAlw;
+        public static OrderedSet<qAkw.xAkE> bAlw;
 
-        public static AVPD<iAkX.lAkW> JAlt;
+        public static OrderedSet<iAkX.lAkW> JAlt;
 
         /// <summary>
         /// The caches are created once per process and are shared by every fill (as build C's
@@ -32,9 +32,9 @@ namespace gAlY
         {
             cAl3 = new Common.Collections.RecentList<qAlB>(20, null);
             eAlG = new Common.Collections.RecentList<qAlB>(18, null);
-            rAlE = new AVPD<global::QuaratiaRP.QMc4>(100);
-            bAlw = new AVPD<qAkw.xAkE>(100);
-            JAlt = new AVPD<iAkX.lAkW>(100);
+            rAlE = new OrderedSet<global::QuaratiaRP.QMc4>(100);
+            bAlw = new OrderedSet<qAkw.xAkE>(100);
+            JAlt = new OrderedSet<iAkX.lAkW>(100);
         }
 
         public abstract KABK.fABu Color { get; set; }
