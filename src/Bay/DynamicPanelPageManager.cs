@@ -541,12 +541,12 @@ namespace Bay
 		)
 	{
 		// Group highlights are painted before base.OnPaint, so the normal content is drawn over
-		// them. Items whose check is false are skipped.
+		// them. Items that are not group-highlighted are skipped.
 		if(Wgh.zgc.IsEmpty(this.highlightedObjects) == false)
 		{
 			foreach(nQS.jQM item in this.cVd)
 			{
-				if(item.Aes().IsHighlighted() == false)
+				if(item.Aes().IsGroupHighlighted() == false)
 				{
 					continue;
 				}

@@ -8,17 +8,17 @@ namespace Bay
     {
         private void ctde()
         {
-            // Snapshot of the previous auto-selection; whatever is not re-added below is
-            // deselected at the end, so nodes selected both times are never toggled off and on.
+            // Snapshot of the previous group highlight; whatever is not re-added below is
+            // unhighlighted at the end, so nodes highlighted both times are never toggled off and on.
             var toBeDeselected = new HashSet<tQX.ElementBase>(highlightedObjects);
             highlightedObjects.Clear();
             foreach (Guid id in xFQ())
             {
                 tQX.ElementBase node = y9g(id);
-                // The node equal to UHp() is skipped, so it never gets its children selected or
+                // The node equal to UHp() is skipped, so it never gets its children highlighted or
                 // its parent added.
                 if (node == null || ReferenceEquals(node, UHp())) continue;
-                // These four node kinds only have their non-current children selected; they are
+                // These four node kinds only have their non-current children highlighted; they are
                 // not added to highlightedObjects themselves.
                 if (node is daG.la8 || node is kaM.Kai || node is WaZ.aa4 || node is iaL.gaj)
                 {
@@ -28,22 +28,22 @@ namespace Bay
                 // Any other kind that is not a kaa.Pau is ignored.
                 if (!(node is kaa.Pau)) continue;
                 // A container whose parent is UHp() adds nothing; otherwise the parent and its
-                // non-current children join the selection.
+                // non-current children join the highlight.
                 if (!ReferenceEquals(node.GetParent(), UHp()))
                 {
                     tQX.ElementBase parent = node.GetParent();
-                    parent.SetHighlighted(true);
+                    parent.SetGroupHighlighted(true);
                     highlightedObjects.Add(parent);
                     Ctdc(parent);
                 }
             }
 
             // Removing the nodes just highlighted leaves only those that dropped out, so
-            // SetHighlighted(false) runs once per node that really lost its highlight.
+            // SetGroupHighlighted(false) runs once per node that really lost the highlight.
             toBeDeselected.ExceptWith(highlightedObjects);
             foreach (var deselect in toBeDeselected)
             {
-                deselect.SetHighlighted(false);
+                deselect.SetGroupHighlighted(false);
             }
         }
 
@@ -54,7 +54,7 @@ namespace Bay
                 // The current one is left out, so only the other descendants are highlighted.
                 if (child.Current) continue;
                 highlightedObjects.Add(child);
-                child.SetHighlighted(true);
+                child.SetGroupHighlighted(true);
             }
         }
 

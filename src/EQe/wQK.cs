@@ -65,7 +65,7 @@ namespace EQe
 
 		protected bool Feg()
 		{
-			return Aes().IsClickable();
+			return Aes().qcS();
 		}
 
 		private bool IsEditSuppressed()

@@ -64,7 +64,7 @@ namespace VQs
 			tQX.ElementBase node = this.model.GetSelectedItem();
 			// The third and fourth buttons act on the selection, so they are enabled only while the
 			// bar is enabled and the selected row has rows under it.
-			bool flag = IsEffectivelyActive() && node != null && node.HasChildren();
+			bool flag = IsEffectivelyActive() && node != null && node.IsAllowedByController();
 			this.thirdButton.SetActive(flag);
 			this.fourthButton.SetActive(flag);
 		}

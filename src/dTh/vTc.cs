@@ -57,14 +57,14 @@ namespace dTh
 	}
 
 	/// <summary>
-	/// Without a header the entry is always treated as hidden. With one, it hides only when HasChildren()
+	/// Without a header the entry is always treated as hidden. With one, it hides only when IsAllowedByController()
 	/// is false.
 	/// </summary>
 	public override bool IsHidden()
 	{
 		if (showHeader)
 		{
-			return !HasChildren();
+			return !IsAllowedByController();
 		}
 		return true;
 	}

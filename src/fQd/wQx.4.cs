@@ -154,7 +154,7 @@ namespace fQd
           }
           if (row.Indent < minIndent)
           {
-            row = row.HasChildren() ? row.GetChild(0) : null;
+            row = row.IsAllowedByController() ? row.GetChild(0) : null;
             if (row != null)
             {
               this.RVb = this.m9P(row);

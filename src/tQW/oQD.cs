@@ -67,7 +67,7 @@ namespace tQW
                 return;
             }
             ControlState state = ControlState.Normal;
-            if (!cex().IsEffectivelyActive() || !Aes().IsEnabled())
+            if (!cex().IsEffectivelyActive() || !Aes().lcH())
             {
                 state |= ControlState.Disabled;
             }

@@ -11,7 +11,7 @@ namespace tQX {
         private Y2a.I2u _attributedText;
         private bool _isLocked;
         private bool _isHighlightable;
-        private bool _isExpanded;
+        private bool _isGroupHighlighted;
         private bool _isMarked;
         public y2G.f28 RenderCache;
         private bool _hasChildren;
@@ -28,7 +28,7 @@ namespace tQX {
         private fQd.wQx _controller;
         private bool _usesAttributedText;
         private string _plainText;
-        private bool _isEnabled;
+        private bool _isExpanded;
         private int _indent;
         private int _depth;
         private ElementBase _parent;
@@ -55,12 +55,12 @@ namespace tQX {
             return true;
         }
 
-        public virtual bool IsEnabled() {
-            return this._isEnabled;
+        public virtual bool IsExpanded() {
+            return this._isExpanded;
         }
 
-        internal virtual void SetEnabled(bool value) {
-            this._isEnabled = value;
+        internal virtual void SetExpanded(bool value) {
+            this._isExpanded = value;
         }
 
         public bool IsLocked() {
@@ -106,18 +106,18 @@ namespace tQX {
             this._isHighlightable = value;
         }
 
-        public bool IsExpanded() {
-            return this._isExpanded;
+        public bool IsGroupHighlighted() {
+            return this._isGroupHighlighted;
         }
 
-        public void SetExpanded(bool value) {
+        public void SetGroupHighlighted(bool value) {
             // The controller is told only when the value changes; repeating a value causes no
             // refresh.
-            if (this._isExpanded == value) {
+            if (this._isGroupHighlighted == value) {
                 return;
             }
 
-            this._isExpanded = value;
+            this._isGroupHighlighted = value;
             this.GetController().EHm(this, -1);
         }
 
@@ -435,7 +435,7 @@ namespace tQX {
         #endregion
 
         /// <summary>
-        /// Defaults: a 14 by 14 icon, enabled, highlightable, a drop target and showing its
+        /// Defaults: a 14 by 14 icon, expanded, highlightable, a drop target and showing its
         /// outline.
         /// </summary>
         protected ElementBase() {
@@ -447,7 +447,7 @@ namespace tQX {
             this.SetDropTarget(true);
             this.SetOutlineVisible(true);
             this.SetHighlightable(true);
-            this.SetEnabled(true);
+            this.SetExpanded(true);
         }
 
         #region Siblings
@@ -651,8 +651,13 @@ namespace tQX {
         }
 
         /// <summary>
-        /// Set only while the tree shows check boxes (fQd.wQx.jFs).
+        /// Set only while the tree shows check boxes (fQd.wQx.jFs); the row shows its check box by
+        /// it (EQe.wQK.Feg).
         /// </summary>
+        public bool qcS() {
+            return this._showsCheckBox;
+        }
+
         public void kcn(bool value) {
             this._showsCheckBox = value;
         }
