@@ -2102,7 +2102,7 @@ namespace INV
 			}
 			else
 			{
-				lastActivity = account.PqpI();
+				lastActivity = account.modifiedOn;
 			}
 			zOY.UserLoginInfo.SwitchTeammateAsync(user, false, lastActivity, default(Guid), null);
 		}

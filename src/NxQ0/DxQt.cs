@@ -232,9 +232,9 @@ public class DxQt : NxQ2
 
 	private static bool HaveSameStyle(object first, object second)
 	{
-		if (SxaK.txaS.uWiy(((CPathDataCommon)first).Fill, ((CPathDataCommon)second).Fill) && SxaK.txaS.uWiy(((CPathDataCommon)first).StrokeFill, ((CPathDataCommon)second).StrokeFill) && NumberExtensions.IsNear(((CPathDataCommon)first).Opacity, ((CPathDataCommon)second).Opacity, 1E-05))
+		if (SxaK.txaS.uWiy(((CPathDataCommon)first).Fill, ((CPathDataCommon)second).Fill) && SxaK.txaS.uWiy(((CPathDataCommon)first).StrokeFill, ((CPathDataCommon)second).StrokeFill) && NumberExtensions.IsNear(((CPathDataCommon)first).StrokeWidth, ((CPathDataCommon)second).StrokeWidth, 1E-05))
 		{
-			return NumberExtensions.IsNear(((CPathDataCommon)first).StrokeWidth, ((CPathDataCommon)second).StrokeWidth, 1E-05);
+			return NumberExtensions.IsNear(((CPathDataCommon)first).Opacity, ((CPathDataCommon)second).Opacity, 1E-05);
 		}
 		return false;
 	}

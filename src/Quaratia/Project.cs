@@ -336,7 +336,7 @@ namespace gD8
 				}
 				// The resolved id and value are handed back to the handler before they are
 				// returned.
-				HqnK().vYHj(c, d.PqpI());
+				HqnK().vYHj(c, d.modifiedOn);
 				return new System.ValueTuple<System.Guid, zOY.UserLoginInfo>(c, d);
 			}
 			public string rqqH(string a, string b, string c, Quaratia.Platform.ShortcutFileType d, Quaratia.User e, string f = null)

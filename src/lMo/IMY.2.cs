@@ -334,12 +334,12 @@ namespace lMo
       if (G2e.a2K.Left(e.HvP5())) {
         // A drag is forwarded only when the two positions differ, so a press without movement
         // makes no drag update.
-        if (StartPoint != Editor.dMLn()) {
-          ActiveShapeController.CyOD(Editor.dMLn(), StartPoint, canvas);
+        if (StartPoint != Editor.mMzT()) {
+          ActiveShapeController.CyOD(Editor.mMzT(), StartPoint, canvas);
         }
       }
       else {
-        ActiveShapeController.iyOl(Editor.dMLn(), canvas);
+        ActiveShapeController.iyOl(Editor.mMzT(), canvas);
       }
       return false;
     }

@@ -33,7 +33,7 @@ namespace qoX
                     if (info == null)
                     {
                         info = new TtF.CommunityLoginForQuaratia();
-                        info.name = status.Status.fsU4();
+                        info.email = status.Status.fsU4();
                     }
                 }
                 else
@@ -43,7 +43,7 @@ namespace qoX
                     if (info == null)
                     {
                         info = new TtF.CommunityLoginForQuaratia();
-                        info.name = status.Status.esUd().lsY1();
+                        info.email = status.Status.esUd().lsY1();
                     }
                 }
 

@@ -163,7 +163,7 @@ namespace yQv
                     DateTime? lastSeen = null;
                     if (user != null)
                     {
-                        lastSeen = user.PqpI();
+                        lastSeen = user.modifiedOn;
                     }
 
                     zOY.UserLoginInfo.SwitchTeammateAsync(login, false, lastSeen, Guid.Empty, null);
