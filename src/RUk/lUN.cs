@@ -5,7 +5,9 @@ namespace RUk
     /// <summary>
     /// A scope that runs an action once when it is disposed, used with using blocks. kTWc and
     /// HTWS build one that sets a flag through a setter for the scope and puts the old value back
-    /// at the end.
+    /// at the end; when the value is already the one to set, they call nothing and return null
+    /// (as build C's Disposables.DisposableAction.Guard/Swap and build B's Disposal.DisposableAction
+    /// Set/Change do).
     /// </summary>
     public class lUN : IDisposable
     {
@@ -24,7 +26,7 @@ namespace RUk
 
         /// <summary>
         /// Sets the flag to true now and back to restoreValue when the scope ends; restoreValue is
-        /// usually the flag's value before the scope.
+        /// usually the flag's value before the scope. When it is already true, returns null.
         /// </summary>
         public static lUN kTWc(ugr.Callback<bool> setter, bool restoreValue)
         {
@@ -32,10 +34,13 @@ namespace RUk
         }
 
         /// <summary>
-        /// Sets the value to value now and back to restoreValue when the scope ends.
+        /// Sets the value to value now and back to restoreValue when the scope ends; returns null
+        /// when the two are equal.
         /// </summary>
         public static lUN HTWS<T>(ugr.Callback<T> setter, T restoreValue, T value)
         {
+            if (Equals(restoreValue, value))
+                return null;
             setter(value);
             return new lUN(() => setter(restoreValue));
         }

@@ -3,8 +3,9 @@ namespace Quaratia.Constants
 	/// <summary>
 	/// Event of a page or widget that an interaction can handle. IxEventTypeExtensions groups
 	/// the events by ranges of this declared order (mouse, keyboard, text input, swipe, panel,
-	/// repeater, page, interactive), so the members of a group stay together. Error stands for
-	/// an event code that could not be read.
+	/// repeater, page, interactive), so the members of a group stay together; the repeater group
+	/// starts at 288, so the later members follow it. Error stands for an event code that could
+	/// not be read.
 	/// </summary>
 	public enum IxEventType
 	{
@@ -56,8 +57,9 @@ namespace Quaratia.Constants
 		OnUnselect,
 		OnSelectedChange,
 
-		// Repeaters (Repeater: OnLoad .. OnBeforeItemLoad).
-		OnLoad,
+		// Repeaters (Repeater: OnLoad .. OnBeforeItemLoad). Screenshot's repeater preview (first
+		// commit) asks for events 291 and 289, the before-item-load and item-load events.
+		OnLoad = 288,
 		OnItemLoad,
 		OnItemResize,
 		OnBeforeItemLoad,
