@@ -846,13 +846,13 @@ namespace Bay
 				= y9g( id );
 
 			// Each selected item's ancestor chain is walked to its root, so every enclosing la8
-			// group is highlighted, not only the nearest one.
+			// group is marked, not only the nearest one.
 			while( item != null )
 			{
 				if( item is daG.la8 )
 				{
 					highlightedGroups.Add( item );
-					item.SetHighlighted( true );
+					item.SetMarked( true );
 				}
 
 				item
@@ -860,7 +860,7 @@ namespace Bay
 			}
 		}
 
-		// After ExceptWith, only groups that lost their highlight remain, so groups still selected
+		// After ExceptWith, only groups that lost their mark remain, so groups still selected
 		// are not toggled off.
 		previous
 			.ExceptWith(
@@ -872,7 +872,7 @@ namespace Bay
 				in previous
 		)
 		{
-          item.SetHighlighted(false);
+          item.SetMarked(false);
 		}
 	}
 	

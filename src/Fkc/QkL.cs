@@ -50,7 +50,7 @@ namespace Fkc
             return true;
           }
 
-          return !this.GetIsPinned();
+          return !this.HasChildren();
         }
 
         public IEnumerable<Quaratia.Platform.ObjectPersistanceContext.IxStyleState> x7cC()

@@ -69,7 +69,7 @@ namespace HV8
 		[System.Runtime.CompilerServices.SpecialName]
 		private bool IsExpanded()
 		{
-			return JM0().GetIsPinned();
+			return JM0().HasChildren();
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]

@@ -80,7 +80,7 @@ namespace IPm
 			OVo node = e.tOUo();
 			if (node != null)
 			{
-				if (node.GetIsChecked())
+				if (node.IsSelected())
 				{
 					UpdateParent(node);
 				}
@@ -104,11 +104,11 @@ namespace IPm
 				UpdateParent(parent);
 				return;
 			}
-			if (parent == null || parent.GetIsChecked())
+			if (parent == null || parent.IsSelected())
 			{
 				return;
 			}
-			parent.SetIsChecked(true);
+			parent.SetSelected(true);
 		}
 
 		/// <summary>

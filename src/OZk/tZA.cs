@@ -703,8 +703,8 @@ namespace OZk
 			base.iFra();
 			foreach (jVJ.OVo oVo in this.GTK())
 			{
-				// After the base step, every node gets SetIsChecked(false).
-				oVo.SetIsChecked(false);
+				// After the base step, every node gets SetSelected(false).
+				oVo.SetSelected(false);
 			}
 		}
 

@@ -118,11 +118,11 @@ namespace RVZ
         {
             get
             {
-                return this.JM0().GetIsChecked();
+                return this.JM0().IsSelected();
             }
             set
             {
-                this.JM0().SetIsChecked(value);
+                this.JM0().SetSelected(value);
             }
         }
         

@@ -743,7 +743,7 @@ namespace dn7
                 {
                     VisualNode tn = FindNode(nodeGuid);
                     if (tn != null)
-                        tn.SetIsChecked(true);
+                        tn.SetSelected(true);
                 }
             }
         }
@@ -796,7 +796,7 @@ namespace dn7
                 _MouseNodes.Add(g);
                 VisualNode tn = DfY(node.vngU());
                 if (tn != null)
-                    tn.SetIsChecked(true);
+                    tn.SetSelected(true);
             }
         }
 
@@ -810,7 +810,7 @@ namespace dn7
                 {
                     VisualNode tn = DfY(node.vngU());
                     if (tn != null)
-                        tn.SetIsChecked(false);
+                        tn.SetSelected(false);
                 }
             }
         }
@@ -831,7 +831,7 @@ namespace dn7
                             _MouseNodes.Add(g);
                             VisualNode tn2 = DfY(node.vngU());
                             if (tn2 != null)
-                                tn2.SetIsChecked(true);
+                                tn2.SetSelected(true);
                         }
                     }
                 }
@@ -850,7 +850,7 @@ namespace dn7
                     _MouseNodes.Remove(g);
                     VisualNode tn = DfY(node.vngU());
                     if (tn != null)
-                        tn.SetIsChecked(false);
+                        tn.SetSelected(false);
                 }
             }
         }

@@ -151,7 +151,7 @@ namespace eVe
           // both the target and parent rows move to that child.
           if ( parent.Indent < minIndent )
           {
-            parent = parent.GetIsPinned() ? parent.GetChildAt( 0 ) : null;
+            parent = parent.HasChildren() ? parent.GetChildAt( 0 ) : null;
             if ( parent != null )
             {
               SPS = Efn( parent );

@@ -341,14 +341,14 @@ namespace eVe
         }
 
         /// <summary>
-        /// Selects only the first node, in YTh() order, whose GetIsChecked() is true. If no node qualifies,
+        /// Selects only the first node, in YTh() order, whose IsSelected() is true. If no node qualifies,
         /// the selection stays as it is.
         /// </summary>
         public void lfu()
         {
             foreach (OVo node in YTh())
             {
-                if (node.GetIsChecked())
+                if (node.IsSelected())
                 {
                     jZY(node);
                     return;

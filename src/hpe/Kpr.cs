@@ -210,7 +210,7 @@ namespace hpe
                 return;
             if (!this.CanSelect())
                 return;
-            // In this mode an activated node toggles its expansion instead of becoming the
+            // In this mode an activated node toggles its check state instead of becoming the
             // selection, and the popup stays open.
             if (this.AFjL())
             {
@@ -218,7 +218,7 @@ namespace hpe
                     return;
                 bV0.OwnedItem node = e.GqF3() as bV0.OwnedItem;
                 if (node != null)
-                    node.JM0().SetIsChecked(!node.JM0().GetIsChecked());
+                    node.JM0().SetSelected(!node.JM0().IsSelected());
                 return;
             }
             this.zGAe().Hide();

@@ -11,7 +11,7 @@ namespace jVJ
     {
         readonly BGc.IGt<int> _skippedLevels;
         P5x.t5b _attributedText;
-        bool _isLocked, _isPlainText, _isChecked, _isMarked;
+        bool _isLocked, _isPlainText, _isHighlighted, _isMarked;
         public t5S.a5n CachedRenderString;
         bool _isPinned, _useBoldFont, _isDraggable, _isDropTarget, _isGroup, _isSelectable;
         Quaratia.Platform.ButtonState _buttonState;
@@ -64,17 +64,17 @@ namespace jVJ
         internal bool CanEdit() { return IsEditable(); }
         public bool GetIsPlainText() { return _isPlainText; }
         public void SetIsPlainText(bool value) { _isPlainText = value; }
-        public bool GetIsChecked() { return _isChecked; }
+        public bool GetIsHighlighted() { return _isHighlighted; }
 
         /// <summary>
         /// The tree is told to redraw only on a real change, which avoids repaint work when the
         /// same value is set again.
         /// </summary>
-        public void SetIsChecked(bool value)
+        public void SetIsHighlighted(bool value)
         {
-            if (_isChecked != value)
+            if (_isHighlighted != value)
             {
-                _isChecked = value;
+                _isHighlighted = value;
                 GetTree().hfC(this, -1);
             }
         }
@@ -82,7 +82,7 @@ namespace jVJ
         public bool GetIsMarked() { return _isMarked; }
 
         /// <summary>
-        /// As with the check state, the tree is notified only when the flag flips.
+        /// As with highlighting, the tree is notified only when the flag flips.
         /// </summary>
         public void SetIsMarked(bool value)
         {
@@ -298,7 +298,7 @@ namespace jVJ
         }
 
         /// <summary>
-        /// Defaults: draggable, icon visible, plain text and expanded. Selection, check and lock
+        /// Defaults: draggable, icon visible, plain text and expanded. Selection, highlight and lock
         /// start off.
         /// </summary>
         protected OVo()

@@ -110,7 +110,7 @@ namespace qPP
 			OVo node = e.tOUo();
 			if (node != null)
 			{
-				if (node.GetIsChecked())
+				if (node.IsSelected())
 				{
 					UpdateParent(node);
 				}
@@ -135,11 +135,11 @@ namespace qPP
 				UpdateParent(parent);
 				return;
 			}
-			if (parent == null || parent.GetIsChecked())
+			if (parent == null || parent.IsSelected())
 			{
 				return;
 			}
-			parent.SetIsChecked(true);
+			parent.SetSelected(true);
 		}
 
 		private void SaveCheckedPages()

@@ -9,15 +9,15 @@ namespace tSp
     {
         private void SjKd()
         {
-            // The previous set is snapshotted so nodes that stay expanded are not collapsed and
-            // re-expanded; only those dropped from TjTu are collapsed at the end.
+            // The previous set is snapshotted so nodes that stay highlighted are not unhighlighted
+            // and highlighted again; only those dropped from TjTu are unhighlighted at the end.
             HashSet<OVo> set = new HashSet<OVo>(TjTu);
             TjTu.Clear();
             foreach (Guid id in JZ1())
             {
                 OVo node = DfY(id);
                 // Skips ids that no longer resolve and the outline's own root, which is never
-                // expanded here.
+                // highlighted here.
                 if (node == null || node == lTP())
                 {
                     continue;
@@ -29,23 +29,23 @@ namespace tSp
                 else if (node is qSS.LSn && node.GetParent() != lTP())
                 {
                     OVo parent = node.GetParent();
-                    parent.SetSelected(true);
+                    parent.SetIsHighlighted(true);
                     TjTu.Add(parent);
                     WjKk(parent);
                 }
             }
-            // After ExceptWith the set holds only nodes expanded before this pass and not
-            // re-expanded now; those are collapsed.
+            // After ExceptWith the set holds only nodes highlighted before this pass and not
+            // highlighted again now; those are unhighlighted.
             set.ExceptWith(TjTu);
             foreach (OVo item in set)
             {
-                item.SetSelected(false);
+                item.SetIsHighlighted(false);
             }
         }
 
         /// <summary>
-        /// Expands every child of node except the one flagged Current, and records each in TjTu so
-        /// the next SjKd pass can collapse it.
+        /// Highlights every child of node except the one flagged Current, and records each in TjTu
+        /// so the next SjKd pass can unhighlight it.
         /// </summary>
         private void WjKk(OVo node)
         {
@@ -56,7 +56,7 @@ namespace tSp
                     continue;
                 }
                 TjTu.Add(item);
-                item.SetSelected(true);
+                item.SetIsHighlighted(true);
             }
         }
 

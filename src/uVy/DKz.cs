@@ -20,7 +20,7 @@ namespace uVy
       aWF.aW1 third = this.thirdButton;
       // The third and fourth buttons act on the selection, so they are enabled only while the
       // panel is enabled and the selection exists and passes HH0.
-      bool flag = this.yYLP() && ovo != null && ovo.GetIsPinned();
+      bool flag = this.yYLP() && ovo != null && ovo.HasChildren();
       third.VYLW(flag);
       fourth.VYLW(flag);
     }
