@@ -1415,13 +1415,13 @@ namespace Quaratia.Client.Views
     }
 
     /// <summary>
-    /// An unresolved path whose widget has a different lookup target is returned as a copy pointing
-    /// at that target. The input path itself is never modified. In every other case the same
-    /// instance is returned.
+    /// A path for which f0Jl does not hold, whose widget has a different lookup target, is returned
+    /// as a copy pointing at that target. The input path itself is never modified. In every other
+    /// case the same instance is returned.
     /// </summary>
     public static WidgetPath NormalizeWidgetPath(object path)
     {
-      if (((WidgetPath) path).y0Jf())
+      if (((WidgetPath) path).f0Jl())
         return (WidgetPath) path;
       DiagramObject widget = (DiagramObject) ((WidgetPath) path).j0JW(null);
       if (widget == null)

@@ -287,9 +287,9 @@ namespace Quaratia.DocumentModel.Interaction
                 return null;
             }
             // The constructor throws ArgumentOutOfRangeException for out-of-range parts such as
-            // hour 25 or second 60, since only the integer parsing is checked above. f1IN is
-            // 0-based (January at 0), so the month is its index plus one.
-            return new DateTime(year, num + 1, day, hour, minute, second);
+            // hour 25 or second 60, since only the integer parsing is checked above. The index of
+            // the month name is passed as the month, as NameEval takes it.
+            return new DateTime(year, num, day, hour, minute, second);
         }
 
         static string GetItemString(Guid guid, int item)

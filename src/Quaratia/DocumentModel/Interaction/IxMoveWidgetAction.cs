@@ -154,8 +154,8 @@ namespace Quaratia.DocumentModel.Interaction
 
         public override Quaratia.Platform.Containers SpecialSelectable
         {
-            // Dynamic panels are flagged as selectable in addition to the default containers.
-            get { return base.SpecialSelectable | Quaratia.Platform.Containers.DynamicPanel; }
+            // Dynamic panels and layers are flagged as selectable.
+            get { return G2e.a2K.Ovi7(Quaratia.Platform.Containers.DynamicPanel, true); }
         }
     }
 }

@@ -150,7 +150,7 @@ public partial class IxSetWidgetSizeAction : IxPathInfoMapAction<SetWidgetSizeIn
 		}
 	}
 
-	public override Quaratia.Platform.Containers SpecialSelectable => Quaratia.Platform.Containers.DynamicPanel;
+	public override Quaratia.Platform.Containers SpecialSelectable => G2e.a2K.Ovi7(Quaratia.Platform.Containers.DynamicPanel, true);
 
 	static IxSetWidgetSizeAction()
 	{
