@@ -176,15 +176,15 @@ namespace Jgt3
 			}
 			this.bgtQ().egtB = null;
 			this.Qgth();
-			this.Width = this.c7X().Width - this.bgtQ().BorderInset();
+			this.Width = this.c7X().Width - this.bgtQ().PaddingSize();
 			this.LayoutTitle();
 			double toggleSize = 20;
-			this.toggleButton.JO9W(new global::Geometry.Rect(8d, this.fgbK().TopInset() + 2, toggleSize, toggleSize));
+			this.toggleButton.JO9W(new global::Geometry.Rect(8d, this.fgbK().TopMargin() + 2, toggleSize, toggleSize));
 			// The edit button is placed at the right edge only when condition text exists;
 			// otherwise it stays hidden.
 			if (!EVXj.StringExtensions.IsNotNullOrEmpty(this.conditionLabel.Text))
 			{
-				this.Hgtu.Location = new global::Quaratia.Geometry.Vector2D(this.c7X().Width - this.Hgtu.Width - this.bgtQ().HorizontalPadding(), this.IgbS(this.Hgtu.Height));
+				this.Hgtu.Location = new global::Quaratia.Geometry.Vector2D(this.c7X().Width - this.Hgtu.Width - this.bgtQ().BottomPadding(), this.IgbS(this.Hgtu.Height));
 			}
 			else
 			{
@@ -239,14 +239,14 @@ namespace Jgt3
 
 		public double Igtm()
 		{
-			// Example: with VerticalInset at 10 and a 30-high visible condition, the height is 23 + 10 + 32
+			// Example: with VerticalMargin at 10 and a 30-high visible condition, the height is 23 + 10 + 32
 			// = 65; a hidden condition adds nothing.
-			return (23 + this.bgtQ().VerticalInset() + (this.conditionLabel.lO9a() ? (this.conditionLabel.Height + 2) : 0));
+			return (23 + this.bgtQ().VerticalMargin() + (this.conditionLabel.lO9a() ? (this.conditionLabel.Height + 2) : 0));
 		}
 
 		public override global::Geometry.Rect pLK3()
 		{
-			return new global::Geometry.Rect(0, this.bgtQ().TopInset(), this.Width, this.Height - this.bgtQ().VerticalInset());
+			return new global::Geometry.Rect(0, this.bgtQ().TopMargin(), this.Width, this.Height - this.bgtQ().VerticalMargin());
 		}
 
 		public void Qgth()

@@ -59,11 +59,11 @@ namespace Ngb0
 
         /// <summary>
         /// The y that centers an element of the given height in the row's 23-high header, below
-        /// the top inset.
+        /// the top margin.
         /// </summary>
         protected double IgbS(double height)
         {
-            return fgbK().TopInset() + (23 - height) / 2;
+            return fgbK().TopMargin() + (23 - height) / 2;
         }
 
         protected bool mgb6()
@@ -74,7 +74,7 @@ namespace Ngb0
         /// <summary>The row's content area, inside its insets.</summary>
         public virtual global::Geometry.Rect pLK3()
         {
-            return new global::Geometry.Rect(0, fgbK().TopInset(), Width, Height - fgbK().VerticalInset());
+            return new global::Geometry.Rect(0, fgbK().TopMargin(), Width, Height - fgbK().VerticalMargin());
         }
 
         public override void OnMouseEnter(q1JU.P1J1 e)

@@ -166,8 +166,8 @@ namespace kgHz {
 
             var size = TextRendering.TextRendererBase.MeasureText (text, ggjI<Dg9N.Dg9g>.OgjG (), LineHeightOptions.Default, actionsPadding, true);
             // The measured height plus 7 padding passes through jVu5 with 23, for example 16 + 7 =
-            // 23, before VerticalInset is added.
-            var height = global::Utilities.Numerics.NumericExtensions.Max (size.Height + this.IndentPad, 23d) + this.VerticalInset ();
+            // 23, before VerticalMargin is added.
+            var height = global::Utilities.Numerics.NumericExtensions.Max (size.Height + this.IndentPad, 23d) + this.VerticalMargin ();
             this.CachedHeight = height;
             return height;
         }

@@ -291,7 +291,7 @@ namespace sgwh
         public override double KLZ7()
         {
             // Row height is 23 plus the extra amount from the base class.
-            return 23 + VerticalInset();
+            return 23 + VerticalMargin();
         }
         public bool Lgw6()
         {
@@ -492,7 +492,7 @@ namespace sgwh
             }
             public override global::Geometry.Rect pLK3()
             {
-                return new global::Geometry.Rect(0.0, OwnerNode().TopInset(), Width, Height - OwnerNode().VerticalInset());
+                return new global::Geometry.Rect(0.0, OwnerNode().TopMargin(), Width, Height - OwnerNode().VerticalMargin());
             }
             public override void OnPaint(i1Ju a)
             {
@@ -534,9 +534,9 @@ namespace sgwh
                     if (!OwnerNode().ngw8().XLZD() && c(OwnerNode().ngw8()))
                     {
                         flag = true;
-                        // The height is shortened by BottomInset so the outline does not overlap the next
+                        // The height is shortened by BottomMargin so the outline does not overlap the next
                         // entry.
-                        pA5n2.Height = pA5n2.Height - OwnerNode().BottomInset();
+                        pA5n2.Height = pA5n2.Height - OwnerNode().BottomMargin();
                     }
                     else if (OwnerNode().ngw8().tLKX())
                     {
@@ -561,8 +561,8 @@ namespace sgwh
                 CVAd.Y = IgbS(CVAd.Height);
                 if (iVAm != null)
                 {
-                    // The button is right-aligned, inset by HorizontalPadding, and centered vertically.
-                    iVAm.Location = (dAPE)new ValueTuple<double, double>(c7X().Width - OwnerNode().HorizontalPadding() - iVAm.Width, IgbS(iVAm.Height));
+                    // The button is right-aligned, inset by BottomPadding, and centered vertically.
+                    iVAm.Location = (dAPE)new ValueTuple<double, double>(c7X().Width - OwnerNode().BottomPadding() - iVAm.Width, IgbS(iVAm.Height));
                     // In the second state the popup visibility is left to its own events rather
                     // than recomputed.
                     if (!OwnerNode().IsFrameShape())
