@@ -156,7 +156,7 @@ namespace AqS
                                 this.jt4m(login.UserId);
                             }
                         }), true);
-                        UVR.EV6.nTiJ(k3T.x3G.NTQi(k3T.x3G.bTQk(ex, new StackTrace())));
+                        UVR.EV6.nTiJ(Errors.ExceptionExtensions.ToDetailedString(Errors.ExceptionExtensions.Wrap(ex, new StackTrace())));
                     }
                 }
                 finally

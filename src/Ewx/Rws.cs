@@ -300,7 +300,7 @@ namespace Ewx
             }
             catch (Exception ex)
             {
-                UVR.EV6.nTiJ(k3T.x3G.NTQi(k3T.x3G.bTQk(ex, new StackTrace())));
+                UVR.EV6.nTiJ(Errors.ExceptionExtensions.ToDetailedString(Errors.ExceptionExtensions.Wrap(ex, new StackTrace())));
                 string strError = global::Quaratia.Export.Messages.ExportMessages.GetValderoErrorMessage(ValderoErrorType.ServerNoResponse, "", "");
                 // A 403 response, or an exception message containing the given text, is reported
                 // with its own error. Anything else is reported as "no response".
@@ -781,7 +781,7 @@ namespace Ewx
                 try
                 {
                     UVR.EV6.nTiJ(string.Concat(wxDc.FxDB.bJku(398190), url, wxDc.FxDB.bJku(2700),
-                        k3T.x3G.NTQi(k3T.x3G.bTQk(ex, new StackTrace()))));
+                        Errors.ExceptionExtensions.ToDetailedString(Errors.ExceptionExtensions.Wrap(ex, new StackTrace()))));
                     a3j.f3C.CTGz();
                 }
                 catch
@@ -871,7 +871,7 @@ namespace Ewx
             {
                 UVR.EV6.nTiJ(string.Concat(
                     string.Concat(new[] { wxDc.FxDB.bJku(398190), url, wxDc.FxDB.bJku(398204), destPath, wxDc.FxDB.bJku(398232) }),
-                    k3T.x3G.NTQi(k3T.x3G.bTQk(ex, new StackTrace()))));
+                    Errors.ExceptionExtensions.ToDetailedString(Errors.ExceptionExtensions.Wrap(ex, new StackTrace()))));
                 throw;
             }
         }
@@ -1009,7 +1009,7 @@ namespace Ewx
                     else
                     {
                         UVR.EV6.nTiJ(string.Concat(wxDc.FxDB.bJku(398190), url, wxDc.FxDB.bJku(398232),
-                            k3T.x3G.NTQi(k3T.x3G.bTQk(ex, new StackTrace()))));
+                            Errors.ExceptionExtensions.ToDetailedString(Errors.ExceptionExtensions.Wrap(ex, new StackTrace()))));
                     }
                 }
             } while (retry-- > 0);
@@ -1242,7 +1242,7 @@ namespace Ewx
             /// </summary>
             public void OnException(Exception ex)
             {
-                a3j.f3C.CTQ7(k3T.x3G.NTQi(ex), false);
+                a3j.f3C.CTQ7(Errors.ExceptionExtensions.ToDetailedString(ex), false);
                 Error = ex;
                 Fail(ex.Message);
             }

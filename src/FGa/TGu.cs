@@ -20,7 +20,7 @@ namespace FGa
 
         private string name;
 
-        public readonly hrn.frO<zuJ.Duk> qt6C = new hrn.frO<zuJ.Duk>();
+        public readonly Collections.UniqueList<zuJ.Duk> qt6C = new Collections.UniqueList<zuJ.Duk>();
 
         public ShortcutFileType yt67;
 

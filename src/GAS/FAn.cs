@@ -13,7 +13,7 @@ namespace GAS
         readonly string fileName;
         readonly List<GAx.QAb> children = new List<GAx.QAb>();
 
-        public readonly pG2.JGO<AnR.MnY> sjBE = new pG2.JGO<AnR.MnY>();
+        public readonly Quaratia.Collections.RecentItemsList<AnR.MnY> sjBE = new Quaratia.Collections.RecentItemsList<AnR.MnY>();
 
         CRD.DesignDocument designDocument;
 

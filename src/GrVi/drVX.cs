@@ -1,7 +1,7 @@
 using DrxM;
 using Irba;
 using Mrn8;
-using pG2;
+using Quaratia.Collections;
 using PrKP;
 using System;
 using System.Runtime.CompilerServices;
@@ -108,20 +108,20 @@ namespace GrVi
         static drVX()
         {
             drVX.xnNi = new U3X<drVX>(20, null);
-            drVX.unNF = new JGO<Xrna>(100);
+            drVX.unNF = new RecentItemsList<Xrna>(100);
             drVX.DnN3 = new U3X<drVX>(18, null);
-            drVX.RnNS = new JGO<lrb0>(100);
-            drVX.VnN5 = new JGO<RadialGradient>(100);
+            drVX.RnNS = new RecentItemsList<lrb0>(100);
+            drVX.VnN5 = new RecentItemsList<RadialGradient>(100);
         }
 
         public static U3X<drVX> xnNi;
 
         public static U3X<drVX> DnN3;
 
-        public static JGO<Xrna> unNF;
+        public static RecentItemsList<Xrna> unNF;
 
-        public static JGO<lrb0> RnNS;
+        public static RecentItemsList<lrb0> RnNS;
 
-        public static JGO<RadialGradient> VnN5;
+        public static RecentItemsList<RadialGradient> VnN5;
     }
 }

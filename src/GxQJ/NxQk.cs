@@ -1,6 +1,6 @@
 using System;
-using alF;
-using hrn;
+using Common.Collections;
+using Collections;
 using hxuX;
 using Gx7D;
 using Jx7p;
@@ -17,26 +17,26 @@ namespace GxQJ
     /// </summary>
     public abstract class NxQk : ICloneable
     {
-        public static Rlk<NxQk> JmAt;
+        public static RecentList<NxQk> JmAt;
 
-        public static Rlk<NxQk> rmAh;
+        public static RecentList<NxQk> rmAh;
 
-        public static frO<Dxup> zmAM;
+        public static UniqueList<Dxup> zmAM;
 
-        public static frO<LinearGradient> OmAy;
+        public static UniqueList<LinearGradient> OmAy;
 
-        public static frO<ThreePointGradient> KmAT;
+        public static UniqueList<ThreePointGradient> KmAT;
 
         /// <summary>
         /// The caches are created once per process and are shared by every paint instance.
         /// </summary>
         static NxQk()
         {
-            NxQk.JmAt = new Rlk<NxQk>(20, null);
-            NxQk.rmAh = new Rlk<NxQk>(18, null);
-            NxQk.zmAM = new frO<Dxup>(100);
-            NxQk.OmAy = new frO<LinearGradient>(100);
-            NxQk.KmAT = new frO<ThreePointGradient>(100);
+            NxQk.JmAt = new RecentList<NxQk>(20, null);
+            NxQk.rmAh = new RecentList<NxQk>(18, null);
+            NxQk.zmAM = new UniqueList<Dxup>(100);
+            NxQk.OmAy = new UniqueList<LinearGradient>(100);
+            NxQk.KmAT = new UniqueList<ThreePointGradient>(100);
         }
 
         protected NxQk()

@@ -118,10 +118,10 @@ namespace Hosting
             // The click location is mapped through the host so the injected press lands at the
             // matching screen coordinates.
             irxv.srxh resolved = Host.qFVm(click.Location);
-            fr0j.Dr0w input;
+            NativeInput.Input input;
             // Only a left-button press is sent with no release, so the target sees the button as
             // held down until something else sends the matching up event.
-            fr0j.Dr0w.HEq9(
+            NativeInput.Input.CreateMouse(
                 out input,
                 (int)resolved.X,
                 (int)resolved.Y,
@@ -131,7 +131,7 @@ namespace Hosting
                 );
             // One input record is sent, so the count is 1 and the size argument must match the
             // marshalled record layout.
-            XrBV.erBK.NEYG(1u, new[] { input }, Marshal.SizeOf(typeof(fr0j.Dr0w)));
+            XrBV.erBK.NEYG(1u, new[] { input }, Marshal.SizeOf(typeof(NativeInput.Input)));
         }
     }
 }

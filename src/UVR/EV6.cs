@@ -17,7 +17,7 @@ namespace UVR
     {
         public enum LogType {error, post, timing, test, live_objects};
 
-        public static readonly alF.Rlk<string> pTiX = new alF.Rlk<string>(20);
+        public static readonly Common.Collections.RecentList<string> pTiX = new Common.Collections.RecentList<string>(20);
         
         static string appTemporaryPath;
         public static string dTib() { return appTemporaryPath; }
@@ -101,7 +101,7 @@ namespace UVR
         public static void nTiJ(object a) { Write(a, LogType.error); }
         public static void sTiu(object a, params object[] args) { Write(string.Format((string)a, args), LogType.error); }
         public static void fTiq(object a) { Write(wxDc.FxDB.bJku(221148) + (string)a, LogType.error); }
-        public static void RTi4(object a) { Write(k3T.x3G.NTQi(a), LogType.error); }
+        public static void RTi4(object a) { Write(Errors.ExceptionExtensions.ToDetailedString(a), LogType.error); }
         /// <summary>
         /// The original exception becomes the inner exception, and the formatted message wraps it.
         /// </summary>
@@ -191,9 +191,9 @@ namespace UVR
         }
 
         public static void CTi1(object a) {
-            gTim(k3T.x3G.NTQi(a)); 
+            gTim(Errors.ExceptionExtensions.ToDetailedString(a)); 
         }
-        public static void xTiK(object a) { CTiW(k3T.x3G.NTQi(a)); }
+        public static void xTiK(object a) { CTiW(Errors.ExceptionExtensions.ToDetailedString(a)); }
         public static void jTiQ() {
             try
             {

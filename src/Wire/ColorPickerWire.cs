@@ -474,7 +474,7 @@ namespace Wire
 
             this.Fill = nxQk;
 
-            alF.Rlk<GxQJ.NxQk> sequence = this.RecentFills;
+            Common.Collections.RecentList<GxQJ.NxQk> sequence = this.RecentFills;
             // Fills for which uCxl() is true are committed but not recorded in the recents.
             if (sequence != null && !nxQk.uCxl())
                 sequence.Add(nxQk);
@@ -482,15 +482,15 @@ namespace Wire
             this.changed.Raise((object)this, System.EventArgs.Empty);
         }
 
-        private alF.Rlk<GxQJ.NxQk> RecentFills => GxQJ.NxQk.JmAt;
+        private Common.Collections.RecentList<GxQJ.NxQk> RecentFills => GxQJ.NxQk.JmAt;
 
         private IEnumerable<GxQJ.NxQk> RecentSwatches => GxQJ.NxQk.rmAh;
 
-        private hrn.frO<hxuX.Dxup> FavoriteSolidFills => GxQJ.NxQk.zmAM;
+        private Collections.UniqueList<hxuX.Dxup> FavoriteSolidFills => GxQJ.NxQk.zmAM;
 
-        private hrn.frO<Gx7D.LinearGradient> FavoriteLinearFills => GxQJ.NxQk.OmAy;
+        private Collections.UniqueList<Gx7D.LinearGradient> FavoriteLinearFills => GxQJ.NxQk.OmAy;
 
-        private hrn.frO<Jx7p.ThreePointGradient> FavoriteRadialFills => GxQJ.NxQk.KmAT;
+        private Collections.UniqueList<Jx7p.ThreePointGradient> FavoriteRadialFills => GxQJ.NxQk.KmAT;
 
         public void RefreshSwatch()
         {

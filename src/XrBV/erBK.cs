@@ -7,7 +7,7 @@ namespace XrBV
     /// <summary>
     /// Build B's user32.dll imports, passing build B's own structures: rectangles (XraB.ura0),
     /// messages (lrB4.TrBE), window placements (irB8), the cursor point (Wras.kraP), mouse
-    /// tracking (erB3.HrBG) and input records (fr0j.Dr0w). Build C's twin is oxKq.CxK7.
+    /// tracking (erB3.HrBG) and input records (the readable NativeInput.Input). Build C's twin is oxKq.CxK7.
     /// </summary>
     public static class erBK
     {
@@ -109,7 +109,7 @@ namespace XrBV
 
         /// <summary>SendInput: the number of inputs inserted.</summary>
         [DllImport("user32.dll", EntryPoint = "SendInput", SetLastError = true)]
-        public static extern uint NEYG(uint count, fr0j.Dr0w[] inputs, int size);
+        public static extern uint NEYG(uint count, NativeInput.Input[] inputs, int size);
 
         /// <summary>GetCaretBlinkTime, in milliseconds.</summary>
         [DllImport("user32.dll", EntryPoint = "GetCaretBlinkTime")]

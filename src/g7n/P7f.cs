@@ -554,7 +554,7 @@ namespace g7n
                         }
                         catch (Exception ex)
                         {
-                            WriteLog(k3T.x3G.NTQi(ex));
+                            WriteLog(Errors.ExceptionExtensions.ToDetailedString(ex));
                             continue;
                         }
                     }
@@ -584,7 +584,7 @@ namespace g7n
                         }
                         catch (Exception ex)
                         {
-                            WriteLog(k3T.x3G.NTQi(ex));
+                            WriteLog(Errors.ExceptionExtensions.ToDetailedString(ex));
                         }
                     }
                     if (needs && !convert)

@@ -527,19 +527,19 @@ namespace gVO
 			return GrVi.drVX.DnN3;
 		}
 
-		private pG2.JGO<Mrn8.Xrna> FavoriteSolidFills {
+		private Quaratia.Collections.RecentItemsList<Mrn8.Xrna> FavoriteSolidFills {
 			get {
 				return GrVi.drVX.unNF;
 			}
 		}
 
-		private pG2.JGO<UrbB.lrb0> FavoriteLinearFills {
+		private Quaratia.Collections.RecentItemsList<UrbB.lrb0> FavoriteLinearFills {
 			get {
 				return GrVi.drVX.RnNS;
 			}
 		}
 
-		private pG2.JGO<Irba.RadialGradient> FavoriteRadialFills {
+		private Quaratia.Collections.RecentItemsList<Irba.RadialGradient> FavoriteRadialFills {
 			get {
 				return GrVi.drVX.VnN5;
 			}

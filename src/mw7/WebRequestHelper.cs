@@ -128,7 +128,7 @@ namespace mw7
 							HttpWebResponse httpWebResponse = ex.Response as HttpWebResponse;
 							object obj = (httpWebResponse != null) ? new HttpStatusCode?(httpWebResponse.StatusCode) : null;
 							string str2 = string.Format(str, status, obj);
-							UVR.EV6.KTia(k3T.x3G.NTQi(ex) + str2);
+							UVR.EV6.KTia(Errors.ExceptionExtensions.ToDetailedString(ex) + str2);
 						}
 						realm = GetDefaultRealm();
 					}

@@ -624,20 +624,20 @@ namespace tHQ
             if (documentType == Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.Standard)
             {
                 mxTP.VxTl printItem = this.JCQv().RW7i(wxDc.FxDB.bJku(22466));
-                k3T.x3G.aTQ3(printItem, wxDc.FxDB.bJku(22496));
+                Errors.ExceptionExtensions.EnsureNotNull(printItem, wxDc.FxDB.bJku(22496));
                 printItem.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(22526));
                 mxTP.VxTl exportItem = this.JCQv().RW7i(wxDc.FxDB.bJku(22548));
-                k3T.x3G.aTQ3(exportItem, wxDc.FxDB.bJku(22594));
+                Errors.ExceptionExtensions.EnsureNotNull(exportItem, wxDc.FxDB.bJku(22594));
                 exportItem.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(22636));
                 this.Client.DCA6().PageStyleDialog.eWdI(true);
             }
             else if (documentType == Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.WidgetLibrary)
             {
                 mxTP.VxTl printItem = this.JCQv().RW7i(wxDc.FxDB.bJku(22466));
-                k3T.x3G.aTQ3(printItem, wxDc.FxDB.bJku(22496));
+                Errors.ExceptionExtensions.EnsureNotNull(printItem, wxDc.FxDB.bJku(22496));
                 printItem.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(22698));
                 mxTP.VxTl exportItem = this.JCQv().RW7i(wxDc.FxDB.bJku(22548));
-                k3T.x3G.aTQ3(exportItem, wxDc.FxDB.bJku(22594));
+                Errors.ExceptionExtensions.EnsureNotNull(exportItem, wxDc.FxDB.bJku(22594));
                 exportItem.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(22744));
                 this.Client.DCA6().PageStyleDialog.eWdI(false);
             }

@@ -70,7 +70,7 @@ namespace Quaratia.DocumentModel.Objects
 							}
 							catch (System.Exception ex)
 							{
-								UVR.EV6.nTiJ(k3T.x3G.NTQi(k3T.x3G.bTQk(ex, new System.Diagnostics.StackTrace())));
+								UVR.EV6.nTiJ(global::Errors.ExceptionExtensions.ToDetailedString(global::Errors.ExceptionExtensions.Wrap(ex, new System.Diagnostics.StackTrace())));
 							}
 						}
 					}
