@@ -1,10 +1,11 @@
 using System;
-using System.Diagnostics;
 
 namespace Utilities
 {
     /// <summary>
-    /// The one log for exceptions that are caught and passed over (FileUtils.DeleteDirectory).
+    /// The one log for exceptions that are caught and passed over (FileUtils.DeleteDirectory): they
+    /// go to the program's error log, as the twins of DeleteDirectory log them (A's Logger.cVzH, B's
+    /// Logger.LogException, C's EV6.RTi4).
     /// </summary>
     public class ErrorLog
     {
@@ -12,7 +13,7 @@ namespace Utilities
 
         public void Write(Exception ex)
         {
-            Trace.WriteLine(ex.ToString());
+            UVR.EV6.RTi4(ex);
         }
     }
 }
