@@ -9,7 +9,7 @@ namespace AVV
     public class qVP
     {
         private cVI.aV1 root = new cVI.aV1();
-        private bVY.gVF heap = new bVY.gVF();
+        private Quaratia.Collections.PageRangeList heap = new Quaratia.Collections.PageRangeList();
         private readonly Dictionary<long, XVU.lVX> idToItem = new Dictionary<long, XVU.lVX>();
 
         public cVI.aV1 Root
@@ -18,7 +18,7 @@ namespace AVV
             set { root = value; }
         }
 
-        public bVY.gVF Heap
+        public Quaratia.Collections.PageRangeList Heap
         {
             get { return heap; }
             set { heap = value; }

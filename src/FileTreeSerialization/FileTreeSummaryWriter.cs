@@ -72,7 +72,7 @@ try {
 output.oC5t(wxDc.FxDB.bJku(224130), true);
 global::Quaratia.Writer.PrimitiveWriter.ArrayScope container = output.aTaH();
 try {
-foreach (VNQ.sNA range in ((bVY.gVF)heap).Ranges) {
+foreach (VNQ.sNA range in ((global::Quaratia.Collections.PageRangeList)heap).Ranges) {
 global::Quaratia.Writer.PrimitiveWriter.ArrayScope entry = output.aTaH();
 try {
 output.JC5l(range.OTbM, false);

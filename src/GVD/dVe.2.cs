@@ -65,7 +65,7 @@ namespace GVD
                 // header's pages (less page 0), so it never takes pages items may still use.
                 bufferStream.Seek(0L, SeekOrigin.Begin);
                 var oldRanges = this.Header.Heap.Ranges.ToList();
-                this.Header.Heap.UT3k(ToRanges(this.headerPages.Where(p => p != 0).OrderByDescending(p => p)).ToList());
+                this.Header.Heap.SetRanges(ToRanges(this.headerPages.Where(p => p != 0).OrderByDescending(p => p)).ToList());
                 this.headerPages.Clear();
 
                 // The file is rounded up to a whole page first; 5000 bytes become 8192.

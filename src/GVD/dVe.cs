@@ -430,7 +430,7 @@ namespace GVD
         /// <summary>Adds ranges to the free heap, keeping its order by descending start page.</summary>
         private void FreeRanges(IEnumerable<VNQ.sNA> ranges)
         {
-            this.Header.Heap.UT3k(this.Header.Heap.Ranges.Concat(ranges).OrderByDescending(r => r.OTbM).ToList());
+            this.Header.Heap.SetRanges(this.Header.Heap.Ranges.Concat(ranges).OrderByDescending(r => r.OTbM).ToList());
         }
 
         /// <summary>Takes the lowest free page, growing the file by 256 pages when none is free.</summary>
@@ -451,7 +451,7 @@ namespace GVD
                 ranges.RemoveAt(ranges.Count - 1);
                 if (last.gTby > 1)
                     ranges.Add(new VNQ.sNA(last.OTbM + 1, last.gTby - 1));
-                this.Header.Heap.UT3k(ranges);
+                this.Header.Heap.SetRanges(ranges);
                 this.isDirty = true;
                 return last.OTbM;
             }

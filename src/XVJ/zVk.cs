@@ -98,9 +98,9 @@ public abstract class zVk {
         }
     }
 
-    private static bVY.gVF ReadHeap(JsonReader json)
+    private static Quaratia.Collections.PageRangeList ReadHeap(JsonReader json)
     {
-        bVY.gVF heap = new bVY.gVF();
+        Quaratia.Collections.PageRangeList heap = new Quaratia.Collections.PageRangeList();
         json.Read();
         while (json.TokenType != JsonToken.EndObject)
         {
@@ -110,11 +110,11 @@ public abstract class zVk {
         return heap;
     }
 
-    private static void ReadHeapProperty(JsonReader json, bVY.gVF heap, string name)
+    private static void ReadHeapProperty(JsonReader json, Quaratia.Collections.PageRangeList heap, string name)
     {
         if (name == wxDc.FxDB.bJku(224130))
         {
-            heap.UT3k(ReadPageRanges(json));
+            heap.SetRanges(ReadPageRanges(json));
         }
         else
         {
