@@ -12,7 +12,7 @@ namespace Ix7s
         public OxQz(vxqL point)
         {
             VxDz.txDm.oWct5B();
-            bmAj = point;
+            bmAj = point.Sanitize();
         }
 
         public OxQz(double x, double y) : this(new vxqL(x, y))

@@ -14,7 +14,8 @@ namespace L2v
             SkipControlledEditor,
             SkipWidgetIxTreeView,
             SkipIxStyleTreeView,
-            SkipPageIxTreeView
+            SkipPageIxTreeView,
+            SkipAnnTreeView
         }
 
         private readonly HandlingType handling;
@@ -26,7 +27,7 @@ namespace L2v
 
         /// <summary>
         /// True unless the notification asks to skip the controlled editor: the change came from
-        /// that editor, so the editor, and the views' items that follow it, keep their state.
+        /// that editor, so the editor keeps its state.
         /// </summary>
         public bool Jvg4()
         {
@@ -34,36 +35,39 @@ namespace L2v
         }
 
         /// <summary>
-        /// Whether the receiving view clears its state (see <see cref="Jvg4"/>).
+        /// True unless the notification came from the page interactions tree, which then keeps its
+        /// selected node.
         /// </summary>
         public bool yvgg()
         {
-            return Jvg4();
+            return handling != HandlingType.SkipPageIxTreeView;
         }
 
         /// <summary>
-        /// Whether the receiving view clears its current item (see <see cref="Jvg4"/>).
+        /// True unless the notification came from the widget interactions tree, which then keeps
+        /// its selected node (build A's g14q.P14b).
         /// </summary>
         public bool Rvga()
         {
-            return Jvg4();
+            return handling != HandlingType.SkipWidgetIxTreeView;
         }
 
         /// <summary>
-        /// Whether every view is cleared, including the one that follows the controlled editor
-        /// (see <see cref="Jvg4"/>).
+        /// True unless the notification came from the interaction style tree, whose current editor
+        /// then keeps its state (build A's g14q.i143).
         /// </summary>
         public bool gvgk()
         {
-            return Jvg4();
+            return handling != HandlingType.SkipIxStyleTreeView;
         }
 
         /// <summary>
-        /// Whether a selection change clears the view's current item (see <see cref="Jvg4"/>).
+        /// True unless the notification came from the annotations tree view, which then keeps its
+        /// current element (build B's d51.nq38).
         /// </summary>
         public bool IvgR()
         {
-            return Jvg4();
+            return handling != HandlingType.SkipAnnTreeView;
         }
     }
 }

@@ -38,11 +38,11 @@ namespace gzw
 
         /// <summary>
         /// Tells listeners that the diagrams with the given ids left this package (a removed
-        /// repeater's diagrams); each id is paired with the package's id (build A: GOad.bOaQ).
+        /// repeater's diagrams); each id is paired with the owner's id (build A: GOad.bOaQ).
         /// </summary>
         public void LmMi(IEnumerable<Guid> diagramIds)
         {
-            Guid packageId = qCEh().WCEd();
+            Guid packageId = Vmsi().WCEd();
             DiagramsRemoved?.Invoke(this, new uv8.Tvu<KeyValuePair<Guid, Guid>>(diagramIds.Select(id => new KeyValuePair<Guid, Guid>(packageId, id))));
         }
 

@@ -230,7 +230,7 @@ namespace iej
 
         /// <summary>
         /// Makes this the current client, activates the pane when one is given, and raises the
-        /// notification that the annotations tree view skips (build C: XCAQ).
+        /// notification that the controlled editor skips (build C: XCAQ).
         /// </summary>
         public void oF3b(pJN.kJe pane = null)
         {
@@ -238,7 +238,7 @@ namespace iej
             {
                 HRD(pane);
             }
-            vF3i(pane, new t5F.d51(t5F.d51.HandlingType.SkipAnnTreeView));
+            vF3i(pane, new t5F.d51(t5F.d51.HandlingType.SkipControlledEditor));
         }
 
         public hrN1.hrNc UF3X() => activeField;

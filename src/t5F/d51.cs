@@ -11,7 +11,10 @@ namespace t5F
         public enum HandlingType
         {
             None,
-            SkipAnnTreeView
+            SkipAnnTreeView,
+            SkipControlledEditor,
+            SkipWidgetIxTreeView,
+            SkipIxStyleTreeView
         }
 
         private readonly HandlingType handling;
@@ -31,22 +34,22 @@ namespace t5F
             return handling != HandlingType.SkipAnnTreeView;
         }
 
-        /// <summary>Whether the receiving panel clears its items (see <see cref="nq38"/>).</summary>
+        /// <summary>True unless the notification came from the widget interactions tree (build C's n22.Rvga).</summary>
         public bool oq3z()
         {
-            return nq38();
+            return handling != HandlingType.SkipWidgetIxTreeView;
         }
 
-        /// <summary>Whether every item is cleared, the selected one included (see <see cref="nq38"/>).</summary>
+        /// <summary>True unless the notification came from the interaction style tree (build C's n22.gvgk).</summary>
         public bool QqFG()
         {
-            return nq38();
+            return handling != HandlingType.SkipIxStyleTreeView;
         }
 
-        /// <summary>Whether the editor is refreshed on activation (see <see cref="nq38"/>).</summary>
+        /// <summary>True unless the notification asks to skip the controlled editor (build C's n22.Jvg4).</summary>
         public bool uq30()
         {
-            return nq38();
+            return handling != HandlingType.SkipControlledEditor;
         }
     }
 }

@@ -201,7 +201,7 @@ namespace y74
          // tree does not handle it as well; any other click falls through to the default handling.
          if (bounds.Contains(e.Location))
          {
-            this.fCP3((Vnt)sender, n22.HandlingType.SkipControlledEditor);
+            this.fCP3((Vnt)sender, n22.HandlingType.SkipAnnTreeView);
             return;
          }
          this.Pzk(sender, e);
