@@ -473,23 +473,12 @@ namespace GnV
 
 		public void ShowPopupAt(global::Geometry.Vector2D location, yxTX.GxTp popup)
 		{
-			// The menu opens at the point through the host's frame window (nothing without one).
-			FOr.eOI frame = this.Host?.FsVc();
-			if (frame != null)
-			{
-				frame.ShowContextMenu(popup, new gxqi.Qxqy(this.PointToScreen(location), global::Quaratia.SizeD.Zero));
-			}
+			this.Host.BsFp(this, location, popup);
 		}
 
 		public void ShowPopup(yxTX.GxTp popup)
 		{
-			// A drop-down of this element: it opens at the bottom-left corner, as wide as the element.
-			FOr.eOI frame = this.Host?.FsVc();
-			if (frame != null)
-			{
-				global::Geometry.Vector2D bottomLeft = this.PointToScreen(new global::Geometry.Vector2D(0d, this.Height));
-				frame.ShowContextMenu(popup, new gxqi.Qxqy(bottomLeft, new global::Quaratia.SizeD(this.Width, 0d)));
-			}
+			this.Host.psFX(this, this.ClientRectangle, popup);
 		}
 
 		public void DismissPopup()

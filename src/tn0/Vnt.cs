@@ -201,12 +201,22 @@ namespace tn0
         }
 
         /// <summary>
-        /// Opens the menu at the point of the control, moved into the host's coordinates, as a
-        /// zero-size trigger box (the readable twin's ControlHost.ShowContextMenuAt).
+        /// Opens the menu at the point of the control, moved to the screen (the frame's menu host
+        /// takes a screen point), as a zero-size trigger box (the readable twin's
+        /// ControlHost.ShowContextMenuAt).
         /// </summary>
         public void BsFp(GnV.JnP control, global::Geometry.Vector2D location, mxTP.VxTl menu)
         {
-            FsVc().ShowContextMenu(menu, new gxqi.Qxqy(control.PointToHost(location, true), global::Quaratia.SizeD.Zero));
+            FsVc().ShowContextMenu(menu, new gxqi.Qxqy(control.PointToScreen(location), global::Quaratia.SizeD.Zero));
+        }
+
+        /// <summary>
+        /// Opens the menu with the control's rectangle, moved to the screen, as the trigger box (the
+        /// readable twin's ControlHost.ShowContextMenu).
+        /// </summary>
+        public void psFX(GnV.JnP control, gxqi.Qxqy rect, mxTP.VxTl menu)
+        {
+            FsVc().ShowContextMenu(menu, new gxqi.Qxqy(control.PointToScreen(rect.Location), rect.Size));
         }
 
         /// <summary>

@@ -28,16 +28,16 @@ namespace wuW
             // which is the order they appear in.
             horizontalGroup.UsI7(new Eff.wfO[4]
             {
-                ztP9(uvO.Hv0.left_align, false, false, default(global::Geometry.Vector2D), hVv.VV2.DT1g(wxDc.FxDB.bJku(56788))),
-                ztP9(uvO.Hv0.center_align, false, false, default(global::Geometry.Vector2D), hVv.VV2.DT1g(wxDc.FxDB.bJku(56812))),
-                ztP9(uvO.Hv0.right_align, false, false, default(global::Geometry.Vector2D), hVv.VV2.DT1g(wxDc.FxDB.bJku(56840))),
-                ztP9(uvO.Hv0.align_center_12, false, false, default(global::Geometry.Vector2D), hVv.VV2.DT1g(wxDc.FxDB.bJku(37030)))
+                ztP9(uvO.Hv0.left_align, false, false, default(global::Geometry.Vector2D), wxDc.FxDB.bJku(56788)),
+                ztP9(uvO.Hv0.center_align, false, false, default(global::Geometry.Vector2D), wxDc.FxDB.bJku(56812)),
+                ztP9(uvO.Hv0.right_align, false, false, default(global::Geometry.Vector2D), wxDc.FxDB.bJku(56840)),
+                ztP9(uvO.Hv0.align_center_12, false, false, default(global::Geometry.Vector2D), wxDc.FxDB.bJku(37030))
             });
             verticalGroup.UsI7(new Eff.wfO[3]
             {
-                ztP9(uvO.Hv0.top, false, false, default(global::Geometry.Vector2D), hVv.VV2.DT1g(wxDc.FxDB.bJku(37048))),
-                ztP9(uvO.Hv0.middle, false, false, default(global::Geometry.Vector2D), hVv.VV2.DT1g(wxDc.FxDB.bJku(37070))),
-                ztP9(uvO.Hv0.bottom, false, false, default(global::Geometry.Vector2D), hVv.VV2.DT1g(wxDc.FxDB.bJku(37098)))
+                ztP9(uvO.Hv0.top, false, false, default(global::Geometry.Vector2D), wxDc.FxDB.bJku(37048)),
+                ztP9(uvO.Hv0.middle, false, false, default(global::Geometry.Vector2D), wxDc.FxDB.bJku(37070)),
+                ztP9(uvO.Hv0.bottom, false, false, default(global::Geometry.Vector2D), wxDc.FxDB.bJku(37098))
             });
 
             row.AddControls(new GnV.JnP[2]
