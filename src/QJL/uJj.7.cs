@@ -28,6 +28,12 @@ namespace QJL
                     return "doesNotEqual";
                 case LogicalComparison.Contains:
                     return "contains";
+                case LogicalComparison.DoesNotContain:
+                    return "doesNotContain";
+                case LogicalComparison.StartsWith:
+                    return "startsWith";
+                case LogicalComparison.EndsWith:
+                    return "endsWith";
                 case LogicalComparison.LessThan:
                     return "lessThan";
                 case LogicalComparison.GreaterThan:

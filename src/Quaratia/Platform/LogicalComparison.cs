@@ -52,6 +52,21 @@ namespace Quaratia.Platform
         /// <summary>
         /// Represents a contains operator (the left text holds the right one).
         /// </summary>
-        Contains = 9
+        Contains = 9,
+
+        /// <summary>
+        /// Represents a does-not-contain operator (the left text does not hold the right one).
+        /// </summary>
+        DoesNotContain = 10,
+
+        /// <summary>
+        /// Represents a starts-with operator (the left text begins with the right one).
+        /// </summary>
+        StartsWith = 11,
+
+        /// <summary>
+        /// Represents an ends-with operator (the left text ends with the right one).
+        /// </summary>
+        EndsWith = 12
     }
 }
