@@ -159,7 +159,7 @@ namespace AH9
 		{
 			// TbS is set while the incoming value is applied so the click handler ignores input
 			// until the scope restores it.
-			using (RUk.lUN scope = RUk.lUN.kTWc(new ugr.Callback<bool>(SetUpdating), TbS))
+			using (Disposables.DisposableAction scope = Disposables.DisposableAction.Guard(new ugr.Callback<bool>(SetUpdating), TbS))
 			{
 				Indeterminate = a.Indeterminate;
 				Position position = ((yxda.Cxdq<Position>)(object)a).Value;

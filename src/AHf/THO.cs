@@ -88,7 +88,7 @@ namespace AHf
 		{
 			// While the guard is alive vb8 stays set, so slider and switch change events raised by
 			// loading the value below return early instead of echoing back as user edits.
-			RUk.lUN guard = RUk.lUN.kTWc(new ugr.Callback<bool>(SetSuppressed), vb8);
+			Disposables.DisposableAction guard = Disposables.DisposableAction.Guard(new ugr.Callback<bool>(SetSuppressed), vb8);
 			try
 			{
 				Indeterminate = a.Indeterminate;

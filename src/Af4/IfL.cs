@@ -86,7 +86,7 @@ namespace Af4
             }
             // The guard flag is set for the scope and restored on dispose, so the text edits
             // below, which raise this handler again, return early instead of recursing.
-            RUk.lUN lUN = RUk.lUN.kTWc(new ugr.Callback<bool>(SetAutoCompleting), autoCompleting);
+            Disposables.DisposableAction lUN = Disposables.DisposableAction.Guard(new ugr.Callback<bool>(SetAutoCompleting), autoCompleting);
             try
             {
                 hCGx();
@@ -225,7 +225,7 @@ namespace Af4
             TsPA();
             // Focusing the edit box raises focus again; the flag makes that nested call return
             // before it snapshots the text a second time.
-            RUk.lUN lUN = RUk.lUN.kTWc(new ugr.Callback<bool>(SetFocusing), focusing);
+            Disposables.DisposableAction lUN = Disposables.DisposableAction.Guard(new ugr.Callback<bool>(SetFocusing), focusing);
             try
             {
                 EditBox().Focus();

@@ -101,7 +101,7 @@ namespace AwX
       this.messageHandlers.Raise(this, message);
     }
 
-    public RUk.lUN CreateProgressTask() => RUk.lUN.kTWc(new ugr.Callback<bool>(this.esSH), this.suppressMessages);
+    public Disposables.DisposableAction CreateProgressTask() => Disposables.DisposableAction.Guard(new ugr.Callback<bool>(this.esSH), this.suppressMessages);
 
     private void ReportProgress() => this.OnMessage(new Messaging.MessageEventArgs(new Dwr.ProviderMessage(Quaratia.Platform.Storage.RevisionTracking.ProviderMessageType.ProgressMessage, "")));
 

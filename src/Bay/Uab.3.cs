@@ -171,7 +171,7 @@ namespace Bay
             // an update step throws.
             if (!stateFlag)
             {
-                RUk.lUN updateScope = RUk.lUN.kTWc(at9N, stateFlag);
+                Disposables.DisposableAction updateScope = Disposables.DisposableAction.Guard(at9N, stateFlag);
                 try
                 {
                     Yt9K(false);

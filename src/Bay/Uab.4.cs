@@ -165,7 +165,7 @@ namespace Bay
         {
             hVH.xyDb(false);
             deferredFlag = true;
-            return new RUk.lUN(new Lg5.Ogg(ht9S), null);
+            return new Disposables.DisposableAction(new Lg5.Ogg(ht9S), null);
         }
         /// <summary>
         /// Returns at once while deferredFlag is set, so a rebuild triggered by the rebuild itself is

@@ -424,11 +424,11 @@ namespace Bay
             /// </summary>
             protected static IDisposable My98(IEnumerable<Repeater> a)
             {
-                List<RUk.lUN> traps = Wgh.zgc.ITqD<RUk.lUN>(Wgh.zgc.Select<Repeater, RUk.lUN>(a, repeater =>
-                    RUk.lUN.kTWc(new ugr.Callback<bool>(value => repeater.ShouldCache = value), repeater.ShouldCache)));
-                return new RUk.lUN(new Lg5.Ogg(() =>
+                List<Disposables.DisposableAction> traps = Wgh.zgc.ITqD<Disposables.DisposableAction>(Wgh.zgc.Select<Repeater, Disposables.DisposableAction>(a, repeater =>
+                    Disposables.DisposableAction.Guard(new ugr.Callback<bool>(value => repeater.ShouldCache = value), repeater.ShouldCache)));
+                return new Disposables.DisposableAction(new Lg5.Ogg(() =>
                 {
-                    foreach (RUk.lUN trap in Wgh.zgc.ATuf<RUk.lUN>(traps))
+                    foreach (Disposables.DisposableAction trap in Wgh.zgc.ATuf<Disposables.DisposableAction>(traps))
                     {
                         trap.Dispose();
                     }

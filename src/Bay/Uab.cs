@@ -70,7 +70,7 @@ namespace Bay
             }
             // The scope ties stateFlag to zt9c, so selection changes made inside it come back through
             // the early return above instead of recursing.
-            using (RUk.lUN.kTWc(new ugr.Callback<bool>(zt9c), stateFlag))
+            using (Disposables.DisposableAction.Guard(new ugr.Callback<bool>(zt9c), stateFlag))
             {
                 Et91();
                 if (GetSelectedItem() != null && !mHv(GetSelectedItem()))

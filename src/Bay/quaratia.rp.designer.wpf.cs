@@ -11,7 +11,7 @@ namespace Bay {
             public override void zCSl(Ix7j.jx7C context) {
                 using (IDisposable cacheGuard = this.CreateCacheGuard()) {
                     using (IDisposable previewStyle = this.diagramObject.TrapPreviewStyle(10)) {
-                        using (RUk.lUN scope = lvt.gvv.bvC6()) {
+                        using (Disposables.DisposableAction scope = lvt.gvv.bvC6()) {
                             this.diagramObject.S0M2(this.eCSE(context), true);
                         }
                     }
@@ -31,7 +31,7 @@ namespace Bay {
                     return RepeaterFunctions.WithTemporaryCachePermission(reference.Diagram);
                 TableCell cell = target as TableCell;
                 if (cell != null)
-                    return RUk.lUN.kTWc(new ugr.Callback<bool>(value => cell.SoloDraw = value), cell.SoloDraw);
+                    return Disposables.DisposableAction.Guard(new ugr.Callback<bool>(value => cell.SoloDraw = value), cell.SoloDraw);
                 // Only dynamic panels, repeaters, page references and table cells get a guard; any
                 // other object gets null, which the using statement accepts and skips on disposal.
                 return null;

@@ -193,7 +193,7 @@ namespace Bx4l
                 return null;
             Qx74.Nx7L state = graphics.Save();
             graphics.UCx7(clip.Value, Quaratia.Platform.Drawing.CombineMode.Intersect);
-            return new RUk.lUN(() => graphics.kCyG(state));
+            return new Disposables.DisposableAction(() => graphics.kCyG(state));
         }
 
         private nxAg.NxAU GetCaretColor()

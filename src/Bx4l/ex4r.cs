@@ -439,7 +439,7 @@ namespace Bx4l
         {
             bool oldValue = batching;
             batching = true;
-            return new RUk.lUN(() =>
+            return new Disposables.DisposableAction(() =>
             {
                 batching = oldValue;
                 FlushPending();
@@ -937,7 +937,7 @@ namespace Bx4l
                 ParagraphsBefore = editor.Data.Paragraphs.ToList();
                 SelectionBefore = (editor.anchor, editor.anchorShift, editor.caret, editor.caretOffsetShift);
                 T2Q.M2A before = startParagraph.PBZx(null, false, null, false);
-                return new RUk.lUN(() =>
+                return new Disposables.DisposableAction(() =>
                 {
                     SelectionAfter = (editor.anchor, editor.anchorShift, editor.caret, editor.caretOffsetShift);
                     T2Q.M2A after = startParagraph.PBZx(null, false, null, false);

@@ -57,7 +57,7 @@ namespace Dqk
 				CreateShortcuts();
 			// The flag is set for the action's duration, using the prior value through
 			// SetUpdatingForEdit.
-			using (RUk.lUN.kTWc(SetUpdatingForEdit, updating))
+			using (Disposables.DisposableAction.Guard(SetUpdatingForEdit, updating))
 				action();
 			PageState.DynamicPanel.D0ht(Array.Empty<gxqi.Qxqy>());
 			if (releaseShortcuts)
@@ -102,7 +102,7 @@ namespace Dqk
 			{
 				// Detach from the old page before replacing it so its mapping changes no longer
 				// refresh this panel.
-				using (RUk.lUN.kTWc(SetUpdatingForPage, updating))
+				using (Disposables.DisposableAction.Guard(SetUpdatingForPage, updating))
 				{
 					if (page != null)
 						page.State.J0ig(OnCssMappingsChanged);
@@ -158,7 +158,7 @@ namespace Dqk
 			// Reloads the style from page state only for changes made elsewhere; the flag blocks
 			// the edit events this reload raises.
 			if (!updating)
-				using (RUk.lUN.kTWc(SetUpdatingForCss, updating))
+				using (Disposables.DisposableAction.Guard(SetUpdatingForCss, updating))
 					Style.TmWA<Rxx1.cxx5>(PageState.f0aU(), true);
 		}
 

@@ -19,7 +19,7 @@ namespace DvI
         /// </summary>
         public static IDisposable Yv1T()
         {
-            return RUk.lUN.kTWc(new ugr.Callback<bool>(value => rememberStyles = value), rememberStyles);
+            return Disposables.DisposableAction.Guard(new ugr.Callback<bool>(value => rememberStyles = value), rememberStyles);
         }
         
 		private static HxxX.lxxp style1; public static HxxX.lxxp xv1a() { return style1; } public static void kv1i(object value) { style1 = (HxxX.lxxp)value; }
@@ -50,7 +50,7 @@ namespace DvI
 		/// result.
 		/// </summary>
 		private static IEnumerable<dxd7.PropertyValue> CollectStyleEntries(object style, object lookup) { if (style == null) { return new List<dxd7.PropertyValue>(); } var entries = Wgh.zgc.ITqD<dxd7.PropertyValue>(((HxxX.lxxp)style).SmBq()); var key = Xxsz.fxsm.omWs(entries); if (Jxxn.nxxf.Fm3h(key)) { if (lookup == null || ((txdp.QxdD<HxxX.lxxp>)lookup).em1A(key.Value, true) == null) { entries.Remove((dxd7.PropertyValue)key); } } return entries; }
-		public static bool CvK0; public static IDisposable Nv1u() { return RUk.lUN.kTWc(new ugr.Callback<bool>(value => CvK0 = value), CvK0); }
+		public static bool CvK0; public static IDisposable Nv1u() { return Disposables.DisposableAction.Guard(new ugr.Callback<bool>(value => CvK0 = value), CvK0); }
 		public static bool zvKs;
 		private static bool flag; public static bool Iv1Z() { return flag; } public static void ov1C(bool value) { flag = value; }
 		/// <summary>

@@ -54,7 +54,7 @@ namespace Ecx
             gxqi.Qxqy bounds = gxqi.Qxqy.rWyH;
             // The bounds are computed inside this scope so GetChildrenBoundingRect runs with the
             // layer's j0yY state applied through scope.jlu.
-            using (RUk.lUN.HTWS<bool>(new ugr.Callback<bool>(scope.jlu), scope.layer.j0yY(), true))
+            using (Disposables.DisposableAction.Swap<bool>(new ugr.Callback<bool>(scope.jlu), scope.layer.j0yY(), true))
             {
                 bounds = scope.layer.GetChildrenBoundingRect() + borderPadding + scope.layer.GetOwnerOffset();
             }
@@ -71,7 +71,7 @@ namespace Ecx
             bool selected = writer.k0es().E0fQ() && scope.layer.Selected;
             writer.k0eT().p0cz(id, writer.L05h(scope.layer, false, selected, false, Array.Empty<string>()), scope.layer.Name, scope.layer.ToolTip, S0n3(scope.layer), GetSelectionGroupName(context, scope.layer.SelectedStyleGroup), false, layerStyle);
             writer.k0es().N02F(id, gxqi.Qxqy.rWyH, 0d, 1d, null, null, null, false, default(FrameScrollBars), false, false);
-            using (RUk.lUN.HTWS<bool>(new ugr.Callback<bool>(scope.jlu), scope.layer.j0yY(), true))
+            using (Disposables.DisposableAction.Swap<bool>(new ugr.Callback<bool>(scope.jlu), scope.layer.j0yY(), true))
             {
                 foreach (var child in scope.layer.DiagramObjects)
                 {

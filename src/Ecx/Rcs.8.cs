@@ -24,7 +24,6 @@ using System.Linq;
 using Quaratia.Common;
 using gxqi;
 using oP8;
-using RUk;
 using UxuM = global::Quaratia.SizeD;
 using Xxsz;
 using G2e;
@@ -180,7 +179,7 @@ namespace Ecx
             string imagePath;
             // The screenshot image is rendered inside this scope, which is disposed before the
             // image element is placed.
-            using (lUN.kTWc(aqo.jkw ?? (aqo.jkw = new Callback<bool>(aqo.jkm.jlh)), false))
+            using (Disposables.DisposableAction.Guard(aqo.jkw ?? (aqo.jkw = new Callback<bool>(aqo.jkm.jlh)), false))
             {
                 imagePath = RenderScreenshotImage(obj, ctx, id);
             }

@@ -210,7 +210,7 @@ namespace Ecx
 				{
 					// Other widget kinds are rasterised to a bitmap under a GC lease held for the
 					// duration of the draw.
-					using (RUk.lUN gcLease = AppRuntime.AppHost.Services.pClX(GCLevel.Normal))
+					using (Disposables.DisposableAction gcLease = AppRuntime.AppHost.Services.pClX(GCLevel.Normal))
 					{
 						using (ox7b.IImage bitmap = ((YJv.oJ2)widget).y0hA(rect, context.h0eV(), default(RectD), width, default(global::Quaratia.SizeD), false))
 						{

@@ -62,7 +62,7 @@ namespace Fy2
             }
             // isUpdating is set for the duration of the notification, so a handler that sets the
             // target type again does not notify a second time.
-            using (RUk.lUN.kTWc(new ugr.Callback<bool>(SetUpdating), isUpdating))
+            using (Disposables.DisposableAction.Guard(new ugr.Callback<bool>(SetUpdating), isUpdating))
             {
                 OnTargetChanged(EventArgs.Empty);
             }
@@ -145,7 +145,7 @@ namespace Fy2
             {
                 return;
             }
-            using (RUk.lUN.kTWc(new ugr.Callback<bool>(SetHandlingClick), isUpdating))
+            using (Disposables.DisposableAction.Guard(new ugr.Callback<bool>(SetHandlingClick), isUpdating))
             {
                 // Resetting to Page first makes the following set a real change even when the same
                 // button is clicked twice; with isUpdating set, neither set notifies on its own.

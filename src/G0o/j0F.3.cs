@@ -162,13 +162,13 @@ namespace G0o
         /// Returns a token only when no update is running, and marks one as running. A nested call
         /// gets null, so only the outer scope ends the update.
         /// </summary>
-        protected RUk.lUN qsMi()
+        protected Disposables.DisposableAction qsMi()
         {
             if (!vsTw())
             {
                 FsTt(true);
                 vsTy(false);
-                return new RUk.lUN(new Lg5.Ogg(usyx), null);
+                return new Disposables.DisposableAction(new Lg5.Ogg(usyx), null);
             }
             return null;
         }

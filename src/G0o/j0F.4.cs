@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using GnV;
 using Jr9;
 using Lg5;
-using RUk;
 using tvx;
 
 namespace G0o
@@ -18,7 +17,7 @@ namespace G0o
 			}
 			zsTV(true);
 			YsT9(false);
-			return new lUN(new Ogg(Ysya), null);
+			return new Disposables.DisposableAction(new Ogg(Ysya), null);
 		}
 
 		private static string zsTf()

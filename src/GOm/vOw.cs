@@ -277,7 +277,7 @@ namespace GOm
 			// The scope object is built from the suppress setter and the current flag, and is
 			// disposed in the finally block, so it is released even when fsVG throws; isAttached
 			// stays false in that case.
-			RUk.lUN a = RUk.lUN.kTWc(new Callback<bool>(this.SetSuppressEvents), this.suppressEvents);
+			Disposables.DisposableAction a = Disposables.DisposableAction.Guard(new Callback<bool>(this.SetSuppressEvents), this.suppressEvents);
 			try
 			{
 				this.Host.fsVG(this);

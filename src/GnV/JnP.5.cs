@@ -108,7 +108,7 @@ namespace GnV
 		public IDisposable BeginUpdateScope(bool invalidate = true)
 		{
 			BeginUpdate(invalidate);
-			return new RUk.lUN(new Lg5.Ogg(EndUpdate), null);
+			return new Disposables.DisposableAction(new Lg5.Ogg(EndUpdate), null);
 		}
 
 		private bool IsResizePending()

@@ -163,7 +163,7 @@ namespace HNo
             {
                 return null;
             }
-            return RUk.lUN.HTWS<List<MelsaVan.Packages.PackageException>>(this.SetErrors, null, new List<MelsaVan.Packages.PackageException>());
+            return Disposables.DisposableAction.Swap<List<MelsaVan.Packages.PackageException>>(this.SetErrors, null, new List<MelsaVan.Packages.PackageException>());
         }
 
         private void SetErrors(List<MelsaVan.Packages.PackageException> value)
@@ -289,7 +289,7 @@ namespace HNo
         {
             using (AppRuntime.AppHost.Services.pClX(Quaratia.GarbageCollection.GCLevel.Normal))
             {
-                using (new RUk.lUN(() => QxbM.axbi.SBpQ(null), null))
+                using (new Disposables.DisposableAction(() => QxbM.axbi.SBpQ(null), null))
                 {
                     using (Quaratia.DocumentModel.Objects.RepeaterFunctions.WithTemporaryCachePermission(page.Diagram))
                     {
@@ -380,7 +380,7 @@ namespace HNo
             // loops (c8K.i8S) use.
             using (AppRuntime.AppHost.Services.pClX(Quaratia.GarbageCollection.GCLevel.Normal))
             {
-                using (new RUk.lUN(() => QxbM.axbi.SBpQ(null), null))
+                using (new Disposables.DisposableAction(() => QxbM.axbi.SBpQ(null), null))
                 {
                     dFt.oFv page = file.a0d8(pageId, wxDc.FxDB.bJku(13500)) as dFt.oFv;
                     if (page == null)

@@ -164,7 +164,7 @@ namespace HtmlExport
                 ((HxxX.lxxp)properties).Strikethrough = false;
             }
             baseStyle.Insert(0, (HxxX.lxxp)properties);
-            return new RUk.lUN(() => baseStyle.RemoveAt(0), null);
+            return new Disposables.DisposableAction(() => baseStyle.RemoveAt(0), null);
         }
 
         /// <summary>

@@ -600,7 +600,7 @@ namespace Hwj
 			ProjectDirectory = AppRuntime.AppHost.CreateTemporaryDirectoryForCurrentExecutable(null);
 			// Disposing the returned scope restores the earlier project directory and folder mode.
 			// The directory created in between is not removed here.
-			return new RUk.lUN(new Lg5.Ogg(() =>
+			return new Disposables.DisposableAction(new Lg5.Ogg(() =>
 			{
 				ProjectDirectory = oldProjDir;
 				SetFolderMode(oldFolderMode);
@@ -625,7 +625,7 @@ namespace Hwj
 				partDirectory.Create();
 			}
 			folderPartWriter = new PagedStorage.PagedArchive(File.Create(partPathStr), AccessMode.Write);
-			return new RUk.lUN(new Lg5.Ogg(CloseFolderPartWriter), null);
+			return new Disposables.DisposableAction(new Lg5.Ogg(CloseFolderPartWriter), null);
 		}
 
 		public IDisposable AseP(Guid partId)
@@ -638,7 +638,7 @@ namespace Hwj
 			// On dispose the temporary writer is closed before its stream is copied, the previous
 			// writer is restored, and the buffered content is written into it as one part named by
 			// partId. The temporary stream is rewound because writing left it at the end.
-			return new RUk.lUN(new Lg5.Ogg(() =>
+			return new Disposables.DisposableAction(new Lg5.Ogg(() =>
 			{
 				folderPartWriter.Close(true);
 				folderPartWriter = oldStore;
@@ -1061,7 +1061,7 @@ namespace Hwj
 
 			// The scope sets isUpgrading while the upgrade runs and restores it afterwards, so
 			// nested calls return early at the check above.
-			using (RUk.lUN scope = RUk.lUN.kTWc(new ugr.Callback<bool>(SetUpgrading), isUpgrading))
+			using (Disposables.DisposableAction scope = Disposables.DisposableAction.Guard(new ugr.Callback<bool>(SetUpgrading), isUpgrading))
 			{
 				if (version < iNq.lN7.LTbc)
 					UpgradeLegacy(ref version, ref message);

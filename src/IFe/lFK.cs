@@ -1310,7 +1310,7 @@ namespace IFe
           if (LmsG() < iNq.lN7.LTbc && !Tree.IsLeafNode())
           {
             // F0K9 is set through SetBaseFlag for the span of the cleanup.
-            using (RUk.lUN.kTWc(new ugr.Callback<bool>(SetBaseFlag), F0K9))
+            using (Disposables.DisposableAction.Guard(new ugr.Callback<bool>(SetBaseFlag), F0K9))
             {
               // ToList takes a snapshot, because event nodes are removed inside the loop.
               foreach (var eventNode in Tree.Children.Where(node => node.GetChildrenCount() <= 1).ToList())

@@ -69,7 +69,7 @@ namespace JHh
         {
             // Suspension is restored when the block exits, so the items marked inside it do not
             // report changes through the click handler.
-            using (RUk.lUN.kTWc(SetSuspendedFromControl, vb8))
+            using (Disposables.DisposableAction.Guard(SetSuspendedFromControl, vb8))
             {
                 var control = ((Eff.wfO) sender).Parent;
                 ((Eff.wfO) control.GetControl(0)).KsEv(true);
@@ -100,7 +100,7 @@ namespace JHh
         {
             // Suspended while the incoming value is shown, so marking items does not write back a
             // new selection.
-            using (RUk.lUN.kTWc(SetSuspendedFromValue, vb8))
+            using (Disposables.DisposableAction.Guard(SetSuspendedFromValue, vb8))
             {
                 Indeterminate = a.Indeterminate;
                 var arrows = ((yxda.Cxdq<VxT4.pxTL>) a).Value;

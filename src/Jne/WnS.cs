@@ -89,7 +89,7 @@ namespace Jne
                     offset = current.Bottom + current.Margin.Bottom + this.asCl();
                     width = System.Math.Max(width, current.MinimumWidth + current.Margin.Width);
                 }
-                RUk.lUN layoutScope = RUk.lUN.kTWc(new ugr.Callback<bool>(this.SetLayingOutVertical), false);
+                Disposables.DisposableAction layoutScope = Disposables.DisposableAction.Guard(new ugr.Callback<bool>(this.SetLayingOutVertical), false);
                 try {
                     // With no visible child, bottom plus margin stays null and the height falls
                     // back to the spacing value.
@@ -117,7 +117,7 @@ namespace Jne
                     // resizingSelf is set, so OnResize does not re-align children for a size
                     // change the layout made.
                     if (!(this.Parent is VnM.jni)) {
-                        RUk.lUN resizeScope = RUk.lUN.kTWc(new ugr.Callback<bool>(this.SetResizingOwnHeight), false);
+                        Disposables.DisposableAction resizeScope = Disposables.DisposableAction.Guard(new ugr.Callback<bool>(this.SetResizingOwnHeight), false);
                         try {
                             this.Height = this.MinimumHeight;
                         } finally {
@@ -149,7 +149,7 @@ namespace Jne
                     offset = current.Right + current.Margin.Right + this.asCl();
                     height = System.Math.Max(height, current.MinimumHeight + current.Margin.Height);
                 }
-                RUk.lUN layoutScope = RUk.lUN.kTWc(new ugr.Callback<bool>(this.SetLayingOutHorizontal), false);
+                Disposables.DisposableAction layoutScope = Disposables.DisposableAction.Guard(new ugr.Callback<bool>(this.SetLayingOutHorizontal), false);
                 try {
                     // Horizontal mirror of the vertical pass: X advances by right margins plus
                     // spacing, and height takes the largest child height plus its vertical
@@ -175,7 +175,7 @@ namespace Jne
                         this.MinimumWidth = width;
                     }
                     if (!(this.Parent is VnM.jni)) {
-                        RUk.lUN resizeScope = RUk.lUN.kTWc(new ugr.Callback<bool>(this.SetResizingOwnWidth), false);
+                        Disposables.DisposableAction resizeScope = Disposables.DisposableAction.Guard(new ugr.Callback<bool>(this.SetResizingOwnWidth), false);
                         try {
                             this.Width = this.MinimumWidth;
                         } finally {
@@ -250,7 +250,7 @@ namespace Jne
             if (this.aligningChildren) {
                 return;
             }
-            RUk.lUN alignScope = RUk.lUN.kTWc(new ugr.Callback<bool>(this.SetAligningOnChildResize), false);
+            Disposables.DisposableAction alignScope = Disposables.DisposableAction.Guard(new ugr.Callback<bool>(this.SetAligningOnChildResize), false);
             try {
                 this.AlignChild((GnV.JnP)control);
                 this.ys7h();
@@ -277,7 +277,7 @@ namespace Jne
             // A resize made by layout re-aligns children only when usCF() is on. Any other resize
             // always re-aligns them.
             if (!this.resizingSelf || this.usCF()) {
-                RUk.lUN alignScope = RUk.lUN.kTWc(new ugr.Callback<bool>(this.SetAligningOnResize), false);
+                Disposables.DisposableAction alignScope = Disposables.DisposableAction.Guard(new ugr.Callback<bool>(this.SetAligningOnResize), false);
                 try {
                     // PsDj(true) wraps the whole batch, presumably to defer repeated layout while
                     // each child is aligned.

@@ -476,7 +476,7 @@ namespace Jqt
         /// Any running preview is stopped and the shared preview state cleared before the real
         /// change. The preview must never stay applied on top of the committed value.
         /// </summary>
-        private RUk.lUN CreateChangeScope(PName property)
+        private Disposables.DisposableAction CreateChangeScope(PName property)
         {
             previewTimer.Stop();
             stylePreview.Ht4x();
@@ -485,7 +485,7 @@ namespace Jqt
             previewValue = null;
             // The returned scope calls D0ht with no arguments on every affected object when it is
             // disposed. Callers wrap the Controller write in using, so this runs after the write.
-            return new RUk.lUN(new Lg5.Ogg(() =>
+            return new Disposables.DisposableAction(new Lg5.Ogg(() =>
             {
                 foreach (YJv.oJ2 obj in GetAffectedObjects(property))
                 {
@@ -1506,7 +1506,7 @@ namespace Jqt
             // The scope gets SetSuppressCommit and the current flag, so CommitChanges can be held
             // back while the controls follow the model. Refreshing a control from the model does
             // not then write its value back.
-            using (RUk.lUN.kTWc(new ugr.Callback<bool>(SetSuppressCommit), suppressCommit))
+            using (Disposables.DisposableAction.Guard(new ugr.Callback<bool>(SetSuppressCommit), suppressCommit))
             {
                 List<PName> changed = Wgh.zgc.ITqD<PName>(e.TvPH());
                 if (changed.Contains(PName.FONT_NAME))

@@ -5,7 +5,6 @@ using Des;
 using IKm;
 using Lg5;
 using PM6;
-using RUk;
 using VxDz;
 using YJv;
 using zYA;
@@ -193,7 +192,7 @@ namespace KKc {
     private IDisposable BeginUpdate(
     ) {
       this.SetUpdating(true);
-      return new lUN(new Ogg(this.EndUpdate), null);
+      return new Disposables.DisposableAction(new Ogg(this.EndUpdate), null);
     }
 
     private void EndUpdate(
@@ -244,7 +243,7 @@ namespace KKc {
         return null;
       }
       this.SetSuspended(true);
-      return new lUN(new Ogg(this.Resume), null);
+      return new Disposables.DisposableAction(new Ogg(this.Resume), null);
     }
 
     private void Resume(

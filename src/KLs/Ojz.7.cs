@@ -70,7 +70,7 @@ namespace KLs
 			Ojz.pq closure = new Ojz.pq();
 			closure.columnIndex = columnIndex;
 			this.isML();
-			RUk.lUN scope = new RUk.lUN(new Lg5.Ogg(this.YsMz), null);
+			Disposables.DisposableAction scope = new Disposables.DisposableAction(new Lg5.Ogg(this.YsMz), null);
 			try
 			{
 				List<G0o.j0F<E0c.G0B>.xxCP> columns = this.Columns;
@@ -130,7 +130,7 @@ namespace KLs
 			Ojz.pr closure = new Ojz.pr();
 			closure.columnIndex = columnIndex;
 			this.isML();
-			RUk.lUN scope = new RUk.lUN(new Lg5.Ogg(this.YsMz), null);
+			Disposables.DisposableAction scope = new Disposables.DisposableAction(new Lg5.Ogg(this.YsMz), null);
 			try
 			{
 				// The handler is unhooked before its column goes away.

@@ -151,7 +151,7 @@ namespace Overrides
         /// <summary>
         /// Build C's name for <see cref="Apply"/>.
         /// </summary>
-        public void fTWE(BUW.DUD info, YgM.igb<T, T> convert = null)
+        public void fTWE(global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest info, YgM.igb<T, T> convert = null)
         {
             Apply(info, convert);
         }
@@ -237,40 +237,40 @@ namespace Overrides
         /// The converter is shared by all layers, so each call replaces the one set earlier. Any
         /// map already stored under the same id is replaced by an empty one.
         /// </summary>
-        public void Override(BUW.DUD info, YgM.igb<T, T> convert = null)
+        public void Override(global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest info, YgM.igb<T, T> convert = null)
         {
             converter = convert;
             Overridden = true;
-            overrideIds.Push(info.JTWm);
+            overrideIds.Push(info.Id);
             overrideMaps[CurrentOverrideId] = new Dictionary<string, T>();
         }
 
-        public void Disable(BUW.DUD info)
+        public void Disable(global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest info)
         {
-            // Without eTWW, only the top layer can be disabled.
-            if (!info.eTWW && info.JTWm != CurrentOverrideId)
+            // Without IsForced, only the top layer can be disabled.
+            if (!info.IsForced && info.Id != CurrentOverrideId)
             {
                 return;
             }
-            if (!info.eTWW || info.JTWm == CurrentOverrideId)
+            if (!info.IsForced || info.Id == CurrentOverrideId)
             {
                 overrideIds.Pop();
                 Overridden = Wgh.zgc.PTqx<int>(overrideIds);
             }
-            // With eTWW the map is dropped even when the id was not on top, in which case the
+            // With IsForced the map is dropped even when the id was not on top, in which case the
             // stack is left as it was.
-            if (info.eTWW)
+            if (info.IsForced)
             {
-                overrideMaps.Remove(info.JTWm);
+                overrideMaps.Remove(info.Id);
             }
         }
 
         /// <summary>
         /// No map is made here; CurrentMap creates one on first access.
         /// </summary>
-        public void Enable(BUW.DUD info)
+        public void Enable(global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest info)
         {
-            overrideIds.Push(info.JTWm);
+            overrideIds.Push(info.Id);
             Overridden = true;
         }
 
@@ -313,10 +313,10 @@ namespace Overrides
         }
 
         /// <summary>
-        /// Only the first matching flag is acted on, so the order of these checks matters. The fTW0
+        /// Only the first matching flag is acted on, so the order of these checks matters. The IsHardReset
         /// case resets even when allowReset is false.
         /// </summary>
-        public void Apply(BUW.DUD info, YgM.igb<T, T> convert = null)
+        public void Apply(global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest info, YgM.igb<T, T> convert = null)
         {
             if (info.Override)
             {
@@ -333,14 +333,14 @@ namespace Overrides
                 Enable(info);
                 return;
             }
-            if (info.fTW0())
+            if (info.IsHardReset())
             {
-                ResetValues(info.JTWm, false);
+                ResetValues(info.Id, false);
                 return;
             }
             if (info.Reset && allowReset)
             {
-                ResetValues(info.JTWm, false);
+                ResetValues(info.Id, false);
             }
         }
     }

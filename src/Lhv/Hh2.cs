@@ -34,7 +34,7 @@ namespace Lhv
         /// <param name="obj">要保存的图元。</param>
         /// <param name="resetSegments">执行命令时是否重新初始化连线的线段。</param>
         /// <returns>命令。</returns>
-        public RUk.lUN cvyZ(YJv.oJ2 obj, bool resetSegments = true)
+        public Disposables.DisposableAction cvyZ(YJv.oJ2 obj, bool resetSegments = true)
         {
             // Capture the state now, before the move, so the undo state reflects the original
             // connector layout.
@@ -42,7 +42,7 @@ namespace Lhv
 
             // The returned command saves again when it runs, so connectors reached only after the
             // move are also recorded; nvyo skips connectors already saved.
-            return new RUk.lUN(() =>
+            return new Disposables.DisposableAction(() =>
             {
                 nvyo(obj);
 
@@ -59,7 +59,7 @@ namespace Lhv
         /// </summary>
         /// <param name="connectors">导出的连接线。</param>
         /// <returns>命令。</returns>
-        public RUk.lUN UvyC(out List<Connector> connectors)
+        public Disposables.DisposableAction UvyC(out List<Connector> connectors)
         {
             // When the Wgh.zgc.qTOt check on the panel connectors passes, nothing is saved; the
             // caller still gets the inner connectors saved so far, and no command.
@@ -92,7 +92,7 @@ namespace Lhv
                 pendingConnectors.Remove(conn);
             }
 
-            return new RUk.lUN(() =>
+            return new Disposables.DisposableAction(() =>
             {
                 // Pending segments are rebuilt before reflow is turned back on, and only
                 // connectors that had it on before are restored.

@@ -103,8 +103,8 @@ namespace Mx4x
             // The click location is mapped through the host to the screen; only a left-button
             // press is sent, with no release.
             global::Geometry.Vector2D point = Host.lCEW(click.Location);
-            txSz.dxSm input = new txSz.dxSm { Type = Quaratia.Win32Wrapper.User32.InputType.INPUT_MOUSE };
-            input.Data.First = new NativeInterop.MouseInput { Dx = (int)point.X, Dy = (int)point.Y, Flags = Quaratia.Win32Wrapper.User32.MouseInputFlags.MOUSEEVENTF_LEFTDOWN };
+            NativeInput.Input input;
+            NativeInput.Input.CreateMouse(out input, (int)point.X, (int)point.Y, Quaratia.Win32Wrapper.User32.MouseInputFlags.MOUSEEVENTF_LEFTDOWN);
             bxSh.JxSc.oJsZ(new[] { input });
         }
     }

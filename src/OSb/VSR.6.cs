@@ -16,7 +16,6 @@ using oP8;
 using gxqi;
 using global::MelsaVanLib.Edits;
 using exQj;
-using RUk;
 using Quaratia;
 using Quaratia.DocumentModel;
 using Quaratia.DocumentModel.Objects;
@@ -107,7 +106,7 @@ namespace OSb
 				owner.MoveHandle(zone, circleCenter, a_, snapping, AppRuntime.AppHost.IsAltKeyDown);
 				// The edit scope is disposed as soon as fyRR(false) returns, and base.Scaled runs
 				// after that.
-				using (lUN edit = Edit.cvyZ(SyvF(), true))
+				using (Disposables.DisposableAction edit = Edit.cvyZ(SyvF(), true))
 				{
 					SyXi().fyRR(false);
 				}

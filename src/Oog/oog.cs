@@ -24,7 +24,6 @@ using pxdB;
 using pxsC;
 using qoX;
 using Rln;
-using RUk;
 using Wgh;
 using wxDc;
 using YJv;
@@ -228,7 +227,7 @@ namespace MBA
             // The placeholder entry is not added to the cache, so lookups made during the scope
             // are recorded on it without being visible to other entries.
             this.currentEntry = new Entry(key, default(TValue));
-            return new lUN(new Ogg(() =>
+            return new Disposables.DisposableAction(new Ogg(() =>
             {
                 if (packageHolder[0] != null)
                 {

@@ -79,7 +79,7 @@ namespace OpacityEditors
 			{
 				// Sets the updating flag for the duration of the set; OnPercentChanged and
 				// OnSliderChanged skip their work while it is set.
-				RUk.lUN session = RUk.lUN.kTWc(new ugr.Callback<bool>(SetUpdating), updating);
+				Disposables.DisposableAction session = Disposables.DisposableAction.Guard(new ugr.Callback<bool>(SetUpdating), updating);
 
 				try
 				{

@@ -143,9 +143,9 @@ namespace OqTb
 		{
 			// The touch point is converted through the host before the left-button press is sent.
 			global::Quaratia.Geometry.Vector2D point = Host.PointToScreen(args.Location);
-			ALHB.aLHi inputData = default(ALHB.aLHi);
-			ALHB.aLHi.oLHt(out inputData, (int)point.X, (int)point.Y, Quaratia.Win32Wrapper.User32.MouseInputFlags.MOUSEEVENTF_LEFTDOWN, 0u, 0u);
-			hLHR.dLHC.ALT1(1u, new ALHB.aLHi[1] { inputData }, Marshal.SizeOf(typeof(ALHB.aLHi)));
+			NativeInput.Input inputData = default(NativeInput.Input);
+			NativeInput.Input.CreateMouse(out inputData, (int)point.X, (int)point.Y, Quaratia.Win32Wrapper.User32.MouseInputFlags.MOUSEEVENTF_LEFTDOWN, 0u, 0u);
+			hLHR.dLHC.ALT1(1u, new NativeInput.Input[1] { inputData }, Marshal.SizeOf(typeof(NativeInput.Input)));
 		}
 
 		public oqTj()

@@ -247,7 +247,7 @@ namespace PM6
         }
 
         public IDisposable iMnF() {
-            return RUk.lUN.kTWc(new ugr.Callback<bool>(SetTracking), eytU);
+            return Disposables.DisposableAction.Guard(new ugr.Callback<bool>(SetTracking), eytU);
         }
 
         /// <summary>
@@ -260,7 +260,7 @@ namespace PM6
                 return;
             }
 
-            using (RUk.lUN.kTWc(new ugr.Callback<bool>(SetModified), mytY))
+            using (Disposables.DisposableAction.Guard(new ugr.Callback<bool>(SetModified), mytY))
             {
                 if (cMjt() == vm)
                 {
@@ -313,8 +313,8 @@ namespace PM6
             }
         }
 
-        internal RUk.lUN yMn2() {
-            RUk.lUN lunA = RUk.lUN.kTWc(new ugr.Callback<bool>(SetHandled), false);
+        internal Disposables.DisposableAction yMn2() {
+            Disposables.DisposableAction lunA = Disposables.DisposableAction.Guard(new ugr.Callback<bool>(SetHandled), false);
             return lunA;
         }
 

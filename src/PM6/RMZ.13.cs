@@ -2,7 +2,6 @@ namespace PM6
 {
     using Lg5;
     using NcI;
-    using RUk;
     using vxqL = global::Geometry.Vector2D;
     using global::MelsaVanLib.Edits;
     using global::MelsaVan.Models.Grid;
@@ -72,7 +71,7 @@ namespace PM6
         /// </summary>
         public IDisposable eMUM(CommandEditBase edit, bool getFocus = true)
         {
-            return new lUN(new Ogg(() => this.mMUh(edit, getFocus)), null);
+            return new Disposables.DisposableAction(new Ogg(() => this.mMUh(edit, getFocus)), null);
         }
 
         /// <summary>

@@ -477,7 +477,7 @@ namespace PM6
 			}
 			// Disposing this puts back the source sheet's default style, custom styles and WmKq,
 			// in that order.
-			return new RUk.lUN(new Lg5.Ogg(() =>
+			return new Disposables.DisposableAction(new Lg5.Ogg(() =>
 			{
 				sourceSheet.DefaultStyle = originalDefaultStyle;
 				sourceSheet.MmKJ = originalCustomStyles;

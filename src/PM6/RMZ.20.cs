@@ -30,7 +30,6 @@ using pxsC;
 using DNa;
 using hKg;
 using hGr;
-using RUk;
 using UxuM = global::Quaratia.SizeD;
 
 namespace PM6
@@ -92,7 +91,7 @@ namespace PM6
                 QMz0(exQj.dxQC.ymrJ(syhk, context));
                 // iMSx() runs inside a scope built on SetCaptured with false. The scope is disposed right
                 // after the call.
-                using (RUk.lUN scope = RUk.lUN.kTWc(new ugr.Callback<bool>(SetCaptured), false))
+                using (Disposables.DisposableAction scope = Disposables.DisposableAction.Guard(new ugr.Callback<bool>(SetCaptured), false))
                 {
                     iMSx();
                 }

@@ -226,14 +226,14 @@ namespace PM6
             HMLN(false);
         }
 
-        public RUk.lUN XM6J()
+        public Disposables.DisposableAction XM6J()
         {
             // A nested call returns null; only the outermost caller holds the guard, and disposing
             // it runs WMrC.
             if (tMLc())
                 return null;
             HMLN(true);
-            return new RUk.lUN(new Lg5.Ogg(WMrC), null);
+            return new Disposables.DisposableAction(new Lg5.Ogg(WMrC), null);
         }
 
         public IDisposable bM6u()

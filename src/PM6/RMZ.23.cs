@@ -225,7 +225,7 @@ namespace PM6
 					}
 					else
 					{
-						using (RUk.lUN.HTWS<bool>(new ugr.Callback<bool>(this.jMYl), false, true))
+						using (Disposables.DisposableAction.Swap<bool>(new ugr.Callback<bool>(this.jMYl), false, true))
 						{
 							this.yyh2.Continue();
 						}

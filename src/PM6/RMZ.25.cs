@@ -117,7 +117,7 @@ namespace PM6
 
 		private void SM66()
 		{
-			using (RUk.lUN scope = RUk.lUN.kTWc(new ugr.Callback<bool>(SetActive), oytc))
+			using (Disposables.DisposableAction scope = Disposables.DisposableAction.Guard(new ugr.Callback<bool>(SetActive), oytc))
 			{
 				RMAj(ryhL);
 				mywd.Host.NCGf(cyMw);
@@ -223,7 +223,7 @@ namespace PM6
 			{
 				if (GetActiveLayer() == null)
 				{
-					using (RUk.lUN scope = XM6J())
+					using (Disposables.DisposableAction scope = XM6J())
 					{
 						ClearSelection(false, true);
 					}

@@ -118,7 +118,7 @@ namespace PM6
         {
             // Connectors are added to the move set before any item moves, so each Move call sees
             // the full set including them. The scope is disposed only after every item has moved.
-            using (RUk.lUN scope = yyh2.UvyC(out List<Connector> connectors))
+            using (Disposables.DisposableAction scope = yyh2.UvyC(out List<Connector> connectors))
             {
                 move.objects.UnionWith(connectors);
                 foreach (var item in move.objects)

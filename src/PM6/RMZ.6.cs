@@ -249,7 +249,7 @@ namespace PM6
 		public IDisposable RMNL(bool doUpdate)
 		{
 			gywQ = true;
-			return new RUk.lUN(new Lg5.Ogg(() =>
+			return new Disposables.DisposableAction(new Lg5.Ogg(() =>
 			{
 				if (doUpdate)
 				{

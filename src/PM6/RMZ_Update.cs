@@ -378,7 +378,7 @@ namespace PM6
     /// </summary>
     public void SMns()
     {
-      using (RUk.lUN.kTWc(SetSuppressed, uytu))
+      using (Disposables.DisposableAction.Guard(SetSuppressed, uytu))
       {
         foreach (Vp0.Gpt lh in UMXW())
         {

@@ -43,7 +43,7 @@ namespace PtI
         string WClC();
         void dClV(string path);
         void wClw(string fileName, string arguments);
-        RUk.lUN pClX(Quaratia.GarbageCollection.GCLevel level);
+        Disposables.DisposableAction pClX(Quaratia.GarbageCollection.GCLevel level);
         bool WClB(System.IO.FileInfo info);
         System.IO.Stream WClT();
         void ActivateForm(bxT8.rxTa info);

@@ -152,7 +152,7 @@ namespace QLz
         {
             // The guard keeps isSyncing set while the toggle is written, so OnTextToggleChanged
             // does not send the value back to the editor.
-            using (RUk.lUN guard = RUk.lUN.kTWc(new ugr.Callback<bool>(this.SetSyncing), false))
+            using (Disposables.DisposableAction guard = Disposables.DisposableAction.Guard(new ugr.Callback<bool>(this.SetSyncing), false))
             {
                 this.textToggle.Selected = this.styleEditor.AllOverridden;
             }

@@ -12,7 +12,6 @@ using SxQx = global::Quaratia.RectD;
 using g0M;
 using wxDc;
 using VxDz;
-using RUk;
 using ugr;
 using rvy;
 using Ix7j;
@@ -139,7 +138,7 @@ namespace Quaratia
 
       // The scope passes the current flag to SetUpdatingFilter; the flag is reset when the block
       // ends, even if filtering or a handler throws.
-      using (lUN.kTWc(new Callback<bool>(SetUpdatingFilter), updatingFilter))
+      using (Disposables.DisposableAction.Guard(new Callback<bool>(SetUpdatingFilter), updatingFilter))
       {
         // Listeners receive the length, not the text; clearing the box reports 0.
         int newLength = FilterBox.Text.Length;

@@ -135,7 +135,7 @@ namespace Qwt
                 return null;
             }
             continueEvents = false;
-            return new RUk.lUN(() => continueEvents = true);
+            return new Disposables.DisposableAction(() => continueEvents = true);
         }
 
         /// <summary>
@@ -147,7 +147,7 @@ namespace Qwt
         {
             Jm8.Pma previous = this.view;
             this.view = view;
-            return new RUk.lUN(() => this.view = previous);
+            return new Disposables.DisposableAction(() => this.view = previous);
         }
 
         private sealed class AnimateScope : System.IDisposable

@@ -11,7 +11,6 @@ using UvM;
 namespace R0q;
 using System;
 using ugr;
-using RUk;
 using QvZ;
 
 public partial class G07 : H0b
@@ -406,7 +405,7 @@ public partial class G07 : H0b
     // When checking is on, the commit runs only if the text passes the cTsN check.
     if (Qvpn() && !global::MelsaVan.StringExtensions.IsNotEmpty(Text))
       return;
-    using (RUk.lUN.kTWc(new Callback<bool>(SetSuppressTextChanged), suppressTextChanged))
+    using (Disposables.DisposableAction.Guard(new Callback<bool>(SetSuppressTextChanged), suppressTextChanged))
     {
       Value = ParseValue();
     }

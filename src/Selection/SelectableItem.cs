@@ -1,5 +1,4 @@
 using System;
-using BUW;
 using gzw;
 using pxsC;
 using IxHz = global::DocumentNames.DocumentNameProperty;
@@ -50,7 +49,7 @@ namespace Selection
 			selectedState = new global::Overrides.OverridableValue<bool>(false, true);
 		}
 
-		public void RegisterSelected(DUD propertyName)
+		public void RegisterSelected(global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest propertyName)
 		{
 			selectedState.fTWE(propertyName, null);
 		}

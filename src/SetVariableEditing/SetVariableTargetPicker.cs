@@ -104,7 +104,7 @@ namespace SetVariableEditing
 			}
 			// isUpdating stays set while the checks are restored, so OnItemCheckedChanged does not
 			// write them back into the action.
-			using (RUk.lUN.kTWc(new ugr.Callback<bool>(this.SetUpdating), this.isUpdating))
+			using (Disposables.DisposableAction.Guard(new ugr.Callback<bool>(this.SetUpdating), this.isUpdating))
 			{
 				using (this.SetFunction.TrapActionChanged(false))
 				{

@@ -25,7 +25,7 @@ namespace Tracking
         {
             // Passes the current flag and a setter to kTWc, so the returned object can restore the
             // previous value when disposed.
-            return RUk.lUN.kTWc(new ugr.Callback<bool>(value => IsSuppressed = value), IsSuppressed);
+            return Disposables.DisposableAction.Guard(new ugr.Callback<bool>(value => IsSuppressed = value), IsSuppressed);
         }
 
         public static Dictionary<long, (string, string)> Allocations

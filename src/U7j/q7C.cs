@@ -17,7 +17,6 @@ using PM6;
 using Qf6;
 using QvZ;
 using SxQx = global::Quaratia.RectD;
-using RUk;
 using rVz;
 using TdI;
 using tn0;
@@ -154,7 +153,7 @@ namespace U7j
 			{
 				return;
 			}
-			using (lUN.kTWc(SetUpdating, isUpdating))
+			using (Disposables.DisposableAction.Guard(SetUpdating, isUpdating))
 			{
 				hjT.Color = color;
 				if (updateHexField)

@@ -94,7 +94,7 @@ namespace U7u
         /// </summary>
         public void wrG(nxAg.NxAU value)
         {
-            using (RUk.lUN.kTWc(new ugr.Callback<bool>(SetUpdating), false))
+            using (Disposables.DisposableAction.Guard(new ugr.Callback<bool>(SetUpdating), false))
             {
                 colorGrid.OCPa(value);
                 alphaEditor.Color = value;
@@ -109,7 +109,7 @@ namespace U7u
         /// </summary>
         public void or0(nxAg.NxAU value)
         {
-            using (RUk.lUN.kTWc(new ugr.Callback<bool>(SetUpdating), false))
+            using (Disposables.DisposableAction.Guard(new ugr.Callback<bool>(SetUpdating), false))
             {
                 Vrb.OCPa(value);
                 OnChanged(EventArgs.Empty);
@@ -148,7 +148,7 @@ namespace U7u
             {
                 return;
             }
-            using (RUk.lUN.kTWc(new ugr.Callback<bool>(SetUpdating), false))
+            using (Disposables.DisposableAction.Guard(new ugr.Callback<bool>(SetUpdating), false))
             {
                 // The value fields are the source here, so only the picker and the opacity editor
                 // follow them.
@@ -165,7 +165,7 @@ namespace U7u
             {
                 return;
             }
-            using (RUk.lUN.kTWc(new ugr.Callback<bool>(SetUpdating), false))
+            using (Disposables.DisposableAction.Guard(new ugr.Callback<bool>(SetUpdating), false))
             {
                 ApplyColor(colorGrid.tCPc());
                 OnChanged(EventArgs.Empty);
@@ -191,7 +191,7 @@ namespace U7u
             {
                 return;
             }
-            using (RUk.lUN.kTWc(new ugr.Callback<bool>(SetUpdating), false))
+            using (Disposables.DisposableAction.Guard(new ugr.Callback<bool>(SetUpdating), false))
             {
                 ApplyColor(palette.SelectedFill.Color);
                 colorGrid.OCPa(WrQ());
@@ -254,7 +254,7 @@ namespace U7u
                 colorGrid.Visible = true;
                 // Syncing the newly shown picker to the current colour must not fire
                 // OnGridColorChanged.
-                using (RUk.lUN.kTWc(new ugr.Callback<bool>(SetUpdating), false))
+                using (Disposables.DisposableAction.Guard(new ugr.Callback<bool>(SetUpdating), false))
                 {
                     colorGrid.OCPa(WrQ());
                 }

@@ -156,7 +156,7 @@ namespace UJo
         /// Applies an override step to the columns (deep-copied on override) and the rows (the
         /// list is copied and each row handles its own override).
         /// </summary>
-        public void OnFullReevaluated(BUW.DUD echo)
+        public void OnFullReevaluated(global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest echo)
         {
             columns.fTWE(echo, list => list.Select(column => (fJ1.EJ5)column.Copy()).ToList());
             // When overriding or enabling, rows apply their settings before the row list is

@@ -144,7 +144,7 @@ namespace VJc
     /// </summary>
     public IDisposable Mm0s(Jm8.Pma forcedView = null)
     {
-      return RUk.lUN.HTWS<Jm8.Pma>(sm0X, Im0p(), forcedView ?? DefaultAdaptiveView);
+      return Disposables.DisposableAction.Swap<Jm8.Pma>(sm0X, Im0p(), forcedView ?? DefaultAdaptiveView);
     }
 
     public Guid[] AllPageFolderIds

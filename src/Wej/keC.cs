@@ -867,7 +867,7 @@ namespace Wej
         private IDisposable SuspendUpdates()
         {
             hVH.xyDb(false);
-            return new RUk.lUN(new Lg5.Ogg(ResumeUpdates), null);
+            return new Disposables.DisposableAction(new Lg5.Ogg(ResumeUpdates), null);
         }
         
         public IEnumerable<Gxd9.MxdE> KyZm(Gxd9.MxdE a)

@@ -366,13 +366,13 @@ namespace Wire
         {
             // internalMode is held for the duration of the forwarded event, so listeners that
             // update the editor do not echo the value back into the popup.
-            using (RUk.lUN.kTWc((ugr.Callback<bool>)(value => this.internalMode = value), this.internalMode))
+            using (Disposables.DisposableAction.Guard((ugr.Callback<bool>)(value => this.internalMode = value), this.internalMode))
                 this.fillPreview.Raise((object)this, e);
         }
 
         private void OnPickerOpacityPreview(object sender, S2p.ValueEventArgs<int> e)
         {
-            using (RUk.lUN.kTWc((ugr.Callback<bool>)(value => this.internalMode = value), this.internalMode))
+            using (Disposables.DisposableAction.Guard((ugr.Callback<bool>)(value => this.internalMode = value), this.internalMode))
                 this.opacityPreview.Raise((object)this, e);
         }
 

@@ -66,7 +66,7 @@ namespace X8p
         {
             // Runs the conversion at the Normal level. The finally block disposes the returned
             // object on every exit, including the early return.
-            RUk.lUN gcLevelOverride = AppRuntime.AppHost.Services.pClX(GCLevel.Normal);
+            Disposables.DisposableAction gcLevelOverride = AppRuntime.AppHost.Services.pClX(GCLevel.Normal);
             try
             {
                 editorDocument.DCAH(nodeObjectRef.PackageId, Guid.Empty, false);

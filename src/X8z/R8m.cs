@@ -104,7 +104,7 @@ namespace X8z
 			}
 			// Suspension is set while this block runs, so a tick arriving during a long scan
 			// returns at once.
-			using (RUk.lUN measurement = RUk.lUN.kTWc(new ugr.Callback<bool>(this.SetSuspended), false))
+			using (Disposables.DisposableAction measurement = Disposables.DisposableAction.Guard(new ugr.Callback<bool>(this.SetSuspended), false))
 			{
 				if (Directory.Exists(this.UtYC))
 				{

@@ -36,7 +36,7 @@ namespace XmI
         }
 
         /// <summary>Applies an override step to the value, so repeater items can each hold their own (A: NOWA).</summary>
-        public void OnFullReevaluated(BUW.DUD echo)
+        public void OnFullReevaluated(global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest echo)
         {
             value.fTWE(echo, null);
         }

@@ -430,7 +430,7 @@ namespace XxxR
                 return null;
             }
             pendingChanges = new Jr9.brh<PName>();
-            return new RUk.lUN(new Lg5.Ogg(FlushPendingChanges), null);
+            return new Disposables.DisposableAction(new Lg5.Ogg(FlushPendingChanges), null);
         }
 
         private void FlushPendingChanges()

@@ -81,7 +81,7 @@ namespace YJv
             {
                 return;
             }
-            using (RUk.lUN.kTWc(y0ys, SettingStateStyle))
+            using (Disposables.DisposableAction.Guard(y0ys, SettingStateStyle))
             {
                 styleState.Value = state;
                 d0tL(new uv8.Tvu<Quaratia.Constants.PName>(Quaratia.Constants.PName.IX_STYLES), refresh);
@@ -117,7 +117,7 @@ namespace YJv
                 Update(Qwt.awv.Normal(CurrentAdaptiveView, false, false, updateText, true));
             }
             SetStateStyle(state, true, closure.force);
-            return new RUk.lUN(closure.iif, null);
+            return new Disposables.DisposableAction(closure.iif, null);
         }
 
         private struct akj
@@ -338,7 +338,7 @@ namespace YJv
             internal void iir()
             {
                 iiq.UpdateOverrides(
-                    new BUW.DUD(Quaratia.Utils.OverridableAction.Disable, rootKey, true, true));
+                    new global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest(Quaratia.Utils.OverridableAction.Disable, rootKey, true, true));
             }
         }
 
@@ -350,7 +350,7 @@ namespace YJv
 
             internal void iit()
             {
-                iis.UpdateOverrides(new BUW.DUD(Quaratia.Utils.OverridableAction.Enable, rootKey, false, false));
+                iis.UpdateOverrides(new global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest(Quaratia.Utils.OverridableAction.Enable, rootKey, false, false));
             }
         }
 

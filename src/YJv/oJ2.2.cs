@@ -369,7 +369,7 @@ namespace YJv
         /// <summary>
         /// The scope is given a setter for the flag along with its current value.
         /// </summary>
-        public static IDisposable ShadowRenderingScope() => RUk.lUN.kTWc(new ugr.Callback<bool>(value => N0sZ = value), N0sZ);
+        public static IDisposable ShadowRenderingScope() => Disposables.DisposableAction.Guard(new ugr.Callback<bool>(value => N0sZ = value), N0sZ);
 
         protected void RenderWithShadow(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext image)
         {

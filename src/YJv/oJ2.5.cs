@@ -168,7 +168,7 @@ namespace YJv
 				return null;
 			}
 			V0sn = true;
-			return new RUk.lUN(new Lg5.Ogg(B0ym), null);
+			return new Disposables.DisposableAction(new Lg5.Ogg(B0ym), null);
 		}
 
 		/// <summary>
@@ -274,13 +274,13 @@ namespace YJv
 		{
 			if (h00J().LTW7() != 666)
 			{
-				UpdateOverrides(new BUW.DUD(OverridableAction.Override, 666, true, false));
+				UpdateOverrides(new global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest(OverridableAction.Override, 666, true, false));
 			}
 		}
 
 		public void U0Me()
 		{
-			UpdateOverrides(new BUW.DUD(OverridableAction.Disable, 666, true, true));
+			UpdateOverrides(new global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest(OverridableAction.Disable, 666, true, true));
 		}
 
 		public IDisposable T0Mc()
@@ -299,8 +299,8 @@ namespace YJv
 		/// </summary>
 		public IDisposable TrapOverrides(int rootKey, IDisposable extraTrap)
 		{
-			UpdateOverrides(new BUW.DUD(OverridableAction.Override, rootKey, true, false));
-			return new RUk.lUN(new Lg5.Ogg(new akp { iiq = this, rootKey = rootKey }.iir), extraTrap);
+			UpdateOverrides(new global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest(OverridableAction.Override, rootKey, true, false));
+			return new Disposables.DisposableAction(new Lg5.Ogg(new akp { iiq = this, rootKey = rootKey }.iir), extraTrap);
 		}
 
 		/// <summary>
@@ -308,15 +308,15 @@ namespace YJv
 		/// </summary>
 		public IDisposable E0MN(int rootKey)
 		{
-			UpdateOverrides(new BUW.DUD(OverridableAction.Disable, rootKey, false, false));
-			return new RUk.lUN(new Lg5.Ogg(new akq { iis = this, rootKey = rootKey }.iit), null);
+			UpdateOverrides(new global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest(OverridableAction.Disable, rootKey, false, false));
+			return new Disposables.DisposableAction(new Lg5.Ogg(new akq { iis = this, rootKey = rootKey }.iit), null);
 		}
 
 		/// <summary>
 		/// Contained objects ignore override updates. The preview is refreshed only when the update
 		/// disables or enables.
 		/// </summary>
-		public virtual void UpdateOverrides(BUW.DUD update)
+		public virtual void UpdateOverrides(global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest update)
 		{
 			if (IsContained)
 			{
@@ -326,7 +326,7 @@ namespace YJv
 			e0sd.fTWE(update, new YgM.igb<Sxxh.ixxc, Sxxh.ixxc>(X0yW));
 			if (update.Reset)
 			{
-				e0sd.dTWG(update.JTWm, new ugr.Callback<Sxxh.ixxc>(G0yB));
+				e0sd.dTWG(update.Id, new ugr.Callback<Sxxh.ixxc>(G0yB));
 			}
 			s0sJ.fTWE(update, null);
 			u0ss.fTWE(update, null);

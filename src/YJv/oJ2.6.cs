@@ -62,7 +62,7 @@ namespace YJv
             }
             // Both updates run inside the scope from kTWc and take their values from the same
             // source. A null source leaves the element unchanged.
-            using (RUk.lUN.kTWc(B0yJ, f0sf))
+            using (Disposables.DisposableAction.Guard(B0yJ, f0sf))
             {
                 q0h3(pBX.ConversionExtensions.x0FT(source), true, false);
                 G0hG(pBX.ConversionExtensions.n0Fv(source), true, false);

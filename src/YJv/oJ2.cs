@@ -107,7 +107,7 @@ namespace YJv
             closure.linkTrappers = Wgh.zgc.ITqD<System.IDisposable>(Wgh.zgc.ATuf<System.IDisposable>(Wgh.zgc.Select<Quaratia.DocumentModel.Objects.InlineLink, System.IDisposable>(links, trapLink)));
             // The returned object wraps the closure callback, so disposing it runs the
             // end-of-batch work.
-            return new RUk.lUN(new Lg5.Ogg(closure.iec), null);
+            return new Disposables.DisposableAction(new Lg5.Ogg(closure.iec), null);
         }
 
         /// <summary>

@@ -22,7 +22,7 @@ namespace Yx4Q
             }
 
             var watch = Stopwatch.StartNew();
-            return new RUk.lUN(() =>
+            return new Disposables.DisposableAction(() =>
             {
                 watch.Stop();
                 UVR.EV6.gTii($"{(int)step} {name} {watch.Elapsed.TotalMilliseconds}");

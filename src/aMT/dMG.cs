@@ -733,12 +733,12 @@ namespace aMT
 		}
 
 		/// <summary>
-		/// The using block hands pollInProgress and its setter to RUk.lUN.kTWc, which
+		/// The using block hands pollInProgress and its setter to Disposables.DisposableAction.Guard, which
 		/// OnWindowActivated and OnPollTimerTick rely on to skip a poll while one is still running.
 		/// </summary>
 		private void PollSignInStatus()
 		{
-			using (RUk.lUN.kTWc(new ugr.Callback<bool>(this.SetPollInProgress), this.pollInProgress))
+			using (Disposables.DisposableAction.Guard(new ugr.Callback<bool>(this.SetPollInProgress), this.pollInProgress))
 			{
 				mw7.WebRequestHelper.Send(string.Format(wxDc.FxDB.bJku(187342), this.account.Host, this.signInRequestId), new Action<HttpWebRequest>(this.ReadSignInResponse), true);
 			}

@@ -73,7 +73,7 @@ namespace bHv
 		{
 			// Setting the buttons raises their clicks; TbS makes OnButtonClicked skip them while
 			// the value is applied.
-			using (RUk.lUN scope = RUk.lUN.kTWc(new ugr.Callback<bool>(SetUpdating), TbS))
+			using (Disposables.DisposableAction scope = Disposables.DisposableAction.Guard(new ugr.Callback<bool>(SetUpdating), TbS))
 			{
 				Indeterminate = a.Indeterminate;
 				Position position = ((yxda.Cxdq<Position>)(object)a).Value;

@@ -355,9 +355,9 @@ namespace bxSh
         public static uint oJsZ(object lpCopyDataStruct)
         {
             // lpCopyDataStruct must be an array. The count, the element size and the pinned
-            // address all reach the call together, so the element type must match txSz.dxSm.
+            // address all reach the call together, so the element type must match NativeInput.Input.
             uint num = (uint)((Array)lpCopyDataStruct).Length;
-            int length = Marshal.SizeOf<txSz.dxSm>();
+            int length = Marshal.SizeOf<NativeInput.Input>();
             // Pinning stops the garbage collector from moving the array while the native call
             // reads its address.
             GCHandle gChandle = GCHandle.Alloc(lpCopyDataStruct, GCHandleType.Pinned);

@@ -193,7 +193,7 @@ namespace c8K
 			aUS.hUM.Message (message, System.Array.Empty<object> ());
 			// The navigation happens inside this scope so that its disposal follows each page
 			// open.
-			using (RUk.lUN collection = AppRuntime.AppHost.Services.pClX (Quaratia.GarbageCollection.GCLevel.Normal)) {
+			using (Disposables.DisposableAction collection = AppRuntime.AppHost.Services.pClX (Quaratia.GarbageCollection.GCLevel.Normal)) {
 				editor.DCAH (page.PackageId, default(System.Guid), false);
 			}
 			StepProgress ();
@@ -206,7 +206,7 @@ namespace c8K
 					vzf.wzO package = enumerator.Current;
 					ftS8 (hVv.VV2.IT1i (wxDc.FxDB.bJku (75140), package.rmhH ()));
 					AppRuntime.AppHost.Services.VC6Y ();
-					using (RUk.lUN collection = AppRuntime.AppHost.Services.pClX (Quaratia.GarbageCollection.GCLevel.Normal)) {
+					using (Disposables.DisposableAction collection = AppRuntime.AppHost.Services.pClX (Quaratia.GarbageCollection.GCLevel.Normal)) {
 						gzw.qzn content = document.a0d8 (package.PackageId, package.gmh8 ());
 						if (content != null) {
 							// Content that is not a stream source is passed on with a null stream.

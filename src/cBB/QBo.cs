@@ -441,7 +441,7 @@ namespace cBB
             int? oldItemId = ItemId;
             StyleWriter.h0fl(true);
             ItemId = itemId;
-            return new RUk.lUN(new Lg5.Ogg(() =>
+            return new Disposables.DisposableAction(new Lg5.Ogg(() =>
             {
                 StyleWriter.h0fl(oldMode);
                 ItemId = oldItemId;
@@ -656,7 +656,7 @@ namespace cBB
 
             _stylesByRepeater[repeaterId].Add(_currentRepeaterKey);
 
-            return new RUk.lUN(new Lg5.Ogg(Cleanup), null);
+            return new Disposables.DisposableAction(new Lg5.Ogg(Cleanup), null);
         }
 
         private void Cleanup()

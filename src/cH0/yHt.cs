@@ -349,7 +349,7 @@ namespace cH0
             if (colorPopupOpen) { return; }
             // vb8 stays set for the whole block, so the change handlers raised by assigning
             // control values return early and do not echo the load back as a user edit.
-            using (RUk.lUN.kTWc(new ugr.Callback<bool>(SetUpdating), vb8))
+            using (Disposables.DisposableAction.Guard(new ugr.Callback<bool>(SetUpdating), vb8))
             {
                 Indeterminate = a.Indeterminate;
                 var b = ((Cxdq<Uxqk.uxqN>)a).Value;

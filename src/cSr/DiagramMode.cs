@@ -265,7 +265,7 @@ namespace cSr
 		/// </summary>
 		internal IDisposable DeferEdit(global::MelsaVanLib.Edits.CommandEditBase edit)
 		{
-			return new RUk.lUN(new Lg5.Ogg(delegate
+			return new Disposables.DisposableAction(new Lg5.Ogg(delegate
 			{
 				ApplyEdit(edit, true);
 			}), null);

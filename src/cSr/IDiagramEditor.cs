@@ -107,7 +107,7 @@ namespace cSr
 
         bool WMnv(Vp0.Gpt a);
 
-        RUk.lUN XM6J();
+        Disposables.DisposableAction XM6J();
 
         void hMzf(EventHandler a);
 

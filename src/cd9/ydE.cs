@@ -114,7 +114,7 @@ namespace cd9
         /// </summary>
         public IDisposable A4W()
         {
-            return RUk.lUN.kTWc(new ugr.Callback<bool>(this.SetSuspended), this.m4F());
+            return Disposables.DisposableAction.Guard(new ugr.Callback<bool>(this.SetSuspended), this.m4F());
         }
 
         /// <summary>

@@ -88,7 +88,7 @@ namespace cu8
 		/// </summary>
 		public void ltbc(double value, bool forceChange = false)
 		{
-			using (RUk.lUN.kTWc(new ugr.Callback<bool>(SetIsUpdating), isUpdating))
+			using (Disposables.DisposableAction.Guard(new ugr.Callback<bool>(SetIsUpdating), isUpdating))
 			{
 				if (forceChange)
 				{
@@ -108,7 +108,7 @@ namespace cu8
 		/// </summary>
 		public void HtbN()
 		{
-			using (RUk.lUN.kTWc(new ugr.Callback<bool>(SetIsUpdating), isUpdating))
+			using (Disposables.DisposableAction.Guard(new ugr.Callback<bool>(SetIsUpdating), isUpdating))
 			{
 				lastValue = int.MinValue;
 				textBox.avp1(0d);

@@ -227,7 +227,7 @@ public class cxLn : tn0.Vnt, SxeM.txei, System.IDisposable {
             return null;
         } else {
             this.suppressed = true;
-            return new RUk.lUN(this.ClearSuppressed);
+            return new Disposables.DisposableAction(this.ClearSuppressed);
         }
     }
 

@@ -43,7 +43,7 @@ namespace dml
         /// (never below zero); steps reach the variables only at depth zero, a Reset at any depth;
         /// an Override or Enable raises the depth after it was passed on.
         /// </summary>
-        public void OnFullReevaluated(BUW.DUD echo)
+        public void OnFullReevaluated(global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest echo)
         {
             if (echo.Disable)
                 disableDepth = Math.Max(disableDepth - 1, 0);

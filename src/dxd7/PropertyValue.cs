@@ -231,7 +231,7 @@ namespace dxd7 {
 		public void RequestEdit(object a) {
 			// Busy stays set while handlers run and is cleared when the scope is disposed, even
 			// when a handler throws.
-			using (RUk.lUN b = RUk.lUN.kTWc(new ugr.Callback<bool>(SetBusy), false)) {
+			using (Disposables.DisposableAction b = Disposables.DisposableAction.Guard(new ugr.Callback<bool>(SetBusy), false)) {
 				editRequestedHandlers?.Raise(this, new S2p.ValueEventArgs<PropertyValue>(Create(Name, a, wxDc.FxDB.bJku(408820))));
 			}
 		}

@@ -31,7 +31,7 @@ namespace exQj
                 gfx.MCyz(rotation);
             }
 
-            return new RUk.lUN(() => gfx.kCyG(state), null);
+            return new Disposables.DisposableAction(() => gfx.kCyG(state), null);
         }
 
         /// <summary>
@@ -49,7 +49,7 @@ namespace exQj
                 gfx.BCxN(offset);
             }
 
-            return new RUk.lUN(() => gfx.kCyG(state), null);
+            return new Disposables.DisposableAction(() => gfx.kCyG(state), null);
         }
 
         /// <summary>
@@ -67,7 +67,7 @@ namespace exQj
                 gfx.BCxN(offset);
             }
 
-            return new RUk.lUN(() => gfx.kCyG(state), null);
+            return new Disposables.DisposableAction(() => gfx.kCyG(state), null);
         }
 
         /// <summary>
@@ -151,7 +151,7 @@ namespace exQj
             var gfx = (Ix7j.jx7C)graphics;
             var state = gfx.Save();
             gfx.UCx7(element.ClientRectangle, Quaratia.Platform.Drawing.CombineMode.Intersect);
-            return new RUk.lUN(() =>
+            return new Disposables.DisposableAction(() =>
             {
                 gfx.mCxC();
                 gfx.kCyG(state);
@@ -175,7 +175,7 @@ namespace exQj
             var gfx = (Ix7j.jx7C)graphics;
             gfx.HCxV(shadow.OffsetX, shadow.OffsetY, shadow.BlurRadius, shadow.Color, false);
             gfx.OCxK(gfx.ACxj(bounds, shadow));
-            return new RUk.lUN(() => gfx.fCxo(), null);
+            return new Disposables.DisposableAction(() => gfx.fCxo(), null);
         }
 
         /// <summary>
@@ -187,7 +187,7 @@ namespace exQj
             var gfx = (Ix7j.jx7C)graphics;
             var oldFilter = gfx.bCyl();
             gfx.bCy1((ColorTransforms.ImageColorTransform)filter);
-            return new RUk.lUN(() => gfx.bCy1(oldFilter), null);
+            return new Disposables.DisposableAction(() => gfx.bCy1(oldFilter), null);
         }
 
         /// <summary>A square handle (build A's twin is eAZd.PAZt.sASb); dynamicPanel outlines it in the dynamic-panel colour.</summary>

@@ -10,7 +10,6 @@ namespace fFj
   using HxxX;
   using Quaratia.TypeDictionaryAutogen.Wrappers;
   using Wgh;
-  using RUk;
   using nxxY;
   using Sxxh;
   using ugr;
@@ -154,7 +153,7 @@ namespace fFj
         }
       }
 
-      return new lUN(new Ogg(this.EndOverride), null);
+      return new Disposables.DisposableAction(new Ogg(this.EndOverride), null);
     }
 
     private void SyncTextStyle()
@@ -168,7 +167,7 @@ namespace fFj
 
       // Sets the widget sync flag around the attributed-string sync, then restores its previous
       // value on dispose.
-      using (lUN.kTWc(new Callback<bool>(this.SetWidgetSyncFlag), this.widget.CollectInvalidation))
+      using (Disposables.DisposableAction.Guard(new Callback<bool>(this.SetWidgetSyncFlag), this.widget.CollectInvalidation))
       {
         textRectObject.SyncAttrStringToStyle();
       }
@@ -236,7 +235,7 @@ namespace fFj
         return null;
       }
 
-      using (lUN.kTWc(new Callback<bool>(this.SetResolvingStyle), this.IsResolvingStyle))
+      using (Disposables.DisposableAction.Guard(new Callback<bool>(this.SetResolvingStyle), this.IsResolvingStyle))
       {
         StyleStack<lxxp> styles = this.widget.h0Mb(state);
         ixxc style = new ixxc(zgc.vTqG<lxxp>(styles, this.widget.r00O()));

@@ -174,7 +174,7 @@ namespace fQd
 
             if( G2e.a2K.Left( eventArgs.HvP5() ) && mouseDownLocation != eventArgs.Location && zVo )
             {
-                using( RUk.lUN.HTWS<bool>( new ugr.Callback<bool>( THf ), vs7Q(), false ) )
+                using( Disposables.DisposableAction.Swap<bool>( new ugr.Callback<bool>( THf ), vs7Q(), false ) )
                 {
                     zVo = false;
                     YV8 = eventArgs.Location;
@@ -187,7 +187,7 @@ namespace fQd
             // treated as a new drag.
             if( exQj.dxQC.xmrq( eventArgs.Location, YV8 ) < 8d )
             {
-                using( RUk.lUN.HTWS<bool>( new ugr.Callback<bool>( RH5 ), vs7Q(), false ) )
+                using( Disposables.DisposableAction.Swap<bool>( new ugr.Callback<bool>( RH5 ), vs7Q(), false ) )
                 {
                     base.QCMc( eventArgs );
                 }
@@ -256,7 +256,7 @@ namespace fQd
         protected internal IDisposable G9n()
         {
             aVz = true;
-            return new RUk.lUN( new Lg5.Ogg( K9U ), null );
+            return new Disposables.DisposableAction( new Lg5.Ogg( K9U ), null );
         }
 
         /// <summary>
@@ -494,7 +494,7 @@ namespace fQd
         {
             if( eventArgs.HvP5() == Quaratia.Platform.AxMouseButtons.Left )
             {
-                using( RUk.lUN.HTWS<bool>( new ugr.Callback<bool>( wHe ), vs7Q(), false ) )
+                using( Disposables.DisposableAction.Swap<bool>( new ugr.Callback<bool>( wHe ), vs7Q(), false ) )
                 {
                     int index = p95( eventArgs.Location.Y, false );
                     if( index > -1 && index < GH6() )

@@ -10,7 +10,6 @@ using Nlc;
 using pxdB;
 using pzN;
 using Rln;
-using RUk;
 using szl;
 using Wgh;
 using wxHC;
@@ -164,7 +163,7 @@ namespace fzY
 			// cache when the returned object is disposed.
 			this.isBatching = true;
 			this.current = new Entry(key, new izk());
-			return new lUN(new Ogg(delegate
+			return new Disposables.DisposableAction(new Ogg(delegate
 			{
 				// Only the first holder is committed, so an empty array throws at disposal.
 				this.current.Value.AmtK(packageHolder[0]);

@@ -97,7 +97,7 @@ namespace gL8
             var editor = (Wire.ColorPickerWire) sender;
             // mh5W.lyt6 holds the flag that SetModelFlag controls for the length of the edit. The
             // scope writes the previous value back when it is disposed, even if WtPi throws.
-            using var flagScope = RUk.lUN.kTWc(SetModelFlag, mh5W.lyt6);
+            using var flagScope = Disposables.DisposableAction.Guard(SetModelFlag, mh5W.lyt6);
             Jqt.Jqv.WtPi(mh5W, e.Value, editor.FillType);
         }
 
@@ -150,7 +150,7 @@ namespace gL8
         {
             // bhHw is captured here and written back when the scope ends. A refresh nested inside
             // another update therefore leaves the outer value in place when it finishes.
-            using var updatingScope = RUk.lUN.kTWc(RestoreUpdatingAfterRefresh, bhHw);
+            using var updatingScope = Disposables.DisposableAction.Guard(RestoreUpdatingAfterRefresh, bhHw);
             Qhfc();
             Sh9V();
             KhfF();
@@ -158,7 +158,7 @@ namespace gL8
 
         public void dh92()
         {
-            using var updatingScope = RUk.lUN.kTWc(RestoreUpdatingAfterReset, bhHw);
+            using var updatingScope = Disposables.DisposableAction.Guard(RestoreUpdatingAfterReset, bhHw);
             // When LJz.DiagramObjectExtensions.j0mm rejects the current source and state, the panel only refreshes and
             // keeps its current Style. The placeholder style is assigned only when the check
             // passes.
@@ -181,7 +181,7 @@ namespace gL8
         {
             // The handlers are detached inside the scope, before base.Dispose runs. At that point
             // dhfS() still returns the editors, so each one can still be reached and unhooked.
-            using (RUk.lUN.kTWc(RestoreUpdatingAfterDispose, bhHw))
+            using (Disposables.DisposableAction.Guard(RestoreUpdatingAfterDispose, bhHw))
             {
                 Oh5O.Ht4x();
                 FhfV();
@@ -243,7 +243,7 @@ namespace gL8
 
         protected override void eCsN(object sender, Tvu<PName> e)
         {
-            using var updatingScope = RUk.lUN.kTWc(RestoreUpdatingAfterPropertiesChanged, bhHw);
+            using var updatingScope = Disposables.DisposableAction.Guard(RestoreUpdatingAfterPropertiesChanged, bhHw);
             FhfV();
             Sh9V();
             KhfF();

@@ -12,7 +12,6 @@ using LxQh;
 using nxqb;
 using PM6;
 using QvZ;
-using RUk;
 using rVz;
 using S2p;
 using ugr;
@@ -150,7 +149,7 @@ namespace gMX
             // While this scope is open, SetSuppressed keeps further ApplyState calls from
             // re-entering, so a handler that sets the state again returns early instead of
             // recursing.
-            using var scope = lUN.kTWc(new Callback<bool>(SetSuppressed), false);
+            using var scope = Disposables.DisposableAction.Guard(new Callback<bool>(SetSuppressed), false);
             // The state is stored before the check below, so it is kept even when no handlers are
             // notified.
             current = a;

@@ -1,6 +1,5 @@
 using System;
 using Quaratia.DocumentModel;
-using BUW;
 using Overrides;
 using gzw;
 using NJk;
@@ -73,7 +72,7 @@ namespace gJP
 			return new sPq<Guid, Guid>(this.XTA7(), this.EmsJ());
 		}
 
-		public void rTAD(DUD change)
+		public void rTAD(global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest change)
 		{
 			this.data.fTWE(change, null);
 		}

@@ -103,7 +103,7 @@ namespace hGr
 
         private IDisposable ItAe()
         {
-            return RUk.lUN.kTWc(new ugr.Callback<bool>(jtAY), this.blocked);
+            return Disposables.DisposableAction.Guard(new ugr.Callback<bool>(jtAY), this.blocked);
         }
     }
 }

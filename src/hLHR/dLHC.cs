@@ -199,7 +199,7 @@ namespace hLHR
         /// SendInput, with the inputs as an array.
         /// </summary>
         [DllImport("user32.dll", EntryPoint = "SendInput", SetLastError = true)]
-        public static extern uint ALT1(uint nInputs, [MarshalAs(UnmanagedType.LPArray), In] ALHB.aLHi[] pInputs, int cbSize);
+        public static extern uint ALT1(uint nInputs, [MarshalAs(UnmanagedType.LPArray), In] NativeInput.Input[] pInputs, int cbSize);
 
         /// <summary>
         /// SendInput, with the inputs as a pinned buffer.

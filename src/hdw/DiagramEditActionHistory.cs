@@ -76,7 +76,7 @@ namespace hdw
 			this.SetUndoing(true);
 			this.SetClearPreviousEdit(doClearPrevEdit);
 			scope.layoutTrap = ((PM6.RMZ)this.DiagramEditor).HMUy();
-			return new RUk.lUN(new Lg5.Ogg(scope.cnr), null);
+			return new Disposables.DisposableAction(new Lg5.Ogg(scope.cnr), null);
 		}
 
 		public IDisposable BeginHistoryChangeFor(Lg5.Ogg edit)
@@ -108,7 +108,7 @@ namespace hdw
 				return null;
 			}
 			this.SetFreezing(true);
-			return new RUk.lUN(new Lg5.Ogg(this.bxi), null);
+			return new Disposables.DisposableAction(new Lg5.Ogg(this.bxi), null);
 		}
 
 		/// <summary>
@@ -232,7 +232,7 @@ namespace hdw
 		{
 			ci scope = new ci();
 			scope.stopwatch = Stopwatch.StartNew();
-			return new RUk.lUN(new Lg5.Ogg(scope.cnt), null);
+			return new Disposables.DisposableAction(new Lg5.Ogg(scope.cnt), null);
 		}
 
 		/// <summary>

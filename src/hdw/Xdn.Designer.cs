@@ -238,7 +238,7 @@ namespace hdw
 			{
 				System.Guid a = ux6();
 				System.Guid b = Editor.GetOpenDiagramId();
-				using (RUk.lUN tabLock = Ixc().TabManager.yt39())
+				using (Disposables.DisposableAction tabLock = Ixc().TabManager.yt39())
 				{
 					this.DCAH(System.Guid.Empty, default(System.Guid), false);
 				}

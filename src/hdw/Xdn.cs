@@ -348,7 +348,7 @@ namespace hdw
             dxAu.IxAq.JmCt(true, true);
             // Load handlers, content loading and opening the startup file all run inside this
             // scope and finish before it is disposed.
-            using (new RUk.lUN(new Lg5.Ogg(Xdn.cc.cmi.cmy), null))
+            using (new Disposables.DisposableAction(new Lg5.Ogg(Xdn.cc.cmi.cmy), null))
             {
                 // Load is raised before LoadContent, so Load handlers run before any content
                 // exists.

@@ -214,7 +214,7 @@ namespace hdw
         {
             isSessionActive = true;
             var callback = new Lg5.Ogg(Xdn.cc.cmi.cnc);
-            return new RUk.lUN(callback, null);
+            return new Disposables.DisposableAction(callback, null);
         }
 
         /// <summary>

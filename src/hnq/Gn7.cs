@@ -44,7 +44,7 @@ namespace hnq
             // Thumb updates stay suppressed while Value is set, so writing Value does not push the
             // thumb back; otherwise the computed position would be reapplied to the thumb that
             // just moved.
-            using (RUk.lUN.kTWc(new ugr.Callback<bool>(SetThumbUpdateSuppressed), false))
+            using (Disposables.DisposableAction.Guard(new ugr.Callback<bool>(SetThumbUpdateSuppressed), false))
             {
                 // Linear mapping, e.g. relative 0.25 with minimum 10 and maximum 50 gives 0.25 *
                 // 40 + 10 = 20.

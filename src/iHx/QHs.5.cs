@@ -164,7 +164,7 @@ namespace iHx
             {
                 // Each diagram is rendered inside its own scope so memory from one export can be
                 // released before the next one starts.
-                using (RUk.lUN gcScope = AppRuntime.AppHost.Services.pClX(GCLevel.Normal))
+                using (Disposables.DisposableAction gcScope = AppRuntime.AppHost.Services.pClX(GCLevel.Normal))
                 {
                     // Items with no diagram object are skipped, so the loop only exports entries
                     // that can render an image.

@@ -367,7 +367,7 @@ namespace iHx
 
 			// z3W holds the value of flagA for the duration of the block; the handlers that check
 			// flagA skip work while it is set.
-			using (RUk.lUN.kTWc(new ugr.Callback<bool>(z3W), flagA))
+			using (Disposables.DisposableAction.Guard(new ugr.Callback<bool>(z3W), flagA))
 			{
 				// With wMXR false, every command is turned off whatever is selected.
 				Capabilities = Editor.IsEditable()
@@ -382,7 +382,7 @@ namespace iHx
 			if (Client.XCQZ() || Editor.vMLB() != null || !ReferenceEquals(Controller.CWD8(), this))
 				return;
 
-			using (RUk.lUN.kTWc(new ugr.Callback<bool>(l3B), flagA))
+			using (Disposables.DisposableAction.Guard(new ugr.Callback<bool>(l3B), flagA))
 			{
 				Controller.xWD3(LJz.DiagramObjectExtensions.CombineStyles(Editor.Selection, wxDc.FxDB.bJku(19242), properties).SmBq());
 			}

@@ -79,7 +79,7 @@ namespace iQO
 		{
 			// Both child controls are set inside this scope so OnHueChanged and OnGradientChanged
 			// skip OnChanged for the whole programmatic update.
-			using (RUk.lUN.kTWc(new ugr.Callback<bool>(SetUpdating), updating))
+			using (Disposables.DisposableAction.Guard(new ugr.Callback<bool>(SetUpdating), updating))
 			{
 				hueSlider.Hue = color.fmo8();
 				vYK.sYV(color);
@@ -274,7 +274,7 @@ namespace qQm
 
 		private void OnThumbChanged(object a, EventArgs b)
 		{
-			using (RUk.lUN.kTWc(new ugr.Callback<bool>(SetNotifying), false))
+			using (Disposables.DisposableAction.Guard(new ugr.Callback<bool>(SetNotifying), false))
 			{
 				OnChanged(b);
 			}

@@ -13,7 +13,6 @@ namespace iSc
     using AppRuntime;
     using PM6;
     using pxsC;
-    using RUk;
     using Ix7j;
     using System.Collections.Generic;
     using pJE;

@@ -752,10 +752,10 @@ namespace iqm
         /// <summary>
         /// navigationSuspended blocks st3H until the returned object calls ResumeNavigation.
         /// </summary>
-        public RUk.lUN yt39()
+        public Disposables.DisposableAction yt39()
         {
             navigationSuspended = true;
-            return new RUk.lUN(new Lg5.Ogg(ResumeNavigation), null);
+            return new Disposables.DisposableAction(new Lg5.Ogg(ResumeNavigation), null);
         }
 
         /// <summary>

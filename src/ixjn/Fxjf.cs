@@ -882,9 +882,9 @@ namespace ixjn
             Process.Start(processStartInfo);
 		}
 
-        public RUk.lUN pClX(Quaratia.GarbageCollection.GCLevel level)
+        public Disposables.DisposableAction pClX(Quaratia.GarbageCollection.GCLevel level)
         {
-            return new RUk.lUN(new Lg5.Ogg(delegate
+            return new Disposables.DisposableAction(new Lg5.Ogg(delegate
             {
                 UVw.iVn.qTKN(level);
             }), null);

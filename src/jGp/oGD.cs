@@ -28,7 +28,7 @@ namespace jGp
         {
             // Both scopes wrap the reload, so control updates during jC6O neither mark the editor
             // as updating too late nor fire action change events.
-            using var scope = RUk.lUN.kTWc(SetUpdating, btpb);
+            using var scope = Disposables.DisposableAction.Guard(SetUpdating, btpb);
             using var trap = GtpQ(false);
             jC6O();
         }

@@ -64,7 +64,7 @@ namespace jxeJ
         public static IDisposable mJRK(IntPtr window)
         {
             IntPtr context = AssociateContext(window, IntPtr.Zero);
-            return new RUk.lUN(() =>
+            return new Disposables.DisposableAction(() =>
             {
                 if (context == IntPtr.Zero)
                 {

@@ -34,7 +34,6 @@ namespace kxuF
     using BmV;
     using AppRuntime;
     using YgM;
-    using RUk;
     using Lxuh;
     using gzw;
 
@@ -616,7 +615,7 @@ namespace kxuF
             }
             // The scope is given the current value and a setter. Its disposal presumably puts the
             // setting back after the block.
-            using (RUk.lUN scope = RUk.lUN.kTWc(new ugr.Callback<bool>(val => gfx.rCyS(val)), gfx.sCyU()))
+            using (Disposables.DisposableAction scope = Disposables.DisposableAction.Guard(new ugr.Callback<bool>(val => gfx.rCyS(val)), gfx.sCyU()))
             {
                 bool isMac = AppRuntime.AppHost.Options.wCns() == Quaratia.Platform.OS.Mac;
                 zxA9 zxA;

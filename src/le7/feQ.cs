@@ -100,7 +100,7 @@ namespace le7
                 // The write lock covers the fetch, the conflict dialog, the commit dialog and the
                 // commit itself, so the design document does not change between choosing packages
                 // and sending them.
-                using (RUk.lUN designDocWriteLock = ((Ppf.opO)client).PCAU().Y0ds())
+                using (Disposables.DisposableAction designDocWriteLock = ((Ppf.opO)client).PCAU().Y0ds())
                 {
                     IEnumerable<System.Guid> ignoredIds;
                     // Changes from the server are fetched before the commit, so conflicts are
@@ -315,7 +315,7 @@ namespace le7
             qoX.Dop.Y9a teamController = client.PCAU().Team;
             // The provider lock from evme is held for the whole switch, so only one team operation
             // uses the provider at a time.
-            using (RUk.lUN providerLock = teamController.evme())
+            using (Disposables.DisposableAction providerLock = teamController.evme())
             {
                 bool flag = false;
                 bool flag2 = false;
@@ -523,7 +523,7 @@ namespace le7
                 if (c)
                 {
                     teamController.jvmC(b, false);
-                    using (RUk.lUN designDocWriteLock = ((Ppf.opO)a).PCAU().Y0ds())
+                    using (Disposables.DisposableAction designDocWriteLock = ((Ppf.opO)a).PCAU().Y0ds())
                     {
                         IEnumerable<System.Guid> ignoreConflictsPackageIds;
                         IEnumerable<vzf.wzO> packageInfo;
@@ -654,7 +654,7 @@ namespace le7
             {
                 // The filtered sequence is copied once, so every step below works on the same set.
                 List<System.Guid> list = new List<System.Guid>(packageIds);
-                using (RUk.lUN designDocWriteLock = ((Ppf.opO)client).PCAU().Y0ds())
+                using (Disposables.DisposableAction designDocWriteLock = ((Ppf.opO)client).PCAU().Y0ds())
                 {
                     // Order matters: ovm3, then fetch, then BvmQ, then SvmD, and only then ovs6.
                     // RefreshPackages runs after the lock is released.

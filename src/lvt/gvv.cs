@@ -191,9 +191,9 @@ namespace lvt
 		/// <summary>
 		/// Sets uvCj for the scope; the old value comes back when it is disposed.
 		/// </summary>
-		public static RUk.lUN bvC6()
+		public static Disposables.DisposableAction bvC6()
 		{
-			return RUk.lUN.kTWc(new ugr.Callback<bool>(value => uvCj = value), uvCj);
+			return Disposables.DisposableAction.Guard(new ugr.Callback<bool>(value => uvCj = value), uvCj);
 		}
 
 		/// <summary>

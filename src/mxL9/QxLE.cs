@@ -21,7 +21,6 @@ using pxAF;
 using Qx74;
 using pUt = global::Geometry.AffineTransform;
 using SxQx = global::Quaratia.RectD;
-using RUk;
 using rxAc;
 using SharpDX;
 using SharpDX.Direct2D1;
@@ -463,12 +462,12 @@ namespace mxL9
 		/// The returned handle disposes the bitmap only when gBai created it fresh. Cached bitmaps
 		/// stay alive.
 		/// </summary>
-		private lUN AcquireBitmap(OxLm a, UxuM? b, out Bitmap c)
+		private Disposables.DisposableAction AcquireBitmap(OxLm a, UxuM? b, out Bitmap c)
 		{
 			bool cached;
 			Bitmap bitmap = a.gBai(this.GetTargetContext(), out cached, b);
 			c = bitmap;
-			return new lUN(new Ogg(() =>
+			return new Disposables.DisposableAction(new Ogg(() =>
 			{
 				if (!cached && bitmap != null)
 				{

@@ -11,7 +11,6 @@ using global::Events;
 using MmN;
 using oP8;
 using pJE;
-using RUk;
 using rVz;
 using Tzh;
 using uv8;
@@ -93,7 +92,7 @@ namespace nF8
         /// is legal in C#, so in nested batches only the outermost scope ends the update and raises
         /// the update-finished event.
         /// </summary>
-        public lUN A0Wh()
+        public Disposables.DisposableAction A0Wh()
         {
             if (X0Wc())
             {
@@ -102,7 +101,7 @@ namespace nF8
             h0WN(true);
             // Disposing the returned object runs EndUpdate, which clears the flag before it
             // notifies handlers.
-            return new lUN(new Ogg(this.EndUpdate), null);
+            return new Disposables.DisposableAction(new Ogg(this.EndUpdate), null);
         }
         
         public qFa()
@@ -1110,7 +1109,7 @@ namespace nF8
             }
             // The lambda keeps pkgIdToMaster, so the same masters that were indexed are cleared on
             // dispose.
-            return new lUN(new Ogg(() =>
+            return new Disposables.DisposableAction(new Ogg(() =>
             {
                 this.q0Wd();
                 foreach (gFU master in pkgIdToMaster.Values)

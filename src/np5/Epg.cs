@@ -120,7 +120,7 @@ namespace np5
 		{
 			object previousModal = AppRuntime.AppHost.MessageBoxInvoker;
 			AppRuntime.AppHost.MessageBoxInvoker = modal;
-			return new RUk.lUN(new Lg5.Ogg(delegate
+			return new Disposables.DisposableAction(new Lg5.Ogg(delegate
 			{
 				AppRuntime.AppHost.MessageBoxInvoker = previousModal;
 				FocusActiveWindow();

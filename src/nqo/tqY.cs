@@ -150,7 +150,7 @@ namespace nqo
             {
                 return;
             }
-            using (RUk.lUN.HTWS<bool>(new ugr.Callback<bool>(SetResizeEnabled), isResizeEnabled, false))
+            using (Disposables.DisposableAction.Swap<bool>(new ugr.Callback<bool>(SetResizeEnabled), isResizeEnabled, false))
             {
                 global::Quaratia.SizeD size = default(global::Quaratia.SizeD);
                 double gridWidth = grid.ps0q();

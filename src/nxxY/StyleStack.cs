@@ -12,7 +12,6 @@ using global::Events;
 using nxde;
 using pxsC;
 using Rxx1;
-using RUk;
 using uv8;
 using VxxS;
 using wxDc;
@@ -97,7 +96,7 @@ namespace nxxY
       if ((object) this.pendingChanges != null)
         return (IDisposable) null;
       this.pendingChanges = new brh<PName>();
-      return (IDisposable) new lUN(new Ogg(this.EndBatch), null);
+      return (IDisposable) new Disposables.DisposableAction(new Ogg(this.EndBatch), null);
     }
 
     /// <summary>

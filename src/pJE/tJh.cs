@@ -155,10 +155,10 @@ namespace pJE
             }
         }
 
-        public void kTz5(BUW.DUD context)
+        public void kTz5(global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest context)
         {
             lazyDiagramObjects.fTWE(context, objects => new nF8.qFa((IEnumerable<YJv.oJ2>)objects));
-            if (context.aTWB)
+            if (context.Propagate)
             {
                 foreach (YJv.oJ2 obj in DiagramObjects)
                 {
@@ -265,7 +265,7 @@ namespace pJE
             SetScopedFlag(true);
             // Earlier values are captured before they are overwritten, so a nested scope gives
             // back the outer scope's state rather than false.
-            return new RUk.lUN(new Lg5.Ogg(() =>
+            return new Disposables.DisposableAction(new Lg5.Ogg(() =>
             {
                 SetScopedFlag(previousValue);
                 foreach (var (diagram, value) in previousValues)
@@ -730,7 +730,7 @@ namespace pJE
         /// </summary>
         public ox7b.IImage J0wB(bool withPageStyle, IEnumerable<YJv.oJ2> objects, gxqi.Qxqy? area = null)
         {
-            using (new RUk.lUN(new Lg5.Ogg(ClearObjectsToRender), null))
+            using (new Disposables.DisposableAction(new Lg5.Ogg(ClearObjectsToRender), null))
             {
                 objectsToRender = Wgh.zgc.ITqD<YJv.oJ2>(objects);
                 return E0wO(false, false, withPageStyle, false, area.HasValue ? area.GetValueOrDefault() : LJz.DiagramObjectExtensions.SizingBounds(objectsToRender));
@@ -739,7 +739,7 @@ namespace pJE
 
         public ox7b.IImage N0wJ(bool includeOrigin, bool paintBackground, bool withPageStyle, bool drawAnnotations, gxqi.Qxqy area, IEnumerable<YJv.oJ2> objects)
         {
-            using (new RUk.lUN(new Lg5.Ogg(ResetObjectsToRender), null))
+            using (new Disposables.DisposableAction(new Lg5.Ogg(ResetObjectsToRender), null))
             {
                 objectsToRender = Wgh.zgc.ITqD<YJv.oJ2>(objects);
                 return E0wO(includeOrigin, paintBackground, withPageStyle, drawAnnotations, area);

@@ -15,7 +15,6 @@ using ugr;
 using V0H;
 using x0G;
 using y0m;
-using RUk;
 using VnM;
 using AcU;
 using BmV;
@@ -318,7 +317,7 @@ namespace pqj
 		/// </summary>
 		private void RefreshFromSettings()
 		{
-			lUN lUN = lUN.kTWc(new Callback<bool>(this.SetUpdating), this.updating);
+			Disposables.DisposableAction lUN = Disposables.DisposableAction.Guard(new Callback<bool>(this.SetUpdating), this.updating);
 			try
 			{
 				bool custom = this.iconSettings.Custom;

@@ -1,7 +1,6 @@
 using System;
 using Quaratia.Platform;
 using I2Z;
-using RUk;
 using vxqL = global::Geometry.Vector2D;
 
 namespace pvQ
@@ -47,7 +46,7 @@ namespace pvQ
     {
       var oldLocation = Location;
       Location = location;
-      return new lUN(() => { Location = oldLocation; }, null);
+      return new Disposables.DisposableAction(() => { Location = oldLocation; }, null);
     }
   }
 }

@@ -357,7 +357,7 @@ public partial class Dop
         {
             cvWj()?.Reset();
 
-            using (RUk.lUN suspension = RUk.lUN.kTWc(new ugr.Callback<bool>(EvW2), NvBH))
+            using (Disposables.DisposableAction suspension = Disposables.DisposableAction.Guard(new ugr.Callback<bool>(EvW2), NvBH))
             {
                 mvsL();
 

@@ -24,7 +24,7 @@ namespace qoX
 				return null;
 			}
 			entryList = new System.Collections.Generic.List<MelsaVan.Packages.PackageException>();
-			return new RUk.lUN(() => EndCollecting(throwErrors), null);
+			return new Disposables.DisposableAction(() => EndCollecting(throwErrors), null);
 		}
 
 		/// <summary>
@@ -223,10 +223,10 @@ namespace qoX
 			return ids;
 		}
 
-		private RUk.lUN e0dc()
+		private Disposables.DisposableAction e0dc()
 		{
 			keptPackageIds = GetKeptPackageIds();
-			return new RUk.lUN(() => keptPackageIds = null, null);
+			return new Disposables.DisposableAction(() => keptPackageIds = null, null);
 		}
 
 		/// <summary>

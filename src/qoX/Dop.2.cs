@@ -98,7 +98,7 @@ public partial class Dop : global::pxsa.ixsu, global::System.IDisposable
 			// saving instead.
 			if (!isTeamProject)
 			{
-				using (global::RUk.lUN unitOfWork = e0dc())
+				using (global::Disposables.DisposableAction unitOfWork = e0dc())
 				{
 					SaveDocumentSettings();
 					g09R().Save(new global::System.Func<string, bool>(j0dN));
@@ -134,7 +134,7 @@ public partial class Dop : global::pxsa.ixsu, global::System.IDisposable
 		try
 		{
 			global::System.Threading.Monitor.Enter(syncRoot, ref lockTaken);
-			using (global::RUk.lUN unitOfWork = e0dc())
+			using (global::Disposables.DisposableAction unitOfWork = e0dc())
 			{
 				g09R().MseO(fileName, option, new global::System.Func<string, bool>(j0dN));
 			}

@@ -83,7 +83,7 @@ namespace qoX
                     {
                         // The client lock is held across connect, save and commit so the steps run
                         // under one lock.
-                        using (RUk.lUN x = cvWj().CreateProgressTask())
+                        using (Disposables.DisposableAction x = cvWj().CreateProgressTask())
                         {
                             cvWj().Connect(ivWS(), login, shortcut);
                             hvBP.RaiseThirdEvent(EventArgs.Empty);
@@ -156,7 +156,7 @@ namespace qoX
                     }
 
                     AwX.Lwp client = new AwX.Lwp();
-                    using (RUk.lUN remoteLock = client.CreateProgressTask())
+                    using (Disposables.DisposableAction remoteLock = client.CreateProgressTask())
                     {
                         client.Connect(tempDoc, login, shortcut);
                     }

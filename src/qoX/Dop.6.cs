@@ -25,7 +25,6 @@ using oP8;
 using pxsa;
 using qBP;
 using Qoi;
-using RUk;
 using VJc;
 using cmL = global::Quaratia.Platform.ObjectPersistence;
 using VV5;
@@ -192,7 +191,7 @@ namespace qoX
 				return ((NF9)state).GetTopLevelIds();
 			}
 
-			public lUN evme()
+			public Disposables.DisposableAction evme()
 			{
 				aov state = new aov();
 				state.jdo = this;
@@ -200,7 +199,7 @@ namespace qoX
 				// deferred instead of writing.
 				this.yvBS = true;
 				state.transaction = this.ivWS().ATgq();
-				return new lUN(new Ogg(state.jdp), null);
+				return new Disposables.DisposableAction(new Ogg(state.jdp), null);
 			}
 
 			public void Wvmc(bool runFromOriginalDocument = true)

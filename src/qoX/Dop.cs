@@ -16,7 +16,6 @@ using global::Events;
 using AppRuntime;
 using pxsa;
 using Qoi;
-using RUk;
 using rVz;
 using S2p;
 using System;
@@ -354,12 +353,12 @@ namespace qoX
     /// Only one reader is handed out at a time; later calls return null until it is disposed, which
     /// clears readerCreated and sends any held-back refresh (v09W).
     /// </summary>
-    public lUN Y0ds()
+    public Disposables.DisposableAction Y0ds()
     {
       if (this.readerCreated)
-        return (lUN) null;
+        return (Disposables.DisposableAction) null;
       this.readerCreated = true;
-      return new lUN(new Ogg(this.v09W), (object) null);
+      return new Disposables.DisposableAction(new Ogg(this.v09W), (IDisposable) null);
     }
 
     /// <summary>

@@ -344,7 +344,7 @@ namespace qxug {
             // Outlines are built at the stroke width plus xW40 before any width changes below.
             var outlines = rxAc.PathData.FromCurves(segments, qW4W.Width + xW40, rW4m);
             var width = qW4W.Width;
-            using (RUk.lUN.kTWc(new ugr.Callback<bool>(value => graphics.rCyS(value)), graphics.sCyU())) {
+            using (Disposables.DisposableAction.Guard(new ugr.Callback<bool>(value => graphics.rCyS(value)), graphics.sCyU())) {
                 if (outlines.Any()) {
                     graphics.hCyh(qW4W, outlines);
                 }

@@ -198,7 +198,7 @@ namespace sxLR
 
 		protected virtual void OnDpiChanged(float dpiRatio)
 		{
-			using RUk.lUN scope = RUk.lUN.kTWc(SetHandlingDpiChange, handlingDpiChange);
+			using Disposables.DisposableAction scope = Disposables.DisposableAction.Guard(SetHandlingDpiChange, handlingDpiChange);
 			var oldSize = Size;
 			var minSize = MinimumSize;
 			var maxSize = MaximumSize;
@@ -442,7 +442,7 @@ namespace sxLR
 		private IDisposable BeginSettingBounds()
 		{
 			settingBounds = true;
-			return new RUk.lUN(new Lg5.Ogg(EndSettingBounds), null);
+			return new Disposables.DisposableAction(new Lg5.Ogg(EndSettingBounds), null);
 		}
 
 		public gxqi.Qxqy Rect

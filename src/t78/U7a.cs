@@ -20,7 +20,6 @@ using uvO;
 using Tto;
 using VnI;
 using QxQ9;
-using RUk;
 using Wgh;
 using nxAg;
 
@@ -233,7 +232,7 @@ namespace t78
 		/// </summary>
 		public void FpC(NxQk fill)
 		{
-			lUN scope = lUN.kTWc(SetSuppressed, WXK);
+			Disposables.DisposableAction scope = Disposables.DisposableAction.Guard(SetSuppressed, WXK);
 			try
 			{
 				// Both solid kinds select mode index 0 and copy only the color; fills that match
@@ -672,7 +671,7 @@ namespace t78
 		/// </summary>
 		internal void ips(NxQk fill)
 		{
-			lUN scope = lUN.kTWc(SetSuppressedForStops, WXK);
+			Disposables.DisposableAction scope = Disposables.DisposableAction.Guard(SetSuppressedForStops, WXK);
 			try
 			{
 				stopEditor.Stops = ((LxQh.JxQc)fill).DmA4();

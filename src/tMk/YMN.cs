@@ -108,7 +108,7 @@ namespace tMk
 		internal System.IDisposable Vyv9(bool getFocus = true)
 		{
 			gyvd();
-			return new RUk.lUN(new Lg5.Ogg(delegate { ECUl(getFocus); }), Client.OR8(true));
+			return new Disposables.DisposableAction(new Lg5.Ogg(delegate { ECUl(getFocus); }), Client.OR8(true));
 		}
 
 		public virtual bool SCUa()

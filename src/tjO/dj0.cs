@@ -197,7 +197,7 @@ namespace tjO
         {
             // Each Selected assignment below raises OnCheckBoxSelectedChanged. The scope sets
             // suppressUpdates for the loop so that the layout update runs once, after it.
-            using (RUk.lUN.kTWc(new ugr.Callback<bool>(SetSuppressUpdates), false))
+            using (Disposables.DisposableAction.Guard(new ugr.Callback<bool>(SetSuppressUpdates), false))
             {
                 foreach (List<HAk.ToolbarItem> states in stateModel.AllGroups)
                 {

@@ -1476,7 +1476,7 @@ namespace txLv
 			multithread.Enter();
 			// Disposing the returned object leaves the lock and then releases the interface, in
 			// that order.
-			return new RUk.lUN(new Lg5.Ogg(() =>
+			return new Disposables.DisposableAction(new Lg5.Ogg(() =>
 			{
 				multithread.Leave();
 				multithread.Dispose();
@@ -1497,7 +1497,7 @@ namespace txLv
 			target.BeginDraw();
 
 			// Return.
-			return new RUk.lUN(new Lg5.Ogg(target.EndDraw), null);
+			return new Disposables.DisposableAction(new Lg5.Ogg(target.EndDraw), null);
 		}
 
 		/// <summary>
@@ -1513,7 +1513,7 @@ namespace txLv
 			SharpDX.Direct2D1.DrawingStateBlock block = new SharpDX.Direct2D1.DrawingStateBlock(OxLM.RxLi.TBJr().vIIS());
 			target.SaveDrawingState(block);
 			// Return.
-			return new RUk.lUN(new Lg5.Ogg(() =>
+			return new Disposables.DisposableAction(new Lg5.Ogg(() =>
 			{
 				// Disposing restores the state saved at the start, undoing any transform or clip
 				// changes made in between.

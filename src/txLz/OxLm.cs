@@ -436,7 +436,7 @@ namespace txLz
 				// Returns a handle that disposes the scaled frame; for a WIC bitmap it returns
 				// null, which a using statement accepts, and the bitmap stays owned by this
 				// instance.
-				return new RUk.lUN(new Lg5.Ogg(() => scaledFrame.Dispose()), null);
+				return new Disposables.DisposableAction(new Lg5.Ogg(() => scaledFrame.Dispose()), null);
 			}
 			frame = this.GetWicBitmap();
 			scale = 1.0;

@@ -394,7 +394,7 @@ namespace uTC
         {
             // While the returned object is alive, switching documents does not reload the model;
             // disposing it restores the previous flag value.
-            return RUk.lUN.kTWc(new ugr.Callback<bool>(SetSuppressReload), suppressReload);
+            return Disposables.DisposableAction.Guard(new ugr.Callback<bool>(SetSuppressReload), suppressReload);
         }
 
         [SpecialName]

@@ -77,7 +77,7 @@ namespace uqr
                 CreatePendingInstruction();
             // The isUpdating guard makes edits raised while a change runs return early, so the
             // editor's own echo of a change does not record a second change into the instruction.
-            RUk.lUN suspender = RUk.lUN.kTWc(SetUpdatingFromChange, isUpdating);
+            Disposables.DisposableAction suspender = Disposables.DisposableAction.Guard(SetUpdatingFromChange, isUpdating);
             try
             {
                 change();
@@ -133,7 +133,7 @@ namespace uqr
         {
             using (BeginUpdateScope(true))
             {
-                using (RUk.lUN suspender = RUk.lUN.kTWc(SetUpdatingFromPage, false))
+                using (Disposables.DisposableAction suspender = Disposables.DisposableAction.Guard(SetUpdatingFromPage, false))
                 {
                     // The handler is detached from the previous page before the field is replaced;
                     // otherwise the old page would keep pushing its style into this panel.
@@ -322,7 +322,7 @@ namespace uqr
             // editor, avoiding a feedback loop; the toolbar is refreshed in every case.
             if (!isUpdating)
             {
-                using (RUk.lUN suspender = RUk.lUN.kTWc(SetUpdatingFromStyle, isUpdating))
+                using (Disposables.DisposableAction suspender = Disposables.DisposableAction.Guard(SetUpdatingFromStyle, isUpdating))
                 {
                     Style.TmWA<Rxx1.cxx5>(GetPageStyle(), true);
                 }

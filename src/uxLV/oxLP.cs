@@ -621,7 +621,7 @@ namespace uxLV
         private IDisposable BeginPaint()
         {
             _painting = true;
-            return new RUk.lUN(new Lg5.Ogg(EndPaint), null);
+            return new Disposables.DisposableAction(new Lg5.Ogg(EndPaint), null);
         }
 
         /// <summary>

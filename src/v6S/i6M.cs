@@ -230,7 +230,7 @@ namespace B6W
 				// isUpdating stays set for the whole block, so the Selected assignment and the
 				// container calls below do not echo back into printConfig through
 				// OnPrintAllChanged or OnSelectionChanged.
-				using (RUk.lUN.kTWc(new ugr.Callback<bool>(SetUpdating), isUpdating))
+				using (Disposables.DisposableAction.Guard(new ugr.Callback<bool>(SetUpdating), isUpdating))
 				{
 					// Pages and masters keep separate configs. The choice depends on whether the
 					// container is an Oun.

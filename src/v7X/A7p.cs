@@ -175,7 +175,7 @@ namespace v7X
 			/// </summary>
 			public IDisposable FyoO(bool? a = null)
 			{
-				return RUk.lUN.kTWc(new ugr.Callback<bool>(delegate(bool value)
+				return Disposables.DisposableAction.Guard(new ugr.Callback<bool>(delegate(bool value)
 				{
 					Hyo9(value);
 					pendingLayout = Tyod() ? a : null;
@@ -746,7 +746,7 @@ namespace v7X
 
 		public IDisposable Xtwu()
 		{
-			return RUk.lUN.kTWc(new ugr.Callback<bool>(SetUpdating), updating);
+			return Disposables.DisposableAction.Guard(new ugr.Callback<bool>(SetUpdating), updating);
 		}
 
 		private i7i.ToolButton GetPressedTab()

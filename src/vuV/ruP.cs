@@ -68,7 +68,7 @@ namespace vuV
             // null, so the view is given null.
             yFn.SFf selected = (this.Client.cCAx() is global::Quaratia.Diagram.Interface.PanelState) ? null : this.Client.cCAx() as yFn.SFf;
             this.UtZl().Target = selected == null ? null : selected.jCaS();
-            using (RUk.lUN.kTWc(new ugr.Callback<bool>(this.SetSuspended), false))
+            using (Disposables.DisposableAction.Guard(new ugr.Callback<bool>(this.SetSuspended), false))
             {
                 // This reads the selection's qCEh() result, not the selection itself, so
                 // currentItem can differ from selected.

@@ -14,7 +14,6 @@ namespace vyt
     using Htz;
     using VnM;
     using V0H;
-    using RUk;
     using Wgh;
     using eH7 = global::Quaratia.Platform.CollapsibleHeaderPanel;
     using hxuX;
@@ -282,7 +281,7 @@ namespace vyt
         public System.IDisposable VM8Z()
         {
             // SetSyncing is the setter handed over, and the current flag value goes with it.
-            return RUk.lUN.kTWc(new ugr.Callback<bool>(this.SetSyncing), this.isSyncing);
+            return Disposables.DisposableAction.Guard(new ugr.Callback<bool>(this.SetSyncing), this.isSyncing);
         }
         
         private void OnShowEasingChanged(object sender, evs e)

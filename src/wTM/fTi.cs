@@ -270,7 +270,7 @@ public partial class fTi : aT1.wTg<uTC.ETT>
 
         // The kTWc scope wraps the construction of the panel, which runs with
         // ActionControl.IsRefreshing set.
-        using (RUk.lUN.kTWc((bool val) => Quaratia.UserInterface.Diagram.ActionControl.IsRefreshing = val, Quaratia.UserInterface.Diagram.ActionControl.IsRefreshing))
+        using (Disposables.DisposableAction.Guard((bool val) => Quaratia.UserInterface.Diagram.ActionControl.IsRefreshing = val, Quaratia.UserInterface.Diagram.ActionControl.IsRefreshing))
         {
             this.CreateEditor();
         }

@@ -192,7 +192,7 @@ namespace wqc
             // control events raised by the change (such as setting wrapBox.Value or clearing a
             // box's Text) do not start a nested edit, and a style-changed refresh cannot overwrite
             // the controls mid-edit.
-            using (RUk.lUN scope = RUk.lUN.kTWc(SetUpdatingWhileApplying, isUpdating))
+            using (Disposables.DisposableAction scope = Disposables.DisposableAction.Guard(SetUpdatingWhileApplying, isUpdating))
             {
                 change();
                 List<dxd7.PropertyValue> style = styleChain.GetEdit<Wxxr.ExxI>((nxxY.StyleStack<Wxxr.ExxI>)Repeater.RepeaterChain);
@@ -274,7 +274,7 @@ namespace wqc
         {
             // The picker is seeded while isUpdating is true, so any change event it raises from
             // being seeded is ignored rather than recorded as an edit.
-            using (RUk.lUN scope = RUk.lUN.kTWc(SetUpdatingWhileBorderRefresh, isUpdating))
+            using (Disposables.DisposableAction scope = Disposables.DisposableAction.Guard(SetUpdatingWhileBorderRefresh, isUpdating))
             {
                 borderColorPicker.ApplyValue(Repeater.RepeaterChain.BorderFillProperty());
             }
@@ -594,7 +594,7 @@ namespace wqc
 
         private void OnBackColorOpening(object sender, EventArgs e)
         {
-            using (RUk.lUN scope = RUk.lUN.kTWc(SetUpdatingWhileBackColorRefresh, isUpdating))
+            using (Disposables.DisposableAction scope = Disposables.DisposableAction.Guard(SetUpdatingWhileBackColorRefresh, isUpdating))
             {
                 backColorPicker.ApplyValue(Repeater.RepeaterChain.ItemBackColorProperty());
             }
@@ -621,7 +621,7 @@ namespace wqc
 
         private void OnAltColorOpening(object sender, EventArgs e)
         {
-            using (RUk.lUN scope = RUk.lUN.kTWc(SetUpdatingWhileAltColorRefresh, isUpdating))
+            using (Disposables.DisposableAction scope = Disposables.DisposableAction.Guard(SetUpdatingWhileAltColorRefresh, isUpdating))
             {
                 altColorPicker.ApplyValue(Repeater.RepeaterChain.ItemAltColorProperty());
             }
@@ -820,7 +820,7 @@ namespace wqc
                 return;
             }
 
-            using (RUk.lUN scope = RUk.lUN.kTWc(SetUpdatingWhileRefreshing, isUpdating))
+            using (Disposables.DisposableAction scope = Disposables.DisposableAction.Guard(SetUpdatingWhileRefreshing, isUpdating))
             {
                 borderColorPicker.Fill = Repeater.BorderColor;
                 borderWidthBox.Value = Repeater.BorderWidth;

@@ -41,7 +41,7 @@ namespace wxsG
         /// Makes edits apply to every adaptive view until the returned scope is disposed, which
         /// restores the previous override (build A's DOD9.GOD3(true)).
         /// </summary>
-        public IDisposable ImTj() => RUk.lUN.HTWS<bool?>(value => editAllAdaptiveOverride = value, editAllAdaptiveOverride, true);
+        public IDisposable ImTj() => Disposables.DisposableAction.Swap<bool?>(value => editAllAdaptiveOverride = value, editAllAdaptiveOverride, true);
 
         /// <summary>Runs before OnLoadComplete once the document and its packages are read.</summary>
         public virtual void PreLoadComplete()

@@ -458,7 +458,7 @@ namespace yFn
                 return null;
             }
             wxsG.ixs8 document = uCEn();
-            return RUk.lUN.HTWS<Jm8.Pma>(document.sm0X, document.Im0p(), view);
+            return Disposables.DisposableAction.Swap<Jm8.Pma>(document.sm0X, document.Im0p(), view);
         }
 
         /// <summary>The interaction events a page, master or panel state can handle.</summary>

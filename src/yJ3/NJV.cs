@@ -71,7 +71,7 @@ namespace yJ3
 			}
 		}
 
-		public void MTAN(BUW.DUD context)
+		public void MTAN(global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest context)
 		{
 			foreach (var column in GetColumns())
 			{

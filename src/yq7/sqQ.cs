@@ -552,7 +552,7 @@ namespace yq7
 		/// </summary>
 		public void ttWA(string name, Y2a.I2u value)
 		{
-			using (RUk.lUN.kTWc(new ugr.Callback<bool>(SetApplying), _isApplying))
+			using (Disposables.DisposableAction.Guard(new ugr.Callback<bool>(SetApplying), _isApplying))
 			{
 				Guid fieldId = FieldSet.Cml3(name);
 				Y2a.I2u current;

@@ -16,7 +16,7 @@ namespace Quaratia.Tests
         public void ACaseInAnItemActsOnTheOuterInstanceAndComesBackToItsItem()
         {
             var caption = new OverridableValue<string>("master");
-            caption.Apply(new BUW.DUD(OverridableAction.Override, 3));
+            caption.Apply(new global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest(OverridableAction.Override, 3));
             using (KeyScope.Enter("instance"))
             {
                 caption.Value = "outer";

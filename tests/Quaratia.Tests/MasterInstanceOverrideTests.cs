@@ -16,7 +16,7 @@ namespace Quaratia.Tests
         public void EachInstanceKeepsItsOwnValueUntilTheOverrideIsTurnedOff()
         {
             var text = new OverridableValue<string>("master");
-            text.Apply(new BUW.DUD(OverridableAction.Override, 1));
+            text.Apply(new global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest(OverridableAction.Override, 1));
             using (KeyScope.Enter("instance A"))
             {
                 Assert.Equal("master", text.Value);
@@ -27,13 +27,13 @@ namespace Quaratia.Tests
                 text.Value = "B";
             }
 
-            text.Apply(new BUW.DUD(OverridableAction.Override, 2));
+            text.Apply(new global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest(OverridableAction.Override, 2));
             using (KeyScope.Enter("instance A"))
             {
                 Assert.Equal("master", text.Value);
                 text.Value = "preview";
             }
-            text.Apply(new BUW.DUD(OverridableAction.Disable, 2));
+            text.Apply(new global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest(OverridableAction.Disable, 2));
             using (KeyScope.Enter("instance A"))
             {
                 Assert.Equal("A", text.Value);
@@ -43,7 +43,7 @@ namespace Quaratia.Tests
                 Assert.Equal("B", text.Value);
             }
 
-            text.Apply(new BUW.DUD(OverridableAction.Disable, 1));
+            text.Apply(new global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest(OverridableAction.Disable, 1));
             Assert.False(text.Overridden);
             using (KeyScope.Enter("instance A"))
             {

@@ -17,7 +17,7 @@ namespace Quaratia.Tests
         {
             var text = new OverridableValue<string>("template");
             var selected = new OverridableValue<bool>(false, false);
-            var items = new BUW.DUD(OverridableAction.Override, 5);
+            var items = new global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest(OverridableAction.Override, 5);
             text.Apply(items);
             selected.Apply(items);
             using (KeyScope.Enter("item 1"))
@@ -30,7 +30,7 @@ namespace Quaratia.Tests
                 text.Value = "row 2";
             }
 
-            var reset = new BUW.DUD(OverridableAction.Reset, 5);
+            var reset = new global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest(OverridableAction.Reset, 5);
             text.Apply(reset);
             selected.Apply(reset);
             using (KeyScope.Enter("item 1"))
@@ -42,7 +42,7 @@ namespace Quaratia.Tests
                 Assert.Equal("template", text.Value);
             }
 
-            selected.Apply(new BUW.DUD(OverridableAction.HardReset, 5));
+            selected.Apply(new global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest(OverridableAction.HardReset, 5));
             using (KeyScope.Enter("item 1"))
             {
                 Assert.False(selected.Value);

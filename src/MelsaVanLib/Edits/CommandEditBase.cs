@@ -4,7 +4,6 @@ using fcl;
 using gcD;
 using gzw;
 using global::Events;
-using RUk;
 using rVz;
 using ugr;
 using YJv;
@@ -360,7 +359,7 @@ namespace MelsaVanLib.Edits
     {
       // The returned scope is built from a setter for the static flag and its current value; the
       // flag is shared by all edits.
-      return lUN.kTWc(new Callback<bool>(value => combineEnabled = value), combineEnabled);
+      return Disposables.DisposableAction.Guard(new Callback<bool>(value => combineEnabled = value), combineEnabled);
     }
 
     /// <summary>

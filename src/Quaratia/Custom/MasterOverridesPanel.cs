@@ -134,7 +134,7 @@ namespace Quaratia.Custom
             // While the view selector and override rows are rebuilt, _isUpdating is held so that
             // filling and selecting in the view selector does not raise ViewSelectorChanged and
             // push an edit; the earlier flag value is passed along with the setter.
-            using (RUk.lUN.kTWc(new ugr.Callback<bool>(SetUpdating), _isUpdating))
+            using (Disposables.DisposableAction.Guard(new ugr.Callback<bool>(SetUpdating), _isUpdating))
             using (BeginUpdateScope(true))
             {
                 // The order is significant: the id chain, selector items, layout children and key

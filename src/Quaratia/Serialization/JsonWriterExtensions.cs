@@ -1,6 +1,6 @@
 using System;
 using Newtonsoft.Json;
-using Disposable = global::RUk.lUN;
+using Disposable = global::Disposables.DisposableAction;
 
 namespace Quaratia.Serialization
 {

@@ -73,7 +73,7 @@ namespace Quaratia.DocumentModel.Interaction
 				{
 					foreach (var diagramObject in repeater.DiagramObjects)
 					{
-						diagramObject.UpdateOverrides(new BUW.DUD(OverridableAction.HardReset, i1V5, false, true));
+						diagramObject.UpdateOverrides(new global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest(OverridableAction.HardReset, i1V5, false, true));
 					}
 					repeater.ClearEvalCacheAllKeys();
 					// Reference contexts are entered in path order and disposed from the stack in

@@ -17,7 +17,7 @@ using DiagramObjectPath = global::CF6.oFZ;
 // (still build A's COnD.eOn7). Joined since: RefreshDiagramObjects -> T1g2, GetKeyDOP -> ExtendTrap,
 // PushUnresolvedItemContext -> K1co (steps out of the current item's scope), the page's interaction
 // map (GetPageObject/IInteractionMapOwner) -> PageFragment.jCaS, the page load (RaisePageLoad,
-// PageLoadEventArgs) -> the diagram's override step kTz5 with BUW.DUD,
+// PageLoadEventArgs) -> the diagram's override step kTz5 with Quaratia.PluggableStatefulAPI.Events.OverrideRequest,
 // GetDataSetInstancePath -> GetActualPath, IsSharedRepeater -> IsActiveEvaluator,
 // PushRepeaterDataSetItemCorrelation -> EnterContext, PopRepeaterContext -> RestoreState,
 // GetRepeaterForPath -> ToRepeater, GetRepeaterItemIndices -> n1VH, GetReferenceDOPForData -> TrimTrap,
@@ -479,7 +479,7 @@ namespace Quaratia.DocumentModel.Interaction
 			// The page fragment is updated and the page load raised before objects are refreshed,
 			// so the refresh and state update work on the new view.
 			this.TopDiagram.Update(Qwt.awv.Normal(this.L1Ir, false, true, true, true));
-			this.TopDiagram.kTz5(new BUW.DUD(OverridableAction.Reset, this.i1V5, false, true));
+			this.TopDiagram.kTz5(new global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest(OverridableAction.Reset, this.i1V5, false, true));
 			using (IDisposable stopWatch = DebuggingHelper.TimeIt(string.Empty))
 			{
 				// The readable RefreshDiagramObjects(null, false) is the evaluator's setup step T1g2

@@ -168,7 +168,7 @@ public class IxTarget : Element
     /// </summary>
     public IDisposable SuspendUpdates()
     {
-      return RUk.lUN.kTWc(this.SetUpdateSuspended, this.TargetUpdatedSuspended);
+      return Disposables.DisposableAction.Guard(this.SetUpdateSuspended, this.TargetUpdatedSuspended);
     }
 
     private string PageHyperlinkDisplay()

@@ -43,7 +43,7 @@ namespace Quaratia.DocumentModel.Objects
             Rect hovRect = new Rect(rect.X + rect.Width - RenderUtilities.GetArrowSize() - 1 - border.Width,
                 rect.Y + border.Width, RenderUtilities.GetArrowSize(), rect.Height - 2 * border.Height);
 
-            using (RUk.lUN.kTWc(val => _g.rCyS(val), _g.sCyU()))
+            using (Disposables.DisposableAction.Guard(val => _g.rCyS(val), _g.sCyU()))
             {
                 RenderUtilities.DrawArrow(_g, hovRect, Platform.Direction.Down, false);
             }

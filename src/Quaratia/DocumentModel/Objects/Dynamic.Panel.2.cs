@@ -108,13 +108,13 @@ namespace Quaratia.DocumentModel.Objects
             return SxqS.SxqM.YWyU(inflated, shape.Rotation);
         }
 
-        public override void UpdateOverrides(BUW.DUD update)
+        public override void UpdateOverrides(global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest update)
         {
             m_fitToContent.fTWE(update, null);
             m_currentPanelIndex.fTWE(update, null);
             m_currentPanelOpacity.fTWE(update, null);
 
-            if (update.aTWB)
+            if (update.Propagate)
             {
                 foreach (var state in PanelStates)
                 {

@@ -330,7 +330,7 @@ namespace Quaratia.DocumentModel.Objects
             // No clip is applied for a zero, negative or NaN radius. The NaN case is why the
             // comparison is negated rather than written as <= 0.
             if (!(cornerRadius > 0d))
-                return new RUk.lUN(() => { }, null);
+                return new Disposables.DisposableAction(() => { }, null);
 
             // Clip state is saved and restored only in high-resolution mode. Otherwise the
             // returned scope does nothing, and the clip stays in place after it is disposed.
@@ -346,9 +346,9 @@ namespace Quaratia.DocumentModel.Objects
             gfx.UCx7(geometry, Quaratia.Platform.Drawing.CombineMode.Replace);
 
             if (saveState)
-                return new RUk.lUN(() => gfx.kCyG(beforeClip), null);
+                return new Disposables.DisposableAction(() => gfx.kCyG(beforeClip), null);
 
-            return new RUk.lUN(() => { }, null);
+            return new Disposables.DisposableAction(() => { }, null);
         }
 
         public bool CanUseImage(IxxO.hxx0 sketchStyle, bool preview = false)

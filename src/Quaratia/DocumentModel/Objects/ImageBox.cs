@@ -386,7 +386,7 @@ namespace Quaratia.DocumentModel.Objects
             var previousFilterOverride = ImageFilter;
             ImageFilter = filter;
 
-            return new RUk.lUN(() => ImageFilter = previousFilterOverride, null);
+            return new Disposables.DisposableAction(() => ImageFilter = previousFilterOverride, null);
         }
 
         public static HxxX.lxxp CreateImageStyle(IEnumerable<dxd7.PropertyValue> states, object styleName, object owner, bool removeBorder = false)

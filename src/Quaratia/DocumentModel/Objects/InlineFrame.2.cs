@@ -22,7 +22,7 @@ namespace Quaratia.DocumentModel.Objects
 			using (var clip = exQj.dxQC.wm69(gfx, bounds, Quaratia.Platform.Drawing.CombineMode.Intersect, default(global::Geometry.Vector2D)))
 			{
 
-				using (RUk.lUN.kTWc(value => gfx.rCyS(value), gfx.sCyU()))
+				using (Disposables.DisposableAction.Guard(value => gfx.rCyS(value), gfx.sCyU()))
 				{
 					gfx.tCym(new bxAi.MxAy(nxAg.NxAU.Lmoe()), bounds);
 				}
@@ -182,7 +182,7 @@ namespace Quaratia.DocumentModel.Objects
 					}
 				}
 
-				using (RUk.lUN.kTWc(value => gfx.rCyS(value), gfx.sCyU()))
+				using (Disposables.DisposableAction.Guard(value => gfx.rCyS(value), gfx.sCyU()))
 				{
 					if (this.ShowBorder)
 					{

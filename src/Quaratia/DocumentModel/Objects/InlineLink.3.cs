@@ -68,7 +68,7 @@ namespace Quaratia.DocumentModel.Objects
 				// The panel syncs its style into the attributed string with IsSyncingStyle held
 				// true, and the flag is restored before the base change runs.
 				panel.BeginStyleChange();
-				using (RUk.lUN.kTWc(setTemp => panel.IsSyncingStyle = setTemp, panel.IsSyncingStyle))
+				using (Disposables.DisposableAction.Guard(setTemp => panel.IsSyncingStyle = setTemp, panel.IsSyncingStyle))
 				{
 					panel.SyncStyleToAttrString(true);
 				}

@@ -179,7 +179,7 @@ namespace Quaratia.DocumentModel.Objects
 		{
 			// AddChildChain keeps its current value only while the owner's SetStateStyle runs and
 			// is restored on dispose; the owner may call back into BeginChangesInternal.
-			using (RUk.lUN.kTWc(setTemp => { AddChildChain = setTemp; }, AddChildChain))
+			using (Disposables.DisposableAction.Guard(setTemp => { AddChildChain = setTemp; }, AddChildChain))
 				ContainingObject.SetStateStyle(state, forSelection, justAdd);
 		}
 	}

@@ -41,7 +41,7 @@ namespace Quaratia.DocumentModel.Objects
                 {
                     // Clipping is switched on only inside this block, then the earlier enabled
                     // state is restored.
-                    using (RUk.lUN.kTWc(val => gfx.SetClipEnabled(val), gfx.IsClipEnabled()))
+                    using (Disposables.DisposableAction.Guard(val => gfx.SetClipEnabled(val), gfx.IsClipEnabled()))
                     {
                         SetClipToRect(gfx, tri);
                     }

@@ -591,8 +591,8 @@ namespace Quaratia.DocumentModel.Objects {
 		return flag;
 	}
 
-	public override void UpdateOverrides(BUW.DUD a) {
-		int key = a.JTWm;
+	public override void UpdateOverrides(global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest a) {
+		int key = a.Id;
 
 		// The counter for each key is reference-counted. An Override or Enable only passes through
 		// when the count goes from 0 to 1; later calls just raise the count and return early.
@@ -607,11 +607,11 @@ namespace Quaratia.DocumentModel.Objects {
 				return;
 		}
 
-		// When eTWW is set, a Disable resets the count and always passes through. Otherwise it
+		// When IsForced is set, a Disable resets the count and always passes through. Otherwise it
 		// decrements and passes through only when the count reaches 0 or below. For example, two
 		// Enables followed by one Disable leave a count of 1, and the call returns early.
 		if (a.Disable) {
-			if (a.eTWW) {
+			if (a.IsForced) {
 				this.updateCounters[key] = 0;
 			} else {
 				if (!this.updateCounters.ContainsKey(key))

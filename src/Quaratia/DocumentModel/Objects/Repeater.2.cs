@@ -337,7 +337,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 // Per-item state is reset before the pass so that values left by a previous item
                 // evaluation do not leak into the first item's measurement.
-                UpdateOverrides(new BUW.DUD(OverridableAction.HardReset, RootKey, false, true));
+                UpdateOverrides(new global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest(OverridableAction.HardReset, RootKey, false, true));
 
                 if (ShouldCache)
                     _cachedKeys.Add(CurrentKey);
@@ -403,7 +403,7 @@ namespace Quaratia.DocumentModel.Objects
                                 // for the pass.
                                 hasUnknown = hasUnknown || evaluator.t1Vk;
 
-                                UpdateOverrides(new BUW.DUD(OverridableAction.HardReset, RootKey, false, true));
+                                UpdateOverrides(new global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest(OverridableAction.HardReset, RootKey, false, true));
 
                                 Rect evaluated = EvaluateObjectBounds(true, true, false, false, false);
                                 // Unless FitToContent is on, each item's invalidation area is at

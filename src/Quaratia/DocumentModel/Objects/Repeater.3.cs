@@ -79,7 +79,7 @@ namespace Quaratia.DocumentModel.Objects
             Vmsi().GetRepeaterIndex().AddNested(AdaptiveViewUtils.GetReference(this));
         }
 
-        public override void UpdateOverrides(BUW.DUD echo)
+        public override void UpdateOverrides(global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest echo)
         {
             // An override chain for a key gets a fresh head element, so per-item style changes
             // land there and not in the persisted repeater style.
@@ -88,11 +88,11 @@ namespace Quaratia.DocumentModel.Objects
             // On reset the override head is refilled from the flattened adaptive chain, so per-key
             // overrides start again from the current view's styles.
             if (echo.Reset)
-                _repeaterChain.dTWG(echo.JTWm, chain => chain.Head.smWr(AdaptiveRepeaterChain.SelectProps(AugmentedElement.amRk), true, true));
+                _repeaterChain.dTWG(echo.Id, chain => chain.Head.smWr(AdaptiveRepeaterChain.SelectProps(AugmentedElement.amRk), true, true));
 
             Data.OnFullReevaluated(echo);
 
-            if (echo.aTWB)
+            if (echo.Propagate)
                 BaseDiagram.kTz5(echo);
 
             base.UpdateOverrides(echo);
@@ -310,7 +310,7 @@ namespace Quaratia.DocumentModel.Objects
             }
             else if (!BaseDiagram.t0wr() || context.IsExporting() || context.IsGeneratingThumbnail())
             {
-                UpdateOverrides(new BUW.DUD(OverridableAction.HardReset, RootKey, false, true));
+                UpdateOverrides(new global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest(OverridableAction.HardReset, RootKey, false, true));
                 CalculateItemRects(true, null, false);
 
                 bool fillBackground = !RepeaterBackColor.IsTransparent;
@@ -380,7 +380,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             // State is reset without resetting values before each item, so the pushed item key
             // decides what the children show.
-            UpdateOverrides(new BUW.DUD(OverridableAction.Reset, RootKey, false, true));
+            UpdateOverrides(new global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest(OverridableAction.Reset, RootKey, false, true));
 
             using (exQj.dxQC.km68(graphics, itemRect.Location + LocationInDiagram, double.NaN, double.NaN))
             using (itemId.HasValue ? PushItemKey(itemId.Value) : null)

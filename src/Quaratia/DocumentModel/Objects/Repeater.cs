@@ -210,13 +210,13 @@ namespace Quaratia.DocumentModel.Objects
             // The global variables and the base diagram must both receive the override for the
             // same root key, and both must get the matching Disable later; otherwise one of them
             // keeps per-item values after the pass.
-            uCEn().GlobalVariableSet.OnFullReevaluated(new BUW.DUD(OverridableAction.Override, rootKey, clear, true));
-            BaseDiagram.kTz5(new BUW.DUD(OverridableAction.Override, rootKey, clear, true));
+            uCEn().GlobalVariableSet.OnFullReevaluated(new global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest(OverridableAction.Override, rootKey, clear, true));
+            BaseDiagram.kTz5(new global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest(OverridableAction.Override, rootKey, clear, true));
 
             return new DisposableAction(delegate
             {
-                uCEn().GlobalVariableSet.OnFullReevaluated(new BUW.DUD(OverridableAction.Disable, rootKey, clear, true));
-                BaseDiagram.kTz5(new BUW.DUD(OverridableAction.Disable, rootKey, clear, true));
+                uCEn().GlobalVariableSet.OnFullReevaluated(new global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest(OverridableAction.Disable, rootKey, clear, true));
+                BaseDiagram.kTz5(new global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest(OverridableAction.Disable, rootKey, clear, true));
             }, null);
         }
 
@@ -232,19 +232,19 @@ namespace Quaratia.DocumentModel.Objects
 
             int rootKey = RootKey;
 
-            uCEn().GlobalVariableSet.OnFullReevaluated(new BUW.DUD(OverridableAction.Enable, rootKey, false, true));
-            BaseDiagram.kTz5(new BUW.DUD(OverridableAction.Enable, rootKey, false, true));
+            uCEn().GlobalVariableSet.OnFullReevaluated(new global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest(OverridableAction.Enable, rootKey, false, true));
+            BaseDiagram.kTz5(new global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest(OverridableAction.Enable, rootKey, false, true));
 
             return new DisposableAction(delegate
             {
-                uCEn().GlobalVariableSet.OnFullReevaluated(new BUW.DUD(OverridableAction.Disable, rootKey, false, true));
-                BaseDiagram.kTz5(new BUW.DUD(OverridableAction.Disable, rootKey, false, true));
+                uCEn().GlobalVariableSet.OnFullReevaluated(new global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest(OverridableAction.Disable, rootKey, false, true));
+                BaseDiagram.kTz5(new global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest(OverridableAction.Disable, rootKey, false, true));
             }, null);
         }
 
         public void ReevaluateChildren()
         {
-            UpdateOverrides(new BUW.DUD(OverridableAction.HardReset, RootKey, false, true));
+            UpdateOverrides(new global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest(OverridableAction.HardReset, RootKey, false, true));
         }
 
         #endregion
@@ -650,7 +650,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             // Item state is reset even when nothing is cached, so interaction results do not stay
             // visible after a data or style change.
-            UpdateOverrides(new BUW.DUD(OverridableAction.Reset, RootKey, false, true));
+            UpdateOverrides(new global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest(OverridableAction.Reset, RootKey, false, true));
 
             if (!_cachedKeys.Any())
                 return;
@@ -659,8 +659,8 @@ namespace Quaratia.DocumentModel.Objects
             // global variables and in the diagram are dropped together with the cached layouts.
             foreach (int stackKey in _keyToRootStackKey.Values)
             {
-                uCEn().GlobalVariableSet.OnFullReevaluated(new BUW.DUD(OverridableAction.Disable, stackKey, true, true));
-                BaseDiagram.kTz5(new BUW.DUD(OverridableAction.Disable, stackKey, true, true));
+                uCEn().GlobalVariableSet.OnFullReevaluated(new global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest(OverridableAction.Disable, stackKey, true, true));
+                BaseDiagram.kTz5(new global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest(OverridableAction.Disable, stackKey, true, true));
             }
 
             _cachedKeys.Clear();

@@ -153,7 +153,7 @@ namespace Quaratia.DocumentModel.Objects
         internal IDisposable WithoutOverrideFormatting()
         {
             var styles = q0sS;
-            return RUk.lUN.kTWc(value => styles.IsResolvingStyle = value, styles.IsResolvingStyle);
+            return Disposables.DisposableAction.Guard(value => styles.IsResolvingStyle = value, styles.IsResolvingStyle);
         }
 
         #region Updates

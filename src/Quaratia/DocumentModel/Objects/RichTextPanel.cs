@@ -99,7 +99,7 @@ namespace Quaratia.DocumentModel.Objects
 
             // ApplyingFont stays set during the sync so that ApplyInlineLinkStyle and RefreshFont
             // return early instead of re-entering the style and link logic.
-            using (RUk.lUN.kTWc(SetApplyingFont, ApplyingFont))
+            using (Disposables.DisposableAction.Guard(SetApplyingFont, ApplyingFont))
             {
                 SyncInlineLinks(false);
                 SyncStyleToAttrString();

@@ -57,7 +57,7 @@ namespace Quaratia.DocumentModel.Objects
             }
             return eVaz.mVap.gV7p<IDisposable>(
                 PreviewRepeaterOverrides(onStates, evaluator),
-                new IDisposable[] { new RUk.lUN(new Lg5.Ogg(evaluator.Finish), null) });
+                new IDisposable[] { new Disposables.DisposableAction(new Lg5.Ogg(evaluator.Finish), null) });
         }
 
         /// <summary>
@@ -151,15 +151,15 @@ namespace Quaratia.DocumentModel.Objects
 
             // Global variables are overridden under this element's own overrideId, so the Disable
             // call in the teardown removes only the values pushed here.
-            uCEn().GlobalVariableSet.OnFullReevaluated(new BUW.DUD(Quaratia.Utils.OverridableAction.Override, overrideId, false, true));
+            uCEn().GlobalVariableSet.OnFullReevaluated(new global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest(Quaratia.Utils.OverridableAction.Override, overrideId, false, true));
             var onStates = LoadSelectedStates();
             IDisposable pathTrap = AVSI.pVSV.mVS1("");
             pan.TVSQ(new KVZ4.bVZ5(Quaratia.Utils.OverridableAction.Override, overrideId, false, true), null);
             // Build C's page keeps no overridable style of its own, so the page trap overrides its
             // diagram's objects and disables them again on dispose (build A: the page's TrapOverrides).
             yFn.SFf trappedPage = ReferredPage;
-            trappedPage.Diagram.kTz5(new BUW.DUD(Quaratia.Utils.OverridableAction.Override, overrideId, true, true));
-            IDisposable pageTrap = new RUk.lUN(() => trappedPage.Diagram.kTz5(new BUW.DUD(Quaratia.Utils.OverridableAction.Disable, overrideId, true, true)));
+            trappedPage.Diagram.kTz5(new global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest(Quaratia.Utils.OverridableAction.Override, overrideId, true, true));
+            IDisposable pageTrap = new Disposables.DisposableAction(() => trappedPage.Diagram.kTz5(new global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest(Quaratia.Utils.OverridableAction.Disable, overrideId, true, true)));
             IEnumerable<IDisposable> repeaterTraps = eVaz.mVap.DVkI<IDisposable>(PushRepeaterOverrides(evaluator, onStates));
             // Evaluates the preview map's load cases against the referred diagram with the
             // overrides in place, so the snapshot shows the page after its load interactions.
@@ -169,11 +169,11 @@ namespace Quaratia.DocumentModel.Objects
             // global variables, and the page and path traps come before pan.
             // previewOverridesActive is cleared before the states are reloaded so they are read
             // without overrides.
-            return new RUk.lUN(new Lg5.Ogg(() =>
+            return new Disposables.DisposableAction(new Lg5.Ogg(() =>
             {
                 evaluator.Finish();
                 eVaz.mVap.VVkz<IDisposable>(repeaterTraps);
-                uCEn().GlobalVariableSet.OnFullReevaluated(new BUW.DUD(Quaratia.Utils.OverridableAction.Disable, overrideId, true, true));
+                uCEn().GlobalVariableSet.OnFullReevaluated(new global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest(Quaratia.Utils.OverridableAction.Disable, overrideId, true, true));
 
                 pageTrap.Dispose();
                 pathTrap.Dispose();

@@ -386,7 +386,7 @@ namespace Quaratia.DocumentModel.Objects
             base.UpdateForPreview();
         }
 
-        public override void UpdateOverrides(BUW.DUD a)
+        public override void UpdateOverrides(global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest a)
         {
             base.UpdateOverrides(a);
             if (a.Disable)
@@ -402,7 +402,7 @@ namespace Quaratia.DocumentModel.Objects
             if (previewRendering)
                 return null;
             previewRendering = true;
-            return new RUk.lUN(new Lg5.Ogg(ExitPreviewRendering), null);
+            return new Disposables.DisposableAction(new Lg5.Ogg(ExitPreviewRendering), null);
         }
 
         private void ExitPreviewRendering()
@@ -459,7 +459,7 @@ namespace Quaratia.DocumentModel.Objects
             var evaluator = (IxEvaluator)evaluatorObject;
             var rdoTraps = new Stack<IDisposable>(
                 eVaz.mVap.Select<ReferenceDiagramObject, IDisposable>(rdoList, rdo => evaluator.u1Vw(rdo, null)));
-            return new RUk.lUN(new Lg5.Ogg(() =>
+            return new Disposables.DisposableAction(new Lg5.Ogg(() =>
             {
                 while (eVaz.mVap.yV7Q<IDisposable>(rdoTraps))
                 {
@@ -474,7 +474,7 @@ namespace Quaratia.DocumentModel.Objects
         static IDisposable RepeaterCacheHelper(object repeaterObject)
         {
             var repeater = (Repeater)repeaterObject;
-            return RUk.lUN.kTWc
+            return Disposables.DisposableAction.Guard
                 (
                     new ugr.Callback<bool>(val => repeater.SaveEvalCache = val),
                     repeater.SaveEvalCache

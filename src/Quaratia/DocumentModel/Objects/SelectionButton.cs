@@ -209,7 +209,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public override void Render(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext ctx)
         {
-            using (RUk.lUN.kTWc(new ugr.Callback<bool>(val => ctx.z0uW().rCyS(val)), ctx.z0uW().sCyU()))
+            using (Disposables.DisposableAction.Guard(new ugr.Callback<bool>(val => ctx.z0uW().rCyS(val)), ctx.z0uW().sCyU()))
             {
                 Ix7j.jx7C graphics = ctx.z0uW();
                 var style = e00q();
@@ -278,7 +278,7 @@ namespace Quaratia.DocumentModel.Objects
             Disabled = disabled;
             bool wasSelected = Selected;
             Selected = selected;
-            return new RUk.lUN(new Lg5.Ogg(() =>
+            return new Disposables.DisposableAction(new Lg5.Ogg(() =>
             {
                 Disabled = wasDisabled;
                 Selected = wasSelected;

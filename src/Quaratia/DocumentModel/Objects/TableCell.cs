@@ -339,7 +339,7 @@ namespace Quaratia.DocumentModel.Objects
             base.UpdateForPreview();
         }
 
-        public override void UpdateOverrides(BUW.DUD a)
+        public override void UpdateOverrides(global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest a)
         {
             base.UpdateOverrides(a);
             if (a.Disable)

@@ -89,7 +89,7 @@ namespace Quaratia.DocumentModel.Objects {
 				// and restored afterwards, so later drawing on the same gfx is unaffected by
 				// whatever DrawPath sets.
 				if(!IsBorderHidden())
-					using(RUk.lUN.kTWc(value => gfx.rCyS(value), gfx.sCyU()))
+					using(Disposables.DisposableAction.Guard(value => gfx.rCyS(value), gfx.sCyU()))
 						DrawPath(gfx, rect);
 			}
 			base.Render(c);

@@ -240,7 +240,7 @@ namespace Quaratia.DocumentModel.Objects
         return;
       }
 
-      using var updatingScope = RUk.lUN.kTWc(SetUpdating, _updating);
+      using var updatingScope = Disposables.DisposableAction.Guard(SetUpdating, _updating);
 
       if (remeasureLines)
       {
@@ -469,7 +469,7 @@ namespace Quaratia.DocumentModel.Objects
       }
     }
 
-    public override void UpdateOverrides(BUW.DUD styleMask)
+    public override void UpdateOverrides(global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest styleMask)
     {
       if (styleMask.Override)
       {
@@ -485,9 +485,9 @@ namespace Quaratia.DocumentModel.Objects
       {
         _richTextPanel.fTWE(styleMask, null);
       }
-      else if (styleMask.fTW0())
+      else if (styleMask.IsHardReset())
       {
-        RestoreRichTextPanel(styleMask.JTWm);
+        RestoreRichTextPanel(styleMask.Id);
       }
       base.UpdateOverrides(styleMask);
     }
@@ -723,7 +723,7 @@ namespace Quaratia.DocumentModel.Objects
       gfx.BCxN(b.X, b.Y);
       gfx.MCyz(c);
       gfx.BCxN(-b.X, -b.Y);
-      return new RUk.lUN(delegate ()
+      return new Disposables.DisposableAction(delegate ()
       {
         gfx.kCyG(unrotated);
       }, null);

@@ -269,7 +269,7 @@ namespace Quaratia.DocumentModel.Objects {
 		}
 		#endregion
 
-		public override void UpdateOverrides(BUW.DUD update) {
+		public override void UpdateOverrides(global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest update) {
 			expanded.fTWE(update, null);
 			base.UpdateOverrides(update);
 		}

@@ -25,7 +25,7 @@ public class VectorShapeAndConnPointsEdit : VectorShapeEdit
 
         VectorShapeAndConnPointsEdit edit = new VectorShapeAndConnPointsEdit(a);
         // oyzX runs inside the cvyZ scope; RaisePointsEdited runs only after that scope is disposed.
-        using (RUk.lUN _ = edit.cvyZ(a, true))
+        using (Disposables.DisposableAction _ = edit.cvyZ(a, true))
         {
             a.oyzX();
         }

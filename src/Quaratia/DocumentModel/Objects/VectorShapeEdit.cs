@@ -79,7 +79,7 @@ public class VectorShapeEdit : Lhv.Hh2
         a.IsVerticalLine = wasP1xx;
         a.IsHorizontalLine = wasCyzz;
         // The attached connectors are saved now and rerouted when the scope ends.
-        using RUk.lUN _ = vectorShape.cvyZ(a, true);
+        using Disposables.DisposableAction _ = vectorShape.cvyZ(a, true);
         a.AutoFitHeight = false;
         a.AutoFitWidth = false;
         a.SetVectorPoints(b2);

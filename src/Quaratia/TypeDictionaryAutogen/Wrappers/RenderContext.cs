@@ -11,7 +11,6 @@ namespace Quaratia.TypeDictionaryAutogen.Wrappers
     using Lg5;
     using Nxuv;
     using uUy = global::MelsaVan.StringExtensions;
-    using RUk;
     using Wgh;
     using System;
     using System.Collections.Generic;
@@ -137,7 +136,7 @@ namespace Quaratia.TypeDictionaryAutogen.Wrappers
         public IDisposable PushReference(ReferenceDiagramObject reference)
         {
             zgc.bTq6<ReferenceDiagramObject>(this.ReferenceStack, reference);
-            return new lUN(new Ogg(this.PopReference), null);
+            return new Disposables.DisposableAction(new Ogg(this.PopReference), null);
         }
 
         private void PopReference()

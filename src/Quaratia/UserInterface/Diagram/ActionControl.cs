@@ -153,7 +153,7 @@ namespace Quaratia.UserInterface.Diagram {
 			if (IsRefreshing) {
 				return;
 			}
-			using (RUk.lUN.kTWc(new ugr.Callback<bool>(value => IsRefreshing = value), IsRefreshing)) {
+			using (Disposables.DisposableAction.Guard(new ugr.Callback<bool>(value => IsRefreshing = value), IsRefreshing)) {
 				if (phWW().phvw() || EhWq()) {
 					if (resetSelection) {
 						phWW().SHR(System.Guid.Empty);

@@ -622,7 +622,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
                 if (DropDown.Visible)
                 {
                     DropDown.gsxS().Focus();
-                    using (RUk.lUN.kTWc(new ugr.Callback<bool>(SetSyncing), IsSyncing))
+                    using (Disposables.DisposableAction.Guard(new ugr.Callback<bool>(SetSyncing), IsSyncing))
                     {
                         PopulateTree();
                     }

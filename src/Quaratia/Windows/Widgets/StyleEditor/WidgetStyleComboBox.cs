@@ -97,7 +97,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
     {
       // Restores the suspend flag to its value at scope entry when disposed, so nested scopes do
       // not resume notifications early.
-      return RUk.lUN.kTWc(new ugr.Callback<bool>(this.SetSuspendValueChanged), this.SuspendValueChanged);
+      return Disposables.DisposableAction.Guard(new ugr.Callback<bool>(this.SetSuspendValueChanged), this.SuspendValueChanged);
     }
 
     protected void OnValueChanged(EventArgs a)
