@@ -206,7 +206,7 @@ namespace MU4H
         {
             // Unlike the focus forwarders, this does not check Host for null or honour
             // suppression.
-            this.Host.ProcessPreviewKeyDown(a, this);
+            this.Host.ProcessKeyDown(a, this);
         }
 
         /// <summary>
@@ -219,7 +219,7 @@ namespace MU4H
             keys = global::Quaratia.Constants.AxKeysExtensions.Set(keys, AxKeys.Control, global::Quaratia.Constants.AxKeysExtensions.HasControlKey(C123.O127().UL2D()));
             keys = global::Quaratia.Constants.AxKeysExtensions.Set(keys, AxKeys.Alt, global::Quaratia.Constants.AxKeysExtensions.HasAltKey(C123.O127().UL2D()));
             keys = global::Quaratia.Constants.AxKeysExtensions.Set(keys, AxKeys.Shift, global::Quaratia.Constants.AxKeysExtensions.HasShiftKey(C123.O127().UL2D()));
-            this.Host.ProcessKeyDown(new p18b(keys, new char?('\0')), this);
+            this.Host.ProcessPreviewKeyDown(new p18b(keys, new char?('\0')), this);
         }
 
         public void TU43(r1JR a)

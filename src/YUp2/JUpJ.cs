@@ -281,12 +281,12 @@ namespace YUp2
 		{
 		  // The request goes to the inner host first, and to the outer host only if it is still
 		  // unhandled.
-		  this.EUzH()?.ProcessPreviewKeyDown(e, this);
+		  this.EUzH()?.ProcessKeyDown(e, this);
 		  if (e.L18v())
 			return;
 		  Quaratia.UI.Controls.ControlHost host = this.Host;
 		  if (host != null)
-			host.ProcessPreviewKeyDown(e, this);
+			host.ProcessKeyDown(e, this);
 		}
 
 		void OnContentResized(object sender, System.EventArgs e)
