@@ -441,7 +441,7 @@ namespace PM6
             // When existing items are kept, each new item is checked against the selection so far,
             // so it can be rejected because of what is already selected.
             hF7.SameContainerObjectList newSelection = keepExisting ? new hF7.SameContainerObjectList(Selection) : new hF7.SameContainerObjectList();
-            foreach (YJv.oJ2 item in items.Where(si.faa.fef).Select(si.faa.feg).Where(o => o != null ? newSelection.j0Wm(o) : false))
+            foreach (YJv.oJ2 item in items.Where(si.faa.fef).Select(si.faa.feg).Where(o => o != null ? newSelection.HasSameContainer(o) : false))
             {
                 newSelection.Add(item);
             }

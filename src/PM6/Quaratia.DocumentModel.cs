@@ -282,7 +282,7 @@ namespace PM6
             {
 
                 // A null object is never counted as part of the new selection.
-                return obj != null ? this.newSelection.j0Wm(obj) : false;
+                return obj != null ? this.newSelection.HasSameContainer(obj) : false;
             }
 
             internal YJv.oJ2 fhd(YJv.oJ2 obj)
