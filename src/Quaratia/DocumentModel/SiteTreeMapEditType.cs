@@ -1,13 +1,14 @@
 namespace Quaratia.DocumentModel
 {
     /// <summary>
-    /// Kinds of edit to a page in the site map: changing its diagram type or its template.
+    /// Kinds of edit to a page in the site map. The builds name the change of a page's diagram
+    /// type differently (creators pass SetDiagramType, the edits test the other names): one value.
     /// </summary>
     public enum SiteTreeMapEditType
     {
         SetDiagramType,
-        ChangeTemplate,
-        ChangeDiagramType,
-        Change
+        ChangeTemplate = SetDiagramType,
+        ChangeDiagramType = SetDiagramType,
+        Change = SetDiagramType
     }
 }

@@ -1,12 +1,13 @@
 namespace Quaratia.Platform.Drawing
 {
     /// <summary>
-    /// Whether an image is drawn in its own colours, in grey, or tinted with an applied colour.
+    /// Whether an image is drawn in grey (any nonzero value) or in colour; AppliedColor, the
+    /// styles' default, is the same zero value as Normal.
     /// </summary>
     public enum ColorStyle
     {
         Normal,
         Grayscale,
-        AppliedColor
+        AppliedColor = Normal
     }
 }
