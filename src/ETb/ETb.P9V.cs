@@ -117,7 +117,7 @@ namespace ETb {
         /// </summary>
         public void p7of(J9E.k9T selection) {
             if (this.target != null) {
-                this.target.VisibleChanged -= new System.EventHandler(this.OnTargetChanged);
+                this.target.RemoveNameChanged(new System.EventHandler(this.OnTargetChanged));
                 if (this.target is Quaratia.DocumentModel.Objects.VectorShape oldShape) {
                     oldShape.ShapeChanged -= new System.EventHandler(this.OnShapeChanged);
                     oldShape.Resized -= new System.EventHandler(this.OnShapeResized);
@@ -132,7 +132,7 @@ namespace ETb {
             this.target = selection != null ? selection.vgct(this.document) : null;
 
             if (this.target != null) {
-                this.target.VisibleChanged += new System.EventHandler(this.OnTargetChanged);
+                this.target.AddNameChanged(new System.EventHandler(this.OnTargetChanged));
                 if (this.target is Quaratia.DocumentModel.Objects.VectorShape newShape) {
                     newShape.ShapeChanged += new System.EventHandler(this.OnShapeChanged);
                     newShape.Resized += new System.EventHandler(this.OnShapeResized);

@@ -732,7 +732,7 @@ namespace Exb
                 LinkedSource = LinkedDocument.OFi7();
             }
 
-            LinkedDocument.VisibleChanged += new EventHandler(OnLinkedDocumentChanged);
+            LinkedDocument.AddNameChanged(new EventHandler(OnLinkedDocumentChanged));
         }
 
         private void OnLinkedDocumentChanged(object sender, EventArgs e)
@@ -754,7 +754,7 @@ namespace Exb
                 LinkedSource = null;
             }
 
-            LinkedDocument.VisibleChanged -= new EventHandler(OnLinkedDocumentChanged);
+            LinkedDocument.RemoveNameChanged(new EventHandler(OnLinkedDocumentChanged));
         }
 
         private nnm.inp TextStaticField => FHt.jHD.i2e2<nnm.inp>(FHt.jHD.S2Eh<nnm.inp>(Fields), new rHg.wHn<nnm.inp>(field => field.mjkZ()));

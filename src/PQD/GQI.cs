@@ -150,7 +150,7 @@ namespace PQD
             {
                 copyTable.DeleteColumn(0);
             }
-            csvData = copyTable.CopyText();
+            csvData = copyTable.GetCsv();
             eIb.YIV edit = new eIb.YIV(sourceTable.TngZ(), ((iej.eew)clipboardSerializer).pFY0());
             edit.tgFZ(copyTable);
             return edit;

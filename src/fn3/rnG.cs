@@ -121,13 +121,13 @@ namespace fn3
             }
             if (_target != null)
             {
-                _target.VisibleChanged -= new EventHandler(OnTargetChanged);
+                _target.RemoveNameChanged(new EventHandler(OnTargetChanged));
             }
             ResetState();
             _target = target;
             if (_target != null)
             {
-                _target.VisibleChanged += new EventHandler(OnTargetChanged);
+                _target.AddNameChanged(new EventHandler(OnTargetChanged));
             }
         }
 

@@ -1308,7 +1308,7 @@ namespace gxl
 				E9l.U9j diagram = _diagram as E9l.U9j;
 				if (diagram != null)
 				{
-					diagram.EFsg().VisibleChanged += new EventHandler(OnDisplayNameChanged);
+					diagram.EFsg().AddNameChanged(new EventHandler(OnDisplayNameChanged));
 					_typeName = diagram.EFsg().DisplayName;
 				}
 			}
@@ -1328,7 +1328,7 @@ namespace gxl
 				E9l.U9j diagram = _diagram as E9l.U9j;
 				if (diagram != null)
 				{
-					diagram.EFsg().VisibleChanged -= new EventHandler(OnDisplayNameChanged);
+					diagram.EFsg().RemoveNameChanged(new EventHandler(OnDisplayNameChanged));
 				}
 			}
 

@@ -57,7 +57,7 @@ namespace qSS
 			FRF.sR1 previous = (FRF.sR1)base.DiagramObject;
 			if (MryA.pryg.op_Inequality((object)previous, (object)null))
 			{
-				previous.VisibleChanged -= new EventHandler(OnDiagramObjectChanged);
+				previous.RemoveNameChanged(new EventHandler(OnDiagramObjectChanged));
 				VectorShape previousShape = previous as VectorShape;
 				if (previousShape != null)
 				{
@@ -80,7 +80,7 @@ namespace qSS
 			FRF.sR1 current = (FRF.sR1)base.DiagramObject;
 			if (MryA.pryg.op_Inequality((object)current, (object)null))
 			{
-				current.VisibleChanged += new EventHandler(OnDiagramObjectChanged);
+				current.AddNameChanged(new EventHandler(OnDiagramObjectChanged));
 				VectorShape currentShape = current as VectorShape;
 				if (currentShape != null)
 				{
