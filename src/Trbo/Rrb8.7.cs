@@ -330,8 +330,8 @@ namespace Trbo
                             }
                         }
                     }
-                    // If no link qualifies, the run stays Parallel with both indexes 0.
-                    var orientation = flag ? RelativeOrientation.Parallel : RelativeOrientation.Adjacent;
+                    // If no link qualifies, the run stays Inwards with both indexes 0.
+                    var orientation = flag ? RelativeOrientation.Inwards : RelativeOrientation.Outwards;
                     foreach (var r in run)
                     {
                         // The far node sees the same link from its Lower side, so the two indexes
@@ -426,7 +426,7 @@ namespace Trbo
 
                         }
                     }
-                    var orientation = flag ? RelativeOrientation.Parallel : RelativeOrientation.Adjacent;
+                    var orientation = flag ? RelativeOrientation.Inwards : RelativeOrientation.Outwards;
                     foreach (var r in run)
                     {
                         r.Dn8s[ExitDirection.Shape2Higher] = orientation;

@@ -172,9 +172,9 @@ namespace fAkD
                             node = firstNode;
                             continue;
                         }
-                        // The outwards flag is only recomputed at Parallel or Outwards exits and
+                        // The outwards flag is only recomputed at Inwards or Outwards exits and
                         // carries over to later nodes unchanged.
-                        if (node.GAD7[decision] == RelativeOrientation.Parallel || node.GAD7[decision] == RelativeOrientation.Outwards)
+                        if (node.GAD7[decision] == RelativeOrientation.Inwards || node.GAD7[decision] == RelativeOrientation.Outwards)
                         {
                             outwards = VADX(node, decision);
                         }

@@ -313,9 +313,9 @@ namespace fAkD
 						}
 					}
 					// Every link in the group gets the same orientation: inside the other path
-					// gives Inverse, outside gives Parallel. The indices are stored swapped for
+					// gives Inverse, outside gives Outwards. The indices are stored swapped for
 					// the lower direction of the next node.
-					RelativeOrientation orientation = contained ? RelativeOrientation.Inverse : RelativeOrientation.Parallel;
+					RelativeOrientation orientation = contained ? RelativeOrientation.Inverse : RelativeOrientation.Outwards;
 					foreach (HAk7 node in group)
 					{
 						node.GAD7[ExitDirection.Shape1Higher] = orientation;
@@ -410,7 +410,7 @@ namespace fAkD
 							}
 						}
 					}
-					RelativeOrientation orientation = contained ? RelativeOrientation.Inverse : RelativeOrientation.Parallel;
+					RelativeOrientation orientation = contained ? RelativeOrientation.Inverse : RelativeOrientation.Outwards;
 					foreach (HAk7 node in group)
 					{
 						node.GAD7[ExitDirection.Shape2Higher] = orientation;
