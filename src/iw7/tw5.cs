@@ -180,7 +180,7 @@ namespace iw7
             }
         }
 
-        public void MYPG(EventHandler value)
+        public void fYZ0(EventHandler value)
         {
             if (changed == null)
             {
@@ -189,7 +189,7 @@ namespace iw7
             changed.Add(value, true);
         }
 
-        public void FYPO(EventHandler value)
+        public void CYZC(EventHandler value)
         {
             changed?.Remove(value);
         }
@@ -411,7 +411,7 @@ namespace iw7
             layout?.Remove(value);
         }
 
-        public void zYPR(EventHandler value)
+        public void MYPG(EventHandler value)
         {
             if (contentSizeChanged == null)
             {
@@ -420,7 +420,7 @@ namespace iw7
             contentSizeChanged.Add(value, true);
         }
 
-        public void aYPi(EventHandler value)
+        public void FYPO(EventHandler value)
         {
             contentSizeChanged?.Remove(value);
         }
@@ -671,7 +671,7 @@ namespace iw7
             SetHoveredControl(target);
         }
 
-        public void fYZ0(EventHandler value)
+        public void zYPR(EventHandler value)
         {
             if (focusedControlChanged == null)
             {
@@ -680,7 +680,7 @@ namespace iw7
             focusedControlChanged.Add(value, true);
         }
 
-        public void CYZC(EventHandler value)
+        public void aYPi(EventHandler value)
         {
             focusedControlChanged?.Remove(value);
         }

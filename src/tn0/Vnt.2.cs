@@ -869,12 +869,16 @@ namespace tn0
         }
 
         /// <summary>
-        /// A key-up (or a change of the modifier keys alone) for the given control, else the
-        /// focused one; text inputs send it when the modifiers change while they have the focus.
+        /// The preview of a key-down for the given control, else the focused one, bubbling up its
+        /// parents until handled; text inputs send it when the modifiers change while they have
+        /// the focus.
         /// </summary>
         public void AsVd(Cvq.gv7 e, GnV.JnP control = null)
         {
-            (control ?? Js2G())?.OnKeyRelease(e);
+            for (GnV.JnP target = control ?? Js2G(); target != null && !e.rvPx(); target = target.Parent)
+            {
+                target.OnKeyMessage(e);
+            }
         }
 
         public void msV8(UvM.vvi e, GnV.JnP control = null)
