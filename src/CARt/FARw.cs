@@ -196,7 +196,7 @@ namespace CARt
             {
                 eAR0(group, distances[i], i, reversed);
             }
-            group.segmentRows = ReverseSegments(group.marginRows);
+            group.marginRows = ReverseSegments(group.segmentRows);
         }
 
         /// <summary>
@@ -221,7 +221,7 @@ namespace CARt
             // distance of 5 lets a gap of up to 0.5 be closed by a straight extension instead of a
             // separate join.
             double side = distance / 10.0;
-            foreach (FARw segment in group.marginRows)
+            foreach (FARw segment in group.segmentRows)
             {
                 segment.BAR6[index] = segment.jA6x.Offset(distance, !reversed);
                 segment.uAR8[index] = distance;
@@ -231,12 +231,12 @@ namespace CARt
             FARw current = null;
             dAPE lastEnd = dAPE.NaN;
             int firstIndex = 0;
-            int count = group.marginRows.Length;
+            int count = group.segmentRows.Length;
             // Walk backwards so that current and firstIndex end at the lowest-index segment with a
             // raw offset, while lastEnd is set only once, from the highest-index one.
             for (int i = count - 1; i >= 0; i--)
             {
-                FARw segment = group.marginRows[i];
+                FARw segment = group.segmentRows[i];
                 if (segment.BAR6[index] != null)
                 {
                     if (lastEnd.IsNaN)
@@ -255,7 +255,7 @@ namespace CARt
             dAPE previousPoint = current.BAR6[index].mAJg;
             for (int i = firstIndex; i < count - 1; i++)
             {
-                FARw next = group.marginRows[i + 1];
+                FARw next = group.segmentRows[i + 1];
                 if (next.BAR6[index] == null || current == next)
                 {
                     continue;
@@ -291,7 +291,7 @@ namespace CARt
             // The highest-index offset keeps its own raw end, since there is no later neighbour to
             // trim against.
             last.ExtendTo(index, lastEnd, ref previousPoint);
-            foreach (FARw segment in group.marginRows.Where(x => x.tEVLAREL[index] != null))
+            foreach (FARw segment in group.segmentRows.Where(x => x.tEVLAREL[index] != null))
             {
                 segment.tEVLAREL[index].dAJ1 = group;
                 segment.tEVLAREL[index].XAJy = true;
@@ -303,7 +303,7 @@ namespace CARt
             List<FARw> reversedPath = new List<FARw>();
             for (int i = groups.Length - 1; i >= 0; i--)
             {
-                reversedPath.AddRange(groups[i].segmentRows);
+                reversedPath.AddRange(groups[i].marginRows);
             }
             for (int j = 0; j < reversedPath[0].HARz; j++)
             {
@@ -314,7 +314,7 @@ namespace CARt
         private static void FillAllPoints(nA0X.BA0W[] groups)
         {
             FillReversedPoints(groups);
-            List<FARw> path = groups.SelectMany(x => x.marginRows).ToList();
+            List<FARw> path = groups.SelectMany(x => x.segmentRows).ToList();
             for (int i = 0; i < path[0].HARz; i++)
             {
                 FillMissingPoints(path, i, groups[0].mAJg);
@@ -369,13 +369,13 @@ namespace CARt
                     for (int i = 0; i < distances.Length; i++)
                     {
                         RemoveLoops(group, i);
-                        foreach (FARw segment in group.marginRows)
+                        foreach (FARw segment in group.segmentRows)
                         {
                             segment.tEVLAREL[i] = null;
                             segment.dAR5[i] = null;
                         }
-                        // segmentRows already holds the reversed first side from OffsetGroup, so
-                        // marginRows can be cleared and refilled with the opposite side.
+                        // marginRows already holds the reversed first side from OffsetGroup, so
+                        // segmentRows can be cleared and refilled with the opposite side.
                         eAR0(group, distances[i] / 2.0, i, !reversed);
                     }
                 }
@@ -393,13 +393,13 @@ namespace CARt
                     {
                         forward.tEVLAREL[i] = line;
                     }
-                    group.marginRows = new FARw[] { forward };
+                    group.segmentRows = new FARw[] { forward };
                     FARw backward = new FARw(line, distances.Length);
                     for (int i = 0; i < distances.Length; i++)
                     {
                         backward.tEVLAREL[i] = copy;
                     }
-                    group.segmentRows = new FARw[] { backward };
+                    group.marginRows = new FARw[] { backward };
                 }
             }
             FillAllPoints(groups);
@@ -407,7 +407,7 @@ namespace CARt
 
         private static void RemoveLoops(nA0X.BA0W group, int index)
         {
-            LinkSegments(group.marginRows, index);
+            LinkSegments(group.segmentRows, index);
             if (group.vAJI)
             {
                 return;
@@ -417,12 +417,12 @@ namespace CARt
                 return;
             }
             // Outlines are taken before any cut, so later overlap tests see the uncut geometry.
-            List<cAJU>[] outlines = group.marginRows.Select(x => x.GARf(out _, index)).ToArray();
-            List<cAJU> segments = new List<cAJU>(2 * group.marginRows.Length);
+            List<cAJU>[] outlines = group.segmentRows.Select(x => x.GARf(out _, index)).ToArray();
+            List<cAJU> segments = new List<cAJU>(2 * group.segmentRows.Length);
             // Ids follow path order, offset before join, so consecutive pieces differ by exactly
             // 1.
             int id = 0;
-            foreach (FARw segment in group.marginRows)
+            foreach (FARw segment in group.segmentRows)
             {
                 cAJU part = segment.tEVLAREL[index];
                 if (part != null)
@@ -463,7 +463,7 @@ namespace CARt
                 return (found.Count == 1) ? found.First() : null;
             }
 
-            FARw[] all = group.marginRows;
+            FARw[] all = group.segmentRows;
             for (int last = all.Length - 1; last >= 0; last--)
             {
                 for (int first = 0; first < last; first++)

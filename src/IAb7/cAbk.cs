@@ -152,7 +152,7 @@ namespace IAb7 {
         {
             aA6r circle;
             double intersectionStreched;
-            circle = aA6r.PA6c(0, 0d, diameter, path.marginRows, diameter / 2d, out intersectionStreched);
+            circle = aA6r.PA6c(0, 0d, diameter, path.segmentRows, diameter / 2d, out intersectionStreched);
 
             // This overwrites any existing attachments on the path passed in.
             path.attachments = new List<aA6r> { circle };
@@ -174,9 +174,9 @@ namespace IAb7 {
             BA0W path = (BA0W)obj;
             aA6r circle;
             double intersectionStreched;
-            // Uses segmentRows and the FA6V form of the circle, where the start side uses marginRows and the
+            // Uses marginRows and the FA6V form of the circle, where the start side uses segmentRows and the
             // circle as built.
-            circle = aA6r.PA6c(0, 0d, diameter, path.segmentRows, diameter / 2d, out intersectionStreched);
+            circle = aA6r.PA6c(0, 0d, diameter, path.marginRows, diameter / 2d, out intersectionStreched);
 
             path.attachments = new List<aA6r> { circle.FA6V() };
 

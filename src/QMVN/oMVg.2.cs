@@ -148,10 +148,10 @@ namespace QMVN
                while (pointEnumerator.MoveNext())
                {
                   nA0X.BA0W segment = pointEnumerator.Current;
-                  // Each segment is processed with itself and 1 before its marginRows points are read.
+                  // Each segment is processed with itself and 1 before its segmentRows points are read.
                   segment.BuildSegmentRows(segment, 1);
                   oMVg.bvb.nzf ??= new LVaf.gVah<CARt.FARw, global::PathGeometry.PathSegment>(oMVg.bvb.nyv.oav);
-                  points.AddRange(eVaz.mVap.Select<CARt.FARw, global::PathGeometry.PathSegment>((IEnumerable<CARt.FARw>)segment.marginRows, oMVg.bvb.nzf));
+                  points.AddRange(eVaz.mVap.Select<CARt.FARw, global::PathGeometry.PathSegment>((IEnumerable<CARt.FARw>)segment.segmentRows, oMVg.bvb.nzf));
                }
             }
             finally

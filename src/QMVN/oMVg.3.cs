@@ -147,8 +147,8 @@ public partial class oMVg
                 previous = segments[index];
                 previousIndex = index;
                 offset = invert
-                    ? eVaz.mVap.First<CARt.FARw>(previous.segmentRows).uAR8[displacementIndex]
-                    : eVaz.mVap.First<CARt.FARw>(previous.marginRows).uAR8[displacementIndex];
+                    ? eVaz.mVap.First<CARt.FARw>(previous.marginRows).uAR8[displacementIndex]
+                    : eVaz.mVap.First<CARt.FARw>(previous.segmentRows).uAR8[displacementIndex];
                 break;
             }
         }

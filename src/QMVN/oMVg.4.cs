@@ -140,9 +140,9 @@ namespace QMVN
                 if (item.UA0e)
                 {
                     parts.AddRange(item.MarginRowsAt(index));
-                    if (limits == null && eVaz.mVap.yV7Q(item.segmentRows))
+                    if (limits == null && eVaz.mVap.yV7Q(item.marginRows))
                     {
-                        limits = eVaz.mVap.First(item.segmentRows).uAR8;
+                        limits = eVaz.mVap.First(item.marginRows).uAR8;
                     }
                 }
             }
@@ -175,7 +175,7 @@ namespace QMVN
             rejected = new System.Collections.Generic.List<System.Collections.Generic.List<global::PathGeometry.PathSegment>> { };
             UMIg(ref pieces);
             EMII(pieces);
-            // limits is only set when some visible item has a non-empty segmentRows; if none does, limits
+            // limits is only set when some visible item has a non-empty marginRows; if none does, limits
             // is still null here and indexing it throws.
             if (global::Utilities.Numerics.NumericExtensions.IsZero(limits[index], 0.00001))
             {
@@ -297,9 +297,9 @@ namespace QMVN
                 return clips;
             }
             var clipIndex = new UMq8.Polygon<global::PathGeometry.PathSegment>(clips, 0.5);
-            // Limits come from the first item's first segmentRows entry, so items and that segmentRows must be
+            // Limits come from the first item's first marginRows entry, so items and that marginRows must be
             // non-empty.
-            System.Double[] limits = items[0].segmentRows[0].uAR8;
+            System.Double[] limits = items[0].marginRows[0].uAR8;
             if (NMVC(clip, limits[0]) && !NMVC(outline, limits[index]))
             {
                 return new System.Collections.Generic.List<System.Collections.Generic.List<global::PathGeometry.PathSegment>> { };

@@ -82,7 +82,7 @@ public partial class oMVg
     )
     {
         List<aV89<global::Geometry.Rect, List<cAJU>>> result = new();
-        CARt.FARw segment = junctions.Last().segmentRows.Last();
+        CARt.FARw segment = junctions.Last().marginRows.Last();
         dAPE corner = segment.tEVLAREL[index] == null ? segment.gAR4[index] : segment.tEVLAREL[index].mAJg;
         dAPE previousEnd = junctions.Last().SAJr;
         foreach (nA0X.BA0W junction in junctions)
@@ -111,7 +111,7 @@ public partial class oMVg
                 // second arc.
                 corner = junction.headVectors[index];
             }
-            CARt.FARw lastSegment = junction.segmentRows.Last();
+            CARt.FARw lastSegment = junction.marginRows.Last();
             dAPE end = lastSegment.tEVLAREL[index] == null ? lastSegment.gAR4[index] : lastSegment.tEVLAREL[index].SAJr;
             if (end != corner && !junction.headVectors[index].IsNaN)
             {
@@ -127,7 +127,7 @@ public partial class oMVg
                 arc.CV8n(cAJU.CreatePolygon(points));
                 result.Add(arc);
             }
-            foreach (CARt.FARw part in junction.segmentRows)
+            foreach (CARt.FARw part in junction.marginRows)
             {
                 List<cAJU> curves = part.GARf(out global::Geometry.Rect partBounds, index);
                 aV89<global::Geometry.Rect, List<cAJU>> piece = new()
@@ -139,7 +139,7 @@ public partial class oMVg
             }
             // For the next junction, the corner starts at the first segment's curve start, or at
             // its fallback point when there is no curve.
-            segment = junction.segmentRows.First();
+            segment = junction.marginRows.First();
             corner = segment.tEVLAREL[index] == null ? segment.gAR4[index] : segment.tEVLAREL[index].mAJg;
         }
         return result;
@@ -344,9 +344,9 @@ public partial class oMVg
             {
                 startJunction = endJunction.tA82() as nA0X.BA0W;
             }
-            CARt.FARw fromSegment = forward ? startJunction.segmentRows.Last() : startJunction.marginRows.Last();
+            CARt.FARw fromSegment = forward ? startJunction.marginRows.Last() : startJunction.segmentRows.Last();
             global::PathGeometry.PathSegment fromCurve = fromSegment.BAR6[index];
-            CARt.FARw toSegment = forward ? endJunction.segmentRows.First() : endJunction.marginRows.First();
+            CARt.FARw toSegment = forward ? endJunction.marginRows.First() : endJunction.segmentRows.First();
             global::PathGeometry.PathSegment toCurve = toSegment.BAR6[index];
             // Without a BAR6 curve, the segment's own head curve is used.
             fromCurve ??= lastCurve;
@@ -549,11 +549,11 @@ public partial class oMVg
                 if (forward)
                 {
                     dAPE newCorner = firstCurve.mAJg;
-                    List<CARt.FARw> chain = startJunction.segmentRows.ToList();
+                    List<CARt.FARw> chain = startJunction.marginRows.ToList();
                     nA0X.BA0W current = (nA0X.BA0W)startJunction.lA84();
                     for (; current != endJunction; current = current.lA84() as nA0X.BA0W)
                     {
-                        chain.AddRange(current.segmentRows.ToList());
+                        chain.AddRange(current.marginRows.ToList());
                     }
                     global::PathGeometry.PathSegment cutCurve = null;
                     dAPE cutPoint = dAPE.NaN;
@@ -596,11 +596,11 @@ public partial class oMVg
                         OMV2(next, index, nextMatch, cutPoint, cutCurve);
                         newCorner = cutPoint;
                     }
-                    chain = endJunction.segmentRows.ToList();
+                    chain = endJunction.marginRows.ToList();
                     current = (nA0X.BA0W)endJunction.tA82();
                     for (; current != startJunction; current = current.tA82() as nA0X.BA0W)
                     {
-                        chain.AddRange(current.segmentRows.ToList());
+                        chain.AddRange(current.marginRows.ToList());
                     }
                     cutCurve = null;
                     cutPoint = dAPE.NaN;

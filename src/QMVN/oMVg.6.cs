@@ -318,7 +318,7 @@ namespace QMVN
             var components = new List<global::PathGeometry.PathSegment>();
             for (int i = startIndex; i <= endIndex; i++)
             {
-                components.AddRange(eVaz.mVap.Select<CARt.FARw, global::PathGeometry.PathSegment>(((nA0X.BA0W)((object[])items)[i]).marginRows, node => (global::PathGeometry.PathSegment)node));
+                components.AddRange(eVaz.mVap.Select<CARt.FARw, global::PathGeometry.PathSegment>(((nA0X.BA0W)((object[])items)[i]).segmentRows, node => (global::PathGeometry.PathSegment)node));
             }
             return components;
         }

@@ -260,16 +260,16 @@ namespace QMVN
 			internal bool IsMarkedWithFragments(BA0W curve)
 			{
 				// Checks the fragment list is non-empty first, so FirstFragmentY can then index
-				// marginRows[0] without going out of range.
-				return curve.UA0e && mVap.yV7Q<FARw>(curve.marginRows);
+				// segmentRows[0] without going out of range.
+				return curve.UA0e && mVap.yV7Q<FARw>(curve.segmentRows);
 			}
 
 			/// <summary>
-			/// Assumes marginRows holds at least one fragment; pair it with IsMarkedWithFragments.
+			/// Assumes segmentRows holds at least one fragment; pair it with IsMarkedWithFragments.
 			/// </summary>
 			internal double FirstFragmentY(BA0W curve)
 			{
-				return curve.marginRows[0].uAR8[1];
+				return curve.segmentRows[0].uAR8[1];
 			}
 
 			internal bool IsNonEmptyLoop(List<global::PathGeometry.PathSegment> x)
