@@ -166,11 +166,11 @@ namespace CeA {
 			// matches, the text stays empty.
 			if (status.IsNew || status.IsCheckedOut || status.IsCheckedOutByOther) {
 				statusText = hVv.VV2.DT1g(wxDc.FxDB.bJku(199822));
-			} else if (status.CanCheckOut) {
+			} else if (status.IsConflicted) {
 				statusText = hVv.VV2.IT1i(wxDc.FxDB.bJku(199848), new object[] { changedByShortname });
 			} else if (status.IsUnsafeOrConflicted) {
 				statusText = hVv.VV2.IT1i(wxDc.FxDB.bJku(199872), new object[] { changedByShortname });
-			} else if (status.IsConflicted) {
+			} else if (status.CanCheckOut) {
 				statusText = hVv.VV2.IT1i(wxDc.FxDB.bJku(199908), new object[] { changedByShortname });
 			}
 

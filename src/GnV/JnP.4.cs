@@ -36,7 +36,7 @@ namespace GnV
                 {
                     return false;
                 }
-                if ((object)Host.Js2G() == (object)this)
+                if ((object)Host.fs2T() == (object)this)
                 {
                     return true;
                 }

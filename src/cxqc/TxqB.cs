@@ -48,27 +48,27 @@ namespace cxqc
         internal void VWmx(gxqi.Qxqy bounds, Position borderVisibility, Position cornerVisibility)
         {
             // Fixed shape types override the given visibility; other shapes keep the values passed
-            // in. The case names follow the sides kept (13 is TopFill, 14 LeftFill); a plain
-            // Rectangle keeps its own visibility.
+            // in. The shape values (2 to 5 and 10) are those of build B's twin (IrxD/nrxI); 13 is
+            // TopFill, 14 LeftFill.
             switch (base.Type)
             {
-                case Shape.RoundedTop:
+                case Shape.Top:
                     cornerVisibility = (Position)13;
                     borderVisibility = (Position)13;
                     break;
-                case Shape.RoundedBottom:
+                case Shape.Bottom:
                     cornerVisibility = (Position)7;
                     borderVisibility = (Position)7;
                     break;
-                case Shape.RoundedLeft:
+                case Shape.Left:
                     cornerVisibility = (Position)14;
                     borderVisibility = (Position)14;
                     break;
-                case Shape.RoundedRight:
+                case Shape.Right:
                     cornerVisibility = (Position)11;
                     borderVisibility = (Position)11;
                     break;
-                case Shape.RoundedAll:
+                case (Shape)10:
                     cornerVisibility = (Position)15;
                     borderVisibility = (Position)15;
                     break;

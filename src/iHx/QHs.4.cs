@@ -143,11 +143,11 @@ public partial class QHs : global::MelsaVan.Models.Grid.GridTrackSizeList, AXa.E
     private void ygr() {
         Guid projectId = this.Client.ux6();
         Quaratia.Platform.TeamStatus.TeamItemStatus teamState = this.Client.PCAU().Team.BvsA(projectId);
-        bool isOwner = teamState.IsConflicted;
-        // notifyingExtension.Jy3g gets true only for a user who is not the owner and for whom CanCheckOut is false.
-        this.notifyingExtension.Jy3g(!isOwner && !teamState.CanCheckOut);
-        // notifyingExtension.Qyi1 gets true for the owner, or when CanCheckOut and CanGetLatest are both true.
-        this.notifyingExtension.Qyi1(isOwner || (teamState.CanCheckOut && teamState.CanGetLatest));
+        bool isOwner = teamState.CanCheckOut;
+        // notifyingExtension.Jy3g gets true only for a user who is not the owner and for whom IsConflicted is false.
+        this.notifyingExtension.Jy3g(!isOwner && !teamState.IsConflicted);
+        // notifyingExtension.Qyi1 gets true for the owner, or when IsConflicted and CanGetLatest are both true.
+        this.notifyingExtension.Qyi1(isOwner || (teamState.IsConflicted && teamState.CanGetLatest));
         bool flag = teamState.CanSubmit;
         this.Editor.SetEditable(flag);
         this.Editor.AMXJ(flag);

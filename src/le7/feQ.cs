@@ -539,10 +539,10 @@ namespace le7
                         foreach (Quaratia.Platform.TeamStatus.TeamItemStatus current in tInfos)
                         {
                             System.Guid packageId = current.PackageId;
-                            // CanCheckOut packages are checked out and also listed as conflicts to
-                            // report. Packages that pass neither CanCheckOut nor IsCheckedOutByOther are checked out
+                            // IsConflicted packages are checked out and also listed as conflicts to
+                            // report. Packages that pass neither IsConflicted nor IsCheckedOutByOther are checked out
                             // without a report.
-                            if (current.CanCheckOut)
+                            if (current.IsConflicted)
                             {
                                 teamController.pvmI(current.PackageId);
                                 checkedOutList.Add(packageId);
@@ -1026,11 +1026,11 @@ namespace le7
         public static int zyl0(object a, System.Guid b)
         {
             Quaratia.Platform.TeamStatus.TeamItemStatus teamStatus = ((Ppf.opO)a).PCAU().Team.BvsA(b);
-            // Checks are made in order, and the first that passes decides: IsCheckedOut gives 1, CanCheckOut
+            // Checks are made in order, and the first that passes decides: IsCheckedOut gives 1, IsConflicted
             // gives 5, IsUnsafeOrConflicted gives 3, IsNew gives 6, anything else 0. A status that passes both IsCheckedOut
-            // and CanCheckOut gives 1.
+            // and IsConflicted gives 1.
             return (teamStatus.IsCheckedOut ? 1 :
-                (teamStatus.CanCheckOut ? 5 :
+                (teamStatus.IsConflicted ? 5 :
                 (teamStatus.IsUnsafeOrConflicted ? 3 :
                 (teamStatus.IsNew ? 6 :
                 0))));

@@ -26,7 +26,7 @@ namespace qoX
 
                 Guid id;
                 TtF.CommunityLoginForQuaratia info;
-                if (status.CanCheckOut)
+                if (status.IsConflicted)
                 {
                     id = status.Status.nsUx();
                     info = DvI.Yv1.Xv14(id);
@@ -260,7 +260,7 @@ namespace qoX
                                 {
                                     var childId = hvBP.Q09P().Sitemap.SCay(child);
                                     var childStatus = BvsA(childId);
-                                    if (childStatus.IsConflicted || childStatus.IsCheckedOutByOther)
+                                    if (childStatus.CanCheckOut || childStatus.IsCheckedOutByOther)
                                     {
                                         // A qualifying package is added to the caller's list once,
                                         // on the first matching child; break avoids duplicates
@@ -456,7 +456,7 @@ namespace qoX
             /// <summary>
             /// Updates the given packages: pushes local design-document changes, updates from the
             /// server, syncs the design document, then reports which of the requested packages pass
-            /// CanCheckOut. Always returns true.
+            /// IsConflicted. Always returns true.
             /// </summary>
             public bool gvmO(IEnumerable<Guid> packageIds, out IEnumerable<Guid> updatedIds, out IEnumerable<vzf.wzO> updatedPackages)
             {
@@ -474,8 +474,8 @@ namespace qoX
                 var pkgIdSet = new Jr9.brh<Guid>(packageIds);
                 var updatedList = dDocRefUpdatedList.Where(x => pkgIdSet.Contains(x.PackageId));
                 // The server update runs if either design-document copy has updated packages or
-                // any requested package passes CanCheckOut, and only when Jvmx did not already update.
-                if (!(Wgh.zgc.IsEmpty(dDocNewUpdatedList) && Wgh.zgc.IsEmpty(dDocRefUpdatedList)) || pkgIdSet.Any(x => BvsA(x).CanCheckOut))
+                // any requested package passes IsConflicted, and only when Jvmx did not already update.
+                if (!(Wgh.zgc.IsEmpty(dDocNewUpdatedList) && Wgh.zgc.IsEmpty(dDocRefUpdatedList)) || pkgIdSet.Any(x => BvsA(x).IsConflicted))
                 {
                     Vvs5(wxDc.FxDB.bJku(362284));
                     if (Wgh.zgc.qTOt(pkgIds))
@@ -498,7 +498,7 @@ namespace qoX
                 var p = !Wgh.zgc.PTqx(dDocNewUpdatedList) ? new List<Guid>() : dDocNewUpdatedList.Select(n1 => n1.PackageId).ToList();
                 if (!Wgh.zgc.qTOt(pkgIds))
                 {
-                    p.AddRange(Wgh.zgc.bTuF(pkgIds, (id) => BvsA(id).CanCheckOut));
+                    p.AddRange(Wgh.zgc.bTuF(pkgIds, (id) => BvsA(id).IsConflicted));
                 }
 
                 if (Wgh.zgc.PTqx(p))
@@ -510,7 +510,7 @@ namespace qoX
                 foreach (var packageId in pkgIdSet)
                 {
                     var status = BvsA(packageId);
-                    if (status != null && status.CanCheckOut)
+                    if (status != null && status.IsConflicted)
                     {
                         updated.Add(packageId);
                     }

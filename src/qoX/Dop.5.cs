@@ -131,7 +131,7 @@ namespace qoX
 					if (hvBP.Q09P().Wm04(id) != null)
 					{
 						Quaratia.Platform.TeamStatus.TeamItemStatus entry = BvsA(id);
-						if (entry.CanCheckOut)
+						if (entry.IsConflicted)
 						{
 							list.Add(entry.PackageId);
 						}
@@ -152,7 +152,7 @@ namespace qoX
 					if (hvBP.Q09P().Wm04(id) != null)
 					{
 						Quaratia.Platform.TeamStatus.TeamItemStatus entry = BvsA(id);
-						if (entry != null && entry.CanCheckOut)
+						if (entry != null && entry.IsConflicted)
 						{
 							list.Add(id);
 						}
