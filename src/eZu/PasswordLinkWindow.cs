@@ -1,77 +1,135 @@
+using Quaratia.Platform;
 using UxuM = global::Quaratia.SizeD;
+using ITokenWithLink = global::o8J.u8k;
+using h49;
+using hVv;
+using norratra;
+using o8J;
+using pxAF;
+using gxqi;
+using System;
 
 
 namespace eZu
 {
     /// <summary>
-    /// Build C's progress-dialog options (the shape of build A's mNMR.LoginDialog): the operation
-    /// to run and how its progress window shows. The dialog service (np5.Epg) shows it in a
-    /// progress form and starts the operation.
+    /// 展示密码和链接的弹框
     /// </summary>
-    public class PasswordLinkWindow : h49.O4E
+    public class PasswordLinkWindow : O4E
     {
         private bool _customSetting;
-        private bool _marquee;
-        private bool _showCancel;
-        private o8J.u8k _operation;
+        private bool _isInternet;
+        private string _password;
+        private ITokenWithLink _publishToken;
+        private bool _showPassword;
+        private bool _success = false;
+        private Exception _error;
+        private bool _copyNotification;
 
         /// <summary>
-        /// Both arguments are optional; a null operation is stored as is. The height is fixed at
-        /// 190 when expanded and at 100 otherwise, and only the width can grow, up to 1000.
+        /// Both arguments are optional; a null token is stored as is.
         /// </summary>
-        public PasswordLinkWindow(o8J.u8k operation = null, bool expanded = false)
+        public PasswordLinkWindow(ITokenWithLink publishToken = null, bool showPassword = false)
         {
-            Chjp(operation);
-            if (expanded)
+            PublishToken = publishToken;
+            ShowPassword = showPassword;
+        }
+
+        /// <summary>
+        /// Write-only: it only resizes the window and does not store the flag; PasswordShown holds
+        /// the separate state.
+        /// </summary>
+        public bool ShowPassword
+        {
+            set
             {
-                DialogSize = new UxuM(300, 190);
-                MaxSize = new UxuM(1000, 190);
+                if (value)
+                {
+                    // With the password row the height is fixed at 190, so only the width can
+                    // grow, up to 1000.
+                    DialogSize = new UxuM(300, 190);
+                    MaxSize = new UxuM(1000, 190);
+                }
+                else
+                {
+                    // Without the password the height is fixed at 100, for example 150 by 100 at
+                    // start.
+                    DialogSize = new UxuM(150, 100);
+                    MaxSize = new UxuM(1000, 100);
+                }
             }
-            else
-            {
-                DialogSize = new UxuM(150, 100);
-                MaxSize = new UxuM(1000, 100);
-            }
-            // Never resizable, so these sizes stay in force.
-            AllowResize = false;
         }
 
-        /// <summary>The operation the progress window runs.</summary>
-        public o8J.u8k Chjr()
+        public bool CustomSetting
         {
-            return _operation;
+            get => _customSetting;
+            set => _customSetting = value;
         }
 
-        public void Chjp(o8J.u8k value)
+        public void Uhje(bool value) => _customSetting = value;
+
+        public bool IsInternet
         {
-            _operation = value;
+            get => _isInternet;
+            set => _isInternet = value;
         }
 
-        /// <summary>True for a progress bar that only shows activity (marquee).</summary>
-        public bool PhjA()
+        public string Password
         {
-            return _marquee;
+            get => _password;
+            set => _password = value;
         }
 
-        public void Jhjj(bool value)
+        public ITokenWithLink PublishToken
         {
-            _marquee = value;
+            get => _publishToken;
+            set => _publishToken = value;
         }
 
-        /// <summary>Whether the progress form shows its cancel button.</summary>
-        public bool phjN()
+        public u8k Chjr() => _publishToken;
+
+        public void Chjp(u8k value) => _publishToken = value;
+
+        public bool PasswordShown
         {
-            return _showCancel;
+            get => _showPassword;
+            set => _showPassword = value;
         }
 
-        public void AhjS(bool value)
+        public bool phjN() => _showPassword;
+
+        public void AhjS(bool value) => _showPassword = value;
+
+        public bool Success
         {
-            _showCancel = value;
+            get => _success;
+            set => _success = value;
         }
 
-        public void Uhje(bool value)
+        public Exception Error
         {
-            _customSetting = value;
+            get => _error;
+            set => _error = value;
+        }
+
+        public bool CopyNotification
+        {
+            get => _copyNotification;
+            set => _copyNotification = value;
+        }
+
+        public bool PhjA() => _copyNotification;
+
+        public void Jhjj(bool value) => _copyNotification = value;
+
+        /// <summary>
+        /// Always false, and assignments are ignored, so the dialog never releases a content it
+        /// does not have when it closes.
+        /// </summary>
+        public override bool OwnsContent
+        {
+            get => false;
+            set { }
         }
     }
 }
