@@ -24,6 +24,8 @@ namespace tn0
 
         private rVz.qVm changed;
 
+        private rVz.qVm layout;
+
         private global::Events.WeakEvent<QvZ.Sv4> mouseDown;
 
         private global::Events.WeakEvent<QvZ.Sv4> previewMouseDown;
@@ -62,9 +64,26 @@ namespace tn0
         }
 
         /// <summary>
-        /// Adds a handler raised when the host's size changed (ksFV).
+        /// Adds a handler raised when the host lays out (ksFV, HsVB).
         /// </summary>
         public void Is2d(EventHandler handler)
+        {
+            if (layout == null)
+            {
+                layout = new rVz.qVm();
+            }
+            layout.Add(handler, true);
+        }
+
+        public void xs29(EventHandler handler)
+        {
+            layout?.Remove(handler);
+        }
+
+        /// <summary>
+        /// Adds a handler raised when the host's content changed (qsFF).
+        /// </summary>
+        public void Cs2b(EventHandler handler)
         {
             if (changed == null)
             {
@@ -73,18 +92,18 @@ namespace tn0
             changed.Add(handler, true);
         }
 
-        public void xs29(EventHandler handler)
+        public void ts2D(EventHandler handler)
         {
             changed?.Remove(handler);
         }
 
         /// <summary>
-        /// Tells the changed handlers that the host's size changed; the drawing control calls it
-        /// when it or a panel is resized.
+        /// Tells the layout handlers that the host lays out; the drawing control calls it when it
+        /// or a panel is resized.
         /// </summary>
         public void ksFV()
         {
-            changed?.Raise(this, EventArgs.Empty);
+            layout?.Raise(this, EventArgs.Empty);
         }
 
         /// <summary>
@@ -135,7 +154,7 @@ namespace tn0
             }
             ECE0(location, previous);
             scrolled?.Raise(this, new YvD.Ave(previous, location));
-            HsVB();
+            RefreshHover();
         }
 
         /// <summary>
@@ -548,16 +567,26 @@ namespace tn0
                 hoverSuspended = value;
                 if (!hoverSuspended && hoverRefreshPending)
                 {
-                    HsVB();
+                    RefreshHover();
                 }
             }
+        }
+
+        /// <summary>
+        /// Lays the host out: the layout handlers run before the scroll position is clamped; the
+        /// controls call it when a child was added or their size changed.
+        /// </summary>
+        public void HsVB()
+        {
+            ksFV();
+            wsV4();
         }
 
         /// <summary>
         /// Works hover out again at the current mouse position, but only when the pointer lies
         /// within the viewport, edges included.
         /// </summary>
-        public void HsVB()
+        private void RefreshHover()
         {
             if (hoverSuspended)
             {

@@ -153,14 +153,11 @@ namespace tn0
         }
 
         /// <summary>
-        /// Brings every control (and its children) up to date with the state it shows.
+        /// Tells the changed handlers (Cs2b) that the content of the host changed.
         /// </summary>
         public void qsFF()
         {
-            foreach (GnV.JnP control in controls)
-            {
-                control.UpdateState();
-            }
+            changed?.Raise(this, System.EventArgs.Empty);
         }
 
         public void ksFn(GnV.JnP control)
