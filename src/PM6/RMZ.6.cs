@@ -693,7 +693,7 @@ namespace PM6
 			tn0.Vnt host = OMpT();
 			if (host != null)
 			{
-				host.ksFV();
+				host.qsFF();
 			}
 		}
 	}

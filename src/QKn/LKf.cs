@@ -93,7 +93,7 @@ public abstract class LKf : tp9.spE, gXH.XXd, System.IDisposable, uXQ.IMasterCac
   {
     if (GetCache() != null)
     {
-      GetCache().Is2d(new EventHandler(OnHostActivity));
+      GetCache().Cs2b(new EventHandler(OnHostActivity));
       GetCache().Bs2S(new EventHandler<QvZ.Sv4>(OnHostNotification));
     }
   }
@@ -102,7 +102,7 @@ public abstract class LKf : tp9.spE, gXH.XXd, System.IDisposable, uXQ.IMasterCac
   {
     if (GetCache() != null)
     {
-      GetCache().xs29(new EventHandler(OnHostActivity));
+      GetCache().ts2D(new EventHandler(OnHostActivity));
       GetCache().es2n(new EventHandler<QvZ.Sv4>(OnHostNotification));
     }
   }

@@ -285,7 +285,7 @@ namespace iHx
             InitializeLayout();
             SubscribeClientEvents();
             GetCache().fs2p(new System.EventHandler(OnEditorStateChanged));
-            GetCache().Is2d(new System.EventHandler(OnEditorStateChanged));
+            GetCache().Cs2b(new System.EventHandler(OnEditorStateChanged));
             // This subscription to the shared appearance source is removed in OnClientClosed;
             // without that, the page would stay reachable after its client closes.
             norratra.HtN.Current.Svn5(new System.EventHandler(OnAppearanceChanged));

@@ -385,13 +385,13 @@ namespace v7S
 			{
 				// Both handlers come off the old host first so a later host change is not reported
 				// twice.
-				otww.xs29(OnHostStateChanged);
+				otww.ts2D(OnHostStateChanged);
 				otww.Es2X(OnHostStateChanged);
 			}
 			otww = host;
 			if (otww != null)
 			{
-				otww.Is2d(OnHostStateChanged);
+				otww.Cs2b(OnHostStateChanged);
 				otww.fs2p(OnHostStateChanged);
 			}
 			// Runs even when the new host is null, so the client learns the pane lost its host.
