@@ -253,7 +253,7 @@ namespace oOIL
 
         private void ApplyControlSize()
         {
-            // Small and Mini share one font (8.5), Micro takes 7.5 and the large-font sizes 10.5;
+            // Small and Mini share one font (8.5), Micro takes 7.5 and RegularDoubleTall 10.5;
             // any size not listed, Regular included, uses CO1z (9).
             switch (controlSize)
             {
@@ -264,8 +264,6 @@ namespace oOIL
                 case ControlSize.Micro:
                     Font = yUir.Current.HUYG();
                     break;
-                case ControlSize.RegularTallLargeFont:
-                case ControlSize.RegularLargeFont:
                 case ControlSize.RegularDoubleTall:
                     Font = yUir.Current.wUYA();
                     break;

@@ -349,11 +349,11 @@ namespace Quaratia.Platform.Widgets
         {
             switch (_controlSize)
             {
-                case ControlSize.Tiny:
-                case ControlSize.TinyWide:
+                case ControlSize.Small:
+                case ControlSize.Mini:
                     Font = UiTheme.Instance().TinyFont();
                     break;
-                case ControlSize.Small:
+                case ControlSize.Micro:
                     Font = UiTheme.Instance().SmallFont();
                     break;
                 case ControlSize.RegularDoubleTallRegularFont:
