@@ -30,7 +30,7 @@ namespace CyeG
             return nyez().State == RepositoryItemState.Deleted;
         }
 
-        public bool OyeW()
+        public bool tyeh()
         {
             return nyez().State == RepositoryItemState.Conflicted;
         }
@@ -42,7 +42,7 @@ namespace CyeG
             {
                 return true;
             }
-            return OyeW();
+            return tyeh();
         }
 
         public bool Syev()
@@ -59,7 +59,7 @@ namespace CyeG
         /// Only an unlocked item that already exists in the repository can be checked out; a new
         /// one has nothing to check out yet.
         /// </summary>
-        public bool tyeh()
+        public bool OyeW()
         {
             if (ryeJ() == TeamLockType.None)
             {
@@ -88,7 +88,7 @@ namespace CyeG
             {
                 return false;
             }
-            if (tyeh() || LyeQ())
+            if (OyeW() || LyeQ())
             {
                 return true;
             }
@@ -202,7 +202,7 @@ namespace CyeG
             {
                 return true;
             }
-            if (OyeW() != other.OyeW())
+            if (tyeh() != other.tyeh())
             {
                 return true;
             }
@@ -222,7 +222,7 @@ namespace CyeG
             {
                 return true;
             }
-            if (tyeh() != other.tyeh())
+            if (OyeW() != other.OyeW())
             {
                 return true;
             }
@@ -235,7 +235,7 @@ namespace CyeG
         /// </summary>
         public IconModifierType Syew()
         {
-            if (OyeW())
+            if (tyeh())
             {
                 return IconModifierType.Conflict;
             }
