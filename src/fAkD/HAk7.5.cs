@@ -73,12 +73,12 @@ namespace fAkD
                         else
                         {
                             // The item passed to YA7t on the next step is the curve left by.
-                            // Outwards leaves by HAD4 instead of TADP only at a node whose jADK is
-                            // false.
-                            if (direction == ExitDirection.Shape1Higher || direction == ExitDirection.Outwards)
+                            // Shape1Lower leaves by HAD4 instead of TADP only at a node whose jADK
+                            // is false.
+                            if (direction == ExitDirection.Shape1Higher || direction == ExitDirection.Shape1Lower)
                             {
                                 item = (T)node.TADP;
-                                if (direction == ExitDirection.Outwards && !node.jADK)
+                                if (direction == ExitDirection.Shape1Lower && !node.jADK)
                                 {
                                     item = (T)node.HAD4;
                                 }
@@ -302,10 +302,10 @@ namespace fAkD
                         }
                         else
                         {
-                            if (exitDirection == ExitDirection.Shape1Higher || exitDirection == ExitDirection.Outwards)
+                            if (exitDirection == ExitDirection.Shape1Higher || exitDirection == ExitDirection.Shape1Lower)
                             {
                                 item = (T)node.TADP;
-                                if (exitDirection == ExitDirection.Outwards && !node.jADK)
+                                if (exitDirection == ExitDirection.Shape1Lower && !node.jADK)
                                 {
                                     item = (T)node.HAD4;
                                 }

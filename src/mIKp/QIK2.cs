@@ -93,9 +93,9 @@ namespace mIKp
             set => staticFields = value;
         }
 
-        public bool XIlT() => GetKind() == lLQ0.ELQe.ULf1(51804);
+        public bool XIlT() => OwnerId != Guid.Empty;
 
-        public bool OIlb() => OwnerId != Guid.Empty;
+        public bool OIlb() => GetKind() == lLQ0.ELQe.ULf1(51804);
 
         /// <summary>
         /// The field set is picked by kind: one for widget notes, another for page notes; any other

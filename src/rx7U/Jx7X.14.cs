@@ -41,7 +41,7 @@ namespace rx7U
 
 			internal bool IsInwards(Quaratia.Platform.Drawing.ExitDirection x)
 			{
-				return this.node.ymzu[x] == Quaratia.Platform.Drawing.RelativeOrientation.Inwards;
+				return this.node.ymzu[x] == Quaratia.Platform.Drawing.RelativeOrientation.Outwards;
 			}
 
 			internal bool SwitchesAxis(Quaratia.Platform.Drawing.ExitDirection x)
