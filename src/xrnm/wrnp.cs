@@ -49,8 +49,11 @@ namespace xrnm
         /// <summary>The size as a vector.</summary>
         public irxv.srxh zcIi() => new irxv.srxh(Width, Height);
 
-        /// <summary>Half the size: the radii of the ellipse that fills it.</summary>
-        public wrnp zcIF() => new wrnp(Width / 2d, Height / 2d);
+        /// <summary>
+        /// The size with near-zero sides snapped to zero, as build C's SizeD.Abs (the arc radii at
+        /// QrVz, where C's elliptical arc takes size.Abs()).
+        /// </summary>
+        public wrnp zcIF() => new wrnp(global::MathUtilities.MathExtensions.ZeroIfNearZero(Width), global::MathUtilities.MathExtensions.ZeroIfNearZero(Height));
 
         /// <summary>A rect of this size at the origin.</summary>
         public DrxM.prxs CcIg() => new DrxM.prxs(0d, 0d, Width, Height);
