@@ -297,7 +297,7 @@ namespace Themes
         public nxAg.NxAU GvIv() => GridColor;
         public nxAg.NxAU JvGU() => CurrentFocusColor;
         public nxAg.NxAU HvE8() => PanelBackColor;
-        public nxAg.NxAU tvGS() => PanelTextColor;
+        public nxAg.NxAU tvGS() => LinkColor;
         public nxAg.NxAU lvEM() => PanelBorderDarkColor;
         public nxAg.NxAU NvIz() => FootnoteBackgroundColor;
         public nxAg.NxAU Wvl0() => DataGridHeaderPressedColor;
