@@ -145,8 +145,8 @@ namespace OUrW
         public KABK.fABu ButtonMouseoverColor => DL4k();
         /// <summary>Fill of an extended panel button (build C: PanelBackColor).</summary>
         public KABK.fABu UUNh() => PanelUIColor;
-        /// <summary>Text on panels and welcome-screen links (build C: PanelTextColor).</summary>
-        public KABK.fABu bUgK() => KABK.fABu.jAt1();
+        /// <summary>Welcome-screen links (build C: tvGS, the LinkColor accent; B's qqks).</summary>
+        public KABK.fABu bUgK() => PrimaryUiAccentColor;
         /// <summary>Outline of a disabled control (build C: InactiveColor).</summary>
         public KABK.fABu VUgg() => KABK.fABu.nAwY();
         /// <summary>Default outline of a bordered button (build C: PanelBorderDarkColor).</summary>
