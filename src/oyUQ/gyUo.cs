@@ -1421,7 +1421,7 @@ namespace oyUQ
 
         private void RemapReferences()
         {
-            foreach (FI6j obj in DiagramObjectExtensions.Contained(DiagramObjectExtensions.Descendants(DiagramObjects, true, true, true, true, false, false, null)))
+            foreach (FI6j obj in DiagramObjectExtensions.WithDescendants(DiagramObjectExtensions.Descendants(DiagramObjects, true, true, true, true, false, false, null)))
             {
                 EyOM(obj);
             }
