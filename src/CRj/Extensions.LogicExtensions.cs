@@ -212,13 +212,13 @@ namespace CRj
 
 		public static PageObject AtPoint(this IEnumerable<PageObject> objects, Point point, IEditContainer container = null)
 		{
-			return Seq.STqQ<PageObject>(InHitOrder(objects, container), obj => obj.IsAtPoint(point, false));
+			return Seq.dTqq<PageObject>(InHitOrder(objects, container), obj => obj.IsAtPoint(point, false));
 		}
 
 		public static PageObject CandidateAtPoint(this IEnumerable<PageObject> objects, Point point, object dragging)
 		{
 			PageObject current = (PageObject)dragging;
-			return Seq.STqQ<PageObject>(Seq.fTqz(Seq.SkipWhile<PageObject>(InHitOrder(objects, null), obj => obj != current), 1), obj => obj.IsAtPoint(point, false));
+			return Seq.dTqq<PageObject>(Seq.fTqz(Seq.SkipWhile<PageObject>(InHitOrder(objects, null), obj => obj != current), 1), obj => obj.IsAtPoint(point, false));
 		}
 
 		public static IEnumerable<PageObject> InHitOrder(this IEnumerable<PageObject> objects, IEditContainer container = null)
@@ -349,7 +349,7 @@ namespace CRj
 
 		public static IEnumerable<PageObject> OfKind<T>(this IEnumerable<PageObject> objects) where T : PageObject
 		{
-			return Seq.STue<PageObject>(objects, typeof(T));
+			return Seq.bTuF(objects, obj => obj is T);
 		}
 
 		public static IEnumerable<PageObject> Uncontained(this IEnumerable<PageObject> objects)

@@ -366,7 +366,7 @@ namespace Studio.PropGrid
 				TextLabel.X = 35d;
 				TextLabel.Y = 5d;
 				TextLabel.Width = Math.Max(TextLabel.Width, 50d);
-				TextLabel.Height = TextLabel.getWrappedTextSize().Height;
+				TextLabel.Height = TextLabel.TextRectangle.Height;
 				ArrangeControls();
 
 				if (IsValueVisible)
