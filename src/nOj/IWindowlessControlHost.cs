@@ -6,6 +6,7 @@ namespace nOj
     public interface IWindowlessControlHost : VOA.JOH, System.IDisposable
     {
         tn0.Vnt WindowlessControlHost { get;  }
+        global::Quaratia.SizeD rCGN();
         global::Quaratia.SizeD SCGZ();
         global::Quaratia.SizeD VCGu();
         void fCGI(global::Quaratia.SizeD size);
