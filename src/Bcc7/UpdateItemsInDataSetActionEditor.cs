@@ -379,7 +379,7 @@ namespace Bcc7
                 Quaratia.Components.ComboBox typeList = new Quaratia.Components.ComboBox();
                 typeList.AutoSizeDropDownWidth = true;
                 typeList.IsEditable = false;
-                typeList.IsDropDownList = true;
+                typeList.OpenOnClick = true;
                 typeList.PONF(new string[]
                 {
                     AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(89310)),

@@ -36,7 +36,7 @@ namespace COxV
 			dLvA.DLvO.MTTr();
 			this.IsEditable = false;
 			this.jOgI(false);
-			this.IsDropDownList = true;
+			this.OpenOnClick = true;
 			this.InnerTextBox().Text = "";
 			this.ItemList.Popup.CloseOnClickOutside = true;
 			this.ItemList.Popup.JUJD(BAW8.BoundingBox.Zero);

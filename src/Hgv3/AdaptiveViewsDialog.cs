@@ -342,7 +342,7 @@ namespace Hgv3 {
                         this.viewList});
             this.presetComboBox = new Quaratia.Components.ComboBox();
             this.presetComboBox.AutoSizeDropDownWidth = true;
-            this.presetComboBox.IsDropDownList = true;
+            this.presetComboBox.OpenOnClick = true;
             this.presetComboBox.IsEditable = false;
             this.presetComboBox.ItemPadding = new BAW8.BoundingBox(10, 5, 10, 5);
             this.presetComboBox.Items = eVaz.mVap.Select<global::System.Collections.Generic.KeyValuePair<string, Qy7.Uyl<double, double>>, nUd5.yUdP>(DevicePresets, new LVaf.gVah<global::System.Collections.Generic.KeyValuePair<string, Qy7.Uyl<double, double>>, nUd5.yUdP>(CreatePresetItem));
@@ -359,7 +359,7 @@ namespace Hgv3 {
             this.nameTextBox.OOjM(new global::System.EventHandler(this.OnNameChanged));
             this.baseViewComboBox = new Quaratia.Components.ComboBox();
             this.baseViewComboBox.AutoSizeDropDownWidth = true;
-            this.baseViewComboBox.IsDropDownList = true;
+            this.baseViewComboBox.OpenOnClick = true;
             this.baseViewComboBox.IsEditable = false;
             this.baseViewComboBox.nON7(new global::System.EventHandler<B148.r144>(this.OnBaseViewSelected));
             WUWq.GridDefinition details = new WUWq.GridDefinition();

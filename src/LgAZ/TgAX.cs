@@ -453,7 +453,7 @@ namespace LgAZ
 				Quaratia.Components.ComboBox tabs = new Quaratia.Components.ComboBox();
 				tabs.AutoSizeDropDownWidth = true;
 				tabs.IsEditable = false;
-				tabs.IsDropDownList = true;
+				tabs.OpenOnClick = true;
 				tabs.PONF(AllOperators);
 				tabs.MOrh(0);
 				tabs.RO9Q(150d);

@@ -62,7 +62,7 @@ namespace ServerSelection
             serverLabelCell.vOFS(label, true);
             serverList = new Quaratia.Components.ComboBox();
             serverList.IsEditable = false;
-            serverList.IsDropDownList = true;
+            serverList.OpenOnClick = true;
             serverList.nON7(OnServerListSelectionChanged);
             manageLink = new oOIL.zOIq() { Link = true, Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(83036)) };
             manageLink.KO99(new BAW8.BoundingBox(0d, 0d, 0d, 0d));

@@ -94,7 +94,7 @@ namespace YNzs
 			wOMe visibilityPanel = FNaU.aNa1.zNaO(sIVi.UIVh(ELQe.ULf1(53856)));
 			visibilityDropDown.IsEditable = false;
 			visibilityDropDown.AutoSizeDropDownWidth = true;
-			visibilityDropDown.IsDropDownList = true;
+			visibilityDropDown.OpenOnClick = true;
 			visibilityDropDown.nON7(VisibilityDropDown_Changed);
 			MOVH valueButton = new MOVH();
 			valueButton.wOVj(value: true);

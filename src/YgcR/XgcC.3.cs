@@ -123,7 +123,7 @@ namespace YgcR
                 case Quaratia.Platform.Controls.WidgetSpecificProps.DPScrollBars:
                 {
                     combo.IsEditable = false;
-                    combo.IsDropDownList = true;
+                    combo.OpenOnClick = true;
                     combo.PONF(Quaratia.DocumentModel.Objects.PanelFunctions.ScrollBarNames);
                     combo.SelectedIndexChanged += this.OnComboValueChanged;
                     break;
@@ -132,7 +132,7 @@ namespace YgcR
                 case Quaratia.Platform.Controls.WidgetSpecificProps.InputType:
                 {
                     combo.IsEditable = false;
-                    combo.IsDropDownList = true;
+                    combo.OpenOnClick = true;
                     combo.PONF(eVaz.mVap.Select<Quaratia.DocumentModel.Objects.InputType, string>(Quaratia.DocumentModel.Objects.InputTypeFunctions.vy6O(), Quaratia.DocumentModel.Objects.InputTypeFunctions.fy6l));
                     combo.SelectedIndexChanged += this.OnComboValueChanged;
                     break;

@@ -154,7 +154,7 @@ namespace YgcR
 				this.path = path;
 				DOr8(Quaratia.Platform.ControlSize.Regular);
 				IsEditable = false;
-				IsDropDownList = true;
+				OpenOnClick = true;
 				AutoSizeDropDownWidth = true;
 				List<string> items = new List<string>();
 				items.Add(sIVi.UIVh(ELQe.ULf1(208808)));

@@ -378,7 +378,7 @@ namespace bNgR {
             global::Geometry.Size2D size = B12G.C123.v128().MUiP(sNNu());
             comboBox.Width = size.Width;
             comboBox.Items = list;
-            comboBox.IsDropDownList = true;
+            comboBox.OpenOnClick = true;
             comboBox.DefaultIndex = selectedIndex;
             comboBox.DropDownWidth = itemWidth;
             comboBox.gOgH(false);
@@ -516,7 +516,7 @@ namespace bNgR {
             comboBox.Width = width;
             comboBox.IsEditable = false;
             comboBox.ROgD(true);
-            comboBox.IsDropDownList = true;
+            comboBox.OpenOnClick = true;
             comboBox.AutoSizeDropDownWidth = true;
             comboBox.MaxDropDownItems = 20;
             comboBox.Items = gAm5.fAmP.lAhx();
@@ -546,7 +546,7 @@ namespace bNgR {
             comboBox.Width = 141d;
             comboBox.IsEditable = false;
             comboBox.ROgD(true);
-            comboBox.IsDropDownList = true;
+            comboBox.OpenOnClick = true;
             comboBox.Items = map.Keys;
             comboBox.DOr8(sNNu());
             return comboBox;
@@ -563,7 +563,7 @@ namespace bNgR {
             comboBox.Width = 141d;
             comboBox.IsEditable = false;
             comboBox.ROgD(true);
-            comboBox.IsDropDownList = true;
+            comboBox.OpenOnClick = true;
             comboBox.Items = map.Keys;
             comboBox.DOr8(sNNu());
             return comboBox;
@@ -572,7 +572,7 @@ namespace bNgR {
         public static Quaratia.Components.ComboBox rNN3(System.Collections.Generic.IEnumerable<string> suggestions = null, double width = 140d, bool editable = true) {
             var comboBox = new Quaratia.Components.ComboBox();
             comboBox.AutoSizeDropDownWidth = true;
-            comboBox.IsDropDownList = !editable;
+            comboBox.OpenOnClick = !editable;
             comboBox.IsEditable = editable;
             comboBox.ROgD(true);
             comboBox.Width = width;

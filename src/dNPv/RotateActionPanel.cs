@@ -63,7 +63,7 @@ namespace dNPv
 
       this.moveBehaviorDropdown = new Quaratia.Components.ComboBox();
       this.moveBehaviorDropdown.IsEditable = false;
-      this.moveBehaviorDropdown.IsDropDownList = true;
+      this.moveBehaviorDropdown.OpenOnClick = true;
       this.moveBehaviorDropdown.AutoSizeDropDownWidth = true;
       // Items come from MoveBehaviors, so reordering that array changes which behavior each entry
       // stands for.
@@ -72,7 +72,7 @@ namespace dNPv
       this.moveBehaviorDropdown.nON7(new EventHandler<B148.r144>(this.OnMoveBehaviorChanged));
       this.directionDropdown = new Quaratia.Components.ComboBox();
       this.directionDropdown.IsEditable = false;
-      this.directionDropdown.IsDropDownList = true;
+      this.directionDropdown.OpenOnClick = true;
       this.directionDropdown.AutoSizeDropDownWidth = true;
       // Index 0 is treated as clockwise and index 1 as counter-clockwise by OnDirectionChanged and
       // tLKO; keep the two strings in this order.

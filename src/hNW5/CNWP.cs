@@ -80,7 +80,7 @@ namespace hNW5
 			presetDropDown = new Quaratia.Components.ComboBox();
 			presetDropDown.RO9Q(170.0);
 			presetDropDown.IsEditable = false;
-			presetDropDown.IsDropDownList = true;
+			presetDropDown.OpenOnClick = true;
 			// The order of these four entries must match the indexes 0 to 3 tested in
 			// OnPresetChanged.
 			presetDropDown.PONF(new string[4]

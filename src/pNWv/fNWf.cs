@@ -48,7 +48,7 @@ namespace pNWv
                     AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(175842)),
                     AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(175850))});
             searchWidget.IsEditable = false;
-            searchWidget.IsDropDownList = true;
+            searchWidget.OpenOnClick = true;
             searchWidget.MOrh(0);
             this.searchBox = searchWidget;
             hUl8.cUl4 typeGroup = new hUl8.cUl4();

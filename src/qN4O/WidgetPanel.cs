@@ -139,7 +139,7 @@ namespace gN4w
 			AutoSizeDropDownWidth = true;
 			PONF(new string[] { AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(89792)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(89824)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(89856)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(89884)) });
 			IsEditable = false;
-			IsDropDownList = true;
+			OpenOnClick = true;
 			// Any link type outside the four cases leaves the initial selection untouched before
 			// the handler is attached, so nothing is written back to the action here.
 			Quaratia.DocumentModel.Interaction.LinkType linkType = linkWindowAction.CurrentLinkType;
@@ -228,7 +228,7 @@ namespace CN57
 
 			Quaratia.Components.ComboBox dropdown = new Quaratia.Components.ComboBox();
 			dropdown.IsEditable = false;
-			dropdown.IsDropDownList = true;
+			dropdown.OpenOnClick = true;
 			dropdown.PONF(new string[] { AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(84232)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(89310)) });
 			modeDropdown = dropdown;
 			modeDropdown.nON7(new EventHandler<B148.r144>(OnModeChanged));

@@ -66,7 +66,7 @@ namespace qrEU {
             this.activeView = null;
             Quaratia.Components.ComboBox c = new Quaratia.Components.ComboBox();
             c.IsEditable = false;
-            c.IsDropDownList = true;
+            c.OpenOnClick = true;
             c.Width = 157;
             c.DOr8(ControlSize.RegularDoubleTall);
             c.AutoSizeDropDownWidth = true;

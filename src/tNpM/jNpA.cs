@@ -75,7 +75,7 @@ namespace tNpM
 
             moveBehaviorDropDown = new Quaratia.Components.ComboBox();
             moveBehaviorDropDown.IsEditable = false;
-            moveBehaviorDropDown.IsDropDownList = true;
+            moveBehaviorDropDown.OpenOnClick = true;
             moveBehaviorDropDown.AutoSizeDropDownWidth = true;
             // The basic list is shown until an event type is assigned.
             moveBehaviorDropDown.PONF(NNpq(basicMoveBehaviors));
@@ -103,7 +103,7 @@ namespace tNpM
 
             trajectoryDropDown = new Quaratia.Components.ComboBox();
             trajectoryDropDown.IsEditable = false;
-            trajectoryDropDown.IsDropDownList = true;
+            trajectoryDropDown.OpenOnClick = true;
             trajectoryDropDown.AutoSizeDropDownWidth = true;
             trajectoryDropDown.PONF(IxConstants.ValidMoveTrajectories());
             trajectoryDropDown.nON7(new EventHandler<B148.r144>(OnTrajectoryChanged));
@@ -640,7 +640,7 @@ namespace tNpM
                 directionDropDown.AutoSizeDropDownWidth = true;
                 directionDropDown.PONF(DirectionNames);
                 directionDropDown.sOrk(direction == null ? DefaultDirection : IxConstants.Localize(direction));
-                directionDropDown.IsDropDownList = true;
+                directionDropDown.OpenOnClick = true;
                 directionDropDown.IsEditable = false;
                 directionDropDown.Width = 52d;
                 directionDropDown.SelectedIndexChanged += new EventHandler(OnValueChanged);
@@ -649,7 +649,7 @@ namespace tNpM
                 comparisonDropDown.AutoSizeDropDownWidth = true;
                 comparisonDropDown.IsEditable = false;
                 comparisonDropDown.Size = new global::Geometry.Size2D(130d, 20d);
-                comparisonDropDown.IsDropDownList = true;
+                comparisonDropDown.OpenOnClick = true;
                 comparisonDropDown.PONF(ComparisonNames);
                 comparisonDropDown.sOrk(comparison ?? DefaultComparison);
                 comparisonDropDown.RO9Q(92d);

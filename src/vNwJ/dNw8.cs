@@ -49,7 +49,7 @@ namespace vNwJ {
 			paperSizeLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(156904));
 			this.paperSizeCombo = new Quaratia.Components.ComboBox();
 			this.paperSizeCombo.IsEditable = false;
-			this.paperSizeCombo.IsDropDownList = true;
+			this.paperSizeCombo.OpenOnClick = true;
 			this.paperSizeCombo.RO9Q(74d);
 			this.paperSizeCombo.AutoSizeDropDownWidth = true;
 			this.paperSizeCombo.nON7(new System.EventHandler<B148.r144>(this.OnPaperSizeChanged));
@@ -64,7 +64,7 @@ namespace vNwJ {
 			unitsLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(156930));
 			this.unitsCombo = new Quaratia.Components.ComboBox();
 			this.unitsCombo.IsEditable = false;
-			this.unitsCombo.IsDropDownList = true;
+			this.unitsCombo.OpenOnClick = true;
 			this.unitsCombo.RO9Q(74d);
 			this.unitsCombo.AutoSizeDropDownWidth = true;
 			this.unitsCombo.PONF(new string[]{

@@ -67,7 +67,7 @@ namespace xcrY
             // Build the column selector.
             this.FootprintOptions = new Quaratia.Components.ComboBox();
             this.FootprintOptions.IsEditable = false;
-            this.FootprintOptions.IsDropDownList = true;
+            this.FootprintOptions.OpenOnClick = true;
             this.FootprintOptions.gOgH(false);
             this.FootprintOptions.AutoSizeDropDownWidth = true;
             this.FootprintOptions.nON7(new EventHandler<B148.r144>(this.ValueLabel_AliasColumn_Combo_Changed_2));

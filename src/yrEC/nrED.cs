@@ -1054,7 +1054,7 @@ namespace yrEC
             dropDown.OOrb(context);
             dropDown.Width = 118;
             dropDown.Items = allItems;
-            dropDown.IsDropDownList = true;
+            dropDown.OpenOnClick = true;
             dropDown.DefaultIndex = width;
             dropDown.ToolTip = toolTip;
             dropDown.DropDownWidth = 85d;
@@ -1095,7 +1095,7 @@ namespace yrEC
             global::Geometry.Size2D controlSize = B12G.C123.v128().MUiP(size);
             dropDown.Width = controlSize.Width;
             dropDown.Items = allItems;
-            dropDown.IsDropDownList = true;
+            dropDown.OpenOnClick = true;
             dropDown.DefaultIndex = width;
             dropDown.ToolTip = toolTip;
             dropDown.DropDownWidth = 85d;
@@ -1137,7 +1137,7 @@ namespace yrEC
             Quaratia.Components.ComboBox dropDown = new Quaratia.Components.ComboBox();
             dropDown.bOrp(gUig.yUir.Current.IU3b());
             dropDown.EOgo(true);
-            dropDown.IsDropDownList = true;
+            dropDown.OpenOnClick = true;
             dropDown.qOgZ(true);
             dropDown.Size = jrt7;
             dropDown.Location = new global::Quaratia.Geometry.Vector2D(location.X + label.Width, location.Y);  // side by side with label

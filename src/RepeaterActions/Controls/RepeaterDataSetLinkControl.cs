@@ -163,7 +163,7 @@ namespace RepeaterActions.Controls
             this.dataSetDropDown = new Quaratia.Components.ComboBox();
             this.dataSetDropDown.DropDownWidth = 200;
             this.dataSetDropDown.IsEditable = false;
-            this.dataSetDropDown.IsDropDownList = true;
+            this.dataSetDropDown.OpenOnClick = true;
             this.dataSetDropDown.nON7(this.OnDataSetDropDownValueChanged);
 
             // Source is still null here, so UseDefault is false and the table starts enabled.

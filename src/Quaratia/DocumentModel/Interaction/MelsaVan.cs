@@ -49,7 +49,7 @@ namespace Quaratia.DocumentModel.Interaction {
                 if (call == null) {
                     continue;
                 }
-                if (!call.HasTypeName(typeName)) {
+                if (!call.ApplyToWidgetType(typeName)) {
                     ReplacePath(GetTarget(call), CF6.oFZ.e0Bz(Vmsi()));
                 }
             }
