@@ -600,8 +600,8 @@ namespace Q4Y
             list.ShowBorder = false;
             list.EnableMenu = false;
             list.AllowDrag = false;
-            list.ItemPadding = global::Quaratia.RectD.Zero;
             list.ListPadding = global::Quaratia.RectD.Zero;
+            list.ItemPadding = global::Quaratia.RectD.Zero;
 
             this.m_recentFilesPanel.AddControls(new GnV.JnP[] { title, list });
             // A separator is also placed above the first row, so every row sits between two

@@ -36,7 +36,7 @@ namespace EditorControls.TabStrips
             ShowBorder = false;
             EnableMenu = false;
             AllowDrag = false;
-            ItemPadding = TabPadding;
+            ListPadding = TabPadding;
         }
 
         public double RequiredWidth { get; private set; }

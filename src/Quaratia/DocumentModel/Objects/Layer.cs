@@ -159,6 +159,11 @@ namespace Quaratia.DocumentModel.Objects
                 yield return (DiagramObject)obj;
         }
 
+        public override IEnumerable<YJv.oJ2> RecurseLayers(bool deep = true)
+        {
+            return GetNestedObjects(deep);
+        }
+
         /// <summary>
         /// Maps an index counted over flattened placed objects, where each nested layer also counts
         /// its own placeable children, to a slot in this layer's direct member list. Example:
