@@ -286,9 +286,9 @@ namespace CF6
         }
 
         /// <summary>
-        /// The object with the target id, on the given (or current, or the owner's) diagram. With
-        /// master references on the path the search goes into the referenced masters; ids are
-        /// unique, so the target is the one found there.
+        /// The object with the target id, on the given (or current, or the owner's) diagram. The
+        /// master references on the path are followed as C0Jv does (build B's k9T.vgct); null when
+        /// a path id is not a reference.
         /// </summary>
         public YJv.oJ2 j0JW(pJE.tJh diagram)
         {
@@ -297,11 +297,16 @@ namespace CF6
             {
                 return null;
             }
-            if (F0Ja().Count == 0)
+            foreach (Guid id in F0Ja())
             {
-                return diagram.DiagramObjects.B0WC(d0J3(), true);
+                var reference = diagram.DiagramObjects.B0WC(id) as Quaratia.DocumentModel.Objects.ReferenceDiagramObject;
+                if (reference == null)
+                {
+                    return null;
+                }
+                diagram = reference.ReferredPage.Diagram;
             }
-            return diagram.DiagramObjects.J0Wb(d0J3(), true, true, true, false);
+            return diagram.DiagramObjects.B0WC(d0J3(), true);
         }
 
         /// <summary>

@@ -411,14 +411,15 @@ namespace Htz
             if (!EvYk())
                 return;
             // A click never gives the indeterminate state: Unselected and indeterminate both go
-            // to Selected.
+            // to Selected. A selected radio button (ctw.ltn) stays selected.
             switch (State)
             {
                 case ButtonState.Unselected:
                     State = ButtonState.Selected;
                     break;
                 case ButtonState.Selected:
-                    State = ButtonState.Unselected;
+                    if (!(this is ctw.ltn))
+                        State = ButtonState.Unselected;
                     break;
                 case ButtonState.Undetermined:
                     State = ButtonState.Selected;

@@ -69,9 +69,9 @@ namespace UJo
         }
 
         /// <summary>
-        /// Stores an image in the data set under a name no other of its images has (the name,
-        /// then name1, name2 and so on); an image already stored keeps its name. Returns the
-        /// stored image and its name.
+        /// Stores an image in the data set under a name no other of its images has (a taken name
+        /// is numbered from 0 before its extension, as the readable RegisterImage and build A's
+        /// WIkm.SIkf); an image already stored keeps its name. Returns the stored image and its name.
         /// </summary>
         public oP8.sPq<BmV.ImageAsset, string> VTj3(BmV.ImageAsset image, string name)
         {
@@ -81,11 +81,16 @@ namespace UJo
                 return new oP8.sPq<BmV.ImageAsset, string>(imagesByName[storedName], storedName);
             }
             string uniqueName = name;
-            int suffix = 1;
-            while (imagesByName.ContainsKey(uniqueName))
+            if (imagesByName.ContainsKey(name))
             {
-                uniqueName = name + suffix.ToString();
-                suffix++;
+                int dotIndex = name.LastIndexOf('.');
+                string baseName = dotIndex != -1 ? name.Substring(0, dotIndex) : name;
+                string extension = dotIndex != -1 ? wxDc.FxDB.bJku(1512) + name.Substring(dotIndex + 1) : "";
+                int number = 0;
+                while (imagesByName.ContainsKey(uniqueName = string.Format(wxDc.FxDB.bJku(291120), baseName, number, extension)))
+                {
+                    number++;
+                }
             }
             imageNamesByKey[key] = uniqueName;
             imagesByName[uniqueName] = image;
@@ -534,6 +539,27 @@ namespace UJo
             return new oP8.sPq<int, int>(-1, -1);
         }
 
+        /// <summary>
+        /// Rebuilds the image registry from the loaded cells, one reference per image cell, before
+        /// the base runs (the readable RepeaterDataset.OnLoadComplete, build A's WIkm.yLCi).
+        /// </summary>
+        protected override void OnLoadComplete()
+        {
+            for (int rowIndex = 0; rowIndex < lTjr(); rowIndex++)
+            {
+                for (int columnIndex = 0; columnIndex < dTj8(); columnIndex++)
+                {
+                    NJk.BJN value = Rows[rowIndex].bTAe(fTj9(columnIndex)).lTAd();
+                    BmV.ImageAsset image = value.aTjw();
+                    if (value.Type != Quaratia.DocumentModel.DataType.Image || image == BmV.ImageAsset.Empty)
+                        continue;
+                    VTj3(image, value.PTAL());
+                    NTjG(image);
+                }
+            }
+            base.OnLoadComplete();
+        }
+
         private gJP.MJl CreateEmptyCell(fJ1.EJ5 column)
         {
             gJP.MJl cell = new gJP.MJl(Vmsi(), Guid.NewGuid());
@@ -614,11 +640,11 @@ namespace UJo
                 {
                     return KTLh(imageBox.Image, Localizer.Translate(wxDc.FxDB.bJku(198898)));
                 }
-                return uTL2;
+                return NJk.BJN.CTjm;
             }
             if (global::MelsaVan.StringExtensions.IsBlank(((YJv.oJ2)widget).Text))
             {
-                return uTL2;
+                return NJk.BJN.CTjm;
             }
             return mTLw(((YJv.oJ2)widget).Text);
         }

@@ -111,7 +111,7 @@ namespace exQj
         public static gxqi.Qxqy wmrv(gxqi.Qxqy rect, object graphics)
         {
             var r = Cmr0(rect, graphics);
-            return new gxqi.Qxqy(Math.Round(r.X), Math.Round(r.Y), Math.Round(r.Width), Math.Round(r.Height));
+            return r.MWMV();
         }
 
         /// <summary>The point in page units turned into world units (build B's twin is lrVk.hrVA.MnX6).</summary>

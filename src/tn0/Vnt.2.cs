@@ -226,12 +226,16 @@ namespace tn0
         }
 
         /// <summary>
-        /// Shows the cursor of the hovered control again, or the default one, after a control
-        /// changed its cursor; a cursor held through LsFN stays.
+        /// Shows the cursor of the hovered control again after a control changed its cursor; with
+        /// no hovered control nothing changes (the twins' UpdateCursor). A cursor held through LsFN stays.
         /// </summary>
         public void msFc()
         {
-            AppRuntime.AppHost.Services.ActivateForm(HoveredControl != null ? HoveredControl.Cursor : bxT8.rxTa.Default);
+            if (HoveredControl == null)
+            {
+                return;
+            }
+            AppRuntime.AppHost.Services.ActivateForm(HoveredControl.Cursor);
         }
 
         /// <summary>

@@ -78,6 +78,21 @@ namespace yYd
             return LocationInDiagram + OffsetToEditorDiagram(null);
         }
 
+        /// <summary>The state's own origin (GetOrigin), as build B's G9z overrides HFsF.</summary>
+        public override global::Geometry.Vector2D SCYu()
+        {
+            return GetOrigin();
+        }
+
+        /// <summary>
+        /// In all-states mode each state is laid out on the editor diagram directly, so its offset
+        /// is zero (build B's G9z.OffsetToEditorDiagram).
+        /// </summary>
+        public override global::Geometry.Vector2D OffsetToEditorDiagram(pJE.tJh diagram = null)
+        {
+            return p0gZ() ? global::Geometry.Vector2D.Zero : base.OffsetToEditorDiagram(diagram);
+        }
+
         public void LFsM(global::Geometry.Vector2D location)
         {
             locationInDiagram = location;
@@ -180,7 +195,7 @@ namespace yYd
             {
                 return PCYZ().BoundingRect;
             }
-            return j0gK().FitToContent ? BoundingRect + LocationInDiagram : new gxqi.Qxqy(LocationInDiagram, PCYZ().BoundingRect.Size);
+            return j0gK().FitToContent ? exQj.dxQC.em6p(GetShapes(false, false, false, false, false)) : new gxqi.Qxqy(LocationInDiagram, PCYZ().BoundingRect.Size);
         }
 
         /// <summary>The panel rect in the editor's diagram.</summary>
@@ -198,10 +213,11 @@ namespace yYd
             return exQj.dxQC.Em6r(Y0gO(), BoundingRect + LocationInDiagram, true);
         }
 
-        /// <summary>j0gx in the editor's diagram.</summary>
+        /// <summary>j0gx in the editor's diagram, joined with an open child container's (build B's G9z.FitBoundingRectInEditor).</summary>
         public gxqi.Qxqy FitBoundingRectInEditor()
         {
-            return j0gx() + OffsetToEditorDiagram(null);
+            gxqi.Qxqy rect = j0gx() + OffsetToEditorDiagram(null);
+            return OpenChildContainer != null ? exQj.dxQC.Em6r(rect, OpenChildContainer.FitBoundingRectInEditor(), true) : rect;
         }
 
         /// <summary>
