@@ -70,7 +70,7 @@ namespace LJz
         }
 
         public static IEnumerable<oJ2> Visible(this IEnumerable<oJ2> objects) {
-            return zgc.bTuF(objects, obj => obj.IsStateVisible());
+            return zgc.bTuF(objects, obj => obj.m0yf());
         }
 
         /// <summary>
@@ -153,10 +153,10 @@ namespace LJz
             // object.
             rects = zgc.jTqX(rects);
             var temp = new brh<oJ2>();
-            if (zgc.tTqa(activeContainers)) {
-                // With active containers, only visible objects count. Without them, hidden objects
+            if (zgc.qTOt(activeContainers)) {
+                // Without active containers, only visible objects count. With them, hidden objects
                 // can match a rect too.
-                ActiveContainerFilterHelper(temp, objects, obj => obj.IsStateVisible() && zgc.WTqi(rects, obj.IntersectsInvalidRect), activeContainers, hitContainer);
+                ActiveContainerFilterHelper(temp, objects, obj => obj.m0yf() && zgc.WTqi(rects, obj.IntersectsInvalidRect), activeContainers, hitContainer);
             }
             else {
                 ActiveContainerFilterHelper(temp, objects, obj => zgc.WTqi(rects, obj.IntersectsInvalidRect), activeContainers, hitContainer);
@@ -210,10 +210,10 @@ namespace LJz
 
         public static oJ2 NextObjectAtPoint(this IEnumerable<oJ2> objects, vxqL point, object currentObject) {
             var current = (oJ2) currentObject;
-            // The current object is filtered out, then one more object is skipped, before the hit
-            // test runs on the topmost-first order.
+            // The objects up to the current one are skipped, then the current one too, before the
+            // hit test runs on the topmost-first order.
             return zgc.dTqq(
-                zgc.fTqz(zgc.bTuF(Objects(objects, null), obj => obj != current), 1),
+                zgc.fTqz(zgc.SkipWhile(Objects(objects, null), obj => obj != current), 1),
                 obj => obj.IsAtPoint(point, false));
         }
 
