@@ -20,6 +20,18 @@ namespace XmI
             OsjR(value);
         }
 
+        /// <summary>
+        /// A placeholder for a variable known only by its id: its unique id is that id and its
+        /// name the id's text (build A's NOWU.GOW1.tOWO).
+        /// </summary>
+        public static zm1 Resolve(object owner, Guid id)
+        {
+            zm1 variable = new zm1((gzw.qzn)owner, id.ToString());
+            variable.placeholder = true;
+            variable.uniqueId = id;
+            return variable;
+        }
+
         public string Name { get; set; }
 
         /// <summary>Whether this stands for a variable known only by its id.</summary>

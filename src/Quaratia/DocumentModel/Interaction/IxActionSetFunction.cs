@@ -166,8 +166,13 @@ namespace Quaratia.DocumentModel.Interaction
                 if (literal == null)
                     continue;
 
-                // The literal's value looks the variable up by id in the literal's own document.
-                yield return (XmI.zm1)literal.LiteralValue;
+                // When the literal holds no resolved variable, a placeholder for its id stands in,
+                // made in the literal's own document.
+                var variable = (XmI.zm1)literal.LiteralValue;
+                if (variable == null)
+                    yield return XmI.zm1.Resolve(literal.Vmsi(), literal.VariableId);
+                else
+                    yield return variable;
             }
         }
 

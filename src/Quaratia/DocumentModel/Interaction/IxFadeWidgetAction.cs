@@ -293,6 +293,8 @@ public partial class IxFadeWidgetAction : IxPathInfoMapAction<FadeWidgetInfo>
 	{
 		// The target's data set scopes the text's references to the target repeater.
 		PathsInfoMap[id].CustomCompressValue = new StringLiteral(Vmsi(), text, scope, DataSet, GetTargetDataSet(id));
+		// A new custom compress value is announced as a change of the action once it is stored.
+		OnActionChanged();
 	}
 
 	public bool EasingReversed(CF6.oFZ id)
