@@ -245,7 +245,9 @@ namespace Fyd
 				global::MelsaVan.Models.Grid.GridTrackSize.Fit });
 
 			searchBox = new KLX.nLp(null, true, true, false, ControlSize.RegularTall, true);
+			searchBox.handleKeysInPanel = true;
 			searchBox.NameProvider = Wej.keC.uyZt;
+			searchBox.filterTextField.hs7F(BorderStyle.None);
 			searchBox.FilterTextChanged += OnSearch;
 
 			wfu.Ofq scroller = new wfu.Ofq();
@@ -273,6 +275,7 @@ namespace Fyd
 
 			grid.AddControls(new GnV.JnP[] { searchBox, scroller, footerPanel });
 			cMGL.Content = grid;
+			searchBox.TreeView = iMGV();
 		}
 
 		protected override void ECs8()
@@ -288,9 +291,9 @@ namespace Fyd
 			iMGV().NFg(tMCW() == null ? null : iMGV().lyZx(tMCW()));
 		}
 
-		private void OnSearch(object sender, EventArgs e)
+		private void OnSearch(object sender, S2p.ValueEventArgs<bool> e)
 		{
-			iMGV().Search(searchBox.CreateSearchFilter(null), "", false);
+			iMGV().Search(searchBox.CreateSearchFilter(null), "", e.Value);
 		}
 
 		public override void sC4k()

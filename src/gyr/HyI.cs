@@ -108,8 +108,11 @@ namespace gyr
             {
                 VxDz.txDm.oWct5B();
                 linkWindowAction = action;
+                Cs1s(true);
                 // The positions of the four names map to the link types below.
                 Ms3A(new string[] { hVv.VV2.DT1g(wxDc.FxDB.bJku(90708)), hVv.VV2.DT1g(wxDc.FxDB.bJku(90740)), hVv.VV2.DT1g(wxDc.FxDB.bJku(90772)), hVv.VV2.DT1g(wxDc.FxDB.bJku(90800)) });
+                zskA(false);
+                ys3i(true);
                 // Any link type outside the four cases leaves the initial selection untouched
                 // before the handler is attached, so nothing is written back to the action here.
                 switch (linkWindowAction.CurrentLinkType)
@@ -257,6 +260,7 @@ namespace gyr
             {
                 Htz.utm checkBox = new Htz.utm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
                 checkBox.Text = text;
+                checkBox.Qs8T(true);
                 checkBox.Uv6v(Quaratia.Platform.ControlSize.Small);
                 return checkBox;
             }

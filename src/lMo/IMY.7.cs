@@ -57,6 +57,16 @@ namespace lMo
 
 			public override void pCUc()
 			{
+				// While an edit is pending every segment handle is hidden, and none is created or
+				// updated (build B's a86).
+				if (Jyvl())
+				{
+					foreach (IMY.TWP zone in segmentZones)
+					{
+						zone.Visible = false;
+					}
+					return;
+				}
 				// Segment handles are matched to segments by index. Missing handles are created,
 				// and surplus handles get a null segment, for which SCUa keeps them hidden.
 				List<IMY.TWP> zones = Wgh.zgc.ITqD<IMY.TWP>(segmentZones);
@@ -266,11 +276,12 @@ namespace lMo
 			}
 
 			/// <summary>
-			/// Segment handles show only on right-angled connectors, for segments longer than 10.
+			/// Segment handles show only on right-angled connectors, for segments longer than 10,
+			/// and not while an edit is pending.
 			/// </summary>
 			public override bool SCUa()
 			{
-				return base.SCUa() && Gy6c() != null && Jy6d().IsOrthogonal && Gy6c().Length > 10.0;
+				return base.SCUa() && Gy6c() != null && Jy6d().IsOrthogonal && Gy6c().Length > 10.0 && !Uyvf();
 			}
 
 			protected override void pCUc()
