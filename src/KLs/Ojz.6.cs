@@ -189,8 +189,8 @@ namespace KLs
             colorButton.osDP(Eh7B);
             colorButton.MouseHover += Ph7J;
             colorButton.MouseLeave += Ih7q;
-            colorButton.EnabledChanged -= ch74;
-            colorButton.TextChanged -= Gh7O;
+            colorButton.EnabledChanged += ch74;
+            colorButton.TextChanged += Gh7O;
         }
 
         private Eff.wfO Ah7g(int row, int column, ox7b.IImage kind)

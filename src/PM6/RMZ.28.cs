@@ -176,8 +176,8 @@ namespace PM6
                 targetId = Guid.Empty;
                 containerId = Guid.Empty;
 
-                Editor.mywd.TextChanged -= OnCanvasMouseEnter;
-                Editor.mywd.EnabledChanged -= OnCanvasMouseLeave;
+                Editor.mywd.TextChanged += OnCanvasMouseEnter;
+                Editor.mywd.EnabledChanged += OnCanvasMouseLeave;
             }
 
             public void IynW()

@@ -61,14 +61,14 @@ public abstract class LKf : tp9.spE, gXH.XXd, System.IDisposable, uXQ.IMasterCac
       // reports host changes to this panel.
       if (this.editor != null)
       {
-        this.editor.EnabledChanged += new EventHandler(OnEditorHostDetaching);
-        this.editor.TextChanged += new EventHandler(OnEditorHostAttached);
+        this.editor.EnabledChanged -= new EventHandler(OnEditorHostDetaching);
+        this.editor.TextChanged -= new EventHandler(OnEditorHostAttached);
       }
       this.editor = value;
       if (this.editor != null)
       {
-        this.editor.EnabledChanged -= new EventHandler(OnEditorHostDetaching);
-        this.editor.TextChanged -= new EventHandler(OnEditorHostAttached);
+        this.editor.EnabledChanged += new EventHandler(OnEditorHostDetaching);
+        this.editor.TextChanged += new EventHandler(OnEditorHostAttached);
       }
     }
   }
