@@ -185,5 +185,9 @@ namespace Quaratia.DocumentModel.Interaction
         }
 
         public override string TypeName => ELQe.ULf1(305986);
+
+        public override void LoadObjectData()
+        {
+        }
     }
 }

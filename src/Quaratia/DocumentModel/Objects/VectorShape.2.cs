@@ -316,11 +316,16 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// The thin side of a line shape in one view: converting to a line gives the view's border
         /// width (a line is as thick as its border, see XLRH); converting back gives the size
-        /// stored in lastSize.
+        /// stored in lastSize, or 100 when that is within 1e-5 of zero (the readable
+        /// ResolveBorderWidth in VectorShape.9.cs).
         /// </summary>
         private static double IyzC(double lastValue, Sxxh.ixxc info, ref avn state)
         {
-            return state.toLine ? ((yxda.Cxdq<double>)info[Quaratia.Constants.PName.BORDER_WIDTH]).Value : lastValue;
+            if (state.toLine)
+            {
+                return ((yxda.Cxdq<double>)info[Quaratia.Constants.PName.BORDER_WIDTH]).Value;
+            }
+            return global::Utilities.Numerics.NumericExtensions.IsZero(lastValue, 1E-05) ? 100.0 : lastValue;
         }
 
         // from VectorShape.9.cs (build A's zyzu)

@@ -300,7 +300,7 @@ namespace QuaratiaRP.Web.ContextMenu
 
 		private void OnTreeSelectionChanged(object a, O155.J15P b)
 		{
-			SetSelectedIds(tree.ExpandedNodeIds);
+			SetSelectedIds(tree.krSj());
 		}
 
 		private void OnPlaceInBackgroundChanged(object a, System.EventArgs b)
