@@ -349,7 +349,7 @@ namespace CRj
 
 		public static IEnumerable<PageObject> OfKind<T>(this IEnumerable<PageObject> objects) where T : PageObject
 		{
-			return Seq.bTuF(objects, obj => obj is T);
+			return Seq.STue(objects, typeof(T));
 		}
 
 		public static IEnumerable<PageObject> Uncontained(this IEnumerable<PageObject> objects)

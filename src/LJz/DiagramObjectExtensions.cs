@@ -327,7 +327,7 @@ namespace LJz
         }
 
         public static IEnumerable<oJ2> WhereType<T>(this IEnumerable<oJ2> objects) where T : oJ2 {
-            return zgc.bTuF(objects, obj => obj is T);
+            return zgc.STue(objects, typeof(T));
         }
 
         public static IEnumerable<oJ2> NotContained(this IEnumerable<oJ2> objects) {

@@ -535,7 +535,7 @@ namespace PM6 {
                 pathEnumerator.Dispose();
               }
             }
-            // Connectors are drawn highlighted at the accumulated nested offset.
+            // Every object but the connectors is drawn highlighted at the accumulated nested offset.
             this.qMcA(context, current, true, offset);
           }
         } finally {

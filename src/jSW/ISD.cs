@@ -476,6 +476,7 @@ namespace jSW
             public IWO(ISD owner) : base(owner)
             {
                 this.owner = owner;
+                this.SetOrder(4096);
             }
 
             [System.Runtime.CompilerServices.SpecialName]

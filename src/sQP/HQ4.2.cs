@@ -12,8 +12,8 @@ namespace sQP
         {
             if (nested && NGbj() != null)
             {
-                // Only Connector items are outlined on this path, after passing through jgYs,
-                // Placed and kgY4; other item types get no outline here.
+                // Every item but the connectors is outlined on this path, after passing through jgYs,
+                // Placed and kgY4 (which leaves the connectors out).
                 foreach (var item in CRj.LogicExtensions.OfKind<Connector>(CRj.LogicExtensions.Placed(CRj.LogicExtensions.ExpandLayers(items, false))))
                 {
                     var delta = irxv.srxh.BcjK;
