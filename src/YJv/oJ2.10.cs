@@ -190,13 +190,13 @@ namespace YJv
         }
 
         /// <summary>
-        /// True when the object may be drawn as forced visible: placed and shown by the view
-        /// settings, then as its holder says, else as its layer is drawn (twin: readable
-        /// ObjectBase.UsesForceVisible).
+        /// True when the object may be drawn as forced visible: placed (or unplaced with the
+        /// override) and shown by the view settings, then as its holder says, else as its layer is
+        /// drawn (twin: readable ObjectBase.UsesForceVisible).
         /// </summary>
         public bool Y0yS()
         {
-            if (!Placed || !VisibleFromSettings)
+            if ((!Placed && !UnplacedOverride) || !VisibleFromSettings)
             {
                 return false;
             }

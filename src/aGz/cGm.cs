@@ -670,7 +670,7 @@ namespace aGz
 			switch (leftEditor.Operation)
 			{
 			case ReadValueOperation.ValueOfVariable:
-			case ReadValueOperation.TextLiteral:
+			case ReadValueOperation.FocusedWidgetText:
 				SetRightReadValues(ValueReadValues);
 				break;
 			case ReadValueOperation.WidgetText:
@@ -822,7 +822,7 @@ namespace aGz
 			case ReadValueOperation.DragCursor:
 				SetRightReadValues(new List<ReadValueOperation>(new ReadValueOperation[] { ReadValueOperation.WidgetRectangle }));
 				break;
-			case ReadValueOperation.FocusedWidgetText:
+			case ReadValueOperation.TextLiteral:
 				SetRightReadValues(TextReadValues);
 				value = string.Empty;
 				break;

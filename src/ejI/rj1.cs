@@ -422,12 +422,17 @@ namespace ejI
 		}
 
 		/// <summary>
-		/// Checks run in this order: empty, then duplicate (case-sensitive). The first failure sets
-		/// the message.
+		/// Checks run in this order: empty, then the separator, then duplicate (case-sensitive). The
+		/// first failure sets the message.
 		/// </summary>
 		private bool ValidateFieldName(string name, out string error)
 		{
 			if (string.IsNullOrEmpty(name))
+			{
+				error = "";
+				return false;
+			}
+			if (name.Contains(wxDc.FxDB.bJku(29814)))
 			{
 				error = "";
 				return false;
@@ -683,6 +688,11 @@ namespace ejI
 				error = "";
 				return false;
 			}
+			if (name.Contains(wxDc.FxDB.bJku(29814)))
+			{
+				error = "";
+				return false;
+			}
 			if (this.GetSecondaryDocument().jmIH().umlo().Any(new Func<string, bool>(name.Equals)))
 			{
 				error = "";
@@ -907,6 +917,11 @@ namespace ejI
 		private bool ValidateViewName(string name, out string error)
 		{
 			if (string.IsNullOrEmpty(name))
+			{
+				error = "";
+				return false;
+			}
+			if (name.Contains(wxDc.FxDB.bJku(38276)))
 			{
 				error = "";
 				return false;
