@@ -18,7 +18,7 @@ namespace fD0
         private string plainText;
         private c17M.P17A attributedText;
         private bool usesAttributedText;
-        private bool expanded, renaming, disposed, hasCheckBox, selectable, isGroup, locked;
+        private bool expanded = true, renaming, disposed, hasCheckBox, selectable, isGroup, locked;
         private bool draggable = true, iconVisible = true, enabled = true;
         private Quaratia.Platform.ButtonState buttonState;
         private string iconName;
@@ -67,12 +67,16 @@ namespace fD0
         public Quaratia.Platform.ButtonState kCH() { return buttonState; }
 
         /// <summary>
-        /// Rows that are not selectable ignore every state change, including deselection.
+        /// Rows that are not selectable ignore every state change, including deselection. The
+        /// tree is told (its check event, SZF.TZL.xSO) only when the state really changes.
         /// </summary>
         public void YCT(Quaratia.Platform.ButtonState state)
         {
-            if (selectable)
+            if (selectable && buttonState != state)
+            {
                 buttonState = state;
+                nCS().xSO(this);
+            }
         }
 
         /// <summary>

@@ -9,7 +9,7 @@ using DiagramObjectPath = global::CF6.oFZ;
 
 // Out half of IxEvaluator: members moved here from IxEvaluator.19.cs because they waited on pieces the
 // tree did not hold: the evaluated SetSize(path, obj, Func<SizeD?>, anchor) (build A's closure ayl in
-// IxEvaluator.15.cs, here with the anchor names CalculateSpacing tests), build A's show/hide step
+// IxEvaluator.15.cs, with its anchor ids), build A's show/hide step
 // v1c7 (EvaluateTransition, here SetVisible), and the layer's IsGroup test (PushPullSiblings, with
 // PushPullWidgets), which still has no twin.
 namespace Quaratia.DocumentModel.Interaction
@@ -88,17 +88,16 @@ namespace Quaratia.DocumentModel.Interaction
                 else
                 {
                     // Growing a widget by 40 with a horizontally centred anchor shifts it left by
-                    // 20; a right-side anchor shifts it by the full 40. The anchor names are the
-                    // ones CalculateSpacing tests.
+                    // 20; a right-side anchor shifts it by the full 40.
                     var delta = size - obj.Size;
                     double offsetX = 0d, offsetY = 0d;
-                    if (anchor == "Top" || anchor == "Middle" || anchor == "Bottom")
+                    if (anchor == lLQ0.ELQe.ULf1(80002) || anchor == lLQ0.ELQe.ULf1(184886) || anchor == lLQ0.ELQe.ULf1(80038))
                         offsetX = -delta.Width / 2d;
-                    else if (anchor != null && anchor.Contains("Right"))
+                    else if (anchor == lLQ0.ELQe.ULf1(186938) || anchor == lLQ0.ELQe.ULf1(80024) || anchor == lLQ0.ELQe.ULf1(186986))
                         offsetX = -delta.Width;
-                    if (anchor == "Left" || anchor == "Middle" || anchor == "Right")
+                    if (anchor == lLQ0.ELQe.ULf1(80012) || anchor == lLQ0.ELQe.ULf1(184886) || anchor == lLQ0.ELQe.ULf1(80024))
                         offsetY = -delta.Height / 2d;
-                    else if (anchor != null && anchor.Contains("Bottom"))
+                    else if (anchor == lLQ0.ELQe.ULf1(186960) || anchor == lLQ0.ELQe.ULf1(80038) || anchor == lLQ0.ELQe.ULf1(186986))
                         offsetY = -delta.Height;
                     // The offset is relative, so a top-left anchor leaves the location unchanged.
                     MoveWidget(path, obj, new PointD(offsetX, offsetY), false, true);

@@ -139,7 +139,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             // Zero corner and versor mean the rect maps onto itself, so the padding is left
             // unchanged.
-            if (corner.IsNaN() && versor.IsNaN())
+            if (corner.IsZero() && versor.IsZero())
                 return;
 
             var shapeBounds = (nxqb.IPointQuad)bounds;
