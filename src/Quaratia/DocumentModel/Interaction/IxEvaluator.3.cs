@@ -254,16 +254,17 @@ namespace Quaratia.DocumentModel.Interaction
 			var change = new global::Geometry.Vector2D();
 			var anchorString = (string)anchor;
 
-			// Centre anchors split the growth evenly. A 40-unit gain in width with "Top" shifts
-			// children left by 20. Right anchors take the full growth.
-			if (anchorString == "Top" || anchorString == "Middle" || anchorString == "Bottom")
+			// Centre anchors split the growth evenly: a 40-unit gain in width shifts children
+			// left by 20. Right-side anchors take the full growth. The anchor ids are build A's
+			// (the first-commit closure ayl in IxEvaluator.15, as SetSize in IxEvaluator.22).
+			if (anchorString == lLQ0.ELQe.ULf1(80002) || anchorString == lLQ0.ELQe.ULf1(184886) || anchorString == lLQ0.ELQe.ULf1(80038))
 				change.X = change.X - delta.X / 2;
-			else if (anchorString.Contains("Right"))
+			else if (anchorString == lLQ0.ELQe.ULf1(186938) || anchorString == lLQ0.ELQe.ULf1(80024) || anchorString == lLQ0.ELQe.ULf1(186986))
 				change.X = change.X - delta.X;
 
-			if (anchorString == "Left" || anchorString == "Middle" || anchorString == "Right")
+			if (anchorString == lLQ0.ELQe.ULf1(80012) || anchorString == lLQ0.ELQe.ULf1(184886) || anchorString == lLQ0.ELQe.ULf1(80024))
 				change.Y = change.Y - delta.Y / 2;
-			else if (anchorString.Contains("Bottom"))
+			else if (anchorString == lLQ0.ELQe.ULf1(186960) || anchorString == lLQ0.ELQe.ULf1(80038) || anchorString == lLQ0.ELQe.ULf1(186986))
 				change.Y = change.Y - delta.Y;
 
 			foreach (var panelObject in ((Layer)dynamicPanelState).GetNestedObjects(false))
