@@ -383,7 +383,7 @@ namespace YJv
 
         private readonly global::Overrides.OverridableValue<bool> e0sT;
 
-        private readonly global::Overrides.OverridableValue<bool> s0sJ;
+        private readonly global::Overrides.OverridableValue<bool> n0se;
 
         private rVz.qVm v0sD;
 
@@ -398,7 +398,7 @@ namespace YJv
 
         private bool K0so;
 
-        private readonly global::Overrides.OverridableValue<bool> n0se;
+        private readonly global::Overrides.OverridableValue<bool> s0sJ;
 
         private rVz.qVm l0sj;
 
@@ -525,11 +525,11 @@ namespace YJv
         {
             S0sy = new global::Overrides.OverridableValue<bool>(false, false);
             e0sT = new global::Overrides.OverridableValue<bool>(false, false);
-            s0sJ = new global::Overrides.OverridableValue<bool>(false, false);
+            n0se = new global::Overrides.OverridableValue<bool>(false, false);
             // The first constructor argument of these eU5.MUU wrappers differs: D and E start
             // true, A to C false.
             u0ss = new global::Overrides.OverridableValue<bool>(true, true);
-            n0se = new global::Overrides.OverridableValue<bool>(true, true);
+            s0sJ = new global::Overrides.OverridableValue<bool>(true, true);
             cachedPoint = new global::Overrides.OverridableValue<global::Geometry.Vector2D>(global::Geometry.Vector2D.Zero, true);
             cachedGeometry = new global::Overrides.OverridableValue<global::Quaratia.SizeD>(global::Quaratia.SizeD.Zero, true);
             a0sx = -3.702276e+07;
@@ -542,8 +542,8 @@ namespace YJv
             styleState = new global::Overrides.OverridableValue<Quaratia.Platform.ObjectPersistanceContext.IxStyleState>(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, false);
             u0sX = new Jr9.brh<Quaratia.Constants.IxEventType>();
             InteractionStyles = new fFj.WidgetStateStyleManager(this);
-            // Sets n0se again after its construction above, through the Value setter.
-            n0se.Value = true;
+            // Sets s0sJ again after its construction above, through the Value setter.
+            s0sJ.Value = true;
         }
 
         public override void Dispose()
