@@ -373,7 +373,6 @@ namespace ixjn
             {
                 Filter = info.Filter,
                 FilterIndex = info.CWXS(),
-                InitialDirectory = info.InitialDirectory,
                 Multiselect = info.pWAW()
             };
             // Results are copied before the dialog closes so a handler can veto the choice;
