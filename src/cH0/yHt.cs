@@ -107,7 +107,7 @@ namespace cH0
             // This picker event is subscribed to a handler that does nothing.
             JDD().PopupOpening += IgnoreEvent;
             JDD().FillPreviewChanged += OnColorPreview;
-            JDD().FillSelected += OnColorPicked;
+            JDD().Cancelled += OnColorPicked;
             JDD().Popup.QsaZ(OnPopupVisibleChanged);
             JDD().Popup.QsaD(OnPopupRequested);
             blurBox = new G07(true)
