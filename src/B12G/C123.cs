@@ -248,12 +248,12 @@ namespace B12G
 
         public static bool M1pI()
         {
-            return AxKeysExtensions.HasControlKey(services.UL2D());
+            return AxKeysExtensions.HasShiftKey(services.UL2D());
         }
 
         public static bool B1pc()
         {
-            return AxKeysExtensions.HasShiftKey(services.UL2D());
+            return AxKeysExtensions.HasControlKey(services.UL2D());
         }
 
         public static bool C1p1()
@@ -266,7 +266,7 @@ namespace B12G
         /// </summary>
         public static bool t1pO()
         {
-            return M1pI() || B1pc();
+            return B1pc() || M1pI();
         }
 
         public static bool D12v(AxKeys key)

@@ -44,7 +44,7 @@ namespace YJv
                 T0yv(ref state);
                 return;
             }
-            Quaratia.Platform.ObjectPersistanceContext.IxStyleState current = styleState.Value;
+            Quaratia.Platform.ObjectPersistanceContext.IxStyleState current = n0se.Value;
             if (current == Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal)
             {
                 W00R(q0Ma(view));
@@ -77,13 +77,13 @@ namespace YJv
                 JCa9().SetStateStyle(state, refresh, force);
                 return;
             }
-            if (state == styleState.Value && !force)
+            if (state == n0se.Value && !force)
             {
                 return;
             }
             using (Disposables.DisposableAction.Guard(y0ys, SettingStateStyle))
             {
-                styleState.Value = state;
+                n0se.Value = state;
                 d0tL(new uv8.Tvu<Quaratia.Constants.PName>(Quaratia.Constants.PName.IX_STYLES), refresh);
             }
         }
@@ -100,7 +100,7 @@ namespace YJv
             closure.iie = this;
             closure.doUpdate = doUpdate;
             closure.updateText = updateText;
-            closure.oldState = styleState.Value;
+            closure.oldState = n0se.Value;
             closure.oldBlockDrawingChain = q0sS.IsResolvingStyle;
             q0sS.IsResolvingStyle = true;
             closure.oldView = C00P();

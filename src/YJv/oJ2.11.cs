@@ -577,7 +577,7 @@ namespace YJv
         /// </summary>
         public bool y00d()
         {
-            return styleState.Value != Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal;
+            return n0se.Value != Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal;
         }
 
         /// <summary>

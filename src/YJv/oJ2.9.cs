@@ -231,8 +231,6 @@ namespace YJv
             }
         }
 
-        private readonly global::Overrides.OverridableValue<bool> d0s0 = new global::Overrides.OverridableValue<bool>(false, false);
-
         public bool Error
         {
             get { return d0s0.Value; }

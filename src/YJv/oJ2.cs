@@ -383,7 +383,7 @@ namespace YJv
 
         private readonly global::Overrides.OverridableValue<bool> e0sT;
 
-        private readonly global::Overrides.OverridableValue<bool> n0se;
+        private readonly global::Overrides.OverridableValue<bool> d0s0;
 
         private rVz.qVm v0sD;
 
@@ -494,7 +494,7 @@ namespace YJv
 
         private bool flagF;
 
-        protected readonly global::Overrides.OverridableValue<Quaratia.Platform.ObjectPersistanceContext.IxStyleState> styleState;
+        protected readonly global::Overrides.OverridableValue<Quaratia.Platform.ObjectPersistanceContext.IxStyleState> n0se;
 
         /// <summary>The preview style SetState lays over the state styles, and the one behind it.</summary>
         private HxxX.lxxp renderingB;
@@ -525,7 +525,7 @@ namespace YJv
         {
             S0sy = new global::Overrides.OverridableValue<bool>(false, false);
             e0sT = new global::Overrides.OverridableValue<bool>(false, false);
-            n0se = new global::Overrides.OverridableValue<bool>(false, false);
+            d0s0 = new global::Overrides.OverridableValue<bool>(false, false);
             // The first constructor argument of these eU5.MUU wrappers differs: D and E start
             // true, A to C false.
             u0ss = new global::Overrides.OverridableValue<bool>(true, true);
@@ -539,7 +539,7 @@ namespace YJv
             e0sd = new global::Overrides.OverridableValue<Sxxh.ixxc>(null, true);
             G0sF = new System.Collections.Generic.Dictionary<System.Guid, HxxX.lxxp>();
             renderId = Jm8.Pma.BaseId;
-            styleState = new global::Overrides.OverridableValue<Quaratia.Platform.ObjectPersistanceContext.IxStyleState>(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, false);
+            n0se = new global::Overrides.OverridableValue<Quaratia.Platform.ObjectPersistanceContext.IxStyleState>(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, false);
             u0sX = new Jr9.brh<Quaratia.Constants.IxEventType>();
             InteractionStyles = new fFj.WidgetStateStyleManager(this);
             // Sets s0sJ again after its construction above, through the Value setter.

@@ -174,7 +174,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             // Fit-to-image reports true only in the normal interaction state. Other states keep
             // the size that was set.
-            get => _fitToImage && global::Quaratia.AxDM.StyleInternal.IxStyleStateExt.Normal(styleState.Value);
+            get => _fitToImage && global::Quaratia.AxDM.StyleInternal.IxStyleStateExt.Normal(n0se.Value);
             set
             {
                 if (_fitToImage == value) return;

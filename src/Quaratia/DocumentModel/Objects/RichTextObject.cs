@@ -126,7 +126,7 @@ namespace Quaratia.DocumentModel.Objects
                 // Auto-fit only applies in the normal interaction state and when no state style
                 // override is active; in any other state the getter returns false even if the flag is
                 // set.
-                if (this._autoFitWidth && global::Quaratia.AxDM.StyleInternal.IxStyleStateExt.Normal(styleState.Value))
+                if (this._autoFitWidth && global::Quaratia.AxDM.StyleInternal.IxStyleStateExt.Normal(n0se.Value))
                 {
                     return !q0sS.IsOverrideActive();
                 }

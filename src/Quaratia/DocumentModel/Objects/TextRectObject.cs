@@ -125,7 +125,7 @@ namespace Quaratia.DocumentModel.Objects
       {
         // Auto-fit height applies only when the flag is set, the style state is Normal and no state
         // style override is active. The stored flag can therefore be true while this returns false.
-        if (_autoFitHeight && global::Quaratia.AxDM.StyleInternal.IxStyleStateExt.Normal(styleState.Value))
+        if (_autoFitHeight && global::Quaratia.AxDM.StyleInternal.IxStyleStateExt.Normal(n0se.Value))
         {
           return !q0sS.IsOverrideActive();
         }
