@@ -447,9 +447,9 @@ namespace PM6
                     }
                     else
                     {
-                        // Plain text is converted through XTs9 before assignment. The match check
-                        // above compares against UTs8 of the same data.
-                        vectorLabel.Text = global::MelsaVan.StringExtensions.NormalizeLineBreaks(data);
+                        // Plain text is converted through CleanText before assignment. The match
+                        // check above compares against NormalizeLineBreaks of the same data.
+                        vectorLabel.Text = global::MelsaVan.StringExtensions.CleanText(data);
                     }
                     vectorLabel.SyncAttrStringToStyle();
 
