@@ -300,7 +300,7 @@ namespace DHZ
             if (publishDialog.OMT2() == Quaratia.Platform.WindowlessControls.PublishType.Local)
             {
                 Generate(document.PCAU(), settings, client);
-                GC.Collect();
+                UVw.iVn.VTK5();
             }
         }
 

@@ -161,7 +161,7 @@ namespace rQr
 					// A 5x5 dot is centred in a 15-unit-wide gutter starting at (8,5), inset by 5
 					// from the top and bottom of the row.
 					gxqi.Qxqy dotBounds = exQj.dxQC.Center(new gxqi.Qxqy(0d, 0d, 5d, 5d), new gxqi.Qxqy(8d, 5d, 15d, bounds.Height - 10d));
-					graphics.uCyb(norratra.HtN.avcn().IconSelectedColor.Pm7S(), dotBounds);
+					graphics.uCyb(norratra.HtN.avcn().IconSelectedColor.Pm7S(), dotBounds.MWMV(0));
 				}
 				// Text starts at x 25, clear of the icon gutter. The drawn text is measured up to
 				// 65000 units wide.

@@ -170,8 +170,8 @@ namespace sZ2
 
         /// <summary>
         /// Trailing separators are removed, so "C:\out\proto\" becomes "C:\out\proto". A missing
-        /// parent folder is created only after the user agrees; a refusal or a failed create keeps
-        /// the dialog open.
+        /// parent folder other than the default prototype folder is created only after the user
+        /// agrees; a refusal or a failed create keeps the dialog open.
         /// </summary>
         private bool ValidateLocalFolder()
         {
@@ -186,7 +186,8 @@ namespace sZ2
             // With no separator, or one only at position 0, the whole path is treated as the
             // parent.
             string parent = last <= 0 ? folder : folder.Substring(0, last);
-            if (!Directory.Exists(parent))
+            // Only a parent other than the default prototype folder asks first (as in build B).
+            if (parent != DvI.Yv1.DefaultPrototypePath && !Directory.Exists(parent))
             {
                 if (!AppRuntime.AppHost.AskYesQuestion(hVv.VV2.IT1i(wxDc.FxDB.bJku(29820), new object[] { parent }), AppRuntime.AppHost.DefaultCaption))
                 {

@@ -189,7 +189,7 @@ namespace tn0
             gxqi.Qxqy hostBounds = new gxqi.Qxqy(control.PointToHost(bounds.Location, true), bounds.Size);
             if (fsfM == null)
             {
-                HCSw(hostBounds);
+                HCSw(hostBounds.lWMF(false));
             }
             else
             {
@@ -226,7 +226,7 @@ namespace tn0
                 contentSize = value;
                 // As in build A, the handlers run before the clamp and still see the old position.
                 contentSizeChanged?.Raise(this, System.EventArgs.Empty);
-                NCGf(ClampLocation(GCG9()));
+                NCGf(ClampLocation(GCG9(), contentOrigin));
             }
         }
 
@@ -313,8 +313,16 @@ namespace tn0
         /// </summary>
         private global::Geometry.Vector2D ClampLocation(global::Geometry.Vector2D location)
         {
+            return ClampLocation(location, scrollOrigin + contentOrigin);
+        }
+
+        /// <summary>
+        /// The same clamp from the given lower bound: a change of the content size clamps from the
+        /// content origin alone (build A's ClampScrollLocation), a scroll from both origins.
+        /// </summary>
+        private global::Geometry.Vector2D ClampLocation(global::Geometry.Vector2D location, global::Geometry.Vector2D origin)
+        {
             global::Quaratia.SizeD viewport = SCGZ();
-            global::Geometry.Vector2D origin = scrollOrigin + contentOrigin;
             return new global::Geometry.Vector2D(Clamp(location.X, origin.X, contentSize.Width - viewport.Width),
                 Clamp(location.Y, origin.Y, contentSize.Height - viewport.Height));
         }

@@ -242,6 +242,9 @@ namespace xjN
         private void DeleteButton_Click(object sender, C20.a2t e)
         {
             optionsEditor.RemoveItem(optionsEditor.SelectedItem);
+            // Deleting changes what is selected, so the selection is brought back in range (B's
+            // SelectNone(false, false), the inner list's EnsureSelection).
+            optionsEditor.UpdateItems(false, false);
         }
 
         /// <summary>Updates the text stored in an option when its row is edited in place.</summary>

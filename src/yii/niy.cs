@@ -32,6 +32,7 @@ namespace yii
             // object is needed because the stored row is not statically a calteVex.
             FilterEditor editor = new FilterEditor(client, Diagram);
             editor.KtpZ((zT0.calteVex)(object)uMIE().GetSelectedItem());
+            editor.MinimumHeight = 100d;
             return editor;
         }
 
@@ -122,6 +123,10 @@ namespace yii
                 filterLayout.eshP(18d);
 
                 columnList = new Qf6.QfZ();
+                columnList.zskA(false);
+                columnList.ys3i(true);
+                columnList.bskz(false);
+                columnList.Cs1s(true);
                 columnList.Bs1I(new EventHandler<tvx.evs>(OnColumnChanged));
 
                 conditionBox = new aGz.cGm(page, client, false, true, true, DataReadOperationTypes);
@@ -140,12 +145,14 @@ namespace yii
                 valueLayout.Visible = false;
 
                 valueTextBox = new P0y.H0b();
+                valueTextBox.hClx(true);
                 valueTextBox.qvzJ(new EventHandler(OnValueTextChanged));
 
                 valueButton = new Kfp.bfW();
                 valueButton.osDP(new EventHandler<C20.a2t>(OnValueButtonClicked));
 
                 V0H.TextLabel valueNote = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+                valueNote.JvrU(Quaratia.Platform.ControlSize.Small);
                 valueLayout.AddControls(new GnV.JnP[] { valueTextBox, valueButton, valueNote });
 
                 removeOtherFiltersCheckBox = new Htz.utm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
