@@ -351,12 +351,12 @@ namespace Bx4l
         /// The formatting of the selection as a text style: each property that the whole selection
         /// shares is filled in, and each one that differs is left mixed.
         /// </summary>
-        public HxxX.lxxp GetSelectionStyle()
+        public PxxW.gxxD GetSelectionStyle()
         {
             lx4J.Ax4k sel = Data.GetCommonTextProps(mB1a());
             // The style's name is a hidden string in build A (ULf1(552066)) whose build C id is not
             // known, so the style is made without one.
-            HxxX.lxxp style = new HxxX.lxxp((gzw.qzn)null, (string)null, true);
+            PxxW.gxxD style = new PxxW.gxxD(null, true);
             style[Quaratia.Constants.PName.FONT_NAME].UCyC(sel.FontFamily);
             style[Quaratia.Constants.PName.FONT_SIZE].UCyC(sel.FontSize.PixelsToPoints());
             style[Quaratia.Constants.PName.FONT_WEIGHT].UCyC(sel.FontWeightValue);
@@ -433,6 +433,37 @@ namespace Bx4l
         }
 
         /// <summary>
+        /// Gives the list style to the ranges (the selection when none are given) as one undoable
+        /// edit.
+        /// </summary>
+        private void ApplyListInfo(TextLists.TextListStyle value, IEnumerable<(int, sNA)> ranges = null)
+        {
+            Qx4N.TextStyle format = new Qx4N.TextStyle();
+            format.ListInfo = value;
+            JB1e((format, DxTextProps.ListInfo), ranges);
+        }
+
+        /// <summary>
+        /// Tab or Shift+Tab with the caret at the start of a list item raises or lowers its level
+        /// by one; false when the caret is elsewhere, so the key is handled as usual.
+        /// </summary>
+        private bool ChangeListLevel(bool outdent)
+        {
+            mx4g position = GetCaret();
+            if (!vBQo() || position.Location != 0)
+            {
+                return false;
+            }
+            Ix4t paragraph = Data[position.Paragraph];
+            if (!paragraph.ListInfo.HasIndent())
+            {
+                return false;
+            }
+            ApplyListInfo(TextLists.TextListStyle.CreateBullet(paragraph.ListInfo.IndentLevel + (outdent ? -1 : 1)), new (int, sNA)[] { (position.Paragraph, sNA.WTbh) });
+            return true;
+        }
+
+        /// <summary>
         /// Reads the format that typing at the caret uses: that of the character before the caret,
         /// or of the first character at the start of a paragraph.
         /// </summary>
@@ -503,8 +534,9 @@ namespace Bx4l
 
         /// <summary>
         /// Pastes the clipboard in place of the selection, after the paste handlers had their say.
-        /// The clipboard's HTML text is taken first, the program's own format second; without
-        /// multi-line editing line breaks are collapsed.
+        /// With rich formatting and not raw, the clipboard's formatted content is taken, cut down
+        /// to what the editor's capabilities allow. Else the clipboard's HTML text is taken first,
+        /// the program's own format second; without multi-line editing line breaks are collapsed.
         /// </summary>
         public void Paste(bool raw)
         {
@@ -521,8 +553,17 @@ namespace Bx4l
                     return;
                 }
                 I2Z.b24 clipboard = AppRuntime.AppHost.Services.qCt5().fC6y();
-                // The rich paste (build A's DAqb.rAqj.EALq, when raw is false and rich formatting
-                // is on) has no build C twin yet, so the text path is always taken.
+                if (!raw && sBKU())
+                {
+                    Y2a.I2u fragment = DalvoBex.LxHj.ImGG(clipboard, oBKB());
+                    if (fragment != null)
+                    {
+                        fragment.Cv4o(Capabilities, GetSelectionStyle());
+                        InsertContent(fragment);
+                        return;
+                    }
+                }
+                // Without rich paste, or when it yields no content, the text path is taken.
                 string text = clipboard.vvRu("Html Format") ? (string)clipboard.BvRB("Html Format") : (string)clipboard.BvRB("WAX FlowView");
                 if (text != null)
                 {
@@ -538,14 +579,12 @@ namespace Bx4l
         }
 
         /// <summary>
-        /// Puts the selected text on the clipboard.
+        /// Puts the formatted selection on the clipboard.
         /// </summary>
         public void Copy()
         {
-            // Build A puts the formatted selection on the clipboard through DAqb.rAqj.NALy, which
-            // has no build C twin yet; the plain text is put there instead.
             I2Z.b24 data = new I2Z.b24(false);
-            data.gvR4(System.Windows.Forms.DataFormats.UnicodeText, oBQG());
+            DalvoBex.LxHj.imGP(wBQ1(), data);
             AppRuntime.AppHost.Services.qCt5().mCnH(data);
         }
 
@@ -672,6 +711,12 @@ namespace Bx4l
             {
                 CommitEdit();
             }
+            if (move != SelectionMove.Up && move != SelectionMove.Down)
+            {
+                // Every move but Up and Down drops the remembered x, so the next vertical move
+                // measures it afresh.
+                caretX = null;
+            }
             mx4g before = GetCaret();
             mx4g last = GetAnchor();
             switch (move)
@@ -710,6 +755,18 @@ namespace Bx4l
                 }
                 break;
             }
+            case SelectionMove.Up:
+            case SelectionMove.Down:
+                MoveVertically(move, extend);
+                break;
+            case SelectionMove.LeftWord:
+            case SelectionMove.RightWord:
+                (caret, caretOffsetShift) = GetWordMove(move, before, 0, true);
+                break;
+            case SelectionMove.Home:
+            case SelectionMove.End:
+                MoveToLineEdge(move);
+                break;
             case SelectionMove.First:
                 caret = (0, 0);
                 caretOffsetShift = 0;
@@ -759,6 +816,278 @@ namespace Bx4l
                 Host?.Root?.Invalidate(GetBounds());
             }
             NotifySelectionChanged();
+        }
+
+        /// <summary>
+        /// Moves the caret one line up or down, into the previous or next paragraph past its first
+        /// or last line, and to the very start or end of the text past the first or last line. The
+        /// x comes from the end a collapsing selection starts from, else from the remembered x of
+        /// the previous vertical move, else from the caret (then remembered), so the column does
+        /// not drift across short lines.
+        /// </summary>
+        private void MoveVertically(SelectionMove move, bool extend)
+        {
+            mx4g position = GetCaret();
+            (mx4g start, mx4g end) = Sort(GetAnchor(), GetCaret());
+            if (!extend)
+            {
+                // A selection collapses: Up starts from its top end and Down from its bottom end.
+                position = move == SelectionMove.Up ? start : end;
+            }
+            Ix4t paragraph = Data[position.Paragraph];
+            int paragraphIndex = position.Paragraph;
+            Ix4t target = paragraph;
+            SharpDX.DirectWrite.LineMetrics[] metrics = paragraph.Layout.GetLineMetrics();
+            FindLine(metrics, position.Location, out int line, out int lineStart);
+            if (move == SelectionMove.Up)
+            {
+                if (line > 0)
+                {
+                    --line;
+                    lineStart = metrics.Take(line).Sum(m => m.Length);
+                }
+                else if (position.Paragraph == 0)
+                {
+                    caret = (0, 0);
+                    caretOffsetShift = 0;
+                    caretX = null;
+                    return;
+                }
+                else
+                {
+                    // The previous paragraph's last line starts at its length less that line's.
+                    paragraphIndex = position.Paragraph - 1;
+                    target = Data[paragraphIndex];
+                    metrics = target.Layout.GetLineMetrics();
+                    line = metrics.Length - 1;
+                    lineStart = target.lCHP() - metrics[line].Length;
+                }
+            }
+            else
+            {
+                if (line + 1 < metrics.Length)
+                {
+                    ++line;
+                    lineStart = metrics.Take(line).Sum(m => m.Length);
+                }
+                else if (position.Paragraph < Data.GetParagraphCount() - 1)
+                {
+                    paragraphIndex = position.Paragraph + 1;
+                    target = Data[paragraphIndex];
+                    line = 0;
+                    lineStart = 0;
+                }
+                else
+                {
+                    caret = Data.End;
+                    caretOffsetShift = 0;
+                    caretX = null;
+                    return;
+                }
+            }
+            float x;
+            if (start != end && !extend)
+            {
+                paragraph.Layout.HitTestTextPosition(position.Location, false, out x, out _);
+            }
+            else if (caretX.HasValue)
+            {
+                x = caretX.Value;
+            }
+            else
+            {
+                paragraph.Layout.HitTestTextPosition(GetCaret().Location, caretOffsetShift > 0, out x, out _);
+                caretX = x;
+            }
+            // The target line is hit at its vertical middle, so the point falls inside that line.
+            SharpDX.DirectWrite.HitTestMetrics hit = target.Layout.HitTestTextPosition(lineStart, false, out _, out float lineY);
+            lineY += hit.Height / 2f;
+            hit = target.Layout.HitTestPoint(x, lineY, out SharpDX.Mathematics.Interop.RawBool trailing, out _);
+            bool whitespace = hit.Length > 0 && char.IsWhiteSpace(target.Text[hit.TextPosition]);
+            caret = (paragraphIndex, hit.TextPosition);
+            // A trailing hit is kept only off whitespace, so the caret does not stick to the far
+            // side of a space.
+            caretOffsetShift = trailing && hit.Length > 0 && !whitespace ? 1 : 0;
+        }
+
+        /// <summary>
+        /// The place a word move from position (plus shift) lands on. With jump the move passes
+        /// the current word: left to the start of this or the previous word, crossing into the end
+        /// of the previous paragraph at a paragraph start; right to the start of the next word, or
+        /// the paragraph end when none follows, crossing into the next paragraph at a paragraph
+        /// end (the last paragraph stays). Without jump only the boundary of the word at the
+        /// position is given, and the input comes back unchanged at a boundary or paragraph edge.
+        /// </summary>
+        private (mx4g, int) GetWordMove(SelectionMove move, mx4g position, int shift, bool jump)
+        {
+            mx4g at = position + shift;
+            (mx4g, int) result = (at, 0);
+            if (move == SelectionMove.LeftWord)
+            {
+                if (at.Paragraph == 0 && at.Location == 0)
+                {
+                    return (position, shift);
+                }
+                if (at.Location == 0)
+                {
+                    if (!jump)
+                    {
+                        return (position, shift);
+                    }
+                    result.Item1 = MoveBy(at, -1);
+                    return result;
+                }
+                sNA wordStart = FindWord(at).Item1;
+                if (wordStart.OTbM == at.Location && jump)
+                {
+                    // Already at a word start: the search starts one character earlier, to reach
+                    // the start of the previous word.
+                    result.Item1.Location = FindWord(at + (-1)).Item1.OTbM;
+                }
+                else
+                {
+                    result.Item1.Location = wordStart.OTbM;
+                }
+                return result;
+            }
+            if (Data[at.Paragraph].lCHP() == at.Location)
+            {
+                if (!jump)
+                {
+                    return (position, shift);
+                }
+                if (at.Paragraph != Data.GetParagraphCount() - 1)
+                {
+                    result.Item1 = (at.Paragraph + 1, 0);
+                }
+                return result;
+            }
+            (sNA word, int? nextWordStart) = FindWord(at);
+            if (word.OTbM == at.Location && !jump)
+            {
+                return (position, shift);
+            }
+            result.Item1.Location = nextWordStart ?? Data.Paragraphs[at.Paragraph].lCHP();
+            return result;
+        }
+
+        /// <summary>
+        /// The word around the place as a start and a length, and the start of the next word after
+        /// any whitespace or control characters; null when the word reaches the paragraph end. At
+        /// the paragraph end the last character is classified.
+        /// </summary>
+        private (sNA, int?) FindWord(mx4g place)
+        {
+            Ix4t paragraph = Data.Paragraphs[place.Paragraph];
+            int start = place.Location;
+            if (start == paragraph.Text.Length)
+            {
+                --start;
+            }
+            while (start > 0 && IsTransparent(paragraph.Text[start]))
+            {
+                --start;
+            }
+            CharType type = GetCharType(paragraph.Text[start]);
+            while (start > 0 && IsOfType(paragraph.Text[start - 1], type))
+            {
+                --start;
+            }
+            int end = place.Location;
+            while (end < paragraph.Text.Length && IsOfType(paragraph.Text[end], type))
+            {
+                ++end;
+            }
+            sNA word = new sNA(start, Math.Max(0, end - start - 1));
+            int? next = null;
+            if (end < paragraph.Text.Length)
+            {
+                int after = end;
+                while (after < paragraph.lCHP() && IsTransparent(paragraph.Text[after]))
+                {
+                    ++after;
+                }
+                next = after;
+            }
+            return (word, next);
+        }
+
+        /// <summary>
+        /// Other matches every character, so a run that starts on one spans the paragraph.
+        /// </summary>
+        private static bool IsOfType(char c, CharType type)
+        {
+            switch (type)
+            {
+            case CharType.LetterOrNumber:
+                return char.IsLetterOrDigit(c);
+            case CharType.Punctuation:
+                return char.IsPunctuation(c);
+            case CharType.Whitespace:
+                return char.IsWhiteSpace(c);
+            }
+            return true;
+        }
+
+        private static CharType GetCharType(char c)
+        {
+            if (char.IsLetterOrDigit(c))
+            {
+                return CharType.LetterOrNumber;
+            }
+            if (char.IsWhiteSpace(c))
+            {
+                return CharType.Whitespace;
+            }
+            if (char.IsPunctuation(c))
+            {
+                return CharType.Punctuation;
+            }
+            return CharType.Other;
+        }
+
+        private static bool IsTransparent(char c)
+        {
+            return char.IsWhiteSpace(c) || char.IsControl(c);
+        }
+
+        /// <summary>
+        /// Home puts the caret at the start of its line; End after the line's text, before the
+        /// trailing whitespace or break.
+        /// </summary>
+        private void MoveToLineEdge(SelectionMove move)
+        {
+            SharpDX.DirectWrite.LineMetrics[] metrics = GetCaretParagraph().Layout.GetLineMetrics();
+            FindLine(metrics, caret.Location, out int line, out int lineStart);
+            caret.Location = lineStart;
+            caretOffsetShift = 0;
+            if (move == SelectionMove.End)
+            {
+                caret = caret + (metrics[line].Length - metrics[line].TrailingWhitespaceLength);
+                ClampCaret();
+            }
+        }
+
+        /// <summary>
+        /// The line that holds the offset and the offset where it starts; an offset at or past the
+        /// end falls in the last line. With line lengths 4 and 6, offset 4 is line 1 from 4.
+        /// </summary>
+        private static void FindLine(SharpDX.DirectWrite.LineMetrics[] metrics, int offset, out int line, out int lineStart)
+        {
+            int index;
+            int start = 0;
+            int end = 0;
+            for (index = 0; index < metrics.Length; ++index)
+            {
+                start = end;
+                end = start + metrics[index].Length;
+                if (end > offset)
+                {
+                    break;
+                }
+            }
+            line = Math.Min(index, metrics.Length - 1);
+            lineStart = start;
         }
 
         /// <summary>

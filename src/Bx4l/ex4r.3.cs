@@ -175,7 +175,7 @@ namespace Bx4l
                 // A box beyond the last line gets no offset.
                 Jx4p.LineInfo line = browserLineHeight && lineIndex < lines.Length ? lines[lineIndex] : default(Jx4p.LineInfo);
                 float lineOffset = browserLineHeight ? line.Y : 0f;
-                rects.Add(new gxqi.Qxqy(metric.Left * scale + indent, (metric.Top + lineOffset + paragraph.PCHR()) * scale, metric.Width * scale, metric.Height * scale));
+                rects.Add(new gxqi.Qxqy(metric.Left * scale + indent, metric.Top * scale + lineOffset + paragraph.PCHR() * scale, metric.Width * scale, metric.Height * scale));
                 if (browserLineHeight)
                 {
                     lineStart += line.Metrics.Length;
@@ -239,7 +239,7 @@ namespace Bx4l
                     drawCaret = false;
                     gxqi.Qxqy block = GetCaretRect();
                     block.X -= scrollX * scale;
-                    graphics.tCym(GetSelectionColor().Pm7S(), block);
+                    graphics.tCym(norratra.HtN.avcn().ButtonPressedBorderColor.Pm7S(), block);
                 }
                 DeviceContext target = Host?.GetContext()?.GetDeviceContext();
                 if (target != null && GetBitmap() != null)

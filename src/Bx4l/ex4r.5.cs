@@ -52,8 +52,10 @@ namespace Bx4l
         }
 
         /// <summary>
-        /// The press handlers see the key first, except a Return that will break the paragraph,
-        /// which they cannot swallow; then the editing and moving keys are handled. Letter keys
+        /// Tab at the start of a list item changes its level before anything else. The press
+        /// handlers see the key next, except a Return that will break the paragraph, which they
+        /// cannot swallow; then the editing and moving keys are handled (with Ctrl, Left and Right
+        /// move by words, Home and End to the text's ends, Backspace and Delete by words). Letter keys
         /// count as handled only with Ctrl alone, so anything else stays ordinary typing.
         /// </summary>
         private bool OnKeyPress(Keys key)
@@ -64,6 +66,16 @@ namespace Bx4l
             bool alt = (modifiers & Keys.Alt) != 0;
             bool ctrlOnly = ctrl && !(shift || alt);
             bool ctrlWithoutAlt = ctrl && !alt;
+            if (key == Keys.Tab)
+            {
+                using (BeginBatch())
+                {
+                    if (ChangeListLevel(shift))
+                    {
+                        return true;
+                    }
+                }
+            }
             bool paragraphBreak = key == Keys.Return && nBGq() && IsMultiline() && !bBKN();
             if (!paragraphBreak)
             {
@@ -79,14 +91,20 @@ namespace Bx4l
                 switch (key)
                 {
                 case Keys.Back:
-                    DeleteBeside(false);
+                    DeleteBeside(false, ctrlOnly);
                     return true;
                 case Keys.Delete:
-                    DeleteBeside(true);
+                    DeleteBeside(true, ctrlOnly);
                     return true;
                 case Keys.Return:
                     if (paragraphBreak)
                     {
+                        // Return in an empty list item ends the list instead of breaking.
+                        if (vBQo() && GetCaret().Location == 0 && GetCaretParagraph().lCHP() == 0 && (jBQd().ListInfo?.HasIndent() ?? false))
+                        {
+                            ApplyListInfo(TextLists.TextListStyle.Unindented);
+                            return true;
+                        }
                         InsertText("\n");
                     }
                     return true;
@@ -97,18 +115,22 @@ namespace Bx4l
                     Host?.Root?.Invalidate(GetBounds());
                     return true;
                 case Keys.End:
-                    if (ctrlWithoutAlt)
-                        SetSelection(SelectionMove.Last, shift, null, null, true, true);
-                    return ctrlWithoutAlt;
+                    SetSelection(ctrlWithoutAlt ? SelectionMove.Last : SelectionMove.End, shift, null, null, true, true);
+                    return true;
                 case Keys.Home:
-                    if (ctrlWithoutAlt)
-                        SetSelection(SelectionMove.First, shift, null, null, true, true);
-                    return ctrlWithoutAlt;
+                    SetSelection(ctrlWithoutAlt ? SelectionMove.First : SelectionMove.Home, shift, null, null, true, true);
+                    return true;
                 case Keys.Left:
-                    SetSelection(SelectionMove.Left, shift, null, null, true, true);
+                    SetSelection(ctrlWithoutAlt ? SelectionMove.LeftWord : SelectionMove.Left, shift, null, null, true, true);
                     return true;
                 case Keys.Right:
-                    SetSelection(SelectionMove.Right, shift, null, null, true, true);
+                    SetSelection(ctrlWithoutAlt ? SelectionMove.RightWord : SelectionMove.Right, shift, null, null, true, true);
+                    return true;
+                case Keys.Up:
+                    SetSelection(SelectionMove.Up, shift, null, null, true, true);
+                    return true;
+                case Keys.Down:
+                    SetSelection(SelectionMove.Down, shift, null, null, true, true);
                     return true;
                 case Keys.A:
                     if (ctrlOnly)
@@ -141,31 +163,48 @@ namespace Bx4l
         }
 
         /// <summary>
-        /// Backspace and Delete remove the selection, or, with none, the character before or after
-        /// the caret.
+        /// Backspace and Delete remove the selection, or, with none, the character (with Ctrl alone
+        /// the word part) before or after the caret.
         /// </summary>
-        private void DeleteBeside(bool forward)
+        private void DeleteBeside(bool forward, bool wholeWord)
         {
             if (bBKN())
             {
                 return;
             }
+            // Backspace at the start of a list item takes the item out of the list.
+            if (!forward && vBQo() && GetCaret().Location == 0 && GetCaretParagraph().ListInfo.HasIndent())
+            {
+                ApplyListInfo(TextLists.TextListStyle.Unindented);
+                return;
+            }
             if (vBQo())
             {
-                SetSelection(forward ? SelectionMove.Right : SelectionMove.Left, true, null, null, false, true);
+                SetSelection(forward ? (wholeWord ? SelectionMove.RightWord : SelectionMove.Right) : (wholeWord ? SelectionMove.LeftWord : SelectionMove.Left), true, null, null, false, true);
             }
             DeleteSelection();
         }
 
         /// <summary>
-        /// A printable character replaces the selection; in overwrite mode with no selection it
-        /// replaces the character after the caret.
+        /// A character other than a control character or DEL is offered to the text input handlers
+        /// first (without Ctrl or Alt held); one that takes it keeps it from being inserted.
+        /// Otherwise it replaces the selection; in overwrite mode with no selection it replaces
+        /// the character after the caret.
         /// </summary>
         private bool OnCharacter(char character)
         {
-            if (char.IsControl(character) || bBKN())
+            if (character < 32 || character == 127 || bBKN())
             {
                 return false;
+            }
+            if ((Control.ModifierKeys & (Keys.Control | Keys.Alt)) == 0)
+            {
+                UvM.vvi input = new UvM.vvi(character.ToString());
+                requested.Raise(this, input);
+                if (input.Xvkg())
+                {
+                    return true;
+                }
             }
             using (BeginBatch())
             {

@@ -67,6 +67,7 @@ namespace Bx4l
         private int anchorShift;
         private mx4g caret;
         private int caretOffsetShift;
+        private float? caretX;
         private readonly Events.WeakEvent<h2J.VariableEventArgs> focusRequested;
         private readonly Events.WeakEvent<EventArgs> gotFocus;
         private readonly Events.WeakEvent<EventArgs> lostFocus;
@@ -961,7 +962,12 @@ namespace Bx4l
 
         private enum SelectionMove
         {
-            None, Left, Right, First, Last, All, Range
+            None, Left, Right, Up, Down, LeftWord, RightWord, Home, End, First, Last, All, Range
+        }
+
+        private enum CharType
+        {
+            LetterOrNumber, Punctuation, Whitespace, Other
         }
     }
 }
