@@ -495,7 +495,7 @@ namespace orZX
                     neighbours.Add(Sus().CC2());
                     neighbours.Add(Sus().wCz());
                     neighbours.Add(Sus().yLZt());
-                    Cu9(neighbours.Distinct().Except(nodes).FirstOrDefault());
+                    Cu9(neighbours.Distinct().Except(nodes).FirstOrDefault(node => node != null));
                 }
                 PerformEdit(new V15o.N15m<DocumentEdit>(edit));
                 Focus();
@@ -938,7 +938,7 @@ namespace orZX
 
         public TreeNodeModel FindNodeModel(Guid id)
         {
-            return FindNodeModel(Document.Dy9m(id));
+            return FindNodeModel(Document.qy9d(id));
         }
 
         public TreeNodeModel FindNodeModel(OutlineNode node)
