@@ -365,7 +365,7 @@ namespace mRL {
         }
 
         private void OnObjectAdded(object sender, global::KJL.UJD<global::FRF.sR1> args) {
-            global::Quaratia.DocumentModel.Objects.RepeaterFunctions.AllowEveryCache(args.Value, true);
+            global::Quaratia.DocumentModel.Objects.RepeaterFunctions.WithTemporaryCachePermission(args.Value, true);
             this.AttachObject(args.Value);
             // Propagation is skipped when VgnL is true, presumably during a batch change. The
             // modified event is still raised for every add.
@@ -822,7 +822,7 @@ namespace mRL {
                         global::xrVg.YrVS options = default(global::xrVg.YrVS);
                         options.Ynvv = style.VnS0().Value;
                         options.AnvB = style.CnS8().Value;
-                        global::lrVk.hrVA.YnXB(graphics, style.Image.GetNaturalImage(), bounds, imageBounds, options);
+                        global::lrVk.hrVA.YnXB(graphics, style.Image.GetImage(), bounds, imageBounds, options);
                     }
                 }
             }

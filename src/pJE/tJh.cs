@@ -953,7 +953,7 @@ namespace pJE
                     XxQT.oxQG options = default(XxQT.oxQG);
                     options.zm6D = content.umk7().Value;
                     options.sm6o = content.Cmk8().Value;
-                    exQj.dxQC.rmro(canvas, image.GetNativeImage(), area, target, options);
+                    exQj.dxQC.rmro(canvas, image.GetImage(), area, target, options);
                 }
             }
         }
