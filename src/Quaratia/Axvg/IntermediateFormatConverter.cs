@@ -1271,7 +1271,7 @@ namespace Quaratia.Axvg
 			var center = rect.Center;
 			var location = item.Location + (exQj.dxQC.CmrH(center, rotationOrigin, angle) - center);
 			var rotation = MathHelper.NormalizeAngle(MathHelper.Round(item.Rotation + angle, 0, MidpointRounding.AwayFromZero));
-			var textRotation = MathHelper.NormalizeAngle(MathHelper.Round(item.Rotation + angle, 0, MidpointRounding.AwayFromZero));
+			var textRotation = MathHelper.NormalizeAngle(MathHelper.Round(item.TextRotation + angle, 0, MidpointRounding.AwayFromZero));
 
 			item.SetRotation(rotation, textRotation);
 			item.q0h3(location, false, true);

@@ -48,7 +48,7 @@ namespace Quaratia.DocumentPanel
 				// Category nodes are headers and are neither draggable nor renamable. Only
 				// FunctionNode entries raise FunctionSelected.
 				base.SetHighlighted(true);
-				this.SetMovable(false);
+				this.SetDropTarget(false);
                 this.SetLocked(true);
                 // A fresh Guid per node means rebuilt nodes never share identity with earlier
                 // ones.
@@ -98,7 +98,7 @@ namespace Quaratia.DocumentPanel
 
 			public FunctionNode()
 			{
-                this.SetMovable(false);
+                this.SetDropTarget(false);
 				this.SetLocked(true);
 				this.id = Guid.NewGuid();
 			}
@@ -394,8 +394,8 @@ namespace Quaratia.DocumentPanel
 		{
 			// categoryItems and insertTexts are static. Every instance sees the most recent
 			// update, and entries added to insertTexts are never removed, only overwritten.
-			FunctionListTree.categoryItems[FunctionListTree.localVariablesCategory] = variableSet.Psj8();
-			FunctionListTree.categoryItems[FunctionListTree.globalVariablesCategory] = System.Linq.Enumerable.Select<NFW.LFD, string>(scope, literal => literal.Name);
+			FunctionListTree.categoryItems[FunctionListTree.localVariablesCategory] = System.Linq.Enumerable.Select<NFW.LFD, string>(scope, literal => literal.Name);
+			FunctionListTree.categoryItems[FunctionListTree.globalVariablesCategory] = variableSet.Psj8();
 			System.Collections.Generic.List<string> list = new System.Collections.Generic.List<string>();
 			// thisWidget takes precedence over targetWidget for the unqualified reference and its
 			// properties. The target is listed here only when there is no thisWidget.
