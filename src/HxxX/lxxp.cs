@@ -122,8 +122,10 @@ namespace HxxX
         }
 
         /// <summary>
-        /// A null first style matches only a null second one; otherwise both must be styles with
-        /// the same name, as many settings and every setting matching its counterpart.
+        /// A null first style matches only a null second one; otherwise both must be styles that
+        /// are variants of each other (IsVariantOf, which matches equal ids before names), with as
+        /// many settings and every setting matching its counterpart (the readable
+        /// Style.AreEquivalent).
         /// </summary>
         public static bool ImB9(object a, object b)
         {
@@ -133,7 +135,7 @@ namespace HxxX
             }
             lxxp style = (lxxp)a;
             lxxp other = b as lxxp;
-            if (other == null || style.Name != other.Name || Count(style.Props) != Count(other.Props))
+            if (other == null || !style.IsVariantOf(new sxsw.zxsn(other)) || Count(style.Props) != Count(other.Props))
             {
                 return false;
             }

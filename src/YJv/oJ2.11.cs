@@ -154,26 +154,20 @@ namespace YJv
         }
 
         /// <summary>
-        /// The value each setting resolves to in the styles, each style read before its base style
-        /// and both before the next style; settings no style overrides are left out.
+        /// The value each setting has in the first of the styles that overrides it (the styles'
+        /// own settings only, not their base styles' values, as build A's VOPp.oOP2.FO5D);
+        /// settings no style overrides are left out.
         /// </summary>
         private static IEnumerable<dxd7.PropertyValue> FlattenChain(IEnumerable<HxxX.lxxp> styles)
         {
             Dictionary<PName, dxd7.PropertyValue> flat = new Dictionary<PName, dxd7.PropertyValue>();
             foreach (HxxX.lxxp style in styles)
             {
-                foreach (XxxR.jxx6 source in new XxxR.jxx6[] { style, style.BaseStyle })
+                foreach (dxd7.PropertyValue prop in style.Props)
                 {
-                    if (source == null)
+                    if (prop.Overridden && !flat.ContainsKey(prop.Name))
                     {
-                        continue;
-                    }
-                    foreach (dxd7.PropertyValue prop in source.Props)
-                    {
-                        if (prop.Overridden && !flat.ContainsKey(prop.Name))
-                        {
-                            flat[prop.Name] = prop;
-                        }
+                        flat[prop.Name] = prop;
                     }
                 }
             }

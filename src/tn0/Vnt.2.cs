@@ -108,11 +108,14 @@ namespace tn0
 
         /// <summary>
         /// Lays the content out again after a resize: the scroll position is pulled back into the
-        /// range the new viewport allows.
+        /// range the new viewport allows; unlike rsFz, the lower bound is the content origin alone.
         /// </summary>
         public void wsV4()
         {
-            NCGf(ClampLocation(GCG9()));
+            global::Quaratia.SizeD viewport = SCGZ();
+            global::Geometry.Vector2D location = GCG9();
+            NCGf(new global::Geometry.Vector2D(Clamp(location.X, contentOrigin.X, contentSize.Width - viewport.Width),
+                Clamp(location.Y, contentOrigin.Y, contentSize.Height - viewport.Height)));
         }
 
         public event EventHandler<YvD.Ave> Scrolled
@@ -195,8 +198,8 @@ namespace tn0
         }
 
         /// <summary>
-        /// Removing a control that is not in the list does nothing. The area is invalidated after
-        /// Host has been cleared.
+        /// Removing a control that is not in the list does nothing. The focus is dropped while the
+        /// control still has its host; the area is invalidated after Host has been cleared.
         /// </summary>
         public void hsFU(GnV.JnP control, bool dispose)
         {
@@ -204,6 +207,7 @@ namespace tn0
             {
                 return;
             }
+            control.Blur();
             control.Host = null;
             dsF5(control, false);
             if (dispose)
@@ -697,7 +701,8 @@ namespace tn0
 
         /// <summary>
         /// Leave events go from the old hover up to the common ancestor, then enter events from
-        /// that ancestor down to the new target, so shared ancestors get neither. The cursor and
+        /// that ancestor down to the new target, so shared ancestors get neither; the enter
+        /// handlers see the location moved by the content origin. The cursor and
         /// the tooltip follow the new target; hover is assigned last, so the handlers still see
         /// the previous hovered control.
         /// </summary>
@@ -714,9 +719,12 @@ namespace tn0
             {
                 control.jCMY(EventArgs.Empty);
             }
-            foreach (GnV.JnP control in GetPath(target, common).Reverse().ToList())
+            using (e.QvP2(e.Location + contentOrigin))
             {
-                control.OnMouseEnter(e);
+                foreach (GnV.JnP control in GetPath(target, common).Reverse().ToList())
+                {
+                    control.OnMouseEnter(e);
+                }
             }
             AppRuntime.AppHost.Services.ActivateForm(target != null ? target.Cursor : bxT8.rxTa.Default);
             GnV.JnP.ShowToolTip(target);
@@ -741,13 +749,18 @@ namespace tn0
         /// <summary>
         /// Tunnel, then bubble: the preview runs on the outer control first, then the child under
         /// the point is routed, and the handler runs on the way back out. Once the event is
-        /// handled, neither the rest of the route nor this control's handler runs.
+        /// handled, neither the rest of the route nor this control's handler runs. The preview and
+        /// the handler see the location moved by their host's content origin; the child is found
+        /// without it.
         /// </summary>
         private static void RouteMouseEvent(global::Geometry.Vector2D location, GnV.JnP control, QvZ.Sv4 e, Action<GnV.JnP, QvZ.Sv4> preview, Action<GnV.JnP, QvZ.Sv4> handler)
         {
             using (e.QvP2(control.PointFromRoot(location)))
             {
-                preview(control, e);
+                using (e.QvP2(e.Location + (control.Host == null ? global::Geometry.Vector2D.Zero : control.Host.contentOrigin)))
+                {
+                    preview(control, e);
+                }
                 if (e.Mvkh())
                 {
                     return;
@@ -762,7 +775,10 @@ namespace tn0
                         return;
                     }
                 }
-                handler(control, e);
+                using (e.QvP2(e.Location + (control.Host == null ? global::Geometry.Vector2D.Zero : control.Host.contentOrigin)))
+                {
+                    handler(control, e);
+                }
             }
         }
 
@@ -838,13 +854,17 @@ namespace tn0
         /// <summary>
         /// Unlike the mouse route, the preview cannot stop the children; only a child that marked
         /// the event (ShowIndicator, which the drag handlers set when they took the drag) keeps
-        /// this control's handler from running.
+        /// this control's handler from running. The preview and the handler see the location moved
+        /// by the host's content origin.
         /// </summary>
         private static void RouteDragEvent(global::Geometry.Vector2D location, GnV.JnP control, pvQ.DragDropEventArgs e, Action<GnV.JnP, pvQ.DragDropEventArgs> preview, Action<GnV.JnP, pvQ.DragDropEventArgs> handler)
         {
             using (e.SetLocation(control.PointFromRoot(location)))
             {
-                preview(control, e);
+                using (e.SetLocation(e.Location + control.Host.contentOrigin))
+                {
+                    preview(control, e);
+                }
                 global::Geometry.Vector2D childLocation = e.Location;
                 GnV.JnP child = control.OCGe(ref childLocation);
                 if (child != null)
@@ -855,7 +875,10 @@ namespace tn0
                         return;
                     }
                 }
-                handler(control, e);
+                using (e.SetLocation(e.Location + control.Host.contentOrigin))
+                {
+                    handler(control, e);
+                }
             }
         }
 

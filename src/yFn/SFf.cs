@@ -447,9 +447,10 @@ namespace yFn
         }
 
         /// <summary>
-        /// Makes view the document's editing view until the returned scope is disposed, which puts
-        /// the previous one back. Returns null when view is already current, so callers must allow
-        /// for a null scope.
+        /// Makes view (the default view for null) the document's editing view and brings the
+        /// diagram up to it until the returned scope is disposed, which puts the previous one back
+        /// and updates again. Returns null when view is already current, or when both are the
+        /// default view, so callers must allow for a null scope.
         /// </summary>
         public IDisposable M0ay(Jm8.Pma view)
         {
@@ -457,8 +458,19 @@ namespace yFn
             {
                 return null;
             }
+            if ((view == null || view.Default) && (CurrentAdaptiveView == null || CurrentAdaptiveView.Default))
+            {
+                return null;
+            }
             wxsG.ixs8 document = uCEn();
-            return Disposables.DisposableAction.Swap<Jm8.Pma>(document.sm0X, document.Im0p(), view);
+            Jm8.Pma oldView = document.Im0p();
+            document.sm0X(view ?? document.DefaultAdaptiveView);
+            s0xj();
+            return new Disposables.DisposableAction(() =>
+            {
+                document.sm0X(oldView);
+                s0xj();
+            }, null);
         }
 
         /// <summary>The interaction events a page, master or panel state can handle.</summary>
@@ -512,9 +524,9 @@ namespace yFn
         /// <summary>
         /// Adds the fills the diagram uses to the shared recent fills (NxQk.JmAt): the object's
         /// own fill, then each object's foreground, border (when it shows), fill and shadow
-        /// colours, the same settings of its interaction styles where they are set, and the fill of
-        /// each panel state. Stops after 18 new fills or about 1000 objects; only the shared list
-        /// keeps the result.
+        /// colours, the same settings of its interaction styles where they are set, the fill of
+        /// each panel state and a repeater's item colours (build A's gyUo.UyOb). Stops after 18
+        /// new fills or about 1000 objects; only the shared list keeps the result.
         /// </summary>
         public void a0aE()
         {
@@ -576,6 +588,15 @@ namespace yFn
                         AddRecentFill(state.f0aU().omkZ().Value);
                     }
                 }
+                Quaratia.DocumentModel.Objects.Repeater repeater = obj as Quaratia.DocumentModel.Objects.Repeater;
+                if (repeater != null)
+                {
+                    AddRecentFill(repeater.BackColor);
+                    if (repeater.HasAltColor)
+                    {
+                        AddRecentFill(repeater.AltColor);
+                    }
+                }
                 if (recentFills.Count >= 18 || count++ >= 1000)
                 {
                     break;
@@ -610,8 +631,10 @@ namespace yFn
         public System.IO.Stream e0x5()
         {
             gxqi.Qxqy bounds = Diagram.b0wT(false);
-            ox7b.IImage image = g0xe(exQj.dxQC.Xmra(bounds.Size, 256d, 16d), true);
-            return image.GetStream(Quaratia.Platform.AxImageFormat.Jpg, false);
+            using (ox7b.IImage image = g0xe(exQj.dxQC.Xmra(bounds.Size, 256d, 16d), true))
+            {
+                return image.GetStream(Quaratia.Platform.AxImageFormat.Jpg, false);
+            }
         }
 
         /// <summary>
@@ -637,12 +660,12 @@ namespace yFn
         }
 
         /// <summary>
-        /// Brings the diagram up to the document's current adaptive view (none without a view
-        /// set).
+        /// Brings the diagram up to the document's current adaptive view, the forced one when set
+        /// (none without a view set).
         /// </summary>
         public void s0xj(bool recurseIntoPanels = true, bool bubbleToContainingFeatures = false, bool bubbleUpOnly = false, bool suppressUpdate = true)
         {
-            Jm8.Pma view = W0is() ? uCEn().CurrentAdaptiveView : null;
+            Jm8.Pma view = W0is() ? uCEn().Im0p() ?? uCEn().CurrentAdaptiveView : null;
             Diagram.Update(Qwt.awv.Normal(view, recurseIntoPanels, bubbleToContainingFeatures, bubbleUpOnly, suppressUpdate));
         }
 
@@ -670,7 +693,9 @@ namespace yFn
             get { return true; }
         }
 
-        /// <summary>Disposes the diagram and drops it, then the package itself.</summary>
+        /// <summary>
+        /// Disposes the diagram and drops it, then the annotation, then the package itself.
+        /// </summary>
         public override void Dispose()
         {
             if (Diagram != null)
@@ -678,6 +703,10 @@ namespace yFn
                 Diagram.Dispose();
                 A0iZ = DateTime.Now.ToString() + Environment.TickCount.ToString();
                 diagram = null;
+            }
+            if (Annotation != null)
+            {
+                Annotation.Dispose();
             }
             base.Dispose();
         }
