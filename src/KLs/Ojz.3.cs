@@ -81,31 +81,32 @@ namespace KLs
                 }
             }
 
-            var handler = new uhN.Yh3(qhoT(), rows, columnStart, rowStart, isMultiRowTable);
+            var handler = new RepeaterEdits.Rows.PasteDataEdit(qhoT(), rows, columnStart, rowStart, isMultiRowTable);
             Rh71(handler);
             handler.DvwS(new System.EventHandler(DhDT));
             handler.DvwY(new System.EventHandler(DhDT));
 
             // 中断
-            if (handler.cvMW())
+            if (handler.HasFailed)
                 return;
 
-            var items = new AhV.ohP();
+            var items = new RepeaterEdits.Repeaters.RepeaterEditGroup();
             // The counts are read before any item is added, so new columns and rows are numbered
             // from the current end of the table.
             int columnCount = qhoT().dTj8();
             int rowCount = qhoT().lTjr();
 
-            for (int n = 0; n < handler.UvME; n++)
+            for (int n = 0; n < handler.AddedColumnCount; n++)
             {
-                // For example, with 4 columns and UvME of 2, the new columns get indices 4 and 5.
+                // For example, with 4 columns and AddedColumnCount of 2, the new columns get
+                // indices 4 and 5.
                 var column = new Ihy.Thb(qhoT(), columnCount + n, false);
                 column.DvwS(new System.EventHandler(ihDm));
                 column.DvwY(new System.EventHandler(GhDs));
                 items.Add((global::MelsaVanLib.Edits.CommandEditBase)column);
             }
 
-            for (int p = 0; p < handler.VvMI; p++)
+            for (int p = 0; p < handler.AddedRowCount; p++)
             {
                 var rowHeader = new dh5.Dhg(qhoT(), rowCount + p, -1, false);
                 rowHeader.DvwS(new System.EventHandler(ihDv));
@@ -113,13 +114,13 @@ namespace KLs
                 items.Add((global::MelsaVanLib.Edits.CommandEditBase)rowHeader);
             }
 
-            foreach (int columnIndex in handler.EvMG.Keys)
+            foreach (int columnIndex in handler.ColumnsIndicesToAdd.Keys)
             {
                 // Only a column that already exists can be checked this way; an index at or past
                 // the count would point beyond the table.
                 if (columnIndex < columnCount && qhoT().fTj9(columnIndex).PTAQ())
-                    items.zvM0(true);
-                items.Add((global::MelsaVanLib.Edits.CommandEditBase)new dhZ.xh4(qhoT(), -1, columnIndex, handler.EvMG[columnIndex], Jhbj(columnIndex), jhbL(columnIndex), false));
+                    items.IsEditingProps = true;
+                items.Add((global::MelsaVanLib.Edits.CommandEditBase)new dhZ.xh4(qhoT(), -1, columnIndex, handler.ColumnsIndicesToAdd[columnIndex], Jhbj(columnIndex), jhbL(columnIndex), false));
             }
 
             // セルを読み込む
@@ -130,13 +131,13 @@ namespace KLs
                 {
                     // Cells are placed from the handler's start position, not from columnStart and
                     // rowStart, which the handler may have moved.
-                    items.Add((global::MelsaVanLib.Edits.CommandEditBase)new dhZ.xh4(qhoT(), handler.evMO() + v, handler.tvMx() + x, row[x], Jhbj(x), jhbL(x), false));
+                    items.Add((global::MelsaVanLib.Edits.CommandEditBase)new dhZ.xh4(qhoT(), handler.RowIndex + v, handler.ColumnIndex + x, row[x], Jhbj(x), jhbL(x), false));
                 }
             }
 
             // Items are handed over only after all columns, row headers and cells have been
             // collected.
-            handler.uvMq(items);
+            handler.EditGroup = items;
             dhb1(handler);
         }
 
@@ -156,12 +157,12 @@ namespace KLs
 
         private void DhDT(object sender, System.EventArgs e)
         {
-            var handler = sender as uhN.Yh3;
+            var handler = sender as RepeaterEdits.Rows.PasteDataEdit;
             // Both selection ends are set inside one lsM9 scope.
             using (lsM9())
             {
-                JsTQ(msMf(handler.evMO(), handler.tvMx()));
-                isTo(msMf(handler.SvM3(), handler.ovMK()));
+                JsTQ(msMf(handler.RowIndex, handler.ColumnIndex));
+                isTo(msMf(handler.LastRowIndex, handler.LastColumnIndex));
             }
         }
 

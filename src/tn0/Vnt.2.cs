@@ -112,10 +112,7 @@ namespace tn0
         /// </summary>
         public void wsV4()
         {
-            global::Quaratia.SizeD viewport = SCGZ();
-            global::Geometry.Vector2D location = GCG9();
-            NCGf(new global::Geometry.Vector2D(Clamp(location.X, contentOrigin.X, contentSize.Width - viewport.Width),
-                Clamp(location.Y, contentOrigin.Y, contentSize.Height - viewport.Height)));
+            NCGf(ClampLocation(GCG9(), contentOrigin));
         }
 
         public event EventHandler<YvD.Ave> Scrolled

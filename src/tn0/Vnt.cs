@@ -317,8 +317,9 @@ namespace tn0
         }
 
         /// <summary>
-        /// The same clamp from the given lower bound: a change of the content size clamps from the
-        /// content origin alone (build A's ClampScrollLocation), a scroll from both origins.
+        /// The same clamp from the given lower bound: a change of the content size and a layout
+        /// clamp from the content origin alone (build A's ClampScrollLocation), a scroll from both
+        /// origins.
         /// </summary>
         private global::Geometry.Vector2D ClampLocation(global::Geometry.Vector2D location, global::Geometry.Vector2D origin)
         {
