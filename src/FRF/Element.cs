@@ -289,7 +289,7 @@ namespace FRF
                 }
                 else
                 {
-                    chain = new StyleChain(Seq.vTql(adaptive_states, BaseStyleChain()));
+                    chain = new StyleChain(Seq.ITup(adaptive_states, BaseStyleChain()));
                     chain.SetPrefixCount(adaptive_states.Count);
                 }
                 SetStyleChain(chain);

@@ -269,7 +269,7 @@ namespace PM6
 
             internal KeyValuePair<oJ2, lxxp> fdh(oJ2 obj) => new KeyValuePair<oJ2, lxxp>(obj, lxxp.Create(fxsm.GmWT(obj.r00O()), FxDB.bJku(75262), null, Quaratia.Platform.Controls.Capabilities.All));
 
-            internal KeyValuePair<oJ2, lxxp> fdi(oJ2 obj) => new KeyValuePair<oJ2, lxxp>(obj, lxxp.Create(obj.r00O().SelectProps(Wgh.zgc.vTql<PName>(fxsm.NmWQ, new PName[] { PName.ROTATION })), FxDB.bJku(75262), null, Quaratia.Platform.Controls.Capabilities.All));
+            internal KeyValuePair<oJ2, lxxp> fdi(oJ2 obj) => new KeyValuePair<oJ2, lxxp>(obj, lxxp.Create(obj.r00O().SelectProps(Wgh.zgc.STqI<PName>(fxsm.NmWQ, new PName[] { PName.ROTATION })), FxDB.bJku(75262), null, Quaratia.Platform.Controls.Capabilities.All));
 
             internal SxqM fdk(lxxp style) => ((nxqb.IPointQuad)style.zmJh()).gChW(style.Rotation);
 

@@ -188,7 +188,7 @@ namespace PM6 {
 				if (diagram != null) {
 					System.Collections.Generic.IEnumerable<YJv.oJ2> inherited = this.XMnh(diagram.DiagramObjects, this.GetOpenEditContainers());
 					
-					this.hywz = Wgh.zgc.jTqX<YJv.oJ2>(Wgh.zgc.vTql<YJv.oJ2>(inherited, this.jMp5()));
+					this.hywz = Wgh.zgc.jTqX<YJv.oJ2>(Wgh.zgc.ITup<YJv.oJ2>(inherited, this.jMp5()));
 				} else {
 					this.hywz = this.jMp5();
 				}

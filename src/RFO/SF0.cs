@@ -133,7 +133,7 @@ namespace RFO
             var items = LJz.DiagramObjectExtensions.Visible(LJz.DiagramObjectExtensions.FlattenObjects(b, true, d, false, true, false, false, null));
             ((Oxxk.dxxN)a).kmRD(
                 Wgh.zgc.KTqA<HxxX.lxxp>(
-                    Wgh.zgc.vTql<HxxX.lxxp>(
+                    Wgh.zgc.STqI<HxxX.lxxp>(
                         Wgh.zgc.ATuf<HxxX.lxxp>(
                             Wgh.zgc.ATqM<YJv.oJ2, HxxX.lxxp>(items, obj => obj.p00y(), false)),
                         new[] { (HxxX.lxxp)c }))

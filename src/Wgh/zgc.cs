@@ -614,6 +614,19 @@ namespace Wgh
             }
         }
 
+        /// <summary>Yields the leading items that pass the test and stops at the first that fails (TakeWhile; the readable DecomposeSets twin).</summary>
+        public static IEnumerable<T> gT4h<T>(this IEnumerable<T> source, igb<T, bool> predicate)
+        {
+            foreach (T item in source)
+            {
+                if (!predicate(item))
+                {
+                    yield break;
+                }
+                yield return item;
+            }
+        }
+
         /// <summary>Skips the leading items that pass the test and yields the rest (SkipWhile).</summary>
         public static IEnumerable<T> SkipWhile<T>(IEnumerable<T> source, igb<T, bool> predicate)
         {
@@ -665,17 +678,36 @@ namespace Wgh
             }
         }
 
-        /// <summary>The items of the first sequence followed by those of the second (Concat).</summary>
-        public static IEnumerable<T> vTql<T>(IEnumerable<T> first, IEnumerable<T> second)
+        /// <summary>The given items first, then the source (A's dVDx at the twin sites: a default entry as row 0).</summary>
+        public static IEnumerable<T> vTql<T>(IEnumerable<T> source, IEnumerable<T> items)
         {
-            foreach (T item in first)
+            foreach (T item in items)
             {
                 yield return item;
             }
-            foreach (T item in second)
+            foreach (T item in source)
             {
                 yield return item;
             }
+        }
+
+        /// <summary>The source, then the given items (A's gV7p at the twin sites).</summary>
+        public static IEnumerable<T> STqI<T>(IEnumerable<T> source, IEnumerable<T> items)
+        {
+            foreach (T item in source)
+            {
+                yield return item;
+            }
+            foreach (T item in items)
+            {
+                yield return item;
+            }
+        }
+
+        /// <summary>The items of the first sequence followed by those of the second (Concat; A's IV74).</summary>
+        public static IEnumerable<T> ITup<T>(IEnumerable<T> first, IEnumerable<T> second)
+        {
+            return STqI(first, second);
         }
 
         /// <summary>The items of the first sequence that are not among the second (Except).</summary>

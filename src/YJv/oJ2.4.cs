@@ -274,7 +274,7 @@ namespace YJv
 		/// </summary>
 		public IEnumerable<HxxX.lxxp> p00y()
 		{
-			IEnumerable<HxxX.lxxp> enumerable = Wgh.zgc.vTql<HxxX.lxxp>(W00C(), new HxxX.lxxp[]
+			IEnumerable<HxxX.lxxp> enumerable = Wgh.zgc.STqI<HxxX.lxxp>(W00C(), new HxxX.lxxp[]
 			{
 				MyStyle
 			});

@@ -100,7 +100,7 @@ namespace fQd
                 if (applyFilter)
                 {
                     // The filter is applied to the newly inserted children plus the node itself.
-                    UHi(Wgh.zgc.ITqD<tQX.ElementBase>(Wgh.zgc.vTql<tQX.ElementBase>(nodesToInsertIntoFlowTree, new tQX.ElementBase[] { node })));
+                    UHi(Wgh.zgc.ITqD<tQX.ElementBase>(Wgh.zgc.STqI<tQX.ElementBase>(nodesToInsertIntoFlowTree, new tQX.ElementBase[] { node })));
                 }
 
                 if (!updateNodesInScrollView) return;

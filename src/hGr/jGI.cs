@@ -275,15 +275,15 @@ namespace hGr
             ctpY(rootGroup);
 
             // The property lists are built from commonProps, extendedProps or fullProps through
-            // vTql with extra entries, or given as fixed arrays.
+            // vTql or STqI with extra entries, or given as fixed arrays.
             defaultGroup = new mG9.HGE(rootGroup, wxDc.FxDB.bJku(18186), hVv.VV2.DT1g(wxDc.FxDB.bJku(85088)), hVv.VV2.DT1g(wxDc.FxDB.bJku(85102)),
                 Wgh.zgc.vTql<WidgetSpecificProps>(commonProps, new[] { WidgetSpecificProps.Propagate }));
             ctpY(defaultGroup);
 
             ctpY(new mG9.HGE(rootGroup, wxDc.FxDB.bJku(17656), hVv.VV2.DT1g(wxDc.FxDB.bJku(85118)), hVv.VV2.DT1g(wxDc.FxDB.bJku(85132)),
-                Wgh.zgc.vTql<WidgetSpecificProps>(commonProps, new[] { WidgetSpecificProps.ShapeReferencePage, WidgetSpecificProps.HasIxStyle })));
+                Wgh.zgc.STqI<WidgetSpecificProps>(commonProps, new[] { WidgetSpecificProps.ShapeReferencePage, WidgetSpecificProps.HasIxStyle })));
             ctpY(new mG9.HGE(rootGroup, wxDc.FxDB.bJku(17840), hVv.VV2.DT1g(wxDc.FxDB.bJku(85148)), hVv.VV2.DT1g(wxDc.FxDB.bJku(2936)),
-                Wgh.zgc.vTql<WidgetSpecificProps>(commonProps, new[] { WidgetSpecificProps.HasIxStyle })));
+                Wgh.zgc.STqI<WidgetSpecificProps>(commonProps, new[] { WidgetSpecificProps.HasIxStyle })));
             ctpY(new mG9.HGE(rootGroup, wxDc.FxDB.bJku(16486), hVv.VV2.DT1g(wxDc.FxDB.bJku(85162)), hVv.VV2.DT1g(wxDc.FxDB.bJku(33952)),
                 Wgh.zgc.vTql<WidgetSpecificProps>(commonProps, new[] { WidgetSpecificProps.Propagate })));
             ctpY(new mG9.HGE(rootGroup, wxDc.FxDB.bJku(17900), hVv.VV2.DT1g(wxDc.FxDB.bJku(85192)), hVv.VV2.DT1g(wxDc.FxDB.bJku(85214)),
@@ -295,15 +295,15 @@ namespace hGr
             ctpY(new mG9.HGE(rootGroup, wxDc.FxDB.bJku(16426), hVv.VV2.DT1g(wxDc.FxDB.bJku(36644)), hVv.VV2.DT1g(wxDc.FxDB.bJku(85362)),
                 new[] { WidgetSpecificProps.Propagate, WidgetSpecificProps.IsolateRadioButtons, WidgetSpecificProps.IsolateSelectionButtons }));
             ctpY(new mG9.HGE(rootGroup, wxDc.FxDB.bJku(16166), hVv.VV2.DT1g(wxDc.FxDB.bJku(85384)), hVv.VV2.DT1g(wxDc.FxDB.bJku(85408)),
-                Wgh.zgc.vTql<WidgetSpecificProps>(extendedProps, new[] { WidgetSpecificProps.InputType, WidgetSpecificProps.Hint, WidgetSpecificProps.MaxLength, WidgetSpecificProps.Readonly })));
+                Wgh.zgc.STqI<WidgetSpecificProps>(extendedProps, new[] { WidgetSpecificProps.InputType, WidgetSpecificProps.Hint, WidgetSpecificProps.MaxLength, WidgetSpecificProps.Readonly })));
             ctpY(new mG9.HGE(rootGroup, wxDc.FxDB.bJku(16798), hVv.VV2.DT1g(wxDc.FxDB.bJku(85434)), hVv.VV2.DT1g(wxDc.FxDB.bJku(85456)),
-                Wgh.zgc.vTql<WidgetSpecificProps>(extendedProps, new[] { WidgetSpecificProps.Hint, WidgetSpecificProps.Readonly })));
+                Wgh.zgc.STqI<WidgetSpecificProps>(extendedProps, new[] { WidgetSpecificProps.Hint, WidgetSpecificProps.Readonly })));
             ctpY(new mG9.HGE(rootGroup, wxDc.FxDB.bJku(16612), hVv.VV2.DT1g(wxDc.FxDB.bJku(85480)), hVv.VV2.DT1g(wxDc.FxDB.bJku(85500)),
                 extendedProps));
             ctpY(new mG9.HGE(rootGroup, wxDc.FxDB.bJku(16554), hVv.VV2.DT1g(wxDc.FxDB.bJku(85522)), hVv.VV2.DT1g(wxDc.FxDB.bJku(85542)),
                 extendedProps));
             ctpY(new mG9.HGE(rootGroup, wxDc.FxDB.bJku(16672), hVv.VV2.DT1g(wxDc.FxDB.bJku(85566)), hVv.VV2.DT1g(wxDc.FxDB.bJku(85594)),
-                Wgh.zgc.vTql<WidgetSpecificProps>(fullProps, new[] { WidgetSpecificProps.AssignRadio })));
+                Wgh.zgc.STqI<WidgetSpecificProps>(fullProps, new[] { WidgetSpecificProps.AssignRadio })));
             ctpY(new mG9.HGE(rootGroup, wxDc.FxDB.bJku(16738), hVv.VV2.DT1g(wxDc.FxDB.bJku(85622)), hVv.VV2.DT1g(wxDc.FxDB.bJku(85642)),
                 fullProps));
             ctpY(new mG9.HGE(rootGroup, wxDc.FxDB.bJku(17722), hVv.VV2.DT1g(wxDc.FxDB.bJku(85666)), hVv.VV2.DT1g(wxDc.FxDB.bJku(85692)),

@@ -707,7 +707,7 @@ namespace iqm
                 IEnumerable<Tab> tabsToCheck = Wgh.zgc.bTuF<Tab>(tabs, IsOtherThanCurrentTab);
                 if (currentTab != null)
                 {
-                    tabsToCheck = Wgh.zgc.vTql(tabsToCheck, new Tab[] { currentTab });
+                    tabsToCheck = Wgh.zgc.STqI(tabsToCheck, new Tab[] { currentTab });
                 }
                 foreach (Tab tab in Wgh.zgc.ITqD(tabsToCheck))
                 {

@@ -76,14 +76,15 @@ namespace norratra
         }
 
         /// <summary>
-        /// Segmented controls are recognised by a positive arrowWidth, and the icon area is
+        /// Split buttons are recognised by a positive arrowWidth, and the icon area is
         /// narrowed by that width. Bvcm paints the background before the icon, so the icon stays on
         /// top.
         /// </summary>
         public void YveD(Ix7j.jx7C graphics, Quaratia.Platform.ButtonRenderState state, bool noChrome, bool segmentFlag, ox7b.IImage image, global::Geometry.Vector2D imageOffset, gxqi.Qxqy bounds, Quaratia.Platform.ControlSize size, Quaratia.Platform.ControlContext context, double arrowWidth, bool active, System.Func<yxAb.GxAR, yxAb.GxAR> brushTransform = null, System.Func<global::Strokes.StrokePen, global::Strokes.StrokePen> penTransform = null, bool option = false, nxAg.NxAU? color1 = default, nxAg.NxAU? color2 = default, nxAg.NxAU? color3 = default, nxAg.NxAU? color4 = default, double borderWidth = 2d, global::Quaratia.SizeD? imageSize = default)
         {
-            // Zero or negative arrowWidth renders the control as a split button.
-            Quaratia.Platform.ControlType controlType = arrowWidth > 0 ? Quaratia.Platform.ControlType.ButtonGroup : Quaratia.Platform.ControlType.SplitButton;
+            // A positive arrowWidth makes this a split button, zero or less a plain button (the readable
+            // ButtonRenderer.RenderSplitButton and B's TOf.FqMi twins).
+            Quaratia.Platform.ControlType controlType = arrowWidth > 0 ? Quaratia.Platform.ControlType.SplitButton : Quaratia.Platform.ControlType.Button;
             var model = new WvJ.yvk();
             model.pvl6(context);
             model.evlX(size);

@@ -505,7 +505,7 @@ namespace rx7U
             {
                 // num is used as the index of the next outer path; for it to be unhandled, every
                 // entry before it must already be marked.
-                var num = array.bTuF(x => x).Count();
+                var num = array.gT4h(x => x).Count();
                 var list2 = new List<List<xxAf>>();
                 array[num] = true;
                 // Only later entries whose parent is num become its holes, so a child listed

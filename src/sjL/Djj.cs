@@ -522,8 +522,7 @@ namespace sjL
             views = Wgh.zgc.ITqD<Jm8.Pma>(tree.ViewList);
             // Row numbering assumes the default view sits at row 0 and views[i] at row i + 1, as
             // SelectedView and the selection logic rely on.
-            // vTql is Concat, so the default view's row goes first to land at row 0 (A's twin prepends it).
-            viewList.Items = Wgh.zgc.vTql<Cmd.Pmx>(new Cmd.Pmx[] { new Cmd.Pmx(defaultView, 0, compactMode) }, Wgh.zgc.Select<gwn.Awf.zxCf, Cmd.Pmx>(tree.Nodes, new YgM.igb<gwn.Awf.zxCf, Cmd.Pmx>(CreateListItem)));
+            viewList.Items = Wgh.zgc.vTql<Cmd.Pmx>(Wgh.zgc.Select<gwn.Awf.zxCf, Cmd.Pmx>(tree.Nodes, new YgM.igb<gwn.Awf.zxCf, Cmd.Pmx>(CreateListItem)), new Cmd.Pmx[] { new Cmd.Pmx(defaultView, 0, compactMode) });
             // A view not in views, including the default view, gives 0. The previous row index is
             // then kept instead of jumping to the default row.
             int index = views.IndexOf(select) + 1;

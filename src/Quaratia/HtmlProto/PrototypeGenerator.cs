@@ -1278,7 +1278,7 @@ namespace Quaratia.HtmlProto
                 var corePaths = Seq.ITqD(Seq.Select(CoreScripts, js => new FileInfo(Path.Combine(sourcePrototypeResDir, js)).FullName));
                 var playerPaths = Seq.ITqD(Seq.Select(PlayerScripts, js => new FileInfo(Path.Combine(sourcePrototypeResDir, js)).FullName));
                 var pluginPaths = Seq.ITqD(Seq.Select(PluginScripts, js => new FileInfo(Path.Combine(sourcePrototypeResDir, js)).FullName));
-                var allJsSourcePaths = Seq.vTql(Seq.vTql(Seq.vTql(libraryPaths, corePaths), pluginPaths), pluginPaths);
+                var allJsSourcePaths = Seq.ITup(Seq.ITup(Seq.ITup(libraryPaths, corePaths), pluginPaths), pluginPaths);
                 FileUtil.CopyDirectory(sourcePrototypeResDir, targetDir, info => Seq.zT4Q(allJsSourcePaths, info.FullName));
                 File.Copy(Path.Combine(sourcePrototypeResDir, StringTable.Get(265784)), Path.Combine((string)targetDir, StringTable.Get(265784)), true);
                 CombineFiles(libraryPaths, Path.Combine((string)targetDir, StringTable.Get(264206)));

@@ -182,7 +182,7 @@ namespace Quaratia.Generators.SVG
             // links as children.
             if (!(obj is Table))
             {
-                children = Seq.ITqD<DiagramObject>(Seq.vTql<DiagramObject>(children, obj.InlineLinks));
+                children = Seq.ITqD<DiagramObject>(Seq.ITup<DiagramObject>(children, obj.InlineLinks));
             }
             if (Seq.PTqx<DiagramObject>(children))
             {
