@@ -22,8 +22,8 @@ namespace GnV
             if (gridView != null) editor.Font = gridView.Font;
 
             // The popup is placed at the control's position plus two offsets added in turn.
-            gxqi.Qxqy location = control.ClientRectangle + new global::Quaratia.SizeD(OffsetRight, OffsetBottom);
-            location = location + new global::Geometry.Vector2D(OffsetLeft, OffsetTop);
+            gxqi.Qxqy location = control.ClientRectangle + new global::Quaratia.SizeD(OffsetLeft, OffsetTop);
+            location = location + new global::Geometry.Vector2D(OffsetRight, OffsetBottom);
 
             var dialog = new GOm.vOw();
             dialog.fsOD(editor);

@@ -1144,7 +1144,7 @@ namespace Nk3
             hasBorder = false;
             borderWidth = -1;
             // The image must also be a Element, or the cast throws.
-            Style properties = ((Element) image).GetComputedStyle();
+            Style properties = ((Element) image).Style;
             if (properties == null) return;
 
             using var enumerator = properties.Properties.GetEnumerator();
