@@ -101,7 +101,7 @@ namespace qsM
 		}
 
 		[SpecialName]
-		public global::global::Geometry.Rect LLei()
+		public global::Geometry.Rect LLei()
 		{
 			// Throws if the view is null or not a wU6x.
 			return ((global::AppUI.IAppWindow)this.KLnS()).Rect;

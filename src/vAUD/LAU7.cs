@@ -836,18 +836,18 @@ namespace vAUD
             var name = style.Name;
             if (name == lLQ0.ELQe.ULf1(17016))
             {
-                style.Fill = new global::global::QuaratiaRP.QMc4(global::KABK.fABu.jAt1());
+                style.Fill = new global::QuaratiaRP.QMc4(global::KABK.fABu.jAt1());
                 style.BorderFill = global::vAUD.LAU7.HAOf;
                 style.BorderWidth = 1.0;
             }
             else if (name == lLQ0.ELQe.ULf1(16954))
             {
                 style.Overrides = false;
-                style.ForeGroundFill = new global::global::QuaratiaRP.QMc4(global::KABK.fABu.KA3L());
+                style.ForeGroundFill = new global::QuaratiaRP.QMc4(global::KABK.fABu.KA3L());
             }
             else if (name == lLQ0.ELQe.ULf1(15220))
             {
-                style.Fill = new global::global::QuaratiaRP.QMc4(global::KABK.fABu.jAt1());
+                style.Fill = new global::QuaratiaRP.QMc4(global::KABK.fABu.jAt1());
                 style.BorderFill = global::vAUD.LAU7.HAOf;
                 style.HorizontalAlignment = global::Quaratia.Platform.AxStringAlignment.Near;
                 style.VerticalAlignment = global::Quaratia.Platform.AxStringAlignment.Center;
@@ -856,7 +856,7 @@ namespace vAUD
             {
                 style.Overrides = false;
                 style.ForeGroundFill = global::vAUD.LAU7.IAOQ;
-                style.Fill = new global::global::QuaratiaRP.QMc4(global::KABK.fABu.jAt1());
+                style.Fill = new global::QuaratiaRP.QMc4(global::KABK.fABu.jAt1());
                 style.BorderFill = global::vAUD.LAU7.HAOf;
                 style.HorizontalAlignment = global::Quaratia.Platform.AxStringAlignment.Center;
                 style.BorderWidth = 1.0;
@@ -864,14 +864,14 @@ namespace vAUD
             else if (name == lLQ0.ELQe.ULf1(16832))
             {
                 style.ForeGroundFill = global::vAUD.LAU7.IAOQ;
-                style.BorderFill = new global::global::QuaratiaRP.QMc4(global::KABK.fABu.iABR(0, 153, 204));
+                style.BorderFill = new global::QuaratiaRP.QMc4(global::KABK.fABu.iABR(0, 153, 204));
                 style.BorderWidth = 2.0;
                 style.HorizontalAlignment = global::Quaratia.Platform.AxStringAlignment.Center;
             }
             else if (name == lLQ0.ELQe.ULf1(307768) || name == lLQ0.ELQe.ULf1(307700))
             {
                 style.ForeGroundFill = global::vAUD.LAU7.IAOQ;
-                style.BorderFill = new global::global::QuaratiaRP.QMc4(global::KABK.fABu.Black);
+                style.BorderFill = new global::QuaratiaRP.QMc4(global::KABK.fABu.Black);
                 style.BorderWidth = 1.0;
             }
             else if (name == lLQ0.ELQe.ULf1(17168))
@@ -885,7 +885,7 @@ namespace vAUD
             }
             else if (name == lLQ0.ELQe.ULf1(15852))
             {
-                style.Fill = new global::global::QuaratiaRP.QMc4(global::KABK.fABu.jAt1());
+                style.Fill = new global::QuaratiaRP.QMc4(global::KABK.fABu.jAt1());
                 style.BorderFill = global::vAUD.LAU7.HAOf;
                 style.HorizontalAlignment = global::Quaratia.Platform.AxStringAlignment.Near;
                 style.VerticalAlignment = global::Quaratia.Platform.AxStringAlignment.Near;
@@ -899,7 +899,7 @@ namespace vAUD
             }
             else if (name == lLQ0.ELQe.ULf1(15608) || name == lLQ0.ELQe.ULf1(15666))
             {
-                style.Fill = new global::global::QuaratiaRP.QMc4(global::KABK.fABu.jAt1());
+                style.Fill = new global::QuaratiaRP.QMc4(global::KABK.fABu.jAt1());
                 style.BorderFill = global::vAUD.LAU7.HAOf;
                 style.HorizontalAlignment = global::Quaratia.Platform.AxStringAlignment.Near;
                 style.VerticalAlignment = global::Quaratia.Platform.AxStringAlignment.Near;
@@ -942,7 +942,7 @@ namespace vAUD
             else if (name == lLQ0.ELQe.ULf1(83048))
             {
                 style.ForeGroundFill = global::vAUD.LAU7.IAOQ;
-                style.Fill = new global::global::QuaratiaRP.QMc4(global::KABK.fABu.jAt1());
+                style.Fill = new global::QuaratiaRP.QMc4(global::KABK.fABu.jAt1());
                 style.BorderFill = global::vAUD.LAU7.HAOf;
                 style.HorizontalAlignment = global::Quaratia.Platform.AxStringAlignment.Center;
                 style.VerticalAlignment = global::Quaratia.Platform.AxStringAlignment.Center;
@@ -969,7 +969,7 @@ namespace vAUD
             else if (name == lLQ0.ELQe.ULf1(214416))
             {
                 style.ForeGroundFill = global::vAUD.LAU7.IAOQ;
-                style.Fill = new global::global::QuaratiaRP.QMc4(global::KABK.fABu.jAt1());
+                style.Fill = new global::QuaratiaRP.QMc4(global::KABK.fABu.jAt1());
                 style.BorderFill = global::vAUD.LAU7.HAOf;
                 style.BorderWidth = 1.0;
             }

@@ -172,7 +172,7 @@ namespace Quaratia.Expressions
 			GridPanel layout = new GridPanel();
 			// Rows are title, link bar, expression box and local variables panel, matching the
 			// order of the AddChild calls below.
-			layout.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Star(0.4, double.MinValue, double.MaxValue), GridSizing.GridSize.Fill });
+			layout.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Proportional(0.4, double.MinValue, double.MaxValue), GridSizing.GridSize.Fill });
 			layout.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Fill });
 			layout.SetPadding(DialogBase.DialogPadding);
 			TextLabel titleLabel = new TextLabel(Localizer.Translate(StringTable.Get(78630)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);

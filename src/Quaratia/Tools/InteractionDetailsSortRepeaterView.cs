@@ -45,7 +45,7 @@ namespace Quaratia.Tools
             Content.Add(LabeledControl.Create(Messages.SortColumnLabel, SortCombo, true), true);
             GridPanel grid = new GridPanel(
                 new[] { GridSizing.GridSize.Auto },
-                new[] { GridSizing.GridSize.Star(1d, 40d, 200d), GridSizing.GridSize.Star(1d, 40d, 200d) })
+                new[] { GridSizing.GridSize.Proportional(1d, 40d, 200d), GridSizing.GridSize.Proportional(1d, 40d, 200d) })
             {
                 ColumnSpacing = 18d
             };

@@ -338,7 +338,7 @@ namespace Quaratia.Client.Extension
             var grid = new GridPanel();
             // Rows hold the search box, the separator and the reader. Only the middle row is
             // star-sized, yet the reader sits third in AddChildren.
-            grid.SetRows(new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Star(1d, double.MinValue), GridSizing.GridSize.Auto });
+            grid.SetRows(new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Proportional(1d, double.MinValue), GridSizing.GridSize.Auto });
             grid.SetColumns(new[] { GridSizing.GridSize.Auto });
             grid.SetPadding(new Thickness(1d));
             // The current size becomes the minimum so the grid layout cannot shrink the reader.

@@ -129,7 +129,7 @@ namespace Quaratia.Client.Interaction
             var grid = new Grid();
             // The middle row takes the remaining height and holds the hint label, with the search
             // box above and the renderer below, in the order the children are added.
-            grid.Rows = new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Star(1d, double.MinValue), GridSizing.GridSize.Auto };
+            grid.Rows = new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Proportional(1d, double.MinValue), GridSizing.GridSize.Auto };
             grid.Columns = new[] { GridSizing.GridSize.Auto };
             grid.Padding = new Thickness(1d);
 

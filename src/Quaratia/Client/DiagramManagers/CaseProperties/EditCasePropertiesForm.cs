@@ -168,8 +168,8 @@ namespace Quaratia.Client.DiagramManagers.CaseProperties
             var mainGrid = new GridContainer();
             mainGrid.SetRowDefinitions(new[]
             {
-                GridSizing.GridSize.Star(3d, double.MinValue, double.MaxValue),
-                GridSizing.GridSize.Star(1d, double.MinValue, double.MaxValue)
+                GridSizing.GridSize.Proportional(3d, double.MinValue, double.MaxValue),
+                GridSizing.GridSize.Proportional(1d, double.MinValue, double.MaxValue)
             });
             mainGrid.SetColumnDefinitions(new[] { GridSizing.GridSize.Fill });
             _mainGrid = mainGrid;
@@ -502,9 +502,9 @@ namespace Quaratia.Client.DiagramManagers.CaseProperties
                 suggestionsGrid.SetRowDefinitions(new[] { GridSizing.GridSize.Auto });
                 suggestionsGrid.SetColumnDefinitions(new[]
                 {
-                    GridSizing.GridSize.Star(1d, double.MinValue, double.MaxValue),
-                    GridSizing.GridSize.Star(1d, double.MinValue, double.MaxValue),
-                    GridSizing.GridSize.Star(1d, double.MinValue, double.MaxValue)
+                    GridSizing.GridSize.Proportional(1d, double.MinValue, double.MaxValue),
+                    GridSizing.GridSize.Proportional(1d, double.MinValue, double.MaxValue),
+                    GridSizing.GridSize.Proportional(1d, double.MinValue, double.MaxValue)
                 });
                 suggestionsGrid.RowSpacing = 13d;
                 suggestionsGrid.ColumnSpacing = 23d;
