@@ -13,7 +13,7 @@ namespace KLs
         void ihDr(IEnumerable<int> rows)
         {
             // Rh71 is called on each action before dhb1 runs it.
-            var batch = new AhV.ohP();
+            var batch = new RepeaterEdits.Repeaters.RepeaterEditGroup();
             Rh71(batch);
             // Rows go highest first, so each removal leaves the indices of the rows still to be
             // removed unchanged.
@@ -59,7 +59,7 @@ namespace KLs
         }
         void NhDj(IEnumerable<int> columns)
         {
-            var batch = new AhV.ohP();
+            var batch = new RepeaterEdits.Repeaters.RepeaterEditGroup();
             Rh71(batch);
             // Columns go highest first for the same reason as rows: lower indices stay valid while
             // later columns are removed.

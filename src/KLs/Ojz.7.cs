@@ -266,7 +266,7 @@ namespace KLs
 		/// </summary>
 		private gcD.wce ah7V(NJk.BJN value, int row, int column, bool skipRowCheck = false, bool skipColumnInsert = false, bool validateName = true)
 		{
-			AhV.ohP commands = new AhV.ohP();
+			RepeaterEdits.Repeaters.RepeaterEditGroup commands = new RepeaterEdits.Repeaters.RepeaterEditGroup();
 			this.Rh71(commands);
 			NJk.BJN? adjusted = this.Dh72(value, row, column);
 			if (!adjusted.HasValue)
