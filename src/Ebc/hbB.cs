@@ -214,7 +214,7 @@ namespace Ebc
             // New delegate instances still remove the earlier subscriptions, because delegate
             // equality compares target and method; this must run before base.Dispose so the tree
             // no longer calls back into a disposed panel.
-            _actionTree.RemoveSelectionChangedHandler(new EventHandler(OnSelectedActionChanged));
+            _actionTree.RemoveSelectedHandler(new EventHandler(OnSelectedActionChanged));
             _actionTree.yhvZ(new EventHandler(OnTreeItemsChanged));
             _actionTree.rt74(new EventHandler<S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>>(OnTreeEditCommitted));
             base.Dispose();

@@ -465,7 +465,7 @@ namespace OBk
         public static IEnumerable<sPq<string, string>> H02S(object outerShadow, object innerShadow, double saturation)
         {
             List<sPq<string, string>> list = new List<sPq<string, string>>();
-            string shadow = global::Quaratia.Rapid.Exporting.CssStyleConverter.ToCssBoxShadow(outerShadow, false, saturation);
+            string shadow = global::Quaratia.Rapid.Exporting.CssStyleConverter.ToCssShadow(outerShadow, false, saturation);
             // A null inner shadow becomes the same sentinel string that marks no shadow, so it is
             // skipped by the check below.
             string inner = ((innerShadow == null) ? wxDc.FxDB.bJku(271380) : global::Quaratia.Rapid.Exporting.CssStyleConverter.ToCssBoxShadow(innerShadow, true, saturation));

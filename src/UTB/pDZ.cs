@@ -242,7 +242,7 @@ namespace UTB
             {
                 // Handlers removed here must match the three added in JyfM.
                 this.kyf4().ch9X(new EventHandler<S2p.ValueEventArgs<bool>>(this.OnEditorToggled));
-                this.Aes().GetController().RemoveSelectionChangedHandler(new EventHandler(this.OnRowChanged));
+                this.Aes().GetController().RemoveSelectedHandler(new EventHandler(this.OnRowChanged));
                 this.kyf4().Resize -= new EventHandler<Uvp.DvW>(this.OnEditorHeightChanged);
             }
 

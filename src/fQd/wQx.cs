@@ -307,6 +307,16 @@ public partial class wQx : Gnl.Unr
 			return true;
 		}
 
+		protected virtual int VC2s()
+		{
+			return OrderRevision;
+		}
+
+		protected virtual void GC2U(int value)
+		{
+			SetTrackedValue(value);
+		}
+
 		private bool IsDetached()
 		{
 			return isDetached;
@@ -566,7 +576,7 @@ public partial class wQx : Gnl.Unr
 			return Wgh.zgc.First<VQp>(nFk());
 		}
 
-		public void AddSelectedHandler(EventHandler handler)
+		public void nVv(EventHandler handler)
 		{
 			XVU.Add(handler, true);
 		}
@@ -581,7 +591,7 @@ public partial class wQx : Gnl.Unr
 			XVU.Raise(this, args);
 		}
 
-		public void nVv(EventHandler handler)
+		public void AddSelectionChangedHandler(EventHandler handler)
 		{
 			YVY.Add(handler, true);
 		}
@@ -753,21 +763,6 @@ public partial class wQx : Gnl.Unr
 			// pause after a click on a selected row before its text is edited.
 			O2t = AppRuntime.AppHost.TimeoutInvoke(500.0, false, new EventHandler(OnScrollTimerElapsed), string.Empty, false);
 			A2T = AppRuntime.AppHost.TimeoutInvoke(500.0, false, new EventHandler(AHt), string.Empty, false);
-		}
-
-		/// <summary>
-		/// The widest row view, set by W9r after each layout; the tree is at least this wide.
-		/// </summary>
-		private int contentWidth;
-
-		protected virtual int VC2s()
-		{
-			return contentWidth;
-		}
-
-		protected virtual void GC2U(int value)
-		{
-			contentWidth = value;
 		}
 
 		/// <summary>

@@ -617,6 +617,12 @@ namespace sxLR
 			isActive = false;
 		}
 
+		/// <summary>Whether the window is the active one, as OnActivated and OnDeactivate last set it.</summary>
+		public bool RBJW()
+		{
+			return isActive;
+		}
+
 		event EventHandler EO3.kOV.VisibleChanged
 		{
 			add

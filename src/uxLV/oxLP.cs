@@ -1218,7 +1218,7 @@ namespace uxLV
         /// </summary>
         public void cBqm(LxL0.kxLt focus)
         {
-            if (!Window.UserFlag)
+            if (!Window.RBJW())
             {
                 return;
             }

@@ -15,7 +15,7 @@ namespace yb2
 		/// chosen) reads expressions on the page with that context, and the list is filled with
 		/// every global variable. A's nO94 is C's SetActive (as in LoadItem), its IgM8/Jgqc are the
 		/// ValueChanged/EditorActivated events Dispose unhooks, and its tree's LKI/RKb are wQx's
-		/// nVv/AddUpdatedHandler (the same second and last of the seven tree events).
+		/// AddSelectionChangedHandler/AddUpdatedHandler (the same second and last of the seven tree events).
 		/// </summary>
 		public Gb9(hdw.Xdn client, pJE.tJh owner, IxActionSetFunction function)
 		{
@@ -39,7 +39,7 @@ namespace yb2
 			valuePanel.AddControl(valueEditor, true);
 
 			variableList = new vW8(this);
-			variableList.nVv(new EventHandler(OnListSelectionChanged));
+			variableList.AddSelectionChangedHandler(new EventHandler(OnListSelectionChanged));
 			variableList.AddUpdatedHandler(new EventHandler(OnListItemsChanged));
 			listView.Content = variableList;
 			variableList.vyNW(client.rCA5().GlobalVariableSet.YsjD());
