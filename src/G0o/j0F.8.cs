@@ -51,8 +51,8 @@ namespace G0o
             isML();
             // The side column is 30 wide; the header rows fit their content and the rows take the
             // rest, so the rows are grid cell (1, 2) and the side column (0, 2).
-            nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(30d, double.MinValue), global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
-            Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+            Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(30d, double.MinValue), global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+            nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             Ds0X = new GnV.JnP();
             Ds0X.bs7o(true);
             Ds0X.Margin = global::Quaratia.RectD.Zero;

@@ -8,10 +8,10 @@ namespace exQj
     public static partial class dxQC
     {
         /// <summary>
-        /// The image at the given size. With letterbox false it is drawn stretched onto a new
-        /// image of that size; otherwise it is fitted inside as qmrg places it, and an image
-        /// already of that size comes back as the same instance, not a copy (build B's twin is
-        /// lrVk.hrVA.XnXh).
+        /// The image at the given size. With letterbox false it is the image services' copy at
+        /// that size (qCxm); otherwise it is fitted inside as qmrg places it, re-read from its PNG
+        /// encoding on the Mac, and an image already of that size comes back as the same
+        /// instance, not a copy (build A's twin is eAZd.PAZt.kASq, B's lrVk.hrVA.XnXh).
         /// </summary>
         public static ox7b.IImage omri(object image, global::Quaratia.SizeD size, bool letterbox)
         {
@@ -19,7 +19,7 @@ namespace exQj
             Qxqy target;
             if (!letterbox)
             {
-                target = size.ToRect();
+                return AppRuntime.AppHost.DebugConsole.qCxm(source, size, true);
             }
             else
             {
@@ -34,7 +34,14 @@ namespace exQj
             graphics.yCxI(source, target);
             // The graphics must be disposed before the image is used.
             graphics.Dispose();
-            return result;
+            if (!AppRuntime.AppHost.IsMac)
+            {
+                return result;
+            }
+            using (result)
+            {
+                return lvt.gvv.tvCF(result);
+            }
         }
 
         /// <summary>
@@ -115,8 +122,8 @@ namespace exQj
         /// Pre-renders the style's background image as a tile strip at least 300 pixels across
         /// on each axis (a whole number of tiles, never below one tile), shrunk to a single tile
         /// on an axis that does not repeat. With applyFilter the strip is drawn through the
-        /// colour adjustments of filterStyle. An empty image gives null (build B's twin is
-        /// lrVk.hrVA.ynXv).
+        /// colour adjustments of filterStyle, and comes back re-read from its PNG encoding. An
+        /// empty image gives null (build A's twin is eAZd.PAZt.gASt, B's lrVk.hrVA.ynXv).
         /// </summary>
         public static ox7b.IImage WmrD<T>(lxxt.cxx2<T> style, object filterStyle, bool applyFilter)
             where T : Rxx1.cxx5
@@ -126,7 +133,7 @@ namespace exQj
             {
                 return null;
             }
-            ox7b.IImage image = asset.GetImage();
+            ox7b.IImage image = asset.GetNativeImage();
             int width = image.Width;
             int height = image.Height;
             Quaratia.Platform.ImageRepeat repeat = style.Cmk8().Value;
@@ -143,7 +150,10 @@ namespace exQj
             ox7b.IImage strip = AppRuntime.AppHost.DebugConsole.iCx8(area.Size, Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out graphics, false, true);
             TileImage(ixuW.hxuD.LWuE(graphics, filterStyle, applyFilter), image, area, repeat);
             graphics.Dispose();
-            return strip;
+            using (strip)
+            {
+                return lvt.gvv.tvCF(strip);
+            }
         }
 
         /// <summary>
@@ -211,7 +221,7 @@ namespace exQj
             {
                 return global::Geometry.Vector2D.Zero;
             }
-            global::Quaratia.SizeD size = style.Image.Size;
+            global::Quaratia.SizeD size = style.Image.GetNativeImage().Size;
             double tileWidth = size.Width * scale;
             double tileHeight = size.Height * scale;
             global::Geometry.Vector2D location = area.Location;

@@ -27,7 +27,7 @@ namespace jxqo
 		/// <summary>Fill segments.</summary>
 		public List<PathData.PathDataItem> YAzB;
 
-		/// <summary>The fill loop offset by the inner shadow; set only when the inner shadow is on.</summary>
+		/// <summary>The fill loop offset by the inner shadow (the database's cap loop as it is); set only when the inner shadow is on.</summary>
 		private List<mxqK> shadowLoop;
 
 		/// <summary>The effect info; also the key of the rendered fill.</summary>
@@ -300,7 +300,12 @@ namespace jxqo
 				gxqi.Qxqy topRect = new gxqi.Qxqy(vxqL.Zero, capSize);
 				if (wWmy)
 				{
-					BWvZ(OffsetCapLoop(outline, bottomRect, topRect, HWmw).Where(segment => !segment.SCxS(0.01)));
+					List<mxqK> shadowLines = OffsetCapLoop(outline, bottomRect, topRect, HWmw).Where(segment => !segment.SCxS(0.01)).ToList();
+					if (shadowLines.Any() && zWmJ.Placement.On)
+					{
+						shadowLoop = shadowLines;
+					}
+					YAzB.AddRange(shadowLines.Select(segment => segment.HCxc()));
 				}
 				lWsr.Add(LoopSegments(PWmM, topPoints));
 				CWsX.Add(xWvx(lxAZ.vmDL(topPoints).ToList(), QWmh).ToList());

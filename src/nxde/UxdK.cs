@@ -268,12 +268,13 @@ namespace nxde
         }
         /// <summary>
         /// A new local style of the document, named after its template (after the default style
-        /// without one), overriding none of its settings.
+        /// without one), holding only the style settings and overriding none of them (A's YFr7).
         /// </summary>
         public override global::HxxX.lxxp QCEb(global::HxxX.lxxp template = null)
         {
             var source = template ?? this.DefaultStyle;
             var style = new global::HxxX.lxxp(this.Vmsi(), source != null ? source.Name : null, true) { Overrides = false };
+            style.KeepProps(StyleProps);
             return style;
         }
     }

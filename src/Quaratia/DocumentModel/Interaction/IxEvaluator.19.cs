@@ -211,6 +211,7 @@ namespace Quaratia.DocumentModel.Interaction
                 case IxSetAdaptiveViewAction a: action_SetAdaptiveView(a); break;
                 case IxSetImageAction a: ApplyImageEvent(a); break;
                 case IxExpandCollapseTreeAction a: ApplyExpandCollapseTreeEvent(a); break;
+                case IxEnableDisableWidgetsAction a: EvaluateEnableDisable(a); break;
                 case IxSetOpacityAction a: ApplySetOpacityEvent(a); break;
                 case IxExprAction a: ApplyExprEvent(a); break;
                 case IxAddSortToRepeaterAction a: ApplyAddSortEvent(a); break;
