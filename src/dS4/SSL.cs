@@ -515,6 +515,9 @@ namespace dS4
 
             public HeaderHandle(SSL owner, Orientation orientation) : base(owner)
             {
+                pressPoint = new global::Geometry.Vector2D(-10.0, -10.0);
+                SetOrder(4);
+                SetActive(true);
                 SetOrientation(orientation);
             }
 
