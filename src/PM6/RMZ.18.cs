@@ -565,9 +565,7 @@ namespace PM6 {
                 }
 
                 EMYu(widget.Diagram, null);
-                // The loaded widget is released as other loaded packages are: its package owners, then itself.
-                widget.g0x2();
-                widget.Dispose();
+                widget.d0xY();
 
                 return;
             }
