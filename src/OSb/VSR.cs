@@ -6,7 +6,7 @@ using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform.Drawing;
 using CxA6;
 using UxuM = global::Quaratia.SizeD;
-using EY8;
+using Resizing;
 using exQj;
 using fM3;
 using hF7;
@@ -42,7 +42,7 @@ namespace OSb
 
         private IPointQuad eyRn;
 
-        internal uYa ryRU;
+        internal ResizePrep ryRU;
 
         private vxqL FyRY;
 
@@ -366,8 +366,8 @@ namespace OSb
         internal void syOa(jx7C context)
         {
             List<vxqL> loc = AyOg(out List<int> selectedLocIndices);
-            ryRU = new uYa(kyR5.SizingRect, loc, selectedLocIndices);
-            ryRU.C0PA(vxqL.Zero, kyR5.Location, context, false);
+            ryRU = new ResizePrep(kyR5.SizingRect, loc, selectedLocIndices);
+            ryRU.GetSnapOffset(vxqL.Zero, kyR5.Location, context, false);
         }
 
         /// <summary>
@@ -383,7 +383,7 @@ namespace OSb
             };
             list.Add(location);
             FyRY = location;
-            ryRU = new uYa(kyR5.SizingRect, list, selectedLocIndices);
+            ryRU = new ResizePrep(kyR5.SizingRect, list, selectedLocIndices);
         }
 
         /// <summary>
@@ -421,7 +421,7 @@ namespace OSb
             if (ryRU != null)
             {
                 vxqL offset = point - origin;
-                point += ryRU.C0PA(offset, kyR5.Location, context, false);
+                point += ryRU.GetSnapOffset(offset, kyR5.Location, context, false);
             }
         }
 
@@ -430,14 +430,14 @@ namespace OSb
         /// </summary>
         internal UxuM oyO3(jx7C context, vxqL offset)
         {
-            return ryRU.C0PA(offset, kyR5.Location, context, false);
+            return ryRU.GetSnapOffset(offset, kyR5.Location, context, false);
         }
 
         public void vyO1(jx7C context)
         {
             using (dxQC.km68(context, Wyv3().Origin, double.NaN, double.NaN))
             {
-                ryRU?.K0kh(context, kyR5.SizingRect, Yd3.ObjectSnapLineColor, false, Editor.BMAA());
+                ryRU?.DrawGuides(context, kyR5.SizingRect, Yd3.ObjectSnapLineColor, false, Editor.BMAA());
             }
         }
 

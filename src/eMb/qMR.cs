@@ -22,7 +22,7 @@ namespace eMb
         
         private readonly System.Collections.Generic.List<nMe.HMK> stopZones;
         
-        internal EY8.uYa MyyW;
+        internal Resizing.ResizePrep MyyW;
         
         public nxqb.IPointQuad xyyB;
         
@@ -482,8 +482,8 @@ namespace eMb
             {
                 points.Add(this.JyM3(isCenter ? Quaratia.Platform.Drawing.GradientPointType.Axis1 : Quaratia.Platform.Drawing.GradientPointType.Center));
             }
-            this.MyyW = new EY8.uYa(this.xyyB, points, indices);
-            return this.MyyW.C0PA(global::Geometry.Vector2D.Zero, this.xyyB.Location, context, false);
+            this.MyyW = new Resizing.ResizePrep(this.xyyB, points, indices);
+            return this.MyyW.GetSnapOffset(global::Geometry.Vector2D.Zero, this.xyyB.Location, context, false);
         }
 
         private static bool IsShiftDown()
@@ -493,17 +493,17 @@ namespace eMb
 
         internal global::Quaratia.SizeD myMZ(Ix7j.jx7C context, global::Geometry.Vector2D offset)
         {
-            return this.MyyW.C0PA(offset, this.xyyB.Location, context, false);
+            return this.MyyW.GetSnapOffset(offset, this.xyyB.Location, context, false);
         }
 
         internal void AyMC(Ix7j.jx7C context)
         {
-            EY8.uYa snapper = this.MyyW;
+            Resizing.ResizePrep snapper = this.MyyW;
             if (snapper == null)
             {
                 return;
             }
-            snapper.K0kh(context, this.xyyB, pdN.Yd3.ObjectSnapLineColor, false, this.Editor.BMAA());
+            snapper.DrawGuides(context, this.xyyB, pdN.Yd3.ObjectSnapLineColor, false, this.Editor.BMAA());
         }
 
         private void UpdateControlPoints(Quaratia.Platform.Drawing.GradientPointType movedType)

@@ -326,7 +326,7 @@ namespace lMo
 				// in Moved.
 				if (gyvd())
 				{
-					myvj.snapper = new EY8.uYa(SyvF(), myvj.SelectedConnectorPointIds);
+					myvj.snapper = new Resizing.ResizePrep(SyvF(), myvj.SelectedConnectorPointIds);
 				}
 				location = location - pyve();
 				Quaratia.DocumentModel.Objects.VectorShape vectorShape = SyvF() as Quaratia.DocumentModel.Objects.VectorShape;
@@ -352,7 +352,7 @@ namespace lMo
 				}
 				if (!snapped)
 				{
-					global::Quaratia.SizeD offset = myvj.snapper.C0PA(location, SyvF().Location, context, false);
+					global::Quaratia.SizeD offset = myvj.snapper.GetSnapOffset(location, SyvF().Location, context, false);
 					offsetX = offset.Width + dx;
 					offsetY = offset.Height + dy;
 					target = location + offset;

@@ -12,7 +12,7 @@ namespace lMo{
 		internal YJv.oJ2 drawingConnector;
 		public IMY.NW5 connectorHotZone;
 		/// <summary>Snapper of a connector point drag; set on its first step, dropped in Moved.</summary>
-		private EY8.uYa snapper;
+		private Resizing.ResizePrep snapper;
 		private readonly Jr9.brh<IMY.PW1> pendingSelection;
 		private readonly Dictionary<VectorShape, OSb.VSR> vectorShapeAdorners;
 		private readonly Dictionary<Table, dS4.SSL> tableAdorners;
