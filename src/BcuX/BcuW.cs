@@ -17,6 +17,8 @@ namespace BcuX
 
         private BcuW previousTool;
 
+        private readonly global::Caching.LruCache<dAPE, FI6j> hitCache = new global::Caching.LruCache<dAPE, FI6j>(1000, null, false);
+
         protected BcuW(Mc1u editor)
         {
             dLvA.DLvO.MTTr();
@@ -59,12 +61,12 @@ namespace BcuX
         public BcuW ScKT() => previousTool ?? editor.vcTF().tcK7;
 
         /// <summary>
-        /// Records the tool that was active before this one. Pan, point-editing and drawing
-        /// tools are never recorded, so going back never returns to one of them.
+        /// Records the tool that was active before this one. Pan, point-editing, pen, drawing and
+        /// gradient tools are never recorded, so going back never returns to one of them.
         /// </summary>
         public virtual void WLkH(BcuW tool)
         {
-            if (Bcum.mcud.Xcuf(tool) || Bcum.mcud.ecue(tool) || Bcum.mcud.Shape(tool))
+            if (Bcum.mcud.Xcuf(tool) || Bcum.mcud.ecue(tool) || Bcum.mcud.mcuo(tool) || Bcum.mcud.Shape(tool) || Bcum.mcud.Wcun(tool))
             {
                 return;
             }
@@ -113,11 +115,23 @@ namespace BcuX
         }
 
         /// <summary>
-        /// The object under the point among the diagram's objects, descending into containers.
+        /// The object under the point among the editor's hit-test objects, descending into
+        /// containers. Results are cached per point, a miss included, until TcuK clears the cache.
         /// </summary>
         internal FI6j Kcuu(dAPE point)
         {
-            return HitAt(DiagramObjects, point);
+            if (hitCache.ContainsKey(point))
+            {
+                return hitCache[point];
+            }
+            FI6j hit = HitAt(editor.acsz(), point);
+            hitCache[point] = hit;
+            return hit;
+        }
+
+        internal void TcuK()
+        {
+            hitCache.Clear();
         }
 
         private FI6j HitAt(IEnumerable<FI6j> objects, dAPE point)
@@ -131,7 +145,7 @@ namespace BcuX
         /// </summary>
         internal FI6j Gcuk(dAPE point, FI6j current)
         {
-            FI6j hit = eIpl.DiagramObjectExtensions.OutsideMouseDownWithSameParent(DiagramObjects, point, current);
+            FI6j hit = eIpl.DiagramObjectExtensions.OutsideMouseDownWithSameParent(editor.acsz(), point, current);
             return ResolveNested(point, hit, hit);
         }
 

@@ -104,7 +104,8 @@ namespace Qwt
 
         /// <summary>
         /// Applies only while animation is off and target is the object the pass started from: the
-        /// scope turns animation off when it is disposed. It gives null otherwise.
+        /// scope turns animation on, and off again when it is disposed (build A's oOfP.hOfJ through
+        /// dVSP.QVS4). It gives null otherwise.
         /// </summary>
         public System.IDisposable wsr8(object target)
         {
@@ -116,6 +117,7 @@ namespace Qwt
             {
                 return null;
             }
+            animate = true;
             return new AnimateScope(this, false);
         }
 

@@ -60,6 +60,16 @@ namespace Rxx1
             get { return fm4j; }
         }
 
+        /// <summary>
+        /// A page style has no border by default (build B's errH.zrrU and build A's OOzw.gOzE
+        /// default BORDER_WIDTH to 0); their FONT_NAME default is a hidden string whose build C id
+        /// is not known, so other names fall back to the base defaults.
+        /// </summary>
+        protected override object oCyN(PName a)
+        {
+            return a == PName.BORDER_WIDTH ? 0d : base.oCyN(a);
+        }
+
         public exsH.dxsd StyleSheet
         {
             get { return uCEn().PageStyleSheet; }
@@ -85,8 +95,8 @@ namespace Rxx1
             }
         }
             /// <summary>
-        /// Styles are equal only when both are null, or both have the same Id, as many settings and
-        /// every setting matching its counterpart.
+        /// Styles are equal only when both are null, or both have the same Id, name, as many settings
+        /// and every setting matching its counterpart (build B's zrrU.An1r through BF6j).
         /// </summary>
         public static bool Lm49(cxx5 first, cxx5 second)
         {
@@ -98,20 +108,7 @@ namespace Rxx1
             {
                 return false;
             }
-            int count = 0;
-            foreach (dxd7.PropertyValue prop in first.Props)
-            {
-                count++;
-                if (!prop.Matches(second[prop.Name]))
-                {
-                    return false;
-                }
-            }
-            foreach (dxd7.PropertyValue prop in second.Props)
-            {
-                count--;
-            }
-            return count == 0;
+            return first.XC5A(second);
         }
     }
 }

@@ -118,10 +118,15 @@ namespace cu8
 
 		/// <summary>
 		/// Shows the property; a determinate value goes through the commit, an indeterminate one
-		/// leaves the box empty.
+		/// first stores a fixed sentinel value (build A's NumericField.ShowValue), so the next
+		/// commit counts as a change whatever it sets.
 		/// </summary>
 		public void EtbY(yxda.Cxdq<double> property)
 		{
+			if (property.Indeterminate)
+			{
+				ltbc(-3.702276E+07);
+			}
 			textBox.iClH(property);
 			if (!property.Indeterminate)
 			{

@@ -49,6 +49,7 @@ namespace gcD
       // Null entries are skipped, so a null in a params array or sequence adds nothing.
       if (edit == null) { return; }
 
+      edit.parentEdit = this;
       childEdits.Add(edit);
     }
 
@@ -62,6 +63,8 @@ namespace gcD
       foreach (var edit in edits)
         Add(edit);
     }
+
+    public override bool vCYT() => C0Lr().All(edit => edit.vCYT());
 
     public override bool BeforeCommit()
     {

@@ -60,7 +60,7 @@ namespace nSe
 
         private static Eff.wfO CreateActionButton(string text, bool drawFrame)
         {
-            return new Eff.wfO(text, ControlSize.Small, false, drawFrame, ControlContext.Panel);
+            return new Eff.wfO(hVv.VV2.DT1g(text), ControlSize.Small, false, drawFrame, ControlContext.Panel);
         }
 
         public void Update(SliceType type, Qxqy scrollViewRect)

@@ -51,9 +51,10 @@ namespace yFn
 
         /// <summary>
         /// Points a page at the document's view set with the id (other objects keep their own
-        /// set). When the new set differs from the old one, the per-view styles move to the new
-        /// views matched by id or name. Handlers get the old and new view counts, -1 meaning no
-        /// set.
+        /// set). When the new set is the same set as the old one (same id, or the same views by id
+        /// or name: the readable WidgetBase.SetAdaptiveViewSetId's IsSameSet), the per-view styles
+        /// move to the new views matched by id or name. Handlers get the old and new view counts,
+        /// -1 meaning no set.
         /// </summary>
         public void SetAdaptiveViewSetId(Guid id)
         {
@@ -79,7 +80,7 @@ namespace yFn
             {
                 gmu.Cmq newSet = AdaptiveViewSet;
                 newCount = newSet.Count();
-                if (!gmu.Cmq.CspY(oldSet, newSet))
+                if (gmu.Cmq.uspU(oldSet, newSet))
                 {
                     foreach (am7.lmQ oldView in oldViews)
                     {
