@@ -72,7 +72,7 @@ namespace PM6
 		{
 			List<YJv.oJ2> containers = new List<YJv.oJ2> { selectedObject };
 			bool includeBackground = true;
-			IEnumerable<YJv.oJ2> candidates = zgc.bTuF<YJv.oJ2>(Diagram.DiagramObjects, (YJv.oJ2 candidate) => selectedObject != null && ((!(candidate is Quaratia.DocumentModel.Objects.Layer) && candidate.X0TH() == null && candidate.m0yf() && candidate.Fill.wCxn() && candidate.Fill.LCxx() > 0) || ReferenceEquals(candidate, selectedObject)));
+			IEnumerable<YJv.oJ2> candidates = zgc.gT4h<YJv.oJ2>(Diagram.DiagramObjects, (YJv.oJ2 candidate) => selectedObject != null && ((!(candidate is Quaratia.DocumentModel.Objects.Layer) && candidate.X0TH() == null && candidate.m0yf() && candidate.Fill.wCxn() && candidate.Fill.LCxx() > 0) || ReferenceEquals(candidate, selectedObject)));
 			foreach (YJv.oJ2 candidate in zgc.JT4o<YJv.oJ2>(candidates))
 			{
 				YJv.oJ2 innermost = zgc.Last<YJv.oJ2>(containers);
