@@ -150,7 +150,7 @@ namespace KKj
 
 		/// <summary>
 		/// Lays the states out left to right in rows that wrap at the visible width, starting at
-		/// by1P. While a history change is open the editor is asked to call Update once it ends.
+		/// by1P. While a history change is open the editor is asked to call DCDF once it ends.
 		/// </summary>
 		private void ArrangeStates(bool followCurrent = false)
 		{
@@ -362,7 +362,7 @@ namespace KKj
 			Editor.mMUh(edit, true);
 		}
 
-		public void Update()
+		public void DCDF()
 		{
 			if (Qy1t() != null)
 			{

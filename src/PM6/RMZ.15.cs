@@ -261,7 +261,7 @@ namespace PM6
 			List<Quaratia.DocumentModel.Objects.VectorShape> ordered = Wgh.zgc.ITqD<Quaratia.DocumentModel.Objects.VectorShape>(Wgh.zgc.XTqv<Quaratia.DocumentModel.Objects.VectorShape, int>(enumerable, (Quaratia.DocumentModel.Objects.VectorShape x) => x.OuterCurveCount()));
 			// Everything except the first ordered shape is merged into it and then deleted.
 			List<Quaratia.DocumentModel.Objects.VectorShape> results = Wgh.zgc.ITqD<Quaratia.DocumentModel.Objects.VectorShape>(Wgh.zgc.fTqz<Quaratia.DocumentModel.Objects.VectorShape>(ordered, 1));
-			List<List<List<CxA6.lxAZ>>> partsToCombine = Wgh.zgc.ITqD<List<List<CxA6.lxAZ>>>(Wgh.zgc.Select<Quaratia.DocumentModel.Objects.VectorShape, List<List<CxA6.lxAZ>>>(results, (Quaratia.DocumentModel.Objects.VectorShape x) => rx7U.Jx7X.GmL0(x.WorldBezierCurves(0.0, false, false))));
+			List<List<List<CxA6.lxAZ>>> partsToCombine = Wgh.zgc.ITqD<List<List<CxA6.lxAZ>>>(Wgh.zgc.Select<Quaratia.DocumentModel.Objects.VectorShape, List<List<CxA6.lxAZ>>>(results, (Quaratia.DocumentModel.Objects.VectorShape x) => x.MultipleControlPoints(0.0)));
 			Quaratia.DocumentModel.Objects.VectorShape vector2 = Wgh.zgc.First<Quaratia.DocumentModel.Objects.VectorShape>(ordered);
 			int[] array = Array.Empty<int>();
 			// Point counts per curve of the base are kept, so an operation that changes nothing

@@ -383,7 +383,7 @@ namespace PM6
         foreach (Vp0.Gpt lh in UMXW())
         {
           if (!sytJ.Contains(lh))
-            lh.Update();
+            lh.DCDF();
         }
         UMXW().Clear();
       }

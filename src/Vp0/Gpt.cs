@@ -7,6 +7,6 @@ namespace Vp0
     /// </summary>
     public interface Gpt
     {
-        void Update();
+        void DCDF();
     }
 }

@@ -172,7 +172,7 @@ namespace hGr
 		/// Gpt's refresh: the diagram editor calls it for a refresh that UpdateEditors queued while
 		/// the client was busy.
 		/// </summary>
-		public void Update()
+		public void DCDF()
 		{
 			this.UpdateEditors(false);
 		}
