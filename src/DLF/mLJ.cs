@@ -20,8 +20,10 @@ namespace DLF
         /// </summary>
         public static Rxx1.cxx5 Jh5f(hdw.Xdn client, Rxx1.cxx5 style)
         {
-            mLJ dialog = new mLJ(client, style);
-            return dialog.Bh5c();
+            using (mLJ dialog = new mLJ(client, style))
+            {
+                return dialog.Bh5c();
+            }
         }
 
         protected override txdp.QxdD<Rxx1.cxx5> qCsu()

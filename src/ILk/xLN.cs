@@ -20,8 +20,10 @@ namespace ILk
         /// </summary>
         public static HxxX.lxxp Ch5D(hdw.Xdn client, HxxX.lxxp style)
         {
-            xLN dialog = new xLN(client, style);
-            return dialog.Bh5c();
+            using (xLN dialog = new xLN(client, style))
+            {
+                return dialog.Bh5c();
+            }
         }
 
         protected override txdp.QxdD<HxxX.lxxp> qCsu()

@@ -61,7 +61,7 @@ namespace PA2
 				var caretSize = new global::Quaratia.SizeD(5d, 4d);
 				var caretBounds = new gxqi.Qxqy(new global::Geometry.Vector2D(Width - caretSize.Width - 6d, Height / 2d - caretSize.Height / 2d + 1d), caretSize);
 				var caret = new rxAc.PathData(0d, Quaratia.Platform.BoxModel.BorderBox);
-				caret.AddTriangle((nxqb.IPointQuad)caretBounds, 90d, Quaratia.Platform.Drawing.TurnDirection.None);
+				caret.AddTriangle((nxqb.IPointQuad)caretBounds.MWMV(0), 90d, Quaratia.Platform.Drawing.TurnDirection.None);
 				a.uvkq().gCy3(new bxAi.MxAy(nxAg.NxAU.BmFU()), caret);
 			}
 		}

@@ -59,13 +59,14 @@ namespace WXG
         }
 
         /// <summary>
-        /// Closing this form ends the application: Application.Exit is called after the base
-        /// handler runs.
+        /// Closing this form ends the application: the settings are saved and Application.Exit is
+        /// called after the base handler runs.
         /// </summary>
         protected override void OnClosed(EventArgs e)
         {
             IsClosed = true;
             base.OnClosed(e);
+            pdN.Yd3.hsr();
             Application.Exit();
         }
 

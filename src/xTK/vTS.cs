@@ -82,13 +82,15 @@ namespace xTK
 
         /// <summary>
         /// The infos of type TInfo that the path info map actions of the current diagram hold for
-        /// this node's path: the actions of every diagram object with an interaction map, then
+        /// this node's path: the actions of every diagram object whose interaction tree has a
+        /// matching node (A's OI5E, B's vg7p), then
         /// those of the page itself.
         /// </summary>
         internal IEnumerable<TInfo> fhsX<TInfo>() where TInfo : ActionInfo
         {
             hdw.Xdn client = GetController().Client;
             IEnumerable<IFe.lFK> maps = client.ICAd().T0wv<YJv.oJ2>(true, true, true)
+                .Where(diagramObject => diagramObject.AnyIxTreeNodeMatches())
                 .Select(diagramObject => diagramObject.IxMap)
                 .Concat(new IFe.lFK[] { (client.OxA() as uJ0.ILifeCycleItem)?.jCaS() })
                 .Where(map => map != null);
