@@ -626,7 +626,7 @@ namespace eVaz
 
         public static IEnumerable<T> hVCH<T>(IEnumerable<T> source, gVah<T, bool> predicate)
         {
-            return CVkx(source, predicate);
+            return source.TakeWhile(item => predicate(item));
         }
 
         public static IEnumerable<T> EVCj<T>(IEnumerable<T> source, gVah<T, bool> predicate)

@@ -81,7 +81,7 @@ namespace Quaratia.DocumentModel.Interaction
           IxEvaluator.awu.klc = filter;
         }
 
-        foreach (IxAction action in System.Linq.Enumerable.Where(ixCase.IxActions(), filter))
+        foreach (IxAction action in System.Linq.Enumerable.TakeWhile(ixCase.IxActions(), filter))
         {
           // This action type targets every repeater on the top diagram rather than its own listed
           // paths.
