@@ -6,24 +6,16 @@ namespace DhD
     /// Sets the target (CF6.oFZ) of one column of a repeater data table; the target held before
     /// is kept at construction so rollback can put it back.
     /// </summary>
-    public class lhe : CommandEditBase, VhG.ph8
+    public class lhe : RepeaterColumnEdits.RepeaterColumnEdit
     {
-        private readonly UJo.BJY data;
-        private readonly int column;
         private readonly CF6.oFZ oldTarget;
         private readonly CF6.oFZ newTarget;
 
-        public lhe(UJo.BJY data, int column, CF6.oFZ target)
+        public lhe(UJo.BJY data, int column, CF6.oFZ target) : base(data, column)
         {
-            this.data = data;
-            this.column = column;
             oldTarget = data.fTj9(column).FTA3();
             newTarget = target;
         }
-
-        public UJo.BJY Data => data;
-
-        public int Column => column;
 
         /// <summary>The target the column had before the edit.</summary>
         public CF6.oFZ zvhn()
@@ -39,13 +31,13 @@ namespace DhD
 
         public override void Commit()
         {
-            Data.fTj9(column).cTA1(newTarget);
+            Data.fTj9(Column).cTA1(newTarget);
             base.Commit();
         }
 
         public override void RollBack()
         {
-            Data.fTj9(column).cTA1(oldTarget);
+            Data.fTj9(Column).cTA1(oldTarget);
             base.RollBack();
         }
     }

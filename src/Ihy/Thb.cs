@@ -1,7 +1,7 @@
 namespace Ihy
 {
     /// <summary>Column insertion: commit inserts the column, rollback deletes it again.</summary>
-    public class Thb : qhR.Kh6
+    public class Thb : RepeaterColumnEdits.RepeaterColumnEdit
     {
         public Thb(UJo.BJY data, int column, bool notify = true) : base(data, column, notify)
         {

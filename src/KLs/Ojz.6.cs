@@ -339,13 +339,13 @@ namespace KLs
 
         private void rh7Q(object sender, EventArgs e)
         {
-            rhU.ihX addRowColumn = (rhU.ihX)sender;
+            RepeaterEdits.Rows.RowEdit addRowColumn = (RepeaterEdits.Rows.RowEdit)sender;
             JsTQ(null);
             Bh7G(addRowColumn);
             Ah7I(addRowColumn);
         }
 
-        private void Bh7G(rhU.ihX target, bool notify = true, bool saveUndo = true)
+        private void Bh7G(RepeaterEdits.Rows.RowEdit target, bool notify = true, bool saveUndo = true)
         {
             List<string> vals = new List<string>();
             // Fills every column of the new row with empty strings, one per column, before any
@@ -371,13 +371,13 @@ namespace KLs
 
         private void ph7E(object sender, EventArgs e)
         {
-            rhU.ihX addColumnOnRight = (rhU.ihX)sender;
+            RepeaterEdits.Rows.RowEdit addColumnOnRight = (RepeaterEdits.Rows.RowEdit)sender;
             JsTQ(null);
             SsMW(addColumnOnRight.Row);
             Ah7I(addColumnOnRight);
         }
 
-        private void Ah7I(rhU.ihX target)
+        private void Ah7I(RepeaterEdits.Rows.RowEdit target)
         {
             if (target.Svhm())
             {

@@ -17,7 +17,7 @@ namespace KLs
 
 		private void Gh7b(object sender, EventArgs e)
 		{
-			qhR.Kh6 command = (qhR.Kh6)sender;
+			RepeaterColumnEdits.RepeaterColumnEdit command = (RepeaterColumnEdits.RepeaterColumnEdit)sender;
 			this.JsTQ(null);
 			this.th77(command.Column);
 			IDisposable update = this.lsM9();
@@ -39,7 +39,7 @@ namespace KLs
 
 		private void Vh7D(object sender, EventArgs e)
 		{
-			qhR.Kh6 command = (qhR.Kh6)sender;
+			RepeaterColumnEdits.RepeaterColumnEdit command = (RepeaterColumnEdits.RepeaterColumnEdit)sender;
 			this.JsTQ(null);
 			this.Fh7o(command.Column);
 			// After a delete the focus stays on the same index, clamped to the new last column.

@@ -4,7 +4,7 @@ namespace dh5
     /// Row insertion (build C; build B's xcU.hcJ): commit inserts the row, rollback deletes it
     /// again.
     /// </summary>
-    public class Dhg : rhU.ihX
+    public class Dhg : RepeaterEdits.Rows.RowEdit
     {
         public Dhg(UJo.BJY data, int row, int column, bool notify = true) : base(data, row, column, notify)
         {

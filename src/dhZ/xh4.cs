@@ -6,7 +6,7 @@ namespace dhZ
     /// commit, so rollback restores it. A string literal value gets the two repeater scopes passed
     /// in (null where the column holds no expressions).
     /// </summary>
-    public class xh4 : rhU.ihX
+    public class xh4 : RepeaterEdits.Rows.RowEdit
     {
         private readonly NJk.BJN newValue;
         private readonly UJo.BJY repeaterScope;
@@ -42,7 +42,7 @@ namespace dhZ
         {
             if (Row == -1)
             {
-                Data.xTLm(Column, value.PTAL(), Notify);
+                Data.xTLm(Column, value.PTAL(), isMajor);
                 return;
             }
             Quaratia.DocumentModel.Expressions.StringLiteral literal = value.gTjt();
@@ -51,7 +51,7 @@ namespace dhZ
                 literal.RepeaterScope = repeaterScope;
                 literal.TargetRepeaterScope = targetRepeaterScope;
             }
-            Data.yTLW(Row, Column, value, Notify, Notify);
+            Data.yTLW(Row, Column, value, isMajor, isMajor);
         }
     }
 }

@@ -5,7 +5,7 @@ namespace fhI
     /// and rollback reinserts an empty row at the same index. The grid clears the row's cells in
     /// the same group first, so undo restores their values too.
     /// </summary>
-    public class Dh1 : rhU.ihX
+    public class Dh1 : RepeaterEdits.Rows.RowEdit
     {
         public Dh1(UJo.BJY data, int row, int column, bool notify) : base(data, row, column, notify)
         {
