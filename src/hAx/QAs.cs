@@ -118,7 +118,7 @@ namespace hAx
             global::Quaratia.SizeD iconSize = jCMb();
             // The list is as wide as one icon plus the wCMO margin (4 unless overridden), with the
             // height the caller passes.
-            result.ItemPadding = new global::Quaratia.RectD(iconSize.Width + wCMO(), (double)height);
+            result.ListPadding = new global::Quaratia.RectD(iconSize.Width + wCMO(), (double)height);
             result.Margin = new global::Quaratia.RectD(0.0, 7.0);
             return result;
         }

@@ -266,7 +266,7 @@ namespace hdw
 
         private void YRO(Object sender, Quaratia.Team.TeamPackageActionsEventArgs e)
         {
-            if (e.f08c(OxA()))
+            if (e.f08c(ipv.sp2.fTTA(this)))
                 DCA6().SyncOuterObject.Info.Value = true;
         }
 
