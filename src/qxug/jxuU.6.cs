@@ -386,7 +386,7 @@ namespace qxug
                                     .bTuF(hit => hit != null && zgc.PTqx(hit.bTuF(entry => entry != null && entry.Length > 0))).ITqD();
                                 if (zgc.PTqx(hits))
                                 {
-                                    double fraction = zgc.qT4q(zgc.Select(hits, hit => hit[0][0].BW00));
+                                    double fraction = hits.iT43(hit => hit[0][0].BW00);
                                     // Mirrors the step above. It takes the smallest hit fraction
                                     // and moves 1% back, floored at 0.
                                     fraction = Math.Max(0, fraction - 0.01);
@@ -401,7 +401,7 @@ namespace qxug
                                         .bTuF(hit => hit != null && zgc.PTqx(hit.bTuF(entry => entry != null && entry.Length > 0))).ITqD();
                                     if (zgc.PTqx(hits))
                                     {
-                                        double fraction = zgc.qT4q(zgc.Select(hits, hit => hit[0][0].BW00));
+                                        double fraction = hits.iT43(hit => hit[0][0].BW00);
                                         fraction = Math.Max(0, fraction - 0.01);
                                         path = displaced.Offsets[displacementIndex];
                                         point = path.XCxR(fraction);
