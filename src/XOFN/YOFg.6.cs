@@ -363,12 +363,13 @@ namespace XOFN
 
         // Subscribe (and a few unsubscribe) methods for the lists above. Which list each one feeds
         // is read from what the callers' handlers do (e.g. grNJ.ToolBoxPanel: hOHz = move, BOHJ =
-        // up, NOTg = double click).
+        // up, NOTg = double click, FOTV = wheel: Mc1u.23.fcLP; gLX1 raises HObI on a double click and
+        // RFxR raises oOby on the wheel, as the first-commit ControlHost dispatches them).
         public void hOHz(EventHandler<P1J1> handler) { Add(ref gObV, handler); }
         public void AOTx(EventHandler<P1J1> handler) { gObV?.Remove(handler); }
-        public void FOTV(EventHandler<P1J1> handler) { Add(ref HObI, handler); }
+        public void FOTV(EventHandler<P1J1> handler) { Add(ref oOby, handler); }
         public void BOHJ(EventHandler<P1J1> handler) { Add(ref mObc, handler); }
-        public void NOTg(EventHandler<P1J1> handler) { Add(ref oOby, handler); }
+        public void NOTg(EventHandler<P1J1> handler) { Add(ref HObI, handler); }
         public void XOT1(EventHandler<P1J1> handler) { Add(ref SOb1, handler); }
         public void pOTA(EventHandler<P1J1> handler) { Add(ref rObU, handler); }
         public void SOTL(EventHandler handler) { Add(ref tObO, handler); }
