@@ -181,9 +181,9 @@ namespace Quaratia.DocumentModel.Objects {
 				if (this.Vmsi().FmMK()) {
 					this.referredPage = null;
 				} else {
-					// The cache's indexer gives the cached entry, loading the page when it is not
-					// cached. Events are relinked because the page instance has changed.
-					this.referredPage = (yFn.SFf)this.CacheService[packageId, Guid.Empty];
+					// The cached entry is used when present; otherwise zCY7 loads the page. Events
+					// are relinked because the page instance has changed.
+					this.referredPage = (yFn.SFf)(this.CacheService[packageId, Guid.Empty] ?? this.CacheService.zCY7(packageId, Guid.Empty, null));
 					LinkRaisedEvents();
 				}
 			}
