@@ -6,7 +6,7 @@ namespace CeA {
 		/// Drop-down with five team commands. Each menu item is enabled or disabled from the item's
 		/// status every time the menu opens.
 		/// </summary>
-		private class TeamMenu : tp9.spE, IDisposable {
+		private class TeamMenu : Layout.ClientBoundBase, IDisposable {
 			private yxTX.GxTp menu;
 			private readonly rVz.qVm visibleChangedHandlers;
 

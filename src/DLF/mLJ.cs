@@ -26,7 +26,7 @@ namespace DLF
             }
         }
 
-        protected override txdp.QxdD<Rxx1.cxx5> qCsu()
+        protected override Quaratia.Types.Repositorydef.StyleReposity<Rxx1.cxx5> qCsu()
         {
             return Client.rCA5().PageStyleSheet;
         }

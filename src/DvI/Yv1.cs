@@ -49,7 +49,7 @@ namespace DvI
 		/// A null style gives an empty list rather than null, so callers can always enumerate the
 		/// result.
 		/// </summary>
-		private static IEnumerable<dxd7.PropertyValue> CollectStyleEntries(object style, object lookup) { if (style == null) { return new List<dxd7.PropertyValue>(); } var entries = Wgh.zgc.ITqD<dxd7.PropertyValue>(((HxxX.lxxp)style).SmBq()); var key = Xxsz.fxsm.omWs(entries); if (Jxxn.nxxf.Fm3h(key)) { if (lookup == null || ((txdp.QxdD<HxxX.lxxp>)lookup).em1A(key.Value, true) == null) { entries.Remove((dxd7.PropertyValue)key); } } return entries; }
+		private static IEnumerable<dxd7.PropertyValue> CollectStyleEntries(object style, object lookup) { if (style == null) { return new List<dxd7.PropertyValue>(); } var entries = Wgh.zgc.ITqD<dxd7.PropertyValue>(((HxxX.lxxp)style).SmBq()); var key = Xxsz.fxsm.omWs(entries); if (Jxxn.nxxf.Fm3h(key)) { if (lookup == null || ((Quaratia.Types.Repositorydef.StyleReposity<HxxX.lxxp>)lookup).GetStyle(key.Value, true) == null) { entries.Remove((dxd7.PropertyValue)key); } } return entries; }
 		public static bool CvK0; public static IDisposable Nv1u() { return Disposables.DisposableAction.Guard(new ugr.Callback<bool>(value => CvK0 = value), CvK0); }
 		public static bool zvKs;
 		private static bool flag; public static bool Iv1Z() { return flag; } public static void ov1C(bool value) { flag = value; }

@@ -133,7 +133,7 @@ namespace wEq
 		{
 			// Looks the style up again by Id each time, so the edit acts on the style now in the
 			// sheet rather than on a reference that may have been replaced.
-			return this._style.StyleSheet.em1A(_style.Id);
+			return this._style.StyleSheet.GetStyle(_style.Id);
 		}
 		[SpecialName]
 		private HxxX.lxxp RevertStyle()
@@ -167,14 +167,14 @@ namespace wEq
 				obj.r00O().RefreshResolved();
 			}
 			this.Diagram.PageFragment.G0xz(true, null);
-			this.Diagram.uCEn().StyleSheet.kmKw(EventArgs.Empty);
+			this.Diagram.uCEn().StyleSheet.OnStyleChange(EventArgs.Empty);
 			base.Commit();
 		}
 		public override void RollBack()
 		{
 			CurrentStyle().AmWY(RevertStyle(), false, false);
 			this.Diagram.PageFragment.G0xz(true, null);
-			this.Diagram.uCEn().StyleSheet.kmKw(EventArgs.Empty);
+			this.Diagram.uCEn().StyleSheet.OnStyleChange(EventArgs.Empty);
 			base.RollBack();
 		}
 	}
@@ -196,7 +196,7 @@ namespace PEa
 		[SpecialName]
 		private Rxx1.cxx5 CurrentStyle()
 		{
-			return this._style.StyleSheet.em1A(_style.Id);
+			return this._style.StyleSheet.GetStyle(_style.Id);
 		}
 
 		[SpecialName]
@@ -246,7 +246,7 @@ namespace PEa
 		{
 			CurrentStyle().AmWY(TargetStyle(), false, false);
 			Page.f0aU().RefreshResolved();
-			Page.uCEn().PageStyleSheet.kmKw(EventArgs.Empty);
+			Page.uCEn().PageStyleSheet.OnStyleChange(EventArgs.Empty);
 			base.Commit();
 		}
 
@@ -255,7 +255,7 @@ namespace PEa
 			CurrentStyle().AmWY(RevertStyle(), false, false);
 			// Rollback restores the saved selection, while commit only refreshes the current one.
 			Page.p0am(Wgh.zgc.ITqD<dxd7.PropertyValue>(PreviousSelection().Props), false);
-			Page.uCEn().PageStyleSheet.kmKw(EventArgs.Empty);
+			Page.uCEn().PageStyleSheet.OnStyleChange(EventArgs.Empty);
 			base.RollBack();
 		}
 	}

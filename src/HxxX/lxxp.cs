@@ -259,7 +259,7 @@ namespace HxxX
                 {
                     return null;
                 }
-                return StyleSheet.em1A(baseStyleProp.Value, true);
+                return StyleSheet.GetStyle(baseStyleProp.Value, true);
             }
         }
 
@@ -302,7 +302,7 @@ namespace HxxX
                 return;
             }
             Cxdq<Guid> baseStyleProp = qmBp();
-            if (baseStyleProp == null || StyleSheet.em1A(baseStyleProp.Value, true) != null)
+            if (baseStyleProp == null || StyleSheet.GetStyle(baseStyleProp.Value, true) != null)
             {
                 return;
             }

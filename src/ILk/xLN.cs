@@ -26,7 +26,7 @@ namespace ILk
             }
         }
 
-        protected override txdp.QxdD<HxxX.lxxp> qCsu()
+        protected override Quaratia.Types.Repositorydef.StyleReposity<HxxX.lxxp> qCsu()
         {
             return Client.rCA5().StyleSheet;
         }

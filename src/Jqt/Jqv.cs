@@ -289,7 +289,7 @@ namespace Jqt
             // is reloaded from the new style sheet.
             DiagramEditor.RemoveHandlerThree(OnEditorChanged);
             DiagramEditor.RemoveHandlerFour(OnEditorChanged);
-            StyleSheet.FmKs(OnStyleSheetChanged);
+            StyleSheet.StyleChanged += OnStyleSheetChanged;
             RefreshBaseStyles();
             DiagramEditor.AddHandlerThree(OnEditorChanged);
             DiagramEditor.AddHandlerFour(OnEditorChanged);
@@ -737,7 +737,7 @@ namespace Jqt
         private HxxX.lxxp GetCurrentStyle()
         {
             nxde.UxdK styleSheet = StyleSheet;
-            return styleSheet?.em1A(Controller.cWD2(), true);
+            return styleSheet?.GetStyle(Controller.cWD2(), true);
         }
 
         private List<dxd7.PropertyValue> GetStyleOverrides()
@@ -785,13 +785,13 @@ namespace Jqt
         {
             HxxX.lxxp currentStyle = GetCurrentStyle();
             // A current style accepted by Lmm6 is handed to Ch5D as it is. Otherwise a new style
-            // is created from QCEb(null) and applied only if one comes back.
+            // is created from CreateStyle(null) and applied only if one comes back.
             if (Xxsz.fxsm.Lmm6(currentStyle))
             {
                 ILk.xLN.Ch5D(Client, currentStyle);
                 return;
             }
-            HxxX.lxxp newStyle = ILk.xLN.Ch5D(Client, StyleSheet.QCEb(null));
+            HxxX.lxxp newStyle = ILk.xLN.Ch5D(Client, StyleSheet.CreateStyle(null));
             if (newStyle != null)
             {
                 ((iHx.QHs)Client.nCA0()).qkE(newStyle, true);
@@ -894,7 +894,7 @@ namespace Jqt
             }
             // The list is rebuilt with new item objects, so the combo's selection is synced again
             // afterwards.
-            baseStyleItems = PropertyPanels.PropertiesEditor.CreateStyleItems<HxxX.lxxp>(StyleSheet.emKy(), StyleSheet.DefaultStyle, false);
+            baseStyleItems = PropertyPanels.PropertiesEditor.CreateStyleItems<HxxX.lxxp>(StyleSheet.AllStyles, StyleSheet.DefaultStyle, false);
             GetBaseStyleCombo().Items = baseStyleItems;
             Controller.YWDK();
             UpdateBaseStyleCombo();
@@ -1595,13 +1595,13 @@ namespace Jqt
         /// <summary>
         /// Nothing happens when there is no style sheet or no combo.
         /// </summary>
-        public static void gtkB<Vq0>(Guid localGuid, object comp, txdp.QxdD<Vq0> styleSheet, IEnumerable<Vxs9.Exsh<Vq0>> styleItems) where Vq0 : XxxR.jxx6
+        public static void gtkB<Vq0>(Guid localGuid, object comp, Quaratia.Types.Repositorydef.StyleReposity<Vq0> styleSheet, IEnumerable<Vxs9.Exsh<Vq0>> styleItems) where Vq0 : XxxR.jxx6
         {
             if (styleSheet == null || comp == null)
             {
                 return;
             }
-            Vq0 style = styleSheet.em1A(localGuid, true);
+            Vq0 style = styleSheet.GetStyle(localGuid, true);
             XxxR.jxx6 styleBase = style;
             Guid styleId;
             // When the style sheet has no style for this id, the id itself is used to look for a

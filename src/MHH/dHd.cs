@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace MHH
 {
-    public class dHd : tp9.spE
+    public class dHd : Layout.ClientBoundBase
     {
         public static readonly string P1p;
         private readonly Dictionary<AXq.IX7, mxTP.VxTl> _itemsByPane;
@@ -27,7 +27,7 @@ namespace MHH
         }
 
         /// <summary>
-        /// Builds the View menu and adds it to the menu bar; it runs once, from tCQl.
+        /// Builds the View menu and adds it to the menu bar; it runs once, from OnClientAttached.
         /// </summary>
         private void BuildMenu()
         {
@@ -101,14 +101,14 @@ namespace MHH
             ((hdw.Xdn)Client).fxV().PCv0();
         }
 
-        protected override void tCQl(EventArgs e)
+        protected override void OnClientAttached(EventArgs e)
         {
             // Handlers are registered before the menu is built, and the base call runs only after
             // both steps.
             Client.hCAt().ItemAdded += OnContextChanged;
             Client.PCAU().X09V(OnDocumentChanged);
             BuildMenu();
-            base.tCQl(e);
+            base.OnClientAttached(e);
         }
 
         private void OnDocumentChanged(object sender, S2p.ValueEventArgs<Quaratia.DocumentModel.Saving.DocumentChangeAction> e)

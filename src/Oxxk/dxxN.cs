@@ -88,7 +88,7 @@ namespace Oxxk
                 }
                 else
                 {
-                    var style = styles.em1A(stylePropsVals.Key, true);
+                    var style = styles.GetStyle(stylePropsVals.Key, true);
                     // A style missing from the current list counts as differing, so its id is
                     // recorded.
                     if (style == null || !zgc.LTqb<PropertyValue>(fxsm.Pmmz(newStylePropsVals), style.SmBq(), false))

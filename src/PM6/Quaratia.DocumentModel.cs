@@ -392,7 +392,7 @@ namespace PM6
             /// Falls back to the given style when the target sheet has no match for it.
             /// </summary>
             internal HxxX.lxxp fhp(HxxX.lxxp style) =>
-                this.targetSheet.em1A(style.Id) ?? style;
+                this.targetSheet.GetStyle(style.Id) ?? style;
 
             /// <summary>
             /// Puts the source sheet back as it was before an aborted change: its default style,
@@ -401,8 +401,8 @@ namespace PM6
             internal void fhq()
             {
                 this.sourceSheet.DefaultStyle = originalDefaultStyle;
-                this.sourceSheet.MmKJ = originalCustomStyles;
-                this.sourceSheet.WmKq = originalIdToDuplicate;
+                this.sourceSheet.Styles = originalCustomStyles;
+                this.sourceSheet.DuplicateStyleIds = originalIdToDuplicate;
 
                 foreach (KeyValuePair<YJv.oJ2, Guid> keyValuePair in this.dict)
                 {
@@ -410,7 +410,7 @@ namespace PM6
                 }
 
                 // Runs after every style id is restored, so it sees the final state of the sheet.
-                this.sourceSheet.Qm1X();
+                this.sourceSheet.ClearCachedStyles();
 
                 foreach (Quaratia.DocumentModel.Objects.Repeater repeater in this.repeaters)
                 {

@@ -446,15 +446,15 @@ namespace PM6
 			var sourceSheet = sourceDiagram.uCEn().StyleSheet;
 			var targetSheet = Diagram.uCEn().StyleSheet;
 			var originalDefaultStyle = sourceSheet.DefaultStyle;
-			var originalCustomStyles = sourceSheet.MmKJ;
-			var originalIdToDuplicate = sourceSheet.WmKq;
+			var originalCustomStyles = sourceSheet.Styles;
+			var originalIdToDuplicate = sourceSheet.DuplicateStyleIds;
 			// The custom styles become a new list holding the same entries, so changes made to the
 			// list while borrowing do not touch the original list, which the returned restorer
 			// puts back.
 			sourceSheet.DefaultStyle = targetSheet.DefaultStyle;
-			sourceSheet.MmKJ = Wgh.zgc.ITqD<HxxX.lxxp>(Wgh.zgc.Select<HxxX.lxxp, HxxX.lxxp>((IEnumerable<HxxX.lxxp>)originalCustomStyles, (HxxX.lxxp a) => a));
-			sourceSheet.WmKq = targetSheet.WmKq;
-			sourceSheet.Qm1X();
+			sourceSheet.Styles = Wgh.zgc.ITqD<HxxX.lxxp>(Wgh.zgc.Select<HxxX.lxxp, HxxX.lxxp>((IEnumerable<HxxX.lxxp>)originalCustomStyles, (HxxX.lxxp a) => a));
+			sourceSheet.DuplicateStyleIds = targetSheet.DuplicateStyleIds;
+			sourceSheet.ClearCachedStyles();
 			Dictionary<YJv.oJ2, Guid> dict = new Dictionary<YJv.oJ2, Guid>();
 			foreach (YJv.oJ2 item in LJz.DiagramObjectExtensions.Visible(placedSheetItems))
 			{
@@ -475,13 +475,13 @@ namespace PM6
 					item2.Translate();
 				}
 			}
-			// Disposing this puts back the source sheet's default style, custom styles and WmKq,
+			// Disposing this puts back the source sheet's default style, custom styles and DuplicateStyleIds,
 			// in that order.
 			return new Disposables.DisposableAction(new Lg5.Ogg(() =>
 			{
 				sourceSheet.DefaultStyle = originalDefaultStyle;
-				sourceSheet.MmKJ = originalCustomStyles;
-				sourceSheet.WmKq = originalIdToDuplicate;
+				sourceSheet.Styles = originalCustomStyles;
+				sourceSheet.DuplicateStyleIds = originalIdToDuplicate;
 			}), null);
 		}
 

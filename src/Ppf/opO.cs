@@ -43,5 +43,22 @@ namespace Ppf
         void pCv3(EventHandler handler);
         void dCAI(EventHandler<L2v.n22> handler);
         void vCA9(EventHandler<L2v.n22> handler);
+        event EventHandler Load;
+        event EventHandler<h2J.VariableEventArgs> BeforeClose;
+        event EventHandler Closed;
+        string FCAa();
+        bool gCAB();
+        void pCv5(qoX.Dop document);
+        void CloseClient();
+        void FCAk(uXQ.IMasterCacheEntry pane);
+        System.Threading.Tasks.Task FCA7();
+        void bCAM(uXQ.IMasterCacheEntry a, L2v.n22 b = null);
+        void Undo();
+        void Redo();
+        bool Cut();
+        bool Copy();
+        bool Paste();
+        void SelectAll();
+        void Delete();
     }
 }

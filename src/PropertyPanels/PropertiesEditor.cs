@@ -108,7 +108,7 @@ namespace PropertyPanels {
 			ChangeDelay = 0;
 		}
 
-		public void SetBaseStyles<T>(txdp.QxdD<T> styles) where T : XxxR.jxx6 {
+		public void SetBaseStyles<T>(Quaratia.Types.Repositorydef.StyleReposity<T> styles) where T : XxxR.jxx6 {
 			GetStyleItem<T>().SetStyles(styles);
 		}
 
@@ -1198,7 +1198,7 @@ namespace PropertyPanels {
 		protected class StyleComboItem<T> : ComboItem<Guid> where T : XxxR.jxx6 {
 			private readonly rVz.qVm manageStylesClick;
 			private readonly bool showUnspecified;
-			private txdp.QxdD<T> styles;
+			private Quaratia.Types.Repositorydef.StyleReposity<T> styles;
 			private List<Vxs9.Exsh<T>> styleItems;
 
 			public event EventHandler ManageStylesClicked {
@@ -1220,9 +1220,9 @@ namespace PropertyPanels {
 				this.showUnspecified = showUnspecified;
 			}
 
-			internal void SetStyles(txdp.QxdD<T> newStyles) {
+			internal void SetStyles(Quaratia.Types.Repositorydef.StyleReposity<T> newStyles) {
 				styles = newStyles;
-				styleItems = CreateStyleItems<T>(styles.emKy(), styles.DefaultStyle, false);
+				styleItems = CreateStyleItems<T>(styles.AllStyles, styles.DefaultStyle, false);
 				Combo.Items = styleItems;
 				if (ModelProp != null)
 					Jqt.Jqv.gtkB<T>(ModelProp.Value, Combo, styles, styleItems);

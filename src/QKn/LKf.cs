@@ -7,7 +7,7 @@ namespace QKn
 /// Abstract base for panels: layout kept in document settings, tracking of two editors, and
 /// clipboard hooks.
 /// </summary>
-public abstract class LKf : tp9.spE, gXH.XXd, System.IDisposable, uXQ.IMasterCacheEntry
+public abstract class LKf : Layout.ClientBoundBase, gXH.XXd, System.IDisposable, uXQ.IMasterCacheEntry
 {
   [SpecialName]
   protected abstract double nCS6();
@@ -119,18 +119,18 @@ public abstract class LKf : tp9.spE, gXH.XXd, System.IDisposable, uXQ.IMasterCac
     (Client as hdw.Xdn).cRS(this);
   }
 
-  protected override void WCSD(EventArgs a)
+  protected override void OnClientDetaching(EventArgs a)
   {
-    // Client handlers are added and removed as a pair through WCSD and tCQl, each before calling
-    // the base.
+    // Client handlers are added and removed as a pair through OnClientDetaching and
+    // OnClientAttached, each before calling the base.
     Client.vCA9(new EventHandler<L2v.n22>(OnClientChanged));
-    base.WCSD(a);
+    base.OnClientDetaching(a);
   }
 
-  protected override void tCQl(EventArgs a)
+  protected override void OnClientAttached(EventArgs a)
   {
     Client.dCAI(new EventHandler<L2v.n22>(OnClientChanged));
-    base.tCQl(a);
+    base.OnClientAttached(a);
   }
 
   private void OnClientChanged(object a, L2v.n22 b)

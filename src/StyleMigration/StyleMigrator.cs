@@ -29,7 +29,7 @@ namespace StyleMigration
 				sheet.fmMA();
 				sheet.ImMj();
 				var ss = (nxde.UxdK)sheet.pmyo();
-				_nodeStyles = Wgh.zgc.ITqD<HxxX.lxxp>(ss.MmKJ);
+				_nodeStyles = Wgh.zgc.ITqD<HxxX.lxxp>(ss.Styles);
 				_pageStyles = Wgh.zgc.ITqD<HxxX.lxxp>(ss.zm1C().Values);
 			}
 			else

@@ -361,7 +361,7 @@ namespace UTB
                 // other Guid properties fall through to the generic text.
                 if (idValue != null && prop.Name == default(PName))
                 {
-                    HxxX.lxxp style = ((hdw.Xdn)context).rCA5().StyleSheet.em1A(idValue.Value, true);
+                    HxxX.lxxp style = ((hdw.Xdn)context).rCA5().StyleSheet.GetStyle(idValue.Value, true);
                     if (style != null)
                         return style.Name;
                     // A reference that no longer resolves in the style sheet gets a localized

@@ -24,7 +24,7 @@ namespace Xxsz
         /// <summary>Whether the page style is one of its page style sheet's hidden styles (build A's oOP2.PO5B); a non-null non-page style throws.</summary>
         public static bool Pmmr(object style)
         {
-            return style != null && ((Rxx1.cxx5)style).uCEn().PageStyleSheet.vmKu.FirstOrDefault(s => s.Id == ((XxxR.jxx6)style).Id) != null;
+            return style != null && ((Rxx1.cxx5)style).uCEn().PageStyleSheet.UnregistedStyles.FirstOrDefault(s => s.Id == ((XxxR.jxx6)style).Id) != null;
         }
     }
 }

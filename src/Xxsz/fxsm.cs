@@ -150,7 +150,7 @@ namespace Xxsz
         /// <summary>Whether the style is one of its style sheet's hidden styles (build A's oOP2.tO5i); a non-null non-style throws.</summary>
         public static bool Lmm6(this object style)
         {
-            return style != null && ((HxxX.lxxp)style).StyleSheet.vmKu.FirstOrDefault(s => s.Id == ((XxxR.jxx6)style).Id) != null;
+            return style != null && ((HxxX.lxxp)style).StyleSheet.UnregistedStyles.FirstOrDefault(s => s.Id == ((XxxR.jxx6)style).Id) != null;
         }
 
         public static Vxs9.Exsh<T> imme<T>(this IEnumerable<Vxs9.Exsh<T>> items, Guid id) where T : XxxR.jxx6

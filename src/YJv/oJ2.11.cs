@@ -257,7 +257,7 @@ namespace YJv
             {
                 if (applyBaseStyle)
                 {
-                    HxxX.lxxp style = StyleSheet.em1A(baseStyle.Value, true);
+                    HxxX.lxxp style = StyleSheet.GetStyle(baseStyle.Value, true);
                     clearNames = style != null ? style.QmBB() : HxxX.lxxp.gm4Q;
                 }
                 edits.Remove(baseStyle);

@@ -16,7 +16,7 @@ namespace bC0
 		private ImportSteps nextStep;
 		private qoX.Dop importDocument;
 		private qoX.Dop targetDocument;
-		private hdw.Xdn client;
+		private Ppf.opO client;
 		private List<Guid> selectedPageIds;
 		private List<Guid> selectedMasterIds;
 		private List<Guid> selectedAdaptiveViewIds;
@@ -46,7 +46,7 @@ namespace bC0
 			steps.Push(ImportSteps.SelectPages);
 		}
 
-		public hdw.Xdn Client
+		public Ppf.opO Client
 		{
 			private get
 			{
@@ -144,9 +144,9 @@ namespace bC0
 			objectAnnotationFieldItems = objectFieldSet.jmIH().umlo().Select(name => new Bxsc.sxsB(null, name, false)).ToList();
 			pageFragmentItems = project.PageFragmentAnnotationFieldSet.jmIH().umlo().Select(name => new Bxsc.sxsB(null, name, false)).ToList();
 			defaultStyleItems = new List<Bxsc.sxsB> { new Bxsc.sxsB(null, project.StyleSheet.DefaultStyle, false) };
-			customStyleItems = project.StyleSheet.MmKJ.Select(style => new Bxsc.sxsB(null, style, false)).ToList();
+			customStyleItems = project.StyleSheet.Styles.Select(style => new Bxsc.sxsB(null, style, false)).ToList();
 			defaultPageStyleItems = new List<Bxsc.sxsB> { new Bxsc.sxsB(null, project.PageStyleSheet.DefaultStyle, false) };
-			customPageStyleItems = project.PageStyleSheet.MmKJ.Select(style => new Bxsc.sxsB(null, style, false)).ToList();
+			customPageStyleItems = project.PageStyleSheet.Styles.Select(style => new Bxsc.sxsB(null, style, false)).ToList();
 			variableItems = project.GlobalVariableSet.Psj8().Select(name => new Bxsc.sxsB(null, name, false)).ToList();
 		}
 

@@ -285,7 +285,7 @@ namespace cBB
         public void GenerateStyleNames(nxde.UxdK styles)
         {
             CreateStyleName(styles.DefaultStyle, global::MelsaVan.StringExtensions.WithPrefix(wxDc.FxDB.bJku(223226)));
-            foreach (HxxX.lxxp style in styles.omK0())
+            foreach (HxxX.lxxp style in styles.AllStyles0)
             {
                 CreateStyleName(style, null);
             }
@@ -339,7 +339,7 @@ namespace cBB
         {
             StyleWriter = new OBk.HBN(this);
             StyleWriter.m0fh(styles.DefaultStyle);
-            foreach (HxxX.lxxp style in styles.omK0())
+            foreach (HxxX.lxxp style in styles.AllStyles0)
             {
                 StyleWriter.m0fh(style);
             }

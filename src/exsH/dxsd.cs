@@ -5,7 +5,7 @@ namespace exsH
     /// <summary>
     /// The document's style sheet of page styles (build A: UO7f.QO7Q), kept like nxde.UxdK.
     /// </summary>
-    public class dxsd : txdp.QxdD<Rxx1.cxx5>
+    public class dxsd : Quaratia.Types.Repositorydef.StyleReposity<Rxx1.cxx5>
     {
         /// <summary>A new sheet starts with the shared default style, as nxde.UxdK's does.</summary>
         public dxsd(gzw.qzn document) : base(document)
@@ -24,9 +24,9 @@ namespace exsH
         /// overriding none of its settings. Without a template build A uses a hidden name whose
         /// build C id is not known, so the default style's name stands in (as in nxde.UxdK).
         /// </summary>
-        public override Rxx1.cxx5 QCEb(Rxx1.cxx5 template = null)
+        public override Rxx1.cxx5 CreateStyle(Rxx1.cxx5 template = null)
         {
-            string name = template != null ? norratra.HtN.Dvey(template.Name, Am16(template), false, false) : DefaultStyle.Name;
+            string name = template != null ? norratra.HtN.Dvey(template.Name, GetStyleNamesForCopy(template), false, false) : DefaultStyle.Name;
             Rxx1.cxx5 style = new Rxx1.cxx5(Vmsi(), name, true);
             foreach (dxd7.PropertyValue prop in style.Props)
                 prop.Overridden = false;

@@ -28,7 +28,7 @@ namespace h4Q
         /// Ties the editor to the style sheet whose styles it edits: the base-style row lists that
         /// sheet's styles (twin: StyleDesignerEditor.Attach).
         /// </summary>
-        public void dhSN<T>(txdp.QxdD<T> styles) where T : XxxR.jxx6
+        public void dhSN<T>(Quaratia.Types.Repositorydef.StyleReposity<T> styles) where T : XxxR.jxx6
         {
             SetBaseStyles<T>(styles);
         }

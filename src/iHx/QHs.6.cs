@@ -304,7 +304,7 @@ namespace iHx
 
         private void kPp(object a, EventArgs b)
         {
-            ILk.xLN.Ch5D(Client, Client.rCA5().StyleSheet.QCEb(null));
+            ILk.xLN.Ch5D(Client, Client.rCA5().StyleSheet.CreateStyle(null));
         }
 
         private void KPX(object a, EventArgs b)

@@ -10,7 +10,7 @@ namespace ipv
         /// The current object itself when it is a page, else the page that owns it; null when the
         /// client has no current object.
         /// </summary>
-        public static yFn.SFf fTTA(hdw.Xdn client)
+        public static yFn.SFf fTTA(Ppf.opO client)
         {
             return (yFn.SFf)RFO.SF0.c0xQ(client.cCAx());
         }

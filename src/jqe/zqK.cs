@@ -71,7 +71,7 @@ namespace jqe
                 {
                     Qxqy qxqy = item.Key.InvalidRect(true);
                     List<dxd7.PropertyValue> edits = property == Quaratia.Constants.PName.BASE_STYLE
-                        ? item.Key.GetEdit(styleSheet.em1A((Guid)value, true), false)
+                        ? item.Key.GetEdit(styleSheet.GetStyle((Guid)value, true), false)
                         : new List<dxd7.PropertyValue> { dxd7.PropertyValue.Create(property, value, null) };
                     item.Key.SetStyle(edits, false);
                     item.Key.D0ht(qxqy);

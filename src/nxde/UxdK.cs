@@ -7,7 +7,7 @@ namespace nxde
     /// <summary>
     /// The document's style sheet of object styles (build A: vAUD.LAU7, build B: Xre0.zreQ).
     /// </summary>
-    public class UxdK : global::txdp.QxdD<global::HxxX.lxxp>
+    public class UxdK : global::Quaratia.Types.Repositorydef.StyleReposity<global::HxxX.lxxp>
     {
         /// <summary>
         /// Identity and name given to DefaultStyle, so every library shares the same default.
@@ -109,7 +109,7 @@ namespace nxde
                 builtIn = new global::HxxX.lxxp(this.Vmsi(), name, false);
                 this.builtInStyles[name] = builtIn;
             }
-            var existing = this.em1A(builtIn.Id, true);
+            var existing = this.GetStyle(builtIn.Id, true);
             if (existing != null)
             {
                 return existing;
@@ -146,7 +146,7 @@ namespace nxde
         /// <summary>
         /// Merges styles from another sheet (A's VAOg). The default style takes the given default's
         /// settings. A style with a counterpart here takes the style settings it holds; one equal to
-        /// a style here (IsSameStyle) is mapped to it through WmKq; any other is added as a copy
+        /// a style here (IsSameStyle) is mapped to it through DuplicateStyleIds; any other is added as a copy
         /// under its own id, in the source sheet's library when one is given. True when a setting
         /// applied or a style was added.
         /// </summary>
@@ -162,10 +162,10 @@ namespace nxde
                     changed |= match.smWr(settings, false, true);
                     continue;
                 }
-                var same = global::System.Linq.Enumerable.FirstOrDefault(this.MmKJ, s => this.IsSameStyle(style, s));
+                var same = global::System.Linq.Enumerable.FirstOrDefault(this.Styles, s => this.IsSameStyle(style, s));
                 if (same != null)
                 {
-                    this.WmKq[style.Id] = same.Id;
+                    this.DuplicateStyleIds[style.Id] = same.Id;
                     continue;
                 }
                 var created = global::HxxX.lxxp.Create(settings, style.Name, this.Vmsi());
@@ -213,7 +213,7 @@ namespace nxde
         /// </summary>
         public global::HxxX.lxxp Tm1x(global::System.Collections.Generic.IEnumerable<global::dxd7.PropertyValue> properties, global::sxsw.zxsn source)
         {
-            var style = this.QCEb(null);
+            var style = this.CreateStyle(null);
             style.Name = source.Name;
             style.LibraryId = source.LibraryId;
             style.LibraryName = source.LibraryName;
@@ -228,8 +228,8 @@ namespace nxde
         /// </summary>
         public void AddStyle(global::HxxX.lxxp style)
         {
-            this.MmKJ.Add(style);
-            this.kmKw(global::System.EventArgs.Empty);
+            this.Styles.Add(style);
+            this.OnStyleChange(global::System.EventArgs.Empty);
         }
         // The stored type name is a hidden string whose C id is not known (A: ULf1(304890),
         // B: qESJ(296808)); the class name stands in until it is found.
@@ -259,7 +259,7 @@ namespace nxde
         /// </summary>
         public global::HxxX.lxxp FindStyle(global::sxsw.zxsn info, global::Oxxk.dxxN state)
         {
-            var style = this.em1A(info.Id, false) ?? global::System.Linq.Enumerable.FirstOrDefault(this.MmKJ, s => s.IsVariantOf(info));
+            var style = this.GetStyle(info.Id, false) ?? global::System.Linq.Enumerable.FirstOrDefault(this.Styles, s => s.IsVariantOf(info));
             if (style == null && state != null)
             {
                 style = state.OmR7(info, this);
@@ -270,7 +270,7 @@ namespace nxde
         /// A new local style of the document, named after its template (after the default style
         /// without one), holding only the style settings and overriding none of them (A's YFr7).
         /// </summary>
-        public override global::HxxX.lxxp QCEb(global::HxxX.lxxp template = null)
+        public override global::HxxX.lxxp CreateStyle(global::HxxX.lxxp template = null)
         {
             var source = template ?? this.DefaultStyle;
             var style = new global::HxxX.lxxp(this.Vmsi(), source != null ? source.Name : null, true) { Overrides = false };

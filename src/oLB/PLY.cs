@@ -26,7 +26,6 @@ using Rxx1;
 using S2p;
 using Tto;
 using tvx;
-using txdp;
 using uv8;
 using uvO;
 using V0H;
@@ -99,7 +98,7 @@ namespace oLB
             qhp5().VhA8(OnContextRequested);
         }
 
-        protected abstract QxdD<TStyle> qCsu();
+        protected abstract Quaratia.Types.Repositorydef.StyleReposity<TStyle> qCsu();
 
         protected abstract TStyle lCsI();
 
@@ -121,7 +120,7 @@ namespace oLB
 
         protected TStyle whe4() => qCsu().DefaultStyle;
 
-        protected List<TStyle> wheR() => qCsu().MmKJ;
+        protected List<TStyle> wheR() => qCsu().Styles;
 
         protected M4A Ohea() => styleEditor;
 
@@ -195,11 +194,11 @@ namespace oLB
             {
                 styleList.SelectedIndex = -1;
                 InsertStyle(styleToAdd);
-                // If fxsm.lmmY accepts the new style it is taken out of vmKu again, and addedStyle
+                // If fxsm.lmmY accepts the new style it is taken out of UnregistedStyles again, and addedStyle
                 // stays unset, so che8 will not report it as added.
                 if (fxsm.lmmY(styleToAdd))
                 {
-                    qCsu().vmKu.Remove(styleToAdd);
+                    qCsu().UnregistedStyles.Remove(styleToAdd);
                 }
                 else
                 {
@@ -370,10 +369,10 @@ namespace oLB
             // change the saved copies that whew restores from.
             originalDefaultStyle = (TStyle)whe4().XCaG();
             originalStyles = zgc.ITqD(zgc.Select(wheR(), style => (TStyle)style.XCaG()));
-            originalRemovedStyles = zgc.ITqD(zgc.Select(qCsu().vmKu, style => (TStyle)style.XCaG()));
-            // The Guid map is copied into a new dictionary so that changes to WmKq during editing
+            originalRemovedStyles = zgc.ITqD(zgc.Select(qCsu().UnregistedStyles, style => (TStyle)style.XCaG()));
+            // The Guid map is copied into a new dictionary so that changes to DuplicateStyleIds during editing
             // leave the snapshot intact.
-            originalStyleMap = new Dictionary<Guid, Guid>(qCsu().WmKq);
+            originalStyleMap = new Dictionary<Guid, Guid>(qCsu().DuplicateStyleIds);
             RefreshLists(false);
         }
 
@@ -487,7 +486,7 @@ namespace oLB
 
         protected virtual void gCso()
         {
-            qCsu().kmKw(EventArgs.Empty);
+            qCsu().OnStyleChange(EventArgs.Empty);
             Client.UCAX();
         }
 
@@ -502,10 +501,10 @@ namespace oLB
             for (int index = 0; index < originalStyles.Count; index++)
             {
                 TStyle originalClone = originalStyles[index];
-                TStyle style = zgc.dTqq(qCsu().MmKJ, new ag8<TStyle>(s => s.SameObject(originalClone)));
+                TStyle style = zgc.dTqq(qCsu().Styles, new ag8<TStyle>(s => s.SameObject(originalClone)));
                 if (style == null)
                 {
-                    style = zgc.dTqq(qCsu().vmKu, new ag8<TStyle>(s => s.SameObject(originalClone)));
+                    style = zgc.dTqq(qCsu().UnregistedStyles, new ag8<TStyle>(s => s.SameObject(originalClone)));
                 }
                 // If a clone matches neither list, style is null here and this call throws.
                 style.AmWY(originalClone, false, true);
@@ -513,22 +512,22 @@ namespace oLB
                 // order.
                 restored.Add(index, style);
             }
-            qCsu().MmKJ = zgc.ITqD(restored.Values);
+            qCsu().Styles = zgc.ITqD(restored.Values);
         }
 
         /// <summary>
         /// The default style is restored first, then the list, then the removed styles and Guid map
-        /// are swapped back to the snapshot objects before Qm1X and the change event run.
+        /// are swapped back to the snapshot objects before ClearCachedStyles and the change event run.
         /// </summary>
         protected void whew()
         {
             qCsu().DefaultStyle.AmWY(originalDefaultStyle, false, true);
             Hh5z();
-            qCsu().vmKu = originalRemovedStyles;
-            qCsu().WmKq = originalStyleMap;
-            qCsu().Qm1X();
+            qCsu().UnregistedStyles = originalRemovedStyles;
+            qCsu().DuplicateStyleIds = originalStyleMap;
+            qCsu().ClearCachedStyles();
             LCsL();
-            qCsu().kmKw(EventArgs.Empty);
+            qCsu().OnStyleChange(EventArgs.Empty);
         }
 
         private void OnDefaultSelectionChanged(object sender, EventArgs e)
@@ -566,15 +565,15 @@ namespace oLB
 
         private void OnAddClicked(object sender, a2t e)
         {
-            InsertStyle(qCsu().QCEb(default(TStyle)));
+            InsertStyle(qCsu().CreateStyle(default(TStyle)));
         }
 
         private void OnDuplicateClicked(object sender, a2t e)
         {
             TStyle source = GetSelectedStyle();
-            // The copy is created by QCEb and then takes its values from the source without
+            // The copy is created by CreateStyle and then takes its values from the source without
             // cloning identity, so it stays a separate style.
-            TStyle copy = qCsu().QCEb(source);
+            TStyle copy = qCsu().CreateStyle(source);
             copy.AmWY(source, false, false);
             InsertStyle(copy);
         }
@@ -622,7 +621,7 @@ namespace oLB
         private bool ValidateName(TStyle style, string name, out string error)
         {
             // A name is refused if it is empty, equals the reserved UxdK.em17, or matches a name
-            // returned by Am16 for this style.
+            // returned by GetStyleNamesForCopy for this style.
             if (string.IsNullOrEmpty(name))
             {
                 error = VV2.DT1g(FxDB.bJku(134206));
@@ -633,7 +632,7 @@ namespace oLB
                 error = VV2.IT1i(FxDB.bJku(134254), new object[] { UxdK.em17 });
                 return false;
             }
-            if (zgc.zT4Q(qCsu().Am16(style), name))
+            if (zgc.zT4Q(qCsu().GetStyleNamesForCopy(style), name))
             {
                 error = VV2.DT1g(FxDB.bJku(134304));
                 return false;
@@ -644,9 +643,9 @@ namespace oLB
 
         private void OnDeleteClicked(object sender, a2t e)
         {
-            // Deleted styles are kept in vmKu rather than dropped, so a cancel can find them again
+            // Deleted styles are kept in UnregistedStyles rather than dropped, so a cancel can find them again
             // when rebuilding the original list.
-            qCsu().vmKu.AddRange(the5());
+            qCsu().UnregistedStyles.AddRange(the5());
             zgc.oTqf(wheR(), styleList.InternalListBox.Msum);
             RefreshLists(true);
             LCsL();

@@ -12,38 +12,38 @@ namespace qoX
 				// The flag records whether the full style list changed; when it did, the default
 				// and the custom styles are both replaced by clones from source owned by the
 				// target.
-				changeSet.StyleChanged = this.IsModified<HxxX.lxxp>(Wgh.zgc.ITqD<HxxX.lxxp>(source.StyleSheet.emKy()), Wgh.zgc.ITqD<HxxX.lxxp>(original.StyleSheet.emKy()), new bgW.igS<HxxX.lxxp, HxxX.lxxp, bool>(HxxX.lxxp.ImB9));
+				changeSet.StyleChanged = this.IsModified<HxxX.lxxp>(Wgh.zgc.ITqD<HxxX.lxxp>(source.StyleSheet.AllStyles), Wgh.zgc.ITqD<HxxX.lxxp>(original.StyleSheet.AllStyles), new bgW.igS<HxxX.lxxp, HxxX.lxxp, bool>(HxxX.lxxp.ImB9));
 				if (changeSet.StyleChanged)
 				{
 					context.dDocTemp.StyleSheet.DefaultStyle = (HxxX.lxxp)source.StyleSheet.DefaultStyle.Xmsh(context.dDocTemp, false);
-					context.dDocTemp.StyleSheet.MmKJ = Wgh.zgc.ITqD<HxxX.lxxp>(Wgh.zgc.Select<HxxX.lxxp, HxxX.lxxp>(source.StyleSheet.MmKJ, new YgM.igb<HxxX.lxxp, HxxX.lxxp>(context.jev)));
+					context.dDocTemp.StyleSheet.Styles = Wgh.zgc.ITqD<HxxX.lxxp>(Wgh.zgc.Select<HxxX.lxxp, HxxX.lxxp>(source.StyleSheet.Styles, new YgM.igb<HxxX.lxxp, HxxX.lxxp>(context.jev)));
 				}
 
 				// This list is checked separately and only raises the flag, never clears it, so a
 				// change here alone still marks the style sheet as changed.
-				if (this.IsModified<HxxX.lxxp>(Wgh.zgc.ITqD<HxxX.lxxp>(source.StyleSheet.vmKu), Wgh.zgc.ITqD<HxxX.lxxp>(original.StyleSheet.vmKu), new bgW.igS<HxxX.lxxp, HxxX.lxxp, bool>(HxxX.lxxp.ImB9)))
+				if (this.IsModified<HxxX.lxxp>(Wgh.zgc.ITqD<HxxX.lxxp>(source.StyleSheet.UnregistedStyles), Wgh.zgc.ITqD<HxxX.lxxp>(original.StyleSheet.UnregistedStyles), new bgW.igS<HxxX.lxxp, HxxX.lxxp, bool>(HxxX.lxxp.ImB9)))
 				{
-					context.dDocTemp.StyleSheet.vmKu = Wgh.zgc.ITqD<HxxX.lxxp>(Wgh.zgc.Select<HxxX.lxxp, HxxX.lxxp>(source.StyleSheet.vmKu, new YgM.igb<HxxX.lxxp, HxxX.lxxp>(context.jew)));
+					context.dDocTemp.StyleSheet.UnregistedStyles = Wgh.zgc.ITqD<HxxX.lxxp>(Wgh.zgc.Select<HxxX.lxxp, HxxX.lxxp>(source.StyleSheet.UnregistedStyles, new YgM.igb<HxxX.lxxp, HxxX.lxxp>(context.jew)));
 					changeSet.StyleChanged = true;
 				}
 
 				// The Guid map is copied by reference from source without any change check.
-				context.dDocTemp.StyleSheet.WmKq = source.StyleSheet.WmKq;
+				context.dDocTemp.StyleSheet.DuplicateStyleIds = source.StyleSheet.DuplicateStyleIds;
 
-				changeSet.k0F5(this.IsModified<Rxx1.cxx5>(Wgh.zgc.ITqD<Rxx1.cxx5>(source.PageStyleSheet.emKy()), Wgh.zgc.ITqD<Rxx1.cxx5>(original.PageStyleSheet.emKy()), new bgW.igS<Rxx1.cxx5, Rxx1.cxx5, bool>(Rxx1.cxx5.Lm49)));
+				changeSet.k0F5(this.IsModified<Rxx1.cxx5>(Wgh.zgc.ITqD<Rxx1.cxx5>(source.PageStyleSheet.AllStyles), Wgh.zgc.ITqD<Rxx1.cxx5>(original.PageStyleSheet.AllStyles), new bgW.igS<Rxx1.cxx5, Rxx1.cxx5, bool>(Rxx1.cxx5.Lm49)));
 				if (changeSet.N0Ff())
 				{
 					context.dDocTemp.PageStyleSheet.DefaultStyle = (Rxx1.cxx5)source.PageStyleSheet.DefaultStyle.Xmsh(context.dDocTemp, false);
-					context.dDocTemp.PageStyleSheet.MmKJ = Wgh.zgc.ITqD<Rxx1.cxx5>(Wgh.zgc.Select<Rxx1.cxx5, Rxx1.cxx5>(source.PageStyleSheet.MmKJ, new YgM.igb<Rxx1.cxx5, Rxx1.cxx5>(context.jex)));
+					context.dDocTemp.PageStyleSheet.Styles = Wgh.zgc.ITqD<Rxx1.cxx5>(Wgh.zgc.Select<Rxx1.cxx5, Rxx1.cxx5>(source.PageStyleSheet.Styles, new YgM.igb<Rxx1.cxx5, Rxx1.cxx5>(context.jex)));
 				}
 
-				if (this.IsModified<Rxx1.cxx5>(Wgh.zgc.ITqD<Rxx1.cxx5>(source.PageStyleSheet.vmKu), Wgh.zgc.ITqD<Rxx1.cxx5>(original.PageStyleSheet.vmKu), new bgW.igS<Rxx1.cxx5, Rxx1.cxx5, bool>(Rxx1.cxx5.Lm49)))
+				if (this.IsModified<Rxx1.cxx5>(Wgh.zgc.ITqD<Rxx1.cxx5>(source.PageStyleSheet.UnregistedStyles), Wgh.zgc.ITqD<Rxx1.cxx5>(original.PageStyleSheet.UnregistedStyles), new bgW.igS<Rxx1.cxx5, Rxx1.cxx5, bool>(Rxx1.cxx5.Lm49)))
 				{
-					context.dDocTemp.PageStyleSheet.vmKu = Wgh.zgc.ITqD<Rxx1.cxx5>(Wgh.zgc.Select<Rxx1.cxx5, Rxx1.cxx5>(source.PageStyleSheet.vmKu, new YgM.igb<Rxx1.cxx5, Rxx1.cxx5>(context.jez)));
+					context.dDocTemp.PageStyleSheet.UnregistedStyles = Wgh.zgc.ITqD<Rxx1.cxx5>(Wgh.zgc.Select<Rxx1.cxx5, Rxx1.cxx5>(source.PageStyleSheet.UnregistedStyles, new YgM.igb<Rxx1.cxx5, Rxx1.cxx5>(context.jez)));
 					changeSet.k0F5(true);
 				}
 
-				context.dDocTemp.PageStyleSheet.WmKq = source.PageStyleSheet.WmKq;
+				context.dDocTemp.PageStyleSheet.DuplicateStyleIds = source.PageStyleSheet.DuplicateStyleIds;
 
 				// Gm0m runs on all three documents only after every list has been written.
 				source.Gm0m();
@@ -60,27 +60,27 @@ namespace qoX
 					current.StyleSheet.DefaultStyle = (HxxX.lxxp)incoming.StyleSheet.DefaultStyle.Xmsh(current, false);
 				}
 
-				current.StyleSheet.MmKJ = this.lvWF<HxxX.lxxp, System.Guid>(incoming.StyleSheet.MmKJ, current.StyleSheet.MmKJ, original.StyleSheet.MmKJ, current, aon.jao ?? (aon.jao = new YgM.igb<HxxX.lxxp, System.Guid>(aon.izg.jcc)), new bgW.igS<HxxX.lxxp, HxxX.lxxp, bool>(HxxX.lxxp.ImB9));
-				current.StyleSheet.vmKu = this.lvWF<HxxX.lxxp, System.Guid>(incoming.StyleSheet.vmKu, current.StyleSheet.vmKu, original.StyleSheet.vmKu, current, aon.jap ?? (aon.jap = new YgM.igb<HxxX.lxxp, System.Guid>(aon.izg.jcd)), new bgW.igS<HxxX.lxxp, HxxX.lxxp, bool>(HxxX.lxxp.ImB9));
-				// Iterates over a copied list so entries can be removed from vmKu during the loop.
-				// An entry is dropped when its Id also appears in emKy, so the same style is not
+				current.StyleSheet.Styles = this.lvWF<HxxX.lxxp, System.Guid>(incoming.StyleSheet.Styles, current.StyleSheet.Styles, original.StyleSheet.Styles, current, aon.jao ?? (aon.jao = new YgM.igb<HxxX.lxxp, System.Guid>(aon.izg.jcc)), new bgW.igS<HxxX.lxxp, HxxX.lxxp, bool>(HxxX.lxxp.ImB9));
+				current.StyleSheet.UnregistedStyles = this.lvWF<HxxX.lxxp, System.Guid>(incoming.StyleSheet.UnregistedStyles, current.StyleSheet.UnregistedStyles, original.StyleSheet.UnregistedStyles, current, aon.jap ?? (aon.jap = new YgM.igb<HxxX.lxxp, System.Guid>(aon.izg.jcd)), new bgW.igS<HxxX.lxxp, HxxX.lxxp, bool>(HxxX.lxxp.ImB9));
+				// Iterates over a copied list so entries can be removed from UnregistedStyles during the loop.
+				// An entry is dropped when its Id also appears in AllStyles, so the same style is not
 				// kept in both places.
-				foreach (HxxX.lxxp style in Wgh.zgc.ITqD<HxxX.lxxp>(current.StyleSheet.vmKu))
+				foreach (HxxX.lxxp style in Wgh.zgc.ITqD<HxxX.lxxp>(current.StyleSheet.UnregistedStyles))
 				{
-					foreach (HxxX.lxxp existing in current.StyleSheet.emKy())
+					foreach (HxxX.lxxp existing in current.StyleSheet.AllStyles)
 					{
 						if (existing.Id == style.Id)
 						{
-							current.StyleSheet.vmKu.Remove(style);
+							current.StyleSheet.UnregistedStyles.Remove(style);
 						}
 					}
 				}
 
 				// Incoming entries overwrite current ones with the same key; keys only in current
 				// are kept.
-				foreach (System.Collections.Generic.KeyValuePair<System.Guid, System.Guid> pair in incoming.StyleSheet.WmKq)
+				foreach (System.Collections.Generic.KeyValuePair<System.Guid, System.Guid> pair in incoming.StyleSheet.DuplicateStyleIds)
 				{
-					current.StyleSheet.WmKq[pair.Key] = pair.Value;
+					current.StyleSheet.DuplicateStyleIds[pair.Key] = pair.Value;
 				}
 
 				// Page styles follow the same rules as the style sheet above.
@@ -89,22 +89,22 @@ namespace qoX
 					current.PageStyleSheet.DefaultStyle = (Rxx1.cxx5)incoming.PageStyleSheet.DefaultStyle.Xmsh(current, false);
 				}
 
-				current.PageStyleSheet.MmKJ = this.lvWF<Rxx1.cxx5, System.Guid>(incoming.PageStyleSheet.MmKJ, current.PageStyleSheet.MmKJ, original.PageStyleSheet.MmKJ, current, aon.jaq ?? (aon.jaq = new YgM.igb<Rxx1.cxx5, System.Guid>(aon.izg.jce)), new bgW.igS<Rxx1.cxx5, Rxx1.cxx5, bool>(Rxx1.cxx5.Lm49));
-				current.PageStyleSheet.vmKu = this.lvWF<Rxx1.cxx5, System.Guid>(incoming.PageStyleSheet.vmKu, current.PageStyleSheet.vmKu, original.PageStyleSheet.vmKu, current, aon.jas ?? (aon.jas = new YgM.igb<Rxx1.cxx5, System.Guid>(aon.izg.jcf)), new bgW.igS<Rxx1.cxx5, Rxx1.cxx5, bool>(Rxx1.cxx5.Lm49));
-				foreach (Rxx1.cxx5 style in Wgh.zgc.ITqD<Rxx1.cxx5>(current.PageStyleSheet.vmKu))
+				current.PageStyleSheet.Styles = this.lvWF<Rxx1.cxx5, System.Guid>(incoming.PageStyleSheet.Styles, current.PageStyleSheet.Styles, original.PageStyleSheet.Styles, current, aon.jaq ?? (aon.jaq = new YgM.igb<Rxx1.cxx5, System.Guid>(aon.izg.jce)), new bgW.igS<Rxx1.cxx5, Rxx1.cxx5, bool>(Rxx1.cxx5.Lm49));
+				current.PageStyleSheet.UnregistedStyles = this.lvWF<Rxx1.cxx5, System.Guid>(incoming.PageStyleSheet.UnregistedStyles, current.PageStyleSheet.UnregistedStyles, original.PageStyleSheet.UnregistedStyles, current, aon.jas ?? (aon.jas = new YgM.igb<Rxx1.cxx5, System.Guid>(aon.izg.jcf)), new bgW.igS<Rxx1.cxx5, Rxx1.cxx5, bool>(Rxx1.cxx5.Lm49));
+				foreach (Rxx1.cxx5 style in Wgh.zgc.ITqD<Rxx1.cxx5>(current.PageStyleSheet.UnregistedStyles))
 				{
-					foreach (Rxx1.cxx5 existing in current.PageStyleSheet.emKy())
+					foreach (Rxx1.cxx5 existing in current.PageStyleSheet.AllStyles)
 					{
 						if (existing.Id == style.Id)
 						{
-							current.PageStyleSheet.vmKu.Remove(style);
+							current.PageStyleSheet.UnregistedStyles.Remove(style);
 						}
 					}
 				}
 
-				foreach (System.Collections.Generic.KeyValuePair<System.Guid, System.Guid> pair in incoming.PageStyleSheet.WmKq)
+				foreach (System.Collections.Generic.KeyValuePair<System.Guid, System.Guid> pair in incoming.PageStyleSheet.DuplicateStyleIds)
 				{
-					current.PageStyleSheet.WmKq[pair.Key] = pair.Value;
+					current.PageStyleSheet.DuplicateStyleIds[pair.Key] = pair.Value;
 				}
 
 				incoming.Gm0m();

@@ -5,7 +5,7 @@ using System.Threading;
 
 namespace tHQ
 {
-    public partial class iHA : tp9.spE, kXC.dXT
+    public partial class iHA : Layout.ClientBoundBase, kXC.dXT
     {
         private static readonly List<string> recentFiles;
         private static readonly List<jxTc.fxTB> recentFileCommands;
@@ -307,7 +307,7 @@ namespace tHQ
             get { return Client.PCAU().Team; }
         }
 
-        protected override void tCQl(EventArgs a)
+        protected override void OnClientAttached(EventArgs a)
         {
             Client.Load += new EventHandler(this.OnClientLoad);
             Client.BeforeClose += new EventHandler<h2J.VariableEventArgs>(this.OnClientBeforeClose);
@@ -320,7 +320,7 @@ namespace tHQ
             Client.DCA6().SyncOuterObject.Info.uW9Q(new EventHandler(this.OnSelectionChanged));
             Client.yCvh(new EventHandler(this.OnActivePageChanged));
             this.BuildToolbars();
-            base.tCQl(a);
+            base.OnClientAttached(a);
         }
 
         private void OnDocumentFileChanged(object a, EventArgs b)
@@ -609,18 +609,9 @@ namespace tHQ
             this.UpdateNewDocumentItems();
         }
 
-        private Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType VTT6()
-        {
-            if (Client != null && Client.rCA5() != null)
-            {
-                return Client.rCA5().sm03();
-            }
-            return Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.Standard;
-        }
-
         private void UpdateNewDocumentItems()
         {
-            Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType documentType = this.VTT6();
+            Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType documentType = this.GetDocumentType();
             if (documentType == Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.Standard)
             {
                 mxTP.VxTl printItem = this.JCQv().RW7i(wxDc.FxDB.bJku(22466));

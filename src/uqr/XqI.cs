@@ -266,7 +266,7 @@ namespace uqr
                 DLF.mLJ.Jh5f(Client, baseStyle);
             else
             {
-                Rxx1.cxx5 createdStyle = DLF.mLJ.Jh5f(Client, StyleSheet.QCEb(null));
+                Rxx1.cxx5 createdStyle = DLF.mLJ.Jh5f(Client, StyleSheet.CreateStyle(null));
                 if (createdStyle != null)
                     Style.BaseStyle = createdStyle;
             }
@@ -306,7 +306,7 @@ namespace uqr
         {
             // The handler is attached on each document change, so the editor's style list is
             // reloaded whenever the new sheet changes.
-            Client.PCAU().Q09P().PageStyleSheet.FmKs(OnStyleSheetChanged);
+            Client.PCAU().Q09P().PageStyleSheet.StyleChanged += OnStyleSheetChanged;
             styleEditor.SetBaseStyles<Rxx1.cxx5>(currentClient.rCA5().PageStyleSheet);
         }
 

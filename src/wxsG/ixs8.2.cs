@@ -32,8 +32,8 @@ namespace wxsG
         /// </summary>
         public void Gm0m()
         {
-            StyleSheet.Qm1X();
-            PageStyleSheet.Qm1X();
+            StyleSheet.ClearCachedStyles();
+            PageStyleSheet.ClearCachedStyles();
         }
     }
 }

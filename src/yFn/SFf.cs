@@ -174,7 +174,7 @@ namespace yFn
                 dxd7.PropertyValue baseStyle = style[PName.BASE_STYLE];
                 if (baseStyle != null)
                 {
-                    return uCEn().PageStyleSheet.em1A((Guid)baseStyle.LCyV(), true);
+                    return uCEn().PageStyleSheet.GetStyle((Guid)baseStyle.LCyV(), true);
                 }
             }
             return null;
@@ -194,7 +194,7 @@ namespace yFn
             {
                 if (merge)
                 {
-                    Rxx1.cxx5 style = uCEn().PageStyleSheet.em1A(baseStyle.Value, true);
+                    Rxx1.cxx5 style = uCEn().PageStyleSheet.GetStyle(baseStyle.Value, true);
                     clearNames = style != null ? style.QmBB() : Rxx1.cxx5.Lm4D;
                 }
                 props.Remove(baseStyle);
