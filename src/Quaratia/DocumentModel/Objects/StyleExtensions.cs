@@ -11,25 +11,19 @@ namespace Quaratia.DocumentModel.Objects
     {
         /// <summary>
         /// The records that carry a chain of per-view styles over to the default style: for each
-        /// setting, the value of the first style (or its base style) that overrides it, the most
-        /// specific style first; settings no style overrides are left out. Same walk as build C's
-        /// oJ2 does for its own view styles in CopyViewToAll.
+        /// setting, the value of the first style that overrides it (the styles' own settings only,
+        /// not their base styles'), the most specific style first; settings no style overrides are
+        /// left out. Same walk as build C's oJ2 does for its own view styles in CopyViewToAll.
         /// </summary>
         public static IEnumerable<PropertyValue> ResetRecords(this IEnumerable<XxxR.jxx6> styles)
         {
             var flat = new Dictionary<PName, PropertyValue>();
             foreach (XxxR.jxx6 style in styles)
             {
-                foreach (XxxR.jxx6 source in new[] { style, style?.BaseStyle })
+                foreach (PropertyValue prop in style.Props)
                 {
-                    if (source == null)
-                        continue;
-
-                    foreach (PropertyValue prop in source.Props)
-                    {
-                        if (prop.Overridden && !flat.ContainsKey(prop.Name))
-                            flat[prop.Name] = prop;
-                    }
+                    if (prop.Overridden && !flat.ContainsKey(prop.Name))
+                        flat[prop.Name] = prop;
                 }
             }
             return flat.Values;
