@@ -1,23 +1,25 @@
 namespace dhZ
 {
     /// <summary>
-    /// Sets the value of one cell of a repeater data table (build C; build B's GcT.ocv); row -1 is
-    /// the column header, whose value is the column's name. The value held before is read at
-    /// commit, so rollback restores it. A string literal value gets the two repeater scopes passed
-    /// in (null where the column holds no expressions).
+    /// Sets the value of one cell of a repeater data table (build C; build B's GcT.ocv, build A's
+    /// L1d7.E1dk); row -1 is the column header, whose value is the column's name. The value held
+    /// before is read when the edit is made, so rollback restores it.
     /// </summary>
     public class xh4 : RepeaterEdits.Rows.RowEdit
     {
         private readonly NJk.BJN newValue;
-        private readonly UJo.BJY repeaterScope;
-        private readonly UJo.BJY targetRepeaterScope;
-        private NJk.BJN oldValue;
+        private readonly NJk.BJN oldValue;
 
         public xh4(UJo.BJY data, int row, int column, NJk.BJN value, UJo.BJY repeaterScope, UJo.BJY targetRepeaterScope, bool notify = true) : base(data, row, column, notify)
         {
             newValue = value;
-            this.repeaterScope = repeaterScope;
-            this.targetRepeaterScope = targetRepeaterScope;
+            oldValue = Data.eTLs(row, column);
+            // An empty old cell is replaced with an empty string literal bound to the repeater scope,
+            // so undo restores a typed value rather than nothing; a null scope falls back to CTjm.
+            if (row != -1 && oldValue.IsEmpty())
+            {
+                oldValue = repeaterScope == null ? NJk.BJN.CTjm : UJo.BJY.OTLM(new Quaratia.DocumentModel.Expressions.StringLiteral(data.Vmsi(), "", null, repeaterScope, null));
+            }
         }
 
         /// <summary>A plain-text value, as the grid clears cells with an empty string.</summary>
@@ -27,31 +29,15 @@ namespace dhZ
 
         public override void Commit()
         {
-            oldValue = Data.eTLs(Row, Column);
-            SetValue(newValue);
+            // Value is written before base.Commit runs, so any refresh there sees the new content.
+            SetItem(newValue, oldValue, Row, Column);
             base.Commit();
         }
 
         public override void RollBack()
         {
-            SetValue(oldValue);
+            SetItem(oldValue, newValue, Row, Column);
             base.RollBack();
-        }
-
-        private void SetValue(NJk.BJN value)
-        {
-            if (Row == -1)
-            {
-                Data.xTLm(Column, value.PTAL(), isMajor);
-                return;
-            }
-            Quaratia.DocumentModel.Expressions.StringLiteral literal = value.gTjt();
-            if (value.Type == Quaratia.DocumentModel.DataType.Literal && literal != null)
-            {
-                literal.RepeaterScope = repeaterScope;
-                literal.TargetRepeaterScope = targetRepeaterScope;
-            }
-            Data.yTLW(Row, Column, value, isMajor, isMajor);
         }
     }
 }

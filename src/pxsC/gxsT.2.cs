@@ -35,6 +35,8 @@ namespace pxsC
                 ((System.IO.Stream)stream).Seek(0L, System.IO.SeekOrigin.Begin);
             }
             zzz.yzm context = (zzz.yzm)global::Quaratia.Platform.ObjectPersistence.Load((System.IO.Stream)stream, 96d, false);
+            // With a null owner, the package cache is passed on as null too (A's RestoreFromContext).
+            context.amyO(newOwner != null ? ((gzw.qzn)newOwner).aCAs() : null);
             // Ids are renewed before the objects read their data, and only then is the root taken.
             context.smMX((gzw.qzn)newOwner);
             zzz.yzm.nmML(context, true);

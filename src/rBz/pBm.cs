@@ -14,16 +14,11 @@ namespace rBz
     /// </summary>
     public class pBm : pBt
     {
-        /// <summary>Size first, as the base hashes the first value; then the text and box settings.</summary>
+        /// <summary>Size first, as the base hashes the first value; then the box settings (A's TextSignature).</summary>
         private static readonly brh<PName> supportedProperties = new brh<PName>(new PName[]
         {
-            PName.SIZE, PName.FONT_NAME, PName.FONT_SIZE, PName.FONT_WEIGHT, PName.FONT_STYLE,
-            PName.FONT_STRETCH, PName.UNDERLINE, PName.STRIKETHROUGH, PName.FORE_GROUND_FILL,
-            PName.HORIZONTAL_ALIGNMENT, PName.VERTICAL_ALIGNMENT, PName.LINE_SPACING, PName.BULLETED_LIST,
-            PName.CHARACTER_SPACING, PName.TEXT_BASELINE, PName.LETTER_CASE, PName.FILL, PName.BORDER_FILL,
-            PName.BORDER_WIDTH, PName.LINE_PATTERN, PName.BORDER_VISIBILITY, PName.CORNER_RADIUS,
-            PName.CORNER_VISIBILITY, PName.PADDING_LEFT, PName.PADDING_TOP, PName.PADDING_RIGHT,
-            PName.PADDING_BOTTOM, PName.OUTER_SHADOW, PName.INNER_SHADOW, PName.TEXT_SHADOW, PName.OPACITY
+            PName.SIZE, PName.FILL, PName.BORDER_FILL, PName.BORDER_WIDTH, PName.BORDER_VISIBILITY,
+            PName.LINE_PATTERN, PName.CORNER_RADIUS, PName.CORNER_VISIBILITY, PName.OUTER_SHADOW, PName.INNER_SHADOW
         });
 
         private readonly Y2a.I2u text;
@@ -41,7 +36,7 @@ namespace rBz
 
         protected override bool Equals(pBt obj)
         {
-            if (!(obj is pBm other) || text != other.text)
+            if (!(obj is pBm other) || !Equals(text, other.text))
             {
                 return false;
             }
@@ -50,7 +45,7 @@ namespace rBz
 
         public override int GetHashCode()
         {
-            return base.GetHashCode() ^ 0x1800F;
+            return base.GetHashCode() ^ text.GetHashCode() * 3079;
         }
     }
 }
