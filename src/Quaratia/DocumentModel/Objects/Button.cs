@@ -56,7 +56,7 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public Button(gzw.qzn context) : base(context, Guid.NewGuid())
+        public Button(gzw.qzn context) : base(context, null)
         {
         }
 
