@@ -10,7 +10,7 @@ using Point = global::Geometry.Vector2D;
 
 namespace Quaratia.DocumentModel.Objects
 {
-    public class Layer : DiagramObject, IPropagates, IEditContainer
+    public partial class Layer : DiagramObject, IPropagates, IEditContainer
     {
         public override IEnumerable<IxEventType> SupportedIxEventTypes
         {
