@@ -62,7 +62,7 @@ namespace Quaratia.DocumentModel.Objects
                 var image = Image;
                 // A widget with an image, or with a vector image, is transparent only when its
                 // opacity is essentially zero. Otherwise the fill decides.
-                if (!image.IsEmpty() || image.IsSvgOrPlaceholder())
+                if (!image.IsEmpty() || image.IsSvg())
                     return MathUtil.NearlyZero(Opacity, 0.00001);
 
                 image.EnsureLoaded(@"IsTransparent");
@@ -217,7 +217,7 @@ namespace Quaratia.DocumentModel.Objects
             key.SketchFactor = sketchStyle == null ? 0d : ((yxda.Cxdq<double>)sketchStyle[PName.SKETCH_FACTOR]).Value;
             key.SetColorStyle(sketchStyle == null ? default(ColorStyle) : ((yxda.Cxdq<ColorStyle>)sketchStyle[PName.COLOR_STYLE]).Value);
             key.Scale = 1d;
-            key.SetVector(SmoothImageScaling && image.IsSvgOrPlaceholder());
+            key.SetVector(SmoothImageScaling && image.IsSvg());
             key.ImageFilter = ImageFilter;
 
             var cached = cachedImagesByGeometry[key];

@@ -207,7 +207,7 @@ namespace Quaratia.DocumentModel.Objects
             get
             {
                 var image = Image;
-                return image.IsSvgOrPlaceholder();
+                return image.IsSvg();
             }
         }
 

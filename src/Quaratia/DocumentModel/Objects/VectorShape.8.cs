@@ -44,10 +44,12 @@ namespace Quaratia.DocumentModel.Objects
                 {
                     return;
                 }
+                Shape oldShape = shape;
                 shape = value;
                 // Build C reads the kind-specific style type through StyleTypeName when the style
                 // chain resolves, so dropping the resolved styles swaps it.
                 u0hF(true, true);
+                GenerateSpecialShape(oldShape);
                 // Listeners are notified only after the styles are dropped, so handlers see a
                 // consistent shape.
                 shapeChangedHandlers.Raise(this, System.EventArgs.Empty);
