@@ -100,7 +100,7 @@ namespace KLs
             {
                 // For example, with 4 columns and AddedColumnCount of 2, the new columns get
                 // indices 4 and 5.
-                var column = new Ihy.Thb(qhoT(), columnCount + n, false);
+                var column = new RepeaterEdits.Indexes.InsertColumnEdit(qhoT(), columnCount + n, false);
                 column.DvwS(new System.EventHandler(ihDm));
                 column.DvwY(new System.EventHandler(GhDs));
                 items.Add((global::MelsaVanLib.Edits.CommandEditBase)column);
@@ -108,7 +108,7 @@ namespace KLs
 
             for (int p = 0; p < handler.AddedRowCount; p++)
             {
-                var rowHeader = new dh5.Dhg(qhoT(), rowCount + p, -1, false);
+                var rowHeader = new RepeaterEdits.Rows.InsertRowEdit(qhoT(), rowCount + p, -1, false);
                 rowHeader.DvwS(new System.EventHandler(ihDv));
                 rowHeader.DvwY(new System.EventHandler(lhD0));
                 items.Add((global::MelsaVanLib.Edits.CommandEditBase)rowHeader);
@@ -170,28 +170,28 @@ namespace KLs
         {
             // Selecting a header first clears the current cell.
             JsTQ(null);
-            var rowHeader = sender as dh5.Dhg;
+            var rowHeader = sender as RepeaterEdits.Rows.InsertRowEdit;
             SsMW(rowHeader.Row);
         }
 
         private void ihDv(object sender, System.EventArgs e)
         {
             JsTQ(null);
-            var rowHeader = sender as dh5.Dhg;
+            var rowHeader = sender as RepeaterEdits.Rows.InsertRowEdit;
             Bh7G(rowHeader, false, true);
         }
 
         private void GhDs(object sender, System.EventArgs e)
         {
             JsTQ(null);
-            Ihy.Thb column = sender as Ihy.Thb;
+            RepeaterEdits.Indexes.InsertColumnEdit column = sender as RepeaterEdits.Indexes.InsertColumnEdit;
             Fh7o(column.Column);
         }
 
         private void ihDm(object sender, System.EventArgs e)
         {
             JsTQ(null);
-            Ihy.Thb column = sender as Ihy.Thb;
+            RepeaterEdits.Indexes.InsertColumnEdit column = sender as RepeaterEdits.Indexes.InsertColumnEdit;
             th77(column.Column);
         }
 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using dh5;
+using RepeaterEdits.Rows;
 using E0c;
 using G0o;
 using jxTc;
@@ -426,7 +426,7 @@ namespace KLs
                 return;
             }
 
-            Dhg dhg = new Dhg(qhoT(), index, csTk(), true);
+            InsertRowEdit dhg = new InsertRowEdit(qhoT(), index, csTk(), true);
             dhg.cvhW(true);
             Rh71(dhg);
             dhg.DvwS(new EventHandler(rh7Q));

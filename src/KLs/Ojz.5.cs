@@ -29,7 +29,7 @@ namespace KLs
                         batch.Add(clear);
                     }
                 }
-                var remove = new fhI.Dh1(qhoT(), row, csTk(), false);
+                var remove = new RepeaterEdits.Rows.DeleteRowEdit(qhoT(), row, csTk(), false);
                 remove.DvwS(new EventHandler(ph7E));
                 remove.DvwY(new EventHandler(rh7Q));
                 batch.Add(remove);
@@ -47,7 +47,7 @@ namespace KLs
         }
         void DhDX(int column)
         {
-            var action = new Ihy.Thb(qhoT(), column, true);
+            var action = new RepeaterEdits.Indexes.InsertColumnEdit(qhoT(), column, true);
             Rh71(action);
             action.DvwS(new EventHandler(Gh7b));
             action.DvwY(new EventHandler(Vh7D));
@@ -69,7 +69,7 @@ namespace KLs
                 // batch, so undo restores it.
                 if (qhoT().fTj9(column).PTAQ())
                 {
-                    var reset = new nhp.ihW(qhoT(), column);
+                    var reset = new RepeaterEdits.Groups.GroupColumnEdit(qhoT(), column);
                     reset.DvwY(new EventHandler(Ah7w));
                     batch.Add(reset);
                 }
@@ -85,7 +85,7 @@ namespace KLs
                 }
                 // The removal gets its two handlers in the reverse order of the column insert in
                 // DhDX.
-                var remove = new yhM.Whi(qhoT(), column, false);
+                var remove = new RepeaterEdits.Indexes.DeleteColumnEdit(qhoT(), column, false);
                 remove.DvwS(new EventHandler(Vh7D));
                 remove.DvwY(new EventHandler(Gh7b));
                 batch.Add(remove);
@@ -94,7 +94,7 @@ namespace KLs
         }
         void hhDL(int source, int target)
         {
-            var action = new ihK.vhS(qhoT(), source, target);
+            var action = new RepeaterEdits.Indexes.MoveColumnEdit(qhoT(), source, target);
             Rh71(action);
             action.DvwS(new EventHandler(sh78));
             action.DvwY(new EventHandler(lh7d));

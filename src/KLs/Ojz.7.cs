@@ -185,16 +185,16 @@ namespace KLs
 
 		private void sh78(object sender, EventArgs e)
 		{
-			ihK.vhS move = (ihK.vhS)sender;
+			RepeaterEdits.Indexes.MoveColumnEdit move = (RepeaterEdits.Indexes.MoveColumnEdit)sender;
 			this.JsTQ(null);
 			// Undo of a move reverses the source and target. Focus follows the column to where it
 			// ended up.
-			this.LsMB(move.Svhe(), move.Nvhf());
+			this.LsMB(move.OldColumn, move.NewColumn);
 			IDisposable update = this.lsM9();
 			try
 			{
-				this.JsTQ(this.msMf(-1, move.Nvhf()));
-				this.isTo(this.msMf(this.Ah7c(), move.Nvhf()));
+				this.JsTQ(this.msMf(-1, move.NewColumn));
+				this.isTo(this.msMf(this.Ah7c(), move.NewColumn));
 			}
 			finally
 			{
@@ -207,14 +207,14 @@ namespace KLs
 
 		private void lh7d(object sender, EventArgs e)
 		{
-			ihK.vhS move = (ihK.vhS)sender;
+			RepeaterEdits.Indexes.MoveColumnEdit move = (RepeaterEdits.Indexes.MoveColumnEdit)sender;
 			this.JsTQ(null);
-			this.LsMB(move.Nvhf(), move.Svhe());
+			this.LsMB(move.NewColumn, move.OldColumn);
 			IDisposable update = this.lsM9();
 			try
 			{
-				this.JsTQ(this.msMf(-1, move.Svhe()));
-				this.isTo(this.msMf(this.Ah7c(), move.Svhe()));
+				this.JsTQ(this.msMf(-1, move.OldColumn));
+				this.isTo(this.msMf(this.Ah7c(), move.OldColumn));
 			}
 			finally
 			{
@@ -280,7 +280,7 @@ namespace KLs
 				// row, so the edit has a target.
 				if (!skipRowCheck && row >= this.qhoT().lTjr())
 				{
-					dh5.Dhg addRow = new dh5.Dhg(this.qhoT(), row, column, true);
+					RepeaterEdits.Rows.InsertRowEdit addRow = new RepeaterEdits.Rows.InsertRowEdit(this.qhoT(), row, column, true);
 					addRow.DvwS(new EventHandler(this.rh7Q));
 					addRow.DvwY(new EventHandler(this.ph7E));
 					commands.Add(addRow);
@@ -297,7 +297,7 @@ namespace KLs
 				{
 					if (this.Vsy2() && !skipColumnInsert)
 					{
-						Ihy.Thb insertColumn = new Ihy.Thb(this.qhoT(), column, true);
+						RepeaterEdits.Indexes.InsertColumnEdit insertColumn = new RepeaterEdits.Indexes.InsertColumnEdit(this.qhoT(), column, true);
 						insertColumn.DvwS(new EventHandler(this.Gh7b));
 						insertColumn.DvwY(new EventHandler(this.Vh7D));
 						commands.Add(insertColumn);
