@@ -4,7 +4,7 @@ namespace DxT6
     /// Something that can take the keyboard focus (build C), such as the diagram editor or a native
     /// text editor; a namespace container hands one out (vxTb.INamespaceContainer).
     /// </summary>
-    public interface rxTZ
+    public partial interface rxTZ
     {
         void Focus();
 

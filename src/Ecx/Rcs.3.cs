@@ -261,7 +261,7 @@ namespace Ecx
 
         /// <summary>
         /// The scope of m0Sd: both state loops take only the states the widget has a style for in
-        /// the view (build A does the same test).
+        /// the view (the test Rcs.2's state loops make).
         /// </summary>
         private sealed class aqp {
             public Quaratia.DocumentModel.Objects.PlainTextObject pto;
@@ -270,10 +270,10 @@ namespace Ecx
                 VxDz.txDm.oWct5B();
             }
             internal bool jlm(IxStyleState state) {
-                return pto.O0MG(state, viewToRender, true, false) != null;
+                return pto.V0Ml(state, viewToRender);
             }
             internal bool jln(IxStyleState state) {
-                return pto.O0MG(state, viewToRender, true, false) != null;
+                return pto.V0Ml(state, viewToRender);
             }
         }
     }

@@ -147,7 +147,7 @@ namespace Ecx {
 		}
 		/// <summary>
 		/// The scope of RenderSelectionButton: a state is written only when the box has a style
-		/// for it in the view (build A does the same test).
+		/// for it in the view (the test Rcs.2's state loops make).
 		/// </summary>
 		private sealed class aqq {
 			public SelectionButton box;
@@ -156,7 +156,7 @@ namespace Ecx {
 				VxDz.txDm.oWct5B();
 			}
 			internal bool jlp(IxStyleState state) {
-				return box.O0MG(state, viewToRender, true, false) != null;
+				return box.V0Ml(state, viewToRender);
 			}
 		}
 	}

@@ -853,8 +853,8 @@ namespace Geometry
             }
             else
             {
-                x1 = (Top - start.X) / dx;
-                x2 = (Bottom - start.X) / dx;
+                x1 = (Left - start.X) / dx;
+                x2 = (Right - start.X) / dx;
             }
             double dy = end.Y - start.Y;
             double y1;
@@ -870,8 +870,8 @@ namespace Geometry
             }
             else
             {
-                y1 = (Left - start.Y) / dy;
-                y2 = (Right - start.Y) / dy;
+                y1 = (Top - start.Y) / dy;
+                y2 = (Bottom - start.Y) / dy;
             }
             global::Utilities.Numerics.NumericExtensions.Order(y1, y2, out double yMin, out double yMax);
             global::Utilities.Numerics.NumericExtensions.Order(x1, x2, out double xMin, out double xMax);

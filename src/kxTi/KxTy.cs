@@ -19,6 +19,7 @@ namespace kxTi
         public KxTy(HxxX.lxxp style, jxTc.fxTB insertLink)
         {
             this.style = style;
+            Style.smBx(OnStylePropertyChanging);
             this.insertLink = insertLink;
         }
 
@@ -56,22 +57,33 @@ namespace kxTi
 
         /// <summary>
         /// Adds a handler of changes to the style's properties (build A's AddPropertyChanging);
-        /// the panels refresh their controls from it. The style is watched from the first
-        /// handler on.
+        /// the panels refresh their controls from it.
         /// </summary>
         public void EWDU(System.EventHandler<uv8.Tvu<Quaratia.Constants.PName>> handler)
         {
-            if (propertyChangingHandlers == null)
-            {
-                propertyChangingHandlers = new global::Events.WeakEvent<uv8.Tvu<Quaratia.Constants.PName>>();
-                Style.smBx(OnStylePropertyChanging);
-            }
+            propertyChangingHandlers ??= new global::Events.WeakEvent<uv8.Tvu<Quaratia.Constants.PName>>();
             propertyChangingHandlers.Add(handler, true);
         }
 
+        private bool applying;
+
+        /// <summary>
+        /// A style edit goes to the target (build A's OnStylePropertyChanged); while it is applied
+        /// the target's properties are not loaded back into the style.
+        /// </summary>
         private void OnStylePropertyChanging(object sender, uv8.Tvu<Quaratia.Constants.PName> e)
         {
-            propertyChangingHandlers.Raise(this, new uv8.Tvu<Quaratia.Constants.PName>(e.TvPH()));
+            using (Disposables.DisposableAction.Guard(new ugr.Callback<bool>(SetApplying), applying))
+            {
+                propertyChangingHandlers?.Raise(this, new uv8.Tvu<Quaratia.Constants.PName>(e.TvPH()));
+                CWD8()?.uCQU(Style);
+            }
+            iWDQ(e);
+        }
+
+        private void SetApplying(bool value)
+        {
+            applying = value;
         }
 
         /// <summary>
@@ -142,7 +154,10 @@ namespace kxTi
         /// </summary>
         public void xWD3(System.Collections.Generic.IEnumerable<dxd7.PropertyValue> properties)
         {
-            Style.smWr(properties, false, false);
+            if (!applying)
+            {
+                Style.smWr(properties, false, false);
+            }
         }
 
         /// <summary>

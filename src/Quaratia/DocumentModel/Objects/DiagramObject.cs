@@ -72,8 +72,8 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>Whether the height stays fixed when the layer resizes (the vertical link of the pinning).</summary>
         public bool FixedHeight => ((yxda.Cxdq<bool>)r00O()[Quaratia.Constants.PName.FIXED_HEIGHT]).Value;
 
-        /// <summary>The object holding this one, when it is an object (C's R0Tc).</summary>
-        public DiagramObject GetParent() => R0Tc() as DiagramObject;
+        /// <summary>The container that holds this one (C's R0Tc).</summary>
+        public IDiagramObjectContainer GetParent() => R0Tc();
 
         /// <summary>The parent object of a contained object (C's JCa9).</summary>
         public DiagramObject TopParent => JCa9() as DiagramObject;
