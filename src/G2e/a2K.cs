@@ -254,6 +254,11 @@ namespace G2e
 
         #region Direction
 
+        public static bool Left(this Quaratia.Platform.Direction direction)
+        {
+            return direction == Quaratia.Platform.Direction.Left;
+        }
+
         public static bool Up(this Quaratia.Platform.Direction direction)
         {
             return direction == Quaratia.Platform.Direction.Up;

@@ -577,7 +577,7 @@ namespace Quaratia.DocumentModel.Objects
         private bool RemoveFromHorizontal(Intersection item)
         {
             List<ConnectorSegment> list = this.owner.Segments.ToList<ConnectorSegment>();
-            bool leftward = DirectionHelper.dvxw(list[item.Horizontal.Index].Direction);
+            bool leftward = DirectionHelper.Left(list[item.Horizontal.Index].Direction);
             return this.RemoveAlongHorizontal(item, 0, this.intersections.Count, leftward);
         }
         /// <summary>
