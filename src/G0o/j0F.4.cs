@@ -365,12 +365,12 @@ namespace G0o
 
 		public List<int> JsMU()
 		{
-			return ys0n.pWL6();
+			return ys0n.SelectedColumns();
 		}
 
 		public List<int> CsMY()
 		{
-			return ys0n.bWLr();
+			return ys0n.SelectedRows();
 		}
 
 		public bool XsM6(int number, int index)

@@ -91,43 +91,6 @@ namespace G0o
             set { columns = value; }
         }
 
-        public partial class UxCo
-        {
-            /// <summary>The columns that any selected range covers, each once.</summary>
-            public List<int> pWL6()
-            {
-                List<int> result = new List<int>();
-                foreach (BxCk range in ranges)
-                {
-                    for (int col = range.Left; col <= range.Right; col++)
-                    {
-                        if (!result.Contains(col))
-                        {
-                            result.Add(col);
-                        }
-                    }
-                }
-                return result;
-            }
-
-            /// <summary>The rows that any selected range covers, each once.</summary>
-            public List<int> bWLr()
-            {
-                List<int> result = new List<int>();
-                foreach (BxCk range in ranges)
-                {
-                    for (int row = range.Top; row <= range.Bottom; row++)
-                    {
-                        if (!result.Contains(row))
-                        {
-                            result.Add(row);
-                        }
-                    }
-                }
-                return result;
-            }
-        }
-
         /// <summary>The column widths, in column order (enumerated by bgm).</summary>
         public IEnumerable<double> zsy6()
         {

@@ -510,15 +510,6 @@ namespace hKg
             CropStateImage(diagramObject, bounds, cropRect, IxStyleState.Disabled);
         }
 
-        /// <summary>
-        /// The style that holds the state's image: the object's own style for the normal state,
-        /// else the state's style in the object's style chain.
-        /// </summary>
-        private static ObjectStyle StateStyle(DiagramObject target, IxStyleState state)
-        {
-            return state == IxStyleState.Normal ? target.MyStyle : target.r00O().GetStyleData().Value[state];
-        }
-
         public static void CropStateImage(object diagramObject, RectD bounds, RectD cropRect, IxStyleState state)
         {
             DiagramObject target = (DiagramObject)diagramObject;
@@ -526,7 +517,7 @@ namespace hKg
             {
                 return;
             }
-            ObjectStyle style = StateStyle(target, state);
+            ObjectStyle style = target.GetStyleForState(state, true);
             ImageData image = style.ImageProperty().Value;
             SizeD imageSize = image.GetImage().Size;
             // Intersecting with the bounds keeps the mapped pixel rectangle inside the bitmap even
@@ -574,7 +565,7 @@ namespace hKg
             {
                 return;
             }
-            ObjectStyle style = StateStyle(target, state);
+            ObjectStyle style = target.GetStyleForState(state, true);
             // a state without its own image uses the object's image
             ImageData image = Jxxn.nxxf.Om3t(style.ImageProperty()) ? style.Image : ((TextRectObject)diagramObject).Image;
             BitmapImage cropped;
