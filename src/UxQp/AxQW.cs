@@ -92,7 +92,7 @@ namespace UxQp
                     // The part after the last comma becomes the family, and the text after the
                     // first hyphen in the first part picks a face by style name.
                     var parts = family.Split(',');
-                    font.Family = uUy.RemovePattern(zgc.Last(parts));
+                    font.Family = uUy.Strip(zgc.Last(parts));
                     var names = zgc.First(parts).Split('-');
                     // A face is looked up only when a style suffix exists and the typeface lists
                     // faces.

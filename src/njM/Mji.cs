@@ -141,7 +141,7 @@ namespace njM
             pdN.Yd3.imc = ((!clearPassword && _error == null) ? _passwordBox.Text : "");
             // The e-mail is passed through eTsH before it is stored, the same way Submit passes it
             // before the empty check.
-            pdN.Yd3.Email = global::MelsaVan.StringExtensions.Strip(_emailBox.Text);
+            pdN.Yd3.Email = global::MelsaVan.StringExtensions.RemovePattern(_emailBox.Text);
             pdN.Yd3.zmn = _rememberCheck.Selected;
         }
 
@@ -172,8 +172,8 @@ namespace njM
             // fields are stored as they are.
             if (_error == null)
             {
-                bool flag = Wgh.zgc.IsEmpty(global::MelsaVan.StringExtensions.Strip(_emailBox.Text));
-                bool flag2 = Wgh.zgc.IsEmpty(global::MelsaVan.StringExtensions.Strip(_passwordBox.Text));
+                bool flag = Wgh.zgc.IsEmpty(global::MelsaVan.StringExtensions.RemovePattern(_emailBox.Text));
+                bool flag2 = Wgh.zgc.IsEmpty(global::MelsaVan.StringExtensions.RemovePattern(_passwordBox.Text));
                 if (flag || flag2)
                 {
                     // Only e-mail missing gives the first message, only the password the third,

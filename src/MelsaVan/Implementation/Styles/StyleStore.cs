@@ -796,30 +796,30 @@ namespace MelsaVan.Implementation.Styles
                     }
                     if (!style.OuterShadowProperty().Overridden)
                     {
-                        style.OuterShadowProperty().Value = source.OuterShadowProperty().Value.Copy();
+                        style.OuterShadowProperty().Value = source.OuterShadowProperty().Value.Copy(true);
                     }
                     if (!style.InnerShadowProperty().Overridden)
                     {
-                        style.InnerShadowProperty().Value = source.InnerShadowProperty().Value.Copy();
+                        style.InnerShadowProperty().Value = source.InnerShadowProperty().Value.Copy(true);
                     }
                     if (!style.TextShadowProperty().Overridden)
                     {
-                        style.TextShadowProperty().Value = source.TextShadowProperty().Value.Copy();
+                        style.TextShadowProperty().Value = source.TextShadowProperty().Value.Copy(true);
                     }
                 }
                 else
                 {
                     if (!style.OuterShadowProperty().Overridden)
                     {
-                        style.OuterShadowProperty().Value = style.OuterShadowProperty().Value.Copy();
+                        style.OuterShadowProperty().Value = style.OuterShadowProperty().Value.Copy(true);
                     }
                     if (!style.InnerShadowProperty().Overridden)
                     {
-                        style.InnerShadowProperty().Value = style.InnerShadowProperty().Value.Copy();
+                        style.InnerShadowProperty().Value = style.InnerShadowProperty().Value.Copy(true);
                     }
                     if (!style.TextShadowProperty().Overridden)
                     {
-                        style.TextShadowProperty().Value = style.TextShadowProperty().Value.Copy();
+                        style.TextShadowProperty().Value = style.TextShadowProperty().Value.Copy(true);
                     }
                 }
             }
