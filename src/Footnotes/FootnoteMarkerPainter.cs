@@ -15,7 +15,7 @@ namespace Footnotes {
     public class FootnoteMarkerPainter
     {
         private readonly Ix7j.jx7C graphics;
-        private readonly global::Geometry.Vector2D offset;
+        private readonly Qxqy offset;
         private double scale;
         private static readonly string FontName = VV2.DT1g(FxDB.bJku(80116));
         private static readonly yxAb.GxAR TextBrush = new bxAi.MxAy(NxAU.AmF8());
