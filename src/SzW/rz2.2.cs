@@ -8,8 +8,8 @@ namespace SzW
     {
         /// <summary>
         /// The document's info for this package (its name, type and links), or null when the
-        /// package has no document or the document holds no info for it (build A: zOal).
+        /// document holds no info for it (build A: zOal).
         /// </summary>
-        public MzC.xzO SnjB() => pFVH()?.UnOh(PFVq());
+        public MzC.xzO SnjB() => pFVH().UnOh(PFVq());
     }
 }

@@ -22,10 +22,10 @@ namespace dFt
         public oFv(Guid siteMap, Guid package) : base(siteMap, package) { }
 
         /// <summary>
-        /// A new page of the document with a new id and no package id yet; callers give it its
-        /// package id (hmMk) right after making it, as for the master (xFg.gFU).
+        /// A new page of the document with a new id and a new package id; a caller that loads a
+        /// stored page gives it that package id (hmMk), as for the master (xFg.gFU).
         /// </summary>
-        public oFv(wxsG.ixs8 document, lzI.xz1 cache) : base(Guid.NewGuid(), Guid.Empty)
+        public oFv(wxsG.ixs8 document, lzI.xz1 cache) : base(Guid.NewGuid(), Guid.NewGuid())
         {
             BindDocument(document, cache);
         }

@@ -5,12 +5,12 @@ namespace xFg
 {
     /// <summary>
     /// Build C's master as its callers know it: the master diagram (Masters.MasterDiagram) made
-    /// for a document. Callers give it its package id (hmMk) right after making it.
+    /// for a document. A caller that loads a stored master gives it that package id (hmMk).
     /// </summary>
     public class gFU : Masters.MasterDiagram
     {
-        /// <summary>A new master with a new id and no package id yet.</summary>
-        public gFU(wxsG.ixs8 document, lzI.xz1 cache) : base(Guid.NewGuid(), Guid.Empty)
+        /// <summary>A new master with a new id and a new package id.</summary>
+        public gFU(wxsG.ixs8 document, lzI.xz1 cache) : base(Guid.NewGuid(), Guid.NewGuid())
         {
             BindDocument(document, cache);
         }
