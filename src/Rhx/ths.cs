@@ -14,7 +14,10 @@ namespace Rhx
 
         public override void Apply()
         {
+            Target.InvalidateArea();
             Target.AttributedString = text;
+            Target.LinksVisible = true;
+            Target.k0hw(false, null);
         }
     }
 }

@@ -9,5 +9,11 @@ namespace saH
 		{
 			VxDz.txDm.oWct5B();
 		}
+
+		public override string GetName()
+		{
+			// A page row whose definition dax.tas did not find has no package: it keeps its set name.
+			return AC6u() != null ? AC6u().ymh2() : base.GetName();
+		}
 	}
 }
