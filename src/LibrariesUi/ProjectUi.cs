@@ -1313,7 +1313,7 @@ namespace LibrariesUi
             List<Repeater> repeaters = objects.OfType<Repeater>().ToList();
             foreach (RepeaterData data in repeaters.Select(rep => rep.Data))
             {
-                repeaterBytes = repeaterBytes + data.Images().Where(image => image.HasData()).Sum(image => image.GetSize());
+                repeaterBytes = repeaterBytes + data.Images().Where(image => image.HasStream()).Sum(image => image.GetMemorySize());
                 repeaterRows = repeaterRows + data.GetRowCount();
                 repeaterColumns = repeaterColumns + data.GetColumnCount();
             }

@@ -132,7 +132,7 @@ namespace Quaratia.Impl
             RectValueType printMargins;
             GetScaledPrintMarginsAndInnerSize(pageOuterSize, printOptions, out printMargins, out scaledInnerSize);
             double outputScale = GetPrintOutputScale(diagram, scaledInnerSize, options, printOptions.PrintResolution, printOptions.IsMetric);
-            SizeValueType numPages = GetNumberOfPrintPages(diagram.Bounds.BottomRight.ToSize(), scaledInnerSize, outputScale);
+            SizeValueType numPages = GetNumberOfPrintPages(diagram.Bounds.Size.ToPoint().ToSize(), scaledInnerSize, outputScale);
 
             //convert printer size back to 96 dpi
             SizeValueType pageSizeToConvert = pageOuterSize * 96d;
@@ -229,7 +229,7 @@ namespace Quaratia.Impl
         static double GetPrintOutputScale(global::pJE.tJh diagram, SizeValueType printArea, PageIterationOptions options, double printResolution, bool isMetric)
         {
             var diagramBounds = diagram.Bounds;
-            SizeValueType diagramSize = diagramBounds.BottomRight.ToSize();
+            SizeValueType diagramSize = diagramBounds.Size.ToPoint().ToSize();
 
             double screenToPrinterScale = 96d / printResolution; // screen to printer conversion
             if (isMetric)
@@ -302,7 +302,7 @@ namespace Quaratia.Impl
             RectValueType printMargins;
             GetScaledPrintMarginsAndInnerSize(pageSizeOnPrinter, printOptions, out printMargins, out scaledInnerSize);
             double outputScale = GetPrintOutputScale(diagram, scaledInnerSize, options, printOptions.PrintResolution, printOptions.IsMetric);
-            SizeValueType numPages = GetNumberOfPrintPages(diagram.Bounds.BottomRight.ToSize(), scaledInnerSize, outputScale);
+            SizeValueType numPages = GetNumberOfPrintPages(diagram.Bounds.Size.ToPoint().ToSize(), scaledInnerSize, outputScale);
 
             SizeValueType pageSize = pageSizeOnPrinter * 96d;
             if (printOptions.IsMetric)

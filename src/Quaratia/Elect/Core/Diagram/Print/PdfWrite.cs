@@ -73,7 +73,7 @@ namespace Quaratia.Elect.Core.Diagram.Print
             GetScaleAndMargins(pageSize, pageConfig, out printMargins, out printArea);
             double printScale = GetScaleByScaleType(diagram, printArea, options, pageConfig.PrintResolution, pageConfig.IsMetric);
             Bounds bounds = diagram.Bounds;
-            PointD extent = bounds.GetExtent();
+            PointD extent = bounds.Size.ToPoint();
             SizeD tiles = GetPrintTileSize(extent.ToSizeD(), printArea, printScale);
             SizeD size = pageSize * 96.0;
             if (pageConfig.IsMetric)
@@ -163,7 +163,7 @@ namespace Quaratia.Elect.Core.Diagram.Print
             bool isMetric)
         {
             Bounds bounds = diagram.Bounds;
-            PointD extent = bounds.GetExtent();
+            PointD extent = bounds.Size.ToPoint();
             SizeD diagramSize = extent.ToSizeD();
             // This is the scale for actual size, from page units to 96-DPI pixels. With
             // ScaleDownOnly, it also caps the fit scales.
@@ -308,7 +308,7 @@ namespace Quaratia.Elect.Core.Diagram.Print
             GetScaleAndMargins(pageSize, pageConfig, out margins, out printArea);
             num1 = GetScaleByScaleType(diagram, printArea, options, pageConfig.PrintResolution, pageConfig.IsMetric);
             Bounds bounds = diagram.Bounds;
-            PointD extent = bounds.GetExtent();
+            PointD extent = bounds.Size.ToPoint();
             SizeD sizeD5 = GetPrintTileSize(extent.ToSizeD(), printArea, num1);
             SizeD size = pageSize * 96.0;
             if (pageConfig.IsMetric)
