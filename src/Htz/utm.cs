@@ -299,6 +299,14 @@ namespace Htz
             return 3;
         }
 
+        /// <summary>
+        /// Sets the box size; the caller lays the box out again (A's RUtL, B's yqvK).
+        /// </summary>
+        public void SetBoxSize(UxuM value)
+        {
+            boxSize = value;
+        }
+
         protected void LayoutBox()
         {
             int spacing = BoxSpacing();

@@ -1,7 +1,7 @@
 namespace ctw
 {
     /// <summary>
-    /// Radio button: the check box (Htz.utm) with the indeterminate state turned off and the
+    /// Radio button: the check box (Htz.utm) with indeterminate off, the radio box size and the
     /// radio-button control type. Builds A and B hold it as AUwd.kUwt and wOW.HO2.
     /// </summary>
     public class ltn : Htz.utm
@@ -11,6 +11,8 @@ namespace ctw
         {
             VxDz.txDm.oWct5B();
             LvYV(false);
+            SetBoxSize(norratra.HtN.cvnr);
+            LayoutBox();
         }
 
         protected override Quaratia.Platform.ControlType ControlTypeToDraw()
