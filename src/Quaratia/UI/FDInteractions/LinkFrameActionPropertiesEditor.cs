@@ -52,7 +52,7 @@ namespace Quaratia.UI.FDInteractions
                 return;
 
             // Choosing a page instance leaves child-frame mode instead of setting a frame path.
-            if (a.Q0JD())
+            if (a.d0J3() == WidgetPath.u0Jr)
             {
                 _action.SwitchToParentFrame();
                 return;
