@@ -188,7 +188,7 @@ namespace Quaratia.DocumentModel.Objects
 
         void InvalidatePanelDiagram(PanelDiagram panelDiagram)
         {
-            e0h8(panelDiagram.b0wT(true));
+            e0h8(panelDiagram.InvalidRect(true));
         }
 
         #region Rendering
@@ -251,9 +251,7 @@ namespace Quaratia.DocumentModel.Objects
                     var objectsToConsider = panelDiagram.p0tW();
                     if (objectsToConsider.Any())
                     {
-                        // Build C's object bounds (oJ2.w0h9) take children, outer shadow, states, hidden
-                        // and events; they have no pinned or relative choice.
-                        var bounds = LJz.DiagramObjectExtensions.BoundingRect(objectsToConsider, recursive, !ignoreMargin, false, !ignoreHidden, true);
+                        var bounds = LJz.DiagramObjectExtensions.BoundingRect(objectsToConsider, ignoreMargin, recursive, includeInternalPinned, relative, ignoreHidden);
                         var fitSize = new Size(bounds.Right, bounds.Bottom);
                         // Unless empty sizes are allowed, a very small content size is raised to
                         // the minimum size (SizeD.Max keeps the larger of each side).
@@ -281,7 +279,7 @@ namespace Quaratia.DocumentModel.Objects
                         // The relative bounding rect is moved by Location into owner coordinates.
                         // For a state with no placed objects, a 100x100 rect at Location is
                         // returned.
-                        return LJz.DiagramObjectExtensions.BoundingRect(placedObjects, false, true, false, true, true) + Location;
+                        return LJz.DiagramObjectExtensions.BoundingRect(placedObjects, false, false, false, false, false) + Location;
                     }
                 }
             }
@@ -304,7 +302,7 @@ namespace Quaratia.DocumentModel.Objects
             set
             {
                 m_scrollbars = value;
-                u0hF();
+                k0hw(false, null);
             }
         }
         #endregion
