@@ -24,7 +24,7 @@ namespace rgHl
             get { return Ggca().o11V(OcJ9()); }
         }
 
-        public IxDiagramObjectPath EventType
+        public xFg.gFU EventType
         {
             get { return Ggca().k111(OcJ9()); }
         }
@@ -62,7 +62,7 @@ namespace rgHl
         /// <summary>
         /// Unlike the other members, this call passes no OcJ9 value.
         /// </summary>
-        public void ShowMasterInterations(IxDiagramObjectPath type, Guid widget)
+        public void ShowMasterInterations(xFg.gFU type, Guid widget)
         {
             Ggca().G11F(type, widget);
         }
