@@ -164,7 +164,7 @@ namespace Quaratia.DocumentModel.Objects
             m_PanelStates = new List<PanelState>();
 
             m_fitToContent = new global::Overrides.OverridableValue<bool>(false);
-            m_currentPanelIndex = new global::Overrides.OverridableValue<int>(0);
+            m_currentPanelIndex = new global::Overrides.OverridableValue<int>(0, false);
             m_currentPanelOpacity = new global::Overrides.OverridableValue<double>(1.0);
             m_panelStateAddedHandlers = new global::Events.WeakEvent<PanelStatesEventArgs>();
             m_panelStatesRemovedHandlers = new global::Events.WeakEvent<PanelStatesEventArgs>();
@@ -443,9 +443,9 @@ namespace Quaratia.DocumentModel.Objects
                 if (m_fitToContent.Value != value)
                 {
                     m_fitToContent.Value = value;
-                    // The new fit size is applied before the area is invalidated.
+                    // The new fit size is applied before rendering is invalidated.
                     FitSizeToContent();
-                    InvalidateArea();
+                    u0hF(false, true);
 
                     // The change is announced only when the value is not overridden. An overridden
                     // value has no change notification here.
