@@ -108,7 +108,7 @@ namespace Accounts
         public string Host
         {
             // Quaratia logins ignore the stored host and always resolve it at read time.
-            get => IsQuaratiaLogin() ? Sitemap.CloudServices.CloudServiceHttp.ServerUrl : _host;
+            get => IsQuaratiaLogin() ? Sitemap.CloudServices.CloudServiceHttp.Server : _host;
             set => _host = value;
         }
 

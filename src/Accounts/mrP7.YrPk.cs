@@ -63,7 +63,7 @@ namespace Accounts
             VVJB.cVJj<string, string> parameters = null;
             Accounts.LoginAccount.LoginResult response = null;
 
-            ((Accounts.LoginAccount)account).Update(null, null, null, null, null, null, null, Sitemap.CloudServices.CloudServiceHttp.ServerUrl);
+            ((Accounts.LoginAccount)account).Update(null, null, null, null, null, null, null, Sitemap.CloudServices.CloudServiceHttp.Server);
 
             parameters = new VVJB.cVJj<string, string>();
             parameters["email"] = (string)email;
@@ -88,9 +88,9 @@ namespace Accounts
 
         public static lr5A.Pr5O LogIn(object account, object email, object password, bool remember)
         {
-            ((Accounts.LoginAccount)account).Update(null, null, null, null, null, null, null, Sitemap.CloudServices.CloudServiceHttp.ServerUrl);
+            ((Accounts.LoginAccount)account).Update(null, null, null, null, null, null, null, Sitemap.CloudServices.CloudServiceHttp.Server);
 
-            Accounts.LoginAccount.LoginResult response = Accounts.LoginAccount.ParseLoginResult(Accounts.LoginAccount.PostTokenRequest(email, password, Sitemap.CloudServices.CloudServiceHttp.ServerUrl, false, string.Empty));
+            Accounts.LoginAccount.LoginResult response = Accounts.LoginAccount.ParseLoginResult(Accounts.LoginAccount.PostTokenRequest(email, password, Sitemap.CloudServices.CloudServiceHttp.Server, false, string.Empty));
 
             lr5A.Pr5O result = new lr5A.Pr5O(response);
 

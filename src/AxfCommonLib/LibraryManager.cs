@@ -1819,7 +1819,7 @@ namespace AxfCommonLib
             parameters[lLQ0.ELQe.ULf1(50290)] = prototypeId.ToString();
             parameters[lLQ0.ELQe.ULf1(50320)] = ((int)type).ToString(CultureInfo.InvariantCulture);
 
-            var response = Sitemap.CloudServices.CloudServiceHttp.Post<RpResponseObject<Tuple<string, Guid, string>>>(Sitemap.CloudServices.CloudServiceHttp.ServerUrl + lLQ0.ELQe.ULf1(50424), parameters, null, null, true, false, null);
+            var response = Sitemap.CloudServices.CloudServiceHttp.Post<RpResponseObject<Tuple<string, Guid, string>>>(Sitemap.CloudServices.CloudServiceHttp.Server + lLQ0.ELQe.ULf1(50424), parameters, null, null, true, false, null);
             if (response == null)
             {
                 response = new RpResponseObject<Tuple<string, Guid, string>>();

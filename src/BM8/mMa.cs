@@ -103,7 +103,7 @@ namespace BM8
             RequestEmailLink();
             // The general label shows the message from ApiPostRegister for the typed e-mail, not a result of
             // the request just sent.
-            generalErrorLabel.Text = Waz.Fam.ApiPostRegister(emailBox.Text, Ewx.Rws.ServerUrl).Message;
+            generalErrorLabel.Text = Waz.Fam.ApiPostRegister(emailBox.Text, Ewx.Rws.RpToken).Message;
         }
         private void OnTermsSelectionChanged(object sender, System.EventArgs e)
         {

@@ -115,8 +115,8 @@ namespace Hvl
 
         public string Host
         {
-            // Quaratia logins ignore the stored host and always report the service address.
-            get { return !SvQT() ? host : Ewx.Rws.ServerUrl; }
+            // Quaratia logins ignore the stored host and always report the current server value (RpToken).
+            get { return !SvQT() ? host : Ewx.Rws.RpToken; }
             set { host = value; }
         }
 

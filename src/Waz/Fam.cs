@@ -67,7 +67,7 @@ namespace Waz
             parameters[StringTable.Get(69308)] = StringTable.Get(1678);
             parameters[StringTable.Get(69328)] = hVv.VV2.iT1E;
 
-            ((Hvl.kvr)Server).evKP(null, null, null, new Guid?(), new bool?(), null, null, Ewx.Rws.ServerUrl);
+            ((Hvl.kvr)Server).evKP(null, null, null, new Guid?(), new bool?(), null, null, Ewx.Rws.RpToken);
             // The request is built from the server's host after its credentials are cleared.
             Res = ValderoServer.ParseResponse(Ewx.Rws.PostForm(string.Concat(((Hvl.kvr)Server).Host, StringTable.Get(69368)), parameters, null, null, null));
 
@@ -87,8 +87,8 @@ namespace Waz
             ValderoServer.ApiResponse value;
             LoginResult result;
 
-            ((Hvl.kvr)Server).evKP(null, null, null, new Guid?(), new bool?(), null, null, Ewx.Rws.ServerUrl);
-            value = ValderoServer.ParseResponse(ValderoServer.LoginRequest(Email, Password, Ewx.Rws.ServerUrl, false, string.Empty));
+            ((Hvl.kvr)Server).evKP(null, null, null, new Guid?(), new bool?(), null, null, Ewx.Rws.RpToken);
+            value = ValderoServer.ParseResponse(ValderoServer.LoginRequest(Email, Password, Ewx.Rws.RpToken, false, string.Empty));
 
             result = new LoginResult(value);
             if (result.Success)

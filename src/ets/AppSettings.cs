@@ -576,7 +576,7 @@ namespace ets
       if (fields == null)
       {
         login = new Hvl.kvr(index, Quaratia.Platform.LoginType.Quaratia, Guid.NewGuid());
-        login.Host = Ewx.Rws.ServerUrl;
+        login.Host = Ewx.Rws.RpToken;
         SaveLogin(login, index);
 
         return login;

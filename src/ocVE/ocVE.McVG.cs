@@ -39,7 +39,7 @@ namespace ocVE
 			ResetAccount();
 			// Errors and account state are cleared first so the reset response message is the only
 			// text left in the general error label.
-			errorLabel.Text = mrP7.YrPk.DrPD(emailBox.Text, Sitemap.CloudServices.CloudServiceHttp.ServerUrl).Message;
+			errorLabel.Text = mrP7.YrPk.DrPD(emailBox.Text, Sitemap.CloudServices.CloudServiceHttp.Server).Message;
 		}
 
 		private void OnTermsChanged(object sender, EventArgs e)

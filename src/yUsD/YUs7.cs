@@ -301,7 +301,7 @@ namespace yUsD
             if (parts == null)
             {
                 LoginAccount created = new LoginAccount(index, LoginType.Quaratia, Guid.NewGuid());
-                created.Host = Sitemap.CloudServices.CloudServiceHttp.ServerUrl;
+                created.Host = Sitemap.CloudServices.CloudServiceHttp.Server;
                 HU9M(created, index);
                 return created;
             }

@@ -428,7 +428,7 @@ namespace yrjO
 				string label;
 				if (forQuaratiaHosted)
 				{
-					label = Sitemap.CloudServices.CloudServiceHttp.ServerUrl + lLQ0.ELQe.ULf1(28644);
+					label = Sitemap.CloudServices.CloudServiceHttp.Server + lLQ0.ELQe.ULf1(28644);
 				}
 				else if (login != null && EVXj.StringExtensions.IsNotNullOrEmpty(login.Host))
 				{
