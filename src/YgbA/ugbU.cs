@@ -58,7 +58,7 @@ namespace YgbA
 
         public virtual int HorizontalPadding() => 16;
         public virtual int BottomPadding() => 15;
-        public virtual int TopPadding() => 0;
+        public virtual int TopPadding() => BLKe();
 
         public int TopMargin() => TopInset() + TopPadding();
         /// <summary>
@@ -69,25 +69,40 @@ namespace YgbA
 
         public virtual bool HasBottomInset() => false;
         public virtual bool HasTopInset() => false;
-        public virtual bool HasNoFill() => false;
-        public virtual int BorderInset() => 0;
+        public virtual bool HasNoFill() => LLKT();
+        public virtual int BorderInset() => vLKj();
 
         public override int GLZC() => BorderInset();
 
-        /// <summary>
-        /// Selected rows get the fill drawn beneath the tree (see Ngb0.igbn.wgbX).
-        /// </summary>
-        public virtual bool yLKm() => Current;
+        public virtual bool CanShowTransitory()
+        {
+            // Needs the transitory flag set and both checks false; a wrapper that is not
+            // transitory never shows.
+            if (IsTransitory() && !XLZD()) return !pRN();
+            return false;
+        }
 
-        /// <summary>
-        /// Selected rows get the outline drawn on top of the tree.
-        /// </summary>
-        public virtual bool MLKh() => Current;
+        public virtual bool CanShowNote()
+        {
+            // The two checks here suppress the note even for the current wrapper.
+            if (XLZD()) return false;
+            if (pRN()) return false;
+            if (Current) return true;
+
+            return OCd();
+        }
+
+        // Build A's callers and subclasses know CanShowTransitory, CanShowNote, IsPrimaryWrapper,
+        // HasNoFill, BorderInset and TopPadding as yLKm, MLKh, tLKX, LLKT, vLKj and BLKe (build
+        // C's twin gT3.VTP: QC4w, JC4X, eC4A, cC4u, zC4I, nC4g).
+        public virtual bool yLKm() => CanShowTransitory();
+
+        public virtual bool MLKh() => CanShowNote();
 
         /// <summary>
         /// True for the last row among its siblings, where a group's outline closes.
         /// </summary>
-        public virtual bool tLKX() => CC2() == null;
+        public virtual bool tLKX() => IsPrimaryWrapper();
 
         /// <summary>
         /// Whether the row shows its placeholder item below it; none by default.

@@ -15,7 +15,20 @@ namespace cBB
     /// </summary>
     public class QBo : Ecx.IOutput
     {
-        public static readonly List<string> ReservedStyleNames;
+        public static readonly List<string> ReservedStyleNames =
+            new List<string>
+            {
+                "COnD.eOn7.CSS(\"\", 0, 0, 0, 0, true).COn9(false);",
+                "COnD.eOn7.CSS(\"\", 0, 0, 0, 0, true).COn9(false);",
+                "Quaratia.MasterName.madnep", "Quaratia.MasterName.madnep",
+                "Quaratia.PageName.QNaJN", "Quaratia.PageName.QNaJN",
+                "COnD.eOn7.CSS(\"\", 0, 0, 0, 0, true).COn9(false);",
+                "PageId", "folder", "documentstate", "documentstateheadermessage",
+                "pageheader", "pageheadericons", "wurfl", "style.padding",
+                "document.writeln(Quaratia.CurrentMasterName);", "nooverridestate",
+                "adaptiveview", "document.writeln(Quaratia.CurrentPageName);",
+                "firstchild", "enterview", "hideview"
+            };
 
         private global::TwoWayCollections.TwoWayDictionary<PathKey, string> _idsByPath;
         private Dictionary<string, List<string>> _idsByObject;
@@ -195,7 +208,7 @@ namespace cBB
                     classes.Add(wxDc.FxDB.bJku(283824));
                 }
 
-                if (withTextClass && (obj is SelectionButton || obj is PlainTextObject || !withStateClass))
+                if (withTextClass)
                 {
                     classes.Add(wxDc.FxDB.bJku(283804));
                 }
@@ -928,7 +941,7 @@ namespace cBB
             }
 
             Dictionary<int, Dictionary<string, string>> itemStates = _stringPaths[pathId];
-            string stateKey = kmJ.Amk.Normal(state) ? wxDc.FxDB.bJku(285394) : QJL.uJj.eTpE(kmJ.Amk.Name(state));
+            string stateKey = QJL.uJj.kTru(state);
 
             // A path that merely repeats the override already recorded for this state is skipped,
             // unless some item has already recorded that same path.

@@ -171,16 +171,18 @@ namespace lMo
                 }
 
                 /// <summary>
-                /// An orange triangle of constant screen size; vertical handles are turned 180
-                /// degrees and horizontal ones 90, so each faces its guide.
+                /// An orange triangle of constant screen size (border width too), centred on the
+                /// handle's rotated bounds; vertical handles are turned 180 degrees and horizontal
+                /// ones 90, so each faces its guide.
                 /// </summary>
                 public override void Render(Ix7j.jx7C canvas)
                 {
                     var bounds = GetBounds();
                     var rect = bounds.pWTJ();
+                    var center = bounds.BoundingRect.Center;
                     var scale = 1d / Editor.BMAA();
-                    var handleRect = new gxqi.Qxqy(rect.Center.X - rect.Width * scale / 2d, rect.Center.Y - rect.Height * scale / 2d, rect.Width * scale, rect.Height * scale);
-                    var path = rxAc.PathData.FromTriangle(new SxqS.SxqM(handleRect, bounds.Rotation + (G2e.a2K.Vertical(Orientation) ? 180d : 90d)));
+                    var handleRect = new gxqi.Qxqy(center.X - rect.Width * scale / 2d, center.Y - rect.Height * scale / 2d, rect.Width * scale, rect.Height * scale);
+                    var path = rxAc.PathData.FromTriangle(new SxqS.SxqM(handleRect, bounds.Rotation + (G2e.a2K.Vertical(Orientation) ? 180d : 90d)), 0d, new global::Quaratia.RectD(scale));
                     canvas.gCy3(nxAg.NxAU.Um7F(255, 102, 0).Pm7S(), path);
                     canvas.tCyd(new global::Strokes.StrokePen(nxAg.NxAU.Black, 1d), path);
                 }
