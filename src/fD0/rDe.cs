@@ -84,6 +84,9 @@ namespace fD0
         /// </summary>
         public bool Current { get { return nCS().wZG(XLZw()); } }
 
+        /// <summary>Whether a row above this one is current (C's twin tQX.ElementBase.IsAncestorCurrent).</summary>
+        public bool OCd() { rDe above = yLZt(); return above != null && (above.Current || above.OCd()); }
+
         public bool BCb() { return Quaratia.Platform.PlatformEnumExtensions.Selected(kCH()); }
         public void YCi(bool value) { YCT(value ? Quaratia.Platform.ButtonState.Selected : Quaratia.Platform.ButtonState.Unselected); }
 
