@@ -286,7 +286,6 @@ namespace AwX
                     form.Add(CommitForm.ReleaseLocks, releaseLocks.ToString());
                     int partCount = 0;
                     HashSet<string[]> committedKeys = new HashSet<string[]>(new zxCt());
-                    Dictionary<string, string[]> sourcePaths = new Dictionary<string, string[]>();
                     List<Task> tasks = new List<Task>();
                     long sum = 0L;
                     List<string[]> batch = new List<string[]>();
@@ -303,7 +302,7 @@ namespace AwX
                         // at the last path; the part numbers run on across batches.
                         if (batch.Count >= 150 || sum > 10000000L || i == commitPaths.Count - 1)
                         {
-                            foreach (string record in PrepareCommitFiles(tempDir, batch, store, tempStore, committedKeys, sourcePaths, tasks, isFirstCommit))
+                            foreach (string record in PrepareCommitFiles(tempDir, batch, store, tempStore, committedKeys, tasks, isFirstCommit))
                             {
                                 form[string.Format(CommitForm.PartKeyFormat, partCount++)] = record;
                             }
@@ -365,7 +364,7 @@ namespace AwX
                     }
                     foreach (string[] key in committedKeys)
                     {
-                        string[] path = sourcePaths[JoinPath(key)];
+                        string[] path = PrefixFirstRoot(key);
                         jVp.hVW.FTPI(tempStore, (VV5.HVg)key, store, (VV5.HVg)path);
                         // From here on local files have changed; if a later step throws, the
                         // commit is logged as left half done.
@@ -385,9 +384,12 @@ namespace AwX
                     }
                     foreach (string[] deleted in deletedPaths)
                     {
-                        if (store.tTgZ(deleted))
+                        // The working copy of a deleted key sits under the first root, as its
+                        // committed files do above.
+                        string[] target = PrefixFirstRoot(StripRootFolder(deleted));
+                        if (store.tTgZ(target))
                         {
-                            store.Delete(deleted, false);
+                            store.Delete(target, false);
                         }
                         CurrentAccount.Lsnp().UnmarkFolder(deleted);
                     }
@@ -510,7 +512,7 @@ namespace AwX
         /// its checksums and pre-upload key, and returns one HTML-encoded JSON record per file. The
         /// upload task is added to tasks: a direct upload on a first commit, else a pre-upload.
         /// </summary>
-        private IEnumerable<string> PrepareCommitFiles(string tempDir, List<string[]> commitPaths, GVD.dVe store, GVD.dVe tempStore, HashSet<string[]> committedKeys, Dictionary<string, string[]> sourcePaths, List<Task> tasks, bool isFirstCommit)
+        private IEnumerable<string> PrepareCommitFiles(string tempDir, List<string[]> commitPaths, GVD.dVe store, GVD.dVe tempStore, HashSet<string[]> committedKeys, List<Task> tasks, bool isFirstCommit)
         {
             UploadFilesContext context = new UploadFilesContext();
             context.owner = this;
@@ -526,7 +528,6 @@ namespace AwX
                     continue;
                 }
                 committedKeys.Add(key);
-                sourcePaths[JoinPath(key)] = path;
                 jVp.hVW.FTPI(store, (VV5.HVg)path, tempStore, (VV5.HVg)key);
                 string zipChecksum = GetEntryChecksumString(path, store);
                 string partChecksum = GetPartChecksum(path, store);
