@@ -157,7 +157,7 @@ namespace Hwj
 			ReleaseLock();
 			Location = path;
 
-			if (!IVT.HVG.DetectProjectRtpFile(path) && !IVT.HVG.kTxC(path))
+			if (!IVT.HVG.DetectProjectRtpFile(path) && !IVT.HVG.DetectAutoSaveFile(path))
 				return;
 
 			FileInfo info = new FileInfo(Location);
@@ -395,7 +395,7 @@ namespace Hwj
 
 			// Anything that is not an existing directory and passes either path check is loaded as
 			// a file. Everything else goes through the folder import.
-			if (!new DirectoryInfo(path).Exists && (IVT.HVG.DetectProjectRtpFile(path) || IVT.HVG.kTxC(path)))
+			if (!new DirectoryInfo(path).Exists && (IVT.HVG.DetectProjectRtpFile(path) || IVT.HVG.DetectAutoSaveFile(path)))
 			{
 				fXY.SXF version = LoadFromFile(path, out error);
 				if (version == null)
@@ -729,7 +729,7 @@ namespace Hwj
 				{
 					Tsep(new GVD.dVe(File.Open(storePath, FileMode.OpenOrCreate, FileAccess.ReadWrite),
 						AccessMode.ReadWrite, false));
-					result = GVD.dVe.lTgd(stream, bser(), IVT.HVG.kTxC(path), out error);
+					result = GVD.dVe.lTgd(stream, bser(), IVT.HVG.DetectAutoSaveFile(path), out error);
 				}
 			}
 			finally
@@ -769,7 +769,7 @@ namespace Hwj
 			if (!file.Exists)
 				return false;
 
-			if (!IVT.HVG.DetectProjectRtpFile(path) && !IVT.HVG.kTxC(path))
+			if (!IVT.HVG.DetectProjectRtpFile(path) && !IVT.HVG.DetectAutoSaveFile(path))
 				return false;
 
 			using (var fileStream = file.OpenRead())

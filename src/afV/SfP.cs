@@ -1,6 +1,6 @@
 namespace afV
 {
-	public class SfP : Eff.wfO
+	public class SfP : OfI.pf1
 	{
 
 		public SfP ()

@@ -29,7 +29,7 @@ namespace cLd
 			{
 				this.MMZF();
 				this.zMZV();
-				Predicate<Gxd9.MxdE> predicate = obj => Quaratia.DocumentModel.Objects.RepeaterFunctions.IsDynamicPanel(obj);
+				Predicate<Gxd9.MxdE> predicate = obj => Quaratia.DocumentModel.Objects.RepeaterFunctions.Linkable(obj);
 				this.gMZn(SpecialWidgets.None, Quaratia.Platform.Containers.None, Quaratia.Platform.Containers.All, predicate);
 			}
 			// Settings are applied on every call, before the base initialization.

@@ -44,7 +44,7 @@ namespace j8f
 
 		private void OnDeleted(object a, FileSystemEventArgs b)
 		{
-			if (IVT.HVG.kTxC(b.FullPath))
+			if (IVT.HVG.DetectAutoSaveFile(b.FullPath))
 			{
 				this.RequestUpdate(true);
 				return;
@@ -64,7 +64,7 @@ namespace j8f
 
 		private void OnChanged(object a, FileSystemEventArgs b)
 		{
-			if (IVT.HVG.kTxC(b.FullPath))
+			if (IVT.HVG.DetectAutoSaveFile(b.FullPath))
 			{
 				this.RequestUpdate(true);
 				return;
@@ -84,7 +84,7 @@ namespace j8f
 				this.RequestUpdate(true);
 				return;
 			}
-			if (IVT.HVG.kTxC(b.OldFullPath))
+			if (IVT.HVG.DetectAutoSaveFile(b.OldFullPath))
 			{
 				this.RequestUpdate(true);
 				return;

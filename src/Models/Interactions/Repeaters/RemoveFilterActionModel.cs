@@ -18,7 +18,7 @@ namespace Models.Interactions.Repeaters
         protected override void wC63()
         {
             string infoText = qylq();
-            string name = GetRepeaterAction().GetDescriptionForRemoveFilter(VylF());
+            string name = GetRepeaterAction().GetInfoText(VylF());
             // The suffix is added only when the action yields a non-empty name, so an empty name
             // leaves the base text alone.
             if (name.Length > 0)

@@ -172,6 +172,17 @@ namespace Quaratia.DocumentModel.Interaction
             else
                 return StringTable.Get(3272) + RepeaterPathsToRemoveFilterInfos[a].GetDescription("");
         }
+
+        /// <summary>
+        /// Gets the description for the specified path without a leading separator: the editor
+        /// models that show it add their own.
+        /// </summary>
+        public string GetInfoText(ObjectPath a)
+        {
+            if (!RepeaterPathsToRemoveFilterInfos.ContainsKey(a))
+                return "";
+            return RepeaterPathsToRemoveFilterInfos[a].GetDescription("");
+        }
         
         public IDictionary<ObjectPath, RemoveFilterFromRepeaterInfo> RepeaterPathsToRemoveFilterInfos => repeaterPathsToRemoveInfos;
         

@@ -57,6 +57,16 @@ namespace Quaratia.DocumentModel.Objects
             return o is DynamicPanel || o is ReferenceDiagramObject;
         }
 
+        /// <summary>
+        /// Whether a widget of a repeater's item can be linked to a data set column: the test
+        /// LinkableDiagramObjectData's walk applies (any object but a dynamic panel or a page
+        /// reference), as IsDynamicPanel is the test of RepeaterPopups' walk.
+        /// </summary>
+        public static bool Linkable(this object o)
+        {
+            return !o.IsDynamicPanel();
+        }
+
         public static IEnumerable<PFT.WidgetSelectionContext> RepeaterPopups(this object o)
         {
             // The walk starts from the repeater's base diagram with an empty reference path and a
