@@ -103,7 +103,7 @@ return ahkH;
 ahkH.Margin = new global::Quaratia.RectD(0, 0, 0, 4);
 var subinstanceLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) {
 Font = ahkH.Font,
-Text = Ewx.Rws.Cs5s(),
+Text = Ewx.Rws.ServerUrl,
 };
 var subinstanceHost = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(global::Quaratia.RectD))
 {
