@@ -856,41 +856,7 @@ namespace PxAo
             WriteColor(color);
         }
 
-        /// <summary>
-        /// Grows a rectangle to cover its shadow, as the Direct2D surface (mxL9.QxLE.ACxj) does:
-        /// negative offsets move the origin by twice the offset.
-        /// </summary>
-        public gxqi.Qxqy ACxj(gxqi.Qxqy a, Uxqk.uxqN b)
-        {
-            gxqi.Qxqy result = a;
-            if (result.IsEmpty(false))
-            {
-                result = default(gxqi.Qxqy);
-            }
-            result.X -= b.BlurRadius;
-            result.Y -= b.BlurRadius;
-            result.Width += 3.0 * b.BlurRadius;
-            result.Height += 3.0 * b.BlurRadius;
-            if (b.OffsetX < 0.0)
-            {
-                result.X += 2.0 * b.OffsetX;
-                result.Width -= b.OffsetX;
-            }
-            else
-            {
-                result.Width += b.OffsetX;
-            }
-            if (b.OffsetY < 0.0)
-            {
-                result.Y += 2.0 * b.OffsetY;
-                result.Height -= b.OffsetY;
-            }
-            else
-            {
-                result.Height += b.OffsetY;
-            }
-            return result;
-        }
+        public gxqi.Qxqy ACxj(gxqi.Qxqy a, Uxqk.uxqN b) => throw new NotSupportedException();
 
         public void BCyE(global::Strokes.StrokePen a, gxqi.Qxqy b)
         {

@@ -254,8 +254,8 @@ namespace YDK
 		}
 
 		/// <summary>
-		/// Used when a stored document is read: the same defaults are set first, and the values
-		/// read from the file replace them afterwards.
+		/// Used when a stored document is read: the same defaults, less the default widget table
+		/// (as C's boQ), are set first, and the values read from the file replace them afterwards.
 		/// </summary>
 		public SpecGenPrefs(SzW.rz2 owner, Guid id) : base(owner, id)
 		{
@@ -321,10 +321,6 @@ namespace YDK
 			showLogo = true;
 			contents = new List<Kdn.rdV<ContentType, object>>();
 			legacyPageNoteIds = new Wintellect.PowerCollections.OrderedDictionary<int, string>();
-
-			GIl.YIj defaultTable = new GIl.YIj(TngZ());
-			defaultTable.Header = DfF.nf1.i2JE("Documentation Properties");
-			WidgetTables = FHt.jHD.B2eT<GIl.YIj>(defaultTable);
 			ApplyDefaults();
 		}
 

@@ -435,6 +435,7 @@ namespace hGr
         {
             Eff.wfO button = new Eff.wfO();
             button.WsGT(ControlSize.Regular);
+            button.esGr(false);
             button.Image = image;
             button.ToolTip = toolTip;
             button.osDP(click);
