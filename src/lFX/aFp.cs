@@ -17,13 +17,14 @@ namespace lFX
         }
 
         /// <summary>
-        /// A new scope with the same literals in the same order, so a filter that keeps it is not
-        /// changed by later additions to this one. The literals themselves are shared.
+        /// Each literal's expression is copied too, so editing the copy never changes this scope's
+        /// literals.
         /// </summary>
         public aFp Copy()
         {
             aFp copy = new aFp();
-            copy.literals.AddRange(literals);
+            foreach (NFW.LFD literal in literals)
+                copy.P04A(new NFW.LFD(literal.Name, literal.I04Y()?.Copy() as Quaratia.DocumentModel.Expressions.Expr));
             return copy;
         }
 
