@@ -94,7 +94,7 @@ namespace dax
 		public abstract CommandContext wCDK();
 
 		/// <summary>
-		/// Row for a page of the model; by default a plain row, as for a folder.
+		/// Row for a page of the model; by default a plain page row.
 		/// </summary>
 		protected virtual xuz.Rum WC69()
 		{
@@ -221,17 +221,17 @@ namespace dax
 
 		/// <summary>
 		/// A page (an item that is a package id) gets a WC69 row bound to its definition; a folder
-		/// gets a plain row with the folder's name.
+		/// gets a Fu0.Yut row with the folder's name (build A: krS6.FrSR, B: JnC.NamedItemNode).
 		/// </summary>
 		protected internal virtual Ou9.euE dCDA(iFk.TreeMapNode source, fQd.wQx parent)
 		{
 			object item = model.J01S(source);
 			VJc.ProjectDocument doc = yt8W();
-			xuz.Rum row = item is Guid ? WC69() : new xuz.Rum();
+			Ou9.euE row = item is Guid ? WC69() : new Fu0.Yut();
 			row.Client = Client;
 			if (item is Guid && doc != null && doc.Wm04((Guid) item) != null)
 			{
-				row.iC6I(doc.Wm04((Guid) item));
+				((xuz.Rum) row).iC6I(doc.Wm04((Guid) item));
 			}
 			else
 			{

@@ -1,7 +1,7 @@
 namespace saH
 {
 	/// <summary>
-	/// Sitemap row of a page; folder rows are plain xuz.Rum rows.
+	/// Sitemap row of a page; folder rows are Fu0.Yut rows.
 	/// </summary>
 	public class aad : xuz.Rum
 	{
