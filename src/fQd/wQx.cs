@@ -712,42 +712,214 @@ public partial class wQx : Gnl.Unr
 		}
 
 		/// <summary>
-		/// Arrow, page, Home and End keys move the current row; with Shift held the selection is
-		/// extended instead of replaced; Ctrl+Enter adds an item through oC2x. Other keys are left
-		/// unhandled.
+		/// Ctrl+Enter and Ctrl+Shift+Enter call their hooks and Ctrl+A selects all. With a selection,
+		/// Escape clears it, Tab and Ctrl+Right indent, Shift+Tab and Ctrl+Left outdent, Ctrl+Up and
+		/// Ctrl+Down move the selected rows, the page, Home, End and arrow keys move the current row,
+		/// Left collapses and Right expands; a key left unhandled goes to the first selected row.
 		/// </summary>
 		public void Q9D(Cvq.gv7 args)
 		{
-			bool extend = DNa.wNu.aTbz(AppRuntime.AppHost.Services.yCtE());
 			switch (args.ivPu())
 			{
-				case Quaratia.Constants.AxKeys.Up:
-					SetCurrentIndex(-1, extend);
-					break;
-				case Quaratia.Constants.AxKeys.Down:
-					SetCurrentIndex(1, extend);
-					break;
-				case Quaratia.Constants.AxKeys.PageUp:
-					SetCurrentIndex(-RowsPerPage, extend);
-					break;
-				case Quaratia.Constants.AxKeys.PageDown:
-					SetCurrentIndex(RowsPerPage, extend);
-					break;
-				case Quaratia.Constants.AxKeys.Home:
-					SetCurrentIndex(-GH6(), extend);
-					break;
-				case Quaratia.Constants.AxKeys.End:
-					SetCurrentIndex(GH6(), extend);
+				case Quaratia.Constants.AxKeys.Enter | Quaratia.Constants.AxKeys.Shift | Quaratia.Constants.AxKeys.Control:
+				case Quaratia.Constants.AxKeys.Enter | Quaratia.Constants.AxKeys.Shift | Quaratia.Constants.AxKeys.MacControl:
+					Focus();
+					PostMoveCheck();
+					args.RvPa(true);
 					break;
 				case Quaratia.Constants.AxKeys.Enter | Quaratia.Constants.AxKeys.Control:
 				case Quaratia.Constants.AxKeys.Enter | Quaratia.Constants.AxKeys.MacControl:
 					Focus();
 					oC2x();
+					args.RvPa(true);
 					break;
-				default:
-					return;
+				case Quaratia.Constants.AxKeys.A | Quaratia.Constants.AxKeys.Control:
+					if (!oCRB())
+					{
+						Focus();
+						SelectAll();
+					}
+					args.RvPa(true);
+					break;
 			}
-			args.RvPa(true);
+			if (args.rvPx())
+			{
+				return;
+			}
+			// Stays null unless a row is selected; only then is an unhandled key passed on.
+			VQp selectedNode = null;
+			if (Wgh.zgc.IsEmpty(nFk()))
+			{
+				Quaratia.Constants.AxKeys navigationKeys = args.ivPu();
+				if (navigationKeys == Quaratia.Constants.AxKeys.Up || navigationKeys == Quaratia.Constants.AxKeys.Down)
+				{
+					L9Q();
+					if (!Wgh.zgc.IsEmpty(nFk()))
+					{
+						selectedNode = Wgh.zgc.First<VQp>(nFk());
+					}
+					args.RvPa(true);
+				}
+			}
+			else
+			{
+				selectedNode = Wgh.zgc.First<VQp>(nFk());
+				Quaratia.Constants.AxKeys keys = args.ivPu();
+				switch (keys)
+				{
+					case Quaratia.Constants.AxKeys.Escape:
+						NFg(null);
+						if (GetAlignment() != null && !GetAlignment().FilterCollapsed)
+						{
+							args.RvPa(true);
+						}
+						break;
+					case Quaratia.Constants.AxKeys.Tab:
+					case Quaratia.Constants.AxKeys.Right | Quaratia.Constants.AxKeys.Control:
+						if ((keys == Quaratia.Constants.AxKeys.Tab || !oCRB()) && Qs7I() && mC22())
+						{
+							Focus();
+							MoveNodes(MoveNodesDirection.Indent, true);
+							args.RvPa(true);
+						}
+						break;
+					case Quaratia.Constants.AxKeys.Tab | Quaratia.Constants.AxKeys.Shift:
+					case Quaratia.Constants.AxKeys.Left | Quaratia.Constants.AxKeys.Control:
+						if ((keys != (Quaratia.Constants.AxKeys.Left | Quaratia.Constants.AxKeys.Control) || !oCRB()) && Qs7I() && mC22() && !E9E())
+						{
+							Focus();
+							MoveNodes(MoveNodesDirection.Outdent, true);
+							args.RvPa(true);
+						}
+						break;
+					case Quaratia.Constants.AxKeys.Up | Quaratia.Constants.AxKeys.Control:
+						if (Qs7I())
+						{
+							Focus();
+							MoveNodes(MoveNodesDirection.Up, true);
+							args.RvPa(true);
+						}
+						break;
+					case Quaratia.Constants.AxKeys.Down | Quaratia.Constants.AxKeys.Control:
+						if (Qs7I())
+						{
+							Focus();
+							MoveNodes(MoveNodesDirection.Down, true);
+							args.RvPa(true);
+						}
+						break;
+					case Quaratia.Constants.AxKeys.PageUp:
+					case Quaratia.Constants.AxKeys.PageUp | Quaratia.Constants.AxKeys.Shift:
+						if (!oCRB())
+						{
+							SetCurrentIndex(-RowsPerPage, false);
+							args.RvPa(true);
+						}
+						break;
+					case Quaratia.Constants.AxKeys.PageDown:
+					case Quaratia.Constants.AxKeys.PageDown | Quaratia.Constants.AxKeys.Shift:
+						if (!oCRB())
+						{
+							SetCurrentIndex(RowsPerPage, false);
+							args.RvPa(true);
+						}
+						break;
+					case Quaratia.Constants.AxKeys.Home:
+						if (!oCRB() && GH6() > 0)
+						{
+							VQp firstNode = Wgh.zgc.First<VQp>(zHS());
+							TH0(firstNode);
+							qHh(firstNode, new QvZ.Sv4(AxMouseButtons.Left, 0L, global::Geometry.Vector2D.Zero, 0d, 0d, 0d, 0d, false), true);
+							args.RvPa(true);
+						}
+						break;
+					case Quaratia.Constants.AxKeys.End:
+						if (!oCRB() && GH6() > 0)
+						{
+							VQp lastNode = Wgh.zgc.Last<VQp>(zHS());
+							TH0(lastNode);
+							qHh(lastNode, new QvZ.Sv4(AxMouseButtons.Left, 0L, global::Geometry.Vector2D.Zero, 0d, 0d, 0d, 0d, false), true);
+							args.RvPa(true);
+						}
+						break;
+					case Quaratia.Constants.AxKeys.Left:
+						if (!oCRB())
+						{
+							BHW();
+							args.RvPa(true);
+						}
+						break;
+					case Quaratia.Constants.AxKeys.Right:
+						if (!oCRB())
+						{
+							qHB();
+							args.RvPa(true);
+						}
+						break;
+					case Quaratia.Constants.AxKeys.Up:
+						if (!E9E())
+						{
+							// While oCRB holds the selection is extended by one row and that row edited.
+							if (oCRB())
+							{
+								SetCurrentIndex(-1, true);
+								VQp upNode = Wgh.zgc.RTqu<VQp>(nFk());
+								if (upNode != null)
+								{
+									AHP(upNode);
+								}
+							}
+							else
+							{
+								SetCurrentIndex(-1, false);
+							}
+							args.RvPa(true);
+						}
+						break;
+					case Quaratia.Constants.AxKeys.Down:
+						if (oCRB())
+						{
+							SetCurrentIndex(1, true);
+							VQp downNode = Wgh.zgc.RTqu<VQp>(nFk());
+							if (downNode != null)
+							{
+								AHP(downNode);
+							}
+						}
+						else
+						{
+							SetCurrentIndex(1, false);
+						}
+						args.RvPa(true);
+						break;
+					case Quaratia.Constants.AxKeys.Up | Quaratia.Constants.AxKeys.Shift:
+						if (!oCRB())
+						{
+							SetCurrentIndex(-1, false);
+							args.RvPa(true);
+						}
+						break;
+					case Quaratia.Constants.AxKeys.Down | Quaratia.Constants.AxKeys.Shift:
+						if (!oCRB())
+						{
+							SetCurrentIndex(1, false);
+							args.RvPa(true);
+						}
+						break;
+				}
+			}
+			if (args.rvPx())
+			{
+				return;
+			}
+			if (selectedNode != null)
+			{
+				nQS.jQM row = q9i(selectedNode);
+				if (row != null)
+				{
+					row.OnKeyStroke(args);
+				}
+			}
 		}
 
 		/// <summary>
