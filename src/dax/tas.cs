@@ -222,14 +222,19 @@ namespace dax
 		/// <summary>
 		/// A page (an item that is a package id) gets a WC69 row bound to its definition; a folder
 		/// gets a Fu0.Yut row with the folder's name (build A: krS6.FrSR, B: JnC.NamedItemNode).
+		/// A page with no definition gets no row, as in both twins.
 		/// </summary>
 		protected internal virtual Ou9.euE dCDA(iFk.TreeMapNode source, fQd.wQx parent)
 		{
 			object item = model.J01S(source);
 			VJc.ProjectDocument doc = yt8W();
+			if (item is Guid && (doc == null || doc.Wm04((Guid) item) == null))
+			{
+				return null;
+			}
 			Ou9.euE row = item is Guid ? WC69() : new Fu0.Yut();
 			row.Client = Client;
-			if (item is Guid && doc != null && doc.Wm04((Guid) item) != null)
+			if (item is Guid)
 			{
 				((xuz.Rum) row).iC6I(doc.Wm04((Guid) item));
 			}
@@ -462,6 +467,30 @@ namespace dax
 		public override void ExecuteDropCommand(global::MelsaVanLib.Edits.CommandEditBase command)
 		{
 			JCDQ(new S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>(command));
+		}
+
+		/// <summary>
+		/// A row's committed name renames its model node by a rename tree edit handed to the owner;
+		/// a name that is blank or unchanged once trimmed makes no edit. The row is looked up again
+		/// afterwards, as the edit rebuilds the rows (build A: OutlineTreeControl.tLXh, B: dn7.Un5.RFdr).
+		/// </summary>
+		public override void uCRT(tQX.ElementBase node, string name)
+		{
+			iFk.TreeMapNode treeNode = ((Ou9.euE) node).ltDO();
+			name = name.Trim();
+			if (node.Text != name && Ruv.du2.itDf(name))
+			{
+				xEr.TreeEdit edit = new xEr.TreeEdit(TreeEditType.RenameNode, model, new[] { treeNode });
+				edit.NewName = name;
+				JCDQ(new S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>(edit));
+			}
+			tQX.ElementBase renamed = y9g(treeNode.EmsJ());
+			if (renamed == null)
+			{
+				return;
+			}
+			TH0(renamed);
+			qHh(renamed, new QvZ.Sv4(AxMouseButtons.Left, 0L, new global::Geometry.Vector2D(0d, 0d), 0d, 0d, 0d, 0d, false), true);
 		}
 
 		/// <summary>
