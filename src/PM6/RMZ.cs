@@ -660,6 +660,8 @@ namespace PM6 {
       // The canvas is 20000 by 20000 units; EyhS holds the auto-scroll steps (see rM68).
       BywI = new global::Quaratia.SizeD(20000.0, 20000.0);
       EyhS = new double[] { 0.0, 2.0, 5.0, 10.0, 25.0, 50.0, 100.0, 100.0, 100.0, 100.0, 100.0, 150.0 };
+      // The origin is set after BywI, which xMrS reads; the negative canvas starts at -20000, -20000.
+      xMrS(pdN.Yd3.HW5 ? new global::Geometry.Vector2D(-20000.0, -20000.0) : new global::Geometry.Vector2D(0.0, 0.0));
     }
 
     /// <summary>

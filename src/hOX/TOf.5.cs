@@ -310,7 +310,7 @@ namespace hOX
                 Quaratia.Platform.ControlState state = info.State;
                 Quaratia.Platform.ControlContext context = info.FqsQ();
                 bool enabled = !l50.i5Q.Gqit(state);
-                bool hovered = info.kqst() & enabled && l50.i5Q.VqiC(state);
+                bool hovered = info.hqxj() & enabled && l50.i5Q.VqiC(state);
                 bool pressed = l50.i5Q.Bq3r(state);
                 bool focused = l50.i5Q.Mq3j(state) && context != Quaratia.Platform.ControlContext.AlignmentControl;
                 // Flat buttons and buttons shown as tabs, annotation editors or panel extensions get
