@@ -3,15 +3,17 @@ using Quaratia.Platform.WindowlessControls;
 namespace Gfl
 {
     /// <summary>
-    /// The primary button of build C's dialogs (their OK button and the main action of wizard and
-    /// account pages): a button drawn in the primary button style unless the caller sets another.
+    /// The OK button of build C's dialogs (B's pWq.oWu at the same sites, e.g. uhi.dhX's next and
+    /// jPJ.cPo's print button; B's readable OkButton : DialogButton): build C's dialog button with
+    /// no text of its own, drawn as OK unless the caller sets another draw type.
     /// </summary>
-    public class ffr : Eff.wfO
+    public class ffr : OfI.pf1
     {
         public ffr()
         {
             VxDz.txDm.oWct5B();
-            EsQz(CustomDrawType.PrimaryButton);
+            Text = null;
+            EsQz(CustomDrawType.OK);
         }
     }
 }

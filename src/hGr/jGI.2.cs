@@ -311,7 +311,7 @@ namespace hGr
         public static void ntAk(object editor, IEnumerable<Quaratia.DocumentModel.Objects.TreeNodeObject> nodes)
         {
             List<Quaratia.DocumentModel.Objects.TreeNodeObject> list = Wgh.zgc.ITqD<Quaratia.DocumentModel.Objects.TreeNodeObject>(nodes);
-            if (Wgh.zgc.PTqx<Quaratia.DocumentModel.Objects.TreeNodeObject>(list) && System.Linq.Enumerable.Aggregate(list, list[0], (top, node) => node.IndexInParent() < top.IndexInParent() ? node : top).SiblingBefore != null)
+            if (btA3(list))
             {
                 AtAE(editor, list, Quaratia.DocumentModel.Objects.TreeNodeObjectEditType.Indent);
             }
@@ -324,13 +324,9 @@ namespace hGr
         public static void dtAi(object editor, IEnumerable<Quaratia.DocumentModel.Objects.TreeNodeObject> nodes)
         {
             List<Quaratia.DocumentModel.Objects.TreeNodeObject> list = Wgh.zgc.ITqD<Quaratia.DocumentModel.Objects.TreeNodeObject>(nodes);
-            if (Wgh.zgc.PTqx<Quaratia.DocumentModel.Objects.TreeNodeObject>(list))
+            if (XtAg(list))
             {
-                int last = list[0].ParentNode.NumberChildren - 1;
-                if (System.Linq.Enumerable.All(list, node => node.IndexInParent() != last))
-                {
-                    AtAE(editor, list, Quaratia.DocumentModel.Objects.TreeNodeObjectEditType.MoveDown);
-                }
+                AtAE(editor, list, Quaratia.DocumentModel.Objects.TreeNodeObjectEditType.MoveDown);
             }
         }
 
@@ -341,7 +337,7 @@ namespace hGr
         public static void itAR(object editor, IEnumerable<Quaratia.DocumentModel.Objects.TreeNodeObject> nodes)
         {
             List<Quaratia.DocumentModel.Objects.TreeNodeObject> list = Wgh.zgc.ITqD<Quaratia.DocumentModel.Objects.TreeNodeObject>(nodes);
-            if (Wgh.zgc.PTqx<Quaratia.DocumentModel.Objects.TreeNodeObject>(list) && System.Linq.Enumerable.All(list, node => node.SiblingBefore != null))
+            if (TtAx(list))
             {
                 AtAE(editor, list, Quaratia.DocumentModel.Objects.TreeNodeObjectEditType.MoveUp);
             }

@@ -507,7 +507,8 @@ namespace ixjn
 
         /// <summary>
         /// Releases the lock that mCt3 or uClN took on the path: the stored handle is forgotten
-        /// and closed. A path with no stored handle is left alone.
+        /// and closed. A path with no stored handle is left alone; a stored handle that failed to
+        /// open (0 or -1, which mCt3 and uClN store too) is only forgotten.
         /// </summary>
         public void gCtm(string path)
         {
@@ -517,7 +518,11 @@ namespace ixjn
             }
             IntPtr handle = fileHandles[path];
             fileHandles.Remove(path);
-            MClJ(handle);
+            var value = handle.ToInt64();
+            if (value != 0L && value != -1L)
+            {
+                MClJ(handle);
+            }
         }
 
         #endregion
