@@ -212,7 +212,7 @@ namespace ControlImplementation
             implementation.ClosePopup();
             // Both maps are cleared last; the host entry is found by the implementation value.
             popupImplementations.Remove(implementation.ContainerInfo);
-            hostImplementations.vV8P(implementation);
+            hostImplementations.RemoveValue(implementation);
         }
 
         private void OnPopupChanged(object sender, EventArgs args)

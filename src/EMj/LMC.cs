@@ -323,7 +323,7 @@ namespace EMj
             var panel = a as StackPanel;
             // The clicked panel may already have been replaced by a refresh, in which case the
             // click is ignored.
-            if (!userPanels.PTR9(panel)) return;
+            if (!userPanels.ContainsValue(panel)) return;
             UserLogin user = UserLogins.FindLoginById(userPanels.GetKeyFromValue(panel));
             I7k.Hide();
             if (user != null) LoginController.kMfY(user, false, false, false);

@@ -390,12 +390,12 @@ namespace FHt {
                         default:
                             return false;
                     }
-                    // Only a value for which source.k2lx returns true produces an item, and that
+                    // Only a value for which source.ContainsValue returns true produces an item, and that
                     // item is the key GetKeyFromValue maps it to. Any other value is skipped, so
                     // the output can be shorter than the input sequence.
                     while (otherEnumerator.MoveNext()) {
                         TVal value = otherEnumerator.Current;
-                        if (source.k2lx(value)) {
+                        if (source.ContainsValue(value)) {
                             current = source.GetKeyFromValue(value);
                             state = 1;
                             return true;

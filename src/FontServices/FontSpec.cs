@@ -402,7 +402,7 @@ namespace FontServices
 		{
 			// Reverse lookup: a value that is an alias target is turned back into its key, e.g.
 			// the mapped North family back to "North".
-			if (!familyAliases.JV87((string)family))
+			if (!familyAliases.ContainsValue((string)family))
 			{
 				return (string)family;
 			}

@@ -160,7 +160,7 @@ namespace IOo
             popup.ClosePopup();
             popup.VisibleChanged -= new EventHandler(this.OnPopupVisibleChanged);
             // Both maps are cleared last, so lookups still succeed while the popup is closing.
-            this.popupsByHost.u2l9(popup);
+            this.popupsByHost.RemoveValue(popup);
             this.popupsByInfo.Remove(popup.ContainerInfo);
         }
 

@@ -1404,7 +1404,7 @@ namespace Jqt
                         // at3q maps stored font names to the names shown in the combo. Typed text
                         // that matches a shown name is turned back into the stored name before it
                         // is applied.
-                        if (at3q != null && at3q.PTR9(fontName))
+                        if (at3q != null && at3q.ContainsValue(fontName))
                         {
                             fontName = at3q.GetKeyFromValue(fontName);
                         }
@@ -1528,7 +1528,7 @@ namespace Jqt
 
         private void UpdateFontNameCombo()
         {
-            if (!kt3w.PTR9(PName.FONT_NAME))
+            if (!kt3w.ContainsValue(PName.FONT_NAME))
             {
                 return;
             }
@@ -1546,7 +1546,7 @@ namespace Jqt
 
         private void UpdateTypefaceCombo()
         {
-            if (!kt3w.PTR9(PName.TYPEFACE))
+            if (!kt3w.ContainsValue(PName.TYPEFACE))
             {
                 return;
             }

@@ -147,12 +147,6 @@ namespace TwoWayCollections
             return false;
         }
 
-        /// <summary> Build B's name for ContainsValue. </summary>
-        public bool k2lx(T2 value)
-        {
-            return ContainsValue(value);
-        }
-
         /// <summary>
         /// Build B's reverse lookup for a loosely typed value: the key mapped to it, or default
         /// when the value is not a T2 or is not in the table.
@@ -165,30 +159,6 @@ namespace TwoWayCollections
             }
 
             return default(T1);
-        }
-
-        /// <summary> Build B's name for RemoveValue. </summary>
-        public bool u2l9(T2 value)
-        {
-            return RemoveValue(value);
-        }
-
-        /// <summary> Build C's name for ContainsValue. </summary>
-        public bool PTR9(T2 value)
-        {
-            return ContainsValue(value);
-        }
-
-        /// <summary> Build A's name for ContainsValue. </summary>
-        public bool JV87(T2 value)
-        {
-            return ContainsValue(value);
-        }
-
-        /// <summary> Build A's name for RemoveValue. </summary>
-        public bool vV8P(T2 value)
-        {
-            return RemoveValue(value);
         }
 
         public bool TryGetValue(T1 key, out T2 a)

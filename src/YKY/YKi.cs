@@ -156,7 +156,7 @@ namespace YKY
       if (shortcut == null)
         shortcut = item.Info.Shortcut;
       oK1.ToolbarCommandButton entry = (oK1.ToolbarCommandButton) menuItem;
-      entry.yob.Text = hrkq.OcQs(entry.yob.Text, shortcut, false);
+      entry.ToolButton.Text = hrkq.OcQs(entry.ToolButton.Text, shortcut, false);
       Qw3.kwG control = (Qw3.kwG) menuItem;
       control.Font = B7o.O78.cq50().EqHg();
       control.Visible = true;

@@ -191,7 +191,7 @@ namespace YKw
 
                 jK5.ToolbarDropDownButton current = new jK5.ToolbarDropDownButton(this.Client, command, true, false, false);
                 current.Content.ToolTip = "";
-                current.yob.lYka(ReferenceEquals(command, this.SelectedCommand));
+                current.ToolButton.lYka(ReferenceEquals(command, this.SelectedCommand));
                 return current;
             }
 
@@ -200,11 +200,11 @@ namespace YKw
                 : new oK1.ToolbarCommandButton(command, false, false, false, null, 4d);
 
             element.Content.ToolTip = "";
-            element.yob.lYka(ReferenceEquals(command, this.SelectedCommand));
+            element.ToolButton.lYka(ReferenceEquals(command, this.SelectedCommand));
 
             if (forPopup)
             {
-                element.yob.eYmH(new EventHandler<P57.H55>(PopupItemClicked));
+                element.ToolButton.eYmH(new EventHandler<P57.H55>(PopupItemClicked));
             }
 
             return element;
@@ -227,7 +227,7 @@ namespace YKw
             {
                 // A clicked item becomes the new default before it runs; if the sender does not
                 // resolve to an item, the previous default runs instead.
-                this.PressedCommand = item.goX;
+                this.PressedCommand = item.ToolCommand;
             }
 
             this.PressedCommand.Fire();

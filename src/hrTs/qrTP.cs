@@ -26,7 +26,7 @@ namespace hrTs
         {
             // The constructor reaches into the shared static resources, so SrTM.JIIr must already
             // have run or JIIc returns null and this throws.
-            urTp.SrTM.JIIc().WIeD(owner.CFRU().VFsQ());
+            urTp.SrTM.JIIc().LoadFontsFromDirectory(owner.CFRU().VFsQ());
         }
     }
 }

@@ -239,7 +239,7 @@ namespace jrE7
             {
                 range.Length = 1048576;
             }
-            var collection = urTp.SrTM.JIIc().zIew(run.Family, run.Weight, run.Stretch, run.Style);
+            var collection = urTp.SrTM.JIIc().GetFontCollection(run.Family, run.Weight, run.Stretch, run.Style);
             layout.SetFontCollection(collection, range);
             layout.SetFontFamilyName(run.Family, range);
             float size = (float)global::MathUtilities.MathExtensions.PointsToPixels(run.Size);
@@ -292,7 +292,7 @@ namespace jrE7
             TextLayout1 factoryLayout1;
             using (TextFormat textFormat = CreateTextFormat((YFc.ITextBlock)data, firstRun))
             {
-                using (TextLayout factoryLayout = new TextLayout(urTp.SrTM.JIIc().kIeX(), (string)textString, textFormat, (float)layerSize.Width, (float)layerSize.Height))
+                using (TextLayout factoryLayout = new TextLayout(urTp.SrTM.JIIc().Factory, (string)textString, textFormat, (float)layerSize.Width, (float)layerSize.Height))
                 {
                     factoryLayout1 = factoryLayout.QueryInterface<TextLayout1>();
                 }
@@ -321,7 +321,7 @@ namespace jrE7
             var format = (HrEf.OrEd)p;
             double fontSize = format.FontSize;
             double multiplier = format.LineSpacing;
-            var toReturn = new TextFormat(urTp.SrTM.JIIc().kIeX(), format.GIAa(), format.FontWeight, format.FontStyle, format.FontStretch, (float)fontSize);
+            var toReturn = new TextFormat(urTp.SrTM.JIIc().Factory, format.GIAa(), format.FontWeight, format.FontStyle, format.FontStretch, (float)fontSize);
             ApplyLineSpacing(multiplier, toReturn, fontSize / multiplier);
             toReturn.SetTextAlignment(format.HorizontalAlignment);
             DirectXInterop.PlatformExtensions.Ignore(toReturn);
@@ -345,7 +345,7 @@ namespace jrE7
 
         private static TextFormat CreateTextFormat(YFc.ITextBlock data, QFF.yF1 firstRun)
         {
-            var computedTextFormat = new TextFormat(urTp.SrTM.JIIc().kIeX(), firstRun.Family, (FontWeight)firstRun.Weight, DirectXInterop.PlatformExtensions.ToFontStyle(firstRun.Style), (FontStretch)firstRun.Stretch, (float)global::MathUtilities.MathExtensions.PointsToPixels(firstRun.Size));
+            var computedTextFormat = new TextFormat(urTp.SrTM.JIIc().Factory, firstRun.Family, (FontWeight)firstRun.Weight, DirectXInterop.PlatformExtensions.ToFontStyle(firstRun.Style), (FontStretch)firstRun.Stretch, (float)global::MathUtilities.MathExtensions.PointsToPixels(firstRun.Size));
             if (!global::MathUtilities.MathExtensions.IsClose(data.LineSpacing, 0.0, 1e-05))
             {
                 ApplyLineSpacing(global::MathUtilities.MathExtensions.PointsToPixels(data.LineSpacing), computedTextFormat, firstRun.Size / data.LineSpacing);
@@ -354,7 +354,7 @@ namespace jrE7
             computedTextFormat.SetWordWrapping(DirectXInterop.PlatformExtensions.ToWordWrapping(data.Wrapping));
             if (data.Trimming != default)
             {
-                EllipsisTrimming trimming = DirectXInterop.PlatformExtensions.UsesEllipsis(data.Trimming) ? new EllipsisTrimming(urTp.SrTM.JIIc().kIeX(), computedTextFormat) : null;
+                EllipsisTrimming trimming = DirectXInterop.PlatformExtensions.UsesEllipsis(data.Trimming) ? new EllipsisTrimming(urTp.SrTM.JIIc().Factory, computedTextFormat) : null;
                 using (trimming)
                 {
                     computedTextFormat.SetTrimming(DirectXInterop.PlatformExtensions.ToTrimming(data.Trimming), trimming);
@@ -366,7 +366,7 @@ namespace jrE7
 
         private static TextLayout1 CreateLayoutFrom(TextLayout1 coreTextFormat, string textString)
         {
-            using (var toReturn = new TextLayout(urTp.SrTM.JIIc().kIeX(), textString, coreTextFormat, coreTextFormat.MaxWidth, coreTextFormat.MaxHeight))
+            using (var toReturn = new TextLayout(urTp.SrTM.JIIc().Factory, textString, coreTextFormat, coreTextFormat.MaxWidth, coreTextFormat.MaxHeight))
             {
                 return toReturn.QueryInterface<TextLayout1>();
             }
@@ -494,7 +494,7 @@ namespace jrE7
             if (qrE3.irEG.gIAJ(run.xI6h()))
             {
                 var newFamily = run.Format.GIAa();
-                coreFormat.SetFontCollection(urTp.SrTM.JIIc().rIeW(newFamily), range);
+                coreFormat.SetFontCollection(urTp.SrTM.JIIc().GetFontCollection(newFamily), range);
                 coreFormat.SetFontFamilyName(newFamily, range);
             }
             if (qrE3.irEG.FontWeight(run.xI6h()))
@@ -733,7 +733,7 @@ namespace jrE7
         {
             var layout = (TextLayout)coreFormat;
             var fontName = layout.GetFontFamilyName(position);
-            foreach (var f in urTp.SrTM.JIIc().sIeH(fontName))
+            foreach (var f in urTp.SrTM.JIIc().GetFontFamilies(fontName))
             {
                 using (f)
                 {
@@ -770,7 +770,7 @@ namespace jrE7
         {
             var textFormat = (TextFormat)format;
             var fontName = textFormat.FontFamilyName;
-            foreach (var f in urTp.SrTM.JIIc().sIeH(fontName))
+            foreach (var f in urTp.SrTM.JIIc().GetFontFamilies(fontName))
             {
                 using (f)
                 {

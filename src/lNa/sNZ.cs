@@ -479,9 +479,9 @@ namespace lNa
             commandGroups.Add(c9d());
 
             ToolbarCommandButton preview = new ToolbarCommandButton(Commands().PreviewPrototype, true, true, true, (xrnm.wrnp)(42d, 32d), 9);
-            preview.noM(fraD.xraI.qESJ(31086));
+            preview.ColorKey = fraD.xraI.qESJ(31086);
             SetPreviewButton(preview);
-            gmr().yob.UYdA(brush => brush);
+            gmr().ToolButton.UYdA(brush => brush);
 
             SetShareButton(new jKL.RoundedCommandButton(Commands().ValdeRo));
             ToolbarCommandButton specification = new ToolbarCommandButton(Commands().Specification, false, true, true, null, 4);
@@ -1030,15 +1030,15 @@ namespace lNa
                     foreach (ToolbarCommandButton button in jHD.Y2eX<ToolbarCommandButton>(b, take))
                     {
                         column.lYUx(button, true);
-                        // Toggle buttons (sFrE() true) leave the popup open when clicked; all
+                        // Buttons with a drop-down (HasDropDown) leave the popup open when clicked; all
                         // other buttons close it through ButtonClicked.
-                        if (button.sFrE())
+                        if (button.HasDropDown)
                         {
                             hasToggleButtons = true;
                         }
                         else
                         {
-                            button.yob.eYmH(ButtonClicked);
+                            button.ToolButton.eYmH(ButtonClicked);
                         }
                     }
                     b = jHD.b2ev<ToolbarCommandButton>(b, take);
@@ -1091,15 +1091,15 @@ namespace lNa
                 }
                 if (highlightedButton != null)
                 {
-                    highlightedButton.TFrj();
+                    highlightedButton.HideDropDown();
                 }
                 highlightedButton = null;
-                if (!hovered.sFrE())
+                if (!hovered.HasDropDown)
                 {
                     return;
                 }
                 highlightedButton = hovered;
-                highlightedButton.IFr8();
+                highlightedButton.ShowDropDown();
             }
         }
     }

@@ -104,37 +104,6 @@ namespace oK1
 				VYLW(ToolCommand.echZ());
 			}
 		}
-		// The names below are the ones the B-build callers use; each forwards to the readable member.
-		public DrkD.irkI goX
-		{
-			get
-			{
-				return ToolCommand;
-			}
-		}
-		public sWC.MWO yob
-		{
-			get
-			{
-				return ToolButton;
-			}
-		}
-		public void noM(string value)
-		{
-			ColorKey = value;
-		}
-		public bool sFrE()
-		{
-			return HasDropDown;
-		}
-		public void IFr8()
-		{
-			ShowDropDown();
-		}
-		public void TFrj()
-		{
-			HideDropDown();
-		}
 		public virtual bool HasDropDown
 		{
 			get

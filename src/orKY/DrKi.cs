@@ -296,7 +296,7 @@ namespace orKY {
 		{
             // Reverse lookup: maps an alias back to its font name; names with no alias are
             // returned unchanged.
-            if (fontAliases.k2lx((string)name))
+            if (fontAliases.ContainsValue((string)name))
 				return fontAliases.GetKeyFromValue((string)name);
 
             return (string)name;

@@ -742,21 +742,20 @@ namespace uLn
 		}
 
 		/// <summary>
-		/// One row of four cells a match, in the order of the matches: the page it is on, the
-		/// widget it is in, what kind of text matched, and the text around the match (the widget's
-		/// name for a label match).
+		/// One row of four cells a match, in the order of the matches: the page it is on (Phcl),
+		/// the widget it is in (vhcC), what kind of text matched (mhcZ), and the text around the
+		/// match (the widget's name for a label match).
 		/// </summary>
 		private IEnumerable<IEnumerable<string>> ohcD(IEnumerable<SearchMatches.SearchMatchInfo> a)
 		{
 			foreach (SearchMatches.SearchMatchInfo match in a)
 			{
-				vzf.wzO page = Client.PCAU().Q09P().Wm04(match.GetOwnerId());
 				YJv.oJ2 widget = match.GetSource() as YJv.oJ2;
 				yield return new string[4]
 				{
-					page != null ? page.rmhH() : "",
-					widget != null ? widget.DisplayName : "",
-					match.GetMatchType().ToString(),
+					Phcl(match.GetOwnerId()),
+					widget != null ? vhcC(widget) : "",
+					mhcZ(match.GetMatchType()),
 					match.IsTextObject() ? Uhcb(match) : (widget != null ? widget.Name : "")
 				};
 			}

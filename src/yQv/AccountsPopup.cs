@@ -532,7 +532,7 @@ namespace yQv
         {
             AwM panel = sender as AwM;
             // Clicks from anything that is not a registered row are ignored.
-            if (!accountPanels.k2lx(panel))
+            if (!accountPanels.ContainsValue(panel))
             {
                 return;
             }

@@ -1503,7 +1503,7 @@ namespace yrEC
                     string fontName = dropDown.Text;
                     // FrdH maps a stored font name to the name shown in the list. Displayed text
                     // is mapped back to the stored name before it is applied.
-                    if (FrdH != null && FrdH.JV87(fontName))
+                    if (FrdH != null && FrdH.ContainsValue(fontName))
                     {
                         fontName = FrdH.GetKeyFromValue(fontName);
                     }
@@ -1636,7 +1636,7 @@ namespace yrEC
 
         private void RefreshFontName()
         {
-            if (!rrdc.JV87(PName.FONT_NAME))
+            if (!rrdc.ContainsValue(PName.FONT_NAME))
             {
                 return;
             }
@@ -1653,7 +1653,7 @@ namespace yrEC
 
         private void RefreshTypefaceList()
         {
-            if (!rrdc.JV87(PName.TYPEFACE))
+            if (!rrdc.ContainsValue(PName.TYPEFACE))
             {
                 return;
             }

@@ -229,25 +229,5 @@ namespace Ortro.Text {
     private void AddSystemFontName(string name) {
       systemFontNames.Add(name);
     }
-    // Build B's callers reach this class through urTp.SrTM.JIIc() under the obfuscated names
-    // below; each forwards to the member above that it names.
-    public Dictionary<int, string[]> OI1O {
-      get { return CollectionFontNames; }
-    }
-    public Factory1 kIeX() {
-      return Factory;
-    }
-    public FontCollection rIeW(string familyName) {
-      return GetFontCollection(familyName);
-    }
-    public FontCollection zIew(string familyName, int weightValue, int stretchValue, AxFontStyle style) {
-      return GetFontCollection(familyName, weightValue, stretchValue, style);
-    }
-    public IEnumerable<FontFamily> sIeH(string name) {
-      return GetFontFamilies(name);
-    }
-    public void WIeD(string path) {
-      LoadFontsFromDirectory(path);
-    }
   }
 }

@@ -29,7 +29,7 @@ namespace AxEngine.Design.Modules.Views
             int key = *(int*)(void*)collectionKey.Pointer;
             // The integer key selects the list of font file names to enumerate; an unknown key
             // makes the lookup fail here.
-            return new WpfFontFileEnumerator(factory, urTp.SrTM.JIIc().OI1O[key]);
+            return new WpfFontFileEnumerator(factory, urTp.SrTM.JIIc().CollectionFontNames[key]);
         }
     }
 }
