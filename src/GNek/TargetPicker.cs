@@ -28,6 +28,10 @@ namespace GNek
 			this.initialId = initialId;
 			this.selectedId = initialId;
 			this.InitializeLayout();
+			this.firstTree.vrKX(document);
+			this.firstTree.Document = document.Sitemap;
+			this.secondTree.vrKX(document);
+			this.secondTree.Document = document.GetPackageTree();
 			this.optionPanel.Visible = allowSecondList;
 			this.firstOption.Selected = true;
 			this.OnOptionChanged(this, null);

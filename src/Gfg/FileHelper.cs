@@ -164,11 +164,11 @@ namespace Gfg
 		
 		public static bool f2RS(object path)
 		{
-			return Path.IsPathRooted((string)path);
+			return FileHelper.MatchesPattern1(path);
 		}
 		public static bool K2RJ(object path)
 		{
-			return Path.HasExtension((string)path);
+			return FileHelper.MatchesPattern5Or7(path);
 		}
 		
 		// Returns the file name portion of a full path, by default without its extension

@@ -22,6 +22,7 @@ namespace HxA3
         public AxAV(dxAN face)
             : base("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
         {
+            fnN.xn3.TsF3<double>(this, Qf6.QfZ.rs1N, 10.0);
             properties = face;
             name = face.Am5q;
             sortsLast = face.tmfb();

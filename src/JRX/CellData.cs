@@ -40,11 +40,12 @@ namespace JRX
         }
 
         /// <summary>
-        /// True for data like Empty: no type and no value.
+        /// Only text can be empty, and both null and "" count as empty (A's RepeaterValues.CellValue,
+        /// C's NJk.BJN).
         /// </summary>
         public bool IsEmpty()
         {
-            return Type == DataType.Unknown && Value == null;
+            return Type == DataType.Text && string.IsNullOrEmpty(Value as string);
         }
 
         // The names below are the ones the B-build callers use; each forwards to the readable member.

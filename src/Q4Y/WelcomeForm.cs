@@ -145,6 +145,7 @@ namespace Q4Y
             this.LinksToDisplay = new List<string>(ets.AppSettings.KvF2(10));
             InitializeLayout();
             qhp5().VhA8(new EventHandler<h2J.VariableEventArgs>(MainWindow_Closed));
+            qhp5().DialogActivated += new EventHandler(MainWindow_Activated);
             UpdateTitle();
             UpdateLicenseMessage();
             this.m_timer = AppRuntime.AppHost.TimeoutInvoke(60000.0, true, new EventHandler(RefreshLicenses), string.Empty, true);

@@ -26,7 +26,7 @@ namespace gjp
             this.OptimizedImages = new Dictionary<YJv.oJ2, BmV.ImageAsset>();
             this.busyIndicator = new ktf.wtO();
             this.Content = this.busyIndicator;
-            this.qhp5().DialogActivated += new EventHandler(this.OnOptimizeClicked);
+            this.qhp5().Shown += new EventHandler(this.OnOptimizeClicked);
             this.qhp5().VhA8(new EventHandler<h2J.VariableEventArgs>(this.OnClosing));
         }
 

@@ -309,17 +309,10 @@ namespace orK9
         }
 
         /// <summary>
-        /// Copies the encoded data from its start, as IFQN's recorded-format stream is left at
-        /// its end.
+        /// A recorded drawing is not written to a stream this way (build A's SAQD.sAQ7.IFNL and
+        /// build C's PxAo.FxAY.Save throw the same); IFQN gives its data.
         /// </summary>
-        public void XFQI(Stream stream, Quaratia.Platform.AxImageFormat format, bool leaveOpen = false)
-        {
-            using (Stream data = IFQN(format, false))
-            {
-                data.Seek(0L, SeekOrigin.Begin);
-                data.CopyTo(stream);
-            }
-        }
+        public void XFQI(Stream stream, Quaratia.Platform.AxImageFormat format, bool leaveOpen = false) => throw new NotSupportedException();
         #endregion
         #region IAxImageSource Members
 

@@ -89,10 +89,10 @@ namespace sWC
 		{
 			Lraj.eraw.uYtZJ6();
 			Text = text;
+			vYdR(context);
 			fYdw(size);
 			uYkm(flatStyle);
 			bYLx(baseOption);
-			vYdR(context);
 		}
 
 		[global::System.Runtime.CompilerServices.SpecialName]
