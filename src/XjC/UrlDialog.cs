@@ -21,11 +21,11 @@ namespace xjc
         }
 
         /// <summary>
-        /// The link opens the dialog's url with the shell.
+        /// The link opens the dialog's url through the host's services (B's twin UvL.Dvt.U792).
         /// </summary>
         private void QhZK(object sender, C20.a2t e)
         {
-            System.Diagnostics.Process.Start(Url);
+            AppRuntime.AppHost.Services.dClV(Url);
         }
 
         private void BuildContent()

@@ -18,17 +18,28 @@ namespace gUig
 	public abstract partial class yUir 
 	{
 		/// <summary>
-		/// Draws the icon into bounds, at 0.2 opacity when disabled and 0.8 when the mouse is over
-		/// it; any other state draws it fully opaque.
+		/// Draws a vector icon into bounds, at 0.2 opacity when disabled and 0.8 when the mouse is
+		/// over it, recoloured for the state as gUif does (B's hOX.TOf.XqMF, C's norratra.HtN.Cveo);
+		/// any other icon is not drawn. The icon's own transforms are put back after the draw.
 		/// </summary>
 		public static void MUiv(object graphicsContext, xAkT icon, global::Geometry.Rect bounds, ButtonRenderState state)
 		{
+			SAQD.sAQ7 vector = icon as SAQD.sAQ7;
+			if (vector == null)
+				return;
+			double opacity = double.NaN;
 			if (PlatformEnumExtensions.Disabled(state))
-				((PAk1)graphicsContext).bFg8(icon, bounds, 0.2);
+				opacity = 0.2;
 			else if (PlatformEnumExtensions.MouseOver(state))
-				((PAk1)graphicsContext).bFg8(icon, bounds, 0.8);
-			else
-				((PAk1)graphicsContext).bFg8(icon, bounds);
+				opacity = 0.8;
+			System.Func<uABq.BrushBase, uABq.BrushBase> previousBrush = vector.aAfb();
+			System.Func<AxLinePen, AxLinePen> previousPen = vector.zAfY();
+			vector.oAfi(brush => HUie(brush, state, null));
+			vector.iAf3(pen => xUi0(pen, state, null));
+			using (PAZt.iAZm((PAk1)graphicsContext, bounds.Location, opacity))
+				vector.TAfs((PAk1)graphicsContext, bounds.Size);
+			vector.oAfi(previousBrush);
+			vector.iAf3(previousPen);
 		}
 
 		/// <summary>
