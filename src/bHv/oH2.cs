@@ -39,6 +39,7 @@ namespace bHv
 			moveHorizontalRadioButton = CreateCornerButton(Quaratia.Platform.WindowlessControls.CustomDrawType.Corner_TopRight, offset, 0d);
 			moveVerticalRadioButton = CreateCornerButton(Quaratia.Platform.WindowlessControls.CustomDrawType.Corner_BottomRight, offset, offset);
 			AddControls(new GnV.JnP[] { distributeVerticalRadioButton, distributeHorizontalRadioButton, moveHorizontalRadioButton, moveVerticalRadioButton });
+			pCME(new EventHandler(AbV));
 		}
 
 		/// <summary>

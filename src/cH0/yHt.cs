@@ -50,6 +50,7 @@ namespace cH0
                 {
                     VD8().Content = BuildCompactLayout();
                 }
+                VD8().PopupTypeSet = false;
             }
             else
             {

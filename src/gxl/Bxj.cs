@@ -517,25 +517,25 @@ namespace gxl
 		{
 			Quaratia.Core.Document settings = Client.MF3x().DocumentSettings;
 			CRD.DesignDocument document = Client.bF35();
-			Kdn.rdV<Guid, Guid> current = settings.AgQB();
+			Kdn.rdV<Guid, Guid> current = settings.GetCurrentPair();
 			// If the saved current package no longer exists, the first saved pair whose package
 			// still exists becomes current. When none is found, the client gets empty ids and
 			// every tab is closed.
 			if (document.UnOh(current.First) == null)
 			{
-				settings.FgQb(new Kdn.rdV<Guid, Guid>(Guid.Empty, Guid.Empty));
-				foreach (Kdn.rdV<Guid, Guid> pair in settings.xgQp())
+				settings.SetCurrentPair(new Kdn.rdV<Guid, Guid>(Guid.Empty, Guid.Empty));
+				foreach (Kdn.rdV<Guid, Guid> pair in settings.GetItemPairs())
 				{
 					if (Client.bF35().UnOh(pair.First) != null)
 					{
-						settings.FgQb(pair);
+						settings.SetCurrentPair(pair);
 						break;
 					}
 				}
-				current = settings.AgQB();
+				current = settings.GetCurrentPair();
 				if (current.First == Guid.Empty)
 				{
-					current = settings.AgQB();
+					current = settings.GetCurrentPair();
 					if (current.D2ld() == Guid.Empty)
 					{
 						Client.uFYD(Guid.Empty, Guid.Empty, false);
@@ -544,7 +544,7 @@ namespace gxl
 					}
 				}
 			}
-			foreach (Kdn.rdV<Guid, Guid> pair in Client.MF3x().DocumentSettings.xgQp())
+			foreach (Kdn.rdV<Guid, Guid> pair in Client.MF3x().DocumentSettings.GetItemPairs())
 			{
 				MzC.xzO package = Client.bF35().UnOh(pair.First);
 				if (package == null)
@@ -582,7 +582,7 @@ namespace gxl
 			IEnumerable<Kdn.rdV<Guid, Guid>> pairs = FHt.jHD.Select<TabItem, Kdn.rdV<Guid, Guid>>(_tabs, new kHp.VHP<TabItem, Kdn.rdV<Guid, Guid>>(t => new Kdn.rdV<Guid, Guid>(t.PackageId, t.ObjectId)));
 			Client.MF3x().DocumentSettings.ygQv(pairs);
 			Quaratia.Core.Document settings = Client.MF3x().DocumentSettings;
-			settings.FgQb(_selectedTab == null ? default(Kdn.rdV<Guid, Guid>) : new Kdn.rdV<Guid, Guid>(_selectedTab.PackageId, _selectedTab.ObjectId));
+			settings.SetCurrentPair(_selectedTab == null ? default(Kdn.rdV<Guid, Guid>) : new Kdn.rdV<Guid, Guid>(_selectedTab.PackageId, _selectedTab.ObjectId));
 		}
 
 		private void AttachDiagrams()

@@ -342,7 +342,7 @@ namespace iPG
             xrnm.wrnp size = new xrnm.wrnp(this.widthBox.Value, this.heightBox.Value);
 
             // The resolution is computed from the current boxes at the moment of applying.
-            this.printSettings.lgQE(this.unitsCombo.sYSN() == 1, size, margins, this.Resolution, this.portraitRadio.Selected);
+            this.printSettings.SetPrintSettings(this.unitsCombo.sYSN() == 1, size, margins, this.Resolution, this.portraitRadio.Selected);
 
             ((sQP.HQ4)this.editorContext.DiagramEditor).KGDX();
         }

@@ -24,7 +24,7 @@ namespace jB2 {
         protected void gOkU() {
             // A layout saved under this panel's id wins; AF87 gives the default when none is
             // stored.
-            Layout = DocumentSettings.LgUC(xF8R()) ?? AF87();
+            Layout = DocumentSettings.GetItemInfo(xF8R()) ?? AF87();
         }
 
         private Qw3.kwG editor;
@@ -193,7 +193,7 @@ namespace jB2 {
 
         public void zOkf() {
             // Writes the current layout back under the same id that gOkU reads.
-            DocumentSettings.ngU8(xF8R(), Layout);
+            DocumentSettings.SetItemInfo(xF8R(), Layout);
         }
 
         private readonly bool canCut, canCopy, canPaste, canDelete;

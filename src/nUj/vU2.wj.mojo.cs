@@ -21,6 +21,7 @@ namespace nUj
             this.stepFactors = new double[] { 0.95, 1.02, 1.04, 0.97, 0.98, 0.99, 1.01, 1.0, 1.05, 1.03, 1.02 };
             this.function = polynomial.Evaluate;
             this.derivative = polynomial.Derivative().Evaluate;
+            this.identicallyZero = polynomial.IsZero();
             this.tolerance = tolerance;
         }
 

@@ -224,12 +224,14 @@ namespace tHQ
             commands.CheckOutTeamProject.hWds(new EventHandler(this.OnCheckOutTeamProject));
             commands.CheckInTeamProject.hWds(new EventHandler(this.OnCheckInTeamProject));
             commands.UndoCheckOutTeamProject.hWds(new EventHandler(this.OnUndoCheckOutTeamProject));
-            commands.UpdateOuterObject.hWds(new EventHandler(this.OnUpdateSelection));
-            commands.CommitOuterObject.hWds(new EventHandler(this.OnCommitSelection));
+            // The per-page handlers pair with these commands by the team call each makes (get
+            // changes WyIA, send changes vyIe false, check in vyIe true, undo gyIp), as the
+            // item actions of CeA.eeH use them, not by the handlers' names.
+            commands.UpdateOuterObject.hWds(new EventHandler(this.OnCommitSelection));
+            commands.CommitOuterObject.hWds(new EventHandler(this.OnUpdateSelection));
             commands.CheckOutOuterObject.hWds(new EventHandler(this.OnCheckOutSelection));
-            commands.CheckInOuterObject.hWds(new EventHandler(this.OnCheckInSelection));
-            // Undoing a page's check-out takes the server's copy back over the local one.
-            commands.UndoCheckOutOuterObject.hWds(new EventHandler(this.OnUpdateSelectionForced));
+            commands.CheckInOuterObject.hWds(new EventHandler(this.OnUpdateSelectionForced));
+            commands.UndoCheckOutOuterObject.hWds(new EventHandler(this.OnCheckInSelection));
             // The three team pages follow build A's handlers in the same order (history, project
             // page, invite users): the history browser opens the first page and invite users the
             // third.

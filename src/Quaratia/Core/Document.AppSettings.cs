@@ -711,44 +711,5 @@ namespace Quaratia.Core
         {
             DocumentTypeId = new Guid(fraD.xraI.qESJ(312846));
         }
-
-        // Build B's callers know the members below by these names; each one is the readable
-        // member it stands for.
-
-        /// <summary>The DocumentTypeId.</summary>
-        public static Guid hgLe
-        {
-            get { return DocumentTypeId; }
-        }
-
-        public void lgQE(bool isMetric, xrnm.wrnp printSize, NrVy.prKz printMargins, double printResolution, bool isPrintPortrait)
-        {
-            SetPrintSettings(isMetric, printSize, printMargins, printResolution, isPrintPortrait);
-        }
-
-        public MDh LgUC(Guid a)
-        {
-            return GetItemInfo(a);
-        }
-
-        public void ngU8(Guid a, MDh b)
-        {
-            SetItemInfo(a, b);
-        }
-
-        public IEnumerable<rdV<Guid, Guid>> xgQp()
-        {
-            return GetItemPairs();
-        }
-
-        public rdV<Guid, Guid> AgQB()
-        {
-            return GetCurrentPair();
-        }
-
-        public void FgQb(rdV<Guid, Guid> a)
-        {
-            SetCurrentPair(a);
-        }
     }
 }

@@ -68,7 +68,9 @@ namespace Quaratia.Platform
             sWC.MWO button = new sWC.MWO();
             button.LYL7(new xrnm.wrnp(20d, 20d));
             button.Image = t7O.c77.@add;
+            button.UYdA(new Func<PrKP.xrK4, PrKP.xrK4>(color => XrKJ.WrKo.InTI().mnQn()));
             _extraItem = button;
+            _extraItem.eYmH(new EventHandler<P57.H55>(OnCurrentFillSelected));
             _currentFill_changedBacking = new EventHelpers.WeakEvent();
             _currentFill_selectedBacking = new EventHelpers.WeakEvent();
             AYoT(new EventHandler<G7N.I7e>(ColorPalette_DragEnter));

@@ -421,8 +421,8 @@ namespace gD8
 
         public bool IsOtherPackage(Guid packageId)
         {
-            // True only for ids that are neither Quaratia.Core.Document.hgLe nor the current package id.
-            return packageId != Quaratia.Core.Document.hgLe && packageId != agK7().PackageId;
+            // True only for ids that are neither Quaratia.Core.Document.DocumentTypeId nor the current package id.
+            return packageId != Quaratia.Core.Document.DocumentTypeId && packageId != agK7().PackageId;
         }
     }
 }
