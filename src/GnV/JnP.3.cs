@@ -619,10 +619,10 @@ namespace GnV
 					}
 					if (this.TsHn != null) {
 						// Only cleared when this element is the one the old host reports through
-						// Qsos, so detaching an element leaves another element's state on that
+						// Js2G, so detaching an element leaves another element's state on that
 						// host untouched.
-						if (ReferenceEquals(this, GetCurrent())) {
-							SetCurrent(null);
+						if (ReferenceEquals(this, this.Host.Js2G())) {
+							this.Host.CsVE();
 						}
 						// Reset only on full removal from a host, and only when the old host
 						// reports this element through fs2T.

@@ -196,22 +196,6 @@ namespace Ruv
 		}
 
 		/// <summary>
-		/// A name counts when it holds more than blanks; a null name throws.
-		/// </summary>
-		public static bool itDf(string name)
-		{
-			return name.Trim().Length != 0;
-		}
-
-		/// <summary>
-		/// Whether a node may take the name; by default any name that is not blank.
-		/// </summary>
-		public virtual bool tC6Z(string name)
-		{
-			return itDf(name);
-		}
-
-		/// <summary>
 		/// Model nodes of the rows, in row order.
 		/// </summary>
 		public static List<iFk.TreeMapNode> qtD9(IEnumerable<tQX.ElementBase> rows)

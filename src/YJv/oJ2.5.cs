@@ -173,7 +173,7 @@ namespace YJv
 
 		/// <summary>
 		/// Null unless the current view leaves placement at ignore; then the resolved style of the
-		/// first view based on it (breadth first, as GetDescendants yields them) whose placement is
+		/// first view it is based on (nearest first, up the base views) whose placement is
 		/// overridden and placed.
 		/// </summary>
 		public HxxX.lxxp PlacedStyleToInherit
@@ -185,8 +185,8 @@ namespace YJv
 					return null;
 				}
 				Jm8.Pma view = CurrentAdaptiveView;
-				// A null current view falls back to the document's default view, so the views based
-				// on it can be walked.
+				// A null current view falls back to the document's default view, so the views it is
+				// based on can be walked.
 				if (view == null)
 				{
 					view = uCEn().DefaultAdaptiveView;
@@ -195,9 +195,9 @@ namespace YJv
 				{
 					return null;
 				}
-				foreach (Jm8.Pma descendant in view.GetDescendants())
+				for (Jm8.Pma parent = view.GetParentView(); parent != null; parent = parent.GetParentView())
 				{
-					Sxxh.ixxc chain = q0Ma(descendant);
+					Sxxh.ixxc chain = q0Ma(parent);
 					Bxdi.pxdy placed = (Bxdi.pxdy)chain[Quaratia.Constants.PName.PLACED];
 					if (Jxxn.nxxf.Overridden(placed) && placed.Placed)
 					{

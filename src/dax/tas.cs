@@ -471,14 +471,14 @@ namespace dax
 
 		/// <summary>
 		/// A row's committed name renames its model node by a rename tree edit handed to the owner;
-		/// a name that is blank or unchanged once trimmed makes no edit. The row is looked up again
+		/// a name that is unchanged once trimmed or that tC6Z refuses makes no edit. The row is looked up again
 		/// afterwards, as the edit rebuilds the rows (build A: OutlineTreeControl.tLXh, B: dn7.Un5.RFdr).
 		/// </summary>
 		public override void uCRT(tQX.ElementBase node, string name)
 		{
 			iFk.TreeMapNode treeNode = ((Ou9.euE) node).ltDO();
 			name = name.Trim();
-			if (node.Text != name && Ruv.du2.itDf(name))
+			if (node.Text != name && tC6Z(name))
 			{
 				xEr.TreeEdit edit = new xEr.TreeEdit(TreeEditType.RenameNode, model, new[] { treeNode });
 				edit.NewName = name;
@@ -491,6 +491,22 @@ namespace dax
 			}
 			TH0(renamed);
 			qHh(renamed, new QvZ.Sv4(AxMouseButtons.Left, 0L, new global::Geometry.Vector2D(0d, 0d), 0d, 0d, 0d, 0d, false), true);
+		}
+
+		/// <summary>
+		/// A name counts when it holds more than blanks; a null name throws.
+		/// </summary>
+		public static bool itDf(string name)
+		{
+			return name.Trim().Length != 0;
+		}
+
+		/// <summary>
+		/// Whether a node may take the name; by default any name that is not blank.
+		/// </summary>
+		public virtual bool tC6Z(string name)
+		{
+			return itDf(name);
 		}
 
 		/// <summary>
