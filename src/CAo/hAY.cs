@@ -95,7 +95,7 @@ namespace CAo
             /// Lays the buttons out side by side with no gap, and repaints when the mouse moves
             /// over any of them.
             /// </summary>
-            public jey(List<HAk.ToolbarItem> buttons) : base(false, 0d, false, buttons)
+            public jey(List<HAk.ToolbarItem> buttons) : base(false, 0d, true, buttons)
             {
                 buttons.ForEach(Eybj);
             }

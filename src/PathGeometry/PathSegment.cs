@@ -229,10 +229,5 @@ namespace PathGeometry
 		{
 			return double.NaN;
 		}
-
-		/// <summary>
-		/// The segment's bounds, as IFNm computes and caches them.
-		/// </summary>
-		public pA5n Bounds => IFNm();
 	}
 }

@@ -381,7 +381,7 @@ namespace QMVN
             // Bounds start from 10000000 and -1, so coordinates are assumed to be non-negative and
             // below 10000000.
             System.Double minX = 10000000d, maxX = -1d, minY = 10000000d, maxY = -1d;
-            foreach (global::Geometry.Rect bounds in eVaz.mVap.Select(outline, segment => segment.Bounds))
+            foreach (global::Geometry.Rect bounds in eVaz.mVap.Select(outline, segment => segment.IFNm()))
             {
                 minX = System.Math.Min(minX, bounds.Left);
                 maxX = System.Math.Max(maxX, bounds.Right);

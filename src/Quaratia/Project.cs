@@ -75,7 +75,7 @@ namespace gD8
 				e.PackageId = a;
 				// A package is marked Unsafe when the first check on the id holds, or when the
 				// item state satisfies the first condition together with either of the other two.
-				if (c || (f.qYDz().XYph() && (f.qYDz().NYpW() || f.qYDz().fYpT())))
+				if (c || (f.qYDz().IsLocal && (f.qYDz().NYpW() || f.qYDz().fYpT())))
 				{
 					e.CgPn(Quaratia.DocumentModel.Saving.Team.TeamLockType.Unsafe);
 				}

@@ -480,11 +480,11 @@ namespace gD8
                         }
 
                         // Without refresh, the previous bYDM value is carried over, and the lock
-                        // data too when qYDz has bYpK.
+                        // data too when qYDz IsExternal.
                         if (!refresh)
                         {
                             info.zgPI().JYDa(oldInfo.zgPI().bYDM());
-                            if (oldInfo.zgPI().qYDz().bYpK())
+                            if (oldInfo.zgPI().qYDz().IsExternal)
                             {
                                 info.zgPI().Locked = oldInfo.zgPI().Locked;
                                 info.zgPI().IYpr(oldInfo.zgPI().qYDz());

@@ -20,9 +20,10 @@ namespace hAJm
 
         public XAJd(dAPE start, dAPE end)
         {
-            vAJI = false;
+            cachedDirection = dAPE.NaN;
             mAJg = start;
             SAJr = end;
+            vAJI = true;
         }
 
         public dAPE QAJe()

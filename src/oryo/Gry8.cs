@@ -14,9 +14,13 @@ namespace oryo
         private readonly float number;
         private static readonly Gry8 zero;
         /// <summary>
-        /// Returns the static field, which no code here assigns, so it stays null.
+        /// Shared zero instance created once by the static constructor.
         /// </summary>
         public static Gry8 jnq4() { return zero; }
+        static Gry8()
+        {
+            zero = new Gry8(0f);
+        }
 
         public Gry8(float value)
         {

@@ -76,7 +76,7 @@ namespace otd
 
         public bool OgZN()
         {
-            return zgPI().qYDz().bYpK();
+            return zgPI().qYDz().IsExternal;
         }
 
         /// <summary>
@@ -162,11 +162,11 @@ namespace otd
             {
                 return TeamLockType.Unsafe;
             }
-            if (zgPI().qYDz().XYph())
+            if (zgPI().qYDz().IsLocal)
             {
                 return TeamLockType.Local;
             }
-            if (zgPI().qYDz().bYpK())
+            if (zgPI().qYDz().IsExternal)
             {
                 return TeamLockType.External;
             }

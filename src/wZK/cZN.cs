@@ -345,7 +345,7 @@ namespace wZK
                 {
                     addedIds.Add(packageId);
                 }
-                else if (info.zgPI().qYDz().bYpK())
+                else if (info.zgPI().qYDz().IsExternal)
                 {
                     if (info.IsModified) lockedModifiedIds.Add(packageId);
                 }

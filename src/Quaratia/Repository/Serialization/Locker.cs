@@ -29,11 +29,5 @@ namespace Quaratia.Repository.Serialization
         /// </summary>
         public bool IsLocal => Type == RepositoryLockType.Local;
         public bool IsExternal => Type == RepositoryLockType.External;
-
-        // Build B's names for IsLocal and IsExternal (otd.Pt3 reads a local lock through XYph and
-        // an external one through bYpK).
-        public bool XYph() { return IsLocal; }
-
-        public bool bYpK() { return IsExternal; }
     }
 }
