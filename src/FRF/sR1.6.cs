@@ -534,7 +534,7 @@ namespace FRF
 
 			internal bool ifl(IxEvent e)
 			{
-				return PiS.EventTypeExtensions.x2UF(e.EventType);
+				return PiS.EventTypeExtensions.IsBeforeItemLoad(e.EventType);
 			}
 		}
 

@@ -105,12 +105,6 @@ namespace PiS
             return a == IxEventType.OnBeforeItemLoad;
         }
 
-        /// <summary>
-        /// Build B's name for IsBeforeItemLoad (build C's twin is kNG.oN8.nTDC); its callers leave
-        /// these events out of the interactions they list.
-        /// </summary>
-        public static bool x2UF(this IxEventType a) => IsBeforeItemLoad(a);
-
         #endregion
     }
 }

@@ -22,7 +22,7 @@ namespace UrL5
     {
       ToolPosition = position;
       // A position with no case in GetHotspotToolTip gets an empty tooltip.
-      ToolTip = GetHotspotToolTip(position);
+      ToolTip = AIVB.sIVi.UIVh(GetHotspotToolTip(position));
     }
 
     protected static string GetHotspotToolTip(Quaratia.Platform.Position a)

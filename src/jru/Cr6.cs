@@ -30,8 +30,8 @@ namespace jru
                 {
                     var model = sgZ<h9Q>();
                     events = new List<yro>();
-                    // Events whose type x2UF accepts are left out of the list.
-                    foreach (var ixEvent in FHt.jHD.n2EQ<IxEvent>(model.sges(), e => PiS.EventTypeExtensions.x2UF(e.EventType)))
+                    // Events whose type IsBeforeItemLoad accepts are left out of the list.
+                    foreach (var ixEvent in FHt.jHD.n2EQ<IxEvent>(model.sges(), e => PiS.EventTypeExtensions.IsBeforeItemLoad(e.EventType)))
                     {
                         events.Add(new yro(ixEvent, this));
                     }
@@ -46,13 +46,13 @@ namespace jru
         }
 
         /// <summary>
-        /// Returns null when no event of this type exists or when x2UF accepts its type, matching
+        /// Returns null when no event of this type exists or when IsBeforeItemLoad accepts its type, matching
         /// the filter used by Events.
         /// </summary>
         private yro FindEvent(IxEventType eventType)
         {
             IxEvent ixEvent = sgZ<h9Q>().rgex(eventType, default(Guid), default(Guid));
-            if (ixEvent == null || PiS.EventTypeExtensions.x2UF(ixEvent.EventType))
+            if (ixEvent == null || PiS.EventTypeExtensions.IsBeforeItemLoad(ixEvent.EventType))
             {
                 return null;
             }

@@ -519,7 +519,7 @@ namespace y90
         public string EventCaseMapToString()
         {
             StringBuilder builder = new StringBuilder();
-            foreach (IxEvent ixEvent in this.GetAllEvents().Where(ev => PiS.EventTypeExtensions.x2UF(ev.EventType)))
+            foreach (IxEvent ixEvent in this.GetAllEvents().Where(ev => PiS.EventTypeExtensions.IsBeforeItemLoad(ev.EventType)))
             {
                 string text = this.GenerateActionString(ixEvent);
                 if (!string.IsNullOrEmpty(text))
