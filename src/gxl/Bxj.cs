@@ -580,7 +580,7 @@ namespace gxl
 			// Every tab is saved as a package and object pair, and the selected pair is saved as
 			// current. With no selection, the current pair is the default value.
 			IEnumerable<Kdn.rdV<Guid, Guid>> pairs = FHt.jHD.Select<TabItem, Kdn.rdV<Guid, Guid>>(_tabs, new kHp.VHP<TabItem, Kdn.rdV<Guid, Guid>>(t => new Kdn.rdV<Guid, Guid>(t.PackageId, t.ObjectId)));
-			Client.MF3x().DocumentSettings.ygQv(pairs);
+			Client.MF3x().DocumentSettings.SetItemPairs(pairs);
 			Quaratia.Core.Document settings = Client.MF3x().DocumentSettings;
 			settings.SetCurrentPair(_selectedTab == null ? default(Kdn.rdV<Guid, Guid>) : new Kdn.rdV<Guid, Guid>(_selectedTab.PackageId, _selectedTab.ObjectId));
 		}

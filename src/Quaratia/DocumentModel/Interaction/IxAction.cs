@@ -52,10 +52,8 @@ namespace Quaratia.DocumentModel.Interaction
 
         public string Description
         {
-            // This once also took the editor's style and expression markers out and turned HTML
-            // into text; neither the markers nor that converter are in this tree, whose editor
-            // texts are plain.
-            get { return EditorText; }
+            // The first commit also turned HTML into text here; no such converter is in this tree.
+            get { return RemoveDisplayInfoMarkup(EditorText); }
         }
 
         public virtual string EditorText { get { return ""; } }
