@@ -24,12 +24,7 @@ namespace GnV
         /// </summary>
         public virtual void tCsB(string colorName)
         {
-            if (YsFW == colorName)
-            {
-                return;
-            }
             YsFW = colorName;
-            Invalidate(false, false);
         }
 
         /// <summary>
@@ -53,14 +48,10 @@ namespace GnV
         }
 
         /// <summary>
-        /// Switches sizing to content on or off; LCle runs only on a real change.
+        /// Switches sizing to content on or off; LCle runs on every call.
         /// </summary>
         public void Qs8T(bool value)
         {
-            if (autoSize == value)
-            {
-                return;
-            }
             autoSize = value;
             LCle(EventArgs.Empty);
         }

@@ -50,6 +50,7 @@ namespace du7
 				HtQP(btK1(), obj => NumberExtensions.Floor(obj.X));
 				HtQP(FtKl(), obj => NumberExtensions.Ceiling(obj.Width));
 				HtQP(mtKb(), obj => NumberExtensions.Ceiling(obj.Height));
+				ft15();
 			}
 			base.pCDa();
 		}

@@ -45,11 +45,11 @@ namespace x0G
         /// </summary>
         private void AddButton(ctw.ltn button)
         {
-            if (buttons.Contains(button))
-                return;
             button.Av6m(new EventHandler(OnButtonSelectedChanged));
             if (button.Selected)
                 rvXX(button);
+            if (buttons.Contains(button))
+                return;
             buttons.Add(button);
         }
 
