@@ -151,11 +151,11 @@ namespace Qw3
                     }
                     if (uYfu != null)
                     {
-                        // If the old host's PYQU() is this element, it is cleared before the
+                        // If the old host's EYZp() is this element, it is cleared before the
                         // element detaches so the old host keeps no reference to it.
-                        if (this == PYQU())
+                        if (this == uYfu.EYZp())
                         {
-                            BYQQ(null);
+                            uYfu.DYTb();
                         }
                         // When detaching to no host, jYQP(false) is called while uYfu still holds
                         // the old host, because jYQP returns early once Host is null.

@@ -162,10 +162,6 @@ namespace Qw3 {
 			SetFlag(value);
 		}
 
-		private static kwG PYQU() {
-			return GetToolTipOwner();
-		}
-
 		private bool aYLv() {
 			return IsUpdating();
 		}

@@ -39,6 +39,11 @@ public class IxLinkWindowAction : IxLinkAction
     {
     }
 
+    public IxLinkWindowAction(gzw.qzn page, Guid id)
+        : base(page, id)
+    {
+    }
+
     public IxLinkWindowAction(gzw.qzn page, Guid id, LinkType linkType)
         : base(page, id)
     {
