@@ -8,7 +8,7 @@ namespace NJe
 
     /// <summary>
     /// Copying a fragment onto cloned objects, and the maps from original to cloned objects
-    /// (nested panel and repeater objects included). Needs DynamicPanel and Repeater.
+    /// (nested panel, repeater and container objects included). Needs DynamicPanel and Repeater.
     /// </summary>
     public partial class DJK
     {
@@ -61,6 +61,11 @@ namespace NJe
             if (original is Repeater rp)
             {
                 MapGuidLists(map, rp.DiagramObjects.Cast<object>().ToList(), ((Repeater)clone).DiagramObjects.Cast<object>().ToList());
+            }
+
+            if (original is IDiagramObjectContainer odc)
+            {
+                MapGuidLists(map, odc.DiagramObjects.Cast<object>().ToList(), ((IDiagramObjectContainer)clone).DiagramObjects.Cast<object>().ToList());
             }
         }
 

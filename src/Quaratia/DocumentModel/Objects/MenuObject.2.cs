@@ -53,7 +53,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public override string ToString()
         {
-            return base.ToString() + " - " + this.ContainedTable.DebugString;
+            return this.GetDescription() + " - " + this.ContainedTable.DebugString;
         }
 
         /// <summary>
