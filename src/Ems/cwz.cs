@@ -27,7 +27,7 @@ namespace Ems
             this.rule = rule;
             using (var graphics = nsD2())
             {
-                Height = graphics.XCxp("Setup Properties", AppRuntime.AppHost.Assets.BvNx(), 65000d, true).Height;
+                Height = graphics.XCxp("测试X", AppRuntime.AppHost.Assets.BvNx(), 65000d, true).Height;
             }
         }
     }

@@ -2,7 +2,8 @@ namespace PrKP
 {
     /// <summary>
     /// Build B's brush: a solid colour (FrKM.ErKs) or a gradient. jnUh gives the brush with its
-    /// colours' saturation changed by an amount; a near-zero amount gives the brush itself.
+    /// colours' saturation changed by an amount; an amount of one (as the colour's own XrKJ.WrKo.hnQI
+    /// checks it) gives the brush itself.
     /// </summary>
     public abstract class xrK4
     {

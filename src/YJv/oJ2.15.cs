@@ -16,11 +16,12 @@ namespace YJv
             {
                 Capabilities = Capabilities
             };
-            // The "Diagram" base style also registers the new style with the style sheet.
+            // One shared base style (B's bg7G, id 17900 as at hx4L.Dx4j's and VrEh.HrEk's twin sites)
+            // also registers the new style with the style sheet.
             if (global::MelsaVan.StringExtensions.IsNotEmpty(baseStyleName))
             {
                 myStyle.BaseStyle = StyleSheet.mm1i(baseStyleName, true);
-                if (baseStyleName == "Diagram")
+                if (baseStyleName == wxDc.FxDB.bJku(17900))
                 {
                     StyleSheet.AddStyle(myStyle);
                 }

@@ -5,30 +5,21 @@ namespace chl
     /// <summary>
     /// Moves one row of a repeater data table to another index; rollback moves it back. The
     /// column is the grid's current column, kept so the grid can select the moved cell again.
+    /// A row edit like build A's twin R1me.U1mn: the source row is its Row.
     /// </summary>
-    public class ghr : CommandEditBase, VhG.ph8
+    public class ghr : RepeaterEdits.Rows.RowEdit
     {
-        private readonly UJo.BJY data;
-        private readonly int fromIndex;
         private readonly int toIndex;
-        private readonly int column;
 
-        public ghr(UJo.BJY data, int fromIndex, int toIndex, int column)
+        public ghr(UJo.BJY data, int fromIndex, int toIndex, int column) : base(data, fromIndex, column, true)
         {
-            this.data = data;
-            this.fromIndex = fromIndex;
             this.toIndex = toIndex;
-            this.column = column;
         }
-
-        public UJo.BJY Data => data;
-
-        public int Column => column;
 
         /// <summary>The index the row is moved from.</summary>
         public int OvMh()
         {
-            return fromIndex;
+            return Row;
         }
 
         /// <summary>The index the row is moved to.</summary>
@@ -39,13 +30,13 @@ namespace chl
 
         public override void Commit()
         {
-            Data.MoveRow(fromIndex, toIndex);
+            Data.MoveRow(Row, toIndex, isMajor);
             base.Commit();
         }
 
         public override void RollBack()
         {
-            Data.MoveRow(toIndex, fromIndex);
+            Data.MoveRow(toIndex, Row, isMajor);
             base.RollBack();
         }
     }
