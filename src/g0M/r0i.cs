@@ -1,29 +1,26 @@
 namespace g0M
 {
 	/// <summary>
-	/// A one-pixel separator line between controls, drawn in a theme colour named by Xsw0. Built
-	/// with automatic orientation it runs along its longer side (a tall, thin separator between
-	/// links is vertical, a flat one between rows horizontal); otherwise Vertical decides.
+	/// A one-pixel separator line between controls, drawn in a theme colour named by Xsw0. The
+	/// constructor's flag sets Vertical (A's twin MUnC.gUnD(bool isVertical)).
 	/// </summary>
 	public class r0i : GnV.JnP
 	{
-		private readonly bool autoOrientation;
-
 		private bool vertical;
 
 		private string colorName;
 
 		private double padding;
 
-		public r0i(bool autoOrientation)
+		public r0i(bool isVertical)
 		{
 			VxDz.txDm.oWct5B();
-			this.autoOrientation = autoOrientation;
+			vertical = isVertical;
 		}
 
 		/// <summary>
 		/// A vertical line runs from top to bottom at the horizontal centre; a horizontal one from
-		/// left to right at the vertical centre. Ignored with automatic orientation.
+		/// left to right at the vertical centre.
 		/// </summary>
 		public bool Vertical
 		{
@@ -64,19 +61,10 @@ namespace g0M
 			Invalidate(false, false);
 		}
 
-		private bool IsVertical()
-		{
-			if (autoOrientation)
-			{
-				return Height > Width;
-			}
-			return vertical;
-		}
-
 		public override void OnPaint(rvy.pvb args)
 		{
 			nxAg.NxAU color = colorName != null ? norratra.HtN.avcn().CvQn(colorName) : norratra.HtN.avcn().SoftContrastUiColor;
-			if (IsVertical())
+			if (vertical)
 			{
 				double x = System.Math.Floor(Width / 2.0);
 				args.uvkq().oCyy(color.lm7n(1d), new global::Geometry.Vector2D(x, padding), new global::Geometry.Vector2D(x, Height - padding));

@@ -21,16 +21,15 @@ namespace nQS
             return element;
         }
 
-        /// <summary>The area of the row's text, where a click starts editing; the whole row here.</summary>
+        /// <summary>The area of the row's text, where a click starts editing; empty here (B's OwnedItem.TFmD).</summary>
         public virtual gxqi.Qxqy tCRO()
         {
-            return new gxqi.Qxqy(0d, 0d, Width, Height);
+            return gxqi.Qxqy.rWyH;
         }
 
-        /// <summary>Lays the row out again after its place or the tree's width changed.</summary>
+        /// <summary>Lays the row out again after its place or the tree's width changed; nothing here (B's OwnedItem.oFml).</summary>
         public virtual void PCRH()
         {
-            ys7h();
         }
 
         /// <summary>A left press on the row.</summary>
