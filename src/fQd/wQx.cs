@@ -972,7 +972,7 @@ public partial class wQx : Gnl.Unr
 		/// <summary>Whether the drop-parent highlight starts after the row's indent.</summary>
 		public virtual bool mC22()
 		{
-			return false;
+			return true;
 		}
 
 		/// <summary>Whether the rows may be edited; each row also checks its own lock.</summary>

@@ -21,6 +21,10 @@ namespace Quaratia.DocumentModel.Interaction
             linkType = type;
         }
 
+        public IxLinkFrameAction(gzw.qzn owner, Guid id) : base(owner, id)
+        {
+        }
+
         /// <summary>A new action: unlike the loading constructor above, the base gives it an empty target.</summary>
         public IxLinkFrameAction(gzw.qzn owner, LinkType type) : base(owner)
         {

@@ -278,7 +278,7 @@ namespace Quaratia.DocumentModel.Objects {
 		/// Recalculates the size of the node; the root takes the size of its child nodes.
 		/// </summary>
 		public void UpdateUnionRectangle() {
-			G0hG(DSize.Zero, true, true);
+			G0hG(Size, true, true);
 		}
 
 
