@@ -612,10 +612,10 @@ namespace AwX
         public static bool KsST(object login)
         {
             var account = (Hvl.kvr)login;
-            var dialog = new Cw6.NwZ();
-            dialog.iscH(true);
-            dialog.rscn(account);
-            Wwb.EwR.Jscz(dialog);
+            var dialog = new CredentialRequests.CredentialRequestEventArgs();
+            dialog.SetUseBrowserLogin(true);
+            dialog.SetContext(account);
+            CredentialPrompts.CredentialRequestBroker.RaiseCredentialRequested(dialog);
             if (dialog.Cancel)
             {
                 return false;

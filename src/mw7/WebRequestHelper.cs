@@ -141,16 +141,16 @@ namespace mw7
 						// with new or restored credentials.
 						AppRuntime.AppHost.Services.AClZ(delegate()
 						{
-							Cw6.NwZ login = new Cw6.NwZ();
-							login.pscC(realm);
-							login.Hsc7(activeUser);
+							CredentialRequests.CredentialRequestEventArgs login = new CredentialRequests.CredentialRequestEventArgs();
+							login.SetServer(realm);
+							login.SetUserName(activeUser);
 							login.Password = activePassword;
-							login.osc2(false);
-							Wwb.EwR.Jscz(login);
+							login.SetRememberPassword(false);
+							CredentialPrompts.CredentialRequestBroker.RaiseCredentialRequested(login);
 							if (!login.Cancel)
 							{
 								WebRequestHelper.credentialsPending = false;
-								activeUser = login.PscD();
+								activeUser = login.GetUserName();
 								activePassword = login.Password;
 								flag = true;
 								return;
