@@ -362,8 +362,9 @@ namespace hdw
         /// Replaces the open document with a new one of the given type (build A: yLeU). A widget
         /// library is loaded from the library file; a standard document is built in place, after
         /// the team link is turned off and the file lock released, with the untitled name and the
-        /// default file path. Either way the document is marked modified, its changed-package list
-        /// is cleared and its first sitemap page is opened; the sitemap must have a top-level node.
+        /// default file path. Either way the document is marked modified, the window title shows its
+        /// name, its changed-package list is cleared and its first sitemap page is opened; the
+        /// sitemap must have a top-level node.
         /// </summary>
         public virtual void QCA8(Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType type, bool showStartup = false)
         {
@@ -386,6 +387,7 @@ namespace hdw
                 PCAU().Q09P().Name = hVv.VV2.DT1g(wxDc.FxDB.bJku(8460));
             }
             PCAU().IsModified = true;
+            WRZ();
             PCAU().O0dJ();
             if (type == Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.Standard || type == Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.WidgetLibrary)
             {
@@ -396,11 +398,12 @@ namespace hdw
         }
 
         /// <summary>
-        /// Registers a package in the project's package cache (build A: lsz).
+        /// Registers a package in the project's package cache (build A: lsz): a sub-package under its
+        /// id, any other as the main package of its context.
         /// </summary>
         private void vRk(gzw.qzn package)
         {
-            iaD.Kmtb(package.WCEd(), package.PackageId, package);
+            iaD.Kmtb(package.WCEd(), package.IsSubPackage ? package.PackageId : Guid.Empty, package);
         }
 
         /// <summary>
