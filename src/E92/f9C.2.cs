@@ -102,11 +102,16 @@ namespace E92
         public dln.ulx CurrentAdaptiveView => egiC() ? N9O.N97.IgR5(this, currentViewId) : null;
 
         /// <summary>
-        /// Gives the page a view set of its own (masters have one). Handlers get the old and new
-        /// view counts, -1 meaning no set, before the set changes.
+        /// Gives the page a view set of its own; only masters (P9J.f9o) own one, on other pages
+        /// this does nothing. Handlers get the old and new view counts, -1 meaning no set, before
+        /// the set changes.
         /// </summary>
         public void agRt(olb.ElV viewSet)
         {
+            if (!(this is P9J.f9o))
+            {
+                return;
+            }
             viewSetChanged?.Invoke(this, new V56.i5U<int>(ownViewSet != null ? ownViewSet.Count() : -1, viewSet != null ? viewSet.Count() : -1));
             ownViewSet = viewSet;
         }

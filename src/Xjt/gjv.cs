@@ -163,6 +163,7 @@ namespace Xjt
                 id = Guid.NewGuid();
                 this.serverId = serverId;
                 this.type = type;
+                SetClickable(true);
                 Text = text;
             }
 

@@ -417,13 +417,14 @@ namespace e0V
 		/// <summary>
 		/// Inserts a row (key GridLayout.RowProperty) or a column (key GridLayout.ColumnProperty) at
 		/// the index, moves the children at or after it one band on, and adds the controls to the
-		/// new band.
+		/// new band in order, one to each band of the other axis.
 		/// </summary>
 		public void Astz(int index, GridTrackSize size, pnc.hno<int> key, GnV.JnP[] controls)
 		{
 			using (BeginUpdateScope(true))
 			{
 				bool row = ReferenceEquals(key, GridLayout.RowProperty);
+				pnc.hno<int> across = row ? GridLayout.ColumnProperty : GridLayout.RowProperty;
 				List<zxCr> bands = row ? gshb : Columns;
 
 				foreach (GnV.JnP control in rs7e())
@@ -435,10 +436,11 @@ namespace e0V
 
 				InsertBand(bands, index, size, row);
 
-				foreach (GnV.JnP control in controls)
+				for (int position = 0; position < controls.Length; position++)
 				{
-					fnN.xn3.TsF3<int>(control, key, index);
-					AddControl(control, true);
+					fnN.xn3.TsF3<int>(controls[position], key, index);
+					fnN.xn3.TsF3<int>(controls[position], across, position);
+					AddControl(controls[position], true);
 				}
 			}
 		}
@@ -469,9 +471,6 @@ namespace e0V
 						fnN.xn3.TsF3<int>(control, key, current - 1);
 				}
 
-				// The next free cell may have been in the removed band; it is kept inside the grid.
-				NextRow = Math.Max(0, Math.Min(NextRow, gshb.Count - 1));
-				NextColumn = Math.Max(0, Math.Min(NextColumn, Columns.Count - 1));
 				ys7h();
 			}
 		}

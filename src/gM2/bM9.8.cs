@@ -288,7 +288,7 @@ namespace gM2
                 EyJr.eWdI(enabled);
                 XyJ6.eWdI(enabled);
                 Client.DCA6().bWcT().eWdI(enabled);
-                Client.DCA6().YWck().eWdI(Wgh.zgc.WTqi<ImageBox>(images, i => i.IsBaseImageVector && !i.Image.IsEmpty()));
+                Client.DCA6().YWck().eWdI(Wgh.zgc.WTqi<ImageBox>(images, i => !i.IsBaseImageVector && !i.Image.IsEmpty()));
             }
             else if (first is SelectionButton)
             {

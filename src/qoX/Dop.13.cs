@@ -14,12 +14,12 @@ namespace qoX
 
 		/// <summary>
 		/// Starts collecting load errors instead of throwing them. Returns null, leaving any current
-		/// list untouched, when collection is already active; the caller's using block then disposes
-		/// nothing.
+		/// list untouched, when collection is already active or in the debug mode that lets errors
+		/// through (a3j.f3C.fTGa); the caller's using block then disposes nothing.
 		/// </summary>
 		public System.IDisposable W0db(bool throwErrors = true)
 		{
-			if (HasCollectedItems)
+			if (HasCollectedItems || a3j.f3C.fTGa())
 			{
 				return null;
 			}

@@ -73,9 +73,9 @@ namespace rx7U
         private static IEnumerable<List<Jx7X>> FmL1(List<Jx7X> nodes, List<Jx7X> splitNodes)
         {
             var groups = new List<List<Jx7X>>();
-            // With no split node, the whole input list is returned as the only group, as the same
-            // list instance rather than a copy.
-            if (!zgc.WTqi(nodes, new igb<Jx7X, bool>(splitNodes.Contains)))
+            // With no crossing node (Tmzm), the whole input list is returned as the only group, as
+            // the same list instance rather than a copy.
+            if (!zgc.WTqi(nodes, new igb<Jx7X, bool>(node => node.Tmzm)))
             {
                 groups.Add(nodes);
                 return groups;
