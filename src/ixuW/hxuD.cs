@@ -125,7 +125,7 @@ namespace ixuW
 
         public global::Quaratia.SizeD XCxp(string text, pxAF.gxAJ font, double maxWidth = 65000.0, bool wrap = true) => innerSurface.XCxp(text, font, maxWidth, wrap);
 
-        public void yCxI(ox7b.IImage image, global::Geometry.Vector2D location) => innerSurface.yCxI(image, location);
+        public void yCxI(ox7b.IImage image, global::Geometry.Vector2D location) => yCxI(image, new gxqi.Qxqy(location, image.Size));
 
         public void yCxI(ox7b.IImage image, gxqi.Qxqy bounds) => yCxI(image, bounds, (double[][])null);
 
@@ -141,8 +141,16 @@ namespace ixuW
             innerSurface.yCxI(image, bounds, saturationMatrix);
         }
 
-        /// <summary>The caller's matrix is used only at full colour; otherwise the style's saturation matrix is.</summary>
-        public void yCxI(ox7b.IImage image, gxqi.Qxqy bounds, double[][] colorMatrix) => innerSurface.yCxI(image, bounds, FullColor ? colorMatrix : saturationMatrix);
+        /// <summary>The caller's matrix is dropped: at full colour the image is drawn plainly, otherwise with the style's saturation matrix.</summary>
+        public void yCxI(ox7b.IImage image, gxqi.Qxqy bounds, double[][] colorMatrix)
+        {
+            if (FullColor)
+            {
+                innerSurface.yCxI(image, bounds);
+                return;
+            }
+            innerSurface.yCxI(image, bounds, saturationMatrix);
+        }
 
         public void yCxI(ox7b.IImage image, gxqi.Qxqy bounds, gxqi.Qxqy source, double[][] colorMatrix = null) => innerSurface.yCxI(image, bounds, source, FullColor ? colorMatrix : saturationMatrix);
 

@@ -12,7 +12,7 @@ namespace qca
 	/// </summary>
 	public partial class fcu : Icq.SpecSettings
 	{
-		private PrototypeLinkStyle linkStyle;
+		private PrototypeLinkStyle linkStyle = PrototypeLinkStyle.DisplayMultipleTargetsOnly;
 		private bool showLinksOption;
 		private bool showTargetsOption;
 		private bool publishOptionA;
@@ -25,7 +25,7 @@ namespace qca
 		private string outputFolder;
 		private bool localCopy;
 		private string localCopyFolder;
-		private bool includeAllPages;
+		private bool includeAllPages = true;
 		private IEnumerable<Guid> pageIds = new List<Guid>();
 		private List<sxsB> firstColumns = new List<sxsB>();
 		private List<sxsB> secondColumns = new List<sxsB>();
@@ -92,7 +92,7 @@ namespace qca
 		public void i0Yd(bool a) { includeAllPages = a; }
 
 		public IEnumerable<Guid> F0Yf() { return pageIds; }
-		public void t0Y5(IEnumerable<Guid> a) { pageIds = a; }
+		public void t0Y5(IEnumerable<Guid> a) { pageIds = new List<Guid>(a); }
 
 		public List<sxsB> A0Yz() { return firstColumns; }
 

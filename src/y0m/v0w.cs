@@ -228,7 +228,7 @@ namespace y0m
 			{
 				double padding = AppRuntime.AppHost.Assets.XveU(ControlSize.Regular) * 2.0;
 				global::Quaratia.SizeD size = new global::Quaratia.SizeD(Math.Min(Size.Width, contentSize.Width + padding), Math.Min(Size.Height, contentSize.Height + padding));
-				return Center(size, bounds);
+				return Center(size, bounds).MWMV(0);
 			}
 			return bounds;
 		}
@@ -273,7 +273,7 @@ namespace y0m
 				{
 					graphics.SetOpacity(IsEffectivelyActive() ? 1.0 : 0.6);
 					graphics.tCym(new bxAi.MxAy(norratra.HtN.avcn().SoftContrastUiColor), button);
-					global::Strokes.StrokePen pen = new global::Strokes.StrokePen(norratra.HtN.avcn().PrimaryBackgroundColor);
+					global::Strokes.StrokePen pen = new global::Strokes.StrokePen(nxAg.NxAU.gmHA());
 					double left = button.Location.X + clearGlyphBounds.Location.X;
 					double top = button.Location.Y + clearGlyphBounds.Location.Y;
 					double right = left + clearGlyphBounds.Size.Width;
@@ -290,8 +290,8 @@ namespace y0m
 
 		/// <summary>
 		/// Draws the image into the content area (at 0.2 opacity while disabled); with no image the
-		/// text is shown as a hint. An image fitted to the content size is drawn from the asset's
-		/// copy rendered at that size.
+		/// text is shown centred as a hint, dimmed the same way. An image fitted to the content size
+		/// is drawn from the asset's copy rendered at that size.
 		/// </summary>
 		protected virtual void PaintContent(object sender, rvy.pvb e)
 		{
@@ -313,17 +313,18 @@ namespace y0m
 			}
 			else if (!string.IsNullOrEmpty(Text))
 			{
-				graphics.fCxL(Text, Font, new bxAi.MxAy(norratra.HtN.avcn().TextBoxHintColor), ClientRectangle);
+				using (exQj.dxQC.km68(graphics, default(global::Geometry.Vector2D), opacity, double.NaN))
+					graphics.fCxL(Text, Font, new bxAi.MxAy(norratra.HtN.avcn().TextBoxHintColor), ClientRectangle, bxAt.VxAv.cmSk());
 			}
 		}
 
 		/// <summary>
-		/// A press inside the clear button raises the clear event and is marked handled before it is
-		/// passed on.
+		/// A press inside the clear button's area (shown or not) raises the clear event and is marked
+		/// handled before it is passed on.
 		/// </summary>
 		public override void lCMn(QvZ.Sv4 a)
 		{
-			if (showClearButton && IsEffectivelyActive() && GetClearButtonBounds().Contains(a.Location))
+			if (IsEffectivelyActive() && GetClearButtonBounds().Contains(a.Location))
 			{
 				clearClickedHandlers.Raise(this, EventArgs.Empty);
 				a.evkM(true);
