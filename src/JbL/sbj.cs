@@ -61,6 +61,7 @@ namespace JbL
         {
             V0H.TextLabel label = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             label.Text = upperCase ? text.ToUpper() : text;
+            label.Qs8T(true);
             label.VerticalAlignment = AxStringAlignment.Center;
             label.Font = lMG8;
             return label;
@@ -70,6 +71,7 @@ namespace JbL
         public static V0H.TextLabel vMGu(string text)
         {
             V0H.TextLabel label = new V0H.TextLabel(text, null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            label.SetStyleName(wxDc.FxDB.bJku(32816));
             label.Margin = new global::Quaratia.RectD(2.0, 0.0, 0.0, 0.0);
             return label;
         }
@@ -246,15 +248,17 @@ namespace JbL
         }
 
         /// <summary>
-        /// An expanded section whose content is a stack that callers add their controls into.
+        /// A section that starts collapsed, whose content is a stack that callers add their
+        /// controls into; its header colour is the theme's text colour when it is made.
         /// </summary>
         public static Quaratia.Platform.CollapsibleHeaderPanel mMGk()
         {
-            Quaratia.Platform.CollapsibleHeaderPanel expander = new Quaratia.Platform.CollapsibleHeaderPanel("", null, false, true, -1.0, true);
+            Quaratia.Platform.CollapsibleHeaderPanel expander = new Quaratia.Platform.CollapsibleHeaderPanel("", null, true, true, -1.0, true);
             expander.HeaderFont = lMG8;
             expander.kEc(false);
             expander.Indent = 0.0;
             expander.aEr(0.0);
+            expander.HeaderBackColor = norratra.HtN.avcn().PrimaryTextColor.Pm7S();
             VnM.jni content = new VnM.jni(true, 14.0, true, (System.Collections.Generic.IEnumerable<JnP>)null);
             content.Margin = new global::Quaratia.RectD(0.0, 14.0, 0.0, 0.0);
             expander.PEC(content);

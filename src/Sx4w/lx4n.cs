@@ -132,8 +132,8 @@ namespace Sx4w
             }
 
             // A trailing empty line yields no loop iteration, so its format is read from a
-            // zero-length selection at the end of the text. The other builds read it and then
-            // dropped the run; here it becomes the last paragraph.
+            // zero-length selection at the end of the text; as in the other builds the run goes
+            // into no paragraph, so a final line break adds no paragraph.
             if (lines[lines.Length - 1].Length == 0)
             {
                 richTextBox.Select(text.Length, 0);
@@ -142,7 +142,6 @@ namespace Sx4w
                 var last = new x2q.j27("", null);
                 ApplyFormat(last, format, scale);
                 runs.Add(last);
-                paragraphs.Add(new T2Q.M2A(runs, global::mxjo.VxjY.bBsu(richTextBox.SelectionAlignment), 0d, default(global::TextLists.TextListStyle)));
             }
 
             var result = new Y2a.I2u(paragraphs);

@@ -15,7 +15,7 @@ namespace qoX
     //   the objects it refers to (the readable twin's ProtoBreader.CollectObjects), used by d0dA
     //   (and so E0dX, f09h and W0dY);
     // - ProjectDocument.Gm0l(), the document's legacy DPI passed to ObjectPersistence.Load (build
-    //   A's gyor().sOD2()), used by I09M (and so e0dd, i0do, a0d8) and M09T;
+    //   A's gyor().sOD2()), used by I09M (and so e0dd, R09y, i0do, a0d8) and M09T;
     // - zzz.yzm.smMX/fmMr/nmML/Tmyt, the package context's owner, detach, reference resolving and
     //   root steps (build A's PackageContext GOkA, gOkU, ResolveReferences), used by I09M and z090.
     public partial class Dop : pxsa.ixsu, IDisposable
@@ -291,7 +291,34 @@ namespace qoX
             return reader.pmyo();
         }
 
+        /// <summary>
+        /// Loads a package under the lock (build A's Lyhs, the readable twin's CreateDocumentHtml):
+        /// a load error gets the package id and name and is rethrown, unless errors are being
+        /// collected, when it is recorded and null is returned.
+        /// </summary>
         public gzw.qzn i0do(Guid packageId, bool flag, lzI.xz1 settings, Guid versionId, gzw.qzn owner)
+        {
+            lock (syncRoot)
+            {
+                try
+                {
+                    return R09y(packageId, versionId, flag, settings, owner);
+                }
+                catch (MelsaVan.Packages.PackageException ex)
+                {
+                    ex.PackageId = packageId;
+                    ex.SetFriendlyMessage(Q09P()?.Wm04(packageId)?.rmhH());
+                    if (!HasCollectedItems)
+                    {
+                        throw;
+                    }
+                    entryList.Add(ex);
+                    return null;
+                }
+            }
+        }
+
+        private gzw.qzn R09y(Guid packageId, Guid versionId, bool flag, lzI.xz1 settings, gzw.qzn owner)
         {
             using Stream stream = OpenPackageStream(packageId, versionId);
             if (stream == null)

@@ -124,10 +124,30 @@ namespace rxLN
             return target;
         }
 
-        /// <summary>The image resized to the given size (Fxjf re-encodes it).</summary>
+        /// <summary>
+        /// The image drawn at the given size, rounded up, on a target that keeps the image's own
+        /// size, the drawing scaled by the image-to-size ratio (build A's YqLj; Fxjf re-encodes
+        /// it); null for an empty size.
+        /// </summary>
         public ox7b.IImage EB4K(ox7b.IImage image, global::Quaratia.SizeD size)
         {
-            return qCxm(image, size);
+            size = size.Ceiling();
+            if (size.Width <= 0.0 || size.Height <= 0.0)
+            {
+                return null;
+            }
+            Ix7j.jx7C graphics;
+            ox7b.IImage target = iCx8(image.Size, LineHeightOptions.Default, out graphics, false, true);
+            try
+            {
+                graphics.LCxJ(image.Width / size.Width, image.Height / size.Height);
+                ((mxL9.QxLE)graphics).hBO7(image, size);
+            }
+            finally
+            {
+                graphics.Dispose();
+            }
+            return target;
         }
 
         public ox7b.IImage iCx8(global::Quaratia.SizeD size, LineHeightOptions options, out Ix7j.jx7C graphics, bool flagA = false, bool flagB = true)
