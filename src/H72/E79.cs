@@ -25,12 +25,32 @@ namespace H72
 
         /// <summary>
         /// A new, empty widget library document named <paramref name="name"/> (null: the default
-        /// name), as build B's Jb5.qbF.nj2y makes it for a new team library.
+        /// name), as build B's Jb5.qbF.nj2y makes it for a new team library: of its pages only the
+        /// one under the sitemap's first node stays, renamed.
         /// </summary>
         public static qoX.Dop etTd(object name)
         {
             qoX.Dop document = new qoX.Dop();
             VJc.ProjectDocument.AddLibrary(document, Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.WidgetLibrary, (string)name);
+            VJc.ProjectDocument data = document.Q09P();
+            iFk.TreeMapNode firstNode = data.Sitemap.Tree.Children.FirstOrDefault();
+            Guid keptPackageId = (firstNode == null) ? Guid.Empty : data.Sitemap.SCay(firstNode);
+            foreach (vzf.wzO item in data.Dm0R().ToList())
+            {
+                if (item.gmh8() == wxDc.FxDB.bJku(13500))
+                {
+                    if (item.PackageId != keptPackageId)
+                    {
+                        data.im0x(item.PackageId);
+                        iFk.TreeMapNode package = data.Sitemap.C016(item.PackageId);
+                        data.Sitemap.a0Kw(package);
+                    }
+                    else
+                    {
+                        item.QmhF(hVv.VV2.DT1g(wxDc.FxDB.bJku(14008)));
+                    }
+                }
+            }
             return document;
         }
 

@@ -44,8 +44,9 @@ namespace Quaratia.DocumentModel.Objects
     //   theme HtN.avcn(), a colour's Modified() fill NxAU.Pm7S(), IxEvaluator.PushDiagram is
     //   v1g5 (as ReferenceDiagramObject enters a repeater scope);
     // - the item-reference and function names ItemExpressions and FunctionNames (hidden strings):
-    //   the item-load action members. Joined to C: IxSetImageAction.SupportedTypeNames is the
-    //   action's type filter StateName (IxAction.PassesFilter tests ActualTypeName against it).
+    //   the item-load action members. IxSetImageAction.SupportedTypeNames is declared nowhere;
+    //   the image widget is told as UJo.BJY.GetValue tells it (an ImageBox), whose column holds
+    //   the image the set-image action loads.
     public partial class Repeater
     {
         public Repeater(gzw.qzn context) : base(context, Guid.NewGuid())
@@ -550,7 +551,7 @@ namespace Quaratia.DocumentModel.Objects
 
         private void AddItemLoadAction(fJ1.EJ5 column, iFk.TreeMapNode caseNode, DiagramObject widget)
         {
-            if (IxSetImageAction.StateName.Contains(widget.ActualTypeName))
+            if (widget is ImageBox)
             {
                 AddSetImageAction(column, caseNode);
                 return;
