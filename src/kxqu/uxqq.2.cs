@@ -37,10 +37,10 @@ namespace kxqu
         private IntervalType type;
 
         /// <summary>
-        /// Cuts the curve's margin nodes into the links of the pattern's dashes (and dots), repeating
-        /// the pattern from the curve's start until its end. Spaces give no link. A pattern with no
-        /// positive length (no intervals, as an empty custom pattern gives) is drawn solid: one link
-        /// over the whole curve.
+        /// Cuts the curve's margin nodes into the links of the pattern's dashes (and dots), going on
+        /// with the pattern where the previous curve left it and repeating it until the curve's end.
+        /// Spaces give no link. A pattern with no positive length (no intervals, as an empty custom
+        /// pattern gives) is drawn solid: one link over the whole curve.
         /// </summary>
         internal static List<uxqq> TWtq(OffsetCurve curve, vxq8.LineDashPattern pattern)
         {
@@ -58,21 +58,30 @@ namespace kxqu
             }
             int index = 0;
             double ratio = 0.0;
+            bool isFirst = true;
             // Each pass of the for loop consumes the pattern once; the outer loop repeats it until
             // an interval runs past the curve's end. Every pass advances by the pattern's positive
-            // length, so the walk ends.
+            // length, so the walk ends. Only the first pass starts mid-pattern, at the interval
+            // LineWidth shortened by LineDashStepWidth, where the previous curve left off.
             while (true)
             {
-                for (int i = 0; i < intervals.Length; i++)
+                for (int i = isFirst ? pattern.LineWidth : 0; i < intervals.Length; i++)
                 {
-                    double length = Math.Max(0.0, intervals[i].First);
+                    double length = Math.Max(0.0, isFirst ? intervals[i].First - pattern.LineDashStepWidth : intervals[i].First);
                     double remaining;
-                    // The dot sits at the middle of its interval.
-                    uxqq link = UWt4(index, ratio, length, nodes, length / 2.0, out remaining);
+                    // The dot sits at the middle of its pattern interval, measured from this
+                    // link's start: interval 4 entered with 1 used gives length 3 and the dot at 1.
+                    uxqq link = UWt4(index, ratio, length, nodes, length - intervals[i].First / 2.0, out remaining);
                     link.type = intervals[i].OTRD();
                     if (link.type == IntervalType.Dash ? length > 0.0 : link.type == IntervalType.Dot && link.dotIndex >= 0)
                     {
                         links.Add(link);
+                    }
+                    // The pattern ran past the curve's end: the used length is written back into
+                    // the pattern, so the next curve continues it; this changes the caller's pattern.
+                    if (remaining > 0.0)
+                    {
+                        pattern.WithLine(i, true, intervals[i].First - remaining);
                     }
                     // Also ends on a NaN remainder, which a node without a length would give.
                     if (!(remaining <= 0.0))
@@ -81,6 +90,7 @@ namespace kxqu
                     }
                     index = link.LastIndex;
                     ratio = link.EndRatio;
+                    isFirst = false;
                 }
             }
         }

@@ -23,8 +23,6 @@ namespace uxaH
         private static readonly Regex UrlReferenceRegex = new Regex(@"url\(\s*#([^)]+)\)");
         private static readonly Regex TextContentRegex = new Regex(@"\S");
         private static readonly Regex DataUriRegex = new Regex(@"^\s*data:(?<" + FxDB.bJku(215038) + @">[^,]*),(?<" + FxDB.bJku(266028) + @">.*)$", RegexOptions.Singleline);
-        private static readonly Regex RgbPattern = new Regex(FxDB.bJku(534408));
-        private static readonly Regex RgbaPattern = new Regex(FxDB.bJku(534454));
         private static readonly char[] TokenSeparators = new char[] { ' ', ',', '\t', '\r', '\n' };
 
         /// <summary>
@@ -768,7 +766,7 @@ namespace uxaH
                 {
                     noStroke = true;
                 }
-                else if (TryParseColor(value, out color))
+                else if (AxaR.nxa6.hWac(value, out color))
                 {
                     pen = new Hxap.WxaW(color);
                     opacity = 1d;
@@ -860,7 +858,7 @@ namespace uxaH
             {
                 brush = new Hxap.WxaW(nxAg.NxAU.Black);
             }
-            else if (TryParseColor(paint, out color))
+            else if (AxaR.nxa6.hWac(paint, out color))
             {
                 brush = new Hxap.WxaW(color);
             }
@@ -1409,120 +1407,6 @@ namespace uxaH
         private static nxAg.NxAU Transparent()
         {
             return nxAg.NxAU.Um7f(16777215);
-        }
-
-        /// <summary>
-        /// Reads "#rrggbb", "#rgb" (each digit scaled by 17, so f gives 255), rgb(r g b) and
-        /// rgba(r g b a). Text starting with '#' and matched rgb()/rgba() text either parse or
-        /// throw. Build C has no named-colour table, so any other text reports failure.
-        /// </summary>
-        private static bool TryParseColor(string text, out nxAg.NxAU value)
-        {
-            if (string.IsNullOrWhiteSpace(text))
-            {
-                value = Transparent();
-                return false;
-            }
-            text = text.Trim();
-            if (text.ToLower().Equals(FxDB.bJku(532626)))
-            {
-                value = nxAg.NxAU.Black;
-                return true;
-            }
-            if (text[0] == '#')
-            {
-                int red, green, blue;
-                if (text.Length == 7)
-                {
-                    bool result = TryParseHex(text.Substring(1, 2), out red) & TryParseHex(text.Substring(3, 2), out green) & TryParseHex(text.Substring(5, 2), out blue);
-                    value = nxAg.NxAU.zm78(byte.MaxValue, red, green, blue);
-                    if (result)
-                        return true;
-                }
-                else if (text.Length == 4)
-                {
-                    bool result = TryParseHex(text.Substring(1, 1), out red) & TryParseHex(text.Substring(2, 1), out green) & TryParseHex(text.Substring(3, 1), out blue);
-                    value = nxAg.NxAU.zm78(byte.MaxValue, red * 17, green * 17, blue * 17);
-                    if (result)
-                        return true;
-                }
-                throw new ArgumentException(hVv.VV2.DT1g(FxDB.bJku(537676) + text));
-            }
-            Match rgbMatch = RgbPattern.Match(text);
-            if (rgbMatch.Success)
-            {
-                string inner = rgbMatch.Groups[1].Value.Trim();
-                string[] parts = Tokenize(inner);
-                if (parts.Length == 3)
-                {
-                    int[] components;
-                    bool result = TryParseComponents(parts, out components);
-                    value = nxAg.NxAU.zm78(byte.MaxValue, components[0], components[1], components[2]);
-                    if (result)
-                        return true;
-                }
-                throw new ArgumentException(hVv.VV2.DT1g(FxDB.bJku(537710) + inner));
-            }
-            Match rgbaMatch = RgbaPattern.Match(text);
-            if (rgbaMatch.Success)
-            {
-                string inner = rgbaMatch.Groups[1].Value.Trim();
-                string[] parts = Tokenize(inner);
-                if (parts.Length == 4)
-                {
-                    int[] components;
-                    bool result = TryParseComponents(parts, out components);
-                    value = nxAg.NxAU.zm78(byte.MaxValue, components[0], components[1], components[2]).WithAlpha(components[3]);
-                    if (result)
-                        return true;
-                }
-                throw new ArgumentException(hVv.VV2.DT1g(FxDB.bJku(537752) + inner));
-            }
-            value = Transparent();
-            return false;
-        }
-
-        private static bool TryParseHex(string text, out int value)
-        {
-            return int.TryParse(text, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out value);
-        }
-
-        /// <summary>
-        /// Every part is parsed even after a failure, so every slot is filled.
-        /// </summary>
-        private static bool TryParseComponents(string[] parts, out int[] values)
-        {
-            values = new int[parts.Length];
-            bool result = true;
-            for (int i = 0; i < parts.Length; i++)
-                result = result & TryParseComponent(parts[i], out values[i]);
-            return result;
-        }
-
-        /// <summary>
-        /// A percentage scales by 2.56 (50% gives 128), a fraction by 256 (0.5 gives 128), and a
-        /// whole number is taken as it is; the result is clamped to 0..255.
-        /// </summary>
-        private static bool TryParseComponent(string text, out int value)
-        {
-            bool result;
-            double number;
-            if (text.EndsWith(FxDB.bJku(19288)))
-            {
-                result = global::MelsaVan.StringExtensions.TryParseDouble(text.Substring(0, text.Length - 1), out number);
-                value = (int)(number * 2.56);
-            }
-            else if (text.Contains(FxDB.bJku(1512)))
-            {
-                result = global::MelsaVan.StringExtensions.TryParseDouble(text, out number);
-                value = (int)(number * 256.0);
-            }
-            else
-            {
-                result = int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out value);
-            }
-            value = Math.Max(0, Math.Min(255, value));
-            return result;
         }
     }
 }
