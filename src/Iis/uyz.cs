@@ -92,6 +92,9 @@ namespace Iis
                 Content = contentPanel;
                 VnM.jni visibilityPanel = JbL.sbj.IMGv(hVv.VV2.DT1g(wxDc.FxDB.bJku(54838)), null, true);
                 visibilityList = new Qf6.QfZ();
+                visibilityList.zskA(false);
+                visibilityList.ys3i(true);
+                visibilityList.Cs1s(true);
                 visibilityList.Bs1I(new EventHandler<tvx.evs>(OnVisibilityChanged));
                 Kfp.bfW valueButton = new Kfp.bfW();
                 valueButton.FsKY(true);
@@ -110,6 +113,7 @@ namespace Iis
                 valueGrid.Visible = false;
                 V0H.TextLabel valueLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                 valueLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(182350));
+                valueLabel.Qs8T(true);
                 valueLabel.VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center;
                 valueTextBox = new P0y.H0b();
                 valueTextBox.qvzJ(new EventHandler(OnValueTextChanged));

@@ -100,14 +100,14 @@ namespace Tul
             }
             if (target != null)
             {
-                target.VisibleChanged -= new EventHandler(OnTargetChanged);
+                target.y0vY(new EventHandler(OnTargetChanged));
             }
             // Focus is cleared from the bar, so an edit under way ends before the target changes.
             Blur();
             target = value;
             if (target != null)
             {
-                target.VisibleChanged += new EventHandler(OnTargetChanged);
+                target.Q0vU(new EventHandler(OnTargetChanged));
             }
         }
 

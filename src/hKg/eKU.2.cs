@@ -142,12 +142,12 @@ namespace hKg
             {
                 return;
             }
-            // take over the notes of the image and its place in the z order
-            // (build C keeps notes on the diagram by owner id, so each is re-pointed by an edit, as
-            // PM6.RMZ does for split images)
-            foreach (YJW.mJD note in ((DiagramObject)imageBox).a0vQ())
+            // take over the interactions of the image and its place in the z order (as A's
+            // AddLayeredObjects); a new object of build C has no map until UpdateIxMap makes one
+            if (((DiagramObject)imageBox).IxMap != null)
             {
-                edits.Add((CommandEditBase)new HJi.qJy(note, ((DiagramObject)imageBox).M0TD().BaseDiagram, result));
+                result.UpdateIxMap();
+                result.IxMap.O04s(((DiagramObject)imageBox).IxMap);
             }
             result.UpdateIxMap();
             // The result takes the image's z position, so the converted objects replace it in the
