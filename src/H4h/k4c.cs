@@ -156,8 +156,15 @@ namespace H4h
             buttonRow.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             buttonRow.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             // The leading control (or an empty element) fills the first column, so the buttons sit
-            // at the right.
-            buttonRow.AddControls(new GnV.JnP[] { leadingContent ?? new GnV.JnP(), xhpN(), phpU() });
+            // at the right. On Mac the cancel button comes before OK (build A's twin lNUB.UNUE).
+            if (AppRuntime.AppHost.Options.wCns() != Quaratia.Platform.OS.Mac)
+            {
+                buttonRow.AddControls(new GnV.JnP[] { leadingContent ?? new GnV.JnP(), xhpN(), phpU() });
+            }
+            else
+            {
+                buttonRow.AddControls(new GnV.JnP[] { leadingContent ?? new GnV.JnP(), phpU(), xhpN() });
+            }
 
             global::MelsaVan.Models.Grid.GridTrackSizeList layout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             layout.eshP(15d);
@@ -216,6 +223,32 @@ namespace H4h
         /// from its single-child host dUED.iUEk); contents read it to size their window.
         /// </summary>
         public global::Quaratia.RectD Padding { get; set; }
+
+        /// <summary>
+        /// Enter accepts and Escape cancels unless the key is already marked handled; the mark is
+        /// then set, so the key acts once (as build A's twin lNUB.OL0r).
+        /// </summary>
+        protected internal override void OnKeyStroke(Cvq.gv7 e)
+        {
+            Quaratia.Constants.AxKeys key = e.ivPu();
+            if (key == Quaratia.Constants.AxKeys.Enter)
+            {
+                if (!e.rvPx())
+                {
+                    qhp5().Accept();
+                    e.RvPa(true);
+                }
+            }
+            else if (key == Quaratia.Constants.AxKeys.Escape)
+            {
+                if (!e.rvPx())
+                {
+                    qhp5().Cancel();
+                    e.RvPa(true);
+                }
+            }
+            base.OnKeyStroke(e);
+        }
 
         /// <summary>
         /// The text the host shows as its title.

@@ -62,13 +62,14 @@ namespace eh0
         {
             // The edit is built before the style changes, so it captures the old state.
             dht edit = new dht(new[] { obj }, false, null);
+            obj.InvalidateArea();
             obj.SetStyle(edits, false);
             return edit;
         }
 
         /// <summary>
         /// Moves the groups of the objects (tJh.M0w5) so they line up with the first group's
-        /// sizing bounds; null when there is no group.
+        /// sizing bounds; null when there is no group or no group moves.
         /// </summary>
         public static dht jvyc(IEnumerable<YJv.oJ2> objects, pJE.tJh diagram, Quaratia.Platform.Alignment horizontal, Quaratia.Platform.Alignment vertical)
         {
@@ -97,7 +98,7 @@ namespace eh0
                     case Quaratia.Platform.Alignment.Left: offset.X = target.Left - bounds.Left; break;
                     case Quaratia.Platform.Alignment.Right: offset.X = target.Right - bounds.Right; break;
                 }
-                if (!offset.IsNaN())
+                if (!offset.IsZero())
                 {
                     moved = true;
                     foreach (YJv.oJ2 obj in group)
@@ -164,7 +165,7 @@ namespace eh0
                     offset = new global::Geometry.Vector2D(0.0, top - bounds.Y);
                     position = top + bounds.Height;
                 }
-                if (!offset.IsNaN())
+                if (!offset.IsZero())
                 {
                     moved = true;
                     foreach (YJv.oJ2 obj in group)

@@ -157,12 +157,18 @@ namespace h6d
             box.Text = dialog.FileName;
         }
 
-        /// <summary>The default output file: the export's name with the document suffix, in the default folder.</summary>
+        /// <summary>
+        /// The default output file: the export's name with the document suffix, in the default
+        /// folder, or in the documents folder (Tv1f) when only that one exists (build A's twin).
+        /// </summary>
         private string DefaultOutputPath
         {
             get
             {
-                return Path.Combine(DvI.Yv1.DefaultSpecificationPath ?? "", string.Concat(Configuration.M0Yw(), wxDc.FxDB.bJku(154834)));
+                string directory = DvI.Yv1.DefaultSpecificationPath;
+                if (!Directory.Exists(directory) && Directory.Exists(DvI.Yv1.Tv1f()))
+                    directory = DvI.Yv1.Tv1f();
+                return Path.Combine(directory ?? "", string.Concat(Configuration.M0Yw(), wxDc.FxDB.bJku(154834)));
             }
         }
 
