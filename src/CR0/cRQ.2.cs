@@ -6,7 +6,7 @@ namespace CR0
     using Quaratia.DocumentModel.Objects;
 
     /// <summary>
-    /// The walk into the objects of panels and repeaters, for the maps of cRQ.cs. Needs
+    /// The walk into the objects of panels, repeaters and containers, for the maps of cRQ.cs. Needs
     /// DynamicPanel and Repeater.
     /// </summary>
     public partial class cRQ
@@ -23,6 +23,11 @@ namespace CR0
             if (original is Repeater rp)
             {
                 MapGuidLists(map, rp.DiagramObjects.Cast<object>().ToList(), ((Repeater)clone).DiagramObjects.Cast<object>().ToList());
+            }
+
+            if (original is IDiagramObjectContainer odc)
+            {
+                MapGuidLists(map, odc.DiagramObjects.Cast<object>().ToList(), ((IDiagramObjectContainer)clone).DiagramObjects.Cast<object>().ToList());
             }
         }
 

@@ -106,7 +106,7 @@ namespace CR0
             MapNestedGuids(map, original, clone);
         }
 
-        /// <summary>Maps the objects inside a panel or repeater (cRQ.2.cs).</summary>
+        /// <summary>Maps the objects inside a panel, repeater or container (cRQ.2.cs).</summary>
         static partial void MapNestedGuids(Dictionary<Guid, Guid> map, object original, object clone);
 
         /// <summary>

@@ -7,7 +7,8 @@ namespace b6O
     /// and keeps the host and the project link that the dialog hands in. Twins: build A's
     /// kNoh.XNom, build B's hP2.cPC. Their heading texts and the two link buttons (project and
     /// share address) are built from hidden strings whose build C ids are unknown, so the texts
-    /// stay empty and the buttons are not ported.
+    /// stay empty and the buttons are not ported; nor are the twins' other text labels and the
+    /// divider lines between them (no build C class).
     /// </summary>
     public class a60 : jRA.qRH
     {
@@ -23,8 +24,11 @@ namespace b6O
         public a60()
         {
             VxDz.txDm.oWct5B();
+            zsCZ(3.0);
+            Margin = new global::Quaratia.RectD(5.0, 0.0, 18.0, 0.0);
             V0H.TextLabel titleLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             titleLabel.SetSize(ControlSize.RegularDoubleTall);
+            titleLabel.Font = titleLabel.Font.Pm5K();
             projectNameLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             projectNameLabel.SetSize(ControlSize.RegularDoubleTall);
             AddControls(new GnV.JnP[] { titleLabel, projectNameLabel });

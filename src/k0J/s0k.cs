@@ -48,17 +48,19 @@ namespace k0J
         }
 
         /// <summary>
-        /// Gives every column the same whole width so that together they fill the width of the
-        /// rows; the last column takes what the rounding leaves (build A: hUXG.TUXY.XUXE). Widths
-        /// stay as they are when each column would be 30 or narrower.
+        /// Gives every column the same whole width so that together they fill the visible width of
+        /// the rows less their item padding; the last column takes what the rounding leaves (build
+        /// A: hUXG.TUXY.XUXE, build B: ACY.DistributeColumnWidths). Widths stay as they are when
+        /// each column would be 30 or narrower; the layout is refreshed either way.
         /// </summary>
         public void UpdateColumnSizes()
         {
             int count = Columns.Count;
-            double available = Hsyk().Width;
+            double available = Hsyk().psgQ().Width - Hsyk().ListPadding.Width;
             double columnWidth = System.Math.Floor(available / count);
             if (columnWidth <= 30d)
             {
+                UpdateLayout();
                 return;
             }
             double[] widths = new double[count];
@@ -67,6 +69,7 @@ namespace k0J
                 widths[index] = index == count - 1 ? available - (count - 1) * columnWidth : columnWidth;
             }
             PsMy(widths);
+            UpdateLayout();
         }
     }
 }
