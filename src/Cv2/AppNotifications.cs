@@ -87,6 +87,8 @@ namespace Cv2
 
         public override nxAg.NxAU ButtonPressedColor => nxAg.NxAU.AmFc();
 
+        public override nxAg.NxAU TextBoxDisabledColor => HCiA();
+
         public override nxAg.NxAU TextBoxActiveBackgroundColor => DefaultTextBoxActiveBackgroundColor;
 
         public override nxAg.NxAU TextBoxEditBackgroundColor => PrimaryBackgroundColor;

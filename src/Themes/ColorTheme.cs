@@ -37,6 +37,7 @@ namespace Themes
         public abstract nxAg.NxAU ToolboxHeaderColor { get; }
         public abstract nxAg.NxAU ButtonHoverBackgroundColor { get; }
         public abstract nxAg.NxAU ButtonPressedColor { get; }
+        public abstract nxAg.NxAU TextBoxDisabledColor { get; }
         public abstract nxAg.NxAU TextBoxActiveBackgroundColor { get; }
         public abstract nxAg.NxAU TextBoxEditBackgroundColor { get; }
         public abstract nxAg.NxAU TextBoxBorderColor { get; }
@@ -302,7 +303,7 @@ namespace Themes
         public nxAg.NxAU NvIz() => FootnoteBackgroundColor;
         public nxAg.NxAU Wvl0() => DataGridHeaderPressedColor;
         public nxAg.NxAU HCiA() => LightUiColor;
-        public nxAg.NxAU gCeJ() => LightUiColor;
+        public nxAg.NxAU gCeJ() => TextBoxDisabledColor;
         public nxAg.NxAU aCeP() => TextBoxEditBackgroundColor;
         public nxAg.NxAU uCiP() => SecondaryBackgroundColor;
         public nxAg.NxAU YCi5() => ToolbarBorderColor;

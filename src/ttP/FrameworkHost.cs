@@ -87,6 +87,8 @@ namespace ttP
 
         public override nxAg.NxAU ButtonPressedColor => nxAg.NxAU.dmFp();
 
+        public override nxAg.NxAU TextBoxDisabledColor => PrimaryBackgroundColor;
+
         public override nxAg.NxAU TextBoxActiveBackgroundColor => nxAg.NxAU.ymFA();
 
         public override nxAg.NxAU TextBoxEditBackgroundColor => PrimaryBackgroundColor;

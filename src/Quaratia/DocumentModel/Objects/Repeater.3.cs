@@ -35,7 +35,7 @@ namespace Quaratia.DocumentModel.Objects
     // - the model base's OnAttached, ResetState/ResetStateCore, IsVisible and IgnoresVisibility
     //   (build C's oJ2 has none of them; PaintOverlays is its PaintBoxModel);
     // - the document's repeater index (qzn.GetRepeaterIndex) and AdaptiveViewUtils.GetReference:
-    //   RepeaterObjectAdded (AdaptiveViewUtils.ForEachView is written);
+    //   RepeaterObjectAdded (AdaptiveViewUtils.ForEachView is C's RFO.SF0.V0xE);
     // - the paint API: RenderContext's IsGeneratingThumbnail, GetRenderMode and
     //   GetOverlayGraphics and yYH.PushRendering: Render. Joined to C: the repeater mask colour
     //   (Skin.DynamicVersions.GetRepeaterMaskColor) is the theme's repeater colour HtN.avcn().dvIi(),
@@ -279,7 +279,7 @@ namespace Quaratia.DocumentModel.Objects
         public Dictionary<Guid, Rect> GetItemBoundsByView()
         {
             var viewIdToRect = new Dictionary<Guid, Rect>();
-            AdaptiveViewUtils.ForEachView(BaseDiagram, view => viewIdToRect[view.Id] = EvaluateObjectBounds(false, false, false, false, false), true, true);
+            RFO.SF0.V0xE(BaseDiagram, view => viewIdToRect[view.Id] = EvaluateObjectBounds(false, false, false, false, false), true, true);
             return viewIdToRect;
         }
 
