@@ -127,7 +127,8 @@ namespace rK8
 
         /// <summary>
         /// The hint panel: a 150 by 65 box with a message, an action label under it and a close
-        /// button in the top-right corner, drawn on the popup background with a one-unit border.
+        /// button in the top-right corner, drawn as a box rounded by 2 on the popup background with a
+        /// one-unit border.
         /// </summary>
         private sealed class HintPanel : GnV.JnP
         {
@@ -167,14 +168,11 @@ namespace rK8
             public override void OnPaint(rvy.pvb e)
             {
                 Ix7j.jx7C context = e.uvkq();
-                gxqi.Qxqy bounds = ClientRectangle;
-                context.tCym(norratra.HtN.avcn().PublishPopupBackgroundColor.Pm7S(), bounds);
+                rxAc.PathData outline = new rxAc.PathData(1d, Quaratia.Platform.BoxModel.BorderBox);
+                outline.AddRoundedRectangle(ClientRectangle, 2d, Quaratia.Platform.Position.All);
+                context.gCy3(norratra.HtN.avcn().PublishPopupBackgroundColor.Pm7S(), outline);
                 // The border is stroked after the fill so that it stays visible on top of it.
-                global::Strokes.StrokePen pen = norratra.HtN.avcn().CoachMarkBackgroundColor.lm7n(1d);
-                context.oCyy(pen, new global::Geometry.Vector2D(bounds.Left, bounds.Top), new global::Geometry.Vector2D(bounds.Right, bounds.Top));
-                context.oCyy(pen, new global::Geometry.Vector2D(bounds.Right, bounds.Top), new global::Geometry.Vector2D(bounds.Right, bounds.Bottom));
-                context.oCyy(pen, new global::Geometry.Vector2D(bounds.Right, bounds.Bottom), new global::Geometry.Vector2D(bounds.Left, bounds.Bottom));
-                context.oCyy(pen, new global::Geometry.Vector2D(bounds.Left, bounds.Bottom), new global::Geometry.Vector2D(bounds.Left, bounds.Top));
+                context.tCyd(norratra.HtN.avcn().CoachMarkBackgroundColor.lm7n(1d), outline);
                 base.OnPaint(e);
             }
         }
