@@ -70,7 +70,8 @@ namespace Quaratia.DocumentModel.Interaction
 		/// <summary>
 		/// The cell of the current repeater item (i1V0, row O1VW) in the column the item name's
 		/// member part names. Outside a repeater, for an unknown column or an empty cell it is an
-		/// error; a page cell gives its page name.
+		/// error; a page cell gives the current name of the page it links to (an error once that
+		/// page is gone), as the readable twin's EvaluateValue does.
 		/// </summary>
 		private string EvaluateItemVariable(fLx5.zLxP item)
 		{
@@ -89,12 +90,12 @@ namespace Quaratia.DocumentModel.Interaction
 			{
 				return Error();
 			}
-			string text = value.PTAL();
-			if (value.Type == Quaratia.DocumentModel.DataType.Page && string.IsNullOrEmpty(text))
+			if (value.Type == Quaratia.DocumentModel.DataType.Page)
 			{
-				return Error();
+				vzf.wzO page = data.uCEn().Wm04(value.cTAz());
+				return page == null ? Error() : page.rmhH();
 			}
-			return text;
+			return value.PTAL();
 		}
 
 		/// <summary>
