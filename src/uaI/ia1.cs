@@ -199,11 +199,11 @@ namespace uaI
             {
                 StartCheck();
             }
-            // The cancel button is hidden once the check is over (A: CancelButtonVisible = false,
-            // B: I70d(false), which A's and B's find and replace openers pair the same way).
+            // Build B clears the host's modal flag here (B: I70d(false), as C's find and replace
+            // clears Modal); build A reads the same call as hiding the cancel button.
             if (isFinished)
             {
-                qhp5().ShowCancelButton = false;
+                qhp5().Modal = false;
             }
         }
 
