@@ -115,7 +115,7 @@ namespace Iis
                 valueLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(182350));
                 valueLabel.Qs8T(true);
                 valueLabel.VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center;
-                valueTextBox = new P0y.H0b();
+                valueTextBox = JbL.sbj.CreateTextBox();
                 valueTextBox.qvzJ(new EventHandler(OnValueTextChanged));
                 optionCheckBox = new Htz.utm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
                 optionCheckBox.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(182386));

@@ -84,7 +84,7 @@ namespace JbL
         {
             GridTrackSizeList grid = new GridTrackSizeList();
             grid.nshJ(new GridTrackSize[] { GridTrackSize.Fit });
-            textBox = new P0y.H0b();
+            textBox = CreateTextBox();
             Tto.JnPProvider buttonHost = uMGJ(out button);
             if (!string.IsNullOrEmpty(caption))
             {
@@ -122,6 +122,7 @@ namespace JbL
         {
             Eff.wfO button = new Eff.wfO(icon, text, Position.Top, 0, ControlSize.Micro);
             button.msQ7(ControlContext.Tab);
+            button.bsGs(new global::Quaratia.SizeD(0.0, 5.0));
             button.Margin = new global::Quaratia.RectD(0.0, 3.0, 0.0, 3.0);
             return button;
         }
@@ -134,9 +135,25 @@ namespace JbL
             return group;
         }
 
+        /// <summary>
+        /// A text box (build A: FNaU.aNa1.kNa9). A's third setting, wUvx(true), is left out: its
+        /// build C twin is not pinned by a call site.
+        /// </summary>
+        public static P0y.H0b CreateTextBox()
+        {
+            P0y.H0b textBox = new P0y.H0b();
+            textBox.hClx(true);
+            textBox.Jvje(false);
+            return textBox;
+        }
+
         private static Qf6.QfZ CreateList()
         {
-            return new Qf6.QfZ();
+            Qf6.QfZ list = new Qf6.QfZ();
+            list.zskA(false);
+            list.ys3i(true);
+            list.Cs1s(true);
+            return list;
         }
 
         /// <summary>An easing list beside a duration input; spacing is the gap between them.</summary>
@@ -149,6 +166,7 @@ namespace JbL
             easing = CreateList();
             duration = new R0q.G07(true);
             duration.nvLH(ControlSize.Regular);
+            duration.SetActive(false);
             grid.AddControls(new JnP[] { easing, duration });
             return grid;
         }
@@ -218,7 +236,7 @@ namespace JbL
             inputRow.nshJ(new GridTrackSize[] { GridTrackSize.Fit });
             inputRow.Oshq(new GridTrackSize[] { GridTrackSize.OneProportion, GridTrackSize.Fit });
             inputRow.eshP(0.0);
-            textBox = new P0y.H0b();
+            textBox = CreateTextBox();
             button = new Kfp.bfW();
             inputRow.AddControls(new JnP[] { textBox, button });
             outer.AddControls(new JnP[] { inputRow });
