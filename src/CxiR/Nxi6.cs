@@ -192,6 +192,9 @@ namespace CxiR
                 return;
             }
             case User32.WM.CHAR:
+            case User32.WM.DEADCHAR:
+            case User32.WM.SYSCHAR:
+            case User32.WM.SYSDEADCHAR:
             {
                 var a = new SxM4.ixML(m);
                 if (!Handled(h => h.GCdz(this, ref a)))

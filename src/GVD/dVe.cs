@@ -187,14 +187,21 @@ namespace GVD
                 if (parent != null)
                 {
                     var name = path[path.Length - 1];
+                    // The item of that name goes; without one, the group of that name with all below
+                    // it, whichever recurse is (build A's rINE.fING.qINn, B's Kf3.vfG.S259).
                     if (parent.Items != null && parent.Items.TryGetValue(name, out var item))
+                    {
+                        parent.Items.Remove(name);
                         this.ReleaseItem(item);
-                    parent.Items?.Remove(name);
-                    // Recursive delete also drops the group of that name, with all below it.
-                    if (recurse && parent.ChildGroups != null && parent.ChildGroups.TryGetValue(name, out var group))
+                    }
+                    else if (parent.ChildGroups != null && parent.ChildGroups.TryGetValue(name, out var group))
+                    {
                         CollectItems(group).ForEach(this.ReleaseItem);
-                    if (recurse)
-                        parent.ChildGroups?.Remove(name);
+                        parent.ChildGroups.Remove(name);
+                    }
+                    // Groups left empty are dropped upward; the root stays.
+                    for (int depth = path.Length - 1; depth > 0 && IsEmpty(this.FindGroup(path, depth, false)); depth--)
+                        this.FindGroup(path, depth - 1, false).ChildGroups.Remove(path[depth - 1]);
                 }
                 this.isDirty = true;
             }
@@ -344,6 +351,11 @@ namespace GVD
                         aVu.hVq.WriteFile(source, stream, length);
                 }
             }
+        }
+
+        private static bool IsEmpty(cVI.aV1 group)
+        {
+            return (group.ChildGroups == null || group.ChildGroups.Count == 0) && (group.Items == null || group.Items.Count == 0);
         }
 
         private static List<XVU.lVX> CollectItems(cVI.aV1 group)
