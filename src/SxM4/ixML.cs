@@ -3,7 +3,7 @@ using System.Windows.Forms;
 namespace SxM4
 {
     /// <summary>
-    /// A WM_CHAR message as the window framework hands it on (build C).
+    /// A character message (WM_CHAR, or a dead or system character) as the window framework hands it on (build C).
     /// </summary>
     public struct ixML
     {
