@@ -233,9 +233,9 @@ namespace BNr
 
         private void ISw()
         {
-            // In debug runs five extra entries are appended to the three parallel arrays q4A, j46
+            // In debug runs five extra entries are put in front of the three parallel arrays q4A, j46
             // and L4s. They must grow together so each index still lines up: labels, keys and five
-            // empty slots. The membership check on j46 stops a repeated call from appending them
+            // empty slots. The membership check on j46 stops a repeated call from adding them
             // twice.
             if (OXk.DebugSettings.RunDebug && !FHt.jHD.D21i<string>(j46, fraD.xraI.qESJ(15586)))
             {

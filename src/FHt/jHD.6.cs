@@ -188,9 +188,13 @@ namespace FHt
             return Enumerable.Concat(first, second);
         }
 
+        /// <summary>
+        /// The second sequence first, then the first: the default style, the clipboard group in front (build
+        /// A's mVap.dVDx and build C's zgc.vTql at the same callers).
+        /// </summary>
         public static IEnumerable<T> J2e5<T>(this IEnumerable<T> first, IEnumerable<T> second)
         {
-            return Enumerable.Concat(first, second);
+            return Enumerable.Concat(second, first);
         }
 
         public static IEnumerable<T> h2eS<T>(this IEnumerable<T> first, IEnumerable<T> second)

@@ -478,9 +478,12 @@ namespace eVaz
             }
         }
 
+        /// <summary>
+        /// A null pairs adds nothing (build B's jHD.p21o), e.g. the id map of a screenshot without a diagram.
+        /// </summary>
         public static void GV6c<TKey, TValue>(IDictionary<TKey, TValue> dictionary, IEnumerable<KeyValuePair<TKey, TValue>> pairs)
         {
-            QV6r(dictionary, pairs);
+            if (pairs != null) QV6r(dictionary, pairs);
         }
 
         /// <summary>

@@ -37,7 +37,7 @@ namespace trea {
 
         public System.Collections.Generic.IEnumerable<TStyle> unJ4()
         {
-            // Active styles followed by DefaultStyle as one extra element, even when it is null.
+            // DefaultStyle as one extra first element, even when it is null, then the active styles.
             return FHt.jHD.J2e5(JnJm, new[] { DefaultStyle });
         }
 
