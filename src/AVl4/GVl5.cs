@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace AVl4
 {
@@ -50,6 +52,7 @@ namespace AVl4
                 }
                 return;
             }
+            List<double> candidates = new List<double>();
             if (discriminant > 0.0)
             {
                 // One real root: x = −(b + C + delta0 / C) / 3a with C the real cube root of
@@ -57,16 +60,24 @@ namespace AVl4
                 double sum = delta1 < 0.0 ? delta1 - Math.Sqrt(discriminant) : delta1 + Math.Sqrt(discriminant);
                 double cube = sum / 2.0;
                 double root = Math.Sign(cube) * Math.Pow(Math.Abs(cube), 1.0 / 3.0);
-                AddTick(-(b + root + delta0 / root) / (3.0 * a), 1);
-                return;
+                candidates.Add(-(b + root + delta0 / root) / (3.0 * a));
             }
-            // Three real roots: the complex cube roots C have modulus √delta0, so C + delta0 / C
-            // is 2√delta0·cos of a third of their angle, turned by 0, 120 and 240 degrees.
-            double modulus = Math.Sqrt(delta0);
-            double angle = Math.Acos(Math.Max(-1.0, Math.Min(1.0, delta1 / (2.0 * modulus * modulus * modulus))));
-            for (int k = 0; k < 3; k++)
+            else
             {
-                AddTick(-(b + 2.0 * modulus * Math.Cos((angle + 2.0 * Math.PI * k) / 3.0)) / (3.0 * a), 1);
+                // Three real roots: the complex cube roots C have modulus √delta0, so C + delta0 / C
+                // is 2√delta0·cos of a third of their angle, turned by 0, 120 and 240 degrees.
+                double modulus = Math.Sqrt(delta0);
+                double angle = Math.Acos(Math.Max(-1.0, Math.Min(1.0, delta1 / (2.0 * modulus * modulus * modulus))));
+                for (int k = 0; k < 3; k++)
+                {
+                    candidates.Add(-(b + 2.0 * modulus * Math.Cos((angle + 2.0 * Math.PI * k) / 3.0)) / (3.0 * a));
+                }
+            }
+            // As B's gHy: roots that agree to six decimals are added once, as the rounded value,
+            // and only where the polynomial is within 0.01 of zero.
+            foreach (double root in candidates.GroupBy(value => global::Utilities.Numerics.NumericExtensions.Round(value, 6, MidpointRounding.AwayFromZero)).Select(group => group.Key).Where(value => global::Utilities.Numerics.NumericExtensions.IsNear(Axis.Evaluate(value), 0.0, 0.01)))
+            {
+                AddTick(root, 1);
             }
         }
     }

@@ -58,21 +58,20 @@ namespace NU7
             return false;
         }
 
-        /// <summary>True when some part equals value (NaN equals NaN here).</summary>
-        public bool h2cz(double value)
+        /// <summary>True when the matrix is singular (as Geometry.Matrix.IsSingular); a NaN
+        /// determinant is worked out here.</summary>
+        public bool h2cz(double det)
         {
-            foreach (double v in new[] { m11, m12, m21, m22, dx, dy })
+            if (double.IsNaN(det))
             {
-                if (v.Equals(value))
-                {
-                    return true;
-                }
+                det = k2ct();
             }
-            return false;
+            double cutoff = (m11 * m11 + m22 * m22 + m12 * m12 + m21 * m21) / 100000d;
+            return Math.Abs(det) < cutoff && det < 0.01d;
         }
 
-        /// <summary>The linear scale factor: the square root of the absolute determinant.</summary>
-        public double k2ct() => Math.Sqrt(Math.Abs(m11 * m22 - m12 * m21));
+        /// <summary>The determinant.</summary>
+        public double k2ct() => m11 * m22 - m12 * m21;
 
         /// <summary>The inverse; a singular or nearly singular matrix gives NaN parts, with the
         /// tolerance of Geometry.Matrix.IsSingular (scaled by the squared size of the parts).</summary>

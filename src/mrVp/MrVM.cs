@@ -251,7 +251,7 @@ namespace mrVp
             }
             #endregion Axis aligned
 
-            // A NaN resolution makes the inverse meaningless, so the shapes are reported as not
+            // A resolution flagged by the singular check cannot be inverted, so the shapes are reported as not
             // overlapping.
             if (resolutionInSrc.h2cz(double.NaN) || a.resolutionInSrc.h2cz(double.NaN))
                 return false;
