@@ -12,7 +12,6 @@ namespace gzw
     public abstract partial class qzn : pxsC.gxsT
     {
         private Guid packageId;
-        private string name;
         private bool isFlagged;
         private bool isDisposed;
         private Guid uniqueId;
@@ -61,10 +60,14 @@ namespace gzw
             }
         }
 
+        /// <summary>
+        /// The name kept in the document's entry for this package (build A's GOad.Name reads and
+        /// writes its entry zOal() the same way); the document itself keeps its own.
+        /// </summary>
         public virtual string Name
         {
-            get { return name; }
-            set { name = value; }
+            get { return VmMZ().rmhH(); }
+            set { VmMZ().QmhF(value); }
         }
 
         /// <summary>The package's flag as set by tCaO; subclasses may add their own state to it.</summary>

@@ -13,6 +13,9 @@ namespace wxsG
 
         private readonly global::Events.WeakEvent<Bxsq.vxs7> packageRemovedHandlers = new global::Events.WeakEvent<Bxsq.vxs7>();
 
+        /// <summary>The document's own name; it has no package entry of its own (build A: DOD9.Name).</summary>
+        public override string Name { get; set; }
+
         /// <summary>
         /// Stores a new info for the package, replacing any info held for the same id; a master's
         /// info (type bJku(2338)) is a czA.DzH, which also keeps the master's mode (readable twin:
