@@ -102,14 +102,14 @@ namespace LxQh
         }
 
         /// <summary>
-        /// Divides each stop's opacity by the largest stop opacity and returns that divisor, so the
-        /// most opaque stop of the copy is fully opaque; a divisor of zero gives NaN alpha.
+        /// Divides each stop's alpha (0 to 255) by the largest stop opacity (0 to 1) and returns that
+        /// divisor, as build A's zAl0.aFNZ and build B's WrVD.gFQt do; a divisor of zero gives NaN alpha.
         /// </summary>
         public override double Evaluate(out NxQk result)
         {
             double opacity = stops.Max(stop => stop.Color.cmok());
             JxQc copy = (JxQc)yCxE();
-            copy.cmAO(copy.DmA4().Select(stop => new WxQE(stop.umAQ(), stop.Color.WithAlpha(stop.Color.cmok() / opacity))).ToList());
+            copy.cmAO(copy.DmA4().Select(stop => new WxQE(stop.umAQ(), stop.Color.WithAlpha(stop.Color.A / opacity))).ToList());
             result = copy;
             return opacity;
         }

@@ -7,105 +7,104 @@ namespace Quaratia.DocumentModel.Objects
 {
     /// <summary>
     /// Placement of a speech bubble's notch anchors (VectorShape.ResetAnchor): the two points where
-    /// the notch leaves the body. The body is an axis-aligned rect; each anchor lies on one of its
-    /// sides, named by a Direction as SpeechBubble.GetAnchorSide gives it, and the notch tip lies
-    /// outside the body. All points are in the body's own coordinates.
+    /// the notch leaves the body. The body is an axis-aligned rect in fractions of the shape; each
+    /// anchor lies on one of its sides, named by a Direction as SpeechBubble.GetAnchorSide gives it,
+    /// and the notch tip lies outside the body. Build B holds the same two steps as Erx5.NrxF.AcYS
+    /// and NrxF.VcYy.
     /// </summary>
     public static class NotchGeometry
     {
         /// <summary>
-        /// Puts point on the side of rect that faces outsidePoint. The given direction is kept
-        /// while outsidePoint lies beyond that side; otherwise the side that outsidePoint lies
-        /// farthest beyond is taken and written back to direction. A tip inside the rect keeps the
-        /// given side. The point is then moved onto that side and kept within its length.
+        /// Moves point onto the body edge that faces outsidePoint (the notch), where the line from
+        /// the notch to the point crosses it. When the notch is above or below, the top or bottom
+        /// edge is tried first; otherwise, or if that fails, the left edge when the notch is left of
+        /// the body, and the right edge in every other case. A point already on that edge's side is
+        /// kept, and with no crossing point and direction stay as they are.
         /// </summary>
         public static void ClampPointOutsideOrthoRectangle(Rect rect, PointD outsidePoint, ref PointD point, ref Direction direction)
         {
-            Direction outside = rxqt.axqv.BWWv(outsidePoint, rect);
-            if (outside != Direction.None && (outside & direction) == Direction.None)
+            Direction notchSide = rxqt.axqv.BWWv(outsidePoint, rect);
+            NxqP.txql tail = new NxqP.txql(outsidePoint, point);
+            if ((notchSide & Direction.Up) == Direction.Up)
             {
-                direction = FarthestSide(rect, outsidePoint, outside);
+                if (TrySnapToEdge(ref point, ref direction, new NxqP.txql(new PointD(rect.Left, rect.Top), new PointD(rect.Right, rect.Top)), tail, Direction.Up))
+                {
+                    return;
+                }
             }
-            point = OntoSide(rect, point, direction);
+            else if ((notchSide & Direction.Down) == Direction.Down)
+            {
+                if (TrySnapToEdge(ref point, ref direction, new NxqP.txql(new PointD(rect.Left, rect.Bottom), new PointD(rect.Right, rect.Bottom)), tail, Direction.Down))
+                {
+                    return;
+                }
+            }
+            if ((notchSide & Direction.Left) == Direction.Left)
+            {
+                TrySnapToEdge(ref point, ref direction, new NxqP.txql(new PointD(rect.Left, rect.Top), new PointD(rect.Left, rect.Bottom)), tail, Direction.Left);
+            }
+            else
+            {
+                TrySnapToEdge(ref point, ref direction, new NxqP.txql(new PointD(rect.Right, rect.Top), new PointD(rect.Right, rect.Bottom)), tail, Direction.Right);
+            }
         }
 
         /// <summary>
-        /// Keeps both anchors on one side: the second anchor follows the first one's side when the
-        /// two differ. Both are kept within that side's length, and when they meet, the second is
-        /// moved one unit of the shape (shapeRect gives the unit's share of the body's coordinates)
-        /// along the side, toward the side's far end when there is room, else toward its start.
+        /// Pushes the two anchors apart when they are closer than the minimum gap, measured in the
+        /// shape's units (shapeRect gives its size): the smaller of half the shorter side and 20, so
+        /// 100 by 30 gives 15. Each anchor moves half the shortfall along its own side (an Up or Down
+        /// side moves it in X, else in Y), away from the other; both are then kept within bounds.
         /// </summary>
         public static void ClampPointsFollowingDirection(Direction direction, Direction direction2, Rect bounds, Rect shapeRect, ref PointD point, ref PointD point2)
         {
-            point = OntoSide(bounds, point, direction);
-            point2 = OntoSide(bounds, point2, direction);
-            bool horizontalSide = direction == Direction.Up || direction == Direction.Down;
-            double unit = horizontalSide
-                ? (shapeRect.Width > 0d ? 1d / shapeRect.Width : 0d)
-                : (shapeRect.Height > 0d ? 1d / shapeRect.Height : 0d);
-            if (horizontalSide)
+            PointD start = new PointD(point.X * shapeRect.Width, point.Y * shapeRect.Height);
+            PointD end = new PointD(point2.X * shapeRect.Width, point2.Y * shapeRect.Height);
+            double minGap = Math.Min(Math.Min(shapeRect.Width, shapeRect.Height) * 0.5, 20.0);
+            double gap = (start - end).ManhattanLength();
+            if (!(gap < minGap))
             {
-                if (Math.Abs(point.X - point2.X) < unit)
-                {
-                    double x = point.X + unit <= bounds.Right ? point.X + unit : point.X - unit;
-                    point2 = new PointD(Math.Max(bounds.Left, Math.Min(bounds.Right, x)), point2.Y);
-                }
+                return;
             }
-            else if (Math.Abs(point.Y - point2.Y) < unit)
+            double shift = (minGap - gap) / 2.0;
+            if ((direction & (Direction.Up | Direction.Down)) != Direction.None)
             {
-                double y = point.Y + unit <= bounds.Bottom ? point.Y + unit : point.Y - unit;
-                point2 = new PointD(point2.X, Math.Max(bounds.Top, Math.Min(bounds.Bottom, y)));
+                start = new PointD(start.X > end.X ? start.X + shift : start.X - shift, start.Y);
             }
+            else
+            {
+                start = new PointD(start.X, start.Y > end.Y ? start.Y + shift : start.Y - shift);
+            }
+            // The moved start is compared here, as build B's twin does.
+            if ((direction2 & (Direction.Up | Direction.Down)) != Direction.None)
+            {
+                end = new PointD(end.X > start.X ? end.X + shift : end.X - shift, end.Y);
+            }
+            else
+            {
+                end = new PointD(end.X, end.Y > start.Y ? end.Y + shift : end.Y - shift);
+            }
+            point = new PointD(start.X / shapeRect.Width, start.Y / shapeRect.Height).Clamp(bounds);
+            point2 = new PointD(end.X / shapeRect.Width, end.Y / shapeRect.Height).Clamp(bounds);
         }
 
         /// <summary>
-        /// Of the sides in outside (one, or two for a corner region), the one the point lies
-        /// farther beyond.
+        /// A point already on edgeSide counts as placed. Otherwise the first crossing of the tail
+        /// with the edge becomes the point and edgeSide its side; with no crossing nothing changes.
         /// </summary>
-        private static Direction FarthestSide(Rect rect, PointD point, Direction outside)
+        private static bool TrySnapToEdge(ref PointD point, ref Direction side, NxqP.txql edge, NxqP.txql tail, Direction edgeSide)
         {
-            Direction best = Direction.None;
-            double bestDistance = double.NegativeInfinity;
-            foreach (Direction side in new[] { Direction.Left, Direction.Up, Direction.Right, Direction.Down })
+            if (side == edgeSide)
             {
-                if ((outside & side) == Direction.None)
-                {
-                    continue;
-                }
-                double distance = side == Direction.Left ? rect.Left - point.X
-                    : side == Direction.Right ? point.X - rect.Right
-                    : side == Direction.Up ? rect.Top - point.Y
-                    : point.Y - rect.Bottom;
-                if (distance > bestDistance)
-                {
-                    bestDistance = distance;
-                    best = side;
-                }
+                return true;
             }
-            return best;
-        }
-
-        /// <summary>
-        /// The point moved onto the given side of rect and kept within the side's length. Any
-        /// other direction (None or a corner) leaves the point as it is.
-        /// </summary>
-        private static PointD OntoSide(Rect rect, PointD point, Direction side)
-        {
-            double x = Math.Max(rect.Left, Math.Min(rect.Right, point.X));
-            double y = Math.Max(rect.Top, Math.Min(rect.Bottom, point.Y));
-            switch (side)
+            var crossings = edge.zChR(tail, true, false, false);
+            if (crossings.Count == 0)
             {
-                case Direction.Left:
-                    return new PointD(rect.Left, y);
-                case Direction.Right:
-                    return new PointD(rect.Right, y);
-                case Direction.Up:
-                    return new PointD(x, rect.Top);
-                case Direction.Down:
-                    return new PointD(x, rect.Bottom);
-                default:
-                    return point;
+                return false;
             }
+            side = edgeSide;
+            point = crossings[0][0].cW0v;
+            return true;
         }
     }
 }
