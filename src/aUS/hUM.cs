@@ -7,7 +7,8 @@ namespace aUS
     /// <summary>
     /// The run report of the test and diagnostic modes: notes, messages, timed steps, test cases
     /// and values are collected in order and written out to the trace listeners when the report is
-    /// sent (FTmr).
+    /// sent (FTmr). As build A's WVZH.gVZ9, it records only while the diagnostic switch
+    /// (a3j.f3C.fTGa) is on.
     /// </summary>
     public static class hUM
     {
@@ -58,28 +59,25 @@ namespace aUS
         }
 
         /// <summary>
-        /// Runs a test case; a failure is recorded and sent with the report, and the run goes on
-        /// with the next case.
+        /// Runs a test case; an exception from it reaches the caller (build A's gVZ9.CatchPoint).
         /// </summary>
         public static void oTmc(string name, Action test)
         {
             Append(name);
-            try
-            {
-                test();
-            }
-            catch (Exception ex)
-            {
-                FTmr(ex, name);
-            }
+            test();
         }
 
         /// <summary>
         /// Sends the report: the message and the exception, when given, are added last, the whole
-        /// report goes to the trace listeners and a new report starts.
+        /// report goes to the trace listeners and the process ends, as build A's
+        /// gVZ9.CrashIfPatchMessage; with the diagnostic switch off it does nothing.
         /// </summary>
         public static void FTmr(Exception exception, string message)
         {
+            if (!a3j.f3C.fTGa())
+            {
+                return;
+            }
             string text;
             lock (sync)
             {
@@ -94,16 +92,17 @@ namespace aUS
                 text = report.ToString();
                 report.Clear();
             }
-            if (text.Length == 0)
-            {
-                return;
-            }
             Trace.Write(text);
             Trace.Flush();
+            Process.GetCurrentProcess().Kill();
         }
 
         private static void Append(string text)
         {
+            if (!a3j.f3C.fTGa())
+            {
+                return;
+            }
             lock (sync)
             {
                 AppendLine(text);

@@ -54,7 +54,7 @@ namespace Quaratia.Platform
         public double Height => Top + Bottom;
 
         /// <summary>
-        /// Each edge may differ by up to 1e-05 and the two still compare equal.
+        /// Each edge may differ by less than 1e-05 and the two still compare equal.
         /// </summary>
         public static bool operator ==(Thickness a, Thickness b)
         {
@@ -78,7 +78,7 @@ namespace Quaratia.Platform
 
         private static bool IsNear(double a, double b)
         {
-            return Math.Abs(a - b) <= 1e-05;
+            return Math.Abs(a - b) < 1e-05;
         }
 
         public bool Equals(Thickness other)
