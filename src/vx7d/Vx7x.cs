@@ -26,10 +26,10 @@ namespace vx7d
         public Vx7x(global::Quaratia.SizeD size, bool isLargeArc, bool isSweep, vxqL end, double angle)
         {
             VxDz.txDm.oWct5B();
-            radii = size;
+            radii = size.Abs();
             largeArc = isLargeArc;
             sweep = isSweep;
-            endPoint = end;
+            endPoint = end.Sanitize();
             rotation = angle.ZeroIfNear();
         }
 

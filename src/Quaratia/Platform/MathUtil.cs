@@ -14,8 +14,7 @@ namespace Quaratia.Platform
 
         public static bool AreClose(double a, double b, double tolerance = DefaultTolerance)
         {
-            // Two infinities of the same sign are equal though their difference is NaN.
-            return a == b || Math.Abs(a - b) <= tolerance;
+            return Math.Abs(a - b) < tolerance;
         }
 
         public static bool ApproxEqual(double a, double b, double tolerance = DefaultTolerance)
@@ -25,7 +24,7 @@ namespace Quaratia.Platform
 
         public static bool IsZero(double a, double tolerance = DefaultTolerance)
         {
-            return Math.Abs(a) <= tolerance;
+            return Math.Abs(a) < tolerance;
         }
 
         public static bool IsNonZero(double a, double tolerance = DefaultTolerance)
@@ -147,16 +146,12 @@ namespace Quaratia.Platform
 
         public static int Clamp(int value, int minimum, int maximum)
         {
-            if (value < minimum) return minimum;
-            if (value > maximum) return maximum;
-            return value;
+            return Math.Max(minimum, Math.Min(maximum, value));
         }
 
         public static double Clamp(double value, double minimum, double maximum)
         {
-            if (value < minimum) return minimum;
-            if (value > maximum) return maximum;
-            return value;
+            return Math.Max(minimum, Math.Min(maximum, value));
         }
 
         /// <summary>
