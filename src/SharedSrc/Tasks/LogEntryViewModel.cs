@@ -5,7 +5,7 @@ namespace SharedSrc.Tasks
 {
     /// <summary>
     /// Base of the background tasks (WorkerBase, GenerateBase): holds the task's log lines, its
-    /// progress (0 to 100), its running and finished flags and a cancel request, and raises
+    /// progress in percent, its running and finished flags and a cancel request, and raises
     /// Progressed and Completed through the overridable OnProgress and OnCompleted.
     /// </summary>
     public abstract class LogEntryViewModel
@@ -66,10 +66,10 @@ namespace SharedSrc.Tasks
             return progress;
         }
 
-        /// <summary>Sets the progress (kept between 0 and 100) and raises Progressed.</summary>
+        /// <summary>Stores the progress as given, then raises Progressed.</summary>
         protected void Progress(double value)
         {
-            progress = Math.Max(0, Math.Min(100, value));
+            progress = value;
             OnProgress(EventArgs.Empty);
         }
 
@@ -91,8 +91,10 @@ namespace SharedSrc.Tasks
             Progressed?.Invoke(this, e);
         }
 
+        /// <summary>Clears the cancel request first, so completion handlers see the task not cancelled.</summary>
         protected virtual void OnCompleted(EventArgs e)
         {
+            cancelRequested = false;
             Completed?.Invoke(this, e);
         }
     }
