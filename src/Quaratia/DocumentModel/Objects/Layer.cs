@@ -155,7 +155,7 @@ namespace Quaratia.DocumentModel.Objects
         public IEnumerable<DiagramObject> GetNestedObjects(bool includeLayers = true)
         {
             if (includeLayers) yield return this;
-            foreach (var obj in LJz.DiagramObjectExtensions.FlattenLayers(DiagramObjects, includeLayers))
+            foreach (var obj in DiagramObjects.SelectMany(child => child.RecurseLayers(includeLayers)))
                 yield return (DiagramObject)obj;
         }
 
@@ -180,7 +180,7 @@ namespace Quaratia.DocumentModel.Objects
                 // after that layer.
                 if (childrenCount >= index) return i;
                 if (_DiagramObjects[i] is Layer childLayer)
-                    childrenCount += childLayer.CurrentPlacedObjects.Count();
+                    childrenCount += childLayer.GetPlaceableObjects().Count();
                 childrenCount++;
             }
 
