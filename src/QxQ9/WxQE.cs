@@ -40,6 +40,16 @@ namespace QxQ9
             set { color = value; }
         }
 
+        public static bool operator ==(WxQE a, WxQE b)
+        {
+            if ((object)a == null)
+                return (object)b == null;
+
+            return a.DmA1(b);
+        }
+
+        public static bool operator !=(WxQE a, WxQE b) => !(a == b);
+
         public override bool Equals(object b)
         {
             return DmA1(b as WxQE);

@@ -35,7 +35,7 @@ namespace b5T
         /// <summary>The data of the format, or null when it holds none.</summary>
         public object OquX(string format)
         {
-            return data.GetDataPresent(format, false) ? data.GetData(format, false) : null;
+            return data.GetDataPresent(format) ? data.GetData(format) : null;
         }
 
         /// <summary>The data of the format as T, or default when it holds none of that type.</summary>
@@ -46,12 +46,12 @@ namespace b5T
 
         public void mqu0(string format, object value)
         {
-            data.SetData(format, false, value);
+            data.SetData(format, value);
         }
 
         public bool mqub(string format)
         {
-            return data.GetDataPresent(format, false);
+            return data.GetDataPresent(format);
         }
 
         /// <summary>The data stored for the type, or null.</summary>
