@@ -63,5 +63,20 @@ namespace Uz4
 
         /// <summary>Changes only the id the reference names (build B's FYzj, A's SetBlobId_Unsafe).</summary>
         public void SetTargetId(Guid id) => packageId = id;
+
+        /// <summary>
+        /// Converts to a stored package id (txsy.Sxsb) as build B's Ezh.ConvertTo/AYzG do: a package
+        /// reference (xxsx.axss) gives its id and name, else a referenced package its id and type
+        /// name, else an empty id and name. Other targets convert as the base does.
+        /// </summary>
+        public override T ConvertTo<T>()
+        {
+            if (typeof(T) != typeof(txsy.Sxsb)) return base.ConvertTo<T>();
+            xxsx.axss res = this as xxsx.axss;
+            if (res != null) return (T)(object)new txsy.Sxsb(res.pmw5(), res.YmTW());
+            gzw.qzn package = vCE1() as gzw.qzn;
+            if (package != null) return (T)(object)new txsy.Sxsb(package.PackageId, package.TypeName);
+            return (T)(object)new txsy.Sxsb(Guid.Empty, "");
+        }
     }
 }
