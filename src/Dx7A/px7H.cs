@@ -16,9 +16,9 @@ namespace Dx7A
         public px7H(vxqL control1, vxqL control2, vxqL endPoint)
         {
             VxDz.txDm.oWct5B();
-            firstControl = control1;
-            secondControl = control2;
-            end = endPoint;
+            firstControl = control1.Sanitize();
+            secondControl = control2.Sanitize();
+            end = endPoint.Sanitize();
         }
 
         /// <summary>
