@@ -90,8 +90,9 @@ namespace irxv
         /// </summary>
         public srxh IcjR(bool neg) => neg ? new srxh(-Y, X) : new srxh(Y, -X);
 
-        /// <summary>A copy of the point.</summary>
-        public srxh Bcj1() => new srxh(X, Y);
+        /// <summary>A copy of the point with near-zero parts snapped to zero, as C's Vector2D.Sanitize
+        /// stands where B's path commands call this (EllipticalSectorArcParameters against QrVz).</summary>
+        public srxh Bcj1() => new srxh(global::MathUtilities.MathExtensions.ZeroIfNearZero(X), global::MathUtilities.MathExtensions.ZeroIfNearZero(Y));
 
         /// <summary>The vector as a size (width X, height Y).</summary>
         public xrnm.wrnp qcjG() => new xrnm.wrnp(X, Y);
