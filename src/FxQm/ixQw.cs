@@ -12,7 +12,7 @@ namespace FxQm
         public ixQw(vxqL point)
         {
             VxDz.txDm.oWct5B();
-            fmAX = point;
+            fmAX = point.Sanitize();
         }
 
         public ixQw(double x, double y) : this(new vxqL(x, y))

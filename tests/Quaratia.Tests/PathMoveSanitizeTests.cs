@@ -2,8 +2,9 @@ using Xunit;
 
 namespace Quaratia.Tests
 {
-    // SVG path curves (build B's path commands): a move command keeps its point through srxh.Bcj1, which snaps
-    // near-zero parts to zero, as C's first-commit arc parameters sanitize the point where B's calls Bcj1.
+    // SVG path curves: a move command keeps its point with near-zero parts snapped to zero, in build B through
+    // srxh.Bcj1 and in build C through Vector2D.Sanitize, as C's first-commit arc parameters sanitize the point
+    // where B's call Bcj1.
     public class PathMoveSanitizeTests
     {
         [Fact]
@@ -12,6 +13,7 @@ namespace Quaratia.Tests
             var move = new MrVw.trVW(new irxv.srxh(1e-07, 2d));
             Assert.Equal(0d, move.DFWo().X);
             Assert.Equal(2d, move.DFWo().Y);
+            Assert.Equal(0d, new FxQm.ixQw(1e-07, 2d).hCxb().X);
         }
     }
 }
