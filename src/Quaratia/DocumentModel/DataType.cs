@@ -5,7 +5,7 @@ namespace Quaratia.DocumentModel
     /// Literal are the kinds written to the file by name (lower case); the others are the value
     /// kinds interaction expressions read (a string, a widget, variables, a reference, HTML, an
     /// expression, rich text, an event) and the binding kinds (an instance, a collection, a
-    /// driven value). Unknown marks a cell whose kind was not read.
+    /// driven value). Unknown (-1) marks a cell whose kind was not read.
     /// </summary>
     public enum DataType
     {
@@ -24,6 +24,6 @@ namespace Quaratia.DocumentModel
         Instance,
         Collection,
         Driven,
-        Unknown
+        Unknown = -1
     }
 }
