@@ -168,7 +168,7 @@ namespace Quaratia
             double textWidth = width - (leftMargin + iconWidth + 15);
             TextSize size = RichTextMeasurer.Measure(text, TreeNodeStyles<ActionTreeItem>.GetTextStyle(), Quaratia.Platform.RichTextServices.LineHeightOptions.Default, textWidth, true);
             // Never below 23 before extra height; a 14-high text gives 14 + 7 = 21, raised to 23.
-            double height = Quaratia.Platform.MathHelper.Max(size.Height + VerticalPadding, 23d) + GetExtraHeight();
+            double height = Quaratia.Platform.MathUtil.Max(size.Height + VerticalPadding, 23d) + GetExtraHeight();
             CachedHeight = height;
             return height;
         }

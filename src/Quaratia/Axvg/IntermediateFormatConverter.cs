@@ -1088,7 +1088,7 @@ namespace Quaratia.Axvg
 		/// </summary>
 		private void SetCornerRadius(DiagramObject diagramObject, double[] corners)
 		{
-			if (corners == null || corners.Length == 0 || corners.All(corner => MathHelper.IsZero(corner, 1e-05)))
+			if (corners == null || corners.Length == 0 || corners.All(corner => MathUtil.IsZero(corner, 1e-05)))
 			{
 				diagramObject.CornerRadius = 0d;
 				diagramObject.r00O().SetProp(PName.CORNER_VISIBILITY, Position.All);
@@ -1270,8 +1270,8 @@ namespace Quaratia.Axvg
 			var rect = item.Rect;
 			var center = rect.Center;
 			var location = item.Location + (exQj.dxQC.CmrH(center, rotationOrigin, angle) - center);
-			var rotation = MathHelper.NormalizeAngle(MathHelper.Round(item.Rotation + angle, 0, MidpointRounding.AwayFromZero));
-			var textRotation = MathHelper.NormalizeAngle(MathHelper.Round(item.TextRotation + angle, 0, MidpointRounding.AwayFromZero));
+			var rotation = MathUtil.NormalizeAngle(MathUtil.Round(item.Rotation + angle, 0, MidpointRounding.AwayFromZero));
+			var textRotation = MathUtil.NormalizeAngle(MathUtil.Round(item.TextRotation + angle, 0, MidpointRounding.AwayFromZero));
 
 			item.SetRotation(rotation, textRotation);
 			item.q0h3(location, false, true);

@@ -94,8 +94,8 @@ namespace Quaratia.Impl
             {
                 SizeValueType pageSizeInches = pageSize * 0.03937007874015748; //convert millimeters to inches
                 pageSize = new SizeValueType(
-                    MathHelper.Round(pageSizeInches.Width, 2, MidpointRounding.AwayFromZero),
-                    MathHelper.Round(pageSizeInches.Height, 2, MidpointRounding.AwayFromZero));
+                    MathUtil.Round(pageSizeInches.Width, 2, MidpointRounding.AwayFromZero),
+                    MathUtil.Round(pageSizeInches.Height, 2, MidpointRounding.AwayFromZero));
             }
             pageSize = pageSize * 100d; //convert inches to hundredths of an inch
 
@@ -278,9 +278,9 @@ namespace Quaratia.Impl
         {
             SizeValueType scaledDiagramSize = diagramSize * printOutputScale;
 
-            double columns = MathHelper.RoundUp(scaledDiagramSize.Width / printArea.Width);
+            double columns = MathUtil.Ceiling(scaledDiagramSize.Width / printArea.Width);
 
-            return new SizeValueType(MathHelper.RoundUp(scaledDiagramSize.Height / printArea.Height), columns);
+            return new SizeValueType(MathUtil.Ceiling(scaledDiagramSize.Height / printArea.Height), columns);
         }
 
         /// <summary>

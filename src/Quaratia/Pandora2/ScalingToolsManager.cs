@@ -812,7 +812,7 @@ namespace Quaratia.Pandora2
                             // start bounds, from the press point to the current pointer, and
                             // snapped as one angle so all objects turn together.
                             double angle = SnapAngle(center.AngleTo(startPoint + new Point(dx, dy)) - center.AngleTo(startPoint));
-                            double radians = MathHelper.ToRadians(angle);
+                            double radians = MathUtil.DegreesToRadians(angle);
                             var rotation = Point.CreateRotation(center, Math.Sin(radians), Math.Cos(radians));
                             foreach (var obj in AffectedObjects)
                             {
@@ -972,11 +972,11 @@ namespace Quaratia.Pandora2
                             var pinnedLocation = pinnedRect.Location + (offset ?? Point.Zero);
                             // The pinned location is only used on an axis where the children's
                             // size really differs, within 1e-05.
-                            if (pinInfo.PinHorizontal != HorizontalPin.None && !MathHelper.AreClose(childrenRect.Width, newRect.Width, 1e-05))
+                            if (pinInfo.PinHorizontal != HorizontalPin.None && !MathUtil.AreClose(childrenRect.Width, newRect.Width, 1e-05))
                             {
                                 childLocation.X = pinnedLocation.X;
                             }
-                            if (pinInfo.PinVertical != VerticalPin.None && !MathHelper.AreClose(childrenRect.Height, newRect.Height, 1e-05))
+                            if (pinInfo.PinVertical != VerticalPin.None && !MathUtil.AreClose(childrenRect.Height, newRect.Height, 1e-05))
                             {
                                 childLocation.Y = pinnedLocation.Y;
                             }
@@ -1038,29 +1038,29 @@ namespace Quaratia.Pandora2
                     {
                         // Auto-fit survives only a drag that does not change that axis, within
                         // 1e-05; any real resize turns it off.
-                        shape.AutoFitWidth = MathHelper.IsZero(dx, 1e-05);
+                        shape.AutoFitWidth = MathUtil.IsZero(dx, 1e-05);
                     }
                     if (PositionHelper.Vertical(Freedom) && shape.AutoFitHeight && !keepHeight)
                     {
-                        shape.AutoFitHeight = MathHelper.IsZero(dy, 1e-05);
+                        shape.AutoFitHeight = MathUtil.IsZero(dy, 1e-05);
                     }
                 }
 
                 if (obj is SelectionButton button && PositionHelper.Horizontal(Freedom) && button.AutoFitWidth)
                 {
-                    button.AutoFitWidth = MathHelper.IsZero(dx, 1e-05);
+                    button.AutoFitWidth = MathUtil.IsZero(dx, 1e-05);
                 }
 
                 if (obj is ImageBox image && image.FitToImage)
                 {
                     // Fit-to-image and fit-to-content stay on only when neither axis changed,
                     // counting an axis held fixed by pinning as unchanged.
-                    image.FitToImage = (MathHelper.IsZero(dx, 1e-05) || keepWidth) && (MathHelper.IsZero(dy, 1e-05) || keepHeight);
+                    image.FitToImage = (MathUtil.IsZero(dx, 1e-05) || keepWidth) && (MathUtil.IsZero(dy, 1e-05) || keepHeight);
                 }
 
                 if (obj is DynamicPanel panel && panel.FitToContent)
                 {
-                    panel.FitToContent = (MathHelper.IsZero(dx, 1e-05) || keepWidth) && (MathHelper.IsZero(dy, 1e-05) || keepHeight);
+                    panel.FitToContent = (MathUtil.IsZero(dx, 1e-05) || keepWidth) && (MathUtil.IsZero(dy, 1e-05) || keepHeight);
                 }
             }
 
@@ -1082,7 +1082,7 @@ namespace Quaratia.Pandora2
                 {
                     // The final angle is rounded to a whole degree and normalized, so rotation
                     // never stores fractional degrees from this handle.
-                    obj.SetRotation(MathHelper.NormalizeAngle(Math.Round(startRotation + change, 0, MidpointRounding.AwayFromZero)), 0d);
+                    obj.SetRotation(MathUtil.NormalizeAngle(Math.Round(startRotation + change, 0, MidpointRounding.AwayFromZero)), 0d);
                 }
                 Editor.InvalidateObject(obj, null);
             }
@@ -1101,7 +1101,7 @@ namespace Quaratia.Pandora2
                 // centre moves under the shared rotation; its rotation is then raised by the same
                 // angle.
                 var location = rect.Location + (rotation * center - center);
-                obj.SetRotation(MathHelper.NormalizeAngle(Math.Round(startRotation + angle, 0, MidpointRounding.AwayFromZero)), 0d);
+                obj.SetRotation(MathUtil.NormalizeAngle(Math.Round(startRotation + angle, 0, MidpointRounding.AwayFromZero)), 0d);
                 obj.MoveTo(location, false, true);
                 Editor.InvalidateObject(obj, null);
             }
@@ -1331,11 +1331,11 @@ namespace Quaratia.Pandora2
                     // The pixel offset is only added for several objects or a single one at a
                     // multiple of 90 degrees, within 1e-05.
                     bool rightAngle = multiple
-                        || MathHelper.IsZero(first.Rotation, 1e-05)
-                        || MathHelper.AreClose(first.Rotation, 90d, 1e-05)
-                        || MathHelper.AreClose(first.Rotation, 180d, 1e-05)
-                        || MathHelper.AreClose(first.Rotation, 270d, 1e-05)
-                        || MathHelper.AreClose(first.Rotation, 360d, 1e-05);
+                        || MathUtil.IsZero(first.Rotation, 1e-05)
+                        || MathUtil.AreClose(first.Rotation, 90d, 1e-05)
+                        || MathUtil.AreClose(first.Rotation, 180d, 1e-05)
+                        || MathUtil.AreClose(first.Rotation, 270d, 1e-05)
+                        || MathUtil.AreClose(first.Rotation, 360d, 1e-05);
                     if (!rightAngle)
                     {
                         return location;
@@ -1439,7 +1439,7 @@ namespace Quaratia.Pandora2
                     // by zoom, but never above the top of the rect.
                     var offset = new Point(15d, -37d) / Editor.Zoom;
                     var location = value.BottomRight + offset;
-                    location.Y = MathHelper.Max(value.Top, location.Y);
+                    location.Y = MathUtil.Max(value.Top, location.Y);
                     SetBounds(new Rect(location, LocationLabel.Width + SizeLabel.Width + 20d, 37d));
                 }
             }

@@ -629,11 +629,11 @@ namespace Quaratia.Platform
                 var bottom = rect.Bottom - viewport.Height;
                 if( top <= bottom)
                 {
-                    viewport.Y = MathHelper.Clamp( viewport.Y, top, bottom);
+                    viewport.Y = MathUtil.Clamp( viewport.Y, top, bottom);
                 }
                 else
                 {
-                    viewport.Y = MathHelper.Clamp( viewport.Y, bottom, top);
+                    viewport.Y = MathUtil.Clamp( viewport.Y, bottom, top);
                 }
             }
 
@@ -643,11 +643,11 @@ namespace Quaratia.Platform
                 var right = rect.Right - viewport.Width;
                 if( left <= right)
                 {
-                    viewport.X = MathHelper.Clamp( viewport.X, left, right);
+                    viewport.X = MathUtil.Clamp( viewport.X, left, right);
                 }
                 else
                 {
-                    viewport.X = MathHelper.Clamp( viewport.X, right, left);
+                    viewport.X = MathUtil.Clamp( viewport.X, right, left);
                 }
             }
 

@@ -197,5 +197,19 @@ namespace Quaratia.Platform
         {
             return RadiansToDegrees(radians);
         }
+
+        /// <summary>
+        /// The same angle in degrees brought into 0 (inclusive) to 360 (exclusive), so -90 gives
+        /// 270 and 450 gives 90.
+        /// </summary>
+        public static double NormalizeAngle(double degrees)
+        {
+            double result = degrees % 360d;
+            if (result < 0d)
+            {
+                result += 360d;
+            }
+            return result;
+        }
     }
 }

@@ -157,7 +157,7 @@ namespace ReqmanPlugin.vmenu
             var size = TreeRenderer.Current.GetExpanderSize();
             double x;
             if (Owner.IsTree)
-                x = MathHelper.Max(CheckboxRenderRegion.Right + offset - 2, 0);
+                x = MathUtil.Max(CheckboxRenderRegion.Right + offset - 2, 0);
             else
                 x = CheckboxRenderRegion.Right + 2;
             // The expander is centred vertically within a fixed 26-pixel band, not within the node
@@ -189,7 +189,7 @@ namespace ReqmanPlugin.vmenu
                 if (!Owner.HasCheckbox)
                     CheckboxRenderRegion = new RectangleF(0, 0, 0, nodeHeight);
                 else
-                    CheckboxRenderRegion = new RectangleF(10, MathHelper.Round((nodeHeight - size.Height) / 2), size.Width, size.Height);
+                    CheckboxRenderRegion = new RectangleF(10, MathUtil.Round((nodeHeight - size.Height) / 2), size.Width, size.Height);
             }
 
             void LayoutExpander()

@@ -116,12 +116,12 @@ namespace Quaratia.DocumentModel.Interaction
 						// X is capped at the parent's right edge so the offset never pushes the
 						// widget past it.
 						result.X = Math.Min(newParent.Left + offsetX, newParent.Right);
-						result.Width = MathHelper.Clamp(ratio * newParent.Right - result.X, 1d, newParent.Width);
+						result.Width = MathUtil.Clamp(ratio * newParent.Right - result.X, 1d, newParent.Width);
 					}
 					else
 					{
 						double previousX = result.X;
-						result.Width = MathHelper.Clamp(result.Width + previousX - result.X, 1d, newParent.Width);
+						result.Width = MathUtil.Clamp(result.Width + previousX - result.X, 1d, newParent.Width);
 						result.X = newParent.Left + offsetX;
 					}
 					break;
@@ -191,12 +191,12 @@ namespace Quaratia.DocumentModel.Interaction
 					{
 						double ratio = originalRect.Bottom / pin.OriginalParentRect.Bottom;
 						result.Y = Math.Min(newParent.Top + offsetY, newParent.Bottom);
-						result.Height = MathHelper.Clamp(ratio * newParent.Bottom - result.Y, 1d, newParent.Height);
+						result.Height = MathUtil.Clamp(ratio * newParent.Bottom - result.Y, 1d, newParent.Height);
 					}
 					else
 					{
 						double previousY = result.Y;
-						result.Height = MathHelper.Clamp(result.Height + previousY - result.Y, 1d, newParent.Height);
+						result.Height = MathUtil.Clamp(result.Height + previousY - result.Y, 1d, newParent.Height);
 						result.Y = newParent.Top + offsetY;
 					}
 					break;

@@ -24,7 +24,7 @@ namespace Quaratia.Platform.Renderer
 				if (anchorLength > 0.0001)
 				{
 					double anchorParam = this.ParamFromStart(anchorLength, out int anchorIndex);
-					if (MathHelper.IsNaN(anchorParam))
+					if (MathUtil.IsNaN(anchorParam))
 					{
 						startPoint = VectorD.NaN;
 					}
@@ -47,13 +47,13 @@ namespace Quaratia.Platform.Renderer
 					{
 						// Length of the circle stroke grows with S; for S = 10 it is 5 + 18 = 23.
 						double circleParam = this.ParamFromStart(5.0 + 1.8 * this.S, out int circleIndex);
-						if (!MathHelper.IsNaN(circleParam))
+						if (!MathUtil.IsNaN(circleParam))
 						{
 							// The circle stroke covers the path from its start up to the measured
 							// length; a split at parameter zero would add an empty piece, so it is
 							// skipped.
 							List<CurveSegment> circlePart = this.startSegments.GetRange(0, circleIndex);
-							if (!MathHelper.EpsEq(circleParam, 0.0, 1e-5))
+							if (!MathUtil.AreClose(circleParam, 0.0, 1e-5))
 							{
 								circlePart.Add(this.startSegments[circleIndex].Split(circleParam, VectorD.NaN, 0.5).First());
 							}
@@ -65,10 +65,10 @@ namespace Quaratia.Platform.Renderer
 					}
 
 					double trimLength = this.ArrowTrimLength(startStyle);
-					if (!MathHelper.EpsEq(trimLength, 0.0, 1e-5))
+					if (!MathUtil.AreClose(trimLength, 0.0, 1e-5))
 					{
 						double trimParam = this.ParamFromStart(trimLength, out int trimIndex);
-						if (MathHelper.IsNaN(trimParam))
+						if (MathUtil.IsNaN(trimParam))
 						{
 							// A trim length longer than the whole path leaves nothing to draw, so
 							// the path becomes empty instead of keeping its original segments.
@@ -91,7 +91,7 @@ namespace Quaratia.Platform.Renderer
 					{
 						double complementLength = PathRenderer.ComplementArrowLength(startStyle, this.S);
 						double complementParam = this.ParamFromStart(complementLength, out int complementIndex);
-						if (!MathHelper.IsNaN(complementParam))
+						if (!MathUtil.IsNaN(complementParam))
 						{
 							CurveSegment segment = this.startSegments[complementIndex];
 							VectorD direction = segment.DerivativeAt(complementParam);
@@ -126,7 +126,7 @@ namespace Quaratia.Platform.Renderer
 			if (endAnchorLength > 0.0001)
 			{
 				double anchorParam = this.ParamFromEnd(endAnchorLength, out int anchorIndex);
-				if (MathHelper.IsNaN(anchorParam))
+				if (MathUtil.IsNaN(anchorParam))
 				{
 					endPoint = VectorD.NaN;
 				}
@@ -150,12 +150,12 @@ namespace Quaratia.Platform.Renderer
 			if (endStyle == ArrowStyle.CrowHollowCircle || endStyle == ArrowStyle.CrossBarHollowCircle)
 			{
 				double circleParam = this.ParamFromEnd(5.0 + 1.8 * this.S, out int circleIndex);
-				if (!MathHelper.IsNaN(circleParam))
+				if (!MathUtil.IsNaN(circleParam))
 				{
 					List<CurveSegment> circlePart = new List<CurveSegment>();
 					// A split at parameter one would add an empty tail, so it is only taken when
 					// the point lies inside the segment.
-					if (!MathHelper.EpsEq(circleParam, 1.0, 1e-5))
+					if (!MathUtil.AreClose(circleParam, 1.0, 1e-5))
 					{
 						circlePart.Add(this.endSegments[circleIndex].Split(circleParam, VectorD.NaN, 0.5).Last());
 					}
@@ -169,10 +169,10 @@ namespace Quaratia.Platform.Renderer
 			}
 
 			double endTrimLength = this.ArrowTrimLength(endStyle);
-			if (!MathHelper.EpsEq(endTrimLength, 0.0, 1e-5))
+			if (!MathUtil.AreClose(endTrimLength, 0.0, 1e-5))
 			{
 				double trimParam = this.ParamFromEnd(endTrimLength, out int trimIndex);
-				if (MathHelper.IsNaN(trimParam))
+				if (MathUtil.IsNaN(trimParam))
 				{
 					endTrimmed = new List<CurveSegment>();
 				}
@@ -190,7 +190,7 @@ namespace Quaratia.Platform.Renderer
 			{
 				double complementLength = PathRenderer.ComplementArrowLength(endStyle, this.S);
 				double complementParam = this.ParamFromEnd(complementLength, out int complementIndex);
-				if (!MathHelper.IsNaN(complementParam))
+				if (!MathUtil.IsNaN(complementParam))
 				{
 					CurveSegment segment = this.endSegments[complementIndex];
 					VectorD direction = segment.DerivativeAt(complementParam);
@@ -234,7 +234,7 @@ namespace Quaratia.Platform.Renderer
 			foreach (CurveSegment segment in this.startSegments)
 			{
 				double param = PathRenderer.ParamAtLength(segment, length, out double segmentLength);
-				if (!MathHelper.IsNaN(param))
+				if (!MathUtil.IsNaN(param))
 				{
 					return param;
 				}
@@ -253,7 +253,7 @@ namespace Quaratia.Platform.Renderer
 			for (int i = this.endSegments.Count - 1; i >= 0; i--)
 			{
 				double param = this.endSegments[i].ParamAtLengthFromEnd(length, out double segmentLength);
-				if (!MathHelper.IsNaN(param))
+				if (!MathUtil.IsNaN(param))
 				{
 					return param;
 				}

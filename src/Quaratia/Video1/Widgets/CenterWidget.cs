@@ -21,7 +21,7 @@ namespace Quaratia.Video1.Widgets
             // AngleAt can yield NaN, and the drag step is then skipped so no invalid angle reaches
             // the model.
             var angle = Container.AngleAt( position );
-            if ( Quaratia.Platform.MathHelper.IsNaN( angle ) )
+            if ( Quaratia.Platform.MathUtil.IsNaN( angle ) )
                 return;
 
             Model.SetValue( angle );

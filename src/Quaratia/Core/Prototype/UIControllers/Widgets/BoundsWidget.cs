@@ -612,7 +612,7 @@ namespace Quaratia.Core.Prototype.UIControllers.Widgets
               // For multiple objects only the sweep around the shared center is snapped, not each
               // object's own angle.
               var rotateDelta = SnapAngle(center.AngleTo(mouseStartLocation + new Vector(dx, dy)) - center.AngleTo(mouseStartLocation));
-              var theta = MathHelper.ToRadians(rotateDelta);
+              var theta = MathUtil.DegreesToRadians(rotateDelta);
               var matrix = Vector.RotationMatrix(center, Math.Sin(theta), Math.Cos(theta));
               foreach (var obj in ResizingObjects)
               {
@@ -661,7 +661,7 @@ namespace Quaratia.Core.Prototype.UIControllers.Widgets
                 }
 
                 // NaN means the target was not a line; lines get a rotation from their end points.
-                if (!MathHelper.IsNaN(rotation))
+                if (!MathUtil.IsNaN(rotation))
                   ResizingObjects[0].SetRotation(rotation, rotation);
               }
             }
@@ -731,28 +731,28 @@ namespace Quaratia.Core.Prototype.UIControllers.Widgets
         if (vector != null)
         {
           if (PositionHelper.Horizontal(Freedom) && vector.AutoFitWidth && !horizontalLocked)
-            vector.AutoFitWidth = MathHelper.IsZero(dx, 1E-05);
+            vector.AutoFitWidth = MathUtil.IsZero(dx, 1E-05);
           if (PositionHelper.Vertical(Freedom) && vector.AutoFitHeight && !verticalLocked)
-            vector.AutoFitHeight = MathHelper.IsZero(dy, 1E-05);
+            vector.AutoFitHeight = MathUtil.IsZero(dy, 1E-05);
         }
 
         var selectionButton = selected as SelectionButton;
         if (selectionButton != null && PositionHelper.Horizontal(Freedom) && selectionButton.AutoFitWidth)
         {
-          selectionButton.AutoFitWidth = MathHelper.IsZero(dx, 1E-05);
+          selectionButton.AutoFitWidth = MathUtil.IsZero(dx, 1E-05);
         }
 
         var imagebox = selected as ImageBox;
         if (imagebox != null && imagebox.FitToImage)
         {
           // Fit flags stay on only when each axis is either unmoved or pinned at a fixed size.
-          imagebox.FitToImage = (MathHelper.IsZero(dx, 1E-05) | horizontalLocked) && (MathHelper.IsZero(dy, 1E-05) | verticalLocked);
+          imagebox.FitToImage = (MathUtil.IsZero(dx, 1E-05) | horizontalLocked) && (MathUtil.IsZero(dy, 1E-05) | verticalLocked);
         }
 
         var dynamicPanel = selected as DynamicPanel;
         if (dynamicPanel != null && dynamicPanel.FitToContent)
         {
-          dynamicPanel.FitToContent = (MathHelper.IsZero(dx, 1E-05) | horizontalLocked) && (MathHelper.IsZero(dy, 1E-05) | verticalLocked);
+          dynamicPanel.FitToContent = (MathUtil.IsZero(dx, 1E-05) | horizontalLocked) && (MathUtil.IsZero(dy, 1E-05) | verticalLocked);
         }
       }
 
@@ -818,7 +818,7 @@ namespace Quaratia.Core.Prototype.UIControllers.Widgets
         {
           // Rounded to whole degrees and normalized, so rotations wider than a turn or below zero
           // are stored in range.
-          obj.SetRotation(MathHelper.NormalizeAngle(MathHelper.Round(currentRotation + rotationDelta, 0, MidpointRounding.AwayFromZero)), 0d);
+          obj.SetRotation(MathUtil.NormalizeAngle(MathUtil.Round(currentRotation + rotationDelta, 0, MidpointRounding.AwayFromZero)), 0d);
         }
         Editor.InvalidateObject(obj, null);
       }
@@ -835,7 +835,7 @@ namespace Quaratia.Core.Prototype.UIControllers.Widgets
         // far the rotation matrix carries that center.
         var rectLocation = originalRect.Location + (m * center - center);
 
-        obj.SetRotation(MathHelper.NormalizeAngle(MathHelper.Round(originalRotation + rotationDelta, 0, MidpointRounding.AwayFromZero)), 0d);
+        obj.SetRotation(MathUtil.NormalizeAngle(MathUtil.Round(originalRotation + rotationDelta, 0, MidpointRounding.AwayFromZero)), 0d);
         obj.MoveTo(rectLocation, false, true);
         Editor.InvalidateObject(obj, null);
       }
@@ -862,10 +862,10 @@ namespace Quaratia.Core.Prototype.UIControllers.Widgets
       {
         // Distance from the nearest multiple of 15 degrees, e.g. 37 gives 37 - 30 = 7 and 43 gives
         // 43 - 45 = -2.
-        var remainder = angle - MathHelper.Round(angle / 15d, 0, MidpointRounding.AwayFromZero) * 15d;
+        var remainder = angle - MathUtil.Round(angle / 15d, 0, MidpointRounding.AwayFromZero) * 15d;
         // Shift always snaps to the 15-degree step; otherwise angles within 5 degrees of a step
         // snap, so 43 becomes 45 but 37 stays 37.
-        if (ModifierKeyHelper.IsShift(AppEnvironment.Input.Modifiers) || MathHelper.Abs(remainder) <= 5d)
+        if (ModifierKeyHelper.IsShift(AppEnvironment.Input.Modifiers) || MathUtil.Abs(remainder) <= 5d)
           return angle - remainder;
         return angle;
       }
@@ -1050,11 +1050,11 @@ namespace Quaratia.Core.Prototype.UIControllers.Widgets
           if (!multiple)
           {
             var rotation = first.Rotation;
-            var rightAngle = MathHelper.IsZero(rotation, 1E-05) ||
-                             MathHelper.AreEqual(rotation, 90d, 1E-05) ||
-                             MathHelper.AreEqual(rotation, 180d, 1E-05) ||
-                             MathHelper.AreEqual(rotation, 270d, 1E-05) ||
-                             MathHelper.AreEqual(rotation, 360d, 1E-05);
+            var rightAngle = MathUtil.IsZero(rotation, 1E-05) ||
+                             MathUtil.AreClose(rotation, 90d, 1E-05) ||
+                             MathUtil.AreClose(rotation, 180d, 1E-05) ||
+                             MathUtil.AreClose(rotation, 270d, 1E-05) ||
+                             MathUtil.AreClose(rotation, 360d, 1E-05);
             if (!rightAngle)
               return result;
           }
@@ -1139,7 +1139,7 @@ namespace Quaratia.Core.Prototype.UIControllers.Widgets
           var location = value.BottomLeft + offset;
           // The tooltip sits 37 units above the bottom-left plus 15 to the right, scaled by zoom,
           // but is never placed above the selection top.
-          location.Y = MathHelper.Max(value.Top, location.Y);
+          location.Y = MathUtil.Max(value.Top, location.Y);
           SetBounds(new Rect(location, LocationLabel.Width + SizeLabel.Width + 20d, 37d));
         }
       }

@@ -520,7 +520,7 @@ namespace Quaratia.UI.Forms.PreferencesForm.GenericPages.Diagram
 				// Typed grid size is rounded half away from zero, raised to at least 5 and
 				// truncated to a whole number. For example, "7.5" becomes 8, "12.4" becomes 12,
 				// and "3" or "-2" become 5.
-				size = (int)Math.Max(MathHelper.Round(value, 0, MidpointRounding.AwayFromZero), 5d);
+				size = (int)Math.Max(MathUtil.Round(value, 0, MidpointRounding.AwayFromZero), 5d);
 			}
 			// The grid is always square: the one typed value sets both width and height.
 			GridSize = new SizeD(size, size);
