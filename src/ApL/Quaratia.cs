@@ -292,7 +292,7 @@ namespace bp5
 			}
 			// The guard restores _isUpdating when the scope ends, so the nested SGhU calls and the
 			// explicit BGhy below do not each raise their own change notification.
-			using (OUX.PUf.Q2nK(new sHu.JHH<bool>(SetUpdating), _isUpdating))
+			using (Disposal.DisposableAction.Set(new sHu.JHH<bool>(SetUpdating), _isUpdating))
 			{
 				BGhy(System.EventArgs.Empty);
 			}
@@ -362,7 +362,7 @@ namespace bp5
 			{
 				return;
 			}
-			using (OUX.PUf.Q2nK(new sHu.JHH<bool>(SetUpdatingFromButton), _isUpdating))
+			using (Disposal.DisposableAction.Set(new sHu.JHH<bool>(SetUpdatingFromButton), _isUpdating))
 			{
 				// Reset to Page first so that choosing the same extra target again still counts as
 				// a change. A click on an unrecognised sender leaves the type at Page.

@@ -136,7 +136,7 @@ namespace BNr
 			{
 				// Each page is rendered inside its own scope so that scope is released per page
 				// rather than once for the whole export.
-				using (OUX.PUf gcScope = B7o.O78.jq5V().uF7Y(Quaratia.GarbageCollection.GCLevel.Normal))
+				using (Disposal.DisposableAction gcScope = B7o.O78.jq5V().uF7Y(Quaratia.GarbageCollection.GCLevel.Normal))
 				{
 					// Nodes with no page are skipped and produce no file.
 					if (node.fgfQ() != null)

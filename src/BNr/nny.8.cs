@@ -432,7 +432,7 @@ namespace BNr
 
             // g4W is held through yJc for the update so the property-change handlers skip the
             // echoes.
-            using (OUX.PUf.Q2nK(new sHu.JHH<bool>(yJc), g4W))
+            using (Disposal.DisposableAction.Set(new sHu.JHH<bool>(yJc), g4W))
             {
                 Capabilities capabilities;
                 // With editing off every capability is withdrawn, leaving no command enabled.
@@ -470,7 +470,7 @@ namespace BNr
                 return;
             }
 
-            using (OUX.PUf.Q2nK(new sHu.JHH<bool>(mJI), g4W))
+            using (Disposal.DisposableAction.Set(new sHu.JHH<bool>(mJI), g4W))
             {
                 Controller.ccmh(CRj.LogicExtensions.CombinedStyle(Editor.Selection, fraD.xraI.qESJ(19242), names).YnnL());
             }

@@ -310,7 +310,7 @@ namespace CL3
 		/// </summary>
 		public static IDisposable EnableCombining()
 		{
-			return PUf.Q2nK(new JHH<bool>(value => combiningEnabled = value), combiningEnabled);
+			return Disposal.DisposableAction.Set(new JHH<bool>(value => combiningEnabled = value), combiningEnabled);
 		}
 
 		/// <summary>

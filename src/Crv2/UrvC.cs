@@ -695,9 +695,9 @@ namespace Crv2
       });
     }
 
-    public OUX.PUf uF7Y(GCLevel gcLevel)
+    public Disposal.DisposableAction uF7Y(GCLevel gcLevel)
     {
-      return new OUX.PUf(new gHU.FHJ(() => MemoryManagement.MemoryCollector.CollectIfNeeded(gcLevel)), null);
+      return new Disposal.DisposableAction(new gHU.FHJ(() => MemoryManagement.MemoryCollector.CollectIfNeeded(gcLevel)), null);
     }
 
     public bool uF7v(FileInfo fileInfo)

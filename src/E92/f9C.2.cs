@@ -131,7 +131,7 @@ namespace E92
             dln.ulx oldView = doc.CurrentAdaptiveView;
             doc.CurrentAdaptiveView = view ?? doc.DefaultAdaptiveView;
             ShowDocumentView();
-            return new OUX.PUf(() =>
+            return new Disposal.DisposableAction(() =>
             {
                 doc.CurrentAdaptiveView = oldView;
                 ShowDocumentView();

@@ -442,7 +442,7 @@ namespace Exb
             // The scope holds the updating flag for the commit, so the OnTargetFieldsChanged
             // notifications raised by this commit do not re-read values into the fields being
             // edited.
-            using (OUX.PUf scope = OUX.PUf.Q2nK(new sHu.JHH<bool>(SetUpdating), updating))
+            using (Disposal.DisposableAction scope = Disposal.DisposableAction.Set(new sHu.JHH<bool>(SetUpdating), updating))
             {
                 Guid fieldId = AnnotationFields.cn6w(fieldName);
                 P5x.t5b current;

@@ -449,7 +449,7 @@ namespace FRF
             }
             // The handler is created once and cached in akb.idp, so repeated calls reuse the same
             // delegate.
-            return PUf.Q2nK(handler, ugqF);
+            return Disposal.DisposableAction.Set(handler, ugqF);
         }
     }
 }

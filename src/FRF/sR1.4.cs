@@ -232,7 +232,7 @@ namespace FRF
 				return null;
 			}
 			mgqK = true;
-			return new PUf(new FHJ(Lg78), null);
+			return new Disposal.DisposableAction(new FHJ(Lg78), null);
 		}
 
 		public IDisposable TrapPreviewStyle(int repeaterLimit = 10)
@@ -313,7 +313,7 @@ namespace FRF
 			closure.iho = this;
 			closure.rootKey = rootKey;
 			UpdateOverrides(new KUB(OverridableAction.Override, closure.rootKey, true, false));
-			return new PUf(new FHJ(closure.ihp), extraTrap);
+			return new Disposal.DisposableAction(new FHJ(closure.ihp), extraTrap);
 		}
 
 		public IDisposable cg7h(int rootKey)
@@ -322,7 +322,7 @@ namespace FRF
 			closure.ihq = this;
 			closure.rootKey = rootKey;
 			UpdateOverrides(new KUB(OverridableAction.Disable, closure.rootKey, false, false));
-			return new PUf(new FHJ(closure.ihr), null);
+			return new Disposal.DisposableAction(new FHJ(closure.ihr), null);
 		}
 
 		public virtual void UpdateOverrides(KUB update)

@@ -64,7 +64,7 @@ public abstract partial class sR1 : MryA.pryg, gR7.TR5, uRC.iRO, Nrec.ereL
 		{
 			return;
 		}
-		using (OUX.PUf.Q2nK(CgGr, Jgqm))
+		using (Disposal.DisposableAction.Set(CgGr, Jgqm))
 		{
 			kgjE(Ft8.gta.bgfa(state), true, false);
 			xgjl(Ft8.gta.hgfV(state), true, false);

@@ -197,7 +197,7 @@ namespace FRF
                 FHt.jHD.O2EL<IDisposable>(
                     FHt.jHD.Select<InlineLink, IDisposable>(InlineLinks, new kHp.VHP<InlineLink, IDisposable>(akb.ide.iel))));
 
-            return new OUX.PUf(new gHU.FHJ(closure.idd), null);
+            return new Disposal.DisposableAction(new gHU.FHJ(closure.idd), null);
         }
 
         /// <summary>

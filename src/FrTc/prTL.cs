@@ -447,13 +447,13 @@ namespace FrTc
 			}
 		}
 
-		private OUX.PUf GetBitmap(HrTj.VrTw image, xrnm.wrnp? size, out Bitmap bitmap)
+		private Disposal.DisposableAction GetBitmap(HrTj.VrTw image, xrnm.wrnp? size, out Bitmap bitmap)
 		{
 			// Bitmaps come from the real target context. A bitmap returned as cached is shared and
 			// is not disposed when the returned handle is disposed.
 			Bitmap result = image.rIRx(GetTargetContext(), out bool cached, size);
 			bitmap = result;
-			return new OUX.PUf(new gHU.FHJ(delegate
+			return new Disposal.DisposableAction(new gHU.FHJ(delegate
 			{
 				if (!cached)
 				{

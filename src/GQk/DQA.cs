@@ -651,7 +651,7 @@ namespace GQk
 		{
 			// requestInProgress is the guard read by the timer and activation handlers to avoid
 			// overlapping polls.
-			using (OUX.PUf.Q2nK(new sHu.JHH<bool>(SetRequestInProgress), requestInProgress))
+			using (Disposal.DisposableAction.Set(new sHu.JHH<bool>(SetRequestInProgress), requestInProgress))
 			{
 				sjK.WebRequests.Request(string.Format(fraD.xraI.qESJ(186992), account.Host, loginSessionId), new Action<HttpWebRequest>(HandlePollRequest), true);
 			}

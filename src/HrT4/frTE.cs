@@ -299,7 +299,7 @@ namespace HrT4
     {
       // While this scope is open, dpiChanging is passed to SetDpiChanging, and WndProc ignores DPI
       // messages that arrive during the resize.
-      using (OUX.PUf.Q2nK(new sHu.JHH<bool>(this.SetDpiChanging), this.dpiChanging))
+      using (Disposal.DisposableAction.Set(new sHu.JHH<bool>(this.SetDpiChanging), this.dpiChanging))
       {
         Size size = this.Size;
         Size minimumSize = this.MinimumSize;
@@ -542,7 +542,7 @@ namespace HrT4
     private IDisposable BeginSetRect()
     {
       this.settingRect = true;
-      return new OUX.PUf(new gHU.FHJ(this.EndSetRect), null);
+      return new Disposal.DisposableAction(new gHU.FHJ(this.EndSetRect), null);
     }
 
     public prxs Rect

@@ -414,7 +414,7 @@ namespace HrTj
                 frame = newFrame;
                 // A scaled source created from the decoder is owned here. The returned handle
                 // disposes it when the caller's using block ends.
-                return new OUX.PUf(() => newFrame.Dispose(), null);
+                return new Disposal.DisposableAction(() => newFrame.Dispose(), null);
             }
 
             frame = GetWicBitmap();

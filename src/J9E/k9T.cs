@@ -365,7 +365,7 @@ namespace J9E
         {
             BgIq().Add(uniqueId);
             cgIO().Add(uniqueId);
-            return new PUf(new FHJ(() =>
+            return new Disposal.DisposableAction(new FHJ(() =>
             {
                 BgIq().Remove(uniqueId);
                 cgIO().Remove(uniqueId);
@@ -397,7 +397,7 @@ namespace J9E
             // to the right diagram.
             NRt oldDiagram = k9T.RgIQ();
             SetCurrentDiagram(diagram);
-            return new PUf(new FHJ(() => SetCurrentDiagram(oldDiagram)), null);
+            return new Disposal.DisposableAction(new FHJ(() => SetCurrentDiagram(oldDiagram)), null);
         }
 
         /// <summary>

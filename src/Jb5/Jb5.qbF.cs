@@ -610,7 +610,7 @@ namespace Jb5
 		{
 			bool oldVal = isHandlingSelection;
 			isHandlingSelection = true;
-			return new OUX.PUf(() =>
+			return new Disposal.DisposableAction(() =>
 			{
 				isHandlingSelection = oldVal;
 			}, null);
@@ -1532,7 +1532,7 @@ namespace Jb5
 			}
 			// The item flag is set for the duration of the selection call and reset when the
 			// handle is disposed.
-			IDisposable disposable = OUX.PUf.Q2nK(value =>
+			IDisposable disposable = Disposal.DisposableAction.Set(value =>
 			{
 				((Kxm.ShortcutItem)FHt.jHD.S21S<Qw3.kwG>(libraryDropDown.Items, index)).hj1K = value;
 			}, false);

@@ -125,7 +125,7 @@ namespace K7T {
       this.fqSw(false);
       // On dispose the flag is ORed with its earlier value, so it stays true if it was handled
       // before or during the scope and is never cleared by disposing.
-      return new OUX.PUf(new gHU.FHJ(() => { this.Location = oldLocation; this.fqSw(this.BqSW() | oldHandled); }), null);
+      return new Disposal.DisposableAction(new gHU.FHJ(() => { this.Location = oldLocation; this.fqSw(this.BqSW() | oldHandled); }), null);
     }
 
     /// <summary>

@@ -431,7 +431,7 @@ namespace KrT3
         IDisposable BeginPaintScope()
         {
             painting = true;
-            return new OUX.PUf(new gHU.FHJ(EndPaintScope), null);
+            return new Disposal.DisposableAction(new gHU.FHJ(EndPaintScope), null);
         }
         void EndPaintScope() => painting = false;
 

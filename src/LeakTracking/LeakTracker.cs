@@ -32,7 +32,7 @@ namespace LeakTracking
         /// </summary>
         public static IDisposable Suspend()
         {
-            return OUX.PUf.Q2nK(new sHu.JHH<bool>(value => Suspended = value), Suspended);
+            return Disposal.DisposableAction.Set(new sHu.JHH<bool>(value => Suspended = value), Suspended);
         }
 
         /// <summary>

@@ -247,14 +247,14 @@ namespace JsonHelpers {
             writer.WriteStartObject();
             // The closing call is handed to the returned object instead of being made here, so the
             // JSON object stays open after this method returns.
-            return new OUX.PUf(new gHU.FHJ(() => {
+            return new Disposal.DisposableAction(new gHU.FHJ(() => {
                 writer.WriteEndObject();
             }), null);
         }
         public static IDisposable BeginArray(this object target) {
             JsonWriter writer = (JsonWriter)target;
             writer.WriteStartArray();
-            return new OUX.PUf(new gHU.FHJ(() => {
+            return new Disposal.DisposableAction(new gHU.FHJ(() => {
                 writer.WriteEndArray();
             }), null);
         }

@@ -135,7 +135,7 @@ namespace MWv
             }
             // The guard holds isSelecting for the try block and its disposal restores it, also
             // when an exception is thrown.
-            OUX.PUf guard = OUX.PUf.Q2nK(new sHu.JHH<bool>(this.SetSelecting), this.isSelecting);
+            Disposal.DisposableAction guard = Disposal.DisposableAction.Set(new sHu.JHH<bool>(this.SetSelecting), this.isSelecting);
             try
             {
                 this.eFxG();
@@ -308,7 +308,7 @@ namespace MWv
             // Records the text at focus time before focus is handed to the inner box.
             this.DY4c = this.Text;
             this.IYSf();
-            OUX.PUf guard = OUX.PUf.Q2nK(new sHu.JHH<bool>(this.SetFocusing), this.isFocusing);
+            Disposal.DisposableAction guard = Disposal.DisposableAction.Set(new sHu.JHH<bool>(this.SetFocusing), this.isFocusing);
             try
             {
                 this.InnerBox().Focus();

@@ -196,7 +196,7 @@ public class QBI : E0G.Q0q
             return null;
         }
         this.SetSuspended(true);
-        return new OUX.PUf(new gHU.FHJ(this.Resume), null);
+        return new Disposal.DisposableAction(new gHU.FHJ(this.Resume), null);
     }
 
     void Resume()

@@ -156,13 +156,13 @@ namespace NC9
         /// Starts a batch only when none is running: the flag is set and the pending-refresh flag
         /// cleared. A nested call gets null, so the outer batch alone decides the refresh.
         /// </summary>
-        protected PUf bY77()
+        protected Disposal.DisposableAction bY77()
         {
             if (!dYGW())
             {
                 vYGw(true);
                 TYGH(false);
-                return new PUf(new FHJ(NYGr), null);
+                return new Disposal.DisposableAction(new FHJ(NYGr), null);
             }
             return null;
         }

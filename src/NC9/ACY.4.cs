@@ -132,7 +132,7 @@ namespace NC9
             // The pending flag starts false, so a repaint is recorded only if iY7y is called
             // during the pause.
             this.bYO5(value: false);
-            return new PUf(new FHJ(this.PYGj), null);
+            return new Disposal.DisposableAction(new FHJ(this.PYGj), null);
         }
 
         [SpecialName]

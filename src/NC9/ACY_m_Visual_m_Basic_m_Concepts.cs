@@ -413,7 +413,7 @@ namespace NC9
 
 		public IDisposable SuppressFocus()
 		{
-			return OUX.PUf.Q2nK(new sHu.JHH<bool>(cY7z), _focusSuppressed);
+			return Disposal.DisposableAction.Set(new sHu.JHH<bool>(cY7z), _focusSuppressed);
 		}
 
 		private void OnFocusRequested(object sender, EventArgs e)

@@ -120,7 +120,7 @@ namespace NTg
             gVO.rV7 editor = (gVO.rV7)sender;
             // The scope is built from SetOwnerFlag and the current pOjn. It is disposed in
             // finally, so it ends even when the commit throws.
-            OUX.PUf scope = OUX.PUf.Q2nK(new sHu.JHH<bool>(SetOwnerFlag), H7wh.pOjn);
+            Disposal.DisposableAction scope = Disposal.DisposableAction.Set(new sHu.JHH<bool>(SetOwnerFlag), H7wh.pOjn);
             try
             {
                 yxO.zx7.BjSz(H7wh, e.Value, editor.svY());
@@ -180,7 +180,7 @@ namespace NTg
         {
             // Wrapping the refresh in a scope over p7fk lets nested handlers see the flag for the
             // whole step sequence. The scope is released in finally.
-            OUX.PUf scope = OUX.PUf.Q2nK(new sHu.JHH<bool>(SetFlagDuringStateChange), p7fk);
+            Disposal.DisposableAction scope = Disposal.DisposableAction.Set(new sHu.JHH<bool>(SetFlagDuringStateChange), p7fk);
             try
             {
                 K7we();
@@ -198,7 +198,7 @@ namespace NTg
 
         public void c7fn()
         {
-            OUX.PUf scope = OUX.PUf.Q2nK(new sHu.JHH<bool>(SetFlagDuringReset), p7fk);
+            Disposal.DisposableAction scope = Disposal.DisposableAction.Set(new sHu.JHH<bool>(SetFlagDuringReset), p7fk);
             try
             {
                 // When Ygq8 rejects the state, only K7we runs and the style is left as it is.
@@ -227,7 +227,7 @@ namespace NTg
 
         public override void Dispose()
         {
-            OUX.PUf scope = OUX.PUf.Q2nK(new sHu.JHH<bool>(SetFlagDuringDispose), p7fk);
+            Disposal.DisposableAction scope = Disposal.DisposableAction.Set(new sHu.JHH<bool>(SetFlagDuringDispose), p7fk);
             try
             {
                 // Teardown happens inside the flag scope, and base.Dispose runs only after the

@@ -98,7 +98,7 @@ namespace O9k
                 }
             }
             // Disposing the returned object calls Deactivate, ending the interaction.
-            return new OUX.PUf(new gHU.FHJ(Deactivate), null);
+            return new Disposal.DisposableAction(new gHU.FHJ(Deactivate), null);
         }
         
         private void RefreshStyle()
@@ -108,7 +108,7 @@ namespace O9k
             {
                 // cggV is raised only for the duration of the attribute sync and then restored to
                 // its prior value.
-                using (OUX.PUf.Q2nK(new sHu.JHH<bool>(SetSyncFlag), element.cggV))
+                using (Disposal.DisposableAction.Set(new sHu.JHH<bool>(SetSyncFlag), element.cggV))
                 {
                     textRect.SyncAttrStringToStyle();
                 }
@@ -166,7 +166,7 @@ namespace O9k
             {
                 return null;
             }
-            using (OUX.PUf.Q2nK(new sHu.JHH<bool>(SetComputing), ngcM))
+            using (Disposal.DisposableAction.Set(new sHu.JHH<bool>(SetComputing), ngcM))
             {
                 errR.jrri<Err8.rrra> a0 = element.Eg75(a);
                 Quaratia.Model.Style.ObjectStyle a1 = new Quaratia.Model.Style.ObjectStyle(FHt.jHD.b2e3<Err8.rrra>(a0, element.GetStyleChain()));

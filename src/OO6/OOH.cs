@@ -78,7 +78,7 @@ namespace OO6
 
         void lF73(string p, string args);
 
-        OUX.PUf uF7Y(GCLevel gcLevel);
+        Disposal.DisposableAction uF7Y(GCLevel gcLevel);
 
         Stream uF7r();
 

@@ -711,7 +711,7 @@ namespace OZk
 		private IDisposable SuspendUpdates()
 		{
 			mPA.QOUA(false);
-			return new OUX.PUf(new gHU.FHJ(this.ResumeUpdates), null);
+			return new Disposal.DisposableAction(new gHU.FHJ(this.ResumeUpdates), null);
 		}
 
 		public IEnumerable<Nrec.ereL> COxG(Nrec.ereL diagramObject)

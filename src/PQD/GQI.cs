@@ -255,7 +255,7 @@ namespace PQD
             ILU.wLJ inlineRenderer = null;
             // The inline renderer is created inside the editor's scope from TGpY, and the scope is
             // disposed before the path is used.
-            using (OUX.PUf renderScope = Editor.TGpY())
+            using (Disposal.DisposableAction renderScope = Editor.TGpY())
             {
                 inlineRenderer = (ILU.wLJ)Editor.fGvm(vectorShape);
             }

@@ -517,7 +517,7 @@ namespace QrEs
 		{
 			// The returned scope resets the suppress flag to false on dispose, so the flag is
 			// cleared even if an exception is thrown.
-			using (PUf.Q2nK(new JHH<bool>(this.SetSuppressScrollSync), false))
+			using (Disposal.DisposableAction.Set(new JHH<bool>(this.SetSuppressScrollSync), false))
 			{
 				srxh scrolled = this.Host.yFxh() * (double)rrE4.FrEE.Scale(this);
 				// A range within 1e-05 of zero gives position 0 rather than dividing by zero.

@@ -120,11 +120,11 @@ namespace gD8
 				{
 					m.Reset();
 				}
-				OUX.PUf k = OUX.PUf.Q2nK(new sHu.JHH<bool>(xqnJ), DqcS);
+				Disposal.DisposableAction k = Disposal.DisposableAction.Set(new sHu.JHH<bool>(xqnJ), DqcS);
 				try
 				{
 					yqqf();
-					OUX.PUf j = Uqc7.SuspendChangeTracking();
+					Disposal.DisposableAction j = Uqc7.SuspendChangeTracking();
 					try
 					{
 						// On failure b holds the reason, IqnZ(false) is called and nothing else is
@@ -361,7 +361,7 @@ namespace gD8
 					i = j;
 					try
 					{
-						OUX.PUf k = HqnK().jYa0();
+						Disposal.DisposableAction k = HqnK().jYa0();
 						try
 						{
 							HqnK().RYHO(Eqns(), e, f);
@@ -454,7 +454,7 @@ namespace gD8
 						}
 					}
 					c = new Aj8.tja();
-					OUX.PUf f = c.jYa0();
+					Disposal.DisposableAction f = c.jYa0();
 					try
 					{
 						c.RYHO(b, login, shortcut);

@@ -598,7 +598,7 @@ namespace Quaratia
             
             // Text-changed notifications are suppressed while the parsed value is written back,
             // and the previous flag is restored when the scope ends.
-            using (var suppression = OUX.PUf.Q2nK(this.SetSuppressTextChanged, this.suppressTextChanged))
+            using (var suppression = Disposal.DisposableAction.Set(this.SetSuppressTextChanged, this.suppressTextChanged))
             {
                 this.Value = this.ParseText();
             }

@@ -171,7 +171,7 @@ namespace Qv2
     {
       // Each Selected assignment below raises OnCheckBoxSelectedChanged. The scope drives
       // suppressUpdates through SetSuppressUpdates so that m9g runs once, after the loop.
-      using (OUX.PUf scope = OUX.PUf.Q2nK(new sHu.JHH<bool>(SetSuppressUpdates), false))
+      using (Disposal.DisposableAction scope = Disposal.DisposableAction.Set(new sHu.JHH<bool>(SetSuppressUpdates), false))
       {
         foreach (List<YKY.YKi> states in stateModel.C9i())
         {

@@ -55,7 +55,7 @@ namespace Qw3 {
 		/// </summary>
 		public System.IDisposable DeferUpdate(bool refresh = true) {
 			BeginUpdate(refresh);
-			return new OUX.PUf(new gHU.FHJ(EndUpdate), null);
+			return new Disposal.DisposableAction(new gHU.FHJ(EndUpdate), null);
 		}
 
 		private bool GetResizePending() {

@@ -155,7 +155,7 @@ public partial class IzY : Tz6.xzH , IDisposable
       this.activePackage = new IzY.trvN(key, new Jzi.azX());
       // The override is only stored when the returned object is disposed; until then the active
       // package exists only here, and lookups see it through hasPriority alone.
-      return new OUX.PUf(new gHU.FHJ(() =>
+      return new Disposal.DisposableAction(new gHU.FHJ(() =>
       {
         // Only the first element of packageHolder becomes the package value; an empty array fails
         // at dispose time, not when the override is created.

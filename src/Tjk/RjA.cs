@@ -449,7 +449,7 @@ namespace Tjk
       string oldProjDir = this.GetProjectDir();
       RjA.SetSaveTo8(true);
       this.SetProjectDir(O78.wq5Q(null));
-      return (IDisposable) new PUf(new FHJ(() =>
+      return (IDisposable) new Disposal.DisposableAction(new FHJ(() =>
       {
         this.SetProjectDir(oldProjDir);
         RjA.SetSaveTo8(oldSaveTo8);
@@ -469,7 +469,7 @@ namespace Tjk
       if (!((FileSystemInfo) directory).Exists)
         directory.Create();
       this.libraryStore = new DataArchive(System.IO.File.Create(path), AccessMode.Write);
-      return (IDisposable) new PUf(new FHJ(this.CloseLibraryStore), null);
+      return (IDisposable) new Disposal.DisposableAction(new FHJ(this.CloseLibraryStore), null);
     }
 
     /// <summary>
@@ -484,7 +484,7 @@ namespace Tjk
       string partName = partId.ToString(xraI.qESJ(49976));
       Stream temp = O78.jq5V().uF7r();
       this.libraryStore = new DataArchive(temp, AccessMode.Write);
-      return (IDisposable) new PUf(new FHJ(() =>
+      return (IDisposable) new Disposal.DisposableAction(new FHJ(() =>
       {
         this.libraryStore.Close(true);
         this.libraryStore = oldStore;
@@ -851,7 +851,7 @@ namespace Tjk
     {
       if (this.upgrading)
         return;
-      using (PUf guard = PUf.Q2nK(new JHH<bool>(this.SetUpgrading), this.upgrading))
+      using (Disposal.DisposableAction guard = Disposal.DisposableAction.Set(new JHH<bool>(this.SetUpgrading), this.upgrading))
       {
         if (version < HiK.p2mQ)
           this.Upgrade(ref version, ref message);

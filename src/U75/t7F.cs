@@ -335,11 +335,11 @@ namespace U75
             return true;
         }
 
-        public static OUX.PUf Gq9L()
+        public static Disposal.DisposableAction Gq9L()
         {
             // The setter writes straight into tq9T, and the current tq9T is passed in as the
             // starting value.
-            return OUX.PUf.Q2nK(new sHu.JHH<bool>(val => tq9T = val), tq9T);
+            return Disposal.DisposableAction.Set(new sHu.JHH<bool>(val => tq9T = val), tq9T);
         }
 
         /// <summary>

@@ -701,7 +701,7 @@ namespace UfB
             this.AddFreeRanges(this.headerPages);
             this.headerPages.Clear();
 
-            return new OUX.PUf(() => this.Header.Heap.c2y3(oldRanges), null);
+            return new Disposal.DisposableAction(() => this.Header.Heap.c2y3(oldRanges), null);
         }
 
         public IDisposable c2F2()
@@ -712,7 +712,7 @@ namespace UfB
             this.Header.U25y();
             this.SetBatchActive(true);
 
-            return new OUX.PUf(this.EndBatch, null); 
+            return new Disposal.DisposableAction(this.EndBatch, null); 
         }
 
         private PageStream CreateHeaderStream()
@@ -807,7 +807,7 @@ namespace UfB
                 Monitor.Exit(o);
             }
 
-            return new OUX.PUf(Exit, null);
+            return new Disposal.DisposableAction(Exit, null);
         }
 
         private IDisposable AcquireLock() { return this.EnterLock(this.syncRoot); }

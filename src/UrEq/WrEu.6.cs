@@ -65,7 +65,7 @@ namespace UrEq
                 startPar.lIsk();
                 // The returned scope runs the restore step only when disposed; until then the
                 // paragraph list and caret taken above stay the "before" state.
-                return new OUX.PUf(() =>
+                return new Disposal.DisposableAction(() =>
                 {
                     #region Restore editor
                     startPar.PIsA();
@@ -137,7 +137,7 @@ namespace UrEq
             // qIAy is set while the events below run, so a commit started from a handler returns
             // at once instead of recursing.
             if (qIAy) return true;
-            using (OUX.PUf id = OUX.PUf.Q2nK(value => qIAy = value, false))
+            using (Disposal.DisposableAction id = Disposal.DisposableAction.Set(value => qIAy = value, false))
             {
                 f5i.F5X visualparentChangedArgs = new f5i.F5X(false);
                 this.xIAl.Raise(this, visualparentChangedArgs);

@@ -405,7 +405,7 @@ namespace UrEq {
             closure.pjs = this;
             closure.oldVal = uIkm;
             uIkm = true;
-            return new OUX.PUf(new gHU.FHJ(closure.pjt), null);
+            return new Disposal.DisposableAction(new gHU.FHJ(closure.pjt), null);
         }
 
         /// <summary>

@@ -437,7 +437,7 @@ namespace Vrr4
             // While this set is non-null, Prop_ValueChanged queues names instead of raising
             // PropChanged, so a batch of changes ends in at most one notification.
             pendingChanges = new BGc.IGt<PName>();
-            return new OUX.PUf(new gHU.FHJ(FlushPendingChanges), null);
+            return new Disposal.DisposableAction(new gHU.FHJ(FlushPendingChanges), null);
         }
 
         private void Prop_ValueChanged(object sender, C5a.j5B<PName> e)

@@ -160,7 +160,7 @@ namespace WN7 {
     public override void sFr9(PropertyValue state) {
       // isUpdating is set for the scope so lYka below does not count as user clicks; the finally restores
       // it even if the cast throws.
-      PUf scope = PUf.Q2nK(new JHH<bool>(this.SetUpdating), this.isUpdating);
+      Disposal.DisposableAction scope = Disposal.DisposableAction.Set(new JHH<bool>(this.SetUpdating), this.isUpdating);
       try {
         this.Indeterminate = state.Indeterminate;
         // Casting fails for any state that is not GreV<Position>, with Indeterminate already

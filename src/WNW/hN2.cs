@@ -96,7 +96,7 @@ namespace WNW
 		{
 			// While this scope is open isUpdating is true, so the slider and toggle writes below do not
 			// re-enter OnSettingChanged and mark the state as user-edited.
-			using (PUf.Q2nK(new JHH<bool>(SetUpdating), isUpdating))
+			using (Disposal.DisposableAction.Set(new JHH<bool>(SetUpdating), isUpdating))
 			{
 				Indeterminate = state.Indeterminate;
 				SrVx settings = ((GreV<SrVx>)state).Value;

@@ -190,7 +190,7 @@ namespace WTz
         {
             // The scope is given SetUpdating while the check box is set from code, which lets
             // OnCheckBoxChanged tell this change apart from a user click.
-            using (PUf scope = PUf.Q2nK(new JHH<bool>(this.SetUpdating), false))
+            using (Disposal.DisposableAction scope = Disposal.DisposableAction.Set(new JHH<bool>(this.SetUpdating), false))
             {
                 optionCheckBox.Selected = styleEditor.S7pe();
             }

@@ -74,7 +74,7 @@ namespace YNc
 		{
 			// isUpdating stays set while both buttons are selected, so their click handlers do not
 			// each report a change; one notification follows at the end instead.
-			using (OUX.PUf.Q2nK(new sHu.JHH<bool>(SetUpdating), isUpdating))
+			using (Disposal.DisposableAction.Set(new sHu.JHH<bool>(SetUpdating), isUpdating))
 			{
 				Qw3.kwG group = ((sWC.MWO)a).xYQN();
 				((sWC.MWO)(object)group.YYUQ(0)).lYka(true);
@@ -105,7 +105,7 @@ namespace YNc
 		{
 			// Loading sets the buttons from the incoming value under isUpdating, then raises
 			// value-changed once.
-			using (OUX.PUf.Q2nK(new sHu.JHH<bool>(SetUpdatingOnLoad), isUpdating))
+			using (Disposal.DisposableAction.Set(new sHu.JHH<bool>(SetUpdatingOnLoad), isUpdating))
 			{
 				Indeterminate = a.Indeterminate;
 				Rrkv.frkh arrows = ((GreV<Rrkv.frkh>)(object)a).Value;

@@ -169,7 +169,7 @@ namespace AkN
         {
             // Returns a scope that suspends value notifications and, on dispose, restores the
             // state read here by R7Gk(), so nested scopes keep an outer suspension in force.
-            return global::OUX.PUf.Q2nK(new global::sHu.JHH<bool>(SetNotificationsSuspended), R7Gk());
+            return global::Disposal.DisposableAction.Set(new global::sHu.JHH<bool>(SetNotificationsSuspended), R7Gk());
         }
 
         protected void H77W(EventArgs e)

@@ -95,7 +95,7 @@ namespace agz
       // The 4 s guard keeps a Start check and a timer tick from scanning twice in a row.
       if (this.isChecking || this.CheckedRecently)
         return;
-      using (PUf.Q2nK(new JHH<bool>(this.SetChecking), false))
+      using (Disposal.DisposableAction.Set(new JHH<bool>(this.SetChecking), false))
       {
         if (Directory.Exists(this.BjXE))
         {

@@ -267,7 +267,7 @@ namespace arTW
 			}
 			Unlock();
 			isLocked = true;
-			return new OUX.PUf(new gHU.FHJ(Unlock), null);
+			return new Disposal.DisposableAction(new gHU.FHJ(Unlock), null);
 		}
 
 		private void Unlock()

@@ -53,7 +53,7 @@ namespace bVl
 
         private void Pointer_Changed(object sender, EventArgs e)
         {
-            using (OUX.PUf.Q2nK(new sHu.JHH<bool>(SetUpdating), false))
+            using (Disposal.DisposableAction.Set(new sHu.JHH<bool>(SetUpdating), false))
             {
                 OnHsvColorChanged(e);
             }

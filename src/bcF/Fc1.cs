@@ -20,10 +20,10 @@ namespace bcF
         /// of the edit, so connectors attached during the edit are picked up, and it re-routes them
         /// unless resetSegments is false.
         /// </summary>
-        public OUX.PUf QqGE(FRF.sR1 obj, bool resetSegments = true)
+        public Disposal.DisposableAction QqGE(FRF.sR1 obj, bool resetSegments = true)
         {
             UqGR(obj);
-            return new OUX.PUf(() =>
+            return new Disposal.DisposableAction(() =>
             {
                 UqGR(obj);
                 if (resetSegments)
@@ -33,7 +33,7 @@ namespace bcF
             }, null);
         }
 
-        public OUX.PUf BqGe(out System.Collections.Generic.List<Quaratia.DocumentModel.Objects.Connector> oldAuto)
+        public Disposal.DisposableAction BqGe(out System.Collections.Generic.List<Quaratia.DocumentModel.Objects.Connector> oldAuto)
         {
             // If the g21B check passes on NqGJ, no connectors are reset and no reflow is paused.
             // The caller still receives the attached connectors and a null end action.
@@ -64,7 +64,7 @@ namespace bcF
 
             // The end action re-initializes the pending connectors first and only then turns
             // reflow back on. It switches reflow on only for the connectors this call turned off.
-            return new OUX.PUf(() =>
+            return new Disposal.DisposableAction(() =>
             {
                 FqG3();
                 foreach (var conn in stifleReflow)

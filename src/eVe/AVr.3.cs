@@ -312,7 +312,7 @@ namespace eVe
             // PPJ and resets the reference point RP4.
             if (l50.i5Q.Left(args.CqSd()) && LYmp != args.Location && PPJ)
             {
-                using (OUX.PUf.k2nT<bool>(pT9, MYUX(), false))
+                using (Disposal.DisposableAction.Change<bool>(pT9, MYUX(), false))
                 {
                     PPJ = false;
                     RP4 = args.Location;
@@ -323,7 +323,7 @@ namespace eVe
             // Moves within 8 units of RP4 are forwarded inside the xTm scope.
             if (lrVk.hrVA.snXx(args.Location, RP4) < 8.0)
             {
-                using (OUX.PUf.k2nT<bool>(xTm, MYUX(), false))
+                using (Disposal.DisposableAction.Change<bool>(xTm, MYUX(), false))
                 {
                     base.PFvW(args);
                 }
@@ -385,7 +385,7 @@ namespace eVe
         protected internal System.IDisposable sfo()
         {
             UPH = true;
-            return new OUX.PUf(UfK, null);
+            return new Disposal.DisposableAction(UfK, null);
         }
     }
 }

@@ -257,7 +257,7 @@ namespace eVe
 		{
 			if (e.CqSd() == AxMouseButtons.Left)
 			{
-				PUf scope = PUf.k2nT<bool>(new JHH<bool>(this.MTU), this.MYUX(), false);
+				Disposal.DisposableAction scope = Disposal.DisposableAction.Change<bool>(new JHH<bool>(this.MTU), this.MYUX(), false);
 				try
 				{
 					irxv.srxh location = e.Location;

@@ -109,7 +109,7 @@ namespace errR
                 return null;
             }
             pendingChanges = new BGc.IGt<PName>();
-            return new OUX.PUf(new gHU.FHJ(EndBatch), null);
+            return new Disposal.DisposableAction(new gHU.FHJ(EndBatch), null);
         }
 
         private void EndBatch()

@@ -25,7 +25,7 @@ namespace frMp
         /// Only one call can be in progress at a time. A second call returns null until the
         /// returned action has run, because that action is the only thing that clears the flag.
         /// </summary>
-        public static OUX.PUf fIBh(ArM4.XrME a = null)
+        public static Disposal.DisposableAction fIBh(ArM4.XrME a = null)
         {
             if (isPending)
             {
@@ -34,7 +34,7 @@ namespace frMp
 
             isPending = true;
             pIBo(a);
-            return new OUX.PUf(new gHU.FHJ(() =>
+            return new Disposal.DisposableAction(new gHU.FHJ(() =>
             {
                 yIBP();
                 isPending = false;

@@ -263,7 +263,7 @@ namespace ftc
       // Inserting at index 0 and removing index 0 on dispose keep the pushes strictly nested. This
       // relies on nothing else inserting at 0 before disposal.
       baseStyle.Insert(0, (Err8.rrra)b);
-      return new OUX.PUf(new gHU.FHJ(delegate
+      return new Disposal.DisposableAction(new gHU.FHJ(delegate
         {
         baseStyle.RemoveAt(0);
         }), null);

@@ -99,7 +99,7 @@ namespace G7N {
       this.Location = p;
       // Disposing the returned object restores the earlier location; nested calls should be
       // disposed in reverse order to unwind correctly.
-      return new OUX.PUf(new gHU.FHJ(() => this.Location = oldLocation), null);
+      return new Disposal.DisposableAction(new gHU.FHJ(() => this.Location = oldLocation), null);
     }
   }
 }

@@ -385,13 +385,13 @@ namespace gVO
 			// Sets suppressUpdates for as long as fillChanging handlers run and restores the
 			// previous value when the using block ends. This breaks the loop picker to listeners
 			// to ipx and back to the picker.
-			using (OUX.PUf.Q2nK(new sHu.JHH<bool>(value => this.suppressUpdates = value), this.suppressUpdates)) {
+			using (Disposal.DisposableAction.Set(new sHu.JHH<bool>(value => this.suppressUpdates = value), this.suppressUpdates)) {
 				this.fillChanging.Raise(this, e);
 			}
 		}
 
 		private void OnPickerValueChanging(object sender, C5a.j5B<int> e) {
-			using (OUX.PUf.Q2nK(new sHu.JHH<bool>(value => this.suppressUpdates = value), this.suppressUpdates)) {
+			using (Disposal.DisposableAction.Set(new sHu.JHH<bool>(value => this.suppressUpdates = value), this.suppressUpdates)) {
 				this.valueChanging.Raise(this, e);
 			}
 		}

@@ -406,10 +406,10 @@ namespace gxl
 			SaveTabs();
 		}
 
-		public OUX.PUf njJ3()
+		public Disposal.DisposableAction njJ3()
 		{
 			_syncSuspended = true;
-			return new OUX.PUf(new gHU.FHJ(ResumeSync), null);
+			return new Disposal.DisposableAction(new gHU.FHJ(ResumeSync), null);
 		}
 
 		private void ResumeSync()

@@ -66,7 +66,7 @@ namespace hxG
       {
         // While the panel is rebound, isSyncing is held so that refreshing the editor from the new
         // document is not recorded back as a user edit.
-        using (OUX.PUf.Q2nK(new sHu.JHH<bool>(value => this.isSyncing = value), false))
+        using (Disposal.DisposableAction.Set(new sHu.JHH<bool>(value => this.isSyncing = value), false))
         {
           // The handler is detached from the previous document before the swap, so that document
           // can no longer push style changes into this panel.
@@ -262,7 +262,7 @@ namespace hxG
         this.BeginFormatChange();
       // Restores isSyncing to its current value, so the property edits the action makes do not
       // re-enter ApplyChange through the change handlers.
-      using (OUX.PUf.Q2nK(new sHu.JHH<bool>(value => this.isSyncing = value), this.isSyncing))
+      using (Disposal.DisposableAction.Set(new sHu.JHH<bool>(value => this.isSyncing = value), this.isSyncing))
         a();
       // With b false the change stays pending and is committed by a later ApplyChange call that
       // passes true.
@@ -298,7 +298,7 @@ namespace hxG
       // only the actions are refreshed and the editor is not reloaded.
       if (!this.isSyncing)
       {
-        using (OUX.PUf.Q2nK(new sHu.JHH<bool>(value => this.isSyncing = value), this.isSyncing))
+        using (Disposal.DisposableAction.Set(new sHu.JHH<bool>(value => this.isSyncing = value), this.isSyncing))
           this.Style.Nnn1<errH.zrrU>(this.GetDocumentStyle(), true);
       }
       this.UpdateStyleActions();

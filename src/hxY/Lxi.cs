@@ -65,7 +65,7 @@ namespace hxY
       }
       // The flag is scoped over the action, so state events raised by the edit itself do not push
       // the values back into the editor.
-      using (OUX.PUf.Q2nK(k => this.suppressEvents = k, this.suppressEvents)) {
+      using (Disposal.DisposableAction.Set(k => this.suppressEvents = k, this.suppressEvents)) {
         a();
       }
       this.State.jgFU().vgrD(Array.Empty<DrxM.prxs>());
@@ -107,7 +107,7 @@ namespace hxY
 
     public void AjRb(EIy.G9z j) {
       // Loading a new journey's values into the editor must not be taken as user edits.
-      using var _ = OUX.PUf.Q2nK(k => this.suppressEvents = k, this.suppressEvents);
+      using var _ = Disposal.DisposableAction.Set(k => this.suppressEvents = k, this.suppressEvents);
       // The handler is removed from the old journey before the field is replaced, so stale
       // journeys stop updating the panel.
       if (this.journey != null) {
@@ -155,7 +155,7 @@ namespace hxY
       }
       // The reload is itself guarded so that editor events raised while copying the state back are
       // ignored.
-      using var _ = OUX.PUf.Q2nK(k => this.suppressEvents = k, this.suppressEvents);
+      using var _ = Disposal.DisposableAction.Set(k => this.suppressEvents = k, this.suppressEvents);
       this.Style.Nnn1<errH.zrrU>(this.State.bgif(), true);
     }
   }

@@ -269,7 +269,7 @@ namespace k2w
             // in the call, so focus and input calls that XYTB triggers back into this control are
             // swallowed by ShouldHandleInput; the scope puts the previous value back through
             // SetSuppressInput when it is disposed.
-            using (OUX.PUf scope = OUX.PUf.Q2nK(new sHu.JHH<bool>(SetSuppressInput), suppressInput))
+            using (Disposal.DisposableAction scope = Disposal.DisposableAction.Set(new sHu.JHH<bool>(SetSuppressInput), suppressInput))
             {
                 Host.XYTB(this);
             }

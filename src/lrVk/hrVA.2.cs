@@ -20,7 +20,7 @@ namespace lrVk
             lrbk.FrbA gfx = (lrbk.FrbA)graphics;
             gfx.gFQJ(shadow.OffsetX, shadow.OffsetY, shadow.BlurRadius, shadow.Color, false);
             gfx.CFQO(gfx.AFQP(bounds, shadow));
-            return new OUX.PUf(() => gfx.nFQ0(), null);
+            return new Disposal.DisposableAction(() => gfx.nFQ0(), null);
         }
     }
 }

@@ -48,7 +48,7 @@ namespace lrVk
                 gfx.vFQc(rotation);
             }
 
-            return new OUX.PUf(() => gfx.MF5f(state), null);
+            return new Disposal.DisposableAction(() => gfx.MF5f(state), null);
         }
 
         /// <summary>
@@ -66,7 +66,7 @@ namespace lrVk
                 gfx.jFQu(offset);
             }
 
-            return new OUX.PUf(() => gfx.MF5f(state), null);
+            return new Disposal.DisposableAction(() => gfx.MF5f(state), null);
         }
 
         /// <summary>
@@ -85,7 +85,7 @@ namespace lrVk
                 gfx.jFQu(offset);
             }
 
-            return new OUX.PUf(() => gfx.MF5f(state), null);
+            return new Disposal.DisposableAction(() => gfx.MF5f(state), null);
         }
 
         /// <summary>
@@ -97,7 +97,7 @@ namespace lrVk
             lrbk.FrbA gfx = (lrbk.FrbA)graphics;
             var state = gfx.Save();
             gfx.gFQB(control.CYQ8(), CombineMode.Intersect);
-            return new OUX.PUf(() => gfx.MF5f(state), null);
+            return new Disposal.DisposableAction(() => gfx.MF5f(state), null);
         }
 
         /// <summary>
@@ -109,7 +109,7 @@ namespace lrVk
             lrbk.FrbA gfx = (lrbk.FrbA)graphics;
             OrVn.SrVx oldFilter = gfx.kF5y();
             gfx.NF5a((OrVn.SrVx)filter);
-            return new OUX.PUf(() => gfx.NF5a(oldFilter), null);
+            return new Disposal.DisposableAction(() => gfx.NF5a(oldFilter), null);
         }
 
         /// <summary>

@@ -214,7 +214,7 @@ namespace mRL {
             }
             bool oldVal = this.t2zp();
             this.SetFrozen(true);
-            return new global::OUX.PUf(new global::gHU.FHJ(() => {
+            return new global::Disposal.DisposableAction(new global::gHU.FHJ(() => {
                 this.SetFrozen(oldVal);
                 foreach (global::System.ValueTuple<global::mRL.NRt, bool> entry in oldVals) {
                     entry.Item1.SetFrozen(entry.Item2);
@@ -609,14 +609,14 @@ namespace mRL {
         /// throws, so later full-page renders are not limited to the subset.
         /// </summary>
         public global::BrbP.Jrb4 l2tt(bool adaptive, global::System.Collections.Generic.IEnumerable<global::FRF.sR1> objects, global::System.Nullable<global::DrxM.prxs> bounds = default(global::System.Nullable<global::DrxM.prxs>)) {
-            using (new global::OUX.PUf(new global::gHU.FHJ(this.ClearRenderSubset), null)) {
+            using (new global::Disposal.DisposableAction(new global::gHU.FHJ(this.ClearRenderSubset), null)) {
                 this.renderSubset = global::FHt.jHD.c2ed<global::FRF.sR1>(objects);
                 return this.f2zG(false, false, adaptive, false, (bounds.HasValue ? bounds.GetValueOrDefault() : global::CRj.LogicExtensions.CombinedSizingRect(this.renderSubset)));
             }
         }
 
         public global::BrbP.Jrb4 r2tz(bool keepOrigin, bool fillBackground, bool adaptive, bool drawAnnotations, global::DrxM.prxs bounds, global::System.Collections.Generic.IEnumerable<global::FRF.sR1> objects) {
-            using (new global::OUX.PUf(new global::gHU.FHJ(this.ResetRenderSubset), null)) {
+            using (new global::Disposal.DisposableAction(new global::gHU.FHJ(this.ResetRenderSubset), null)) {
                 this.renderSubset = global::FHt.jHD.c2ed<global::FRF.sR1>(objects);
                 return this.f2zG(keepOrigin, fillBackground, adaptive, drawAnnotations, bounds);
             }
@@ -667,7 +667,7 @@ namespace mRL {
             if ((global::B7o.O78.Information.MFAA() == global::Quaratia.Platform.OS.PC)) {
                 return this.t2zr(false, false);
             }
-            using (global::OUX.PUf gcScope = global::B7o.O78.jq5V().uF7Y(global::Quaratia.GarbageCollection.GCLevel.Normal)) {
+            using (global::Disposal.DisposableAction gcScope = global::B7o.O78.jq5V().uF7Y(global::Quaratia.GarbageCollection.GCLevel.Normal)) {
                 global::DrxM.prxs bounds = this.Bounds;
                 global::xrnm.wrnp size = bounds.Size * zoom;
                 size = size.EcIn(global::xrnm.wrnp.qcIZ);
@@ -691,7 +691,7 @@ namespace mRL {
         /// reaches from the origin to the far corner of the bounds, and there is no translate.
         /// </summary>
         public global::BrbP.Jrb4 f2zG(bool keepOrigin, bool fillBackground, bool adaptive, bool drawAnnotations, global::DrxM.prxs bounds) {
-            using (global::OUX.PUf gcScope = global::B7o.O78.jq5V().uF7Y(global::Quaratia.GarbageCollection.GCLevel.Normal)) {
+            using (global::Disposal.DisposableAction gcScope = global::B7o.O78.jq5V().uF7Y(global::Quaratia.GarbageCollection.GCLevel.Normal)) {
                 if (bounds.jc7M()) {
                     bounds = this.Bounds;
                 }

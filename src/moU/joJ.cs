@@ -68,7 +68,7 @@ namespace moU
             B7o.O78.lqy5(form);
             // Disposing the result restores the previous modal owner first and then gives focus
             // back, so focus goes to that restored owner rather than the closed one.
-            return new OUX.PUf(new gHU.FHJ(delegate () {
+            return new Disposal.DisposableAction(new gHU.FHJ(delegate () {
                     B7o.O78.lqy5(previousModal);
                     RestoreFocus();
                 }), null);

@@ -181,7 +181,7 @@ namespace nNF {
       // The scope sets isUpdating for the duration so the lYka calls below do not run OnLineClicked as if
       // the user clicked; disposing it in finally applies the passed value even if the cast
       // throws.
-      PUf scope = PUf.Q2nK(new JHH<bool>(this.SetUpdating), this.isUpdating);
+      Disposal.DisposableAction scope = Disposal.DisposableAction.Set(new JHH<bool>(this.SetUpdating), this.isUpdating);
       try {
         this.Indeterminate = state.Indeterminate;
         // The state must be a GreV<Position>; any other type throws here, after Indeterminate has

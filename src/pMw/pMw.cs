@@ -88,7 +88,7 @@ namespace pMw
             // while the highlight is redrawn are ignored by OnTargetChanged instead of being
             // treated as user edits; the finally block disposes the scope even if redrawing
             // throws.
-            var updatingScope = OUX.PUf.Q2nK(new sHu.JHH<bool>(SetUpdating), mIsUpdating);
+            var updatingScope = Disposal.DisposableAction.Set(new sHu.JHH<bool>(SetUpdating), mIsUpdating);
 
             //[Action Effect] 現在の状態からアクティブの装飾を表示する。
             try {

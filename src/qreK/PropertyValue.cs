@@ -247,7 +247,7 @@ namespace qreK
         {
             // The scope resets the flag through the callback when it is disposed, even if a
             // handler throws.
-            using (PUf.Q2nK(new JHH<Boolean>(SetRequestingChange), false))
+            using (Disposal.DisposableAction.Set(new JHH<Boolean>(SetRequestingChange), false))
             {
                 valueChangeRequestedHandlers?.Raise(this, new j5B<PropertyValue>(Create(Name, value, fraD.xraI.qESJ(408742))));
             }

@@ -149,12 +149,12 @@ namespace r9L
             }
         }
 
-        /// Wraps ApplyDeferSorting and the current flag in a PUf from Q2nK.
-        /// Wraps ApplyDeferSorting and the current flag in a PUf from Q2nK.
+        /// Wraps ApplyDeferSorting and the current flag in a DisposableAction from Set.
+        /// Wraps ApplyDeferSorting and the current flag in a DisposableAction from Set.
         /// </summary>
-        public OUX.PUf rgu8()
+        public Disposal.DisposableAction rgu8()
         {
-            return OUX.PUf.Q2nK(new sHu.JHH<bool>(this.ApplyDeferSorting), this.IsDeferringSort());
+            return Disposal.DisposableAction.Set(new sHu.JHH<bool>(this.ApplyDeferSorting), this.IsDeferringSort());
         }
 
         /// <summary>

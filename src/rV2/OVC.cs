@@ -67,7 +67,7 @@ namespace rV2
         /// </summary>
         public void qFmQ(XrKJ.WrKo value)
         {
-            using (OUX.PUf.Q2nK(new sHu.JHH<bool>(SetUpdating), _updating))
+            using (Disposal.DisposableAction.Set(new sHu.JHH<bool>(SetUpdating), _updating))
             {
                 _hueSlider.zpS(value.UnQ8());
                 ColorField.SetHSV(value);

@@ -265,12 +265,12 @@ namespace rbg
         }
 
         /// <summary>
-        /// While this loads a fill into the controls, the scope gives PUf o0e's setter.
+        /// While this loads a fill into the controls, the scope gives DisposableAction o0e's setter.
         /// OnPickerColorChanged and OnSwatchSelected return early whenever o0e is true.
         /// </summary>
         public void lNF(drVX fill)
         {
-            using (PUf.Q2nK(new JHH<bool>(SetUpdatingFill), o0e))
+            using (Disposal.DisposableAction.Set(new JHH<bool>(SetUpdatingFill), o0e))
             {
                 // Xrna and qrVY both load into the solid tab (index 0). Other fills change the
                 // controls only when they are WrVD gradients.
@@ -735,7 +735,7 @@ namespace rbg
         /// </summary>
         internal void yb0(drVX fill)
         {
-            using (PUf.Q2nK(new JHH<bool>(SetUpdatingStop), o0e))
+            using (Disposal.DisposableAction.Set(new JHH<bool>(SetUpdatingStop), o0e))
             {
                 gradientEditor.W0H(((WrVD)fill).TnN9());
                 SbN(fill);

@@ -50,7 +50,7 @@ namespace reF
         /// disposed, and only that one triggers the deferred save.
         /// </summary>
         public System.IDisposable ouc() {
-            return OUX.PUf.Q2nK(new sHu.JHH<bool>(this.SetSaveSuspended), this.euZ());
+            return Disposal.DisposableAction.Set(new sHu.JHH<bool>(this.SetSaveSuspended), this.euZ());
         }
         
         /// <summary>

@@ -134,7 +134,7 @@ namespace rte
         {
             isScoped = true;
             this.activeEntry = new Entry(key, null);
-            return new OUX.PUf(new gHU.FHJ(() => {
+            return new Disposal.DisposableAction(new gHU.FHJ(() => {
                 if (holder[0] != null)
                 {
                     this.xgfS(key, holder[0]);

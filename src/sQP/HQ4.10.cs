@@ -68,7 +68,7 @@ namespace sQP
 		{
 			// Runs the per-item teardown inside this scope, built from eGBH and POrs; only items
 			// not also listed in wOr6 get mFNV called.
-			using (OUX.PUf.Q2nK(new sHu.JHH<bool>(eGBH), POrs))
+			using (Disposal.DisposableAction.Set(new sHu.JHH<bool>(eGBH), POrs))
 			{
 				foreach (No7.co5 item in rGNh())
 					if (!wOr6.Contains(item))

@@ -498,6 +498,6 @@ public partial class HQ4 : GridDefinitions.GridDefinition
 
     public System.IDisposable rGpg()
     {
-        return OUX.PUf.Q2nK(new sHu.JHH<bool>(this.UGBp), this.UOjq);
+        return Disposal.DisposableAction.Set(new sHu.JHH<bool>(this.UGBp), this.UOjq);
     }
 }

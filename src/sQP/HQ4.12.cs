@@ -21,7 +21,7 @@ namespace sQP
 
             // sOjY stays set through FGBv for the whole switch and is reset when the scope is
             // disposed, even after an early return.
-            using (OUX.PUf.Q2nK(new sHu.JHH<bool>(FGBv), sOjY))
+            using (Disposal.DisposableAction.Set(new sHu.JHH<bool>(FGBv), sOjY))
             {
                 // Switching to the diagram already shown does nothing.
                 if (ReferenceEquals(dGCA(), diagramObjects))
@@ -69,9 +69,9 @@ namespace sQP
             }
         }
 
-        internal OUX.PUf TGpY()
+        internal Disposal.DisposableAction TGpY()
         {
-            return OUX.PUf.Q2nK(new sHu.JHH<bool>(oGBX), false);
+            return Disposal.DisposableAction.Set(new sHu.JHH<bool>(oGBX), false);
         }
 
         public void yGpn()

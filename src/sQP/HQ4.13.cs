@@ -115,7 +115,7 @@ namespace sQP {
 			state.ffc = this;
 			state.edit = edit;
 			state.getFocus = getFocus;
-			return new OUX.PUf ( new gHU.FHJ ( state.ffd ) , null );
+			return new Disposal.DisposableAction ( new gHU.FHJ ( state.ffd ) , null );
 		}
 
 		public IDisposable WGps ( ) { 

@@ -50,7 +50,7 @@ namespace sQP
 				this.rG8A(hrVA.MnX6(this.dOjK, transform));
 				this.HOjf = args.Location;
 				this.SGtA(hrVA.MnX6(this.HOjf, transform));
-				using (OUX.PUf.Q2nK(new sHu.JHH<bool>(this.zGB0), default(bool)))
+				using (Disposal.DisposableAction.Set(new sHu.JHH<bool>(this.zGB0), default(bool)))
 				{
 					this.UGVW();
 				}

@@ -337,7 +337,7 @@ namespace sQP
 			return NOj0;
 		}
 
-		public OUX.PUf aGXo()
+		public Disposal.DisposableAction aGXo()
 		{
 			// Returns null when already guarded, so only the outermost caller releases the flag.
 			if (cGtY())
@@ -345,7 +345,7 @@ namespace sQP
 				return null;
 			}
 			LGtn(true);
-			return new OUX.PUf(new gHU.FHJ(DGBC), null);
+			return new Disposal.DisposableAction(new gHU.FHJ(DGBC), null);
 		}
 
 		public IDisposable PGXK()

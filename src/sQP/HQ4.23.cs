@@ -259,7 +259,7 @@ namespace sQP
 					{
 						// yGv0 is suspended while the move continues. The drag-point correction
 						// below is applied after that block closes.
-						using (OUX.PUf suspend = OUX.PUf.k2nT<bool>(new sHu.JHH<bool>(this.yGv0), false, true))
+						using (Disposal.DisposableAction suspend = Disposal.DisposableAction.Change<bool>(new sHu.JHH<bool>(this.yGv0), false, true))
 						{
 							this.NOjz.Continue();
 						}

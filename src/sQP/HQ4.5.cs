@@ -250,7 +250,7 @@ namespace sQP
             // The flag stays set until the returned object is disposed; disposal then optionally
             // runs Update() before clearing it.
             zGzW = true;
-            return new OUX.PUf(new gHU.FHJ(delegate
+            return new Disposal.DisposableAction(new gHU.FHJ(delegate
             {
                 if (state.doUpdate)
                 {

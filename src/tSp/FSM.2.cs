@@ -175,7 +175,7 @@ namespace tSp
 
 			// cjT7 guards against re-entry: tree changes made here can raise selection events
 			// again, and those are ignored until the scope ends.
-			using (OUX.PUf.Q2nK(new JHH<bool>(UjfA), cjT7))
+			using (Disposal.DisposableAction.Set(new JHH<bool>(UjfA), cjT7))
 			{
 				UpdateTreeSelectionFromDiagram(false);
 				ExpandToFocusedNode();

@@ -180,7 +180,7 @@ namespace tSp
         {
             mPA.QOUA(false);
             OjTs = true;
-            return new PUf(new FHJ(ajf6), null);
+            return new Disposal.DisposableAction(new FHJ(ajf6), null);
         }
 
         /// <summary>

@@ -232,7 +232,7 @@ namespace tSp
                 frb.NFQp(this.Content.Width / bounds.Width, this.Content.Height / bounds.Height);
                 frb.jFQu(-bounds.Location);
                 // The trap is disposed in finally so drawing errors still release it.
-                OUX.PUf trap = U75.t7F.Gq9L();
+                Disposal.DisposableAction trap = U75.t7F.Gq9L();
                 try
                 {
                     this.YF8a(frb);
@@ -271,11 +271,11 @@ namespace tSp
             /// </summary>
             protected static System.IDisposable jOK9(IEnumerable<Repeater> repeaters)
             {
-                List<OUX.PUf> traps = FHt.jHD.c2ed<OUX.PUf>(FHt.jHD.Select<Repeater, OUX.PUf>(repeaters, new kHp.VHP<Repeater, OUX.PUf>(repeater => OUX.PUf.Q2nK(new sHu.JHH<bool>(value => { repeater.ShouldCache = value; }), repeater.ShouldCache))));
-                return new OUX.PUf(new gHU.FHJ(() =>
+                List<Disposal.DisposableAction> traps = FHt.jHD.c2ed<Disposal.DisposableAction>(FHt.jHD.Select<Repeater, Disposal.DisposableAction>(repeaters, new kHp.VHP<Repeater, Disposal.DisposableAction>(repeater => Disposal.DisposableAction.Set(new sHu.JHH<bool>(value => { repeater.ShouldCache = value; }), repeater.ShouldCache))));
+                return new Disposal.DisposableAction(new gHU.FHJ(() =>
                 {
                     // Restores in the order O2EL yields the traps.
-                    foreach (OUX.PUf trap in FHt.jHD.O2EL<OUX.PUf>(traps))
+                    foreach (Disposal.DisposableAction trap in FHt.jHD.O2EL<Disposal.DisposableAction>(traps))
                     {
                         trap.Dispose();
                     }
@@ -336,7 +336,7 @@ namespace tSp
 
             public override void YF8a(lrbk.FrbA graphics)
             {
-                OUX.PUf trap = U75.t7F.Gq9L();
+                Disposal.DisposableAction trap = U75.t7F.Gq9L();
                 try
                 {
                     this.aOKU.M2zO(graphics, this.Bounds, true);
@@ -478,7 +478,7 @@ namespace tSp
                     System.IDisposable disposable = this.IOKo.TrapPreviewStyle(10);
                     try
                     {
-                        OUX.PUf trap = U75.t7F.Gq9L();
+                        Disposal.DisposableAction trap = U75.t7F.Gq9L();
                         try
                         {
                             this.IOKo.Lg79(this.wF82(graphics), true);
@@ -536,7 +536,7 @@ namespace tSp
                 {
                     // For a table cell, SoloDraw is captured so it can be restored when the guard
                     // is disposed.
-                    return OUX.PUf.Q2nK(new sHu.JHH<bool>(k.duh), k.dug.SoloDraw);
+                    return Disposal.DisposableAction.Set(new sHu.JHH<bool>(k.duh), k.dug.SoloDraw);
                 }
                 return null;
             }

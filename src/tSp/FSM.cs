@@ -72,7 +72,7 @@ namespace tSp
             }
             // cjT7 stays set for the duration of this block, so canvas selection events raised by
             // the calls below reach the branch above instead of re-entering this path.
-            using (OUX.PUf.Q2nK(new sHu.JHH<bool>(djfk), cjT7))
+            using (Disposal.DisposableAction.Set(new sHu.JHH<bool>(djfk), cjT7))
             {
                 tjfO();
                 // Clears the current item when zfN rejects it.

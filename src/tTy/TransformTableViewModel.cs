@@ -399,9 +399,9 @@ public partial class TransformTableViewModel : NC9.ACY<iCD.KCI>
         // Rows are rebuilt inside both scopes. Handlers are attached only after the scopes close,
         // so events raised by the rebuild, such as the L2C8 writes, never reach
         // Repeater_DataChanged.
-        using (new OUX.PUf(new gHU.FHJ(mY7P), null))
+        using (new Disposal.DisposableAction(new gHU.FHJ(mY7P), null))
         {
-            using (OUX.PUf update = bY77())
+            using (Disposal.DisposableAction update = bY77())
             {
                 Header = GetRepeater().q28R();
                 vYjH(q7Qz());

@@ -125,7 +125,7 @@ namespace ubl
 			// The guard is built with the flag setter and the current flag, which is always false
 			// here because of the early return. It is disposed in finally, so the flag handling
 			// still runs if UpdateStates or a listener throws.
-			OUX.PUf loadingGuard = OUX.PUf.Q2nK(new sHu.JHH<bool>(InEvent), isUpdating);
+			Disposal.DisposableAction loadingGuard = Disposal.DisposableAction.Set(new sHu.JHH<bool>(InEvent), isUpdating);
 			try
 			{
 				// true means the selector changed, so the selector's value is kept in a conflict.
@@ -146,7 +146,7 @@ namespace ubl
 				
 			// Same guard pattern as the selector handler, through a separate setter for the same
 			// flag.
-			OUX.PUf loadingGuard = OUX.PUf.Q2nK(new sHu.JHH<bool>(ButtonInEvent), isUpdating);
+			Disposal.DisposableAction loadingGuard = Disposal.DisposableAction.Set(new sHu.JHH<bool>(ButtonInEvent), isUpdating);
 			try
 			{
 				// false means a toggle changed, so the toggle's value is kept in a conflict.

@@ -418,7 +418,7 @@ public class INO : PopupPropertyEditor
 		// Change events are suppressed for the whole load, and the previous VUQ value is handed
 		// back when the scope ends, so setting fields here does not run OnValueChanged as if the
 		// user had edited them.
-		using (PUf.Q2nK(new JHH<bool>(SetSuppressEvents), VUQ))
+		using (Disposal.DisposableAction.Set(new JHH<bool>(SetSuppressEvents), VUQ))
 		{
 			Indeterminate = a.Indeterminate;
 			brxf shadow = ((GreV<brxf>)(object)a).Value;

@@ -525,8 +525,8 @@ namespace wQl
 				{
 					GetPopup().cYR9().Focus();
 					// The scope passes SetRefreshing and the current isRefreshing value to
-					// PUf.Q2nK while the tree loads.
-					using (PUf.Q2nK(SetRefreshing, jOBo()))
+					// DisposableAction.Set while the tree loads.
+					using (Disposal.DisposableAction.Set(SetRefreshing, jOBo()))
 					{
 						LoadStatesTree();
 					}

@@ -28,7 +28,7 @@ namespace xAN
 			}
 			xrnm.wrnp size;
 			lrbk.FrbA textLayout;
-			using (OUX.PUf gcScope = B7o.O78.jq5V().uF7Y(Quaratia.GarbageCollection.GCLevel.Normal))
+			using (Disposal.DisposableAction gcScope = B7o.O78.jq5V().uF7Y(Quaratia.GarbageCollection.GCLevel.Normal))
 			{
 				size = new xrnm.wrnp(50.0, 50.0);
 				textLayout = yrbn.Trbx.nn06(B7o.O78.oqyr(), Quaratia.Platform.RichTextServices.LineHeightOptions.Default, size, wordWrap: true);

@@ -41,7 +41,7 @@ namespace xAo
 
         private void Refresh()
         {
-            using (OUX.PUf.Q2nK(new sHu.JHH<bool>(SetUpdating), tjNe))
+            using (Disposal.DisposableAction.Set(new sHu.JHH<bool>(SetUpdating), tjNe))
             {
                 QFwD();
             }

@@ -1214,7 +1214,7 @@ namespace y90
             {
                 // Passes cg4F's setter and its current value to a disposable scope that wraps this
                 // whole cleanup. Everything removed below happens inside that scope.
-                using (OUX.PUf.Q2nK(new sHu.JHH<bool>(value => this.cg4F = value), this.cg4F))
+                using (Disposal.DisposableAction.Set(new sHu.JHH<bool>(value => this.cg4F = value), this.cg4F))
                 {
                     // ToList takes a snapshot because event nodes are removed during the loop.
                     // tguf() is read as the child count, so only events with zero or one case are

@@ -208,7 +208,7 @@ namespace yxD
 			{
 				return;
 			}
-			using (PUf guard = PUf.Q2nf(new JHH<bool>(SetResizeEnabled), isResizeEnabled))
+			using (Disposal.DisposableAction guard = Disposal.DisposableAction.Clear(new JHH<bool>(SetResizeEnabled), isResizeEnabled))
 			{
 				wrnp size = default(wrnp);
 				double gridWidth = grid.wYOC();

@@ -139,7 +139,7 @@ namespace sQP
             }
             // Disposing the result restores the source style sheet, so callers must wrap the drag
             // preview in a using block.
-            return new OUX.PUf(new gHU.FHJ(state.fgs), null);
+            return new Disposal.DisposableAction(new gHU.FHJ(state.fgs), null);
         }
 
         private irxv.srxh ConstrainToAxis(irxv.srxh point)

@@ -76,7 +76,7 @@ namespace gD8
         /// Returns null if tracking is already suspended, so only the outermost caller's handle
         /// ends the suspension.
         /// </summary>
-        public OUX.PUf SuspendChangeTracking()
+        public Disposal.DisposableAction SuspendChangeTracking()
         {
             if (KgKB)
             {
@@ -84,7 +84,7 @@ namespace gD8
             }
 
             KgKB = true;
-            return new OUX.PUf(new gHU.FHJ(Kgov), null);
+            return new Disposal.DisposableAction(new gHU.FHJ(Kgov), null);
         }
 
         public void EnsurePackageEntries()

@@ -164,7 +164,7 @@ namespace gD8
             }
 
             XgKt = new List<sUP.cU4>();
-            return new OUX.PUf(new gHU.FHJ(() => EndCollectErrors(throwEx)), null);
+            return new Disposal.DisposableAction(new gHU.FHJ(() => EndCollectErrors(throwEx)), null);
         }
 
         public IReadOnlyList<sUP.cU4> GetCollectedErrors()
@@ -396,10 +396,10 @@ namespace gD8
             return ids;
         }
 
-        private OUX.PUf BeginUsedPackageFilter()
+        private Disposal.DisposableAction BeginUsedPackageFilter()
         {
             SgKz = GetUsedPackageIds();
-            return new OUX.PUf(new gHU.FHJ(ugoX), null);
+            return new Disposal.DisposableAction(new gHU.FHJ(ugoX), null);
         }
 
         private bool IsUsedEntry(string name)

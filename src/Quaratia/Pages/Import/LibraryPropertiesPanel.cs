@@ -258,7 +258,7 @@ namespace Quaratia.Pages.Import
         {
             // The updating flag is set for the whole block and handed back to SetUpdating on
             // dispose, so the handlers above ignore the changes made here.
-            using (OUX.PUf.Q2nK(new sHu.JHH<bool>(this.SetUpdating), this.updating))
+            using (Disposal.DisposableAction.Set(new sHu.JHH<bool>(this.SetUpdating), this.updating))
             {
                 bool custom = this.settings.Custom;
                 if (custom)

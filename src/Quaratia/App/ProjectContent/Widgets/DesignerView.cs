@@ -106,7 +106,7 @@ namespace sQP
 
         private void ApplyZoom()
         {
-            using (OUX.PUf.Q2nK(new sHu.JHH<bool>(JGBt), BOjG))
+            using (Disposal.DisposableAction.Set(new sHu.JHH<bool>(JGBt), BOjG))
             {
                 sGCJ(eO7u);
                 aGzN.Host.XFxe(TO7R);
