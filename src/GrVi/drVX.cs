@@ -5,7 +5,7 @@ using Quaratia.Collections;
 using PrKP;
 using System;
 using System.Runtime.CompilerServices;
-using U3Y;
+using Common.Collections;
 using UrbB;
 using XrKJ;
 using zrxP;
@@ -107,16 +107,16 @@ namespace GrVi
         /// </summary>
         static drVX()
         {
-            drVX.xnNi = new U3X<drVX>(20, null);
+            drVX.xnNi = new RecentList<drVX>(20, null);
             drVX.unNF = new RecentItemsList<Xrna>(100);
-            drVX.DnN3 = new U3X<drVX>(18, null);
+            drVX.DnN3 = new RecentList<drVX>(18, null);
             drVX.RnNS = new RecentItemsList<lrb0>(100);
             drVX.VnN5 = new RecentItemsList<RadialGradient>(100);
         }
 
-        public static U3X<drVX> xnNi;
+        public static RecentList<drVX> xnNi;
 
-        public static U3X<drVX> DnN3;
+        public static RecentList<drVX> DnN3;
 
         public static RecentItemsList<Xrna> unNF;
 

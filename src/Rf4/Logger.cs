@@ -8,7 +8,7 @@ using hUM;
 using Gfg;
 using xiV;
 using System.Threading;
-using U3Y;
+using Common.Collections;
 using Lraj;
 using fraD;
 using zXg;
@@ -43,7 +43,7 @@ namespace Rf4
             live_objects
         }
 
-        public static readonly U3X<string> InstanceHistory;
+        public static readonly RecentList<string> InstanceHistory;
         #endregion
 
         #endregion
@@ -161,7 +161,7 @@ namespace Rf4
             eraw.uYtZJ6();
             pendingErrors = new StringBuilder();
             logLock = new ReaderWriterLockSlim();
-            InstanceHistory = new U3X<string>(20, null);
+            InstanceHistory = new RecentList<string>(20, null);
         }
         public static void Error(object message)
         {

@@ -7,8 +7,8 @@ namespace bxAd
 {
     /// <summary>
     /// A symmetric cipher keyed by a password and a salt (build C; the readable twin is
-    /// Encryption.SymmetricCipher): dxAu.IxAq decrypts licence keys with it (Rijndael) and
-    /// reads and writes its stored dates (TripleDES). The algorithm key is derived from the
+    /// Encryption.SymmetricCipher, which dxAu.IxAq uses for licence keys (Rijndael) and its
+    /// stored dates (TripleDES)). The algorithm key is derived from the
     /// password and salt, and the IV is fixed for each algorithm.
     /// </summary>
     public class uxAx

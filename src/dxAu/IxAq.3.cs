@@ -598,9 +598,9 @@ namespace dxAu {
                 invalid.HmZI(Quaratia.Platform.LicenseExpirationState.None);
                 return invalid;
             }
-            foreach (oP8.sPq<Quaratia.Platform.RpEdition, bxAd.uxAx> pair in EditionDecryptors) {
+            foreach (oP8.sPq<Quaratia.Platform.RpEdition, Encryption.SymmetricCipher> pair in EditionDecryptors) {
                 Quaratia.Platform.RpEdition edition = pair.First;
-                byte[] data = pair.OTRD().dCyM(keyBytes);
+                byte[] data = pair.OTRD().Decrypt(keyBytes);
                 if (data == null) {
                     continue;
                 }

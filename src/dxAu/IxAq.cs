@@ -13,7 +13,7 @@ namespace dxAu {
         private static readonly rVz.qVm LicenseChangedHandlers;
         private static readonly rVz.qVm LicenseActivatedHandlers;
         private static readonly string[] BlockedKeys;
-        private static readonly System.Collections.Generic.List<oP8.sPq<Quaratia.Platform.RpEdition, bxAd.uxAx>> EditionDecryptors;
+        private static readonly System.Collections.Generic.List<oP8.sPq<Quaratia.Platform.RpEdition, Encryption.SymmetricCipher>> EditionDecryptors;
         [System.Runtime.CompilerServices.SpecialName]
         private static double DaysUntilBetaExpiration() {
             System.TimeSpan remaining = BetaExpirationDate - System.DateTime.UtcNow;
@@ -319,7 +319,7 @@ namespace dxAu {
             // The edition decryptors need the licence keys of Configurations.2.cs, whose decryption
             // (Shaggy) is lost; they are added in IxAq.2.cs. While that half is out of the build the
             // list stays empty, so DecodeLicense refuses every key (state None, never licensed).
-            EditionDecryptors = new System.Collections.Generic.List<oP8.sPq<Quaratia.Platform.RpEdition, bxAd.uxAx>>();
+            EditionDecryptors = new System.Collections.Generic.List<oP8.sPq<Quaratia.Platform.RpEdition, Encryption.SymmetricCipher>>();
             AddEditionDecryptors(EditionDecryptors);
             LoadStoredLicense();
         }
@@ -484,10 +484,10 @@ namespace dxAu {
         private static bool IsBlockedKey(object key) {
             return System.Array.IndexOf<string>(BlockedKeys, (string)key) > -1;
         }
-        static partial void AddEditionDecryptors(System.Collections.Generic.List<oP8.sPq<Quaratia.Platform.RpEdition, bxAd.uxAx>> decryptors);
-        private static bxAd.uxAx CreateDecryptor(object key) {
-            bxAd.uxAx decryptor = new bxAd.uxAx(bxAd.uxAx.ServiceProviderEnum.Rijndael);
-            decryptor.QmZO(wxDc.FxDB.bJku(439480));
+        static partial void AddEditionDecryptors(System.Collections.Generic.List<oP8.sPq<Quaratia.Platform.RpEdition, Encryption.SymmetricCipher>> decryptors);
+        private static Encryption.SymmetricCipher CreateDecryptor(object key) {
+            Encryption.SymmetricCipher decryptor = new Encryption.SymmetricCipher(Encryption.SymmetricCipher.ServiceProviderEnum.Rijndael);
+            decryptor.SetSalt(wxDc.FxDB.bJku(439480));
             decryptor.Key = (string)key;
             return decryptor;
         }
@@ -631,16 +631,16 @@ namespace dxAu {
             return trialEnd;
         }
         private static System.DateTime DecryptDate(object text) {
-            return new System.DateTime(long.Parse(CreateDateCipher().dCyM((string)text)));
+            return new System.DateTime(long.Parse(CreateDateCipher().Decrypt((string)text)));
         }
         private static string EncryptDate(System.DateTime date) {
-            return CreateDateCipher().aCyQ(date.Ticks.ToString());
+            return CreateDateCipher().Encrypt(date.Ticks.ToString());
         }
         [System.Runtime.CompilerServices.SpecialName]
-        private static bxAd.uxAx CreateDateCipher() {
-            bxAd.uxAx cipher = new bxAd.uxAx(bxAd.uxAx.ServiceProviderEnum.TripleDES);
+        private static Encryption.SymmetricCipher CreateDateCipher() {
+            Encryption.SymmetricCipher cipher = new Encryption.SymmetricCipher(Encryption.SymmetricCipher.ServiceProviderEnum.TripleDES);
             cipher.Key = wxDc.FxDB.bJku(439626);
-            cipher.QmZO(wxDc.FxDB.bJku(439722));
+            cipher.SetSalt(wxDc.FxDB.bJku(439722));
             return cipher;
         }
     }

@@ -517,7 +517,7 @@ namespace gVO
 			this.committed.Raise(this, EventArgs.Empty);
 		}
 
-		private U3Y.U3X<GrVi.drVX> RecentFills {
+		private Common.Collections.RecentList<GrVi.drVX> RecentFills {
 			get {
 				return GrVi.drVX.xnNi;
 			}
