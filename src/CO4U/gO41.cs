@@ -126,7 +126,7 @@ public abstract partial class gO41 : RORG, cO8O, qVaJ
     private Guid id;
     private Capabilities capabilities;
     protected IDictionary<PName, tA1v.lA1f> lO8I;
-    private WeakEvent<C18p.L18J<PName>>? changedHandlers;
+    private WeakEvent<QuaratiaRP.Shapes.TooltipEventArgs<PName>>? changedHandlers;
     private WeakEvent<N15m<tA1v.lA1f>>? propChangedHandlers;
     private PVPe<PName>? pendingChanges;
 
@@ -455,19 +455,19 @@ public abstract partial class gO41 : RORG, cO8O, qVaJ
 
     #region Events
     [SpecialName]
-    public void JO48(EventHandler<C18p.L18J<PName>> a)
+    public void JO48(EventHandler<QuaratiaRP.Shapes.TooltipEventArgs<PName>> a)
     {
         changedHandlers ??= new();
         changedHandlers.Add(a, true);
     }
 
     [SpecialName]
-    public void eO4J(EventHandler<C18p.L18J<PName>> a)
+    public void eO4J(EventHandler<QuaratiaRP.Shapes.TooltipEventArgs<PName>> a)
     {
         changedHandlers?.Remove(a);
     }
 
-    protected void aO4Y(C18p.L18J<PName> a)
+    protected void aO4Y(QuaratiaRP.Shapes.TooltipEventArgs<PName> a)
     {
         changedHandlers?.Raise(this, a);
     }
@@ -512,7 +512,7 @@ public abstract partial class gO41 : RORG, cO8O, qVaJ
     private void FlushPendingChanges()
     {
         if (!mVap.IsEmpty(pendingChanges))
-            aO4Y(new C18p.L18J<PName>((IEnumerable<PName>)pendingChanges));
+            aO4Y(new QuaratiaRP.Shapes.TooltipEventArgs<PName>((IEnumerable<PName>)pendingChanges));
 
         pendingChanges = null;
     }

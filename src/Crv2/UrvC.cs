@@ -297,7 +297,7 @@ namespace Crv2
       AxMessageBoxIcon icon)
     {
       if (OXk.DebugSettings.I2kc())
-        RUm.PUp.T2YM(null, fraD.xraI.qESJ(559884) + caption + fraD.xraI.qESJ(40826) + message);
+        Logging.RPProcess.Quit(null, fraD.xraI.qESJ(559884) + caption + fraD.xraI.qESJ(40826) + message);
       // SaveDiscardCancel has no Windows Forms equivalent, so it is shown as Yes/No/Cancel; the
       // casts below assume the Ax enums share numeric values with the Windows Forms enums.
       AxMessageBoxButtons axMessageBoxButtons = buttons == AxMessageBoxButtons.SaveDiscardCancel ? AxMessageBoxButtons.YesNoCancel : buttons;

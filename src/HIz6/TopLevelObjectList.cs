@@ -18,14 +18,14 @@ namespace HIz6
         /// <summary>
         /// Created on the first subscription, so a list nobody listens to carries no handler store.
         /// </summary>
-        private WeakEvent<L18J<FI6j>> clearedHandlers;
+        private WeakEvent<QuaratiaRP.Shapes.TooltipEventArgs<FI6j>> clearedHandlers;
 
-        public event EventHandler<L18J<FI6j>> Cleared
+        public event EventHandler<QuaratiaRP.Shapes.TooltipEventArgs<FI6j>> Cleared
         {
             add
             {
                 if (clearedHandlers == null)
-                    clearedHandlers = new WeakEvent<L18J<FI6j>>();
+                    clearedHandlers = new WeakEvent<QuaratiaRP.Shapes.TooltipEventArgs<FI6j>>();
 
                 // The true flag is passed through as given; its meaning is defined by QIyF.
                 clearedHandlers.Add(value, true);
@@ -155,7 +155,7 @@ namespace HIz6
         }
 
         #region Events
-        private void OnCleared(L18J<FI6j> args)
+        private void OnCleared(QuaratiaRP.Shapes.TooltipEventArgs<FI6j> args)
         {
             if (clearedHandlers == null) return;
 
@@ -173,7 +173,7 @@ namespace HIz6
             var removed = mVap.lVD1<FI6j>(this);
 
             base.Clear();
-            OnCleared(new L18J<FI6j>(removed));
+            OnCleared(new QuaratiaRP.Shapes.TooltipEventArgs<FI6j>(removed));
 
         }
 

@@ -314,7 +314,7 @@ namespace Lc1K
             Gcih = extent + origin;
         }
 
-        private void jcUc(object sender, C18p.L18J<Quaratia.Constants.PName> e)
+        private void jcUc(object sender, QuaratiaRP.Shapes.TooltipEventArgs<Quaratia.Constants.PName> e)
         {
             // Any watched property change recomputes the background placement.
             ocUN();

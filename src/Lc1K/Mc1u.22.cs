@@ -288,7 +288,7 @@ namespace Lc1K
 				{
 					WcLE(KcYP.x1t7, GeometryEditType.Move);
 				}
-				Controller.SMdf(new C18p.L18J<PName>(new PName[1]
+				Controller.SMdf(new QuaratiaRP.Shapes.TooltipEventArgs<PName>(new PName[1]
 				{
 					PName.LOCATION
 				}));

@@ -43,7 +43,7 @@ namespace Lc1K
 				// the whole tree is watched.
 				container.DiagramObjects.Tyxp(new EventHandler<GVWy<FI6j>>(OnObjectAdded));
 				container.DiagramObjects.syrr(new EventHandler<GVWy<FI6j>>(OnObjectRemoved));
-				container.DiagramObjects.byrc(new EventHandler<L18J<FI6j>>(OnObjectsChanged));
+				container.DiagramObjects.byrc(new EventHandler<QuaratiaRP.Shapes.TooltipEventArgs<FI6j>>(OnObjectsChanged));
 				foreach (FI6j obj in container.DiagramObjects)
 				{
 					AttachObject(obj);
@@ -54,7 +54,7 @@ namespace Lc1K
 			{
 				container.DiagramObjects.uyxz(new EventHandler<GVWy<FI6j>>(OnObjectAdded));
 				container.DiagramObjects.xyrg(new EventHandler<GVWy<FI6j>>(OnObjectRemoved));
-				container.DiagramObjects.DyrV(new EventHandler<L18J<FI6j>>(OnObjectsChanged));
+				container.DiagramObjects.DyrV(new EventHandler<QuaratiaRP.Shapes.TooltipEventArgs<FI6j>>(OnObjectsChanged));
 				foreach (FI6j obj in container.DiagramObjects)
 				{
 					DetachObject(obj, skipSelection);
@@ -63,7 +63,7 @@ namespace Lc1K
 
 			private void AttachObject(FI6j obj)
 			{
-				obj.vI2O(new EventHandler<L18J<pA5n>>(OnObjectStylesChanged));
+				obj.vI2O(new EventHandler<QuaratiaRP.Shapes.TooltipEventArgs<pA5n>>(OnObjectStylesChanged));
 				obj.bI2q(new EventHandler(OnObjectChanged));
 				IDiagramObjectContainer container = obj as IDiagramObjectContainer;
 				if (container != null)
@@ -134,7 +134,7 @@ namespace Lc1K
 						Editor.AcAC();
 					}
 				}
-				obj.OI2A(new EventHandler<L18J<pA5n>>(OnObjectStylesChanged));
+				obj.OI2A(new EventHandler<QuaratiaRP.Shapes.TooltipEventArgs<pA5n>>(OnObjectStylesChanged));
 				obj.EI2L(new EventHandler(OnObjectChanged));
 				DynamicPanel panel = obj as DynamicPanel;
 				if (panel != null)
@@ -155,7 +155,7 @@ namespace Lc1K
 				}
 			}
 
-			private void OnObjectsChanged(object sender, L18J<FI6j> e)
+			private void OnObjectsChanged(object sender, QuaratiaRP.Shapes.TooltipEventArgs<FI6j> e)
 			{
 				Editor.wcOl(true);
 			}
@@ -193,7 +193,7 @@ namespace Lc1K
 				}
 			}
 
-			private void OnObjectStylesChanged(object sender, L18J<pA5n> e)
+			private void OnObjectStylesChanged(object sender, QuaratiaRP.Shapes.TooltipEventArgs<pA5n> e)
 			{
 				// While the static flag xciW is set, style change events are ignored entirely and
 				// never queued.
@@ -207,10 +207,10 @@ namespace Lc1K
 				if (Client.ValidateEditProvider)
 				{
 					PendingObjects.Add(obj);
-					PendingStyles.AddRange(e.k1JV());
+					PendingStyles.AddRange(e.Tooltip);
 					return;
 				}
-				ApplyStyleChanges(mVap.fVDD<FI6j>(obj), e.k1JV(), null, true);
+				ApplyStyleChanges(mVap.fVDD<FI6j>(obj), e.Tooltip, null, true);
 			}
 
 			private void OnObjectChanged(object sender, EventArgs e)

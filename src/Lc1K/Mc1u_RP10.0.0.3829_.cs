@@ -347,7 +347,7 @@ namespace Lc1K
 				// subscribed separately through kVTr.
 				Selection.Tyxp(new EventHandler<LVWU.GVWy<eI6b.FI6j>>(OnObjectSelected));
 				Selection.syrr(new EventHandler<LVWU.GVWy<eI6b.FI6j>>(OnObjectDeselected));
-				Selection.Cleared += new EventHandler<C18p.L18J<eI6b.FI6j>>(OnObjectsDeselected);
+				Selection.Cleared += new EventHandler<QuaratiaRP.Shapes.TooltipEventArgs<eI6b.FI6j>>(OnObjectsDeselected);
 			}
 
 			private void OnObjectSelected(object sender, LVWU.GVWy<eI6b.FI6j> e)
@@ -360,9 +360,9 @@ namespace Lc1K
 				UpdateForceVisible(false, e.Value);
 			}
 
-			private void OnObjectsDeselected(object sender, C18p.L18J<eI6b.FI6j> e)
+			private void OnObjectsDeselected(object sender, QuaratiaRP.Shapes.TooltipEventArgs<eI6b.FI6j> e)
 			{
-				if (!e.IsEmpty()) UpdateForceVisible(false, eVaz.mVap.eVCO<eI6b.FI6j>(e.k1JV()));
+				if (!e.IsEmpty()) UpdateForceVisible(false, eVaz.mVap.eVCO<eI6b.FI6j>(e.Tooltip));
 			}
 
 			private void UpdateForceVisible(bool visible, params eI6b.FI6j[] objs)

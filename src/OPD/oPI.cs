@@ -65,7 +65,7 @@ namespace OPD
 		{
 			if (OXk.DebugSettings.I2kc())
 			{
-				RUm.PUp.T2YM((Exception)error, (string)message);
+				Logging.RPProcess.Quit((Exception)error, (string)message);
 			}
 			// The dialog must have its content before FitHeightToContent runs, since the height is
 			// measured from that content.

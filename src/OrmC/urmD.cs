@@ -445,7 +445,7 @@ namespace OrmC
                 {
                     Editor.WcLE(list, GeometryEditType.Move);
                 }
-                Controller.RaisePropertyChanged(new L18J<PName>(new PName[] { PName.LOCATION }));
+                Controller.RaisePropertyChanged(new QuaratiaRP.Shapes.TooltipEventArgs<PName>(new PName[] { PName.LOCATION }));
             }
         }
 
@@ -460,7 +460,7 @@ namespace OrmC
             {
                 Client.l9T(DiagramObjectExtensions.Diagrams(list));
                 Editor.WcLE(list, GeometryEditType.Resize);
-                Controller.RaisePropertyChanged(new L18J<PName>(new PName[] { PName.SIZE }));
+                Controller.RaisePropertyChanged(new QuaratiaRP.Shapes.TooltipEventArgs<PName>(new PName[] { PName.SIZE }));
             }
         }
 

@@ -144,7 +144,7 @@ namespace OutlineNodes
 			nCS().aLXb();
 		}
 
-		private void OnDiagramObjectsMoved(object sender, L18J<FI6j> e)
+		private void OnDiagramObjectsMoved(object sender, QuaratiaRP.Shapes.TooltipEventArgs<FI6j> e)
 		{
 			nCS().aLXb();
 		}

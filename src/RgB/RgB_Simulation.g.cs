@@ -43,7 +43,7 @@ namespace RgB
                 {
                     if (m_File == fraD.xraI.qESJ(14340))
                     {
-                        RUm.PUp.V2YK(fraD.xraI.qESJ(74874), RunShapeScenario);
+                        Logging.RPProcess.LogBlock(fraD.xraI.qESJ(74874), (Action)RunShapeScenario);
                         return;
                     }
                     if (!fromFolder)
@@ -60,10 +60,10 @@ namespace RgB
                     foreach (var f in files)
                     {
                         var fInfo = new FileInfo(f);
-                        RUm.PUp.V2YK(fInfo.Name, () =>
+                        Logging.RPProcess.LogBlock(fInfo.Name, (Action)(() =>
                         {
                             ProcessFile(fInfo.FullName, deltaPerFile);
-                        });
+                        }));
                     }
                 }
                 finally
@@ -71,7 +71,7 @@ namespace RgB
                     if (OXk.DebugSettings.I2kc())
                     {
                         B7o.O78.Dq5B().MFko();
-                        RUm.PUp.T2YM(null, null);
+                        Logging.RPProcess.Quit(null, null);
                     }
                 }
             }
@@ -84,7 +84,7 @@ namespace RgB
             try
             {
                 Rf4.Logger.WriteFormat(fraD.xraI.qESJ(74904), new object[] { Gfg.FileHelper.FileName(file, false) });
-                RUm.PUp.b2Yf(fraD.xraI.qESJ(74948), () => m_Document.OpenDocument(file, false));
+                Logging.RPProcess.PageBlock(fraD.xraI.qESJ(74948), (Action)(() => m_Document.OpenDocument(file, false)));
 
                 int total = 1;
                 total += 4 * m_Document.MF3x().agK7().qnOK().Count(info => info.fnrt() == fraD.xraI.qESJ(2338) || info.fnrt() == fraD.xraI.qESJ(13500));
@@ -101,10 +101,10 @@ namespace RgB
             }
             try
             {
-                RUm.PUp.b2Yf(fraD.xraI.qESJ(75000), () =>
+                Logging.RPProcess.PageBlock(fraD.xraI.qESJ(75000), (Action)(() =>
                 {
                     HandleWidgets(m_Document, m_Document.MF3x());
-                });
+                }));
             }
             catch (Exception e)
             {
@@ -123,10 +123,10 @@ namespace RgB
             }
             try
             {
-                RUm.PUp.b2Yf(fraD.xraI.qESJ(75178), () =>
+                Logging.RPProcess.PageBlock(fraD.xraI.qESJ(75178), (Action)(() =>
                 {
                     HandleMasters(m_Document.MF3x());
-                });
+                }));
             }
             catch (Exception e)
             {
@@ -134,10 +134,10 @@ namespace RgB
             }
             try
             {
-                RUm.PUp.b2Yf(fraD.xraI.qESJ(75250), () =>
+                Logging.RPProcess.PageBlock(fraD.xraI.qESJ(75250), (Action)(() =>
                 {
                     NjHa(m_Document.MF3x(), Path.Combine(m_Initial, fraD.xraI.qESJ(203446), Gfg.FileHelper.FileName(file, false)), false, false);
-                });
+                }));
             }
             catch (Exception e)
             {
@@ -147,10 +147,10 @@ namespace RgB
             {
                 if (!OXk.DebugSettings.H2kl())
                 {
-                    RUm.PUp.b2Yf(fraD.xraI.qESJ(75308), () =>
+                    Logging.RPProcess.PageBlock(fraD.xraI.qESJ(75308), (Action)(() =>
                     {
                         IjHH(m_Document.MF3x(), Path.Combine(m_Initial, fraD.xraI.qESJ(203446), Gfg.FileHelper.FileName(file, false), fraD.xraI.qESJ(203480)));
-                    });
+                    }));
                 }
             }
             catch (Exception e)
@@ -162,17 +162,17 @@ namespace RgB
                 m_Document.MF3x().yghC();
                 m_Document.uFYD(Guid.Empty, Guid.Empty, false);
                 m_Document.MF3x().KgoF();
-                RUm.PUp.b2Yf(fraD.xraI.qESJ(75412), () =>
+                Logging.RPProcess.PageBlock(fraD.xraI.qESJ(75412), (Action)(() =>
                 {
                     HandleWidgets(m_Document, m_Document.MF3x());
-                });
+                }));
             }
             catch (Exception e)
             {
                 throw new Exception(fraD.xraI.qESJ(75444) + m_File, e);
             }
             var MemoryUse = (int)(Process.GetCurrentProcess().WorkingSet64 / (1024 * 1024));
-            RUm.PUp.R2YT(fraD.xraI.qESJ(75522) + Gfg.FileHelper.FileName(file, false), MemoryUse.ToString());
+            Logging.RPProcess.Trace(fraD.xraI.qESJ(75522) + Gfg.FileHelper.FileName(file, false), MemoryUse.ToString());
         }
 
         void HandleWidgets(doC.coO diagramEditor, gD8.eDa diagram)
@@ -221,7 +221,7 @@ namespace RgB
 
                 string message = fraD.xraI.qESJ(75736) + widget.jnjj() + fraD.xraI.qESJ(75768) + Rf4.Logger.MemoryUsage(false);
                 Rf4.Logger.WriteFormat(message, Array.Empty<object>());
-                RUm.PUp.Message(message, Array.Empty<object>());
+                Logging.RPProcess.Message(message, Array.Empty<object>());
 
                 using (B7o.O78.jq5V().uF7Y(Quaratia.GarbageCollection.GCLevel.Normal))
                 {
@@ -261,8 +261,8 @@ namespace RgB
         {
             var diagramEditor = (sQP.HQ4)m_Document.DiagramEditor;
             int total = 100;
-            RUm.PUp.b2Yf(string.Format(fraD.xraI.qESJ(76082), total), () => AddShapes(diagramEditor, total));
-            RUm.PUp.b2Yf(string.Format(fraD.xraI.qESJ(76110), total), () => FillShapes(diagramEditor, total));
+            Logging.RPProcess.PageBlock(string.Format(fraD.xraI.qESJ(76082), total), (Action)(() => AddShapes(diagramEditor, total)));
+            Logging.RPProcess.PageBlock(string.Format(fraD.xraI.qESJ(76110), total), (Action)(() => FillShapes(diagramEditor, total)));
         }
 
         void AddShapes(sQP.HQ4 diagramEditor, int total)
@@ -338,7 +338,7 @@ namespace RgB
                 instance.qjDR(DfF.nf1.K2JI(fraD.xraI.qESJ(75782), new object[] { lastOpened.J2oE() }));
                 string message = fraD.xraI.qESJ(75822) + lastOpened.J2oE() + fraD.xraI.qESJ(75768) + Rf4.Logger.MemoryUsage(false);
                 Rf4.Logger.WriteFormat(message, Array.Empty<object>());
-                RUm.PUp.Message(message, Array.Empty<object>());
+                Logging.RPProcess.Message(message, Array.Empty<object>());
                 GC();
             }
         }
@@ -352,7 +352,7 @@ namespace RgB
                 instance.qjDR(progressMessage.tFZE());
                 string message = fraD.xraI.qESJ(76050) + currentProgress.g2ZU() + fraD.xraI.qESJ(75768) + Rf4.Logger.MemoryUsage(false);
                 Rf4.Logger.WriteFormat(message, Array.Empty<object>());
-                RUm.PUp.Message(message, Array.Empty<object>());
+                Logging.RPProcess.Message(message, Array.Empty<object>());
             }
         }
         #endregion

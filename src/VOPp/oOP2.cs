@@ -420,9 +420,9 @@ namespace VOPp
             return zO8b.AOzM;
         }
 
-        public static bool hO5o(this L18J<PName> changes)
+        public static bool hO5o(this QuaratiaRP.Shapes.TooltipEventArgs<PName> changes)
         {
-            IEnumerable<PName> p = changes.k1JV();
+            IEnumerable<PName> p = changes.Tooltip;
             // True when every changed name is a layout property. An empty change set also returns
             // true, because All holds on an empty sequence.
             return p.All<PName>(CO5z.Contains);

@@ -25,11 +25,11 @@ namespace cOam
         private Guid uniqueId;
 
         private readonly WeakEvent<
-            L18J<
+            QuaratiaRP.Shapes.TooltipEventArgs<
                 aV89<Guid, Guid>
             >
         > idsChanged = new WeakEvent<
-            L18J<
+            QuaratiaRP.Shapes.TooltipEventArgs<
                 aV89<Guid, Guid>
             >
         >();
@@ -120,17 +120,17 @@ namespace cOam
             }
         }
 
-        public void ROak(EventHandler<L18J<aV89<Guid, Guid>>> a)
+        public void ROak(EventHandler<QuaratiaRP.Shapes.TooltipEventArgs<aV89<Guid, Guid>>> a)
         {
             idsChanged.Add(a, true);
         }
 
-        public void EOa7(EventHandler<L18J<aV89<Guid, Guid>>> a)
+        public void EOa7(EventHandler<QuaratiaRP.Shapes.TooltipEventArgs<aV89<Guid, Guid>>> a)
         {
             idsChanged.Remove(a);
         }
 
-        protected void uOao(L18J<aV89<Guid, Guid>> a)
+        protected void uOao(QuaratiaRP.Shapes.TooltipEventArgs<aV89<Guid, Guid>> a)
         {
             idsChanged.Raise(this, a);
         }
@@ -139,7 +139,7 @@ namespace cOam
         {
             // Each changed item id is paired with the owning package's kFra() id, so FORD() must
             // return a package here.
-            uOao(new L18J<aV89<Guid, Guid>>(mVap.Select<Guid, aV89<Guid, Guid>>(a, ToOwnerIdPair)));
+            uOao(new QuaratiaRP.Shapes.TooltipEventArgs<aV89<Guid, Guid>>(mVap.Select<Guid, aV89<Guid, Guid>>(a, ToOwnerIdPair)));
         }
 
         public override void Dispose()

@@ -315,7 +315,7 @@ namespace eI6b
             this.GetDefaultStyleTuple().SetValue(name, value);
             this.GetStyleTuple().Invalidate(name);
             if (raiseChanged)
-                this.GI6Y(new C18p.L18J<PName>(name), true);
+                this.GI6Y(new QuaratiaRP.Shapes.TooltipEventArgs<PName>(name), true);
         }
 
         public void SetAdaptiveStyleProperty(PName name, object value, COnD.eOn7 view)
@@ -373,7 +373,7 @@ namespace eI6b
                 this.eIp1.Value = tuple;
                 // The change handler is attached only to non-overridden, non-null tuples.
                 if (this.eIp1.Value != null && !this.eIp1.Overridden)
-                    this.eIp1.Value.PropertiesChanged += new EventHandler<C18p.L18J<PName>>(this.DIPR);
+                    this.eIp1.Value.PropertiesChanged += new EventHandler<QuaratiaRP.Shapes.TooltipEventArgs<PName>>(this.DIPR);
             }
         }
 

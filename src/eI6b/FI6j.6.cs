@@ -423,7 +423,7 @@ namespace eI6b
                 this.hwk.hasPendingChanges = false;
                 if (changed && collected != null)
                 {
-                    this.hwk.ApplyPropertyChanges(new C18p.L18J<PName>(collected), true);
+                    this.hwk.ApplyPropertyChanges(new QuaratiaRP.Shapes.TooltipEventArgs<PName>(collected), true);
                 }
             }
         }

@@ -152,14 +152,14 @@ namespace eI6b
 			return new dVSP(new dVau(batch.hwl), null);
 		}
 
-		private void GI6Y(C18p.L18J<Quaratia.Constants.PName> changedProperties, bool notify = true)
+		private void GI6Y(QuaratiaRP.Shapes.TooltipEventArgs<Quaratia.Constants.PName> changedProperties, bool notify = true)
 		{
 			// A change made during a batch is collected and applied when the batch ends. Notifying
 			// now would raise events once per property instead of once per batch.
 			if (this.pendingChangedProperties != null)
 			{
 				this.hasPendingChanges = true;
-				this.pendingChangedProperties.Add(changedProperties.k1JV());
+				this.pendingChangedProperties.Add(changedProperties.Tooltip);
 				return;
 			}
 			this.ApplyPropertyChanges(changedProperties, notify);
@@ -169,24 +169,24 @@ namespace eI6b
 		/// Style refresh runs before JLC6 so that listeners of the change event see the updated
 		/// style state.
 		/// </summary>
-		private void ApplyPropertyChanges(C18p.L18J<Quaratia.Constants.PName> changedProperties, bool notify = true)
+		private void ApplyPropertyChanges(QuaratiaRP.Shapes.TooltipEventArgs<Quaratia.Constants.PName> changedProperties, bool notify = true)
 		{
-			if (changedProperties.e1JN(Quaratia.Constants.PName.IX_STYLES))
+			if (changedProperties.Contains(Quaratia.Constants.PName.IX_STYLES))
 			{
 				this.iIpT.nyrQ(true);
 			}
-			this.rIPI(changedProperties.e1JN(Quaratia.Constants.PName.BASE_STYLE), true);
+			this.rIPI(changedProperties.Contains(Quaratia.Constants.PName.BASE_STYLE), true);
 			this.JLC6(changedProperties, notify);
 		}
 
-		protected virtual void JLC6(C18p.L18J<Quaratia.Constants.PName> changedProperties, bool notify = true)
+		protected virtual void JLC6(QuaratiaRP.Shapes.TooltipEventArgs<Quaratia.Constants.PName> changedProperties, bool notify = true)
 		{
 			if (notify)
 			{
 				// An empty change set sends a null payload rather than an empty one.
-				this.lI6G(false, changedProperties.IsEmpty() ? null : new N15m<object>(changedProperties.k1JV()));
+				this.lI6G(false, changedProperties.IsEmpty() ? null : new N15m<object>(changedProperties.Tooltip));
 			}
-			if (changedProperties.e1JN(Quaratia.Constants.PName.ROTATION))
+			if (changedProperties.Contains(Quaratia.Constants.PName.ROTATION))
 			{
 				SimpleWeakEvent handlers = this.rotationChangedHandlers;
 				if (handlers != null)
@@ -194,7 +194,7 @@ namespace eI6b
 					handlers.Raise(this, EventArgs.Empty);
 				}
 			}
-			if (changedProperties.e1JN(Quaratia.Constants.PName.PLACED))
+			if (changedProperties.Contains(Quaratia.Constants.PName.PLACED))
 			{
 				this.HLlh();
 			}
@@ -259,28 +259,28 @@ namespace eI6b
 				{
 					list = new List<pA5n>();
 				}
-				this.RaiseInvalidated(new L18J<pA5n>((IEnumerable<pA5n>)list));
+				this.RaiseInvalidated(new QuaratiaRP.Shapes.TooltipEventArgs<pA5n>((IEnumerable<pA5n>)list));
 			}
 		}
 
 		public void qI6E(params pA5n[] rects)
 		{
-			this.RaiseInvalidated(new L18J<pA5n>((IEnumerable<pA5n>)rects));
+			this.RaiseInvalidated(new QuaratiaRP.Shapes.TooltipEventArgs<pA5n>((IEnumerable<pA5n>)rects));
 		}
 
-		public event EventHandler<L18J<pA5n>> vI2O
+		public event EventHandler<QuaratiaRP.Shapes.TooltipEventArgs<pA5n>> vI2O
 		{
 			add
 			{
 				if (this.invalidatedHandlers == null)
 				{
-					this.invalidatedHandlers = new WeakEvent<L18J<pA5n>>();
+					this.invalidatedHandlers = new WeakEvent<QuaratiaRP.Shapes.TooltipEventArgs<pA5n>>();
 				}
 				this.invalidatedHandlers.Add(value, true);
 			}
 			remove
 			{
-				WeakEvent<L18J<pA5n>> qiyf = this.invalidatedHandlers;
+				WeakEvent<QuaratiaRP.Shapes.TooltipEventArgs<pA5n>> qiyf = this.invalidatedHandlers;
 				if (qiyf == null)
 				{
 					return;
@@ -289,16 +289,16 @@ namespace eI6b
 			}
 		}
 
-		private void RaiseInvalidated(L18J<pA5n> rects)
+		private void RaiseInvalidated(QuaratiaRP.Shapes.TooltipEventArgs<pA5n> rects)
 		{
 			// While XI2o is set, rectangles are merged into pendingInvalidRect and no event fires.
 			// Whoever clears the flag has to raise the accumulated region.
 			if (this.XI2o)
 			{
-				this.pendingInvalidRect = PAZt.zAZk(this.pendingInvalidRect, PAZt.BAZD(rects.k1JV(), true), true);
+				this.pendingInvalidRect = PAZt.zAZk(this.pendingInvalidRect, PAZt.BAZD(rects.Tooltip, true), true);
 				return;
 			}
-			WeakEvent<L18J<pA5n>> qiyf = this.invalidatedHandlers;
+			WeakEvent<QuaratiaRP.Shapes.TooltipEventArgs<pA5n>> qiyf = this.invalidatedHandlers;
 			if (qiyf == null)
 			{
 				return;
@@ -708,7 +708,7 @@ namespace eI6b
 
 		private WeakEvent<N15m<object>> changedHandlers;
 
-		private WeakEvent<L18J<pA5n>> invalidatedHandlers;
+		private WeakEvent<QuaratiaRP.Shapes.TooltipEventArgs<pA5n>> invalidatedHandlers;
 
 		private SimpleWeakEvent eventHandlers4;
 

@@ -135,7 +135,7 @@ namespace eI6b {
                 chain = VOPp.oOP2.MO5I<gAg0.QAge, UO8i.zO8b>(pIJr(), baseStyle, false);
             }
             uI8C(chain);
-            GI6Y(new C18p.L18J<Quaratia.Constants.PName>(), true);
+            GI6Y(new QuaratiaRP.Shapes.TooltipEventArgs<Quaratia.Constants.PName>(), true);
             GLRL(System.EventArgs.Empty);
         }
 
@@ -319,7 +319,7 @@ namespace eI6b {
                 wI8D().Placed = Quaratia.Constants.BoolOverride.TRUE;
                 return;
             }
-            GI6Y(new C18p.L18J<Quaratia.Constants.PName>(), true);
+            GI6Y(new QuaratiaRP.Shapes.TooltipEventArgs<Quaratia.Constants.PName>(), true);
         }
 
         private void PIPa(System.Guid id, System.Collections.Generic.IEnumerable<System.Guid> viewIds) {
@@ -415,7 +415,7 @@ namespace eI6b {
             }
         }
 
-        private void DIPR(object sender, C18p.L18J<Quaratia.Constants.PName> changed) {
+        private void DIPR(object sender, QuaratiaRP.Shapes.TooltipEventArgs<Quaratia.Constants.PName> changed) {
             // This flag suppresses the handling, which stops reentrant change notifications.
             if (QIpL) {
                 return;
@@ -423,7 +423,7 @@ namespace eI6b {
             iIpT.nyrQ(false);
             GI6Y(changed, true);
             // The style-changed event needs both PLACED and SIZE to be in the change set.
-            if (changed.e1JN(Quaratia.Constants.PName.PLACED) && changed.e1JN(Quaratia.Constants.PName.SIZE)) {
+            if (changed.Contains(Quaratia.Constants.PName.PLACED) && changed.Contains(Quaratia.Constants.PName.SIZE)) {
                 GLRL(System.EventArgs.Empty);
             }
         }

@@ -111,7 +111,7 @@ namespace igaX
 			operation.A1wG(Vg7a);
 			operation.h1wt(Vg7a);
 			GgaS(operation);
-			WgRf.Raise(this, new L18J<int>(indices));
+			WgRf.Raise(this, new QuaratiaRP.Shapes.TooltipEventArgs<int>(indices));
 		}
 
 		private void Rg7U(int sourceIndex, int targetIndex, bool withSelection)

@@ -376,8 +376,8 @@ namespace igaX
       }
     }
 
-    public void VgCE(System.EventHandler<C18p.L18J<int>> handler) => WgRf.Add(handler, true);
-    public void ygCw(System.EventHandler<C18p.L18J<int>> handler) => WgRf.Remove(handler);
+    public void VgCE(System.EventHandler<QuaratiaRP.Shapes.TooltipEventArgs<int>> handler) => WgRf.Add(handler, true);
+    public void ygCw(System.EventHandler<QuaratiaRP.Shapes.TooltipEventArgs<int>> handler) => WgRf.Remove(handler);
 
     private void sg7W(object sender, B148.r144 args)
     {

@@ -76,7 +76,7 @@ namespace igaX
 		private readonly lIy9.WeakEvent<oga9.cgas> QgRh;
 		private readonly List<yVMn> mgRo;
 		private bool rgRQ;
-		private readonly lIy9.WeakEvent<C18p.L18J<int>> WgRf;
+		private readonly lIy9.WeakEvent<QuaratiaRP.Shapes.TooltipEventArgs<int>> WgRf;
 		private IDictionary<Guid, Guid> wgRv;
 		private static dgaW bFmw;
 

@@ -81,7 +81,7 @@ namespace jg2L
 
 		public abstract void hLls();
 
-		protected abstract void oLl9(object sender, C18p.L18J<Quaratia.Constants.PName> e);
+		protected abstract void oLl9(object sender, QuaratiaRP.Shapes.TooltipEventArgs<Quaratia.Constants.PName> e);
 
 		protected abstract void HLlF(object sender, System.EventArgs e);
 

@@ -234,7 +234,7 @@ namespace moU
         {
             if ((object)((O4K.f4N)dialogModel).f7CD() != null)
             {
-                RUm.PUp.T2YM(((O4K.f4N)dialogModel).f7CD(), null);
+                Logging.RPProcess.Quit(((O4K.f4N)dialogModel).f7CD(), null);
             }
             return new PoY.Goi((O4K.f4N)dialogModel).ShowDialog();
         }

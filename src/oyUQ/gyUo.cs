@@ -80,7 +80,7 @@ namespace oyUQ
         public string ByAY;
         private xID2 diagram;
         protected kVS9<HA1L> TyAG;
-        private WeakEvent<L18J<PName>> styleChangedHandlers;
+        private WeakEvent<QuaratiaRP.Shapes.TooltipEventArgs<PName>> styleChangedHandlers;
         private gOzE myStyle;
         internal readonly Dictionary<Guid, gOzE> QyAt;
         private Guid currentViewId;
@@ -411,33 +411,33 @@ namespace oyUQ
             // no longer raise GyUa on this object.
             if (TyAG.Value != null)
             {
-                TyAG.Value.PropertiesChanged -= new EventHandler<L18J<PName>>(OnStyleChainChanged);
+                TyAG.Value.PropertiesChanged -= new EventHandler<QuaratiaRP.Shapes.TooltipEventArgs<PName>>(OnStyleChainChanged);
             }
             TyAG.Value = chain;
             if (TyAG.Value == null || TyAG.Overridden)
             {
                 return;
             }
-            TyAG.Value.PropertiesChanged += new EventHandler<L18J<PName>>(OnStyleChainChanged);
+            TyAG.Value.PropertiesChanged += new EventHandler<QuaratiaRP.Shapes.TooltipEventArgs<PName>>(OnStyleChainChanged);
         }
 
-        private void OnStyleChainChanged(object sender, L18J<PName> args)
+        private void OnStyleChainChanged(object sender, QuaratiaRP.Shapes.TooltipEventArgs<PName> args)
         {
             GyUa(args);
         }
 
-        public void myAM(EventHandler<L18J<PName>> handler)
+        public void myAM(EventHandler<QuaratiaRP.Shapes.TooltipEventArgs<PName>> handler)
         {
             if (styleChangedHandlers == null)
             {
-                styleChangedHandlers = new WeakEvent<L18J<PName>>();
+                styleChangedHandlers = new WeakEvent<QuaratiaRP.Shapes.TooltipEventArgs<PName>>();
             }
             styleChangedHandlers.Add(handler, true);
         }
 
-        public void syAq(EventHandler<L18J<PName>> handler)
+        public void syAq(EventHandler<QuaratiaRP.Shapes.TooltipEventArgs<PName>> handler)
         {
-            WeakEvent<L18J<PName>> handlers = styleChangedHandlers;
+            WeakEvent<QuaratiaRP.Shapes.TooltipEventArgs<PName>> handlers = styleChangedHandlers;
             if (handlers == null)
             {
                 return;
@@ -445,17 +445,17 @@ namespace oyUQ
             handlers.Remove(handler);
         }
 
-        public void GyUa(L18J<PName> args = null)
+        public void GyUa(QuaratiaRP.Shapes.TooltipEventArgs<PName> args = null)
         {
             // ClearResolved is called on the active chain before handlers are notified, so listeners read
-            // the updated chain; a null args value becomes an empty L18J.
+            // the updated chain; a null args value becomes an empty TooltipEventArgs.
             nyOu().ClearResolved();
-            WeakEvent<L18J<PName>> handlers = styleChangedHandlers;
+            WeakEvent<QuaratiaRP.Shapes.TooltipEventArgs<PName>> handlers = styleChangedHandlers;
             if (handlers == null)
             {
                 return;
             }
-            handlers.Raise(this, ((args != null) ? args : new L18J<PName>()));
+            handlers.Raise(this, ((args != null) ? args : new QuaratiaRP.Shapes.TooltipEventArgs<PName>()));
         }
 
         private void RefreshStyleChain()

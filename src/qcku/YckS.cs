@@ -526,7 +526,7 @@ namespace qcku
 				}
 
 				Client.l9T(eIpl.DiagramObjectExtensions.Diagrams(resizedObjects));
-				Editor.Controller.SMdf(new C18p.L18J<Quaratia.Constants.PName>((IEnumerable<Quaratia.Constants.PName>)new Quaratia.Constants.PName[] { Quaratia.Constants.PName.SIZE, Quaratia.Constants.PName.LOCATION }));
+				Editor.Controller.SMdf(new QuaratiaRP.Shapes.TooltipEventArgs<Quaratia.Constants.PName>((IEnumerable<Quaratia.Constants.PName>)new Quaratia.Constants.PName[] { Quaratia.Constants.PName.SIZE, Quaratia.Constants.PName.LOCATION }));
 			}
 		}
 
@@ -570,7 +570,7 @@ namespace qcku
 			Editor.FciL(new EventHandler(OnEditorChanged));
 			Editor.mci9(new EventHandler<V15o.N15m<R1w1.D1wy>>(OnEditCommitted));
 			Client.QLna().Team.t1XD(new EventHandler<uymb.jymj>(OnTeamChanged));
-			Client.Controller.iMmc(new EventHandler<C18p.L18J<Quaratia.Constants.PName>>(OnPropertiesChanged));
+			Client.Controller.iMmc(new EventHandler<QuaratiaRP.Shapes.TooltipEventArgs<Quaratia.Constants.PName>>(OnPropertiesChanged));
 			Client.aLeM(new EventHandler(OnClientStateChanged));
 
 			Dc73().PanelStateAdded += OnPanelStateAdded;
@@ -588,7 +588,7 @@ namespace qcku
 			Editor.GciF(new EventHandler(OnEditorChanged));
 			Editor.eciH(new EventHandler<V15o.N15m<R1w1.D1wy>>(OnEditCommitted));
 			Client.QLna().Team.r1XC(new EventHandler<uymb.jymj>(OnTeamChanged));
-			Client.Controller.tMmV(new EventHandler<C18p.L18J<Quaratia.Constants.PName>>(OnPropertiesChanged));
+			Client.Controller.tMmV(new EventHandler<QuaratiaRP.Shapes.TooltipEventArgs<Quaratia.Constants.PName>>(OnPropertiesChanged));
 			Client.jLeq(new EventHandler(OnClientStateChanged));
 
 			Dc73().PanelStateAdded -= OnPanelStateAdded;
@@ -629,9 +629,9 @@ namespace qcku
 		/// Only size, location, visibility or rotation changes cause rearrangement; in the other
 		/// client state the current state's zones are hidden instead.
 		/// </summary>
-		private void OnPropertiesChanged(object sender, C18p.L18J<Quaratia.Constants.PName> e)
+		private void OnPropertiesChanged(object sender, QuaratiaRP.Shapes.TooltipEventArgs<Quaratia.Constants.PName> e)
 		{
-			if (eVaz.mVap.CVRM<Quaratia.Constants.PName>(e.k1JV(), new Quaratia.Constants.PName[] { Quaratia.Constants.PName.SIZE, Quaratia.Constants.PName.LOCATION, Quaratia.Constants.PName.VISIBLE, Quaratia.Constants.PName.ROTATION }))
+			if (eVaz.mVap.CVRM<Quaratia.Constants.PName>(e.Tooltip, new Quaratia.Constants.PName[] { Quaratia.Constants.PName.SIZE, Quaratia.Constants.PName.LOCATION, Quaratia.Constants.PName.VISIBLE, Quaratia.Constants.PName.ROTATION }))
 			{
 				if (!Client.ValidateEditProvider)
 				{

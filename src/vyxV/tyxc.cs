@@ -22,7 +22,7 @@ namespace vyxV
 
         private lIy9.WeakEvent<LVWU.GVWy<FI6j>> removedHandlers;
 
-        private lIy9.WeakEvent<C18p.L18J<FI6j>> changedHandlers;
+        private lIy9.WeakEvent<QuaratiaRP.Shapes.TooltipEventArgs<FI6j>> changedHandlers;
 
         public tyxc()
         {
@@ -181,14 +181,14 @@ namespace vyxV
                 this.Insert(index++, item);
             }
             // A further changed event is raised once after all the inserts.
-            this.RaiseChanged(new C18p.L18J<FI6j>());
+            this.RaiseChanged(new QuaratiaRP.Shapes.TooltipEventArgs<FI6j>());
         }
 
         public void SendToBack(FI6j obj)
         {
             this.Cyx9(this.dyxF(obj), 0);
             // The changed event carries only the moved object.
-            this.RaiseChanged(new C18p.L18J<FI6j>(obj));
+            this.RaiseChanged(new QuaratiaRP.Shapes.TooltipEventArgs<FI6j>(obj));
         }
 
         public int dyxF(FI6j item)
@@ -206,7 +206,7 @@ namespace vyxV
             this.objectsByGuid[item.bORZ()] = item;
             // An inserted event is raised and then a changed event, once for each object.
             this.RaiseInserted(index, item);
-            this.RaiseChanged(new C18p.L18J<FI6j>());
+            this.RaiseChanged(new QuaratiaRP.Shapes.TooltipEventArgs<FI6j>());
         }
 
         public void Tyxp(EventHandler<LVWU.GVWy<FI6j>> value)
@@ -243,16 +243,16 @@ namespace vyxV
             }
         }
 
-        public void byrc(EventHandler<C18p.L18J<FI6j>> value)
+        public void byrc(EventHandler<QuaratiaRP.Shapes.TooltipEventArgs<FI6j>> value)
         {
             if (changedHandlers == null)
             {
-                changedHandlers = new lIy9.WeakEvent<C18p.L18J<FI6j>>();
+                changedHandlers = new lIy9.WeakEvent<QuaratiaRP.Shapes.TooltipEventArgs<FI6j>>();
             }
             changedHandlers.Add(value, true);
         }
 
-        public void DyrV(EventHandler<C18p.L18J<FI6j>> value)
+        public void DyrV(EventHandler<QuaratiaRP.Shapes.TooltipEventArgs<FI6j>> value)
         {
             if (changedHandlers != null)
             {
@@ -276,7 +276,7 @@ namespace vyxV
             }
         }
 
-        private void RaiseChanged(C18p.L18J<FI6j> e)
+        private void RaiseChanged(QuaratiaRP.Shapes.TooltipEventArgs<FI6j> e)
         {
             if (changedHandlers != null)
             {

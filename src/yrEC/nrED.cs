@@ -1612,13 +1612,13 @@ namespace yrEC
             Controller.SetFontFamily(fontName);
         }
 
-        private void OnControllerPropertiesChanged(object sender, C18p.L18J<Quaratia.Constants.PName> e)
+        private void OnControllerPropertiesChanged(object sender, QuaratiaRP.Shapes.TooltipEventArgs<Quaratia.Constants.PName> e)
         {
             // Commit is suspended while controls are synced to the controller, and the previous
             // flag is restored when the scope ends, so nested refreshes keep the outer setting.
             using (YVS5.dVSP.QVS4(new bVak.tVal<bool>(SetSuspendCommit), suspendCommit))
             {
-                List<PName> changed = eVaz.mVap.lVD1<PName>(e.k1JV());
+                List<PName> changed = eVaz.mVap.lVD1<PName>(e.Tooltip);
                 if (changed.Contains(PName.FONT_NAME))
                 {
                     RefreshFontName();

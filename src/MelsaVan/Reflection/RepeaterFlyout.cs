@@ -59,12 +59,12 @@ namespace MelsaVan.Reflection
 			{
 				if (this.Repeater != null)
 				{
-					this.Repeater.RepeaterStyleChanged -= new EventHandler<C18p.L18J<PName>>(this.RepeaterStyleChanged);
+					this.Repeater.RepeaterStyleChanged -= new EventHandler<QuaratiaRP.Shapes.TooltipEventArgs<PName>>(this.RepeaterStyleChanged);
 				}
 				this._repeater = value;
 				if (this.Repeater != null)
 				{
-					this.Repeater.RepeaterStyleChanged += new EventHandler<C18p.L18J<PName>>(this.RepeaterStyleChanged);
+					this.Repeater.RepeaterStyleChanged += new EventHandler<QuaratiaRP.Shapes.TooltipEventArgs<PName>>(this.RepeaterStyleChanged);
 					this.LoadAllFlyoutUI();
 				}
 			}

@@ -7,7 +7,7 @@ using Quaratia.Platform.Controls;
 namespace Quaratia.Styling {
     public class StyleStack<TStyle> : List<TStyle>, fO8A.cO8O where TStyle : CO4U.gO41 {
         private int headIndex;
-        private lIy9.WeakEvent<C18p.L18J<PName>> changedHandlers;
+        private lIy9.WeakEvent<QuaratiaRP.Shapes.TooltipEventArgs<PName>> changedHandlers;
         private zVPW.PVPe<PName> pendingChanges;
         public readonly Dictionary<PName, tA1v.lA1f> Resolved = new Dictionary<Quaratia.Constants.PName, tA1v.lA1f>();
         private bool resolveInheritance = true;
@@ -56,15 +56,15 @@ namespace Quaratia.Styling {
           return eVaz.mVap.AV7e<TStyle>(this, s => s == style || s.BaseStyle == style);
         }
 
-        public event EventHandler<C18p.L18J<PName>> PropertiesChanged {
+        public event EventHandler<QuaratiaRP.Shapes.TooltipEventArgs<PName>> PropertiesChanged {
           add {
-            if (changedHandlers == null) changedHandlers = new lIy9.WeakEvent<C18p.L18J<PName>>();
+            if (changedHandlers == null) changedHandlers = new lIy9.WeakEvent<QuaratiaRP.Shapes.TooltipEventArgs<PName>>();
             changedHandlers.Add(value, true);
           }
           remove => changedHandlers?.Remove(value);
         }
 
-        private void OnPropertiesChanged(C18p.L18J<PName> args) {
+        private void OnPropertiesChanged(QuaratiaRP.Shapes.TooltipEventArgs<PName> args) {
             var handlers = changedHandlers;
             if (handlers == null) return;
             handlers.Raise(this, args);
@@ -82,7 +82,7 @@ namespace Quaratia.Styling {
             if (pendingChanges != null) {
               pendingChanges.Add(name);
             } else {
-              OnPropertiesChanged(new C18p.L18J<PName>(name));
+              OnPropertiesChanged(new QuaratiaRP.Shapes.TooltipEventArgs<PName>(name));
             }
         }
 
@@ -316,7 +316,7 @@ namespace Quaratia.Styling {
 
         private void EndBatch() {
           if (!eVaz.mVap.IsEmpty(pendingChanges)) {
-            OnPropertiesChanged(new C18p.L18J<PName>(pendingChanges));
+            OnPropertiesChanged(new QuaratiaRP.Shapes.TooltipEventArgs<PName>(pendingChanges));
           }
           // Cleared after the event fires, so changes that handlers make during the event are
           // reported on their own and are not folded into this batch.

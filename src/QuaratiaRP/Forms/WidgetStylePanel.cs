@@ -109,7 +109,7 @@ namespace QuaratiaRP.Forms
             ChangeStyle(() => CurrentComponent.nyOu().SetValue(e.Value.Name, e.Value.SFgy()), false);
         }
 
-        private void OnStyleValueChanged(object sender, C18p.L18J<Quaratia.Constants.PName> e)
+        private void OnStyleValueChanged(object sender, QuaratiaRP.Shapes.TooltipEventArgs<Quaratia.Constants.PName> e)
         {
             if (!m_lockStyleChange)
             {
@@ -117,7 +117,7 @@ namespace QuaratiaRP.Forms
                 {
                     // Only the first changed property name of the event is written back to the
                     // component.
-                    Quaratia.Constants.PName name = eVaz.mVap.First<Quaratia.Constants.PName>(e.k1JV());
+                    Quaratia.Constants.PName name = eVaz.mVap.First<Quaratia.Constants.PName>(e.Tooltip);
                     CurrentComponent.nyOu().SetValue(name, Style[name].SFgy());
                 }, true);
             }

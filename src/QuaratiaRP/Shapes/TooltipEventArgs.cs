@@ -18,6 +18,12 @@ public class TooltipEventArgs<T> : System.EventArgs
         Tooltip = tooltip;
     }
 
+    /// <summary>Initializes a new instance of the <see cref="TooltipEventArgs{T}"/> class with the given elements.</summary>
+    /// <param name="tooltip">The tooltip components.</param>
+    public TooltipEventArgs(params T[] tooltip) : this((IEnumerable<T>)tooltip)
+    {
+    }
+
     /// <summary>
     /// Gets the tooltip.
     /// </summary>

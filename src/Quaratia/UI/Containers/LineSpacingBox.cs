@@ -17,9 +17,9 @@ namespace Quaratia.UI.Containers
         private string zeroValueText;
 
         /// <summary>Refreshes when any of the font properties change.</summary>
-        private void OnStylePropertiesChanged( object sender , C18p.L18J<Quaratia.Constants.PName> args )
+        private void OnStylePropertiesChanged( object sender , QuaratiaRP.Shapes.TooltipEventArgs<Quaratia.Constants.PName> args )
         {
-            if (args.k1JV().Intersect( this.fontProps ).Any())
+            if (args.Tooltip.Intersect( this.fontProps ).Any())
                 this.COF6( false , false );
         }
 
