@@ -149,17 +149,20 @@ namespace irxv
         }
 
         /// <summary>
-        /// The transform into the frame whose axes are p and q, scaled by sx along p and sy along
-        /// q: a point v goes to (sx * (p·v), sy * (q·v)).
+        /// The scale by sx along axis p and sy along axis q: into the frame of p and q, scaled, and
+        /// back (as A's and C's first-commit CreateAxisScale).
         /// </summary>
         public static NU7.LU5 Acjd(srxh p, srxh q, double sx, double sy)
         {
-            NU7.LU5 m = default(NU7.LU5);
-            m.L2Ij(sx * p.X);
-            m.U2IO(sx * p.Y);
-            m.e2Iq(sy * q.X);
-            m.W2Ic(sy * q.Y);
-            return m;
+            NU7.LU5 basis = default(NU7.LU5);
+            basis.L2Ij(p.X);
+            basis.U2IO(q.X);
+            basis.e2Iq(p.Y);
+            basis.W2Ic(q.Y);
+            NU7.LU5 scale = default(NU7.LU5);
+            scale.L2Ij(sx);
+            scale.W2Ic(sy);
+            return basis * scale * basis.D2c8();
         }
 
         public static srxh operator +(srxh a, srxh b) => new srxh(a.X + b.X, a.Y + b.Y);

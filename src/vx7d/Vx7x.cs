@@ -56,7 +56,7 @@ namespace vx7d
                 double angle = rotation.ToRadians();
                 double sin = Math.Sin(angle);
                 double cos = Math.Cos(angle);
-                trueArc2EllipseTransform = new pUt(cos / radii.Width, sin / radii.Width, -sin / radii.Height, cos / radii.Height);
+                trueArc2EllipseTransform = vxqL.CreateAxisScale(new vxqL(cos, sin), new vxqL(-sin, cos), 1.0 / radii.Width, 1.0 / radii.Height);
             }
             vxqL top = trueArc2EllipseTransform * start;
             vxqL bottom = trueArc2EllipseTransform * endPoint;
