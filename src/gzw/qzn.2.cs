@@ -7,6 +7,7 @@ namespace gzw
     public abstract partial class qzn
     {
         private lzI.xz1 packageCache;
+        private fXY.SXF storedVersion;
 
         /// <summary>
         /// Raised by LmMi with (package id, diagram id) pairs for the diagrams that left the
@@ -28,12 +29,22 @@ namespace gzw
         }
 
         /// <summary>
-        /// The file format version the package was stored with. Build C's loader records no
-        /// version on the package yet, so every package reports the current one (lN7.TTb0).
+        /// The file format version the package was stored with: the one its stored data was last
+        /// attached with, kept once the data is taken away (build A's RORG.LORJ, set by OORn). A
+        /// package never loaded or saved reports the current one (lN7.TTb0).
         /// </summary>
         public override fXY.SXF LmsG()
         {
-            return iNq.lN7.TTb0();
+            return storedVersion ?? iNq.lN7.TTb0();
+        }
+
+        public override void AttachStoredData(Wzu.ezq data)
+        {
+            base.AttachStoredData(data);
+            if (data != null)
+            {
+                storedVersion = data.smwu();
+            }
         }
 
         /// <summary>

@@ -116,7 +116,7 @@ namespace pxsC
         /// Attaches the object to its stored data, or detaches it with null (build A's RORG.OORn
         /// and VORe); the loader and saver call it around LoadObjectData and CommitObjectData.
         /// </summary>
-        public void AttachStoredData(Wzu.ezq data)
+        public virtual void AttachStoredData(Wzu.ezq data)
         {
             storedData = data;
         }
