@@ -137,7 +137,7 @@ namespace NrCD
 
 			// This also covers the case where the check finished at once because nothing had text.
 			if (ArRq())
-				TNUd().CancelButtonVisible = false;
+				TNUd().Modal = false;
 		}
 
 		private IEnumerable<TextBlurb> EnumerateTextBlurbs()

@@ -31,6 +31,7 @@ namespace TNOc
         private bool cancelButtonVisible;
         private DialogButton defaultButton;
         private bool isEmbedded;
+        private bool modal;
         private readonly pIyO.SimpleWeakEvent cancelledHandlers = new pIyO.SimpleWeakEvent();
         private readonly pIyO.SimpleWeakEvent acceptedHandlers = new pIyO.SimpleWeakEvent();
         private readonly lIy9.WeakEvent<O155.J15P> activatedHandlers = new lIy9.WeakEvent<O155.J15P>();
@@ -64,6 +65,7 @@ namespace TNOc
             CancelButtonVisible = true;
             StartupLocation = StartupLocationMode.CenterOwner;
             IsEmbedded = false;
+            Modal = true;
             MinimumSize = global::Geometry.Size2D.Ten;
             // Fixed sizes compare MinimumSize with MaximumSize, so these two defaults keep the
             // dialog resizable until FixedSize is set.
@@ -294,6 +296,16 @@ namespace TNOc
         {
             get => isEmbedded;
             set => isEmbedded = value;
+        }
+
+        /// <summary>
+        /// Whether the dialog's window blocks the rest of the program while open; dialogs are modal
+        /// unless this is cleared, as find and replace does.
+        /// </summary>
+        public bool Modal
+        {
+            get => modal;
+            set => modal = value;
         }
     }
 }

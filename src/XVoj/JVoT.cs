@@ -566,7 +566,7 @@ namespace XVoj
 				ownerDisabled = null;
 				TLwF.JLwL.FLwT(Content.WLIb(), true);
 			}
-			if (dialogInfo.wNOC() && Host.FocusedControl == null)
+			if (dialogInfo.Modal && Host.FocusedControl == null)
 			{
 				XOFN.YOFg page = eVaz.mVap.WV7Y<XOFN.YOFg>(Host.Controls);
 				if (page != null)

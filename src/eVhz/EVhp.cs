@@ -244,7 +244,7 @@ namespace eVhz
             if (options == null)
             {
                 var optionsWrapper = new TNOc.DialogControl();
-                optionsWrapper.CancelButtonVisible = false;
+                optionsWrapper.Modal = false;
                 optionsWrapper.ButtonBarVisible = false;
                 options = new XNxg.gNxr(optionsWrapper);
                 options.Client = parentWindow;

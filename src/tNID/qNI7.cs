@@ -102,7 +102,7 @@ namespace tNID
 			_sDialog = dialog;
 			_sDialog.Request = globals;
 			_sDialog.Client = (rVnT.aVnH)param2;
-			_sDialog.TNUd().CancelButtonVisible = true;
+			_sDialog.TNUd().Modal = true;
 			// The request starts only once the dialog is on screen, so progress and status events
 			// have visible controls to update.
 			_sDialog.TNUd().Shown += _sDialog.OnShown;

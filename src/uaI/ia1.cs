@@ -199,8 +199,8 @@ namespace uaI
             {
                 StartCheck();
             }
-            // Build B clears the host's modal flag here (B: I70d(false), as C's find and replace
-            // clears Modal); build A reads the same call as hiding the cancel button.
+            // Builds A and B clear the host's modal flag here (A: bNOR(false), B: I70d(false), as
+            // the find and replace openers of all three builds clear Modal).
             if (isFinished)
             {
                 qhp5().Modal = false;
