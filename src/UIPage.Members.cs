@@ -30,16 +30,16 @@ public partial class UIPage : hUXG.TUXY<YUlT.KUlH>
 		{
 			// A null cell means no menu; OnNodeContextMenuQuery uses the same test, so the two
 			// agree on when a menu exists.
-			MV8j.aV89<int, int>? val = GetContextCell(o);
+			ValueTypes.ValuePair<int, int>? val = GetContextCell(o);
 			if (!val.HasValue)
 			{
 				return;
 			}
-			MV8j.aV89<int, int> cell = val.Value;
+			ValueTypes.ValuePair<int, int> cell = val.Value;
 			bool isPrimaryNode = o is YUlT.KUlH;
 			// Only when the check fails is the selection redone; for a primary node the returned
 			// scope is disposed in the finally block even if IUuM or RUZb throws.
-			if (!AUZn(cell.First, cell.BV8v()))
+			if (!AUZn(cell.First, cell.Second))
 			{
 				IDisposable disposable = isPrimaryNode ? mUZB() : null;
 				try
@@ -47,7 +47,7 @@ public partial class UIPage : hUXG.TUXY<YUlT.KUlH>
 					IUuM(o);
 					if (isPrimaryNode)
 					{
-						RUZb(new MV8j.aV89<int, int>(cUS2(), tUu1()));
+						RUZb(new ValueTypes.ValuePair<int, int>(cUS2(), tUu1()));
 					}
 				}
 				finally
@@ -86,12 +86,12 @@ public partial class UIPage : hUXG.TUXY<YUlT.KUlH>
 			{
 				return;
 			}
-			MV8j.aV89<int, int>? val = GetContextCell((XOFN.YOFg)sender);
+			ValueTypes.ValuePair<int, int>? val = GetContextCell((XOFN.YOFg)sender);
 			// Passes true when there is no cell, so the query and ShowContextMenu decide alike.
 			e.U14n(!val.HasValue);
 		}
 
-		private MV8j.aV89<int, int>? GetContextCell(XOFN.YOFg node)
+		private ValueTypes.ValuePair<int, int>? GetContextCell(XOFN.YOFg node)
 		{
 			if (node is YUlT.KUlH)
 			{
@@ -100,8 +100,8 @@ public partial class UIPage : hUXG.TUXY<YUlT.KUlH>
 					return null;
 				}
 			}
-			MV8j.aV89<int, int> val = GUZi(node);
-			if (tUZL(val.BV8v()))
+			ValueTypes.ValuePair<int, int> val = GUZi(node);
+			if (tUZL(val.Second))
 			{
 				return null;
 			}

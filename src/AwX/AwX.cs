@@ -49,11 +49,11 @@ namespace AwX
             /// <summary>
             /// A null value yields a null wBtk and an empty Guid for rBtP.
             /// </summary>
-            internal KeyValuePair<Guid, ExCv> ToResourceEntry(KeyValuePair<Guid, oP8.sPq<string, Guid>?> x)
+            internal KeyValuePair<Guid, ExCv> ToResourceEntry(KeyValuePair<Guid, ValueTypes.ValuePair<string, Guid>?> x)
             {
                 var entry = new ExCv();
                 entry.wBtk = x.Value?.First;
-                entry.rBtP = x.Value?.OTRD() ?? Guid.Empty;
+                entry.rBtP = x.Value?.Second ?? Guid.Empty;
                 return new KeyValuePair<Guid, ExCv>(x.Key, entry);
             }
 

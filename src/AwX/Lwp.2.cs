@@ -447,9 +447,9 @@ namespace AwX
             // worked out again only when that time changes.
             var pair = DownloadCache[key];
 
-            if (!pair.HasValue || !lastModified.Equals(pair.Value.OTRD()))
+            if (!pair.HasValue || !lastModified.Equals(pair.Value.Second))
             {
-                pair = new oP8.sPq<byte[], DateTime>(ComputeEntryChecksum(path, store), lastModified);
+                pair = new ValueTypes.ValuePair<byte[], DateTime>(ComputeEntryChecksum(path, store), lastModified);
                 DownloadCache[key] = pair;
             }
 

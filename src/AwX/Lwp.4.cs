@@ -263,7 +263,7 @@ namespace AwX
         /// </summary>
         private void HsSi(string repositoryShortcut)
         {
-            var repositoryRequest = Rws.SendApiRequest<sPq<KxC2, Dictionary<Guid, sPq<string, Guid>?>>?>(FxDB.bJku(402580), new LPv<string,string> {{FxDB.bJku(50978), repositoryShortcut}, {FxDB.bJku(50964), GetActiveAccount().Token}}, GetActiveAccount(), FxDB.bJku(395946));
+            var repositoryRequest = Rws.SendApiRequest<ValueTypes.ValuePair<KxC2, Dictionary<Guid, ValueTypes.ValuePair<string, Guid>?>>?>(FxDB.bJku(402580), new LPv<string,string> {{FxDB.bJku(50978), repositoryShortcut}, {FxDB.bJku(50964), GetActiveAccount().Token}}, GetActiveAccount(), FxDB.bJku(395946));
             if (!repositoryRequest.success)
                 throw new global::MelsaVan.Valdero.ValderoException(repositoryRequest.ErrorType, repositoryRequest.message);
             if (repositoryRequest.Payload == null)
@@ -273,7 +273,7 @@ namespace AwX
 
             // Each lock entry must carry a value. A null entry throws on .Value, so the whole
             // cache refresh fails.
-            CurrentAccount.PsUw(zgc.mT4H<KeyValuePair<Guid, sPq<string, Guid>?>, Guid, ExCv>(repositoryRequest.Payload.Value.OTRD(), arg => new KeyValuePair<Guid, ExCv>(arg.Key, new ExCv{wBtk = arg.Value.Value.First, lBt3 = arg.Value.Value.OTRD()}), false));
+            CurrentAccount.PsUw(zgc.mT4H<KeyValuePair<Guid, ValueTypes.ValuePair<string, Guid>?>, Guid, ExCv>(repositoryRequest.Payload.Value.Second, arg => new KeyValuePair<Guid, ExCv>(arg.Key, new ExCv{wBtk = arg.Value.Value.First, lBt3 = arg.Value.Value.Second}), false));
         }
 
         public twV ssSg(string[] path, dVe repository)

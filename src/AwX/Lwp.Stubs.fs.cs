@@ -442,13 +442,13 @@ namespace AwX
             return Ewx.Rws.SendApiRequest<string>(url, parameters, (Hvl.kvr)login, wxDc.FxDB.bJku(395946), true, false, false, null, false, null);
         }
 
-        public static RpResponseObject<oP8.sPq<string, Quaratia.Platform.ShortcutFileType>?> osSo(object login, object shortcut)
+        public static RpResponseObject<ValueTypes.ValuePair<string, Quaratia.Platform.ShortcutFileType>?> osSo(object login, object shortcut)
         {
             string url = wxDc.FxDB.bJku(403046);
             sPO.LPv<string, string> parameters = new sPO.LPv<string, string>();
             parameters.Add(wxDc.FxDB.bJku(50978), (string)shortcut);
             parameters.Add(wxDc.FxDB.bJku(50964), ((Hvl.kvr)login).Token);
-            return Ewx.Rws.SendApiRequest<oP8.sPq<string, Quaratia.Platform.ShortcutFileType>?>(url, parameters, (Hvl.kvr)login, wxDc.FxDB.bJku(395946), true, false, false, null, false, null);
+            return Ewx.Rws.SendApiRequest<ValueTypes.ValuePair<string, Quaratia.Platform.ShortcutFileType>?>(url, parameters, (Hvl.kvr)login, wxDc.FxDB.bJku(395946), true, false, false, null, false, null);
         }
 
         public static RpResponseObject<FilesystemFolderInfo> wsS8(object login, object folder)

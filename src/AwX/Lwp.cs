@@ -22,7 +22,7 @@ namespace AwX
     private readonly global::Events.WeakEvent<S2p.ValueEventArgs<int>> intervalChangedHandlers;
     private int updateInterval;
     private bool? fullSyncRequested;
-    private static readonly sPO.LPv<string, oP8.sPq<byte[], DateTime>?> DownloadCache;
+    private static readonly sPO.LPv<string, ValueTypes.ValuePair<byte[], DateTime>?> DownloadCache;
     private static readonly ConcurrentDictionary<string, Quaratia.Platform.Storage.RevisionTracking.PreUploadInfo> Sessions = new ConcurrentDictionary<string, Quaratia.Platform.Storage.RevisionTracking.PreUploadInfo>();
     private static Lwp Instance;
 
@@ -156,7 +156,7 @@ namespace AwX
       out string msg)
     {
       msg = "";
-      Quaratia.Platform.Configuration.RpResponseObject<oP8.sPq<string, Quaratia.Platform.ShortcutFileType>?> rpResponseObject = Lwp.osSo(account, this.CurrentAccount.Lsnp().Shortcut);
+      Quaratia.Platform.Configuration.RpResponseObject<ValueTypes.ValuePair<string, Quaratia.Platform.ShortcutFileType>?> rpResponseObject = Lwp.osSo(account, this.CurrentAccount.Lsnp().Shortcut);
       if (!rpResponseObject.success)
       {
         msg = rpResponseObject.errorMessage ?? global::Quaratia.Export.Messages.ExportMessages.GetValderoErrorMessage(rpResponseObject.ErrorType, "", this.CurrentAccount.Lsnp().Shortcut);
@@ -220,15 +220,15 @@ namespace AwX
           lpv.Add(wxDc.FxDB.bJku(400172), (map1 != null ? map1.Revision.ToString() : (string) null) ?? wxDc.FxDB.bJku(400192));
           lpv.Add(wxDc.FxDB.bJku(400200), (map1 != null ? map1.OutDate.ToString() : (string) null) ?? true.ToString());
           lpv.Add(wxDc.FxDB.bJku(400218), true.ToString());
-          Quaratia.Platform.Configuration.RpResponseObject<oP8.sPq<Lwp.KxC2, string>?> rpResponseObject = Ewx.Rws.SendApiRequest<oP8.sPq<Lwp.KxC2, string>?>(lwpUrl, lpv, (Hvl.kvr) account, wxDc.FxDB.bJku(395946), isReLogin, true, false, null, false, null);
+          Quaratia.Platform.Configuration.RpResponseObject<ValueTypes.ValuePair<Lwp.KxC2, string>?> rpResponseObject = Ewx.Rws.SendApiRequest<ValueTypes.ValuePair<Lwp.KxC2, string>?>(lwpUrl, lpv, (Hvl.kvr) account, wxDc.FxDB.bJku(395946), isReLogin, true, false, null, false, null);
           if (!rpResponseObject.success || !rpResponseObject.Payload.HasValue)
           {
             msg = rpResponseObject.message;
             return false;
           }
-          oP8.sPq<Lwp.KxC2, string> sPq = rpResponseObject.Payload.Value;
+          ValueTypes.ValuePair<Lwp.KxC2, string> sPq = rpResponseObject.Payload.Value;
           Lwp.KxC2 first = sPq.First;
-          fromRevision = sPq.OTRD();
+          fromRevision = sPq.Second;
           // A successful reply with no map means there is nothing to apply, and still counts as
           // success.
           if (first == null)

@@ -18,9 +18,9 @@ namespace AxAO
 
         public LxAn.xxAf gmSf;
 
-        public oP8.sPq<double, double> hmS6;
+        public ValueTypes.ValuePair<double, double> hmS6;
 
-        public oP8.sPq<double, double> FmSr;
+        public ValueTypes.ValuePair<double, double> FmSr;
 
         public double imSU;
 
@@ -92,8 +92,8 @@ namespace AxAO
         private hxA0 Quarter(double firstFrom, double firstTo, double secondFrom, double secondTo)
         {
             hxA0 part = CloneCurves();
-            part.hmS6 = new oP8.sPq<double, double>(firstFrom, firstTo);
-            part.FmSr = new oP8.sPq<double, double>(secondFrom, secondTo);
+            part.hmS6 = new ValueTypes.ValuePair<double, double>(firstFrom, firstTo);
+            part.FmSr = new ValueTypes.ValuePair<double, double>(secondFrom, secondTo);
             return part;
         }
 

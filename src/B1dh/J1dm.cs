@@ -78,9 +78,9 @@ namespace B1dh
         {
             foreach (var cell in Selection.lMJX())
             {
-                cell.jV8h(out aV89<int, int> start, out aV89<int, int> end);
-                start.jV8h(out int r1, out int c1);
-                end.jV8h(out int r2, out int c2);
+                cell.Deconstruct(out ValueTypes.ValuePair<int, int> start, out ValueTypes.ValuePair<int, int> end);
+                start.Deconstruct(out int r1, out int c1);
+                end.Deconstruct(out int r2, out int c2);
                 (r1, r2) = Sort(r1, r2);
                 (c1, c2) = Sort(c1, c2);
                 for (int r = r1; r <= r2; r++)

@@ -229,24 +229,24 @@ namespace Bay
                 // Renaming the panel resubmits every state under its current name, since
                 // DynamicPanelStatesEdit replaces the panel name and the whole state list in a
                 // single edit.
-                List<sPq<string, global::Quaratia.Diagram.Interface.PanelState>> list3 = new List<sPq<string, global::Quaratia.Diagram.Interface.PanelState>>();
+                List<ValueTypes.ValuePair<string, global::Quaratia.Diagram.Interface.PanelState>> list3 = new List<ValueTypes.ValuePair<string, global::Quaratia.Diagram.Interface.PanelState>>();
                 foreach (global::Quaratia.Diagram.Interface.PanelState state in dynamicPanel2.PanelStates)
                 {
-                    list3.Add(new sPq<string, global::Quaratia.Diagram.Interface.PanelState>(state.Name, state));
+                    list3.Add(new ValueTypes.ValuePair<string, global::Quaratia.Diagram.Interface.PanelState>(state.Name, state));
                 }
                 tt9q(dynamicPanel2, name, list3);
             }
             else if (node is Kai kai2)
             {
                 DynamicPanel dynamicPanel = kai2.gtHj().DynamicPanel;
-                List<sPq<string, global::Quaratia.Diagram.Interface.PanelState>> list4 = new List<sPq<string, global::Quaratia.Diagram.Interface.PanelState>>();
+                List<ValueTypes.ValuePair<string, global::Quaratia.Diagram.Interface.PanelState>> list4 = new List<ValueTypes.ValuePair<string, global::Quaratia.Diagram.Interface.PanelState>>();
                 foreach (global::Quaratia.Diagram.Interface.PanelState item in dynamicPanel.PanelStates)
                 {
                     // Every other state keeps its name and its place, so only the renamed state
                     // changes and the order stays the same.
                     if (item != kai2.gtHj())
                     {
-                        list4.Add(new sPq<string, global::Quaratia.Diagram.Interface.PanelState>(item.Name, item));
+                        list4.Add(new ValueTypes.ValuePair<string, global::Quaratia.Diagram.Interface.PanelState>(item.Name, item));
                     }
                     else
                     {
@@ -256,7 +256,7 @@ namespace Bay
                         {
                             return;
                         }
-                        list4.Add(new sPq<string, global::Quaratia.Diagram.Interface.PanelState>(name, item));
+                        list4.Add(new ValueTypes.ValuePair<string, global::Quaratia.Diagram.Interface.PanelState>(name, item));
                     }
                 }
                 tt9q(dynamicPanel, dynamicPanel.Name, list4);
@@ -275,7 +275,7 @@ namespace Bay
             bC25(list2);
         }
 
-        private void tt9q(DynamicPanel dynamicPanel, string name, List<sPq<string, global::Quaratia.Diagram.Interface.PanelState>> states, List<CommandEditBase> extraEdits = null)
+        private void tt9q(DynamicPanel dynamicPanel, string name, List<ValueTypes.ValuePair<string, global::Quaratia.Diagram.Interface.PanelState>> states, List<CommandEditBase> extraEdits = null)
         {
             DynamicPanelStatesEdit dynamicPanelStatesEdit = new DynamicPanelStatesEdit(dynamicPanel, name, states, false);
             // Extra edits are grouped with the state edit into one composite, so a single undo
@@ -346,10 +346,10 @@ namespace Bay
             RCQS(e);
         }
 
-        private static sPq<string, global::Quaratia.Diagram.Interface.PanelState> ut9O(object state)
+        private static ValueTypes.ValuePair<string, global::Quaratia.Diagram.Interface.PanelState> ut9O(object state)
         {
             qzn qzn = (qzn)state;
-            return new sPq<string, global::Quaratia.Diagram.Interface.PanelState>(qzn.Name, (global::Quaratia.Diagram.Interface.PanelState)state);
+            return new ValueTypes.ValuePair<string, global::Quaratia.Diagram.Interface.PanelState>(qzn.Name, (global::Quaratia.Diagram.Interface.PanelState)state);
         }
 
         private void vt9R()
@@ -393,12 +393,12 @@ namespace Bay
         {
             List<Guid> list = Wgh.zgc.ITqD<Guid>(xFQ());
             DynamicPanel dynamicPanel = Wgh.zgc.ITqD<Kai>(Wgh.zgc.dTqw<Kai>(nFk()))[0].gtHj().DynamicPanel;
-            List<sPq<string, global::Quaratia.Diagram.Interface.PanelState>> list2 = new List<sPq<string, global::Quaratia.Diagram.Interface.PanelState>>();
+            List<ValueTypes.ValuePair<string, global::Quaratia.Diagram.Interface.PanelState>> list2 = new List<ValueTypes.ValuePair<string, global::Quaratia.Diagram.Interface.PanelState>>();
             brh<string> list4 = Wgh.zgc.jTqX<string>(Wgh.zgc.Select(dynamicPanel.PanelDiagrams, diagram => diagram.Name));
             List<CommandEditBase> list3 = new List<CommandEditBase>();
             foreach (global::Quaratia.Diagram.Interface.PanelState item2 in dynamicPanel.PanelStates)
             {
-                list2.Add(new sPq<string, global::Quaratia.Diagram.Interface.PanelState>(item2.Name, item2));
+                list2.Add(new ValueTypes.ValuePair<string, global::Quaratia.Diagram.Interface.PanelState>(item2.Name, item2));
                 // Every existing state is kept in its order. Each selected state is followed at
                 // once by its duplicate, so copies appear directly after their sources.
                 if (!list.Contains(item2.PackageId))
@@ -420,7 +420,7 @@ namespace Bay
                 // Each new name is added to the taken set, so several duplicates made in one pass
                 // never receive the same name.
                 string panelName = dynamicPanel.GetNewStateName(list4, I2a);
-                list2.Add(new sPq<string, global::Quaratia.Diagram.Interface.PanelState>(panelName, item));
+                list2.Add(new ValueTypes.ValuePair<string, global::Quaratia.Diagram.Interface.PanelState>(panelName, item));
                 list4.Add(panelName);
             }
             tt9q(dynamicPanel, dynamicPanel.Name, list2, list3);

@@ -34,9 +34,9 @@ namespace Bay
 
             // The edit list is every existing state plus one new entry whose state is null, which
             // marks the state to create.
-            var collectItems2 = Object.PanelStates.Select((global::Quaratia.Diagram.Interface.PanelState NameState) => new oP8.sPq<string, global::Quaratia.Diagram.Interface.PanelState>(NameState.Name, NameState)).ToList();
+            var collectItems2 = Object.PanelStates.Select((global::Quaratia.Diagram.Interface.PanelState NameState) => new ValueTypes.ValuePair<string, global::Quaratia.Diagram.Interface.PanelState>(NameState.Name, NameState)).ToList();
             string newStateName = Object.GetNewStateName(null, I2a);
-            collectItems2.Add(new oP8.sPq<string, global::Quaratia.Diagram.Interface.PanelState>(newStateName, null));
+            collectItems2.Add(new ValueTypes.ValuePair<string, global::Quaratia.Diagram.Interface.PanelState>(newStateName, null));
             // Capture the selection before the edit so it can be put back once the command has
             // run.
             var selectedIds = xFQ().ToList();

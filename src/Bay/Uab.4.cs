@@ -277,9 +277,9 @@ namespace Bay
             dxdh.jxdc diagram = (document.IsSubPackage == false) ? document.Diagram : Client.aCAs().DCYw(PackageId, Guid.Empty).Diagram;
             return diagram == null ? null : xo1.Mo5.x0HQ(diagram, frontToBack);
         }
-        public oP8.sPq<Guid, Guid> otHx()
+        public ValueTypes.ValuePair<Guid, Guid> otHx()
         {
-            return new oP8.sPq<Guid, Guid>(PackageId, Guid.Empty);
+            return new ValueTypes.ValuePair<Guid, Guid>(PackageId, Guid.Empty);
         }
         public nF8.qFa btHi()
         {

@@ -400,8 +400,8 @@ public class y6I : k4c {
             string height = (string)h;
             PaperSize paperSize = zgc.dTqq<PaperSize>(PaperSizes, new ag8<PaperSize>(pageSize =>
             {
-                sPq<string, string> dimensions = getDimentions(pageSize, isMetric);
-                return dimensions.First == width && dimensions.OTRD() == height;
+                ValueTypes.ValuePair<string, string> dimensions = getDimentions(pageSize, isMetric);
+                return dimensions.First == width && dimensions.Second == height;
             }));
             // No listed size matched, so the entry is treated as a custom size.
             if (paperSize == default(PaperSize))
@@ -478,9 +478,9 @@ public class y6I : k4c {
                 this.heightTextBox.Text = convert(this.heightTextBox.Value, false);
             }
             else {
-                sPq<string, string> dimensions = getDimentions(paperSize, IsMetric);
+                ValueTypes.ValuePair<string, string> dimensions = getDimentions(paperSize, IsMetric);
                 this.widthTextBox.Text = dimensions.First;
-                this.heightTextBox.Text = dimensions.OTRD();
+                this.heightTextBox.Text = dimensions.Second;
             }
             this.topTextBox.Text = convert(this.topTextBox.Value, false);
             this.bottomTextBox.Text = convert(this.bottomTextBox.Value, false);
@@ -510,9 +510,9 @@ public class y6I : k4c {
             if (paperSize == PaperSize.Custom) {
                 return;
             }
-            sPq<string, string> dimensions = getDimentions(paperSize, IsMetric);
+            ValueTypes.ValuePair<string, string> dimensions = getDimentions(paperSize, IsMetric);
             this.widthTextBox.Text = dimensions.First;
-            this.heightTextBox.Text = dimensions.OTRD();
+            this.heightTextBox.Text = dimensions.Second;
             this.PrintResolutionHeight(false);
         }
         /// <summary>
@@ -520,16 +520,16 @@ public class y6I : k4c {
         /// the unit system differs from the paper's own, and otherwise prints the table values
         /// unconverted.
         /// </summary>
-        private static sPq<string, string> getDimentions(PaperSize paperSize, bool isMetric) {
+        private static ValueTypes.ValuePair<string, string> getDimentions(PaperSize paperSize, bool isMetric) {
             bool isMetricPaper = a2K.ivxn(paperSize);
             UxuM size = a2K.Size(paperSize);
             if (isMetric && !isMetricPaper) {
-                return new sPq<string, string>(e6K.WMBP(size.Width, false), e6K.WMBP(size.Height, false));
+                return new ValueTypes.ValuePair<string, string>(e6K.WMBP(size.Width, false), e6K.WMBP(size.Height, false));
             }
             if (!isMetric && isMetricPaper) {
-                return new sPq<string, string>(e6K.WMBk(size.Width, false), e6K.WMBk(size.Height, false));
+                return new ValueTypes.ValuePair<string, string>(e6K.WMBk(size.Width, false), e6K.WMBk(size.Height, false));
             }
-            return new sPq<string, string>(size.Width.ToString(), size.Height.ToString());
+            return new ValueTypes.ValuePair<string, string>(size.Width.ToString(), size.Height.ToString());
         }
 
         /// <summary>

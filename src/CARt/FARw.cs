@@ -439,7 +439,7 @@ namespace CARt
                     id++;
                 }
             }
-            List<MV8j.aV89<int, int>> crossings = UMq8.Polygon<cAJU>.FindCandidatePairs(segments.ToArray());
+            List<ValueTypes.ValuePair<int, int>> crossings = UMq8.Polygon<cAJU>.FindCandidatePairs(segments.ToArray());
 
             PathGeometry.Intersections.SegmentIntersection[] Crossing(cAJU segment1, cAJU segment2)
             {
@@ -455,7 +455,7 @@ namespace CARt
                 }
                 // Only pairs reported by the sweep are tested exactly, and only a single hit
                 // counts.
-                if (!crossings.Any(pair => pair.First == segment2.YAJV && pair.BV8v() == segment1.YAJV))
+                if (!crossings.Any(pair => pair.First == segment2.YAJV && pair.Second == segment1.YAJV))
                 {
                     return null;
                 }

@@ -645,12 +645,12 @@ namespace CAed
 				return 1.0;
 			}
 
-			List<MV8j.aV89<double, double>> candidates = eVaz.mVap.lVD1<MV8j.aV89<double, double>>(eVaz.mVap.Select<vAW9, MV8j.aV89<double, double>>(xAeZ(), x => x.nAWW(point, 1.0, 1.0, 1e-05)));
-			MV8j.aV89<double, double> closest = candidates[0];
+			List<ValueTypes.ValuePair<double, double>> candidates = eVaz.mVap.lVD1<ValueTypes.ValuePair<double, double>>(eVaz.mVap.Select<vAW9, ValueTypes.ValuePair<double, double>>(xAeZ(), x => x.nAWW(point, 1.0, 1.0, 1e-05)));
+			ValueTypes.ValuePair<double, double> closest = candidates[0];
 			double closestDifference = 2.0;
-			foreach (MV8j.aV89<double, double> candidate in candidates)
+			foreach (ValueTypes.ValuePair<double, double> candidate in candidates)
 			{
-				if (!(epsilon > candidate.BV8v()))
+				if (!(epsilon > candidate.Second))
 				{
 					continue;
 				}
@@ -1581,21 +1581,21 @@ namespace CAed
 			return eVaz.mVap.IV74<global::PathGeometry.PathSegment>(first, second);
 		}
 
-		internal IEnumerable<MV8j.aV89<global::PathGeometry.PathSegment, dAPE>> nA0F(double lineLength)
+		internal IEnumerable<ValueTypes.ValuePair<global::PathGeometry.PathSegment, dAPE>> nA0F(double lineLength)
 		{
 			global::PathGeometry.PathSegment approximation = hA0r();
 			if (SquaredDeviation(approximation) < lineLength * lineLength)
 			{
 				EnsurePolynomials();
-				List<MV8j.aV89<global::PathGeometry.PathSegment, dAPE>> list = new List<MV8j.aV89<global::PathGeometry.PathSegment, dAPE>>();
-				list.Add(new MV8j.aV89<global::PathGeometry.PathSegment, dAPE>(approximation, WAeo(0.0)));
+				List<ValueTypes.ValuePair<global::PathGeometry.PathSegment, dAPE>> list = new List<ValueTypes.ValuePair<global::PathGeometry.PathSegment, dAPE>>();
+				list.Add(new ValueTypes.ValuePair<global::PathGeometry.PathSegment, dAPE>(approximation, WAeo(0.0)));
 				return list;
 			}
 
 			List<aAet> halves = eVaz.mVap.lVD1<aAet>(bA0q(0.5, dAPE.NaN, 0.5));
-			IEnumerable<MV8j.aV89<global::PathGeometry.PathSegment, dAPE>> first = eVaz.mVap.First<aAet>(halves).nA0F(lineLength);
-			IEnumerable<MV8j.aV89<global::PathGeometry.PathSegment, dAPE>> second = eVaz.mVap.Last<aAet>(halves).nA0F(lineLength);
-			return eVaz.mVap.IV74<MV8j.aV89<global::PathGeometry.PathSegment, dAPE>>(first, second);
+			IEnumerable<ValueTypes.ValuePair<global::PathGeometry.PathSegment, dAPE>> first = eVaz.mVap.First<aAet>(halves).nA0F(lineLength);
+			IEnumerable<ValueTypes.ValuePair<global::PathGeometry.PathSegment, dAPE>> second = eVaz.mVap.Last<aAet>(halves).nA0F(lineLength);
+			return eVaz.mVap.IV74<ValueTypes.ValuePair<global::PathGeometry.PathSegment, dAPE>>(first, second);
 		}
 
 		/// <summary>

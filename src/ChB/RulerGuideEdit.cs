@@ -35,29 +35,29 @@ namespace ChB
         /// </summary>
         public List<RulerGuide> Guides { get; set; }
 
-        private List<oP8.sPq<RulerGuide, int>> OriginalValues { get; }
+        private List<ValueTypes.ValuePair<RulerGuide, int>> OriginalValues { get; }
 
-        private List<oP8.sPq<RulerGuide, int>> NewValues { get; }
+        private List<ValueTypes.ValuePair<RulerGuide, int>> NewValues { get; }
 
-        private List<oP8.sPq<RulerGuide, bool>> OriginalLocks { get; }
+        private List<ValueTypes.ValuePair<RulerGuide, bool>> OriginalLocks { get; }
 
         /// <summary>
         /// Creates a new edit object for changes to RulerGuides, one that cares about changes in index
         /// </summary>
         /// <param name="editType">The operation type</param>
         /// <param name="newValues">The guides with their new values</param>
-        public RulerGuideEdit(RulerGuideEditType editType, IEnumerable<oP8.sPq<RulerGuide, int>> newValues)
+        public RulerGuideEdit(RulerGuideEditType editType, IEnumerable<ValueTypes.ValuePair<RulerGuide, int>> newValues)
             : base(true)
         {
             EditType = editType;
-            NewValues = new List<oP8.sPq<RulerGuide, int>>(newValues);
-            OriginalValues = new List<oP8.sPq<RulerGuide, int>>();
+            NewValues = new List<ValueTypes.ValuePair<RulerGuide, int>>(newValues);
+            OriginalValues = new List<ValueTypes.ValuePair<RulerGuide, int>>();
             Guides = new List<RulerGuide>();
-            foreach (oP8.sPq<RulerGuide, int> item in newValues)
+            foreach (ValueTypes.ValuePair<RulerGuide, int> item in newValues)
             {
                 // The current value is read at construction, so this constructor must run before
                 // the guides are moved.
-                OriginalValues.Add(new oP8.sPq<RulerGuide, int>(item.First, item.First.Value));
+                OriginalValues.Add(new ValueTypes.ValuePair<RulerGuide, int>(item.First, item.First.Value));
                 Guides.Add(item.First);
             }
         }
@@ -91,12 +91,12 @@ namespace ChB
         {
             EditType = editType;
             Guides = new List<RulerGuide>(guides);
-            OriginalLocks = new List<oP8.sPq<RulerGuide, bool>>();
+            OriginalLocks = new List<ValueTypes.ValuePair<RulerGuide, bool>>();
             foreach (RulerGuide item in guides)
             {
                 // Original lock states are kept per guide because a mixed selection may hold both
                 // locked and unlocked guides, which a single flag could not restore.
-                OriginalLocks.Add(new oP8.sPq<RulerGuide, bool>(item, item.Locked));
+                OriginalLocks.Add(new ValueTypes.ValuePair<RulerGuide, bool>(item, item.Locked));
             }
         }
 
@@ -155,9 +155,9 @@ namespace ChB
                     }
                 case RulerGuideEditType.Move:
                     {
-                        foreach (oP8.sPq<RulerGuide, int> item in NewValues)
+                        foreach (ValueTypes.ValuePair<RulerGuide, int> item in NewValues)
                         {
-                            item.First.Value = item.OTRD();
+                            item.First.Value = item.Second;
                         }
                         break;
                     }
@@ -214,9 +214,9 @@ namespace ChB
                     }
                 case RulerGuideEditType.Move:
                     {
-                        foreach (oP8.sPq<RulerGuide, int> item in OriginalValues)
+                        foreach (ValueTypes.ValuePair<RulerGuide, int> item in OriginalValues)
                         {
-                            item.First.Value = item.OTRD();
+                            item.First.Value = item.Second;
                         }
                         break;
                     }
@@ -225,9 +225,9 @@ namespace ChB
                 case RulerGuideEditType.Lock:
                 case RulerGuideEditType.UnLock:
                     {
-                        foreach (oP8.sPq<RulerGuide, bool> item2 in OriginalLocks)
+                        foreach (ValueTypes.ValuePair<RulerGuide, bool> item2 in OriginalLocks)
                         {
-                            item2.First.Locked = item2.OTRD();
+                            item2.First.Locked = item2.Second;
                         }
                         break;
                     }

@@ -609,14 +609,14 @@ namespace CrxK
 					order++;
 				}
 			}
-			List<rdV<int, int>> crossingPairs = arSO.KrS5<urxJ>.dc3o(pieces.ToArray());
+			List<ValueTypes.ValuePair<int, int>> crossingPairs = arSO.KrS5<urxJ>.dc3o(pieces.ToArray());
 			for (int last = segments.Length - 1; last >= 0; last--)
 			{
 				for (int first = 0; first < last; first++)
 				{
 					urxJ segment1 = null;
 					urxJ segment2 = null;
-					Func<rdV<int, int>, bool> isCrossingPair = pair => pair.First == segment2.TcO2 && pair.D2ld() == segment1.TcO2;
+					Func<ValueTypes.ValuePair<int, int>, bool> isCrossingPair = pair => pair.First == segment2.TcO2 && pair.Second == segment1.TcO2;
 					bool clearBetween = false;
 					srxh cutPoint = srxh.TcjZ;
 					List<xrx6[]> crossings;

@@ -18,7 +18,7 @@ namespace CurveGeometry
         global::Algebra.Polynomial firstDerivative, secondDerivative;
         internal double FirstParameter, SecondParameter;
 
-        internal MV8j.aV89<double, double> FirstRange, SecondRange;
+        internal ValueTypes.ValuePair<double, double> FirstRange, SecondRange;
 
         /// <summary>
         /// Gap between the two curve points at parameters m.X and m.Y. It is zero where the curves
@@ -49,8 +49,8 @@ namespace CurveGeometry
             // returned.
             if (FirstCurve.vAJI && SecondCurve.vAJI)
             {
-                var firstSegment = new XAJd(FirstCurve.HAef(FirstRange.First, FirstParameter), FirstCurve.HAef(FirstRange.BV8v(), FirstParameter));
-                var secondSegment = new XAJd(SecondCurve.HAef(SecondRange.First, SecondParameter), SecondCurve.HAef(SecondRange.BV8v(), SecondParameter));
+                var firstSegment = new XAJd(FirstCurve.HAef(FirstRange.First, FirstParameter), FirstCurve.HAef(FirstRange.Second, FirstParameter));
+                var secondSegment = new XAJd(SecondCurve.HAef(SecondRange.First, SecondParameter), SecondCurve.HAef(SecondRange.Second, SecondParameter));
                 var crosses = firstSegment.Intersect(secondSegment, false, false);
                 if (crosses.yV7Q())
                 {
@@ -70,9 +70,9 @@ namespace CurveGeometry
                     // Children are searched only where the hit lies more than 0.05 inside a range
                     // end. This stops recursion on slivers too thin to hold another crossing.
                     bool center_x_after_first = returni.X > FirstRange.First + 0.05;
-                    bool center_x_before_last = returni.X < FirstRange.BV8v() - 0.05;
+                    bool center_x_before_last = returni.X < FirstRange.Second - 0.05;
                     bool center_y_after_first = returni.Y > SecondRange.First + 0.05;
-                    bool center_y_before_last = returni.Y < SecondRange.BV8v() - 0.05;
+                    bool center_y_before_last = returni.Y < SecondRange.Second - 0.05;
 
                     if (center_x_after_first && center_y_after_first)
                     {
@@ -80,31 +80,31 @@ namespace CurveGeometry
                         // is not found again. For example, a hit at X = 0.5 gives child ranges
                         // ending at 0.49 or starting at 0.51.
                         var q0 = CloneCurves();
-                        q0.FirstRange = new MV8j.aV89<double, double>(FirstRange.First, returni.X - 0.01);
-                        q0.SecondRange = new MV8j.aV89<double, double>(SecondRange.First, returni.Y - 0.01);
+                        q0.FirstRange = new ValueTypes.ValuePair<double, double>(FirstRange.First, returni.X - 0.01);
+                        q0.SecondRange = new ValueTypes.ValuePair<double, double>(SecondRange.First, returni.Y - 0.01);
                         retVal.AddRange(q0.FindIntersections(nEXT_STEP, true));
                     }
                     if (center_x_after_first && center_y_before_last)
                     {
                         var q1 = CloneCurves();
-                        q1.FirstRange = new MV8j.aV89<double, double>(FirstRange.First, returni.X - 0.01);
-                        q1.SecondRange = new MV8j.aV89<double, double>(returni.Y + 0.01, SecondRange.BV8v());
+                        q1.FirstRange = new ValueTypes.ValuePair<double, double>(FirstRange.First, returni.X - 0.01);
+                        q1.SecondRange = new ValueTypes.ValuePair<double, double>(returni.Y + 0.01, SecondRange.Second);
                         retVal.AddRange(q1.FindIntersections(nEXT_STEP, true));
                     }
 
                     if (center_x_before_last && center_y_after_first)
                     {
                         var q3 = CloneCurves();
-                        q3.FirstRange = new MV8j.aV89<double, double>(returni.X + 0.01, FirstRange.BV8v());
-                        q3.SecondRange = new MV8j.aV89<double, double>(SecondRange.First, returni.Y - 0.01);
+                        q3.FirstRange = new ValueTypes.ValuePair<double, double>(returni.X + 0.01, FirstRange.Second);
+                        q3.SecondRange = new ValueTypes.ValuePair<double, double>(SecondRange.First, returni.Y - 0.01);
                         retVal.AddRange(q3.FindIntersections(nEXT_STEP, true));
                     }
 
                     if (center_x_before_last && center_y_before_last)
                     {
                         var q2 = CloneCurves();
-                        q2.FirstRange = new MV8j.aV89<double, double>(returni.X + 0.01, FirstRange.BV8v());
-                        q2.SecondRange = new MV8j.aV89<double, double>(returni.Y + 0.01, SecondRange.BV8v());
+                        q2.FirstRange = new ValueTypes.ValuePair<double, double>(returni.X + 0.01, FirstRange.Second);
+                        q2.SecondRange = new ValueTypes.ValuePair<double, double>(returni.Y + 0.01, SecondRange.Second);
                         retVal.AddRange(q2.FindIntersections(nEXT_STEP, true));
                     }
                 }
@@ -116,9 +116,9 @@ namespace CurveGeometry
         internal global::Quaratia.Geometry.Vector2D FindIntersection(double nEXT_STEP)
         {
             firstStart = FirstCurve.HAef(FirstRange.First, FirstParameter);
-            firstEnd = FirstCurve.HAef(FirstRange.BV8v(), FirstParameter);
+            firstEnd = FirstCurve.HAef(FirstRange.Second, FirstParameter);
             secondStart = SecondCurve.HAef(SecondRange.First, SecondParameter);
-            secondEnd = SecondCurve.HAef(SecondRange.BV8v(), SecondParameter);
+            secondEnd = SecondCurve.HAef(SecondRange.Second, SecondParameter);
 
             NumericExtensions.Order(firstStart.X, firstEnd.X, out var from_x_first, out var till_x_first);
             NumericExtensions.Order(firstStart.Y, firstEnd.Y, out var from_y_first, out var till_y_first);
@@ -133,17 +133,17 @@ namespace CurveGeometry
 
             // Shared endpoints are returned as exact range ends, with no iteration.
             if (firstStart == secondStart) return new global::Quaratia.Geometry.Vector2D(FirstRange.First, SecondRange.First);
-            if (firstStart == secondEnd) return new global::Quaratia.Geometry.Vector2D(FirstRange.First, SecondRange.BV8v());
-            if (firstEnd == secondStart) return new global::Quaratia.Geometry.Vector2D(FirstRange.BV8v(), SecondRange.First);
-            if (firstEnd == secondEnd) return new global::Quaratia.Geometry.Vector2D(FirstRange.BV8v(), SecondRange.BV8v());
+            if (firstStart == secondEnd) return new global::Quaratia.Geometry.Vector2D(FirstRange.First, SecondRange.Second);
+            if (firstEnd == secondStart) return new global::Quaratia.Geometry.Vector2D(FirstRange.Second, SecondRange.First);
+            if (firstEnd == secondEnd) return new global::Quaratia.Geometry.Vector2D(FirstRange.Second, SecondRange.Second);
 
             firstDerivative = FirstCurve.YAeD();
             secondDerivative = SecondCurve.YAeD();
 
             // Seeds sit at 5%, 50% and 95% of each range. For example, range [0, 1] gives 0.05,
             // 0.5 and 0.95, keeping seeds off the ends.
-            var list_x = new double[] { FirstRange.First * 0.95 + FirstRange.BV8v() * 0.05, (FirstRange.First + FirstRange.BV8v()) / 2.0, FirstRange.First * 0.05 + FirstRange.BV8v() * 0.95, };
-            var list_y = new double[] { SecondRange.First * 0.95 + SecondRange.BV8v() * 0.05, (SecondRange.First + SecondRange.BV8v()) / 2.0, SecondRange.First * 0.05 + SecondRange.BV8v() * 0.95, };
+            var list_x = new double[] { FirstRange.First * 0.95 + FirstRange.Second * 0.05, (FirstRange.First + FirstRange.Second) / 2.0, FirstRange.First * 0.05 + FirstRange.Second * 0.95, };
+            var list_y = new double[] { SecondRange.First * 0.95 + SecondRange.Second * 0.05, (SecondRange.First + SecondRange.Second) / 2.0, SecondRange.First * 0.05 + SecondRange.Second * 0.95, };
 
             // Distances of 1e6 or more never beat the start value, so best_x stays -1 and the
             // index on the following line fails.
@@ -197,14 +197,14 @@ namespace CurveGeometry
         /// </summary>
         bool IsInRange(global::Quaratia.Geometry.Vector2D p)
         {
-            var inside_x = (p.X >= FirstRange.First && p.X <= FirstRange.BV8v())
+            var inside_x = (p.X >= FirstRange.First && p.X <= FirstRange.Second)
                 || NumericExtensions.IsNear(p.X, FirstRange.First, 1e-05)
-                || NumericExtensions.IsNear(p.X, FirstRange.BV8v(), 1e-05);
+                || NumericExtensions.IsNear(p.X, FirstRange.Second, 1e-05);
             if (!inside_x) return false;
 
-            return (p.Y >= SecondRange.First && p.Y <= SecondRange.BV8v())
+            return (p.Y >= SecondRange.First && p.Y <= SecondRange.Second)
                 || NumericExtensions.IsNear(p.Y, SecondRange.First, 1e-05)
-                || NumericExtensions.IsNear(p.Y, SecondRange.BV8v(), 1e-05);
+                || NumericExtensions.IsNear(p.Y, SecondRange.Second, 1e-05);
         }
 
         /// <summary>
@@ -216,8 +216,8 @@ namespace CurveGeometry
             var retVal = p;
             var iteration = 0;
 
-            var first_span = FirstRange.BV8v() - FirstRange.First;
-            var second_span = SecondRange.BV8v() - SecondRange.First;
+            var first_span = FirstRange.Second - FirstRange.First;
+            var second_span = SecondRange.Second - SecondRange.First;
             while (true)
             {
                 var first_tangent = FirstCurve.TAeQ(retVal.X, FirstParameter, firstDerivative);
@@ -252,7 +252,7 @@ namespace CurveGeometry
         /// <summary>
         /// Snaps x to a range end within 1e-05. Otherwise it returns false with ANS set to NaN.
         /// </summary>
-        bool TrySnapToRange(double x, MV8j.aV89<double, double> range, out double ANS)
+        bool TrySnapToRange(double x, ValueTypes.ValuePair<double, double> range, out double ANS)
         {
             if (NumericExtensions.IsNear(x, range.First, 0.00001))
             {
@@ -260,9 +260,9 @@ namespace CurveGeometry
                 return true;
             }
 
-            if (NumericExtensions.IsNear(x, range.BV8v(), 0.00001))
+            if (NumericExtensions.IsNear(x, range.Second, 0.00001))
             {
-                ANS = range.BV8v();
+                ANS = range.Second;
                 return true;
             }
 

@@ -426,7 +426,7 @@ namespace DAqb
 				return new DOZ1.SOZy(POuZ.UOuX.FOul<UO8i.zO8b>(value));
 			}
 			qOZB.iOZi iOZi = (qOZB.iOZi)value;
-			return new DOZ1.SOZy(eVaz.mVap.Select<KeyValuePair<eO6M.RO6A, jO6I.xO6V>, MV8j.aV89<string, UO8i.zO8b>>((IEnumerable<KeyValuePair<eO6M.RO6A, jO6I.xO6V>>)iOZi, (KeyValuePair<eO6M.RO6A, jO6I.xO6V> x) => new MV8j.aV89<string, UO8i.zO8b>((string)x.Key, x.Value.wO6y<UO8i.zO8b>())));
+			return new DOZ1.SOZy(eVaz.mVap.Select<KeyValuePair<eO6M.RO6A, jO6I.xO6V>, ValueTypes.ValuePair<string, UO8i.zO8b>>((IEnumerable<KeyValuePair<eO6M.RO6A, jO6I.xO6V>>)iOZi, (KeyValuePair<eO6M.RO6A, jO6I.xO6V> x) => new ValueTypes.ValuePair<string, UO8i.zO8b>((string)x.Key, x.Value.wO6y<UO8i.zO8b>())));
 		}
 
 		public static int WAqp(this KABK.fABu color)

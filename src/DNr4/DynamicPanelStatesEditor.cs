@@ -30,7 +30,7 @@ namespace DNr4
 
         private readonly DynamicPanel panel;
 
-        private readonly List<MV8j.aV89<string, syMJ>> states;
+        private readonly List<ValueTypes.ValuePair<string, syMJ>> states;
 
         private int editStateIndex;
 
@@ -52,7 +52,7 @@ namespace DNr4
             get { return panel; }
         }
 
-        public List<MV8j.aV89<string, syMJ>> States
+        public List<ValueTypes.ValuePair<string, syMJ>> States
         {
             get { return states; }
         }
@@ -252,7 +252,7 @@ namespace DNr4
             int index = stateList.DU5J.pUCP();
             // A new state starts with a null syMJ; consumers of States must accept entries without
             // a state object.
-            States.Insert(index, new MV8j.aV89<string, syMJ>(name, null));
+            States.Insert(index, new ValueTypes.ValuePair<string, syMJ>(name, null));
             stateList.DU5J.DUDG(index, name);
             stateList.EUPH(index);
             stateList.QU6P(null);
@@ -265,8 +265,8 @@ namespace DNr4
             // Reads the entry just before the insertion point, so the insertion index is taken as
             // one past the source state; at index 0 this read would fail, and the shown code adds
             // no guard for that case.
-            MV8j.aV89<string, syMJ> source = States[index - 1];
-            syMJ sourceState = source.BV8v();
+            ValueTypes.ValuePair<string, syMJ> source = States[index - 1];
+            syMJ sourceState = source.Second;
             KIK0.AnnotationCollection pending = null;
             syMJ copy;
             if (sourceState != null)
@@ -290,7 +290,7 @@ namespace DNr4
             }
             // The new entry's name comes from lUiN over the current list items, and a null copy is
             // still inserted, so a duplicate of a state with no syMJ behaves like Add.
-            States.Insert(index, new MV8j.aV89<string, syMJ>(name, copy));
+            States.Insert(index, new ValueTypes.ValuePair<string, syMJ>(name, copy));
             stateList.DU5J.DUDG(index, name);
             stateList.EUPH(index);
             stateList.QU6P(null);
@@ -299,7 +299,7 @@ namespace DNr4
         private void OnMoveUpClick(object sender, c14w e)
         {
             int index = stateList.KUP9();
-            MV8j.aV89<string, syMJ> item = States[index];
+            ValueTypes.ValuePair<string, syMJ> item = States[index];
             // Remove followed by Insert at index - 1 shifts the entry one place up; States and the
             // visible list stay in the same order only if qUPc() moves the selected item by the
             // same step.
@@ -311,7 +311,7 @@ namespace DNr4
         private void OnMoveDownClick(object sender, c14w e)
         {
             int index = stateList.KUP9();
-            MV8j.aV89<string, syMJ> item = States[index];
+            ValueTypes.ValuePair<string, syMJ> item = States[index];
             // Same shift one place down; index + 1 must not exceed the count after removal, which
             // relies on the move-down button being disabled for the last entry.
             States.Remove(item);
@@ -343,8 +343,8 @@ namespace DNr4
                 B12G.C123.u12S(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(135850)));
                 return;
             }
-            MV8j.aV89<string, syMJ> item = States[stateList.KUP9()];
-            syMJ state = item.BV8v();
+            ValueTypes.ValuePair<string, syMJ> item = States[stateList.KUP9()];
+            syMJ state = item.Second;
             if (state != null)
             {
                 // A state found in DuplicatedStates is only dropped from that map; its objects are
@@ -390,10 +390,10 @@ namespace DNr4
             }
             if (IsValidStateName(newName))
             {
-                MV8j.aV89<string, syMJ> item = States[stateList.KUP9()];
+                ValueTypes.ValuePair<string, syMJ> item = States[stateList.KUP9()];
                 // The pair is replaced rather than mutated, keeping the same syMJ under the new
                 // name.
-                States[stateList.KUP9()] = new MV8j.aV89<string, syMJ>(newName, item.BV8v());
+                States[stateList.KUP9()] = new ValueTypes.ValuePair<string, syMJ>(newName, item.Second);
                 ((nUd5.yUdP)e.o147()).Text = newName;
                 return;
             }

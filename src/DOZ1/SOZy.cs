@@ -19,9 +19,9 @@ namespace DOZ1
         {
         }
 
-        public SOZy(IEnumerable<MV8j.aV89<string, zO8b>> states)
+        public SOZy(IEnumerable<ValueTypes.ValuePair<string, zO8b>> states)
         {
-            foreach (MV8j.aV89<string, zO8b> state in states)
+            foreach (ValueTypes.ValuePair<string, zO8b> state in states)
             {
                 stateStyles[state.First] = state.Second;
             }

@@ -406,9 +406,9 @@ namespace DalvoBex
             }
 
             var dict = (CmB.kmo)a;
-            return new wmY.fmF(Wgh.zgc.Select<KeyValuePair<uxsR.yxs6, QxsL.kxsj>, oP8.sPq<string, HxxX.lxxp>>(
+            return new wmY.fmF(Wgh.zgc.Select<KeyValuePair<uxsR.yxs6, QxsL.kxsj>, ValueTypes.ValuePair<string, HxxX.lxxp>>(
                 dict,
-                x => new oP8.sPq<string, HxxX.lxxp>((string)(QxsL.kxsj)x.Key, x.Value.rmso<HxxX.lxxp>())));
+                x => new ValueTypes.ValuePair<string, HxxX.lxxp>((string)(QxsL.kxsj)x.Key, x.Value.rmso<HxxX.lxxp>())));
         }
 
         /// <summary>

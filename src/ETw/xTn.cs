@@ -17,7 +17,7 @@ namespace ETw
         /// <summary>
         /// Casts without checking, so a diagram object that is not a repeater throws.
         /// </summary>
-        public IEnumerable<sPq<Guid, string>> Columns { get { return ((Repeater)DiagramObject).BaseDiagram.Columns; } }
+        public IEnumerable<ValueTypes.ValuePair<Guid, string>> Columns { get { return ((Repeater)DiagramObject).BaseDiagram.Columns; } }
 
         public string Label
         {

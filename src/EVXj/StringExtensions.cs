@@ -56,7 +56,7 @@ namespace EVXj
                 /// oVWV characters stay in the right-to-left run. Runs are yielded lazily, so the
                 /// cast only happens when the result is first enumerated.
                 /// </summary>
-                public static IEnumerable<aV89<string, ReadingDirection>> SplitByReadingDirection(this object text)
+                public static IEnumerable<ValueTypes.ValuePair<string, ReadingDirection>> SplitByReadingDirection(this object text)
                 {
                         string value = (string)text;
                         StringBuilder run = new StringBuilder();
@@ -83,7 +83,7 @@ namespace EVXj
                                         // left-to-right pair.
                                         if (run.Length > 0)
                                         {
-                                                yield return new aV89<string, ReadingDirection>(run.ToString(), direction);
+                                                yield return new ValueTypes.ValuePair<string, ReadingDirection>(run.ToString(), direction);
                                         }
                                         run = new StringBuilder();
                                         direction = direction.Opposite();
@@ -92,7 +92,7 @@ namespace EVXj
                         }
                         // The last run is always yielded, even when empty. An empty string
                         // therefore gives one empty left-to-right pair.
-                        yield return new aV89<string, ReadingDirection>(run.ToString(), direction);
+                        yield return new ValueTypes.ValuePair<string, ReadingDirection>(run.ToString(), direction);
                 }
 
                 /// <summary>

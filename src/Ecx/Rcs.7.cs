@@ -284,16 +284,16 @@ namespace Ecx
             lxxt.cxx2<Rxx1.cxx5> fill = (lxxt.cxx2<Rxx1.cxx5>)background;
             writer.k0es().P0fs<Rxx1.cxx5>(writer, fill, isSelected, false, true, (string)elementId, style, out _);
             // Borders are read as solid with a scale of 1.
-            IEnumerable<oP8.sPq<string, string>> borderEntries = OBk.HBN.G02Y(fill.dmkc().Value, Quaratia.Platform.LineStyle.Solid, fill.emkS().Value, fill.Vmk6().Value, fill.jmkU().Value, fill.smkp().Value, writer.BoxModel, 1d);
-            Wgh.zgc.kT45<string, string>(style, Wgh.zgc.mT49<oP8.sPq<string, string>, string, string>(
+            IEnumerable<ValueTypes.ValuePair<string, string>> borderEntries = OBk.HBN.G02Y(fill.dmkc().Value, Quaratia.Platform.LineStyle.Solid, fill.emkS().Value, fill.Vmk6().Value, fill.jmkU().Value, fill.smkp().Value, writer.BoxModel, 1d);
+            Wgh.zgc.kT45<string, string>(style, Wgh.zgc.mT49<ValueTypes.ValuePair<string, string>, string, string>(
                 borderEntries,
-                new YgM.igb<oP8.sPq<string, string>, string>(Rcs.aqo.jkm.jla),
-                new YgM.igb<oP8.sPq<string, string>, string>(Rcs.aqo.jkm.jlb)));
-            IEnumerable<oP8.sPq<string, string>> radiusEntries = OBk.HBN.H02S(fill.tmkA().LCyV(), null, 1d);
-            Wgh.zgc.kT45<string, string>(style, Wgh.zgc.mT49<oP8.sPq<string, string>, string, string>(
+                new YgM.igb<ValueTypes.ValuePair<string, string>, string>(Rcs.aqo.jkm.jla),
+                new YgM.igb<ValueTypes.ValuePair<string, string>, string>(Rcs.aqo.jkm.jlb)));
+            IEnumerable<ValueTypes.ValuePair<string, string>> radiusEntries = OBk.HBN.H02S(fill.tmkA().LCyV(), null, 1d);
+            Wgh.zgc.kT45<string, string>(style, Wgh.zgc.mT49<ValueTypes.ValuePair<string, string>, string, string>(
                 radiusEntries,
-                new YgM.igb<oP8.sPq<string, string>, string>(Rcs.aqo.jkm.jlc),
-                new YgM.igb<oP8.sPq<string, string>, string>(Rcs.aqo.jkm.jld)));
+                new YgM.igb<ValueTypes.ValuePair<string, string>, string>(Rcs.aqo.jkm.jlc),
+                new YgM.igb<ValueTypes.ValuePair<string, string>, string>(Rcs.aqo.jkm.jld)));
         }
 
         /// <summary>

@@ -44,7 +44,7 @@ namespace Ecx
             writer.a055(repeater);
             string id = writer.a054((oJ2)obj);
             writer.k0eT().p0cz(id, writer.L05h((oJ2)obj, false, false, false, Array.Empty<string>()), ((oJ2)obj).Name, ((oJ2)obj).ToolTip, S0n3(obj), null, false, null);
-            List<sPq<string, string>> styles = new List<sPq<string, string>>();
+            List<ValueTypes.ValuePair<string, string>> styles = new List<ValueTypes.ValuePair<string, string>>();
             styles.AddRange(HBN.D02n(repeater.RepeaterBackColor, fxsm.ColorSaturation(writer.h0eV()), Qxqy.LWyF));
             styles.AddRange(HBN.G02Y(repeater.BorderWidth, repeater.BorderStyle, repeater.BorderColor, ((oJ2)obj).BorderVisibility, repeater.CornerRadius, ((oJ2)obj).CornerVisibility, ((oJ2)obj).BoxModel, fxsm.ColorSaturation(writer.h0eV())));
             // The repeater's base diagram is written once outside any item number, under its own
@@ -317,13 +317,13 @@ namespace Ecx
                 VxDz.txDm.oWct5B();
             }
 
-            internal string jla(sPq<string, string> pair) => pair.First;
+            internal string jla(ValueTypes.ValuePair<string, string> pair) => pair.First;
 
-            internal string jlb(sPq<string, string> pair) => pair.Second;
+            internal string jlb(ValueTypes.ValuePair<string, string> pair) => pair.Second;
 
-            internal string jlc(sPq<string, string> pair) => pair.First;
+            internal string jlc(ValueTypes.ValuePair<string, string> pair) => pair.First;
 
-            internal string jld(sPq<string, string> pair) => pair.Second;
+            internal string jld(ValueTypes.ValuePair<string, string> pair) => pair.Second;
 
             internal bool jli(IPointQuad segment) => segment != null;
 

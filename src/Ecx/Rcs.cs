@@ -221,7 +221,7 @@ namespace Ecx
             var repeaterStyleProperties = new Dictionary<string, string>();
             foreach (var kvp in OBk.HBN.D02n(a2.RepeaterBackColor, Xxsz.fxsm.ColorSaturation(b2.h0eV()), gxqi.Qxqy.LWyF))
             {
-                repeaterStyleProperties[kvp.First] = kvp.OTRD();
+                repeaterStyleProperties[kvp.First] = kvp.Second;
             }
             // Border values are written into the same dictionary after the back-color values, so a
             // key present in both keeps the border value.
@@ -230,7 +230,7 @@ namespace Ecx
                 a2.CornerRadius, a2.CornerVisibility,
                 a2.BoxModel, Xxsz.fxsm.ColorSaturation(b2.h0eV())))
             {
-                repeaterStyleProperties[kvp.First] = kvp.OTRD();
+                repeaterStyleProperties[kvp.First] = kvp.Second;
             }
             var id = b2.a054(a2);
             b2.k0es().M02o(id, OBk.HBN.y0ft(a2), 0, a2.Opacity, b2.r0en(), IxStyleState.Normal, repeaterStyleProperties);

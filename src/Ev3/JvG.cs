@@ -197,9 +197,9 @@ namespace Ev3 {
             // either is written back.
             string newValue = Quaratia.Platform.Controls.ControlExtensions.GetProperty<string>(b.GqF3(), Qw3.kwG.AYfM);
             string oldValue = ((eCr.MCy)b.GqF3()).Text;
-            Kdn.rdV<int, int> cell = _pageList.AY7S(b.GqF3());
+            ValueTypes.ValuePair<int, int> cell = _pageList.AY7S(b.GqF3());
             int row, column;
-            cell.s2ly(out row, out column);
+            cell.Deconstruct(out row, out column);
             if (column == 0) {
                 // Names are cleaned and cut to at most 25 characters before comparison, so an edit
                 // that only adds stripped characters counts as unchanged.

@@ -257,7 +257,7 @@ namespace FHt
             return Enumerable.SelectMany(source, item => selector(item) ?? (skipNull ? Enumerable.Empty<TResult>() : null));
         }
 
-        public static IEnumerable<TKey> W2Ep<TKey, TValue>(this IEnumerable<Kdn.rdV<TKey, TValue>> pairs)
+        public static IEnumerable<TKey> W2Ep<TKey, TValue>(this IEnumerable<ValueTypes.ValuePair<TKey, TValue>> pairs)
         {
             return Enumerable.Select(pairs, pair => pair.First);
         }

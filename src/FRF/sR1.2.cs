@@ -354,7 +354,7 @@ namespace FRF
 
         public prxs SgjQ()
         {
-            return bgjU(new List<rdV<string, prxs>>(), true);
+            return bgjU(new List<ValueTypes.ValuePair<string, prxs>>(), true);
         }
 
         public bool JgjL(prxs rect)

@@ -123,7 +123,7 @@ namespace G0o
 				return;
 			}
 			bool cellMode = Jsy8() && DNa.wNu.aTbz(AppRuntime.AppHost.Services.yCtE());
-			oP8.sPq<int, int> selection = default(oP8.sPq<int, int>);
+			ValueTypes.ValuePair<int, int> selection = default(ValueTypes.ValuePair<int, int>);
 			if (cellMode)
 			{
 				selection = ys0n.Extent;
@@ -132,14 +132,14 @@ namespace G0o
 			{
 			case Quaratia.Constants.AxKeys.Left:
 			{
-				int column = cellMode ? selection.OTRD() : csTk();
+				int column = cellMode ? selection.Second : csTk();
 				if (column <= 0)
 				{
 					return;
 				}
 				if (cellMode)
 				{
-					EsTC(selection.OTRD() - 1);
+					EsTC(selection.Second - 1);
 				}
 				else
 				{
@@ -170,14 +170,14 @@ namespace G0o
 			}
 			case Quaratia.Constants.AxKeys.Right:
 			{
-				int column = cellMode ? selection.OTRD() : csTk();
+				int column = cellMode ? selection.Second : csTk();
 				if (column >= Wgh.zgc.Count(Columns) - 1)
 				{
 					return;
 				}
 				if (cellMode)
 				{
-					EsTC(selection.OTRD() + 1);
+					EsTC(selection.Second + 1);
 				}
 				else
 				{

@@ -244,18 +244,18 @@ namespace G0o
 			// While RsvP is true, LsTg and usT3 move the row and store the column directly instead
 			// of calling AsM7. Without this, AsM7 would call JsTQ and re-enter this method.
 			RsvP = true;
-			oP8.sPq<int, int> sPq = DsMd(item);
+			ValueTypes.ValuePair<int, int> sPq = DsMd(item);
 			bsv1 = sPq;
 			LsTg(sPq.First);
-			usT3(sPq.OTRD());
-			ys0n.EmptySelectionMessage = string.Format(FxDB.bJku(393252), sPq.First, sPq.OTRD(), (object)((reset && item == null) ? FxDB.bJku(393278) : ""));
+			usT3(sPq.Second);
+			ys0n.EmptySelectionMessage = string.Format(FxDB.bJku(393252), sPq.First, sPq.Second, (object)((reset && item == null) ? FxDB.bJku(393278) : ""));
 			if (reset)
 			{
 				ys0n.Clear();
 			}
 			if (item != null)
 			{
-				ys0n.AddCell(sPq.First, sPq.OTRD());
+				ys0n.AddCell(sPq.First, sPq.Second);
 			}
 			if (reset && item == null)
 			{
@@ -302,17 +302,17 @@ namespace G0o
 		}
 		private void EsTC(int value)
 		{
-			oP8.sPq<int, int> position = this.ys0n.Extent;
-			if (value == position.OTRD())
+			ValueTypes.ValuePair<int, int> position = this.ys0n.Extent;
+			if (value == position.Second)
 			{
 				return;
 			}
-			position.lTR7(value);
+			position.Second = value;
 			NsM8(position);
 		}
 		private void JsTD(int value)
 		{
-			oP8.sPq<int, int> position = this.ys0n.Extent;
+			ValueTypes.ValuePair<int, int> position = this.ys0n.Extent;
 			if (value == position.First)
 			{
 				return;
@@ -322,7 +322,7 @@ namespace G0o
 		}
 		public void isTo(GnV.JnP item)
 		{
-			oP8.sPq<int, int> c_diqg = this.DsMd(item);
+			ValueTypes.ValuePair<int, int> c_diqg = this.DsMd(item);
 			if ((esTl()))
 			{
 				c_diqg.First = this.qsTJ();
@@ -341,32 +341,32 @@ namespace G0o
 		{
 			Jsv3.Raise(this, System.EventArgs.Empty);
 		}
-		protected void NsM8(oP8.sPq<int, int> position)
+		protected void NsM8(ValueTypes.ValuePair<int, int> position)
 		{
 			int lastIndex = Gs0U.GetControlCount() - 1;
 			if ((Vsy2()))
 			{
 				// When Vsy2() is true, positions in the last column are ignored.
-				if (csTk() == lastIndex || position.OTRD() == lastIndex)
+				if (csTk() == lastIndex || position.Second == lastIndex)
 				{
 					return;
 				}
 			}
 			bsv1 = position;
-			ys0n.ExtendTo(position.First, position.OTRD());
+			ys0n.ExtendTo(position.First, position.Second);
 			HsMH();
 			tsMo();
 		}
-		public oP8.sPq<int, int> DsMd(GnV.JnP item)
+		public ValueTypes.ValuePair<int, int> DsMd(GnV.JnP item)
 		{
 			// A null item yields (-1, -1).
-			var sPq = new oP8.sPq<int, int>(-1, -1);
+			var sPq = new ValueTypes.ValuePair<int, int>(-1, -1);
 			// j0Y items get row -1, with the column as their index in Gs0U.
 			if ((item is j0Y))
 			{
 				j0Y c_etKf = item as j0Y;
 				sPq.First = -1;
-				sPq.lTR7(Gs0U.IndexOfControl((GnV.JnP)c_etKf));
+				sPq.Second = Gs0U.IndexOfControl((GnV.JnP)c_etKf);
 				return sPq;
 			}
 			if (item != null)
@@ -377,7 +377,7 @@ namespace G0o
 				}
 				var k = item.Parent;
 				sPq.First = asyM(k);
-				sPq.lTR7(k.IndexOfControl(item));
+				sPq.Second = k.IndexOfControl(item);
 			}
 			return sPq;
 		}

@@ -201,7 +201,7 @@ namespace G0o
                 using (lsM9())
                 {
                     JsTQ(element);
-                    NsM8(new oP8.sPq<int, int>(qsTJ(), csTk()));
+                    NsM8(new ValueTypes.ValuePair<int, int>(qsTJ(), csTk()));
                 }
             }
             fnN.xn3.TsF3<string>(item, GnV.JnP.ksFi, element.Text);
@@ -268,7 +268,7 @@ namespace G0o
                 {
                     FsMC(mb, !DNa.wNu.eTDt(AppRuntime.AppHost.Services.yCtE()));
                     if (Ji)
-                        NsM8(new oP8.sPq<int, int>(qsTJ(), csTk()));
+                        NsM8(new ValueTypes.ValuePair<int, int>(qsTJ(), csTk()));
                     FsTv(true);
                     Hsyk().Focus();
                 }

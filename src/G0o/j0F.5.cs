@@ -77,13 +77,13 @@ namespace G0o
         {
             private List<BxCk> ranges;
             private readonly rVz.qVm selectionChanged;
-            private sPq<int, int> selected;
+            private ValueTypes.ValuePair<int, int> selected;
             public event EventHandler SelectionChanged
             {
                 add { selectionChanged.Add(value, true); }
                 remove { selectionChanged.Remove(value); }
             }
-            public sPq<int, int> Selected
+            public ValueTypes.ValuePair<int, int> Selected
             {
                 get { return selected; }
                 private set { selected = value; }
@@ -111,7 +111,7 @@ namespace G0o
                 BxCk[] a = new BxCk[ranges.Count];
                 ranges.CopyTo(a);
                 r.ranges = new List<BxCk>(a);
-                r.Selected = new sPq<int, int>(this.Selected.First, this.Selected.OTRD());
+                r.Selected = new ValueTypes.ValuePair<int, int>(this.Selected.First, this.Selected.Second);
                 return r;
             }
 
@@ -121,7 +121,7 @@ namespace G0o
             public void Clear()
             {
                 ranges.Clear();
-                Selected = new sPq<int, int>(-1, -1);
+                Selected = new ValueTypes.ValuePair<int, int>(-1, -1);
                 RaiseSelectionChanged();
             }
 
@@ -152,7 +152,7 @@ namespace G0o
             public void AddCell(int row, int col)
             {
                 ranges.Add(new BxCk(row, col, row, col));
-                Selected = new sPq<int, int>(row, col);
+                Selected = new ValueTypes.ValuePair<int, int>(row, col);
                 RaiseSelectionChanged();
             }
 
@@ -171,8 +171,8 @@ namespace G0o
                 // Min/Max normalise the corners, so dragging up or left still yields Top <=
                 // Bottom. The constructor order is top, right, bottom, left, so the column Max is
                 // Right and the column Min is Left.
-                var last = new BxCk(Math.Min(row, Selected.First), Math.Max(col, Selected.OTRD()),
-                                   Math.Max(row, Selected.First), Math.Min(col, Selected.OTRD()));
+                var last = new BxCk(Math.Min(row, Selected.First), Math.Max(col, Selected.Second),
+                                   Math.Max(row, Selected.First), Math.Min(col, Selected.Second));
 
                 ranges[ranges.Count - 1] = last;
 
@@ -185,27 +185,27 @@ namespace G0o
             /// 1..3 gives (5,1). Throws on an empty selection because Last is called on an empty
             /// list.
             /// </summary>
-            public sPq<int, int> Extent
+            public ValueTypes.ValuePair<int, int> Extent
             {
                 get
                 {
                     var last = ranges.Last();
-                    sPq<int, int> r = default;
+                    ValueTypes.ValuePair<int, int> r = default;
                     r.First = last.Top != Selected.First ? last.Top : last.Bottom;
-                    r.lTR7(last.Left != Selected.OTRD() ? last.Left : last.Right);
+                    r.Second = last.Left != Selected.Second ? last.Left : last.Right;
                     return r;
                 }
             }
 
-            public IEnumerable<sPq<sPq<int, int>, sPq<int, int>>> Bounds
+            public IEnumerable<ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, ValueTypes.ValuePair<int, int>>> Bounds
             {
                 get
                 {
                     foreach (var bounds in ranges)
                     {
-                        yield return new sPq<sPq<int, int>, sPq<int, int>>(
-                            new sPq<int, int>(bounds.Top, bounds.Left),
-                            new sPq<int, int>(bounds.Bottom, bounds.Right));
+                        yield return new ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, ValueTypes.ValuePair<int, int>>(
+                            new ValueTypes.ValuePair<int, int>(bounds.Top, bounds.Left),
+                            new ValueTypes.ValuePair<int, int>(bounds.Bottom, bounds.Right));
                     }
                 }
             }

@@ -19,7 +19,7 @@ namespace G0o
 	{
 		public partial class UxCo
 		{
-			internal sealed partial class bgl : IEnumerable<sPq<sPq<int, int>, sPq<int, int>>>, IEnumerable, IEnumerator<sPq<sPq<int, int>, sPq<int, int>>>, IEnumerator, IDisposable
+			internal sealed partial class bgl : IEnumerable<ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, ValueTypes.ValuePair<int, int>>>, IEnumerable, IEnumerator<ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, ValueTypes.ValuePair<int, int>>>, IEnumerator, IDisposable
 			{
 				bool IEnumerator.MoveNext()
 				{
@@ -48,7 +48,7 @@ namespace G0o
 						// is left out here, and its place is taken by the pair of Selected and
 						// Extent further down.
 						BxCk cell = owner.ranges[mhv];
-						mhs = new sPq<sPq<int, int>, sPq<int, int>>(new sPq<int, int>(cell.Top, cell.Left), new sPq<int, int>(cell.Bottom, cell.Right));
+						mhs = new ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, ValueTypes.ValuePair<int, int>>(new ValueTypes.ValuePair<int, int>(cell.Top, cell.Left), new ValueTypes.ValuePair<int, int>(cell.Bottom, cell.Right));
 						mhr = 1;
 						return true;
 					}
@@ -56,7 +56,7 @@ namespace G0o
 					// that stops early never reaches the current selection.
 					if (zgc.PTqx<BxCk>(owner.ranges))
 					{
-						mhs = new sPq<sPq<int, int>, sPq<int, int>>(owner.Selected, owner.Extent);
+						mhs = new ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, ValueTypes.ValuePair<int, int>>(owner.Selected, owner.Extent);
 						// State 2 makes the next MoveNext return false, so the selection pair is
 						// yielded at most once.
 						mhr = 2;
@@ -65,7 +65,7 @@ namespace G0o
 					return false;
 				}
 
-				sPq<sPq<int, int>, sPq<int, int>> IEnumerator<sPq<sPq<int, int>, sPq<int, int>>>.Current
+				ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, ValueTypes.ValuePair<int, int>> IEnumerator<ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, ValueTypes.ValuePair<int, int>>>.Current
 				{
 					[DebuggerHidden]
 					get
@@ -90,7 +90,7 @@ namespace G0o
 				}
 
 				[DebuggerHidden]
-				IEnumerator<sPq<sPq<int, int>, sPq<int, int>>> IEnumerable<sPq<sPq<int, int>, sPq<int, int>>>.GetEnumerator()
+				IEnumerator<ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, ValueTypes.ValuePair<int, int>>> IEnumerable<ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, ValueTypes.ValuePair<int, int>>>.GetEnumerator()
 				{
 					bgl enumerator;
 					// The first GetEnumerator call on the creating thread reuses this instance,
@@ -112,7 +112,7 @@ namespace G0o
 				[DebuggerHidden]
 				IEnumerator IEnumerable.GetEnumerator()
 				{
-					return ((IEnumerable<sPq<sPq<int, int>, sPq<int, int>>>)this).GetEnumerator();
+					return ((IEnumerable<ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, ValueTypes.ValuePair<int, int>>>)this).GetEnumerator();
 				}
 			}
 		}

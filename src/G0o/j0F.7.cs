@@ -40,7 +40,7 @@ namespace G0o
         protected UxCo ys0n = new UxCo();
         private UxCo UsvG = new UxCo();
         /// <summary>The current cell: row in First, column in the second value.</summary>
-        protected oP8.sPq<int, int> bsv1 = new oP8.sPq<int, int>(-1, -1);
+        protected ValueTypes.ValuePair<int, int> bsv1 = new ValueTypes.ValuePair<int, int>(-1, -1);
         /// <summary>The current column, or -1 for no cell.</summary>
         private int lsvg = -1;
         /// <summary>Columns whose cells are not edited on a click (psME, usMI, NsMl).</summary>

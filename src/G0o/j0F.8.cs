@@ -297,7 +297,7 @@ namespace G0o
             internal sealed partial class bgl
             {
                 private int mhr;
-                private oP8.sPq<oP8.sPq<int, int>, oP8.sPq<int, int>> mhs;
+                private ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, ValueTypes.ValuePair<int, int>> mhs;
                 private readonly int mht;
                 public UxCo mhu;
                 private int mhv;

@@ -840,9 +840,9 @@ namespace GQk
 				secondaryButton.Cursor = srkn.frkx.Oc9I();
 
 			if (IsLicensedKey()) {
-				Kdn.rdV<string, string> licenseInfo = arKb.wrKV.kn9a();
+				ValueTypes.ValuePair<string, string> licenseInfo = arKb.wrKV.kn9a();
 
-				licenseLabel.Text = string.Concat(licenseInfo.First, fraD.xraI.qESJ(2700), hUM.aUs.First(licenseInfo.D2ld(), 52), fraD.xraI.qESJ(31940));
+				licenseLabel.Text = string.Concat(licenseInfo.First, fraD.xraI.qESJ(2700), hUM.aUs.First(licenseInfo.Second, 52), fraD.xraI.qESJ(31940));
 				licenseLabel.HorizontalAlignment = AxStringAlignment.Near;
 				licenseLabel.Visible = true;
 			}

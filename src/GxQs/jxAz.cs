@@ -215,8 +215,8 @@ namespace GxQs
             {
                 DmS2 = (a as jxAz).CmYw.nmnt(),
                 gmSf = (b as jxAz).CmYw.nmnt(),
-                hmS6 = new sPq<double, double>((a as jxAz).AmY0, (a as jxAz).EmYv),
-                FmSr = new sPq<double, double>((b as jxAz).AmY0, (b as jxAz).EmYv)
+                hmS6 = new ValueTypes.ValuePair<double, double>((a as jxAz).AmY0, (a as jxAz).EmYv),
+                FmSr = new ValueTypes.ValuePair<double, double>((b as jxAz).AmY0, (b as jxAz).EmYv)
             };
             var pos = _trg.SmS9(c);
             if (pos.IsNaN())
@@ -516,13 +516,13 @@ namespace GxQs
         /// <param name="c"></param>
         /// <param name="d"></param>
         /// <returns></returns>
-        internal sPq<double, double> AmUz(vxqL a, double b, double c, double d)
+        internal ValueTypes.ValuePair<double, double> AmUz(vxqL a, double b, double c, double d)
         {
             double _x, _y;
             _x = CmYw.Xmns(a, b, c, d, AmY0, EmYv, out _y);
             // The solver's values are returned in swapped order: the value from the out argument
             // first, the return value second.
-            return new sPq<double, double>(_y, _x);
+            return new ValueTypes.ValuePair<double, double>(_y, _x);
         }
     }
 }

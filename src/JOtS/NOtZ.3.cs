@@ -81,7 +81,7 @@ namespace JOtS
             public static gVah<(string[] path, PreUploadInfo info), PreUploadInfo> UploadInfoSelector;
             public static gVah<string, bool> SuffixFilter;
             public static gVah<string, string[]> KeyPathSelector;
-            public static gVah<KeyValuePair<Guid, aV89<string, Guid>?>, KeyValuePair<Guid, LockInfo>> LockInfoSelector;
+            public static gVah<KeyValuePair<Guid, ValueTypes.ValuePair<string, Guid>?>, KeyValuePair<Guid, LockInfo>> LockInfoSelector;
             public static Func<EntryInfo, string[]> ItemPathSelector;
             static Lambdas()
             {
@@ -149,11 +149,11 @@ namespace JOtS
             /// Builds a LockInfo from an optional holder. With no holder, UserEmail is null and Id
             /// is Guid.Empty.
             /// </summary>
-            internal KeyValuePair<Guid, LockInfo> ToLockInfo(KeyValuePair<Guid, aV89<string, Guid>?> x)
+            internal KeyValuePair<Guid, LockInfo> ToLockInfo(KeyValuePair<Guid, ValueTypes.ValuePair<string, Guid>?> x)
             {
                 Guid key = x.Key;
                 LockInfo lockInfo = new LockInfo();
-                aV89<string, Guid>? holder = x.Value;
+                ValueTypes.ValuePair<string, Guid>? holder = x.Value;
                 string userEmail;
                 if (!holder.HasValue)
                 {
@@ -172,7 +172,7 @@ namespace JOtS
                 }
                 else
                 {
-                    id = holder.GetValueOrDefault().BV8v();
+                    id = holder.GetValueOrDefault().Second;
                 }
                 lockInfo.Id = id;
                 return new KeyValuePair<Guid, LockInfo>(key, lockInfo);

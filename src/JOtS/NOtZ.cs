@@ -536,12 +536,12 @@ namespace JOtS
 		{
 			string text = zOtC((string[])path);
 			DateTime lastWriteTime = ((HIxT)store).cIxX(new KeyData((string[])path)).LastWriteTime;
-			aV89<byte[], DateTime>? value = FOm0[text];
+			ValueTypes.ValuePair<byte[], DateTime>? value = FOm0[text];
 			// The cached hash for a path is reused only while the file's last write time matches
 			// the one stored with it. Any write makes it be recomputed from the stream.
-			if (!value.HasValue || !lastWriteTime.Equals(value.Value.BV8v()))
+			if (!value.HasValue || !lastWriteTime.Equals(value.Value.Second))
 			{
-				value = new aV89<byte[], DateTime>(POdb(path, store), lastWriteTime);
+				value = new ValueTypes.ValuePair<byte[], DateTime>(POdb(path, store), lastWriteTime);
 				FOm0[text] = value;
 			}
 			return value.Value.First;

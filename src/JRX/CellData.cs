@@ -170,17 +170,17 @@ namespace JRX
                 return;
             }
 
-            if (data is Kdn.rdV<Guid, string>)
+            if (data is ValueTypes.ValuePair<Guid, string>)
             {
-                var tuple = (Kdn.rdV<Guid, string>)data;
-                SetPageLink(tuple.First, tuple.D2ld());
+                var tuple = (ValueTypes.ValuePair<Guid, string>)data;
+                SetPageLink(tuple.First, tuple.Second);
                 return;
             }
 
-            if (data is Kdn.rdV<Yl3.ImageAsset, string>)
+            if (data is ValueTypes.ValuePair<Yl3.ImageAsset, string>)
             {
-                var tuple2 = (Kdn.rdV<Yl3.ImageAsset, string>)data;
-                SetImage(tuple2.First, tuple2.D2ld());
+                var tuple2 = (ValueTypes.ValuePair<Yl3.ImageAsset, string>)data;
+                SetImage(tuple2.First, tuple2.Second);
                 return;
             }
         }
@@ -215,7 +215,7 @@ namespace JRX
         public void SetPageLink(Guid pageId, string displayString)
         {
             Type = DataType.Page;
-            Value = new Kdn.rdV<Guid, string>(pageId, displayString);
+            Value = new ValueTypes.ValuePair<Guid, string>(pageId, displayString);
         }
 
 
@@ -227,7 +227,7 @@ namespace JRX
         public void SetImage(Yl3.ImageAsset imageFile, string displayString)
         {
             Type = DataType.Image;
-            Value = new Kdn.rdV<Yl3.ImageAsset, string>(imageFile, displayString);
+            Value = new ValueTypes.ValuePair<Yl3.ImageAsset, string>(imageFile, displayString);
         }
 
 
@@ -251,16 +251,16 @@ namespace JRX
         {
             // A page cell stored as a bare Guid has no display text and falls through to the final
             // branch, returning "".
-            if (Type == DataType.Page && Value is Kdn.rdV<Guid, string>)
+            if (Type == DataType.Page && Value is ValueTypes.ValuePair<Guid, string>)
             {
-                Kdn.rdV<Guid, string> pageData = (Kdn.rdV<Guid, string>)Value;
-                return pageData.D2ld();
+                ValueTypes.ValuePair<Guid, string> pageData = (ValueTypes.ValuePair<Guid, string>)Value;
+                return pageData.Second;
             }
             else if (Type == DataType.Image)
             {
                 // This cast assumes an Image cell always holds the pair written by SetImage.
-                Kdn.rdV<Yl3.ImageAsset, string> imageData = (Kdn.rdV<Yl3.ImageAsset, string>)Value;
-                return imageData.D2ld();
+                ValueTypes.ValuePair<Yl3.ImageAsset, string> imageData = (ValueTypes.ValuePair<Yl3.ImageAsset, string>)Value;
+                return imageData.Second;
             }
             else if (Type == DataType.Literal)
             {
@@ -282,9 +282,9 @@ namespace JRX
         /// </summary>
         public Guid GetPageId()
         {
-            if (Value is Kdn.rdV<Guid, string>)
+            if (Value is ValueTypes.ValuePair<Guid, string>)
             {
-                var linkDatum = (Kdn.rdV<Guid, string>)Value;
+                var linkDatum = (ValueTypes.ValuePair<Guid, string>)Value;
                 return linkDatum.First;
             }
             else if (Value is Guid)
@@ -307,7 +307,7 @@ namespace JRX
             // Cells that are not images return Yl3.ImageAsset.YYCz instead of null.
             if (Type == DataType.Image)
             {
-                var tuple = (Kdn.rdV<Yl3.ImageAsset, string>)Value;
+                var tuple = (ValueTypes.ValuePair<Yl3.ImageAsset, string>)Value;
                 return tuple.First;
             }
 
@@ -336,9 +336,9 @@ namespace JRX
         {
             // A page link with display text gives its Guid, so callers see the same kind of object
             // as for a bare page link; an image gives only its display text.
-            if (Value is Kdn.rdV<Guid, string>)
+            if (Value is ValueTypes.ValuePair<Guid, string>)
             {
-                var tuple = (Kdn.rdV<Guid, string>)Value;
+                var tuple = (ValueTypes.ValuePair<Guid, string>)Value;
                 return tuple.First;
             }
 
@@ -349,8 +349,8 @@ namespace JRX
 
             if (Type == DataType.Image)
             {
-                var tuple = (Kdn.rdV<Yl3.ImageAsset, string>)Value;
-                return tuple.D2ld();
+                var tuple = (ValueTypes.ValuePair<Yl3.ImageAsset, string>)Value;
+                return tuple.Second;
             }
 
             return Value;

@@ -674,11 +674,11 @@ namespace Jymw
 		/// itself under its own id. Otherwise it yields each embedded entry of at least 1024 bytes,
 		/// keyed by the entry name read as a Guid.
 		/// </summary>
-		private sealed class apf : IEnumerable<aV89<Guid, HIxT>>, IEnumerable, IEnumerator<aV89<Guid, HIxT>>, IEnumerator, IDisposable
+		private sealed class apf : IEnumerable<ValueTypes.ValuePair<Guid, HIxT>>, IEnumerable, IEnumerator<ValueTypes.ValuePair<Guid, HIxT>>, IEnumerator, IDisposable
 		{
 			private int state;
 
-			private aV89<Guid, HIxT> current;
+			private ValueTypes.ValuePair<Guid, HIxT> current;
 
 			private int initialThreadId;
 
@@ -770,7 +770,7 @@ namespace Jymw
 						// item and its entries are not enumerated.
 						if (package.fIxl(ELQe.ULf1(220468), false))
 						{
-							current = new aV89<Guid, HIxT>(pkgId, package);
+							current = new ValueTypes.ValuePair<Guid, HIxT>(pkgId, package);
 							state = 1;
 							completed = true;
 							return true;
@@ -808,7 +808,7 @@ namespace Jymw
 							// streams.
 							Guid key = new Guid(name);
 							HIxT value = new HIxT(entryStream, AccessMode.Read, false);
-							current = new aV89<Guid, HIxT>(key, value);
+							current = new ValueTypes.ValuePair<Guid, HIxT>(key, value);
 							state = 2;
 							completed = true;
 							return true;
@@ -861,7 +861,7 @@ namespace Jymw
 				}
 			}
 
-			aV89<Guid, HIxT> IEnumerator<aV89<Guid, HIxT>>.Current
+			ValueTypes.ValuePair<Guid, HIxT> IEnumerator<ValueTypes.ValuePair<Guid, HIxT>>.Current
 			{
 				[DebuggerHidden]
 				get
@@ -886,7 +886,7 @@ namespace Jymw
 			}
 
 			[DebuggerHidden]
-			IEnumerator<aV89<Guid, HIxT>> IEnumerable<aV89<Guid, HIxT>>.GetEnumerator()
+			IEnumerator<ValueTypes.ValuePair<Guid, HIxT>> IEnumerable<ValueTypes.ValuePair<Guid, HIxT>>.GetEnumerator()
 			{
 				apf apf;
 				if (state == -2 && initialThreadId == Environment.CurrentManagedThreadId)
@@ -908,7 +908,7 @@ namespace Jymw
 			[DebuggerHidden]
 			IEnumerator IEnumerable.GetEnumerator()
 			{
-				return ((IEnumerable<aV89<Guid, HIxT>>)this).GetEnumerator();
+				return ((IEnumerable<ValueTypes.ValuePair<Guid, HIxT>>)this).GetEnumerator();
 			}
 		}
 

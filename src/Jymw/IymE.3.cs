@@ -288,12 +288,12 @@ public void jyhb(IymE source, ICollection packages, IDictionary<Guid, Guid> idMa
 /// <summary>
 /// Always yields the first entry; the second is yielded only when HOEl reports one for the package.
 /// </summary>
-private IEnumerable<MV8j.aV89<Guid, WIxj.HIxT>> myhi(Guid packageId) {
-	yield return new MV8j.aV89<Guid, WIxj.HIxT>(packageId, new idRT(GyhJ().FOEk(packageId), lLQ0.ELQe.ULf1(36244)));
+private IEnumerable<ValueTypes.ValuePair<Guid, WIxj.HIxT>> myhi(Guid packageId) {
+	yield return new ValueTypes.ValuePair<Guid, WIxj.HIxT>(packageId, new idRT(GyhJ().FOEk(packageId), lLQ0.ELQe.ULf1(36244)));
 	if(!GyhJ().HOEl(packageId)) {
 	yield break;
 	}
-	yield return new MV8j.aV89<Guid, WIxj.HIxT>(packageId, new idRT(GyhJ().IOEm(packageId), lLQ0.ELQe.ULf1(46484)));
+	yield return new ValueTypes.ValuePair<Guid, WIxj.HIxT>(packageId, new idRT(GyhJ().IOEm(packageId), lLQ0.ELQe.ULf1(46484)));
 }
 
 /// <summary>

@@ -437,7 +437,7 @@ namespace Jymw
             private static readonly PackageStore.Keys.KeyData z1Zx;
             private Dictionary<Guid, CyeG.Rye3> A1ZV;
             private Dictionary<Guid, CyeG.Rye3> n1Zc;
-            private readonly List<MV8j.aV89<Guid, Quaratia.DocumentModel.Saving.TeamPackageAction>> pendingPackageActions;
+            private readonly List<ValueTypes.ValuePair<Guid, Quaratia.DocumentModel.Saving.TeamPackageAction>> pendingPackageActions;
             private zUR5.xURP primaryHandle;
             private zUR5.xURP secondaryHandle;
             private FynD.Hyn7 helper;

@@ -38,7 +38,7 @@ namespace Jymw
             {
                 dLvA.DLvO.MTTr();
                 this.A1ZV = new Dictionary<System.Guid, CyeG.Rye3>();
-                this.pendingPackageActions = new List<MV8j.aV89<System.Guid, Quaratia.DocumentModel.Saving.TeamPackageAction>>();
+                this.pendingPackageActions = new List<ValueTypes.ValuePair<System.Guid, Quaratia.DocumentModel.Saving.TeamPackageAction>>();
                 this.firstEvent = new lIy9.WeakEvent<kym9.zyms>();
                 this.changedEvent = new lIy9.WeakEvent<System.EventArgs>();
                 this.thirdEvent = new lIy9.WeakEvent<uymb.jymj>();
@@ -329,7 +329,7 @@ namespace Jymw
                         }
                         // This is reached for packages missing from the new snapshot and for ones
                         // that changed.
-                        this.pendingPackageActions.Add(new MV8j.aV89<System.Guid, Quaratia.DocumentModel.Saving.TeamPackageAction>(change.PackageId, Quaratia.DocumentModel.Saving.TeamPackageAction.StatusChanged));
+                        this.pendingPackageActions.Add(new ValueTypes.ValuePair<System.Guid, Quaratia.DocumentModel.Saving.TeamPackageAction>(change.PackageId, Quaratia.DocumentModel.Saving.TeamPackageAction.StatusChanged));
                         if (flag)
                         {
                             this.cachedStatuses[change.PackageId] = this.R10b(change.PackageId, change.nyez().tOhS());
@@ -342,7 +342,7 @@ namespace Jymw
                     while (enumerator2.MoveNext())
                     {
                         System.Guid p = enumerator2.Current;
-                        this.pendingPackageActions.Add(new MV8j.aV89<System.Guid, Quaratia.DocumentModel.Saving.TeamPackageAction>(p, Quaratia.DocumentModel.Saving.TeamPackageAction.StatusChanged));
+                        this.pendingPackageActions.Add(new ValueTypes.ValuePair<System.Guid, Quaratia.DocumentModel.Saving.TeamPackageAction>(p, Quaratia.DocumentModel.Saving.TeamPackageAction.StatusChanged));
                         if (flag)
                         {
                             this.cachedStatuses[p] = this.R10b(p, this.L10d(p).nyez().tOhS());
@@ -352,7 +352,7 @@ namespace Jymw
                 // The busy flag must be cleared before n10L, because n10L raises nothing while
                 // j1Xh is true.
                 this.I1Xo(false);
-                if (eVaz.mVap.yV7Q<MV8j.aV89<System.Guid, Quaratia.DocumentModel.Saving.TeamPackageAction>>(this.pendingPackageActions))
+                if (eVaz.mVap.yV7Q<ValueTypes.ValuePair<System.Guid, Quaratia.DocumentModel.Saving.TeamPackageAction>>(this.pendingPackageActions))
                 {
                     this.n10L(new uymb.jymj(this.pendingPackageActions, false));
                 }
@@ -380,7 +380,7 @@ namespace Jymw
                     return;
                 }
                 this.O1Zj = true;
-                context.actions = new List<MV8j.aV89<System.Guid, Quaratia.DocumentModel.Saving.TeamPackageAction>>();
+                context.actions = new List<ValueTypes.ValuePair<System.Guid, Quaratia.DocumentModel.Saving.TeamPackageAction>>();
                 using (Dictionary<System.Guid, CyeG.Rye3>.Enumerator enumerator = this.A1ZV.GetEnumerator())
                 {
                     while (enumerator.MoveNext())
@@ -403,7 +403,7 @@ namespace Jymw
                                 if (prev == null || prev.lyeE(n))
                                 {
                                     this.cachedStatuses[kv.Key] = n;
-                                    context.actions.Add(new MV8j.aV89<System.Guid, Quaratia.DocumentModel.Saving.TeamPackageAction>(kv.Key, Quaratia.DocumentModel.Saving.TeamPackageAction.StatusChanged));
+                                    context.actions.Add(new ValueTypes.ValuePair<System.Guid, Quaratia.DocumentModel.Saving.TeamPackageAction>(kv.Key, Quaratia.DocumentModel.Saving.TeamPackageAction.StatusChanged));
                                 }
                             }
                         }

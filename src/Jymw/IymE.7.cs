@@ -76,7 +76,7 @@ namespace Jymw
             {
                 foreach (Guid guid in ids)
                 {
-                    this.pendingPackageActions.Add(new aV89<Guid, TeamPackageAction>(guid, action));
+                    this.pendingPackageActions.Add(new ValueTypes.ValuePair<Guid, TeamPackageAction>(guid, action));
                 }
             }
 

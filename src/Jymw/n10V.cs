@@ -106,7 +106,7 @@ namespace Jymw
 			{
 				public n10V isb;
 
-				public List<MV8j.aV89<Guid, Quaratia.DocumentModel.Saving.TeamPackageAction>> actions;
+				public List<ValueTypes.ValuePair<Guid, Quaratia.DocumentModel.Saving.TeamPackageAction>> actions;
 
 				public void isc()
 				{

@@ -202,8 +202,8 @@ namespace KLs
         private void vhop(GnV.JnP value) {
             this.Hh87 = value;
             // Changing the cell also moves to its row and column position.
-            oP8.sPq<int, int> position = this.DsMd(this.Whor());
-            this.HhDO(position.First, position.OTRD());
+            ValueTypes.ValuePair<int, int> position = this.DsMd(this.Whor());
+            this.HhDO(position.First, position.Second);
         }
 
         /// <summary>
@@ -222,22 +222,22 @@ namespace KLs
 
         public override void ShowContextMenu(global::Geometry.Vector2D location, GnV.JnP cell) {
             // A null position means this cell gets no context menu.
-            System.Nullable<oP8.sPq<int, int>> nullable = this.ehDu(cell);
+            System.Nullable<ValueTypes.ValuePair<int, int>> nullable = this.ehDu(cell);
             if (!nullable.HasValue)
                 return;
-            oP8.sPq<int, int> position = nullable.Value;
+            ValueTypes.ValuePair<int, int> position = nullable.Value;
             this.vhop(cell);
             bool isTable = this.Whor() is E0c.G0B;
             // If the clicked position is not already in the selection, the selection moves to this
             // cell before the menu opens.
-            if (!this.XsM6(position.First, position.OTRD()))
+            if (!this.XsM6(position.First, position.Second))
             {
                 // A null in a using block is allowed, so only a table cell opens a lsM9 scope.
                 using (isTable ? this.lsM9() : null)
                 {
                     this.JsTQ(cell);
                     if (isTable)
-                        this.NsM8(new oP8.sPq<int, int>(this.qsTJ(), this.csTk()));
+                        this.NsM8(new ValueTypes.ValuePair<int, int>(this.qsTJ(), this.csTk()));
                 }
             }
             // Table cells and other cells show different menus.
@@ -253,20 +253,20 @@ namespace KLs
         }
 
         private void ohDJ(object sender, C20.a2t e) {
-            System.Nullable<oP8.sPq<int, int>> nullable = this.ehDu((GnV.JnP)sender);
+            System.Nullable<ValueTypes.ValuePair<int, int>> nullable = this.ehDu((GnV.JnP)sender);
             // The flag is set when the cell has no menu position.
             e.BvgC(!nullable.HasValue);
         }
 
-        private System.Nullable<oP8.sPq<int, int>> ehDu(GnV.JnP cell) {
+        private System.Nullable<ValueTypes.ValuePair<int, int>> ehDu(GnV.JnP cell) {
             // A table cell has a position only in a multi-row table that has a table menu.
             if (cell is E0c.G0B) {
                 if (!this.msyD() || this.Ah88 == null)
                     return null;
             }
-            oP8.sPq<int, int> position = this.DsMd(cell);
+            ValueTypes.ValuePair<int, int> position = this.DsMd(cell);
             // When NsMl is true for the position, the cell gets no menu.
-            return this.NsMl(position.OTRD()) ? default(System.Nullable<oP8.sPq<int, int>>) : new System.Nullable<oP8.sPq<int, int>>(position);
+            return this.NsMl(position.Second) ? default(System.Nullable<ValueTypes.ValuePair<int, int>>) : new System.Nullable<ValueTypes.ValuePair<int, int>>(position);
         }
 
         /// <summary>

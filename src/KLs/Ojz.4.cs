@@ -119,64 +119,64 @@ namespace KLs
         private void KhDR(object sender, EventArgs e)
         {
             // Each handler reads the current cell from Whor through DsMd; First is the row and
-            // OTRD is the column.
-            sPq<int, int> one = DsMd(Whor());
-            Ph7h(one.First, one.OTRD());
+            // Second is the column.
+            ValueTypes.ValuePair<int, int> one = DsMd(Whor());
+            Ph7h(one.First, one.Second);
         }
 
         private void ghDx(object sender, EventArgs e)
         {
-            sPq<int, int> one = DsMd(Whor());
-            LinkToPage(one.First, one.OTRD());
+            ValueTypes.ValuePair<int, int> one = DsMd(Whor());
+            LinkToPage(one.First, one.Second);
         }
 
         private void rhDa(object sender, EventArgs e)
         {
-            sPq<int, int> one = DsMd(Whor());
+            ValueTypes.ValuePair<int, int> one = DsMd(Whor());
             ShDn(one.First);
         }
 
         private void thDi(object sender, EventArgs e)
         {
-            sPq<int, int> one = DsMd(Whor());
+            ValueTypes.ValuePair<int, int> one = DsMd(Whor());
             VhD6(one.First);
         }
 
         private void MhDg(object sender, EventArgs e)
         {
-            sPq<int, int> one = DsMd(Whor());
+            ValueTypes.ValuePair<int, int> one = DsMd(Whor());
             // Moves the row up by one; for row 0 the target is -1, and QhDF disables this case.
             RhDp(one.First, one.First - 1);
         }
 
         private void HhDP(object sender, EventArgs e)
         {
-            sPq<int, int> one = DsMd(Whor());
+            ValueTypes.ValuePair<int, int> one = DsMd(Whor());
             RhDp(one.First, one.First + 1);
         }
 
         private void qhDk(object sender, EventArgs e)
         {
-            sPq<int, int> one = DsMd(Whor());
-            DhDX(one.OTRD());
+            ValueTypes.ValuePair<int, int> one = DsMd(Whor());
+            DhDX(one.Second);
         }
 
         private void DhD3(object sender, EventArgs e)
         {
-            sPq<int, int> one = DsMd(Whor());
-            KhDA(one.OTRD());
+            ValueTypes.ValuePair<int, int> one = DsMd(Whor());
+            KhDA(one.Second);
         }
 
         private void AhD1(object sender, EventArgs e)
         {
-            sPq<int, int> one = DsMd(Whor());
-            hhDL(one.OTRD(), one.OTRD() - 1);
+            ValueTypes.ValuePair<int, int> one = DsMd(Whor());
+            hhDL(one.Second, one.Second - 1);
         }
 
         private void ChDK(object sender, EventArgs e)
         {
-            sPq<int, int> one = DsMd(Whor());
-            hhDL(one.OTRD(), one.OTRD() + 1);
+            ValueTypes.ValuePair<int, int> one = DsMd(Whor());
+            hhDL(one.Second, one.Second + 1);
         }
 
         /// <summary>
@@ -190,7 +190,7 @@ namespace KLs
                 using (lsM9())
                 {
                     JsTQ(Whor());
-                    NsM8(new sPq<int, int>(qsTJ(), csTk()));
+                    NsM8(new ValueTypes.ValuePair<int, int>(qsTJ(), csTk()));
                 }
             }
 

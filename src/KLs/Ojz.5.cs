@@ -152,7 +152,7 @@ namespace KLs
                     // Only the last path segment is kept as the stored image name.
                     var name = System.Linq.Enumerable.Last(path.Split(Path.DirectorySeparatorChar));
                     var stored = qhoT().VTj3(format.Value, name);
-                    var action = ah7V(UJo.BJY.KTLh(stored.First, stored.OTRD()), row, column, false, false, true);
+                    var action = ah7V(UJo.BJY.KTLh(stored.First, stored.Second), row, column, false, false, true);
                     dhb1(action);
                 }
             }
@@ -179,7 +179,7 @@ namespace KLs
             var ranges = ys0n.Bounds;
             // A range counts as spanning cells when its end differs from its start in either
             // coordinate; a range from (2,3) to (2,3) gives 0 and 0, so it is a single cell.
-            var spansCells = ranges.Any(range => range.OTRD().OTRD() - range.First.OTRD() > 0 || range.OTRD().First - range.First.First > 0);
+            var spansCells = ranges.Any(range => range.Second.Second - range.First.Second > 0 || range.Second.First - range.First.First > 0);
             // Cells are cleared only when every range is a single cell; if any range spans cells,
             // the key is still consumed below and nothing changes.
             if (ranges.Any() && !spansCells)
@@ -220,17 +220,17 @@ namespace KLs
         {
             xhdw.Remove(handler);
         }
-        void ih7T(oP8.sPq<Guid, Guid> ids)
+        void ih7T(ValueTypes.ValuePair<Guid, Guid> ids)
         {
-            var cell = qhoT().pTLJ(ids.First, ids.OTRD());
-            NJk.BJN value = qhoT().eTLs(cell.First, cell.OTRD());
+            var cell = qhoT().pTLJ(ids.First, ids.Second);
+            NJk.BJN value = qhoT().eTLs(cell.First, cell.Second);
             vzf.wzO page = Client.rCA5().Wm04(value.cTAz());
             // Nothing happens unless the cell still holds a page link whose page exists.
             if (value.Type != DataType.Page || page == null)
             {
                 return;
             }
-            vsMe(cell.First, cell.OTRD(), page.rmhH());
+            vsMe(cell.First, cell.Second, page.rmhH());
         }
         void Dh70(fJF.oJJ change)
         {

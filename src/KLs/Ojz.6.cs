@@ -27,8 +27,8 @@ namespace KLs
         private void rh7m(object sender, EventArgs e)
         {
             GnV.JnP control = (GnV.JnP)sender;
-            oP8.sPq<int, int> pair = DsMd(control.Parent.Parent);
-            gJP.MJl cellValue = qhoT().DTLT(pair.First, pair.OTRD());
+            ValueTypes.ValuePair<int, int> pair = DsMd(control.Parent.Parent);
+            gJP.MJl cellValue = qhoT().DTLT(pair.First, pair.Second);
             Quaratia.DocumentModel.Expressions.StringLiteral editorText;
             h49.O4E dialog = new h49.O4E();
             dialog.Title = hVv.VV2.DT1g(wxDc.FxDB.bJku(85064));
@@ -54,7 +54,7 @@ namespace KLs
                 // The new literal reuses the original literal's first argument but takes its text
                 // and scope from the editor.
                 Quaratia.DocumentModel.Expressions.StringLiteral newText = new Quaratia.DocumentModel.Expressions.StringLiteral(editorText.Vmsi(), editor.TtnV(), editor.wtn5(), Vhoh(), Jh7z());
-                gcD.wce result = rh7F(newText, pair.First, pair.OTRD());
+                gcD.wce result = rh7F(newText, pair.First, pair.Second);
                 dhb1(result);
             }
             // Runs whatever the dialog result is, so the editor is cleaned up on Cancel as well as
@@ -65,8 +65,8 @@ namespace KLs
         private void Rh7W(object sender, EventArgs e)
         {
             GnV.JnP control = (GnV.JnP)sender;
-            oP8.sPq<int, int> pair = DsMd(control.Parent.Parent);
-            LinkToPage(pair.First, pair.OTRD());
+            ValueTypes.ValuePair<int, int> pair = DsMd(control.Parent.Parent);
+            LinkToPage(pair.First, pair.Second);
         }
 
         private void Eh7B(object sender, C20.a2t e)
@@ -75,8 +75,8 @@ namespace KLs
             // does not run.
             e.BvgC(true);
             GnV.JnP control = (GnV.JnP)sender;
-            oP8.sPq<int, int> pair = jh7R(control);
-            Ph7h(pair.First, pair.OTRD());
+            ValueTypes.ValuePair<int, int> pair = jh7R(control);
+            Ph7h(pair.First, pair.Second);
         }
 
         private void Ph7J(object sender, QvZ.Sv4 e)
@@ -86,8 +86,8 @@ namespace KLs
 
         private void Nh7u(GnV.JnP control)
         {
-            oP8.sPq<int, int> pair = jh7R(control);
-            NJk.BJN cell = qhoT().eTLs(pair.First, pair.OTRD());
+            ValueTypes.ValuePair<int, int> pair = jh7R(control);
+            NJk.BJN cell = qhoT().eTLs(pair.First, pair.Second);
             BmV.ImageAsset type = cell.aTjw();
             // Only Image cells get a preview, and an image equal to the isLd value gets no popup.
             if (cell.Type != Quaratia.DocumentModel.DataType.Image)
@@ -162,7 +162,7 @@ namespace KLs
             khdh = false;
         }
 
-        private oP8.sPq<int, int> jh7R(GnV.JnP control)
+        private ValueTypes.ValuePair<int, int> jh7R(GnV.JnP control)
         {
             return DsMd(control.Parent.Parent);
         }
@@ -243,9 +243,9 @@ namespace KLs
             // separate undo step.
             PsT4(true);
             string name = fnN.xn3.AsF1<string>(e.nvgd(), GnV.JnP.ksFi);
-            oP8.sPq<int, int> position = DsMd(e.nvgd());
+            ValueTypes.ValuePair<int, int> position = DsMd(e.nvgd());
             closure.row = position.First;
-            closure.column = position.OTRD();
+            closure.column = position.Second;
             gcD.wce command = lh79(name, closure.row, closure.column);
             if (command != null)
             {
@@ -285,7 +285,7 @@ namespace KLs
         private IEnumerable<double> qh73()
         {
             List<double> list = new List<double>();
-            IEnumerable<oP8.sPq<Guid, double>> enumerable = DocumentSettings.Q0o0();
+            IEnumerable<ValueTypes.ValuePair<Guid, double>> enumerable = DocumentSettings.Q0o0();
             for (int i = 0; i < qhoT().dTj8(); i++)
             {
                 Guid guid = qhoT().fTj9(i).EmsJ();
@@ -298,11 +298,11 @@ namespace KLs
                 // Columns with no saved width get -1, so the list always has one entry per column,
                 // in column order.
                 double item = -1.0;
-                foreach (oP8.sPq<Guid, double> item2 in enumerable)
+                foreach (ValueTypes.ValuePair<Guid, double> item2 in enumerable)
                 {
                     if (item2.First == guid)
                     {
-                        item = item2.OTRD();
+                        item = item2.Second;
                         break;
                     }
                 }

@@ -473,7 +473,7 @@ namespace KLs
 				// Focus moves to the first cell of the column, and the whole column from that
 				// point is selected.
 				this.JsTQ(this.msyh(header.Sy5Y()).FirstOrDefault<GnV.JnP>());
-				this.NsM8(new oP8.sPq<int, int>(header.Sy5Y(), this.Lh7S()));
+				this.NsM8(new ValueTypes.ValuePair<int, int>(header.Sy5Y(), this.Lh7S()));
 			}
 			finally
 			{

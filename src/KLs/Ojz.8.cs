@@ -62,10 +62,10 @@ namespace KLs
 				return col;
 			}
 
-			internal bool era(oP8.sPq<oP8.sPq<int, int>, oP8.sPq<int, int>> x)
+			internal bool era(ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, ValueTypes.ValuePair<int, int>> x)
 			{
 				// True when any of the four coordinates in the nested pair is negative.
-				return x.First.First < 0 || x.First.OTRD() < 0 || x.OTRD().First < 0 || x.OTRD().OTRD() < 0;
+				return x.First.First < 0 || x.First.Second < 0 || x.Second.First < 0 || x.Second.Second < 0;
 			}
 
 			internal static bool afV()
@@ -84,7 +84,7 @@ namespace KLs
 
 			public static Func<int, int> eqw;
 
-			public static Func<oP8.sPq<oP8.sPq<int, int>, oP8.sPq<int, int>>, bool> eqx;
+			public static Func<ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, ValueTypes.ValuePair<int, int>>, bool> eqx;
 
 			internal static Ojz.pn yfZ;
 		}
@@ -134,7 +134,7 @@ namespace KLs
 					// csTk.
 					if (this.ere.esTl())
 					{
-						this.ere.NsM8(new oP8.sPq<int, int>(this.ere.qsTJ(), this.ere.csTk()));
+						this.ere.NsM8(new ValueTypes.ValuePair<int, int>(this.ere.qsTJ(), this.ere.csTk()));
 					}
 				}
 			}

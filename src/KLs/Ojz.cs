@@ -105,7 +105,7 @@ namespace KLs {
             // Row -1 stands for the header row, used when esTl() holds; it is then kept as a lower
             // bound when stepping.
             int row = esTl() ? -1 : bsv1.First;
-            int column = bsv1.OTRD();
+            int column = bsv1.Second;
 
             Rect bounds = msMf(row, column).AbsoluteBounds;
             if (row != -1) {
@@ -269,7 +269,7 @@ namespace KLs {
                     hhDL(lh8a, Th8i);
                 } else {
                     JsTQ(jh81);
-                    NsM8(new oP8.sPq<int, int>(qsTJ(), csTk()));
+                    NsM8(new ValueTypes.ValuePair<int, int>(qsTJ(), csTk()));
                 }
             }
 

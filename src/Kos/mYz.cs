@@ -25,7 +25,7 @@ namespace Kos
         private int uniqueId;
         private int totalIds;
         private yz5.Azg savedColumnConfig;
-        private List<oP8.sPq<int, string>> savedFilterColumns;
+        private List<ValueTypes.ValuePair<int, string>> savedFilterColumns;
 
         /// <summary>
         /// A new table shows its header and lists only widgets with footnotes; its filter starts
@@ -145,7 +145,7 @@ namespace Kos
         public yz5.Azg U0GU() { return savedColumnConfig; }
 
         /// <summary>The filter columns saved in the older layout as (filter index, field id), or null.</summary>
-        public IEnumerable<oP8.sPq<int, string>> k0Gr() { return savedFilterColumns; }
+        public IEnumerable<ValueTypes.ValuePair<int, string>> k0Gr() { return savedFilterColumns; }
 
         /// <summary>Drops both values of the older layout once they have been applied.</summary>
         public void G0Gt()

@@ -13,7 +13,7 @@ namespace LQ5 {
       if (FHt.jHD.All<Quaratia.DocumentModel.Objects.InlineFrame>(frames, new kHp.VHP<Quaratia.DocumentModel.Objects.InlineFrame, bool>(state.fsf))) {
         return;
       }
-      fOYy<Kdn.rdV<Quaratia.DocumentModel.Objects.FramePreview, Yl3.ImageAsset>, Quaratia.DocumentModel.Objects.InlineFrame>(frames, new Kdn.rdV<Quaratia.DocumentModel.Objects.FramePreview, Yl3.ImageAsset>(
+      fOYy<ValueTypes.ValuePair<Quaratia.DocumentModel.Objects.FramePreview, Yl3.ImageAsset>, Quaratia.DocumentModel.Objects.InlineFrame>(frames, new ValueTypes.ValuePair<Quaratia.DocumentModel.Objects.FramePreview, Yl3.ImageAsset>(
         Quaratia.DocumentModel.Objects.FramePreview.Custom, state.imageRef), vg.fjq.fox, vg.fjq.foy);
     }
 

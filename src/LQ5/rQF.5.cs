@@ -313,8 +313,8 @@ namespace LQ5
 			public static PHd.dHq<Quaratia.DocumentModel.Objects.InlineFrame, Quaratia.DocumentModel.Objects.FrameScrollBars> fkq;
 			public static kHp.VHP<Quaratia.DocumentModel.Objects.InlineFrame, Quaratia.DocumentModel.Objects.FramePreview> fkr;
 			public static PHd.dHq<Quaratia.DocumentModel.Objects.InlineFrame, Quaratia.DocumentModel.Objects.FramePreview> fks;
-			public static kHp.VHP<Quaratia.DocumentModel.Objects.InlineFrame, Kdn.rdV<Quaratia.DocumentModel.Objects.FramePreview, Yl3.ImageAsset>> fkt;
-			public static PHd.dHq<Quaratia.DocumentModel.Objects.InlineFrame, Kdn.rdV<Quaratia.DocumentModel.Objects.FramePreview, Yl3.ImageAsset>> fku;
+			public static kHp.VHP<Quaratia.DocumentModel.Objects.InlineFrame, ValueTypes.ValuePair<Quaratia.DocumentModel.Objects.FramePreview, Yl3.ImageAsset>> fkt;
+			public static PHd.dHq<Quaratia.DocumentModel.Objects.InlineFrame, ValueTypes.ValuePair<Quaratia.DocumentModel.Objects.FramePreview, Yl3.ImageAsset>> fku;
 			public static kHp.VHP<Quaratia.DocumentModel.Objects.SelectionButton, bool> fkv;
 			public static PHd.dHq<Quaratia.DocumentModel.Objects.SelectionButton, bool> fkw;
 			public static kHp.VHP<Quaratia.DocumentModel.Objects.RadioButton, string> fkx;

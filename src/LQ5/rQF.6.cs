@@ -107,18 +107,18 @@ namespace LQ5
             /// Bundles the preview mode with the custom image so both are read and applied as a
             /// single value.
             /// </summary>
-            public Kdn.rdV<FramePreview, ImageAsset> fox(InlineFrame obj)
+            public ValueTypes.ValuePair<FramePreview, ImageAsset> fox(InlineFrame obj)
             {
-                return new Kdn.rdV<FramePreview, ImageAsset>(obj.Preview, obj.CustomImage);
+                return new ValueTypes.ValuePair<FramePreview, ImageAsset>(obj.Preview, obj.CustomImage);
             }
             /// <summary>
             /// Preview is set before CustomImage; both come from the same pair, so after this call
             /// the two fields match that pair.
             /// </summary>
-            public void foy(InlineFrame obj, Kdn.rdV<FramePreview, ImageAsset> val)
+            public void foy(InlineFrame obj, ValueTypes.ValuePair<FramePreview, ImageAsset> val)
             {
                 obj.Preview = val.First;
-                obj.CustomImage = val.D2ld();
+                obj.CustomImage = val.Second;
             }
             public bool foz(SelectionButton obj)
             {

@@ -190,12 +190,12 @@ panelEdit = tcMM (state.ffq.panel, Quaratia.DocumentModel.RetainAnn.Children);
 Quaratia.DocumentModel.Objects.DynamicPanel panel = state.ffq.panel;
 System.String name = state.ffq.panel.Name;
 System.Collections.Generic.IEnumerable<cyM2.syMJ> otherStates = eVaz.mVap.gVkc<cyM2.syMJ> (state.ffq.panel.PanelStates, new LVaf.gVah<cyM2.syMJ, bool> (state.ffq.ffp));
-LVaf.gVah<cyM2.syMJ, MV8j.aV89<System.String, cyM2.syMJ>> toEntry = Mc1u.sh.ezv;
+LVaf.gVah<cyM2.syMJ, ValueTypes.ValuePair<System.String, cyM2.syMJ>> toEntry = Mc1u.sh.ezv;
 if (toEntry == null) {
-toEntry = new LVaf.gVah<cyM2.syMJ, MV8j.aV89<System.String, cyM2.syMJ>> (Mc1u.sh.eyr.fce);
+toEntry = new LVaf.gVah<cyM2.syMJ, ValueTypes.ValuePair<System.String, cyM2.syMJ>> (Mc1u.sh.eyr.fce);
 Mc1u.sh.ezv = toEntry;
 }
-panelEdit = new Quaratia.DocumentModel.Objects.DynamicPanelStatesEdit (panel, name, eVaz.mVap.lVD1<MV8j.aV89<System.String, cyM2.syMJ>> (eVaz.mVap.Select<cyM2.syMJ, MV8j.aV89<System.String, cyM2.syMJ>> (otherStates, toEntry)), true);
+panelEdit = new Quaratia.DocumentModel.Objects.DynamicPanelStatesEdit (panel, name, eVaz.mVap.lVD1<ValueTypes.ValuePair<System.String, cyM2.syMJ>> (eVaz.mVap.Select<cyM2.syMJ, ValueTypes.ValuePair<System.String, cyM2.syMJ>> (otherStates, toEntry)), true);
 }
 int insertIndex;
 if (state.ffq.panel.NumberOfPanelStates <= 1) {

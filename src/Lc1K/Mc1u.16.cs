@@ -142,7 +142,7 @@ namespace Lc1K
 			}
 		}
 
-		public void bcMl(IEnumerable<aV89<RulerGuide, int>> moves)
+		public void bcMl(IEnumerable<ValueTypes.ValuePair<RulerGuide, int>> moves)
 		{
 			this.ycM1(new V1h0(RulerGuideEditType.Move, moves), true);
 		}

@@ -1001,7 +1001,7 @@ namespace LgAZ
 				// without diagrams leaves the value null.
 				foreach (SyMy.ByMI panelDiagram in panel.PanelDiagrams)
 				{
-					value = new MV8j.aV89<iygO.AygU, Guid>(path, panelDiagram.bORZ());
+					value = new ValueTypes.ValuePair<iygO.AygU, Guid>(path, panelDiagram.bORZ());
 					break;
 				}
 				break;

@@ -16,7 +16,7 @@ namespace LhL
         private readonly G0o.j0F<E0c.G0B>.UxCo selection;
         private readonly global::Geometry.Vector2D scrollOffset;
         private readonly bool notify;
-        private readonly List<oP8.sPq<oP8.sPq<int, int>, NJk.BJN>> clearedCells = new List<oP8.sPq<oP8.sPq<int, int>, NJk.BJN>>();
+        private readonly List<ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, NJk.BJN>> clearedCells = new List<ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, NJk.BJN>>();
 
         public ehj(UJo.BJY data, G0o.j0F<E0c.G0B>.UxCo selection, global::Geometry.Vector2D scrollOffset, bool notify = true)
         {
@@ -43,13 +43,13 @@ namespace LhL
         public override void Commit()
         {
             clearedCells.Clear();
-            foreach (oP8.sPq<oP8.sPq<int, int>, oP8.sPq<int, int>> range in selection.Bounds)
+            foreach (ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, ValueTypes.ValuePair<int, int>> range in selection.Bounds)
             {
-                for (int row = System.Math.Max(0, range.First.First); row <= range.OTRD().First && row < data.lTjr(); row++)
+                for (int row = System.Math.Max(0, range.First.First); row <= range.Second.First && row < data.lTjr(); row++)
                 {
-                    for (int column = System.Math.Max(0, range.First.OTRD()); column <= range.OTRD().OTRD() && column < data.dTj8(); column++)
+                    for (int column = System.Math.Max(0, range.First.Second); column <= range.Second.Second && column < data.dTj8(); column++)
                     {
-                        clearedCells.Add(new oP8.sPq<oP8.sPq<int, int>, NJk.BJN>(new oP8.sPq<int, int>(row, column), data.eTLs(row, column)));
+                        clearedCells.Add(new ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, NJk.BJN>(new ValueTypes.ValuePair<int, int>(row, column), data.eTLs(row, column)));
                         data.yTLW(row, column, UJo.BJY.mTLw(string.Empty), notify, notify);
                     }
                 }
@@ -62,8 +62,8 @@ namespace LhL
             // Restored in reverse, so a cell listed by two overlapping ranges gets its first value.
             for (int i = clearedCells.Count - 1; i >= 0; i--)
             {
-                oP8.sPq<int, int> cell = clearedCells[i].First;
-                data.yTLW(cell.First, cell.OTRD(), clearedCells[i].OTRD(), notify, notify);
+                ValueTypes.ValuePair<int, int> cell = clearedCells[i].First;
+                data.yTLW(cell.First, cell.Second, clearedCells[i].Second, notify, notify);
             }
             base.RollBack();
         }

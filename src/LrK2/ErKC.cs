@@ -600,12 +600,12 @@ namespace LrK2
 			{
 				return 1.0;
 			}
-			List<rdV<double, double>> projections = jHD.c2ed<rdV<double, double>>(jHD.Select<LineInterval, rdV<double, double>>(wnV5(), (LineInterval x) => x.FindClosestParameter(point, 1.0, 1.0, 1E-05)));
-			rdV<double, double> best = projections[0];
+			List<ValueTypes.ValuePair<double, double>> projections = jHD.c2ed<ValueTypes.ValuePair<double, double>>(jHD.Select<LineInterval, ValueTypes.ValuePair<double, double>>(wnV5(), (LineInterval x) => x.FindClosestParameter(point, 1.0, 1.0, 1E-05)));
+			ValueTypes.ValuePair<double, double> best = projections[0];
 			double bestGap = 2.0;
-			foreach (rdV<double, double> projection in projections)
+			foreach (ValueTypes.ValuePair<double, double> projection in projections)
 			{
-				if (!(tolerance > projection.D2ld()))
+				if (!(tolerance > projection.Second))
 				{
 					continue;
 				}
@@ -1442,21 +1442,21 @@ namespace LrK2
 			return jHD.b2e3<GrxU.urxJ>(second, second2);
 		}
 
-		internal IEnumerable<rdV<GrxU.urxJ, srxh>> anV0(double A_0)
+		internal IEnumerable<ValueTypes.ValuePair<GrxU.urxJ, srxh>> anV0(double A_0)
 		{
 			GrxU.urxJ gUO = snVP();
 			if (ApproximationError(gUO) < A_0 * A_0)
 			{
 				EnsureCoefficients();
-				return new List<rdV<GrxU.urxJ, srxh>>
+				return new List<ValueTypes.ValuePair<GrxU.urxJ, srxh>>
 				{
-					new rdV<GrxU.urxJ, srxh>(gUO, mnVe(0.0))
+					new ValueTypes.ValuePair<GrxU.urxJ, srxh>(gUO, mnVe(0.0))
 				};
 			}
 			List<ErKC> enumerable = jHD.c2ed<ErKC>(QnVb(0.5, srxh.TcjZ, 0.5));
-			IEnumerable<rdV<GrxU.urxJ, srxh>> second = jHD.First<ErKC>(enumerable).anV0(A_0);
-			IEnumerable<rdV<GrxU.urxJ, srxh>> second2 = jHD.Last<ErKC>(enumerable).anV0(A_0);
-			return jHD.b2e3<rdV<GrxU.urxJ, srxh>>(second, second2);
+			IEnumerable<ValueTypes.ValuePair<GrxU.urxJ, srxh>> second = jHD.First<ErKC>(enumerable).anV0(A_0);
+			IEnumerable<ValueTypes.ValuePair<GrxU.urxJ, srxh>> second2 = jHD.Last<ErKC>(enumerable).anV0(A_0);
+			return jHD.b2e3<ValueTypes.ValuePair<GrxU.urxJ, srxh>>(second, second2);
 		}
 
 		/// <summary>

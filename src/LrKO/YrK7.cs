@@ -29,8 +29,8 @@ namespace LrKO
         internal double znVq;
         internal double EnVY;
 
-        internal Kdn.rdV<double, double> snVn;
-        internal Kdn.rdV<double, double> RnVc;
+        internal ValueTypes.ValuePair<double, double> snVn;
+        internal ValueTypes.ValuePair<double, double> RnVc;
 
         /// <summary>
         /// Difference between the two curve points at the given parameter pair, with X for the
@@ -57,8 +57,8 @@ namespace LrKO
             // When both curves report FcOg, intersect the two chords directly and map the first
             // crossing back to parameters. Later crossings of that intersection are not used.
             if (JnHz.FcOg && inVr.FcOg) {
-                var firstSegment = new BrxG.Trxq(JnHz.RnVu(snVn.First, znVq), JnHz.RnVu(snVn.D2ld(), znVq));
-                var secondSegment = new BrxG.Trxq(inVr.RnVu(RnVc.First, EnVY), inVr.RnVu(RnVc.D2ld(), EnVY));
+                var firstSegment = new BrxG.Trxq(JnHz.RnVu(snVn.First, znVq), JnHz.RnVu(snVn.Second, znVq));
+                var secondSegment = new BrxG.Trxq(inVr.RnVu(RnVc.First, EnVY), inVr.RnVu(RnVc.Second, EnVY));
                 var crossings = firstSegment.MFWZ(secondSegment, false, false, false);
                 if (!FHt.jHD.F2en<Trxu.xrx6[]>(crossings)) return results;
 
@@ -77,17 +77,17 @@ namespace LrKO
                     // beyond the hit. This stops the recursion on slivers around the crossing just
                     // found.
                     var hasLowerX = found.X > snVn.First + 0.05;
-                    var hasUpperX = found.X < snVn.D2ld() - 0.05;
+                    var hasUpperX = found.X < snVn.Second - 0.05;
                     var hasLowerY = found.Y > RnVc.First + 0.05;
-                    var hasUpperY = found.Y < RnVc.D2ld() - 0.05;
+                    var hasUpperY = found.Y < RnVc.Second - 0.05;
 
                     if (hasLowerX && hasLowerY) {
                         var part = Clone();
                         // Each sub-range stops 0.01 short of the hit so the same crossing is not
                         // found again. For a hit at X = 0.5 in [0, 1], this gives [0, 0.49] and
                         // [0.51, 1].
-                        part.snVn = new Kdn.rdV<double, double>(snVn.First, found.X - 0.01);
-                        part.RnVc = new Kdn.rdV<double, double>(RnVc.First, found.Y - 0.01);
+                        part.snVn = new ValueTypes.ValuePair<double, double>(snVn.First, found.X - 0.01);
+                        part.RnVc = new ValueTypes.ValuePair<double, double>(RnVc.First, found.Y - 0.01);
                         // Clones get fresh ranges but share the same curve objects, and recursion
                         // always splits.
                         results.AddRange(part.SnHN(tolerance, true));
@@ -95,22 +95,22 @@ namespace LrKO
 
                     if (hasLowerX && hasUpperY) {
                         var part = Clone();
-                        part.snVn = new Kdn.rdV<double, double>(snVn.First, found.X - 0.01);
-                        part.RnVc = new Kdn.rdV<double, double>(found.Y + 0.01, RnVc.D2ld());
+                        part.snVn = new ValueTypes.ValuePair<double, double>(snVn.First, found.X - 0.01);
+                        part.RnVc = new ValueTypes.ValuePair<double, double>(found.Y + 0.01, RnVc.Second);
                         results.AddRange(part.SnHN(tolerance, true));
                     }
 
                     if (hasUpperX && hasLowerY) {
                         var part = Clone();
-                        part.snVn = new Kdn.rdV<double, double>(found.X + 0.01, snVn.D2ld());
-                        part.RnVc = new Kdn.rdV<double, double>(RnVc.First, found.Y - 0.01);
+                        part.snVn = new ValueTypes.ValuePair<double, double>(found.X + 0.01, snVn.Second);
+                        part.RnVc = new ValueTypes.ValuePair<double, double>(RnVc.First, found.Y - 0.01);
                         results.AddRange(part.SnHN(tolerance, true));
                     }
 
                     if (hasUpperX && hasUpperY) {
                         var part = Clone();
-                        part.snVn = new Kdn.rdV<double, double>(found.X + 0.01, snVn.D2ld());
-                        part.RnVc = new Kdn.rdV<double, double>(found.Y + 0.01, RnVc.D2ld());
+                        part.snVn = new ValueTypes.ValuePair<double, double>(found.X + 0.01, snVn.Second);
+                        part.RnVc = new ValueTypes.ValuePair<double, double>(found.Y + 0.01, RnVc.Second);
                         results.AddRange(part.SnHN(tolerance, true));
                     }
                 }
@@ -121,9 +121,9 @@ namespace LrKO
 
         internal irxv.srxh hnH0(double tolerance) {
             firstCurveStart = JnHz.RnVu(snVn.First, znVq);
-            firstCurveEnd = JnHz.RnVu(snVn.D2ld(), znVq);
+            firstCurveEnd = JnHz.RnVu(snVn.Second, znVq);
             secondCurveStart = inVr.RnVu(RnVc.First, EnVY);
-            secondCurveEnd = inVr.RnVu(RnVc.D2ld(), EnVY);
+            secondCurveEnd = inVr.RnVu(RnVc.Second, EnVY);
             global::MathUtilities.MathExtensions.MinMax(firstCurveStart.X, firstCurveEnd.X, out var firstX0, out var firstX1);
             global::MathUtilities.MathExtensions.MinMax(firstCurveStart.Y, firstCurveEnd.Y, out var firstY0, out var firstY1);
             global::MathUtilities.MathExtensions.MinMax(secondCurveStart.X, secondCurveEnd.X, out var secondX0, out var secondX1);
@@ -133,15 +133,15 @@ namespace LrKO
             if (!DrxM.prxs.oc7n(firstY1, firstY0, secondY1, secondY0)) return irxv.srxh.TcjZ;
             // Shared end points are returned directly as exact crossings without iteration.
             if (firstCurveStart == secondCurveStart) return new irxv.srxh(snVn.First, RnVc.First);
-            if (firstCurveStart == secondCurveEnd) return new irxv.srxh(snVn.First, RnVc.D2ld());
-            if (firstCurveEnd == secondCurveStart) return new irxv.srxh(snVn.D2ld(), RnVc.First);
-            if (firstCurveEnd == secondCurveEnd) return new irxv.srxh(snVn.D2ld(), RnVc.D2ld());
+            if (firstCurveStart == secondCurveEnd) return new irxv.srxh(snVn.First, RnVc.Second);
+            if (firstCurveEnd == secondCurveStart) return new irxv.srxh(snVn.Second, RnVc.First);
+            if (firstCurveEnd == secondCurveEnd) return new irxv.srxh(snVn.Second, RnVc.Second);
             firstDerivative = JnHz.HnVs();
             secondDerivative = inVr.HnVs();
             // Sample at 5%, 50% and 95% of each range rather than at the ends, which were already
             // compared exactly above. For range [0, 1] this gives 0.05, 0.5 and 0.95.
-            var firstSamples = new double[3] { snVn.First * 0.95d + snVn.D2ld() * 0.05d, (snVn.First + snVn.D2ld()) / 2d, snVn.First * 0.05d + snVn.D2ld() * 0.95d };
-            var secondSamples = new double[3] { RnVc.First * 0.95d + RnVc.D2ld() * 0.05d, (RnVc.First + RnVc.D2ld()) / 2d, RnVc.First * 0.05d + RnVc.D2ld() * 0.95d };
+            var firstSamples = new double[3] { snVn.First * 0.95d + snVn.Second * 0.05d, (snVn.First + snVn.Second) / 2d, snVn.First * 0.05d + snVn.Second * 0.95d };
+            var secondSamples = new double[3] { RnVc.First * 0.95d + RnVc.Second * 0.05d, (RnVc.First + RnVc.Second) / 2d, RnVc.First * 0.05d + RnVc.Second * 0.95d };
             var bestMagnitude = 1000000d;
             var bestDistance = irxv.srxh.TcjZ;
             var bestI = -1;
@@ -193,20 +193,20 @@ namespace LrKO
         private bool IsWithinRanges(irxv.srxh point) {
             // Bounds are inclusive and also accept values within 1E-05 of either end, so
             // refinement landing just outside an end point still counts.
-            var insideX = point.X >= snVn.First && point.X <= snVn.D2ld()
+            var insideX = point.X >= snVn.First && point.X <= snVn.Second
                 || global::MathUtilities.MathExtensions.IsClose(point.X, snVn.First, 1E-05)
-                || global::MathUtilities.MathExtensions.IsClose(point.X, snVn.D2ld(), 1E-05);
+                || global::MathUtilities.MathExtensions.IsClose(point.X, snVn.Second, 1E-05);
             if (!insideX) return false;
-            return point.Y >= RnVc.First && point.Y <= RnVc.D2ld()
+            return point.Y >= RnVc.First && point.Y <= RnVc.Second
                 || global::MathUtilities.MathExtensions.IsClose(point.Y, RnVc.First, 1E-05)
-                || global::MathUtilities.MathExtensions.IsClose(point.Y, RnVc.D2ld(), 1E-05);
+                || global::MathUtilities.MathExtensions.IsClose(point.Y, RnVc.Second, 1E-05);
         }
 
         private irxv.srxh pnH8Refine(irxv.srxh start, irxv.srxh distance, double tolerance) {
             var iteration = 0;
             var current = start;
-            var firstSpan = snVn.D2ld() - snVn.First;
-            var secondSpan = RnVc.D2ld() - RnVc.First;
+            var firstSpan = snVn.Second - snVn.First;
+            var secondSpan = RnVc.Second - RnVc.First;
             while (true) {
                 var firstSlope = JnHz.VnV1(current.X, znVq, firstDerivative);
                 var secondSlope = inVr.VnV1(current.Y, EnVY, secondDerivative);

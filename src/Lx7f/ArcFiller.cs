@@ -14,7 +14,7 @@ namespace Lx7f
         private readonly List<XxAm.OffsetCurve> arc;
 
         private List<List<wxqd.exqx>> intervalLists;
-        private List<oP8.sPq<double, double>>[] strips;
+        private List<ValueTypes.ValuePair<double, double>>[] strips;
         private List<GxqA.SegmentJoint> joints;
         private List<GxQs.jxAz>[] pieces;
 
@@ -48,7 +48,7 @@ namespace Lx7f
             // wWTS indexes strips and pieces directly, so it must be non-negative. Extension
             // curves get indices above maxIndex.
             int maxIndex = arc.Max(c => c.wWTS);
-            strips = new List<oP8.sPq<double, double>>[maxIndex + 1];
+            strips = new List<ValueTypes.ValuePair<double, double>>[maxIndex + 1];
             foreach (var item in arc)
             {
                 List<Cx7w.xx7n> offsetNodes = item.FindJunctions(halfLineWidth);
@@ -85,10 +85,10 @@ namespace Lx7f
                 {
                     byIndex[extensionCurve.wWTS] = extensionCurve;
                 }
-                foreach (oP8.sPq<int, int> pair in YxaO.Manifold<LxAn.xxAf>.findCandidatePairs(byIndex))
+                foreach (ValueTypes.ValuePair<int, int> pair in YxaO.Manifold<LxAn.xxAf>.findCandidatePairs(byIndex))
                 {
                     LxAn.xxAf lower = byIndex[pair.First];
-                    LxAn.xxAf upper = byIndex[pair.OTRD()];
+                    LxAn.xxAf upper = byIndex[pair.Second];
                     if (lower.nWTo(upper)) continue;
                     // Only the first crossing of each extension pair is kept.
                     List<Bxqr.AxqI[]> crossings = lower.dWTl(upper, false, false, false);
@@ -222,21 +222,21 @@ namespace Lx7f
             return result;
         }
 
-        private static bool isOutBottom(oP8.sPq<double, double> a)
+        private static bool isOutBottom(ValueTypes.ValuePair<double, double> a)
         {
             return a.First < 0;
         }
 
-        private static bool isOutTop(oP8.sPq<double, double> a)
+        private static bool isOutTop(ValueTypes.ValuePair<double, double> a)
         {
-            return a.OTRD() > 1;
+            return a.Second > 1;
         }
 
-        private static bool isInStrip(oP8.sPq<double, double> a, double strip)
+        private static bool isInStrip(ValueTypes.ValuePair<double, double> a, double strip)
         {
             // Containment is strict at both ends. Example: the range 0.2 to 0.5 contains 0.3, but
             // not 0.2 or 0.5.
-            if (a.OTRD() > strip) return a.First < strip;
+            if (a.Second > strip) return a.First < strip;
             return false;
         }
 
@@ -246,22 +246,22 @@ namespace Lx7f
             {
                 // SmUD past UmU7 means nothing of the curve is kept, so its strip covers the whole
                 // parameter range.
-                strips[s.wWTS] = new List<oP8.sPq<double, double>> { new oP8.sPq<double, double>(-0.1, 1.1) };
+                strips[s.wWTS] = new List<ValueTypes.ValuePair<double, double>> { new ValueTypes.ValuePair<double, double>(-0.1, 1.1) };
                 return;
             }
-            List<oP8.sPq<double, double>> new_strip = new List<oP8.sPq<double, double>>();
+            List<ValueTypes.ValuePair<double, double>> new_strip = new List<ValueTypes.ValuePair<double, double>>();
             foreach (var item in intersections)
             {
                 // Each offset node's pair of parameters becomes one covered range, ordered as low
                 // and high.
                 global::Shared.Numerics.NumberExtensions.Order(item.EWwB, item.NWwJ, out double low, out double high);
-                new_strip.Add(new oP8.sPq<double, double>(low, high));
+                new_strip.Add(new ValueTypes.ValuePair<double, double>(low, high));
             }
             // The -0.1 and 1.1 ends push these ranges past 0 and 1, so isOutBottom and isOutTop
             // recognise them after merging.
-            if (!global::Shared.Numerics.NumberExtensions.IsZero(s.StartParameter, 1e-05)) new_strip.Add(new oP8.sPq<double, double>(-0.1, s.StartParameter));
-            if (!global::Shared.Numerics.NumberExtensions.IsOne(s.EndParameter, 1e-05)) new_strip.Add(new oP8.sPq<double, double>(s.EndParameter, 1.1));
-            List<oP8.sPq<double, double>> new_strip_sorted = MergeStrip(new_strip);
+            if (!global::Shared.Numerics.NumberExtensions.IsZero(s.StartParameter, 1e-05)) new_strip.Add(new ValueTypes.ValuePair<double, double>(-0.1, s.StartParameter));
+            if (!global::Shared.Numerics.NumberExtensions.IsOne(s.EndParameter, 1e-05)) new_strip.Add(new ValueTypes.ValuePair<double, double>(s.EndParameter, 1.1));
+            List<ValueTypes.ValuePair<double, double>> new_strip_sorted = MergeStrip(new_strip);
             // The list named outBottom holds ranges that run past 1. Their lowest start pulls UmU7
             // down, and ranges below 0 push SmUD up. Example: -0.1 to 0.2 merged with 0.15 to 0.3
             // gives -0.1 to 0.3, so SmUD becomes 0.3.
@@ -273,13 +273,13 @@ namespace Lx7f
             var outTop = new_strip_sorted.Where(a => isOutBottom(a)).ToList();
             if (outTop.Any())
             {
-                s.StartParameter = Math.Max(s.StartParameter, outTop.Max(_ => _.OTRD()));
+                s.StartParameter = Math.Max(s.StartParameter, outTop.Max(_ => _.Second));
             }
             strips[s.wWTS] = new_strip_sorted;
         }
 
 
-        private List<oP8.sPq<double, double>> MergeStrip(List<oP8.sPq<double, double>> strip)
+        private List<ValueTypes.ValuePair<double, double>> MergeStrip(List<ValueTypes.ValuePair<double, double>> strip)
         {
             // Fewer than two ranges come back as the same, unsorted list.
             if (strip.Count < 2) return strip;
@@ -290,16 +290,16 @@ namespace Lx7f
         }
 
 
-        private bool RemoveFirstIntersection(List<oP8.sPq<double, double>> strip)
+        private bool RemoveFirstIntersection(List<ValueTypes.ValuePair<double, double>> strip)
         {
             int index_to_remove = -1;
-            oP8.sPq<double, double> previous = strip.First();
+            ValueTypes.ValuePair<double, double> previous = strip.First();
             for (int index = 1; index < strip.Count; index++)
             {
                 var current = strip[index];
                 // Ranges that only touch, where the end equals the next start, count as
                 // overlapping. The scan keeps the last overlap it sees, not the first.
-                if (previous.OTRD() >= current.First)
+                if (previous.Second >= current.First)
                 {
                     index_to_remove = index;
                 }
@@ -308,7 +308,7 @@ namespace Lx7f
             if (index_to_remove < 0) return false;
             var j = index_to_remove - 1;
             // The merged range takes the later range's end.
-            strip[j] = new oP8.sPq<double, double>(strip[j].First, strip[index_to_remove].OTRD());
+            strip[j] = new ValueTypes.ValuePair<double, double>(strip[j].First, strip[index_to_remove].Second);
             strip.RemoveAt(index_to_remove);
             return true;
         }
@@ -725,13 +725,13 @@ namespace Lx7f
 
         private IEnumerable<GxQs.jxAz> SplitIntoPieces(XxAm.OffsetCurve curve)
         {
-            List<oP8.sPq<double, double>> strip = strips[curve.wWTS];
+            List<ValueTypes.ValuePair<double, double>> strip = strips[curve.wWTS];
             double[] splits = curve.hmn0();
-            var result = new List<oP8.sPq<double, double>>();
+            var result = new List<ValueTypes.ValuePair<double, double>>();
             for (int i = 0; i < splits.Length - 1; i++)
             {
-                var interval = new oP8.sPq<double, double>(splits[i], splits[i + 1]);
-                foreach (oP8.sPq<double, double> covered in strip)
+                var interval = new ValueTypes.ValuePair<double, double>(splits[i], splits[i + 1]);
+                foreach (ValueTypes.ValuePair<double, double> covered in strip)
                 {
                     interval = CutInterval(interval, covered);
                     // A NaN start from CutInterval marks the span as fully covered, so later
@@ -743,29 +743,29 @@ namespace Lx7f
                     result.Add(interval);
                 }
             }
-            return result.Select(piece => new GxQs.jxAz(curve, piece.First, piece.OTRD()));
+            return result.Select(piece => new GxQs.jxAz(curve, piece.First, piece.Second));
         }
 
-        private oP8.sPq<double, double> CutInterval(oP8.sPq<double, double> interval, oP8.sPq<double, double> covered)
+        private ValueTypes.ValuePair<double, double> CutInterval(ValueTypes.ValuePair<double, double> interval, ValueTypes.ValuePair<double, double> covered)
         {
             // Only a covered range that overlaps one end of the span trims it. Example: the span 0
             // to 0.5 cut by 0.3 to 0.6 gives 0 to 0.3. A range strictly inside the span, such as
             // 0.2 to 0.3 cutting 0 to 0.9, leaves the span unchanged.
             bool startCovered = isInStrip(covered, interval.First);
-            bool endCovered = isInStrip(covered, interval.OTRD());
+            bool endCovered = isInStrip(covered, interval.Second);
             if (startCovered)
             {
                 if (!endCovered)
                 {
-                    return oP8.sPq<double, double>.New(covered.OTRD(), interval.OTRD());
+                    return ValueTypes.ValuePair<double, double>.New(covered.Second, interval.Second);
                 }
-                return oP8.sPq<double, double>.New(double.NaN, double.NaN);
+                return ValueTypes.ValuePair<double, double>.New(double.NaN, double.NaN);
             }
             if (!endCovered)
             {
                 return interval;
             }
-            return oP8.sPq<double, double>.New(interval.First, covered.First);
+            return ValueTypes.ValuePair<double, double>.New(interval.First, covered.First);
         }
 
         internal List<Cx7w.xx7n> CreateIntersection(XxAm.OffsetCurve thisCurve, XxAm.OffsetCurve other)
@@ -809,8 +809,8 @@ namespace Lx7f
                     var solver = new AxAO.hxA0();
                     solver.DmS2 = thisCurve.nmnt();
                     solver.gmSf = other.nmnt();
-                    solver.hmS6 = new oP8.sPq<double, double>(curve1.AmY0, curve1.EmYv);
-                    solver.FmSr = new oP8.sPq<double, double>(curve2.AmY0, curve2.EmYv);
+                    solver.hmS6 = new ValueTypes.ValuePair<double, double>(curve1.AmY0, curve1.EmYv);
+                    solver.FmSr = new ValueTypes.ValuePair<double, double>(curve2.AmY0, curve2.EmYv);
                     solver.imSU = halfLineWidth;
                     solver.SmSY = halfLineWidth;
                     foreach (global::Geometry.Vector2D t in solver.OmSd(0.0001, curve1.XmU2(curve2)))
@@ -890,8 +890,8 @@ namespace Lx7f
                     // The extension is copied as a straight curve between its end points and
                     // solved with zero offset, since it already lies on the offset.
                     objectX.gmSf = new LxAn.xxAf(curveG.kWTe, curveG.VWT5, 0);
-                    objectX.hmS6 = new oP8.sPq<double, double>(pieceT.AmY0, pieceT.EmYv);
-                    objectX.FmSr = new oP8.sPq<double, double>(0, 1.0);
+                    objectX.hmS6 = new ValueTypes.ValuePair<double, double>(pieceT.AmY0, pieceT.EmYv);
+                    objectX.FmSr = new ValueTypes.ValuePair<double, double>(0, 1.0);
                     objectX.imSU = halfLineWidth;
                     objectX.SmSY = 0.0;
                     foreach (global::Geometry.Vector2D ipoint in objectX.OmSd(0.0001, pieceT.lmUf(curveG)))

@@ -612,7 +612,7 @@ namespace LxAn
 
 		/// <summary>
 		/// Maps a point to a parameter. Exact endpoint hits return 0 or 1 directly. Otherwise,
-		/// among the per-interval projections with OTRD below tolerance, it picks the one whose
+		/// among the per-interval projections with Second below tolerance, it picks the one whose
 		/// parameter is closest to the hint.
 		/// </summary>
 		internal double smnq(global::Geometry.Vector2D point, double hint, double tolerance = 0.5)
@@ -625,13 +625,13 @@ namespace LxAn
 			{
 				return 1.0;
 			}
-			List<oP8.sPq<double, double>> candidates = TmnT().Select(x => x.AmUz(point, 1.0, 1.0, 1E-05)).ToList();
-			oP8.sPq<double, double> best = candidates[0];
+			List<ValueTypes.ValuePair<double, double>> candidates = TmnT().Select(x => x.AmUz(point, 1.0, 1.0, 1E-05)).ToList();
+			ValueTypes.ValuePair<double, double> best = candidates[0];
 			// Parameters lie in [0, 1], so any real gap is under 2.
 			double bestGap = 2.0;
-			foreach (oP8.sPq<double, double> candidate in candidates)
+			foreach (ValueTypes.ValuePair<double, double> candidate in candidates)
 			{
-				if (!(tolerance > candidate.OTRD()))
+				if (!(tolerance > candidate.Second))
 				{
 					continue;
 				}
@@ -1482,20 +1482,20 @@ namespace LxAn
 			return first.Concat(second);
 		}
 
-		internal IEnumerable<oP8.sPq<Oxq5.Axqg, global::Geometry.Vector2D>> Umn9(double tolerance)
+		internal IEnumerable<ValueTypes.ValuePair<Oxq5.Axqg, global::Geometry.Vector2D>> Umn9(double tolerance)
 		{
 			Oxq5.Axqg approximation = PmnK();
 			if (ApproximationError(approximation) < tolerance * tolerance)
 			{
 				EnsurePolynomials();
-				return new List<oP8.sPq<Oxq5.Axqg, global::Geometry.Vector2D>>
+				return new List<ValueTypes.ValuePair<Oxq5.Axqg, global::Geometry.Vector2D>>
 				{
-					new oP8.sPq<Oxq5.Axqg, global::Geometry.Vector2D>(approximation, zmSA(0.0))
+					new ValueTypes.ValuePair<Oxq5.Axqg, global::Geometry.Vector2D>(approximation, zmSA(0.0))
 				};
 			}
 			List<xxAf> halves = Jmn8(0.5, global::Geometry.Vector2D.NaN, 0.5).ToList();
-			IEnumerable<oP8.sPq<Oxq5.Axqg, global::Geometry.Vector2D>> first = halves.First().Umn9(tolerance);
-			IEnumerable<oP8.sPq<Oxq5.Axqg, global::Geometry.Vector2D>> second = halves.Last().Umn9(tolerance);
+			IEnumerable<ValueTypes.ValuePair<Oxq5.Axqg, global::Geometry.Vector2D>> first = halves.First().Umn9(tolerance);
+			IEnumerable<ValueTypes.ValuePair<Oxq5.Axqg, global::Geometry.Vector2D>> second = halves.Last().Umn9(tolerance);
 			return first.Concat(second);
 		}
 

@@ -16,7 +16,7 @@ namespace MelsaVan
         private static readonly Jr9.brh<UnicodeCategory> WordCharCategories;
         public static readonly CultureInfo FormatCulture;
 
-        public static IEnumerable<oP8.sPq<string, global::Quaratia.ReadingDirection>> SplitByReadingDirection(this object text)
+        public static IEnumerable<ValueTypes.ValuePair<string, global::Quaratia.ReadingDirection>> SplitByReadingDirection(this object text)
         {
             string value = (string)text;
             return SplitByReadingDirectionRuns(value);
@@ -27,7 +27,7 @@ namespace MelsaVan
         /// right-to-left on a character QTv6 accepts, and only switches back on a character that
         /// neither QTv6 nor jTvr accepts, so jTvr characters stay in the current run.
         /// </summary>
-        private static IEnumerable<oP8.sPq<string, global::Quaratia.ReadingDirection>> SplitByReadingDirectionRuns(string value)
+        private static IEnumerable<ValueTypes.ValuePair<string, global::Quaratia.ReadingDirection>> SplitByReadingDirectionRuns(string value)
         {
             StringBuilder run = new StringBuilder();
             global::Quaratia.ReadingDirection direction = global::Quaratia.ReadingDirection.LeftToRight;
@@ -55,7 +55,7 @@ namespace MelsaVan
                     // here.
                     if (run.Length > 0)
                     {
-                        yield return new oP8.sPq<string, global::Quaratia.ReadingDirection>(run.ToString(), direction);
+                        yield return new ValueTypes.ValuePair<string, global::Quaratia.ReadingDirection>(run.ToString(), direction);
                     }
                     // A fresh builder is needed because the previous run's text has already been
                     // yielded.
@@ -66,7 +66,7 @@ namespace MelsaVan
             }
             // The final run is always yielded, even when empty, so an empty input gives one empty
             // left-to-right run.
-            yield return new oP8.sPq<string, global::Quaratia.ReadingDirection>(run.ToString(), direction);
+            yield return new ValueTypes.ValuePair<string, global::Quaratia.ReadingDirection>(run.ToString(), direction);
         }
 
         /// <summary>

@@ -57,9 +57,9 @@ namespace MjD
             panel.Margin = new global::Quaratia.RectD(0d, 60d, 0d, 0d);
             panel.NshR(0d);
             this.contentPanel = panel;
-            oP8.sPq<string, string> stored = dxAu.IxAq.umbK();
+            ValueTypes.ValuePair<string, string> stored = dxAu.IxAq.umbK();
             this.licenseeBox = XjC.BjT.dhkK(stored.First, 10.5);
-            this.keyBox = XjC.BjT.dhkK(stored.OTRD(), 10.5);
+            this.keyBox = XjC.BjT.dhkK(stored.Second, 10.5);
             VnM.jni licenseeRow = XjC.BjT.Phk3(hVv.VV2.DT1g(wxDc.FxDB.bJku(105860)), out this.licenseeErrorLabel, default(global::Quaratia.RectD));
             this.contentPanel.AddControls(new GnV.JnP[]
             {
@@ -107,10 +107,10 @@ namespace MjD
 
         private void ValidateBeforeClose(h2J.VariableEventArgs e)
         {
-            oP8.sPq<string, string> stored = dxAu.IxAq.umbK();
+            ValueTypes.ValuePair<string, string> stored = dxAu.IxAq.umbK();
             // If nothing changed from the stored licence, closing goes ahead without revalidating.
             // The special licensee value is the exception and is always checked again.
-            if (this.Licensee == stored.First && this.Key == stored.OTRD())
+            if (this.Licensee == stored.First && this.Key == stored.Second)
             {
                 if (this.Licensee.ToLowerInvariant() != wxDc.FxDB.bJku(105920))
                 {

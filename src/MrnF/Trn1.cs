@@ -894,15 +894,15 @@ namespace MrnF {
 		/// Pops the innermost list and adds it as a group to the list beneath, so each qcu9 needs
 		/// exactly one matching call.
 		/// </summary>
-		public void Bcum(List<Kdn.rdV<string, string>> attributes = null)
+		public void Bcum(List<ValueTypes.ValuePair<string, string>> attributes = null)
 		{
 			List<XElement> elements = elementStack.Pop();
 			XElement group = new XElement(Quaratia.View.Core.VectorElement.StandardNamespace + xraI.qESJ(285278));
-			if (attributes != null && FHt.jHD.F2en<Kdn.rdV<string, string>>(attributes))
+			if (attributes != null && FHt.jHD.F2en<ValueTypes.ValuePair<string, string>>(attributes))
 			{
-				foreach (Kdn.rdV<string, string> attribute in attributes)
+				foreach (ValueTypes.ValuePair<string, string> attribute in attributes)
 				{
-					LcuJ(group, attribute.First, attribute.D2ld());
+					LcuJ(group, attribute.First, attribute.Second);
 				}
 			}
 			foreach (XElement element in elements)
@@ -1221,8 +1221,8 @@ namespace MrnF {
 				}
 				// The opacity is written on the wrapping group rather than on each child, so
 				// overlapping children fade together.
-				Kdn.rdV<string, string> opacityAttribute = new Kdn.rdV<string, string>(xraI.qESJ(80582), hUM.aUs.f2Y2(opacityGroups[i].ncl5));
-				Bcum(FHt.jHD.B2eT<Kdn.rdV<string, string>>(opacityAttribute));
+				ValueTypes.ValuePair<string, string> opacityAttribute = new ValueTypes.ValuePair<string, string>(xraI.qESJ(80582), hUM.aUs.f2Y2(opacityGroups[i].ncl5));
+				Bcum(FHt.jHD.B2eT<ValueTypes.ValuePair<string, string>>(opacityAttribute));
 			}
 		}
 

@@ -214,7 +214,7 @@ namespace NC9
                 {
                     TYOn(row);
 
-                    HY7F(new Kdn.rdV<int, int>(EYGN(), JYO2()));
+                    HY7F(new ValueTypes.ValuePair<int, int>(EYGN(), JYO2()));
                 }
             }
             Quaratia.Platform.Controls.ControlExtensions.SetProperty<string>(row, kwG.AYfM, row.Text);
@@ -310,7 +310,7 @@ namespace NC9
                 oY7u(cell, !KeyExtensions.HasControl(O78.jq5V().TFR2()));
                 if (isRow)
                 {
-                    HY7F(new Kdn.rdV<int, int>(EYGN(), JYO2()));
+                    HY7F(new ValueTypes.ValuePair<int, int>(EYGN(), JYO2()));
                 }
                 GYGp(true);
                 GridList.Focus();
@@ -359,7 +359,7 @@ namespace NC9
                 return;
             }
 
-            Kdn.rdV<int, int> position = AY7S(sender as kwG);
+            ValueTypes.ValuePair<int, int> position = AY7S(sender as kwG);
             // A column of -1 means the sender could not be placed in the table, so nothing is
             // committed.
             if (position.First == -1)

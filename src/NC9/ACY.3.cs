@@ -340,18 +340,18 @@ namespace NC9
                 return;
             }
             KYgO = true;
-            rdV<int, int> region = AY7S(widget);
+            ValueTypes.ValuePair<int, int> region = AY7S(widget);
             mYgq = region;
             FYOG(region.First);
-            TYOg(region.D2ld());
-            kY2m.lc8S = string.Format(fraD.xraI.qESJ(393174), region.First, region.D2ld(), (!select || widget != null) ? "" : fraD.xraI.qESJ(393200));
+            TYOg(region.Second);
+            kY2m.lc8S = string.Format(fraD.xraI.qESJ(393174), region.First, region.Second, (!select || widget != null) ? "" : fraD.xraI.qESJ(393200));
             if (select)
             {
                 kY2m.Clear();
             }
             if (widget != null)
             {
-                kY2m.Ic8j(region.First, region.D2ld());
+                kY2m.Ic8j(region.First, region.Second);
             }
             else if (select)
             {
@@ -402,19 +402,19 @@ namespace NC9
         [System.Runtime.CompilerServices.SpecialName]
         private void wYOu(int value)
         {
-            rdV<int, int> region = kY2m.Cc8n();
-            if (value == region.D2ld())
+            ValueTypes.ValuePair<int, int> region = kY2m.Cc8n();
+            if (value == region.Second)
             {
                 return;
             }
-            region.V2lk(value);
+            region.Second = value;
             HY7F(region);
         }
 
         [System.Runtime.CompilerServices.SpecialName]
         private void QYOR(int value)
         {
-            rdV<int, int> region = kY2m.Cc8n();
+            ValueTypes.ValuePair<int, int> region = kY2m.Cc8n();
             if (value == region.First)
             {
                 return;

@@ -22,7 +22,7 @@ namespace NC9
         [SpecialName]
         public void CYO3(kwG value)
         {
-            rdV<int, int> range = this.AY7S(value);
+            ValueTypes.ValuePair<int, int> range = this.AY7S(value);
             if (this.xYOe())
             {
                 range.First = this.EYGN();
@@ -47,35 +47,35 @@ namespace NC9
             this.nYgg.Raise(this, EventArgs.Empty);
         }
 
-        protected void HY7F(rdV<int, int> range)
+        protected void HY7F(ValueTypes.ValuePair<int, int> range)
         {
             // Example: with 5 header items, lastColumn is 4.
             int lastColumn = this.LY2U.SYUU() - 1;
             // When the table has an extra trailing column (SYGd), a selection that ends on it is
             // ignored, along with any call while JYO2() reports it. In that case the range is not
             // stored and no repaint or change event happens.
-            if (this.SYGd() && (this.JYO2() == lastColumn || range.D2ld() == lastColumn))
+            if (this.SYGd() && (this.JYO2() == lastColumn || range.Second == lastColumn))
             {
                 return;
             }
             this.mYgq = range;
             // The range is stored and passed to kY2m before the repaint, and listeners are told
             // only after the highlight is up to date.
-            this.kY2m.Oc87(range.First, range.D2ld());
+            this.kY2m.Oc87(range.First, range.Second);
             this.iY7y();
             this.sY73();
         }
 
-        public rdV<int, int> AY7S(kwG item)
+        public ValueTypes.ValuePair<int, int> AY7S(kwG item)
         {
             // Row -1 stands for the header row, so a header cell gives (-1, column). A null item,
             // or one matching neither branch, leaves both at -1.
-            rdV<int, int> result = new rdV<int, int>(-1, -1);
+            ValueTypes.ValuePair<int, int> result = new ValueTypes.ValuePair<int, int>(-1, -1);
             SCR cell = item as SCR;
             if (cell != null)
             {
                 result.First = -1;
-                result.V2lk(this.LY2U.RYUm(cell));
+                result.Second = this.LY2U.RYUm(cell);
                 return result;
             }
             if (item != null)
@@ -88,7 +88,7 @@ namespace NC9
                 }
                 kwG parent = item.xYQN();
                 result.First = this.QY7a(parent);
-                result.V2lk(parent.RYUm(item));
+                result.Second = parent.RYUm(item);
             }
             return result;
         }

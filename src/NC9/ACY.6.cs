@@ -100,11 +100,11 @@ namespace NC9
 
 			public string lc8S;
 
-			private rdV<int, int> selected;
+			private ValueTypes.ValuePair<int, int> selected;
 
 			private readonly WeakEvent changedHandlers;
 
-			public rdV<int, int> Selected
+			public ValueTypes.ValuePair<int, int> Selected
 			{
 				get
 				{
@@ -148,14 +148,14 @@ namespace NC9
 				ACY<SCR>.CellRange[] array = new ACY<SCR>.CellRange[ranges.Count];
 				ranges.CopyTo(array);
 				copy.ranges = new List<ACY<SCR>.CellRange>(array);
-				copy.Selected = new rdV<int, int>(Selected.First, Selected.D2ld());
+				copy.Selected = new ValueTypes.ValuePair<int, int>(Selected.First, Selected.Second);
 				return copy;
 			}
 
 			public void Clear()
 			{
 				// A row and column of -1 mean there is no anchor cell.
-				Selected = new rdV<int, int>(-1, -1);
+				Selected = new ValueTypes.ValuePair<int, int>(-1, -1);
 				ranges.Clear();
 				RaiseChanged();
 			}
@@ -184,7 +184,7 @@ namespace NC9
 			/// </summary>
 			public void Ic8j(int row, int column)
 			{
-				Selected = new rdV<int, int>(row, column);
+				Selected = new ValueTypes.ValuePair<int, int>(row, column);
 				ranges.Add(new ACY<SCR>.CellRange(row, column, row, column));
 				RaiseChanged();
 			}
@@ -203,9 +203,9 @@ namespace NC9
 					throw new IndexOutOfRangeException(lc8S);
 				}
 				int top = System.Math.Min(sequenceRow, Selected.First);
-				int right = System.Math.Max(sequenceColumn, Selected.D2ld());
+				int right = System.Math.Max(sequenceColumn, Selected.Second);
 				int bottom = System.Math.Max(sequenceRow, Selected.First);
-				ACY<SCR>.CellRange value = new ACY<SCR>.CellRange(top, right, bottom, System.Math.Min(sequenceColumn, Selected.D2ld()));
+				ACY<SCR>.CellRange value = new ACY<SCR>.CellRange(top, right, bottom, System.Math.Min(sequenceColumn, Selected.Second));
 				list = ranges;
 				list[list.Count - 1] = value;
 				RaiseChanged();
@@ -215,16 +215,16 @@ namespace NC9
 			/// Returns the corner of the last range opposite the anchor. Where a side matches the
 			/// anchor, the far side is used. Ranges must not be empty, because Last throws.
 			/// </summary>
-			public rdV<int, int> Cc8n()
+			public ValueTypes.ValuePair<int, int> Cc8n()
 			{
 				ACY<SCR>.CellRange last = ranges.Last();
-				return new rdV<int, int>((last.Top != Selected.First) ? last.Top : last.Bottom, (last.Left != Selected.D2ld()) ? last.Left : last.Right);
+				return new ValueTypes.ValuePair<int, int>((last.Top != Selected.First) ? last.Top : last.Bottom, (last.Left != Selected.Second) ? last.Left : last.Right);
 			}
 
-			public IEnumerable<rdV<rdV<int, int>, rdV<int, int>>> Wc8I()
+			public IEnumerable<ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, ValueTypes.ValuePair<int, int>>> Wc8I()
 			{
 				return from c in ranges
-					   select new rdV<rdV<int, int>, rdV<int, int>>(new rdV<int, int>(c.Top, c.Left), new rdV<int, int>(c.Bottom, c.Right));
+					   select new ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, ValueTypes.ValuePair<int, int>>(new ValueTypes.ValuePair<int, int>(c.Top, c.Left), new ValueTypes.ValuePair<int, int>(c.Bottom, c.Right));
 			}
 
 			/// <summary>

@@ -351,11 +351,11 @@ namespace NC9 {
             /// entry of uc8i is never read from the list. The final pair comes from owner.Selected
             /// and owner.Cc8n() instead, so the active selection is always yielded last.
             /// </summary>
-            internal sealed class bgl : IEnumerable<Kdn.rdV<Kdn.rdV<int, int>, Kdn.rdV<int, int>>>, IEnumerable, IEnumerator<Kdn.rdV<Kdn.rdV<int, int>, Kdn.rdV<int, int>>>, IEnumerator, IDisposable
+            internal sealed class bgl : IEnumerable<ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, ValueTypes.ValuePair<int, int>>>, IEnumerable, IEnumerator<ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, ValueTypes.ValuePair<int, int>>>, IEnumerator, IDisposable
             {
                 private int state;
 
-                private Kdn.rdV<Kdn.rdV<int, int>, Kdn.rdV<int, int>> current;
+                private ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, ValueTypes.ValuePair<int, int>> current;
 
                 private int initialThreadId;
 
@@ -403,7 +403,7 @@ namespace NC9 {
                     if (index < owner.uc8i.Count - 1)
                     {
                         ACY<SCR>.erhX range = owner.uc8i[index];
-                        current = new Kdn.rdV<Kdn.rdV<int, int>, Kdn.rdV<int, int>>(new Kdn.rdV<int, int>(range.Top, range.Left), new Kdn.rdV<int, int>(range.Bottom, range.Right));
+                        current = new ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, ValueTypes.ValuePair<int, int>>(new ValueTypes.ValuePair<int, int>(range.Top, range.Left), new ValueTypes.ValuePair<int, int>(range.Bottom, range.Right));
                         state = 1;
                         return true;
                     }
@@ -413,14 +413,14 @@ namespace NC9 {
                     {
                         // The final pair is built from Selected and Cc8n() at this moment, not
                         // from the last list entry.
-                        current = new Kdn.rdV<Kdn.rdV<int, int>, Kdn.rdV<int, int>>(owner.Selected, owner.Cc8n());
+                        current = new ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, ValueTypes.ValuePair<int, int>>(owner.Selected, owner.Cc8n());
                         state = 2;
                         return true;
                     }
                     return false;
                 }
 
-                Kdn.rdV<Kdn.rdV<int, int>, Kdn.rdV<int, int>> IEnumerator<Kdn.rdV<Kdn.rdV<int, int>, Kdn.rdV<int, int>>>.Current
+                ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, ValueTypes.ValuePair<int, int>> IEnumerator<ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, ValueTypes.ValuePair<int, int>>>.Current
                 {
                     [DebuggerHidden]
                     get
@@ -445,7 +445,7 @@ namespace NC9 {
                 }
 
                 [DebuggerHidden]
-                IEnumerator<Kdn.rdV<Kdn.rdV<int, int>, Kdn.rdV<int, int>>> IEnumerable<Kdn.rdV<Kdn.rdV<int, int>, Kdn.rdV<int, int>>>.GetEnumerator()
+                IEnumerator<ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, ValueTypes.ValuePair<int, int>>> IEnumerable<ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, ValueTypes.ValuePair<int, int>>>.GetEnumerator()
                 {
                     bgl obj;
                     if (state == -2 && initialThreadId == Environment.CurrentManagedThreadId)
@@ -464,7 +464,7 @@ namespace NC9 {
                 [DebuggerHidden]
                 IEnumerator IEnumerable.GetEnumerator()
                 {
-                    return ((IEnumerable<Kdn.rdV<Kdn.rdV<int, int>, Kdn.rdV<int, int>>>)this).GetEnumerator();
+                    return ((IEnumerable<ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, ValueTypes.ValuePair<int, int>>>)this).GetEnumerator();
                 }
             }
         }

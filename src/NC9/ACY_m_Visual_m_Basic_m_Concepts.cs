@@ -18,7 +18,7 @@ namespace NC9
 		protected Qw3.kwG SecondaryElement;
 		protected Qw3.kwG GutterHost;
 		protected bool _columnsEnabled;
-		protected Kdn.rdV<int, int> IndexMap;
+		protected ValueTypes.ValuePair<int, int> IndexMap;
 
 		private Ywq.Gwu _activeRow;
 		private readonly cwp.AwM _gutterStack;

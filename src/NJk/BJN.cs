@@ -97,13 +97,13 @@ namespace NJk
 			{
 				if (!(item is StringLiteral literal))
 				{
-					if (item is sPq<ImageAsset, string> imagePair)
+					if (item is ValueTypes.ValuePair<ImageAsset, string> imagePair)
 					{
-						NTAA(imagePair.First, imagePair.OTRD());
+						NTAA(imagePair.First, imagePair.Second);
 					}
-					else if (item is sPq<Guid, string> pagePair)
+					else if (item is ValueTypes.ValuePair<Guid, string> pagePair)
 					{
-						nTAX(pagePair.First, pagePair.OTRD());
+						nTAX(pagePair.First, pagePair.Second);
 					}
 					else if (item is Guid pageId)
 					{
@@ -136,13 +136,13 @@ namespace NJk
 		public void nTAX(Guid pageId, string name)
 		{
 			Type = DataType.Page;
-			Value = new sPq<Guid, string>(pageId, name);
+			Value = new ValueTypes.ValuePair<Guid, string>(pageId, name);
 		}
 
 		public void NTAA(ImageAsset image, string name)
 		{
 			Type = DataType.Image;
-			Value = new sPq<ImageAsset, string>(image, name);
+			Value = new ValueTypes.ValuePair<ImageAsset, string>(image, name);
 		}
 
 		public void rTAj(StringLiteral literal)
@@ -162,9 +162,9 @@ namespace NJk
 			{
 				var value = Value;
 				string key2;
-				if (value is sPq<Guid, string> pair2)
+				if (value is ValueTypes.ValuePair<Guid, string> pair2)
 				{
-					key2 = pair2.OTRD();
+					key2 = pair2.Second;
 				}
 				else
 				{
@@ -174,7 +174,7 @@ namespace NJk
 			}
 			// Each cast assumes Value matches Type, which holds as long as it is set only through
 			// these setters.
-			if (Type == DataType.Image) return ((sPq<ImageAsset, string>)Value).OTRD();
+			if (Type == DataType.Image) return ((ValueTypes.ValuePair<ImageAsset, string>)Value).Second;
 			return "";
 		}
 
@@ -186,7 +186,7 @@ namespace NJk
 			Guid result;
 			if (Type == DataType.Page)
 			{
-				if (Value is sPq<Guid, string> pair2)
+				if (Value is ValueTypes.ValuePair<Guid, string> pair2)
 					result = pair2.First;
 				else if (Value is Guid key2)
 					result = key2;
@@ -196,7 +196,7 @@ namespace NJk
 			return result;
 		}
 
-		public ImageAsset aTjw() => Type == DataType.Image ? ((sPq<ImageAsset, string>)Value).First : ImageAsset.Empty;
+		public ImageAsset aTjw() => Type == DataType.Image ? ((ValueTypes.ValuePair<ImageAsset, string>)Value).First : ImageAsset.Empty;
 
 		/// <summary>Only text can be empty, and both null and "" count as empty.</summary>
 		public bool IsEmpty() => Type == DataType.Text && string.IsNullOrEmpty(Value as string);
@@ -212,12 +212,12 @@ namespace NJk
 			object result;
 			if (Type == DataType.Page)
 			{
-				if (Value is sPq<Guid, string> pair2)
+				if (Value is ValueTypes.ValuePair<Guid, string> pair2)
 					result = pair2.First;
 				else result = Value;
 			}
 			else if (Type == DataType.Image)
-				result = ((sPq<ImageAsset, string>)Value).OTRD();
+				result = ((ValueTypes.ValuePair<ImageAsset, string>)Value).Second;
 			else result = Value;
 			return result;
 		}

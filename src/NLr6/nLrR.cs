@@ -25,7 +25,7 @@ internal class nLrR {
   /// Keys are all lower case, because dLr2 lowercases both the looked-up name and each key before
   /// comparing.
   /// </summary>
-  static readonly Dictionary<string, MV8j.aV89<Type, Type>> functionTypes;
+  static readonly Dictionary<string, ValueTypes.ValuePair<Type, Type>> functionTypes;
 
   readonly List<OqpR> symbolTables;
   /// <summary>
@@ -37,90 +37,90 @@ internal class nLrR {
   /// Assigning through the indexer means a repeated name would replace the earlier entry.
   /// </summary>
   static nLrR(){
-    functionTypes = new Dictionary<string, MV8j.aV89<Type, Type>>();
-    functionTypes["todate"] = new MV8j.aV89<Type, Type>(Type.String, Type.Date);
-    functionTypes["date"] = new MV8j.aV89<Type, Type>(Type.Int, Type.Date);
-    functionTypes["format"] = new MV8j.aV89<Type, Type>(Type.Int, Type.Date);
-    functionTypes["formatdate"] = new MV8j.aV89<Type, Type>(Type.Date, Type.Date);
-    functionTypes["today"] = new MV8j.aV89<Type, Type>(Type.String, Type.Date);
-    functionTypes["datetoformattedstring"] = new MV8j.aV89<Type, Type>(Type.Date, Type.Date);
-    functionTypes["str"] = new MV8j.aV89<Type, Type>(Type.Int, Type.String);
-    functionTypes["inttofloatstring"] = new MV8j.aV89<Type, Type>(Type.Int, Type.String);
-    functionTypes["floattofloatstring"] = new MV8j.aV89<Type, Type>(Type.Float, Type.Class);
-    functionTypes["inttostring"] = new MV8j.aV89<Type, Type>(Type.Int, Type.String);
-    functionTypes["f"] = new MV8j.aV89<Type, Type>(Type.String, Type.Float);
-    functionTypes["floatformat"] = new MV8j.aV89<Type, Type>(Type.Float, Type.Class);
-    functionTypes["stringtofloat"] = new MV8j.aV89<Type, Type>(Type.String, Type.Float);
-    functionTypes["tofixed"] = new MV8j.aV89<Type, Type>(Type.Date, Type.Date);
-    functionTypes["substr"] = new MV8j.aV89<Type, Type>(Type.String, Type.String);
-    functionTypes["substring"] = new MV8j.aV89<Type, Type>(Type.String, Type.String);
-    functionTypes["slice"] = new MV8j.aV89<Type, Type>(Type.String, Type.String);
-    functionTypes["length"] = new MV8j.aV89<Type, Type>(Type.String, Type.String);
-    functionTypes["visible"] = new MV8j.aV89<Type, Type>(Type.String, Type.String);
+    functionTypes = new Dictionary<string, ValueTypes.ValuePair<Type, Type>>();
+    functionTypes["todate"] = new ValueTypes.ValuePair<Type, Type>(Type.String, Type.Date);
+    functionTypes["date"] = new ValueTypes.ValuePair<Type, Type>(Type.Int, Type.Date);
+    functionTypes["format"] = new ValueTypes.ValuePair<Type, Type>(Type.Int, Type.Date);
+    functionTypes["formatdate"] = new ValueTypes.ValuePair<Type, Type>(Type.Date, Type.Date);
+    functionTypes["today"] = new ValueTypes.ValuePair<Type, Type>(Type.String, Type.Date);
+    functionTypes["datetoformattedstring"] = new ValueTypes.ValuePair<Type, Type>(Type.Date, Type.Date);
+    functionTypes["str"] = new ValueTypes.ValuePair<Type, Type>(Type.Int, Type.String);
+    functionTypes["inttofloatstring"] = new ValueTypes.ValuePair<Type, Type>(Type.Int, Type.String);
+    functionTypes["floattofloatstring"] = new ValueTypes.ValuePair<Type, Type>(Type.Float, Type.Class);
+    functionTypes["inttostring"] = new ValueTypes.ValuePair<Type, Type>(Type.Int, Type.String);
+    functionTypes["f"] = new ValueTypes.ValuePair<Type, Type>(Type.String, Type.Float);
+    functionTypes["floatformat"] = new ValueTypes.ValuePair<Type, Type>(Type.Float, Type.Class);
+    functionTypes["stringtofloat"] = new ValueTypes.ValuePair<Type, Type>(Type.String, Type.Float);
+    functionTypes["tofixed"] = new ValueTypes.ValuePair<Type, Type>(Type.Date, Type.Date);
+    functionTypes["substr"] = new ValueTypes.ValuePair<Type, Type>(Type.String, Type.String);
+    functionTypes["substring"] = new ValueTypes.ValuePair<Type, Type>(Type.String, Type.String);
+    functionTypes["slice"] = new ValueTypes.ValuePair<Type, Type>(Type.String, Type.String);
+    functionTypes["length"] = new ValueTypes.ValuePair<Type, Type>(Type.String, Type.String);
+    functionTypes["visible"] = new ValueTypes.ValuePair<Type, Type>(Type.String, Type.String);
     
-    functionTypes["tolowercase"] = new MV8j.aV89<Type, Type>(Type.String, Type.String);
-    functionTypes["touppercase"] = new MV8j.aV89<Type, Type>(Type.String, Type.String);
-    functionTypes["text"] = new MV8j.aV89<Type, Type>(Type.String, Type.String);
-    functionTypes["gettext"] = new MV8j.aV89<Type, Type>(Type.String, Type.String);
-    functionTypes["getltext"] = new MV8j.aV89<Type, Type>(Type.String, Type.String);
-    functionTypes["getimagedimension"] = new MV8j.aV89<Type, Type>(Type.Date, Type.Date);
-    functionTypes["getiup"] = new MV8j.aV89<Type, Type>(Type.Int, Type.Date);
-    functionTypes["getiover"] = new MV8j.aV89<Type, Type>(Type.Int, Type.Date);
-    functionTypes["getidown"] = new MV8j.aV89<Type, Type>(Type.Int, Type.Date);
-    functionTypes["getidisabled"] = new MV8j.aV89<Type, Type>(Type.Int, Type.Date);
-    functionTypes["getiselected"] = new MV8j.aV89<Type, Type>(Type.Int, Type.Date);
-    functionTypes["getiselecteddisabled"] = new MV8j.aV89<Type, Type>(Type.Int, Type.Date);
-    functionTypes["getimageobjectid"] = new MV8j.aV89<Type, Type>(Type.Int, Type.Date);
-    functionTypes["getiwireframe"] = new MV8j.aV89<Type, Type>(Type.Int, Type.Date);
-    functionTypes["getimageindex"] = new MV8j.aV89<Type, Type>(Type.Int, Type.Class);
-    functionTypes["getitemlinked"] = new MV8j.aV89<Type, Type>(Type.Int, Type.Class);
+    functionTypes["tolowercase"] = new ValueTypes.ValuePair<Type, Type>(Type.String, Type.String);
+    functionTypes["touppercase"] = new ValueTypes.ValuePair<Type, Type>(Type.String, Type.String);
+    functionTypes["text"] = new ValueTypes.ValuePair<Type, Type>(Type.String, Type.String);
+    functionTypes["gettext"] = new ValueTypes.ValuePair<Type, Type>(Type.String, Type.String);
+    functionTypes["getltext"] = new ValueTypes.ValuePair<Type, Type>(Type.String, Type.String);
+    functionTypes["getimagedimension"] = new ValueTypes.ValuePair<Type, Type>(Type.Date, Type.Date);
+    functionTypes["getiup"] = new ValueTypes.ValuePair<Type, Type>(Type.Int, Type.Date);
+    functionTypes["getiover"] = new ValueTypes.ValuePair<Type, Type>(Type.Int, Type.Date);
+    functionTypes["getidown"] = new ValueTypes.ValuePair<Type, Type>(Type.Int, Type.Date);
+    functionTypes["getidisabled"] = new ValueTypes.ValuePair<Type, Type>(Type.Int, Type.Date);
+    functionTypes["getiselected"] = new ValueTypes.ValuePair<Type, Type>(Type.Int, Type.Date);
+    functionTypes["getiselecteddisabled"] = new ValueTypes.ValuePair<Type, Type>(Type.Int, Type.Date);
+    functionTypes["getimageobjectid"] = new ValueTypes.ValuePair<Type, Type>(Type.Int, Type.Date);
+    functionTypes["getiwireframe"] = new ValueTypes.ValuePair<Type, Type>(Type.Int, Type.Date);
+    functionTypes["getimageindex"] = new ValueTypes.ValuePair<Type, Type>(Type.Int, Type.Class);
+    functionTypes["getitemlinked"] = new ValueTypes.ValuePair<Type, Type>(Type.Int, Type.Class);
     
-    functionTypes["getsvg"] = new MV8j.aV89<Type, Type>(Type.String, Type.Date);
-    functionTypes["gethtml"] = new MV8j.aV89<Type, Type>(Type.String, Type.Date);
-    functionTypes["geticondata"] = new MV8j.aV89<Type, Type>(Type.String, Type.Date);
-    functionTypes["getfocus"] = new MV8j.aV89<Type, Type>(Type.String, Type.Date);
-    functionTypes["gettopmost"] = new MV8j.aV89<Type, Type>(Type.Float, Type.Class);
-    functionTypes["getloaded"] = new MV8j.aV89<Type, Type>(Type.Float, Type.Class);
-    functionTypes["getdata"] = new MV8j.aV89<Type, Type>(Type.Float, Type.Class);
-    functionTypes["getdisabled"] = new MV8j.aV89<Type, Type>(Type.Float, Type.Class);
-    functionTypes["getselected"] = new MV8j.aV89<Type, Type>(Type.Float, Type.Class);
+    functionTypes["getsvg"] = new ValueTypes.ValuePair<Type, Type>(Type.String, Type.Date);
+    functionTypes["gethtml"] = new ValueTypes.ValuePair<Type, Type>(Type.String, Type.Date);
+    functionTypes["geticondata"] = new ValueTypes.ValuePair<Type, Type>(Type.String, Type.Date);
+    functionTypes["getfocus"] = new ValueTypes.ValuePair<Type, Type>(Type.String, Type.Date);
+    functionTypes["gettopmost"] = new ValueTypes.ValuePair<Type, Type>(Type.Float, Type.Class);
+    functionTypes["getloaded"] = new ValueTypes.ValuePair<Type, Type>(Type.Float, Type.Class);
+    functionTypes["getdata"] = new ValueTypes.ValuePair<Type, Type>(Type.Float, Type.Class);
+    functionTypes["getdisabled"] = new ValueTypes.ValuePair<Type, Type>(Type.Float, Type.Class);
+    functionTypes["getselected"] = new ValueTypes.ValuePair<Type, Type>(Type.Float, Type.Class);
 
-    functionTypes["getheight"] = new MV8j.aV89<Type, Type>(Type.Float, Type.Class);
-    functionTypes["getx"] = new MV8j.aV89<Type, Type>(Type.Float, Type.Class);
-    functionTypes["gety"] = new MV8j.aV89<Type, Type>(Type.Float, Type.Class);
-    functionTypes["getangle"] = new MV8j.aV89<Type, Type>(Type.Float, Type.Class);
+    functionTypes["getheight"] = new ValueTypes.ValuePair<Type, Type>(Type.Float, Type.Class);
+    functionTypes["getx"] = new ValueTypes.ValuePair<Type, Type>(Type.Float, Type.Class);
+    functionTypes["gety"] = new ValueTypes.ValuePair<Type, Type>(Type.Float, Type.Class);
+    functionTypes["getangle"] = new ValueTypes.ValuePair<Type, Type>(Type.Float, Type.Class);
     
-    // Every entry holds two Type values; their meaning comes from how dLr2 passes First and BV8v()
+    // Every entry holds two Type values; their meaning comes from how dLr2 passes First and Second
     // into jLrV.
-    functionTypes["array"] = new MV8j.aV89<Type, Type>(Type.String, Type.Unknown);
+    functionTypes["array"] = new ValueTypes.ValuePair<Type, Type>(Type.String, Type.Unknown);
 
-    functionTypes["currentdate"] = new MV8j.aV89<Type, Type>(Type.Int, Type.Date);
-    functionTypes["currenttime"] = new MV8j.aV89<Type, Type>(Type.Int, Type.Date);
-    functionTypes["fromcharcode"] = new MV8j.aV89<Type, Type>(Type.Int, Type.Date);
-    functionTypes["urlencode"] = new MV8j.aV89<Type, Type>(Type.String, Type.Date);
-    functionTypes["urldecode"] = new MV8j.aV89<Type, Type>(Type.String, Type.Date);
-    functionTypes["day"] = new MV8j.aV89<Type, Type>(Type.Int, Type.Date);
-    functionTypes["month"] = new MV8j.aV89<Type, Type>(Type.Int, Type.Date);
-    functionTypes["year"] = new MV8j.aV89<Type, Type>(Type.Int, Type.Date);
-    functionTypes["hour"] = new MV8j.aV89<Type, Type>(Type.Int, Type.Date);
-    functionTypes["minute"] = new MV8j.aV89<Type, Type>(Type.Int, Type.Date);
-    functionTypes["second"] = new MV8j.aV89<Type, Type>(Type.Int, Type.Date);
+    functionTypes["currentdate"] = new ValueTypes.ValuePair<Type, Type>(Type.Int, Type.Date);
+    functionTypes["currenttime"] = new ValueTypes.ValuePair<Type, Type>(Type.Int, Type.Date);
+    functionTypes["fromcharcode"] = new ValueTypes.ValuePair<Type, Type>(Type.Int, Type.Date);
+    functionTypes["urlencode"] = new ValueTypes.ValuePair<Type, Type>(Type.String, Type.Date);
+    functionTypes["urldecode"] = new ValueTypes.ValuePair<Type, Type>(Type.String, Type.Date);
+    functionTypes["day"] = new ValueTypes.ValuePair<Type, Type>(Type.Int, Type.Date);
+    functionTypes["month"] = new ValueTypes.ValuePair<Type, Type>(Type.Int, Type.Date);
+    functionTypes["year"] = new ValueTypes.ValuePair<Type, Type>(Type.Int, Type.Date);
+    functionTypes["hour"] = new ValueTypes.ValuePair<Type, Type>(Type.Int, Type.Date);
+    functionTypes["minute"] = new ValueTypes.ValuePair<Type, Type>(Type.Int, Type.Date);
+    functionTypes["second"] = new ValueTypes.ValuePair<Type, Type>(Type.Int, Type.Date);
 
-    functionTypes["stringtodate"] = new MV8j.aV89<Type, Type>(Type.Date, Type.Date);
-    functionTypes["stringtodatetime"] = new MV8j.aV89<Type, Type>(Type.Date, Type.Date);
-    functionTypes["replace"] = new MV8j.aV89<Type, Type>(Type.Date, Type.Date);
+    functionTypes["stringtodate"] = new ValueTypes.ValuePair<Type, Type>(Type.Date, Type.Date);
+    functionTypes["stringtodatetime"] = new ValueTypes.ValuePair<Type, Type>(Type.Date, Type.Date);
+    functionTypes["replace"] = new ValueTypes.ValuePair<Type, Type>(Type.Date, Type.Date);
 
-    functionTypes["height"] = new MV8j.aV89<Type, Type>(Type.Float, Type.Class);
-    functionTypes["x"] = new MV8j.aV89<Type, Type>(Type.Float, Type.Class);
-    functionTypes["getwidth"] = new MV8j.aV89<Type, Type>(Type.Float, Type.Class);
-    functionTypes["y"] = new MV8j.aV89<Type, Type>(Type.Float, Type.Class);
-    functionTypes["width"] = new MV8j.aV89<Type, Type>(Type.Float, Type.Class);
+    functionTypes["height"] = new ValueTypes.ValuePair<Type, Type>(Type.Float, Type.Class);
+    functionTypes["x"] = new ValueTypes.ValuePair<Type, Type>(Type.Float, Type.Class);
+    functionTypes["getwidth"] = new ValueTypes.ValuePair<Type, Type>(Type.Float, Type.Class);
+    functionTypes["y"] = new ValueTypes.ValuePair<Type, Type>(Type.Float, Type.Class);
+    functionTypes["width"] = new ValueTypes.ValuePair<Type, Type>(Type.Float, Type.Class);
 
-    functionTypes["floattostring"] = new MV8j.aV89<Type, Type>(Type.Float, Type.Class);
-    functionTypes["tonumber"] = new MV8j.aV89<Type, Type>(Type.String, Type.Float);
+    functionTypes["floattostring"] = new ValueTypes.ValuePair<Type, Type>(Type.Float, Type.Class);
+    functionTypes["tonumber"] = new ValueTypes.ValuePair<Type, Type>(Type.String, Type.Float);
 
-    functionTypes["totitle"] = new MV8j.aV89<Type, Type>(Type.String, Type.Date);
-    functionTypes["tocolor"] = new MV8j.aV89<Type, Type>(Type.String, Type.Date);
+    functionTypes["totitle"] = new ValueTypes.ValuePair<Type, Type>(Type.String, Type.Date);
+    functionTypes["tocolor"] = new ValueTypes.ValuePair<Type, Type>(Type.String, Type.Date);
   }
 
   public nLrR() {
@@ -190,11 +190,11 @@ internal class nLrR {
     funcName = funcName.ToLower();
 
     // The match ignores case, so "ToDate" finds "todate".
-    var check = eVaz.mVap.CVkx<KeyValuePair<string, MV8j.aV89<Type, Type>>>(functionTypes, func => funcName == func.Key.ToLower());
+    var check = eVaz.mVap.CVkx<KeyValuePair<string, ValueTypes.ValuePair<Type, Type>>>(functionTypes, func => funcName == func.Key.ToLower());
     // Keys are unique, so at most one entry matches. The binding returns the stored key, not the
     // caller's spelling.
     foreach (var valuePair in check) {
-      return new DLrI.jLrV(valuePair.Key, valuePair.Value.First, valuePair.Key, valuePair.Value.BV8v());
+      return new DLrI.jLrV(valuePair.Key, valuePair.Value.First, valuePair.Key, valuePair.Value.Second);
     }
     // The error binding carries the lowercased name and code V106.
     return new BLr7(funcName, Type.Error, "V106");

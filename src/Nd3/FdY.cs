@@ -123,7 +123,7 @@ namespace Nd3
             return from rect in rects from edge in this.GetEdges(rect) select edge;
         }
 
-        private MV8j.aV89<FdY.Edge, double>? FindClosestEdge(FdY.Edge toCheck, IEnumerable<FdY.Edge> edges)
+        private ValueTypes.ValuePair<FdY.Edge, double>? FindClosestEdge(FdY.Edge toCheck, IEnumerable<FdY.Edge> edges)
         {
             // Left and right edges are compared only with other vertical edges using X distance;
             // every other border falls through to the horizontal branch using Y distance.
@@ -140,7 +140,7 @@ namespace Nd3
                                                        toCheck.End.Y >= candidate.edge.Start.Y ||
                                                        toCheck.Start.Y <= candidate.edge.End.Y && toCheck.End.Y >= candidate.edge.End.Y)
                     orderby candidate.distance
-                    select new MV8j.aV89<FdY.Edge, double>?(new MV8j.aV89<FdY.Edge, double>(candidate.edge, candidate.distance));
+                    select new ValueTypes.ValuePair<FdY.Edge, double>?(new ValueTypes.ValuePair<FdY.Edge, double>(candidate.edge, candidate.distance));
                 // Gives null when nothing qualifies; otherwise the nearest edge wins, with ties
                 // settled by the input order, since the ordering keeps equal items in place.
                 return vertical.FirstOrDefault();
@@ -154,7 +154,7 @@ namespace Nd3
                                                    toCheck.Start.X <= candidate.edge.Start.X && toCheck.End.X >= candidate.edge.Start.X ||
                                                    toCheck.Start.X <= candidate.edge.End.X && toCheck.End.X >= candidate.edge.End.X)
                 orderby candidate.distance
-                select new MV8j.aV89<FdY.Edge, double>?(new MV8j.aV89<FdY.Edge, double>(candidate.edge, candidate.distance));
+                select new ValueTypes.ValuePair<FdY.Edge, double>?(new ValueTypes.ValuePair<FdY.Edge, double>(candidate.edge, candidate.distance));
 
             return horizontal.FirstOrDefault();
         }
@@ -177,14 +177,14 @@ namespace Nd3
                 ? this.FindClosestEdge(left, otherEdges)
                 : null;
             bj<FdY.Edge, double> leftSnap = leftMatch.HasValue
-                ? new bj<FdY.Edge, double>(leftMatch.Value.First, leftMatch.Value.BV8v())
+                ? new bj<FdY.Edge, double>(leftMatch.Value.First, leftMatch.Value.Second)
                 : null;
 
             var rightMatch = (borders & Quaratia.Client.Interface.ToolWindowBorders.Right) > Quaratia.Client.Interface.ToolWindowBorders.None
                 ? this.FindClosestEdge(right, otherEdges)
                 : null;
             bj<FdY.Edge, double> rightSnap = rightMatch.HasValue
-                ? new bj<FdY.Edge, double>(rightMatch.Value.First, rightMatch.Value.BV8v())
+                ? new bj<FdY.Edge, double>(rightMatch.Value.First, rightMatch.Value.Second)
                 : null;
 
             if (leftSnap == null && rightSnap == null)
@@ -232,14 +232,14 @@ namespace Nd3
                 ? this.FindClosestEdge(top, otherEdges)
                 : null;
             bj<FdY.Edge, double> topSnap = topMatch.HasValue
-                ? new bj<FdY.Edge, double>(topMatch.Value.First, topMatch.Value.BV8v())
+                ? new bj<FdY.Edge, double>(topMatch.Value.First, topMatch.Value.Second)
                 : null;
 
             var bottomMatch = (borders & Quaratia.Client.Interface.ToolWindowBorders.Bottom) > Quaratia.Client.Interface.ToolWindowBorders.None
                 ? this.FindClosestEdge(bottom, otherEdges)
                 : null;
             bj<FdY.Edge, double> bottomSnap = bottomMatch.HasValue
-                ? new bj<FdY.Edge, double>(bottomMatch.Value.First, bottomMatch.Value.BV8v())
+                ? new bj<FdY.Edge, double>(bottomMatch.Value.First, bottomMatch.Value.Second)
                 : null;
 
             if (topSnap == null && bottomSnap == null)
@@ -460,31 +460,31 @@ namespace Nd3
             }
         }
 
-        private MV8j.aV89<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D> GetBorderLine(
+        private ValueTypes.ValuePair<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D> GetBorderLine(
           global::Geometry.Rect rect,
           Quaratia.Client.Interface.ToolWindowBorders border)
         {
             switch (border)
             {
                 case Quaratia.Client.Interface.ToolWindowBorders.Right:
-                    return new MV8j.aV89<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D>(new global::Quaratia.Geometry.Vector2D(rect.Right, rect.Top),
+                    return new ValueTypes.ValuePair<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D>(new global::Quaratia.Geometry.Vector2D(rect.Right, rect.Top),
                         new global::Quaratia.Geometry.Vector2D(rect.Right, rect.Bottom));
                 case Quaratia.Client.Interface.ToolWindowBorders.Left:
-                    return new MV8j.aV89<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D>(new global::Quaratia.Geometry.Vector2D(rect.Left, rect.Top),
+                    return new ValueTypes.ValuePair<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D>(new global::Quaratia.Geometry.Vector2D(rect.Left, rect.Top),
                         new global::Quaratia.Geometry.Vector2D(rect.Left, rect.Bottom));
                 case Quaratia.Client.Interface.ToolWindowBorders.Bottom:
                     // The Top and Bottom lines are swapped under an upward Y axis, in the same way
                     // as BuildEdges.
                     if (!RL0v())
-                        return new MV8j.aV89<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D>(new global::Quaratia.Geometry.Vector2D(rect.Left, rect.Bottom),
+                        return new ValueTypes.ValuePair<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D>(new global::Quaratia.Geometry.Vector2D(rect.Left, rect.Bottom),
                             new global::Quaratia.Geometry.Vector2D(rect.Right, rect.Bottom));
-                    return new MV8j.aV89<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D>(new global::Quaratia.Geometry.Vector2D(rect.Left, rect.Top),
+                    return new ValueTypes.ValuePair<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D>(new global::Quaratia.Geometry.Vector2D(rect.Left, rect.Top),
                         new global::Quaratia.Geometry.Vector2D(rect.Right, rect.Top));
                 case Quaratia.Client.Interface.ToolWindowBorders.Top:
                     if (!RL0v())
-                        return new MV8j.aV89<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D>(new global::Quaratia.Geometry.Vector2D(rect.Left, rect.Top),
+                        return new ValueTypes.ValuePair<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D>(new global::Quaratia.Geometry.Vector2D(rect.Left, rect.Top),
                             new global::Quaratia.Geometry.Vector2D(rect.Right, rect.Top));
-                    return new MV8j.aV89<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D>(new global::Quaratia.Geometry.Vector2D(rect.Left, rect.Bottom),
+                    return new ValueTypes.ValuePair<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D>(new global::Quaratia.Geometry.Vector2D(rect.Left, rect.Bottom),
                         new global::Quaratia.Geometry.Vector2D(rect.Right, rect.Bottom));
             }
 
@@ -492,13 +492,13 @@ namespace Nd3
         }
 
         private double GetOverlap(
-          MV8j.aV89<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D> first,
-          MV8j.aV89<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D> second)
+          ValueTypes.ValuePair<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D> first,
+          ValueTypes.ValuePair<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D> second)
         {
-            var firstMin = new global::Quaratia.Geometry.Vector2D(Math.Min(first.First.X, first.BV8v().X), Math.Min(first.First.Y, first.BV8v().Y));
-            var firstMax = new global::Quaratia.Geometry.Vector2D(Math.Max(first.First.X, first.BV8v().X), Math.Max(first.First.Y, first.BV8v().Y));
-            var secondMin = new global::Quaratia.Geometry.Vector2D(Math.Min(second.First.X, second.BV8v().X), Math.Min(second.First.Y, second.BV8v().Y));
-            var secondMax = new global::Quaratia.Geometry.Vector2D(Math.Max(second.First.X, second.BV8v().X), Math.Max(second.First.Y, second.BV8v().Y));
+            var firstMin = new global::Quaratia.Geometry.Vector2D(Math.Min(first.First.X, first.Second.X), Math.Min(first.First.Y, first.Second.Y));
+            var firstMax = new global::Quaratia.Geometry.Vector2D(Math.Max(first.First.X, first.Second.X), Math.Max(first.First.Y, first.Second.Y));
+            var secondMin = new global::Quaratia.Geometry.Vector2D(Math.Min(second.First.X, second.Second.X), Math.Min(second.First.Y, second.Second.Y));
+            var secondMax = new global::Quaratia.Geometry.Vector2D(Math.Max(second.First.X, second.Second.X), Math.Max(second.First.Y, second.Second.Y));
             var overlapStart = new global::Quaratia.Geometry.Vector2D(Math.Max(firstMin.X, secondMin.X), Math.Max(firstMin.Y, secondMin.Y));
             var overlapEnd = new global::Quaratia.Geometry.Vector2D(Math.Min(firstMax.X, secondMax.X), Math.Min(firstMax.Y, secondMax.Y));
             double width = overlapEnd.X - overlapStart.X;
@@ -518,16 +518,16 @@ namespace Nd3
             // A window is attached on the given border of rect when its opposite border lies
             // exactly on that line and shares a positive length with it. The exact == compare
             // means even a tiny gap breaks attachment.
-            MV8j.aV89<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D> windowLine = this.GetBorderLine(window.Rect, this.GetOpposite(border));
-            MV8j.aV89<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D> rectLine = this.GetBorderLine(rect, border);
+            ValueTypes.ValuePair<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D> windowLine = this.GetBorderLine(window.Rect, this.GetOpposite(border));
+            ValueTypes.ValuePair<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D> rectLine = this.GetBorderLine(rect, border);
             if (border == Quaratia.Client.Interface.ToolWindowBorders.Top || border == Quaratia.Client.Interface.ToolWindowBorders.Bottom)
             {
-                if (windowLine.First.Y != rectLine.BV8v().Y)
+                if (windowLine.First.Y != rectLine.Second.Y)
                     return false;
                 return this.GetOverlap(windowLine, rectLine) > 0.0;
             }
 
-            if (windowLine.First.X != rectLine.BV8v().X)
+            if (windowLine.First.X != rectLine.Second.X)
                 return false;
             return this.GetOverlap(windowLine, rectLine) > 0.0;
         }

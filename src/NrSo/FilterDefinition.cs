@@ -33,14 +33,14 @@ namespace NrSo
         /// For each base name, keeps the last index handed out and the name built from it, so
         /// repeated requests for that base get increasing suffixes.
         /// </summary>
-        private readonly Dictionary<string, rdV<int, string>> nameCounters;
+        private readonly Dictionary<string, ValueTypes.ValuePair<int, string>> nameCounters;
 
         internal FilterDefinition()
         {
             this.region = DrxM.prxs.tc7z;
             this.primitives = new List<FilterPrimitive>();
             this.nodes = new Dictionary<string, FilterNode>();
-            this.nameCounters = new Dictionary<string, rdV<int, string>>();
+            this.nameCounters = new Dictionary<string, ValueTypes.ValuePair<int, string>>();
         }
 
         /// <summary>
@@ -52,11 +52,11 @@ namespace NrSo
             int index = 0;
             if (this.nameCounters.ContainsKey(baseName))
             {
-                rdV<int, string> counter = this.nameCounters[baseName];
+                ValueTypes.ValuePair<int, string> counter = this.nameCounters[baseName];
                 index = counter.First + 1;
             }
             string name = string.Format(xraI.qESJ(538210), baseName, index);
-            this.nameCounters[baseName] = new rdV<int, string>(index, name);
+            this.nameCounters[baseName] = new ValueTypes.ValuePair<int, string>(index, name);
             return name;
         }
 
@@ -76,7 +76,7 @@ namespace NrSo
             }
             // If suffixed copies of this base already exist, the latest copy is checked rather
             // than the first one.
-            string key = this.nameCounters.ContainsKey(name) ? this.nameCounters[name].D2ld() : name;
+            string key = this.nameCounters.ContainsKey(name) ? this.nameCounters[name].Second : name;
             FilterNode node = this.nodes[key];
             if (checkConsumer ? node.Consumer == null : node.Producer == null)
             {

@@ -83,11 +83,11 @@ namespace NyLI
 			}
 		}
 
-		private readonly List<aV89<int, double>>[] stationaryCoordinates;
+		private readonly List<ValueTypes.ValuePair<int, double>>[] stationaryCoordinates;
 
-		private readonly List<aV89<int, double>>[] movingCoordinates;
+		private readonly List<ValueTypes.ValuePair<int, double>>[] movingCoordinates;
 
-		public readonly List<aV89<int, dAPE>> MovingPoints;
+		public readonly List<ValueTypes.ValuePair<int, dAPE>> MovingPoints;
 
 		private readonly GA5f bounds;
 
@@ -108,13 +108,13 @@ namespace NyLI
 		private SmartGuidesProvider()
 		{
 			dLvA.DLvO.MTTr();
-			stationaryCoordinates = new List<aV89<int, double>>[2];
-			movingCoordinates = new List<aV89<int, double>>[2];
-			stationaryCoordinates[0] = new List<aV89<int, double>>();
-			stationaryCoordinates[1] = new List<aV89<int, double>>();
-			movingCoordinates[0] = new List<aV89<int, double>>();
-			movingCoordinates[1] = new List<aV89<int, double>>();
-			MovingPoints = new List<aV89<int, dAPE>>();
+			stationaryCoordinates = new List<ValueTypes.ValuePair<int, double>>[2];
+			movingCoordinates = new List<ValueTypes.ValuePair<int, double>>[2];
+			stationaryCoordinates[0] = new List<ValueTypes.ValuePair<int, double>>();
+			stationaryCoordinates[1] = new List<ValueTypes.ValuePair<int, double>>();
+			movingCoordinates[0] = new List<ValueTypes.ValuePair<int, double>>();
+			movingCoordinates[1] = new List<ValueTypes.ValuePair<int, double>>();
+			MovingPoints = new List<ValueTypes.ValuePair<int, dAPE>>();
 			// Reset runs before the has*Point flags are cleared, and touches none of them.
 			Reset();
 			hasLeftPoint = false;
@@ -275,15 +275,15 @@ namespace NyLI
 
 		private void AddStationaryPoint(dAPE point, int index)
 		{
-			stationaryCoordinates[0].Add(new aV89<int, double>(index, point.X));
-			stationaryCoordinates[1].Add(new aV89<int, double>(index, point.Y));
+			stationaryCoordinates[0].Add(new ValueTypes.ValuePair<int, double>(index, point.X));
+			stationaryCoordinates[1].Add(new ValueTypes.ValuePair<int, double>(index, point.Y));
 		}
 
 		private void AddMovingPoint(dAPE point, int index)
 		{
-			movingCoordinates[0].Add(new aV89<int, double>(index, point.X));
-			movingCoordinates[1].Add(new aV89<int, double>(index, point.Y));
-			MovingPoints.Add(new aV89<int, dAPE>(index, point));
+			movingCoordinates[0].Add(new ValueTypes.ValuePair<int, double>(index, point.X));
+			movingCoordinates[1].Add(new ValueTypes.ValuePair<int, double>(index, point.Y));
+			MovingPoints.Add(new ValueTypes.ValuePair<int, dAPE>(index, point));
 		}
 
 		/// <summary>
@@ -296,10 +296,10 @@ namespace NyLI
 			{
 				// The moving lists are sorted too, so the start index in FindGuide never needs to
 				// move back.
-				stationaryCoordinates[0] = eVaz.mVap.lVD1(eVaz.mVap.vV7r(stationaryCoordinates[0], (aV89<int, double> entry) => entry.BV8v()));
-				stationaryCoordinates[1] = eVaz.mVap.lVD1(eVaz.mVap.vV7r(stationaryCoordinates[1], (aV89<int, double> entry) => entry.BV8v()));
-				movingCoordinates[0] = eVaz.mVap.lVD1(eVaz.mVap.vV7r(movingCoordinates[0], (aV89<int, double> entry) => entry.BV8v()));
-				movingCoordinates[1] = eVaz.mVap.lVD1(eVaz.mVap.vV7r(movingCoordinates[1], (aV89<int, double> entry) => entry.BV8v()));
+				stationaryCoordinates[0] = eVaz.mVap.lVD1(eVaz.mVap.vV7r(stationaryCoordinates[0], (ValueTypes.ValuePair<int, double> entry) => entry.Second));
+				stationaryCoordinates[1] = eVaz.mVap.lVD1(eVaz.mVap.vV7r(stationaryCoordinates[1], (ValueTypes.ValuePair<int, double> entry) => entry.Second));
+				movingCoordinates[0] = eVaz.mVap.lVD1(eVaz.mVap.vV7r(movingCoordinates[0], (ValueTypes.ValuePair<int, double> entry) => entry.Second));
+				movingCoordinates[1] = eVaz.mVap.lVD1(eVaz.mVap.vV7r(movingCoordinates[1], (ValueTypes.ValuePair<int, double> entry) => entry.Second));
 			}
 		}
 
@@ -319,9 +319,9 @@ namespace NyLI
 			edges = Position.None;
 			bool alignedBottom = true;
 			bool alignedRight = true;
-			foreach (aV89<int, dAPE> movingPoint in MovingPoints)
+			foreach (ValueTypes.ValuePair<int, dAPE> movingPoint in MovingPoints)
 			{
-				dAPE unitPoint = rect.tFc1(movingPoint.BV8v() + offset - rect.rFN8());
+				dAPE unitPoint = rect.tFc1(movingPoint.Second + offset - rect.rFN8());
 				double topDistance = (0.0 - unitPoint.Y) * rect.Height;
 				// Bottom is tested only when top is not a valid candidate, so on a very short rect
 				// where both fall within threshold, top takes precedence.
@@ -416,8 +416,8 @@ namespace NyLI
 		/// </summary>
 		public double FindGuide(dAPE offset, int axis, double threshold, out GuideLine bestLine, out double bestScore)
 		{
-			aV89<int, double> bestMoving = new aV89<int, double>(-1, double.NaN);
-			aV89<int, double> bestStationary = new aV89<int, double>(-1, double.NaN);
+			ValueTypes.ValuePair<int, double> bestMoving = new ValueTypes.ValuePair<int, double>(-1, double.NaN);
+			ValueTypes.ValuePair<int, double> bestStationary = new ValueTypes.ValuePair<int, double>(-1, double.NaN);
 			int start = 0;
 			bestScore = 0.0;
 			double score = 0.0;
@@ -437,12 +437,12 @@ namespace NyLI
 				shift = offset.X;
 				crossShift = offset.Y;
 			}
-			List<aV89<int, double>> stationary = stationaryCoordinates[axis];
-			foreach (aV89<int, double> moving in movingCoordinates[axis])
+			List<ValueTypes.ValuePair<int, double>> stationary = stationaryCoordinates[axis];
+			foreach (ValueTypes.ValuePair<int, double> moving in movingCoordinates[axis])
 			{
-				double position = moving.BV8v() + shift;
+				double position = moving.Second + shift;
 				double low = position - threshold;
-				while (start < stationary.Count && stationary[start].BV8v() < low)
+				while (start < stationary.Count && stationary[start].Second < low)
 				{
 					start++;
 				}
@@ -451,9 +451,9 @@ namespace NyLI
 					break;
 				}
 				double high = position + threshold;
-				for (int i = start; i < stationary.Count && stationary[i].BV8v() < high; i++)
+				for (int i = start; i < stationary.Count && stationary[i].Second < high; i++)
 				{
-					double diff = stationary[i].BV8v() - position;
+					double diff = stationary[i].Second - position;
 					// A diff within 1e-5 of the last accepted diff is skipped, so repeated equal
 					// distances are not scored again. Because score is reset to zero after every
 					// accepted diff, each candidate is judged on its own Score.
@@ -473,7 +473,7 @@ namespace NyLI
 				}
 			}
 			// bestMoving keeps its NaN value only when no candidate scored above zero.
-			if (global::Utilities.Numerics.NumericExtensions.IsNaN(bestMoving.BV8v()))
+			if (global::Utilities.Numerics.NumericExtensions.IsNaN(bestMoving.Second))
 			{
 				bestLine = GuideLine.None;
 				return double.NaN;
@@ -481,10 +481,10 @@ namespace NyLI
 			// Finds the cross-axis coordinates of the two chosen points by their index, so the
 			// guide runs between them. This relies on every index in the axis list also being
 			// present in the other axis list.
-			double movingCross = eVaz.mVap.First<aV89<int, double>>(movingCoordinates[1 - axis], (aV89<int, double> pair) => pair.First == bestMoving.First).BV8v() + crossShift;
-			double stationaryCross = eVaz.mVap.First<aV89<int, double>>(stationaryCoordinates[1 - axis], (aV89<int, double> pair) => pair.First == bestStationary.First).BV8v();
+			double movingCross = eVaz.mVap.First<ValueTypes.ValuePair<int, double>>(movingCoordinates[1 - axis], (ValueTypes.ValuePair<int, double> pair) => pair.First == bestMoving.First).Second + crossShift;
+			double stationaryCross = eVaz.mVap.First<ValueTypes.ValuePair<int, double>>(stationaryCoordinates[1 - axis], (ValueTypes.ValuePair<int, double> pair) => pair.First == bestStationary.First).Second;
 			global::Utilities.Numerics.NumericExtensions.Order(movingCross, stationaryCross, out double lineStart, out double lineEnd);
-			bestLine = new GuideLine(bestStationary.BV8v(), lineStart, lineEnd);
+			bestLine = new GuideLine(bestStationary.Second, lineStart, lineEnd);
 			return bestOffset;
 		}
 

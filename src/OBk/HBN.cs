@@ -252,7 +252,7 @@ namespace OBk
         /// This writes the full base rule for an element. It always overwrites the recorded
         /// geometry for the selector, so later state rules diff against it.
         /// </summary>
-        public void N02F(string selector, Qxqy bounds, double rotation = 0.0, double opacity = 1.0, oJ2 element = null, Dictionary<string, string> declarations = null, IEnumerable<sPq<string, string>> extraDeclarations = null, bool direct = false, FrameScrollBars scrollBars = FrameScrollBars.None, bool showBorder = false, bool withText = false)
+        public void N02F(string selector, Qxqy bounds, double rotation = 0.0, double opacity = 1.0, oJ2 element = null, Dictionary<string, string> declarations = null, IEnumerable<ValueTypes.ValuePair<string, string>> extraDeclarations = null, bool direct = false, FrameScrollBars scrollBars = FrameScrollBars.None, bool showBorder = false, bool withText = false)
         {
             VectorShape vectorShape = element as VectorShape;
             // Computed before the suppression check, so GenerateCompoundForStyle runs even when no
@@ -291,9 +291,9 @@ namespace OBk
             WriteOptionalDeclarations(declarations);
             if (extraDeclarations != null)
             {
-                foreach (sPq<string, string> item in extraDeclarations)
+                foreach (ValueTypes.ValuePair<string, string> item in extraDeclarations)
                 {
-                    WriteDeclaration(item.First, item.OTRD());
+                    WriteDeclaration(item.First, item.Second);
                 }
             }
             // ListBox elements get no element style here. Their style is written separately, for
@@ -391,7 +391,7 @@ namespace OBk
             {
                 return;
             }
-            List<sPq<string, string>> list = new List<sPq<string, string>>();
+            List<ValueTypes.ValuePair<string, string>> list = new List<ValueTypes.ValuePair<string, string>>();
             // The fill and border colours are adjusted by the saturation of the context's group.
             double saturation = Xxsz.fxsm.ColorSaturation(n0f1().h0eV());
             double thickness = element.BorderWidth;
@@ -462,9 +462,9 @@ namespace OBk
         /// Merges outer and inner shadows into one list. The same value is emitted under three
         /// property names so more renderers pick it up.
         /// </summary>
-        public static IEnumerable<sPq<string, string>> H02S(object outerShadow, object innerShadow, double saturation)
+        public static IEnumerable<ValueTypes.ValuePair<string, string>> H02S(object outerShadow, object innerShadow, double saturation)
         {
-            List<sPq<string, string>> list = new List<sPq<string, string>>();
+            List<ValueTypes.ValuePair<string, string>> list = new List<ValueTypes.ValuePair<string, string>>();
             string shadow = global::Quaratia.Rapid.Exporting.CssStyleConverter.ToCssShadow(outerShadow, false, saturation);
             // A null inner shadow becomes the same sentinel string that marks no shadow, so it is
             // skipped by the check below.
@@ -475,9 +475,9 @@ namespace OBk
             }
             if (global::MelsaVan.StringExtensions.IsNotEmpty(shadow))
             {
-                list.Add(new sPq<string, string>(wxDc.FxDB.bJku(316368), shadow));
-                list.Add(new sPq<string, string>(wxDc.FxDB.bJku(316402), shadow));
-                list.Add(new sPq<string, string>(wxDc.FxDB.bJku(316442), shadow));
+                list.Add(new ValueTypes.ValuePair<string, string>(wxDc.FxDB.bJku(316368), shadow));
+                list.Add(new ValueTypes.ValuePair<string, string>(wxDc.FxDB.bJku(316402), shadow));
+                list.Add(new ValueTypes.ValuePair<string, string>(wxDc.FxDB.bJku(316442), shadow));
             }
             return list;
         }
@@ -487,18 +487,18 @@ namespace OBk
         /// declarations, and the last written takes precedence where supported. Any other fill type
         /// yields an empty list.
         /// </summary>
-        public static IEnumerable<sPq<string, string>> D02n(object fill, double saturation, Qxqy bounds)
+        public static IEnumerable<ValueTypes.ValuePair<string, string>> D02n(object fill, double saturation, Qxqy bounds)
         {
             StopFormatter formatter = new StopFormatter();
             formatter.saturation = saturation;
-            List<sPq<string, string>> list = new List<sPq<string, string>>();
+            List<ValueTypes.ValuePair<string, string>> list = new List<ValueTypes.ValuePair<string, string>>();
             Dxup solidFill = fill as Dxup;
             LinearGradient gradientFill = fill as LinearGradient;
 
             if (solidFill != null)
             {
-                list.Add(new sPq<string, string>(wxDc.FxDB.bJku(316466), wxDc.FxDB.bJku(316490)));
-                list.Add(new sPq<string, string>(wxDc.FxDB.bJku(316508), global::Quaratia.Rapid.Exporting.CssStyleConverter.ToCssRgba(solidFill.Color.nm7U(formatter.saturation))));
+                list.Add(new ValueTypes.ValuePair<string, string>(wxDc.FxDB.bJku(316466), wxDc.FxDB.bJku(316490)));
+                list.Add(new ValueTypes.ValuePair<string, string>(wxDc.FxDB.bJku(316508), global::Quaratia.Rapid.Exporting.CssStyleConverter.ToCssRgba(solidFill.Color.nm7U(formatter.saturation))));
             }
             else if (gradientFill != null)
             {
@@ -511,9 +511,9 @@ namespace OBk
                 string stopList = Wgh.zgc.OT4v<WxQE, string>(stops, "", new Func<string, WxQE, string>(formatter.Format));
                 string gradient = global::MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(316544), cssAngle, stopList);
                 string legacyGradient = global::MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(316544), (360.0 - angle) % 360.0, stopList);
-                list.Add(new sPq<string, string>(wxDc.FxDB.bJku(316466), wxDc.FxDB.bJku(316600) + legacyGradient));
-                list.Add(new sPq<string, string>(wxDc.FxDB.bJku(316466), wxDc.FxDB.bJku(316620) + gradient));
-                list.Add(new sPq<string, string>(wxDc.FxDB.bJku(316466), gradient));
+                list.Add(new ValueTypes.ValuePair<string, string>(wxDc.FxDB.bJku(316466), wxDc.FxDB.bJku(316600) + legacyGradient));
+                list.Add(new ValueTypes.ValuePair<string, string>(wxDc.FxDB.bJku(316466), wxDc.FxDB.bJku(316620) + gradient));
+                list.Add(new ValueTypes.ValuePair<string, string>(wxDc.FxDB.bJku(316466), gradient));
             }
             return list;
         }
@@ -523,11 +523,11 @@ namespace OBk
         /// size, truncated to integers, and are replaced for stretch modes. For the tiling modes,
         /// the repeat value is changed while the size stays natural.
         /// </summary>
-        private IEnumerable<sPq<string, string>> GetImageDeclarations(string selector, Qxqy bounds, VectorShape shape, string imagePath)
+        private IEnumerable<ValueTypes.ValuePair<string, string>> GetImageDeclarations(string selector, Qxqy bounds, VectorShape shape, string imagePath)
         {
-            List<sPq<string, string>> declarations = new List<sPq<string, string>>
+            List<ValueTypes.ValuePair<string, string>> declarations = new List<ValueTypes.ValuePair<string, string>>
             {
-                new sPq<string, string>(wxDc.FxDB.bJku(316634), global::MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(316670), imagePath))
+                new ValueTypes.ValuePair<string, string>(wxDc.FxDB.bJku(316634), global::MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(316670), imagePath))
             };
             LayoutAlignment horizontal = shape.r00O().ImageAlignment.Horizontal;
             LayoutAlignment vertical = shape.r00O().ImageAlignment.Vertical;
@@ -556,8 +556,8 @@ namespace OBk
                     height = (int)bounds.Height;
                     break;
             }
-            declarations.Add(new sPq<string, string>(wxDc.FxDB.bJku(316784), repeat));
-            declarations.Add(new sPq<string, string>(wxDc.FxDB.bJku(316822), global::MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(316856), width, height)));
+            declarations.Add(new ValueTypes.ValuePair<string, string>(wxDc.FxDB.bJku(316784), repeat));
+            declarations.Add(new ValueTypes.ValuePair<string, string>(wxDc.FxDB.bJku(316822), global::MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(316856), width, height)));
             string left;
             string top;
             // If either axis is centred, both offsets are computed numerically. Otherwise keyword
@@ -572,7 +572,7 @@ namespace OBk
                 left = ((horizontal != LayoutAlignment.Far) ? wxDc.FxDB.bJku(316882) : wxDc.FxDB.bJku(316896));
                 top = ((vertical != LayoutAlignment.Far) ? wxDc.FxDB.bJku(316912) : wxDc.FxDB.bJku(316924));
             }
-            declarations.Add(new sPq<string, string>(wxDc.FxDB.bJku(316942), left + top));
+            declarations.Add(new ValueTypes.ValuePair<string, string>(wxDc.FxDB.bJku(316942), left + top));
             return declarations;
         }
 
@@ -582,18 +582,18 @@ namespace OBk
         /// transparent. The cast assumes borderFill is an NxQk. Hidden sides and corners are still
         /// written in either case.
         /// </summary>
-        public static IEnumerable<sPq<string, string>> G02Y(double borderWidth, LineStyle lineStyle, object borderFill, Position borderVisibility, double cornerRadius, Position cornerVisibility, BoxModel boxModel, double saturation)
+        public static IEnumerable<ValueTypes.ValuePair<string, string>> G02Y(double borderWidth, LineStyle lineStyle, object borderFill, Position borderVisibility, double cornerRadius, Position cornerVisibility, BoxModel boxModel, double saturation)
         {
-            List<sPq<string, string>> list = new List<sPq<string, string>>();
+            List<ValueTypes.ValuePair<string, string>> list = new List<ValueTypes.ValuePair<string, string>>();
             if (borderWidth > 0.0 && lineStyle != LineStyle.None && !((NxQk)borderFill).IsTransparent)
             {
                 // Border-box sizing is added only when a border is actually drawn, so width and
                 // height include it.
                 if (boxModel == BoxModel.BorderBox)
                 {
-                    list.Add(new sPq<string, string>(wxDc.FxDB.bJku(316286), wxDc.FxDB.bJku(316310)));
+                    list.Add(new ValueTypes.ValuePair<string, string>(wxDc.FxDB.bJku(316286), wxDc.FxDB.bJku(316310)));
                 }
-                list.Add(new sPq<string, string>(wxDc.FxDB.bJku(314316), global::MelsaVan.StringExtensions.ToUnitString(borderWidth)));
+                list.Add(new ValueTypes.ValuePair<string, string>(wxDc.FxDB.bJku(314316), global::MelsaVan.StringExtensions.ToUnitString(borderWidth)));
                 string value = wxDc.FxDB.bJku(41370);
                 // Dotted styles and dashed styles collapse into two keywords. Any other style
                 // keeps the default value.
@@ -615,49 +615,49 @@ namespace OBk
                             break;
                         }
                 }
-                list.Add(new sPq<string, string>(wxDc.FxDB.bJku(316984), value));
+                list.Add(new ValueTypes.ValuePair<string, string>(wxDc.FxDB.bJku(316984), value));
                 NxAU color = ((NxQk)borderFill).Color;
-                list.Add(new sPq<string, string>(wxDc.FxDB.bJku(314126), global::Quaratia.Rapid.Exporting.CssStyleConverter.ToCssRgba(color.nm7U(saturation))));
+                list.Add(new ValueTypes.ValuePair<string, string>(wxDc.FxDB.bJku(314126), global::Quaratia.Rapid.Exporting.CssStyleConverter.ToCssRgba(color.nm7U(saturation))));
             }
             else
             {
-                list.Add(new sPq<string, string>(wxDc.FxDB.bJku(317012), wxDc.FxDB.bJku(271380)));
+                list.Add(new ValueTypes.ValuePair<string, string>(wxDc.FxDB.bJku(317012), wxDc.FxDB.bJku(271380)));
             }
             if (!a2K.HvxU(borderVisibility))
             {
-                list.Add(new sPq<string, string>(wxDc.FxDB.bJku(317028), wxDc.FxDB.bJku(316040)));
+                list.Add(new ValueTypes.ValuePair<string, string>(wxDc.FxDB.bJku(317028), wxDc.FxDB.bJku(316040)));
             }
             if (!a2K.Rvx6(borderVisibility))
             {
-                list.Add(new sPq<string, string>(wxDc.FxDB.bJku(317054), wxDc.FxDB.bJku(316040)));
+                list.Add(new ValueTypes.ValuePair<string, string>(wxDc.FxDB.bJku(317054), wxDc.FxDB.bJku(316040)));
             }
             if (!a2K.ivxp(borderVisibility))
             {
-                list.Add(new sPq<string, string>(wxDc.FxDB.bJku(317078), wxDc.FxDB.bJku(316040)));
+                list.Add(new ValueTypes.ValuePair<string, string>(wxDc.FxDB.bJku(317078), wxDc.FxDB.bJku(316040)));
             }
             if (!a2K.HvxA(borderVisibility))
             {
-                list.Add(new sPq<string, string>(wxDc.FxDB.bJku(317106), wxDc.FxDB.bJku(316040)));
+                list.Add(new ValueTypes.ValuePair<string, string>(wxDc.FxDB.bJku(317106), wxDc.FxDB.bJku(316040)));
             }
-            list.Add(new sPq<string, string>(wxDc.FxDB.bJku(317136), global::MelsaVan.StringExtensions.ToUnitString(cornerRadius)));
+            list.Add(new ValueTypes.ValuePair<string, string>(wxDc.FxDB.bJku(317136), global::MelsaVan.StringExtensions.ToUnitString(cornerRadius)));
             // A corner radius is reset on a corner when that corner is hidden. It is also reset
             // when the two sides meeting at the corner differ in visibility, so a rounded corner
             // never joins a visible side to a hidden one.
             if (!a2K.HvxU(cornerVisibility) || a2K.HvxU(borderVisibility) != a2K.Rvx6(borderVisibility))
             {
-                list.Add(new sPq<string, string>(wxDc.FxDB.bJku(317166), wxDc.FxDB.bJku(316040)));
+                list.Add(new ValueTypes.ValuePair<string, string>(wxDc.FxDB.bJku(317166), wxDc.FxDB.bJku(316040)));
             }
             if (!a2K.Rvx6(cornerVisibility) || a2K.ivxp(borderVisibility) != a2K.Rvx6(borderVisibility))
             {
-                list.Add(new sPq<string, string>(wxDc.FxDB.bJku(317214), wxDc.FxDB.bJku(316040)));
+                list.Add(new ValueTypes.ValuePair<string, string>(wxDc.FxDB.bJku(317214), wxDc.FxDB.bJku(316040)));
             }
             if (!a2K.ivxp(cornerVisibility) || a2K.ivxp(borderVisibility) != a2K.HvxA(borderVisibility))
             {
-                list.Add(new sPq<string, string>(wxDc.FxDB.bJku(317264), wxDc.FxDB.bJku(316040)));
+                list.Add(new ValueTypes.ValuePair<string, string>(wxDc.FxDB.bJku(317264), wxDc.FxDB.bJku(316040)));
             }
             if (!a2K.HvxA(cornerVisibility) || a2K.HvxU(borderVisibility) != a2K.HvxA(borderVisibility))
             {
-                list.Add(new sPq<string, string>(wxDc.FxDB.bJku(317320), wxDc.FxDB.bJku(316040)));
+                list.Add(new ValueTypes.ValuePair<string, string>(wxDc.FxDB.bJku(317320), wxDc.FxDB.bJku(316040)));
             }
             return list;
         }

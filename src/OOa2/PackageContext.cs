@@ -1,5 +1,5 @@
-using NamedReference = MV8j.aV89<string, MO7T.DO7H>;
-using NamedReferenceList = System.Collections.Generic.List<MV8j.aV89<string, MO7T.DO7H>>;
+using NamedReference = ValueTypes.ValuePair<string, MO7T.DO7H>;
+using NamedReferenceList = System.Collections.Generic.List<ValueTypes.ValuePair<string, MO7T.DO7H>>;
 using System;
 using System.Collections.Generic;
 using System.Collections;

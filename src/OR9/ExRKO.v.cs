@@ -49,7 +49,7 @@ namespace OR9
         /// An image whose key is already known reuses its existing entry and name, so the caller
         /// must use the returned pair rather than its own arguments.
         /// </summary>
-        public Kdn.rdV<Yl3.ImageAsset, string> M2CI(Yl3.ImageAsset a, string b)
+        public ValueTypes.ValuePair<Yl3.ImageAsset, string> M2CI(Yl3.ImageAsset a, string b)
         {
             if (this.nameByImageKey.ContainsKey(a.GetKey()))
             {
@@ -84,7 +84,7 @@ namespace OR9
                 // again.
                 this.referenceCounts[b] = 0;
             }
-            return new Kdn.rdV<Yl3.ImageAsset, string>(a, b);
+            return new ValueTypes.ValuePair<Yl3.ImageAsset, string>(a, b);
         }
 
         /// <summary>
@@ -848,15 +848,15 @@ namespace OR9
         /// Finds the row whose cell in column a has id b. Every row must have a cell for a, or the
         /// lookup fails.
         /// </summary>
-        public Kdn.rdV<int, int> O2Cz(Guid a, Guid b)
+        public ValueTypes.ValuePair<int, int> O2Cz(Guid a, Guid b)
         {
-            Kdn.rdV<int, int> notFound = new Kdn.rdV<int, int>(-1, -1);
+            ValueTypes.ValuePair<int, int> notFound = new ValueTypes.ValuePair<int, int>(-1, -1);
             int column = this.z2Cx(a);
             for (int i = 0; i < this.I2CZ(); i++)
             {
                 if (this.Rows[i].GetColumn(a).vngU() == b)
                 {
-                    return new Kdn.rdV<int, int>(i, column);
+                    return new ValueTypes.ValuePair<int, int>(i, column);
                 }
             }
             return notFound;

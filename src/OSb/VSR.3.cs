@@ -56,7 +56,7 @@ namespace OSb
 			return cWv;
 		}
 
-		private void eyOS(global::Geometry.Vector2D[] points, oP8.sPq<int, int> position)
+		private void eyOS(global::Geometry.Vector2D[] points, ValueTypes.ValuePair<int, int> position)
 		{
 			CxA6.lxAZ segment = new CxA6.lxAZ(points[2], points[1], points[3], true);
 			// The new point takes the first index after all visible points, so a hidden leftover
@@ -65,9 +65,9 @@ namespace OSb
 			cWv.Visible = true;
 			cWv.ayX1(segment, position.First);
 			// The point is removed and reinserted so it sits just before the point at
-			// position.OTRD() in its loop, not at the end of the list.
+			// position.Second in its loop, not at the end of the list.
 			this.syxt.Remove(cWv);
-			VSR.cWv next = this.QyOn(position.First)[position.OTRD()];
+			VSR.cWv next = this.QyOn(position.First)[position.Second];
 			int index = this.syxt.IndexOf(next);
 			this.syxt.Insert(index, cWv);
 			// The outer entries of points are applied to the previous and next points in the loop

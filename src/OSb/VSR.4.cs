@@ -182,7 +182,7 @@ namespace OSb
 				// selected.
 				if (hit.Item1 < 0)
 					return false;
-				sPq<int, int> byStartAndEnd = new sPq<int, int>(hit.Item1, hit.Item2);
+				ValueTypes.ValuePair<int, int> byStartAndEnd = new ValueTypes.ValuePair<int, int>(hit.Item1, hit.Item2);
 
 				// The batch is disposed even if updating the owner throws, so the batch scope is
 				// always closed.

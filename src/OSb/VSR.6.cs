@@ -169,11 +169,11 @@ namespace OSb
 			}
 		}
 
-		private sealed partial class vs : IEnumerable<sPq<lxAZ, bool>>, IEnumerable, IEnumerator<sPq<lxAZ, bool>>, IEnumerator, IDisposable
+		private sealed partial class vs : IEnumerable<ValueTypes.ValuePair<lxAZ, bool>>, IEnumerable, IEnumerator<ValueTypes.ValuePair<lxAZ, bool>>, IEnumerator, IDisposable
 		{
 			private int ftx;
 
-			private sPq<lxAZ, bool> current;
+			private ValueTypes.ValuePair<lxAZ, bool> current;
 
 			private int ftz;
 
@@ -269,7 +269,7 @@ namespace OSb
 				}
 			}
 
-			sPq<lxAZ, bool> IEnumerator<sPq<lxAZ, bool>>.Current
+			ValueTypes.ValuePair<lxAZ, bool> IEnumerator<ValueTypes.ValuePair<lxAZ, bool>>.Current
 			{
 				[DebuggerHidden]
 				get
@@ -296,7 +296,7 @@ namespace OSb
 			}
 
 			[DebuggerHidden]
-			IEnumerator<sPq<lxAZ, bool>> IEnumerable<sPq<lxAZ, bool>>.GetEnumerator()
+			IEnumerator<ValueTypes.ValuePair<lxAZ, bool>> IEnumerable<ValueTypes.ValuePair<lxAZ, bool>>.GetEnumerator()
 			{
 				vs vs;
 				// The object can serve as its own enumerator only once, on the thread that created
@@ -318,7 +318,7 @@ namespace OSb
 			[DebuggerHidden]
 			IEnumerator IEnumerable.GetEnumerator()
 			{
-				return ((IEnumerable<sPq<lxAZ, bool>>)this).GetEnumerator();
+				return ((IEnumerable<ValueTypes.ValuePair<lxAZ, bool>>)this).GetEnumerator();
 			}
 		}
 

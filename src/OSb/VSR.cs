@@ -441,9 +441,9 @@ namespace OSb
             }
         }
 
-        private sPq<lxAZ, bool> byOK(lxAZ first, bool second)
+        private ValueTypes.ValuePair<lxAZ, bool> byOK(lxAZ first, bool second)
         {
-            return new sPq<lxAZ, bool>(first, second);
+            return new ValueTypes.ValuePair<lxAZ, bool>(first, second);
         }
 
         [SpecialName]

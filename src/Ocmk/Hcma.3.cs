@@ -142,19 +142,19 @@ namespace Ocmk
             /// Captures the preview mode and the custom image together so both can be restored as
             /// one value by foo.
             /// </summary>
-            internal aV89<FramePreview, CacheableImageSource> fon(InlineFrame obj)
+            internal ValueTypes.ValuePair<FramePreview, CacheableImageSource> fon(InlineFrame obj)
             {
-                return new aV89<FramePreview, CacheableImageSource>(obj.Preview, obj.CustomImage);
+                return new ValueTypes.ValuePair<FramePreview, CacheableImageSource>(obj.Preview, obj.CustomImage);
             }
 
             /// <summary>
-            /// Writes both halves of a pair taken from fon. The image comes back through BV8v
+            /// Writes both halves of a pair taken from fon. The image comes back through Second
             /// rather than a plain field.
             /// </summary>
-            internal void foo(InlineFrame obj, aV89<FramePreview, CacheableImageSource> val)
+            internal void foo(InlineFrame obj, ValueTypes.ValuePair<FramePreview, CacheableImageSource> val)
             {
                 obj.Preview = val.First;
-                obj.CustomImage = val.BV8v();
+                obj.CustomImage = val.Second;
             }
             internal bool fop(SelectionButton obj)
             {

@@ -501,11 +501,11 @@ namespace OutputGeneration
             return XDescription[key];
         }
 
-        public IEnumerable<MV8j.aV89<List<Guid>, string>> GetPossibleAvailablePaths()
+        public IEnumerable<ValueTypes.ValuePair<List<Guid>, string>> GetPossibleAvailablePaths()
         {
-            return eVaz.mVap.Select<KeyValuePair<WidgetPath, string>, MV8j.aV89<List<Guid>, string>>(
+            return eVaz.mVap.Select<KeyValuePair<WidgetPath, string>, ValueTypes.ValuePair<List<Guid>, string>>(
                 XPossibleAvailabilityPaths,
-                pathToId => new MV8j.aV89<List<Guid>, string>(pathToId.Key.Guids, pathToId.Value));
+                pathToId => new ValueTypes.ValuePair<List<Guid>, string>(pathToId.Key.Guids, pathToId.Value));
         }
 
         private IEnumerable<Guid> ReferencePath =>

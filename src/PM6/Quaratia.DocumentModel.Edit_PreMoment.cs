@@ -101,7 +101,7 @@ namespace PM6
         /// <summary>
         /// 移动参考线
         /// </summary>
-        public void MoveRulerGuides(IEnumerable<oP8.sPq<TYi.RulerGuide, int>> moves)
+        public void MoveRulerGuides(IEnumerable<ValueTypes.ValuePair<TYi.RulerGuide, int>> moves)
         {
             mMUh(new ChB.RulerGuideEdit(RulerGuideEditType.Move, moves), true);
         }

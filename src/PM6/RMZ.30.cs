@@ -180,7 +180,7 @@ namespace PM6
             public static igb<oJ2, KeyValuePair<oJ2, lxxp>> fba;
             public static igb<oJ2, KeyValuePair<oJ2, lxxp>> fbb;
             public static igb<oJ2, KeyValuePair<oJ2, lxxp>> fbc;
-            public static igb<global::Quaratia.Diagram.Interface.PanelState, sPq<string, global::Quaratia.Diagram.Interface.PanelState>> fbd;
+            public static igb<global::Quaratia.Diagram.Interface.PanelState, ValueTypes.ValuePair<string, global::Quaratia.Diagram.Interface.PanelState>> fbd;
             public static igb<VectorShape, int> fbe;
             public static igb<VectorShape, List<List<lxAZ>>> fbg;
             public static igb<List<lxAZ>, int> fbh;
@@ -279,7 +279,7 @@ namespace PM6
 
             internal KeyValuePair<oJ2, lxxp> fdn(oJ2 obj) => new KeyValuePair<oJ2, lxxp>(obj, lxxp.Create(fxsm.GmWT(obj.r00O()), FxDB.bJku(75262), null, Quaratia.Platform.Controls.Capabilities.All));
 
-            internal sPq<string, global::Quaratia.Diagram.Interface.PanelState> fdo(global::Quaratia.Diagram.Interface.PanelState p) => new sPq<string, global::Quaratia.Diagram.Interface.PanelState>(p.Name, p);
+            internal ValueTypes.ValuePair<string, global::Quaratia.Diagram.Interface.PanelState> fdo(global::Quaratia.Diagram.Interface.PanelState p) => new ValueTypes.ValuePair<string, global::Quaratia.Diagram.Interface.PanelState>(p.Name, p);
 
             internal int fdp(VectorShape x) => x.U0TJ();
 

@@ -334,15 +334,15 @@ namespace PQD
                 this.screenshot.Zoom = this.savedZoom;
                 this.screenshot.Pan = this.savedPan;
                 List<Quaratia.DocumentModel.Objects.Screenshot> screenshots = FHt.jHD.B2eT<Quaratia.DocumentModel.Objects.Screenshot>(this.screenshot);
-                rdV<double, irxv.srxh> editedState = new rdV<double, irxv.srxh>(editedZoom, new irxv.srxh(editedPanX, editedPanY));
-                this.zOgB(new P1k<rdV<double, irxv.srxh>, Quaratia.DocumentModel.Objects.Screenshot>(
+                ValueTypes.ValuePair<double, irxv.srxh> editedState = new ValueTypes.ValuePair<double, irxv.srxh>(editedZoom, new irxv.srxh(editedPanX, editedPanY));
+                this.zOgB(new P1k<ValueTypes.ValuePair<double, irxv.srxh>, Quaratia.DocumentModel.Objects.Screenshot>(
                     screenshots,
                     editedState,
-                    item => new rdV<double, irxv.srxh>(item.Zoom, item.Pan),
+                    item => new ValueTypes.ValuePair<double, irxv.srxh>(item.Zoom, item.Pan),
                     (item, state) =>
                     {
                         item.Zoom = state.First;
-                        item.Pan = state.D2ld();
+                        item.Pan = state.Second;
                     }));
             }
 

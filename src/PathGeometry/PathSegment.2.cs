@@ -158,7 +158,7 @@ global::Geometry.Vector2D point=segment.PointAt(parameter);
 
 lowerCount=upperCount=0;
 
-System.Collections.Generic.List<oP8.sPq<int,double>>crossings=new System.Collections.Generic.List<oP8.sPq<int,double>>();
+System.Collections.Generic.List<ValueTypes.ValuePair<int,double>>crossings=new System.Collections.Generic.List<ValueTypes.ValuePair<int,double>>();
 if(intersections!=null)
 using(var enumerator=intersections.GetEnumerator())
 while(enumerator.MoveNext())
@@ -173,7 +173,7 @@ double otherParameter=
 exQj.dxQC.Qmrw(hit[0].cW0v-hit[2].cW0v,hit[1].cW0v-hit[2].cW0v)?
 hit[2].BW00+(hit[3].BW00-hit[2].BW00)*(parameter-hit[0].BW00)/(hit[1].BW00-hit[0].BW00):
 hit[3].BW00-(hit[3].BW00-hit[2].BW00)*(parameter-hit[0].BW00)/(hit[1].BW00-hit[0].BW00);
-crossings.Add(new oP8.sPq<int,double>(hit[2].aW0T.Index,otherParameter));
+crossings.Add(new ValueTypes.ValuePair<int,double>(hit[2].aW0T.Index,otherParameter));
 continue;
 }
 // Same mapping with the roles of the two sides swapped, for when the segment appears as the second
@@ -187,7 +187,7 @@ double otherParameter=
 exQj.dxQC.Qmrw(hit[0].cW0v-hit[2].cW0v,hit[1].cW0v-hit[2].cW0v)?
 hit[0].BW00+(hit[1].BW00-hit[0].BW00)*(parameter-hit[2].BW00)/(hit[3].BW00-hit[2].BW00):
 hit[1].BW00-(hit[1].BW00-hit[0].BW00)*(parameter-hit[2].BW00)/(hit[3].BW00-hit[2].BW00);
-crossings.Add(new oP8.sPq<int,double>(hit[0].aW0T.Index,otherParameter));
+crossings.Add(new ValueTypes.ValuePair<int,double>(hit[0].aW0T.Index,otherParameter));
 }
 }
 
@@ -234,7 +234,7 @@ if(curve.GetPathType()==Quaratia.Platform.Drawing.PathDataType.Bezier){
 LxAn.xxAf bezier=(LxAn.xxAf)(object)curve;
 global::Geometry.Vector2D target=point;
 var match=matches.First();
-curveParameter=bezier.smnq(target,match.OTRD(),.5);
+curveParameter=bezier.smnq(target,match.Second,.5);
 }else{
 curveParameter=((Oxq5.Axqg)(object)curve).KChD(point);
 }

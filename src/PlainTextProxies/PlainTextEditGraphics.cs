@@ -59,7 +59,7 @@ namespace PlainTextProxies
             FullLayout().TCSv(graphics, rect, alignment, clip, trimming);
         }
 
-        public override System.Collections.Generic.List<oP8.sPq<G2L.B2j, global::Geometry.Vector2D>> MCS2(gxqi.Qxqy rect)
+        public override System.Collections.Generic.List<ValueTypes.ValuePair<G2L.B2j, global::Geometry.Vector2D>> MCS2(gxqi.Qxqy rect)
         {
             return FullLayout().MCS2(rect);
         }

@@ -341,22 +341,22 @@ namespace PropertyPanels {
 			return button;
 		}
 
-		protected fnH.qnx<Eff.wfO> CreateIconSelector(IEnumerable<oP8.sPq<string, string>> icons) {
-			var selector = new fnH.qnx<Eff.wfO>(Wgh.zgc.Select<oP8.sPq<string, string>, Eff.wfO>(icons, CreateIconButton), GlobalControlSize, true, true, double.MinValue, 3);
+		protected fnH.qnx<Eff.wfO> CreateIconSelector(IEnumerable<ValueTypes.ValuePair<string, string>> icons) {
+			var selector = new fnH.qnx<Eff.wfO>(Wgh.zgc.Select<ValueTypes.ValuePair<string, string>, Eff.wfO>(icons, CreateIconButton), GlobalControlSize, true, true, double.MinValue, 3);
 			selector.Rslt(ControlContext.AlignmentControl);
 			return selector;
 		}
 
-		static Eff.wfO CreateIconButton(oP8.sPq<string, string> pair) {
+		static Eff.wfO CreateIconButton(ValueTypes.ValuePair<string, string> pair) {
 			var button = new Eff.wfO();
 			button.Image = uvO.Hv0.rvCz(pair.First);
-			button.ToolTip = hVv.VV2.DT1g(pair.OTRD());
+			button.ToolTip = hVv.VV2.DT1g(pair.Second);
 			button.Qs8T(false);
 			button.msQ7(ControlContext.AlignmentControl);
 			return button;
 		}
 
-		protected IconSelectorItem<T> CreateIconSelectorItem<T>(PName prop, string title, oP8.sPq<string, string>[] icons) {
+		protected IconSelectorItem<T> CreateIconSelectorItem<T>(PName prop, string title, ValueTypes.ValuePair<string, string>[] icons) {
 			return new IconSelectorItem<T>(prop, title, CreateIconSelector(icons));
 		}
 

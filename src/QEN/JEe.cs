@@ -4,7 +4,7 @@ namespace QEN
     using Quaratia.DocumentModel.Objects;
     using Quaratia.Platform;
     using FRF;
-    using rdV = Kdn.rdV<string, global::Quaratia.Diagram.Interface.PanelState>;
+    using rdV = ValueTypes.ValuePair<string, global::Quaratia.Diagram.Interface.PanelState>;
 
     /// <summary>
     /// Dialog for a dynamic panel's name and states; the states list is kept index-aligned with the
@@ -222,7 +222,7 @@ namespace QEN
             // The insertion index points just past the source item, so the state being duplicated
             // is the entry at index - 1.
             rdV source = O7Vw()[index - 1];
-            global::Quaratia.Diagram.Interface.PanelState original = source.D2ld();
+            global::Quaratia.Diagram.Interface.PanelState original = source.Second;
             CR0.cRQ duplicateInfo = null;
             // An entry whose state object is null, as one created by Add, is duplicated as another
             // null entry with no copy.
@@ -293,7 +293,7 @@ namespace QEN
             }
 
             rdV entry = O7Vw()[stateList.SelectedIndex];
-            global::Quaratia.Diagram.Interface.PanelState state = entry.D2ld();
+            global::Quaratia.Diagram.Interface.PanelState state = entry.Second;
             if (state != null)
             {
                 // A state that has an entry in the duplicated-states map only drops that entry;
@@ -342,7 +342,7 @@ namespace QEN
                 // A rename builds a new entry that keeps the existing state object and changes
                 // only its name.
                 rdV entry = O7Vw()[stateList.SelectedIndex];
-                O7Vw()[stateList.SelectedIndex] = new rdV(newName, entry.D2ld());
+                O7Vw()[stateList.SelectedIndex] = new rdV(newName, entry.Second);
                 label.Text = newName;
                 return;
             }

@@ -364,9 +364,9 @@ namespace QJL {
                 try
                 {
                     var range = repeater.ItemsToShowRange();
-                    // The range is inclusive at both ends. For example, First 2 and OTRD() 4
+                    // The range is inclusive at both ends. For example, First 2 and Second 4
                     // writes the items 2, 3 and 4.
-                    for (int item = range.First; item <= range.OTRD(); item += 1) writer.JC5l(item, false);
+                    for (int item = range.First; item <= range.Second; item += 1) writer.JC5l(item, false);
                 }
                 finally
                 {

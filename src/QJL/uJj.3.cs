@@ -162,7 +162,7 @@ namespace QJL
             // actionTargets is replaced on every call, so refresh links from earlier case lists are
             // dropped.
             actionTargets=new Dictionary<IxAction, List<oFZ>>();
-            var actionMap=new Dictionary<oFZ, oP8.sPq<int, List<IxAction>>>(oFZ.s0Jq());
+            var actionMap=new Dictionary<oFZ, ValueTypes.ValuePair<int, List<IxAction>>>(oFZ.s0Jq());
             var state=new ahq { lastCaseRefresh=new Dictionary<oFZ, IxAction>(oFZ.s0Jq()) };
             var lastCaseRefresh=state.lastCaseRefresh;
             int caseCount=0;
@@ -219,7 +219,7 @@ namespace QJL
                         lastAction=new(caseCount, new());
                         actionMap[pair.Key]=lastAction;
                     }
-                    lastAction.OTRD().Add(pair.Value);
+                    lastAction.Second.Add(pair.Value);
                 }
                 // Cleared per case so refreshes do not carry over into the next case.
                 lastCaseRefresh.Clear();
@@ -229,7 +229,7 @@ namespace QJL
             foreach(var pair in actionMap)
             {
                 var action=pair.Value;
-                foreach(var iAction in action.OTRD())
+                foreach(var iAction in action.Second)
                 {
                     dTrx(iAction,pair.Key);
                 }

@@ -204,11 +204,11 @@ namespace QMVN
             {
                 if (hitsByPiece.ContainsKey(pair.First))
                 {
-                    hitsByPiece[pair.First].Add(pair.BV8v());
+                    hitsByPiece[pair.First].Add(pair.Second);
                 }
                 else
                 {
-                    hitsByPiece[pair.First] = new System.Collections.Generic.List<int> { pair.BV8v() };
+                    hitsByPiece[pair.First] = new System.Collections.Generic.List<int> { pair.Second };
                 }
             }
             foreach (var entry in hitsByPiece)
@@ -333,11 +333,11 @@ namespace QMVN
             {
                 if (hitsBySegment.ContainsKey(pair.First))
                 {
-                    hitsBySegment[pair.First].Add(pair.BV8v());
+                    hitsBySegment[pair.First].Add(pair.Second);
                 }
                 else
                 {
-                    hitsBySegment[pair.First] = new System.Collections.Generic.List<int> { pair.BV8v() };
+                    hitsBySegment[pair.First] = new System.Collections.Generic.List<int> { pair.Second };
                 }
             }
             foreach (zAXv.VAXf region in regions)

@@ -76,12 +76,12 @@ public partial class oMVg
     /// junctions, followed by the curves of each junction's segments. The corner carried into the
     /// loop comes from the last junction, so the first junction joins up with it.
     /// </summary>
-    internal static List<aV89<global::Geometry.Rect, List<cAJU>>> oMV5(
+    internal static List<ValueTypes.ValuePair<global::Geometry.Rect, List<cAJU>>> oMV5(
         List<nA0X.BA0W> junctions,
         int index
     )
     {
-        List<aV89<global::Geometry.Rect, List<cAJU>>> result = new();
+        List<ValueTypes.ValuePair<global::Geometry.Rect, List<cAJU>>> result = new();
         CARt.FARw segment = junctions.Last().marginRows.Last();
         dAPE corner = segment.tEVLAREL[index] == null ? segment.gAR4[index] : segment.tEVLAREL[index].mAJg;
         dAPE previousEnd = junctions.Last().SAJr;
@@ -101,11 +101,11 @@ public partial class oMVg
                     corner,
                     junction.headVectors[index]
                 };
-                aV89<global::Geometry.Rect, List<cAJU>> arc = new()
+                ValueTypes.ValuePair<global::Geometry.Rect, List<cAJU>> arc = new()
                 {
                     First = PAZt.lAZC(points)
                 };
-                arc.CV8n(cAJU.CreatePolygon(points));
+                arc.Second = cAJU.CreatePolygon(points);
                 result.Add(arc);
                 // After the arc is added, the junction's own corner point is carried on to the
                 // second arc.
@@ -120,21 +120,21 @@ public partial class oMVg
                     corner,
                     end
                 };
-                aV89<global::Geometry.Rect, List<cAJU>> arc = new()
+                ValueTypes.ValuePair<global::Geometry.Rect, List<cAJU>> arc = new()
                 {
                     First = PAZt.lAZC(points)
                 };
-                arc.CV8n(cAJU.CreatePolygon(points));
+                arc.Second = cAJU.CreatePolygon(points);
                 result.Add(arc);
             }
             foreach (CARt.FARw part in junction.marginRows)
             {
                 List<cAJU> curves = part.GARf(out global::Geometry.Rect partBounds, index);
-                aV89<global::Geometry.Rect, List<cAJU>> piece = new()
+                ValueTypes.ValuePair<global::Geometry.Rect, List<cAJU>> piece = new()
                 {
                     First = partBounds
                 };
-                piece.CV8n(curves);
+                piece.Second = curves;
                 result.Add(piece);
             }
             // For the next junction, the corner starts at the first segment's curve start, or at

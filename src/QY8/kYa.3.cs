@@ -52,8 +52,8 @@ namespace QY8
 
 		protected Dictionary<GIl.YIj, Wrd.Drq<List<string>, List<List<object>>>> e2Th(List<RYz> anns)
 		{
-			IEnumerable<Kdn.rdV<ContentType, object>> widgetTableEntries = FHt.jHD.G2Em<Kdn.rdV<ContentType, object>>(Options.igAx(), r => r.First == ContentType.WidgetTable);
-			IEnumerable<GIl.YIj> tables = FHt.jHD.Select<Kdn.rdV<ContentType, object>, GIl.YIj>(widgetTableEntries, r => r.D2ld() as GIl.YIj);
+			IEnumerable<ValueTypes.ValuePair<ContentType, object>> widgetTableEntries = FHt.jHD.G2Em<ValueTypes.ValuePair<ContentType, object>>(Options.igAx(), r => r.First == ContentType.WidgetTable);
+			IEnumerable<GIl.YIj> tables = FHt.jHD.Select<ValueTypes.ValuePair<ContentType, object>, GIl.YIj>(widgetTableEntries, r => r.Second as GIl.YIj);
 			return FHt.jHD.K21x<GIl.YIj, GIl.YIj, Wrd.Drq<List<string>, List<List<object>>>>(tables, table => table, table => BuildTableContent(table, anns));
 		}
 
@@ -83,11 +83,11 @@ namespace QY8
 
 			List<int> sectionWidths = l2T1();
 			bool inFirstSection = false;
-			foreach (Kdn.rdV<ContentType, object> entry in Options.igAx())
+			foreach (ValueTypes.ValuePair<ContentType, object> entry in Options.igAx())
 			{
 				// A table counts as in the first section only if it appears in Options.igAx before
 				// the first DocumentBody entry.
-				if (entry.First == ContentType.WidgetTable && (entry.D2ld() as GIl.YIj) == table)
+				if (entry.First == ContentType.WidgetTable && (entry.Second as GIl.YIj) == table)
 				{
 					inFirstSection = true;
 					break;

@@ -141,7 +141,7 @@ namespace QY8
 
             bool afterColumnBreak = false;
 
-            foreach(rdV<ContentType, object> entry in Options.igAx())
+            foreach(ValueTypes.ValuePair<ContentType, object> entry in Options.igAx())
             {
                 switch(entry.First)
                 {
@@ -175,11 +175,11 @@ namespace QY8
                         break;
                     case ContentType.PageNote:
                         if(page != null)
-                            K2TU(entry.D2ld() as PropertyNameData, page, annotatedWidgets, level);
+                            K2TU(entry.Second as PropertyNameData, page, annotatedWidgets, level);
 
                         break;
                     case ContentType.WidgetTable:
-                        YIj table = (YIj)entry.D2ld();
+                        YIj table = (YIj)entry.Second;
 
                         // A widget table placed directly after a column break, when EgdH is false,
                         // is preceded by a hidden paragraph.

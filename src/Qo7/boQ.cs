@@ -175,7 +175,7 @@ namespace Qo7 {
 
 		private bool option42 = default(bool);
 
-		private System.Collections.Generic.List<oP8.sPq<Quaratia.DocumentModel.SpecGen.ContentType, object>> contentItems;
+		private System.Collections.Generic.List<ValueTypes.ValuePair<Quaratia.DocumentModel.SpecGen.ContentType, object>> contentItems;
 
 		private bool applyTableOptions = default(bool);
 
@@ -309,7 +309,7 @@ namespace Qo7 {
 			this.option40 = true;
 			this.option41 = true;
 			this.option42 = true;
-			this.contentItems = new System.Collections.Generic.List<oP8.sPq<Quaratia.DocumentModel.SpecGen.ContentType, object>>();
+			this.contentItems = new System.Collections.Generic.List<ValueTypes.ValuePair<Quaratia.DocumentModel.SpecGen.ContentType, object>>();
 			this.pageNotePositions = new Wintellect.PowerCollections.OrderedDictionary<int, string>();
 			Kos.mYz defaultTable = new Kos.mYz(Vmsi());
 			defaultTable.Header = hVv.VV2.DT1g(wxDc.FxDB.bJku(305238));
@@ -381,7 +381,7 @@ namespace Qo7 {
 			this.option40 = true;
 			this.option41 = true;
 			this.option42 = true;
-			this.contentItems = new System.Collections.Generic.List<oP8.sPq<Quaratia.DocumentModel.SpecGen.ContentType, object>>();
+			this.contentItems = new System.Collections.Generic.List<ValueTypes.ValuePair<Quaratia.DocumentModel.SpecGen.ContentType, object>>();
 			this.pageNotePositions = new Wintellect.PowerCollections.OrderedDictionary<int, string>();
 			this.EnableAllAdaptiveViews();
 		}
@@ -395,14 +395,14 @@ namespace Qo7 {
 		/// </summary>
 		/// <returns></returns>
 		[System.Runtime.CompilerServices.SpecialName()]
-		public System.Collections.Generic.List<oP8.sPq<Quaratia.DocumentModel.SpecGen.ContentType, object>> Y0En() {
+		public System.Collections.Generic.List<ValueTypes.ValuePair<Quaratia.DocumentModel.SpecGen.ContentType, object>> Y0En() {
 			this.UpdateContentItems();
 			return this.contentItems;
 		}
 		
 		[System.Runtime.CompilerServices.SpecialName()]
-		public void B0EU(System.Collections.Generic.List<oP8.sPq<Quaratia.DocumentModel.SpecGen.ContentType, object>> a) {
-			this.contentItems = new System.Collections.Generic.List<oP8.sPq<Quaratia.DocumentModel.SpecGen.ContentType, object>>(a);
+		public void B0EU(System.Collections.Generic.List<ValueTypes.ValuePair<Quaratia.DocumentModel.SpecGen.ContentType, object>> a) {
+			this.contentItems = new System.Collections.Generic.List<ValueTypes.ValuePair<Quaratia.DocumentModel.SpecGen.ContentType, object>>(a);
 		}
 		
 		/// <summary>
@@ -441,7 +441,7 @@ namespace Qo7 {
 			// Removals are only collected here, because removing inside the foreach would change
 			// the list while it is being enumerated.
 			System.Collections.Generic.List<int> removedPositions = new System.Collections.Generic.List<int>();
-			foreach (oP8.sPq<Quaratia.DocumentModel.SpecGen.ContentType, object> item in this.contentItems) {
+			foreach (ValueTypes.ValuePair<Quaratia.DocumentModel.SpecGen.ContentType, object> item in this.contentItems) {
 				switch (item.First) {
 				case Quaratia.DocumentModel.SpecGen.ContentType.ColumnBreak:
 					if (this.includeColumnBreak == false) {
@@ -452,7 +452,7 @@ namespace Qo7 {
 				{
 					// A page note entry stays only if a matching field still exists, page notes
 					// are on, and that field is selected.
-					object key = item.OTRD();
+					object key = item.Second;
 					bool found = false;
 					foreach (Bxsc.sxsB note in this.G0ls()) {
 						if (note.jmmE() != key) {
@@ -483,7 +483,7 @@ namespace Qo7 {
 				{
 					// A widget table entry stays only if tables are on and the same table instance
 					// is still in the current table list.
-					Kos.mYz table = item.OTRD() as Kos.mYz;
+					Kos.mYz table = item.Second as Kos.mYz;
 					bool found = false;
 					if (this.includeWidgetTables) {
 						foreach (Kos.mYz candidate in this.q0ZM()) {
@@ -529,7 +529,7 @@ namespace Qo7 {
 			// when there is one; otherwise it goes at the middle, rounded up. For example, 5
 			// entries give ceil(2.5) = 3, and 0 entries give 0.
 			if (type == Quaratia.DocumentModel.SpecGen.ContentType.ColumnBreak) {
-				oP8.sPq<Quaratia.DocumentModel.SpecGen.ContentType, object> screenshot = new oP8.sPq<Quaratia.DocumentModel.SpecGen.ContentType, object>(Quaratia.DocumentModel.SpecGen.ContentType.Screenshot, null);
+				ValueTypes.ValuePair<Quaratia.DocumentModel.SpecGen.ContentType, object> screenshot = new ValueTypes.ValuePair<Quaratia.DocumentModel.SpecGen.ContentType, object>(Quaratia.DocumentModel.SpecGen.ContentType.Screenshot, null);
 				if (this.contentItems.Contains(screenshot)) {
 					position = this.contentItems.IndexOf(screenshot) + 1;
 				}
@@ -545,7 +545,7 @@ namespace Qo7 {
 					if (note.Selected == false) {
 						continue;
 					}
-					oP8.sPq<Quaratia.DocumentModel.SpecGen.ContentType, object> noteItem = new oP8.sPq<Quaratia.DocumentModel.SpecGen.ContentType, object>(Quaratia.DocumentModel.SpecGen.ContentType.PageNote, note.jmmE());
+					ValueTypes.ValuePair<Quaratia.DocumentModel.SpecGen.ContentType, object> noteItem = new ValueTypes.ValuePair<Quaratia.DocumentModel.SpecGen.ContentType, object>(Quaratia.DocumentModel.SpecGen.ContentType.PageNote, note.jmmE());
 					if (this.contentItems.Contains(noteItem) == false) {
 						this.contentItems.Insert(position, noteItem);
 						position = position + 1;
@@ -560,7 +560,7 @@ namespace Qo7 {
 				// Every widget table gets its own entry, with the table object as the payload, so
 				// the same section type can appear several times.
 				foreach (Kos.mYz table in this.widgetTables) {
-					oP8.sPq<Quaratia.DocumentModel.SpecGen.ContentType, object> tableItem = new oP8.sPq<Quaratia.DocumentModel.SpecGen.ContentType, object>(Quaratia.DocumentModel.SpecGen.ContentType.WidgetTable, table);
+					ValueTypes.ValuePair<Quaratia.DocumentModel.SpecGen.ContentType, object> tableItem = new ValueTypes.ValuePair<Quaratia.DocumentModel.SpecGen.ContentType, object>(Quaratia.DocumentModel.SpecGen.ContentType.WidgetTable, table);
 					if (this.contentItems.Contains(tableItem) == false) {
 						this.contentItems.Insert(position, tableItem);
 						position = position + 1;
@@ -571,7 +571,7 @@ namespace Qo7 {
 				}
 				return position;
 			}
-			oP8.sPq<Quaratia.DocumentModel.SpecGen.ContentType, object> contentItem = new oP8.sPq<Quaratia.DocumentModel.SpecGen.ContentType, object>(type, null);
+			ValueTypes.ValuePair<Quaratia.DocumentModel.SpecGen.ContentType, object> contentItem = new ValueTypes.ValuePair<Quaratia.DocumentModel.SpecGen.ContentType, object>(type, null);
 			if (this.contentItems.Contains(contentItem) == false) {
 				this.contentItems.Insert(position, contentItem);
 				position = position + 1;
@@ -1467,7 +1467,7 @@ namespace Qo7 {
 					removedPropIndices.Add(propIndex);
 					continue;
 				}
-				this.contentItems[propIndex] = new oP8.sPq<Quaratia.DocumentModel.SpecGen.ContentType, object>(Quaratia.DocumentModel.SpecGen.ContentType.PageNote, prop.jmmE());
+				this.contentItems[propIndex] = new ValueTypes.ValuePair<Quaratia.DocumentModel.SpecGen.ContentType, object>(Quaratia.DocumentModel.SpecGen.ContentType.PageNote, prop.jmmE());
 			}
 			// Removal runs from the last collected index to the first, so earlier indices are not
 			// shifted.
@@ -1515,8 +1515,8 @@ namespace Qo7 {
 				if ((widgetsWithNotesTable.k0Gr() != null)) {
 					// Saved entries whose id and saved name both fail to resolve are skipped. Only
 					// entries with position 0 are passed to X0G3.
-					foreach (oP8.sPq<int, string> widgetsWithNotesPropIdx in widgetsWithNotesTable.k0Gr()) {
-						System.Guid attrGuid = new System.Guid(widgetsWithNotesPropIdx.OTRD());
+					foreach (ValueTypes.ValuePair<int, string> widgetsWithNotesPropIdx in widgetsWithNotesTable.k0Gr()) {
+						System.Guid attrGuid = new System.Guid(widgetsWithNotesPropIdx.Second);
 						global::DocumentNames.DocumentNameProperty propName = annotationFieldSet.smlQ(attrGuid);
 						if ((propName == null)) {
 							if ((this.widgetFieldNames.ContainsKey(attrGuid) == false)) {

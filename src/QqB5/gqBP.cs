@@ -798,11 +798,11 @@
   
   }
   
-  public override List<MV8j.aV89<S1C1.u1Cy, global::Quaratia.Geometry.Vector2D>> GetRuns(pA5n rect) {
+  public override List<ValueTypes.ValuePair<S1C1.u1Cy, global::Quaratia.Geometry.Vector2D>> GetRuns(pA5n rect) {
   
   
   
-  var lineYs = new List<MV8j.aV89<S1C1.u1Cy, global::Quaratia.Geometry.Vector2D>>();
+  var lineYs = new List<ValueTypes.ValuePair<S1C1.u1Cy, global::Quaratia.Geometry.Vector2D>>();
   for (var position = 0; position < RenderString.Paragraphs.Count; position++) {
   
   var paragraph = RenderString.Paragraphs[position];
@@ -853,7 +853,7 @@
   }
   var leftPositions = GetLeftPositions(line, paragraph, textMetrics, clustersWidth);
   
-  lineYs.AddRange(line.Select((run, j) => new MV8j.aV89<S1C1.u1Cy, global::Quaratia.Geometry.Vector2D>(run, new global::Quaratia.Geometry.Vector2D(leftPositions[j], currentY))));
+  lineYs.AddRange(line.Select((run, j) => new ValueTypes.ValuePair<S1C1.u1Cy, global::Quaratia.Geometry.Vector2D>(run, new global::Quaratia.Geometry.Vector2D(leftPositions[j], currentY))));
   // The index is set to the line end, not to the sum of the run lengths, so the next line starts
   // right even when runs and line lengths differ.
   totalClusterIndex = lineEnd;

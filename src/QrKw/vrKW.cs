@@ -194,20 +194,20 @@ namespace QrKw
         return nodes;
       if (intersections.Count > 1)
       {
-        List<Kdn.rdV<int, bool>> ends = new List<Kdn.rdV<int, bool>>();
+        List<ValueTypes.ValuePair<int, bool>> ends = new List<ValueTypes.ValuePair<int, bool>>();
         for (int index = 0; index < intersections.Count; ++index)
         {
-          ends.Add(new Kdn.rdV<int, bool>(index, true));
-          ends.Add(new Kdn.rdV<int, bool>(index, false));
+          ends.Add(new ValueTypes.ValuePair<int, bool>(index, true));
+          ends.Add(new ValueTypes.ValuePair<int, bool>(index, false));
         }
         List<irxv.srxh> listCopy = intersections;
         // Each crossing contributes two events, its X end and its Y end, sorted by parameter. An
         // index whose two events sort next to each other has no other crossing's end between its
         // ends.
-        ends = FHt.jHD.c2ed<Kdn.rdV<int, bool>>(FHt.jHD.u2Et<Kdn.rdV<int, bool>, double>(ends, new kHp.VHP<Kdn.rdV<int, bool>, double>(pair => !pair.D2ld() ? listCopy[pair.First].Y : listCopy[pair.First].X)));
+        ends = FHt.jHD.c2ed<ValueTypes.ValuePair<int, bool>>(FHt.jHD.u2Et<ValueTypes.ValuePair<int, bool>, double>(ends, new kHp.VHP<ValueTypes.ValuePair<int, bool>, double>(pair => !pair.Second ? listCopy[pair.First].Y : listCopy[pair.First].X)));
         int previous = -1;
         List<int> enclosed = new List<int>();
-        foreach (Kdn.rdV<int, bool> pair in ends)
+        foreach (ValueTypes.ValuePair<int, bool> pair in ends)
         {
           // Equal consecutive indices mean a crossing with no other crossing inside its span.
           // Example: crossings A=(0.2,0.6) and B=(0.3,0.4) sort as A,B,B,A, so only B is recorded
@@ -440,8 +440,8 @@ namespace QrKw
           {
             JnHz = this.znVi(),
             inVr = this.znVi(),
-            snVn = new Kdn.rdV<double, double>(xnpy, crKj1.EndT),
-            RnVc = new Kdn.rdV<double, double>(crKj2.StartT, cnpJ),
+            snVn = new ValueTypes.ValuePair<double, double>(xnpy, crKj1.EndT),
+            RnVc = new ValueTypes.ValuePair<double, double>(crKj2.StartT, cnpJ),
             znVq = offset,
             EnVY = offset
           }.SnHN(0.0001, crKj1.HasSameOrientation(crKj2));
@@ -513,21 +513,21 @@ namespace QrKw
 
     internal void BnDh(vrKW owner, int numberOfMargins)
     {
-      List<Kdn.rdV<GrxU.urxJ, irxv.srxh>> pairList;
+      List<ValueTypes.ValuePair<GrxU.urxJ, irxv.srxh>> pairList;
       if (this.hnDN == null)
       {
         // When hnDN is absent, pieces are generated only over the owner's trimmed range [WnDv,
         // LnDX].
-        pairList = FHt.jHD.c2ed<Kdn.rdV<GrxU.urxJ, irxv.srxh>>(this.PnVX(owner.WnDv, owner.LnDX).anV0(0.1));
+        pairList = FHt.jHD.c2ed<ValueTypes.ValuePair<GrxU.urxJ, irxv.srxh>>(this.PnVX(owner.WnDv, owner.LnDX).anV0(0.1));
       }
       else
       {
-        pairList = new List<Kdn.rdV<GrxU.urxJ, irxv.srxh>>();
+        pairList = new List<ValueTypes.ValuePair<GrxU.urxJ, irxv.srxh>>();
         foreach (LrK2.ErKC part in this.hnDN)
           pairList.AddRange(part.anV0(0.1));
       }
-      this.lnDP = FHt.jHD.T2ep<CrxK.hrxN>(FHt.jHD.Select<Kdn.rdV<GrxU.urxJ, irxv.srxh>, CrxK.hrxN>((IEnumerable<Kdn.rdV<GrxU.urxJ, irxv.srxh>>) pairList, new kHp.VHP<Kdn.rdV<GrxU.urxJ, irxv.srxh>, CrxK.hrxN>(x => new CrxK.hrxN(x.First, numberOfMargins, x.D2ld()))));
-      foreach (Kdn.rdV<GrxU.urxJ, irxv.srxh> pair in pairList)
+      this.lnDP = FHt.jHD.T2ep<CrxK.hrxN>(FHt.jHD.Select<ValueTypes.ValuePair<GrxU.urxJ, irxv.srxh>, CrxK.hrxN>((IEnumerable<ValueTypes.ValuePair<GrxU.urxJ, irxv.srxh>>) pairList, new kHp.VHP<ValueTypes.ValuePair<GrxU.urxJ, irxv.srxh>, CrxK.hrxN>(x => new CrxK.hrxN(x.First, numberOfMargins, x.Second))));
+      foreach (ValueTypes.ValuePair<GrxU.urxJ, irxv.srxh> pair in pairList)
         pair.First.WcOY = owner;
     }
 

@@ -277,7 +277,7 @@ namespace Quaratia {
 
         public LzU.lzJ IscapeSubDiagramTopDistance { get; private set; }
 
-        public List<Kdn.rdV<int, string>> IscapeSubDiagramRowConditionals { get; private set; }
+        public List<ValueTypes.ValuePair<int, string>> IscapeSubDiagramRowConditionals { get; private set; }
         
         public override void LoadObjectData() {
             UniqueId = (int)Fngw().GetValue(fraD.xraI.qESJ(305102));
@@ -301,7 +301,7 @@ namespace Quaratia {
             LzU.lzJ columnData = (LzU.lzJ)Fngw().GetValue(fraD.xraI.qESJ(305528));
 
             // The list is created only on this path. For older documents it stays null.
-            IscapeSubDiagramRowConditionals = new List<Kdn.rdV<int, string>>();
+            IscapeSubDiagramRowConditionals = new List<ValueTypes.ValuePair<int, string>>();
 
             // columnData is a flat list read in groups of four: a tag or marker, a field name, a
             // comparitor stored as an int, and a value. Eight entries give two filters, and a
@@ -315,7 +315,7 @@ namespace Quaratia {
                     // filters.Count is taken before the Add below, so the stored int is the index
                     // that this group's filter is about to take. For example, with three filters
                     // already present it records 3.
-                    IscapeSubDiagramRowConditionals.Add(new Kdn.rdV<int, string>(filters.Count, (string)columnData[i + 1]));
+                    IscapeSubDiagramRowConditionals.Add(new ValueTypes.ValuePair<int, string>(filters.Count, (string)columnData[i + 1]));
                 } else {
                     string fieldName = (string)columnData[i + 1];
                     // An empty field name is kept as "" and is not passed to the lookup.

@@ -34,7 +34,7 @@ namespace gD8
 					otd.Pt3 i;
 					if (!qqcY.TryGetValue(f.PackageId, out l) || f.ygZK(l) || (b && yqcy.TryGetValue(f.PackageId, out i) && i.ygZK(f)))
 					{
-						gqcc.Add(new Kdn.rdV<System.Guid, Quaratia.DocumentModel.Saving.TeamPackageAction>(f.PackageId, Quaratia.DocumentModel.Saving.TeamPackageAction.StatusChanged));
+						gqcc.Add(new ValueTypes.ValuePair<System.Guid, Quaratia.DocumentModel.Saving.TeamPackageAction>(f.PackageId, Quaratia.DocumentModel.Saving.TeamPackageAction.StatusChanged));
 						if (b)
 						{
 							yqcy[f.PackageId] = DqqL(f.PackageId, f.zgPI().OYDV());
@@ -45,7 +45,7 @@ namespace gD8
 				// newly appearing packages also refresh.
 				foreach (System.Guid n in FHt.jHD.i2ET<System.Guid>(qqcY.Keys, vqcn.Keys))
 				{
-					gqcc.Add(new Kdn.rdV<System.Guid, Quaratia.DocumentModel.Saving.TeamPackageAction>(n, Quaratia.DocumentModel.Saving.TeamPackageAction.StatusChanged));
+					gqcc.Add(new ValueTypes.ValuePair<System.Guid, Quaratia.DocumentModel.Saving.TeamPackageAction>(n, Quaratia.DocumentModel.Saving.TeamPackageAction.StatusChanged));
 					if (b)
 					{
 						yqcy[n] = DqqL(n, Mqqw(n).zgPI().OYDV());
@@ -54,7 +54,7 @@ namespace gD8
 				hqnh(false);
 				// Only raised when at least one change was queued, so an empty pass fires no
 				// event.
-				if (FHt.jHD.F2en<Kdn.rdV<System.Guid, Quaratia.DocumentModel.Saving.TeamPackageAction>>(gqcc))
+				if (FHt.jHD.F2en<ValueTypes.ValuePair<System.Guid, Quaratia.DocumentModel.Saving.TeamPackageAction>>(gqcc))
 				{
 					xqq6(new dDZ.YDB(gqcc, false));
 				}

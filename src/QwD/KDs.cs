@@ -30,13 +30,13 @@ namespace MwC {
             parameters["token"] = ((Quaratia.User) tp).Token;
             parameters["key"] = (string) id;
             var response =
-                Dwz.fwl.BYW5<Kdn.rdV<string, Quaratia.Platform.ShortcutFileType>?> ("/mockups/shortcut/download",
+                Dwz.fwl.BYW5<ValueTypes.ValuePair<string, Quaratia.Platform.ShortcutFileType>?> ("/mockups/shortcut/download",
                     parameters, tp, "HTTP POST Shortcut File Exchange", true, false, false, null, false, null);
             if (!response.success || response.Payload == null) {
                 errorMessage = response.LocalMessage;
                 return (null, Quaratia.Platform.ShortcutFileType.Unknown);
             }
-            return (response.Payload.Value.First, response.Payload.Value.D2ld ());
+            return (response.Payload.Value.First, response.Payload.Value.Second);
         }
     }
     }

@@ -27,7 +27,7 @@ namespace R1me
         public U1mn(RIkh.WIkm data, TUXY<YUlT.KUlH>.KMJB selection, int source, int target, int column) : base(data, source, column, true)
         {
             this.target = target;
-            M1dF.M1dL.N1ds(selection, out aV89<int, int>? start, out aV89<int, int>? end, target > source ? Direction.Up : Direction.Down);
+            M1dF.M1dL.N1ds(selection, out ValueTypes.ValuePair<int, int>? start, out ValueTypes.ValuePair<int, int>? end, target > source ? Direction.Up : Direction.Down);
             z1db(start);
             G1di(end);
         }

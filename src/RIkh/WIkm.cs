@@ -35,9 +35,9 @@ namespace RIkh {
  /// the extension, counting from 0, until a free name appears. A new entry starts with a use count
  /// of zero.
  /// </summary>
- public MV8j.aV89<CacheableImageSource,string> SIkf(CacheableImageSource image,string name){if(nameByImageKey.ContainsKey(image.GetHash())){name=nameByImageKey[image.GetHash()];image=imageByName[name];}else{if(imageByName.ContainsKey(name)){int dot=name.LastIndexOf('.');var stem=dot==-1?name:name.Substring(0,dot);var extension=dot==-1?"":ELQe.ULf1(1512)+name.Substring(dot+1);for(var n=0;true;n++){var candidate=string.Format(ELQe.ULf1(298852),stem,n,extension);if(!imageByName.ContainsKey(candidate)){name=candidate;break;}}}
+ public ValueTypes.ValuePair<CacheableImageSource,string> SIkf(CacheableImageSource image,string name){if(nameByImageKey.ContainsKey(image.GetHash())){name=nameByImageKey[image.GetHash()];image=imageByName[name];}else{if(imageByName.ContainsKey(name)){int dot=name.LastIndexOf('.');var stem=dot==-1?name:name.Substring(0,dot);var extension=dot==-1?"":ELQe.ULf1(1512)+name.Substring(dot+1);for(var n=0;true;n++){var candidate=string.Format(ELQe.ULf1(298852),stem,n,extension);if(!imageByName.ContainsKey(candidate)){name=candidate;break;}}}
  nameByImageKey[image.GetHash()]=name;imageByName[name]=image;imageUseCounts[name]=0;}
- return new MV8j.aV89<CacheableImageSource,string>(image,name);}
+ return new ValueTypes.ValuePair<CacheableImageSource,string>(image,name);}
  /// <summary>
  /// Drops every image whose use count is exactly zero from all three maps. Names are gathered first
  /// because the dictionary cannot be changed while it is being enumerated.
@@ -223,7 +223,7 @@ namespace RIkh {
  /// <summary>
  /// Column index is -1 when columnId is not found, even if a matching cell is found.
  /// </summary>
- public MV8j.aV89<int,int> OI7B(Guid columnId,Guid cellId){MV8j.aV89<int,int> notFound=new MV8j.aV89<int,int>(-1,-1);var columnIndex=HIk5(columnId);for(var rowIndex=0;rowIndex<pI7c();rowIndex++){if(Rows[rowIndex].NIaR(columnId).bORZ()==cellId){return new MV8j.aV89<int,int>(rowIndex,columnIndex);}}return notFound;}
+ public ValueTypes.ValuePair<int,int> OI7B(Guid columnId,Guid cellId){ValueTypes.ValuePair<int,int> notFound=new ValueTypes.ValuePair<int,int>(-1,-1);var columnIndex=HIk5(columnId);for(var rowIndex=0;rowIndex<pI7c();rowIndex++){if(Rows[rowIndex].NIaR(columnId).bORZ()==cellId){return new ValueTypes.ValuePair<int,int>(rowIndex,columnIndex);}}return notFound;}
  public void NI7Y(){OnDataChanging();}
  public void EI7R(EventHandler handler){dataUpdated.Add(handler,true);}public void KI76(EventHandler handler){dataUpdated.Remove(handler);}public void OI73(){dataUpdated.Raise(this,EventArgs.Empty);}
  public override string TypeName{get{return ELQe.ULf1(299454);}}

@@ -82,9 +82,9 @@ namespace RepeaterCells
 		/// <summary>
 		/// The key pairs this cell's column id with the result of bORZ().
 		/// </summary>
-		public MV8j.aV89<Guid, Guid> GetKey()
+		public ValueTypes.ValuePair<Guid, Guid> GetKey()
 		{
-			return new MV8j.aV89<Guid, Guid>(GetColumnId(), bORZ());
+			return new ValueTypes.ValuePair<Guid, Guid>(GetColumnId(), bORZ());
 		}
 
 		public void Attach(KVZ4.bVZ5 md)

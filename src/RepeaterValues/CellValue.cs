@@ -95,13 +95,13 @@ namespace RepeaterValues
 			{
 				SetPage(id);
 			}
-			else if (val is MV8j.aV89<Guid, string> page)
+			else if (val is ValueTypes.ValuePair<Guid, string> page)
 			{
-				SetPage(page.First, page.BV8v());
+				SetPage(page.First, page.Second);
 			}
-			else if (val is MV8j.aV89<SOWk.CacheableImageSource, string> image)
+			else if (val is ValueTypes.ValuePair<SOWk.CacheableImageSource, string> image)
 			{
-				SetImage(image.First, image.BV8v());
+				SetImage(image.First, image.Second);
 			}
 			else if (val is StringLiteral stringLiteral)
 			{
@@ -128,13 +128,13 @@ namespace RepeaterValues
 		public void SetPage(Guid pageId, string text)
 		{
 			Type = DataType.Page;
-			Value = new MV8j.aV89<Guid, string>(pageId, text);
+			Value = new ValueTypes.ValuePair<Guid, string>(pageId, text);
 		}
 
 		public void SetImage(SOWk.CacheableImageSource img, string title)
 		{
 			Type = DataType.Image;
-			Value = new MV8j.aV89<SOWk.CacheableImageSource, string>(img, title);
+			Value = new ValueTypes.ValuePair<SOWk.CacheableImageSource, string>(img, title);
 		}
 
 		public void SetLiteral(StringLiteral str)
@@ -149,13 +149,13 @@ namespace RepeaterValues
 			{
 				return (string)Value;
 			}
-			if (Type == DataType.Page && Value is MV8j.aV89<Guid, string> page)
+			if (Type == DataType.Page && Value is ValueTypes.ValuePair<Guid, string> page)
 			{
-				return page.BV8v();
+				return page.Second;
 			}
 			if (Type == DataType.Image)
 			{
-				return ((MV8j.aV89<SOWk.CacheableImageSource, string>)Value).BV8v();
+				return ((ValueTypes.ValuePair<SOWk.CacheableImageSource, string>)Value).Second;
 			}
 			if (Type == DataType.Literal)
 			{
@@ -172,7 +172,7 @@ namespace RepeaterValues
 				{
 					return id;
 				}
-				if (Value is MV8j.aV89<Guid, string> page)
+				if (Value is ValueTypes.ValuePair<Guid, string> page)
 				{
 					return page.First;
 				}
@@ -184,7 +184,7 @@ namespace RepeaterValues
 		{
 			if (Type == DataType.Image)
 			{
-				return ((MV8j.aV89<SOWk.CacheableImageSource, string>)Value).First;
+				return ((ValueTypes.ValuePair<SOWk.CacheableImageSource, string>)Value).First;
 			}
 			// Cells that are not images return SOWk.CacheableImageSource.oOXu.
 			return SOWk.CacheableImageSource.Empty;
@@ -205,13 +205,13 @@ namespace RepeaterValues
 		/// </summary>
 		public object GetComparisonValue()
 		{
-			if (Type == DataType.Page && Value is MV8j.aV89<Guid, string> page)
+			if (Type == DataType.Page && Value is ValueTypes.ValuePair<Guid, string> page)
 			{
 				return page.First;
 			}
 			if (Type == DataType.Image)
 			{
-				return ((MV8j.aV89<SOWk.CacheableImageSource, string>)Value).BV8v();
+				return ((ValueTypes.ValuePair<SOWk.CacheableImageSource, string>)Value).Second;
 			}
 			return Value;
 		}

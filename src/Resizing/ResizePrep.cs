@@ -22,11 +22,11 @@ namespace Resizing
 {
 	public class ResizePrep
 	{
-		private readonly List<sPq<int, double>>[] stationaryCoords;
+		private readonly List<ValueTypes.ValuePair<int, double>>[] stationaryCoords;
 
-		private readonly List<sPq<int, double>>[] movingCoords;
+		private readonly List<ValueTypes.ValuePair<int, double>>[] movingCoords;
 
-		public readonly List<sPq<int, vxqL>> MovingPoints;
+		public readonly List<ValueTypes.ValuePair<int, vxqL>> MovingPoints;
 
 		private readonly IPointQuad sizingRect;
 
@@ -53,13 +53,13 @@ namespace Resizing
 
 		private ResizePrep()
 		{
-			stationaryCoords = new List<sPq<int, double>>[2];
-			movingCoords = new List<sPq<int, double>>[2];
-			stationaryCoords[0] = new List<sPq<int, double>>();
-			stationaryCoords[1] = new List<sPq<int, double>>();
-			movingCoords[0] = new List<sPq<int, double>>();
-			movingCoords[1] = new List<sPq<int, double>>();
-			MovingPoints = new List<sPq<int, vxqL>>();
+			stationaryCoords = new List<ValueTypes.ValuePair<int, double>>[2];
+			movingCoords = new List<ValueTypes.ValuePair<int, double>>[2];
+			stationaryCoords[0] = new List<ValueTypes.ValuePair<int, double>>();
+			stationaryCoords[1] = new List<ValueTypes.ValuePair<int, double>>();
+			movingCoords[0] = new List<ValueTypes.ValuePair<int, double>>();
+			movingCoords[1] = new List<ValueTypes.ValuePair<int, double>>();
+			MovingPoints = new List<ValueTypes.ValuePair<int, vxqL>>();
 			Reset();
 			hasLeftPoint = false;
 			hasRightPoint = false;
@@ -215,29 +215,29 @@ namespace Resizing
 
 		private void AddStationaryPoint(vxqL point, int index)
 		{
-			stationaryCoords[0].Add(new sPq<int, double>(index, point.X));
-			stationaryCoords[1].Add(new sPq<int, double>(index, point.Y));
+			stationaryCoords[0].Add(new ValueTypes.ValuePair<int, double>(index, point.X));
+			stationaryCoords[1].Add(new ValueTypes.ValuePair<int, double>(index, point.Y));
 		}
 
 		private void AddMovingPoint(vxqL point, int index)
 		{
-			movingCoords[0].Add(new sPq<int, double>(index, point.X));
-			movingCoords[1].Add(new sPq<int, double>(index, point.Y));
-			MovingPoints.Add(new sPq<int, vxqL>(index, point));
+			movingCoords[0].Add(new ValueTypes.ValuePair<int, double>(index, point.X));
+			movingCoords[1].Add(new ValueTypes.ValuePair<int, double>(index, point.Y));
+			MovingPoints.Add(new ValueTypes.ValuePair<int, vxqL>(index, point));
 		}
 
 		private void SortCoordinates()
 		{
 			// When there are no stationary points, no lists are sorted; SnapAxis then stops
 			// straight away because start equals the count of zero.
-			if (!zgc.PTqx<sPq<int, double>>(stationaryCoords[0]))
+			if (!zgc.PTqx<ValueTypes.ValuePair<int, double>>(stationaryCoords[0]))
 			{
 				return;
 			}
-			stationaryCoords[0] = zgc.ITqD<sPq<int, double>>(zgc.XTqv<sPq<int, double>, double>(stationaryCoords[0], x => x.OTRD()));
-			stationaryCoords[1] = zgc.ITqD<sPq<int, double>>(zgc.XTqv<sPq<int, double>, double>(stationaryCoords[1], x => x.OTRD()));
-			movingCoords[0] = zgc.ITqD<sPq<int, double>>(zgc.XTqv<sPq<int, double>, double>(movingCoords[0], x => x.OTRD()));
-			movingCoords[1] = zgc.ITqD<sPq<int, double>>(zgc.XTqv<sPq<int, double>, double>(movingCoords[1], x => x.OTRD()));
+			stationaryCoords[0] = zgc.ITqD<ValueTypes.ValuePair<int, double>>(zgc.XTqv<ValueTypes.ValuePair<int, double>, double>(stationaryCoords[0], x => x.Second));
+			stationaryCoords[1] = zgc.ITqD<ValueTypes.ValuePair<int, double>>(zgc.XTqv<ValueTypes.ValuePair<int, double>, double>(stationaryCoords[1], x => x.Second));
+			movingCoords[0] = zgc.ITqD<ValueTypes.ValuePair<int, double>>(zgc.XTqv<ValueTypes.ValuePair<int, double>, double>(movingCoords[0], x => x.Second));
+			movingCoords[1] = zgc.ITqD<ValueTypes.ValuePair<int, double>>(zgc.XTqv<ValueTypes.ValuePair<int, double>, double>(movingCoords[1], x => x.Second));
 		}
 
 		public UxuM SnapToEdges(vxqL delta, double threshold, out Position edges, out double score)
@@ -250,12 +250,12 @@ namespace Resizing
 			edges = Position.None;
 			bool bottom = true;
 			bool right = true;
-			foreach (sPq<int, vxqL> point in MovingPoints)
+			foreach (ValueTypes.ValuePair<int, vxqL> point in MovingPoints)
 			{
 				// The moving point is mapped into the rectangle's unit space, where 0 is the top
 				// or left edge and 1 the bottom or right one; multiplying by Height or Width turns
 				// that fraction back into a distance.
-				vxqL unit = rect.PChB(point.OTRD() + delta - rect.wChI());
+				vxqL unit = rect.PChB(point.Second + delta - rect.wChI());
 				double toTop = -unit.Y * rect.Height;
 				// An edge that already holds a stationary point is never offered as a snap target.
 				// The bottom or right edge is only checked when the top or left check fails.
@@ -350,8 +350,8 @@ namespace Resizing
 			double groupScore = 0d;
 			double lastOffset = -100000d;
 			double bestOffset = 100000d;
-			sPq<int, double> bestMoving = new sPq<int, double>(-1, double.NaN);
-			sPq<int, double> bestStationary = new sPq<int, double>(-1, double.NaN);
+			ValueTypes.ValuePair<int, double> bestMoving = new ValueTypes.ValuePair<int, double>(-1, double.NaN);
+			ValueTypes.ValuePair<int, double> bestStationary = new ValueTypes.ValuePair<int, double>(-1, double.NaN);
 			double along;
 			double across;
 			if (axis == 0)
@@ -364,14 +364,14 @@ namespace Resizing
 				along = delta.Y;
 				across = delta.X;
 			}
-			foreach (sPq<int, double> moving in movingCoords[axis])
+			foreach (ValueTypes.ValuePair<int, double> moving in movingCoords[axis])
 			{
-				double position = moving.OTRD() + along;
+				double position = moving.Second + along;
 				double low = position - threshold;
 				// Both coordinate lists are sorted ascending, so start only moves forward;
 				// stationary values below the window of one moving point are below the window of
 				// every later one too.
-				while (start < stationaryCoords[axis].Count && stationaryCoords[axis][start].OTRD() < low)
+				while (start < stationaryCoords[axis].Count && stationaryCoords[axis][start].Second < low)
 				{
 					start++;
 				}
@@ -382,9 +382,9 @@ namespace Resizing
 					break;
 				}
 				double high = position + threshold;
-				for (int index = start; index < stationaryCoords[axis].Count && stationaryCoords[axis][index].OTRD() < high; index++)
+				for (int index = start; index < stationaryCoords[axis].Count && stationaryCoords[axis][index].Second < high; index++)
 				{
-					double offset = stationaryCoords[axis][index].OTRD() - position;
+					double offset = stationaryCoords[axis][index].Second - position;
 					// A candidate whose offset matches the previous one within 1e-05 is skipped,
 					// so several stationary points at the same coordinate count once instead of
 					// stacking their scores.
@@ -407,22 +407,22 @@ namespace Resizing
 			// Nothing scored above zero when bestMoving still holds its NaN seed, so both offset
 			// and guide come back empty; callers see NaN, which GetSnapOffset treats as "no snap
 			// on this axis".
-			if (NumberExtensions.IsNaN(bestMoving.OTRD()))
+			if (NumberExtensions.IsNaN(bestMoving.Second))
 			{
 				guide = Guide.Empty;
 				return double.NaN;
 			}
 			// The guide spans from the matched moving point to the matched stationary point on the
 			// cross axis; the shared index ties the two coordinate lists back to the same point.
-			sPq<int, double> movingCross = zgc.First<sPq<int, double>>(movingCoords[1 - axis], pair => pair.First == bestMoving.First);
-			double crossStart = movingCross.OTRD() + across;
-			sPq<int, double> stationaryCross = zgc.First<sPq<int, double>>(stationaryCoords[1 - axis], pair => pair.First == bestStationary.First);
-			double crossEnd = stationaryCross.OTRD();
+			ValueTypes.ValuePair<int, double> movingCross = zgc.First<ValueTypes.ValuePair<int, double>>(movingCoords[1 - axis], pair => pair.First == bestMoving.First);
+			double crossStart = movingCross.Second + across;
+			ValueTypes.ValuePair<int, double> stationaryCross = zgc.First<ValueTypes.ValuePair<int, double>>(stationaryCoords[1 - axis], pair => pair.First == bestStationary.First);
+			double crossEnd = stationaryCross.Second;
 			double min;
 			double max;
 			// This orders the two ends so that Min is never greater than Max.
 			NumberExtensions.Order(crossStart, crossEnd, out min, out max);
-			guide = new Guide(bestStationary.OTRD(), min, max, 10d);
+			guide = new Guide(bestStationary.Second, min, max, 10d);
 			return bestOffset;
 		}
 

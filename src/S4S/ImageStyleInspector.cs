@@ -15,8 +15,8 @@ namespace S4S
         private PropertyPanels.PropertiesEditor.GridItem borderVisibilityItem;
         private global::Quaratia.Platform.CollapsibleHeaderPanel fillSection;
         private CHz.iHm imageFillButton;
-        private readonly oP8.sPq<string, string>[] pageAlignmentOptions;
-        private readonly oP8.sPq<string, string>[] borderWidthOptions;
+        private readonly ValueTypes.ValuePair<string, string>[] pageAlignmentOptions;
+        private readonly ValueTypes.ValuePair<string, string>[] borderWidthOptions;
         private readonly rVz.qVm baseStyleChangedHandlers;
         #endregion
 
@@ -31,8 +31,8 @@ namespace S4S
             rowHeight = 38d;
             // The option lists pair an icon name with a tooltip key; those strings are hidden in
             // this build and not recovered, so the lists stay empty.
-            pageAlignmentOptions = new oP8.sPq<string, string>[0];
-            borderWidthOptions = new oP8.sPq<string, string>[0];
+            pageAlignmentOptions = new ValueTypes.ValuePair<string, string>[0];
+            borderWidthOptions = new ValueTypes.ValuePair<string, string>[0];
             baseStyleChangedHandlers = new rVz.qVm();
             AddItems(enabled, false);
             if (styleToolbar != null)

@@ -9,7 +9,7 @@ namespace SpecGenUi {
 	/// contents, and every move must update both so they stay aligned.
 	/// </summary>
 	public class SpecContentOrderList : yU6B.OU6i {
-		private List<MV8j.aV89<ContentType, object>> contents;
+		private List<ValueTypes.ValuePair<ContentType, object>> contents;
 
 		private Wybt.zybw page;
 
@@ -27,7 +27,7 @@ namespace SpecGenUi {
 		/// A null list is replaced by an empty one so later moves never index into null; a non-null
 		/// list is kept by reference, so reordering changes the page's own section order.
 		/// </summary>
-		private void LoadContents(List<MV8j.aV89<ContentType, object>> newContents) {
+		private void LoadContents(List<ValueTypes.ValuePair<ContentType, object>> newContents) {
 			DU5J.cOFv(true);
 			// Copied with ToList because removing rows while enumerating Items directly would
 			// modify the collection being iterated.
@@ -38,15 +38,15 @@ namespace SpecGenUi {
 				contents = newContents;
 				AddContentItems();
 			} else {
-				contents = new List<MV8j.aV89<ContentType, object>>();
+				contents = new List<ValueTypes.ValuePair<ContentType, object>>();
 			}
 			DU5J.rOFn();
 		}
 
 		private void AddContentItems() {
-			using (List<MV8j.aV89<ContentType, object>>.Enumerator enumerator = contents.GetEnumerator()) {
+			using (List<ValueTypes.ValuePair<ContentType, object>>.Enumerator enumerator = contents.GetEnumerator()) {
 				while (enumerator.MoveNext()) {
-					MV8j.aV89<ContentType, object> current = enumerator.Current;
+					ValueTypes.ValuePair<ContentType, object> current = enumerator.Current;
 					// Types without a case add no row, which would break the index match with
 					// contents.
 					switch (current.First) {
@@ -54,7 +54,7 @@ namespace SpecGenUi {
 						HU6J(new nUd5.yUdP(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32080)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Small, true));
 						break;
 					case ContentType.PageNote:
-						aAHd.DAHt note = (aAHd.DAHt)current.BV8v();
+						aAHd.DAHt note = (aAHd.DAHt)current.Second;
 						HU6J(new nUd5.yUdP(note.Name + lLQ0.ELQe.ULf1(3272) + AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(31876)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Small, true));
 						break;
 					case ContentType.PageInteractions:
@@ -64,7 +64,7 @@ namespace SpecGenUi {
 						HU6J(new nUd5.yUdP(Page.AyBZ() + lLQ0.ELQe.ULf1(3272) + AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(31982)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Small, true));
 						break;
 					case ContentType.WidgetTable:
-						YyTz.tyTp table = (YyTz.tyTp)current.BV8v();
+						YyTz.tyTp table = (YyTz.tyTp)current.Second;
 						HU6J(new nUd5.yUdP(table.Header + lLQ0.ELQe.ULf1(3272) + AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32010)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Small, true));
 						break;
 					case ContentType.MasterList:
@@ -95,7 +95,7 @@ namespace SpecGenUi {
 				return;
 			}
 			XOFN.YOFg item = FUPi();
-			MV8j.aV89<ContentType, object> entry = contents[selectedIndex];
+			ValueTypes.ValuePair<ContentType, object> entry = contents[selectedIndex];
 			RemoveItem(item);
 			InsertItem(newIndex, item);
 			EUPH(newIndex);
@@ -120,17 +120,17 @@ namespace SpecGenUi {
 				int insertIndex = targetIndex - selected.Count((int index) => index < targetIndex);
 				List<XOFN.YOFg> items = (from i in selected
 				select DU5J.zUDh(i)).ToList<XOFN.YOFg>();
-				List<MV8j.aV89<ContentType, object>> entries = (from i in selected
-				select contents[i]).ToList<MV8j.aV89<ContentType, object>>();
+				List<ValueTypes.ValuePair<ContentType, object>> entries = (from i in selected
+				select contents[i]).ToList<ValueTypes.ValuePair<ContentType, object>>();
 				using (List<XOFN.YOFg>.Enumerator enumerator = items.GetEnumerator()) {
 					while (enumerator.MoveNext()) {
 						XOFN.YOFg current = enumerator.Current;
 						RemoveItem(current);
 					}
 				}
-				using (List<MV8j.aV89<ContentType, object>>.Enumerator enumerator2 = entries.GetEnumerator()) {
+				using (List<ValueTypes.ValuePair<ContentType, object>>.Enumerator enumerator2 = entries.GetEnumerator()) {
 					while (enumerator2.MoveNext()) {
-						MV8j.aV89<ContentType, object> current2 = enumerator2.Current;
+						ValueTypes.ValuePair<ContentType, object> current2 = enumerator2.Current;
 						// Removes by value, so if the same entry appears twice the first match is
 						// removed, not necessarily the selected one.
 						contents.Remove(current2);
@@ -142,9 +142,9 @@ namespace SpecGenUi {
 						InsertItem(insertIndex, current3);
 					}
 				}
-				using (List<MV8j.aV89<ContentType, object>>.Enumerator enumerator4 = entries.GetEnumerator()) {
+				using (List<ValueTypes.ValuePair<ContentType, object>>.Enumerator enumerator4 = entries.GetEnumerator()) {
 					while (enumerator4.MoveNext()) {
-						MV8j.aV89<ContentType, object> current4 = enumerator4.Current;
+						ValueTypes.ValuePair<ContentType, object> current4 = enumerator4.Current;
 						contents.Insert(insertIndex, current4);
 					}
 				}

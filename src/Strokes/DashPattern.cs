@@ -8,7 +8,7 @@ namespace Strokes
     /// </summary>
     internal class DashPattern
     {
-        internal MV8j.aV89<double, Quaratia.Platform.Drawing.IntervalType>[] Intervals;
+        internal ValueTypes.ValuePair<double, Quaratia.Platform.Drawing.IntervalType>[] Intervals;
         internal int IntervalIndex;
         internal double IntervalOffset;
 
@@ -22,27 +22,27 @@ namespace Strokes
                 case Quaratia.Platform.AxDashStyle.Solid:
                     // A solid line is one long dash of ten widths; with width 2 that is a single
                     // 20-unit dash.
-                    Intervals = new MV8j.aV89<double, Quaratia.Platform.Drawing.IntervalType>[] { new MV8j.aV89<double, Quaratia.Platform.Drawing.IntervalType>(width * 10d, Quaratia.Platform.Drawing.IntervalType.Dash) };
+                    Intervals = new ValueTypes.ValuePair<double, Quaratia.Platform.Drawing.IntervalType>[] { new ValueTypes.ValuePair<double, Quaratia.Platform.Drawing.IntervalType>(width * 10d, Quaratia.Platform.Drawing.IntervalType.Dash) };
                     return;
                 case Quaratia.Platform.AxDashStyle.Dash:
                     // Dash is three widths on, one width off; width 2 gives 6 then 2.
-                    Intervals = new MV8j.aV89<double, Quaratia.Platform.Drawing.IntervalType>[] { new MV8j.aV89<double, Quaratia.Platform.Drawing.IntervalType>(width * 3d, Quaratia.Platform.Drawing.IntervalType.Dash), new MV8j.aV89<double, Quaratia.Platform.Drawing.IntervalType>(width, Quaratia.Platform.Drawing.IntervalType.Space) };
+                    Intervals = new ValueTypes.ValuePair<double, Quaratia.Platform.Drawing.IntervalType>[] { new ValueTypes.ValuePair<double, Quaratia.Platform.Drawing.IntervalType>(width * 3d, Quaratia.Platform.Drawing.IntervalType.Dash), new ValueTypes.ValuePair<double, Quaratia.Platform.Drawing.IntervalType>(width, Quaratia.Platform.Drawing.IntervalType.Space) };
                     return;
                 case Quaratia.Platform.AxDashStyle.Dot:
-                    Intervals = new MV8j.aV89<double, Quaratia.Platform.Drawing.IntervalType>[] { new MV8j.aV89<double, Quaratia.Platform.Drawing.IntervalType>(width, Quaratia.Platform.Drawing.IntervalType.Dash), new MV8j.aV89<double, Quaratia.Platform.Drawing.IntervalType>(width, Quaratia.Platform.Drawing.IntervalType.Space) };
+                    Intervals = new ValueTypes.ValuePair<double, Quaratia.Platform.Drawing.IntervalType>[] { new ValueTypes.ValuePair<double, Quaratia.Platform.Drawing.IntervalType>(width, Quaratia.Platform.Drawing.IntervalType.Dash), new ValueTypes.ValuePair<double, Quaratia.Platform.Drawing.IntervalType>(width, Quaratia.Platform.Drawing.IntervalType.Space) };
                     return;
             }
 
             // Other styles read pairs from stroke.aAno(): even entries are dashes, odd entries
             // gaps. An odd trailing entry is ignored, and fewer than two entries give an empty
             // array.
-            List<MV8j.aV89<double, Quaratia.Platform.Drawing.IntervalType>> intervals = new List<MV8j.aV89<double, Quaratia.Platform.Drawing.IntervalType>>();
+            List<ValueTypes.ValuePair<double, Quaratia.Platform.Drawing.IntervalType>> intervals = new List<ValueTypes.ValuePair<double, Quaratia.Platform.Drawing.IntervalType>>();
             for (int i = 1; i < stroke.aAno().Length; i = i + 2)
             {
                 // Each dash gains one width and each following gap loses one; with width 2, the
                 // pair (3, 2) becomes dash 8 and gap 2.
-                intervals.Add(new MV8j.aV89<double, Quaratia.Platform.Drawing.IntervalType>(width * (stroke.aAno()[i - 1] + 1d), Quaratia.Platform.Drawing.IntervalType.Dash));
-                intervals.Add(new MV8j.aV89<double, Quaratia.Platform.Drawing.IntervalType>(width * (stroke.aAno()[i] - 1d), Quaratia.Platform.Drawing.IntervalType.Space));
+                intervals.Add(new ValueTypes.ValuePair<double, Quaratia.Platform.Drawing.IntervalType>(width * (stroke.aAno()[i - 1] + 1d), Quaratia.Platform.Drawing.IntervalType.Dash));
+                intervals.Add(new ValueTypes.ValuePair<double, Quaratia.Platform.Drawing.IntervalType>(width * (stroke.aAno()[i] - 1d), Quaratia.Platform.Drawing.IntervalType.Space));
             }
 
             Intervals = intervals.ToArray();

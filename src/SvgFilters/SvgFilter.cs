@@ -25,7 +25,7 @@ namespace SvgFilters
 		/// <summary>
 		/// Per base name, the latest version number and the generated key for that version.
 		/// </summary>
-		private readonly Dictionary<string, oP8.sPq<int, string>> resultVersions;
+		private readonly Dictionary<string, ValueTypes.ValuePair<int, string>> resultVersions;
 
 		internal SvgFilter()
 		{
@@ -33,7 +33,7 @@ namespace SvgFilters
 			region = gxqi.Qxqy.BWy2;
 			Primitives = new List<uxa5.gxag>();
 			results = new Dictionary<string, FilterResult>();
-			resultVersions = new Dictionary<string, oP8.sPq<int, string>>();
+			resultVersions = new Dictionary<string, ValueTypes.ValuePair<int, string>>();
 		}
 
 		/// <summary>
@@ -48,7 +48,7 @@ namespace SvgFilters
 				version = resultVersions[name].First + 1;
 			}
 			string value = string.Format(wxDc.FxDB.bJku(538288), name, version);
-			resultVersions[name] = new oP8.sPq<int, string>(version, value);
+			resultVersions[name] = new ValueTypes.ValuePair<int, string>(version, value);
 			return value;
 		}
 
@@ -66,7 +66,7 @@ namespace SvgFilters
 				results[name] = created;
 				return created;
 			}
-			string key = resultVersions.ContainsKey(name) ? resultVersions[name].OTRD() : name;
+			string key = resultVersions.ContainsKey(name) ? resultVersions[name].Second : name;
 			FilterResult result = results[key];
 			bool taken = forOutput ? result.Producer != null : result.Consumer != null;
 			if (taken)

@@ -206,7 +206,7 @@ namespace Sy0I {
 		/// the id, so later state rules can be written as deltas against it. With withText it then
 		/// adds a separate rule for the text block.
 		/// </summary>
-		public void ey0M(string id, global::Geometry.Rect bounds, double rotation = 0d, double opacity = 1d, eI6b.FI6j widget = null, System.Collections.Generic.Dictionary<string, string> properties = null, System.Collections.Generic.IEnumerable<MV8j.aV89<string, string>> extraProperties = null, bool raw = false, Quaratia.DocumentModel.Objects.FrameScrollBars scrollBars = Quaratia.DocumentModel.Objects.FrameScrollBars.None, bool hasBorder = false, bool withText = false) {
+		public void ey0M(string id, global::Geometry.Rect bounds, double rotation = 0d, double opacity = 1d, eI6b.FI6j widget = null, System.Collections.Generic.Dictionary<string, string> properties = null, System.Collections.Generic.IEnumerable<ValueTypes.ValuePair<string, string>> extraProperties = null, bool raw = false, Quaratia.DocumentModel.Objects.FrameScrollBars scrollBars = Quaratia.DocumentModel.Objects.FrameScrollBars.None, bool hasBorder = false, bool withText = false) {
 			Quaratia.DocumentModel.Objects.VectorShape vectorShape = widget as Quaratia.DocumentModel.Objects.VectorShape;
 			bool clips;
 			if (vectorShape != null) {
@@ -246,10 +246,10 @@ namespace Sy0I {
 			this.WriteOpacity(opacity, null);
 			this.WriteOptionalProperties(properties);
 			if (extraProperties != null) {
-				using (System.Collections.Generic.IEnumerator<MV8j.aV89<string, string>> enumerator = extraProperties.GetEnumerator()) {
+				using (System.Collections.Generic.IEnumerator<ValueTypes.ValuePair<string, string>> enumerator = extraProperties.GetEnumerator()) {
 					while (enumerator.MoveNext()) {
-						MV8j.aV89<string, string> pair = enumerator.Current;
-						this.WriteProperty(pair.First, pair.BV8v());
+						ValueTypes.ValuePair<string, string> pair = enumerator.Current;
+						this.WriteProperty(pair.First, pair.Second);
 					}
 				}
 			}
@@ -326,7 +326,7 @@ namespace Sy0I {
 			if (this.Fy0p()) {
 				return;
 			}
-			System.Collections.Generic.List<MV8j.aV89<string, string>> list = new System.Collections.Generic.List<MV8j.aV89<string, string>>();
+			System.Collections.Generic.List<ValueTypes.ValuePair<string, string>> list = new System.Collections.Generic.List<ValueTypes.ValuePair<string, string>>();
 			double saturation = VOPp.oOP2.ColorSaturation(this.Ey0J().OutputStates);
 			double borderWidth = widget.BorderWidth;
 			// saturation is the page's colour saturation. Every colour below is adjusted by it, so
@@ -399,8 +399,8 @@ namespace Sy0I {
 			return lLQ0.ELQe.ULf1(324128);
 		}
 
-		public static System.Collections.Generic.IEnumerable<MV8j.aV89<string, string>> fy0j(object outerShadow, object innerShadow, double saturation) {
-			var list = new System.Collections.Generic.List<MV8j.aV89<string, string>>();
+		public static System.Collections.Generic.IEnumerable<ValueTypes.ValuePair<string, string>> fy0j(object outerShadow, object innerShadow, double saturation) {
+			var list = new System.Collections.Generic.List<ValueTypes.ValuePair<string, string>>();
 			string shadow = PyWO.gyWU.pyW9(outerShadow, false, saturation);
 			// The two shadows are joined with a separator only when both are present. When the
 			// outer shadow is absent the inner one stands alone.
@@ -410,9 +410,9 @@ namespace Sy0I {
 			}
 			// The same shadow value goes under three property names.
 			if (EVXj.StringExtensions.IsNotNullOrEmpty(shadow)) {
-				list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324140), shadow));
-				list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324174), shadow));
-				list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324214), shadow));
+				list.Add(new ValueTypes.ValuePair<string, string>(lLQ0.ELQe.ULf1(324140), shadow));
+				list.Add(new ValueTypes.ValuePair<string, string>(lLQ0.ELQe.ULf1(324174), shadow));
+				list.Add(new ValueTypes.ValuePair<string, string>(lLQ0.ELQe.ULf1(324214), shadow));
 			}
 			return list;
 		}
@@ -422,13 +422,13 @@ namespace Sy0I {
 		/// prefixed forms and then the standard form. The standard form is last, so it wins where
 		/// all are understood. Any other fill type gives an empty list.
 		/// </summary>
-		public static System.Collections.Generic.IEnumerable<MV8j.aV89<string, string>> fy0b(object fill, double saturation, global::Geometry.Rect bounds) {
-			System.Collections.Generic.List<MV8j.aV89<string, string>> list = new System.Collections.Generic.List<MV8j.aV89<string, string>>();
+		public static System.Collections.Generic.IEnumerable<ValueTypes.ValuePair<string, string>> fy0b(object fill, double saturation, global::Geometry.Rect bounds) {
+			System.Collections.Generic.List<ValueTypes.ValuePair<string, string>> list = new System.Collections.Generic.List<ValueTypes.ValuePair<string, string>>();
 			global::QuaratiaRP.QMc4 solid = fill as global::QuaratiaRP.QMc4;
 			qAkw.xAkE gradient = fill as qAkw.xAkE;
 			if (solid != null) {
-				list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324238), lLQ0.ELQe.ULf1(324262)));
-				list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324280), PyWO.gyWU.iyWF(solid.Color.tAYx(saturation))));
+				list.Add(new ValueTypes.ValuePair<string, string>(lLQ0.ELQe.ULf1(324238), lLQ0.ELQe.ULf1(324262)));
+				list.Add(new ValueTypes.ValuePair<string, string>(lLQ0.ELQe.ULf1(324280), PyWO.gyWU.iyWF(solid.Color.tAYx(saturation))));
 			} else if (gradient != null) {
 				double rotation;
 				var gradientStops = gradient.PAkd((NA5v.GA5f)bounds, out rotation);
@@ -442,9 +442,9 @@ namespace Sy0I {
 				});
 				string standard = EVXj.StringExtensions.FormatInvariant(lLQ0.ELQe.ULf1(324316), new object[] { angle, stops });
 				string prefixed = EVXj.StringExtensions.FormatInvariant(lLQ0.ELQe.ULf1(324316), new object[] { (360.0 - rotation) % 360.0, stops });
-				list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324238), lLQ0.ELQe.ULf1(324372) + prefixed));
-				list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324238), lLQ0.ELQe.ULf1(324392) + standard));
-				list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324238), standard));
+				list.Add(new ValueTypes.ValuePair<string, string>(lLQ0.ELQe.ULf1(324238), lLQ0.ELQe.ULf1(324372) + prefixed));
+				list.Add(new ValueTypes.ValuePair<string, string>(lLQ0.ELQe.ULf1(324238), lLQ0.ELQe.ULf1(324392) + standard));
+				list.Add(new ValueTypes.ValuePair<string, string>(lLQ0.ELQe.ULf1(324238), standard));
 			}
 			return list;
 		}
@@ -453,10 +453,10 @@ namespace Sy0I {
 		/// Size starts at the image's natural size. Fit and Fill rescale it, and Tile stretches it
 		/// to the bounds. The other modes only change the repeat value.
 		/// </summary>
-		private System.Collections.Generic.IEnumerable<MV8j.aV89<string, string>> ImageProperties(string id, global::Geometry.Rect bounds, Quaratia.DocumentModel.Objects.VectorShape shape, string imagePath) {
-			var list = new System.Collections.Generic.List<MV8j.aV89<string, string>>
+		private System.Collections.Generic.IEnumerable<ValueTypes.ValuePair<string, string>> ImageProperties(string id, global::Geometry.Rect bounds, Quaratia.DocumentModel.Objects.VectorShape shape, string imagePath) {
+			var list = new System.Collections.Generic.List<ValueTypes.ValuePair<string, string>>
 			{
-				new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324406), EVXj.StringExtensions.FormatInvariant(lLQ0.ELQe.ULf1(324442), new object[] { imagePath }))
+				new ValueTypes.ValuePair<string, string>(lLQ0.ELQe.ULf1(324406), EVXj.StringExtensions.FormatInvariant(lLQ0.ELQe.ULf1(324442), new object[] { imagePath }))
 			};
 
 			Quaratia.Platform.LayoutAlignment horizontalAlignment = shape.wI8D().ImageAlignment.Horizontal;
@@ -473,8 +473,8 @@ namespace Sy0I {
 			case Quaratia.Platform.ImageRepeat.Fill: Fy0V.ScaleToBounds(bounds, shape.Image.Size, false, out width, out height); break;
 			case Quaratia.Platform.ImageRepeat.Tile: width = (int)bounds.Width; height = (int)bounds.Height; break;
 			}
-			list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324556), repeat));
-			list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324594), EVXj.StringExtensions.FormatInvariant(lLQ0.ELQe.ULf1(324628), new object[] {
+			list.Add(new ValueTypes.ValuePair<string, string>(lLQ0.ELQe.ULf1(324556), repeat));
+			list.Add(new ValueTypes.ValuePair<string, string>(lLQ0.ELQe.ULf1(324594), EVXj.StringExtensions.FormatInvariant(lLQ0.ELQe.ULf1(324628), new object[] {
 				width,
 				height
 			})));
@@ -489,7 +489,7 @@ namespace Sy0I {
 				horizontalPosition = ((horizontalAlignment == Quaratia.Platform.LayoutAlignment.Far) ? lLQ0.ELQe.ULf1(324668) : lLQ0.ELQe.ULf1(324654));
 				verticalPosition = ((verticalAlignment == Quaratia.Platform.LayoutAlignment.Far) ? lLQ0.ELQe.ULf1(324696) : lLQ0.ELQe.ULf1(324684));
 			}
-			list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324714), horizontalPosition + verticalPosition));
+			list.Add(new ValueTypes.ValuePair<string, string>(lLQ0.ELQe.ULf1(324714), horizontalPosition + verticalPosition));
 			return list;
 		}
 
@@ -498,13 +498,13 @@ namespace Sy0I {
 		/// the fill is not transparent. Otherwise a single reset entry is written. The fill is cast
 		/// to gAlY.qAlB on this path.
 		/// </summary>
-		public static System.Collections.Generic.IEnumerable<MV8j.aV89<string, string>> ey0B(double borderWidth, Quaratia.Platform.LineStyle lineStyle, object borderFill, Quaratia.Platform.Position borderVisibility, double cornerRadius, Quaratia.Platform.Position cornerVisibility, Quaratia.Platform.BoxModel boxModel, double saturation) {
-			System.Collections.Generic.List<MV8j.aV89<string, string>> list = new System.Collections.Generic.List<MV8j.aV89<string, string>>();
+		public static System.Collections.Generic.IEnumerable<ValueTypes.ValuePair<string, string>> ey0B(double borderWidth, Quaratia.Platform.LineStyle lineStyle, object borderFill, Quaratia.Platform.Position borderVisibility, double cornerRadius, Quaratia.Platform.Position cornerVisibility, Quaratia.Platform.BoxModel boxModel, double saturation) {
+			System.Collections.Generic.List<ValueTypes.ValuePair<string, string>> list = new System.Collections.Generic.List<ValueTypes.ValuePair<string, string>>();
 			if (borderWidth > 0d && lineStyle != Quaratia.Platform.LineStyle.None && !((gAlY.qAlB)borderFill).IsTransparent) {
 				if (boxModel == Quaratia.Platform.BoxModel.Traditional) {
-					list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324058), lLQ0.ELQe.ULf1(324082)));
+					list.Add(new ValueTypes.ValuePair<string, string>(lLQ0.ELQe.ULf1(324058), lLQ0.ELQe.ULf1(324082)));
 				}
-				list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(322088), EVXj.StringExtensions.ToInvariantStringWithUnit(borderWidth)));
+				list.Add(new ValueTypes.ValuePair<string, string>(lLQ0.ELQe.ULf1(322088), EVXj.StringExtensions.ToInvariantStringWithUnit(borderWidth)));
 				string value = lLQ0.ELQe.ULf1(40184);
 				// Dot and the dash-dot styles share one value, and the dash styles share another.
 				// Solid and any unlisted style keep the default.
@@ -517,37 +517,37 @@ namespace Sy0I {
 				case Quaratia.Platform.LineStyle.MediumDash: value = lLQ0.ELQe.ULf1(291438); break;
 				case Quaratia.Platform.LineStyle.LongDashShortDash: value = lLQ0.ELQe.ULf1(291438); break;
 				}
-				list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324756), value));
-				list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(321898), PyWO.gyWU.iyWF(((gAlY.qAlB)borderFill).Color.tAYx(saturation))));
+				list.Add(new ValueTypes.ValuePair<string, string>(lLQ0.ELQe.ULf1(324756), value));
+				list.Add(new ValueTypes.ValuePair<string, string>(lLQ0.ELQe.ULf1(321898), PyWO.gyWU.iyWF(((gAlY.qAlB)borderFill).Color.tAYx(saturation))));
 			} else {
-				list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324784), lLQ0.ELQe.ULf1(277840)));
+				list.Add(new ValueTypes.ValuePair<string, string>(lLQ0.ELQe.ULf1(324784), lLQ0.ELQe.ULf1(277840)));
 			}
 			if (!global::Quaratia.Platform.PlatformEnumExtensions.M163(borderVisibility)) {
-				list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324800), lLQ0.ELQe.ULf1(323812)));
+				list.Add(new ValueTypes.ValuePair<string, string>(lLQ0.ELQe.ULf1(324800), lLQ0.ELQe.ULf1(323812)));
 			}
 			if (!global::Quaratia.Platform.PlatformEnumExtensions.A16E(borderVisibility)) {
-				list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324826), lLQ0.ELQe.ULf1(323812)));
+				list.Add(new ValueTypes.ValuePair<string, string>(lLQ0.ELQe.ULf1(324826), lLQ0.ELQe.ULf1(323812)));
 			}
 			if (!global::Quaratia.Platform.PlatformEnumExtensions.w16t(borderVisibility)) {
-				list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324850), lLQ0.ELQe.ULf1(323812)));
+				list.Add(new ValueTypes.ValuePair<string, string>(lLQ0.ELQe.ULf1(324850), lLQ0.ELQe.ULf1(323812)));
 			}
 			if (!global::Quaratia.Platform.PlatformEnumExtensions.K16m(borderVisibility)) {
-				list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324878), lLQ0.ELQe.ULf1(323812)));
+				list.Add(new ValueTypes.ValuePair<string, string>(lLQ0.ELQe.ULf1(324878), lLQ0.ELQe.ULf1(323812)));
 			}
-			list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324908), EVXj.StringExtensions.ToInvariantStringWithUnit(cornerRadius)));
+			list.Add(new ValueTypes.ValuePair<string, string>(lLQ0.ELQe.ULf1(324908), EVXj.StringExtensions.ToInvariantStringWithUnit(cornerRadius)));
 			// A corner is squared off when it is hidden, or when exactly one of its two adjoining
 			// sides shows a border. A rounded corner there would not meet a matching edge.
 			if (!global::Quaratia.Platform.PlatformEnumExtensions.M163(cornerVisibility) || global::Quaratia.Platform.PlatformEnumExtensions.M163(borderVisibility) != global::Quaratia.Platform.PlatformEnumExtensions.A16E(borderVisibility)) {
-				list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324938), lLQ0.ELQe.ULf1(323812)));
+				list.Add(new ValueTypes.ValuePair<string, string>(lLQ0.ELQe.ULf1(324938), lLQ0.ELQe.ULf1(323812)));
 			}
 			if (!global::Quaratia.Platform.PlatformEnumExtensions.A16E(cornerVisibility) || global::Quaratia.Platform.PlatformEnumExtensions.w16t(borderVisibility) != global::Quaratia.Platform.PlatformEnumExtensions.A16E(borderVisibility)) {
-				list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324986), lLQ0.ELQe.ULf1(323812)));
+				list.Add(new ValueTypes.ValuePair<string, string>(lLQ0.ELQe.ULf1(324986), lLQ0.ELQe.ULf1(323812)));
 			}
 			if (!global::Quaratia.Platform.PlatformEnumExtensions.w16t(cornerVisibility) || global::Quaratia.Platform.PlatformEnumExtensions.w16t(borderVisibility) != global::Quaratia.Platform.PlatformEnumExtensions.K16m(borderVisibility)) {
-				list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(325036), lLQ0.ELQe.ULf1(323812)));
+				list.Add(new ValueTypes.ValuePair<string, string>(lLQ0.ELQe.ULf1(325036), lLQ0.ELQe.ULf1(323812)));
 			}
 			if (!global::Quaratia.Platform.PlatformEnumExtensions.K16m(cornerVisibility) || global::Quaratia.Platform.PlatformEnumExtensions.M163(borderVisibility) != global::Quaratia.Platform.PlatformEnumExtensions.K16m(borderVisibility)) {
-				list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(325092), lLQ0.ELQe.ULf1(323812)));
+				list.Add(new ValueTypes.ValuePair<string, string>(lLQ0.ELQe.ULf1(325092), lLQ0.ELQe.ULf1(323812)));
 			}
 			return list;
 		}

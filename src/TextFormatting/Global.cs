@@ -188,12 +188,12 @@ namespace MapProjection
         /// <summary>
         /// 地图x轴坐标范围
         /// </summary>
-        internal sPq<double, double> xBounds;
+        internal ValueTypes.ValuePair<double, double> xBounds;
 
         /// <summary>
         /// 地图y轴坐标范围
         /// </summary>
-        internal sPq<double, double> yBounds;
+        internal ValueTypes.ValuePair<double, double> yBounds;
 
         internal vxqL Residual(vxqL vertex)
         {
@@ -228,8 +228,8 @@ namespace MapProjection
             if (xMap.kWTn && yMap.kWTn)
             {
                 //可以直接获得
-                txql l1 = new txql(xMap.FmSL(xBounds.First, xOrigin), xMap.FmSL(xBounds.OTRD(), xOrigin));
-                txql l2 = new txql(yMap.FmSL(yBounds.First, yOrigin), yMap.FmSL(yBounds.OTRD(), yOrigin));
+                txql l1 = new txql(xMap.FmSL(xBounds.First, xOrigin), xMap.FmSL(xBounds.Second, xOrigin));
+                txql l2 = new txql(yMap.FmSL(yBounds.First, yOrigin), yMap.FmSL(yBounds.Second, yOrigin));
                 List<AxqI[]> pairs = l1.zChR(l2, false, false, false);
                 // No intersection means an empty list is returned.
                 if (!zgc.PTqx(pairs))
@@ -252,39 +252,39 @@ namespace MapProjection
                     // bound; otherwise no sub-area is searched on that side, which keeps the
                     // recursion from producing slivers.
                     bool leftInSide = rt.X > xBounds.First + 0.05;
-                    bool rightInside = rt.X < xBounds.OTRD() - 0.05;
+                    bool rightInside = rt.X < xBounds.Second - 0.05;
                     bool topInside = rt.Y > yBounds.First + 0.05;
-                    bool bottomInside = rt.Y < yBounds.OTRD() - 0.05;
+                    bool bottomInside = rt.Y < yBounds.Second - 0.05;
                     if (leftInSide && topInside)
                     {
                         // 完整的划分一个左上空间
                         ProjectionOptimizer newOpt = CreateChild();
-                        newOpt.xBounds = new sPq<double, double>(xBounds.First, rt.X - 0.01);
-                        newOpt.yBounds = new sPq<double, double>(yBounds.First, rt.Y - 0.01);
+                        newOpt.xBounds = new ValueTypes.ValuePair<double, double>(xBounds.First, rt.X - 0.01);
+                        newOpt.yBounds = new ValueTypes.ValuePair<double, double>(yBounds.First, rt.Y - 0.01);
                         matched.AddRange(newOpt.FindMatches(singleThreshold, true));
                     }
                     if (leftInSide && bottomInside)
                     {
                         // 完整的划分一个左下空间
                         ProjectionOptimizer newOpt = CreateChild();
-                        newOpt.xBounds = new sPq<double, double>(xBounds.First, rt.X - 0.01);
-                        newOpt.yBounds = new sPq<double, double>(rt.Y + 0.01, yBounds.OTRD());
+                        newOpt.xBounds = new ValueTypes.ValuePair<double, double>(xBounds.First, rt.X - 0.01);
+                        newOpt.yBounds = new ValueTypes.ValuePair<double, double>(rt.Y + 0.01, yBounds.Second);
                         matched.AddRange(newOpt.FindMatches(singleThreshold, true));
                     }
                     if (rightInside && topInside)
                     {
                         //完整的划分一个右上空间
                         ProjectionOptimizer newOpt = CreateChild();
-                        newOpt.xBounds = new sPq<double, double>(rt.X + 0.01, xBounds.OTRD());
-                        newOpt.yBounds = new sPq<double, double>(yBounds.First, rt.Y - 0.01);
+                        newOpt.xBounds = new ValueTypes.ValuePair<double, double>(rt.X + 0.01, xBounds.Second);
+                        newOpt.yBounds = new ValueTypes.ValuePair<double, double>(yBounds.First, rt.Y - 0.01);
                         matched.AddRange(newOpt.FindMatches(singleThreshold, true));
                     }
                     if (rightInside && bottomInside)
                     {
                         //完整的划分一个右下空间
                         ProjectionOptimizer newOpt = CreateChild();
-                        newOpt.xBounds = new sPq<double, double>(rt.X + 0.01, xBounds.OTRD());
-                        newOpt.yBounds = new sPq<double, double>(rt.Y + 0.01, yBounds.OTRD());
+                        newOpt.xBounds = new ValueTypes.ValuePair<double, double>(rt.X + 0.01, xBounds.Second);
+                        newOpt.yBounds = new ValueTypes.ValuePair<double, double>(rt.Y + 0.01, yBounds.Second);
                         matched.AddRange(newOpt.FindMatches(singleThreshold, true));
                     }
                 }
@@ -303,9 +303,9 @@ namespace MapProjection
             // Endpoint images are cached in fields; the quick corner checks below compare them
             // directly.
             xStart = xMap.FmSL(xBounds.First, xOrigin);
-            xEnd = xMap.FmSL(xBounds.OTRD(), xOrigin);
+            xEnd = xMap.FmSL(xBounds.Second, xOrigin);
             yStart = yMap.FmSL(yBounds.First, yOrigin);
-            yEnd = yMap.FmSL(yBounds.OTRD(), yOrigin);
+            yEnd = yMap.FmSL(yBounds.Second, yOrigin);
 
             //x轴跨度
             NumberExtensions.Order(xStart.X, xEnd.X, out double x_min_x, out double x_max_x);
@@ -332,23 +332,23 @@ namespace MapProjection
             }
             if (xStart == yEnd)
             {
-                return new vxqL(xBounds.First, yBounds.OTRD());
+                return new vxqL(xBounds.First, yBounds.Second);
             }
             if (xEnd == yStart)
             {
-                return new vxqL(xBounds.OTRD(), yBounds.First);
+                return new vxqL(xBounds.Second, yBounds.First);
             }
             if (xEnd == yEnd)
             {
-                return new vxqL(xBounds.OTRD(), yBounds.OTRD());
+                return new vxqL(xBounds.Second, yBounds.Second);
             }
 
             xSpan = xMap.Tmnu();
             ySpan = yMap.Tmnu();
 
             // assume at first we want to check three samples for each axis
-            double[] current_x = new double[] { xBounds.First * 0.95 + xBounds.OTRD() * 0.05, (xBounds.First + xBounds.OTRD()) * 0.5, xBounds.First * 0.05 + xBounds.OTRD() * 0.95 };
-            double[] current_y = new double[] { yBounds.First * 0.95 + yBounds.OTRD() * 0.05, (yBounds.First + yBounds.OTRD()) * 0.5, yBounds.First * 0.05 + yBounds.OTRD() * 0.95 };
+            double[] current_x = new double[] { xBounds.First * 0.95 + xBounds.Second * 0.05, (xBounds.First + xBounds.Second) * 0.5, xBounds.First * 0.05 + xBounds.Second * 0.95 };
+            double[] current_y = new double[] { yBounds.First * 0.95 + yBounds.Second * 0.05, (yBounds.First + yBounds.Second) * 0.5, yBounds.First * 0.05 + yBounds.Second * 0.95 };
 
             // Starts high so the first grid residual always replaces it, which guarantees c_max
             // and d_max are set before indexing.
@@ -440,16 +440,16 @@ namespace MapProjection
         /// </summary>
         bool IsInBounds(vxqL vert)
         {
-            bool xInside = (vert.X >= xBounds.First && vert.X <= xBounds.OTRD())
+            bool xInside = (vert.X >= xBounds.First && vert.X <= xBounds.Second)
                 || NumberExtensions.IsNear(vert.X, xBounds.First, 1e-5)
-                || NumberExtensions.IsNear(vert.X, xBounds.OTRD(), 1e-5);
+                || NumberExtensions.IsNear(vert.X, xBounds.Second, 1e-5);
             if (!xInside)
             {
                 return false;
             }
-            return (vert.Y >= yBounds.First && vert.Y <= yBounds.OTRD())
+            return (vert.Y >= yBounds.First && vert.Y <= yBounds.Second)
                 || NumberExtensions.IsNear(vert.Y, yBounds.First, 1e-5)
-                || NumberExtensions.IsNear(vert.Y, yBounds.OTRD(), 1e-5);
+                || NumberExtensions.IsNear(vert.Y, yBounds.Second, 1e-5);
         }
 
         /// <summary>
@@ -470,8 +470,8 @@ namespace MapProjection
             vxqL current = vertex;
 
             vxqL current_errors = last;
-            double map_lat_range = xBounds.OTRD() - xBounds.First;
-            double map_lon_range = yBounds.OTRD() - yBounds.First;
+            double map_lat_range = xBounds.Second - xBounds.First;
+            double map_lon_range = yBounds.Second - yBounds.First;
 
             while (true)
             {
@@ -536,16 +536,16 @@ namespace MapProjection
         /// Snaps a value lying within 1e-5 of either end to that exact end; otherwise val is NaN
         /// and the result is false. The lower end is checked first.
         /// </summary>
-        bool TrySnapToBounds(double v, sPq<double, double> range, out double val)
+        bool TrySnapToBounds(double v, ValueTypes.ValuePair<double, double> range, out double val)
         {
             if (NumberExtensions.IsNear(v, range.First, 1e-5))
             {
                 val = range.First;
                 return true;
             }
-            if (NumberExtensions.IsNear(v, range.OTRD(), 1e-5))
+            if (NumberExtensions.IsNear(v, range.Second, 1e-5))
             {
-                val = range.OTRD();
+                val = range.Second;
                 return true;
             }
             val = double.NaN;

@@ -189,16 +189,16 @@ namespace TextRendering
 
         public System.Xml.Linq.XElement ToXml(global::Geometry.Rect fragment)
         {
-            List<MV8j.aV89<S1C1.u1Cy, global::Quaratia.Geometry.Vector2D>> runs = GetRuns(fragment);
+            List<ValueTypes.ValuePair<S1C1.u1Cy, global::Quaratia.Geometry.Vector2D>> runs = GetRuns(fragment);
             // Returns null when there are no runs, so callers must handle a missing element.
-            if (!eVaz.mVap.yV7Q<MV8j.aV89<S1C1.u1Cy, global::Quaratia.Geometry.Vector2D>>(runs))
+            if (!eVaz.mVap.yV7Q<ValueTypes.ValuePair<S1C1.u1Cy, global::Quaratia.Geometry.Vector2D>>(runs))
             {
                 return null;
             }
             return BuildTextElement(runs);
         }
 
-        public abstract List<MV8j.aV89<S1C1.u1Cy, global::Quaratia.Geometry.Vector2D>> GetRuns(global::Geometry.Rect fragment);
+        public abstract List<ValueTypes.ValuePair<S1C1.u1Cy, global::Quaratia.Geometry.Vector2D>> GetRuns(global::Geometry.Rect fragment);
 
         public abstract double GetOffset(UO8i.zO8b value);
 
@@ -208,10 +208,10 @@ namespace TextRendering
         /// The first run supplies the base attributes on the outer element. Later runs write only
         /// the attributes that differ from it, which keeps the markup small.
         /// </summary>
-        private static System.Xml.Linq.XElement BuildTextElement(List<MV8j.aV89<S1C1.u1Cy, global::Quaratia.Geometry.Vector2D>> runs)
+        private static System.Xml.Linq.XElement BuildTextElement(List<ValueTypes.ValuePair<S1C1.u1Cy, global::Quaratia.Geometry.Vector2D>> runs)
         {
             System.Xml.Linq.XElement textElement = new System.Xml.Linq.XElement(SvgElements.SvgElement.SvgNamespace + lLQ0.ELQe.ULf1(79990));
-            MV8j.aV89<S1C1.u1Cy, global::Quaratia.Geometry.Vector2D> firstRun = eVaz.mVap.First<MV8j.aV89<S1C1.u1Cy, global::Quaratia.Geometry.Vector2D>>(runs);
+            ValueTypes.ValuePair<S1C1.u1Cy, global::Quaratia.Geometry.Vector2D> firstRun = eVaz.mVap.First<ValueTypes.ValuePair<S1C1.u1Cy, global::Quaratia.Geometry.Vector2D>>(runs);
             S1C1.u1Cy baseFont = firstRun.First;
             string baseFamily = GetFontFamily(baseFont);
             SetFontFamily(baseFamily, textElement);
@@ -235,12 +235,12 @@ namespace TextRendering
             // The first run writes no override attributes because it matches the base by
             // construction. Only decoration and position are set on it.
             bool isFirst = true;
-            List<MV8j.aV89<S1C1.u1Cy, global::Quaratia.Geometry.Vector2D>>.Enumerator enumerator = runs.GetEnumerator();
+            List<ValueTypes.ValuePair<S1C1.u1Cy, global::Quaratia.Geometry.Vector2D>>.Enumerator enumerator = runs.GetEnumerator();
             try
             {
                 while (enumerator.MoveNext())
                 {
-                    MV8j.aV89<S1C1.u1Cy, global::Quaratia.Geometry.Vector2D> run = enumerator.Current;
+                    ValueTypes.ValuePair<S1C1.u1Cy, global::Quaratia.Geometry.Vector2D> run = enumerator.Current;
                     S1C1.u1Cy font = run.First;
                     // Zero-length runs are skipped entirely. They produce no span and do not clear
                     // isFirst, so the next non-empty run is still treated as the first.
@@ -263,7 +263,7 @@ namespace TextRendering
                         // neither underline nor strikethrough. This keeps the parent's decoration
                         // from being inherited.
                         SetTextDecoration(font, span);
-                        global::Quaratia.Geometry.Vector2D decoration = run.BV8v();
+                        global::Quaratia.Geometry.Vector2D decoration = run.Second;
                         if (!decoration.HasNaN)
                         {
                             SvgImport.Transforms.SvgTransform.WriteCoordinates(span, decoration, lLQ0.ELQe.ULf1(79912), lLQ0.ELQe.ULf1(79918));

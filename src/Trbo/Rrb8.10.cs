@@ -17,7 +17,7 @@ namespace Trbo
 			drnJ.trno.icEt<ErKC>(thisPaths);
 			drnJ.trno.wcEC<ErKC>(ref otherPaths);
 			drnJ.trno.icEt<ErKC>(otherPaths);
-			List<rdV<int, int>> pairs;
+			List<ValueTypes.ValuePair<int, int>> pairs;
 			VectorShapeRelation vectorShapeRelation = NnCv(thisPath, otherPath, out pairs);
 			switch (vectorShapeRelation)
 			{
@@ -34,7 +34,7 @@ namespace Trbo
 			arSO.KrS5<ErKC> otherShape = new arSO.KrS5<ErKC>(otherPaths, 0.5);
 			return jn8n(FHt.jHD.B2eT<List<ErKC>>(thisPath), FHt.jHD.B2eT<List<ErKC>>(otherPath), thisShape, otherShape, pairs);
 		}
-		private static IEnumerable<List<ErKC>> jn8n(List<List<ErKC>> thisPaths, List<List<ErKC>> otherPaths, arSO.KrS5<ErKC> thisShape, arSO.KrS5<ErKC> otherShape, List<rdV<int, int>> pairs)
+		private static IEnumerable<List<ErKC>> jn8n(List<List<ErKC>> thisPaths, List<List<ErKC>> otherPaths, arSO.KrS5<ErKC> thisShape, arSO.KrS5<ErKC> otherShape, List<ValueTypes.ValuePair<int, int>> pairs)
 		{
 			List<Rrb8> nodes = hnCK<ErKC>(thisPaths, otherPaths, thisShape, otherShape, pairs);
 			List<List<ErKC>> results = new List<List<ErKC>>();
@@ -322,7 +322,7 @@ namespace Trbo
 			}
 			arSO.KrS5<TVertex> thisWindingShape = new arSO.KrS5<TVertex>(shapes, 0.5);
 			arSO.KrS5<TVertex> otherWindingShape = new arSO.KrS5<TVertex>(otherShapes, 0.5);
-			en8F<TVertex>(thisWindingShape, otherWindingShape, out List<List<TVertex>> thisIntersectingPaths, out List<List<TVertex>> otherIntersectingPaths, out List<rdV<int, int>> pairs);
+			en8F<TVertex>(thisWindingShape, otherWindingShape, out List<List<TVertex>> thisIntersectingPaths, out List<List<TVertex>> otherIntersectingPaths, out List<ValueTypes.ValuePair<int, int>> pairs);
 			// Paths that no intersection pair touches are copied through whole, other side first,
 			// and empty paths are dropped.
 			List<List<TVertex>> thisFreePaths = FHt.jHD.c2ed<List<TVertex>>(FHt.jHD.G2Em<List<TVertex>>(shapes, path => !thisIntersectingPaths.Contains(path)));
@@ -351,7 +351,7 @@ namespace Trbo
 			drnJ.trno.icEt<ErKC>(thisPaths);
 			drnJ.trno.wcEC<ErKC>(ref otherPaths);
 			drnJ.trno.icEt<ErKC>(otherPaths);
-			List<rdV<int, int>> pairs;
+			List<ValueTypes.ValuePair<int, int>> pairs;
 			VectorShapeRelation vectorShapeRelation = NnCv(thisPath, otherPath, out pairs);
 			// When the relation is ThisIsInside, nothing is left. When it is ThisIsOutside, both
 			// outlines are returned unchanged.

@@ -23,7 +23,7 @@ namespace Trbo
 		/// <param name="secondShape">The second winding.</param>
 		/// <param name="overlaps">Pairs of segment indices of the two windings that overlap.</param>
 		/// <returns>The traversed loops.</returns>
-		private static List<List<TSegment>> gn8i<TSegment>(List<List<TSegment>> firstLoops,List<List<TSegment>> secondLoops,arSO.KrS5<TSegment> firstShape,arSO.KrS5<TSegment> secondShape,List<Kdn.rdV<int,int>> overlaps)
+		private static List<List<TSegment>> gn8i<TSegment>(List<List<TSegment>> firstLoops,List<List<TSegment>> secondLoops,arSO.KrS5<TSegment> firstShape,arSO.KrS5<TSegment> secondShape,List<ValueTypes.ValuePair<int,int>> overlaps)
 		where TSegment:vrx0.CrxQ
 		{
 			List<Rrb8> nodes=hnCK(firstLoops,secondLoops,firstShape,secondShape,overlaps);
@@ -134,7 +134,7 @@ namespace Trbo
 		/// <param name="thisCircuits">The loops of the first winding that intersect a loop of the second winding.</param>
 		/// <param name="otherCircuits">The loops of the second winding that intersect a loop of the first winding.</param>
 		/// <param name="overlaps">The overlapping segment pairs whose loops intersect.</param>
-		private static void en8F<TSegment>(arSO.KrS5<TSegment> thisWindingShape,arSO.KrS5<TSegment> otherWindingShape,out List<List<TSegment>> thisCircuits,out List<List<TSegment>> otherCircuits,out List<Kdn.rdV<int,int>> overlaps)
+		private static void en8F<TSegment>(arSO.KrS5<TSegment> thisWindingShape,arSO.KrS5<TSegment> otherWindingShape,out List<List<TSegment>> thisCircuits,out List<List<TSegment>> otherCircuits,out List<ValueTypes.ValuePair<int,int>> overlaps)
 		where TSegment:vrx0.CrxQ
 		{
 			int[] thisIndex=new int[thisWindingShape.Rc3X.Length];
@@ -166,32 +166,32 @@ namespace Trbo
 				}
 				loopIndex++;
 			}
-			List<Kdn.rdV<int,int>> candidates=FHt.jHD.c2ed(InC1(thisWindingShape.Rc3X,otherWindingShape.Rc3X));
-			List<Kdn.rdV<int,int>> intersectingLoops=new List<Kdn.rdV<int,int>>();
+			List<ValueTypes.ValuePair<int,int>> candidates=FHt.jHD.c2ed(InC1(thisWindingShape.Rc3X,otherWindingShape.Rc3X));
+			List<ValueTypes.ValuePair<int,int>> intersectingLoops=new List<ValueTypes.ValuePair<int,int>>();
 			bool collinear=false;
-			foreach(Kdn.rdV<int,int> pair in candidates)
+			foreach(ValueTypes.ValuePair<int,int> pair in candidates)
 			{
 				int thisLoop=thisIndex[pair.First];
-				int otherLoop=otherIndex[pair.D2ld()];
-				if(FHt.jHD.b2eI(intersectingLoops,x=>x.First==thisLoop&&x.D2ld()==otherLoop))
+				int otherLoop=otherIndex[pair.Second];
+				if(FHt.jHD.b2eI(intersectingLoops,x=>x.First==thisLoop&&x.Second==otherLoop))
 				{
 					continue;
 				}
-				if(FHt.jHD.F2en(thisWindingShape.Rc3X[pair.First].PcGH(otherWindingShape.Rc3X[pair.D2ld()],false,false,false))||FHt.jHD.F2en(thisWindingShape.Rc3X[pair.First].MFQA(otherWindingShape.Rc3X[pair.D2ld()],1E-3,ref collinear)))
+				if(FHt.jHD.F2en(thisWindingShape.Rc3X[pair.First].PcGH(otherWindingShape.Rc3X[pair.Second],false,false,false))||FHt.jHD.F2en(thisWindingShape.Rc3X[pair.First].MFQA(otherWindingShape.Rc3X[pair.Second],1E-3,ref collinear)))
 				{
-					intersectingLoops.Add(new Kdn.rdV<int,int>(thisLoop,otherLoop));
+					intersectingLoops.Add(new ValueTypes.ValuePair<int,int>(thisLoop,otherLoop));
 				}
 			}
-			overlaps=new List<Kdn.rdV<int,int>>();
-			foreach(Kdn.rdV<int,int> overlap in candidates)
+			overlaps=new List<ValueTypes.ValuePair<int,int>>();
+			foreach(ValueTypes.ValuePair<int,int> overlap in candidates)
 			{
-				if(FHt.jHD.b2eI(intersectingLoops,x=>x.First==thisIndex[overlap.First]&&x.D2ld()==otherIndex[overlap.D2ld()]))
+				if(FHt.jHD.b2eI(intersectingLoops,x=>x.First==thisIndex[overlap.First]&&x.Second==otherIndex[overlap.Second]))
 				{
 					overlaps.Add(overlap);
 				}
 			}
 			thisCircuits=FHt.jHD.c2ed(FHt.jHD.Select(FHt.jHD.f2eV(FHt.jHD.Select(intersectingLoops,x=>x.First)),x=>thisWindingShape.xc38[x]));
-			otherCircuits=FHt.jHD.c2ed(FHt.jHD.Select(FHt.jHD.f2eV(FHt.jHD.Select(intersectingLoops,x=>x.D2ld())),y=>otherWindingShape.xc38[y]));
+			otherCircuits=FHt.jHD.c2ed(FHt.jHD.Select(FHt.jHD.f2eV(FHt.jHD.Select(intersectingLoops,x=>x.Second)),y=>otherWindingShape.xc38[y]));
 		}
 
 		private class zrvp:IComparer<Trxu.xrx6>

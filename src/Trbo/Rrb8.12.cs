@@ -202,11 +202,11 @@ namespace Trbo
 
         private sealed class brh
         {
-            public Kdn.rdV<Rrb8, Rrb8> pair1;
+            public ValueTypes.ValuePair<Rrb8, Rrb8> pair1;
 
             internal bool nvp(System.Collections.Generic.List<Rrb8> x) => x.Contains(pair1.First);
 
-            internal bool nvq(System.Collections.Generic.List<Rrb8> x) => x.Contains(pair1.D2ld());
+            internal bool nvq(System.Collections.Generic.List<Rrb8> x) => x.Contains(pair1.Second);
 
         }
 
@@ -217,7 +217,7 @@ namespace Trbo
 
         private sealed class brj<T> where T : CrxQ
         {
-            public Kdn.rdV<int, int> pair1;
+            public ValueTypes.ValuePair<int, int> pair1;
             public Rrb8.bri<T> nvr;
 
             /// <summary>
@@ -225,7 +225,7 @@ namespace Trbo
             /// only the same instances match.
             /// </summary>
             internal bool nvs(Trxu.xrx6[] x) => (object)x[0].FcO5 == (object)nvr.segmentArray[pair1.First] &&
-                    (object)x[2].FcO5 == (object)nvr.segmentArray[pair1.D2ld()];
+                    (object)x[2].FcO5 == (object)nvr.segmentArray[pair1.Second];
 
         }
 
@@ -306,7 +306,7 @@ namespace Trbo
             public static kHp.VHP<Rrb8, bool> nwm;
             public static kHp.VHP<LrK2.ErKC, bool> nwn;
             public static kHp.VHP<LrK2.ErKC, QrKw.vrKW> nwo;
-            public static kHp.VHP<Kdn.rdV<Rrb8, QrKw.vrKW>, QrKw.vrKW> nwp;
+            public static kHp.VHP<ValueTypes.ValuePair<Rrb8, QrKw.vrKW>, QrKw.vrKW> nwp;
             public static kHp.VHP<bool, bool> nwq;
             public static kHp.VHP<Rrb8, bool> nwr;
             public static kHp.VHP<bool, bool> nws;
@@ -360,7 +360,7 @@ namespace Trbo
             { 
                 gnDZ = 0 
             };
-            internal QrKw.vrKW nxx(Kdn.rdV<Rrb8, QrKw.vrKW> pair) => pair.D2ld();
+            internal QrKw.vrKW nxx(ValueTypes.ValuePair<Rrb8, QrKw.vrKW> pair) => pair.Second;
 
             /// <summary>
             /// Passes the negation nya to b2eI over Pn86's values. The delegate is cached in nwq

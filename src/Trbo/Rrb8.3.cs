@@ -150,10 +150,10 @@ namespace Trbo
 			return false;
 		}
 
-		private static IEnumerable<List<Rrb8>> vnC2(IEnumerable<rdV<Rrb8, Rrb8>> pairs)
+		private static IEnumerable<List<Rrb8>> vnC2(IEnumerable<ValueTypes.ValuePair<Rrb8, Rrb8>> pairs)
 		{
 			List<List<Rrb8>> list = new List<List<Rrb8>>();
-			foreach (rdV<Rrb8, Rrb8> item in pairs)
+			foreach (ValueTypes.ValuePair<Rrb8, Rrb8> item in pairs)
 			{
 				brh closure = new brh();
 				closure.pair1 = item;
@@ -187,19 +187,19 @@ namespace Trbo
 				}
 				if (hasFirst && !hasSecond)
 				{
-					firstGroup.Add(item.D2ld());
+					firstGroup.Add(item.Second);
 				}
 				if (!hasFirst && !hasSecond)
 				{
-					list.Add(new List<Rrb8> { item.First, item.D2ld() });
+					list.Add(new List<Rrb8> { item.First, item.Second });
 				}
 			}
 			return list;
 		}
 
-		private static IEnumerable<rdV<Rrb8, Rrb8>> snCg(IEnumerable<Rrb8> crossings)
+		private static IEnumerable<ValueTypes.ValuePair<Rrb8, Rrb8>> snCg(IEnumerable<Rrb8> crossings)
 		{
-			List<rdV<Rrb8, Rrb8>> list = new List<rdV<Rrb8, Rrb8>>();
+			List<ValueTypes.ValuePair<Rrb8, Rrb8>> list = new List<ValueTypes.ValuePair<Rrb8, Rrb8>>();
 			foreach (Rrb8 item in crossings)
 			{
 				foreach (KeyValuePair<ExitDirection, RelativeOrientation> exit in item.Dn8s)
@@ -208,7 +208,7 @@ namespace Trbo
 					{
 						// Adds one pair for each Adjacent exit, so a record can appear in several
 						// pairs.
-						list.Add(new rdV<Rrb8, Rrb8>(item, item.cn8x[exit.Key]));
+						list.Add(new ValueTypes.ValuePair<Rrb8, Rrb8>(item, item.cn8x[exit.Key]));
 					}
 				}
 			}
@@ -282,7 +282,7 @@ namespace Trbo
 					}
 				}
 			}
-			foreach (rdV<int, int> segmentPair in shape.acFj)
+			foreach (ValueTypes.ValuePair<int, int> segmentPair in shape.acFj)
 			{
 				brj<TSegment> closure = new brj<TSegment>();
 				closure.nvr = segments;
@@ -354,8 +354,8 @@ namespace Trbo
 					// An overlapping pair skips the ordinary intersection test.
 					continue;
 				}
-				List<xrx6[]> intersections = closure.nvr.segmentArray[segmentPair.First].PcGH(closure.nvr.segmentArray[segmentPair.D2ld()], true, false, false);
-				if (FHt.jHD.F2en(intersections) && closure.nvr.segmentArray[segmentPair.First].ecGB(closure.nvr.segmentArray[segmentPair.D2ld()]))
+				List<xrx6[]> intersections = closure.nvr.segmentArray[segmentPair.First].PcGH(closure.nvr.segmentArray[segmentPair.Second], true, false, false);
+				if (FHt.jHD.F2en(intersections) && closure.nvr.segmentArray[segmentPair.First].ecGB(closure.nvr.segmentArray[segmentPair.Second]))
 				{
 					vnCu(intersections, precision);
 				}
@@ -509,7 +509,7 @@ namespace Trbo
 				}
 				previous = current;
 			}
-			List<rdV<Rrb8, Rrb8>> matches = new List<rdV<Rrb8, Rrb8>>();
+			List<ValueTypes.ValuePair<Rrb8, Rrb8>> matches = new List<ValueTypes.ValuePair<Rrb8, Rrb8>>();
 			foreach (List<Rrb8> item in clusters)
 			{
 				bool found = true;
@@ -537,7 +537,7 @@ namespace Trbo
 					}
 					if (found)
 					{
-						matches.Add(new rdV<Rrb8, Rrb8>(item[firstIndex], item[secondIndex]));
+						matches.Add(new ValueTypes.ValuePair<Rrb8, Rrb8>(item[firstIndex], item[secondIndex]));
 						item.RemoveAt(secondIndex);
 						// Remove the higher index first. secondIndex is always greater than
 						// firstIndex, so firstIndex still points at the same record afterwards.
@@ -548,19 +548,19 @@ namespace Trbo
 					}
 				}
 			}
-			foreach (rdV<Rrb8, Rrb8> match in matches)
+			foreach (ValueTypes.ValuePair<Rrb8, Rrb8> match in matches)
 			{
 				Rrb8 forward = new Rrb8();
 				forward.ln8K = match.First.ln8K;
 				forward.mn8Q = match.First.mn8Q;
-				forward.vn8L = match.D2ld().mn8Q;
+				forward.vn8L = match.Second.mn8Q;
 				forward.Vn8m = 0.0;
 				forward.xn8U = 0.0;
 				forward.qn8d = true;
 				forward.zn8f = true;
 				forward.Qn8T = true;
 				forward.Un8h = match.First.Un8h;
-				forward.bn8o = match.D2ld().Un8h;
+				forward.bn8o = match.Second.Un8h;
 				forward.En0N();
 				ExitDirection previousDirection = ExitDirection.Null;
 				ExitDirection direction = ExitDirection.Null;
@@ -586,14 +586,14 @@ namespace Trbo
 				{
 					Rrb8 backward = new Rrb8();
 					backward.ln8K = match.First.ln8K;
-					backward.mn8Q = match.D2ld().mn8Q;
+					backward.mn8Q = match.Second.mn8Q;
 					backward.vn8L = match.First.mn8Q;
 					backward.Vn8m = 0.0;
 					backward.xn8U = 0.0;
 					backward.qn8d = true;
 					backward.zn8f = true;
 					backward.Qn8T = true;
-					backward.Un8h = match.D2ld().Un8h;
+					backward.Un8h = match.Second.Un8h;
 					backward.bn8o = match.First.Un8h;
 					// The two new records point at each other through Ln8A. pn8k marks the second
 					// one.
@@ -606,7 +606,7 @@ namespace Trbo
 					// The matched originals leave existing only when both replacement records have
 					// been added.
 					existing.Remove(match.First);
-					existing.Remove(match.D2ld());
+					existing.Remove(match.Second);
 				}
 			}
 			return list;

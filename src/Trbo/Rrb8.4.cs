@@ -120,27 +120,27 @@ namespace Trbo
         /// within 1e-05. Only pairs whose XFQV bounds pass bc7g are returned, as (index in first,
         /// index in second).
         /// </summary>
-        internal static IEnumerable<Kdn.rdV<int, int>> InC1<prbq>(object first, object second) where prbq : vrx0.CrxQ {
-            List<Kdn.rdV<double, int>> firstVerticals;
+        internal static IEnumerable<ValueTypes.ValuePair<int, int>> InC1<prbq>(object first, object second) where prbq : vrx0.CrxQ {
+            List<ValueTypes.ValuePair<double, int>> firstVerticals;
             List<arSO.KrS5<prbq>.HrvH> firstSegments = arSO.KrS5<prbq>.lc3Z(first, false, out firstVerticals);
-            List<Kdn.rdV<double, int>> secondVerticals;
+            List<ValueTypes.ValuePair<double, int>> secondVerticals;
             List<arSO.KrS5<prbq>.HrvH> secondSegments = arSO.KrS5<prbq>.lc3Z(second, true, out secondVerticals);
-            List<Kdn.rdV<int, int>> pairs = arSO.KrS5<prbq>.rc3T(firstSegments, secondSegments);
-            foreach (Kdn.rdV<double, int> vertical3 in firstVerticals) {
-                foreach (Kdn.rdV<double, int> vertical4 in secondVerticals) {
+            List<ValueTypes.ValuePair<int, int>> pairs = arSO.KrS5<prbq>.rc3T(firstSegments, secondSegments);
+            foreach (ValueTypes.ValuePair<double, int> vertical3 in firstVerticals) {
+                foreach (ValueTypes.ValuePair<double, int> vertical4 in secondVerticals) {
                     Rrb8.brp<prbq> scope = new Rrb8.brp<prbq>();
                     scope.vertical3 = vertical3;
                     scope.vertical4 = vertical4;
-                    if (global::MathUtilities.MathExtensions.IsClose(vertical3.First, vertical4.First, 1e-05) && !FHt.jHD.b2eI<Kdn.rdV<int, int>>(pairs, new kHp.VHP<Kdn.rdV<int, int>, bool>(scope.nyw))) {
-                        pairs.Add(new Kdn.rdV<int, int>(vertical3.D2ld(), vertical4.D2ld()));
+                    if (global::MathUtilities.MathExtensions.IsClose(vertical3.First, vertical4.First, 1e-05) && !FHt.jHD.b2eI<ValueTypes.ValuePair<int, int>>(pairs, new kHp.VHP<ValueTypes.ValuePair<int, int>, bool>(scope.nyw))) {
+                        pairs.Add(new ValueTypes.ValuePair<int, int>(vertical3.Second, vertical4.Second));
                     }
                 }
             }
-            List<Kdn.rdV<int, int>> overlapping = new List<Kdn.rdV<int, int>>();
-            foreach (Kdn.rdV<int, int> pair in pairs) {
+            List<ValueTypes.ValuePair<int, int>> overlapping = new List<ValueTypes.ValuePair<int, int>>();
+            foreach (ValueTypes.ValuePair<int, int> pair in pairs) {
                 // first and second must be prbq arrays, or these casts throw InvalidCastException.
                 DrxM.prxs firstBounds = ((vrx0.CrxQ)((prbq[])first)[pair.First]).XFQV();
-                DrxM.prxs secondBounds = ((vrx0.CrxQ)((prbq[])second)[pair.D2ld()]).XFQV();
+                DrxM.prxs secondBounds = ((vrx0.CrxQ)((prbq[])second)[pair.Second]).XFQV();
                 if (firstBounds.bc7g(secondBounds)) {
                     overlapping.Add(pair);
                 }

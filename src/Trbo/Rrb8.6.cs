@@ -293,7 +293,7 @@ namespace Trbo
         Rrb8 current = start;
         int num = 0;
         ErKC erKC = (ErKC) null;
-        List<rdV<Rrb8, vrKW>> rdVList = new List<rdV<Rrb8, vrKW>>();
+        List<ValueTypes.ValuePair<Rrb8, vrKW>> rdVList = new List<ValueTypes.ValuePair<Rrb8, vrKW>>();
         // num is 0 only on the first step, so the walk is not stopped at its starting node
         // straight away.
         while (current != start || num == 0)
@@ -352,7 +352,7 @@ namespace Trbo
           {
             vrKW clrKw = new vrKW((ErKC) current.Bn89[brz.chosenDirection]);
             clrKw.gnDZ = num;
-            rdV<Rrb8, vrKW> rdV = new rdV<Rrb8, vrKW>(current, clrKw);
+            ValueTypes.ValuePair<Rrb8, vrKW> rdV = new ValueTypes.ValuePair<Rrb8, vrKW>(current, clrKw);
             rdVList.Add(rdV);
           }
           // Records the curve being left along. On a Lower exit the node may store a separate
@@ -394,7 +394,7 @@ namespace Trbo
           current = brz.nextNode;
         }
         start = Rrb8.QnCo(rrb8List);
-        if (rdVList.F2en<rdV<Rrb8, vrKW>>())
+        if (rdVList.F2en<ValueTypes.ValuePair<Rrb8, vrKW>>())
           vrKWListList1.AddRange(Rrb8.vnCQ(rdVList));
       }
       vrKWListList1.AddRange((IEnumerable<List<vrKW>>) vrKWListList);

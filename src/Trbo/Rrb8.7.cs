@@ -18,9 +18,9 @@ namespace Trbo
         /// Splits a loop of (node, piece) pairs wherever a node with qn8d set appears twice, until
         /// no group repeats such a node, then returns each group's pieces in order.
         /// </summary>
-        private static IEnumerable<List<vrKW>> vnCQ(List<rdV<Rrb8, vrKW>> pairs)
+        private static IEnumerable<List<vrKW>> vnCQ(List<ValueTypes.ValuePair<Rrb8, vrKW>> pairs)
         {
-            var pending = new List<List<rdV<Rrb8, vrKW>>>();
+            var pending = new List<List<ValueTypes.ValuePair<Rrb8, vrKW>>>();
             pending.Add(pairs);
             var result = new List<List<vrKW>>();
             while (pending.F2en())
@@ -120,7 +120,7 @@ namespace Trbo
         /// pieces between them, and records for each link's two ends an orientation and a pair of
         /// indexes.
         /// </summary>
-        internal static List<Rrb8> hnCK<TCurve>(List<List<TCurve>> shape1Loops, List<List<TCurve>> shape2Loops, KrS5<TCurve> shape1, KrS5<TCurve> shape2, List<rdV<int, int>> curvePairs) where TCurve : CrxQ
+        internal static List<Rrb8> hnCK<TCurve>(List<List<TCurve>> shape1Loops, List<List<TCurve>> shape2Loops, KrS5<TCurve> shape1, KrS5<TCurve> shape2, List<ValueTypes.ValuePair<int, int>> curvePairs) where TCurve : CrxQ
         {
             var nodes = new List<Rrb8>();
             // Nothing to link when neither shape has loops that pass F2en; the result is an empty
@@ -135,7 +135,7 @@ namespace Trbo
             foreach (var pair in curvePairs)
             {
                 var exact = true;
-                var overlap = shape1.Rc3X[pair.First].MFQA(shape2.Rc3X[pair.D2ld()], 0.1d, ref exact);
+                var overlap = shape1.Rc3X[pair.First].MFQA(shape2.Rc3X[pair.Second], 0.1d, ref exact);
                 // An overlap is kept only when the FcO5 length times the YcOy span exceeds
                 // shape1.Bc3z, e.g. 20 × (0.7 − 0.4) = 6 is kept for a Bc3z of 5. The test reads
                 // entries 0 and 1, so a passing result needs at least two.

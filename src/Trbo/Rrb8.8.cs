@@ -59,7 +59,7 @@ namespace Trbo
             return groups;
         }
 
-        private static void InCP<TSegment>(IEnumerable<rdV<int, int>> segmentPairs, object thisSegments, object otherSegments, List<Rrb8> nodes, List<Trxu.xrx6[]> overlaps, double tolerance, List<List<Trxu.xrx6[]>> overlapGroups) where TSegment : CrxQ
+        private static void InCP<TSegment>(IEnumerable<ValueTypes.ValuePair<int, int>> segmentPairs, object thisSegments, object otherSegments, List<Rrb8> nodes, List<Trxu.xrx6[]> overlaps, double tolerance, List<List<Trxu.xrx6[]>> overlapGroups) where TSegment : CrxQ
         {
             var thisSegmentArray = (IList<TSegment>) thisSegments;
             var otherSegmentArray = (IList<TSegment>) otherSegments;
@@ -71,9 +71,9 @@ namespace Trbo
                 // these appear in it. Only the first match is used.
                 var matches = overlaps.Where(p => p.Intersect(new[]
                 {
-                    otherSegmentArray[pair.D2ld()],
+                    otherSegmentArray[pair.Second],
                     thisSegmentArray[pair.First],
-                    ((CrxQ) otherSegmentArray[pair.D2ld()]).IV0H(),
+                    ((CrxQ) otherSegmentArray[pair.Second]).IV0H(),
                     ((CrxQ) thisSegmentArray[pair.First]).IV0H()
                 }).Count() == 4);
                 if (matches.Any())
@@ -100,19 +100,19 @@ namespace Trbo
                     newNodes.AddRange(segments.Select(points => new Rrb8
                     {
                         Un8h = thisSegmentArray[pair.First],
-                        bn8o = otherSegmentArray[pair.D2ld()],
+                        bn8o = otherSegmentArray[pair.Second],
                         Qn8T = true
                     }));
                     overlapGroups.Add(segments);
                 }
                 else
                 {
-                    var crossings = ((CrxQ) thisSegmentArray[pair.First]).PcGH((CrxQ) otherSegmentArray[pair.D2ld()], false, false, false);
+                    var crossings = ((CrxQ) thisSegmentArray[pair.First]).PcGH((CrxQ) otherSegmentArray[pair.Second], false, false, false);
                     if (crossings.Any())
                         crossingNodes.AddRange(crossings.Select(crossing => new Rrb8
                         {
                             Un8h = thisSegmentArray[pair.First],
-                            bn8o = otherSegmentArray[pair.D2ld()]
+                            bn8o = otherSegmentArray[pair.Second]
                         }));
                 }
             }
@@ -173,7 +173,7 @@ namespace Trbo
             {
                 var startIndex = 0;
                 var endIndex = 0;
-                var joins = new List<rdV<Rrb8, Rrb8>>();
+                var joins = new List<ValueTypes.ValuePair<Rrb8, Rrb8>>();
                 while (startIndex < starts.Count && endIndex < ends.Count)
                 {
                     // This is a two-pointer sweep over ln8K.X. Every end at or left of the current
@@ -196,7 +196,7 @@ namespace Trbo
                 {
                     // A node already absorbed by an earlier join has been removed from nodes, so
                     // it is never merged twice.
-                    if (nodes.Contains(join.First) && nodes.Contains(join.D2ld()))
+                    if (nodes.Contains(join.First) && nodes.Contains(join.Second))
                     {
                         // The merged node takes the shape-1 side from the first node and the
                         // shape-2 side from the second, with both parameters reset to zero.
@@ -204,14 +204,14 @@ namespace Trbo
                         {
                             ln8K = join.First.ln8K,
                             mn8Q = join.First.mn8Q,
-                            vn8L = join.D2ld().vn8L,
+                            vn8L = join.Second.vn8L,
                             Vn8m = 0.0,
                             xn8U = 0.0,
                             qn8d = true,
                             zn8f = true,
                             Qn8T = true,
                             Un8h = join.First.Un8h,
-                            bn8o = join.D2ld().bn8o
+                            bn8o = join.Second.bn8o
                         };
                         merged.En0N();
                         var previous = ExitDirection.Null;
@@ -238,7 +238,7 @@ namespace Trbo
                             // kept.
                             newNodes.Add(merged);
                             nodes.Remove(join.First);
-                            nodes.Remove(join.D2ld());
+                            nodes.Remove(join.Second);
                         }
                     }
                 }
@@ -247,12 +247,12 @@ namespace Trbo
             nodes.AddRange(newNodes);
         }
 
-        private static bool lnCW(List<rdV<Rrb8, Rrb8>> pairs, object start, object end)
+        private static bool lnCW(List<ValueTypes.ValuePair<Rrb8, Rrb8>> pairs, object start, object end)
         {
             // A pair is recorded only when both Jcjc and McjE hold.
             var isNear = ((Rrb8) start).ln8K.Jcjc(((Rrb8) end).ln8K);
             if (isNear && ((Rrb8) start).ln8K.McjE(((Rrb8) end).ln8K))
-                pairs.Add(new rdV<Rrb8, Rrb8>((Rrb8) start, (Rrb8) end));
+                pairs.Add(new ValueTypes.ValuePair<Rrb8, Rrb8>((Rrb8) start, (Rrb8) end));
             return isNear;
         }
 
@@ -369,7 +369,7 @@ namespace Trbo
             ((Rrb8) end).Bn89[ExitDirection.Shape2Lower] = segment.VFQb();
         }
 
-        internal static List<List<urxJ>> knCH(List<List<urxJ>> paths, List<List<urxJ>> otherPaths, List<rdV<srxh, srxh>> markers)
+        internal static List<List<urxJ>> knCH(List<List<urxJ>> paths, List<List<urxJ>> otherPaths, List<ValueTypes.ValuePair<srxh, srxh>> markers)
         {
             // This requires otherPaths to hold at least two paths with a non-empty second one, and
             // it changes the caller's data.
@@ -378,7 +378,7 @@ namespace Trbo
             var otherShape = new KrS5<urxJ>(otherPaths, 0.5);
             List<List<urxJ>> segments;
             List<List<urxJ>> otherSegments;
-            List<rdV<int, int>> segmentPairs;
+            List<ValueTypes.ValuePair<int, int>> segmentPairs;
             en8F<urxJ>(shape, otherShape, out segments, out otherSegments, out segmentPairs);
             var nodes = hnCK<urxJ>(segments, otherSegments, shape, otherShape, segmentPairs);
             var result = new List<List<urxJ>>();
@@ -401,7 +401,7 @@ namespace Trbo
                     markers.Remove(marker);
                     // A positive product selects Shape2Higher; zero, a negative product or NaN
                     // selects Shape1Higher.
-                    var direction = !(node.Bn89[ExitDirection.Shape1Higher].WFQ8(0.0) * marker.D2ld() > 0.0) ? ExitDirection.Shape1Higher : ExitDirection.Shape2Higher;
+                    var direction = !(node.Bn89[ExitDirection.Shape1Higher].WFQ8(0.0) * marker.Second > 0.0) ? ExitDirection.Shape1Higher : ExitDirection.Shape2Higher;
                     node.Pn86[direction] = true;
                 }
             }

@@ -28,7 +28,7 @@ namespace Trbo
             drnJ.trno.icEt(secondCurves);
 
             List<List<ErKC>> merged;
-            var vectorShapeRelation = NnCv(firstShape.yIOu, secondShape.yIOu, out List<rdV<int, int>> intersections);
+            var vectorShapeRelation = NnCv(firstShape.yIOu, secondShape.yIOu, out List<ValueTypes.ValuePair<int, int>> intersections);
             switch (vectorShapeRelation)
             {
                 case VectorShapeRelation.None:
@@ -139,7 +139,7 @@ namespace Trbo
             drnJ.trno.icEt(firstCurves);
             drnJ.trno.wcEC(ref secondCurves);
             drnJ.trno.icEt(secondCurves);
-            var vectorShapeRelation = NnCv(first, second, out List<rdV<int, int>> intersections);
+            var vectorShapeRelation = NnCv(first, second, out List<ValueTypes.ValuePair<int, int>> intersections);
             switch (vectorShapeRelation)
             {
                 case VectorShapeRelation.ThisIsInside: return secondCurves;
@@ -320,7 +320,7 @@ namespace Trbo
             drnJ.trno.wcEC(ref outlines);
             drnJ.trno.wcEC(ref holes);
             var bounds = FHt.jHD.c2ed(FHt.jHD.Select(outlines, new VHP<List<ErKC>, prxs>(rnCp<ErKC>)));
-            var containedHoles = new List<rdV<List<ErKC>, prxs>>();
+            var containedHoles = new List<ValueTypes.ValuePair<List<ErKC>, prxs>>();
             foreach (var hole in holes)
             {
                 var kept = new List<ErKC>[outlines.Count];
@@ -337,7 +337,7 @@ namespace Trbo
                     else if (vectorShapeRelation == VectorShapeRelation.ThisIsInside)
                     {
                         kept[i] = outline;
-                        containedHoles.Add(new rdV<List<ErKC>, prxs>(hole, holeBounds));
+                        containedHoles.Add(new ValueTypes.ValuePair<List<ErKC>, prxs>(hole, holeBounds));
                         // A hole lies inside at most one outline, so the search stops there;
                         // outlines after that index are left null and are removed by the filter
                         // below.
@@ -372,12 +372,12 @@ namespace Trbo
                     var rect = bounds[i];
                     // A contained hole is given to the first outline whose bounds hold it; it is
                     // then removed, so no hole goes to two outlines.
-                    if (rect.Tc7I(entry.D2ld()))
+                    if (rect.Tc7I(entry.Second))
                     {
                         state.selected.Add(entry.First);
                     }
                 }
-                containedHoles.RemoveAll(new Predicate<rdV<List<ErKC>, prxs>>(state.oea));
+                containedHoles.RemoveAll(new Predicate<ValueTypes.ValuePair<List<ErKC>, prxs>>(state.oea));
                 var value = new Nrvm
                 {
                     yIOR = bounds[i],
@@ -396,7 +396,7 @@ namespace Trbo
             state.curveSet1 = first;
             var firstPoly = new KrS5<ErKC>(state.curveSet1, 0.5);
             var secondPoly = new KrS5<ErKC>(state.curveSet2, 0.5);
-            en8F<ErKC>(firstPoly, secondPoly, out state.thisIntersectingPaths, out state.otherIntersectingPaths, out List<rdV<int, int>> intersections);
+            en8F<ErKC>(firstPoly, secondPoly, out state.thisIntersectingPaths, out state.otherIntersectingPaths, out List<ValueTypes.ValuePair<int, int>> intersections);
             var firstCandidates = FHt.jHD.c2ed(FHt.jHD.G2Em(state.curveSet1, new VHP<List<ErKC>, bool>(state.oeb)));
             var secondCandidates = FHt.jHD.c2ed(FHt.jHD.G2Em(state.curveSet2, new VHP<List<ErKC>, bool>(state.oec)));
             var result = FHt.jHD.c2ed(FHt.jHD.G2Em(firstCandidates, new VHP<List<ErKC>, bool>(state.oed)));

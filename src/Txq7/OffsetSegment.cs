@@ -599,7 +599,7 @@ namespace Txq7
 					id++;
 				}
 			}
-			List<oP8.sPq<int, int>> crossings = YxaO.Manifold<Axqg>.findCandidatePairs(segments.ToArray());
+			List<ValueTypes.ValuePair<int, int>> crossings = YxaO.Manifold<Axqg>.findCandidatePairs(segments.ToArray());
 
 			Bxqr.AxqI[] Crossing(Axqg segment1, Axqg segment2)
 			{
@@ -615,7 +615,7 @@ namespace Txq7
 				}
 				// Only pairs reported by the sweep are tested exactly, and only a single hit
 				// counts.
-				if (!crossings.Any((oP8.sPq<int, int> pair) => pair.First == segment2.wWTS && pair.OTRD() == segment1.wWTS))
+				if (!crossings.Any((ValueTypes.ValuePair<int, int> pair) => pair.First == segment2.wWTS && pair.Second == segment1.wWTS))
 				{
 					return null;
 				}

@@ -73,12 +73,12 @@ namespace UJo
         /// is numbered from 0 before its extension, as the readable RegisterImage and build A's
         /// WIkm.SIkf); an image already stored keeps its name. Returns the stored image and its name.
         /// </summary>
-        public oP8.sPq<BmV.ImageAsset, string> VTj3(BmV.ImageAsset image, string name)
+        public ValueTypes.ValuePair<BmV.ImageAsset, string> VTj3(BmV.ImageAsset image, string name)
         {
             string key = image.GetHash();
             if (imageNamesByKey.TryGetValue(key, out string storedName))
             {
-                return new oP8.sPq<BmV.ImageAsset, string>(imagesByName[storedName], storedName);
+                return new ValueTypes.ValuePair<BmV.ImageAsset, string>(imagesByName[storedName], storedName);
             }
             string uniqueName = name;
             if (imagesByName.ContainsKey(name))
@@ -95,7 +95,7 @@ namespace UJo
             imageNamesByKey[key] = uniqueName;
             imagesByName[uniqueName] = image;
             imageReferenceCounts[uniqueName] = 0;
-            return new oP8.sPq<BmV.ImageAsset, string>(image, uniqueName);
+            return new ValueTypes.ValuePair<BmV.ImageAsset, string>(image, uniqueName);
         }
 
         /// <summary>The image must already be registered, or the lookup throws.</summary>
@@ -526,17 +526,17 @@ namespace UJo
         /// The (row, column) of the cell with cellId in the given column, or (-1, -1). Each row
         /// must have a cell for the column.
         /// </summary>
-        public oP8.sPq<int, int> pTLJ(Guid columnId, Guid cellId)
+        public ValueTypes.ValuePair<int, int> pTLJ(Guid columnId, Guid cellId)
         {
             int columnIndex = vTj2(columnId);
             for (int rowIndex = 0; rowIndex < lTjr(); rowIndex++)
             {
                 if (Rows[rowIndex].cTAc(columnId).EmsJ() == cellId)
                 {
-                    return new oP8.sPq<int, int>(rowIndex, columnIndex);
+                    return new ValueTypes.ValuePair<int, int>(rowIndex, columnIndex);
                 }
             }
-            return new oP8.sPq<int, int>(-1, -1);
+            return new ValueTypes.ValuePair<int, int>(-1, -1);
         }
 
         /// <summary>

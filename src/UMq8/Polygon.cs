@@ -39,7 +39,7 @@ namespace UMq8
         /// <summary>
         /// Index pairs of segments that may intersect.
         /// </summary>
-        internal List<MV8j.aV89<int, int>> IP_Segments;
+        internal List<ValueTypes.ValuePair<int, int>> IP_Segments;
 
         /// <summary>
         /// Places every segment at its index.
@@ -540,7 +540,7 @@ namespace UMq8
             foreach (var pair in IP_Segments)
             {
                 // Pairs of a segment with itself are skipped.
-                if (pair.First == pair.BV8v())
+                if (pair.First == pair.Second)
                 {
                     continue;
                 }
@@ -548,7 +548,7 @@ namespace UMq8
                 bool flag = true;
                 // The hit test runs with a fifth of the tolerance. With the default 0.5 that is
                 // 0.1.
-                PathGeometry.Intersections.SegmentIntersection[] hits = ((iA8Z.nA8X)original[pair.First]).tFNG((iA8Z.nA8X)original[pair.BV8v()], tolerance / 5d, ref flag);
+                PathGeometry.Intersections.SegmentIntersection[] hits = ((iA8Z.nA8X)original[pair.First]).tFNG((iA8Z.nA8X)original[pair.Second], tolerance / 5d, ref flag);
 
                 if (!hits.Any())
                 {
@@ -568,10 +568,10 @@ namespace UMq8
         /// <summary>
         /// Sweeps over X and returns the index pairs of segments whose bounds overlap.
         /// </summary>
-        internal static List<MV8j.aV89<int, int>> FindCandidatePairs(TSegment[] input)
+        internal static List<ValueTypes.ValuePair<int, int>> FindCandidatePairs(TSegment[] input)
         {
             // newVerts collects segments whose box has near-zero width, together with their X.
-            List<SweepEvent> events = CreateSweepEvents(input, true, out List<MV8j.aV89<double, int>> newVerts);
+            List<SweepEvent> events = CreateSweepEvents(input, true, out List<ValueTypes.ValuePair<double, int>> newVerts);
             Dictionary<int, ICollection<int>> dupInterstices = new Dictionary<int, ICollection<int>>();
             int count = 0;
 
@@ -583,7 +583,7 @@ namespace UMq8
                     // overlaps.
                     if (global::Utilities.Numerics.NumericExtensions.IsNear(newVerts[i].First, newVerts[j].First, 1e-5))
                     {
-                        RecordPair(dupInterstices, newVerts[j].BV8v(), newVerts[j].BV8v(), ref count);
+                        RecordPair(dupInterstices, newVerts[j].Second, newVerts[j].Second, ref count);
                     }
                 }
             }
@@ -611,12 +611,12 @@ namespace UMq8
                 }
             }
 
-            var candidates = new List<MV8j.aV89<int, int>>();
+            var candidates = new List<ValueTypes.ValuePair<int, int>>();
 
             foreach (var pair in FlattenPairs(count, dupInterstices))
             {
                 global::Geometry.Rect firstBox = ((iA8Z.nA8X)input[pair.First]).IFNm();
-                global::Geometry.Rect secondBox = ((iA8Z.nA8X)input[pair.BV8v()]).IFNm();
+                global::Geometry.Rect secondBox = ((iA8Z.nA8X)input[pair.Second]).IFNm();
 
                 // The sweep only checks overlap in X. This check keeps a pair only if the boxes
                 // also overlap in Y.
@@ -629,16 +629,16 @@ namespace UMq8
             return candidates;
         }
 
-        private static List<MV8j.aV89<int, int>> FlattenPairs(int count, Dictionary<int, ICollection<int>> pairs)
+        private static List<ValueTypes.ValuePair<int, int>> FlattenPairs(int count, Dictionary<int, ICollection<int>> pairs)
         {
             // count is the number of distinct pairs, so the list is created at its final size.
-            var output = new List<MV8j.aV89<int, int>>(count);
+            var output = new List<ValueTypes.ValuePair<int, int>>(count);
 
             foreach (int key in eVaz.mVap.pVDM<int>(pairs.Keys))
             {
                 foreach (int value in eVaz.mVap.pVDM<int>(pairs[key]))
                 {
-                    output.Add(new MV8j.aV89<int, int>(key, value));
+                    output.Add(new ValueTypes.ValuePair<int, int>(key, value));
                 }
             }
 
@@ -667,7 +667,7 @@ namespace UMq8
         /// <summary>
         /// Sweeps over two sets of events and returns the index pairs of segments from different sets that overlap in X.
         /// </summary>
-        internal static List<MV8j.aV89<int, int>> FindCrossingPairs(List<SweepEvent> events, IEnumerable<SweepEvent> otherEvents)
+        internal static List<ValueTypes.ValuePair<int, int>> FindCrossingPairs(List<SweepEvent> events, IEnumerable<SweepEvent> otherEvents)
         {
             var comparer = new SweepEventComparer();
             // otherEvents are appended to the caller's list, and the caller's list is also sorted
@@ -722,11 +722,11 @@ namespace UMq8
             return FlattenPairs(count, dupInterstices);
         }
 
-        internal static List<SweepEvent> CreateSweepEvents(TSegment[] input, bool isOwn, out List<MV8j.aV89<double, int>> verticals)
+        internal static List<SweepEvent> CreateSweepEvents(TSegment[] input, bool isOwn, out List<ValueTypes.ValuePair<double, int>> verticals)
         {
             // A segment gets one start event at its box Left and one end event at its box Right.
             // Null entries are skipped, so gaps from CombineSegments are allowed.
-            verticals = new List<MV8j.aV89<double, int>>();
+            verticals = new List<ValueTypes.ValuePair<double, int>>();
             var events = new List<SweepEvent>();
 
             for (int i = 0; i < input.Length; i++)
@@ -741,7 +741,7 @@ namespace UMq8
                     // verticals, with their index.
                     if (global::Utilities.Numerics.NumericExtensions.IsNear(left, right, 1e-05))
                     {
-                        verticals.Add(new MV8j.aV89<double, int>(left, i));
+                        verticals.Add(new ValueTypes.ValuePair<double, int>(left, i));
                     }
 
                     events.Add(new SweepEvent()
@@ -1516,7 +1516,7 @@ namespace UMq8
         private int LocalWindingNumbers(global::Quaratia.Geometry.Vector2D fpt, Dictionary<int, int> dict)
         {
             int localWind = 0;
-            var orderingList = new List<MV8j.aV89<int, double>>();
+            var orderingList = new List<ValueTypes.ValuePair<int, double>>();
 
             foreach (var a in dict.Keys)
             {
@@ -1526,11 +1526,11 @@ namespace UMq8
                 // curves whose box Top is at or below the point are solved at the point's X.
                 if (curv.mAJg.XEquals(fpt))
                 {
-                    orderingList.Add(new MV8j.aV89<int, double>(a, curv.mAJg.Y));
+                    orderingList.Add(new ValueTypes.ValuePair<int, double>(a, curv.mAJg.Y));
                 }
                 else if (curv.SAJr.XEquals(fpt))
                 {
-                    orderingList.Add(new MV8j.aV89<int, double>(a, curv.SAJr.Y));
+                    orderingList.Add(new ValueTypes.ValuePair<int, double>(a, curv.SAJr.Y));
                 }
                 else if (fpt.Y >= curv.IFNm().Top)
                 {
@@ -1539,14 +1539,14 @@ namespace UMq8
                     // Solutions at exactly 0 or 1 are dropped, because ends are handled above.
                     if (isec > 0d && isec < 1d)
                     {
-                        orderingList.Add(new MV8j.aV89<int, double>(a, curv.WA0t.Evaluate(isec)));
+                        orderingList.Add(new ValueTypes.ValuePair<int, double>(a, curv.WA0t.Evaluate(isec)));
                     }
                 }
             }
 
-            foreach (var value in orderingList.OrderBy(pair => pair.BV8v()))
+            foreach (var value in orderingList.OrderBy(pair => pair.Second))
             {
-                if (value.BV8v() > fpt.Y)
+                if (value.Second > fpt.Y)
                 {
                     return localWind;
                 }

@@ -7,7 +7,7 @@ namespace UVM
 
     public class SpecContentList : H29.T2R
     {
-        private List<Kdn.rdV<ContentType, object>> contentItems;
+        private List<ValueTypes.ValuePair<ContentType, object>> contentItems;
         private YDK.SpecGenPrefs section;
 
         public YDK.SpecGenPrefs GetSection()
@@ -22,7 +22,7 @@ namespace UVM
             this.LoadContent(this.section.Contents);
         }
 
-        private void LoadContent(List<Kdn.rdV<ContentType, object>> items)
+        private void LoadContent(List<ValueTypes.ValuePair<ContentType, object>> items)
         {
             // Existing rows are cleared between the two calls on ListData, so a reload replaces rather
             // than appends.
@@ -40,7 +40,7 @@ namespace UVM
             }
             else
             {
-                this.contentItems = new List<Kdn.rdV<ContentType, object>>();
+                this.contentItems = new List<ValueTypes.ValuePair<ContentType, object>>();
             }
             this.ListData.EndUpdate();
         }
@@ -51,7 +51,7 @@ namespace UVM
         /// </summary>
         private void AddContentRows()
         {
-            foreach (Kdn.rdV<ContentType, object> entry in this.contentItems)
+            foreach (ValueTypes.ValuePair<ContentType, object> entry in this.contentItems)
             {
                 switch (entry.First)
                 {
@@ -60,7 +60,7 @@ namespace UVM
                         break;
                     case ContentType.PageNote:
                         {
-                            DocumentDataNames.PropertyNameData pageNote = (DocumentDataNames.PropertyNameData)entry.D2ld();
+                            DocumentDataNames.PropertyNameData pageNote = (DocumentDataNames.PropertyNameData)entry.Second;
                             this.AddItem(new eCr.MCy(string.Concat(pageNote.Name, fraD.xraI.qESJ(3272), DfF.nf1.i2JE(fraD.xraI.qESJ(32738))), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true));
                             break;
                         }
@@ -74,7 +74,7 @@ namespace UVM
                         break;
                     case ContentType.WidgetTable:
                         {
-                            GIl.YIj widgetTable = (GIl.YIj)entry.D2ld();
+                            GIl.YIj widgetTable = (GIl.YIj)entry.Second;
                             this.AddItem(new eCr.MCy(string.Concat(widgetTable.Header, fraD.xraI.qESJ(3272), DfF.nf1.i2JE(fraD.xraI.qESJ(32872))), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true));
                             break;
                         }
@@ -107,7 +107,7 @@ namespace UVM
                 this.SelectedIndex = newIndex;
                 // The backing list is reordered with the same remove-and-insert as the rows, so
                 // row index and entry index stay aligned.
-                Kdn.rdV<ContentType, object> entry = this.contentItems[index];
+                ValueTypes.ValuePair<ContentType, object> entry = this.contentItems[index];
                 this.contentItems.RemoveAt(index);
                 this.contentItems.Insert(newIndex, entry);
             }
@@ -134,7 +134,7 @@ namespace UVM
                 List<Qw3.kwG> list2 = FHt.jHD.c2ed<Qw3.kwG>(FHt.jHD.Select<int, Qw3.kwG>(list, i => this.ListData.GetItem(i)));
                 // Entries are captured by selected index before any removal, since removing shifts
                 // the indices.
-                List<Kdn.rdV<ContentType, object>> list3 = FHt.jHD.c2ed<Kdn.rdV<ContentType, object>>(FHt.jHD.Select<int, Kdn.rdV<ContentType, object>>(list, i => this.contentItems[i]));
+                List<ValueTypes.ValuePair<ContentType, object>> list3 = FHt.jHD.c2ed<ValueTypes.ValuePair<ContentType, object>>(FHt.jHD.Select<int, ValueTypes.ValuePair<ContentType, object>>(list, i => this.contentItems[i]));
                 foreach (Qw3.kwG item in list2)
                 {
                     this.RemoveItem(item);
@@ -143,11 +143,11 @@ namespace UVM
                 {
                     this.InsertItem(num, item2);
                 }
-                foreach (Kdn.rdV<ContentType, object> item3 in list3)
+                foreach (ValueTypes.ValuePair<ContentType, object> item3 in list3)
                 {
                     this.contentItems.Remove(item3);
                 }
-                foreach (Kdn.rdV<ContentType, object> item4 in list3)
+                foreach (ValueTypes.ValuePair<ContentType, object> item4 in list3)
                 {
                     this.contentItems.Insert(num, item4);
                 }

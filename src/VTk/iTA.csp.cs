@@ -102,11 +102,11 @@ namespace VTk
 
         private void ActivateWithKey(f5i.F5X e)
         {
-            Kdn.rdV<string, string> activeLicense = arKb.wrKV.kn9a();
+            ValueTypes.ValuePair<string, string> activeLicense = arKb.wrKV.kn9a();
             // Re-entering the license that is already active closes the dialog without
             // re-registering. The special licensee compared here is excluded, so it is always
             // processed again.
-            if (Licensee == activeLicense.First && Key == activeLicense.D2ld() && Licensee.ToLowerInvariant() != fraD.xraI.qESJ(105570))
+            if (Licensee == activeLicense.First && Key == activeLicense.Second && Licensee.ToLowerInvariant() != fraD.xraI.qESJ(105570))
             {
                 return;
             }

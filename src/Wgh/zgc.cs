@@ -1288,9 +1288,9 @@ namespace Wgh
         }
 
         /// <summary>The first value of every pair, in order.</summary>
-        public static IEnumerable<TKey> uTuL<TKey, TValue>(IEnumerable<oP8.sPq<TKey, TValue>> pairs)
+        public static IEnumerable<TKey> uTuL<TKey, TValue>(IEnumerable<ValueTypes.ValuePair<TKey, TValue>> pairs)
         {
-            foreach (oP8.sPq<TKey, TValue> pair in pairs)
+            foreach (ValueTypes.ValuePair<TKey, TValue> pair in pairs)
             {
                 yield return pair.First;
             }

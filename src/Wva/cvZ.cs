@@ -67,9 +67,9 @@ namespace Wva
 			});
 			contentLayout.PYL2(new NrVy.prKz(0.0, 60.0, 0.0, 0.0));
 			contentLayout.vYrz(0.0);
-			Kdn.rdV<string, string> rdV = arKb.wrKV.kn9a();
+			ValueTypes.ValuePair<string, string> rdV = arKb.wrKV.kn9a();
 			licenseeBox = dvh.hvk.e7y2(rdV.First, 10.5);
-			keyBox = dvh.hvk.e7y2(rdV.D2ld(), 10.5);
+			keyBox = dvh.hvk.e7y2(rdV.Second, 10.5);
 			cwp.AwM label = dvh.hvk.X7yG(DfF.nf1.i2JE(fraD.xraI.qESJ(105510)), out licenseeError, default(NrVy.prKz));
 			string keyCaption;
 			if (keyOnly)
@@ -125,10 +125,10 @@ namespace Wva
 
 		private void ApplyOnClose(f5i.F5X e)
 		{
-			Kdn.rdV<string, string> current = arKb.wrKV.kn9a();
+			ValueTypes.ValuePair<string, string> current = arKb.wrKV.kn9a();
 			// Closing with unchanged values skips re-activation, except for the special licensee,
 			// which is always applied again.
-			if (Licensee == current.First && Key == current.D2ld() && Licensee.ToLowerInvariant() != fraD.xraI.qESJ(105570))
+			if (Licensee == current.First && Key == current.Second && Licensee.ToLowerInvariant() != fraD.xraI.qESJ(105570))
 			{
 				return;
 			}

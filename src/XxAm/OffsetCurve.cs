@@ -272,16 +272,16 @@ namespace XxAm
 					bool flag3 = list2.Count > 1;
 					if (flag3)
 					{
-						List<oP8.sPq<int, bool>> list3 = new List<oP8.sPq<int, bool>>();
+						List<ValueTypes.ValuePair<int, bool>> list3 = new List<ValueTypes.ValuePair<int, bool>>();
 						for (int i = 0; i < list2.Count; i++)
 						{
-							list3.Add(new oP8.sPq<int, bool>(i, true));
-							list3.Add(new oP8.sPq<int, bool>(i, false));
+							list3.Add(new ValueTypes.ValuePair<int, bool>(i, true));
+							list3.Add(new ValueTypes.ValuePair<int, bool>(i, false));
 						}
 						List<global::Geometry.Vector2D> listCopy = list2;
-						list3 = Wgh.zgc.ITqD<oP8.sPq<int, bool>>(Wgh.zgc.XTqv<oP8.sPq<int, bool>, double>(list3, delegate (oP8.sPq<int, bool> pair)
+						list3 = Wgh.zgc.ITqD<ValueTypes.ValuePair<int, bool>>(Wgh.zgc.XTqv<ValueTypes.ValuePair<int, bool>, double>(list3, delegate (ValueTypes.ValuePair<int, bool> pair)
 						{
-							bool isY = !pair.OTRD();
+							bool isY = !pair.Second;
 							double result2;
 							if (isY)
 							{
@@ -299,7 +299,7 @@ namespace XxAm
 						// can never count as adjacent.
 						int num = -1;
 						List<int> list4 = new List<int>();
-						foreach (oP8.sPq<int, bool> sPq in list3)
+						foreach (ValueTypes.ValuePair<int, bool> sPq in list3)
 						{
 							bool flag4 = num == sPq.First;
 							if (flag4)
@@ -572,8 +572,8 @@ namespace XxAm
 					{
 						DmS2 = this.nmnt(),
 						gmSf = this.nmnt(),
-						hmS6 = new oP8.sPq<double, double>(num, jxAz.EmYv),
-						FmSr = new oP8.sPq<double, double>(bezier.AmY0, num2),
+						hmS6 = new ValueTypes.ValuePair<double, double>(num, jxAz.EmYv),
+						FmSr = new ValueTypes.ValuePair<double, double>(bezier.AmY0, num2),
 						imSU = distance,
 						SmSY = distance
 					};
@@ -663,7 +663,7 @@ namespace XxAm
 
 		internal void AttachMarginPoints(OffsetCurve owner, int numberOfMargins)
 		{
-			List<oP8.sPq<Oxq5.Axqg, global::Geometry.Vector2D>> list = (this.subCurves == null) ? Wgh.zgc.ITqD<oP8.sPq<Oxq5.Axqg, global::Geometry.Vector2D>>(this.nmn7(owner.StartParameter, owner.EndParameter).Umn9(0.1)) : new List<oP8.sPq<Oxq5.Axqg, global::Geometry.Vector2D>>();
+			List<ValueTypes.ValuePair<Oxq5.Axqg, global::Geometry.Vector2D>> list = (this.subCurves == null) ? Wgh.zgc.ITqD<ValueTypes.ValuePair<Oxq5.Axqg, global::Geometry.Vector2D>>(this.nmn7(owner.StartParameter, owner.EndParameter).Umn9(0.1)) : new List<ValueTypes.ValuePair<Oxq5.Axqg, global::Geometry.Vector2D>>();
 			bool flag = this.subCurves != null;
 			if (flag)
 			{
@@ -674,8 +674,8 @@ namespace XxAm
 					list.AddRange(xxAf.Umn9(0.1));
 				}
 			}
-			this.marginNodes = Wgh.zgc.vTqL<Txq7.OffsetSegment>(Wgh.zgc.Select<oP8.sPq<Oxq5.Axqg, global::Geometry.Vector2D>, Txq7.OffsetSegment>(list, (oP8.sPq<Oxq5.Axqg, global::Geometry.Vector2D> x) => new Txq7.OffsetSegment(x.First, numberOfMargins, x.OTRD())));
-			foreach (oP8.sPq<Oxq5.Axqg, global::Geometry.Vector2D> sPq in list)
+			this.marginNodes = Wgh.zgc.vTqL<Txq7.OffsetSegment>(Wgh.zgc.Select<ValueTypes.ValuePair<Oxq5.Axqg, global::Geometry.Vector2D>, Txq7.OffsetSegment>(list, (ValueTypes.ValuePair<Oxq5.Axqg, global::Geometry.Vector2D> x) => new Txq7.OffsetSegment(x.First, numberOfMargins, x.Second)));
+			foreach (ValueTypes.ValuePair<Oxq5.Axqg, global::Geometry.Vector2D> sPq in list)
 			{
 				sPq.First.aWTY = owner;
 			}

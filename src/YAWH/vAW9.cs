@@ -168,7 +168,7 @@ namespace YAWH
             if (!firstBox.gA5P(secondBox)) return new vAW9[] { };
             global::CurveGeometry.CurveIntersector solver = new global::CurveGeometry.CurveIntersector();
             solver.FirstCurve = ((vAW9)first).bAWX.FAee(); solver.SecondCurve = ((vAW9)second).bAWX.FAee();
-            solver.FirstRange = new MV8j.aV89<double, double>(((vAW9)first).UAWa, ((vAW9)first).RAWk); solver.SecondRange = new MV8j.aV89<double, double>(((vAW9)second).UAWa, ((vAW9)second).RAWk);
+            solver.FirstRange = new ValueTypes.ValuePair<double, double>(((vAW9)first).UAWa, ((vAW9)first).RAWk); solver.SecondRange = new ValueTypes.ValuePair<double, double>(((vAW9)second).UAWa, ((vAW9)second).RAWk);
             global::Quaratia.Geometry.Vector2D parameters = solver.FindIntersection(precision);
             // FindIntersection gives NaN when the curves do not cross; any other result is a
             // crossing.
@@ -364,10 +364,10 @@ namespace YAWH
             return inClosest.JAWK < inPrevious.JAWK ? inClosest : inPrevious;
         }
 
-        internal MV8j.aV89<double, double> nAWW(global::Quaratia.Geometry.Vector2D a, double b, double c, double d)
+        internal ValueTypes.ValuePair<double, double> nAWW(global::Quaratia.Geometry.Vector2D a, double b, double c, double d)
         {
             double e, f; e = bAWX.oAeK(a, b, c, d, UAWa, RAWk, out f);
-            return new MV8j.aV89<double, double>(f, e);
+            return new ValueTypes.ValuePair<double, double>(f, e);
         }
     }
 

@@ -101,7 +101,7 @@ namespace YDK
 		/// and WidgetTable entries carry the table, while other types carry null. Duplicates are
 		/// found with Contains and IndexOf, so they depend on the pair's equality.
 		/// </summary>
-		private List<Kdn.rdV<ContentType, object>> contents;
+		private List<ValueTypes.ValuePair<ContentType, object>> contents;
 		private bool legacyColumnSettings;
 		private bool legacyAdaptiveTable;
 		/// <summary>
@@ -244,7 +244,7 @@ namespace YDK
 			mergeFragmentAndPageNote = true;
 			adjustForOverlappingDynamicPanels = true;
 			showLogo = true;
-			contents = new List<Kdn.rdV<ContentType, object>>();
+			contents = new List<ValueTypes.ValuePair<ContentType, object>>();
 			legacyPageNoteIds = new Wintellect.PowerCollections.OrderedDictionary<int, string>();
 
 			GIl.YIj defaultTable = new GIl.YIj(TngZ());
@@ -319,7 +319,7 @@ namespace YDK
 			mergeFragmentAndPageNote = true;
 			adjustForOverlappingDynamicPanels = true;
 			showLogo = true;
-			contents = new List<Kdn.rdV<ContentType, object>>();
+			contents = new List<ValueTypes.ValuePair<ContentType, object>>();
 			legacyPageNoteIds = new Wintellect.PowerCollections.OrderedDictionary<int, string>();
 			ApplyDefaults();
 		}
@@ -334,7 +334,7 @@ namespace YDK
 		/// remove entries. The setter stores a copy, so later changes to the caller's list are not
 		/// seen.
 		/// </summary>
-		public List<Kdn.rdV<ContentType, object>> Contents
+		public List<ValueTypes.ValuePair<ContentType, object>> Contents
 		{
 			get
 			{
@@ -343,7 +343,7 @@ namespace YDK
 			}
 			set
 			{
-				contents = new List<Kdn.rdV<ContentType, object>>(value);
+				contents = new List<ValueTypes.ValuePair<ContentType, object>>(value);
 			}
 		}
 
@@ -392,7 +392,7 @@ namespace YDK
 			List<int> obsolete = new List<int>();
 			for (int index = 0; index < contents.Count; index++)
 			{
-				Kdn.rdV<ContentType, object> entry = contents[index];
+				ValueTypes.ValuePair<ContentType, object> entry = contents[index];
 				switch (entry.First)
 				{
 					case ContentType.ColumnBreak:
@@ -405,7 +405,7 @@ namespace YDK
 					// selected and page notes are enabled. A field that has vanished from the
 					// field set counts as not found.
 					case ContentType.PageNote:
-						object prop = entry.D2ld();
+						object prop = entry.Second;
 						bool found = false;
 						foreach (jryD.SelectableObject selection in PageNoteSelection)
 						{
@@ -439,7 +439,7 @@ namespace YDK
 					// Tables are matched by reference, so a table list rebuilt from copies would
 					// drop every existing table entry.
 					case ContentType.WidgetTable:
-						GIl.YIj table = entry.D2ld() as GIl.YIj;
+						GIl.YIj table = entry.Second as GIl.YIj;
 						bool exists = false;
 						if (generateWidgetTables)
 						{
@@ -493,7 +493,7 @@ namespace YDK
 			// is ceil(5 / 2) = 3, and with 0 entries it is 0.
 			if (type == default(ContentType))
 			{
-				Kdn.rdV<ContentType, object> screenshot = new Kdn.rdV<ContentType, object>(ContentType.Screenshot, null);
+				ValueTypes.ValuePair<ContentType, object> screenshot = new ValueTypes.ValuePair<ContentType, object>(ContentType.Screenshot, null);
 				if (contents.Contains(screenshot))
 				{
 					position = contents.IndexOf(screenshot) + 1;
@@ -514,7 +514,7 @@ namespace YDK
 					{
 						continue;
 					}
-					Kdn.rdV<ContentType, object> pageNote = new Kdn.rdV<ContentType, object>(ContentType.PageNote, selection.GetItem());
+					ValueTypes.ValuePair<ContentType, object> pageNote = new ValueTypes.ValuePair<ContentType, object>(ContentType.PageNote, selection.GetItem());
 					if (contents.Contains(pageNote))
 					{
 						position = contents.IndexOf(pageNote) + 1;
@@ -534,7 +534,7 @@ namespace YDK
 			{
 				foreach (GIl.YIj table in widgetTables)
 				{
-					Kdn.rdV<ContentType, object> widgetTable = new Kdn.rdV<ContentType, object>(ContentType.WidgetTable, table);
+					ValueTypes.ValuePair<ContentType, object> widgetTable = new ValueTypes.ValuePair<ContentType, object>(ContentType.WidgetTable, table);
 					if (contents.Contains(widgetTable))
 					{
 						position = contents.IndexOf(widgetTable) + 1;
@@ -548,7 +548,7 @@ namespace YDK
 				return position;
 			}
 
-			Kdn.rdV<ContentType, object> content = new Kdn.rdV<ContentType, object>(type, null);
+			ValueTypes.ValuePair<ContentType, object> content = new ValueTypes.ValuePair<ContentType, object>(type, null);
 			if (contents.Contains(content))
 			{
 				return contents.IndexOf(content) + 1;
@@ -1578,7 +1578,7 @@ namespace YDK
 				jryD.SelectableObject selection = FindPageNoteSelection(id);
 				if (selection != null && selection.Selected)
 				{
-					contents[index] = new Kdn.rdV<ContentType, object>(ContentType.PageNote, selection.GetItem());
+					contents[index] = new ValueTypes.ValuePair<ContentType, object>(ContentType.PageNote, selection.GetItem());
 				}
 				else
 				{
@@ -1631,9 +1631,9 @@ namespace YDK
 				table.Columns = columns;
 				if (table.mgkQ() != null)
 				{
-					foreach (Kdn.rdV<int, string> entry in table.mgkQ())
+					foreach (ValueTypes.ValuePair<int, string> entry in table.mgkQ())
 					{
-						Guid id = new Guid(entry.D2ld());
+						Guid id = new Guid(entry.Second);
 						DocumentDataNames.PropertyNameData field = fieldSet.An6H(id);
 						if (field == null && diagramObjectFieldNames.ContainsKey(id))
 						{

@@ -275,10 +275,10 @@ namespace YJv
 
         public virtual Vector FootnoteLocation => SizingRect.dCh9();
 
-        public Rect GetStatesAndEventsRect() => c0h5(new List<oP8.sPq<string, Rect>>(), true);
+        public Rect GetStatesAndEventsRect() => c0h5(new List<ValueTypes.ValuePair<string, Rect>>(), true);
 
         /// <summary>The footnote markers of this object alone (readable twin: GetFootnoteBounds).</summary>
-        public Rect R0he() => c0h5(new List<oP8.sPq<string, Rect>>(), false);
+        public Rect R0he() => c0h5(new List<ValueTypes.ValuePair<string, Rect>>(), false);
 
         /// <summary>
         /// Adds a marker rect, with its number, for each note this object owns, and with
@@ -287,7 +287,7 @@ namespace YJv
         /// Footnotes.FootnoteMarkerPainter. A marker on the corner is centred on FootnoteLocation,
         /// one inside the corner lies below and left of it; further markers step left.
         /// </summary>
-        public Rect c0h5(List<oP8.sPq<string, Rect>> notes, bool includeChildren)
+        public Rect c0h5(List<ValueTypes.ValuePair<string, Rect>> notes, bool includeChildren)
         {
             Rect bounds = Rect.rWyH;
             pJE.tJh diagram = M0TD();
@@ -299,7 +299,7 @@ namespace YJv
                 foreach (YJW.mJD note in a0v1())
                 {
                     Rect marker = new Rect(x, y, 18.0, 18.0);
-                    notes.Add(new oP8.sPq<string, Rect>(diagram.j0wK(note), marker));
+                    notes.Add(new ValueTypes.ValuePair<string, Rect>(diagram.j0wK(note), marker));
                     bounds = exQj.dxQC.Em6r(bounds, marker, true);
                     x -= 20.0;
                 }

@@ -48,7 +48,7 @@ namespace YwE
 
         protected abstract MxCO OCSQ(double width);
 
-        public abstract List<oP8.sPq<G2L.B2j, global::Geometry.Vector2D>> MCS2(gxqi.Qxqy rect);
+        public abstract List<ValueTypes.ValuePair<G2L.B2j, global::Geometry.Vector2D>> MCS2(gxqi.Qxqy rect);
 
         public abstract double dCSR(HxxX.lxxp style);
 

@@ -46,7 +46,7 @@ namespace YxaO
         private readonly bool UseBezier;
         internal readonly double Accuracy;
         internal List<AxqI[]> needsCleanIntersection;
-        internal List<sPq<int, int>> needsCleanEndpoints;
+        internal List<ValueTypes.ValuePair<int, int>> needsCleanEndpoints;
 
         internal struct vertPack
         {
@@ -447,10 +447,10 @@ namespace YxaO
             needsCleanIntersection = new List<AxqI[]>();
             foreach (var pair in needsCleanEndpoints)
             {
-                if (pair.First == pair.OTRD())
+                if (pair.First == pair.Second)
                     continue;
                 var touches = true;
-                var cuts = Segments[pair.First].FCxU(Segments[pair.OTRD()], Accuracy / 5d, ref touches);
+                var cuts = Segments[pair.First].FCxU(Segments[pair.Second], Accuracy / 5d, ref touches);
                 if (!cuts.Any())
                     continue;
                 if (cuts[0].aW0T.Length() * (cuts[1].BW00 - cuts[0].BW00) > Accuracy * 0.9)
@@ -462,7 +462,7 @@ namespace YxaO
         /// Sweep over X bounds. Each pair whose X ranges overlap is recorded once, with the lower
         /// index first, and kept only when the Y ranges also overlap.
         /// </summary>
-        internal static List<sPq<int, int>> findCandidatePairs(TSegment[] a) {
+        internal static List<ValueTypes.ValuePair<int, int>> findCandidatePairs(TSegment[] a) {
             var points = sweepPoints(a, true, out var verticals);
             var pairs = new Dictionary<int, ICollection<int>>();
             var count = 0;
@@ -473,7 +473,7 @@ namespace YxaO
                 for (var j = i + 1; j < verticals.Count; j++)
                 {
                     if (NumberExtensions.IsNear(verticals[i].First, verticals[j].First, 1e-5))
-                        addPair(pairs, verticals[j].OTRD(), verticals[j].OTRD(), ref count);
+                        addPair(pairs, verticals[j].Second, verticals[j].Second, ref count);
                 }
             }
 
@@ -499,11 +499,11 @@ namespace YxaO
                 }
             }
 
-            var result = new List<sPq<int, int>>();
+            var result = new List<ValueTypes.ValuePair<int, int>>();
             foreach (var pair in pairsFromDictionary(count, pairs))
             {
                 var firstBounds = a[pair.First].VCxa();
-                var secondBounds = a[pair.OTRD()].VCxa();
+                var secondBounds = a[pair.Second].VCxa();
                 if (Qxqy.zWM6(firstBounds.Bottom, firstBounds.Top, secondBounds.Bottom, secondBounds.Top))
                     result.Add(pair);
             }
@@ -511,12 +511,12 @@ namespace YxaO
             return result;
         }
 
-        private static List<sPq<int, int>> pairsFromDictionary(int a, Dictionary<int, ICollection<int>> b) {
-            var result = new List<sPq<int, int>>(a);
+        private static List<ValueTypes.ValuePair<int, int>> pairsFromDictionary(int a, Dictionary<int, ICollection<int>> b) {
+            var result = new List<ValueTypes.ValuePair<int, int>>(a);
             foreach (var key in zgc.OTqo(b.Keys))
             {
                 foreach (var value in zgc.OTqo(b[key]))
-                    result.Add(new sPq<int, int>(key, value));
+                    result.Add(new ValueTypes.ValuePair<int, int>(key, value));
             }
 
             return result;
@@ -545,7 +545,7 @@ namespace YxaO
         /// Pairs only segments from different sets, with the first-set index first. Removal is by
         /// reference because equal X values would match the wrong entry.
         /// </summary>
-        internal static List<sPq<int, int>> crossPairs(List<vertPack> a, IEnumerable<vertPack> b) {
+        internal static List<ValueTypes.ValuePair<int, int>> crossPairs(List<vertPack> a, IEnumerable<vertPack> b) {
             var comparer = new VertpackXcomparer();
             a.AddRange(b);
             a.Sort(comparer);
@@ -590,8 +590,8 @@ namespace YxaO
         /// Adds a start and an end point per segment. Segments with zero width go to c with their X
         /// and index.
         /// </summary>
-        internal static List<vertPack> sweepPoints(TSegment[] a, bool b, out List<sPq<double, int>> c) {
-            c = new List<sPq<double, int>>();
+        internal static List<vertPack> sweepPoints(TSegment[] a, bool b, out List<ValueTypes.ValuePair<double, int>> c) {
+            c = new List<ValueTypes.ValuePair<double, int>>();
             var result = new List<vertPack>();
             for (var e = 0; e < a.Length; e++)
             {
@@ -601,7 +601,7 @@ namespace YxaO
                 var left = segment.VCxa().Left;
                 var right = segment.VCxa().Right;
                 if (NumberExtensions.IsNear(left, right, 1e-5))
-                    c.Add(new sPq<double, int>(left, e));
+                    c.Add(new ValueTypes.ValuePair<double, int>(left, e));
                 result.Add(new vertPack {v = segment, left = true, X = segment.VCxa().Left, firstSet = b});
                 result.Add(new vertPack {v = segment, left = false, X = segment.VCxa().Right, firstSet = b});
             }
@@ -1199,17 +1199,17 @@ namespace YxaO
         /// </summary>
         private int windingForBeziers(vxqL a, Dictionary<int, int> b) {
             var count = 0;
-            var heights = new List<sPq<int, double>>();
+            var heights = new List<ValueTypes.ValuePair<int, double>>();
             foreach (var key in b.Keys)
             {
                 var curve = (xxAf)Movements[key];
                 if (curve.kWTe.XEquals(a))
                 {
-                    heights.Add(new sPq<int, double>(key, curve.kWTe.Y));
+                    heights.Add(new ValueTypes.ValuePair<int, double>(key, curve.kWTe.Y));
                 }
                 else if (curve.VWT5.XEquals(a))
                 {
-                    heights.Add(new sPq<int, double>(key, curve.VWT5.Y));
+                    heights.Add(new ValueTypes.ValuePair<int, double>(key, curve.VWT5.Y));
                 }
                 else if (a.Y >= curve.VCxa().Top)
                 {
@@ -1218,13 +1218,13 @@ namespace YxaO
                     // handled by the two branches above. Counting them here would count them
                     // twice.
                     if (t > 0d && t < 1d)
-                        heights.Add(new sPq<int, double>(key, curve.emn6.Evaluate(t)));
+                        heights.Add(new ValueTypes.ValuePair<int, double>(key, curve.emn6.Evaluate(t)));
                 }
             }
 
-            foreach (var height in heights.OrderBy(x => x.OTRD()))
+            foreach (var height in heights.OrderBy(x => x.Second))
             {
-                if (height.OTRD() > a.Y)
+                if (height.Second > a.Y)
                     return count;
                 if (Movements[height.First].kWTe.X < Movements[height.First].VWT5.X)
                     count++;

@@ -810,7 +810,7 @@ namespace aGz
 				// without diagrams leaves the value null.
 				foreach (yYd.cYx panelDiagram in panel.PanelDiagrams)
 				{
-					value = new oP8.sPq<CF6.oFZ, Guid>(path, panelDiagram.EmsJ());
+					value = new ValueTypes.ValuePair<CF6.oFZ, Guid>(path, panelDiagram.EmsJ());
 					break;
 				}
 				break;

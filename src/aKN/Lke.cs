@@ -836,22 +836,22 @@ namespace AkN
                         {
                             // The value is expected to pair a panel path with a panel diagram id;
                             // any other type makes these casts throw.
-                            global::Kdn.rdV<global::J9E.k9T, Guid> pair = (global::Kdn.rdV<global::J9E.k9T, Guid>)value;
+                            ValueTypes.ValuePair<global::J9E.k9T, Guid> pair = (ValueTypes.ValuePair<global::J9E.k9T, Guid>)value;
                             global::Quaratia.DocumentModel.Objects.DynamicPanel panel = (global::Quaratia.DocumentModel.Objects.DynamicPanel)(object)pair.First.vgct(null);
                             if (panel != null)
                             {
-                                panelDiagram = panel.GetPanelDiagram(pair.D2ld());
+                                panelDiagram = panel.GetPanelDiagram(pair.Second);
                             }
                         }
                         if (panelDiagram != null)
                         {
-                            global::Kdn.rdV<global::J9E.k9T, Guid> pair = (global::Kdn.rdV<global::J9E.k9T, Guid>)value;
+                            ValueTypes.ValuePair<global::J9E.k9T, Guid> pair = (ValueTypes.ValuePair<global::J9E.k9T, Guid>)value;
                             foreach (global::Quaratia.DocumentModel.Expressions.DynamicPanelDiagramLiteral literal in panelStates)
                             {
-                                global::Kdn.rdV<global::J9E.k9T, Guid> literalPair = (global::Kdn.rdV<global::J9E.k9T, Guid>)literal.LiteralValue;
+                                ValueTypes.ValuePair<global::J9E.k9T, Guid> literalPair = (ValueTypes.ValuePair<global::J9E.k9T, Guid>)literal.LiteralValue;
                                 // The matching state is found by comparing both the panel path and
                                 // the diagram id; if none matches, the value stays as it was.
-                                if (global::l9v.B9h.PgcH(literalPair.First, pair.First) && literalPair.D2ld() == pair.D2ld())
+                                if (global::l9v.B9h.PgcH(literalPair.First, pair.First) && literalPair.Second == pair.Second)
                                 {
                                     panelStateDropDown.hY5I(literal.ToString());
                                     SetValue(literal);
@@ -893,7 +893,7 @@ namespace AkN
                     SetValue(value);
                     // Only the key part of the pair is described; the char part does not affect
                     // the label.
-                    keyLabel.Text = value == null ? "" : DescribeKeys(((global::Kdn.rdV<global::Quaratia.Constants.AxKeys, char>)value).First);
+                    keyLabel.Text = value == null ? "" : DescribeKeys(((ValueTypes.ValuePair<global::Quaratia.Constants.AxKeys, char>)value).First);
                     break;
                 case global::Quaratia.Client.Interaction.ReadValueOperation.AdaptiveViewList:
                     adaptiveViewDropDown.Visible = true;
@@ -957,7 +957,7 @@ namespace AkN
             string text = "";
             // Records the key code with an empty character; the character is filled in only when a
             // non-modifier key is pressed.
-            global::Kdn.rdV<global::Quaratia.Constants.AxKeys, char> keys = new global::Kdn.rdV<global::Quaratia.Constants.AxKeys, char>(e.sqFb(), '\0');
+            ValueTypes.ValuePair<global::Quaratia.Constants.AxKeys, char> keys = new ValueTypes.ValuePair<global::Quaratia.Constants.AxKeys, char>(e.sqFb(), '\0');
             if (e.zqSY() || global::Dix.KeyExtensions.HasMacControl(e.MqSj()))
             {
                 text = text + global::fraD.xraI.qESJ(90100);
@@ -974,7 +974,7 @@ namespace AkN
             if (!IsModifierKey(key))
             {
                 text = AppendKeyPart(text, e.rqFX());
-                keys.V2lk(e.XqFC());
+                keys.Second = e.XqFC();
             }
             SetValue(keys);
             keyLabel.Text = global::fraD.xraI.qESJ(90136) + text;
@@ -986,7 +986,7 @@ namespace AkN
         private void OnKeyUp(object sender, global::P7V.y7K e)
         {
             global::Quaratia.Constants.AxKeys previousKeys = global::Quaratia.Constants.AxKeys.None;
-            if (A7Gb() is global::Kdn.rdV<global::Quaratia.Constants.AxKeys, char> keys)
+            if (A7Gb() is ValueTypes.ValuePair<global::Quaratia.Constants.AxKeys, char> keys)
             {
                 previousKeys = keys.First;
             }
@@ -1613,8 +1613,8 @@ namespace AkN
                     return CreateWidgetCall(owner, global::fraD.xraI.qESJ(89010));
                 case global::Quaratia.Client.Interaction.ReadValueOperation.PanelDiagramLiteral:
                     {
-                        global::Kdn.rdV<global::J9E.k9T, Guid> pair = (global::Kdn.rdV<global::J9E.k9T, Guid>)((global::Quaratia.DocumentModel.Expressions.DynamicPanelDiagramLiteral)A7Gb()).LiteralValue;
-                        return new global::Quaratia.DocumentModel.Expressions.DynamicPanelDiagramLiteral(owner, pair.First, pair.D2ld());
+                        ValueTypes.ValuePair<global::J9E.k9T, Guid> pair = (ValueTypes.ValuePair<global::J9E.k9T, Guid>)((global::Quaratia.DocumentModel.Expressions.DynamicPanelDiagramLiteral)A7Gb()).LiteralValue;
+                        return new global::Quaratia.DocumentModel.Expressions.DynamicPanelDiagramLiteral(owner, pair.First, pair.Second);
                     }
                 case global::Quaratia.Client.Interaction.ReadValueOperation.DragCursor:
                     return CreateCall(owner, global::fraD.xraI.qESJ(89052));
@@ -1625,9 +1625,9 @@ namespace AkN
                 case global::Quaratia.Client.Interaction.ReadValueOperation.KeyPressed:
                     return CreateCall(owner, global::fraD.xraI.qESJ(89094));
                 case global::Quaratia.Client.Interaction.ReadValueOperation.KeyPressCombo:
-                    if (A7Gb() is global::Kdn.rdV<global::Quaratia.Constants.AxKeys, char> keys)
+                    if (A7Gb() is ValueTypes.ValuePair<global::Quaratia.Constants.AxKeys, char> keys)
                     {
-                        return new global::Quaratia.DocumentModel.Expressions.KeyPressLiteral(owner, keys.D2ld(), keys.First);
+                        return new global::Quaratia.DocumentModel.Expressions.KeyPressLiteral(owner, keys.Second, keys.First);
                     }
                     return new global::Quaratia.DocumentModel.Expressions.KeyPressLiteral(owner, '\0', global::Quaratia.Constants.AxKeys.None);
                 case global::Quaratia.Client.Interaction.ReadValueOperation.Widget:

@@ -971,8 +971,8 @@ namespace aMT
 			// that umbK returns.
 			if (this.IsLicensedKey)
 			{
-				oP8.sPq<string, string> license = dxAu.IxAq.umbK();
-				this.licenseKeyLabel.Text = string.Concat(license.First, wxDc.FxDB.bJku(2700), global::MelsaVan.StringExtensions.First(license.OTRD(), 52), wxDc.FxDB.bJku(32214));
+				ValueTypes.ValuePair<string, string> license = dxAu.IxAq.umbK();
+				this.licenseKeyLabel.Text = string.Concat(license.First, wxDc.FxDB.bJku(2700), global::MelsaVan.StringExtensions.First(license.Second, 52), wxDc.FxDB.bJku(32214));
 				this.licenseKeyLabel.HorizontalAlignment = AxStringAlignment.Near;
 				this.licenseKeyLabel.Visible = true;
 			}

@@ -151,7 +151,7 @@ namespace arKb
 
         private static readonly string[] BlockedKeys;
 
-        private static readonly List<rdV<RpEdition, GrNz>> EditionDecryptors;
+        private static readonly List<ValueTypes.ValuePair<RpEdition, GrNz>> EditionDecryptors;
 
         private static double DaysUntilBetaEnd
         {
@@ -362,7 +362,7 @@ namespace arKb
 
         private static string GetPerpetualUpgradeNote()
         {
-            Frvb current = new Frvb(StoredKeyPair.First, StoredKeyPair.D2ld());
+            Frvb current = new Frvb(StoredKeyPair.First, StoredKeyPair.Second);
             RpEdition? edition = current.Edition;
             if (edition.HasValue && !current.IsSubscription && current.IsValid)
             {
@@ -602,7 +602,7 @@ namespace arKb
                 fraD.xraI.qESJ(437056), fraD.xraI.qESJ(437188), fraD.xraI.qESJ(437320), fraD.xraI.qESJ(437452), fraD.xraI.qESJ(437584), fraD.xraI.qESJ(437716), fraD.xraI.qESJ(437848), fraD.xraI.qESJ(437980), fraD.xraI.qESJ(438112), fraD.xraI.qESJ(438244),
                 fraD.xraI.qESJ(438376), fraD.xraI.qESJ(438508), fraD.xraI.qESJ(438640), fraD.xraI.qESJ(438772), fraD.xraI.qESJ(438904), fraD.xraI.qESJ(439036)
             };
-            List<rdV<RpEdition, GrNz>> list = new List<rdV<RpEdition, GrNz>>();
+            List<ValueTypes.ValuePair<RpEdition, GrNz>> list = new List<ValueTypes.ValuePair<RpEdition, GrNz>>();
             list.Add(mdK.BdN.New<RpEdition, GrNz>(RpEdition.Team, CreateEditionDecryptor(Configurations.TeamEncryptionKey)));
             list.Add(mdK.BdN.New<RpEdition, GrNz>(RpEdition.Pro, CreateEditionDecryptor(Configurations.ProEncryptionKey)));
             list.Add(mdK.BdN.New<RpEdition, GrNz>(RpEdition.Enterprise, CreateEditionDecryptor(Configurations.EnterpriseEncryptionKey)));
@@ -752,8 +752,8 @@ namespace arKb
 
         private static void ApplyServerResponse()
         {
-            rdV<string, string> accountPair = AccountKeyPair;
-            Frvb accountKey = new Frvb(accountPair.First, accountPair.D2ld());
+            ValueTypes.ValuePair<string, string> accountPair = AccountKeyPair;
+            Frvb accountKey = new Frvb(accountPair.First, accountPair.Second);
             if (accountKey.Edition.HasValue && ServerExpireDate < DateTime.UtcNow.Date)
             {
                 n7l.f7j.rqZO(2);
@@ -1018,23 +1018,23 @@ namespace arKb
             }
         }
 
-        public static rdV<string, string> StoredKeyPair => SplitKey(n7l.f7j.UqTX());
+        public static ValueTypes.ValuePair<string, string> StoredKeyPair => SplitKey(n7l.f7j.UqTX());
 
-        public static rdV<string, string> SharedKeyPair => SplitKey(n7l.f7j.lqTw());
+        public static ValueTypes.ValuePair<string, string> SharedKeyPair => SplitKey(n7l.f7j.lqTw());
 
-        public static rdV<string, string> AccountKeyPair => SplitKey(n7l.f7j.IqTN());
+        public static ValueTypes.ValuePair<string, string> AccountKeyPair => SplitKey(n7l.f7j.IqTN());
 
-        private static rdV<string, string> SplitKey(string value)
+        private static ValueTypes.ValuePair<string, string> SplitKey(string value)
         {
             if (!string.IsNullOrWhiteSpace(value))
             {
                 string[] parts = value.Split(new[] { '~' }, StringSplitOptions.None);
                 if (parts.Length > 1)
                 {
-                    return new rdV<string, string>(parts[0], parts[1]);
+                    return new ValueTypes.ValuePair<string, string>(parts[0], parts[1]);
                 }
             }
-            return new rdV<string, string>("", "");
+            return new ValueTypes.ValuePair<string, string>("", "");
         }
 
         public static event EventHandler LicenseChanged
@@ -1209,10 +1209,10 @@ namespace arKb
                 invalid.xnsp(LicenseExpirationState.None);
                 return invalid;
             }
-            foreach (rdV<RpEdition, GrNz> decryptor in EditionDecryptors)
+            foreach (ValueTypes.ValuePair<RpEdition, GrNz> decryptor in EditionDecryptors)
             {
                 RpEdition edition = decryptor.First;
-                byte[] data = decryptor.D2ld().EF58(keyBytes);
+                byte[] data = decryptor.Second.EF58(keyBytes);
                 if (data == null)
                 {
                     continue;

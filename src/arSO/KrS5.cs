@@ -67,7 +67,7 @@ namespace arSO
   /// <summary>
   /// The pairs of segment ids whose extents overlap.
   /// </summary>
-  internal List<Kdn.rdV<int, int>> acFj;
+  internal List<ValueTypes.ValuePair<int, int>> acFj;
 
   /// <summary>
   /// Creates an graph from the given segments.
@@ -510,16 +510,16 @@ namespace arSO
    acFj = dc3o(Rc3X);
    TcFr = new List<Trxu.xrx6[]>();
 
-   foreach (Kdn.rdV<int, int> pair in acFj)
+   foreach (ValueTypes.ValuePair<int, int> pair in acFj)
    {
     // A pair of a segment with itself is skipped.
-    if (pair.First == pair.D2ld())
+    if (pair.First == pair.Second)
       continue;
 
     bool duplicate = true;
     // The tolerance is a fifth of Bc3z. With the default 0.5 this is 0.1, and an overlap is kept
     // only above 0.9 × 0.5 = 0.45 in length times parameter span.
-    Trxu.xrx6[] overlap = Rc3X[pair.First].MFQA(Rc3X[pair.D2ld()], Bc3z / 5.0, ref duplicate);
+    Trxu.xrx6[] overlap = Rc3X[pair.First].MFQA(Rc3X[pair.Second], Bc3z / 5.0, ref duplicate);
 
     if (overlap.Any() && overlap[0].FcO5.Length() * (overlap[1].YcOy - overlap[0].YcOy) > Bc3z * 0.9)
     {
@@ -533,9 +533,9 @@ namespace arSO
   /// </summary>
   /// <param name="segs">The segments, indexed by id.</param>
   /// <returns>The pairs of segment ids.</returns>
-  internal static List<Kdn.rdV<int, int>> dc3o(TSegment[] segs)
+  internal static List<ValueTypes.ValuePair<int, int>> dc3o(TSegment[] segs)
   {
-   var b = lc3Z(segs, true, out List<Kdn.rdV<double, int>> duplicates);
+   var b = lc3Z(segs, true, out List<ValueTypes.ValuePair<double, int>> duplicates);
    Dictionary<int, ICollection<int>> doubledDict = new Dictionary<int, ICollection<int>>();
    int count = 0;
    for (int si = 0; si < duplicates.Count; si++)
@@ -543,7 +543,7 @@ namespace arSO
    {
     if (global::MathUtilities.MathExtensions.IsClose(duplicates[si].First, duplicates[ii].First, 1e-05))
     {
-      AddPair(doubledDict, duplicates[ii].D2ld(), duplicates[ii].D2ld(), ref count);
+      AddPair(doubledDict, duplicates[ii].Second, duplicates[ii].Second, ref count);
     }
    }
 
@@ -571,11 +571,11 @@ namespace arSO
 
    var duplEdges = ToPairList(count, doubledDict);
 
-   var edges = new List<Kdn.rdV<int, int>>();
-   foreach (Kdn.rdV<int, int> e in duplEdges)
+   var edges = new List<ValueTypes.ValuePair<int, int>>();
+   foreach (ValueTypes.ValuePair<int, int> e in duplEdges)
    {
     var ar = segs[e.First].XFQV();
-    var br = segs[e.D2ld()].XFQV();
+    var br = segs[e.Second].XFQV();
 
     // Pairs overlapping in x are kept only when their y extents pass oc7n too.
     if (DrxM.prxs.oc7n(ar.Bottom, ar.Top, br.Bottom, br.Top))
@@ -593,15 +593,15 @@ namespace arSO
   /// <param name="count">The number of overlappings in the dictionary.</param>
   /// <param name="dict">A Dictionary of overlappings.</param>
   /// <returns>The sweep line stop data as list.</returns>
-  private static List<Kdn.rdV<int, int>> ToPairList(int count, Dictionary<int, ICollection<int>> dict)
+  private static List<ValueTypes.ValuePair<int, int>> ToPairList(int count, Dictionary<int, ICollection<int>> dict)
   {
    // count only presizes the list.
-   var c = new List<Kdn.rdV<int, int>>(count);
+   var c = new List<ValueTypes.ValuePair<int, int>>(count);
 
    foreach (int f in FHt.jHD.N2eA<int>(dict.Keys))
     foreach (int s in FHt.jHD.N2eA<int>(dict[f]))
    {
-    c.Add(new Kdn.rdV<int, int>(f, s));
+    c.Add(new ValueTypes.ValuePair<int, int>(f, s));
    }
 
    return c;
@@ -634,7 +634,7 @@ namespace arSO
    }
   }
 
-  internal static List<Kdn.rdV<int, int>> rc3T(List<HrvH> a, IEnumerable<HrvH> b)
+  internal static List<ValueTypes.ValuePair<int, int>> rc3T(List<HrvH> a, IEnumerable<HrvH> b)
   {
    SweepEndComparer comparer = new SweepEndComparer();
 
@@ -694,9 +694,9 @@ namespace arSO
   /// </summary>
   /// <param name="segments">The segments.</param>
   /// <returns>The list as described above.</returns>
-  internal static List<HrvH> lc3Z(TSegment[] a, bool b, out List<Kdn.rdV<double, int>> c)
+  internal static List<HrvH> lc3Z(TSegment[] a, bool b, out List<ValueTypes.ValuePair<double, int>> c)
   {
-   c = new List<Kdn.rdV<double, int>>();
+   c = new List<ValueTypes.ValuePair<double, int>>();
 
    var d = new List<HrvH>();
    for (int i = 0; i < a.Length; i++)
@@ -710,7 +710,7 @@ namespace arSO
       // Segments no wider than 1e-05 are also reported in c with their x and index.
       if (global::MathUtilities.MathExtensions.IsClose(left, right, 1e-05))
       {
-        c.Add(new Kdn.rdV<double, int>(left, i));
+        c.Add(new ValueTypes.ValuePair<double, int>(left, i));
       }
 
       // Every non-null segment gives a start entry at Left and an end entry at Right.
@@ -1400,17 +1400,17 @@ namespace arSO
   {
    int winding = 0;
 
-   List<Kdn.rdV<int, double>> edges = new List<Kdn.rdV<int, double>>();
+   List<ValueTypes.ValuePair<int, double>> edges = new List<ValueTypes.ValuePair<int, double>>();
    foreach (int id in overlaps.Keys)
    {
     LrK2.ErKC bezier = (LrK2.ErKC)segments[id];
     if (bezier.ucO7.Jcjc(point))
     {
-     edges.Add(new Kdn.rdV<int, double>(id, bezier.ucO7.Y));
+     edges.Add(new ValueTypes.ValuePair<int, double>(id, bezier.ucO7.Y));
     }
     else if (bezier.UcOj.Jcjc(point))
     {
-     edges.Add(new Kdn.rdV<int, double>(id, bezier.UcOj.Y));
+     edges.Add(new ValueTypes.ValuePair<int, double>(id, bezier.UcOj.Y));
     }
     else if (point.Y >= bezier.XFQV().Top)
     {
@@ -1418,16 +1418,16 @@ namespace arSO
      if (ratio > 0 && ratio < 1)
      {
       var y = bezier.FnDn.Evaluate(ratio);
-      edges.Add(new Kdn.rdV<int, double>(id, y));
+      edges.Add(new ValueTypes.ValuePair<int, double>(id, y));
      }
     }
    }
 
-   var sortedEdges = edges.OrderBy(x => x.D2ld());
-   foreach (Kdn.rdV<int, double> edge in sortedEdges)
+   var sortedEdges = edges.OrderBy(x => x.Second);
+   foreach (ValueTypes.ValuePair<int, double> edge in sortedEdges)
    {
     // Edges are in ascending y, so the first one beyond point.Y ends the count.
-    if (edge.D2ld() > point.Y)
+    if (edge.Second > point.Y)
      return winding;
 
     if (segments[edge.First].ucO7.X < segments[edge.First].UcOj.X)

@@ -399,11 +399,11 @@ namespace bNgR {
             return button;
         }
 
-        protected KOUv.ButtonGroup<oOIL.zOIq> bNNM(System.Collections.Generic.IEnumerable<MV8j.aV89<string, string>> icons) {
-            var buttons = new KOUv.ButtonGroup<oOIL.zOIq>(eVaz.mVap.Select<MV8j.aV89<string, string>, oOIL.zOIq>(icons, new LVaf.gVah<MV8j.aV89<string, string>, oOIL.zOIq>(pair => {
+        protected KOUv.ButtonGroup<oOIL.zOIq> bNNM(System.Collections.Generic.IEnumerable<ValueTypes.ValuePair<string, string>> icons) {
+            var buttons = new KOUv.ButtonGroup<oOIL.zOIq>(eVaz.mVap.Select<ValueTypes.ValuePair<string, string>, oOIL.zOIq>(icons, new LVaf.gVah<ValueTypes.ValuePair<string, string>, oOIL.zOIq>(pair => {
                 var button = new oOIL.zOIq();
                 button.Image = pU1q.HU1M.DU1L(pair.First);
-                button.ToolTip = AIVB.sIVi.UIVh(pair.BV8v());
+                button.ToolTip = AIVB.sIVi.UIVh(pair.Second);
                 button.UO9S(false);
                 button.TOIt(Quaratia.Platform.ControlContext.AlignmentControl);
                 return button;
@@ -412,7 +412,7 @@ namespace bNgR {
             return buttons;
         }
 
-        protected TNgC.cVF9<TValue> vNNq<TValue>(Quaratia.Constants.PName propName, string label, MV8j.aV89<string, string>[] icons) {
+        protected TNgC.cVF9<TValue> vNNq<TValue>(Quaratia.Constants.PName propName, string label, ValueTypes.ValuePair<string, string>[] icons) {
             return new TNgC.cVF9<TValue>(propName, label, bNNM(icons));
         }
 

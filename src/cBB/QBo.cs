@@ -523,11 +523,11 @@ namespace cBB
             return _idsByObject[objectKey];
         }
 
-        public IEnumerable<oP8.sPq<List<Guid>, string>> GetPathIds()
+        public IEnumerable<ValueTypes.ValuePair<List<Guid>, string>> GetPathIds()
         {
-            return Wgh.zgc.Select<KeyValuePair<PathKey, string>, oP8.sPq<List<Guid>, string>>(
+            return Wgh.zgc.Select<KeyValuePair<PathKey, string>, ValueTypes.ValuePair<List<Guid>, string>>(
                 (IEnumerable<KeyValuePair<PathKey, string>>)_idsByPath,
-                pathToId => new oP8.sPq<List<Guid>, string>(pathToId.Key.Path, pathToId.Value));
+                pathToId => new ValueTypes.ValuePair<List<Guid>, string>(pathToId.Key.Path, pathToId.Value));
         }
 
         private IEnumerable<Guid> MasterPathIds =>

@@ -1046,7 +1046,7 @@ namespace cIjK
             {
                 foreach (QIK2 item in widget.Diagram.LLCS())
                 {
-                    List<aV89<string, string>> values = new List<aV89<string, string>>();
+                    List<ValueTypes.ValuePair<string, string>> values = new List<ValueTypes.ValuePair<string, string>>();
                     foreach (string fieldName in this.context.ChangingStyles)
                     {
                         switch (dybB.kybi.UybY(fieldName))
@@ -1072,16 +1072,16 @@ namespace cIjK
                         AygU state = item.QIlL();
                         jsWriter.DVp7(lLQ0.ELQe.ULf1(272332), state != null ? item.OwnerId.ToString(lLQ0.ELQe.ULf1(48948)) : "", false, false);
                         jsWriter.DVp7(lLQ0.ELQe.ULf1(220412), state != null ? state.pygT() : "", false, false);
-                        foreach (aV89<string, string> value in values)
+                        foreach (ValueTypes.ValuePair<string, string> value in values)
                         {
-                            jsWriter.DVp7(value.First, value.BV8v(), false, false);
+                            jsWriter.DVp7(value.First, value.Second, false, false);
                         }
                     }
                 }
             }
         }
 
-        private void AddInteractions(QIK2 item, List<aV89<string, string>> values)
+        private void AddInteractions(QIK2 item, List<ValueTypes.ValuePair<string, string>> values)
         {
             if (global::Quaratia.Platform.PlatformEnumExtensions.Ix(item.StaticFields))
             {
@@ -1091,13 +1091,13 @@ namespace cIjK
                     string text = state.QL6A().JyV3();
                     if (!EVXj.StringExtensions.IsNullOrEmpty(text))
                     {
-                        values.Add(new aV89<string, string>(fyuM.TextMarkup.Qyus(dybB.kybi.Cyb3(AnnotationTableSpecialField.Interactions), true), fyuM.TextMarkup.Qyus(text, true)));
+                        values.Add(new ValueTypes.ValuePair<string, string>(fyuM.TextMarkup.Qyus(dybB.kybi.Cyb3(AnnotationTableSpecialField.Interactions), true), fyuM.TextMarkup.Qyus(text, true)));
                     }
                 }
             }
         }
 
-        private void AddWidgetText(QIK2 item, List<aV89<string, string>> values)
+        private void AddWidgetText(QIK2 item, List<ValueTypes.ValuePair<string, string>> values)
         {
             if (global::Quaratia.Platform.PlatformEnumExtensions.Text(item.StaticFields))
             {
@@ -1107,19 +1107,19 @@ namespace cIjK
                     string text = state.Text;
                     if (!EVXj.StringExtensions.IsNullOrEmpty(text))
                     {
-                        values.Add(new aV89<string, string>(fyuM.TextMarkup.Qyus(dybB.kybi.Cyb3(AnnotationTableSpecialField.WidgetText), true), fyuM.TextMarkup.Qyus(text, true)));
+                        values.Add(new ValueTypes.ValuePair<string, string>(fyuM.TextMarkup.Qyus(dybB.kybi.Cyb3(AnnotationTableSpecialField.WidgetText), true), fyuM.TextMarkup.Qyus(text, true)));
                     }
                 }
             }
         }
 
-        private void AddNote(QIK2 item, List<aV89<string, string>> values, string fieldName)
+        private void AddNote(QIK2 item, List<ValueTypes.ValuePair<string, string>> values, string fieldName)
         {
             P17A note = item.AIlN(fieldName);
             if (note != null && !EVXj.StringExtensions.IsNullOrEmpty(note.Text))
             {
                 string text = fyuM.TextMarkup.DocumentToMarkup(note, context, VOPp.oOP2.xO57(QIK2.gIlv), false, false);
-                values.Add(new aV89<string, string>(fyuM.TextMarkup.Qyus(fieldName, true), text));
+                values.Add(new ValueTypes.ValuePair<string, string>(fyuM.TextMarkup.Qyus(fieldName, true), text));
             }
         }
 
@@ -1211,10 +1211,10 @@ namespace cIjK
         private void WriteInteractionTree(nVp3 jsWriter)
         {
             jsWriter.cLDi();
-            List<aV89<List<Guid>, string>> list = eVaz.mVap.lVD1<aV89<List<Guid>, string>>(this.context.GetPossibleAvailablePaths());
-            PVPe<Guid> parentIds = this.GetParentIds(eVaz.mVap.Select<aV89<List<Guid>, string>, List<Guid>>(list, x => x.First));
+            List<ValueTypes.ValuePair<List<Guid>, string>> list = eVaz.mVap.lVD1<ValueTypes.ValuePair<List<Guid>, string>>(this.context.GetPossibleAvailablePaths());
+            PVPe<Guid> parentIds = this.GetParentIds(eVaz.mVap.Select<ValueTypes.ValuePair<List<Guid>, string>, List<Guid>>(list, x => x.First));
             List<Guid> openPath = new List<Guid>();
-            foreach (aV89<List<Guid>, string> current in list)
+            foreach (ValueTypes.ValuePair<List<Guid>, string> current in list)
             {
                 List<Guid> path = current.First;
                 // A leaf directly under the open chain is written as a closed object in place, and
@@ -1224,7 +1224,7 @@ namespace cIjK
                     jsWriter.vLDT(path[path.Count - 1]);
                     using (jsWriter.aVpW())
                     {
-                        jsWriter.DVp7(lLQ0.ELQe.ULf1(272468), current.BV8v(), false, false);
+                        jsWriter.DVp7(lLQ0.ELQe.ULf1(272468), current.Second, false, false);
                     }
                     continue;
                 }
@@ -1248,7 +1248,7 @@ namespace cIjK
                 {
                     jsWriter.vLDT(path[level]);
                     jsWriter.cLDi();
-                    jsWriter.DVp7(lLQ0.ELQe.ULf1(272468), current.BV8v(), false, false);
+                    jsWriter.DVp7(lLQ0.ELQe.ULf1(272468), current.Second, false, false);
                 }
                 openPath = path;
             }

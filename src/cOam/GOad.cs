@@ -26,11 +26,11 @@ namespace cOam
 
         private readonly WeakEvent<
             QuaratiaRP.Shapes.TooltipEventArgs<
-                aV89<Guid, Guid>
+                ValueTypes.ValuePair<Guid, Guid>
             >
         > idsChanged = new WeakEvent<
             QuaratiaRP.Shapes.TooltipEventArgs<
-                aV89<Guid, Guid>
+                ValueTypes.ValuePair<Guid, Guid>
             >
         >();
 
@@ -120,17 +120,17 @@ namespace cOam
             }
         }
 
-        public void ROak(EventHandler<QuaratiaRP.Shapes.TooltipEventArgs<aV89<Guid, Guid>>> a)
+        public void ROak(EventHandler<QuaratiaRP.Shapes.TooltipEventArgs<ValueTypes.ValuePair<Guid, Guid>>> a)
         {
             idsChanged.Add(a, true);
         }
 
-        public void EOa7(EventHandler<QuaratiaRP.Shapes.TooltipEventArgs<aV89<Guid, Guid>>> a)
+        public void EOa7(EventHandler<QuaratiaRP.Shapes.TooltipEventArgs<ValueTypes.ValuePair<Guid, Guid>>> a)
         {
             idsChanged.Remove(a);
         }
 
-        protected void uOao(QuaratiaRP.Shapes.TooltipEventArgs<aV89<Guid, Guid>> a)
+        protected void uOao(QuaratiaRP.Shapes.TooltipEventArgs<ValueTypes.ValuePair<Guid, Guid>> a)
         {
             idsChanged.Raise(this, a);
         }
@@ -139,7 +139,7 @@ namespace cOam
         {
             // Each changed item id is paired with the owning package's kFra() id, so FORD() must
             // return a package here.
-            uOao(new QuaratiaRP.Shapes.TooltipEventArgs<aV89<Guid, Guid>>(mVap.Select<Guid, aV89<Guid, Guid>>(a, ToOwnerIdPair)));
+            uOao(new QuaratiaRP.Shapes.TooltipEventArgs<ValueTypes.ValuePair<Guid, Guid>>(mVap.Select<Guid, ValueTypes.ValuePair<Guid, Guid>>(a, ToOwnerIdPair)));
         }
 
         public override void Dispose()
@@ -294,7 +294,7 @@ namespace cOam
 
         #region PRIVATE METHODS
 
-        private aV89<Guid, Guid> ToOwnerIdPair(Guid a) => new aV89<Guid, Guid>(FORD().kFra(), a);
+        private ValueTypes.ValuePair<Guid, Guid> ToOwnerIdPair(Guid a) => new ValueTypes.ValuePair<Guid, Guid>(FORD().kFra(), a);
 
         #endregion
     }

@@ -19,10 +19,10 @@ namespace cywb
         public static Guid Oyt5 = new Guid("{B3B183C0-5E6D-11DE-8A39-0800200C9A66}");
         private readonly PVPe<tV0a.TV0l> fileVersionHistory = new PVPe<tV0a.TV0l>();
         private readonly PVPe<tV0a.TV0l> assemblyVersionHistory = new PVPe<tV0a.TV0l>();
-        private List<aV89<Guid, double>> widthEntries = new List<aV89<Guid, double>>();
+        private List<ValueTypes.ValuePair<Guid, double>> widthEntries = new List<ValueTypes.ValuePair<Guid, double>>();
         private readonly Dictionary<Guid, RydY.WydB> layoutById = new Dictionary<Guid, RydY.WydB>();
-        private List<aV89<Guid, Guid>> tabs = new List<aV89<Guid, Guid>>(0);
-        private aV89<Guid, Guid> currentTab;
+        private List<ValueTypes.ValuePair<Guid, Guid>> tabs = new List<ValueTypes.ValuePair<Guid, Guid>>(0);
+        private ValueTypes.ValuePair<Guid, Guid> currentTab;
         private readonly PVPe<Guid> hiddenIds = new PVPe<Guid>();
         private readonly PVPe<Guid> libraryCollapsedCategories = new PVPe<Guid>();
         private bool printSettingsSet;
@@ -58,7 +58,7 @@ namespace cywb
             get { return this.assemblyVersionHistory; }
         }
 
-        public IEnumerable<aV89<Guid, double>> Xytw()
+        public IEnumerable<ValueTypes.ValuePair<Guid, double>> Xytw()
         {
             return this.widthEntries;
         }
@@ -70,7 +70,7 @@ namespace cywb
         public void Ayww(Guid id, double width)
         {
             this.widthEntries.RemoveAll(entry => entry.First == id);
-            this.widthEntries.Add(new aV89<Guid, double>(id, width));
+            this.widthEntries.Add(new ValueTypes.ValuePair<Guid, double>(id, width));
         }
 
         /// <summary>The layout stored for the key, or null.</summary>
@@ -87,17 +87,17 @@ namespace cywb
         }
 
         /// <summary>The open tabs, each a package id and an object id.</summary>
-        public IEnumerable<aV89<Guid, Guid>> wytm()
+        public IEnumerable<ValueTypes.ValuePair<Guid, Guid>> wytm()
         {
             return this.tabs;
         }
 
-        public aV89<Guid, Guid> mytQ()
+        public ValueTypes.ValuePair<Guid, Guid> mytQ()
         {
             return this.currentTab;
         }
 
-        public void zytf(aV89<Guid, Guid> tab)
+        public void zytf(ValueTypes.ValuePair<Guid, Guid> tab)
         {
             this.currentTab = tab;
         }

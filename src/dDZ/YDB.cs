@@ -10,24 +10,24 @@ namespace dDZ
 {
 	public class YDB : EventArgs
 	{
-		private readonly List<rdV<Guid, TeamPackageAction>> teamSharedItems;
+		private readonly List<ValueTypes.ValuePair<Guid, TeamPackageAction>> teamSharedItems;
 
 		public readonly bool online;
 
-		public YDB(IEnumerable<rdV<Guid, TeamPackageAction>> teamSharedItems, bool online = false)
+		public YDB(IEnumerable<ValueTypes.ValuePair<Guid, TeamPackageAction>> teamSharedItems, bool online = false)
 		{
 			eraw.uYtZJ6();
 			
 			// The items are copied into a new list, so later changes to the passed sequence do not
 			// affect this event.
-			this.teamSharedItems = new List<rdV<Guid, TeamPackageAction>>(teamSharedItems);
+			this.teamSharedItems = new List<ValueTypes.ValuePair<Guid, TeamPackageAction>>(teamSharedItems);
 			this.online = online;
 		}
 
 		public YDB(Guid page, TeamPackageAction action, bool online = false)
 		{
 			eraw.uYtZJ6();
-			teamSharedItems = jHD.B2eT(new rdV<Guid, TeamPackageAction>(page, action));
+			teamSharedItems = jHD.B2eT(new ValueTypes.ValuePair<Guid, TeamPackageAction>(page, action));
 			this.online = online;
 		}
 
@@ -56,7 +56,7 @@ namespace dDZ
 			}
 			// True only when one entry matches both the page's id and the given action; the same
 			// page with another action does not count.
-			return jHD.b2eI(teamSharedItems, (rdV<Guid, TeamPackageAction> pair) => pair.First == obj.PFVq() && pair.D2ld() == action);
+			return jHD.b2eI(teamSharedItems, (ValueTypes.ValuePair<Guid, TeamPackageAction> pair) => pair.First == obj.PFVq() && pair.Second == action);
 		}
 	}
 }

@@ -47,14 +47,14 @@ namespace doj
         /// </summary>
         private brh<Guid> libraryIds = new brh<Guid>();
         private brh<Guid> extraLibraryIds = new brh<Guid>();
-        private List<sPq<Guid, double>> widthEntries = new List<sPq<Guid, double>>();
+        private List<ValueTypes.ValuePair<Guid, double>> widthEntries = new List<ValueTypes.ValuePair<Guid, double>>();
         private readonly Dictionary<Guid, aoL> infoById = new Dictionary<Guid, aoL>();
         /// <summary>
         /// Created with capacity 0 because most documents may have no pairs.
         /// </summary>
-        private List<sPq<Guid, Guid>> guidPairs = new List<sPq<Guid, Guid>>(0);
-        private sPq<Guid, Guid> currentPair;
-        private MultiValueDictionary<sPq<Guid, Guid>, Guid> pairMembers = new MultiValueDictionary<sPq<Guid, Guid>, Guid>();
+        private List<ValueTypes.ValuePair<Guid, Guid>> guidPairs = new List<ValueTypes.ValuePair<Guid, Guid>>(0);
+        private ValueTypes.ValuePair<Guid, Guid> currentPair;
+        private MultiValueDictionary<ValueTypes.ValuePair<Guid, Guid>, Guid> pairMembers = new MultiValueDictionary<ValueTypes.ValuePair<Guid, Guid>, Guid>();
         private brh<Guid> hiddenIds = new brh<Guid>();
         private brh<Guid> libraryCollapsedCategories;
         private bool isMarked;
@@ -308,7 +308,7 @@ namespace doj
             this.w0oy(new brh<Guid>(extraIds));
             this.P0ot(new brh<Guid>(ids));
         }
-        public IEnumerable<sPq<Guid, double>> Q0o0()
+        public IEnumerable<ValueTypes.ValuePair<Guid, double>> Q0o0()
         {
             return this.widthEntries;
         }
@@ -316,9 +316,9 @@ namespace doj
         /// Copies the entries into a new list, so later changes to the caller's sequence do not
         /// affect this object.
         /// </summary>
-        public void O0ov(IEnumerable<sPq<Guid, double>> entries)
+        public void O0ov(IEnumerable<ValueTypes.ValuePair<Guid, double>> entries)
         {
-            this.widthEntries = new List<sPq<Guid, double>>(entries);
+            this.widthEntries = new List<ValueTypes.ValuePair<Guid, double>>(entries);
         }
         /// <summary>
         /// Keeps at most one width per id by removing any existing entry for that id before
@@ -326,11 +326,11 @@ namespace doj
         /// </summary>
         public void L07u(Guid id, double width)
         {
-            // A nullable is used because sPq is a struct, so a default value could not be told
+            // A nullable is used because ValuePair is a struct, so a default value could not be told
             // apart from a found entry.
-            sPq<Guid, double>? existing;
+            ValueTypes.ValuePair<Guid, double>? existing;
             existing = null;
-            foreach (sPq<Guid, double> entry in this.Q0o0())
+            foreach (ValueTypes.ValuePair<Guid, double> entry in this.Q0o0())
             {
                 if (entry.First == id)
                 {
@@ -342,7 +342,7 @@ namespace doj
             {
                 this.widthEntries.Remove(existing.Value);
             }
-            this.widthEntries.Add(new sPq<Guid, double>(id, width));
+            this.widthEntries.Add(new ValueTypes.ValuePair<Guid, double>(id, width));
         }
         /// <summary>
         /// Writes the ids and the widths as two lists of equal length in the same order, which is
@@ -354,10 +354,10 @@ namespace doj
             idList = new Azg();
             Azg widthList;
             widthList = new Azg();
-            foreach (sPq<Guid, double> entry in this.Q0o0())
+            foreach (ValueTypes.ValuePair<Guid, double> entry in this.Q0o0())
             {
                 idList.Add((kxsj)global::Scalars.ScalarValue.Create(entry.First));
-                widthList.Add((kxsj)global::Scalars.ScalarValue.Create(LxHj.emQ2(entry.OTRD())));
+                widthList.Add((kxsj)global::Scalars.ScalarValue.Create(LxHj.emQ2(entry.Second)));
             }
             this.Lmsk().CszB(@"AloImp", idList);
             this.Lmsk().CszB(@"AloWidth", widthList);
@@ -381,8 +381,8 @@ namespace doj
             {
                 return;
             }
-            List<sPq<Guid, double>> entries;
-            entries = new List<sPq<Guid, double>>();
+            List<ValueTypes.ValuePair<Guid, double>> entries;
+            entries = new List<ValueTypes.ValuePair<Guid, double>>();
             List<Guid> ids;
             ids = new List<Guid>();
             foreach (kxsj item in idList)
@@ -396,7 +396,7 @@ namespace doj
             index = 0;
             foreach (kxsj item in widthList)
             {
-                entries.Add(new sPq<Guid, double>(ids[index], LxHj.CmQf(item)));
+                entries.Add(new ValueTypes.ValuePair<Guid, double>(ids[index], LxHj.CmQf(item)));
                 index = index + 1;
             }
             this.O0ov(entries);
@@ -415,26 +415,26 @@ namespace doj
         {
             this.infoById[id] = info;
         }
-        public IEnumerable<sPq<Guid, Guid>> E0om()
+        public IEnumerable<ValueTypes.ValuePair<Guid, Guid>> E0om()
         {
             return this.guidPairs;
         }
         /// <summary>
         /// Copies the pairs into a new list, for the same reason as O0ov.
         /// </summary>
-        public void e0oW(IEnumerable<sPq<Guid, Guid>> pairs)
+        public void e0oW(IEnumerable<ValueTypes.ValuePair<Guid, Guid>> pairs)
         {
-            this.guidPairs = new List<sPq<Guid, Guid>>(pairs);
+            this.guidPairs = new List<ValueTypes.ValuePair<Guid, Guid>>(pairs);
         }
-        public sPq<Guid, Guid> a0oJ()
+        public ValueTypes.ValuePair<Guid, Guid> a0oJ()
         {
             return this.currentPair;
         }
-        public void Q0ou(sPq<Guid, Guid> pair)
+        public void Q0ou(ValueTypes.ValuePair<Guid, Guid> pair)
         {
             this.currentPair = pair;
         }
-        public brh<Guid> T07P(sPq<Guid, Guid> pair)
+        public brh<Guid> T07P(ValueTypes.ValuePair<Guid, Guid> pair)
         {
             return zgc.jTqX<Guid>(this.pairMembers[pair]);
         }
@@ -442,14 +442,14 @@ namespace doj
         /// Adds the id to the pair's member collection only if it is not already there, so no
         /// duplicates are added through this method.
         /// </summary>
-        public void w071(sPq<Guid, Guid> pair, Guid id)
+        public void w071(ValueTypes.ValuePair<Guid, Guid> pair, Guid id)
         {
             if (!zgc.zT4Q<Guid>(this.pairMembers[pair], id))
             {
                 this.pairMembers.Add(pair, id);
             }
         }
-        public void q07K(sPq<Guid, Guid> pair, Guid id)
+        public void q07K(ValueTypes.ValuePair<Guid, Guid> pair, Guid id)
         {
             this.pairMembers.Remove(pair, id);
         }

@@ -87,8 +87,8 @@ namespace dxAu {
             return true;
         }
         private static string GetEditionNotice() {
-            oP8.sPq<string, string> key = umbK();
-            IxAq.LicenseCandidate candidate = new IxAq.LicenseCandidate(key.First, key.OTRD());
+            ValueTypes.ValuePair<string, string> key = umbK();
+            IxAq.LicenseCandidate candidate = new IxAq.LicenseCandidate(key.First, key.Second);
             System.Nullable<Quaratia.Platform.RpEdition> edition = candidate.GetEdition();
             if (!edition.HasValue || candidate.IsSubscription || !candidate.IsValid()) {
                 return "";
@@ -371,8 +371,8 @@ namespace dxAu {
             ets.AppSettings.WvV4(value.HasValue ? value.GetValueOrDefault().Ticks : 0L);
         }
         private static void RefreshFromServerResponse() {
-            oP8.sPq<string, string> serverKey = cmbI();
-            IxAq.LicenseCandidate serverLicense = new IxAq.LicenseCandidate(serverKey.First, serverKey.OTRD());
+            ValueTypes.ValuePair<string, string> serverKey = cmbI();
+            IxAq.LicenseCandidate serverLicense = new IxAq.LicenseCandidate(serverKey.First, serverKey.Second);
             System.Nullable<System.DateTime> expiration;
             bool cleared = false;
             if (serverLicense.GetEdition().HasValue) {
@@ -515,15 +515,15 @@ namespace dxAu {
             return false;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public static oP8.sPq<string, string> umbK() {
+        public static ValueTypes.ValuePair<string, string> umbK() {
             return SplitKey(ets.AppSettings.fvVs());
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public static oP8.sPq<string, string> smbG() {
+        public static ValueTypes.ValuePair<string, string> smbG() {
             return SplitKey(ets.AppSettings.SvVw());
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public static oP8.sPq<string, string> cmbI() {
+        public static ValueTypes.ValuePair<string, string> cmbI() {
             return SplitKey(ets.AppSettings.OvVB());
         }
         public static void WmCu(object key) {
@@ -598,9 +598,9 @@ namespace dxAu {
                 invalid.HmZI(Quaratia.Platform.LicenseExpirationState.None);
                 return invalid;
             }
-            foreach (oP8.sPq<Quaratia.Platform.RpEdition, Encryption.SymmetricCipher> pair in EditionDecryptors) {
+            foreach (ValueTypes.ValuePair<Quaratia.Platform.RpEdition, Encryption.SymmetricCipher> pair in EditionDecryptors) {
                 Quaratia.Platform.RpEdition edition = pair.First;
-                byte[] data = pair.OTRD().Decrypt(keyBytes);
+                byte[] data = pair.Second.Decrypt(keyBytes);
                 if (data == null) {
                     continue;
                 }
@@ -746,8 +746,8 @@ namespace dxAu {
             /// <summary>
             /// A candidate from a stored licensee and key pair.
             /// </summary>
-            public LicenseCandidate(oP8.sPq<string, string> a)
-                : this(a.First, a.OTRD()) {
+            public LicenseCandidate(ValueTypes.ValuePair<string, string> a)
+                : this(a.First, a.Second) {
             }
             public LicenseCandidate(string a, string b) {
                 VxDz.txDm.oWct5B();

@@ -13,7 +13,7 @@ namespace dxAu {
         private static readonly rVz.qVm LicenseChangedHandlers;
         private static readonly rVz.qVm LicenseActivatedHandlers;
         private static readonly string[] BlockedKeys;
-        private static readonly System.Collections.Generic.List<oP8.sPq<Quaratia.Platform.RpEdition, Encryption.SymmetricCipher>> EditionDecryptors;
+        private static readonly System.Collections.Generic.List<ValueTypes.ValuePair<Quaratia.Platform.RpEdition, Encryption.SymmetricCipher>> EditionDecryptors;
         [System.Runtime.CompilerServices.SpecialName]
         private static double DaysUntilBetaExpiration() {
             System.TimeSpan remaining = BetaExpirationDate - System.DateTime.UtcNow;
@@ -319,7 +319,7 @@ namespace dxAu {
             // The edition decryptors need the licence keys of Configurations.2.cs, whose decryption
             // (Shaggy) is lost; they are added in IxAq.2.cs. While that half is out of the build the
             // list stays empty, so DecodeLicense refuses every key (state None, never licensed).
-            EditionDecryptors = new System.Collections.Generic.List<oP8.sPq<Quaratia.Platform.RpEdition, Encryption.SymmetricCipher>>();
+            EditionDecryptors = new System.Collections.Generic.List<ValueTypes.ValuePair<Quaratia.Platform.RpEdition, Encryption.SymmetricCipher>>();
             AddEditionDecryptors(EditionDecryptors);
             LoadStoredLicense();
         }
@@ -428,14 +428,14 @@ namespace dxAu {
             catch (System.Exception) {
             }
         }
-        private static oP8.sPq<string, string> SplitKey(object value) {
+        private static ValueTypes.ValuePair<string, string> SplitKey(object value) {
             if (!string.IsNullOrWhiteSpace((string)value)) {
                 string[] parts = ((string)value).Split('~');
                 if (parts.Length > 1) {
-                    return new oP8.sPq<string, string>(parts[0], parts[1]);
+                    return new ValueTypes.ValuePair<string, string>(parts[0], parts[1]);
                 }
             }
-            return new oP8.sPq<string, string>("", "");
+            return new ValueTypes.ValuePair<string, string>("", "");
         }
         [System.Runtime.CompilerServices.SpecialName]
         public static void wmbb(object a) {
@@ -484,7 +484,7 @@ namespace dxAu {
         private static bool IsBlockedKey(object key) {
             return System.Array.IndexOf<string>(BlockedKeys, (string)key) > -1;
         }
-        static partial void AddEditionDecryptors(System.Collections.Generic.List<oP8.sPq<Quaratia.Platform.RpEdition, Encryption.SymmetricCipher>> decryptors);
+        static partial void AddEditionDecryptors(System.Collections.Generic.List<ValueTypes.ValuePair<Quaratia.Platform.RpEdition, Encryption.SymmetricCipher>> decryptors);
         private static Encryption.SymmetricCipher CreateDecryptor(object key) {
             Encryption.SymmetricCipher decryptor = new Encryption.SymmetricCipher(Encryption.SymmetricCipher.ServiceProviderEnum.Rijndael);
             decryptor.SetSalt(wxDc.FxDB.bJku(439480));

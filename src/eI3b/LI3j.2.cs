@@ -394,9 +394,9 @@ namespace eI3b
 
 			public static gVah<ogZ, Uyl<ogZ, nOj>> hfn;
 
-			public static gVah<aV89<ContentType, object>, bool> hfo;
+			public static gVah<ValueTypes.ValuePair<ContentType, object>, bool> hfo;
 
-			public static gVah<aV89<ContentType, object>, tyTp> hfp;
+			public static gVah<ValueTypes.ValuePair<ContentType, object>, tyTp> hfp;
 
 			public static gVah<tyTp, tyTp> hfq;
 
@@ -430,15 +430,15 @@ namespace eI3b
 				return new Uyl<ogZ, nOj>(obj, new nOj());
 			}
 
-			internal bool hga(aV89<ContentType, object> content)
+			internal bool hga(ValueTypes.ValuePair<ContentType, object> content)
 			{
 				// Only WidgetTable content is kept; its payload is then cast to tyTp.
 				return content.First == ContentType.WidgetTable;
 			}
 
-			internal tyTp hgb(aV89<ContentType, object> content)
+			internal tyTp hgb(ValueTypes.ValuePair<ContentType, object> content)
 			{
-				return (tyTp)content.BV8v();
+				return (tyTp)content.Second;
 			}
 
 			internal tyTp hgc(tyTp table)

@@ -313,7 +313,7 @@ namespace eI3b
                 List<int> columnWidths = tI3o();
                 bool screenshotFirst = false;
 
-                foreach (MV8j.aV89<ContentType, object> entry in Options.IybJ())
+                foreach (ValueTypes.ValuePair<ContentType, object> entry in Options.IybJ())
                 {
                     if (entry.First == ContentType.Screenshot)
                     {

@@ -151,7 +151,7 @@ namespace eI3b
 
                     case Quaratia.DocumentModel.SpecGen.ContentType.PageNote:
                         if (page != null)
-                            WI36(item.BV8v() as aAHd.DAHt, page, widgets, level);
+                            WI36(item.Second as aAHd.DAHt, page, widgets, level);
                         break;
 
                     case Quaratia.DocumentModel.SpecGen.ContentType.PageInteractions:
@@ -168,7 +168,7 @@ namespace eI3b
 
                     case Quaratia.DocumentModel.SpecGen.ContentType.WidgetTable:
                     {
-                        var table = (YyTz.tyTp) item.BV8v();
+                        var table = (YyTz.tyTp) item.Second;
                         // A table that directly follows a column break and fails the vyjy check
                         // gets a hidden paragraph written before it.
                         if (afterColumnBreak && !table.vyjy())

@@ -114,7 +114,7 @@ namespace eI6b
 
         public global::Geometry.Rect GIPA()
         {
-            return this.OIPO(new List<aV89<string, global::Geometry.Rect>>(), true);
+            return this.OIPO(new List<ValueTypes.ValuePair<string, global::Geometry.Rect>>(), true);
         }
 
         /// <summary>

@@ -186,7 +186,7 @@ namespace eNh
                 || (start <= otherEnd && end >= otherEnd);
         }
 
-        private Kdn.rdV<Edge, double>? FindClosestEdge(Edge toCheck, IEnumerable<Edge> edges)
+        private ValueTypes.ValuePair<Edge, double>? FindClosestEdge(Edge toCheck, IEnumerable<Edge> edges)
         {
             if (toCheck.Border == Quaratia.Client.Interface.ToolWindowBorders.Left || toCheck.Border == Quaratia.Client.Interface.ToolWindowBorders.Right)
             {
@@ -200,7 +200,7 @@ namespace eNh
                 WGo.OGa<bk<Edge, double>> sortedVertical = FHt.jHD.u2Et<bk<Edge, double>, double>(verticalCandidates, (bk<Edge, double> candidate) => candidate.distance);
                 // Returns the nearest candidate, or a null result when none is under 8.0 away.
                 // Candidates are sorted by distance, so the first one is the closest.
-                return FHt.jHD.Q2eO<Kdn.rdV<Edge, double>?>(FHt.jHD.Select<bk<Edge, double>, Kdn.rdV<Edge, double>?>((IEnumerable<bk<Edge, double>>)sortedVertical, (bk<Edge, double> candidate) => new Kdn.rdV<Edge, double>(candidate.edge, candidate.distance)));
+                return FHt.jHD.Q2eO<ValueTypes.ValuePair<Edge, double>?>(FHt.jHD.Select<bk<Edge, double>, ValueTypes.ValuePair<Edge, double>?>((IEnumerable<bk<Edge, double>>)sortedVertical, (bk<Edge, double> candidate) => new ValueTypes.ValuePair<Edge, double>(candidate.edge, candidate.distance)));
             }
             // Horizontal borders are handled the same way: distance is the gap along Y, and the X
             // spans must overlap.
@@ -209,7 +209,7 @@ namespace eNh
                 FHt.jHD.Select<Edge, bk<Edge, double>>(horizontalEdges, (Edge edge) => new bk<Edge, double>(edge, Math.Abs(toCheck.Start.Y - edge.Start.Y))),
                 (bk<Edge, double> candidate) => candidate.distance < 8.0 && Overlaps(toCheck.Start.X, toCheck.End.X, candidate.edge.Start.X, candidate.edge.End.X));
             WGo.OGa<bk<Edge, double>> sortedHorizontal = FHt.jHD.u2Et<bk<Edge, double>, double>(horizontalCandidates, (bk<Edge, double> candidate) => candidate.distance);
-            return FHt.jHD.Q2eO<Kdn.rdV<Edge, double>?>(FHt.jHD.Select<bk<Edge, double>, Kdn.rdV<Edge, double>?>((IEnumerable<bk<Edge, double>>)sortedHorizontal, (bk<Edge, double> candidate) => new Kdn.rdV<Edge, double>(candidate.edge, candidate.distance)));
+            return FHt.jHD.Q2eO<ValueTypes.ValuePair<Edge, double>?>(FHt.jHD.Select<bk<Edge, double>, ValueTypes.ValuePair<Edge, double>?>((IEnumerable<bk<Edge, double>>)sortedHorizontal, (bk<Edge, double> candidate) => new ValueTypes.ValuePair<Edge, double>(candidate.edge, candidate.distance)));
         }
         private Edge FindHorizontalSnap(DrxM.prxs rect, IEnumerable<DrxM.prxs> rects, Quaratia.Client.Interface.ToolWindowBorders borders, out double distance, out Quaratia.Client.Interface.ToolWindowBorders snappedBorder)
         {
@@ -224,20 +224,20 @@ namespace eNh
             Edge bottom;
             this.CreateEdges(inflated, out left, out right, out top, out bottom);
             List<Edge> edges = FHt.jHD.c2ed<Edge>(this.GetAllEdges(rects));
-            Kdn.rdV<Edge, double>? leftMatch = default(Kdn.rdV<Edge, double>?);
+            ValueTypes.ValuePair<Edge, double>? leftMatch = default(ValueTypes.ValuePair<Edge, double>?);
             // Sides not requested in borders are never searched. This lets resizing snap only the
             // edges being dragged.
             if ((borders & Quaratia.Client.Interface.ToolWindowBorders.Left) > Quaratia.Client.Interface.ToolWindowBorders.None)
             {
                 leftMatch = this.FindClosestEdge(left, edges);
             }
-            bk<Edge, double> leftSnap = (leftMatch != null) ? new bk<Edge, double>(leftMatch.Value.First, leftMatch.Value.D2ld()) : null;
-            Kdn.rdV<Edge, double>? rightMatch = default(Kdn.rdV<Edge, double>?);
+            bk<Edge, double> leftSnap = (leftMatch != null) ? new bk<Edge, double>(leftMatch.Value.First, leftMatch.Value.Second) : null;
+            ValueTypes.ValuePair<Edge, double>? rightMatch = default(ValueTypes.ValuePair<Edge, double>?);
             if ((borders & Quaratia.Client.Interface.ToolWindowBorders.Right) > Quaratia.Client.Interface.ToolWindowBorders.None)
             {
                 rightMatch = this.FindClosestEdge(right, edges);
             }
-            bk<Edge, double> rightSnap = (rightMatch != null) ? new bk<Edge, double>(rightMatch.Value.First, rightMatch.Value.D2ld()) : null;
+            bk<Edge, double> rightSnap = (rightMatch != null) ? new bk<Edge, double>(rightMatch.Value.First, rightMatch.Value.Second) : null;
             if (leftSnap == null && rightSnap == null)
             {
                 // Sentinel distance used when neither side found a match; callers must test the
@@ -272,18 +272,18 @@ namespace eNh
             Edge bottom;
             this.CreateEdges(inflated, out left, out right, out top, out bottom);
             List<Edge> edges = FHt.jHD.c2ed<Edge>(this.GetAllEdges(rects));
-            Kdn.rdV<Edge, double>? topMatch = default(Kdn.rdV<Edge, double>?);
+            ValueTypes.ValuePair<Edge, double>? topMatch = default(ValueTypes.ValuePair<Edge, double>?);
             if ((borders & Quaratia.Client.Interface.ToolWindowBorders.Top) > Quaratia.Client.Interface.ToolWindowBorders.None)
             {
                 topMatch = this.FindClosestEdge(top, edges);
             }
-            bk<Edge, double> topSnap = (topMatch != null) ? new bk<Edge, double>(topMatch.Value.First, topMatch.Value.D2ld()) : null;
-            Kdn.rdV<Edge, double>? bottomMatch = default(Kdn.rdV<Edge, double>?);
+            bk<Edge, double> topSnap = (topMatch != null) ? new bk<Edge, double>(topMatch.Value.First, topMatch.Value.Second) : null;
+            ValueTypes.ValuePair<Edge, double>? bottomMatch = default(ValueTypes.ValuePair<Edge, double>?);
             if ((borders & Quaratia.Client.Interface.ToolWindowBorders.Bottom) > Quaratia.Client.Interface.ToolWindowBorders.None)
             {
                 bottomMatch = this.FindClosestEdge(bottom, edges);
             }
-            bk<Edge, double> bottomSnap = (bottomMatch != null) ? new bk<Edge, double>(bottomMatch.Value.First, bottomMatch.Value.D2ld()) : null;
+            bk<Edge, double> bottomSnap = (bottomMatch != null) ? new bk<Edge, double>(bottomMatch.Value.First, bottomMatch.Value.Second) : null;
             if (topSnap == null && bottomSnap == null)
             {
                 distance = -2147483648.0;
@@ -487,36 +487,36 @@ namespace eNh
                     throw new ArgumentOutOfRangeException(fraD.xraI.qESJ(28308));
             }
         }
-        private Kdn.rdV<irxv.srxh, irxv.srxh> GetBorderLine(DrxM.prxs rect, Quaratia.Client.Interface.ToolWindowBorders border)
+        private ValueTypes.ValuePair<irxv.srxh, irxv.srxh> GetBorderLine(DrxM.prxs rect, Quaratia.Client.Interface.ToolWindowBorders border)
         {
             switch (border)
             {
                 case Quaratia.Client.Interface.ToolWindowBorders.Right:
-                    return new Kdn.rdV<irxv.srxh, irxv.srxh>(new irxv.srxh(rect.Right, rect.Top), new irxv.srxh(rect.Right, rect.Bottom));
+                    return new ValueTypes.ValuePair<irxv.srxh, irxv.srxh>(new irxv.srxh(rect.Right, rect.Top), new irxv.srxh(rect.Right, rect.Bottom));
                 case Quaratia.Client.Interface.ToolWindowBorders.Left:
-                    return new Kdn.rdV<irxv.srxh, irxv.srxh>(new irxv.srxh(rect.Left, rect.Top), new irxv.srxh(rect.Left, rect.Bottom));
+                    return new ValueTypes.ValuePair<irxv.srxh, irxv.srxh>(new irxv.srxh(rect.Left, rect.Top), new irxv.srxh(rect.Left, rect.Bottom));
                 case Quaratia.Client.Interface.ToolWindowBorders.Bottom:
                     if (!hFv6())
                     {
-                        return new Kdn.rdV<irxv.srxh, irxv.srxh>(new irxv.srxh(rect.Left, rect.Bottom), new irxv.srxh(rect.Right, rect.Bottom));
+                        return new ValueTypes.ValuePair<irxv.srxh, irxv.srxh>(new irxv.srxh(rect.Left, rect.Bottom), new irxv.srxh(rect.Right, rect.Bottom));
                     }
-                    return new Kdn.rdV<irxv.srxh, irxv.srxh>(new irxv.srxh(rect.Left, rect.Top), new irxv.srxh(rect.Right, rect.Top));
+                    return new ValueTypes.ValuePair<irxv.srxh, irxv.srxh>(new irxv.srxh(rect.Left, rect.Top), new irxv.srxh(rect.Right, rect.Top));
                 case Quaratia.Client.Interface.ToolWindowBorders.Top:
                     if (!hFv6())
                     {
-                        return new Kdn.rdV<irxv.srxh, irxv.srxh>(new irxv.srxh(rect.Left, rect.Top), new irxv.srxh(rect.Right, rect.Top));
+                        return new ValueTypes.ValuePair<irxv.srxh, irxv.srxh>(new irxv.srxh(rect.Left, rect.Top), new irxv.srxh(rect.Right, rect.Top));
                     }
-                    return new Kdn.rdV<irxv.srxh, irxv.srxh>(new irxv.srxh(rect.Left, rect.Bottom), new irxv.srxh(rect.Right, rect.Bottom));
+                    return new ValueTypes.ValuePair<irxv.srxh, irxv.srxh>(new irxv.srxh(rect.Left, rect.Bottom), new irxv.srxh(rect.Right, rect.Bottom));
                 default:
                     throw new Exception(fraD.xraI.qESJ(28314));
             }
         }
-        private double GetOverlap(Kdn.rdV<irxv.srxh, irxv.srxh> first, Kdn.rdV<irxv.srxh, irxv.srxh> second)
+        private double GetOverlap(ValueTypes.ValuePair<irxv.srxh, irxv.srxh> first, ValueTypes.ValuePair<irxv.srxh, irxv.srxh> second)
         {
-            irxv.srxh firstMin = new irxv.srxh(Math.Min(first.First.X, first.D2ld().X), Math.Min(first.First.Y, first.D2ld().Y));
-            irxv.srxh firstMax = new irxv.srxh(Math.Max(first.First.X, first.D2ld().X), Math.Max(first.First.Y, first.D2ld().Y));
-            irxv.srxh secondMin = new irxv.srxh(Math.Min(second.First.X, second.D2ld().X), Math.Min(second.First.Y, second.D2ld().Y));
-            irxv.srxh secondMax = new irxv.srxh(Math.Max(second.First.X, second.D2ld().X), Math.Max(second.First.Y, second.D2ld().Y));
+            irxv.srxh firstMin = new irxv.srxh(Math.Min(first.First.X, first.Second.X), Math.Min(first.First.Y, first.Second.Y));
+            irxv.srxh firstMax = new irxv.srxh(Math.Max(first.First.X, first.Second.X), Math.Max(first.First.Y, first.Second.Y));
+            irxv.srxh secondMin = new irxv.srxh(Math.Min(second.First.X, second.Second.X), Math.Min(second.First.Y, second.Second.Y));
+            irxv.srxh secondMax = new irxv.srxh(Math.Max(second.First.X, second.Second.X), Math.Max(second.First.Y, second.Second.Y));
             irxv.srxh overlapMin = new irxv.srxh(Math.Max(firstMin.X, secondMin.X), Math.Max(firstMin.Y, secondMin.Y));
             irxv.srxh overlapMax = new irxv.srxh(Math.Min(firstMax.X, secondMax.X), Math.Min(firstMax.Y, secondMax.Y));
             double result = overlapMax.X - overlapMin.X;
@@ -533,18 +533,18 @@ namespace eNh
         private bool IsAdjacent(vNg window, DrxM.prxs rect, Quaratia.Client.Interface.ToolWindowBorders border)
         {
             DrxM.prxs windowRect = window.Rect;
-            Kdn.rdV<irxv.srxh, irxv.srxh> windowLine = GetBorderLine(windowRect, OppositeBorder(border));
-            Kdn.rdV<irxv.srxh, irxv.srxh> line = GetBorderLine(rect, border);
+            ValueTypes.ValuePair<irxv.srxh, irxv.srxh> windowLine = GetBorderLine(windowRect, OppositeBorder(border));
+            ValueTypes.ValuePair<irxv.srxh, irxv.srxh> line = GetBorderLine(rect, border);
             if (border == Quaratia.Client.Interface.ToolWindowBorders.Top || border == Quaratia.Client.Interface.ToolWindowBorders.Bottom)
             {
                 // Adjacency needs exact coordinate equality. Edges that are only nearly touching,
                 // for example after a fractional move, are not linked.
-                if (windowLine.First.Y != line.D2ld().Y)
+                if (windowLine.First.Y != line.Second.Y)
                 {
                     return false;
                 }
             }
-            else if (windowLine.First.X != line.D2ld().X)
+            else if (windowLine.First.X != line.Second.X)
             {
                 return false;
             }

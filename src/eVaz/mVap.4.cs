@@ -7,9 +7,9 @@ namespace eVaz
 {
     public static partial class mVap
     {
-        public static IEnumerable<T2> eVbh<T, T2>(this IEnumerable<MV8j.aV89<T, T2>> source)
+        public static IEnumerable<T2> eVbh<T, T2>(this IEnumerable<ValueTypes.ValuePair<T, T2>> source)
         {
-            foreach (var i in source) yield return i.Value;
+            foreach (var i in source) yield return i.Second;
         }
         /// <summary>
         /// Casts lazily, so a wrong item type throws only when enumeration reaches that item.

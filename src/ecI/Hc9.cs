@@ -22,21 +22,21 @@ namespace ecI
 
 		private System.Collections.Generic.List<RulerGuides.RulerGuide> _guides;
 
-		private readonly System.Collections.Generic.List<Kdn.rdV<RulerGuides.RulerGuide, int>> _originalValues;
+		private readonly System.Collections.Generic.List<ValueTypes.ValuePair<RulerGuides.RulerGuide, int>> _originalValues;
 
-		private readonly System.Collections.Generic.List<Kdn.rdV<RulerGuides.RulerGuide, int>> _newValues;
+		private readonly System.Collections.Generic.List<ValueTypes.ValuePair<RulerGuides.RulerGuide, int>> _newValues;
 
-		private readonly System.Collections.Generic.List<Kdn.rdV<RulerGuides.RulerGuide, bool>> _originalLockStates;
+		private readonly System.Collections.Generic.List<ValueTypes.ValuePair<RulerGuides.RulerGuide, bool>> _originalLockStates;
 
-		public Hc9(Quaratia.DocumentModel.Edit.RulerGuideEditType crossingMode, System.Collections.Generic.IEnumerable<Kdn.rdV<RulerGuides.RulerGuide, int>> guides) : base(true)
+		public Hc9(Quaratia.DocumentModel.Edit.RulerGuideEditType crossingMode, System.Collections.Generic.IEnumerable<ValueTypes.ValuePair<RulerGuides.RulerGuide, int>> guides) : base(true)
 		{
 			_editType = crossingMode;
-			_newValues = new System.Collections.Generic.List<Kdn.rdV<RulerGuides.RulerGuide, int>>(guides);
-			_originalValues = new System.Collections.Generic.List<Kdn.rdV<RulerGuides.RulerGuide, int>>();
+			_newValues = new System.Collections.Generic.List<ValueTypes.ValuePair<RulerGuides.RulerGuide, int>>(guides);
+			_originalValues = new System.Collections.Generic.List<ValueTypes.ValuePair<RulerGuides.RulerGuide, int>>();
 			Guides = new System.Collections.Generic.List<RulerGuides.RulerGuide>();
-			foreach (Kdn.rdV<RulerGuides.RulerGuide, int> pair in guides)
+			foreach (ValueTypes.ValuePair<RulerGuides.RulerGuide, int> pair in guides)
 			{
-				OriginalValues.Add(new Kdn.rdV<RulerGuides.RulerGuide, int>(pair.First, pair.First.Value));
+				OriginalValues.Add(new ValueTypes.ValuePair<RulerGuides.RulerGuide, int>(pair.First, pair.First.Value));
 				Guides.Add(pair.First);
 			}
 		}
@@ -62,10 +62,10 @@ namespace ecI
 		{
 			_editType = crossingMode;
 			Guides = new System.Collections.Generic.List<RulerGuides.RulerGuide>(guideObjects);
-			_originalLockStates = new System.Collections.Generic.List<Kdn.rdV<RulerGuides.RulerGuide, bool>>();
+			_originalLockStates = new System.Collections.Generic.List<ValueTypes.ValuePair<RulerGuides.RulerGuide, bool>>();
 			foreach (RulerGuides.RulerGuide lockData in guideObjects)
 			{
-				OriginalLockStates.Add(new Kdn.rdV<RulerGuides.RulerGuide, bool>(lockData, lockData.Locked));
+				OriginalLockStates.Add(new ValueTypes.ValuePair<RulerGuides.RulerGuide, bool>(lockData, lockData.Locked));
 			}
 		}
 
@@ -97,11 +97,11 @@ namespace ecI
 			set => _guides = value;
 		}
 
-		private System.Collections.Generic.List<Kdn.rdV<RulerGuides.RulerGuide, int>> OriginalValues => _originalValues;
+		private System.Collections.Generic.List<ValueTypes.ValuePair<RulerGuides.RulerGuide, int>> OriginalValues => _originalValues;
 
-		private System.Collections.Generic.List<Kdn.rdV<RulerGuides.RulerGuide, int>> NewValues => _newValues;
+		private System.Collections.Generic.List<ValueTypes.ValuePair<RulerGuides.RulerGuide, int>> NewValues => _newValues;
 
-		private System.Collections.Generic.List<Kdn.rdV<RulerGuides.RulerGuide, bool>> OriginalLockStates => _originalLockStates;
+		private System.Collections.Generic.List<ValueTypes.ValuePair<RulerGuides.RulerGuide, bool>> OriginalLockStates => _originalLockStates;
 
 		public override void Commit()
 		{
@@ -151,10 +151,10 @@ namespace ecI
 				}
 				break;
 			case Quaratia.DocumentModel.Edit.RulerGuideEditType.Move:
-				foreach (Kdn.rdV<RulerGuides.RulerGuide, int> keyValuePair in NewValues)
+				foreach (ValueTypes.ValuePair<RulerGuides.RulerGuide, int> keyValuePair in NewValues)
 				{
 					// Only guides listed in NewValues change; with an empty list nothing moves.
-					keyValuePair.First.Value = keyValuePair.D2ld();
+					keyValuePair.First.Value = keyValuePair.Second;
 				}
 				break;
 			case Quaratia.DocumentModel.Edit.RulerGuideEditType.Lock:
@@ -198,17 +198,17 @@ namespace ecI
 				}
 				break;
 			case Quaratia.DocumentModel.Edit.RulerGuideEditType.Move:
-				foreach (Kdn.rdV<RulerGuides.RulerGuide, int> keyValuePair in OriginalValues)
+				foreach (ValueTypes.ValuePair<RulerGuides.RulerGuide, int> keyValuePair in OriginalValues)
 				{
-					keyValuePair.First.Value = keyValuePair.D2ld();
+					keyValuePair.First.Value = keyValuePair.Second;
 				}
 				break;
 			case Quaratia.DocumentModel.Edit.RulerGuideEditType.Lock:
 			// Lock and UnLock share one undo: both restore the saved flags.
 			case Quaratia.DocumentModel.Edit.RulerGuideEditType.UnLock:
-				foreach (Kdn.rdV<RulerGuides.RulerGuide, bool> keyValuePair2 in OriginalLockStates)
+				foreach (ValueTypes.ValuePair<RulerGuides.RulerGuide, bool> keyValuePair2 in OriginalLockStates)
 				{
-					keyValuePair2.First.Locked = keyValuePair2.D2ld();
+					keyValuePair2.First.Locked = keyValuePair2.Second;
 				}
 				break;
 			}

@@ -31,7 +31,7 @@ namespace fAkD
 
             // tADV classifies the pair and fills rawIntersections. Only the fall-through case,
             // where the outlines cross, uses the crossing data.
-            VectorShapeRelation intersects = tADV(path, other, out List<aV89<int, int>> rawIntersections);
+            VectorShapeRelation intersects = tADV(path, other, out List<ValueTypes.ValuePair<int, int>> rawIntersections);
             switch (intersects)
             {
                 case VectorShapeRelation.None:
@@ -63,7 +63,7 @@ namespace fAkD
             var thisWindingShape = new Polygon<TSegment>(first, 0.5);
             var otherWindingShape = new Polygon<TSegment>(second, 0.5);
 
-            jADe(thisWindingShape, otherWindingShape, out var thisIntersectingPaths, out var otherIntersectingPaths, out List<aV89<int, int>> rawIntersections);
+            jADe(thisWindingShape, otherWindingShape, out var thisIntersectingPaths, out var otherIntersectingPaths, out List<ValueTypes.ValuePair<int, int>> rawIntersections);
 
             // Paths with no crossings are kept only if they do not fall inside the opposite shape.
             // Paths from second are tested against thisWindingShape and paths from first against
@@ -96,7 +96,7 @@ namespace fAkD
             oMVg.UMIg(ref otherWindingShape);
             oMVg.EMII(otherWindingShape);
             
-            VectorShapeRelation intersects = tADV(path, other, out List<aV89<int, int>> intersectionData);
+            VectorShapeRelation intersects = tADV(path, other, out List<ValueTypes.ValuePair<int, int>> intersectionData);
             // The containment cases give results that differ from XADB. Inside yields nothing, and
             // Outside yields both paths unchanged.
             if (intersects == VectorShapeRelation.ThisIsInside)
@@ -116,7 +116,7 @@ namespace fAkD
             return gADf(thisWindingShape, otherWindingShape, shape1InsideOut, shape2InsideOut, intersectionData);
         }
 
-        private static IEnumerable<List<aAet>> QADY(List<List<aAet>> thisPaths, List<List<aAet>> otherPaths, Polygon<aAet> thisShape, Polygon<aAet> otherShape, List<aV89<int, int>> rawIntersections)
+        private static IEnumerable<List<aAet>> QADY(List<List<aAet>> thisPaths, List<List<aAet>> otherPaths, Polygon<aAet> thisShape, Polygon<aAet> otherShape, List<ValueTypes.ValuePair<int, int>> rawIntersections)
         {
             var symmetricalIntersections = hA7K(thisPaths, otherPaths, thisShape, otherShape, rawIntersections);
 

@@ -339,7 +339,7 @@ namespace fAkD
         /// Traces result outlines through the intersection nodes built from both shape sets. The
         /// outer loop repeats until a pass collects no segments, and each pass yields one outline.
         /// </summary>
-        private static List<List<TSegment>> TraceLoops<TSegment>(List<List<TSegment>> a, List<List<TSegment>> b, Polygon<TSegment> c, Polygon<TSegment> d, List<aV89<int, int>> e)
+        private static List<List<TSegment>> TraceLoops<TSegment>(List<List<TSegment>> a, List<List<TSegment>> b, Polygon<TSegment> c, Polygon<TSegment> d, List<ValueTypes.ValuePair<int, int>> e)
             where TSegment : nA8X
         {
             var list = hA7K(a, b, c, d, e);
@@ -466,7 +466,7 @@ namespace fAkD
         /// Finds which loops of the two shapes actually touch. c and d receive those loops, and e
         /// receives the segment pairs that belong to touching loop pairs.
         /// </summary>
-        private static void FindOverlappingLoops<TSegment>(Polygon<TSegment> a, Polygon<TSegment> b, out List<List<TSegment>> c, out List<List<TSegment>> d, out List<aV89<int, int>> e) where TSegment : nA8X
+        private static void FindOverlappingLoops<TSegment>(Polygon<TSegment> a, Polygon<TSegment> b, out List<List<TSegment>> c, out List<List<TSegment>> d, out List<ValueTypes.ValuePair<int, int>> e) where TSegment : nA8X
         {
             // These arrays map a segment index to the index of its loop. Segments in no loop stay
             // at -1.
@@ -501,34 +501,34 @@ namespace fAkD
             // Candidate segment pairs are only possible overlaps. Each loop pair is confirmed
             // once, by a real crossing or by contact within a tolerance of 0.001. Later pairs of
             // an already confirmed loop pair are not retested.
-            var overlaps = TA7L(a.original, b.original).ToList<aV89<int, int>>();
-            var list3 = new List<aV89<int, int>>();
+            var overlaps = TA7L(a.original, b.original).ToList<ValueTypes.ValuePair<int, int>>();
+            var list3 = new List<ValueTypes.ValuePair<int, int>>();
             var flag = false;
             foreach (var overlap in overlaps)
             {
                 var thisLoop = array[overlap.First];
-                var otherLoop = array2[overlap.BV8v()];
-                if (!mVap.AV7e(list3, pair => pair.First == thisLoop && pair.BV8v() == otherLoop))
+                var otherLoop = array2[overlap.Second];
+                if (!mVap.AV7e(list3, pair => pair.First == thisLoop && pair.Second == otherLoop))
                 {
-                    if (((nA8X)a.original[overlap.First]).bA8S(b.original[overlap.BV8v()], false, false, false).Any<SegmentIntersection[]>()
-                        || ((nA8X)a.original[overlap.First]).tFNG(b.original[overlap.BV8v()], 0.001, ref flag).Any<SegmentIntersection>())
+                    if (((nA8X)a.original[overlap.First]).bA8S(b.original[overlap.Second], false, false, false).Any<SegmentIntersection[]>()
+                        || ((nA8X)a.original[overlap.First]).tFNG(b.original[overlap.Second], 0.001, ref flag).Any<SegmentIntersection>())
                     {
-                        list3.Add(new aV89<int, int>(thisLoop, otherLoop));
+                        list3.Add(new ValueTypes.ValuePair<int, int>(thisLoop, otherLoop));
                     }
                 }
             }
-            e = new List<aV89<int, int>>();
+            e = new List<ValueTypes.ValuePair<int, int>>();
             // Keeps every candidate pair whose loops were confirmed, including the pairs not
             // tested directly.
             foreach (var overlap2 in overlaps)
             {
-                if (mVap.AV7e(list3, pair => pair.First == array[overlap2.First] && pair.BV8v() == array2[overlap2.BV8v()]))
+                if (mVap.AV7e(list3, pair => pair.First == array[overlap2.First] && pair.Second == array2[overlap2.Second]))
                 {
                     e.Add(overlap2);
                 }
             }
             c = mVap.VVCV(list3.Select(pair => pair.First)).Select(loopIndex => a.inputSegments[loopIndex]).ToList<List<TSegment>>();
-            d = mVap.VVCV(list3.Select(pair => pair.BV8v())).Select(loopIndex => b.inputSegments[loopIndex]).ToList<List<TSegment>>();
+            d = mVap.VVCV(list3.Select(pair => pair.Second)).Select(loopIndex => b.inputSegments[loopIndex]).ToList<List<TSegment>>();
         }
         /// <summary>
         /// Picks the exit to leave a node by, given the exit used to arrive and the current

@@ -259,7 +259,7 @@ namespace fAkD
 
 		private sealed class bqp
 		{
-			public aV89<HAk7, HAk7> pair1;
+			public ValueTypes.ValuePair<HAk7, HAk7> pair1;
 
 			internal bool nek(List<HAk7> x)
 			{
@@ -268,7 +268,7 @@ namespace fAkD
 
 			internal bool nel(List<HAk7> x)
 			{
-				return x.Contains(pair1.BV8v());
+				return x.Contains(pair1.Second);
 			}
 		}
 
@@ -279,7 +279,7 @@ namespace fAkD
 
 		private sealed class bqr<T> where T : nA8X
 		{
-			public aV89<int, int> pair1;
+			public ValueTypes.ValuePair<int, int> pair1;
 
 			public bqq<T> nem;
 
@@ -293,7 +293,7 @@ namespace fAkD
 				{
 					return false;
 				}
-				return (object)x[2].Segment == (object)nem.segmentArray[pair1.BV8v()];
+				return (object)x[2].Segment == (object)nem.segmentArray[pair1.Second];
 			}
 		}
 
@@ -419,7 +419,7 @@ namespace fAkD
 
 			public static gVah<aAet, BA0W> nfi;
 
-			public static gVah<aV89<HAk7, BA0W>, BA0W> nfj;
+			public static gVah<ValueTypes.ValuePair<HAk7, BA0W>, BA0W> nfj;
 
 			public static gVah<bool, bool> nfk;
 
@@ -510,9 +510,9 @@ namespace fAkD
 				return wrapped;
 			}
 
-			internal BA0W ngo(aV89<HAk7, BA0W> pair)
+			internal BA0W ngo(ValueTypes.ValuePair<HAk7, BA0W> pair)
 			{
-				return pair.BV8v();
+				return pair.Second;
 			}
 
 			/// <summary>

@@ -160,10 +160,10 @@ namespace fAkD
     /// Merges the pairs into groups, like a union of linked sets: a pair touching two groups joins
     /// them, touching one adds the other end, and touching none starts a new group.
     /// </summary>
-    private static IEnumerable<List<HAk7>> vA7c(IEnumerable<aV89<HAk7, HAk7>> pairs)
+    private static IEnumerable<List<HAk7>> vA7c(IEnumerable<ValueTypes.ValuePair<HAk7, HAk7>> pairs)
     {
       List<List<HAk7>> list1 = new List<List<HAk7>>();
-      foreach (aV89<HAk7, HAk7> pair in pairs)
+      foreach (ValueTypes.ValuePair<HAk7, HAk7> pair in pairs)
       {
         HAk7.bqp closure = new HAk7.bqp();
         closure.pair1 = pair;
@@ -189,13 +189,13 @@ namespace fAkD
         if (!flag1 && flag2)
           first2.Add(pair.First);
         if (flag1 && !flag2)
-          first1.Add(pair.BV8v());
+          first1.Add(pair.Second);
         if (!flag1 && !flag2)
         {
           List<List<HAk7>> groups = list1;
           List<HAk7> newGroup = new List<HAk7>();
           newGroup.Add(pair.First);
-          newGroup.Add(pair.BV8v());
+          newGroup.Add(pair.Second);
           groups.Add(newGroup);
         }
       }
@@ -206,15 +206,15 @@ namespace fAkD
     /// Pairs each crossing with its neighbour in every exit direction marked Adjacent, so one
     /// crossing can give several pairs.
     /// </summary>
-    private static IEnumerable<aV89<HAk7, HAk7>> zA7V(IEnumerable<HAk7> intersections)
+    private static IEnumerable<ValueTypes.ValuePair<HAk7, HAk7>> zA7V(IEnumerable<HAk7> intersections)
     {
-      List<aV89<HAk7, HAk7>> pairList = new List<aV89<HAk7, HAk7>>();
+      List<ValueTypes.ValuePair<HAk7, HAk7>> pairList = new List<ValueTypes.ValuePair<HAk7, HAk7>>();
       foreach (HAk7 intersection in intersections)
       {
         foreach (KeyValuePair<ExitDirection, RelativeOrientation> entry in intersection.GAD7)
         {
           if (entry.Value == RelativeOrientation.Adjacent)
-            pairList.Add(new aV89<HAk7, HAk7>(intersection, intersection.zADD[entry.Key]));
+            pairList.Add(new ValueTypes.ValuePair<HAk7, HAk7>(intersection, intersection.zADD[entry.Key]));
         }
       }
       return pairList;
@@ -301,7 +301,7 @@ namespace fAkD
             gA7q(selfIntersections, result);
         }
       }
-      foreach (aV89<int, int> pair in segments.IP_Segments)
+      foreach (ValueTypes.ValuePair<int, int> pair in segments.IP_Segments)
       {
         HAk7.bqr<TSegment> pairClosure = new HAk7.bqr<TSegment>();
         pairClosure.nem = closure;
@@ -348,9 +348,9 @@ namespace fAkD
         }
         else
         {
-          points = pairClosure.nem.segmentArray[pair.First].bA8S(pairClosure.nem.segmentArray[pair.BV8v()], true, false, false);
+          points = pairClosure.nem.segmentArray[pair.First].bA8S(pairClosure.nem.segmentArray[pair.Second], true, false, false);
           // Crossings of segments the UA86 test picks are first adjusted with the tolerance.
-          if (mVap.yV7Q<PathGeometry.Intersections.SegmentIntersection[]>(points) && pairClosure.nem.segmentArray[pair.First].UA86(pairClosure.nem.segmentArray[pair.BV8v()]))
+          if (mVap.yV7Q<PathGeometry.Intersections.SegmentIntersection[]>(points) && pairClosure.nem.segmentArray[pair.First].UA86(pairClosure.nem.segmentArray[pair.Second]))
             SA7s(points, tolerance);
           gA7q(points, result);
         }
@@ -505,7 +505,7 @@ namespace fAkD
         }
         previous = current;
       }
-      List<aV89<HAk7, HAk7>> matches = new List<aV89<HAk7, HAk7>>();
+      List<ValueTypes.ValuePair<HAk7, HAk7>> matches = new List<ValueTypes.ValuePair<HAk7, HAk7>>();
       foreach (List<HAk7> members in groups)
       {
         bool found = true;
@@ -533,7 +533,7 @@ namespace fAkD
           }
           if (found)
           {
-            matches.Add(new aV89<HAk7, HAk7>(members[firstIndex], members[secondIndex]));
+            matches.Add(new ValueTypes.ValuePair<HAk7, HAk7>(members[firstIndex], members[secondIndex]));
             // The higher index is removed first so the lower index still points to the right item.
             members.RemoveAt(secondIndex);
             members.RemoveAt(firstIndex);
@@ -541,20 +541,20 @@ namespace fAkD
           }
         }
       }
-      foreach (aV89<HAk7, HAk7> match in matches)
+      foreach (ValueTypes.ValuePair<HAk7, HAk7> match in matches)
       {
         HAk7 forward = new HAk7
         {
           GADJ = match.First.GADJ,
           TADP = match.First.TADP,
-          lAD5 = match.BV8v().TADP,
+          lAD5 = match.Second.TADP,
           PADR = 0.0,
           tAD6 = 0.0,
           jADK = true,
           PAD2 = true,
           wADp = true,
           HAD4 = match.First.HAD4,
-          vAD8 = match.BV8v().HAD4
+          vAD8 = match.Second.HAD4
         };
         forward.PAkC();
         ExitDirection previousDirection = ExitDirection.Null;
@@ -579,14 +579,14 @@ namespace fAkD
           HAk7 backward = new HAk7
           {
             GADJ = match.First.GADJ,
-            TADP = match.BV8v().TADP,
+            TADP = match.Second.TADP,
             lAD5 = match.First.TADP,
             PADR = 0.0,
             tAD6 = 0.0,
             jADK = true,
             PAD2 = true,
             wADp = true,
-            HAD4 = match.BV8v().HAD4,
+            HAD4 = match.Second.HAD4,
             vAD8 = match.First.HAD4,
             eADa = forward,
             wADl = true
@@ -596,7 +596,7 @@ namespace fAkD
           result.Add(forward);
           result.Add(backward);
           pending.Remove(match.First);
-          pending.Remove(match.BV8v());
+          pending.Remove(match.Second);
         }
       }
       return result;

@@ -118,33 +118,33 @@ namespace fAkD
 			}
 		}
 
-		internal static IEnumerable<MV8j.aV89<int, int>> TA7L<dA7F>(object a, object b) where dA7F : iA8Z.nA8X
+		internal static IEnumerable<ValueTypes.ValuePair<int, int>> TA7L<dA7F>(object a, object b) where dA7F : iA8Z.nA8X
 		{
-			List<MV8j.aV89<double, int>> list;
+			List<ValueTypes.ValuePair<double, int>> list;
 			List<UMq8.Polygon<dA7F>.SweepEvent> list2 = UMq8.Polygon<dA7F>.CreateSweepEvents(a, false, out list);
-			List<MV8j.aV89<double, int>> list3;
+			List<ValueTypes.ValuePair<double, int>> list3;
 			List<UMq8.Polygon<dA7F>.SweepEvent> list4 = UMq8.Polygon<dA7F>.CreateSweepEvents(b, true, out list3);
-			List<MV8j.aV89<int, int>> list5 = UMq8.Polygon<dA7F>.FindCrossingPairs(list2, list4);
-			foreach (MV8j.aV89<double, int> v in list)
+			List<ValueTypes.ValuePair<int, int>> list5 = UMq8.Polygon<dA7F>.FindCrossingPairs(list2, list4);
+			foreach (ValueTypes.ValuePair<double, int> v in list)
 			{
-				foreach (MV8j.aV89<double, int> v2 in list3)
+				foreach (ValueTypes.ValuePair<double, int> v2 in list3)
 				{
 					HAk7.bqx<dA7F> v3 = new HAk7.bqx<dA7F>();
 					v3.vertical3 = v;
 					v3.vertical4 = v2;
 					// A pair matched within 1e-05 is added only if it is not already in the list.
-					if (global::Utilities.Numerics.NumericExtensions.IsNear(v.First, v2.First, 1E-05) && !mVap.AV7e<MV8j.aV89<int, int>>(list5, v3.nhm))
+					if (global::Utilities.Numerics.NumericExtensions.IsNear(v.First, v2.First, 1E-05) && !mVap.AV7e<ValueTypes.ValuePair<int, int>>(list5, v3.nhm))
 					{
-						list5.Add(new MV8j.aV89<int, int>(v.BV8v(), v2.BV8v()));
+						list5.Add(new ValueTypes.ValuePair<int, int>(v.Second, v2.Second));
 					}
 				}
 			}
-			List<MV8j.aV89<int, int>> list6 = new List<MV8j.aV89<int, int>>();
-			foreach (MV8j.aV89<int, int> v in list5)
+			List<ValueTypes.ValuePair<int, int>> list6 = new List<ValueTypes.ValuePair<int, int>>();
+			foreach (ValueTypes.ValuePair<int, int> v in list5)
 			{
 				// `a` and `b` must be dA7F arrays, or these casts throw.
 				global::Geometry.Rect pa5n = ((dA7F[])a)[v.First].IFNm();
-				global::Geometry.Rect pa5n2 = ((dA7F[])b)[v.BV8v()].IFNm();
+				global::Geometry.Rect pa5n2 = ((dA7F[])b)[v.Second].IFNm();
 				if (pa5n.gA5P(pa5n2))
 				{
 					list6.Add(v);

@@ -312,7 +312,7 @@ namespace fAkD
                 HAk7 node = startNode;
                 int orientation = 0;
                 nA8X previousCurve = null;
-                List<aV89<HAk7, BA0W>> segments = new List<aV89<HAk7, BA0W>>();
+                List<ValueTypes.ValuePair<HAk7, BA0W>> segments = new List<ValueTypes.ValuePair<HAk7, BA0W>>();
                 // Second pass: each walk emits one outline. It carries the orientation of its
                 // first exit and ends when it returns to the start node or runs out of unused
                 // exits.
@@ -372,7 +372,7 @@ namespace fAkD
                     {
                         BA0W segment = new BA0W((aAet)current.DADC[chosenDirection]);
                         segment.side = orientation;
-                        segments.Add(new aV89<HAk7, BA0W>(current, segment));
+                        segments.Add(new ValueTypes.ValuePair<HAk7, BA0W>(current, segment));
                     }
                     // The curve just left is tracked so the next junction can tell which shape the
                     // walk is on. The Lower exits use HAD4 or vAD8 when PAD2 or wADp is set.
@@ -408,7 +408,7 @@ namespace fAkD
                     node = nextNode;
                 }
                 startNode = CA7u(nodes);
-                if (eVaz.mVap.yV7Q<aV89<HAk7, BA0W>>(segments))
+                if (eVaz.mVap.yV7Q<ValueTypes.ValuePair<HAk7, BA0W>>(segments))
                     outlines.AddRange(bA7X(segments));
             }
             outlines.AddRange(standalonePaths);

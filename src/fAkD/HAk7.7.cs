@@ -43,12 +43,12 @@ namespace fAkD
 		/// <summary>
 		/// 按重复出现的交点节点拆分环路，返回不含重复交点的路径片段
 		/// </summary>
-		private static IEnumerable<List<BA0W>> bA7X(List<aV89<HAk7, BA0W>> loop)
+		private static IEnumerable<List<BA0W>> bA7X(List<ValueTypes.ValuePair<HAk7, BA0W>> loop)
 		{
 			// 队列：等待遍历的节点集合
-			List<List<aV89<HAk7, BA0W>>> initial = new List<List<aV89<HAk7, BA0W>>>();
+			List<List<ValueTypes.ValuePair<HAk7, BA0W>>> initial = new List<List<ValueTypes.ValuePair<HAk7, BA0W>>>();
 			initial.Add(loop);
-			List<List<aV89<HAk7, BA0W>>> queue = initial;
+			List<List<ValueTypes.ValuePair<HAk7, BA0W>>> queue = initial;
 			// 不含重复交点的路径集合
 			List<List<BA0W>> result = new List<List<BA0W>>();
 			// 遍历队列
@@ -56,7 +56,7 @@ namespace fAkD
 			{
 				// The queue works first-in, first-out, so pieces split off earlier are rescanned
 				// before later ones, and each piece is checked again until no node repeats in it.
-				List<aV89<HAk7, BA0W>> current = queue.First();
+				List<ValueTypes.ValuePair<HAk7, BA0W>> current = queue.First();
 				queue.RemoveAt(0);
 				int startIndex = -1;
 				int endIndex = -1;
@@ -96,13 +96,13 @@ namespace fAkD
 					// The second piece starts at the repeated node and wraps around to the items
 					// before startIndex, so the loop stays closed. With count 10, start 2 and end
 					// 6, it holds 6..9 followed by 0..1.
-					List<aV89<HAk7, BA0W>> rest = current.GetRange(endIndex, count - endIndex);
+					List<ValueTypes.ValuePair<HAk7, BA0W>> rest = current.GetRange(endIndex, count - endIndex);
 					rest.AddRange(current.GetRange(0, startIndex));
 					queue.Add(rest);
 				}
 				else
 					// 收集不含重复交点的路径
-					result.Add(current.Select(n => n.BV8v()).ToList());
+					result.Add(current.Select(n => n.Second).ToList());
 			}
 			// A piece with no repeated intersection node is emitted as it is; the result is empty
 			// only when the queue never held anything.
@@ -112,7 +112,7 @@ namespace fAkD
 		/// <summary>
 		/// 求出两个路径的交点信息，此方法只能求出交点的“大致”位置。
 		/// </summary>
-		internal static List<HAk7> hA7K<TSegment>(List<List<TSegment>> contours1, List<List<TSegment>> contours2, Polygon<TSegment> path1, Polygon<TSegment> path2, List<aV89<int, int>> segmentPairs) where TSegment : iA8Z.nA8X
+		internal static List<HAk7> hA7K<TSegment>(List<List<TSegment>> contours1, List<List<TSegment>> contours2, Polygon<TSegment> path1, Polygon<TSegment> path2, List<ValueTypes.ValuePair<int, int>> segmentPairs) where TSegment : iA8Z.nA8X
 		{
 			List<HAk7> nodes = new List<HAk7>();
 			// 判断是否为空
@@ -123,13 +123,13 @@ namespace fAkD
 			HAkP<TSegment>(contours2, nodes);
 			// 收集具有交点的线段
 			List<PathGeometry.Intersections.SegmentIntersection[]> overlaps = new List<PathGeometry.Intersections.SegmentIntersection[]>();
-			foreach (aV89<int, int> pair in segmentPairs)
+			foreach (ValueTypes.ValuePair<int, int> pair in segmentPairs)
 			{
 				bool flag = true;
 				// Finds where a path-1 segment overlaps its paired path-2 segment, using a
 				// tolerance of 0.1. The flag is passed by reference and its value afterwards is
 				// not used.
-				PathGeometry.Intersections.SegmentIntersection[] overlap = path1.original[pair.First].tFNG(path2.original[pair.BV8v()], 0.1, ref flag);
+				PathGeometry.Intersections.SegmentIntersection[] overlap = path1.original[pair.First].tFNG(path2.original[pair.Second], 0.1, ref flag);
 				// 过滤掉和路径长度相比过短的线段
 				if (overlap.Any() && overlap[0].Segment.Length() * (overlap[1].Parameter - overlap[0].Parameter) > path1.tolerance)
 					overlaps.Add(overlap);

@@ -80,7 +80,7 @@ namespace fAkD {
         /// <param name="para">Divided by five, the radius used for the update.</param>
         /// <param name="overlapPairs">Receives the pairs of points of every overlap used.</param>
         private static void BuildArms<TSegment>(
-            IEnumerable<MV8j.aV89<int, int>> pairs, 
+            IEnumerable<ValueTypes.ValuePair<int, int>> pairs, 
             IList<TSegment> thisSegmentArray, 
             IList<TSegment> otherSegmentArray, 
             List<HAk7> arms, 
@@ -92,7 +92,7 @@ namespace fAkD {
             var crossArms = new List<HAk7>();
 
             foreach (var pair in pairs) {
-                var found = overlaps.Where(x => IsOverlapOf(x, thisSegmentArray[pair.First], otherSegmentArray[pair.BV8v()]));
+                var found = overlaps.Where(x => IsOverlapOf(x, thisSegmentArray[pair.First], otherSegmentArray[pair.Second]));
                 if (found.Any()) {
                     var quad = found.First();
                     List<PathGeometry.Intersections.SegmentIntersection[]> matched;
@@ -106,7 +106,7 @@ namespace fAkD {
                     overlapArms.AddRange(matched.Select(x => new HAk7(x)));
                     overlapPairs.Add(matched);
                 } else {
-                    var crossings = thisSegmentArray[pair.First].bA8S(otherSegmentArray[pair.BV8v()], false, false, false);
+                    var crossings = thisSegmentArray[pair.First].bA8S(otherSegmentArray[pair.Second], false, false, false);
                     if (crossings.Any())
                         crossArms.AddRange(crossings.Select(x => new HAk7(x)));
                 }
@@ -186,7 +186,7 @@ namespace fAkD {
             if (first_half_arm_1.Any() && first_half_arm_2.Any()) {
                 int used = 0;
                 int used2 = 0;
-                var results = new List<MV8j.aV89<HAk7, HAk7>>();
+                var results = new List<ValueTypes.ValuePair<HAk7, HAk7>>();
 
                 // When the second list starts further left, first-list arms up to its first X are
                 // tried against its first arm before the alternating walk starts.
@@ -219,21 +219,21 @@ namespace fAkD {
                 foreach (var item in results) {
                     // An arm may already have been merged by an earlier pair, so both must still
                     // be present in arms.
-                    if (arms.Contains(item.First) && arms.Contains(item.BV8v())) {
+                    if (arms.Contains(item.First) && arms.Contains(item.Second)) {
                         // The merged arm takes the first shape's side from item.First and the
-                        // second shape's side from item.BV8v(), with both parameters reset to
+                        // second shape's side from item.Second, with both parameters reset to
                         // zero.
                         var render = new HAk7 {
                             GADJ = item.First.GADJ,
                             TADP = item.First.TADP,
-                            lAD5 = item.BV8v().lAD5,
+                            lAD5 = item.Second.lAD5,
                             PADR = 0,
                             tAD6 = 0,
                             jADK = true,
                             PAD2 = true,
                             wADp = true,
                             HAD4 = item.First.HAD4,
-                            vAD8 = item.BV8v().vAD8
+                            vAD8 = item.Second.vAD8
                         };
                         render.PAkC();
                         var direction = ExitDirection.Null;
@@ -258,7 +258,7 @@ namespace fAkD {
                         if (satisfied) {
                             overlapArms.Add(render);
                             arms.Remove(item.First);
-                            arms.Remove(item.BV8v());
+                            arms.Remove(item.Second);
                         }
                     }
                 }
@@ -275,13 +275,13 @@ namespace fAkD {
         /// <param name="b">The first arm.</param>
         /// <param name="c">The second arm.</param>
         /// <returns>The result of the first check.</returns>
-        private static bool GetConstraint(List<MV8j.aV89<HAk7, HAk7>> a, HAk7 b, HAk7 c) {
+        private static bool GetConstraint(List<ValueTypes.ValuePair<HAk7, HAk7>> a, HAk7 b, HAk7 c) {
             // The pair is stored only when both location checks hold, but the caller's loop stops
             // only on the first check.
             var result = b.GADJ.XEquals(c.GADJ);
             if (result)
                 if (b.GADJ.YEquals(c.GADJ))
-                    a.Add(new MV8j.aV89<HAk7, HAk7>(b, c));
+                    a.Add(new ValueTypes.ValuePair<HAk7, HAk7>(b, c));
             return result;
         }
 
@@ -426,7 +426,7 @@ namespace fAkD {
         internal static List<List<global::PathGeometry.PathSegment>> Trace(
             List<List<global::PathGeometry.PathSegment>> multi1, 
             List<List<global::PathGeometry.PathSegment>> multi2, 
-            List<MV8j.aV89<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D>> starts) {
+            List<ValueTypes.ValuePair<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D>> starts) {
 
             // Requires multi2 to hold at least two outlines, each non-empty.
             multi2[1][0].YAJV = 1;
@@ -434,7 +434,7 @@ namespace fAkD {
             var polygon2 = new UMq8.Polygon<global::PathGeometry.PathSegment>(multi2, 0.5);
 
             List<List<global::PathGeometry.PathSegment>> first_half_arm_1, first_half_arm_2;
-            List<MV8j.aV89<int, int>> pairs;
+            List<ValueTypes.ValuePair<int, int>> pairs;
             jADe<global::PathGeometry.PathSegment>(polygon1, polygon2, out first_half_arm_1, out first_half_arm_2, out pairs);
 
             var arms = hA7K<global::PathGeometry.PathSegment>(first_half_arm_1, first_half_arm_2, polygon1, polygon2, pairs);
@@ -449,7 +449,7 @@ namespace fAkD {
                     starts.Remove(start);
                     // The sign of the product of the divider's value at 0 and the start's
                     // direction picks which way the trace leaves the arm.
-                    var direction = arm.DADC[ExitDirection.Shape1Higher].iFNH(0d) * start.BV8v() > 0d
+                    var direction = arm.DADC[ExitDirection.Shape1Higher].iFNH(0d) * start.Second > 0d
                         ? ExitDirection.Shape1Lower
                         : ExitDirection.Shape1Higher;
                     arm.tADk[direction] = true;

@@ -25,7 +25,7 @@ namespace fAkD
             // Relation is computed from the raw outer paths of both shapes, not from the
             // normalized copies; the copies are only used as result paths or as input to the
             // monotonized sets.
-            VectorShapeRelation relation = tADV(((YqN3)first).pqNE, ((YqN3)second).pqNE, out List<aV89<int, int>> intersectingPaths);
+            VectorShapeRelation relation = tADV(((YqN3)first).pqNE, ((YqN3)second).pqNE, out List<ValueTypes.ValuePair<int, int>> intersectingPaths);
             List<List<aAet>> merged;
             switch (relation)
             {
@@ -118,7 +118,7 @@ namespace fAkD
             oMVg.EMII(firstPaths);
             oMVg.UMIg(ref secondPaths);
             oMVg.EMII(secondPaths);
-            VectorShapeRelation relation = tADV(first, second, out List<aV89<int, int>> intersectingPaths);
+            VectorShapeRelation relation = tADV(first, second, out List<ValueTypes.ValuePair<int, int>> intersectingPaths);
             
             switch (relation)
             {
@@ -196,7 +196,7 @@ namespace fAkD
             oMVg.UMIg(ref perimeters);
             oMVg.UMIg(ref intersectees);
             List<pA5n> relationPaths = eVaz.mVap.lVD1(eVaz.mVap.Select(perimeters, jADN<aAet>));
-            List<aV89<List<aAet>, pA5n>> inPaths = new List<aV89<List<aAet>, pA5n>>();
+            List<ValueTypes.ValuePair<List<aAet>, pA5n>> inPaths = new List<ValueTypes.ValuePair<List<aAet>, pA5n>>();
             List<YqN3> output;
             foreach (List<aAet> intersectee in intersectees)
             {
@@ -206,7 +206,7 @@ namespace fAkD
                 for (int i = 0; i < perimeters.Count; i++)
                 {
                     List<aAet> perimeter = perimeters[i];
-                    VectorShapeRelation intersectionRelation = tADV(intersectee, perimeter, out List<aV89<int, int>> intersectingPaths);
+                    VectorShapeRelation intersectionRelation = tADV(intersectee, perimeter, out List<ValueTypes.ValuePair<int, int>> intersectingPaths);
                     // A hole outside a perimeter leaves that perimeter out of this pass.
                     if (intersectionRelation == VectorShapeRelation.ThisIsOutside)
                     {
@@ -217,7 +217,7 @@ namespace fAkD
                         // A hole fully inside a perimeter belongs to it; the break skips later
                         // perimeters, which stay null and are dropped below.
                         parallel[i] = perimeter;
-                        inPaths.Add(new aV89<List<aAet>, pA5n>(intersectee, intersecteeRelationPath));
+                        inPaths.Add(new ValueTypes.ValuePair<List<aAet>, pA5n>(intersectee, intersecteeRelationPath));
                         break;
                     }
                     else if (intersectionRelation == VectorShapeRelation.None)
@@ -248,9 +248,9 @@ namespace fAkD
             for (int i = 0; i < perimeters.Count; i++)
             {
                 List<List<aAet>> selected = new List<List<aAet>>();
-                foreach (aV89<List<aAet>, pA5n> intersectingIn in inPaths)
+                foreach (ValueTypes.ValuePair<List<aAet>, pA5n> intersectingIn in inPaths)
                 {
-                    if (relationPaths[i].WA52(intersectingIn.BV8v()))
+                    if (relationPaths[i].WA52(intersectingIn.Second))
                     {
                         selected.Add(intersectingIn.First);
                     }
@@ -283,7 +283,7 @@ namespace fAkD
             thisMonotonizedSet = new Polygon<aAet>(curveSet1, 0.5);
             otherMonotonizedSet = new Polygon<aAet>(curveSet2, 0.5);
 
-            jADe(thisMonotonizedSet, otherMonotonizedSet, out List<List<aAet>> thisIntersectingPaths, out List<List<aAet>> otherIntersectingPaths, out List<aV89<int, int>> intersectingPaths);
+            jADe(thisMonotonizedSet, otherMonotonizedSet, out List<List<aAet>> thisIntersectingPaths, out List<List<aAet>> otherIntersectingPaths, out List<ValueTypes.ValuePair<int, int>> intersectingPaths);
             // First-set paths are kept only if they match no path of the second set and no
             // intersecting piece; single-point paths are dropped.
             List<List<aAet>> subtraction = curveSet1.Where(q => q.Count > 1 && !curveSet2.Any(r => r.HAAQ(q, out bool t1, out bool t2, out bool t3)) && !thisIntersectingPaths.Concat(otherIntersectingPaths).Any(r => r.HAAQ(q, out bool t1, out bool t2, out bool t3))).ToList();

@@ -157,7 +157,7 @@ public class PingInfo
 		{
 			result.DoSignInActivate = true;
 			result.Licensee = IxAq.smbG().First;
-			result.Key = IxAq.smbG().OTRD();
+			result.Key = IxAq.smbG().Second;
 			result.AppliedKeyDate = AppSettings.AppliedKeyDate;
 			result.IsSubscription = IxAq.zmbm();
 		}

@@ -16,7 +16,7 @@ namespace gD8
     /// Yields each stored sub-package with its id. If the package itself matches the check on line
     /// 27 it is yielded whole; otherwise each entry of at least 1024 bytes becomes a sub-package.
     /// </summary>
-    private IEnumerable<rdV<Guid, If0>> EnumeratePackages(Guid pkgId)
+    private IEnumerable<ValueTypes.ValuePair<Guid, If0>> EnumeratePackages(Guid pkgId)
     {
       using (Stream data = CaptureExtensionClass.ExtractProjectFileInMemory(this.DocPackage, pkgId, new Guid(), null))
       {
@@ -26,7 +26,7 @@ namespace gD8
         If0 package = new If0(data, AccessMode.Read, false);
         if (package.m2FJ(xraI.qESJ(214878)))
         {
-          yield return new rdV<Guid, If0>(pkgId, package);
+          yield return new ValueTypes.ValuePair<Guid, If0>(pkgId, package);
         }
         else
         {
@@ -40,7 +40,7 @@ namespace gD8
               {
                 Guid entryId = new Guid(name);
                 If0 entryPackage = new If0(entry, AccessMode.Read, false);
-                yield return new rdV<Guid, If0>(entryId, entryPackage);
+                yield return new ValueTypes.ValuePair<Guid, If0>(entryId, entryPackage);
               }
             }
           }

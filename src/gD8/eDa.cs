@@ -311,7 +311,7 @@ public partial class eDa
 			private void iqYS(IEnumerable<Guid> packageIds, TeamPackageAction action)
 			{
 				foreach (var packageId in packageIds)
-					gqcc.Add(new Kdn.rdV<Guid, TeamPackageAction>(packageId, action));
+					gqcc.Add(new ValueTypes.ValuePair<Guid, TeamPackageAction>(packageId, action));
 			}
 
 			private void xqY5(SzW.rz2 design, string[] path, UfB.If0 store)

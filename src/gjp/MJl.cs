@@ -66,10 +66,10 @@ namespace gJP
 			}
 		}
 
-		public sPq<Guid, Guid> kTAb()
+		public ValueTypes.ValuePair<Guid, Guid> kTAb()
 		{
 			// The pair is (target id, this item's id).
-			return new sPq<Guid, Guid>(this.XTA7(), this.EmsJ());
+			return new ValueTypes.ValuePair<Guid, Guid>(this.XTA7(), this.EmsJ());
 		}
 
 		public void rTAD(global::Quaratia.PluggableStatefulAPI.Events.OverrideRequest change)

@@ -711,9 +711,9 @@ namespace gx4U
             return result;
         }
 
-        public override System.Collections.Generic.List<oP8.sPq<G2L.B2j, global::Geometry.Vector2D>> MCS2(gxqi.Qxqy rect)
+        public override System.Collections.Generic.List<ValueTypes.ValuePair<G2L.B2j, global::Geometry.Vector2D>> MCS2(gxqi.Qxqy rect)
         {
-            var result = new System.Collections.Generic.List<oP8.sPq<G2L.B2j, global::Geometry.Vector2D>>();
+            var result = new System.Collections.Generic.List<ValueTypes.ValuePair<G2L.B2j, global::Geometry.Vector2D>>();
 
             for (var i = 0; i < RenderString.NvOq.Count; i++)
             {
@@ -774,7 +774,7 @@ namespace gx4U
                         var leftPositions = GetLeftPositions(runs, textItem, metrics, runWidths);
 
                         result.AddRange(runs.Select((run, j) =>
-                            new oP8.sPq<G2L.B2j, global::Geometry.Vector2D>(run, new global::Geometry.Vector2D(leftPositions[j], currentY))));
+                            new ValueTypes.ValuePair<G2L.B2j, global::Geometry.Vector2D>(run, new global::Geometry.Vector2D(leftPositions[j], currentY))));
                         // The position is reset to the line end in case run lengths do not add up
                         // to the line's length.
                         position = end;

@@ -517,14 +517,14 @@ namespace gxl
 		{
 			Quaratia.Core.Document settings = Client.MF3x().DocumentSettings;
 			CRD.DesignDocument document = Client.bF35();
-			Kdn.rdV<Guid, Guid> current = settings.GetCurrentPair();
+			ValueTypes.ValuePair<Guid, Guid> current = settings.GetCurrentPair();
 			// If the saved current package no longer exists, the first saved pair whose package
 			// still exists becomes current. When none is found, the client gets empty ids and
 			// every tab is closed.
 			if (document.UnOh(current.First) == null)
 			{
-				settings.SetCurrentPair(new Kdn.rdV<Guid, Guid>(Guid.Empty, Guid.Empty));
-				foreach (Kdn.rdV<Guid, Guid> pair in settings.GetItemPairs())
+				settings.SetCurrentPair(new ValueTypes.ValuePair<Guid, Guid>(Guid.Empty, Guid.Empty));
+				foreach (ValueTypes.ValuePair<Guid, Guid> pair in settings.GetItemPairs())
 				{
 					if (Client.bF35().UnOh(pair.First) != null)
 					{
@@ -536,7 +536,7 @@ namespace gxl
 				if (current.First == Guid.Empty)
 				{
 					current = settings.GetCurrentPair();
-					if (current.D2ld() == Guid.Empty)
+					if (current.Second == Guid.Empty)
 					{
 						Client.uFYD(Guid.Empty, Guid.Empty, false);
 						CloseAllTabs();
@@ -544,7 +544,7 @@ namespace gxl
 					}
 				}
 			}
-			foreach (Kdn.rdV<Guid, Guid> pair in Client.MF3x().DocumentSettings.GetItemPairs())
+			foreach (ValueTypes.ValuePair<Guid, Guid> pair in Client.MF3x().DocumentSettings.GetItemPairs())
 			{
 				MzC.xzO package = Client.bF35().UnOh(pair.First);
 				if (package == null)
@@ -559,9 +559,9 @@ namespace gxl
 				}
 				// A saved object id is kept only while the package still contains that object. An
 				// empty object id means the package itself is shown.
-				if (pair.D2ld() == Guid.Empty || package.YnrZ(pair.D2ld()) != null)
+				if (pair.Second == Guid.Empty || package.YnrZ(pair.Second) != null)
 				{
-					TabItem tab = CreateTab(pair.First, pair.D2ld());
+					TabItem tab = CreateTab(pair.First, pair.Second);
 					_tabs.Add(tab);
 				}
 			}
@@ -579,10 +579,10 @@ namespace gxl
 		{
 			// Every tab is saved as a package and object pair, and the selected pair is saved as
 			// current. With no selection, the current pair is the default value.
-			IEnumerable<Kdn.rdV<Guid, Guid>> pairs = FHt.jHD.Select<TabItem, Kdn.rdV<Guid, Guid>>(_tabs, new kHp.VHP<TabItem, Kdn.rdV<Guid, Guid>>(t => new Kdn.rdV<Guid, Guid>(t.PackageId, t.ObjectId)));
+			IEnumerable<ValueTypes.ValuePair<Guid, Guid>> pairs = FHt.jHD.Select<TabItem, ValueTypes.ValuePair<Guid, Guid>>(_tabs, new kHp.VHP<TabItem, ValueTypes.ValuePair<Guid, Guid>>(t => new ValueTypes.ValuePair<Guid, Guid>(t.PackageId, t.ObjectId)));
 			Client.MF3x().DocumentSettings.SetItemPairs(pairs);
 			Quaratia.Core.Document settings = Client.MF3x().DocumentSettings;
-			settings.SetCurrentPair(_selectedTab == null ? default(Kdn.rdV<Guid, Guid>) : new Kdn.rdV<Guid, Guid>(_selectedTab.PackageId, _selectedTab.ObjectId));
+			settings.SetCurrentPair(_selectedTab == null ? default(ValueTypes.ValuePair<Guid, Guid>) : new ValueTypes.ValuePair<Guid, Guid>(_selectedTab.PackageId, _selectedTab.ObjectId));
 		}
 
 		private void AttachDiagrams()

@@ -498,23 +498,23 @@ namespace hEV
 			return button;
 		}
 
-		protected hwr.vWz<sWC.MWO> E7D4(IEnumerable<Kdn.rdV<string, string>> iconsAndTips)
+		protected hwr.vWz<sWC.MWO> E7D4(IEnumerable<ValueTypes.ValuePair<string, string>> iconsAndTips)
 		{
-			kHp.VHP<Kdn.rdV<string, string>, sWC.MWO> projection = new kHp.VHP<Kdn.rdV<string, string>, sWC.MWO>(pair =>
+			kHp.VHP<ValueTypes.ValuePair<string, string>, sWC.MWO> projection = new kHp.VHP<ValueTypes.ValuePair<string, string>, sWC.MWO>(pair =>
 			{
 				sWC.MWO button = new sWC.MWO();
 				button.Image = t7O.c77.hq9P(pair.First);
-				button.ToolTip = DfF.nf1.i2JE(pair.D2ld());
+				button.ToolTip = DfF.nf1.i2JE(pair.Second);
 				button.bYLx(false);
 				button.vYdR(ControlContext.AlignmentControl);
 				return button;
 			});
-			hwr.vWz<sWC.MWO> vWz = new hwr.vWz<sWC.MWO>(FHt.jHD.Select<Kdn.rdV<string, string>, sWC.MWO>(iconsAndTips, projection), TEK.d7DX(), true, true, double.MinValue, 3.0);
+			hwr.vWz<sWC.MWO> vWz = new hwr.vWz<sWC.MWO>(FHt.jHD.Select<ValueTypes.ValuePair<string, string>, sWC.MWO>(iconsAndTips, projection), TEK.d7DX(), true, true, double.MinValue, 3.0);
 			vWz.pY6k(ControlContext.AlignmentControl);
 			return vWz;
 		}
 
-		protected TEK.ha2<TValue> F7Dd<TValue>(PName name, string label, Kdn.rdV<string, string>[] iconsAndTips)
+		protected TEK.ha2<TValue> F7Dd<TValue>(PName name, string label, ValueTypes.ValuePair<string, string>[] iconsAndTips)
 		{
 			return new TEK.ha2<TValue>(name, label, this.E7D4(iconsAndTips));
 		}

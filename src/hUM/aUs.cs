@@ -5,14 +5,14 @@ namespace hUM {
         private static readonly System.Text.RegularExpressions.Regex substitutedPattern;
         private static readonly BGc.IGt<System.Globalization.UnicodeCategory> wordCategories;
         public static readonly System.Globalization.CultureInfo P2YF;
-        public static System.Collections.Generic.IEnumerable<Kdn.rdV<string, Quaratia.ReadingDirection>> g2q4(this object text) {
+        public static System.Collections.Generic.IEnumerable<ValueTypes.ValuePair<string, Quaratia.ReadingDirection>> g2q4(this object text) {
             return SplitByDirection((string)text);
         }
         /// <summary>
         /// Splits text into alternating runs of one reading direction, each paired with that
         /// direction, in input order. The sequence is lazy, so nothing runs until it is enumerated.
         /// </summary>
-        private static System.Collections.Generic.IEnumerable<Kdn.rdV<string, Quaratia.ReadingDirection>> SplitByDirection(string text) {
+        private static System.Collections.Generic.IEnumerable<ValueTypes.ValuePair<string, Quaratia.ReadingDirection>> SplitByDirection(string text) {
             System.Text.StringBuilder run = new System.Text.StringBuilder();
             // Every split starts as left-to-right, so text that opens with right-to-left
             // characters switches direction at its first character.
@@ -27,7 +27,7 @@ namespace hUM {
                     // Skips the empty run that arises when the very first character switches
                     // direction, so runs yielded here are never empty.
                     if (run.Length > 0) {
-                        yield return new Kdn.rdV<string, Quaratia.ReadingDirection>(run.ToString(), direction);
+                        yield return new ValueTypes.ValuePair<string, Quaratia.ReadingDirection>(run.ToString(), direction);
                     }
                     run = new System.Text.StringBuilder();
                     direction = Opposite(direction);
@@ -36,7 +36,7 @@ namespace hUM {
             }
             // The last run is always yielded, even when empty, so an empty input gives one empty
             // left-to-right pair rather than no pairs.
-            yield return new Kdn.rdV<string, Quaratia.ReadingDirection>(run.ToString(), direction);
+            yield return new ValueTypes.ValuePair<string, Quaratia.ReadingDirection>(run.ToString(), direction);
         }
         /// <summary>
         /// Returns the direction of the first non-neutral character, or null when the text is empty

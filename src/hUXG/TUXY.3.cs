@@ -122,7 +122,7 @@ namespace hUXG
 				return;
 			}
 			bool multiSelect = DUSj() && global::Quaratia.Constants.AxKeysExtensions.HasShiftKey(B12G.C123.O127().UL2D());
-			MV8j.aV89<int, int> selection = default(MV8j.aV89<int, int>);
+			ValueTypes.ValuePair<int, int> selection = default(ValueTypes.ValuePair<int, int>);
 			if (multiSelect)
 			{
 				selection = VUKo.HMJn();
@@ -131,14 +131,14 @@ namespace hUXG
 			{
 				case Quaratia.Constants.AxKeys.Left:
 				{
-					int column = multiSelect ? selection.BV8v() : tUu1();
+					int column = multiSelect ? selection.Second : tUu1();
 					if (column <= 0)
 					{
 						return;
 					}
 					if (multiSelect)
 					{
-						uUuH(selection.BV8v() - 1);
+						uUuH(selection.Second - 1);
 					}
 					else
 					{
@@ -168,14 +168,14 @@ namespace hUXG
 				}
 				case Quaratia.Constants.AxKeys.Right:
 				{
-					int column = multiSelect ? selection.BV8v() : tUu1();
+					int column = multiSelect ? selection.Second : tUu1();
 					if (column >= eVaz.mVap.Count((object)Columns) - 1)
 					{
 						return;
 					}
 					if (multiSelect)
 					{
-						uUuH(selection.BV8v() + 1);
+						uUuH(selection.Second + 1);
 					}
 					else
 					{

@@ -207,7 +207,7 @@ namespace hUXG
         using (this.mUZB())
         {
           this.IUuM((YOFg) item);
-          this.RUZb(new aV89<int, int>(this.cUS2(), this.tUu1()));
+          this.RUZb(new ValueTypes.ValuePair<int, int>(this.cUS2(), this.tUu1()));
         }
       }
       COix.oOiN<string>((object) item, YOFg.XObJ, ((YOFg) item).Text);
@@ -263,7 +263,7 @@ namespace hUXG
         {
           this.JUZs(control, !global::Quaratia.Constants.AxKeysExtensions.HasControlKey(C123.O127().UL2D()));
           if (flag)
-            this.RUZb(new aV89<int, int>(this.cUS2(), this.tUu1()));
+            this.RUZb(new ValueTypes.ValuePair<int, int>(this.cUS2(), this.tUu1()));
           this.xUSC(true);
           this.cUSV().Focus();
         }
@@ -293,7 +293,7 @@ namespace hUXG
       // column is in YUlN.
       if (e.C14v() || this.HUuA() == null || this.vUSD() || this.YUlN.Contains(this.tUu1()))
         return;
-      aV89<int, int> cell = this.GUZi(sender as YOFg);
+      ValueTypes.ValuePair<int, int> cell = this.GUZi(sender as YOFg);
       if (cell.First == -1)
         return;
       COix.oOiN<string>(this.HUuA(), YOFg.XObJ, this.AUuL());

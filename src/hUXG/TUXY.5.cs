@@ -22,15 +22,15 @@ namespace hUXG
 {
 	public abstract partial class TUXY<kUX3> : GridDefinition where kUX3 : TOLR, EUXj
 	{
-		public MV8j.aV89<int, int> GUZi(YOFg a)
+		public ValueTypes.ValuePair<int, int> GUZi(YOFg a)
 		{
-			MV8j.aV89<int, int> position = new MV8j.aV89<int, int>(-1, -1);
+			ValueTypes.ValuePair<int, int> position = new ValueTypes.ValuePair<int, int>(-1, -1);
 			kUX3 header = a as kUX3;
 			if (header != null)
 			{
 				// A header's position is row -1 plus its index among the headers.
 				position.First = -1;
-				position.CV8n(lUKQ.vOFK(header));
+				position.Second = lUKQ.vOFK(header);
 			}
 			else if (a != null)
 			{
@@ -42,7 +42,7 @@ namespace hUXG
 				}
 				YOFg parent = a.vO9I();
 				position.First = UUZk(parent);
-				position.CV8n(parent.vOFK(a));
+				position.Second = parent.vOFK(a);
 			}
 			return position;
 		}

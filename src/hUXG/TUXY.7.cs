@@ -185,12 +185,12 @@ namespace hUXG
 			public KMJB dMJG() => new KMJB
 			{
 				areas = new List<UM82>(areas.ToArray()),
-				Selected = new aV89<int, int>(Selected.First, Selected.BV8v())
+				Selected = new ValueTypes.ValuePair<int, int>(Selected.First, Selected.Second)
 			};
 
-			private aV89<int, int> selected;
+			private ValueTypes.ValuePair<int, int> selected;
 
-			public aV89<int, int> Selected {
+			public ValueTypes.ValuePair<int, int> Selected {
 				get => selected;
 				private set => selected = value;
 			}
@@ -201,7 +201,7 @@ namespace hUXG
 			public void iMJE()
 			{
 				areas.Clear();
-				Selected = new aV89<int, int>(-1, -1);
+				Selected = new ValueTypes.ValuePair<int, int>(-1, -1);
 				RaiseChanged();
 			}
 
@@ -233,7 +233,7 @@ namespace hUXG
 			public void VMJt(int row, int column)
 			{
 				areas.Add(new UM82(row, column, row, column));
-				Selected = new aV89<int, int>(row, column);
+				Selected = new ValueTypes.ValuePair<int, int>(row, column);
 				RaiseChanged();
 			}
 
@@ -256,9 +256,9 @@ namespace hUXG
 				// give Top 1, Right 6, Bottom 3, Left 4.
 				var selected = new UM82(
 					Math.Min(row, Selected.First),
-					Math.Max(column, Selected.BV8v()),
+					Math.Max(column, Selected.Second),
 					Math.Max(row, Selected.First),
-					Math.Min(column, Selected.BV8v()));
+					Math.Min(column, Selected.Second));
 
 				areas[areas.Count - 1] = selected;
 				RaiseChanged();
@@ -268,13 +268,13 @@ namespace hUXG
 			/// HMJn returns the corner of the last area that lies opposite the selected cell.
 			/// </summary>
 			/// <returns>The row and column of the opposite corner.</returns>
-			public aV89<int, int> HMJn()
+			public ValueTypes.ValuePair<int, int> HMJn()
 			{
 				// Throws when there are no areas; check WMJ0 first.
 				var last = areas.Last();
-				return new aV89<int, int>(
+				return new ValueTypes.ValuePair<int, int>(
 					last.Top == Selected.First ? last.Bottom : last.Top,
-					last.Left == Selected.BV8v() ? last.Right : last.Left);
+					last.Left == Selected.Second ? last.Right : last.Left);
 			}
 
 			/// <summary>

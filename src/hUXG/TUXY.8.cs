@@ -61,11 +61,11 @@ namespace hUXG
 			/// yielded, and -1 means done. A state of -2 marks an instance that has not yet been
 			/// handed out as an enumerator.
 			/// </summary>
-			internal sealed class bge : IEnumerable<aV89<aV89<int, int>, aV89<int, int>>>, IEnumerable, IEnumerator<aV89<aV89<int, int>, aV89<int, int>>>, IEnumerator, IDisposable
+			internal sealed class bge : IEnumerable<ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, ValueTypes.ValuePair<int, int>>>, IEnumerable, IEnumerator<ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, ValueTypes.ValuePair<int, int>>>, IEnumerator, IDisposable
 			{
 				private int state;
 
-				private aV89<aV89<int, int>, aV89<int, int>> current;
+				private ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, ValueTypes.ValuePair<int, int>> current;
 
 				private int initialThreadId;
 
@@ -111,7 +111,7 @@ namespace hUXG
 					if (index < owner.cMJk.Count - 1)
 					{
 						UM82 range = owner.cMJk[index];
-						current = new aV89<aV89<int, int>, aV89<int, int>>(new aV89<int, int>(range.Top, range.Left), new aV89<int, int>(range.Bottom, range.Right));
+						current = new ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, ValueTypes.ValuePair<int, int>>(new ValueTypes.ValuePair<int, int>(range.Top, range.Left), new ValueTypes.ValuePair<int, int>(range.Bottom, range.Right));
 						state = 1;
 						return true;
 					}
@@ -121,12 +121,12 @@ namespace hUXG
 					{
 						return false;
 					}
-					current = new aV89<aV89<int, int>, aV89<int, int>>(owner.Selected, owner.HMJn());
+					current = new ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, ValueTypes.ValuePair<int, int>>(owner.Selected, owner.HMJn());
 					state = 2;
 					return true;
 				}
 
-				aV89<aV89<int, int>, aV89<int, int>> IEnumerator<aV89<aV89<int, int>, aV89<int, int>>>.Current
+				ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, ValueTypes.ValuePair<int, int>> IEnumerator<ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, ValueTypes.ValuePair<int, int>>>.Current
 				{
 					[DebuggerHidden]
 					get
@@ -151,7 +151,7 @@ namespace hUXG
 				}
 
 				[DebuggerHidden]
-				IEnumerator<aV89<aV89<int, int>, aV89<int, int>>> IEnumerable<aV89<aV89<int, int>, aV89<int, int>>>.GetEnumerator()
+				IEnumerator<ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, ValueTypes.ValuePair<int, int>>> IEnumerable<ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, ValueTypes.ValuePair<int, int>>>.GetEnumerator()
 				{
 					bge bge;
 					// The same object is reused as the enumerator only on its first request and
@@ -173,7 +173,7 @@ namespace hUXG
 				[DebuggerHidden]
 				IEnumerator IEnumerable.GetEnumerator()
 				{
-					return ((IEnumerable<aV89<aV89<int, int>, aV89<int, int>>>)this).GetEnumerator();
+					return ((IEnumerable<ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, ValueTypes.ValuePair<int, int>>>)this).GetEnumerator();
 				}
 			}
 		}

@@ -46,7 +46,7 @@ namespace hUXG {
         private bool KUlV;
         private readonly pIyO.SimpleWeakEvent aUlI;
         private readonly pIyO.SimpleWeakEvent AUly;
-        protected MV8j.aV89<int, int> yUl1;
+        protected ValueTypes.ValuePair<int, int> yUl1;
         private bool dUlU;
         private bool gUlO;
         private TUXY<kUX3>.KMJB dUlA;

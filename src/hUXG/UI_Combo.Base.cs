@@ -338,14 +338,14 @@ namespace hUXG
             // instead of calling bUZT, which would call back into JUZs.
             KUlV = true;
 
-            MV8j.aV89<int, int> range = GUZi(item);
+            ValueTypes.ValuePair<int, int> range = GUZi(item);
             yUl1 = range;
             WUuI(range.First);
-            kUuU(range.BV8v());
+            kUuU(range.Second);
 
             // Only a recorded clear, where item is null, adds the extra 404300 text to the undo
             // description.
-            VUKo.jMJC = string.Format(lLQ0.ELQe.ULf1(404274), range.First, range.BV8v(),
+            VUKo.jMJC = string.Format(lLQ0.ELQe.ULf1(404274), range.First, range.Second,
                 record && item == null ? lLQ0.ELQe.ULf1(404300) : "");
 
             if (record)
@@ -355,7 +355,7 @@ namespace hUXG
 
             if (item != null)
             {
-                VUKo.VMJt(range.First, range.BV8v());
+                VUKo.VMJt(range.First, range.Second);
             }
 
             if (record && item == null)
@@ -425,19 +425,19 @@ namespace hUXG
 
         private void SetSelectionRangeEnd(int value)
         {
-            MV8j.aV89<int, int> range = VUKo.HMJn();
-            if (value == range.BV8v())
+            ValueTypes.ValuePair<int, int> range = VUKo.HMJn();
+            if (value == range.Second)
             {
                 return;
             }
 
-            range.CV8n(value);
+            range.Second = value;
             RUZb(range);
         }
 
         private void SetSelectionRangeStart(int value)
         {
-            MV8j.aV89<int, int> range = VUKo.HMJn();
+            ValueTypes.ValuePair<int, int> range = VUKo.HMJn();
             if (value == range.First)
             {
                 return;
@@ -449,7 +449,7 @@ namespace hUXG
 
         public void qUui(XOFN.YOFg item)
         {
-            MV8j.aV89<int, int> range = GUZi(item);
+            ValueTypes.ValuePair<int, int> range = GUZi(item);
 
             // When a kUX3 item is selected, the range keeps its start at cUS2 instead of the start
             // of the clicked item.
@@ -460,7 +460,7 @@ namespace hUXG
 
             if (XUS6())
             {
-                range.CV8n(yUl1.BV8v());
+                range.Second = yUl1.Second;
             }
 
             RUZb(range);
@@ -481,21 +481,21 @@ namespace hUXG
             AUly.Raise(this, EventArgs.Empty);
         }
 
-        protected void RUZb(MV8j.aV89<int, int> range)
+        protected void RUZb(ValueTypes.ValuePair<int, int> range)
         {
             int last = lUKQ.SOFl() - 1;
             // When aUSG holds, a range that touches the last entry, or a selection already on it,
             // is ignored and no event is raised.
             if (aUSG())
             {
-                if (tUu1() == last || range.BV8v() == last)
+                if (tUu1() == last || range.Second == last)
                 {
                     return;
                 }
             }
 
             yUl1 = range;
-            VUKo.iMJd(range.First, range.BV8v());
+            VUKo.iMJd(range.First, range.Second);
             UUZY();
             RaiseSelectionRangeChanged();
         }

@@ -233,14 +233,14 @@ namespace hdw
 
         public void exq()
         {
-            oP8.sPq<Guid, Guid> sPq = this.PCAU().DocumentSettings.a0oJ();
+            ValueTypes.ValuePair<Guid, Guid> sPq = this.PCAU().DocumentSettings.a0oJ();
             // A failure while restoring the last page is reported through RTi4 and does not
             // propagate.
             try
             {
                 if (this.rCA5().Wm04(sPq.First) != null)
                 {
-                    this.DCAH(sPq.First, sPq.OTRD(), false);
+                    this.DCAH(sPq.First, sPq.Second, false);
                 }
             }
             catch (Exception ex)

@@ -277,7 +277,7 @@ namespace iA8Z
 			global::Quaratia.Geometry.Vector2D startPoint = pA8D.hFNj(b);
 			c = 0;
 			d = 0;
-			System.Collections.Generic.List<MV8j.aV89<int, double>> injectionPoints = new System.Collections.Generic.List<MV8j.aV89<int, double>>();
+			System.Collections.Generic.List<ValueTypes.ValuePair<int, double>> injectionPoints = new System.Collections.Generic.List<ValueTypes.ValuePair<int, double>>();
 			if (e != null)
 			{
 				System.Collections.Generic.IEnumerator<PathGeometry.Intersections.SegmentIntersection[]> enumerator = e.GetEnumerator();
@@ -296,13 +296,13 @@ namespace iA8Z
 							if (current[2].Segment.YAJV == pA8D.YAJV && (current[2].Parameter < b || global::Utilities.Numerics.NumericExtensions.IsNear(current[2].Parameter, b, 1E-05)) && (current[3].Parameter > b || global::Utilities.Numerics.NumericExtensions.IsNear(current[3].Parameter, b, 1E-05)))
 							{
 								double otherParameter = (eAZd.PAZt.eAZ5(current[0].Point - current[2].Point, current[1].Point - current[2].Point) ? (current[0].Parameter + (current[1].Parameter - current[0].Parameter) * (b - current[2].Parameter) / (current[3].Parameter - current[2].Parameter)) : (current[1].Parameter - (current[1].Parameter - current[0].Parameter) * (b - current[2].Parameter) / (current[3].Parameter - current[2].Parameter)));
-								injectionPoints.Add(new MV8j.aV89<int, double>(current[0].Segment.YAJV, otherParameter));
+								injectionPoints.Add(new ValueTypes.ValuePair<int, double>(current[0].Segment.YAJV, otherParameter));
 							}
 						}
 						else
 						{
 							double otherParameter2 = (eAZd.PAZt.eAZ5(current[0].Point - current[2].Point, current[1].Point - current[2].Point) ? (current[2].Parameter + (current[3].Parameter - current[2].Parameter) * (b - current[0].Parameter) / (current[1].Parameter - current[0].Parameter)) : (current[3].Parameter - (current[3].Parameter - current[2].Parameter) * (b - current[0].Parameter) / (current[1].Parameter - current[0].Parameter)));
-							injectionPoints.Add(new MV8j.aV89<int, double>(current[2].Segment.YAJV, otherParameter2));
+							injectionPoints.Add(new ValueTypes.ValuePair<int, double>(current[2].Segment.YAJV, otherParameter2));
 						}
 					}
 				}
@@ -345,7 +345,7 @@ namespace iA8Z
 							num -= count;
 						}
 						pA87 curve = current2[num];
-						System.Collections.Generic.IEnumerable<MV8j.aV89<int, double>> source = System.Linq.Enumerable.Where(injectionPoints, (MV8j.aV89<int, double> pair) => pair.First == curve.YAJV);
+						System.Collections.Generic.IEnumerable<ValueTypes.ValuePair<int, double>> source = System.Linq.Enumerable.Where(injectionPoints, (ValueTypes.ValuePair<int, double> pair) => pair.First == curve.YAJV);
 						if (curve.YAJV == pA8D.YAJV)
 						{
 							((nA8X)pA8D).uFNt(startPoint, b, out var result2, out var result3);
@@ -362,7 +362,7 @@ namespace iA8Z
 						}
 						else if (System.Linq.Enumerable.Any(source))
 						{
-							double parameter = (((nA8X)curve).OFcH() == Quaratia.Platform.Drawing.PathDataType.Bezier ? (curve as CAed.aAet).eAeC(startPoint, System.Linq.Enumerable.First(source).BV8v(), 0.5) : (curve as global::PathGeometry.PathSegment).GetDistance(startPoint));
+							double parameter = (((nA8X)curve).OFcH() == Quaratia.Platform.Drawing.PathDataType.Bezier ? (curve as CAed.aAet).eAeC(startPoint, System.Linq.Enumerable.First(source).Second, 0.5) : (curve as global::PathGeometry.PathSegment).GetDistance(startPoint));
 							((nA8X)curve).uFNt(startPoint, parameter, out var result, out var result4);
 							if (firstTotal == null)
 							{

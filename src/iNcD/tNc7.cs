@@ -21,8 +21,8 @@ namespace iNcD
         private TVqU borderVisibilityProperty;
         private Jtx fillGroup;
         private bvP imageFillButton;
-        private readonly MV8j.aV89<string, string>[] pageAlignmentOptions;
-        private readonly MV8j.aV89<string, string>[] borderWidthOptions;
+        private readonly ValueTypes.ValuePair<string, string>[] pageAlignmentOptions;
+        private readonly ValueTypes.ValuePair<string, string>[] borderWidthOptions;
         private readonly pIyO.SimpleWeakEvent baseStyleChangedHandlers;
 
         /// <summary>

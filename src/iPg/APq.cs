@@ -409,8 +409,8 @@ namespace iPG
             string heightText = (string)height;
             PaperSize paperSize = FHt.jHD.i2e2<PaperSize>(GetPaperSizes(), new rHg.wHn<PaperSize>(pageSize =>
             {
-                Kdn.rdV<string, string> dimensions = GetPaperDimensions(pageSize, isMetric);
-                return dimensions.First == widthText && dimensions.D2ld() == heightText;
+                ValueTypes.ValuePair<string, string> dimensions = GetPaperDimensions(pageSize, isMetric);
+                return dimensions.First == widthText && dimensions.Second == heightText;
             }));
             return paperSize != default(PaperSize) ? paperSize : PaperSize.Custom;
         }
@@ -500,9 +500,9 @@ namespace iPG
             }
             else
             {
-                Kdn.rdV<string, string> dimensions = GetPaperDimensions(paperSize, this.IsMetric);
+                ValueTypes.ValuePair<string, string> dimensions = GetPaperDimensions(paperSize, this.IsMetric);
                 this.widthBox.Text = dimensions.First;
-                this.heightBox.Text = dimensions.D2ld();
+                this.heightBox.Text = dimensions.Second;
             }
             this.marginTopBox.Text = convert(this.marginTopBox.Value, false);
             this.marginBottomBox.Text = convert(this.marginBottomBox.Value, false);
@@ -538,9 +538,9 @@ namespace iPG
             PaperSize paperSize = this.SelectedPaperSize;
             if (paperSize != PaperSize.Custom)
             {
-                Kdn.rdV<string, string> dimensions = GetPaperDimensions(paperSize, this.IsMetric);
+                ValueTypes.ValuePair<string, string> dimensions = GetPaperDimensions(paperSize, this.IsMetric);
                 this.widthBox.Text = dimensions.First;
-                this.heightBox.Text = dimensions.D2ld();
+                this.heightBox.Text = dimensions.Second;
                 this.SyncPixelSize(false);
             }
         }
@@ -549,15 +549,15 @@ namespace iPG
         /// Converts only when the requested unit differs from the paper's own unit. A paper already
         /// in the requested unit keeps its stored numbers.
         /// </summary>
-        private static Kdn.rdV<string, string> GetPaperDimensions(PaperSize paperSize, bool isMetric)
+        private static ValueTypes.ValuePair<string, string> GetPaperDimensions(PaperSize paperSize, bool isMetric)
         {
             bool isMetricPaper = l50.i5Q.dqRx(paperSize);
             xrnm.wrnp size = l50.i5Q.Size(paperSize);
             if (isMetric && !isMetricPaper)
-                return new Kdn.rdV<string, string>(MPZ.XPB.AGcV(size.Width, false), MPZ.XPB.AGcV(size.Height, false));
+                return new ValueTypes.ValuePair<string, string>(MPZ.XPB.AGcV(size.Width, false), MPZ.XPB.AGcV(size.Height, false));
             if (!isMetric & isMetricPaper)
-                return new Kdn.rdV<string, string>(MPZ.XPB.HGcD(size.Width, false), MPZ.XPB.HGcD(size.Height, false));
-            return new Kdn.rdV<string, string>(size.Width.ToString(), size.Height.ToString());
+                return new ValueTypes.ValuePair<string, string>(MPZ.XPB.HGcD(size.Width, false), MPZ.XPB.HGcD(size.Height, false));
+            return new ValueTypes.ValuePair<string, string>(size.Width.ToString(), size.Height.ToString());
         }
 
         /// <summary>

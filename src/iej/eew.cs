@@ -294,7 +294,7 @@ namespace iej
             {
                 if (bF35().UnOh(current.First) != null)
                 {
-                    uFYD(current.First, current.D2ld(), false);
+                    uFYD(current.First, current.Second, false);
                 }
             }
             catch (Exception ex)

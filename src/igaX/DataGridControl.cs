@@ -86,7 +86,7 @@ namespace igaX {
 
         private void AutoScrollSelection(global::Quaratia.Geometry.Vector2D change) {
             int row = SUus() ? -1 : yUl1.First;
-            int column = yUl1.BV8v();
+            int column = yUl1.Second;
             global::Geometry.Rect bounds = eUZw(row, column).rOs2();
             if (row != -1) {
                 bounds.Y = bounds.Y + iUSZ();
@@ -248,7 +248,7 @@ namespace igaX {
                     lg7s(LgCS, QgCu, false);
                 } else {
                     IUuM(PgC7);
-                    RUZb(new MV8j.aV89<int, int>(cUS2(), tUu1()));
+                    RUZb(new ValueTypes.ValuePair<int, int>(cUS2(), tUu1()));
                 }
             }
             Host.ResetCursor();

@@ -142,13 +142,13 @@ namespace igaX
 		}
 		private void OnCellActionClick(object sender, EventArgs e)
 		{
-			MV8j.aV89<int, int> selection = GUZi(bgCH());
-			Mg7j(selection.First, selection.BV8v());
+			ValueTypes.ValuePair<int, int> selection = GUZi(bgCH());
+			Mg7j(selection.First, selection.Second);
 		}
 		private void OnLinkToPageClick(object sender, EventArgs e)
 		{
-			MV8j.aV89<int, int> selection = GUZi(bgCH());
-			LinkToPage(selection.First, selection.BV8v());
+			ValueTypes.ValuePair<int, int> selection = GUZi(bgCH());
+			LinkToPage(selection.First, selection.Second);
 		}
 		private void OnInsertRowsAboveClick(object sender, EventArgs e)
 		{
@@ -250,7 +250,7 @@ namespace igaX
 				using (var elementsUpdateBatch = mUZB())
 				{
 					IUuM(bgCH());
-					RUZb(new MV8j.aV89<int, int>(cUS2(), tUu1()));
+					RUZb(new ValueTypes.ValuePair<int, int>(cUS2(), tUu1()));
 				}
 			}
 			ROir.COix.oOiN(bgCH(), XOFN.YOFg.XObJ, bgCH().Text);

@@ -165,12 +165,12 @@ namespace igaX
 			{
 				return;
 			}
-			aV89<int, int> start = grid.sL5t().Value;
-			int startColumn = start.BV8v();
-			aV89<int, int> end = grid.xL5d().Value;
+			ValueTypes.ValuePair<int, int> start = grid.sL5t().Value;
+			int startColumn = start.Second;
+			ValueTypes.ValuePair<int, int> end = grid.xL5d().Value;
 			// The count covers both ends of the selection in either direction. For example,
 			// columns 3 to 5 or 5 to 3 both give a count of 3.
-			int count = Math.Abs(startColumn - end.BV8v()) + 1;
+			int count = Math.Abs(startColumn - end.Second) + 1;
 			og7D(grid, Quaratia.Platform.Direction.Right, count);
 		}
 
@@ -355,8 +355,8 @@ namespace igaX
 			}
 			// Only the last path segment is stored as the file name.
 			string fileName = fullPath.Split(Path.DirectorySeparatorChar).Last();
-			aV89<CacheableImageSource, string> file = tgDt().SIkf(fileType.Value, fileName);
-			CompositeEdit link = sgDc(WIkm.zI7q(file.First, file.BV8v()), row, column, false, false, true);
+			ValueTypes.ValuePair<CacheableImageSource, string> file = tgDt().SIkf(fileType.Value, fileName);
+			CompositeEdit link = sgDc(WIkm.zI7q(file.First, file.Second), row, column, false, false, true);
 			GgaS(link);
 		}
 
@@ -383,7 +383,7 @@ namespace igaX
 			{
 				return;
 			}
-			IEnumerable<aV89<aV89<int, int>, aV89<int, int>>> selection = VUKo.lMJX();
+			IEnumerable<ValueTypes.ValuePair<ValueTypes.ValuePair<int, int>, ValueTypes.ValuePair<int, int>>> selection = VUKo.lMJX();
 			// A selection that matches this test blocks the clear, but the key is still marked
 			// handled below.
 			bool flag = selection.Any(pi.epi.eps);

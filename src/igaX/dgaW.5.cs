@@ -8,16 +8,16 @@ namespace igaX
     public void HgCY(System.EventHandler<oga9.cgas> handler) { QgRh.Add(handler, true); }
     public void RgC3(System.EventHandler<oga9.cgas> handler) { QgRh.Remove(handler); }
 
-    private void sg7B(MV8j.aV89<Guid, Guid> ids)
+    private void sg7B(ValueTypes.ValuePair<Guid, Guid> ids)
     {
-      MV8j.aV89<int, int> cell = tgDt().OI7B(ids.First, ids.BV8v());
-      RepeaterValues.CellValue value = tgDt().II7T(cell.First, cell.BV8v());
+      ValueTypes.ValuePair<int, int> cell = tgDt().OI7B(ids.First, ids.Second);
+      RepeaterValues.CellValue value = tgDt().II7T(cell.First, cell.Second);
       uOlo.mOlh page = Client.hLn7().gODS(value.GetPageId());
 
       if (value.Type != Quaratia.DocumentModel.DataType.Page || page == null) { return; }
       else
       {
-        eUZd(cell.First, cell.BV8v(), page.SOlJ());
+        eUZd(cell.First, cell.Second, page.SOlJ());
         return;
       }
     }
@@ -161,8 +161,8 @@ namespace igaX
       }
 
       XOFN.YOFg control = (XOFN.YOFg)sender;
-      MV8j.aV89<int, int> cell = GUZi(control.vO9I().vO9I());
-      AIaf.XIaQ existing = tgDt().SI7s(cell.First, cell.BV8v());
+      ValueTypes.ValuePair<int, int> cell = GUZi(control.vO9I().vO9I());
+      AIaf.XIaQ existing = tgDt().SI7s(cell.First, cell.Second);
 
       TNOc.DialogControl dialog = new TNOc.DialogControl();
       dialog.Title = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(84148));
@@ -191,7 +191,7 @@ namespace igaX
       if (dialog.ShowDialog() == Quaratia.Platform.AxDialogResult.OK)
       {
         Quaratia.DocumentModel.Expressions.StringLiteral updated = new Quaratia.DocumentModel.Expressions.StringLiteral(literal.FORD(), editor.drpp(), editor.Irzr(), ngDG(), egDB());
-        v1Gq.CompositeEdit command = PgDN(updated, cell.First, cell.BV8v());
+        v1Gq.CompositeEdit command = PgDN(updated, cell.First, cell.Second);
         GgaS(command);
       }
 
@@ -206,8 +206,8 @@ namespace igaX
       }
 
       XOFN.YOFg control = (XOFN.YOFg)sender;
-      MV8j.aV89<int, int> cell = GUZi(control.vO9I().vO9I());
-      LinkToPage(cell.First, cell.BV8v());
+      ValueTypes.ValuePair<int, int> cell = GUZi(control.vO9I().vO9I());
+      LinkToPage(cell.First, cell.Second);
     }
 
     private void Gg7t(object sender, b14t.c14w args)
@@ -221,16 +221,16 @@ namespace igaX
       // cell edit.
       args.U14n(true);
       XOFN.YOFg control = (XOFN.YOFg)sender;
-      MV8j.aV89<int, int> cell = Sg7f(control);
-      Mg7j(cell.First, cell.BV8v());
+      ValueTypes.ValuePair<int, int> cell = Sg7f(control);
+      Mg7j(cell.First, cell.Second);
     }
 
     private void Cg7d(object sender, q1JU.P1J1 args) => kg7m((XOFN.YOFg)sender);
 
     private void kg7m(XOFN.YOFg control)
     {
-      MV8j.aV89<int, int> cell = Sg7f(control);
-      RepeaterValues.CellValue value = tgDt().II7T(cell.First, cell.BV8v());
+      ValueTypes.ValuePair<int, int> cell = Sg7f(control);
+      RepeaterValues.CellValue value = tgDt().II7T(cell.First, cell.Second);
       SOWk.CacheableImageSource image = value.GetImage();
 
       if (value.Type != Quaratia.DocumentModel.DataType.Image)
@@ -315,7 +315,7 @@ namespace igaX
       }
     }
 
-    private MV8j.aV89<int, int> Sg7f(XOFN.YOFg control)
+    private ValueTypes.ValuePair<int, int> Sg7f(XOFN.YOFg control)
     {
       return GUZi(control.vO9I().vO9I());
     }
@@ -391,9 +391,9 @@ namespace igaX
 
       RUux(true);
       string text = ROir.COix.tOiI<string>(args.o147(), XOFN.YOFg.XObJ);
-      MV8j.aV89<int, int> cell = GUZi(args.o147());
+      ValueTypes.ValuePair<int, int> cell = GUZi(args.o147());
       closure.row = cell.First;
-      closure.column = cell.BV8v();
+      closure.column = cell.Second;
       v1Gq.CompositeEdit command = jgDr(text, closure.row, closure.column);
       // A null command means the dropped text produced no change, so nothing is run and no builder
       // event is attached.
@@ -430,7 +430,7 @@ namespace igaX
     private System.Collections.Generic.IEnumerable<double> xg7Z()
     {
       List<double> widths = new List<double>();
-      IEnumerable<MV8j.aV89<Guid, double>> saved = DocumentSettings.Xytw();
+      IEnumerable<ValueTypes.ValuePair<Guid, double>> saved = DocumentSettings.Xytw();
 
       for (int column = 0; column < tgDt().GIk7(); ++column)
       {
@@ -446,11 +446,11 @@ namespace igaX
         // -1 marks a column with no saved width; the result always has one entry per column, in
         // column order.
         double width = -1.0;
-        foreach (MV8j.aV89<Guid, double> pair in saved)
+        foreach (ValueTypes.ValuePair<Guid, double> pair in saved)
         {
           if (pair.First == id)
           {
-            width = pair.BV8v();
+            width = pair.Second;
             break;
           }
         }

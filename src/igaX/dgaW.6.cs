@@ -105,14 +105,14 @@ namespace igaX
             {
                 return;
             }
-            MV8j.aV89<int, int> start = selection.sL5t().Value;
+            ValueTypes.ValuePair<int, int> start = selection.sL5t().Value;
             int startRow = start.First;
-            MV8j.aV89<int, int> start2 = selection.sL5t().Value;
-            int startColumn = start2.BV8v();
-            MV8j.aV89<int, int> end = selection.xL5d().Value;
+            ValueTypes.ValuePair<int, int> start2 = selection.sL5t().Value;
+            int startColumn = start2.Second;
+            ValueTypes.ValuePair<int, int> end = selection.xL5d().Value;
             int endRow = end.First;
-            MV8j.aV89<int, int> end2 = selection.xL5d().Value;
-            Og7C(startRow, startColumn, endRow, end2.BV8v(), direction, offset);
+            ValueTypes.ValuePair<int, int> end2 = selection.xL5d().Value;
+            Og7C(startRow, startColumn, endRow, end2.Second, direction, offset);
         }
         /// <summary>
         /// Both corners move by the same offset, so the size of the selection is kept.

@@ -31,7 +31,7 @@ namespace igaX
                     epv.IUuM(epv.eUZw(row, column));
                     if (epv.SUus())
                     {
-                        epv.RUZb(new aV89<int, int>(epv.cUS2(), epv.tUu1()));
+                        epv.RUZb(new ValueTypes.ValuePair<int, int>(epv.cUS2(), epv.tUu1()));
                     }
                 }
                 finally

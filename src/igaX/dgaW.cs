@@ -352,9 +352,9 @@ namespace igaX
 				PUX7(xg7Z());
 				BUXK(wg7X);
 				eUZK();
-				var textCells = new List<MV8j.aV89<int, int>>();
-				var pageCells = new List<MV8j.aV89<int, int>>();
-				var imageCells = new List<MV8j.aV89<int, int>>();
+				var textCells = new List<ValueTypes.ValuePair<int, int>>();
+				var pageCells = new List<ValueTypes.ValuePair<int, int>>();
+				var imageCells = new List<ValueTypes.ValuePair<int, int>>();
 
 				for(var row = 0; row < tgDt().pI7c(); row++)
 				{
@@ -374,7 +374,7 @@ namespace igaX
 									// data as a string literal bound to the current and target
 									// scopes. It is then treated like a literal cell.
 									tgDt().pI7b(row, column, RIkh.WIkm.PI7L(new StringLiteral(tgDt().FORD(), value, null, ngDG(), egDB())), true, true);
-									textCells.Add(new MV8j.aV89<int, int>(row, column));
+									textCells.Add(new ValueTypes.ValuePair<int, int>(row, column));
 								}
 								break;
 							case DataType.Page:
@@ -387,14 +387,14 @@ namespace igaX
 									// Register this cell with the page so page changes can reach
 									// the grid. The link is undone on the next NgDd.
 									page.AOaq(vg7G(row, column));
-									pageCells.Add(new MV8j.aV89<int, int>(row, column));
+									pageCells.Add(new ValueTypes.ValuePair<int, int>(row, column));
 								}
 								break;
 							case DataType.Image:
 								if(cell.GetImage() != SOWk.CacheableImageSource.Empty)
 								{
 									value = cell.GetText();
-									imageCells.Add(new MV8j.aV89<int, int>(row, column));
+									imageCells.Add(new ValueTypes.ValuePair<int, int>(row, column));
 								}
 								break;
 							case DataType.Literal:
@@ -404,7 +404,7 @@ namespace igaX
 									literal.RepeaterScope = ngDG();
 									literal.TargetRepeaterScope = egDB();
 									value = literal.LiteralTextValue;
-									textCells.Add(new MV8j.aV89<int, int>(row, column));
+									textCells.Add(new ValueTypes.ValuePair<int, int>(row, column));
 								}
 								break;
 						}
@@ -435,15 +435,15 @@ namespace igaX
 				// column index already exists in the grid.
 				foreach(var textCell in textCells)
 				{
-					dg7v(textCell.First, textCell.BV8v());
+					dg7v(textCell.First, textCell.Second);
 				}
 				foreach(var pageCell in pageCells)
 				{
-					Yg7n(pageCell.First, pageCell.BV8v());
+					Yg7n(pageCell.First, pageCell.Second);
 				}
 				foreach(var imageCell in imageCells)
 				{
-					Mg7e(imageCell.First, imageCell.BV8v());
+					Mg7e(imageCell.First, imageCell.Second);
 				}
 			}
 			// Handlers are attached only after the fill, so the writes made while filling do not

@@ -77,7 +77,7 @@ namespace iib
                     return;
                 }
 
-                List<oP8.sPq<Guid, string>> columns = Itpl().Columns.ToList();
+                List<ValueTypes.ValuePair<Guid, string>> columns = Itpl().Columns.ToList();
                 columnList.Ms3A(columns.Select(column => column.Second).ToList());
 
                 Guid columnId = Itpl().ColumnId;
@@ -126,7 +126,7 @@ namespace iib
                 // together. The selected index must be a valid index into Columns.
                 using (GtpQ(null))
                 {
-                    oP8.sPq<Guid, string> column = Itpl().Columns.ToList()[columnList.sskJ()];
+                    ValueTypes.ValuePair<Guid, string> column = Itpl().Columns.ToList()[columnList.sskJ()];
                     Itpl().ColumnId = column.First;
                     Itpl().ColumnName = column.Second;
                 }

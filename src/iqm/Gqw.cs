@@ -860,11 +860,11 @@ namespace iqm
         {
             doj.UoC documentSettings = Client.PCAU().DocumentSettings;
             VJc.ProjectDocument searcher = Client.rCA5();
-            oP8.sPq<Guid, Guid> active = documentSettings.a0oJ();
+            ValueTypes.ValuePair<Guid, Guid> active = documentSettings.a0oJ();
             if (searcher.Wm04(active.First) == null)
             {
-                documentSettings.Q0ou(new oP8.sPq<Guid, Guid>(Guid.Empty, Guid.Empty));
-                foreach (oP8.sPq<Guid, Guid> pair in documentSettings.E0om())
+                documentSettings.Q0ou(new ValueTypes.ValuePair<Guid, Guid>(Guid.Empty, Guid.Empty));
+                foreach (ValueTypes.ValuePair<Guid, Guid> pair in documentSettings.E0om())
                 {
                     if (Client.rCA5().Wm04(pair.First) != null)
                     {
@@ -876,7 +876,7 @@ namespace iqm
                 if (active.First == Guid.Empty)
                 {
                     active = documentSettings.a0oJ();
-                    if (active.OTRD() == Guid.Empty)
+                    if (active.Second == Guid.Empty)
                     {
                         Client.DCAH(Guid.Empty, default(Guid), false);
                         CloseAllTabs();
@@ -887,7 +887,7 @@ namespace iqm
             // Saved tabs are skipped when their package is gone, when a tab already exists for
             // that package, or when their object can no longer be found. A pair with an empty
             // object id is a package tab and skips the object check.
-            foreach (oP8.sPq<Guid, Guid> pair in Client.PCAU().DocumentSettings.E0om())
+            foreach (ValueTypes.ValuePair<Guid, Guid> pair in Client.PCAU().DocumentSettings.E0om())
             {
                 vzf.wzO project = Client.rCA5().Wm04(pair.First);
                 if (project == null)
@@ -898,11 +898,11 @@ namespace iqm
                 {
                     continue;
                 }
-                if (pair.OTRD() != Guid.Empty && project.mmhi(pair.OTRD()) == null)
+                if (pair.Second != Guid.Empty && project.mmhi(pair.Second) == null)
                 {
                     continue;
                 }
-                Tab newTab = CreateTab(pair.First, pair.OTRD());
+                Tab newTab = CreateTab(pair.First, pair.Second);
                 tabs.Add(newTab);
             }
             foreach (Tab tab in Wgh.zgc.eT4D(tabs))
@@ -919,10 +919,10 @@ namespace iqm
         /// </summary>
         private void SaveTabs()
         {
-            IEnumerable<oP8.sPq<Guid, Guid>> pairs = Wgh.zgc.Select(tabs, (Tab tab) => new oP8.sPq<Guid, Guid>(tab.PackageId, tab.ObjectId));
+            IEnumerable<ValueTypes.ValuePair<Guid, Guid>> pairs = Wgh.zgc.Select(tabs, (Tab tab) => new ValueTypes.ValuePair<Guid, Guid>(tab.PackageId, tab.ObjectId));
             Client.PCAU().DocumentSettings.e0oW(pairs);
             doj.UoC documentSettings = Client.PCAU().DocumentSettings;
-            documentSettings.Q0ou((currentTab != null) ? new oP8.sPq<Guid, Guid>(currentTab.PackageId, currentTab.ObjectId) : default(oP8.sPq<Guid, Guid>));
+            documentSettings.Q0ou((currentTab != null) ? new ValueTypes.ValuePair<Guid, Guid>(currentTab.PackageId, currentTab.ObjectId) : default(ValueTypes.ValuePair<Guid, Guid>));
         }
 
         private void AttachDiagramObjects()

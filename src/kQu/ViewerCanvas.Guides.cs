@@ -1338,13 +1338,13 @@ namespace kQu
             {
                 return;
             }
-            var moves = new List<Kdn.rdV<RulerGuides.RulerGuide, int>>();
+            var moves = new List<ValueTypes.ValuePair<RulerGuides.RulerGuide, int>>();
             foreach (u8Q zone in selectedGuides)
             {
                 if (!zone.IsLocked)
                 {
                     var guide = zone.AOpf();
-                    moves.Add(new Kdn.rdV<RulerGuides.RulerGuide, int>(guide, (int)zone.Value));
+                    moves.Add(new ValueTypes.ValuePair<RulerGuides.RulerGuide, int>(guide, (int)zone.Value));
                 }
             }
             Editor.EGvO(moves);

@@ -50,7 +50,7 @@ namespace kxqu
             {
                 return links;
             }
-            oP8.sPq<double, IntervalType>[] intervals = pattern.Intervals;
+            ValueTypes.ValuePair<double, IntervalType>[] intervals = pattern.Intervals;
             if (intervals == null || !intervals.Any(x => x.First > 0.0))
             {
                 links.Add(new uxqq { FirstIndex = 0, StartRatio = 0.0, LastIndex = nodes.Length - 1, EndRatio = 1.0, nodeCount = nodes.Length });
@@ -72,7 +72,7 @@ namespace kxqu
                     // The dot sits at the middle of its pattern interval, measured from this
                     // link's start: interval 4 entered with 1 used gives length 3 and the dot at 1.
                     uxqq link = UWt4(index, ratio, length, nodes, length - intervals[i].First / 2.0, out remaining);
-                    link.type = intervals[i].OTRD();
+                    link.type = intervals[i].Second;
                     if (link.type == IntervalType.Dash ? length > 0.0 : link.type == IntervalType.Dot && link.dotIndex >= 0)
                     {
                         links.Add(link);

@@ -22,15 +22,15 @@ public class xEM: TEK{
   public readonly PName[] U7pH;
   private readonly bool is_drop;
   protected readonly double fontSize;
-  internal static readonly rdV<string, string> base_pair;
-  internal static readonly rdV<string, string> alternate_pair;
-  protected readonly rdV<string, string>[] leading_pairs;
-  protected readonly rdV<string, string>[] trailing_pairs;
+  internal static readonly ValueTypes.ValuePair<string, string> base_pair;
+  internal static readonly ValueTypes.ValuePair<string, string> alternate_pair;
+  protected readonly ValueTypes.ValuePair<string, string>[] leading_pairs;
+  protected readonly ValueTypes.ValuePair<string, string>[] trailing_pairs;
 
 static xEM () {
   uYtZJ6();
-  base_pair = new rdV<string, string> (xraI.qESJ (138672), xraI.qESJ (56400));
-  alternate_pair = new rdV<string, string> (xraI.qESJ (138696), xraI.qESJ (56424));
+  base_pair = new ValueTypes.ValuePair<string, string> (xraI.qESJ (138672), xraI.qESJ (56400));
+  alternate_pair = new ValueTypes.ValuePair<string, string> (xraI.qESJ (138696), xraI.qESJ (56424));
   }
 
 /// <summary>
@@ -77,15 +77,15 @@ protected xEM (
     PName.LETTER_CASE, PName.IMAGE_FILTER, PName.IMAGE, PName.IX_STYLES };
   // The first two entries are the shared static pairs; the last two are made anew for each
   // instance.
-  this.leading_pairs = new rdV<string, string>[] {
+  this.leading_pairs = new ValueTypes.ValuePair<string, string>[] {
     base_pair,
     alternate_pair,
-    new rdV<string, string> (xraI.qESJ (137694), xraI.qESJ (56452)),
-    new rdV<string, string> (xraI.qESJ (137720), xraI.qESJ (137754)) };
-  this.trailing_pairs = new rdV<string, string>[] {
-    new rdV<string, string> (xraI.qESJ (80530), xraI.qESJ (36684)),
-    new rdV<string, string> (xraI.qESJ (137784), xraI.qESJ (36706)),
-    new rdV<string, string> (xraI.qESJ (80566), xraI.qESJ (36734)) };
+    new ValueTypes.ValuePair<string, string> (xraI.qESJ (137694), xraI.qESJ (56452)),
+    new ValueTypes.ValuePair<string, string> (xraI.qESJ (137720), xraI.qESJ (137754)) };
+  this.trailing_pairs = new ValueTypes.ValuePair<string, string>[] {
+    new ValueTypes.ValuePair<string, string> (xraI.qESJ (80530), xraI.qESJ (36684)),
+    new ValueTypes.ValuePair<string, string> (xraI.qESJ (137784), xraI.qESJ (36706)),
+    new ValueTypes.ValuePair<string, string> (xraI.qESJ (80566), xraI.qESJ (36734)) };
   this.v7D0 (has_adorner);
   this.is_drop = is_drop;
   this.NYxC (10d);

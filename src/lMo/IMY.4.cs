@@ -37,10 +37,10 @@ namespace lMo
 				Dy6s.Zoom = Ly6q;
 				Dy6s.Pan = ay64;
 				List<Quaratia.DocumentModel.Objects.Screenshot> screenshots = Wgh.zgc.WTqS<Quaratia.DocumentModel.Objects.Screenshot>(Dy6s);
-				sPq<double, vxqL> previousView = new sPq<double, vxqL>(previousZoom, new vxqL(previousPanX, previousPanY));
+				ValueTypes.ValuePair<double, vxqL> previousView = new ValueTypes.ValuePair<double, vxqL>(previousZoom, new vxqL(previousPanX, previousPanY));
 				// Pushes one undoable step covering every screenshot, built from the saved zoom
 				// and pan, so undo restores exactly the view that was showing before this reset.
-				Tyv8(new cEZ.TEj<sPq<double, vxqL>, Quaratia.DocumentModel.Objects.Screenshot>(screenshots, previousView, (YgM.igb<Quaratia.DocumentModel.Objects.Screenshot, sPq<double, vxqL>>)((Quaratia.DocumentModel.Objects.Screenshot obj) => new sPq<double, vxqL>(obj.Zoom, obj.Pan)), (Hg3.agl<Quaratia.DocumentModel.Objects.Screenshot, sPq<double, vxqL>>)((Quaratia.DocumentModel.Objects.Screenshot obj, sPq<double, vxqL> view) => { obj.Zoom = view.First; obj.Pan = view.OTRD(); })));
+				Tyv8(new cEZ.TEj<ValueTypes.ValuePair<double, vxqL>, Quaratia.DocumentModel.Objects.Screenshot>(screenshots, previousView, (YgM.igb<Quaratia.DocumentModel.Objects.Screenshot, ValueTypes.ValuePair<double, vxqL>>)((Quaratia.DocumentModel.Objects.Screenshot obj) => new ValueTypes.ValuePair<double, vxqL>(obj.Zoom, obj.Pan)), (Hg3.agl<Quaratia.DocumentModel.Objects.Screenshot, ValueTypes.ValuePair<double, vxqL>>)((Quaratia.DocumentModel.Objects.Screenshot obj, ValueTypes.ValuePair<double, vxqL> view) => { obj.Zoom = view.First; obj.Pan = view.Second; })));
 			}
 
 			[System.Runtime.CompilerServices.SpecialName]

@@ -185,23 +185,23 @@ namespace mFi
         {
           return false;
         }
-        rdV<string, string> parts = default(rdV<string, string>);
+        ValueTypes.ValuePair<string, string> parts = default(ValueTypes.ValuePair<string, string>);
         parts.First = ((string)expression).Substring(0, index);
-        parts.V2lk(((string)expression).Substring(index + 1));
+        parts.Second = ((string)expression).Substring(index + 1);
         switch (op)
         {
           case Formatting.ArithmeticOperator.Plus:
           case Formatting.ArithmeticOperator.Minus:
             // The left side is parsed at the same level, so "8-2-1" splits as (8-2)-1=5.
-            value = Formatting.Apply(Formatting.ParseSum(parts.First, false), op, Formatting.ParseProduct(parts.D2ld(), false));
+            value = Formatting.Apply(Formatting.ParseSum(parts.First, false), op, Formatting.ParseProduct(parts.Second, false));
             break;
           case Formatting.ArithmeticOperator.Multiply:
           case Formatting.ArithmeticOperator.Divide:
-            value = Formatting.Apply(Formatting.ParseProduct(parts.First, false), op, Formatting.ParsePower(parts.D2ld(), false));
+            value = Formatting.Apply(Formatting.ParseProduct(parts.First, false), op, Formatting.ParsePower(parts.Second, false));
             break;
           case Formatting.ArithmeticOperator.Power:
             // Power takes a single operand on the left, so "2^3^2" becomes 2^(3^2)=512.
-            value = Formatting.Apply(Formatting.ParseOperand(parts.First, false), op, Formatting.ParsePower(parts.D2ld(), false));
+            value = Formatting.Apply(Formatting.ParseOperand(parts.First, false), op, Formatting.ParsePower(parts.Second, false));
             break;
         }
         // A result rejected by W2cu is not cached, and the loop moves on to the next occurrence of

@@ -118,7 +118,7 @@ namespace mLT
             // If nothing has changed since the stored licence, closing accepts without
             // re-validating. The special licensee value is excluded, so it is always checked
             // again.
-            if (Licensee == stored.First && Key == stored.OTRD() &&
+            if (Licensee == stored.First && Key == stored.Second &&
                 Licensee.ToLowerInvariant() != wxDc.FxDB.bJku(105920))
             {
                 return;

@@ -9,10 +9,10 @@ namespace mNcm
         public readonly Quaratia.Constants.PName[] oNcZ = { lLQ0.ELQe.ULf1(137712).ISQY<Quaratia.Constants.PName>(), lLQ0.ELQe.ULf1(137716).ISQY<Quaratia.Constants.PName>(), lLQ0.ELQe.ULf1(137720).ISQY<Quaratia.Constants.PName>(), lLQ0.ELQe.ULf1(137724).ISQY<Quaratia.Constants.PName>(), lLQ0.ELQe.ULf1(137728).ISQY<Quaratia.Constants.PName>(), lLQ0.ELQe.ULf1(137732).ISQY<Quaratia.Constants.PName>(), lLQ0.ELQe.ULf1(137736).ISQY<Quaratia.Constants.PName>() };
         private readonly bool isAbsolute;
         protected readonly double QNcu;
-        internal static readonly MV8j.aV89<string, string> CNcK = new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(137740), lLQ0.ELQe.ULf1(55768));
-        internal static readonly MV8j.aV89<string, string> ONcl = new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(137764), lLQ0.ELQe.ULf1(55792));
-        protected readonly MV8j.aV89<string, string>[] zNca;
-        protected readonly MV8j.aV89<string, string>[] lNck;
+        internal static readonly ValueTypes.ValuePair<string, string> CNcK = new ValueTypes.ValuePair<string, string>(lLQ0.ELQe.ULf1(137740), lLQ0.ELQe.ULf1(55768));
+        internal static readonly ValueTypes.ValuePair<string, string> ONcl = new ValueTypes.ValuePair<string, string>(lLQ0.ELQe.ULf1(137764), lLQ0.ELQe.ULf1(55792));
+        protected readonly ValueTypes.ValuePair<string, string>[] zNca;
+        protected readonly ValueTypes.ValuePair<string, string>[] lNck;
 
         /// <summary>
         /// Show or hide multiple states for this object.

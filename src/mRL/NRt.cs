@@ -904,11 +904,11 @@ namespace mRL {
                 return;
             }
             if (((selectedOnly == false) || obj.rgGm()) && global::Quaratia.Platform.Configuration.Configurations.Active.AllowAnnotations) {
-                global::System.Collections.Generic.List<global::Kdn.rdV<string, global::DrxM.prxs>> markers = new global::System.Collections.Generic.List<global::Kdn.rdV<string, global::DrxM.prxs>>();
+                global::System.Collections.Generic.List<ValueTypes.ValuePair<string, global::DrxM.prxs>> markers = new global::System.Collections.Generic.List<ValueTypes.ValuePair<string, global::DrxM.prxs>>();
                 obj.bgjU(markers, includeHidden);
                 bool scaled = (global::MathUtilities.MathExtensions.IsOne(zoom, 1E-05D) == false);
-                foreach (global::Kdn.rdV<string, global::DrxM.prxs> marker in markers) {
-                    global::DrxM.prxs markerBounds = (scaled ? marker.D2ld().Scale(zoom) : marker.D2ld());
+                foreach (ValueTypes.ValuePair<string, global::DrxM.prxs> marker in markers) {
+                    global::DrxM.prxs markerBounds = (scaled ? marker.Second.Scale(zoom) : marker.Second);
                     global::DrxM.prxs target = global::lrVk.hrVA.bnXJ(markerBounds, graphics);
                     global::lrVk.hrVA.jnXV(graphics, target, new global::FrKM.ErKs(global::hOX.TOf.Uqam().Mq6P()), global::XrKJ.WrKo.Hnf8().WithAlpha(50), 1);
                     using (global::lrVk.hrVA.vnvN(graphics, default(global::irxv.srxh))) {
@@ -1326,7 +1326,7 @@ namespace mRL {
             return groups;
         }
 
-        public virtual global::System.Collections.Generic.IEnumerable<global::Kdn.rdV<global::System.Guid, string>> Columns {
+        public virtual global::System.Collections.Generic.IEnumerable<ValueTypes.ValuePair<global::System.Guid, string>> Columns {
             get {
                 return null;
             }

@@ -337,8 +337,8 @@ namespace mrKl
             {
                 JnHz = (a as LineInterval).Line.znVi(),
                 inVr = (b as LineInterval).Line.znVi(),
-                snVn = new Kdn.rdV<double, double>((a as LineInterval).StartT, (a as LineInterval).EndT),
-                RnVc = new Kdn.rdV<double, double>((b as LineInterval).StartT, (b as LineInterval).EndT)
+                snVn = new ValueTypes.ValuePair<double, double>((a as LineInterval).StartT, (a as LineInterval).EndT),
+                RnVc = new ValueTypes.ValuePair<double, double>((b as LineInterval).StartT, (b as LineInterval).EndT)
             }.hnH0(presision);
             if (sse.Kcjm()) // No such point
             {
@@ -705,14 +705,14 @@ namespace mrKl
         /// <summary>
         /// Calculates the closest point of the interval to the given point.
         /// </summary>
-        internal Kdn.rdV<double, double> FindClosestParameter(irxv.srxh point, double xMag, double yMag, double precision)
+        internal ValueTypes.ValuePair<double, double> FindClosestParameter(irxv.srxh point, double xMag, double yMag, double precision)
         {
             double x, t;
             // Returns the distance in x and writes the parameter to t; the pair is built as
             // (parameter, distance).
             x = Line.GnV4(point, xMag, yMag, precision, StartT, EndT, out t);
 
-            return new Kdn.rdV<double, double>(t, x);
+            return new ValueTypes.ValuePair<double, double>(t, x);
         }
     }
 }

@@ -213,14 +213,14 @@ namespace nA0X {
             // parameters has no other intersection parameter between them; those are split off for
             // span classification, and all others become Junction nodes.
             if (inters.Count > 1) {
-                System.Collections.Generic.List<MV8j.aV89<int, bool>> del1 = 
-                    new System.Collections.Generic.List<MV8j.aV89<int, bool>>();
+                System.Collections.Generic.List<ValueTypes.ValuePair<int, bool>> del1 = 
+                    new System.Collections.Generic.List<ValueTypes.ValuePair<int, bool>>();
                 for (int j = 0; j < inters.Count; j++) {
-                    del1.Add(new MV8j.aV89<int, bool>(j, true));
-                    del1.Add(new MV8j.aV89<int, bool>(j, false));
+                    del1.Add(new ValueTypes.ValuePair<int, bool>(j, true));
+                    del1.Add(new ValueTypes.ValuePair<int, bool>(j, false));
                 }
                 System.Collections.Generic.List<global::Quaratia.Geometry.Vector2D> listCopy = inters;
-                del1 = eVaz.mVap.lVD1<MV8j.aV89<int, bool>>(eVaz.mVap.vV7r<MV8j.aV89<int, bool>, double>(del1, pair => pair.BV8v() ? listCopy[pair.First].X : 
+                del1 = eVaz.mVap.lVD1<ValueTypes.ValuePair<int, bool>>(eVaz.mVap.vV7r<ValueTypes.ValuePair<int, bool>, double>(del1, pair => pair.Second ? listCopy[pair.First].X : 
 listCopy[pair.First].Y));
                 int id = -1;
                 System.Collections.Generic.List<int> del2 = new System.Collections.Generic.List<int>();
@@ -408,8 +408,8 @@ listCopy[pair.First].Y));
                     global::CurveGeometry.CurveIntersector solver = new global::CurveGeometry.CurveIntersector();
                     solver.FirstCurve = FAee();
                     solver.SecondCurve = FAee();
-                    solver.FirstRange = new MV8j.aV89<double, double>(from, piece.RAWk);
-                    solver.SecondRange = new MV8j.aV89<double, double>(other.UAWa, to);
+                    solver.FirstRange = new ValueTypes.ValuePair<double, double>(from, piece.RAWk);
+                    solver.SecondRange = new ValueTypes.ValuePair<double, double>(other.UAWa, to);
                     solver.FirstParameter = a;
                     solver.SecondParameter = a;
                     System.Collections.Generic.List<global::Quaratia.Geometry.Vector2D> hits = solver.FindIntersections(0.0001, piece.XAWB(other));
@@ -480,16 +480,16 @@ listCopy[pair.First].Y));
         /// owner.UpdateCoveredRange must already have run.
         /// </summary>
         internal    void BuildSplitSegmentRows(BA0W owner, int numberOfMargins) {
-            System.Collections.Generic.List<MV8j.aV89<global::PathGeometry.PathSegment, global::Quaratia.Geometry.Vector2D>> pieces;
+            System.Collections.Generic.List<ValueTypes.ValuePair<global::PathGeometry.PathSegment, global::Quaratia.Geometry.Vector2D>> pieces;
             if (parts != null) {
-                pieces = new System.Collections.Generic.List<MV8j.aV89<global::PathGeometry.PathSegment, global::Quaratia.Geometry.Vector2D>>();
+                pieces = new System.Collections.Generic.List<ValueTypes.ValuePair<global::PathGeometry.PathSegment, global::Quaratia.Geometry.Vector2D>>();
                 foreach (CAed.aAet part in parts) {
                     pieces.AddRange(part.nA0F(0.1));
                 }
             }
-            else pieces = eVaz.mVap.lVD1<MV8j.aV89<global::PathGeometry.PathSegment, global::Quaratia.Geometry.Vector2D>>(SA0A(owner.cAWM, owner.tAWq).nA0F(0.1));
-            segmentRows = eVaz.mVap.eVCO<CARt.FARw>(eVaz.mVap.Select<MV8j.aV89<global::PathGeometry.PathSegment, global::Quaratia.Geometry.Vector2D>, CARt.FARw>(pieces, x => new CARt.FARw(x.First, numberOfMargins, x.BV8v())));
-            foreach (MV8j.aV89<global::PathGeometry.PathSegment, global::Quaratia.Geometry.Vector2D> piece in pieces) {
+            else pieces = eVaz.mVap.lVD1<ValueTypes.ValuePair<global::PathGeometry.PathSegment, global::Quaratia.Geometry.Vector2D>>(SA0A(owner.cAWM, owner.tAWq).nA0F(0.1));
+            segmentRows = eVaz.mVap.eVCO<CARt.FARw>(eVaz.mVap.Select<ValueTypes.ValuePair<global::PathGeometry.PathSegment, global::Quaratia.Geometry.Vector2D>, CARt.FARw>(pieces, x => new CARt.FARw(x.First, numberOfMargins, x.Second)));
+            foreach (ValueTypes.ValuePair<global::PathGeometry.PathSegment, global::Quaratia.Geometry.Vector2D> piece in pieces) {
                 piece.First.dAJ1 = owner;
             }
         }

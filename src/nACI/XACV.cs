@@ -42,7 +42,7 @@ namespace nACI
         private List<List<cARg>> loops;
 
         //每条曲线上被覆盖的参数区域
-        private List<MV8j.aV89<double, double>>[] coveredAreas;//下标为 CurveNode.YAJV
+        private List<ValueTypes.ValuePair<double, double>>[] coveredAreas;//下标为 CurveNode.YAJV
 
         //曲线连接点
         private List<TARi> joints;
@@ -82,7 +82,7 @@ namespace nACI
           // Arrays are indexed by YAJV, so they are sized to the largest YAJV plus one, not to the
           // curve count.
           int maxLevel = eVaz.mVap.IVC2<BA0W, int>(curves, levelCurve => levelCurve.YAJV);//最大level
-          coveredAreas = new List<MV8j.aV89<double, double>>[maxLevel + 1];
+          coveredAreas = new List<ValueTypes.ValuePair<double, double>>[maxLevel + 1];
           foreach (BA0W curve in curves)
           {
             // The self-intersection nodes of each curve's offset are collected first.
@@ -124,7 +124,7 @@ namespace nACI
             foreach (var p in res)
             {
               var c1 = arr[p.First];
-              var c2 = arr[p.BV8v()];
+              var c2 = arr[p.Second];
               // Adjacent extension curves meet at their shared corner by construction, so their
               // crossing is not recorded again.
               if (c1.UA86(c2)) continue;//两个extCurve是相邻的
@@ -220,7 +220,7 @@ namespace nACI
                 // A curve is limited unless a single covered span hangs past both of its ends.
                 if (flow.Count == 1)
                 {
-                    var first = eVaz.mVap.First<MV8j.aV89<double, double>>(flow);
+                    var first = eVaz.mVap.First<ValueTypes.ValuePair<double, double>>(flow);
                     if (!StartsBeforeCurve(first) || !EndsAfterCurve(first))
                     {
                         limits.Add(c0);
@@ -248,11 +248,11 @@ namespace nACI
 
         #region 相邻系列曲线的连接处理
         //区域从曲线起点之前开始
-        private static bool StartsBeforeCurve(MV8j.aV89<double, double> a) { return a.First < 0; }
+        private static bool StartsBeforeCurve(ValueTypes.ValuePair<double, double> a) { return a.First < 0; }
         //区域的右端点在曲线之外
-        private static bool EndsAfterCurve(MV8j.aV89<double, double> a) { return a.BV8v() > 1; }
+        private static bool EndsAfterCurve(ValueTypes.ValuePair<double, double> a) { return a.Second > 1; }
         //区域包含该参数
-        private static bool Covers(MV8j.aV89<double, double> a, double b) { if (a.BV8v() > b) return a.First < b; return false; }
+        private static bool Covers(ValueTypes.ValuePair<double, double> a, double b) { if (a.Second > b) return a.First < b; return false; }
         //计算区域
         void ComputeCoveredAreas(BA0W curveNode, List<iACZ> nodes)
         {
@@ -262,53 +262,53 @@ namespace nACI
             // A curve whose start trim has passed its end trim is fully covered; the -0.1..1.1
             // span reaches past both ends so StartsBeforeCurve and EndsAfterCurve both hold for
             // it.
-            coveredAreas[curveNode.YAJV] = new List<MV8j.aV89<double, double>>() { new MV8j.aV89<double, double>(-0.1, 1.1) };
+            coveredAreas[curveNode.YAJV] = new List<ValueTypes.ValuePair<double, double>>() { new ValueTypes.ValuePair<double, double>(-0.1, 1.1) };
             return;
           }
-          var intervals = new List<MV8j.aV89<double, double>>();
+          var intervals = new List<ValueTypes.ValuePair<double, double>>();
           foreach (var node in nodes)
           {
             global::Utilities.Numerics.NumericExtensions.Order(node.DACR, node.YAC6, out double x0, out double x1);
-            intervals.Add(new MV8j.aV89<double, double>(x0, x1));
+            intervals.Add(new ValueTypes.ValuePair<double, double>(x0, x1));
           }
           if (!global::Utilities.Numerics.NumericExtensions.IsZero(curveNode.cAWM, 1e-05))
-            intervals.Add(new MV8j.aV89<double, double>(-0.1, curveNode.cAWM));
+            intervals.Add(new ValueTypes.ValuePair<double, double>(-0.1, curveNode.cAWM));
           if (!global::Utilities.Numerics.NumericExtensions.IsOne(curveNode.tAWq, 1e-05))
-            intervals.Add(new MV8j.aV89<double, double>(curveNode.tAWq, 1.1));
-          List<MV8j.aV89<double, double>> areas = MergeAreas(intervals);
-          List<MV8j.aV89<double, double>> areas1 = eVaz.mVap.lVD1<MV8j.aV89<double, double>>(eVaz.mVap.CVkx<MV8j.aV89<double, double>>(areas, EndsAfterCurve));
+            intervals.Add(new ValueTypes.ValuePair<double, double>(curveNode.tAWq, 1.1));
+          List<ValueTypes.ValuePair<double, double>> areas = MergeAreas(intervals);
+          List<ValueTypes.ValuePair<double, double>> areas1 = eVaz.mVap.lVD1<ValueTypes.ValuePair<double, double>>(eVaz.mVap.CVkx<ValueTypes.ValuePair<double, double>>(areas, EndsAfterCurve));
           // Any merged span running past the curve end pulls the end trim back to that span's
           // start, so tAWq only ever decreases here.
-          if (eVaz.mVap.yV7Q<MV8j.aV89<double, double>>(areas1))
-            curveNode.tAWq = Math.Min(curveNode.tAWq, eVaz.mVap.NVCk<MV8j.aV89<double, double>, double>(areas1, area => area.First));
-          List<MV8j.aV89<double, double>> de = eVaz.mVap.lVD1<MV8j.aV89<double, double>>(eVaz.mVap.CVkx<MV8j.aV89<double, double>>(areas, StartsBeforeCurve));
+          if (eVaz.mVap.yV7Q<ValueTypes.ValuePair<double, double>>(areas1))
+            curveNode.tAWq = Math.Min(curveNode.tAWq, eVaz.mVap.NVCk<ValueTypes.ValuePair<double, double>, double>(areas1, area => area.First));
+          List<ValueTypes.ValuePair<double, double>> de = eVaz.mVap.lVD1<ValueTypes.ValuePair<double, double>>(eVaz.mVap.CVkx<ValueTypes.ValuePair<double, double>>(areas, StartsBeforeCurve));
           // Any merged span starting before the curve pushes the start trim up to that span's end,
           // so cAWM only ever increases. For example, spans (-0.1, 0.2) and (0.1, 0.3) merge to
           // (-0.1, 0.3), and cAWM becomes at least 0.3.
-          if (eVaz.mVap.yV7Q<MV8j.aV89<double, double>>(de))
-            curveNode.cAWM = Math.Max(curveNode.cAWM, eVaz.mVap.IVC2<MV8j.aV89<double, double>, double>(de, area => area.BV8v()));
+          if (eVaz.mVap.yV7Q<ValueTypes.ValuePair<double, double>>(de))
+            curveNode.cAWM = Math.Max(curveNode.cAWM, eVaz.mVap.IVC2<ValueTypes.ValuePair<double, double>, double>(de, area => area.Second));
           coveredAreas[curveNode.YAJV] = areas;
         }
         //将区域并集简化
-        List<MV8j.aV89<double, double>> MergeAreas(List<MV8j.aV89<double, double>> intervals)
+        List<ValueTypes.ValuePair<double, double>> MergeAreas(List<ValueTypes.ValuePair<double, double>> intervals)
         {
           // Zero or one span needs no merge and is returned as the same list, not a sorted copy.
           if (intervals.Count < 2)
             return intervals;
-          var intervals_ = eVaz.mVap.lVD1<MV8j.aV89<double, double>>(eVaz.mVap.vV7r<MV8j.aV89<double, double>, double>(intervals, i => i.First));
+          var intervals_ = eVaz.mVap.lVD1<ValueTypes.ValuePair<double, double>>(eVaz.mVap.vV7r<ValueTypes.ValuePair<double, double>, double>(intervals, i => i.First));
           while (MergeOverlap(intervals_)) ;
           return intervals_;
         }
-        bool MergeOverlap(List<MV8j.aV89<double, double>> intervals)
+        bool MergeOverlap(List<ValueTypes.ValuePair<double, double>> intervals)
         {
           int mergeIdx = -1;
-          var left = eVaz.mVap.First<MV8j.aV89<double, double>>(intervals);
+          var left = eVaz.mVap.First<ValueTypes.ValuePair<double, double>>(intervals);
           for (int i = 1; i < intervals.Count; i++)//后继有交集的
           {
             var right = intervals[i];
             // Touching spans (end equal to the next start) count as overlapping and are merged.
             // Only the last overlapping pair found is merged in a pass.
-            if (left.BV8v() >= right.First)
+            if (left.Second >= right.First)
               mergeIdx = i;
             left = right;
           }
@@ -316,7 +316,7 @@ namespace nACI
           int leftIdx = mergeIdx - 1;
           // The merged end takes the larger end, so a span nested inside its left neighbour does
           // not shrink it. For example, (0, 0.8) and (0.2, 0.5) give (0, 0.8).
-          intervals[leftIdx] = new MV8j.aV89<double, double>(intervals[leftIdx].First, Math.Max(intervals[leftIdx].BV8v(), intervals[mergeIdx].BV8v()));
+          intervals[leftIdx] = new ValueTypes.ValuePair<double, double>(intervals[leftIdx].First, Math.Max(intervals[leftIdx].Second, intervals[mergeIdx].Second));
           intervals.RemoveAt(mergeIdx);
           return true;
         }
@@ -655,11 +655,11 @@ namespace nACI
         IEnumerable<vAW9> CollectOpenPieces(BA0W curve)
         {
             var label_offsetLevel_ = this.coveredAreas[curve.YAJV];
-            var areas = new List<MV8j.aV89<double, double>>();
+            var areas = new List<ValueTypes.ValuePair<double, double>>();
             double[] u = curve.hAeS();
             for (int i = 0; i < u.Length - 1; i++)
             {
-                var area = new MV8j.aV89<double, double>(u[i], u[i + 1]);
+                var area = new ValueTypes.ValuePair<double, double>(u[i], u[i + 1]);
                 foreach (var label in label_offsetLevel_)
                 {
                     // Covered spans are subtracted one by one. A NaN start means the knot span is
@@ -671,21 +671,21 @@ namespace nACI
                 if (!global::Utilities.Numerics.NumericExtensions.IsNaN(area.First))
                     areas.Add(area);
             }
-            return eVaz.mVap.Select<MV8j.aV89<double, double>, vAW9>(areas, interval => new vAW9(curve, interval.First, interval.BV8v()));
+            return eVaz.mVap.Select<ValueTypes.ValuePair<double, double>, vAW9>(areas, interval => new vAW9(curve, interval.First, interval.Second));
         }
-        MV8j.aV89<double, double> Subtract(MV8j.aV89<double, double> a, MV8j.aV89<double, double> b)
+        ValueTypes.ValuePair<double, double> Subtract(ValueTypes.ValuePair<double, double> a, ValueTypes.ValuePair<double, double> b)
         {
             bool d = XACV.Covers(b, a.First);
-            bool c = XACV.Covers(b, a.BV8v());
+            bool c = XACV.Covers(b, a.Second);
             // Subtract only trims one end. A span b lying strictly inside a is not cut out, and a
             // is returned unchanged.
             if (d)
             {
-                if (c) return MV8j.aV89<double, double>.New(double.NaN, double.NaN);
-                return MV8j.aV89<double, double>.New(b.BV8v(), a.BV8v());
+                if (c) return ValueTypes.ValuePair<double, double>.New(double.NaN, double.NaN);
+                return ValueTypes.ValuePair<double, double>.New(b.Second, a.Second);
             }
             if (!c) return a;
-            return MV8j.aV89<double, double>.New(a.First, b.First);
+            return ValueTypes.ValuePair<double, double>.New(a.First, b.First);
         }
         #endregion
 
@@ -732,8 +732,8 @@ namespace nACI
                   {
                     gAe9 = thisCurve.FAee(),
                     WAeH = other.FAee(),
-                    RAeE = new MV8j.aV89<double, double>(item.UAWa, item.RAWk),
-                    jAew = new MV8j.aV89<double, double>(other2.UAWa, other2.RAWk),
+                    RAeE = new ValueTypes.ValuePair<double, double>(item.UAWa, item.RAWk),
+                    jAew = new ValueTypes.ValuePair<double, double>(other2.UAWa, other2.RAWk),
                     kAe3 = offset,
                     uAeG = offset,
                   };
@@ -801,8 +801,8 @@ namespace nACI
                   {
                     gAe9 = curve.FAee(),
                     WAeH = new aAet(n.mAJg, n.SAJr, 0),
-                    RAeE = new MV8j.aV89<double, double>(node.UAWa, node.RAWk),
-                    jAew = new MV8j.aV89<double, double>(0.0, 1.0),
+                    RAeE = new ValueTypes.ValuePair<double, double>(node.UAWa, node.RAWk),
+                    jAew = new ValueTypes.ValuePair<double, double>(0.0, 1.0),
                     kAe3 = offset,
                     uAeG = 0.0
                   };

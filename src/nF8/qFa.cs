@@ -564,15 +564,15 @@ namespace nF8
         
         public void d0Wi(vxqL mapfrom, double boxWidth, out oJ2 diagramObject, out Guid guid)
         {
-            using (IEnumerator<sPq<oJ2, Guid>> enumerator = this.FindConnectorPointsNear(mapfrom, boxWidth).GetEnumerator())
+            using (IEnumerator<ValueTypes.ValuePair<oJ2, Guid>> enumerator = this.FindConnectorPointsNear(mapfrom, boxWidth).GetEnumerator())
             {
                 if (enumerator.MoveNext())
                 {
-                    sPq<oJ2, Guid> all = enumerator.Current;
+                    ValueTypes.ValuePair<oJ2, Guid> all = enumerator.Current;
                     diagramObject = all.First;
                     // Only the first connector point found is returned. Guid.Empty with a null
                     // object means none was in the box.
-                    guid = all.OTRD();
+                    guid = all.Second;
                     return;
                 }
             }
@@ -580,7 +580,7 @@ namespace nF8
             guid = Guid.Empty;
         }
         
-        private IEnumerable<sPq<oJ2, Guid>> FindConnectorPointsNear(vxqL p, double boxWidth)
+        private IEnumerable<ValueTypes.ValuePair<oJ2, Guid>> FindConnectorPointsNear(vxqL p, double boxWidth)
         {
             Qxqy boxRect = p.SquareAt(boxWidth, Position.Center);
             // The sizing rectangles are checked against the box first, so connector positions are
@@ -593,7 +593,7 @@ namespace nF8
                     // against the box centred on p.
                     if (boxRect.Contains(diagramObject.ToAbsolute(connectorPoint.Value.UnitRelativeLocation)))
                     {
-                        yield return new sPq<oJ2, Guid>(diagramObject, connectorPoint.Key);
+                        yield return new ValueTypes.ValuePair<oJ2, Guid>(diagramObject, connectorPoint.Key);
                     }
                 }
             }

@@ -107,10 +107,10 @@ namespace oRG
         /// Transform this column into a tuple
         /// </summary>
         /// <returns>This column as a tuple</returns>
-        public Kdn.rdV<Guid, Guid> ToTuple()
+        public ValueTypes.ValuePair<Guid, Guid> ToTuple()
         {
             // Pairs the column id with the result of the base class's vngU.
-            return new Kdn.rdV<Guid, Guid>(this.GetColumnId(), this.vngU());
+            return new ValueTypes.ValuePair<Guid, Guid>(this.GetColumnId(), this.vngU());
         }
 
         /// <summary>

@@ -250,10 +250,10 @@ namespace ojl
 		{
 			string text = fnN.xn3.AsF1<string>(b.nvgd(), GnV.JnP.ksFi);
 			string text2 = ((V0H.TextLabel)b.nvgd()).Text;
-			oP8.sPq<int, int> cell = this._grid.DsMd(b.nvgd());
+			ValueTypes.ValuePair<int, int> cell = this._grid.DsMd(b.nvgd());
 			int num;
 			int num2;
-			cell.CTRZ(out num, out num2);
+			cell.Deconstruct(out num, out num2);
 			if (num2 == 0)
 			{
 				// Name edits are cleaned and cut to at most 25 characters before any check, so the

@@ -433,9 +433,9 @@ namespace orEo
 			return list;
 		}
 
-		public override List<Kdn.rdV<E5h.W5k, irxv.srxh>> FindRunPositions(DrxM.prxs rect)
+		public override List<ValueTypes.ValuePair<E5h.W5k, irxv.srxh>> FindRunPositions(DrxM.prxs rect)
 		{
-			List<Kdn.rdV<E5h.W5k, irxv.srxh>> list = new List<Kdn.rdV<E5h.W5k, irxv.srxh>>();
+			List<ValueTypes.ValuePair<E5h.W5k, irxv.srxh>> list = new List<ValueTypes.ValuePair<E5h.W5k, irxv.srxh>>();
 			for (int i = 0; i < RenderString.Paragraphs.Count; i++)
 			{
 				W5A.m5g paragraph = RenderString.Paragraphs[i];
@@ -476,7 +476,7 @@ namespace orEo
 						}
 						double[] leftPositions = MakePositions(runs, paragraph, metrics, pieceWidths);
 						double lineY = currentY;
-						list.AddRange(runs.Select((run, j) => new Kdn.rdV<E5h.W5k, irxv.srxh>(run, new irxv.srxh(leftPositions[j], lineY))));
+						list.AddRange(runs.Select((run, j) => new ValueTypes.ValuePair<E5h.W5k, irxv.srxh>(run, new irxv.srxh(leftPositions[j], lineY))));
 						position = lineEnd;
 					}
 				}

@@ -1059,16 +1059,16 @@ namespace pJE
             }
             if (!(visibleOnly && !obj.m0yf()) && Quaratia.Platform.Configuration.Configurations.Active.AllowAnnotations)
             {
-                List<oP8.sPq<string, gxqi.Qxqy>> notes = new List<oP8.sPq<string, gxqi.Qxqy>>();
+                List<ValueTypes.ValuePair<string, gxqi.Qxqy>> notes = new List<ValueTypes.ValuePair<string, gxqi.Qxqy>>();
                 obj.c0h5(notes, includeAll);
                 // Note rectangles are scaled only when zoom is not 1 within a tolerance of 1E-05.
                 bool scaled = !global::Shared.Numerics.NumberExtensions.IsOne(zoom, 1E-05);
 
-                using (List<oP8.sPq<string, gxqi.Qxqy>>.Enumerator enumerator = notes.GetEnumerator())
+                using (List<ValueTypes.ValuePair<string, gxqi.Qxqy>>.Enumerator enumerator = notes.GetEnumerator())
                     while (enumerator.MoveNext())
                     {
-                        oP8.sPq<string, gxqi.Qxqy> note = enumerator.Current;
-                        gxqi.Qxqy rect = (scaled ? note.OTRD().Scale(zoom) : note.OTRD());
+                        ValueTypes.ValuePair<string, gxqi.Qxqy> note = enumerator.Current;
+                        gxqi.Qxqy rect = (scaled ? note.Second.Scale(zoom) : note.Second);
                         gxqi.Qxqy marker = exQj.dxQC.wmrv(rect, canvas);
 
                         exQj.dxQC.XmrZ(canvas, marker, new bxAi.MxAy(norratra.HtN.avcn().NvIz()), nxAg.NxAU.AmF8().WithAlpha(50), 1);
@@ -1617,7 +1617,7 @@ namespace pJE
             return list;
         }
 
-        public virtual IEnumerable<oP8.sPq<Guid, string>> Columns
+        public virtual IEnumerable<ValueTypes.ValuePair<Guid, string>> Columns
         {
             get
             {

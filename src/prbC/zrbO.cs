@@ -33,7 +33,7 @@ namespace prbC
 
 		private readonly List<vrKW> curves;
 
-		private List<rdV<double, double>>[] cutRanges;
+		private List<ValueTypes.ValuePair<double, double>>[] cutRanges;
 
 		private List<urxe.Urxr> joints;
 
@@ -81,7 +81,7 @@ namespace prbC
 			// Arrays are indexed by TcO2, so they are sized by the largest index and not by the
 			// count.
 			int maxIndex = curves.Max(x => x.TcO2);
-			cutRanges = new List<rdV<double, double>>[maxIndex + 1];
+			cutRanges = new List<ValueTypes.ValuePair<double, double>>[maxIndex + 1];
 			foreach (vrKW curve in curves)
 			{
 				List<xrb2> curveNodes = curve.unDA(offset);
@@ -113,10 +113,10 @@ namespace prbC
 				{
 					linesByIndex[line.TcO2] = line;
 				}
-				foreach (rdV<int, int> pair in KrS5<LrK2.ErKC>.dc3o(linesByIndex))
+				foreach (ValueTypes.ValuePair<int, int> pair in KrS5<LrK2.ErKC>.dc3o(linesByIndex))
 				{
 					LrK2.ErKC firstLine = linesByIndex[pair.First];
-					LrK2.ErKC secondLine = linesByIndex[pair.D2ld()];
+					LrK2.ErKC secondLine = linesByIndex[pair.Second];
 					// Pairs for which ecGB holds are skipped before any crossing search.
 					if (firstLine.ecGB(secondLine))
 					{
@@ -235,10 +235,10 @@ namespace prbC
 			while (current != firstCurve)
 			{
 				current = current ?? firstCurve;
-				List<rdV<double, double>> ranges = cutRanges[current.TcO2];
+				List<ValueTypes.ValuePair<double, double>> ranges = cutRanges[current.TcO2];
 				if (ranges.Count == 1)
 				{
-					rdV<double, double> range = ranges.First();
+					ValueTypes.ValuePair<double, double> range = ranges.First();
 					if (!StartsBefore(range) || !EndsAfter(range))
 					{
 						keptCurves.Add(current);
@@ -264,22 +264,22 @@ namespace prbC
 			return result;
 		}
 
-		private static bool StartsBefore(rdV<double, double> range)
+		private static bool StartsBefore(ValueTypes.ValuePair<double, double> range)
 		{
 			return range.First < 0.0;
 		}
 
-		private static bool EndsAfter(rdV<double, double> range)
+		private static bool EndsAfter(ValueTypes.ValuePair<double, double> range)
 		{
-			return range.D2ld() > 1.0;
+			return range.Second > 1.0;
 		}
 
 		/// <summary>
 		/// Strict bounds: a value exactly on a range end is not covered.
 		/// </summary>
-		private static bool Covers(rdV<double, double> range, double value)
+		private static bool Covers(ValueTypes.ValuePair<double, double> range, double value)
 		{
-			if (range.D2ld() > value)
+			if (range.Second > value)
 			{
 				return range.First < value;
 			}
@@ -297,37 +297,37 @@ namespace prbC
 			// marked as cut.
 			if (curve.WnDv > curve.LnDX)
 			{
-				cutRanges[curve.TcO2] = new List<rdV<double, double>> { new rdV<double, double>(-0.1, 1.1) };
+				cutRanges[curve.TcO2] = new List<ValueTypes.ValuePair<double, double>> { new ValueTypes.ValuePair<double, double>(-0.1, 1.1) };
 				return;
 			}
-			List<rdV<double, double>> ranges = new List<rdV<double, double>>();
+			List<ValueTypes.ValuePair<double, double>> ranges = new List<ValueTypes.ValuePair<double, double>>();
 			foreach (xrb2 curveNode in curveNodes)
 			{
 				double low;
 				double high;
 				MathExtensions.MinMax(curveNode.VntA, curveNode.Ant6, out low, out high);
-				ranges.Add(new rdV<double, double>(low, high));
+				ranges.Add(new ValueTypes.ValuePair<double, double>(low, high));
 			}
 			if (!MathExtensions.IsZero(curve.WnDv, 1E-05))
 			{
-				ranges.Add(new rdV<double, double>(-0.1, curve.WnDv));
+				ranges.Add(new ValueTypes.ValuePair<double, double>(-0.1, curve.WnDv));
 			}
 			if (!MathExtensions.IsOne(curve.LnDX, 1E-05))
 			{
-				ranges.Add(new rdV<double, double>(curve.LnDX, 1.1));
+				ranges.Add(new ValueTypes.ValuePair<double, double>(curve.LnDX, 1.1));
 			}
-			List<rdV<double, double>> merged = MergeRanges(ranges);
+			List<ValueTypes.ValuePair<double, double>> merged = MergeRanges(ranges);
 			// A merged range running past 1 pulls LnDX back to its start. For example, ranges
 			// (0.7, 0.8) and (0.75, 1.1) merge into (0.7, 1.1), so LnDX becomes at most 0.7.
-			List<rdV<double, double>> pastEnd = merged.Where(EndsAfter).ToList();
+			List<ValueTypes.ValuePair<double, double>> pastEnd = merged.Where(EndsAfter).ToList();
 			if (pastEnd.Any())
 			{
 				curve.LnDX = Math.Min(curve.LnDX, pastEnd.Min(x => x.First));
 			}
-			List<rdV<double, double>> beforeStart = merged.Where(StartsBefore).ToList();
+			List<ValueTypes.ValuePair<double, double>> beforeStart = merged.Where(StartsBefore).ToList();
 			if (beforeStart.Any())
 			{
-				curve.WnDv = Math.Max(curve.WnDv, beforeStart.Max(x => x.D2ld()));
+				curve.WnDv = Math.Max(curve.WnDv, beforeStart.Max(x => x.Second));
 			}
 			cutRanges[curve.TcO2] = merged;
 		}
@@ -336,13 +336,13 @@ namespace prbC
 		/// Sorted by start; repeated single merges until none overlap. Touching ranges (end equal
 		/// to start) also merge.
 		/// </summary>
-		private List<rdV<double, double>> MergeRanges(List<rdV<double, double>> ranges)
+		private List<ValueTypes.ValuePair<double, double>> MergeRanges(List<ValueTypes.ValuePair<double, double>> ranges)
 		{
 			if (ranges.Count < 2)
 			{
 				return ranges;
 			}
-			List<rdV<double, double>> sorted = ranges.OrderBy(x => x.First).ToList();
+			List<ValueTypes.ValuePair<double, double>> sorted = ranges.OrderBy(x => x.First).ToList();
 			while (MergeOverlap(sorted))
 			{
 			}
@@ -353,14 +353,14 @@ namespace prbC
 		/// Merges only the last overlapping pair found in one pass and reports whether it merged,
 		/// so the caller loops until false. This is quadratic in the worst case.
 		/// </summary>
-		private bool MergeOverlap(List<rdV<double, double>> ranges)
+		private bool MergeOverlap(List<ValueTypes.ValuePair<double, double>> ranges)
 		{
 			int overlapIndex = -1;
-			rdV<double, double> previous = ranges.First();
+			ValueTypes.ValuePair<double, double> previous = ranges.First();
 			for (int i = 1; i < ranges.Count; i++)
 			{
-				rdV<double, double> current = ranges[i];
-				if (previous.D2ld() >= current.First)
+				ValueTypes.ValuePair<double, double> current = ranges[i];
+				if (previous.Second >= current.First)
 				{
 					overlapIndex = i;
 				}
@@ -371,7 +371,7 @@ namespace prbC
 				return false;
 			}
 			int index = overlapIndex - 1;
-			ranges[index] = new rdV<double, double>(ranges[index].First, Math.Max(ranges[index].D2ld(), ranges[overlapIndex].D2ld()));
+			ranges[index] = new ValueTypes.ValuePair<double, double>(ranges[index].First, Math.Max(ranges[index].Second, ranges[overlapIndex].Second));
 			ranges.RemoveAt(overlapIndex);
 			return true;
 		}
@@ -830,13 +830,13 @@ namespace prbC
 		/// </summary>
 		private IEnumerable<LineInterval> SplitCurve(vrKW curve)
 		{
-			List<rdV<double, double>> ranges = cutRanges[curve.TcO2];
+			List<ValueTypes.ValuePair<double, double>> ranges = cutRanges[curve.TcO2];
 			double[] breaks = curve.rnVy();
-			List<rdV<double, double>> pieces = new List<rdV<double, double>>();
+			List<ValueTypes.ValuePair<double, double>> pieces = new List<ValueTypes.ValuePair<double, double>>();
 			for (int i = 0; i < breaks.Length - 1; i++)
 			{
-				rdV<double, double> piece = new rdV<double, double>(breaks[i], breaks[i + 1]);
-				foreach (rdV<double, double> cut in ranges)
+				ValueTypes.ValuePair<double, double> piece = new ValueTypes.ValuePair<double, double>(breaks[i], breaks[i + 1]);
+				foreach (ValueTypes.ValuePair<double, double> cut in ranges)
 				{
 					piece = TrimRange(piece, cut);
 					if (MathExtensions.IsNaN(piece.First))
@@ -849,30 +849,30 @@ namespace prbC
 					pieces.Add(piece);
 				}
 			}
-			return pieces.Select(x => new LineInterval(curve, x.First, x.D2ld()));
+			return pieces.Select(x => new LineInterval(curve, x.First, x.Second));
 		}
 
 		/// <summary>
 		/// A cutter covering only the middle of the range leaves it unchanged, so a range is never
 		/// split in two.
 		/// </summary>
-		private rdV<double, double> TrimRange(rdV<double, double> range, rdV<double, double> cutter)
+		private ValueTypes.ValuePair<double, double> TrimRange(ValueTypes.ValuePair<double, double> range, ValueTypes.ValuePair<double, double> cutter)
 		{
 			bool startCovered = Covers(cutter, range.First);
-			bool endCovered = Covers(cutter, range.D2ld());
+			bool endCovered = Covers(cutter, range.Second);
 			if (startCovered)
 			{
 				if (!endCovered)
 				{
-					return rdV<double, double>.New(cutter.D2ld(), range.D2ld());
+					return ValueTypes.ValuePair<double, double>.New(cutter.Second, range.Second);
 				}
-				return rdV<double, double>.New(double.NaN, double.NaN);
+				return ValueTypes.ValuePair<double, double>.New(double.NaN, double.NaN);
 			}
 			if (!endCovered)
 			{
 				return range;
 			}
-			return rdV<double, double>.New(range.First, cutter.First);
+			return ValueTypes.ValuePair<double, double>.New(range.First, cutter.First);
 		}
 
 		/// <summary>
@@ -924,8 +924,8 @@ namespace prbC
 					{
 						JnHz = thisCurve.znVi(),
 						inVr = other.znVi(),
-						snVn = new rdV<double, double>(piece.StartT, piece.EndT),
-						RnVc = new rdV<double, double>(otherPiece.StartT, otherPiece.EndT),
+						snVn = new ValueTypes.ValuePair<double, double>(piece.StartT, piece.EndT),
+						RnVc = new ValueTypes.ValuePair<double, double>(otherPiece.StartT, otherPiece.EndT),
 						znVq = offset,
 						EnVY = offset
 					}.SnHN(0.0001, piece.HasSameOrientation(otherPiece)))
@@ -1009,8 +1009,8 @@ namespace prbC
 						{
 							JnHz = curve.znVi(),
 							inVr = new LrK2.ErKC(line.ucO7, line.UcOj, 0),
-							snVn = new rdV<double, double>(piece.StartT, piece.EndT),
-							RnVc = new rdV<double, double>(0.0, 1.0),
+							snVn = new ValueTypes.ValuePair<double, double>(piece.StartT, piece.EndT),
+							RnVc = new ValueTypes.ValuePair<double, double>(0.0, 1.0),
 							znVq = offset,
 							EnVY = 0.0
 						}.SnHN(0.0001, piece.HasSameOrientation(line)))

@@ -161,7 +161,7 @@ public partial class Dop
 
                 if (!XvBG.TryGetValue(previous.PackageId, out Quaratia.Platform.TeamStatus.TeamItemStatus current))
                 {
-                    vvBI.Add(new oP8.sPq<Guid, TeamPackageAction>(previous.PackageId, TeamPackageAction.StatusChanged));
+                    vvBI.Add(new ValueTypes.ValuePair<Guid, TeamPackageAction>(previous.PackageId, TeamPackageAction.StatusChanged));
 
                     if (updateAll)
                     {
@@ -185,7 +185,7 @@ public partial class Dop
                     }
                 }
 
-                vvBI.Add(new oP8.sPq<Guid, TeamPackageAction>(previous.PackageId, TeamPackageAction.StatusChanged));
+                vvBI.Add(new ValueTypes.ValuePair<Guid, TeamPackageAction>(previous.PackageId, TeamPackageAction.StatusChanged));
 
                 if (updateAll)
                 {
@@ -197,7 +197,7 @@ public partial class Dop
             // always reported.
             foreach (Guid packageId in Wgh.zgc.iTuS<Guid>(XvBG.Keys, OvBE.Keys))
             {
-                vvBI.Add(new oP8.sPq<Guid, TeamPackageAction>(packageId, TeamPackageAction.StatusChanged));
+                vvBI.Add(new ValueTypes.ValuePair<Guid, TeamPackageAction>(packageId, TeamPackageAction.StatusChanged));
 
                 if (updateAll)
                 {
@@ -234,7 +234,7 @@ public partial class Dop
 
             UvB2 = true;
             
-            var actions = new List<oP8.sPq<Guid, TeamPackageAction>>();
+            var actions = new List<ValueTypes.ValuePair<Guid, TeamPackageAction>>();
 
             foreach (var entry in OvBE)
             {
@@ -262,7 +262,7 @@ public partial class Dop
                 if (tracked == null || tracked.DiffersFrom(state))
                 {
                     HvBV[entry.Key] = state;
-                    actions.Add(new oP8.sPq<Guid, TeamPackageAction>(entry.Key, TeamPackageAction.StatusChanged));
+                    actions.Add(new ValueTypes.ValuePair<Guid, TeamPackageAction>(entry.Key, TeamPackageAction.StatusChanged));
                 }
             }
 

@@ -32,7 +32,7 @@ namespace qoX
 
             private Dictionary<Guid, Quaratia.Platform.TeamStatus.TeamItemStatus> OvBE;
 
-            private readonly List<oP8.sPq<Guid, TeamPackageAction>> vvBI;
+            private readonly List<ValueTypes.ValuePair<Guid, TeamPackageAction>> vvBI;
 
             private readonly global::Events.WeakEvent<EventArgs> GvB8;
 
@@ -122,7 +122,7 @@ namespace qoX
             {
                 VxDz.txDm.oWct5B();
                 OvBE = new Dictionary<Guid, Quaratia.Platform.TeamStatus.TeamItemStatus>();
-                vvBI = new List<oP8.sPq<Guid, TeamPackageAction>>();
+                vvBI = new List<ValueTypes.ValuePair<Guid, TeamPackageAction>>();
                 hvBo = new global::Events.WeakEvent<Ooe.aoK>();
                 GvB8 = new global::Events.WeakEvent<EventArgs>();
                 gvBd = new global::Events.WeakEvent<Quaratia.Team.TeamPackageActionsEventArgs>();

@@ -137,7 +137,7 @@ namespace qoX
 			{
 				foreach (Guid id in ids)
 				{
-					this.vvBI.Add(new sPq<Guid, TeamPackageAction>(id, action));
+					this.vvBI.Add(new ValueTypes.ValuePair<Guid, TeamPackageAction>(id, action));
 				}
 			}
 

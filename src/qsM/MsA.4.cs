@@ -127,10 +127,10 @@ namespace qsM
 			SjM=Guid.Empty;
 }
         public void k96() {
-			MV8j.aV89<Guid,Guid> lastOpened = QLna().DocumentSettings.mytQ();
+			ValueTypes.ValuePair<Guid,Guid> lastOpened = QLna().DocumentSettings.mytQ();
 			try {
 				if (hLn7().gODS(lastOpened.First) != null) {
-					nLec(lastOpened.First,lastOpened.BV8v(),false);
+					nLec(lastOpened.First,lastOpened.Second,false);
 				}
 			}
 			catch (Exception exception) {

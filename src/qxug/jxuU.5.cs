@@ -90,20 +90,20 @@ namespace qxug
 				return candidates;
 			}
 			Manifold<Axqg> candidateIndex = new Manifold<Axqg>(candidates, 0.5);
-			IEnumerable<sPq<int, int>> overlaps = Jx7X.omjj<Axqg>(candidateIndex.Segments, sourceIndex.Segments);
+			IEnumerable<ValueTypes.ValuePair<int, int>> overlaps = Jx7X.omjj<Axqg>(candidateIndex.Segments, sourceIndex.Segments);
 			bool overlapping = false;
 			Dictionary<int, List<int>> matches = new Dictionary<int, List<int>>();
-			foreach (sPq<int, int> pair in overlaps)
+			foreach (ValueTypes.ValuePair<int, int> pair in overlaps)
 			{
 				if (matches.ContainsKey(pair.First))
 				{
-					matches[pair.First].Add(pair.OTRD());
+					matches[pair.First].Add(pair.Second);
 				}
 				else
 				{
 					matches[pair.First] = new List<int>
 					{
-						pair.OTRD()
+						pair.Second
 					};
 				}
 			}
@@ -218,19 +218,19 @@ namespace qxug
 				}
 				region.mmYY.RemoveAll(jxuU.bvr.otd ?? (jxuU.bvr.otd = new Predicate<Axqg>(jxuU.bvr.osc.ouu)));
 			}
-			IEnumerable<sPq<int, int>> overlaps = Jx7X.omjj<Axqg>(edges, sourceIndex.Segments);
+			IEnumerable<ValueTypes.ValuePair<int, int>> overlaps = Jx7X.omjj<Axqg>(edges, sourceIndex.Segments);
 			Dictionary<int, List<int>> matches = new Dictionary<int, List<int>>();
-			foreach (sPq<int, int> pair in overlaps)
+			foreach (ValueTypes.ValuePair<int, int> pair in overlaps)
 			{
 				if (matches.ContainsKey(pair.First))
 				{
-					matches[pair.First].Add(pair.OTRD());
+					matches[pair.First].Add(pair.Second);
 				}
 				else
 				{
 					matches[pair.First] = new List<int>
 					{
-						pair.OTRD()
+						pair.Second
 					};
 				}
 			}
@@ -372,9 +372,9 @@ namespace qxug
 			return result;
 		}
 
-		internal static List<sPq<Qxqy, List<Axqg>>> zWqZ(List<OffsetCurve> segments, int side)
+		internal static List<ValueTypes.ValuePair<Qxqy, List<Axqg>>> zWqZ(List<OffsetCurve> segments, int side)
 		{
-			List<sPq<Qxqy, List<Axqg>>> list = new List<sPq<Qxqy, List<Axqg>>>();
+			List<ValueTypes.ValuePair<Qxqy, List<Axqg>>> list = new List<ValueTypes.ValuePair<Qxqy, List<Axqg>>>();
 			OffsetSegment piece = Wgh.zgc.Last<OffsetSegment>((IList<OffsetSegment>)Wgh.zgc.Last<OffsetCurve>((IList<OffsetCurve>)segments).baseNodes);
 			vxqL lastPoint;
 			bool hasOffset = piece.Offsets[side] != null;
@@ -405,9 +405,9 @@ namespace qxug
 					wedge.Add(segment.kWTe);
 					wedge.Add(previousPoint);
 					wedge.Add(segment.startOffsets[side]);
-					sPq<Qxqy, List<Axqg>> entry = default(sPq<Qxqy, List<Axqg>>);
+					ValueTypes.ValuePair<Qxqy, List<Axqg>> entry = default(ValueTypes.ValuePair<Qxqy, List<Axqg>>);
 					entry.First = dxQC.Nm6A(wedge);
-					entry.lTR7(Axqg.UWTX(wedge));
+					entry.Second = Axqg.UWTX(wedge);
 					list.Add(entry);
 					previousPoint = segment.startOffsets[side];
 				}
@@ -429,9 +429,9 @@ namespace qxug
 					closing.Add(segment.kWTe);
 					closing.Add(previousPoint);
 					closing.Add(endPoint);
-					sPq<Qxqy, List<Axqg>> entry = default(sPq<Qxqy, List<Axqg>>);
+					ValueTypes.ValuePair<Qxqy, List<Axqg>> entry = default(ValueTypes.ValuePair<Qxqy, List<Axqg>>);
 					entry.First = dxQC.Nm6A(closing);
-					entry.lTR7(Axqg.UWTX(closing));
+					entry.Second = Axqg.UWTX(closing);
 					list.Add(entry);
 				}
 				OffsetSegment[] pieces = segment.baseNodes;
@@ -439,9 +439,9 @@ namespace qxug
 				{
 					Qxqy bounds;
 					List<Axqg> outline = pieces[i].GetOutline(out bounds, side);
-					sPq<Qxqy, List<Axqg>> entry = default(sPq<Qxqy, List<Axqg>>);
+					ValueTypes.ValuePair<Qxqy, List<Axqg>> entry = default(ValueTypes.ValuePair<Qxqy, List<Axqg>>);
 					entry.First = bounds;
-					entry.lTR7(outline);
+					entry.Second = outline;
 					list.Add(entry);
 				}
 				// The next segment's wedge starts from this segment's first piece start, not from

@@ -426,7 +426,7 @@ namespace rx7U {
                   new igb<List<xxAf>, gxqi.Qxqy>(
                       KmLb<xxAf>)));
       var contained
-          = new List<oP8.sPq<List<xxAf>, gxqi.Qxqy>>();
+          = new List<ValueTypes.ValuePair<List<xxAf>, gxqi.Qxqy>>();
       var enumerator
           = b.GetEnumerator();
 
@@ -467,8 +467,7 @@ namespace rx7U {
                 list2[index]
                     = list4;
                 contained.Add(
-                  new oP8.
-                      sPq<List<xxAf>,
+                  new ValueTypes.ValuePair<List<xxAf>,
                           gxqi.Qxqy>(
                           list1,
                           bounds));
@@ -543,7 +542,7 @@ namespace rx7U {
             if (bounds1
                 .qWMp(
                     pair
-                        .OTRD()))
+                        .Second))
               selection.selected
                   .Add(
                       pair

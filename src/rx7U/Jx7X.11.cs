@@ -27,7 +27,7 @@ namespace rx7U
             jxuU.fWqH(ref list2);
             jxuU.BWqV(list2);
 
-            List<sPq<int, int>> slices;
+            List<ValueTypes.ValuePair<int, int>> slices;
             var shapeRelation = vmLD(shape, other, out slices);
             switch (shapeRelation)
             {
@@ -47,7 +47,7 @@ namespace rx7U
             return amL6(zgc.WTqS(shape), zgc.WTqS(other), jointureList, intersectList, slices);
         }
 
-        private static IEnumerable<List<xxAf>> amL6(List<List<xxAf>> pathsA, List<List<xxAf>> pathsB, YxaO.Manifold<xxAf> windingShapeA, YxaO.Manifold<xxAf> windingShapeB, List<sPq<int, int>> slices)
+        private static IEnumerable<List<xxAf>> amL6(List<List<xxAf>> pathsA, List<List<xxAf>> pathsB, YxaO.Manifold<xxAf> windingShapeA, YxaO.Manifold<xxAf> windingShapeB, List<ValueTypes.ValuePair<int, int>> slices)
         {
             // Each pass of the outer loop traces at most one outline and consumes its nodes; the
             // loop stops on the first pass that yields no points.
@@ -414,7 +414,7 @@ namespace rx7U
             status.thisWindingShape = new YxaO.Manifold<TSegment>(shapes, 0.5);
             status.otherWindingShape = new YxaO.Manifold<TSegment>(otherShapes, 0.5);
 
-            List<sPq<int, int>> betweenIndices;
+            List<ValueTypes.ValuePair<int, int>> betweenIndices;
             umzM<TSegment>(status.thisWindingShape, status.otherWindingShape, out status.thisIntersectingPaths, out status.otherIntersectingPaths, out betweenIndices);
             var shapeA = zgc.ITqD(zgc.bTuF(shapes, status.IsNotThisIntersecting));
             var finalResult = zgc.ITqD(zgc.bTuF(zgc.ITqD(zgc.bTuF(otherShapes, status.IsNotOtherIntersecting)), status.StartsInsideThisShape));
@@ -457,7 +457,7 @@ namespace rx7U
             jxuU.fWqH(ref list2);
             jxuU.BWqV(list2);
 
-            List<sPq<int, int>> slices;
+            List<ValueTypes.ValuePair<int, int>> slices;
             var relation = vmLD(shape, other, out slices);
             // A shape fully inside the other is removed completely.
             if (relation == VectorShapeRelation.ThisIsInside)

@@ -5,7 +5,7 @@ namespace rx7U
 {
     public partial class Jx7X
     {
-        private static List<List<T>> Rmzt<T>(List<List<T>> firstLoops, List<List<T>> secondLoops, YxaO.Manifold<T> firstShape, YxaO.Manifold<T> secondShape, List<oP8.sPq<int, int>> overlaps) where T : lxqe.mxqK
+        private static List<List<T>> Rmzt<T>(List<List<T>> firstLoops, List<List<T>> secondLoops, YxaO.Manifold<T> firstShape, YxaO.Manifold<T> secondShape, List<ValueTypes.ValuePair<int, int>> overlaps) where T : lxqe.mxqK
         {
             List<Jx7X> nodes = BuildIntersectionNodes<T>(firstLoops, secondLoops, firstShape, secondShape, overlaps);
             var list = new List<List<T>>();
@@ -145,7 +145,7 @@ namespace rx7U
             return XmLF(list3);
         }
 
-        private static void umzM<T>(YxaO.Manifold<T> thisShape, YxaO.Manifold<T> otherShape, out List<List<T>> thisLoops, out List<List<T>> otherLoops, out List<oP8.sPq<int, int>> overlaps) where T : lxqe.mxqK
+        private static void umzM<T>(YxaO.Manifold<T> thisShape, YxaO.Manifold<T> otherShape, out List<List<T>> thisLoops, out List<List<T>> otherLoops, out List<ValueTypes.ValuePair<int, int>> overlaps) where T : lxqe.mxqK
         {
             var shapes = new LoopLookup<T>();
             shapes.thisWindingShape = thisShape;
@@ -182,8 +182,8 @@ namespace rx7U
 
                 num++;
             }
-            List<oP8.sPq<int, int>> list = Wgh.zgc.ITqD<oP8.sPq<int, int>>(omjj<T>(shapes.thisWindingShape.Segments, shapes.otherWindingShape.Segments));
-            List<oP8.sPq<int, int>> list2 = new List<oP8.sPq<int, int>>();
+            List<ValueTypes.ValuePair<int, int>> list = Wgh.zgc.ITqD<ValueTypes.ValuePair<int, int>>(omjj<T>(shapes.thisWindingShape.Segments, shapes.otherWindingShape.Segments));
+            List<ValueTypes.ValuePair<int, int>> list2 = new List<ValueTypes.ValuePair<int, int>>();
             bool flag = false;
             // A loop pair is recorded at most once, and only if at least one of its segment pairs
             // actually intersects or overlaps within 0.001. Later segment pairs of an already
@@ -192,19 +192,19 @@ namespace rx7U
             {
                 var loops = new LoopPairMatch<T>();
                 loops.thisLoop = shapes.thisIndex[item5.First];
-                loops.otherLoop = shapes.otherIndex[item5.OTRD()];
-                if (!Wgh.zgc.WTqi<oP8.sPq<int, int>>(list2, new YgM.igb<oP8.sPq<int, int>, bool>(loops.Matches)))
+                loops.otherLoop = shapes.otherIndex[item5.Second];
+                if (!Wgh.zgc.WTqi<ValueTypes.ValuePair<int, int>>(list2, new YgM.igb<ValueTypes.ValuePair<int, int>, bool>(loops.Matches)))
                 {
                     lxqe.mxqK thisSegment = shapes.thisWindingShape.Segments[item5.First];
-                    lxqe.mxqK otherSegment = shapes.otherWindingShape.Segments[item5.OTRD()];
+                    lxqe.mxqK otherSegment = shapes.otherWindingShape.Segments[item5.Second];
                     if (Wgh.zgc.PTqx<Bxqr.AxqI[]>(thisSegment.dWTl(otherSegment, false, false, false)) ||
                         Wgh.zgc.PTqx<Bxqr.AxqI>(thisSegment.FCxU(otherSegment, 0.001, ref flag)))
                     {
-                        list2.Add(new oP8.sPq<int, int>(loops.thisLoop, loops.otherLoop));
+                        list2.Add(new ValueTypes.ValuePair<int, int>(loops.thisLoop, loops.otherLoop));
                     }
                 }
             }
-            overlaps = new List<oP8.sPq<int, int>>();
+            overlaps = new List<ValueTypes.ValuePair<int, int>>();
             // The kept segment pairs are those whose loops form a recorded pair, so overlaps holds
             // segment indices and list2 holds loop indices.
             foreach (var item6 in list)
@@ -212,27 +212,27 @@ namespace rx7U
                 var match = new OverlapMatch<T>();
                 match.lookup = shapes;
                 match.overlap1 = item6;
-                if (Wgh.zgc.WTqi<oP8.sPq<int, int>>(list2, new YgM.igb<oP8.sPq<int, int>, bool>(match.Matches)))
+                if (Wgh.zgc.WTqi<ValueTypes.ValuePair<int, int>>(list2, new YgM.igb<ValueTypes.ValuePair<int, int>, bool>(match.Matches)))
                 {
                     overlaps.Add(item6);
                 }
             }
-            YgM.igb<oP8.sPq<int, int>, int> thisSelector = LoopPairLambdas<T>.FirstSelector;
+            YgM.igb<ValueTypes.ValuePair<int, int>, int> thisSelector = LoopPairLambdas<T>.FirstSelector;
             if (thisSelector == null)
             {
-                thisSelector = new YgM.igb<oP8.sPq<int, int>, int>(LoopPairLambdas<T>.Instance.GetFirst);
+                thisSelector = new YgM.igb<ValueTypes.ValuePair<int, int>, int>(LoopPairLambdas<T>.Instance.GetFirst);
                 LoopPairLambdas<T>.FirstSelector = thisSelector;
             }
             // Each loop list is built from distinct loop numbers taken from the recorded pairs,
             // with each number mapped back to its segments.
-            thisLoops = Wgh.zgc.ITqD<List<T>>(Wgh.zgc.Select<int, List<T>>(Wgh.zgc.KTqA<int>(Wgh.zgc.Select<oP8.sPq<int, int>, int>(list2, thisSelector)), new YgM.igb<int, List<T>>(shapes.GetThisLoop)));
-            YgM.igb<oP8.sPq<int, int>, int> otherSelector = LoopPairLambdas<T>.SecondSelector;
+            thisLoops = Wgh.zgc.ITqD<List<T>>(Wgh.zgc.Select<int, List<T>>(Wgh.zgc.KTqA<int>(Wgh.zgc.Select<ValueTypes.ValuePair<int, int>, int>(list2, thisSelector)), new YgM.igb<int, List<T>>(shapes.GetThisLoop)));
+            YgM.igb<ValueTypes.ValuePair<int, int>, int> otherSelector = LoopPairLambdas<T>.SecondSelector;
             if (otherSelector == null)
             {
-                otherSelector = new YgM.igb<oP8.sPq<int, int>, int>(LoopPairLambdas<T>.Instance.GetSecond);
+                otherSelector = new YgM.igb<ValueTypes.ValuePair<int, int>, int>(LoopPairLambdas<T>.Instance.GetSecond);
                 LoopPairLambdas<T>.SecondSelector = otherSelector;
             }
-            otherLoops = Wgh.zgc.ITqD<List<T>>(Wgh.zgc.Select<int, List<T>>(Wgh.zgc.KTqA<int>(Wgh.zgc.Select<oP8.sPq<int, int>, int>(list2, otherSelector)), new YgM.igb<int, List<T>>(shapes.GetOtherLoop)));
+            otherLoops = Wgh.zgc.ITqD<List<T>>(Wgh.zgc.Select<int, List<T>>(Wgh.zgc.KTqA<int>(Wgh.zgc.Select<ValueTypes.ValuePair<int, int>, int>(list2, otherSelector)), new YgM.igb<int, List<T>>(shapes.GetOtherLoop)));
         }
 
         private static ExitDirection tmzy(object current, ExitDirection lastDecision, bool lastOrientation)

@@ -133,7 +133,7 @@ namespace rx7U
         {
             public Jx7X node1;
 
-            internal bool oen(oP8.sPq<global::Geometry.Vector2D, global::Geometry.Vector2D> pair)
+            internal bool oen(ValueTypes.ValuePair<global::Geometry.Vector2D, global::Geometry.Vector2D> pair)
             {
                 // Uses a fixed 0.5 instead of the bsh radius used by the other position tests.
                 return exQj.dxQC.Im6z(node1.ymzP, pair.First, 0.5);
@@ -346,7 +346,7 @@ namespace rx7U
         {
             public List<List<LxAn.xxAf>> selected;
 
-            internal bool ofo(oP8.sPq<List<LxAn.xxAf>, gxqi.Qxqy> pair)
+            internal bool ofo(ValueTypes.ValuePair<List<LxAn.xxAf>, gxqi.Qxqy> pair)
             {
                 // The match is on List reference identity, because List equality is not
                 // overridden, so equal copies are not matched.

@@ -221,10 +221,10 @@ namespace rx7U
 
 		private sealed class LoopPairMatch<T> where T : mxqK
 		{
-			internal bool Matches(sPq<int, int> x)
+			internal bool Matches(ValueTypes.ValuePair<int, int> x)
 			{
 				// The pair is ordered, so (a, b) does not match (b, a).
-				return x.First == this.thisLoop && x.OTRD() == this.otherLoop;
+				return x.First == this.thisLoop && x.Second == this.otherLoop;
 			}
 
 			public int thisLoop;
@@ -234,15 +234,15 @@ namespace rx7U
 
 		private sealed class OverlapMatch<T> where T : mxqK
 		{
-			internal bool Matches(sPq<int, int> x)
+			internal bool Matches(ValueTypes.ValuePair<int, int> x)
 			{
 				// The overlap's indices are remapped through thisIndex and otherIndex before
 				// comparing. An overlap value past either array's length throws
 				// IndexOutOfRangeException.
-				return x.First == this.lookup.thisIndex[this.overlap1.First] && x.OTRD() == this.lookup.otherIndex[this.overlap1.OTRD()];
+				return x.First == this.lookup.thisIndex[this.overlap1.First] && x.Second == this.lookup.otherIndex[this.overlap1.Second];
 			}
 
-			public sPq<int, int> overlap1;
+			public ValueTypes.ValuePair<int, int> overlap1;
 
 			public Jx7X.LoopLookup<T> lookup;
 		}
@@ -250,21 +250,21 @@ namespace rx7U
 		[System.Serializable]
 		private sealed class LoopPairLambdas<T> where T : mxqK
 		{
-			internal int GetFirst(sPq<int, int> x)
+			internal int GetFirst(ValueTypes.ValuePair<int, int> x)
 			{
 				return x.First;
 			}
 
-			internal int GetSecond(sPq<int, int> x)
+			internal int GetSecond(ValueTypes.ValuePair<int, int> x)
 			{
-				return x.OTRD();
+				return x.Second;
 			}
 
 			public static readonly Jx7X.LoopPairLambdas<T> Instance = new Jx7X.LoopPairLambdas<T>();
 
-			public static YgM.igb<sPq<int, int>, int> FirstSelector;
+			public static YgM.igb<ValueTypes.ValuePair<int, int>, int> FirstSelector;
 
-			public static YgM.igb<sPq<int, int>, int> SecondSelector;
+			public static YgM.igb<ValueTypes.ValuePair<int, int>, int> SecondSelector;
 		}
 
 		private sealed class ExitRoutingContext

@@ -165,7 +165,7 @@ namespace rx7U
 
         private sealed class bri<T> where T : lxqe.mxqK
         {
-            public oP8.sPq<int, int> pair1;
+            public ValueTypes.ValuePair<int, int> pair1;
             public brg<T> nxj;
 
             /// <summary>
@@ -173,7 +173,7 @@ namespace rx7U
             /// </summary>
             internal bool nxk(Bxqr.AxqI[] x)
             {
-                return (object)x[0].aW0T == (object)nxj.segmentArray[pair1.First] && (object)x[2].aW0T == (object)nxj.segmentArray[pair1.OTRD()];
+                return (object)x[0].aW0T == (object)nxj.segmentArray[pair1.First] && (object)x[2].aW0T == (object)nxj.segmentArray[pair1.Second];
             }
         }
 
@@ -247,15 +247,15 @@ namespace rx7U
 
         private sealed class bro<T> where T : lxqe.mxqK
         {
-            public oP8.sPq<double, int> vertical3;
-            public oP8.sPq<double, int> vertical4;
+            public ValueTypes.ValuePair<double, int> vertical3;
+            public ValueTypes.ValuePair<double, int> vertical4;
 
             /// <summary>
             /// True for the pair of the two verticals' indexes, so it is not added twice.
             /// </summary>
-            internal bool oao(oP8.sPq<int, int> pair)
+            internal bool oao(ValueTypes.ValuePair<int, int> pair)
             {
-                return pair.First == vertical3.OTRD() && pair.OTRD() == vertical4.OTRD();
+                return pair.First == vertical3.Second && pair.Second == vertical4.Second;
             }
         }
 

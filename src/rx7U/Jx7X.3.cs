@@ -181,13 +181,13 @@ namespace rx7U
         /// pair touching one group extends it, and a pair touching none starts a new two-node
         /// group.
         /// </summary>
-        static IEnumerable<List<Jx7X>> GroupConnectedNodes(IEnumerable<oP8.sPq<Jx7X, Jx7X>> a)
+        static IEnumerable<List<Jx7X>> GroupConnectedNodes(IEnumerable<ValueTypes.ValuePair<Jx7X, Jx7X>> a)
         {
             var result = new List<List<Jx7X>>();
             foreach (var pair1 in a)
             {
                 var listA = Wgh.zgc.ITqD<List<Jx7X>>(result.Where(list => list.Contains(pair1.First)));
-                var listB = Wgh.zgc.ITqD<List<Jx7X>>(result.Where(list => list.Contains(pair1.OTRD())));
+                var listB = Wgh.zgc.ITqD<List<Jx7X>>(result.Where(list => list.Contains(pair1.Second)));
 				List<Jx7X> listAA = null;
 				List<Jx7X> listBB = null;
 				var contains = listA.Any();
@@ -211,24 +211,24 @@ namespace rx7U
                     listBB.Add(pair1.First);
 
                 if (contains && !has)
-                    listAA.Add(pair1.OTRD());
+                    listAA.Add(pair1.Second);
 
                 if (!contains && !has)
-                    result.Add(new List<Jx7X>() { pair1.First, pair1.OTRD() });
+                    result.Add(new List<Jx7X>() { pair1.First, pair1.Second });
             }
             return result;
         }
 
 
         // 记录具有“相邻”关系的 List<Jx7X> 对。
-        static IEnumerable<oP8.sPq<Jx7X, Jx7X>> CreateAllRelevantPair(IEnumerable<Jx7X> nodes)
+        static IEnumerable<ValueTypes.ValuePair<Jx7X, Jx7X>> CreateAllRelevantPair(IEnumerable<Jx7X> nodes)
         {
-            var list = new List<oP8.sPq<Jx7X, Jx7X>>();
+            var list = new List<ValueTypes.ValuePair<Jx7X, Jx7X>>();
 
             foreach (var node in nodes)
                 foreach (var kv1 in node.ymzu)
                     if (kv1.Value == RelativeOrientation.Adjacent)
-                        list.Add(new oP8.sPq<Jx7X, Jx7X>(node, node.qmzq[kv1.Key]));
+                        list.Add(new ValueTypes.ValuePair<Jx7X, Jx7X>(node, node.qmzq[kv1.Key]));
 
             return list;
         }
@@ -329,10 +329,10 @@ namespace rx7U
                 }
                 else
                 {
-                    var result = collection1.nxj.segmentArray[pair1.First].dWTl(collection1.nxj.segmentArray[pair1.OTRD()], true, false, false);
+                    var result = collection1.nxj.segmentArray[pair1.First].dWTl(collection1.nxj.segmentArray[pair1.Second], true, false, false);
                     // PmjL runs only when the pair gives crossings and nWTo holds for the two
                     // segments.
-                    if (result.Any() && collection1.nxj.segmentArray[pair1.First].nWTo(collection1.nxj.segmentArray[pair1.OTRD()]))
+                    if (result.Any() && collection1.nxj.segmentArray[pair1.First].nWTo(collection1.nxj.segmentArray[pair1.Second]))
                         PmjL(result, lineWidth);
                     AmjA(result, shapeNodeList);
                 }
@@ -514,7 +514,7 @@ namespace rx7U
                 }
                 backupNode1 = node;
             }
-            var list7 = new List<oP8.sPq<Jx7X, Jx7X>>();
+            var list7 = new List<ValueTypes.ValuePair<Jx7X, Jx7X>>();
             foreach (var list in nodeGroup)
             {
                 var flag = true;
@@ -542,7 +542,7 @@ namespace rx7U
                     }
                     if (flag)
                     {
-                        list7.Add(new oP8.sPq<Jx7X, Jx7X>(list[index1], list[index2]));
+                        list7.Add(new ValueTypes.ValuePair<Jx7X, Jx7X>(list[index1], list[index2]));
                         list.RemoveAt(index2);
                         list.RemoveAt(index1);
                         // The search repeats while PTqx holds for what is left of the group after
@@ -558,14 +558,14 @@ namespace rx7U
                 var node = new Jx7X();
                 node.ymzP = pair2.First.ymzP;
                 node.Fmzx = pair2.First.Fmzx;
-                node.nmza = pair2.OTRD().Fmzx;
+                node.nmza = pair2.Second.Fmzx;
                 node.OmzO = 0.0;
                 node.zmzR = 0.0;
                 node.Tmzm = true;
                 node.Tmzk = true;
                 node.Rmz3 = true;
                 node.Umzi = pair2.First.Umzi;
-                node.Jmzg = pair2.OTRD().Umzi;
+                node.Jmzg = pair2.Second.Umzi;
                 node.rmjd();
 
                 var direction1 = ExitDirection.Null;
@@ -591,14 +591,14 @@ namespace rx7U
                 {
                     var node1 = new Jx7X();
                     node1.ymzP = pair2.First.ymzP;
-                    node1.Fmzx = pair2.OTRD().Fmzx;
+                    node1.Fmzx = pair2.Second.Fmzx;
                     node1.nmza = pair2.First.Fmzx;
                     node1.OmzO = 0.0;
                     node1.zmzR = 0.0;
                     node1.Tmzm = true;
                     node1.Tmzk = true;
                     node1.Rmz3 = true;
-                    node1.Umzi = pair2.OTRD().Umzi;
+                    node1.Umzi = pair2.Second.Umzi;
                     node1.Jmzg = pair2.First.Umzi;
                     // The new nodes are set as each other's zmzB partners, and the two input nodes
                     // they replace are removed from nodes.
@@ -609,7 +609,7 @@ namespace rx7U
                     shapeNodeList.Add(node);
                     shapeNodeList.Add(node1);
                     nodes.Remove(pair2.First);
-                    nodes.Remove(pair2.OTRD());
+                    nodes.Remove(pair2.Second);
                 }
             }
             return shapeNodeList;

@@ -139,10 +139,10 @@ namespace rx7U {
 		/// <summary>
 		/// firstCurves and secondCurves must be T[], or the casts below throw.
 		/// </summary>
-		internal static System.Collections.Generic.IEnumerable<oP8.sPq<int, int>> omjj<T>(object firstCurves, object secondCurves) where T : lxqe.mxqK {
-			System.Collections.Generic.List<oP8.sPq<double, int>> firstVerticals;
+		internal static System.Collections.Generic.IEnumerable<ValueTypes.ValuePair<int, int>> omjj<T>(object firstCurves, object secondCurves) where T : lxqe.mxqK {
+			System.Collections.Generic.List<ValueTypes.ValuePair<double, int>> firstVerticals;
 			var firstSegments = YxaO.Manifold<T>.sweepPoints((T[])firstCurves, false, out firstVerticals);
-			System.Collections.Generic.List<oP8.sPq<double, int>> secondVerticals;
+			System.Collections.Generic.List<ValueTypes.ValuePair<double, int>> secondVerticals;
 			var secondSegments = YxaO.Manifold<T>.sweepPoints((T[])secondCurves, true, out secondVerticals);
 			var pairs = YxaO.Manifold<T>.crossPairs(firstSegments, secondSegments);
 			foreach(var vertical3 in firstVerticals) {
@@ -152,15 +152,15 @@ namespace rx7U {
 					closure.vertical4 = vertical4;
 					// Vertical entries pair up when their First values agree within 1e-5. The
 					// check skips pairs already listed so that none is added twice.
-					if((global::Shared.Numerics.NumberExtensions.IsNear(vertical3.First, vertical4.First, 0.00001) && Wgh.zgc.WTqi<oP8.sPq<int, int>>(pairs, new YgM.igb<oP8.sPq<int, int>, bool>(closure.oao)) == false)) {
-						pairs.Add(new oP8.sPq<int, int>(vertical3.OTRD(), vertical4.OTRD()));
+					if((global::Shared.Numerics.NumberExtensions.IsNear(vertical3.First, vertical4.First, 0.00001) && Wgh.zgc.WTqi<ValueTypes.ValuePair<int, int>>(pairs, new YgM.igb<ValueTypes.ValuePair<int, int>, bool>(closure.oao)) == false)) {
+						pairs.Add(new ValueTypes.ValuePair<int, int>(vertical3.Second, vertical4.Second));
 					}
 				}
 			}
-			var result = new System.Collections.Generic.List<oP8.sPq<int, int>>();
+			var result = new System.Collections.Generic.List<ValueTypes.ValuePair<int, int>>();
 			foreach(var pair in pairs) {
 				var firstBox = ((lxqe.mxqK)((T[])firstCurves)[pair.First]).VCxa();
-				var secondBox = ((lxqe.mxqK)((T[])secondCurves)[pair.OTRD()]).VCxa();
+				var secondBox = ((lxqe.mxqK)((T[])secondCurves)[pair.Second]).VCxa();
 				// Only pairs whose boxes pass RWMn are returned.
 				if(firstBox.RWMn(secondBox)) {
 					result.Add(pair);

@@ -311,7 +311,7 @@ namespace rx7U
                 int nextOrientation = 0;
                 xxAf curveEnterShape = null;
 
-                var shapeStack = new List<sPq<Jx7X, OffsetCurve>>( );
+                var shapeStack = new List<ValueTypes.ValuePair<Jx7X, OffsetCurve>>( );
 
                 // follow each bend link
                 while ( node != nodeToStart || nextOrientation == 0 )
@@ -387,7 +387,7 @@ namespace rx7U
                     if ( node.imz4[chosenDirection] != null )
                     {
                         var rxAm = new OffsetCurve( (xxAf)node.imz4[chosenDirection] ) { side = nextOrientation };
-                        shapeStack.Add( new sPq<Jx7X, OffsetCurve>( node, rxAm ) );
+                        shapeStack.Add( new ValueTypes.ValuePair<Jx7X, OffsetCurve>( node, rxAm ) );
                     }
 
                     // Records the shape the next node will be entered through. It is read there to

@@ -13,7 +13,7 @@ namespace rx7U
         /// of every loop needs a group in the by-segment maps built below and an end node. Without
         /// them the Dictionary indexer throws KeyNotFoundException.
         /// </summary>
-        internal static List<Jx7X> BuildIntersectionNodes<TSegment>(List<List<TSegment>> shape1Loops, List<List<TSegment>> shape2Loops, YxaO.Manifold<TSegment> shape1, YxaO.Manifold<TSegment> shape2, List<oP8.sPq<int, int>> segmentPairs)
+        internal static List<Jx7X> BuildIntersectionNodes<TSegment>(List<List<TSegment>> shape1Loops, List<List<TSegment>> shape2Loops, YxaO.Manifold<TSegment> shape1, YxaO.Manifold<TSegment> shape2, List<ValueTypes.ValuePair<int, int>> segmentPairs)
          where TSegment : lxqe.mxqK
         {
             var nodes = new List<Jx7X>();
@@ -26,10 +26,10 @@ namespace rx7U
             Hmj9<TSegment>(shape1Loops, nodes);
             imjH<TSegment>(shape2Loops, nodes);
             List<Bxqr.AxqI[]> overlaps = new List<Bxqr.AxqI[]>();
-            foreach (oP8.sPq<int, int> pair in segmentPairs)
+            foreach (ValueTypes.ValuePair<int, int> pair in segmentPairs)
             {
                 bool flag = true;
-                Bxqr.AxqI[] overlap = ((lxqe.mxqK)shape1.Segments[pair.First]).FCxU((lxqe.mxqK)shape2.Segments[pair.OTRD()], 0.1, ref flag);
+                Bxqr.AxqI[] overlap = ((lxqe.mxqK)shape1.Segments[pair.First]).FCxU((lxqe.mxqK)shape2.Segments[pair.Second], 0.1, ref flag);
                 // An overlap is kept only when overlap[0].aW0T.Length() times the BW00 span
                 // exceeds shape1.TWg2. With a length of 40 and BW00 running from 0.2 to 0.45, the
                 // value is 10. A span running backwards gives a negative value and is never kept.

@@ -18,17 +18,17 @@ namespace rx7U
         /// <summary>
         /// thisSegments and otherSegments must be IList&lt;TSegment&gt;, or the casts below throw.
         /// </summary>
-        private static void imLK<TSegment>(IEnumerable<sPq<int, int>> segmentPairs, object thisSegments, object otherSegments, List<Jx7X> nodes, List<AxqI[]> knownIntersections, double tolerance, List<List<AxqI[]>> usedIntersections) where TSegment : mxqK
+        private static void imLK<TSegment>(IEnumerable<ValueTypes.ValuePair<int, int>> segmentPairs, object thisSegments, object otherSegments, List<Jx7X> nodes, List<AxqI[]> knownIntersections, double tolerance, List<List<AxqI[]>> usedIntersections) where TSegment : mxqK
         {
             IList<TSegment> thisSegmentArray = (IList<TSegment>)thisSegments;
             IList<TSegment> otherSegmentArray = (IList<TSegment>)otherSegments;
             List<Jx7X> knownNodes = new List<Jx7X>();
             List<Jx7X> foundNodes = new List<Jx7X>();
             List<Jx7X> duplicates;
-            foreach (sPq<int, int> pair in segmentPairs)
+            foreach (ValueTypes.ValuePair<int, int> pair in segmentPairs)
             {
                 TSegment thisSegment = thisSegmentArray[pair.First];
-                TSegment otherSegment = otherSegmentArray[pair.OTRD()];
+                TSegment otherSegment = otherSegmentArray[pair.Second];
                 // Only the first known intersection for a segment pair is used. Pairs with none
                 // fall back to computing intersections with dWTl.
                 IEnumerable<AxqI[]> matches = Wgh.zgc.bTuF(knownIntersections, x => x[0].aW0T == thisSegment && x[2].aW0T == otherSegment);
@@ -131,7 +131,7 @@ namespace rx7U
             {
                 int leftIndex = 0;
                 int rightIndex = 0;
-                List<sPq<Jx7X, Jx7X>> candidates = new List<sPq<Jx7X, Jx7X>>();
+                List<ValueTypes.ValuePair<Jx7X, Jx7X>> candidates = new List<ValueTypes.ValuePair<Jx7X, Jx7X>>();
                 // Two-pointer sweep that assumes both lists ascend by ymzP.X. Each step offers the
                 // current pair to smLQ and then advances whichever side has the smaller or equal
                 // X.
@@ -151,24 +151,24 @@ namespace rx7U
                         leftIndex++;
                     }
                 }
-                foreach (sPq<Jx7X, Jx7X> candidate in candidates)
+                foreach (ValueTypes.ValuePair<Jx7X, Jx7X> candidate in candidates)
                 {
                     // A node can sit in several candidate pairs. Once merged it has left nodes, so
                     // later pairs holding it are skipped.
-                    if (nodes.Contains(candidate.First) && nodes.Contains(candidate.OTRD()))
+                    if (nodes.Contains(candidate.First) && nodes.Contains(candidate.Second))
                     {
                         Jx7X merged = new Jx7X
                         {
                             ymzP = candidate.First.ymzP,
                             Fmzx = candidate.First.Fmzx,
-                            nmza = candidate.OTRD().nmza,
+                            nmza = candidate.Second.nmza,
                             OmzO = 0d,
                             zmzR = 0d,
                             Tmzm = true,
                             Tmzk = true,
                             Rmz3 = true,
                             Umzi = candidate.First.Umzi,
-                            Jmzg = candidate.OTRD().Jmzg
+                            Jmzg = candidate.Second.Jmzg
                         };
                         merged.rmjd();
                         ExitDirection previous = ExitDirection.Null;
@@ -193,7 +193,7 @@ namespace rx7U
                         {
                             knownNodes.Add(merged);
                             nodes.Remove(candidate.First);
-                            nodes.Remove(candidate.OTRD());
+                            nodes.Remove(candidate.Second);
                         }
                     }
                 }
@@ -207,13 +207,13 @@ namespace rx7U
         /// Returns the xWhr result alone, so true does not mean a pair was added; that also needs
         /// kWhX.
         /// </summary>
-        private static bool smLQ(List<sPq<Jx7X, Jx7X>> pairs, object first, object second)
+        private static bool smLQ(List<ValueTypes.ValuePair<Jx7X, Jx7X>> pairs, object first, object second)
         {
             bool isNear = ((Jx7X)first).ymzP.XEquals(((Jx7X)second).ymzP);
             if (isNear)
             {
                 if (((Jx7X)first).ymzP.YEquals(((Jx7X)second).ymzP))
-                    pairs.Add(new sPq<Jx7X, Jx7X>((Jx7X)first, (Jx7X)second));
+                    pairs.Add(new ValueTypes.ValuePair<Jx7X, Jx7X>((Jx7X)first, (Jx7X)second));
             }
             return isNear;
         }
@@ -321,14 +321,14 @@ namespace rx7U
             ((Jx7X)to).imz4[ExitDirection.Shape2Lower] = segment.SCxP();
         }
 
-        internal static List<List<Axqg>> RmLl(List<List<Axqg>> firstOutlines, List<List<Axqg>> secondOutlines, List<sPq<vxqL, vxqL>> directions)
+        internal static List<List<Axqg>> RmLl(List<List<Axqg>> firstOutlines, List<List<Axqg>> secondOutlines, List<ValueTypes.ValuePair<vxqL, vxqL>> directions)
         {
             // Indexing requires secondOutlines to hold at least two lists with the second
             // non-empty, otherwise this throws; the caller's outline is changed in place.
             secondOutlines[1][0].wWTS = 1;
             Manifold<Axqg> firstShape = new Manifold<Axqg>(firstOutlines, 0.5d);
             Manifold<Axqg> secondShape = new Manifold<Axqg>(secondOutlines, 0.5d);
-            List<sPq<int, int>> segmentPairs;
+            List<ValueTypes.ValuePair<int, int>> segmentPairs;
             List<List<Axqg>> firstParts;
             List<List<Axqg>> secondParts;
             umzM<Axqg>(firstShape, secondShape, out firstParts, out secondParts, out segmentPairs);
@@ -336,15 +336,15 @@ namespace rx7U
             List<List<Axqg>> result = new List<List<Axqg>>();
             foreach (Jx7X node in Wgh.zgc.bTuF(nodes, jx => jx.Tmzm == false))
             {
-                // Takes the first remaining direction whose OTRD has the same sign as this node's
+                // Takes the first remaining direction whose Second has the same sign as this node's
                 // Shape1Higher value at 0. Removing it means each direction marks at most one
                 // node. The caller's list shrinks.
-                List<sPq<vxqL, vxqL>> matching = Wgh.zgc.ITqD(Wgh.zgc.bTuF(directions, pair => node.imz4[ExitDirection.Shape1Higher].xCxM(0d) * pair.OTRD() > 0d));
+                List<ValueTypes.ValuePair<vxqL, vxqL>> matching = Wgh.zgc.ITqD(Wgh.zgc.bTuF(directions, pair => node.imz4[ExitDirection.Shape1Higher].xCxM(0d) * pair.Second > 0d));
                 if (Wgh.zgc.PTqx(matching))
                 {
-                    sPq<vxqL, vxqL> direction = Wgh.zgc.First(matching);
+                    ValueTypes.ValuePair<vxqL, vxqL> direction = Wgh.zgc.First(matching);
                     directions.Remove(direction);
-                    ExitDirection exit = (node.imz4[ExitDirection.Shape1Higher].xCxM(0d) * direction.OTRD() > 0d ? ExitDirection.Shape1Higher : ExitDirection.Shape1Lower);
+                    ExitDirection exit = (node.imz4[ExitDirection.Shape1Higher].xCxM(0d) * direction.Second > 0d ? ExitDirection.Shape1Higher : ExitDirection.Shape1Lower);
                     // A flagged exit makes imLZ return Null for that exit.
                     node.HmzJ[exit] = true;
                 }

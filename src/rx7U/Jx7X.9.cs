@@ -23,7 +23,7 @@ namespace rx7U
         /// receives what omjj found for the two slot arrays.
         /// </summary>
         private static Quaratia.Platform.Drawing.VectorShapeRelation vmLD(List<xxAf> curves1, List<xxAf> curves2,
-            out List<sPq<int, int>> pairs)
+            out List<ValueTypes.ValuePair<int, int>> pairs)
         {
             // Curves are stored at the slot given by their wWTS, so the array is one longer than
             // the value iT43 returns; slots no curve claims stay null and are skipped below, and a
@@ -47,11 +47,11 @@ namespace rx7U
             foreach (var item in pairs)
             {
                 var first = array[item.First];
-                var second = array2[item.OTRD()];
+                var second = array2[item.Second];
                 var crossings = first.FCxU(second, 0.001, ref flag);
                 if (zgc.PTqx(crossings))
                 {
-                    list.Add(new Tuple<int, int, AxqI[]>(item.First, item.OTRD(), crossings));
+                    list.Add(new Tuple<int, int, AxqI[]>(item.First, item.Second, crossings));
                     // Scanning stops at the first pair whose crossings pass PTqx, so list holds at
                     // most one entry and that pair never reaches the overlap test.
                     break;
@@ -240,7 +240,7 @@ namespace rx7U
 
         private static IEnumerable<List<xxAf>> zmL9(List<List<xxAf>> thisIntersectingPaths,
             List<List<xxAf>> otherIntersectingPaths, Manifold<xxAf> shape1, Manifold<xxAf> shape2,
-            List<sPq<int, int>> intersections)
+            List<ValueTypes.ValuePair<int, int>> intersections)
         {
             var list = BuildIntersectionNodes(thisIntersectingPaths, otherIntersectingPaths, shape1, shape2, intersections);
             var list2 = new List<List<xxAf>>();
@@ -465,28 +465,28 @@ namespace rx7U
         /// </summary>
         private static int[] gmLV(List<axjS> groups1, List<axjS> groups2, out axjS merged)
         {
-            var list = new List<sPq<int, int>>();
+            var list = new List<ValueTypes.ValuePair<int, int>>();
             for (var i = 0; i < groups1.Count; i++)
             {
                 for (var j = 0; j < groups2.Count; j++)
                 {
                     if (groups1[i].zB0y.RWMn(groups2[j].zB0y))
                     {
-                        list.Add(new sPq<int, int>(i, j));
+                        list.Add(new ValueTypes.ValuePair<int, int>(i, j));
                     }
                 }
             }
 
             foreach (var item in list)
             {
-                var list2 = xmLf(groups1[item.First], groups2[item.OTRD()]);
+                var list2 = xmLf(groups1[item.First], groups2[item.Second]);
                 if (list2.Count == 1)
                 {
                     merged = list2[0];
                     return new[]
                     {
                         item.First,
-                        item.OTRD()
+                        item.Second
                     };
                 }
             }

@@ -111,9 +111,9 @@ namespace rx7U
         /// but not including j becomes one loop, and the rest, rotated to start at j, is queued
         /// again. A route with no repeat is emitted unchanged; an empty route gives one empty list.
         /// </summary>
-        private static IEnumerable<List<XxAm.OffsetCurve>> amLx(List<oP8.sPq<Jx7X, XxAm.OffsetCurve>> a)
+        private static IEnumerable<List<XxAm.OffsetCurve>> amLx(List<ValueTypes.ValuePair<Jx7X, XxAm.OffsetCurve>> a)
         {
-            var queue = new List<List<oP8.sPq<Jx7X, XxAm.OffsetCurve>>> { a };
+            var queue = new List<List<ValueTypes.ValuePair<Jx7X, XxAm.OffsetCurve>>> { a };
             var results = new List<List<XxAm.OffsetCurve>>();
             while (queue.Any())
             {

@@ -233,7 +233,7 @@ namespace sQP
           DynamicPanel fromPanel = state.panel;
           string name = state.panel.Name;
           IEnumerable<global::Quaratia.Diagram.Interface.PanelState> remainingStates = jHD.b2ev(state.panel.PanelStates, 1);
-          VHP<global::Quaratia.Diagram.Interface.PanelState, rdV<string, global::Quaratia.Diagram.Interface.PanelState>> selector = sq.fan ?? (sq.fan = new VHP<global::Quaratia.Diagram.Interface.PanelState, rdV<string, global::Quaratia.Diagram.Interface.PanelState>>(sq.ezj.fct));
+          VHP<global::Quaratia.Diagram.Interface.PanelState, ValueTypes.ValuePair<string, global::Quaratia.Diagram.Interface.PanelState>> selector = sq.fan ?? (sq.fan = new VHP<global::Quaratia.Diagram.Interface.PanelState, ValueTypes.ValuePair<string, global::Quaratia.Diagram.Interface.PanelState>>(sq.ezj.fct));
           stateEdit = new DynamicPanelStatesEdit(fromPanel, name, jHD.c2ed(jHD.Select(remainingStates, selector)), true);
         }
         // With remaining states the panel stays in place, so the new objects go just after it.

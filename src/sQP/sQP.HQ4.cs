@@ -207,7 +207,7 @@ namespace sQP
             if (guides.Any(guide => !guide.IsGlobal())) { Wrkl.irkj.ShowPageGuides.Info.Value = true; }
         }
 
-        public void EGvO(System.Collections.Generic.IEnumerable<Kdn.rdV<RulerGuides.RulerGuide, int>> moves)
+        public void EGvO(System.Collections.Generic.IEnumerable<ValueTypes.ValuePair<RulerGuides.RulerGuide, int>> moves)
         {
             SGpA(new ecI.Hc9(Quaratia.DocumentModel.Edit.RulerGuideEditType.Move, moves), true);
         }

@@ -70,7 +70,7 @@ namespace sc0H
         /// The five entries of points are used as: 2, 1 and 3 build the new point, and 0 and 4 go
         /// to its neighbours in the segment when entry 0 passes the YA5F test.
         /// </summary>
-        private void InsertPoint(global::Quaratia.Geometry.Vector2D[] points, MV8j.aV89<int, int> position)
+        private void InsertPoint(global::Quaratia.Geometry.Vector2D[] points, ValueTypes.ValuePair<int, int> position)
         {
             zAia.PathAdjuster newPoint = new zAia.PathAdjuster(points[2], points[1], points[3], true);
             // The handle is taken at the slot just past the active points, so a spare handle is
@@ -82,7 +82,7 @@ namespace sc0H
             // segment order. The anchor is looked up after the removal, so its index is not
             // shifted by the handle's old slot.
             ncXq.Remove(handle);
-            PV3x anchor = GetSegmentPoints(position.First)[position.BV8v()];
+            PV3x anchor = GetSegmentPoints(position.First)[position.Second];
             int index = ncXq.IndexOf(anchor);
             ncXq.Insert(index, handle);
             if (!points[0].HasNaN)

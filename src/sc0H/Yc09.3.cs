@@ -364,7 +364,7 @@ public partial class Yc09 : dctP.uct6
             if (VLaW() == vcX9.pcXs.icXB())
             {
                 global::Quaratia.Geometry.Vector2D[] points;
-                MV8j.aV89<int, int> range = Shape.QyzA(out points);
+                ValueTypes.ValuePair<int, int> range = Shape.QyzA(out points);
                 // A negative First means no segment range is available, so nothing changes and the
                 // click is not consumed.
                 if (range.First >= 0)

@@ -18,10 +18,10 @@ namespace tIn
 {
 	public partial class DIx
 	{
-		private readonly List<rdV<int, double>>[] stationaryPositions;
-		private readonly List<rdV<int, double>>[] movingPositions;
+		private readonly List<ValueTypes.ValuePair<int, double>>[] stationaryPositions;
+		private readonly List<ValueTypes.ValuePair<int, double>>[] movingPositions;
 
-		public readonly List<rdV<int, srxh>> TgSa;
+		public readonly List<ValueTypes.ValuePair<int, srxh>> TgSa;
 		private readonly Erx4 sizingBounds;
 		private readonly bool hasLeftVertex;
 		private readonly bool hasRightVertex;
@@ -34,13 +34,13 @@ namespace tIn
 
 		private DIx()
 		{
-			stationaryPositions = new List<rdV<int, double>>[2];
-			movingPositions = new List<rdV<int, double>>[2];
-			stationaryPositions[0] = new List<rdV<int, double>>();
-			stationaryPositions[1] = new List<rdV<int, double>>();
-			movingPositions[0] = new List<rdV<int, double>>();
-			movingPositions[1] = new List<rdV<int, double>>();
-			TgSa = new List<rdV<int, srxh>>();
+			stationaryPositions = new List<ValueTypes.ValuePair<int, double>>[2];
+			movingPositions = new List<ValueTypes.ValuePair<int, double>>[2];
+			stationaryPositions[0] = new List<ValueTypes.ValuePair<int, double>>();
+			stationaryPositions[1] = new List<ValueTypes.ValuePair<int, double>>();
+			movingPositions[0] = new List<ValueTypes.ValuePair<int, double>>();
+			movingPositions[1] = new List<ValueTypes.ValuePair<int, double>>();
+			TgSa = new List<ValueTypes.ValuePair<int, srxh>>();
 			Reset();
 			hasLeftVertex = false;
 			hasRightVertex = false;
@@ -189,8 +189,8 @@ namespace tIn
 		/// </summary>
 		private void AddStationary(srxh point, int vertexOrder)
 		{
-			stationaryPositions[0].Add(new rdV<int, double>(vertexOrder, point.X));
-			stationaryPositions[1].Add(new rdV<int, double>(vertexOrder, point.Y));
+			stationaryPositions[0].Add(new ValueTypes.ValuePair<int, double>(vertexOrder, point.X));
+			stationaryPositions[1].Add(new ValueTypes.ValuePair<int, double>(vertexOrder, point.Y));
 		}
 
 		/// <summary>
@@ -198,9 +198,9 @@ namespace tIn
 		/// </summary>
 		private void AddMoving(srxh point, int vertexOrder)
 		{
-			movingPositions[0].Add(new rdV<int, double>(vertexOrder, point.X));
-			movingPositions[1].Add(new rdV<int, double>(vertexOrder, point.Y));
-			TgSa.Add(new rdV<int, srxh>(vertexOrder, point));
+			movingPositions[0].Add(new ValueTypes.ValuePair<int, double>(vertexOrder, point.X));
+			movingPositions[1].Add(new ValueTypes.ValuePair<int, double>(vertexOrder, point.Y));
+			TgSa.Add(new ValueTypes.ValuePair<int, srxh>(vertexOrder, point));
 		}
 
 		/// <summary>
@@ -211,10 +211,10 @@ namespace tIn
 			// Without stationary points nothing can snap, and the moving lists are left unsorted.
 			if(!stationaryPositions[0].Any())
 				return;
-			stationaryPositions[0] = stationaryPositions[0].OrderBy(x => x.D2ld()).ToList();
-			stationaryPositions[1] = stationaryPositions[1].OrderBy(x => x.D2ld()).ToList();
-			movingPositions[0] = movingPositions[0].OrderBy(x => x.D2ld()).ToList();
-			movingPositions[1] = movingPositions[1].OrderBy(x => x.D2ld()).ToList();
+			stationaryPositions[0] = stationaryPositions[0].OrderBy(x => x.Second).ToList();
+			stationaryPositions[1] = stationaryPositions[1].OrderBy(x => x.Second).ToList();
+			movingPositions[0] = movingPositions[0].OrderBy(x => x.Second).ToList();
+			movingPositions[1] = movingPositions[1].OrderBy(x => x.Second).ToList();
 		}
 
 		/// <summary>
@@ -236,11 +236,11 @@ namespace tIn
 			var snapBottom = true;
 			var snapRight = true;
 
-			foreach(rdV<int, srxh> tuple in TgSa)
+			foreach(ValueTypes.ValuePair<int, srxh> tuple in TgSa)
 			{
 				// normalized is the moved point in the bounds' own unit frame: 0 at the top or
 				// left edge and 1 at the bottom or right edge.
-				var normalized = bounds.NFWY(tuple.D2ld() + newLocConstraint - bounds.OFWM());
+				var normalized = bounds.NFWY(tuple.Second + newLocConstraint - bounds.OFWM());
 				// its distance from each edge is simply the component coordinates:
 				var top = -normalized.Y * bounds.Height;
 				// An edge that already holds a stationary vertex is not a snap target, since point
@@ -352,8 +352,8 @@ namespace tIn
 			var weight = 0d;
 			var lastDiff = -100000d;
 			var bestDiff = 100000d;
-			var bestMoving = new rdV<int, double>(-1, double.NaN);
-			var bestStationary = new rdV<int, double>(-1, double.NaN);
+			var bestMoving = new ValueTypes.ValuePair<int, double>(-1, double.NaN);
+			var bestStationary = new ValueTypes.ValuePair<int, double>(-1, double.NaN);
 			var movement = dimension == 0 ? newLocConstraint.X : newLocConstraint.Y;
 			var crossMovement = dimension == 0 ? newLocConstraint.Y : newLocConstraint.X;
 
@@ -361,9 +361,9 @@ namespace tIn
 			var stationaries = stationaryPositions[dimension];
 			foreach(var moving in movingPositions[dimension])
 			{
-				var position = moving.D2ld() + movement;
+				var position = moving.Second + movement;
 				var lower = position - snapDistance;
-				while(stationaryIndex < stationaries.Count && stationaries[stationaryIndex].D2ld() < lower)
+				while(stationaryIndex < stationaries.Count && stationaries[stationaryIndex].Second < lower)
 					stationaryIndex++;
 				// Once every stationary coordinate lies below the window of this moving point,
 				// later moving points (larger coordinates) cannot reach any either, so the loop
@@ -372,9 +372,9 @@ namespace tIn
 					break;
 
 				var upper = position + snapDistance;
-				for(var k = stationaryIndex; k < stationaries.Count && stationaries[k].D2ld() < upper; k++)
+				for(var k = stationaryIndex; k < stationaries.Count && stationaries[k].Second < upper; k++)
 				{
-					var diff = stationaries[k].D2ld() - position;
+					var diff = stationaries[k].Second - position;
 					// A candidate at the same offset as the previous one is skipped, so equal
 					// offsets do not compete again and the first match found is kept.
 					if(global::MathUtilities.MathExtensions.IsClose(diff, lastDiff, 0.00001))
@@ -395,7 +395,7 @@ namespace tIn
 			}
 
 			// bestMoving keeps its NaN coordinate when no candidate fell inside the snap distance.
-			if(global::MathUtilities.MathExtensions.IsNaN(bestMoving.D2ld()))
+			if(global::MathUtilities.MathExtensions.IsNaN(bestMoving.Second))
 			{
 				bestInterval = cFN.vqgH;
 				return double.NaN;
@@ -404,10 +404,10 @@ namespace tIn
 			// The guide spans from the moved point to the matched stationary point along the other
 			// axis; entries are matched by the index tag, which is the same in both dimension
 			// lists.
-			var movedCross = movingPositions[1 - dimension].First(x => x.First == bestMoving.First).D2ld() + crossMovement;
-			var stationaryCross = stationaryPositions[1 - dimension].First(x => x.First == bestStationary.First).D2ld();
+			var movedCross = movingPositions[1 - dimension].First(x => x.First == bestMoving.First).Second + crossMovement;
+			var stationaryCross = stationaryPositions[1 - dimension].First(x => x.First == bestStationary.First).Second;
 			global::MathUtilities.MathExtensions.MinMax(movedCross, stationaryCross, out var start, out var end);
-			bestInterval = new cFN(bestStationary.D2ld(), start, end, 10d);
+			bestInterval = new cFN(bestStationary.Second, start, end, 10d);
 			return bestDiff;
 		}
 

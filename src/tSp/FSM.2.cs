@@ -29,11 +29,11 @@ namespace tSp
 
 			// Lists existing states by name and appends one new entry with a null state; the edit
 			// adds that state to the panel.
-			var newPanelIndices = FHt.jHD.c2ed<Kdn.rdV<string, global::Quaratia.Diagram.Interface.PanelState>>(
-				FHt.jHD.Select<global::Quaratia.Diagram.Interface.PanelState, Kdn.rdV<string, global::Quaratia.Diagram.Interface.PanelState>>(selectedDynamicPanel.PanelStates,
-					(state) => new Kdn.rdV<string, global::Quaratia.Diagram.Interface.PanelState>(state.Name, state)));
+			var newPanelIndices = FHt.jHD.c2ed<ValueTypes.ValuePair<string, global::Quaratia.Diagram.Interface.PanelState>>(
+				FHt.jHD.Select<global::Quaratia.Diagram.Interface.PanelState, ValueTypes.ValuePair<string, global::Quaratia.Diagram.Interface.PanelState>>(selectedDynamicPanel.PanelStates,
+					(state) => new ValueTypes.ValuePair<string, global::Quaratia.Diagram.Interface.PanelState>(state.Name, state)));
 
-			newPanelIndices.Add(new Kdn.rdV<string, global::Quaratia.Diagram.Interface.PanelState>(selectedDynamicPanel.GetNewStateName(null, VWg), null));
+			newPanelIndices.Add(new ValueTypes.ValuePair<string, global::Quaratia.Diagram.Interface.PanelState>(selectedDynamicPanel.GetNewStateName(null, VWg), null));
 
 			// remember the selected nodes
 			var selectedGuids = FHt.jHD.c2ed<Guid>(JZ1());

@@ -438,9 +438,9 @@ namespace tSp
             return qDH.uDU.Sgfq(diagram, frontToBack);
         }
 
-        public rdV<Guid, Guid> Njf8()
+        public ValueTypes.ValuePair<Guid, Guid> Njf8()
         {
-            return new rdV<Guid, Guid>(ajf9(), Guid.Empty);
+            return new ValueTypes.ValuePair<Guid, Guid>(ajf9(), Guid.Empty);
         }
 
         public i9x Njfz()

@@ -132,15 +132,15 @@ namespace tTy
         /// </summary>
         public override void ShowContextMenu(irxv.srxh a, kwG b)
         {
-            System.Nullable<rdV<int, int>> d = b7UD(b);
+            System.Nullable<ValueTypes.ValuePair<int, int>> d = b7UD(b);
             if (!d.HasValue)
                 return;
-            rdV<int, int> S = d.Value;
+            ValueTypes.ValuePair<int, int> S = d.Value;
             U7hi(b);
             bool isHeader = C7hR() is KCI;
             // Selection is reset to the clicked cell only when it is not already inside the
             // selection, so right-clicking within a selection keeps it.
-            if (!lY7L(S.First, S.D2ld()))
+            if (!lY7L(S.First, S.Second))
             {
                 // Only a header click wraps the selection update in tY75's scope; for a cell the
                 // using statement holds null, which C# allows.
@@ -148,7 +148,7 @@ namespace tTy
                 {
                     TYOn(b);
                     if (isHeader)
-                        HY7F(new rdV<int, int>(EYGN(), JYO2()));
+                        HY7F(new ValueTypes.ValuePair<int, int>(EYGN(), JYO2()));
                 }
             }
             b.GYUw(a, isHeader ? s7or : g7hz);
@@ -221,8 +221,8 @@ namespace tTy
         private void U7hi(kwG a)
         {
             N7ht = a;
-            rdV<int, int> cell = AY7S(C7hR());
-            j7UX(cell.First, cell.D2ld());
+            ValueTypes.ValuePair<int, int> cell = AY7S(C7hR());
+            j7UX(cell.First, cell.Second);
         }
 
         /// <summary>
@@ -259,15 +259,15 @@ namespace tTy
             b.kqFe(!b7UD((kwG)a).HasValue);
         }
 
-        private System.Nullable<rdV<int, int>> b7UD(kwG a)
+        private System.Nullable<ValueTypes.ValuePair<int, int>> b7UD(kwG a)
         {
             // A header source needs both a header in the grid and a header menu in s7or.
             if ((a is KCI) && (!ColumnsEnabled || s7or == null))
                 return null;
-            rdV<int, int> cell = AY7S(a);
-            if (wY7e(cell.D2ld()))
+            ValueTypes.ValuePair<int, int> cell = AY7S(a);
+            if (wY7e(cell.Second))
                 return null;
-            return new System.Nullable<rdV<int, int>>(cell);
+            return new System.Nullable<ValueTypes.ValuePair<int, int>>(cell);
         }
 
         /// <summary>

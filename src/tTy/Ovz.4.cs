@@ -127,14 +127,14 @@ namespace tTy
         {
             var position = AY7S(C7hR());
 
-            F7QK(position.First, position.D2ld());
+            F7QK(position.First, position.Second);
         }
 
         private void f7Ub(object sender, EventArgs e)
         {
             var position = AY7S(C7hR());
 
-            LinkToPage(position.First, position.D2ld());
+            LinkToPage(position.First, position.Second);
         }
 
         private void D7UN(object sender, EventArgs e)
@@ -171,28 +171,28 @@ namespace tTy
         {
             var position = AY7S(C7hR());
 
-            t7Q9(position.D2ld());
+            t7Q9(position.Second);
         }
 
         private void s7Uz(object sender, EventArgs e)
         {
             var position = AY7S(C7hR());
 
-            u7Qm(position.D2ld());
+            u7Qm(position.Second);
         }
 
         private void b7Qr(object sender, EventArgs e)
         {
             var position = AY7S(C7hR());
 
-            C7QQ(position.D2ld(), position.D2ld() - 1);
+            C7QQ(position.Second, position.Second - 1);
         }
 
         private void T7Qj(object sender, EventArgs e)
         {
             var position = AY7S(C7hR());
 
-            C7QQ(position.D2ld(), position.D2ld() + 1);
+            C7QQ(position.Second, position.Second + 1);
         }
 
         private void R7Q7(object sender, EventArgs e)
@@ -204,7 +204,7 @@ namespace tTy
                 using (tY75())
                 {
                     TYOn(C7hR());
-                    HY7F(new rdV<int, int>(EYGN(), JYO2()));
+                    HY7F(new ValueTypes.ValuePair<int, int>(EYGN(), JYO2()));
                 }
             }
 

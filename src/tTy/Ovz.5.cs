@@ -13,8 +13,8 @@ namespace tTy
 		private void OnFormulaButtonClick(object a, EventArgs b)
 		{
 			Qw3.kwG button = (Qw3.kwG)a;
-			Kdn.rdV<int, int> position = GetCellPosition(button);
-			oRG.Column column = s7LZ().S2CB(position.First, position.D2ld());
+			ValueTypes.ValuePair<int, int> position = GetCellPosition(button);
+			oRG.Column column = s7LZ().S2CB(position.First, position.Second);
 			KEF.BlazorUCDialog dialog = new KEF.BlazorUCDialog();
 			dialog.Title = DfF.nf1.i2JE(fraD.xraI.qESJ(84676));
 			dialog.N70g(this);
@@ -37,7 +37,7 @@ namespace tTy
 			if (dialog.mFEN() == Quaratia.Platform.AxDialogResult.OK)
 			{
 				Quaratia.DocumentModel.Expressions.StringLiteral value = new Quaratia.DocumentModel.Expressions.StringLiteral(stringLiteral.TngZ(), editor.ijp5(), editor.Ajp4(), P7LK(), v7LL());
-				yLB.CompositeEdit change = O7LR(value, position.First, position.D2ld());
+				yLB.CompositeEdit change = O7LR(value, position.First, position.Second);
 				this.r7Ug(change);
 			}
 			// The editor is released whether the dialog was accepted or cancelled.
@@ -47,16 +47,16 @@ namespace tTy
 		private void OnPageLinkButtonClick(object a, EventArgs b)
 		{
 			Qw3.kwG button = (Qw3.kwG)a;
-			Kdn.rdV<int, int> position = GetCellPosition(button);
-			this.LinkToPage(position.First, position.D2ld());
+			ValueTypes.ValuePair<int, int> position = GetCellPosition(button);
+			this.LinkToPage(position.First, position.Second);
 		}
 
 		private void OnImageButtonClick(object a, P57.H55 b)
 		{
 			b.kqFe(true);
 			Qw3.kwG button = (Qw3.kwG)a;
-			Kdn.rdV<int, int> position = GetCellPosition(button);
-			this.F7QK(position.First, position.D2ld());
+			ValueTypes.ValuePair<int, int> position = GetCellPosition(button);
+			this.F7QK(position.First, position.Second);
 		}
 
 		private void OnImageButtonHover(object a, K7T.C7v b)
@@ -66,8 +66,8 @@ namespace tTy
 
 		private void ShowImagePreview(Qw3.kwG a)
 		{
-			Kdn.rdV<int, int> position = GetCellPosition(a);
-			JRX.CellData cellValue = s7LZ().h2C0(position.First, position.D2ld());
+			ValueTypes.ValuePair<int, int> position = GetCellPosition(a);
+			JRX.CellData cellValue = s7LZ().h2C0(position.First, position.Second);
 			Yl3.ImageAsset image = cellValue.GetImage();
 			if (cellValue.Type != Quaratia.DocumentModel.DataType.Image)
 			{
@@ -146,7 +146,7 @@ namespace tTy
 			}
 		}
 
-		private Kdn.rdV<int, int> GetCellPosition(Qw3.kwG a)
+		private ValueTypes.ValuePair<int, int> GetCellPosition(Qw3.kwG a)
 		{
 			int num = a.xYQN().xYQN();
 			return this.AY7S(num);
@@ -222,9 +222,9 @@ namespace tTy
 			}
 			this.QYG8(true);
 			string text = Quaratia.Platform.Controls.ControlExtensions.GetProperty<string>(b.GqF3(), Qw3.kwG.AYfM);
-			Kdn.rdV<int, int> position = this.AY7S(b.GqF3());
+			ValueTypes.ValuePair<int, int> position = this.AY7S(b.GqF3());
 			pw.row = position.First;
-			pw.column = position.D2ld();
+			pw.column = position.Second;
 			yLB.CompositeEdit change = this.Y7Lu(text, pw.row, pw.column);
 			// A null change means the text produced no edit; the handler is attached to both the
 			// done and the undone paths of the change.
@@ -265,7 +265,7 @@ namespace tTy
 		private IEnumerable<double> q7Qz()
 		{
 			List<double> list = new List<double>();
-			IEnumerable<Kdn.rdV<Guid, double>> columnWidths = DocumentSettings.ugQH();
+			IEnumerable<ValueTypes.ValuePair<Guid, double>> columnWidths = DocumentSettings.ugQH();
 			for (int i = 0; i < base.s7LZ().K2C4(); i++)
 			{
 				Guid guid = base.s7LZ().s2Ck(i).vngU();
@@ -279,15 +279,15 @@ namespace tTy
 				// A width of -1 marks a column with no saved entry in the document settings; the
 				// list keeps one value per column in column order.
 				double num = -1.0;
-				using (IEnumerator<Kdn.rdV<Guid, double>> enumerator = columnWidths.GetEnumerator())
+				using (IEnumerator<ValueTypes.ValuePair<Guid, double>> enumerator = columnWidths.GetEnumerator())
 				{
 					while (enumerator.MoveNext())
 					{
-						Kdn.rdV<Guid, double> entry = enumerator.Current;
+						ValueTypes.ValuePair<Guid, double> entry = enumerator.Current;
 						bool flag2 = entry.First == guid;
 						if (flag2)
 						{
-							num = entry.D2ld();
+							num = entry.Second;
 							break;
 						}
 					}

@@ -39,7 +39,7 @@ namespace tTy
         {
             // Row -1 stands for the header row when xYOe() holds.
             int row = xYOe() ? -1 : mYgq.First;
-            int column = mYgq.D2ld();
+            int column = mYgq.Second;
             DrxM.prxs bounds = pY7k(row, column).YYQa();
             if (row != -1)
             {
@@ -195,7 +195,7 @@ namespace tTy
                 else
                 {
                     TYOn(c7hV);
-                    HY7F(new Kdn.rdV<int, int>(EYGN(), JYO2()));
+                    HY7F(new ValueTypes.ValuePair<int, int>(EYGN(), JYO2()));
                 }
             }
             Host.VYT1();

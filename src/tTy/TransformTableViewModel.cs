@@ -407,9 +407,9 @@ public partial class TransformTableViewModel : NC9.ACY<iCD.KCI>
                 vYjH(q7Qz());
                 XYjW(new EventHandler(d7Qt));
                 sY7W();
-                List<Kdn.rdV<int, int>> literalCells = new List<Kdn.rdV<int, int>>();
-                List<Kdn.rdV<int, int>> pageCells = new List<Kdn.rdV<int, int>>();
-                List<Kdn.rdV<int, int>> imageCells = new List<Kdn.rdV<int, int>>();
+                List<ValueTypes.ValuePair<int, int>> literalCells = new List<ValueTypes.ValuePair<int, int>>();
+                List<ValueTypes.ValuePair<int, int>> pageCells = new List<ValueTypes.ValuePair<int, int>>();
+                List<ValueTypes.ValuePair<int, int>> imageCells = new List<ValueTypes.ValuePair<int, int>>();
                 for (int i = 0; i < GetRepeater().I2CZ(); i++)
                 {
                     List<string> values = new List<string>(GetRepeater().K2C4());
@@ -431,7 +431,7 @@ public partial class TransformTableViewModel : NC9.ACY<iCD.KCI>
                                 }
 
                                 GetRepeater().L2C8(i, j, OR9.TRR.i2Cv(new Quaratia.DocumentModel.Expressions.StringLiteral(GetRepeater().TngZ(), text, (Q98.Q9a)null, GetRepeaterScope(), GetTargetRepeaterScope())), true, true);
-                                literalCells.Add(new Kdn.rdV<int, int>(i, j));
+                                literalCells.Add(new ValueTypes.ValuePair<int, int>(i, j));
                                 break;
                             case Quaratia.DocumentModel.DataType.Page:
                                 {
@@ -441,7 +441,7 @@ public partial class TransformTableViewModel : NC9.ACY<iCD.KCI>
                                     {
                                         text = page.jnjj();
                                         page.BnjF(R7Qw(i, j));
-                                        pageCells.Add(new Kdn.rdV<int, int>(i, j));
+                                        pageCells.Add(new ValueTypes.ValuePair<int, int>(i, j));
                                     }
                                     break;
                                 }
@@ -454,7 +454,7 @@ public partial class TransformTableViewModel : NC9.ACY<iCD.KCI>
                                 }
 
                                 text = cell.t20a();
-                                imageCells.Add(new Kdn.rdV<int, int>(i, j));
+                                imageCells.Add(new ValueTypes.ValuePair<int, int>(i, j));
                                 break;
                             case Quaratia.DocumentModel.DataType.Literal:
                                 {
@@ -464,7 +464,7 @@ public partial class TransformTableViewModel : NC9.ACY<iCD.KCI>
                                         stringLiteral.RepeaterScope = GetRepeaterScope();
                                         stringLiteral.TargetRepeaterScope = GetTargetRepeaterScope();
                                         text = stringLiteral.LiteralTextValue;
-                                        literalCells.Add(new Kdn.rdV<int, int>(i, j));
+                                        literalCells.Add(new ValueTypes.ValuePair<int, int>(i, j));
                                     }
                                     break;
                                 }
@@ -494,17 +494,17 @@ public partial class TransformTableViewModel : NC9.ACY<iCD.KCI>
                 }
                 // Per-cell setup runs only after all rows exist, so every recorded (row, column)
                 // pair points to a row already in the table.
-                foreach (Kdn.rdV<int, int> item in literalCells)
+                foreach (ValueTypes.ValuePair<int, int> item in literalCells)
                 {
-                    t7Qb(item.First, item.D2ld());
+                    t7Qb(item.First, item.Second);
                 }
-                foreach (Kdn.rdV<int, int> item in pageCells)
+                foreach (ValueTypes.ValuePair<int, int> item in pageCells)
                 {
-                    n7QN(item.First, item.D2ld());
+                    n7QN(item.First, item.Second);
                 }
-                foreach (Kdn.rdV<int, int> item in imageCells)
+                foreach (ValueTypes.ValuePair<int, int> item in imageCells)
                 {
-                    u7Q0(item.First, item.D2ld());
+                    u7Q0(item.First, item.Second);
                 }
             }
         }

@@ -36,7 +36,7 @@ namespace trxb
 					// fell inside the path.
 					double num3 = first - (((Drxn.Prxx)pattern).rcrq[i].First) / 2;
 					urxV piece = znz9(segmentIndex, startFraction, first, ((QrKw.vrKW)line).lnDP, num3, out double from_pos);
-					piece.intervalType = ((Drxn.Prxx)pattern).rcrq[i].D2ld();
+					piece.intervalType = ((Drxn.Prxx)pattern).rcrq[i].Second;
 					if (piece.intervalType == global::Quaratia.Platform.Drawing.IntervalType.Dash) {
 						result.Add(piece);
 					}

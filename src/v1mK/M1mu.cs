@@ -12,15 +12,15 @@ namespace v1mK
     /// </summary>
     public class M1mu : v1Gq.CompositeEdit, M1dF.M1dL
     {
-        private readonly aV89<int, int>? selectionStart;
-        private readonly aV89<int, int>? selectionEnd;
+        private readonly ValueTypes.ValuePair<int, int>? selectionStart;
+        private readonly ValueTypes.ValuePair<int, int>? selectionEnd;
 
-        public aV89<int, int>? sL5t()
+        public ValueTypes.ValuePair<int, int>? sL5t()
         {
             return selectionStart;
         }
 
-        public aV89<int, int>? xL5d()
+        public ValueTypes.ValuePair<int, int>? xL5d()
         {
             return selectionEnd;
         }

@@ -110,7 +110,7 @@ namespace vHC {
             }
         }
 
-        private Nullable<oP8.sPq<Edge, double>> FindClosestEdge(Edge toCheck, IEnumerable<Edge> edges) {
+        private Nullable<ValueTypes.ValuePair<Edge, double>> FindClosestEdge(Edge toCheck, IEnumerable<Edge> edges) {
             // Vertical borders match only other vertical edges, measured along X. Horizontal
             // borders use the same rule along Y in the second query.
             if (toCheck.Border == ToolWindowBorders.Left || toCheck.Border == ToolWindowBorders.Right)
@@ -123,7 +123,7 @@ namespace vHC {
                             || (toCheck.Start.Y <= candidate.edge.Start.Y && toCheck.End.Y >= candidate.edge.Start.Y)
                             || (toCheck.Start.Y <= candidate.edge.End.Y && toCheck.End.Y >= candidate.edge.End.Y)))
                     .OrderBy(candidate => candidate.distance)
-                    .Select(candidate => new Nullable<oP8.sPq<Edge, double>>(new oP8.sPq<Edge, double>(candidate.edge, candidate.distance)))
+                    .Select(candidate => new Nullable<ValueTypes.ValuePair<Edge, double>>(new ValueTypes.ValuePair<Edge, double>(candidate.edge, candidate.distance)))
                     .FirstOrDefault();
 
             return edges
@@ -135,7 +135,7 @@ namespace vHC {
                         || (toCheck.Start.X <= candidate.edge.Start.X && toCheck.End.X >= candidate.edge.Start.X)
                         || (toCheck.Start.X <= candidate.edge.End.X && toCheck.End.X >= candidate.edge.End.X)))
                 .OrderBy(candidate => candidate.distance)
-                .Select(candidate => new Nullable<oP8.sPq<Edge, double>>(new oP8.sPq<Edge, double>(candidate.edge, candidate.distance)))
+                .Select(candidate => new Nullable<ValueTypes.ValuePair<Edge, double>>(new ValueTypes.ValuePair<Edge, double>(candidate.edge, candidate.distance)))
                 .FirstOrDefault();
         }
 
@@ -146,16 +146,16 @@ namespace vHC {
             var inflated = new gxqi.Qxqy(rect.X - 8.0, rect.Y - 8.0, rect.Width + 16.0, rect.Height + 16.0);
             this.SplitEdges(inflated, out var dropRect, out var dropRect2, out var dropRect3, out var dropRect4);
             var l = this.AllEdges(others).ToList<Edge>();
-            Nullable<oP8.sPq<Edge, double>> leftMatch = null;
+            Nullable<ValueTypes.ValuePair<Edge, double>> leftMatch = null;
             if ((borders & ToolWindowBorders.Left) > ToolWindowBorders.None)
                 leftMatch = this.FindClosestEdge(dropRect, l);
 
-            var closestLeft = leftMatch.HasValue ? new { edge = leftMatch.Value.First, distance = leftMatch.Value.OTRD() } : null;
-            Nullable<oP8.sPq<Edge, double>> rightMatch = null;
+            var closestLeft = leftMatch.HasValue ? new { edge = leftMatch.Value.First, distance = leftMatch.Value.Second } : null;
+            Nullable<ValueTypes.ValuePair<Edge, double>> rightMatch = null;
             if ((borders & ToolWindowBorders.Right) > ToolWindowBorders.None)
                 rightMatch = this.FindClosestEdge(dropRect2, l);
 
-            var closestRight = rightMatch.HasValue ? new { edge = rightMatch.Value.First, distance = rightMatch.Value.OTRD() } : null;
+            var closestRight = rightMatch.HasValue ? new { edge = rightMatch.Value.First, distance = rightMatch.Value.Second } : null;
             if (closestLeft == null && closestRight == null) {
                 // A sentinel distance for "no match", paired with border None and a null edge.
                 // Callers here discard it.
@@ -187,16 +187,16 @@ namespace vHC {
             var inflated = new gxqi.Qxqy(rect.X - 8.0, rect.Y - 8.0, rect.Width + 16.0, rect.Height + 16.0);
             this.SplitEdges(inflated, out var dropRect, out var dropRect2, out var dropRect3, out var dropRect4);
             var l = this.AllEdges(others).ToList<Edge>();
-            Nullable<oP8.sPq<Edge, double>> topMatch = null;
+            Nullable<ValueTypes.ValuePair<Edge, double>> topMatch = null;
             if ((borders & ToolWindowBorders.Top) > ToolWindowBorders.None)
                 topMatch = this.FindClosestEdge(dropRect3, l);
 
-            var closestTop = topMatch.HasValue ? new { edge = topMatch.Value.First, distance = topMatch.Value.OTRD() } : null;
-            Nullable<oP8.sPq<Edge, double>> bottomMatch = null;
+            var closestTop = topMatch.HasValue ? new { edge = topMatch.Value.First, distance = topMatch.Value.Second } : null;
+            Nullable<ValueTypes.ValuePair<Edge, double>> bottomMatch = null;
             if ((borders & ToolWindowBorders.Bottom) > ToolWindowBorders.None)
                 bottomMatch = this.FindClosestEdge(dropRect4, l);
 
-            var closestBottom = bottomMatch.HasValue ? new { edge = bottomMatch.Value.First, distance = bottomMatch.Value.OTRD() } : null;
+            var closestBottom = bottomMatch.HasValue ? new { edge = bottomMatch.Value.First, distance = bottomMatch.Value.Second } : null;
             if (closestTop == null && closestBottom == null) {
                 distance = int.MinValue;
                 border = ToolWindowBorders.None;
@@ -352,31 +352,31 @@ namespace vHC {
             }
         }
 
-        private oP8.sPq<global::Geometry.Vector2D, global::Geometry.Vector2D> BorderLine(gxqi.Qxqy rect, ToolWindowBorders border) {
+        private ValueTypes.ValuePair<global::Geometry.Vector2D, global::Geometry.Vector2D> BorderLine(gxqi.Qxqy rect, ToolWindowBorders border) {
             switch (border) {
                 case ToolWindowBorders.Right:
-                    return new oP8.sPq<global::Geometry.Vector2D, global::Geometry.Vector2D>(new global::Geometry.Vector2D(rect.Right, rect.Top), new global::Geometry.Vector2D(rect.Right, rect.Bottom));
+                    return new ValueTypes.ValuePair<global::Geometry.Vector2D, global::Geometry.Vector2D>(new global::Geometry.Vector2D(rect.Right, rect.Top), new global::Geometry.Vector2D(rect.Right, rect.Bottom));
                 case ToolWindowBorders.Left:
-                    return new oP8.sPq<global::Geometry.Vector2D, global::Geometry.Vector2D>(new global::Geometry.Vector2D(rect.Left, rect.Top), new global::Geometry.Vector2D(rect.Left, rect.Bottom));
+                    return new ValueTypes.ValuePair<global::Geometry.Vector2D, global::Geometry.Vector2D>(new global::Geometry.Vector2D(rect.Left, rect.Top), new global::Geometry.Vector2D(rect.Left, rect.Bottom));
                 case ToolWindowBorders.Bottom:
                     if (!KCMv())
-                        return new oP8.sPq<global::Geometry.Vector2D, global::Geometry.Vector2D>(new global::Geometry.Vector2D(rect.Left, rect.Bottom), new global::Geometry.Vector2D(rect.Right, rect.Bottom));
-                    return new oP8.sPq<global::Geometry.Vector2D, global::Geometry.Vector2D>(new global::Geometry.Vector2D(rect.Left, rect.Top), new global::Geometry.Vector2D(rect.Right, rect.Top));
+                        return new ValueTypes.ValuePair<global::Geometry.Vector2D, global::Geometry.Vector2D>(new global::Geometry.Vector2D(rect.Left, rect.Bottom), new global::Geometry.Vector2D(rect.Right, rect.Bottom));
+                    return new ValueTypes.ValuePair<global::Geometry.Vector2D, global::Geometry.Vector2D>(new global::Geometry.Vector2D(rect.Left, rect.Top), new global::Geometry.Vector2D(rect.Right, rect.Top));
                 case ToolWindowBorders.Top:
                     if (!KCMv())
-                        return new oP8.sPq<global::Geometry.Vector2D, global::Geometry.Vector2D>(new global::Geometry.Vector2D(rect.Left, rect.Top), new global::Geometry.Vector2D(rect.Right, rect.Top));
-                    return new oP8.sPq<global::Geometry.Vector2D, global::Geometry.Vector2D>(new global::Geometry.Vector2D(rect.Left, rect.Bottom), new global::Geometry.Vector2D(rect.Right, rect.Bottom));
+                        return new ValueTypes.ValuePair<global::Geometry.Vector2D, global::Geometry.Vector2D>(new global::Geometry.Vector2D(rect.Left, rect.Top), new global::Geometry.Vector2D(rect.Right, rect.Top));
+                    return new ValueTypes.ValuePair<global::Geometry.Vector2D, global::Geometry.Vector2D>(new global::Geometry.Vector2D(rect.Left, rect.Bottom), new global::Geometry.Vector2D(rect.Right, rect.Bottom));
                 // Also throws for None and for combined flags.
                 default:
                     throw new Exception("wtf?");
             }
         }
 
-        private double Overlap(oP8.sPq<global::Geometry.Vector2D, global::Geometry.Vector2D> first, oP8.sPq<global::Geometry.Vector2D, global::Geometry.Vector2D> second) {
-            var firstMin = new global::Geometry.Vector2D(Math.Min(first.First.X, first.OTRD().X), Math.Min(first.First.Y, first.OTRD().Y));
-            var firstMax = new global::Geometry.Vector2D(Math.Max(first.First.X, first.OTRD().X), Math.Max(first.First.Y, first.OTRD().Y));
-            var secondMin = new global::Geometry.Vector2D(Math.Min(second.First.X, second.OTRD().X), Math.Min(second.First.Y, second.OTRD().Y));
-            var secondMax = new global::Geometry.Vector2D(Math.Max(second.First.X, second.OTRD().X), Math.Max(second.First.Y, second.OTRD().Y));
+        private double Overlap(ValueTypes.ValuePair<global::Geometry.Vector2D, global::Geometry.Vector2D> first, ValueTypes.ValuePair<global::Geometry.Vector2D, global::Geometry.Vector2D> second) {
+            var firstMin = new global::Geometry.Vector2D(Math.Min(first.First.X, first.Second.X), Math.Min(first.First.Y, first.Second.Y));
+            var firstMax = new global::Geometry.Vector2D(Math.Max(first.First.X, first.Second.X), Math.Max(first.First.Y, first.Second.Y));
+            var secondMin = new global::Geometry.Vector2D(Math.Min(second.First.X, second.Second.X), Math.Min(second.First.Y, second.Second.Y));
+            var secondMax = new global::Geometry.Vector2D(Math.Max(second.First.X, second.Second.X), Math.Max(second.First.Y, second.Second.Y));
             var start = new global::Geometry.Vector2D(Math.Max(firstMin.X, secondMin.X), Math.Max(firstMin.Y, secondMin.Y));
             var end = new global::Geometry.Vector2D(Math.Min(firstMax.X, secondMax.X), Math.Min(firstMax.Y, secondMax.Y));
             double width = end.X - start.X;
@@ -396,10 +396,10 @@ namespace vHC {
             if (border == ToolWindowBorders.Top || border == ToolWindowBorders.Bottom) {
                 // Exact floating-point equality: windows only a fraction apart are not considered
                 // attached.
-                if (windowLine.First.Y != rectLine.OTRD().Y) {
+                if (windowLine.First.Y != rectLine.Second.Y) {
                     return false;
                 }
-            } else if (windowLine.First.X != rectLine.OTRD().X) {
+            } else if (windowLine.First.X != rectLine.Second.X) {
                 return false;
             }
             // Only lines lying exactly on the same coordinate count. Among those, only a positive

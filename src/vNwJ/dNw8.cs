@@ -359,8 +359,8 @@ namespace vNwJ {
 			// Compares texts produced by the same formatting path, avoiding floating-point
 			// mismatch after unit conversion.
 			Quaratia.Platform.PaperSize paperSize = eVaz.mVap.vV7G<Quaratia.Platform.PaperSize>(GetPaperSizes(), new pVaY.jVai<Quaratia.Platform.PaperSize>(pageSize => {
-				MV8j.aV89<string, string> dimensions = GetDimensionTexts(pageSize, isMetric);
-				return dimensions.First == width && dimensions.BV8v() == height;
+				ValueTypes.ValuePair<string, string> dimensions = GetDimensionTexts(pageSize, isMetric);
+				return dimensions.First == width && dimensions.Second == height;
 			}));
 			// No named size matched, so the page counts as custom.
 			if (paperSize == default(Quaratia.Platform.PaperSize)) {
@@ -439,9 +439,9 @@ namespace vNwJ {
 				this.pageHeightBox.Text = convert(this.pageHeightBox.Value, false);
 			}
 			else {
-				MV8j.aV89<string, string> dimensions = GetDimensionTexts(paperSize, this.IsMetric);
+				ValueTypes.ValuePair<string, string> dimensions = GetDimensionTexts(paperSize, this.IsMetric);
 				this.pageWidthBox.Text = dimensions.First;
-				this.pageHeightBox.Text = dimensions.BV8v();
+				this.pageHeightBox.Text = dimensions.Second;
 			}
 			this.topMarginBox.Text = convert(this.topMarginBox.Value, false);
 			this.bottomMarginBox.Text = convert(this.bottomMarginBox.Value, false);
@@ -471,26 +471,26 @@ namespace vNwJ {
 			if (paperSize == Quaratia.Platform.PaperSize.Custom) {
 				return;
 			}
-			MV8j.aV89<string, string> dimensions = GetDimensionTexts(paperSize, this.IsMetric);
+			ValueTypes.ValuePair<string, string> dimensions = GetDimensionTexts(paperSize, this.IsMetric);
 			this.pageWidthBox.Text = dimensions.First;
-			this.pageHeightBox.Text = dimensions.BV8v();
+			this.pageHeightBox.Text = dimensions.Second;
 			this.UpdatePixelSize(false);
 		}
 
-		private static MV8j.aV89<string, string> GetDimensionTexts(Quaratia.Platform.PaperSize paperSize, bool isMetric)
+		private static ValueTypes.ValuePair<string, string> GetDimensionTexts(Quaratia.Platform.PaperSize paperSize, bool isMetric)
 		{
 			// Paper sizes carry their own native units; the shown text is converted only when
 			// those differ from the dialog's units.
 			bool sizeIsMetric = global::Quaratia.Platform.PlatformEnumExtensions.b16Y(paperSize);
 			global::Geometry.Size2D size = global::Quaratia.Platform.PlatformEnumExtensions.Size(paperSize);
 			if (isMetric && !sizeIsMetric) {
-				return new MV8j.aV89<string, string>(bNEa.kNEl.qNE7(size.Width, false), bNEa.kNEl.qNE7(size.Height, false));
+				return new ValueTypes.ValuePair<string, string>(bNEa.kNEl.qNE7(size.Width, false), bNEa.kNEl.qNE7(size.Height, false));
 			}
 			if (!isMetric && sizeIsMetric) {
-				return new MV8j.aV89<string, string>(bNEa.kNEl.aNED(size.Width, false), bNEa.kNEl.aNED(size.Height, false));
+				return new ValueTypes.ValuePair<string, string>(bNEa.kNEl.aNED(size.Width, false), bNEa.kNEl.aNED(size.Height, false));
 			}
 			string width = size.Width.ToString();
-			return new MV8j.aV89<string, string>(width, size.Height.ToString());
+			return new ValueTypes.ValuePair<string, string>(width, size.Height.ToString());
 		}
 
 		private static IEnumerable<Quaratia.Platform.PaperSize> GetPaperSizes()

@@ -168,9 +168,9 @@ namespace vmE
 
             // The selected grid index maps straight into the column list, which holds because the
             // column rows come first in the grid.
-            Kdn.rdV<System.Guid, string> selectedColumnInfo = FHt.jHD.S21S<Kdn.rdV<System.Guid, string>>(BjNc().E7IM(), this.repeaterDataGrid.sYSN());
+            ValueTypes.ValuePair<System.Guid, string> selectedColumnInfo = FHt.jHD.S21S<ValueTypes.ValuePair<System.Guid, string>>(BjNc().E7IM(), this.repeaterDataGrid.sYSN());
             BjNc().ColumnId = selectedColumnInfo.First;
-            SetControlNameToValue(selectedColumnInfo.D2ld());
+            SetControlNameToValue(selectedColumnInfo.Second);
         }
 
         /// <summary>
@@ -204,8 +204,8 @@ namespace vmE
                 this.conditionControl.w7r8(ReadValueOperation.WidgetText, null);
             }
 
-            System.Collections.Generic.List<Kdn.rdV<System.Guid, string>> columns = FHt.jHD.c2ed<Kdn.rdV<System.Guid, string>>(BjNc().E7IM());
-            System.Collections.Generic.List<string> rows = FHt.jHD.c2ed<string>(FHt.jHD.Select<Kdn.rdV<System.Guid, string>, string>(columns, info => info.D2ld()));
+            System.Collections.Generic.List<ValueTypes.ValuePair<System.Guid, string>> columns = FHt.jHD.c2ed<ValueTypes.ValuePair<System.Guid, string>>(BjNc().E7IM());
+            System.Collections.Generic.List<string> rows = FHt.jHD.c2ed<string>(FHt.jHD.Select<ValueTypes.ValuePair<System.Guid, string>, string>(columns, info => info.Second));
             rows.Add(fraD.xraI.qESJ(54242));
             rows.Add(DfF.nf1.i2JE(fraD.xraI.qESJ(183454)));
             this.repeaterDataGrid.bYyf(rows);
@@ -218,11 +218,11 @@ namespace vmE
             {
                 for (int i = 0; i < columns.Count; i++)
                 {
-                    Kdn.rdV<System.Guid, string> column = columns[i];
+                    ValueTypes.ValuePair<System.Guid, string> column = columns[i];
                     if (column.First == columnId)
                     {
                         this.repeaterDataGrid.fYS0(i);
-                        SetControlNameToValue(column.D2ld());
+                        SetControlNameToValue(column.Second);
                         found = true;
                         break;
                     }
@@ -232,8 +232,8 @@ namespace vmE
                 // name equals the stored name wins and its id overwrites the stored id.
                 for (int i = 0; i < columns.Count; i++)
                 {
-                    Kdn.rdV<System.Guid, string> column = columns[i];
-                    if (column.D2ld() == ColumnName)
+                    ValueTypes.ValuePair<System.Guid, string> column = columns[i];
+                    if (column.Second == ColumnName)
                     {
                         this.repeaterDataGrid.fYS0(i);
                         BjNc().ColumnId = column.First;
@@ -248,9 +248,9 @@ namespace vmE
             if (!found)
             {
                 this.repeaterDataGrid.fYS0(0);
-                Kdn.rdV<System.Guid, string> firstColumn = columns[0];
+                ValueTypes.ValuePair<System.Guid, string> firstColumn = columns[0];
                 BjNc().ColumnId = firstColumn.First;
-                SetControlNameToValue(firstColumn.D2ld());
+                SetControlNameToValue(firstColumn.Second);
             }
 
             // Done after the column selection so a case without a condition ends with the final

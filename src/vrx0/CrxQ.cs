@@ -274,7 +274,7 @@ namespace vrx0
             srxh point = p.hFQZ(b);
             c = 0;
             d = 0;
-            List<Kdn.rdV<int, double>> list = new List<rdV<int, double>>();
+            List<ValueTypes.ValuePair<int, double>> list = new List<ValueTypes.ValuePair<int, double>>();
             if (e != null)
             {
                 foreach (xrx6[] array in e)
@@ -298,7 +298,7 @@ namespace vrx0
                         {
                             item = array[3].YcOy - (array[3].YcOy - array[2].YcOy) * (b - array[0].YcOy) / (array[1].YcOy - array[0].YcOy);
                         }
-                        list.Add(new Kdn.rdV<int, double>(array[2].FcO5.TcO2, item));
+                        list.Add(new ValueTypes.ValuePair<int, double>(array[2].FcO5.TcO2, item));
                     }
                     else if (array[2].FcO5.TcO2 == p.TcO2 && (array[2].YcOy < b || global::MathUtilities.MathExtensions.IsClose(array[2].YcOy, b, 1E-05)) && (array[3].YcOy > b || global::MathUtilities.MathExtensions.IsClose(array[3].YcOy, b, 1E-05)))
                     {
@@ -311,7 +311,7 @@ namespace vrx0
                         {
                             item = array[1].YcOy - (array[1].YcOy - array[0].YcOy) * (b - array[2].YcOy) / (array[3].YcOy - array[2].YcOy);
                         }
-                        list.Add(new Kdn.rdV<int, double>(array[0].FcO5.TcO2, item));
+                        list.Add(new ValueTypes.ValuePair<int, double>(array[0].FcO5.TcO2, item));
                     }
                 }
             }
@@ -341,7 +341,7 @@ namespace vrx0
                             index -= count;
                         }
                         CrxQ curve1 = loop[index];
-                        IEnumerable<rdV<int, double>> enumerable = from pair in list
+                        IEnumerable<ValueTypes.ValuePair<int, double>> enumerable = from pair in list
                                                                    where pair.First == curve1.TcO2
                                                                    select pair;
                         // The segment the point sits on is split at b, which gives the two
@@ -362,13 +362,13 @@ namespace vrx0
                                 secondary = secondary.Add(ownSecond);
                             }
                         }
-                        else if (Enumerable.Any<rdV<int, double>>(enumerable))
+                        else if (Enumerable.Any<ValueTypes.ValuePair<int, double>>(enumerable))
                         {
                             double position;
                             if (curve1.HFW8() == PathDataType.Bezier)
                             {
                                 LrK2.ErKC curve = (LrK2.ErKC)curve1;
-                                position = curve.MnVx(point, enumerable.First<rdV<int, double>>().D2ld(), 0.5);
+                                position = curve.MnVx(point, enumerable.First<ValueTypes.ValuePair<int, double>>().Second, 0.5);
                             }
                             else
                             {

@@ -8,7 +8,7 @@ namespace vxq8
 {
     internal class LineDashPattern
     {
-        internal sPq<double, IntervalType>[] Intervals;
+        internal ValueTypes.ValuePair<double, IntervalType>[] Intervals;
 
         internal int LineWidth;
 
@@ -24,24 +24,24 @@ namespace vxq8
             {
                 case AxDashStyle.Solid:
                     // A solid line is one dash of 10 * scale, with no space.
-                    Intervals = new[] { new sPq<double, IntervalType>(scale * 10, IntervalType.Dash) };
+                    Intervals = new[] { new ValueTypes.ValuePair<double, IntervalType>(scale * 10, IntervalType.Dash) };
                     break;
                 case AxDashStyle.Dash:
                     Intervals = new[]
                     {
-                                new sPq<double, IntervalType>(scale * 3, IntervalType.Dash),
-                                new sPq<double, IntervalType>(scale * 1, IntervalType.Space)
+                                new ValueTypes.ValuePair<double, IntervalType>(scale * 3, IntervalType.Dash),
+                                new ValueTypes.ValuePair<double, IntervalType>(scale * 1, IntervalType.Space)
                             };
                     break;
                 case AxDashStyle.Dot:
                     Intervals = new[]
                     {
-                                new sPq<double, IntervalType>(scale * 1, IntervalType.Dash),
-                                new sPq<double, IntervalType>(scale * 1, IntervalType.Space)
+                                new ValueTypes.ValuePair<double, IntervalType>(scale * 1, IntervalType.Dash),
+                                new ValueTypes.ValuePair<double, IntervalType>(scale * 1, IntervalType.Space)
                             };
                     break;
                 default:
-                    var intervalTypes = new List<sPq<double, IntervalType>>();
+                    var intervalTypes = new List<ValueTypes.ValuePair<double, IntervalType>>();
                     // Reads the stroke values in (dash, space) pairs. An odd last value is
                     // ignored, and an empty array gives empty Intervals.
                     for (int i = 1; i < stroke.VmSh().Length; i += 2)
@@ -49,8 +49,8 @@ namespace vxq8
                         // Each dash grows by 1 and the space after it shrinks by 1 before scaling.
                         // For example, values 4 and 2 at scale 2 give a dash of 10 and a space of
                         // 2.
-                        intervalTypes.Add(new sPq<double, IntervalType>(scale * (stroke.VmSh()[i - 1] + 1), IntervalType.Dash));
-                        intervalTypes.Add(new sPq<double, IntervalType>(scale * (stroke.VmSh()[i] - 1), IntervalType.Space));
+                        intervalTypes.Add(new ValueTypes.ValuePair<double, IntervalType>(scale * (stroke.VmSh()[i - 1] + 1), IntervalType.Dash));
+                        intervalTypes.Add(new ValueTypes.ValuePair<double, IntervalType>(scale * (stroke.VmSh()[i] - 1), IntervalType.Space));
                     }
                     Intervals = intervalTypes.ToArray();
                     break;

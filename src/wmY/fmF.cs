@@ -25,12 +25,12 @@ namespace wmY
             stateStyles = new Dictionary<string, lxxp>();
         }
 
-        public fmF(IEnumerable<sPq<string, lxxp>> states)
+        public fmF(IEnumerable<ValueTypes.ValuePair<string, lxxp>> states)
         {
             stateStyles = new Dictionary<string, lxxp>();
             foreach (var tuple in states)
             {
-                StateStyles[tuple.First] = tuple.OTRD();
+                StateStyles[tuple.First] = tuple.Second;
             }
         }
 
@@ -165,11 +165,11 @@ namespace wmY
         /// </summary>
         public object Copy(qzn newOwner = null)
         {
-            return (object)new fmF((IEnumerable<sPq<string, lxxp>>)zgc.Select<KeyValuePair<string, lxxp>, sPq<string, lxxp>>(this.StateStyles, (YgM.igb<KeyValuePair<string, lxxp>, sPq<string, lxxp>>)(x =>
+            return (object)new fmF((IEnumerable<ValueTypes.ValuePair<string, lxxp>>)zgc.Select<KeyValuePair<string, lxxp>, ValueTypes.ValuePair<string, lxxp>>(this.StateStyles, (YgM.igb<KeyValuePair<string, lxxp>, ValueTypes.ValuePair<string, lxxp>>)(x =>
             {
                 string key = x.Key;
                 lxxp obj = (lxxp)x.Value.Copy(newOwner ?? x.Value.Vmsi());
-                return new sPq<string, lxxp>(key, obj);
+                return new ValueTypes.ValuePair<string, lxxp>(key, obj);
             })));
         }
 

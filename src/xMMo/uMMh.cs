@@ -26,7 +26,7 @@ namespace xMMo
         /// <summary>
         /// Per base name, the last version number handed out and the name built from it.
         /// </summary>
-        private readonly Dictionary<string, MV8j.aV89<int, string>> nameVersions = new Dictionary<string, MV8j.aV89<int, string>>();
+        private readonly Dictionary<string, ValueTypes.ValuePair<int, string>> nameVersions = new Dictionary<string, ValueTypes.ValuePair<int, string>>();
 
         /// <summary>
         /// The first call for a name yields version 0, later calls count up from the stored
@@ -39,12 +39,12 @@ namespace xMMo
             version = 0;
             if (nameVersions.ContainsKey(baseName))
             {
-                MV8j.aV89<int, string> previous;
+                ValueTypes.ValuePair<int, string> previous;
                 previous = nameVersions[baseName];
                 version = previous.First + 1;
             }
             versionedName = string.Format(lLQ0.ELQe.ULf1(526090), baseName, version);
-            nameVersions[baseName] = new MV8j.aV89<int, string>(version, versionedName);
+            nameVersions[baseName] = new ValueTypes.ValuePair<int, string>(version, versionedName);
             return versionedName;
         }
 
@@ -68,9 +68,9 @@ namespace xMMo
             // this base name rather than the first.
             if (nameVersions.ContainsKey(a))
             {
-                MV8j.aV89<int, string> version;
+                ValueTypes.ValuePair<int, string> version;
                 version = nameVersions[a];
-                currentName = version.BV8v();
+                currentName = version.Second;
             }
             else
             {

@@ -223,13 +223,13 @@ namespace xcrY
                 // The selected index doubles as the index into qgBB(). This holds only because
                 // tLKO fills the list with qgBB()'s names first and appends its two extra entries
                 // after them.
-                MV8j.aV89<Guid, string> item =
-                    eVaz.mVap.yVRs<MV8j.aV89<Guid, string>>(
+                ValueTypes.ValuePair<Guid, string> item =
+                    eVaz.mVap.yVRs<ValueTypes.ValuePair<Guid, string>>(
                         this.Wgce().qgBB(),
                         this.FootprintOptions.cOrm());
 
                 this.Wgce().ColumnId = item.First;
-                this.set_ColumnName(item.BV8v());
+                this.set_ColumnName(item.Second);
             }
             else
             {
@@ -284,14 +284,14 @@ namespace xcrY
                     this.Wgce().Condition);
             }
 
-            List<MV8j.aV89<Guid, string>> aliasValues =
-                eVaz.mVap.lVD1<MV8j.aV89<Guid, string>>(this.Wgce().qgBB());
+            List<ValueTypes.ValuePair<Guid, string>> aliasValues =
+                eVaz.mVap.lVD1<ValueTypes.ValuePair<Guid, string>>(this.Wgce().qgBB());
 
             List<string> columnNames =
                 eVaz.mVap.lVD1<string>(
-                    eVaz.mVap.Select<MV8j.aV89<Guid, string>, string>(
+                    eVaz.mVap.Select<ValueTypes.ValuePair<Guid, string>, string>(
                         aliasValues,
-                        new LVaf.gVah<MV8j.aV89<Guid, string>, string>(info => info.BV8v())));
+                        new LVaf.gVah<ValueTypes.ValuePair<Guid, string>, string>(info => info.Second)));
             // Two extra entries follow the column names: the second to last comes before the
             // custom-value entry, and the custom-value entry stays last.
             // RemoveAliasInfoRows_AreVisible and the UseCondition branch below both rely on that
@@ -313,7 +313,7 @@ namespace xcrY
                     if (aliasValues[index].First == columnId)
                     {
                         this.FootprintOptions.MOrh(index);
-                        this.set_ColumnName(aliasValues[index].BV8v());
+                        this.set_ColumnName(aliasValues[index].Second);
                         columnFound = true;
                         break;
                     }
@@ -322,7 +322,7 @@ namespace xcrY
                 // Select the column by its name.
                 for (int index = 0; index < aliasValues.Count; ++index)
                 {
-                    if (aliasValues[index].BV8v() == this.val_ColumnName())
+                    if (aliasValues[index].Second == this.val_ColumnName())
                     {
                         this.FootprintOptions.MOrh(index);
                         this.Wgce().ColumnId = aliasValues[index].First;
@@ -338,9 +338,9 @@ namespace xcrY
                 // columns, so at least one column is assumed.
                 this.FootprintOptions.MOrh(0);
 
-                MV8j.aV89<Guid, string> firstColumn = aliasValues[0];
+                ValueTypes.ValuePair<Guid, string> firstColumn = aliasValues[0];
                 this.Wgce().ColumnId = firstColumn.First;
-                this.set_ColumnName(firstColumn.BV8v());
+                this.set_ColumnName(firstColumn.Second);
             }
 
             // Selecting the custom-value entry comes after the column selection, so ColumnId and

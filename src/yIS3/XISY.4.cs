@@ -17,7 +17,7 @@ namespace yIS3
             bIKA = new();
             // Per repeater, holds the if-group index that was current when its list was started,
             // together with the refreshing actions collected for that group.
-            var dictionary = new Dictionary<iygO.AygU, MV8j.aV89<int, List<IxAction>>>(iygO.AygU.xygG());
+            var dictionary = new Dictionary<iygO.AygU, ValueTypes.ValuePair<int, List<IxAction>>>(iygO.AygU.xygG());
             // Later refreshes of the same repeater in this case overwrite earlier ones, so only
             // the last one counts.
             var lastCaseRefreshDict = new Dictionary<iygO.AygU, IxAction>(iygO.AygU.xygG());
@@ -73,7 +73,7 @@ namespace yIS3
                     {
                         dictionary[repeaterGroupingDuringCase.Key] = templist = new(groupIndex, new());
                     }
-                    templist.BV8v().Add(repeaterGroupingDuringCase.Value);
+                    templist.Second.Add(repeaterGroupingDuringCase.Value);
 
                 }
                 // Prevents this case's refreshes from leaking into the next case.
@@ -83,7 +83,7 @@ namespace yIS3
             // still replace an earlier one.
             foreach (var item in dictionary)
             {
-                foreach (var action in item.Value.BV8v())
+                foreach (var action in item.Value.Second)
                 {
                     IISJ(action, item.Key);
                 }

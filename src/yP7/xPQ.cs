@@ -1,14 +1,14 @@
 namespace yP7
 {
     /// <summary>
-    /// Makes pairs (build C): New builds an oP8.sPq from its two values, so the type arguments
+    /// Makes pairs (build C): New builds a ValueTypes.ValuePair from its two values, so the type arguments
     /// can be inferred.
     /// </summary>
     public static class xPQ
     {
-        public static oP8.sPq<T1, T2> New<T1, T2>(T1 first, T2 second)
+        public static ValueTypes.ValuePair<T1, T2> New<T1, T2>(T1 first, T2 second)
         {
-            return new oP8.sPq<T1, T2>(first, second);
+            return new ValueTypes.ValuePair<T1, T2>(first, second);
         }
     }
 }

@@ -146,9 +146,9 @@ namespace yRh
             // Q2bi is rebuilt on every call, so results from an earlier set of cases are dropped.
             Q2bi = new Dictionary<IxAction, List<k9T>>();
 
-            Dictionary<k9T, Kdn.rdV<int, List<IxAction>>> repeaterGroups;
+            Dictionary<k9T, ValueTypes.ValuePair<int, List<IxAction>>> repeaterGroups;
 
-            repeaterGroups = new Dictionary<k9T, Kdn.rdV<int, List<IxAction>>>(k9T.DgI7());
+            repeaterGroups = new Dictionary<k9T, ValueTypes.ValuePair<int, List<IxAction>>>(k9T.DgI7());
             state.lastCaseRefresh = new Dictionary<k9T, IxAction>(k9T.DgI7());
 
             var groupIndex = 0;
@@ -185,16 +185,16 @@ namespace yRh
                 foreach (var pair in state.lastCaseRefresh)
                 {
                     if (!repeaterGroups.ContainsKey(pair.Key))
-                        repeaterGroups[pair.Key] = new Kdn.rdV<int, List<IxAction>>(groupIndex, new List<IxAction>());
+                        repeaterGroups[pair.Key] = new ValueTypes.ValuePair<int, List<IxAction>>(groupIndex, new List<IxAction>());
 
                     var group = repeaterGroups[pair.Key];
                     // A new condition group replaces this repeater's list, so only actions from
                     // the latest group that refreshed it are kept. Cases in the same group add to
                     // the existing list.
                     if (groupIndex != group.First)
-                        repeaterGroups[pair.Key] = group = new Kdn.rdV<int, List<IxAction>>(groupIndex, new List<IxAction>());
+                        repeaterGroups[pair.Key] = group = new ValueTypes.ValuePair<int, List<IxAction>>(groupIndex, new List<IxAction>());
 
-                    group.D2ld().Add(pair.Value);
+                    group.Second.Add(pair.Value);
                 }
 
                 state.lastCaseRefresh.Clear();
@@ -205,7 +205,7 @@ namespace yRh
             foreach (var pair in repeaterGroups)
             {
                 var group = pair.Value;
-                foreach (var action in group.D2ld())
+                foreach (var action in group.Second)
                     k2B2(action, pair.Key);
             }
         }

@@ -231,7 +231,7 @@ namespace yii
                     // The selected index doubles as the index into Columns, since jC6O fills the
                     // list with the column names first and appends its two extra entries after
                     // them.
-                    oP8.sPq<Guid, string> item = Itpl().Columns.ElementAt(columnList.sskJ());
+                    ValueTypes.ValuePair<Guid, string> item = Itpl().Columns.ElementAt(columnList.sskJ());
                     Itpl().ColumnId = item.First;
                     SetColumnName(item.Second);
                 }
@@ -278,7 +278,7 @@ namespace yii
                     conditionBox.lhhs(Itpl().Condition);
                 }
 
-                List<oP8.sPq<Guid, string>> columns = Itpl().Columns.ToList();
+                List<ValueTypes.ValuePair<Guid, string>> columns = Itpl().Columns.ToList();
                 List<string> names = columns.Select(column => column.Second).ToList();
                 // Two extra entries follow the column names, and the custom-value entry stays
                 // last; IsValueSelected and the UseCondition branch below rely on that order.

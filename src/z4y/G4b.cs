@@ -30,22 +30,22 @@ namespace z4y
         private readonly bool StretchField;
 
         protected readonly double FontSize;
-        internal static readonly sPq<string, string> NormalStateMap = new sPq<string, string>(FxDB.bJku(139022), FxDB.bJku(56788));
-        internal static readonly sPq<string, string> HoverStateMap = new sPq<string, string>(FxDB.bJku(139046), FxDB.bJku(56812));
+        internal static readonly ValueTypes.ValuePair<string, string> NormalStateMap = new ValueTypes.ValuePair<string, string>(FxDB.bJku(139022), FxDB.bJku(56788));
+        internal static readonly ValueTypes.ValuePair<string, string> HoverStateMap = new ValueTypes.ValuePair<string, string>(FxDB.bJku(139046), FxDB.bJku(56812));
 
-        protected readonly sPq<string, string>[] ControlStateMaps = new sPq<string, string>[]
+        protected readonly ValueTypes.ValuePair<string, string>[] ControlStateMaps = new ValueTypes.ValuePair<string, string>[]
         {
             NormalStateMap,
             HoverStateMap,
-            new sPq<string, string>(FxDB.bJku(138044), FxDB.bJku(56840)),
-            new sPq<string, string>(FxDB.bJku(138070), FxDB.bJku(138104))
+            new ValueTypes.ValuePair<string, string>(FxDB.bJku(138044), FxDB.bJku(56840)),
+            new ValueTypes.ValuePair<string, string>(FxDB.bJku(138070), FxDB.bJku(138104))
         };
 
-        protected readonly sPq<string, string>[] TextStateMaps = new sPq<string, string>[]
+        protected readonly ValueTypes.ValuePair<string, string>[] TextStateMaps = new ValueTypes.ValuePair<string, string>[]
         {
-            new sPq<string, string>(FxDB.bJku(80918), FxDB.bJku(37048)),
-            new sPq<string, string>(FxDB.bJku(138134), FxDB.bJku(37070)),
-            new sPq<string, string>(FxDB.bJku(80954), FxDB.bJku(37098))
+            new ValueTypes.ValuePair<string, string>(FxDB.bJku(80918), FxDB.bJku(37048)),
+            new ValueTypes.ValuePair<string, string>(FxDB.bJku(138134), FxDB.bJku(37070)),
+            new ValueTypes.ValuePair<string, string>(FxDB.bJku(80954), FxDB.bJku(37098))
         };
 
         protected G4b(ControlSize controlSize, bool variableWidth, bool stretch, double fontSize, double baseWidth)

@@ -25,7 +25,7 @@ namespace zT0
         /// Throws InvalidCastException if the diagram object is not a repeater.
         /// </summary>
         public Repeater Repeater { get { return (Repeater)DiagramObject; } }
-        public IEnumerable<sPq<Guid,string>> Columns { get { return Repeater.BaseDiagram.Columns; } }
+        public IEnumerable<ValueTypes.ValuePair<Guid,string>> Columns { get { return Repeater.BaseDiagram.Columns; } }
 
         public Guid ColumnId
         {

@@ -209,11 +209,11 @@ namespace nlR
             stateStyles = new Dictionary<string, rrra>();
         }
 
-        public StateStyleCollection(IEnumerable<Kdn.rdV<string, rrra>> a)
+        public StateStyleCollection(IEnumerable<ValueTypes.ValuePair<string, rrra>> a)
         {
             stateStyles = new Dictionary<string, rrra>();
             foreach (var item in a)
-                StateStyles[item.First] = item.D2ld();
+                StateStyles[item.First] = item.Second;
         }
 
         /// <summary>
@@ -320,7 +320,7 @@ namespace nlR
         /// TngZ. The copy is rebuilt through the pair constructor, so its keys stay as they are.
         /// </summary>
         public object Copy(rz2 newOwner = null)
-            => new StateStyleCollection(from x in StateStyles select new Kdn.rdV<string, rrra>(x.Key, ((rrra)(x.Value.Copy(newOwner ?? x.Value.TngZ())))));
+            => new StateStyleCollection(from x in StateStyles select new ValueTypes.ValuePair<string, rrra>(x.Key, ((rrra)(x.Value.Copy(newOwner ?? x.Value.TngZ())))));
 
         #endregion Operators
 

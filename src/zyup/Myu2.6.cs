@@ -264,19 +264,19 @@ namespace zyup
 			FAyf.kAyo<OOzw.gOzE> source = (FAyf.kAyo<OOzw.gOzE>)sourceObject;
 			platform.StyleWriter.sy0W<OOzw.gOzE>(platform, source, flag, false, true, (string)id, attributes, out _);
 
-			IEnumerable<MV8j.aV89<string, string>> borderStyles = Sy0I.Fy0V.ey0B(source.OAyz().Value, Quaratia.Platform.LineStyle.Solid, source.OA1r().Value, source.nA1V().Value, source.FA1N().Value, source.rA1y().Value, platform.BoxModel, 1d);
+			IEnumerable<ValueTypes.ValuePair<string, string>> borderStyles = Sy0I.Fy0V.ey0B(source.OAyz().Value, Quaratia.Platform.LineStyle.Solid, source.OA1r().Value, source.nA1V().Value, source.FA1N().Value, source.rA1y().Value, platform.BoxModel, 1d);
 			// The selector delegates are created once and kept in static fields, so later calls
 			// reuse them.
-			LVaf.gVah<MV8j.aV89<string, string>, string> borderKey = aqa.jdl ??= new LVaf.gVah<MV8j.aV89<string, string>, string>(aqa.jdj.jdv);
-			LVaf.gVah<MV8j.aV89<string, string>, string> borderValue = aqa.jdm ??= new LVaf.gVah<MV8j.aV89<string, string>, string>(aqa.jdj.jdw);
+			LVaf.gVah<ValueTypes.ValuePair<string, string>, string> borderKey = aqa.jdl ??= new LVaf.gVah<ValueTypes.ValuePair<string, string>, string>(aqa.jdj.jdv);
+			LVaf.gVah<ValueTypes.ValuePair<string, string>, string> borderValue = aqa.jdm ??= new LVaf.gVah<ValueTypes.ValuePair<string, string>, string>(aqa.jdj.jdw);
 			// The border pairs are merged into the caller's attribute dictionary after sy0W has
 			// written its own attributes.
-			eVaz.mVap.GV6c<string, string>(attributes, eVaz.mVap.AVRZ<MV8j.aV89<string, string>, string, string>(borderStyles, borderKey, borderValue));
+			eVaz.mVap.GV6c<string, string>(attributes, eVaz.mVap.AVRZ<ValueTypes.ValuePair<string, string>, string, string>(borderStyles, borderKey, borderValue));
 
-			IEnumerable<MV8j.aV89<string, string>> fillStyles = Sy0I.Fy0V.fy0j(source.CA1U().Value, null, 1d);
-			LVaf.gVah<MV8j.aV89<string, string>, string> fillKey = aqa.jdn ??= new LVaf.gVah<MV8j.aV89<string, string>, string>(aqa.jdj.jdx);
-			LVaf.gVah<MV8j.aV89<string, string>, string> fillValue = aqa.jdo ??= new LVaf.gVah<MV8j.aV89<string, string>, string>(aqa.jdj.jdy);
-			eVaz.mVap.GV6c<string, string>(attributes, eVaz.mVap.AVRZ<MV8j.aV89<string, string>, string, string>(fillStyles, fillKey, fillValue));
+			IEnumerable<ValueTypes.ValuePair<string, string>> fillStyles = Sy0I.Fy0V.fy0j(source.CA1U().Value, null, 1d);
+			LVaf.gVah<ValueTypes.ValuePair<string, string>, string> fillKey = aqa.jdn ??= new LVaf.gVah<ValueTypes.ValuePair<string, string>, string>(aqa.jdj.jdx);
+			LVaf.gVah<ValueTypes.ValuePair<string, string>, string> fillValue = aqa.jdo ??= new LVaf.gVah<ValueTypes.ValuePair<string, string>, string>(aqa.jdj.jdy);
+			eVaz.mVap.GV6c<string, string>(attributes, eVaz.mVap.AVRZ<ValueTypes.ValuePair<string, string>, string, string>(fillStyles, fillKey, fillValue));
 		}
 
 		static global::Geometry.Size2D vyKD(object repeaterObject)

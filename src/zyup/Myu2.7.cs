@@ -26,7 +26,7 @@ namespace zyup
 
             atc.RepeaterContext.nySm(id, atc.HtmlStyle(re), re.Name, re.ToolTip, JylU(re));
 
-            var styles = new List<MV8j.aV89<string, string>>();
+            var styles = new List<ValueTypes.ValuePair<string, string>>();
             styles.AddRange(Sy0I.Fy0V.fy0b(re.RepeaterBackColor, VOPp.oOP2.ColorSaturation(atc.OutputStates), global::Geometry.Rect.Unit));
             styles.AddRange(Sy0I.Fy0V.ey0B(re.BorderWidth, re.BorderStyle, re.BorderColor, re.BorderVisibility, re.CornerRadius, re.CornerVisibility, re.BoxModel, VOPp.oOP2.ColorSaturation(atc.OutputStates)));
 

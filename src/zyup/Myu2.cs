@@ -268,13 +268,13 @@ namespace zyup
             Dictionary<string, string> styles = new Dictionary<string, string>();
             // Later pairs overwrite earlier ones with the same key, so border styles win over back
             // styles on clashes.
-            foreach (MV8j.aV89<string, string> backStyle in Sy0I.Fy0V.fy0b(((Repeater)repeater).RepeaterBackColor, VOPp.oOP2.ColorSaturation(((OutputGeneration.HtmlOutputGenerator)context).OutputStates), global::Geometry.Rect.Unit))
+            foreach (ValueTypes.ValuePair<string, string> backStyle in Sy0I.Fy0V.fy0b(((Repeater)repeater).RepeaterBackColor, VOPp.oOP2.ColorSaturation(((OutputGeneration.HtmlOutputGenerator)context).OutputStates), global::Geometry.Rect.Unit))
             {
-                styles[backStyle.First] = backStyle.BV8v();
+                styles[backStyle.First] = backStyle.Second;
             }
-            foreach (MV8j.aV89<string, string> borderStyle in Sy0I.Fy0V.ey0B(((Repeater)repeater).BorderWidth, ((Repeater)repeater).BorderStyle, ((Repeater)repeater).BorderColor, ((eI6b.FI6j)repeater).BorderVisibility, ((Repeater)repeater).CornerRadius, ((eI6b.FI6j)repeater).CornerVisibility, ((eI6b.FI6j)repeater).BoxModel, VOPp.oOP2.ColorSaturation(((OutputGeneration.HtmlOutputGenerator)context).OutputStates)))
+            foreach (ValueTypes.ValuePair<string, string> borderStyle in Sy0I.Fy0V.ey0B(((Repeater)repeater).BorderWidth, ((Repeater)repeater).BorderStyle, ((Repeater)repeater).BorderColor, ((eI6b.FI6j)repeater).BorderVisibility, ((Repeater)repeater).CornerRadius, ((eI6b.FI6j)repeater).CornerVisibility, ((eI6b.FI6j)repeater).BoxModel, VOPp.oOP2.ColorSaturation(((OutputGeneration.HtmlOutputGenerator)context).OutputStates)))
             {
-                styles[borderStyle.First] = borderStyle.BV8v();
+                styles[borderStyle.First] = borderStyle.Second;
             }
             string repeaterId = ((OutputGeneration.HtmlOutputGenerator)context).GetOrCreateWidgetId((eI6b.FI6j)repeater);
             ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Cy0y(repeaterId, Sy0I.Fy0V.dy0o(repeater), 0d, ((eI6b.FI6j)repeater).Opacity, ((OutputGeneration.HtmlOutputGenerator)context).StateSetId, IxStyleState.Normal, styles);

@@ -16,8 +16,8 @@ namespace Quaratia.Tests
             {
                 DmS2 = rising,
                 gmSf = falling,
-                hmS6 = new oP8.sPq<double, double>(0, 1),
-                FmSr = new oP8.sPq<double, double>(0, 1)
+                hmS6 = new ValueTypes.ValuePair<double, double>(0, 1),
+                FmSr = new ValueTypes.ValuePair<double, double>(0, 1)
             };
 
             Assert.True(finder.SmS9(1e-06).IsNaN());

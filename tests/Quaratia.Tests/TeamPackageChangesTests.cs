@@ -38,9 +38,9 @@ namespace Quaratia.Tests
             var untouched = new Package();
             var report = new TeamPackageActionsEventArgs(new[]
             {
-                new sPq<Guid, TeamPackageAction>(renamed.WCEd(), TeamPackageAction.Rename),
+                new ValueTypes.ValuePair<Guid, TeamPackageAction>(renamed.WCEd(), TeamPackageAction.Rename),
                 // A nested diagram is reported under its package id.
-                new sPq<Guid, TeamPackageAction>(nested.PackageId, TeamPackageAction.StatusChanged),
+                new ValueTypes.ValuePair<Guid, TeamPackageAction>(nested.PackageId, TeamPackageAction.StatusChanged),
             });
 
             Assert.True(report.f08c(renamed));

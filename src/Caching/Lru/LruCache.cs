@@ -8,7 +8,7 @@ namespace Caching.Lru
   {
     private readonly int capacity;
     private readonly System.Collections.Generic.LinkedList<TKey> order;
-    private readonly System.Collections.Generic.Dictionary<TKey, Kdn.rdV<System.Collections.Generic.LinkedListNode<TKey>, TValue>> entries;
+    private readonly System.Collections.Generic.Dictionary<TKey, ValueTypes.ValuePair<System.Collections.Generic.LinkedListNode<TKey>, TValue>> entries;
     private System.Boolean disposeEvicted;
     private readonly PHd.dHq<TKey, TValue> evictedCallback;
 
@@ -37,7 +37,7 @@ namespace Caching.Lru
     {
       Lraj.eraw.uYtZJ6();
       order = new System.Collections.Generic.LinkedList<TKey>();
-      entries = new System.Collections.Generic.Dictionary<TKey, Kdn.rdV<System.Collections.Generic.LinkedListNode<TKey>, TValue>>();
+      entries = new System.Collections.Generic.Dictionary<TKey, ValueTypes.ValuePair<System.Collections.Generic.LinkedListNode<TKey>, TValue>>();
 
       this.capacity = capacity;
       this.evictedCallback = evictedCallback;
@@ -55,7 +55,7 @@ namespace Caching.Lru
         EvictOldest();
       }
       var node = order.AddLast(value: key);
-      entries.Add(key: key, value: new Kdn.rdV<System.Collections.Generic.LinkedListNode<TKey>, TValue>(node, val));
+      entries.Add(key: key, value: new ValueTypes.ValuePair<System.Collections.Generic.LinkedListNode<TKey>, TValue>(node, val));
     }
 
     public void Remove(TKey key)
@@ -73,7 +73,7 @@ namespace Caching.Lru
     public void EvictOldest()
     {
       TValue value;
-      Kdn.rdV<System.Collections.Generic.LinkedListNode<TKey>, TValue> entry;
+      ValueTypes.ValuePair<System.Collections.Generic.LinkedListNode<TKey>, TValue> entry;
       // An empty cache has no first node, so this line throws before the try block.
       var key = order.First.Value;
       try
@@ -142,7 +142,7 @@ namespace Caching.Lru
 
     public System.Collections.Generic.IEnumerable<TKey> Keys => entries.Keys;
 
-    public System.Collections.Generic.IEnumerable<TValue> Values => FHt.jHD.Select<Kdn.rdV<System.Collections.Generic.LinkedListNode<TKey>, TValue>, TValue>(entries.Values, pair => pair.Second);
+    public System.Collections.Generic.IEnumerable<TValue> Values => FHt.jHD.Select<ValueTypes.ValuePair<System.Collections.Generic.LinkedListNode<TKey>, TValue>, TValue>(entries.Values, pair => pair.Second);
 
     public System.Int32 Count => entries.Count;
   }

@@ -122,7 +122,7 @@ namespace MelsaVan.GenericCollection
                 return;
 
             bool useSelection = mYGF() && Dix.KeyExtensions.HasShift(B7o.O78.jq5V().TFR2());
-            Kdn.rdV<int, int> selection = default(Kdn.rdV<int, int>);
+            ValueTypes.ValuePair<int, int> selection = default(ValueTypes.ValuePair<int, int>);
             if (useSelection)
                 selection = kY2m.Cc8n();
 
@@ -132,12 +132,12 @@ namespace MelsaVan.GenericCollection
                 //IF Left Arrow
                 case AxKeys.Left:
                 {
-                    int column = useSelection ? selection.D2ld() : JYO2();
+                    int column = useSelection ? selection.Second : JYO2();
                     if (column <= 0)
                         return;
 
                     if (useSelection)
-                        wYOu(selection.D2ld() - 1);
+                        wYOu(selection.Second - 1);
                     else
                         TYOg(JYO2() - 1);
 
@@ -163,13 +163,13 @@ namespace MelsaVan.GenericCollection
                 //IF Right Arrow
                 case AxKeys.Right:
                 {
-                    int column = useSelection ? selection.D2ld() : JYO2();
+                    int column = useSelection ? selection.Second : JYO2();
                     // Right stops at the last column index, colCount - 1.
                     if (column >= FHt.jHD.Count((object) Columns) - 1)
                         return;
 
                     if (useSelection)
-                        wYOu(selection.D2ld() + 1);
+                        wYOu(selection.Second + 1);
                     else
                         TYOg(JYO2() + 1);
 

@@ -998,7 +998,7 @@ namespace MelsaVan.Interaction
                         // diagrams leaves value null.
                         foreach (EIy.G9z diagram in panel.PanelDiagrams)
                         {
-                            value = new Kdn.rdV<J9E.k9T, Guid>(path, diagram.vngU());
+                            value = new ValueTypes.ValuePair<J9E.k9T, Guid>(path, diagram.vngU());
                             break;
                         }
                         break;

@@ -326,9 +326,9 @@ namespace Quaratia.Core
             SetPublishedSitemapIds(new IGt<Guid>(list2));
         }
 
-        private List<rdV<Guid, double>> itemValues = new List<rdV<Guid, double>>();
+        private List<ValueTypes.ValuePair<Guid, double>> itemValues = new List<ValueTypes.ValuePair<Guid, double>>();
 
-        public IEnumerable<rdV<Guid, double>> GetItemValues()
+        public IEnumerable<ValueTypes.ValuePair<Guid, double>> GetItemValues()
         {
             return itemValues;
         }
@@ -336,9 +336,9 @@ namespace Quaratia.Core
         /// <summary>
         /// Takes a copy, so the caller's sequence and this list stay independent.
         /// </summary>
-        public void SetItemValues(IEnumerable<rdV<Guid, double>> a)
+        public void SetItemValues(IEnumerable<ValueTypes.ValuePair<Guid, double>> a)
         {
-            itemValues = new List<rdV<Guid, double>>(a);
+            itemValues = new List<ValueTypes.ValuePair<Guid, double>>(a);
         }
 
         /// <summary>
@@ -348,19 +348,19 @@ namespace Quaratia.Core
         /// </summary>
         public void SetItemValue(Guid a, double b)
         {
-            rdV<Guid, double>? existing = default(rdV<Guid, double>?);
+            ValueTypes.ValuePair<Guid, double>? existing = default(ValueTypes.ValuePair<Guid, double>?);
             // The search finishes before the list is changed, because removing an item while the
             // enumerator is open would invalidate it.
-            using (IEnumerator<rdV<Guid, double>> enumerator = GetItemValues().GetEnumerator())
+            using (IEnumerator<ValueTypes.ValuePair<Guid, double>> enumerator = GetItemValues().GetEnumerator())
             {
                 while (enumerator.MoveNext())
                 {
-                    rdV<Guid, double> current = enumerator.Current;
+                    ValueTypes.ValuePair<Guid, double> current = enumerator.Current;
                     if (!(current.First == a))
                     {
                         continue;
                     }
-                    existing = new rdV<Guid, double>?(current);
+                    existing = new ValueTypes.ValuePair<Guid, double>?(current);
                     break;
                 }
             }
@@ -368,7 +368,7 @@ namespace Quaratia.Core
             {
                 itemValues.Remove(existing.Value);
             }
-            itemValues.Add(new rdV<Guid, double>(a, b));
+            itemValues.Add(new ValueTypes.ValuePair<Guid, double>(a, b));
         }
 
         /// <summary>
@@ -379,14 +379,14 @@ namespace Quaratia.Core
         {
             LzU.lzJ valueList;
             LzU.lzJ idList;
-            using (IEnumerator<rdV<Guid, double>> enumerator = GetItemValues().GetEnumerator())
+            using (IEnumerator<ValueTypes.ValuePair<Guid, double>> enumerator = GetItemValues().GetEnumerator())
             {
                 valueList = new LzU.lzJ();
                 idList = new LzU.lzJ();
                 while (enumerator.MoveNext())
                 {
-                    rdV<Guid, double> current = enumerator.Current;
-                    valueList.Add(Dry3.BryG.Create(arNh.erNk.bndG(current.D2ld())));
+                    ValueTypes.ValuePair<Guid, double> current = enumerator.Current;
+                    valueList.Add(Dry3.BryG.Create(arNh.erNk.bndG(current.Second)));
                     idList.Add(Dry3.BryG.Create(current.First));
                 }
             }
@@ -409,7 +409,7 @@ namespace Quaratia.Core
                 return;
             }
             List<Guid> list = new List<Guid>();
-            List<rdV<Guid, double>> list2 = new List<rdV<Guid, double>>();
+            List<ValueTypes.ValuePair<Guid, double>> list2 = new List<ValueTypes.ValuePair<Guid, double>>();
             using (IEnumerator<dryh.Vryk> enumerator = idList.GetEnumerator())
             {
                 while (enumerator.MoveNext())
@@ -426,7 +426,7 @@ namespace Quaratia.Core
                     dryh.Vryk current = enumerator.Current;
                     // The value list drives the loop, so num indexes into the id list. A value
                     // list longer than the id list would run past the end of the ids.
-                    list2.Add(new rdV<Guid, double>(list[num], arNh.erNk.UndO(current)));
+                    list2.Add(new ValueTypes.ValuePair<Guid, double>(list[num], arNh.erNk.UndO(current)));
                     num++;
                 }
             }
@@ -451,9 +451,9 @@ namespace Quaratia.Core
             itemInfos[a] = b;
         }
 
-        private List<rdV<Guid, Guid>> itemPairs = new List<rdV<Guid, Guid>>(0);
+        private List<ValueTypes.ValuePair<Guid, Guid>> itemPairs = new List<ValueTypes.ValuePair<Guid, Guid>>(0);
 
-        public IEnumerable<rdV<Guid, Guid>> GetItemPairs()
+        public IEnumerable<ValueTypes.ValuePair<Guid, Guid>> GetItemPairs()
         {
             return itemPairs;
         }
@@ -461,26 +461,26 @@ namespace Quaratia.Core
         /// <summary>
         /// Copies the input, so later changes to the caller's sequence do not reach this document.
         /// </summary>
-        public void SetItemPairs(IEnumerable<rdV<Guid, Guid>> a)
+        public void SetItemPairs(IEnumerable<ValueTypes.ValuePair<Guid, Guid>> a)
         {
-            itemPairs = new List<rdV<Guid, Guid>>(a);
+            itemPairs = new List<ValueTypes.ValuePair<Guid, Guid>>(a);
         }
 
-        private rdV<Guid, Guid> currentPair;
+        private ValueTypes.ValuePair<Guid, Guid> currentPair;
 
-        public rdV<Guid, Guid> GetCurrentPair()
+        public ValueTypes.ValuePair<Guid, Guid> GetCurrentPair()
         {
             return currentPair;
         }
 
-        public void SetCurrentPair(rdV<Guid, Guid> a)
+        public void SetCurrentPair(ValueTypes.ValuePair<Guid, Guid> a)
         {
             currentPair = a;
         }
 
-        private MultiMaps.MultiValueDictionary<rdV<Guid, Guid>, Guid> pairMembers = new MultiMaps.MultiValueDictionary<rdV<Guid, Guid>, Guid>();
+        private MultiMaps.MultiValueDictionary<ValueTypes.ValuePair<Guid, Guid>, Guid> pairMembers = new MultiMaps.MultiValueDictionary<ValueTypes.ValuePair<Guid, Guid>, Guid>();
 
-        public IGt<Guid> GetPairMembers(rdV<Guid, Guid> a)
+        public IGt<Guid> GetPairMembers(ValueTypes.ValuePair<Guid, Guid> a)
         {
             return FHt.jHD.I2eH(pairMembers[a]);
         }
@@ -489,7 +489,7 @@ namespace Quaratia.Core
         /// A member is added only if the pair does not already hold it, so each pair's members stay
         /// free of duplicates.
         /// </summary>
-        public void AddPairMember(rdV<Guid, Guid> a, Guid b)
+        public void AddPairMember(ValueTypes.ValuePair<Guid, Guid> a, Guid b)
         {
             if (!FHt.jHD.D21i(pairMembers[a], b))
             {
@@ -497,7 +497,7 @@ namespace Quaratia.Core
             }
         }
 
-        public void RemovePairMember(rdV<Guid, Guid> a, Guid b)
+        public void RemovePairMember(ValueTypes.ValuePair<Guid, Guid> a, Guid b)
         {
             pairMembers.Remove(a, b);
         }

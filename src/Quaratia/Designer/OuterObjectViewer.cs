@@ -611,14 +611,14 @@ namespace Quaratia.Designer
         {
             cywb.aywj settings = Client.QLna().DocumentSettings;
             dIDy.DesignDocument currentProject = Client.hLn7();
-            MV8j.aV89<Guid, Guid> activeTab = settings.mytQ();
+            ValueTypes.ValuePair<Guid, Guid> activeTab = settings.mytQ();
 
             // When the stored active tab's package is gone, the first stored tab whose package
             // still exists becomes the active tab.
             if (currentProject.gODS(activeTab.First) == null)
             {
-                settings.zytf(new MV8j.aV89<Guid, Guid>(Guid.Empty, Guid.Empty));
-                foreach (MV8j.aV89<Guid, Guid> pkgObjIdPair in settings.wytm())
+                settings.zytf(new ValueTypes.ValuePair<Guid, Guid>(Guid.Empty, Guid.Empty));
+                foreach (ValueTypes.ValuePair<Guid, Guid> pkgObjIdPair in settings.wytm())
                 {
                     if (Client.hLn7().gODS(pkgObjIdPair.First) != null)
                     {
@@ -633,7 +633,7 @@ namespace Quaratia.Designer
                 if (activeTab.First == Guid.Empty)
                 {
                     activeTab = settings.mytQ();
-                    if (activeTab.BV8v() == Guid.Empty)
+                    if (activeTab.Second == Guid.Empty)
                     {
                         Client.nLec(Guid.Empty, Guid.Empty, false);
                         CloseAllTabs();
@@ -643,7 +643,7 @@ namespace Quaratia.Designer
             }
 
             // create tabs for all stored tabs whose package still exists
-            foreach (MV8j.aV89<Guid, Guid> pkgObjIdPair in Client.QLna().DocumentSettings.wytm())
+            foreach (ValueTypes.ValuePair<Guid, Guid> pkgObjIdPair in Client.QLna().DocumentSettings.wytm())
             {
                 if (Client.hLn7().gODS(pkgObjIdPair.First) == null)
                 {
@@ -654,7 +654,7 @@ namespace Quaratia.Designer
                 // are skipped.
                 if (!eVaz.mVap.yV7Q(eVaz.mVap.CVkx(tabs, t => t.PackageId == pkgObjIdPair.First)))
                 {
-                    tabs.Add(CreateChildObjectAndTab(pkgObjIdPair.First, pkgObjIdPair.BV8v()));
+                    tabs.Add(CreateChildObjectAndTab(pkgObjIdPair.First, pkgObjIdPair.Second));
                 }
             }
 
@@ -674,14 +674,14 @@ namespace Quaratia.Designer
         /// </summary>
         private void SaveTabSettings()
         {
-            IEnumerable<MV8j.aV89<Guid, Guid>> tabIds = eVaz.mVap.Select(tabs, t => new MV8j.aV89<Guid, Guid>(t.PackageId, t.ObjectId));
+            IEnumerable<ValueTypes.ValuePair<Guid, Guid>> tabIds = eVaz.mVap.Select(tabs, t => new ValueTypes.ValuePair<Guid, Guid>(t.PackageId, t.ObjectId));
             Client.QLna().DocumentSettings.myth(tabIds);
 
             cywb.aywj settings = Client.QLna().DocumentSettings;
             // With no selected tab the default pair is stored as the active tab.
             settings.zytf(selectedTab == null
-                ? default(MV8j.aV89<Guid, Guid>)
-                : new MV8j.aV89<Guid, Guid>(selectedTab.PackageId, selectedTab.ObjectId));
+                ? default(ValueTypes.ValuePair<Guid, Guid>)
+                : new ValueTypes.ValuePair<Guid, Guid>(selectedTab.PackageId, selectedTab.ObjectId));
         }
 
         private void AttachActiveObjects()

@@ -407,11 +407,11 @@ namespace Quaratia.Linq
         /// <typeparam name="TKey"></typeparam>
         /// <typeparam name="TValue"></typeparam>
         /// <returns></returns>
-        public static IEnumerable<TKey> Keys<TKey, TValue>(this IEnumerable<MV8j.aV89<TKey, TValue>> source)
+        public static IEnumerable<TKey> Keys<TKey, TValue>(this IEnumerable<ValueTypes.ValuePair<TKey, TValue>> source)
         {
 #pragma warning restore 1591
             foreach (var pair in source)
-                yield return pair.Key;
+                yield return pair.First;
         }
 #pragma warning disable 1591
 
@@ -422,11 +422,11 @@ namespace Quaratia.Linq
         /// <typeparam name="TKey"></typeparam>
         /// <typeparam name="TValue"></typeparam>
         /// <returns></returns>
-        public static IEnumerable<TValue> Values<TKey, TValue>(this IEnumerable<MV8j.aV89<TKey, TValue>> source)
+        public static IEnumerable<TValue> Values<TKey, TValue>(this IEnumerable<ValueTypes.ValuePair<TKey, TValue>> source)
         {
 #pragma warning restore 1591
             foreach (var pair in source)
-                yield return pair.Value;
+                yield return pair.Second;
         }
 #pragma warning disable 1591
 

@@ -10,16 +10,16 @@ namespace Quaratia.Team
 {
     public class TeamPackageActionsEventArgs : EventArgs
     {
-        private readonly List<sPq<Guid, TeamPackageAction>> actions;
+        private readonly List<ValueTypes.ValuePair<Guid, TeamPackageAction>> actions;
 
         public readonly bool IsForced;
 
-        public TeamPackageActionsEventArgs(IEnumerable<sPq<Guid, TeamPackageAction>> actions, bool isForced = false)
+        public TeamPackageActionsEventArgs(IEnumerable<ValueTypes.ValuePair<Guid, TeamPackageAction>> actions, bool isForced = false)
         {
             txDm.oWct5B();
             // Copies the sequence into a new list, so later changes to the caller's collection do
             // not show up here. A null sequence throws.
-            this.actions = new List<sPq<Guid, TeamPackageAction>>(actions);
+            this.actions = new List<ValueTypes.ValuePair<Guid, TeamPackageAction>>(actions);
             IsForced = isForced;
         }
 
@@ -27,7 +27,7 @@ namespace Quaratia.Team
         {
             txDm.oWct5B();
             // Convenience form for a single id and action pair.
-            actions = zgc.WTqS(new sPq<Guid, TeamPackageAction>(id, action));
+            actions = zgc.WTqS(new ValueTypes.ValuePair<Guid, TeamPackageAction>(id, action));
             IsForced = isForced;
         }
 
@@ -96,11 +96,11 @@ namespace Quaratia.Team
                 txDm.oWct5B();
             }
 
-            internal bool Matches(sPq<Guid, TeamPackageAction> pair)
+            internal bool Matches(ValueTypes.ValuePair<Guid, TeamPackageAction> pair)
             {
                 if (pair.First == obj.WCEd())
                 {
-                    return pair.OTRD() == action;
+                    return pair.Second == action;
                 }
                 return false;
             }

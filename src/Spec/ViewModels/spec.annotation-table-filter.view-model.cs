@@ -76,7 +76,7 @@ namespace Spec.ViewModels
         private int _filterSelectedIndex;
         private int _filterCount;
         private ValueList _fields;
-        private List<aV89<int, string>> _fieldMapping;
+        private List<ValueTypes.ValuePair<int, string>> _fieldMapping;
         
         // METHODS
 
@@ -375,7 +375,7 @@ namespace Spec.ViewModels
             private set => _fields = value;
         }
 
-        public List<aV89<int, string>> FieldMapping
+        public List<ValueTypes.ValuePair<int, string>> FieldMapping
         {
             get => _fieldMapping;
             private set => _fieldMapping = value;
@@ -452,7 +452,7 @@ namespace Spec.ViewModels
             var filters = (ValueList)qOR6().rOZE(ELQe.ULf1(313424));
             // FieldMapping pairs a filter's index in _dataFilter with a saved name. It is taken
             // before that filter is added, so it equals the new item's position.
-            FieldMapping = new List<aV89<int, string>>();
+            FieldMapping = new List<ValueTypes.ValuePair<int, string>>();
 
             // Filters are saved flat, four entries each: kind, name, comparison number, value. A
             // count that is not a multiple of four throws when the last group is read.
@@ -461,7 +461,7 @@ namespace Spec.ViewModels
                 object field = null;
                 if (((string)filters[i]).Equals(ELQe.ULf1(313078)))
                 {
-                    FieldMapping.Add(new aV89<int, string>(_dataFilter.Count, (string)filters[i + 1]));
+                    FieldMapping.Add(new ValueTypes.ValuePair<int, string>(_dataFilter.Count, (string)filters[i + 1]));
                 }
                 else
                 {

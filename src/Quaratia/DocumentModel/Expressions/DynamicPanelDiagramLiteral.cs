@@ -74,14 +74,14 @@ namespace Quaratia.DocumentModel.Expressions
             get
             {
                 // Returns a new pair each call, so changing it does not update this literal.
-                return new oP8.sPq<CF6.oFZ, Guid>(DynamicPanelPath, m_NodeId);
+                return new ValueTypes.ValuePair<CF6.oFZ, Guid>(DynamicPanelPath, m_NodeId);
             }
             set
             {
                 // Value must be a pair of widget path and Guid, otherwise the cast throws.
-                var tuple = (oP8.sPq<CF6.oFZ, Guid>)value;
+                var tuple = (ValueTypes.ValuePair<CF6.oFZ, Guid>)value;
                 DynamicPanelPath = tuple.First;
-                m_NodeId = tuple.OTRD();
+                m_NodeId = tuple.Second;
             }
         }
 

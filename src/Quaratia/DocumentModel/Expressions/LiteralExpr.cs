@@ -111,11 +111,11 @@ namespace Quaratia.DocumentModel.Expressions
 
         /// <summary>
         /// The keys and the character as one pair (keys first), the value the key-press picker of
-        /// the value editors stores and reads back with First and OTRD().
+        /// the value editors stores and reads back with First and Second.
         /// </summary>
-        public oP8.sPq<Quaratia.Constants.AxKeys, char> GetPair()
+        public ValueTypes.ValuePair<Quaratia.Constants.AxKeys, char> GetPair()
         {
-            return new oP8.sPq<Quaratia.Constants.AxKeys, char>(Keys, Character);
+            return new ValueTypes.ValuePair<Quaratia.Constants.AxKeys, char>(Keys, Character);
         }
 
         public override string LiteralTextValue

@@ -16,7 +16,7 @@ namespace Quaratia.DocumentModel.Interaction
 	{
 		private void FireEvent(IxAction action)
 		{
-			foreach (MV8j.aV89<Repeater, WidgetPath> item in a1gK(null, null))
+			foreach (ValueTypes.ValuePair<Repeater, WidgetPath> item in a1gK(null, null))
 			{
 				EvalDelayed(action, item.Second, item.First);
 			}

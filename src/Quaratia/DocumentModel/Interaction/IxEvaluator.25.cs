@@ -271,7 +271,7 @@ namespace Quaratia.DocumentModel.Interaction
 		{
 			if (objects == null)
 			{
-				foreach (MV8j.aV89<Repeater, WidgetPath> entry in a1gK(null, null))
+				foreach (ValueTypes.ValuePair<Repeater, WidgetPath> entry in a1gK(null, null))
 				{
 					ReloadRepeater(entry.Second, entry.First);
 				}

@@ -165,7 +165,7 @@ namespace Quaratia.DocumentModel.Interaction {
         }
 
         private string EvaluateDynPanelDiagram (DynamicPanelDiagramLiteral expr) {
-            oP8.sPq<DiagramObjectPath, Guid> value = (oP8.sPq<DiagramObjectPath, Guid>) expr.LiteralValue;
+            ValueTypes.ValuePair<DiagramObjectPath, Guid> value = (ValueTypes.ValuePair<DiagramObjectPath, Guid>) expr.LiteralValue;
 
             // Once t1Vk is set it stays set here, so the panel is resolved at most until the first
             // repeater mismatch.
@@ -185,7 +185,7 @@ namespace Quaratia.DocumentModel.Interaction {
 
             // The result is always the panel state's Guid as text, whether or not the check above
             // ran.
-            Guid guid = value.OTRD ();
+            Guid guid = value.Second;
 
             return guid.ToString ();
         }

@@ -60,7 +60,7 @@ namespace Quaratia.DocumentModel.Interaction
         return;
       }
 
-      System.Collections.Generic.Dictionary<CF6.oFZ, MV8j.aV89<IxAction, int>> targets = new System.Collections.Generic.Dictionary<CF6.oFZ, MV8j.aV89<IxAction, int>>((System.Collections.Generic.IEqualityComparer<CF6.oFZ>)CF6.oFZ.s0Jq());
+      System.Collections.Generic.Dictionary<CF6.oFZ, ValueTypes.ValuePair<IxAction, int>> targets = new System.Collections.Generic.Dictionary<CF6.oFZ, ValueTypes.ValuePair<IxAction, int>>((System.Collections.Generic.IEqualityComparer<CF6.oFZ>)CF6.oFZ.s0Jq());
       int groupIndex = 0;
       bool first = true;
       foreach (IxCase ixCase in cases)
@@ -73,7 +73,7 @@ namespace Quaratia.DocumentModel.Interaction
         }
 
         first = false;
-        System.Collections.Generic.List<MV8j.aV89<Quaratia.DocumentModel.Objects.Repeater, CF6.oFZ>> repeaters = a1gK(null, null);
+        System.Collections.Generic.List<ValueTypes.ValuePair<Quaratia.DocumentModel.Objects.Repeater, CF6.oFZ>> repeaters = a1gK(null, null);
         System.Func<IxAction, bool> filter = IxEvaluator.awu.klc;
         if (filter == null)
         {
@@ -87,9 +87,9 @@ namespace Quaratia.DocumentModel.Interaction
           // paths.
           if (action.TypeName == lLQ0.ELQe.ULf1(59156))
           {
-            foreach (MV8j.aV89<Quaratia.DocumentModel.Objects.Repeater, CF6.oFZ> repeaterEntry in repeaters)
+            foreach (ValueTypes.ValuePair<Quaratia.DocumentModel.Objects.Repeater, CF6.oFZ> repeaterEntry in repeaters)
             {
-              targets[repeaterEntry.BV8v()] = new MV8j.aV89<IxAction, int>(action, groupIndex);
+              targets[repeaterEntry.Second] = new ValueTypes.ValuePair<IxAction, int>(action, groupIndex);
             }
 
             continue;
@@ -97,7 +97,7 @@ namespace Quaratia.DocumentModel.Interaction
 
           foreach (CF6.oFZ path in B1gS(action))
           {
-            targets[path] = new MV8j.aV89<IxAction, int>(action, groupIndex);
+            targets[path] = new ValueTypes.ValuePair<IxAction, int>(action, groupIndex);
           }
         }
       }
@@ -106,22 +106,22 @@ namespace Quaratia.DocumentModel.Interaction
       // action to its paths and P1V2 maps each group index to its paths.
       z1VJ.Clear();
       P1V2.Clear();
-      foreach (System.Collections.Generic.KeyValuePair<CF6.oFZ, MV8j.aV89<IxAction, int>> entry in targets)
+      foreach (System.Collections.Generic.KeyValuePair<CF6.oFZ, ValueTypes.ValuePair<IxAction, int>> entry in targets)
       {
         CF6.oFZ path = entry.Key;
-        MV8j.aV89<IxAction, int> target = entry.Value;
+        ValueTypes.ValuePair<IxAction, int> target = entry.Value;
         if (!z1VJ.ContainsKey(target.First))
         {
           z1VJ[target.First] = new System.Collections.Generic.List<CF6.oFZ>();
         }
 
         z1VJ[target.First].Add(path);
-        if (!P1V2.ContainsKey(target.BV8v()))
+        if (!P1V2.ContainsKey(target.Second))
         {
-          P1V2[target.BV8v()] = new System.Collections.Generic.List<CF6.oFZ>();
+          P1V2[target.Second] = new System.Collections.Generic.List<CF6.oFZ>();
         }
 
-        P1V2[target.BV8v()].Add(path);
+        P1V2[target.Second].Add(path);
       }
     }
 
@@ -130,7 +130,7 @@ namespace Quaratia.DocumentModel.Interaction
     /// path level and recurse into the referenced diagram; dynamic panel states are searched with
     /// the same parent path, so panels add no path level.
     /// </summary>
-    private System.Collections.Generic.List<MV8j.aV89<Quaratia.DocumentModel.Objects.Repeater, CF6.oFZ>> a1gK(CF6.oFZ parentPath = null, pJE.tJh diagram = null)
+    private System.Collections.Generic.List<ValueTypes.ValuePair<Quaratia.DocumentModel.Objects.Repeater, CF6.oFZ>> a1gK(CF6.oFZ parentPath = null, pJE.tJh diagram = null)
     {
       if (diagram == null)
       {
@@ -142,7 +142,7 @@ namespace Quaratia.DocumentModel.Interaction
         parentPath = new CF6.oFZ(diagram.Vmsi(), null, null, default(System.Guid));
       }
 
-      System.Collections.Generic.List<MV8j.aV89<Quaratia.DocumentModel.Objects.Repeater, CF6.oFZ>> result = new System.Collections.Generic.List<MV8j.aV89<Quaratia.DocumentModel.Objects.Repeater, CF6.oFZ>>();
+      System.Collections.Generic.List<ValueTypes.ValuePair<Quaratia.DocumentModel.Objects.Repeater, CF6.oFZ>> result = new System.Collections.Generic.List<ValueTypes.ValuePair<Quaratia.DocumentModel.Objects.Repeater, CF6.oFZ>>();
       foreach (YJv.oJ2 diagramObject in diagram.DiagramObjects)
       {
         Quaratia.DocumentModel.Objects.ReferenceDiagramObject reference = diagramObject as Quaratia.DocumentModel.Objects.ReferenceDiagramObject;
@@ -171,7 +171,7 @@ namespace Quaratia.DocumentModel.Interaction
         {
           CF6.oFZ repeaterPath = (CF6.oFZ)parentPath.Copy();
           repeaterPath.SetWidgetId(repeater.EmsJ());
-          result.Add(new MV8j.aV89<Quaratia.DocumentModel.Objects.Repeater, CF6.oFZ>(repeater, repeaterPath));
+          result.Add(new ValueTypes.ValuePair<Quaratia.DocumentModel.Objects.Repeater, CF6.oFZ>(repeater, repeaterPath));
         }
       }
 

@@ -1151,7 +1151,7 @@ namespace Quaratia.DocumentModel.Objects
         /// Replaces the panel states with the specified named states, in order (build C's form of
         /// SetPanelStates in Dynamic.Panel.4.cs).
         /// </summary>
-        public void ApplyNewValues(List<oP8.sPq<string, PanelState>> states, out RepeaterDataEdits.RepeaterDataEdit repeaterDataEdit, bool carryRepeaterData)
+        public void ApplyNewValues(List<ValueTypes.ValuePair<string, PanelState>> states, out RepeaterDataEdits.RepeaterDataEdit repeaterDataEdit, bool carryRepeaterData)
         {
             using (SuspendSizeTracking())
             {
@@ -1172,7 +1172,7 @@ namespace Quaratia.DocumentModel.Objects
                 m_PanelStates.Clear();
                 u0hF(false, true);
 
-                var addedStates = new List<oP8.sPq<PanelState, string>>();
+                var addedStates = new List<ValueTypes.ValuePair<PanelState, string>>();
                 foreach (var entry in states)
                 {
                     if (entry.Second == null || !existingStates.Contains(entry.Second))
@@ -1180,7 +1180,7 @@ namespace Quaratia.DocumentModel.Objects
                         // A state object that was passed in but is not owned by this panel is
                         // adopted as it is. Only a null entry gets a fresh PanelState.
                         var newState = entry.Second ?? new PanelState(Guid.NewGuid(), WCEd());
-                        addedStates.Add(new oP8.sPq<PanelState, string>(newState, entry.First));
+                        addedStates.Add(new ValueTypes.ValuePair<PanelState, string>(newState, entry.First));
                         AddPanelState(newState);
                     }
                     else

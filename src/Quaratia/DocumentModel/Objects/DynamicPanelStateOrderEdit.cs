@@ -21,9 +21,9 @@ namespace Quaratia.DocumentModel.Objects
         private readonly int _index;
 
         // 编辑前的状态名字和状态的顺序
-        private List<sPq<string, PanelState>> _before;
+        private List<ValueTypes.ValuePair<string, PanelState>> _before;
         // 编辑后的状态名字和状态的顺序
-        private List<sPq<string, PanelState>> _after;
+        private List<ValueTypes.ValuePair<string, PanelState>> _after;
 
         protected List<PanelState> States
         {
@@ -57,13 +57,13 @@ namespace Quaratia.DocumentModel.Objects
             {
                 // The previous order is captured before anything changes, and undo restores
                 // exactly this list.
-                this._before = new List<sPq<string, PanelState>>();
+                this._before = new List<ValueTypes.ValuePair<string, PanelState>>();
                 using (var enumerator = this._panel.PanelStates.GetEnumerator())
                 {
                     while (enumerator.MoveNext())
                     {
                         PanelState panelState = enumerator.Current;
-                        this._before.Add(new sPq<string, PanelState>(panelState.Name, panelState));
+                        this._before.Add(new ValueTypes.ValuePair<string, PanelState>(panelState.Name, panelState));
                     }
                 }
 
@@ -77,13 +77,13 @@ namespace Quaratia.DocumentModel.Objects
                 // Clamping keeps an index past the end, or a negative one, from throwing; moved
                 // states then go to the end or the front, in the order the caller passed them.
                 collection.InsertRange(Math.Min(Math.Max(num, 0), collection.Count), result);
-                this._after = new List<sPq<string, PanelState>>();
+                this._after = new List<ValueTypes.ValuePair<string, PanelState>>();
                 using (List<PanelState>.Enumerator enumerator = collection.GetEnumerator())
                 {
                     while (enumerator.MoveNext())
                     {
                         PanelState panelState = enumerator.Current;
-                        this._after.Add(new sPq<string, PanelState>(panelState.Name, panelState));
+                        this._after.Add(new ValueTypes.ValuePair<string, PanelState>(panelState.Name, panelState));
                     }
                 }
 
@@ -98,7 +98,7 @@ namespace Quaratia.DocumentModel.Objects
                 while (enumerator.MoveNext())
                 {
                     PanelState panelState = enumerator.Current;
-                    this._after.Add(new sPq<string, PanelState>(panelState.Name, panelState));
+                    this._after.Add(new ValueTypes.ValuePair<string, PanelState>(panelState.Name, panelState));
                 }
             }
 

@@ -5,7 +5,7 @@ using JetBrains.Annotations;
 
 using MelsaVanLib.Edits;
 using RepeaterDataEdits;
-using Pair = oP8.sPq<string, global::Quaratia.Diagram.Interface.PanelState>;
+using Pair = ValueTypes.ValuePair<string, global::Quaratia.Diagram.Interface.PanelState>;
 using State = global::Quaratia.Diagram.Interface.PanelState;
 
 namespace Quaratia.DocumentModel.Objects

@@ -263,7 +263,7 @@ namespace Quaratia.DocumentModel.Objects
       return cost;
     }
 
-    private void CostHorizontal(PathStep left, ref PathStep step, bool inclusive, List<oP8.sPq<Guid, Position>> exemption)
+    private void CostHorizontal(PathStep left, ref PathStep step, bool inclusive, List<ValueTypes.ValuePair<Guid, Position>> exemption)
     {
       var higherOriginalIndex = left.Location.y;
       var higherY = hLines[higherOriginalIndex].Index;
@@ -320,7 +320,7 @@ namespace Quaratia.DocumentModel.Objects
         .Aggregate(newMovement, (current, edge) => (short) (current + 2));
     }
 
-    private void CostVertical(PathStep left, ref PathStep step, bool inclusive, List<oP8.sPq<Guid, Position>> exemption)
+    private void CostVertical(PathStep left, ref PathStep step, bool inclusive, List<ValueTypes.ValuePair<Guid, Position>> exemption)
     {
       var higherOriginalIndex = left.Location.x;
       var higherX = vLines[higherOriginalIndex].Index;
@@ -377,29 +377,29 @@ namespace Quaratia.DocumentModel.Objects
       var isFirst = count == 1;
       var origin = p.steps[0].Location;
       var current = left.Location;
-      var exemptions = new List<oP8.sPq<Guid, Position>>();
+      var exemptions = new List<ValueTypes.ValuePair<Guid, Position>>();
       // Runs still aligned with the start or end point may cross that shape only on its attached
       // side, so those sides are exempted from crossing counts.
       if (parameters.StartObject != null)
       {
         if (origin.y == current.y)
         {
-          exemptions.Add(new oP8.sPq<Guid, Position>(parameters.StartObject.EmsJ(), parameters.StartSide & Position.FillHorizontal));
+          exemptions.Add(new ValueTypes.ValuePair<Guid, Position>(parameters.StartObject.EmsJ(), parameters.StartSide & Position.FillHorizontal));
         }
         if (origin.x == current.x)
         {
-          exemptions.Add(new oP8.sPq<Guid, Position>(parameters.StartObject.EmsJ(), parameters.StartSide & Position.FillVertical));
+          exemptions.Add(new ValueTypes.ValuePair<Guid, Position>(parameters.StartObject.EmsJ(), parameters.StartSide & Position.FillVertical));
         }
       }
       if (parameters.EndObject != null)
       {
         if (blackoutPoint.y == current.y)
         {
-          exemptions.Add(new oP8.sPq<Guid, Position>(parameters.EndObject.EmsJ(), parameters.EndSide & Position.FillHorizontal));
+          exemptions.Add(new ValueTypes.ValuePair<Guid, Position>(parameters.EndObject.EmsJ(), parameters.EndSide & Position.FillHorizontal));
         }
         if (blackoutPoint.x == current.x)
         {
-          exemptions.Add(new oP8.sPq<Guid, Position>(parameters.EndObject.EmsJ(), parameters.EndSide & Position.FillVertical));
+          exemptions.Add(new ValueTypes.ValuePair<Guid, Position>(parameters.EndObject.EmsJ(), parameters.EndSide & Position.FillVertical));
         }
       }
 

@@ -87,8 +87,8 @@ namespace Quaratia.DocumentModel.Objects
         /// starting list that DynamicPanelStatesEdit callers edit. Throws InvalidCastException
         /// unless the object is a DynamicPanel.
         /// </summary>
-        public static IEnumerable<oP8.sPq<string, PanelState>> DynamicPanelStateInitData(object a)
-            => ((DynamicPanel)a).PanelStates.Select(s => new oP8.sPq<string, PanelState>(s.Name, s));
+        public static IEnumerable<ValueTypes.ValuePair<string, PanelState>> DynamicPanelStateInitData(object a)
+            => ((DynamicPanel)a).PanelStates.Select(s => new ValueTypes.ValuePair<string, PanelState>(s.Name, s));
 
     }
 }

@@ -265,7 +265,7 @@ namespace Quaratia.DocumentModel.Objects
             }
 
             if (footnote)
-                yield return (nxqb.IPointQuad)c0h5(new List<oP8.sPq<string, Rect>>(), false);
+                yield return (nxqb.IPointQuad)c0h5(new List<ValueTypes.ValuePair<string, Rect>>(), false);
         }
 
         public List<List<Rect>> CachedItemRects

@@ -392,14 +392,14 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// The range is 1-based and inclusive. Example: 25 items, 10 per page, page 3 gives 21..25.
         /// </summary>
-        public oP8.sPq<int, int> ItemsToShowRange()
+        public ValueTypes.ValuePair<int, int> ItemsToShowRange()
         {
             int dataCount = Data.lTjr();
-            var ip = new oP8.sPq<int, int>(1, dataCount);
+            var ip = new ValueTypes.ValuePair<int, int>(1, dataCount);
 
             if (ItemsPerPage == -1) return ip;
             ip.First = (NumPagesInData(dataCount) - 1) * ItemsPerPage + 1;
-            ip.lTR7(ip.First + NumItemsOnPage(dataCount) - 1);
+            ip.Second = ip.First + NumItemsOnPage(dataCount) - 1;
 
             return ip;
         }

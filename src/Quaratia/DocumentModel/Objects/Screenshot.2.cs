@@ -29,12 +29,12 @@ namespace Quaratia.DocumentModel.Objects
         /// evaluator.Finish.
         /// </summary>
         private IEnumerable<IDisposable> PushRepeaterOverrides(IxEvaluator evaluator,
-            IEnumerable<MV8j.aV89<List<ReferenceDiagramObject>, Repeater>> onStates)
+            IEnumerable<ValueTypes.ValuePair<List<ReferenceDiagramObject>, Repeater>> onStates)
         {
             // The selection trap is only needed while the map is evaluated, so the finally block
             // releases it before the per-item cases run.
             IDisposable disposable = RepeaterFunctions.WithTemporaryCachePermission(
-                eVaz.mVap.Select<MV8j.aV89<List<ReferenceDiagramObject>, Repeater>, Repeater>(onStates, pair => pair.BV8v()));
+                eVaz.mVap.Select<ValueTypes.ValuePair<List<ReferenceDiagramObject>, Repeater>, Repeater>(onStates, pair => pair.Second));
             try
             {
                 evaluator.E1gX(
@@ -65,13 +65,13 @@ namespace Quaratia.DocumentModel.Objects
         /// then evaluates two event types per item inside that item's scope, calling Finish after
         /// each.
         /// </summary>
-        private IEnumerable<IDisposable> PreviewRepeaterOverrides(IEnumerable<MV8j.aV89<List<ReferenceDiagramObject>, Repeater>>
+        private IEnumerable<IDisposable> PreviewRepeaterOverrides(IEnumerable<ValueTypes.ValuePair<List<ReferenceDiagramObject>, Repeater>>
             repeaters, IxEvaluator evaluator)
         {
             var disposables = new List<IDisposable>();
             foreach (var pair in repeaters)
             {
-                var repeater = pair.BV8v();
+                var repeater = pair.Second;
                 disposables.Add(repeater.PushShouldCache());
                 disposables.Add(RepeaterCacheHelper(repeater));
                 IDisposable rdoPathTrap = RepeaterPathHelper(evaluator, pair.First);

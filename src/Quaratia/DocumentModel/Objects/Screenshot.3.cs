@@ -211,7 +211,7 @@ namespace Quaratia.DocumentModel.Objects
                     IDisposable stateTrap = RepeaterPathHelper(evaluator, g.First);
                     try
                     {
-                        g.BV8v().CalculateItemRects(true, evaluator, true);
+                        g.Second.CalculateItemRects(true, evaluator, true);
                     }
                     finally
                     {

@@ -410,17 +410,17 @@ namespace Quaratia.DocumentModel.Objects
             previewRendering = false;
         }
 
-        private IEnumerable<MV8j.aV89<List<ReferenceDiagramObject>, Repeater>> LoadSelectedStates()
+        private IEnumerable<ValueTypes.ValuePair<List<ReferenceDiagramObject>, Repeater>> LoadSelectedStates()
         {
-            List<MV8j.aV89<List<ReferenceDiagramObject>, Repeater>> result =
-                eVaz.mVap.lVD1<MV8j.aV89<List<ReferenceDiagramObject>, Repeater>>(GetRepeaterStates());
+            List<ValueTypes.ValuePair<List<ReferenceDiagramObject>, Repeater>> result =
+                eVaz.mVap.lVD1<ValueTypes.ValuePair<List<ReferenceDiagramObject>, Repeater>>(GetRepeaterStates());
             foreach (var state in result)
-                state.BV8v().ClearEvalCacheAllKeys();
+                state.Second.ClearEvalCacheAllKeys();
 
             return result;
         }
 
-        private IEnumerable<MV8j.aV89<List<ReferenceDiagramObject>, Repeater>> GetRepeaterStates()
+        private IEnumerable<ValueTypes.ValuePair<List<ReferenceDiagramObject>, Repeater>> GetRepeaterStates()
         {
             return CollectRepeaterStates(Diagram.DiagramObjects, new List<ReferenceDiagramObject>());
         }
@@ -429,7 +429,7 @@ namespace Quaratia.DocumentModel.Objects
         /// Walks the objects of a diagram and yields every repeater together with the chain of
         /// reference objects that leads to it, descending into each reference object.
         /// </summary>
-        private IEnumerable<MV8j.aV89<List<ReferenceDiagramObject>, Repeater>> CollectRepeaterStates(
+        private IEnumerable<ValueTypes.ValuePair<List<ReferenceDiagramObject>, Repeater>> CollectRepeaterStates(
             IEnumerable<YJv.oJ2> diagramObjects, List<ReferenceDiagramObject> rdoList)
         {
             foreach (YJv.oJ2 obj in LJz.DiagramObjectExtensions.FlattenObjects(diagramObjects, false, true, false, false, false, false, null))
@@ -437,7 +437,7 @@ namespace Quaratia.DocumentModel.Objects
                 var repeater = obj as Repeater;
                 var refDiagObj = obj as ReferenceDiagramObject;
                 if (repeater != null)
-                    yield return new MV8j.aV89<List<ReferenceDiagramObject>, Repeater>(rdoList, repeater);
+                    yield return new ValueTypes.ValuePair<List<ReferenceDiagramObject>, Repeater>(rdoList, repeater);
                 if (refDiagObj != null)
                 {
                     // Each branch gets its own copy of the path, so sibling reference objects

@@ -49,7 +49,7 @@ namespace Quaratia.DocumentModel.Objects
         private double pointsTop = double.NaN;
         private double pointsBottom = double.NaN;
         private readonly DvI.Yv1.RememberedStyle rememberedStyle;
-        public static readonly MV8j.aV89<CxA6.lxAZ, int> PointIndex;
+        public static readonly ValueTypes.ValuePair<CxA6.lxAZ, int> PointIndex;
         private readonly pIyO.SimpleWeakEvent pointsEditedHandlers = new pIyO.SimpleWeakEvent();
         private global::Geometry.Size2D lastSize;
         private double lastScale;

@@ -347,9 +347,9 @@ namespace Quaratia.RP.Publish
 
             ElI.PersistMap dict = (ElI.PersistMap)a;
 
-            return new nlR.StateStyleCollection(FHt.jHD.Select<KeyValuePair<Yry4.WryE, dryh.Vryk>, Kdn.rdV<string, Err8.rrra>>(
+            return new nlR.StateStyleCollection(FHt.jHD.Select<KeyValuePair<Yry4.WryE, dryh.Vryk>, ValueTypes.ValuePair<string, Err8.rrra>>(
                 (IEnumerable<KeyValuePair<Yry4.WryE, dryh.Vryk>>)dict,
-                x => new Kdn.rdV<string, Err8.rrra>((string)x.Key, x.Value.Ing8<Err8.rrra>())));
+                x => new ValueTypes.ValuePair<string, Err8.rrra>((string)x.Key, x.Value.Ing8<Err8.rrra>())));
         }
         #endregion
 

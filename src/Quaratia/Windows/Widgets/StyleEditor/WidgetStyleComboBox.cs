@@ -711,20 +711,20 @@ namespace Quaratia.Windows.Widgets.StyleEditor
           // panel resolves and still contains that diagram.
           if (value != null)
           {
-            oP8.sPq<CF6.oFZ, Guid> panelAndDiagram = (oP8.sPq<CF6.oFZ, Guid>) value;
+            ValueTypes.ValuePair<CF6.oFZ, Guid> panelAndDiagram = (ValueTypes.ValuePair<CF6.oFZ, Guid>) value;
             Quaratia.DocumentModel.Objects.DynamicPanel panel = panelAndDiagram.First.j0JW(null) as Quaratia.DocumentModel.Objects.DynamicPanel;
             if (panel != null)
-              diagram = panel.GetPanelDiagram(panelAndDiagram.OTRD());
+              diagram = panel.GetPanelDiagram(panelAndDiagram.Second);
           }
           if (diagram != null)
           {
             foreach (DynamicPanelDiagramLiteral literal in this.panelDiagrams)
             {
-              oP8.sPq<CF6.oFZ, Guid> literalValue = (oP8.sPq<CF6.oFZ, Guid>) literal.LiteralValue;
-              oP8.sPq<CF6.oFZ, Guid> wanted = (oP8.sPq<CF6.oFZ, Guid>) value;
+              ValueTypes.ValuePair<CF6.oFZ, Guid> literalValue = (ValueTypes.ValuePair<CF6.oFZ, Guid>) literal.LiteralValue;
+              ValueTypes.ValuePair<CF6.oFZ, Guid> wanted = (ValueTypes.ValuePair<CF6.oFZ, Guid>) value;
               // Literals match on the same panel path and the same diagram id. If nothing matches,
               // Value is left unchanged.
-              if (iF4.SelectionStateExtensions.IsEquivalentTo(literalValue.First, wanted.First) && literalValue.OTRD() == wanted.OTRD())
+              if (iF4.SelectionStateExtensions.IsEquivalentTo(literalValue.First, wanted.First) && literalValue.Second == wanted.Second)
               {
                 this.panelDiagramCombo.SskE(literal.ToString());
                 this.Value = (object) literal;
@@ -760,7 +760,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
           this.Value = value;
           // Only the key part of the stored key/char pair is shown; the char is kept in Value for
           // GetExpression.
-          this.keyPressBox.Text = value == null ? "" : WidgetStyleComboBox.FormatKeys(((oP8.sPq<AxKeys, char>) value).First);
+          this.keyPressBox.Text = value == null ? "" : WidgetStyleComboBox.FormatKeys(((ValueTypes.ValuePair<AxKeys, char>) value).First);
           break;
         case ReadValueOperation.AdaptiveViewList:
           this.adaptiveViewCombo.Visible = true;
@@ -798,7 +798,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
       string text = "";
       // The char part starts as zero and is set only when a non-modifier key is pressed;
       // GetExpression treats zero as a combination with no character.
-      oP8.sPq<AxKeys, char> keys = new oP8.sPq<AxKeys, char>(e.ivPu(), '\0');
+      ValueTypes.ValuePair<AxKeys, char> keys = new ValueTypes.ValuePair<AxKeys, char>(e.ivPu(), '\0');
       if (e.LvPG() || DNa.wNu.iTDu(e.SvPg()))
         text = string.Concat(text, wxDc.FxDB.bJku(90488));
       if (e.zvP1())
@@ -809,7 +809,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
       if (key != AxKeys.LeftCtrl && key != AxKeys.RightCtrl && key != AxKeys.LeftAlt && key != AxKeys.RightAlt && key != AxKeys.LeftShift && key != AxKeys.RightShift && key != AxKeys.System && key != AxKeys.None)
       {
         text = string.Concat(text, Wgh.zgc.IsEmpty((object) text) ? "" : wxDc.FxDB.bJku(81880), e.lvPB());
-        keys.lTR7(e.NvPO());
+        keys.Second = e.NvPO();
       }
       this.Value = (object) keys;
       this.keyPressBox.Text = string.Concat(wxDc.FxDB.bJku(90524), text);
@@ -822,8 +822,8 @@ namespace Quaratia.Windows.Widgets.StyleEditor
     private void OnKeyPressBoxKeyUp(object sender, Cvq.gv7 e)
     {
       AxKeys previous = AxKeys.None;
-      if (this.Value is oP8.sPq<AxKeys, char>)
-        previous = ((oP8.sPq<AxKeys, char>) this.Value).First;
+      if (this.Value is ValueTypes.ValuePair<AxKeys, char>)
+        previous = ((ValueTypes.ValuePair<AxKeys, char>) this.Value).First;
       // On key release the display is rebuilt only when a modifier appears that the stored
       // combination lacked; this keeps the last full combination when keys are let go one by one.
       if (!this.HasNewModifier(previous, e.ivPu()))
@@ -1340,8 +1340,8 @@ namespace Quaratia.Windows.Widgets.StyleEditor
           visibilityCall.AddArg((Expr) new DiagramObjectPathLiteral(context, (CF6.oFZ) this.Value));
           return (Expr) visibilityCall;
         case ReadValueOperation.PanelDiagramLiteral:
-          oP8.sPq<CF6.oFZ, Guid> panelAndDiagram = (oP8.sPq<CF6.oFZ, Guid>) ((DynamicPanelDiagramLiteral) this.Value).LiteralValue;
-          return (Expr) new DynamicPanelDiagramLiteral(context, panelAndDiagram.First, panelAndDiagram.OTRD());
+          ValueTypes.ValuePair<CF6.oFZ, Guid> panelAndDiagram = (ValueTypes.ValuePair<CF6.oFZ, Guid>) ((DynamicPanelDiagramLiteral) this.Value).LiteralValue;
+          return (Expr) new DynamicPanelDiagramLiteral(context, panelAndDiagram.First, panelAndDiagram.Second);
         case ReadValueOperation.DragCursor:
           FCall dragCursorCall = new FCall(context);
           dragCursorCall.FunctionName = wxDc.FxDB.bJku(89440);
@@ -1360,13 +1360,13 @@ namespace Quaratia.Windows.Widgets.StyleEditor
           keyPressedCall.FunctionName = wxDc.FxDB.bJku(89482);
           return (Expr) keyPressedCall;
         case ReadValueOperation.KeyPressCombo:
-          if (!(this.Value is oP8.sPq<AxKeys, char>))
+          if (!(this.Value is ValueTypes.ValuePair<AxKeys, char>))
             return (Expr) new KeyPressLiteral(context, '\0', AxKeys.None);
-          oP8.sPq<AxKeys, char> keys = (oP8.sPq<AxKeys, char>) this.Value;
+          ValueTypes.ValuePair<AxKeys, char> keys = (ValueTypes.ValuePair<AxKeys, char>) this.Value;
           // Both branches give the same literal; zero means keys only, with no character.
-          if (keys.OTRD() == '\0')
+          if (keys.Second == '\0')
             return (Expr) new KeyPressLiteral(context, '\0', keys.First);
-          return (Expr) new KeyPressLiteral(context, keys.OTRD(), keys.First);
+          return (Expr) new KeyPressLiteral(context, keys.Second, keys.First);
         case ReadValueOperation.Widget:
           FCall widgetCall = new FCall(context);
           widgetCall.FunctionName = wxDc.FxDB.bJku(90608);
