@@ -2,38 +2,16 @@ namespace Quaratia.Client.Interaction
 {
     /// <summary>
     /// What an interaction expression reads. None (0) reads nothing. The first kinds, counted from
-    /// one, read a property of a widget or of the current event (its size and place, scroll,
-    /// mouse and drag coordinates, checked and selected state, focused text, a local value, and
-    /// the Or / And joins); the property-name tables switch on them in that order. The rest are
-    /// the value sources the value picker offers (literals, variables, widget text and state,
-    /// panel states, adaptive views, keys and drag cursor) and the widget values that forms read.
+    /// one, are the value sources the value picker offers (literals, variables, widget text and
+    /// state, panel states, adaptive views, keys and drag cursor); C's picker labels them through
+    /// YTs.lhMw, which switches on them from one. Then come the properties of a widget or of the
+    /// current event that A's Ngqe names (its size and place, scroll, mouse and drag coordinates,
+    /// checked and selected state, focused text, a local value, and the Or / And joins), and the
+    /// widget values that forms read.
     /// </summary>
     public enum ReadValueOperation
     {
         None = 0,
-        Width,
-        Height,
-        Left,
-        Top,
-        ScrollLeft,
-        ScrollTop,
-        Pressed,
-        CurrentX,
-        CurrentY,
-        StartX,
-        StartY,
-        AbsoluteX,
-        AbsoluteY,
-        MouseX,
-        MouseY,
-        DragX,
-        DragY,
-        Checked,
-        Selected,
-        FocusedText,
-        LocalValue,
-        Or,
-        And,
         TextLiteral,
         RichTextLiteral,
         ValueOfVariable,
@@ -57,6 +35,29 @@ namespace Quaratia.Client.Interaction
         AdaptiveViewList,
         KeyPressed,
         AdaptiveView,
+        Width,
+        Height,
+        Left,
+        Top,
+        ScrollLeft,
+        ScrollTop,
+        Pressed,
+        CurrentX,
+        CurrentY,
+        StartX,
+        StartY,
+        AbsoluteX,
+        AbsoluteY,
+        MouseX,
+        MouseY,
+        DragX,
+        DragY,
+        Checked,
+        Selected,
+        FocusedText,
+        LocalValue,
+        Or,
+        And,
         Text,
         SelectedItem,
         SelectedTabName,
