@@ -36,13 +36,12 @@ namespace pJE
 
         public IxxO.hxx0 y0wn()
         {
-            return PageFragment.x0aT(PageFragment.CurrentAdaptiveView);
+            return PageFragment.f0aU();
         }
 
         public IxxO.hxx0 i0wY()
         {
-            yFn.SFf page = RFO.SF0.X0xG(this);
-            return page.x0aT(page.CurrentAdaptiveView);
+            return RFO.SF0.X0xG(this).f0aU();
         }
 
         public virtual Guid RCFy() { return Guid.Empty; }
