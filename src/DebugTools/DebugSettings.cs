@@ -334,18 +334,6 @@ namespace DebugTools
 
         public static bool Switch12 { get; private set; }
 
-        /// <summary>
-        /// Quaratia.Diagnostics.Logger reads Switch12 under this name: its twin WVZH.gVZ9 sends
-        /// signposts only while Switch12 is set.
-        /// </summary>
-        public static bool IsDevelopmentDump => Switch12;
-
-        /// <summary>
-        /// Quaratia.Diagnostics.Logger reads Switch9 under this name: its twin WVZH.gVZ9 prints log
-        /// lines only while Switch9 is set.
-        /// </summary>
-        public static bool IsLoggerEnabled => Switch9;
-
         public static bool Switch13 { get; private set; }
 
         public static int? Number1 { get; private set; }

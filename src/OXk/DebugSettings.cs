@@ -435,8 +435,8 @@ namespace OXk
         public static void SetOption8(bool value) => option8 = value;
         public static bool GetOption9() => option9;
         /// <summary>
-        /// Build B's callers' name for GetOption9 (the switch two keys turn on; the readable twin's
-        /// Switch9, IsLoggerEnabled): log lines are written only while it is set.
+        /// Build B's callers' name for GetOption9 (the switch two keys turn on; A's readable twin's
+        /// Switch9, C's IsLoggerEnabled): log lines are written only while it is set.
         /// </summary>
         public static bool I2kc() => GetOption9();
         private static void SetOption9(bool value) => option9 = value;

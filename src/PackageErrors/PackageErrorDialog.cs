@@ -82,7 +82,7 @@ namespace PackageErrors
             // even if the user dismisses it.
             if (a3j.f3C.fTGa())
             {
-                aUS.hUM.FTmr((Exception)exception, message);
+                Quaratia.Diagnostics.Logger.Fatal((Exception)exception, message);
             }
 
             var dialog = new PackageErrorDialog(title, null, (Exception)exception);

@@ -120,7 +120,7 @@ namespace AJ6 {
     public abstract class cJZ {
         public static void ATpZ() {
             // Registers the command with a handler that does nothing.
-            aUS.hUM.oTmc(wxDc.FxDB.bJku(289890), new System.Action(() => { }));
+            Quaratia.Diagnostics.Logger.InScope(wxDc.FxDB.bJku(289890), new System.Action(() => { }));
         }
     }
 }

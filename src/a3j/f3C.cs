@@ -535,6 +535,12 @@ namespace a3j
             return debugOption7;
         }
 
+        /// <summary>
+        /// Quaratia.Diagnostics.Logger reads fTGa under this name: as A's WVZH.gVZ9 (Switch9) and
+        /// B's Logging.RPProcess (I2kc), it prints log lines only while the switch is set.
+        /// </summary>
+        public static bool IsLoggerEnabled => fTGa();
+
         private static void SetDebugOption7(bool value)
         {
             debugOption7 = value;
@@ -584,6 +590,12 @@ namespace a3j
         {
             return debugOption10;
         }
+
+        /// <summary>
+        /// Quaratia.Diagnostics.Logger reads hTGb under this name: as A's WVZH.gVZ9 (Switch12) and
+        /// B's Logging.RPProcess (GetOption12), it sends signposts only while the switch is set.
+        /// </summary>
+        public static bool IsDevelopmentDump => hTGb();
 
         private static void SetDebugOption10(bool value)
         {

@@ -39,7 +39,7 @@ namespace c8K
 			using (System.IDisposable batch = hdw.Xdn.dRu ()) {
 				try {
 					if (m_currentPath == wxDc.FxDB.bJku (14340)) {
-						aUS.hUM.oTmc (wxDc.FxDB.bJku (75262), RunShapeStressTest);
+						Quaratia.Diagnostics.Logger.InScope (wxDc.FxDB.bJku (75262), new System.Action (RunShapeStressTest));
 						return;
 					}
 					System.Collections.Generic.List<string> files;
@@ -54,13 +54,13 @@ namespace c8K
 					double deltaPerFile = 100d / files.Count;
 					foreach (string path in files) {
 						System.IO.FileInfo fileInfo = new System.IO.FileInfo (path);
-						aUS.hUM.oTmc (fileInfo.Name, () => ProcessFile (fileInfo.FullName, deltaPerFile));
+						Quaratia.Diagnostics.Logger.InScope (fileInfo.Name, new System.Action (() => ProcessFile (fileInfo.FullName, deltaPerFile)));
 					}
 				} finally {
 					// Runs even when a file throws, so the cleanup happens whatever stage failed.
 					if (a3j.f3C.fTGa ()) {
 						AppRuntime.AppHost.Storage.FCYd ();
-						aUS.hUM.FTmr (null, null);
+						Quaratia.Diagnostics.Logger.Fatal (null, null);
 					}
 				}
 			}
@@ -79,7 +79,7 @@ namespace c8K
 				UVR.EV6.fTiP (wxDc.FxDB.bJku (75292), new object[] {
 					IVT.HVG.FileName (file, false)
 				});
-				aUS.hUM.hTmN (wxDc.FxDB.bJku (75336), () => m_editor.OpenDocument (file, false));
+				Quaratia.Diagnostics.Logger.Timed (wxDc.FxDB.bJku (75336), new System.Action (() => m_editor.OpenDocument (file, false)));
 				int num_fixed_commands = 1;
 				int num_more_common_multiple = 4;
 				System.Collections.Generic.IEnumerable<vzf.wzO> packages = m_editor.PCAU ().Q09P ().Dm0R ();
@@ -100,7 +100,7 @@ namespace c8K
 				throw new System.Exception (wxDc.FxDB.bJku (75356) + file + wxDc.FxDB.bJku (1512), ex);
 			}
 			try {
-				aUS.hUM.hTmN (wxDc.FxDB.bJku (75388), () => OpenAllPages (m_editor, m_editor.PCAU ()));
+				Quaratia.Diagnostics.Logger.Timed (wxDc.FxDB.bJku (75388), new System.Action (() => OpenAllPages (m_editor, m_editor.PCAU ())));
 			} catch (System.Exception ex) {
 				throw new System.Exception (wxDc.FxDB.bJku (75416) + file, ex);
 			}
@@ -112,18 +112,18 @@ namespace c8K
 				throw new System.Exception (wxDc.FxDB.bJku (75488) + file, ex);
 			}
 			try {
-				aUS.hUM.hTmN (wxDc.FxDB.bJku (75566), () => ProcessPackages (m_editor.PCAU ()));
+				Quaratia.Diagnostics.Logger.Timed (wxDc.FxDB.bJku (75566), new System.Action (() => ProcessPackages (m_editor.PCAU ())));
 			} catch (System.Exception ex) {
 				throw new System.Exception (wxDc.FxDB.bJku (75600) + file + wxDc.FxDB.bJku (1512), ex);
 			}
 			try {
-				aUS.hUM.hTmN (wxDc.FxDB.bJku (75638), () => ltN0 (m_editor.PCAU (), System.IO.Path.Combine (m_folder, wxDc.FxDB.bJku (203796), IVT.HVG.FileName (file, false)), false, false));
+				Quaratia.Diagnostics.Logger.Timed (wxDc.FxDB.bJku (75638), new System.Action (() => ltN0 (m_editor.PCAU (), System.IO.Path.Combine (m_folder, wxDc.FxDB.bJku (203796), IVT.HVG.FileName (file, false)), false, false)));
 			} catch (System.Exception ex) {
 				throw new System.Exception (wxDc.FxDB.bJku (75658) + file + wxDc.FxDB.bJku (1512), ex);
 			}
 			try {
 				if (!a3j.f3C.hTG1 ()) {
-					aUS.hUM.hTmN (wxDc.FxDB.bJku (75696), () => etNv (m_editor.PCAU (), System.IO.Path.Combine (m_folder, wxDc.FxDB.bJku (203796), IVT.HVG.FileName (file, false), wxDc.FxDB.bJku (203830))));
+					Quaratia.Diagnostics.Logger.Timed (wxDc.FxDB.bJku (75696), new System.Action (() => etNv (m_editor.PCAU (), System.IO.Path.Combine (m_folder, wxDc.FxDB.bJku (203796), IVT.HVG.FileName (file, false), wxDc.FxDB.bJku (203830)))));
 				}
 			} catch (System.Exception ex) {
 				throw new System.Exception (wxDc.FxDB.bJku (75714) + file + wxDc.FxDB.bJku (1512), ex);
@@ -134,14 +134,14 @@ namespace c8K
 				m_editor.PCAU ().Save ();
 				m_editor.DCAH (System.Guid.Empty, default(System.Guid), false);
 				m_editor.PCAU ().o0d9 ();
-				aUS.hUM.hTmN (wxDc.FxDB.bJku (75800), () => OpenAllPages (m_editor, m_editor.PCAU ()));
+				Quaratia.Diagnostics.Logger.Timed (wxDc.FxDB.bJku (75800), new System.Action (() => OpenAllPages (m_editor, m_editor.PCAU ())));
 			} catch (System.Exception ex) {
 				throw new System.Exception (wxDc.FxDB.bJku (75832) + file, ex);
 			}
 			// Working set is in bytes; dividing twice by 1024 gives megabytes, truncated by the
 			// cast.
 			memoryMb = (int)(System.Diagnostics.Process.GetCurrentProcess ().WorkingSet64 / 1024.0 / 1024.0);
-			aUS.hUM.QTmS (wxDc.FxDB.bJku (75910) + IVT.HVG.FileName (file, false), memoryMb.ToString ());
+			Quaratia.Diagnostics.Logger.WriteKeyValue (wxDc.FxDB.bJku (75910) + IVT.HVG.FileName (file, false), memoryMb.ToString ());
 		}
 		private void OpenAllPages (Ppf.opO editor, qoX.Dop document)
 		{
@@ -190,7 +190,7 @@ namespace c8K
 			AppRuntime.AppHost.Services.VC6Y ();
 			string message = wxDc.FxDB.bJku (76124) + page.rmhH () + wxDc.FxDB.bJku (76156) + UVR.EV6.wTik (false);
 			UVR.EV6.fTiP (message, System.Array.Empty<object> ());
-			aUS.hUM.Message (message, System.Array.Empty<object> ());
+			Quaratia.Diagnostics.Logger.Message (message, System.Array.Empty<object> ());
 			// The navigation happens inside this scope so that its disposal follows each page
 			// open.
 			using (Disposables.DisposableAction collection = AppRuntime.AppHost.Services.pClX (Quaratia.GarbageCollection.GCLevel.Normal)) {
@@ -235,7 +235,7 @@ namespace c8K
 			s_instance.ftS8 (hVv.VV2.IT1i (wxDc.FxDB.bJku (76170), s_trackedItem.HTd1 ()));
 			string message = wxDc.FxDB.bJku (76210) + s_trackedItem.HTd1 () + wxDc.FxDB.bJku (76156) + UVR.EV6.wTik (false);
 			UVR.EV6.fTiP (message, System.Array.Empty<object> ());
-			aUS.hUM.Message (message, System.Array.Empty<object> ());
+			Quaratia.Diagnostics.Logger.Message (message, System.Array.Empty<object> ());
 			StepProgress ();
 		}
 		private static void OnTrackedObjectEvent (object sender, object args)
@@ -249,13 +249,13 @@ namespace c8K
 			s_instance.ftS8 (source.nCFv ());
 			string message = wxDc.FxDB.bJku (76438) + s_trackedObject.ATVe () + wxDc.FxDB.bJku (76156) + UVR.EV6.wTik (false);
 			UVR.EV6.fTiP (message, System.Array.Empty<object> ());
-			aUS.hUM.Message (message, System.Array.Empty<object> ());
+			Quaratia.Diagnostics.Logger.Message (message, System.Array.Empty<object> ());
 		}
 		private void RunShapeStressTest ()
 		{
 			PM6.RMZ diagramEditor = (PM6.RMZ)m_editor.DiagramEditor;
 			int total = 100;
-			aUS.hUM.hTmN (string.Format (wxDc.FxDB.bJku (76470), total), () => {
+			Quaratia.Diagnostics.Logger.Timed (string.Format (wxDc.FxDB.bJku (76470), total), new System.Action (() => {
 				int column = 0;
 				int row = 0;
 				int columns = 10;
@@ -298,8 +298,8 @@ namespace c8K
 						}
 					}
 				}
-			});
-			aUS.hUM.hTmN (string.Format (wxDc.FxDB.bJku (76498), total), () => {
+			}));
+			Quaratia.Diagnostics.Logger.Timed (string.Format (wxDc.FxDB.bJku (76498), total), new System.Action (() => {
 				int count = 0;
 				foreach (Quaratia.DocumentModel.Objects.VectorShape shape in diagramEditor.DiagramObjects) {
 					int[] primes = new int[] { 2, 3, 5, 7, 11, 13, 17 };
@@ -317,7 +317,7 @@ namespace c8K
 					WtSo (count * 100d / total);
 					AppRuntime.AppHost.Services.VC6Y ();
 				}
-			});
+			}));
 		}
 	}
 }

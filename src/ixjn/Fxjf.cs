@@ -329,7 +329,7 @@ namespace ixjn
         public AxDialogResult dCth(string text, string caption, AxMessageBoxButtons buttons, AxMessageBoxIcon icon)
         {
             if (a3j.f3C.fTGa())
-                aUS.hUM.FTmr(null, wxDc.FxDB.bJku(559962) + caption + wxDc.FxDB.bJku(41190) + text);
+                Quaratia.Diagnostics.Logger.Fatal(null, wxDc.FxDB.bJku(559962) + caption + wxDc.FxDB.bJku(41190) + text);
             // Windows Forms has no Save/Discard/Cancel set, so it is shown as Yes/No/Cancel; the
             // caller must map Yes to Save and No to Discard.
             var messageBoxButtons = (MessageBoxButtons)(buttons == AxMessageBoxButtons.SaveDiscardCancel ? AxMessageBoxButtons.YesNoCancel : buttons);

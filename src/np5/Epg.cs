@@ -321,7 +321,7 @@ namespace np5
 			BZA.ConnectToServerWindow dialog = (BZA.ConnectToServerWindow)dialogObject;
 			if ((object)dialog.Error != null)
 			{
-				aUS.hUM.FTmr(dialog.Error, null);
+				Quaratia.Diagnostics.Logger.Fatal(dialog.Error, null);
 			}
 			return (AxDialogResult)new QpF.UpJ(dialog).ShowDialog();
 		}

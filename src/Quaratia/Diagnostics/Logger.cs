@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
-using Config = DebugTools.DebugSettings;
+using Config = a3j.f3C;
 using ExceptionExt = Errors.ExceptionExtensions;
 
 namespace Quaratia.Diagnostics
