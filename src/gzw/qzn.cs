@@ -33,7 +33,7 @@ namespace gzw
             uniqueId = id;
         }
 
-        /// <summary>Sets the unique id that identifies a top-level package (see WCEd).</summary>
+        /// <summary>Sets the unique id: a loaded sub-package gets its owner's id (build A's oOah).</summary>
         public void tmMx(Guid value)
         {
             uniqueId = value;
@@ -104,17 +104,12 @@ namespace gzw
         }
 
         /// <summary>
-        /// A sub-package is identified by its package id; a top-level package by its unique id,
-        /// which is its own id unless tmMx set another.
+        /// A package is identified by its package id, for a top-level package the key of its entry
+        /// in the document.
         /// </summary>
         public override Guid WCEd()
         {
-            if (IsSubPackage)
-            {
-                return PackageId;
-            }
-
-            return uniqueId;
+            return PackageId;
         }
 
         /// <summary>
