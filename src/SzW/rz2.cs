@@ -64,16 +64,12 @@ namespace SzW
         }
 
         /// <summary>
-        /// A sub-package is identified by its package id; a top-level package by its own id.
+        /// A package is identified by its package id, for a top-level package the key of its entry
+        /// in the document (as C's qzn.WCEd).
         /// </summary>
         public override Guid PFVq()
         {
-            if (IsSubPackage)
-            {
-                return PackageId;
-            }
-
-            return vngU();
+            return PackageId;
         }
 
         /// <summary>
