@@ -9,11 +9,11 @@ namespace OxLM
     {
         private static OxLJ.FontManager fontManager;
 
-        private static OrTQ.QrTm direct2DFactory;
+        private static Quaratia.Platform.D2D.D2DFactories direct2DFactory;
 
         private static Hx4M.WicFactory wicFactory;
 
-        private static urTa.nrTZ device;
+        private static Quaratia.Platform.D2D.D3DDeviceHost device;
 
         private static Rendering.GraphicsFactory graphicsFactory;
 
@@ -22,9 +22,9 @@ namespace OxLM
             return fontManager ?? (fontManager = new OxLJ.FontManager());
         }
 
-        public static OrTQ.QrTm TBJr()
+        public static Quaratia.Platform.D2D.D2DFactories TBJr()
         {
-            return direct2DFactory ?? (direct2DFactory = new OrTQ.QrTm());
+            return direct2DFactory ?? (direct2DFactory = new Quaratia.Platform.D2D.D2DFactories());
         }
 
         public static Hx4M.WicFactory aBuh()
@@ -35,9 +35,9 @@ namespace OxLM
         /// <summary>
         /// The device comes before the DXGI factory, which reads the device when it is made.
         /// </summary>
-        public static urTa.nrTZ zBJU()
+        public static Quaratia.Platform.D2D.D3DDeviceHost zBJU()
         {
-            return device ?? (device = new urTa.nrTZ());
+            return device ?? (device = new Quaratia.Platform.D2D.D3DDeviceHost());
         }
 
         public static Rendering.GraphicsFactory vBJA()

@@ -9,7 +9,7 @@ namespace Rendering
         public GraphicsFactory()
         {
             // This reads the device feature level before the factory exists.
-            _ = OxLM.RxLi.zBJU().YIIH().FeatureLevel;
+            _ = OxLM.RxLi.zBJU().GetDevice().FeatureLevel;
             if (kxj2.Sxj9.TBsb)
             {
                 // The factory is created without the debug layer.

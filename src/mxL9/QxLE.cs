@@ -665,7 +665,7 @@ namespace mxL9
 			using (FxL2.iBxK(deviceContext2))
 			{
 				deviceContext2.Clear(new RawColor4?(FxL2.wBR8(NxAU.Lmoe())));
-				using (SharpDX.Direct2D1.PathGeometry pathGeometry = new SharpDX.Direct2D1.PathGeometry(RxLi.TBJr().vIIS()))
+				using (SharpDX.Direct2D1.PathGeometry pathGeometry = new SharpDX.Direct2D1.PathGeometry(RxLi.TBJr().GetFactory()))
 				{
 					pUt? transform;
 					using (Brush brush = FxL2.zBRH(mxAy, deviceContext2, out transform))
@@ -743,7 +743,7 @@ namespace mxL9
 		private void DrawPolyline(zxA9 a, IEnumerable<RawVector2> b, Brush c)
 		{
 			List<RawVector2> list = zgc.ITqD<RawVector2>(b);
-			using (SharpDX.Direct2D1.PathGeometry pathGeometry = new SharpDX.Direct2D1.PathGeometry(RxLi.TBJr().vIIS()))
+			using (SharpDX.Direct2D1.PathGeometry pathGeometry = new SharpDX.Direct2D1.PathGeometry(RxLi.TBJr().GetFactory()))
 			{
 				using (GeometrySink geometrySink = pathGeometry.Open())
 				{
@@ -779,7 +779,7 @@ namespace mxL9
 
 		public void hCyh(zxA9 a, List<PathData> b)
 		{
-			using (SharpDX.Direct2D1.PathGeometry pathGeometry = new SharpDX.Direct2D1.PathGeometry(RxLi.TBJr().vIIS()))
+			using (SharpDX.Direct2D1.PathGeometry pathGeometry = new SharpDX.Direct2D1.PathGeometry(RxLi.TBJr().GetFactory()))
 			{
 				pUt? transform;
 				using (Brush brush = FxL2.zBRH(a.GmNH(), this.XBO9(), out transform))
@@ -909,7 +909,7 @@ namespace mxL9
 
 		public void tCyO(GxAR a, List<PathData> b)
 		{
-			using (SharpDX.Direct2D1.PathGeometry pathGeometry = new SharpDX.Direct2D1.PathGeometry(RxLi.TBJr().vIIS()))
+			using (SharpDX.Direct2D1.PathGeometry pathGeometry = new SharpDX.Direct2D1.PathGeometry(RxLi.TBJr().GetFactory()))
 			{
 				pUt? transform;
 				using (Brush brush = FxL2.zBRH(a, this.XBO9(), out transform))
@@ -967,7 +967,7 @@ namespace mxL9
 		{
 			pUt adjusted;
 			RawMatrix3x2 transform = this.PushTransform(a, out adjusted);
-			using (SharpDX.Direct2D1.PathGeometry pathGeometry = new SharpDX.Direct2D1.PathGeometry(RxLi.TBJr().vIIS()))
+			using (SharpDX.Direct2D1.PathGeometry pathGeometry = new SharpDX.Direct2D1.PathGeometry(RxLi.TBJr().GetFactory()))
 			{
 				FxL2.kBRp(pathGeometry, b, null, true, new pUt?(adjusted), FillMode.Winding);
 				this.XBO9().FillGeometry(pathGeometry, c);
@@ -1061,7 +1061,7 @@ namespace mxL9
 		/// </summary>
 		public Nx7L Save()
 		{
-			DrawingStateBlock drawingStateBlock = new DrawingStateBlock(RxLi.TBJr().vIIS());
+			DrawingStateBlock drawingStateBlock = new DrawingStateBlock(RxLi.TBJr().GetFactory());
 			this.XBO9().SaveDrawingState(drawingStateBlock);
 			QxLE.SavedState state = new QxLE.SavedState();
 			state.stateBlock = drawingStateBlock;
@@ -1087,7 +1087,7 @@ namespace mxL9
 				{
 					PathData item = new PathData((IPointQuad)a);
 					item.ClosePath();
-					using (SharpDX.Direct2D1.PathGeometry pathGeometry = new SharpDX.Direct2D1.PathGeometry(RxLi.TBJr().vIIS()))
+					using (SharpDX.Direct2D1.PathGeometry pathGeometry = new SharpDX.Direct2D1.PathGeometry(RxLi.TBJr().GetFactory()))
 					{
 						FxL2.kBRp(pathGeometry, zgc.WTqS<PathData>(item), null, true, null, FillMode.Winding);
 						this.XBO9().FillGeometry(pathGeometry, bitmapBrush);
@@ -1539,10 +1539,10 @@ namespace mxL9
 				{
 					return null;
 				}
-				using (SharpDX.Direct2D1.PathGeometry pathGeometry = new SharpDX.Direct2D1.PathGeometry(RxLi.TBJr().vIIS()))
+				using (SharpDX.Direct2D1.PathGeometry pathGeometry = new SharpDX.Direct2D1.PathGeometry(RxLi.TBJr().GetFactory()))
 				{
 					FxL2.kBRp(pathGeometry, this.GBDO(), this.KBDa(), true, null, b);
-					TransformedGeometry result = new TransformedGeometry(RxLi.TBJr().vIIS(), pathGeometry, (RawMatrix3x2)Matrix3x2.Identity);
+					TransformedGeometry result = new TransformedGeometry(RxLi.TBJr().GetFactory(), pathGeometry, (RawMatrix3x2)Matrix3x2.Identity);
 					this.SetBounds(FxL2.jBR7(result.GetBounds()));
 					this.SetTransform((Matrix3x2)a.XBO9().Transform);
 					return result;

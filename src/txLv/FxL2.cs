@@ -576,11 +576,11 @@ namespace txLv
 			// the constructor without one.
 			if (!solid)
 			{
-				return new SharpDX.Direct2D1.StrokeStyle(OxLM.RxLi.TBJr().vIIS(), strokeStyleProperties, dashes);
+				return new SharpDX.Direct2D1.StrokeStyle(OxLM.RxLi.TBJr().GetFactory(), strokeStyleProperties, dashes);
 			}
 			else
 			{
-				return new SharpDX.Direct2D1.StrokeStyle(OxLM.RxLi.TBJr().vIIS(), strokeStyleProperties);
+				return new SharpDX.Direct2D1.StrokeStyle(OxLM.RxLi.TBJr().GetFactory(), strokeStyleProperties);
 			}
 		}
 
@@ -1510,7 +1510,7 @@ namespace txLv
 			SharpDX.Direct2D1.RenderTarget target = (SharpDX.Direct2D1.RenderTarget)renderTarget;
 			// The state block is created from the shared factory and is disposed only after the
 			// state is restored.
-			SharpDX.Direct2D1.DrawingStateBlock block = new SharpDX.Direct2D1.DrawingStateBlock(OxLM.RxLi.TBJr().vIIS());
+			SharpDX.Direct2D1.DrawingStateBlock block = new SharpDX.Direct2D1.DrawingStateBlock(OxLM.RxLi.TBJr().GetFactory());
 			target.SaveDrawingState(block);
 			// Return.
 			return new Disposables.DisposableAction(new Lg5.Ogg(() =>

@@ -674,7 +674,7 @@ namespace txLz
 			renderTargetProperties.PixelFormat = new SharpDX.Direct2D1.PixelFormat(SharpDX.DXGI.Format.B8G8R8A8_UNorm, AlphaMode.Premultiplied);
 			// The fallback path draws directly into the WIC bitmap, so it needs the CPU surface
 			// made by the size or bitmap constructors.
-			using (WicRenderTarget wicRenderTarget = new WicRenderTarget(OxLM.RxLi.TBJr().vIIS(), this.GetWicBitmap(), renderTargetProperties))
+			using (WicRenderTarget wicRenderTarget = new WicRenderTarget(OxLM.RxLi.TBJr().GetFactory(), this.GetWicBitmap(), renderTargetProperties))
 			{
 				DeviceContext context = wicRenderTarget.QueryInterface<DeviceContext>();
 				context.BeginDraw();

@@ -20,7 +20,7 @@ namespace Rendering.Composition
 
         public void Initialize(IntPtr windowHandle, QxD5.Size2 size, bool transparent)
         {
-            FeatureLevel featureLevel = OxLM.RxLi.zBJU().YIIH().FeatureLevel;
+            FeatureLevel featureLevel = OxLM.RxLi.zBJU().GetDevice().FeatureLevel;
             // Without transparency, feature levels 10_0 and 10_1 get no swap chain, so SwapChain
             // stays null and Resize does nothing.
             if (!transparent && (featureLevel == FeatureLevel.Level_10_0 || featureLevel == FeatureLevel.Level_10_1))
@@ -49,11 +49,11 @@ namespace Rendering.Composition
             {
                 // A transparent chain is made for composition instead of the window, and is shown
                 // only through the visual built below.
-                swapChain = new SwapChain1(OxLM.RxLi.vBJA().Factory, OxLM.RxLi.zBJU().YIIH(), ref description, null);
+                swapChain = new SwapChain1(OxLM.RxLi.vBJA().Factory, OxLM.RxLi.zBJU().GetDevice(), ref description, null);
             }
             else
             {
-                swapChain = new SwapChain1(OxLM.RxLi.vBJA().Factory, OxLM.RxLi.zBJU().YIIH(), windowHandle, ref description, null, null);
+                swapChain = new SwapChain1(OxLM.RxLi.vBJA().Factory, OxLM.RxLi.zBJU().GetDevice(), windowHandle, ref description, null, null);
             }
 
             this.SwapChain = swapChain;

@@ -58,7 +58,7 @@ namespace Quaratia.Platform.D2D
 			if (host.SwapChain != null)
 			{
 				SetSwapChainHost(host);
-				SetDevice(new Device(OxLM.RxLi.TBJr().sIIJ(), GetSwapChainHost().SwapChain.GetDevice<SharpDX.DXGI.Device>()));
+				SetDevice(new Device(OxLM.RxLi.TBJr().GetFactory1(), GetSwapChainHost().SwapChain.GetDevice<SharpDX.DXGI.Device>()));
 				CreateDeviceContext();
 				return;
 			}
@@ -69,7 +69,7 @@ namespace Quaratia.Platform.D2D
 			hwndRenderTargetProperties.PresentOptions = PresentOptions.Immediately;
 			// Starts at 1x1 and is resized straight to the requested size on the next lines.
 			hwndRenderTargetProperties.PixelSize = new Size2(1, 1);
-			Target = new WindowRenderTarget(OxLM.RxLi.TBJr().vIIS(), renderTargetProperties, hwndRenderTargetProperties);
+			Target = new WindowRenderTarget(OxLM.RxLi.TBJr().GetFactory(), renderTargetProperties, hwndRenderTargetProperties);
 			Target.Resize(new Size2(size.Width, size.Height));
 			SetDeviceContext(Target.QueryInterface<DeviceContext>());
 			SetDevice(GetDeviceContext().Device);
