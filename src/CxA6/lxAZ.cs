@@ -146,7 +146,7 @@ namespace CxA6
 		public lxAZ PmDp(igb<vxqL, vxqL> map)
 		{
 			vxqL point = map.Invoke(Mm7B);
-			// Handles for which vWMO() holds are not mapped and become lWM1.
+			// Handles for which IsNaN() holds are not mapped and become NaN.
 			vxqL inHandle = ((!ym7J.IsNaN()) ? map.Invoke(ym7J) : vxqL.NaN);
 			vxqL outHandle = ((!Gm7u.IsNaN()) ? map.Invoke(Gm7u) : vxqL.NaN);
 			return new lxAZ(point, inHandle, outHandle, HigherSegmentExists);

@@ -110,7 +110,7 @@ namespace Kxq3 {
         }
         /// <summary>
         /// The center lies on the chord's perpendicular bisector. Which side it falls on is chosen
-        /// through the direction flag passed to PWMw.
+        /// through the direction flag passed to Perpendicular.
         /// </summary>
         private void UpdateCenter() {
             var startVec = (VWT5 - kWTe);

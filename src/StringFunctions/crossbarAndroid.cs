@@ -10,7 +10,7 @@ namespace StringFunctions {
 		public static YxyQ.Token ConvertNode(object node) {
 			switch (node) {
 			case txRG.Syntax.Expr.Variable caseNode:
-				// The final argument marks this Item as the kxRL form; the jxRj fallback below
+				// The final argument marks this Item as the Variable form; the Identifier fallback below
 				// builds the same Item with false.
 				return QxbM.axbi.Item(caseNode.Item1, caseNode.Item2.pos_cnum, true);
 			case txRG.Syntax.Expr.Reference caseNode:
@@ -108,7 +108,7 @@ namespace StringFunctions {
 		public static string EvaluateMatch(object match) {
 			// Group 1 of the pattern holds the expression text without its surrounding delimiters.
 			YxyQ.Token result = ParseExpression(((Match)match).Groups[1].ToString());
-			// A parse failure comes back as an sxyK.hxyS result, not as an exception, so the
+			// A parse failure comes back as an sxyK.UnknownToken result, not as an exception, so the
 			// matched text is returned unchanged.
 			if ((object)result is sxyK.UnknownToken) {
 				return match.ToString();

@@ -409,7 +409,7 @@ namespace SxqS
 		public static IPointQuad YWyU(Qxqy rect, double rotation)
 		{
 			IPointQuad result;
-			// A rotation close to zero returns a plain rect converted to SxqR rather than a
+			// A rotation close to zero returns a plain rect converted to IPointQuad rather than a
 			// rotated shape.
 			if (NumberExtensions.IsZero(rotation, 1E-05))
 			{
@@ -435,7 +435,7 @@ namespace SxqS
 		{
 			SetRect(value);
 			Rotation = angle;
-			// A pivot flagged by vWMO falls back to the rect's centre.
+			// A pivot flagged by IsNaN falls back to the rect's centre.
 			SetPivot(pivotPoint.IsNaN() ? value.Center : pivotPoint);
 			UpdateCorners();
 		}
@@ -725,7 +725,7 @@ namespace SxqS
 
 		/// <summary>
 		/// The inverse of the edge basis is cached. It is rebuilt when the rect or rotation changes
-		/// or when the cached value reports yTJt.
+		/// or when the cached value reports HasInvalidComponent.
 		/// </summary>
 		public pUt aChg()
 		{

@@ -13,7 +13,7 @@ namespace TLwF
 	public abstract class JLwL
 	{
 		/// <summary>
-		/// Opens the input context first if it is closed, then passes it with the window to OLwv.
+		/// Opens the input context first if it is closed, then releases it with ImmReleaseContext.
 		/// </summary>
 		private static dVau CreateOpenStatusAction(nint window, nint context)
 		{

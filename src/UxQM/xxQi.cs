@@ -203,7 +203,7 @@ namespace UxQM
                 return bounds.MChw(other.DmpU.RCh7());
             }
 
-            // A transform flagged by the NaN check cannot be inverted, so no overlap is reported.
+            // A singular transform cannot be inverted, so no overlap is reported.
             if (transform.IsSingular(double.NaN))
                 return false;
             if (other.transform.IsSingular(double.NaN))

@@ -119,8 +119,8 @@ namespace nx4z
       state.src = (char*)Pointer.ToPointer();
       if (Length + growth <= Capacity)
       {
-        // The tail after the replaced range moves in place to its new offset first (Memmove
-        // copies overlapping ranges safely), as the growing path below copies it.
+        // The tail after the replaced range moves in place to its new offset first, as the growing
+        // path below copies it.
         MemoryCopy(
           state.src + state.toReplace.OTbM + state.toReplace.gTby,
           state.src + state.toReplace.OTbM + state.textLength,

@@ -131,7 +131,7 @@ namespace Quaratia.IO
 
         public override void KC5E()
         {
-            // Closing needs no separator; PopState comes before OnValueWritten so the object
+            // Closing needs no separator; PopState comes before ClearExpectingValue so the object
             // counts as one value in its parent.
             Writer.CTxg('}');
             PopState();

@@ -64,7 +64,7 @@ namespace Quaratia.Platform.Commands
 
         /// <summary>
         /// This hides the base Value rather than overriding it and keeps its own field. Code
-        /// holding a HoverList reference reads and writes the base property instead. The value is
+        /// holding a BasicCommand reference reads and writes the base property instead. The value is
         /// not checked against the items.
         /// </summary>
         public new object Value { get { return value; } set { this.value = value; } }

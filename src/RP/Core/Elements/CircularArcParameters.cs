@@ -6,8 +6,7 @@ namespace Rp.Core.Elements
 
         public CircularArcParameters(global::Geometry.Vector2D location)
         {
-            // Stored through lWhj rather than as passed, so later changes to the caller's value
-            // are not seen here.
+            // Stored through Sanitize, which sets coordinates within 1e-05 of zero to exactly zero.
             Location = location.Sanitize();
         }
 

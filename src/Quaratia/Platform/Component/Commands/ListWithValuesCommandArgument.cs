@@ -88,8 +88,8 @@ namespace Quaratia.Platform.Component.Commands
 		}
 
 		/// <summary>
-		/// A number within the int range is boxed as an int, any other as a long, so it compares
-		/// equal to an item value stored as either.
+		/// A number within the int range is boxed as an int, any other as a long; an int-range
+		/// value stored as a long does not compare equal to it.
 		/// </summary>
 		private static object ConvertFrom64BitValue(long value)
 		{
