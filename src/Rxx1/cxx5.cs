@@ -25,6 +25,12 @@ namespace Rxx1
         /// </summary>
         public static readonly cxx5 fm4j = new cxx5(null, null, true);
 
+        /// <summary>
+        /// The base style's last known name, kept by NCyu; build A's OOzw.gOzE reads it in its
+        /// base style repair (KFgr), which build C has no twin of yet.
+        /// </summary>
+        private string baseStyleName;
+
         public cxx5(gzw.qzn owner, string name, bool isDefault = false)
             : base(owner, name, isDefault)
         {
@@ -73,6 +79,33 @@ namespace Rxx1
         public exsH.dxsd StyleSheet
         {
             get { return uCEn().PageStyleSheet; }
+        }
+
+        /// <summary>
+        /// None when the base style setting is missing, not overridden or the default style's id;
+        /// otherwise looked up by id in the style sheet (build A's OOzw.gOzE.BaseStyle).
+        /// </summary>
+        public override XxxR.jxx6 BaseStyle
+        {
+            get
+            {
+                yxda.Cxdq<Guid> baseStyleProp = (yxda.Cxdq<Guid>)this[PName.BASE_STYLE];
+                if (!Jxxn.nxxf.Fm3h(baseStyleProp) || baseStyleProp.Value == nxde.UxdK.nm1D)
+                {
+                    return null;
+                }
+                return StyleSheet.GetStyle(baseStyleProp.Value, true);
+            }
+        }
+
+        /// <summary>
+        /// Keeps the last known base-style name; a null BaseStyle leaves the old name in place
+        /// (build A's OOzw.gOzE.lFr2).
+        /// </summary>
+        public void NCyu()
+        {
+            XxxR.jxx6 baseStyle = BaseStyle;
+            baseStyleName = baseStyle == null ? baseStyleName : baseStyle.Name;
         }
 
         /// <summary>

@@ -20,9 +20,9 @@ namespace yFn
             {
                 return RefreshObjectStyles(fromChanged);
             }
-            // Page styles hold their base style as an id that is looked up on each read (x0aA),
-            // so unlike build A there is no base style link to refresh first. The non-short-
-            // circuit | runs both refreshes.
+            // Build A's twin (gyUo.yyU6) first repairs the page styles' base style links (zyU7);
+            // C's page styles keep their base style's name (cxx5.NCyu) but have no such repair
+            // yet, so none runs here. The non-short-circuit | runs both refreshes.
             bool changed = StyleCache.pmRb(uCEn().StyleSheet, true) | RefreshObjectStyles(StyleCache);
             if (resetSeenReferences)
             {

@@ -181,6 +181,27 @@ namespace yFn
         }
 
         /// <summary>
+        /// Lets the object's own style and each view style it has keep their base style's name
+        /// (build A's gyUo.zyUD).
+        /// </summary>
+        public void s0xA()
+        {
+            OwnStyle.NCyu();
+            if (!W0is())
+            {
+                return;
+            }
+            foreach (Guid viewId in RFO.SF0.D0xl(this))
+            {
+                Rxx1.cxx5 style;
+                if (adaptiveStyles.TryGetValue(viewId, out style))
+                {
+                    style.NCyu();
+                }
+            }
+        }
+
+        /// <summary>
         /// Applies the settings to the object's style, a base style setting first. In edit-all
         /// mode the overridden names are cleared from every view style and the settings go to the
         /// object's own style; else to the styles in force in the current view. With merge set, a
