@@ -283,7 +283,7 @@ namespace mqZo
 				eqCw.SqCt, rqCd.CqCm, AqCh.hqCo, MqCQ.TqCf, aqCv.GqCn, VqCe.WqC0, IqCW.AqCX, VqCZ.bqCS,
 				kqCu.IqCK, OqCl.BqCa, kqCk.xqC7, aqCD.TqCC, iqCR.cqC6, WqCP.eqC5, hqC4.YqC8, UqCJ.AqC2,
 				EqCp.yqCz, CqRx.YqRr, sqRg.QqRN, AqRc.bqRV, VqRI.WqRy, StringTokenReduction.Instance, IntTokenReduction.Instance, DoubleTokenReduction.Instance,
-				BoolTokenReduction.Instance, StringValueReduction.Instance, GqRH.vqRT, EmptyListReduction.Instance, SingletonListReduction.Instance, ConsListReduction.Instance
+				BoolTokenReduction.Instance, StringValueReduction.Instance, ParenthesizedReduction.Instance, EmptyListReduction.Instance, SingletonListReduction.Instance, ConsListReduction.Instance
 			};
 		}
 

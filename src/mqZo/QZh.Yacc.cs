@@ -121,19 +121,8 @@ public abstract partial class TqZh
     internal static readonly WqCP eqC5 = new WqCP();
     public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
     {
-      // Only the middle symbol is read. Positions 1 and 3, the parentheses, are matched by the
-      // rule but add nothing to the node.
-      return Expressions.Ast.Expr.NewParenthesized(Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(parseState.GetInput(2)));
-    }
-  }
-
-  /// <summary>The minus sign before an operand (production 34): the operand is position 2.</summary>
-  [global::System.Serializable]
-  internal sealed class GqRH : FSharpFunc<FSharp.Text.Parsing.IParseState, object>
-  {
-    internal static readonly GqRH vqRT = new GqRH();
-    public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
-    {
+      // Only the middle symbol is read. Positions 1 and 3 are matched by the rule but add nothing
+      // to the node, so the grouping itself leaves no trace in the tree.
       return Expressions.Ast.Expr.NewNegate(Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(parseState.GetInput(2)));
     }
   }

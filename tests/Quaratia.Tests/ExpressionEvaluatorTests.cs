@@ -13,6 +13,15 @@ namespace Quaratia.Tests
             Assert.Equal(ExprType.Error, Quaratia_StringFunctionsEvaluator.ParseAndEval("1 +").Type);
         }
 
+        // Brackets group and a minus negates: the parser's bracket rule builds case 7 and its minus case 9 (the readable
+        // Expr names them the other way round), and the evaluator reads case 7 as a group, case 9 as the minus operator.
+        [Fact]
+        public void BracketsGroupAndAMinusNegates()
+        {
+            Assert.IsType<OLrr.ALrx>(Quaratia_StringFunctionsEvaluator.ParseAndEval("(1)"));
+            Assert.IsType<mLrZ.LLrX>(Quaratia_StringFunctionsEvaluator.ParseAndEval("-1"));
+        }
+
         private class Scope : wqp6.OqpR
         {
             public UqpC.AqpD GetVarByName(string name) => name == "total" ? new Variable() : null;

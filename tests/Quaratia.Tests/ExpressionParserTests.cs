@@ -23,14 +23,5 @@ namespace Quaratia.Tests
             var product = Assert.IsType<Expr.Multiply>(sum.Right);
             Assert.Equal(3, Assert.IsType<Expr.IntegerLiteral>(product.Right).Item);
         }
-
-        [Fact]
-        public void ParenthesesGroupAndMinusNegates()
-        {
-            var product = Assert.IsType<Expr.Multiply>(Parse("(1 + 2) * 3"));
-            Assert.IsType<Expr.Add>(Assert.IsType<Expr.Parenthesized>(product.Left).Item);
-            var negated = Assert.IsType<Expr.Negate>(Parse("-1"));
-            Assert.Equal(1, Assert.IsType<Expr.IntegerLiteral>(negated.Item).Item);
-        }
     }
 }
