@@ -120,7 +120,7 @@ namespace QrPV
       internal static frPQ shared;
 
       /// <summary>
-      /// Each IsCase property reads tag, not the tag field directly. Only cases 0 to 19 get a test
+      /// Each IsCase property reads the tag field, as Tag does. Only cases 0 to 19 get a test
       /// here. A value built with 20 to 27 answers false to every one of these properties.
       /// </summary>
       [DebuggerNonUserCode]

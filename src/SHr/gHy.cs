@@ -97,7 +97,7 @@ namespace SHr
 					}
 				}
 
-				// Candidates are grouped on T2cE(value, 6, AwayFromZero), so values that agree
+				// Candidates are grouped on Round(value, 6, AwayFromZero), so values that agree
 				// there are reported once, as the group key. That key is then checked with IsRoot,
 				// and each survivor is added with multiplicity 1.
 				IEnumerable<double> roots = candidates

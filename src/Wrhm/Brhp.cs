@@ -35,7 +35,7 @@ namespace Wrhm
 
         public event EventHandler<f5i.F5X> ProgressChanged
         {
-            // Subscribers are kept in a GXy list rather than a plain delegate; the true flag is
+            // Subscribers are kept in a WeakEvent list rather than a plain delegate; the true flag is
             // passed on every add.
             add => progressChanged.Add(value, true);
             remove => progressChanged.Remove(value);

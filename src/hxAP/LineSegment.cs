@@ -18,7 +18,7 @@ namespace hxAP {
                 return this.point;
             }
             set {
-                // Setting a point for which xWhY holds keeps all cached results.
+                // Setting a point for which Equals holds keeps all cached results.
                 if (value.Equals(this.point)) {
                     return;
                 }

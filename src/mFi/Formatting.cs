@@ -204,7 +204,7 @@ namespace mFi
             value = Formatting.Apply(Formatting.ParseOperand(parts.First, false), op, Formatting.ParsePower(parts.Second, false));
             break;
         }
-        // A result rejected by W2cu is not cached, and the loop moves on to the next occurrence of
+        // A result rejected by IsNaNOrInfinity is not cached, and the loop moves on to the next occurrence of
         // the symbol.
         if (value.HasValue && !MathExtensions.IsNaNOrInfinity(value.Value))
         {

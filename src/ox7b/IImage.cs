@@ -12,7 +12,7 @@ namespace ox7b
         AxImageFormat GetFormat();
         long GetDataLength();
         /// <summary>
-        /// The bit depth of the decoded pixels, so callers can spot 48- and 64-bit images.
+        /// The bit depth of the decoded pixels, so callers can spot 32- and 64-bit images.
         /// </summary>
         int GetBitsPerPixel();
         global::Quaratia.SizeD Size { get;  }

@@ -256,7 +256,7 @@ namespace rxAc
 
         public static void GetLineFromBorderWidth(global::Geometry.Vector2D start, global::Geometry.Vector2D end, double borderWidth, out global::Geometry.Vector2D newStart, out global::Geometry.Vector2D newEnd)
         {
-            // Line snapping applies only when BTBa holds for the border width. In every other case
+            // Line snapping applies only when IsOdd holds for the border width. In every other case
             // the endpoints are returned unchanged.
             if (!global::Shared.Numerics.NumberExtensions.IsOdd(borderWidth))
             {
@@ -351,7 +351,7 @@ namespace rxAc
                     else if (start.XEquals(end))
                     {
                         // Vertical segments normally extend in the direction they travel. When
-                        // BTBs holds for the rotation they always extend downward.
+                        // IsAngle180 holds for the rotation they always extend downward.
                         if (end.Y > start.Y || forward)
                         {
                             end = end + new global::Geometry.Vector2D(0.0, offset);
@@ -550,7 +550,7 @@ namespace rxAc
             innerLocation = new global::Geometry.Vector2D(innerLocation.X, innerLocation.Y + shiftY);
 
             // Box-model adjustment: the outer box is pulled in by half the border, rounded by
-            // DTBK, so the stroke lies within the shape. For example, a border of 3 gives
+            // Ceiling, so the stroke lies within the shape. For example, a border of 3 gives
             // halfBorder 1 and shrink 3. A width of 1 always shrinks by exactly 1.
             if (G2e.a2K.TvRF(BoxModel))
             {
@@ -670,7 +670,7 @@ namespace rxAc
             global::Geometry.Vector2D topLeft = rotatedRect.wChI();
             global::Geometry.Vector2D point;
             // For rotated rectangles, the fold ratios are re-derived from pixel-snapped points on
-            // the edges, so the fold corner lands on whole pixels. The ETB1/DTBK rounding
+            // the edges, so the fold corner lands on whole pixels. The Floor/Ceiling rounding
             // direction depends on the quadrant of the rotation.
             if (global::Shared.Numerics.NumberExtensions.IsAngle180(rotatedRect.Rotation))
             {
@@ -824,7 +824,7 @@ namespace rxAc
 
         private void AddRoundedCorner(List<PathData.PathDataItem> pathList, global::Geometry.Vector2D corner, global::Geometry.Vector2D towardsStart, global::Geometry.Vector2D towardsEnd, double startRatio, double endRatio)
         {
-            // A zero or vTB3 ratio means a square corner, so no curve is emitted and the adjoining
+            // A zero or IsNaNOrInfinity ratio means a square corner, so no curve is emitted and the adjoining
             // edges meet at the corner.
             if (global::Shared.Numerics.NumberExtensions.IsZero(startRatio, 1e-05) || global::Shared.Numerics.NumberExtensions.IsNaNOrInfinity(startRatio))
             {
@@ -844,7 +844,7 @@ namespace rxAc
 
         private void AddEdge(List<PathData.PathDataItem> pathList, global::Geometry.Vector2D start, global::Geometry.Vector2D end, double startRatio, double endRatio)
         {
-            // vTB3 ratios are treated as 0, so the edge runs to the corner itself. This matches
+            // IsNaNOrInfinity ratios are treated as 0, so the edge runs to the corner itself. This matches
             // AddRoundedCorner skipping that corner.
             startRatio = global::Shared.Numerics.NumberExtensions.IsNaNOrInfinity(startRatio) ? 0.0 : startRatio;
             endRatio = global::Shared.Numerics.NumberExtensions.IsNaNOrInfinity(endRatio) ? 0.0 : endRatio;
@@ -1043,7 +1043,7 @@ namespace rxAc
                 global::Geometry.Vector2D end = exQj.dxQC.Jmrh(rect, current.Mm7B);
                 start = start + offset;
                 end = end + offset;
-                // A missing handle (vWMO) makes the control point collapse onto its endpoint,
+                // A missing handle (IsNaN) makes the control point collapse onto its endpoint,
                 // which turns that end of the segment straight.
                 global::Geometry.Vector2D controlPoint1 = !previous.Gm7u.IsNaN() ? exQj.dxQC.Jmrh(rect, previous.Gm7u) + offset : start;
                 global::Geometry.Vector2D controlPoint2 = !current.ym7J.IsNaN() ? exQj.dxQC.Jmrh(rect, current.ym7J) + offset : end;
