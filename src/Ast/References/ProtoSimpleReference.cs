@@ -1,5 +1,6 @@
 using System.Text;
 using Quaratia.Export;
+using Quaratia.Parsing.Ast;
 
 namespace Ast.References
 {
