@@ -11,7 +11,7 @@ namespace oxyC
     {
         private readonly Token inner;
         /// <summary>
-        /// Private constructor, so instances cannot be created from outside this class.
+        /// Private constructor; from outside this class instances come through the public one below.
         /// </summary>
         private WrapperToken(string name, Type type, string value) : base(name, type, value)
         { }
