@@ -188,15 +188,16 @@ namespace IVT
         }
 
         /// <summary>
-        /// The last dot of the last segment, or -1: the search runs back from the end over the last
-        /// segment only, so a dot in a folder name is not taken (build B's Gfg.FileHelper searches
-        /// from the segment start, so a name that starts with a dot is all extension).
+        /// The last dot after the name's first character, or -1: the search runs back from the end
+        /// over the last segment, so a dot in a folder name, or one that starts the name, is not
+        /// taken (as build B's Gfg.FileHelper and build A's FileUtils, whose LastIndexOf from the
+        /// end stops short of the segment's first character).
         /// </summary>
         private static int LastDot(object path)
         {
             int start = SegmentStart(path, DirectorySeparator);
             int index = ((string)path).LastIndexOf(wxDc.FxDB.bJku(1512), StringComparison.Ordinal);
-            return index >= start ? index : -1;
+            return index > start ? index : -1;
         }
 
         private static string LastSegment(object path, char separator, bool withExtension)

@@ -358,8 +358,8 @@ namespace MelsaVan
         }
 
         /// <summary>
-        /// The search starts at the end of the string and covers length minus startIndex
-        /// characters, so it only looks at positions from startIndex onward.
+        /// The search starts at the end of the string; LastIndexOf from the length counts one less,
+        /// so it only looks at positions after startIndex.
         /// </summary>
         public static int LastIndexOfFrom(this object text, object value, int startIndex, StringComparison comparison = StringComparison.Ordinal)
         {

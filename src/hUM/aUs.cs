@@ -233,8 +233,8 @@ namespace hUM {
         }
         public static int K2qb(this object text, object value, int startIndex, System.StringComparison comparison = System.StringComparison.Ordinal) {
             int length = ((string)text).Length;
-            // Searches backwards from the end, over the part from startIndex to the end. For
-            // example, with a length of 10 and a startIndex of 4, six characters are examined.
+            // Searches backwards from the end, over the part after startIndex: LastIndexOf from the
+            // length counts one less, so with a length of 10 and a startIndex of 4, five are examined.
             return ((string)text).LastIndexOf((string)value, length, length - startIndex, comparison);
         }
         public static string K2qN(this object text) {
