@@ -64,8 +64,8 @@ namespace Events
             public bool Matches(System.Delegate del)
             {
                 // Two handlers match only when both the target instance and the method are the
-                // same.
-                if (this.Target == del.Target) //引用同域
+                // same; the sentinel target of a static handler stands for a null target.
+                if ((this.Target == M3x.n3s.HTKY ? null : this.Target) == del.Target) //引用同域
                 { //相同实例方法
                     return this.Method == del.Method;
                 }

@@ -100,8 +100,8 @@ namespace WeakEvents
             public bool Matches(Delegate del)
             {
                 // Compared by reference, so a handler matches only the same instance and the same
-                // method.
-                if (Target != del.Target)
+                // method; the cfl.E24W target of a static handler stands for a null target.
+                if ((Target != cfl.E24W ? Target : null) != del.Target)
                 {
                     return false;
                 }

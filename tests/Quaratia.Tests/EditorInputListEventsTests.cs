@@ -55,5 +55,33 @@ namespace Quaratia.Tests
             Assert.Equal(new[] { "c", "a", "d" }, list.ToArray());
             GC.KeepAlive(watcher);
         }
+
+        private static readonly List<string> StaticSeen = new List<string>();
+
+        private static void OnAddedStatic(object sender, IndexedValueEventArgs<string> e)
+        {
+            StaticSeen.Add("+" + e.Value);
+        }
+
+        // A static watcher unsubscribes too (its handler stands for a null target, as build A's lIy9.WeakEvent
+        // matches it); build B's WeakEvents.WeakEvent does the same.
+        [Fact]
+        public void AStaticWatcherHearsNoMoreOnceUnsubscribed()
+        {
+            StaticSeen.Clear();
+            var list = new XXt<string>();
+            list.ItemAdded += OnAddedStatic;
+            list.Add("a");
+            list.ItemAdded -= OnAddedStatic;
+            list.Add("b");
+
+            var twin = new WeakEvents.WeakEvent<IndexedValueEventArgs<string>>();
+            EventHandler<IndexedValueEventArgs<string>> handler = OnAddedStatic;
+            twin.Add(handler);
+            twin.Raise(null, new IndexedValueEventArgs<string>(0, "c"));
+            twin.Remove(handler);
+            twin.Raise(null, new IndexedValueEventArgs<string>(0, "d"));
+            Assert.Equal(new[] { "+a", "+c" }, StaticSeen);
+        }
     }
 }
