@@ -48,6 +48,7 @@ namespace Quaratia
 				// Example: 8192 of 16384 bytes gives 10 + 90 * 8192 / 16384 = 55.
 				this.ReportProgress(10.0 + 90.0 * this._downloaded / this._total);
 				this.ReportStatus(string.Format(StringResources.Get(78234), this._downloaded, this._total));
+				return;
 			}
 			this.OnFinished(EventArgs.Empty);
 		}
