@@ -1,4 +1,5 @@
 using System.Collections;
+using Quaratia.Parsing.Ast;
 
 namespace JSTranslator.Environments
 {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using Quaratia.Parsing.Ast;
 
 namespace JSTranslator.Scopes
 {
