@@ -27,10 +27,10 @@ namespace Quaratia.Tests
                 }
             };
             var root = JsonConvert.DeserializeObject<Root>(@"{ 'scene': { 'items': [
-                { 'sceneItemType': 1, 'shapeType': 0, 'text': { 'paragraphs': [ { 'lineSpacing': 1.5, 'inlines': [
-                    { 'inlineType': 0, 'text': 'Hello ', 'size': 12, 'underline': true },
-                    { 'inlineType': 1, 'lineHeight': 18, 'inlines': [ { 'inlineType': 0, 'text': 'world', 'family': 'Arial' } ] },
-                    { 'inlineType': 7, 'text': 'lost' } ] } ] } } ] } }", settings);
+                { 'itemType': 1, 'type': 0, 'text': { 'paragraphs': [ { 'lineSpacing': 1.5, 'inlines': [
+                    { 'type': 0, 'text': 'Hello ', 'size': 12, 'underline': true },
+                    { 'type': 1, 'lineHeight': 18, 'inlines': [ { 'type': 0, 'text': 'world', 'family': 'Arial' } ] },
+                    { 'type': 7, 'text': 'lost' } ] } ] } } ] } }", settings);
 
             var shape = Assert.IsAssignableFrom<Shape>(Assert.Single(root.Scene.Items));
             var paragraph = Assert.Single(shape.Text.Paragraphs);

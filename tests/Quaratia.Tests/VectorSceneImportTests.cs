@@ -7,7 +7,9 @@ using Xunit;
 
 namespace Quaratia.Tests
 {
-    // Import of intermediate-format (AXVG) scene JSON: type numbers in the file pick the layer, shape, fill and gradient classes.
+    // Import of intermediate-format (AXVG) scene JSON: type numbers in the file pick the layer, shape, fill, gradient,
+    // text inline and path segment classes; each is read from the item's own type property (itemType, type), the
+    // names the model's TypeScript interfaces give them.
     public class VectorSceneImportTests
     {
         // The settings the importer (Quaratia.Axvg.IntermediateFormat) reads a scene with.
@@ -32,11 +34,13 @@ namespace Quaratia.Tests
         public void ItemAndShapeTypesPickTheirClassesAndNestedScenesAreRead()
         {
             var root = Read(@"{ 'scene': { 'items': [
-                { 'sceneItemType': 0, 'name': 'Group', 'scene': { 'items': [
-                    { 'sceneItemType': 1, 'shapeType': 1, 'name': 'Dot',
+                { 'itemType': 0, 'name': 'Group', 'scene': { 'items': [
+                    { 'itemType': 1, 'type': 1, 'name': 'Dot',
                       'backgroundFills': [ { 'type': 0, 'enabled': true, 'color': { 'r': 1, 'g': 0.5, 'b': 0, 'a': 1 } } ] } ] } },
-                { 'sceneItemType': 1, 'shapeType': 2, 'backgroundFills': [ { 'type': 1, 'gradientType': 0 } ] },
-                { 'sceneItemType': 2 } ] } }");
+                { 'itemType': 1, 'type': 2, 'backgroundFills': [ { 'type': 1, 'gradientType': 0 } ],
+                  'paths': [ { 'data': [ { 'type': 0 }, { 'type': 2 } ] } ],
+                  'text': { 'paragraphs': [ { 'inlines': [ { 'type': 1, 'inlines': [ { 'type': 0, 'text': 'Hi' } ] } ] } ] } },
+                { 'itemType': 2 } ] } }");
 
             var items = root.Scene.Items;
             Assert.Equal(3, items.Length);
@@ -44,6 +48,13 @@ namespace Quaratia.Tests
             Assert.Equal("Group", layer.Name);
             var path = Assert.IsType<PathShape>(items[1]);
             Assert.IsType<LinearGradientFill>(Assert.Single(path.BackgroundFills));
+            Assert.Equal(SceneItemType.Shape, path.ItemType);
+            Assert.Equal(ShapeType.Path, path.Type);
+            var segments = Assert.Single(path.Paths).Data;
+            Assert.IsType<LineData>(segments[0]);
+            Assert.IsType<BezierData>(segments[1]);
+            var span = Assert.IsType<Span>(Assert.Single(Assert.Single(path.Text.Paragraphs).Inlines));
+            Assert.Equal("Hi", Assert.IsType<Run>(Assert.Single(span.Inlines)).Text);
             Assert.IsType<Artboard>(items[2]);
 
             var dot = Assert.IsType<EllipseShape>(Assert.Single(layer.Scene.Items));

@@ -56,7 +56,7 @@ namespace Quaratia.Axvg.Serialization
 
         public InlineTypeJsonConverter()
         {
-            _typeHint = nameof(InlineType).LowercaseFirst();
+            _typeHint = nameof(Inline.Type).LowercaseFirst();
         }
     }
 }

@@ -58,7 +58,7 @@ namespace Quaratia.Axvg.Serialization
 
         public PathDataJsonConverter()
         {
-            _typeHint = nameof(InlineType).LowercaseFirst();
+            _typeHint = nameof(PathData.Type).LowercaseFirst();
         }
     }
 }

@@ -85,8 +85,8 @@ namespace Quaratia.Axvg.Serialization
 
         public SceneItemTypeJsonConverter()
         {
-            _typeHint = nameof(SceneItemType).LowercaseFirst();
-            _shapeTypeHint = nameof(ShapeType).LowercaseFirst();
+            _typeHint = nameof(SceneItem.ItemType).LowercaseFirst();
+            _shapeTypeHint = nameof(Shape.Type).LowercaseFirst();
         }
     }
 }
