@@ -88,8 +88,8 @@ namespace vNz
 					{
 						graphics.gFQB(clip, CombineMode.Replace);
 						wrnp imageSize = jLr().GetImage().Size;
-						// The picture is centered in the button bounds at its own size, so any
-						// overflow is cut by the clip.
+						// The picture is scaled to cover the button bounds and centred, so the
+						// overflow is cut evenly by the clip.
 						prxs imageBounds = imageSize.ocI5(bounds, Position.Center);
 						graphics.YFQM(jLr().GetImage(), imageBounds);
 					}

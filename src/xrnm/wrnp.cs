@@ -102,12 +102,23 @@ namespace xrnm
         {
             double scale = Width > 0d && Height > 0d ? Math.Min(target.Width / Width, target.Height / Height) : 0d;
             wrnp fitted = new wrnp(Width * scale, Height * scale);
-            return fitted.ocI5(new DrxM.prxs(0d, 0d, target.Width, target.Height), position);
+            return fitted.PlaceIn(new DrxM.prxs(0d, 0d, target.Width, target.Height), position);
+        }
+
+        /// <summary>
+        /// This size scaled up or down until it covers bounds (keeping its aspect ratio) and placed
+        /// there as position says, so a centred overflow is cut evenly: the image-fill button's
+        /// preview (vNz.TNl), as A's Size2D.TargetAspectMovement and C's SizeD.FillTo at the same site.
+        /// </summary>
+        public DrxM.prxs ocI5(DrxM.prxs bounds, Position position)
+        {
+            double scale = Math.Max(bounds.Width / Width, bounds.Height / Height);
+            return new wrnp(Width * scale, Height * scale).PlaceIn(bounds, position);
         }
 
         /// <summary>A rect of this size placed in bounds as position says (centred on an axis it
         /// names no side of).</summary>
-        public DrxM.prxs ocI5(DrxM.prxs bounds, Position position)
+        private DrxM.prxs PlaceIn(DrxM.prxs bounds, Position position)
         {
             double x = (position & Position.Left) != 0 ? bounds.X : (position & Position.Right) != 0 ? bounds.Right - Width : bounds.X + (bounds.Width - Width) / 2d;
             double y = (position & Position.Top) != 0 ? bounds.Y : (position & Position.Bottom) != 0 ? bounds.Bottom - Height : bounds.Y + (bounds.Height - Height) / 2d;

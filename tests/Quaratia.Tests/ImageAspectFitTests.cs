@@ -26,5 +26,21 @@ namespace Quaratia.Tests
 
             AssertRect(-40, 10, 200, 100, wide.FillTo(new gxqi.Qxqy(10, 10, 100, 100), Position.Center));
         }
+
+        // Build B's image-fill button (vNz.TNl) covers its preview frame the same way (wrnp.ocI5), small images
+        // scaled up and large ones down; its fitted image (wrnp.dcIS) still fits inside.
+        [Fact]
+        public void BuildBsFillButtonPreviewIsScaledToCoverItsFrame()
+        {
+            var frame = new DrxM.prxs(10, 10, 100, 100);
+            Assert.Equal(new double[] { -40, 10, 200, 100 }, Rect(new xrnm.wrnp(50, 25).ocI5(frame, Position.Center)));
+            Assert.Equal(new double[] { 10, -40, 100, 200 }, Rect(new xrnm.wrnp(400, 800).ocI5(frame, Position.Center)));
+            Assert.Equal(new double[] { 0, 25, 100, 50 }, Rect(new xrnm.wrnp(200, 100).dcIS(new xrnm.wrnp(100, 100), Position.Center)));
+        }
+
+        private static double[] Rect(DrxM.prxs rect)
+        {
+            return new[] { rect.X, rect.Y, rect.Width, rect.Height };
+        }
     }
 }
