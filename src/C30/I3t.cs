@@ -87,7 +87,7 @@ namespace C30
             return s.ToString();
         }
 
-        public override bool Equals(object other) { return other is I3t otherUri && uri.Equals(otherUri.uri); }
+        public override bool Equals(object other) { return uri.Equals(other is I3t otherUri ? otherUri.uri : other); }
 
         public override int GetHashCode() { return uri.GetHashCode(); }
 
