@@ -36,8 +36,10 @@ namespace LinearGradients
       if (otherGradient.Angle != this.Angle)
         return false;
       List<GradientStop> oldStops = zgc.ITqD<GradientStop>(otherGradient.Stops);
-      // Stops are paired by index with the other fill's stops; when this fill has more stops than
-      // the other, the lookup runs past its end.
+      // Stops are paired by index with the other fill's stops, so the counts must match first
+      // (as build B's twin LinearGradientFill.2.cs checks).
+      if (oldStops.Count != zgc.ITqD<GradientStop>(this.Stops).Count)
+        return false;
       return !zgc.PTqx<GradientStop>(zgc.ITuV<GradientStop>(zgc.ITqD<GradientStop>(this.Stops), (stop, i) => stop.DiffersFrom(oldStops[i])));
     }
 

@@ -136,7 +136,7 @@ namespace zzz
         /// <summary>
         /// Points the package references at the root object, when it is a package, by the id of
         /// the package that owns it (build A's cOk9, BindStrongReferences); references to any
-        /// other package are left pointing at nothing.
+        /// other package are left pointing at nothing, with their package id kept.
         /// </summary>
         public static void Tmyt(yzm context)
         {
@@ -155,8 +155,12 @@ namespace zzz
                 if (reference.Type == ObjectReferenceType.Package)
                 {
                     gzw.qzn document;
-                    documents.TryGetValue(reference.pmw5(), out document);
+                    Guid packageId = reference.pmw5();
+                    documents.TryGetValue(packageId, out document);
                     reference.SetTarget(document);
+                    // As A's DO7H.NO7b: the reference keeps a package id, not the object's id, and
+                    // keeps its own when the package is not found.
+                    reference.SetTargetId(document != null ? document.PackageId : packageId);
                 }
                 return;
             }
