@@ -135,7 +135,7 @@ namespace CA2X
 				EAzh = StrokeAdjustment(BorderWidth, borderFill);
 				eAzo = BorderWidth;
 			}
-			else if (PlatformEnumExtensions.c1Rs(sAzW))
+			else if (PlatformEnumExtensions.u1RL(sAzW))
 			{
 				iAzm = 0.0;
 				EAzh = StrokeAdjustment(halfWidth, borderFill);

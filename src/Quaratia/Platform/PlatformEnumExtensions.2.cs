@@ -340,9 +340,9 @@ namespace Quaratia.Platform {
             return orientation.Perpendicular();
         }
 
-        /// <summary>IsOutside: the border is drawn outside the bounds, so corner radii grow with it.</summary>
+        /// <summary>IsPre7: the box model of files from before version 7, under which corner radii grow with the border.</summary>
         public static bool u1RL(this Quaratia.Platform.BoxModel model) {
-            return model.IsOutside();
+            return model.IsPre7();
         }
 
         /// <summary>
@@ -422,9 +422,9 @@ namespace Quaratia.Platform {
             return os.IsPC();
         }
 
-        /// <summary>IsPre7: the box model of files from before version 7.</summary>
+        /// <summary>IsOutside.</summary>
         public static bool c1Rs(this Quaratia.Platform.BoxModel model) {
-            return model.IsPre7();
+            return model.IsOutside();
         }
 
     }
