@@ -10,7 +10,7 @@ public DisposableGroup(params IDisposable[] traps)
 this.AddAll(traps);
 }
 /// <summary>
-/// Disposes items through T21d, not necessarily in insertion order.
+/// Disposes items through T21d, last added first.
 /// </summary>
 public void Dispose()
 {

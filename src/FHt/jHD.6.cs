@@ -235,9 +235,11 @@ namespace FHt
             return new abl<T, TKey>(-2) { gpf = source, gpg = keys, gph = keySelector };
         }
 
+        /// <summary>The items whose key is not among the keys (build C's zgc.XTuU at the same caller).</summary>
         public static IEnumerable<T> Q2EP<T, TKey>(this IEnumerable<T> source, IEnumerable<TKey> keys, VHP<T, TKey> keySelector)
         {
-            return p2EH(source, new BGc.IGt<TKey>(keys), keySelector);
+            BGc.IGt<TKey> set = new BGc.IGt<TKey>(keys);
+            return n2EQ(source, item => set.Contains(keySelector(item)));
         }
 
         /// <summary>The items that are not keys of the dictionary.</summary>

@@ -518,9 +518,8 @@ namespace FHt {
             return backupList.T21d();
         }
         public static IEnumerable<T> T21d<T>(this IList<T> list) {
-            // Reads Count on every step, so items added to the list during enumeration are also
-            // yielded.
-            for (int i = 0; i < list.Count; i++) {
+            // Yields the items from last to first.
+            for (int i = list.Count - 1; i >= 0; i--) {
                 yield return list[i];
             }
         }
