@@ -63,6 +63,14 @@ namespace zVPW
             }
         }
 
+        /// <summary>A new set of the values that this set or other holds.</summary>
+        public PVPe<T> Union(IEnumerable<T> other)
+        {
+            PVPe<T> result = new PVPe<T>(this);
+            result.UnionWith(other);
+            return result;
+        }
+
         /// <summary>A new set of the values of this set that other does not hold.</summary>
         public PVPe<T> Difference(IEnumerable<T> other)
         {
