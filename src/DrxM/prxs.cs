@@ -222,10 +222,10 @@ namespace DrxM
             double bottom = CeilingUnit(Bottom);
             if (pad)
             {
-                left -= Math.Abs(left % 2d);
-                top -= Math.Abs(top % 2d);
-                right += Math.Abs(right % 2d);
-                bottom += Math.Abs(bottom % 2d);
+                if (global::MathUtilities.MathExtensions.IsOddMultiple(left)) left -= 1d;
+                if (global::MathUtilities.MathExtensions.IsOddMultiple(top)) top -= 1d;
+                if (global::MathUtilities.MathExtensions.IsOddMultiple(right)) right += 1d;
+                if (global::MathUtilities.MathExtensions.IsOddMultiple(bottom)) bottom += 1d;
             }
             return new prxs(left, top, Math.Max(right - left, 0d), Math.Max(bottom - top, 0d));
         }
