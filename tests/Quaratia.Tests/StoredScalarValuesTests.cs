@@ -32,6 +32,8 @@ namespace Quaratia.Tests
 
             // Missing text is stored as empty text.
             Assert.Equal("", ScalarValue.FromString(null).GetValue());
+            // Empty text is stored too, as the shared empty value (it was null, so Create refused it).
+            Assert.Equal("", ScalarValue.Create((object)"").GetValue());
         }
     }
 }

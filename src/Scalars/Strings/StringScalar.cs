@@ -47,5 +47,10 @@ namespace Scalars.Strings
 		{
 			return text;
 		}
+
+		static StringScalar()
+		{
+			empty = new StringScalar("");
+		}
 	}
 }
