@@ -12,8 +12,8 @@
 //   99912 -> 100262 (+350) up label, 99920 -> 100270 (+350) down label: C's ojl.Mjr.
 //   83564 -> 83952  (+388) edit label: C's SpecView (B twin BTm.OTp 83564).
 //   99932 -> 100282 (+350) edit tooltip: C's SpecView (B twin BTm.OTp 99932).
-//   99972 -> 100322 (+350) delete confirmation: no C file holds it; pinned by the +350 pairs
-//          99182/99532 (duplicate, OTp/SpecView), 99912/100262, 99920/100270, 99932/100282.
+// The delete confirmation (B 99972) is a hidden string whose build C id is not known, so the
+// question is asked without text.
 namespace AjZ
 {
     using System;
@@ -199,7 +199,7 @@ namespace AjZ
         private void DeleteViewButton_onClick(object sender, C20.a2t e)
         {
             // If the confirmation is not accepted, the method returns and nothing is deleted.
-            if (!AppRuntime.AppHost.AskYesQuestion(hVv.VV2.DT1g(wxDc.FxDB.bJku(100322)), null))
+            if (!AppRuntime.AppHost.AskYesQuestion(string.Empty, null))
             {
                 return;
             }

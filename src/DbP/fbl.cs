@@ -9,10 +9,8 @@ namespace DbP
     /// A's base FNaU.aNa1 is JbL.sbj, WUWq.GridDefinition is GridTrackSizeList (iUWR/bUWD are
     /// Oshq/nshJ, PUWI/VUWy are OneProportion/Fit), nUd5.yUdP is V0H.TextLabel (NUmr is evr9),
     /// vOFS is AddControl.
-    /// The caption id is A's 183488 - 4108: the pinned pairs on either side run at A - 4108, below
-    /// it A's UN7h.LN7m 183448 -> C's ebr.NbI 179340 (and A's gNk7.PNkk 183060..183352 -> C's
-    /// Hbg.AbU 178952..179244), above it A's zN74.qN75 183764 -> C's GbF.JbJ 179656 and the case
-    /// editor's own 183784 -> 179676 onwards.
+    /// The caption (A's ULf1(183488)) is a hidden string whose build C id is not known, so it is
+    /// left unset.
     /// The second row is the raised-event list, A's xNdn.uNdv(client, true) ported as
     /// DbP.RaisedEventList (no build holds a C or B twin; see there for what it leaves out),
     /// loaded with C's PTR.lT6 for A's rgHl.ngHK row: Hyl9(diagram.Vmsi()) (A's ycJF(FORD())),
@@ -37,7 +35,6 @@ namespace DbP
                 global::MelsaVan.Models.Grid.GridTrackSize.Fixed(100d, double.MinValue)
             });
             V0H.TextLabel name = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-            name.evr9(hVv.VV2.DT1g(wxDc.FxDB.bJku(179380)), null, null);
             grid.AddControl(name, true);
             RaisedEventList eventList = new RaisedEventList();
             PTR.lT6 row = new PTR.lT6();

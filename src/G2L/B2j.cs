@@ -229,28 +229,22 @@ namespace G2L
         }
         
         /// <summary>
-        /// The run as a dictionary of its settings, tagged with its kind (build B's I5K.HFZQ): the
-        /// size goes through emQ2 and the colour as its int (NmGu). String ids placed from build B's
-        /// table by the twins around them: DalvoBex.LxHj against Quaratia.RP.Publish.DocSerializer
-        /// (kind, text, family, weight, style, stretch, size), the underline, baseline, strikethrough,
-        /// character spacing, colour and size labels of Jqt.Jqv, S4S.ImageStyleInspector and wuW.NuD
-        /// (the same strings as build A's yrEC.nrED), and C9f.z9O's read-only message for the kind.
+        /// The run as a dictionary of its settings, tagged with its kind (build B's I5K.HFZQ). The
+        /// kind, text, family, weight, style and stretch keys are pinned by DalvoBex.LxHj against its
+        /// B twin Quaratia.RP.Publish.DocSerializer. The kind's value is a stored type name whose
+        /// build C id is not known, so the class name stands in; the size, underline, colour,
+        /// baseline, spacing and strikethrough keys are hidden strings whose build C ids are not
+        /// known, so those entries are left out.
         /// </summary>
         internal CmB.kmo yvOS()
         {
             CmB.kmo dict = new CmB.kmo();
-            dict.Add(StringTable.bJku(96274), (QxsL.kxsj)StringTable.bJku(366598));
+            dict.Add(StringTable.bJku(96274), (QxsL.kxsj)nameof(B2j));
             dict.Add(StringTable.bJku(80194), (QxsL.kxsj)this.Text);
             dict.Add(StringTable.bJku(366658), (QxsL.kxsj)this.Family);
-            dict.Add(StringTable.bJku(63328), (QxsL.kxsj)DalvoBex.LxHj.emQ2(this.Size));
             dict.Add(StringTable.bJku(366674), (QxsL.kxsj)this.Weight);
             dict.Add(StringTable.bJku(35792), (QxsL.kxsj)(int)this.Style);
             dict.Add(StringTable.bJku(366690), (QxsL.kxsj)this.Stretch);
-            dict.Add(StringTable.bJku(56916), (QxsL.kxsj)this.Underline);
-            dict.Add(StringTable.bJku(139644), (QxsL.kxsj)DalvoBex.LxHj.NmGu(this.Color));
-            dict.Add(StringTable.bJku(56938), (QxsL.kxsj)(int)this.TextBaseline);
-            dict.Add(StringTable.bJku(56302), (QxsL.kxsj)this.CharacterSpacing);
-            dict.Add(StringTable.bJku(56390), (QxsL.kxsj)this.Strikethrough);
             return dict;
         }
 

@@ -1,4 +1,6 @@
-// Hidden string ids inferred from build A's twin cIjK.mIju (A to C +1084 in this range):
+// Hidden string ids at build A's twin cIjK.mIju's sites (A to C +1084 in this range); 68758, 72234,
+// 71198 and 266040 are pinned by the readable twin Quaratia/Generators/HtmlGenerator.cs (C's ids),
+// which uses each at the same site (CreateUniqueFileName, the start file, the third output folder):
 //   68758 <- A 67674 (name/counter separator): same text in the same context, A's
 //          HtmlOutputGenerator.PrependText and C's cBB.QBo.PrefixFileName; also 67674/68758 pairs
 //          below.

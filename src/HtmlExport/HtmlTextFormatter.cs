@@ -13,42 +13,8 @@ namespace HtmlExport
         private static readonly Dictionary<string, Regex> Replacements;
         private static readonly Regex PrefixPattern;
 
-        /// <summary>
-        /// The four fields as build B's ftc.utL and build A's fyuM.TextMarkup set them (same order,
-        /// same options). The patterns follow this class's last writer string (A - 7772, B + 164):
-        /// bracketed by the pinned pairs 329376 / 321440 -> 321604 (.2.cs's last text) and
-        /// 329748 -> 321976 (A's zyup.Myu2 and C's Ecx.Rcs). The replacement texts are strings used
-        /// before: 281698 (B 281348: uxaH.pxad.2's argument count table), 33518 (B 33154: pxad.2's
-        /// group-name check), 224012 (A 229530: the date format in FileTreeSummaryWriter),
-        /// 31864 (B 31706: the offset label in cH0.yHt), 80834 (B 80446: FunctionListTree's list),
-        /// 50340 (B 49976: the Guid format in g7n.P7f) and 74758 (B 74370: the Guid format in
-        /// PackageKeyExtensions; B 74376 -> 74764 in oyo.wyY) are pinned; 271392 and 271374
-        /// (B 271042, 271024) are placed at B + 350, bracketed by 270808, 271030 and 271468 ->
-        /// 271158, 271380 and 271818 in pxad.2.
-        /// </summary>
-        static HtmlTextFormatter()
-        {
-            IdentifierPattern = new Regex(StringTable.Get(321640), RegexOptions.IgnoreCase);
-            InvalidCharsPattern = new Regex(StringTable.Get(321658), RegexOptions.IgnoreCase);
-            Replacements = new Dictionary<string, Regex>
-            {
-                { StringTable.Get(281698), new Regex(StringTable.Get(321684)) },
-                { StringTable.Get(33518), new Regex(StringTable.Get(321702)) },
-                { StringTable.Get(321720), new Regex(StringTable.Get(321726)) },
-                { StringTable.Get(321742), new Regex(StringTable.Get(321748)) },
-                { StringTable.Get(321764), new Regex(StringTable.Get(321770)) },
-                { StringTable.Get(271392), new Regex(StringTable.Get(321786)) },
-                { StringTable.Get(321802), new Regex(StringTable.Get(321808)) },
-                { StringTable.Get(224012), new Regex(StringTable.Get(321826)) },
-                { StringTable.Get(321844), new Regex(StringTable.Get(321850)) },
-                { StringTable.Get(271374), new Regex(StringTable.Get(321866)) },
-                { StringTable.Get(31864), new Regex(StringTable.Get(321882)) },
-                { StringTable.Get(80834), new Regex(StringTable.Get(321894)) },
-                { StringTable.Get(50340), new Regex(StringTable.Get(321906)) },
-                { StringTable.Get(74758), new Regex(StringTable.Get(321916)) }
-            };
-            PrefixPattern = new Regex(StringTable.Get(321926), RegexOptions.IgnoreCase);
-        }
+        // Build B's ftc.utL and build A's fyuM.TextMarkup set these four fields from hidden strings
+        // whose build C ids are not known, so they are left unset.
 
         /// <summary>
         /// Derives an identifier from the file-name form of the name. The cast in ToFileName means

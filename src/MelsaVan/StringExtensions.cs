@@ -599,20 +599,17 @@ namespace MelsaVan
         }
 
         /// <summary>
-        /// The five fields as build B's hUM.aUs and build A's EVXj.StringExtensions set them, in the
-        /// same order. The three patterns are the class's last strings (B 216044, 216054, 216084;
-        /// A 221634, 221644, 221674, the same gaps): placed at B + 356 / A - 5234, the distance of
-        /// every pinned pair in this class (215846 ... 216018 -> 216202 ... 216374; A 221608 ->
-        /// 216374 for the character list format). The next pinned pair above (A 223950 -> 218654,
-        /// Vector2D's text) is A - 5296, so the 62 bytes C lacks lie somewhere after this class.
+        /// The fields as build B's hUM.aUs and build A's EVXj.StringExtensions set them, in the
+        /// same order. The three patterns (B 216044, 216054, 216084) are hidden strings whose build
+        /// C ids are not known. The strip and collapse patterns are left unset; the line-break
+        /// pattern, which the built RawXmlWriter.WriteText needs, is the normalised break (2700)
+        /// itself until its id is known, so NormalizeLineBreaks leaves the text as it is.
         /// FormatCulture is the invariant culture, so numbers format and parse the same on every
         /// machine.
         /// </summary>
         static StringExtensions()
         {
-            LineBreakRegex = new Regex(wxDc.FxDB.bJku(216400));
-            StripRegex = new Regex(wxDc.FxDB.bJku(216410));
-            CollapseRegex = new Regex(wxDc.FxDB.bJku(216440));
+            LineBreakRegex = new Regex(Regex.Escape(wxDc.FxDB.bJku(2700)));
             Jr9.brh<UnicodeCategory> categories = new Jr9.brh<UnicodeCategory>();
             categories.Add(UnicodeCategory.DecimalDigitNumber);
             categories.Add(UnicodeCategory.UppercaseLetter);

@@ -10,11 +10,10 @@ namespace My7
 			VxDz.txDm.oWct5B();
 
 			// The three options go into one group, so checking one of them unchecks the others.
-			// Build A's disable label (ULf1(90590)) is placed by distance at bJku(91506): A + 916,
-			// bracketed by 90462, 90474 -> 91378, 91390 (the show/hide labels of A's bOe7.NOek and
-			// vyt.Ayv) and 90732 -> 91648 (YgcR.XgcC.9 and hGr.jGI.7).
+			// Build A's disable label (ULf1(90590)) is a hidden string whose build C id is not
+			// known, so that option is shown without text.
 			enableOption = JbL.sbj.FMG1(uvO.Hv0.ix_enabled, hVv.VV2.DT1g(wxDc.FxDB.bJku(31826)));
-			disableOption = JbL.sbj.FMG1(uvO.Hv0.ix_disabled, hVv.VV2.DT1g(wxDc.FxDB.bJku(91506)));
+			disableOption = JbL.sbj.FMG1(uvO.Hv0.ix_disabled, string.Empty);
 			toggleOption = JbL.sbj.FMG1(uvO.Hv0.ix_visible_toggle, hVv.VV2.DT1g(wxDc.FxDB.bJku(90314)));
 			optionsPanel = JbL.sbj.WMGK(new Eff.wfO[] { enableOption, disableOption, toggleOption });
 			optionsPanel.Dsla(new EventHandler(OnOptionChanged));

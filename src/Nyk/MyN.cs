@@ -12,11 +12,8 @@ namespace Nyk
     /// makes it, as C's Ebc.hbB and wTM.fTi make this; build B makes KpY.npi there); the readable
     /// twin is Quaratia.UI.FDInteractions.SetAdaptiveViewActionEditor. A's types map to C's:
     /// COnD.eOn7 to Jm8.Pma, COvE.KOvG to gwn.Awf, NOvD.wOv7 to Cmd.Pmx, the combo box to
-    /// Qf6.QfZ, iOnT.AdaptiveViewSet to gmu.Cmq. A's list caption (ULf1(185290)) is placed by
-    /// distance at bJku(181182): A - 4108, bracketed by 185254 -> 181146 (the link target title in
-    /// A's WidgetPanel and oyo.wyY), 185272 -> 181164 (the window type caption, which the
-    /// readable Quaratia/Controls/LinkWindowActionControl.cs holds) and 185704 -> 181596 (A's
-    /// LinkTargetPanel and oyo.wyY).
+    /// Qf6.QfZ, iOnT.AdaptiveViewSet to gmu.Cmq. A's list caption (ULf1(185290)) is a hidden
+    /// string whose build C id is not known, so it is left empty.
     /// </summary>
     public class MyN : JbL.sbj
     {
@@ -92,7 +89,7 @@ namespace Nyk
             viewList.fsPe(items);
             viewList.Bs1I(OnSelectedViewChanged);
             viewList.Fsku(selectedIndex);
-            Content = JbL.sbj.IMGv(hVv.VV2.DT1g(wxDc.FxDB.bJku(181182)), viewList, true);
+            Content = JbL.sbj.IMGv(string.Empty, viewList, true);
         }
 
         private void OnSelectedViewChanged(object sender, tvx.evs e)

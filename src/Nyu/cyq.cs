@@ -8,18 +8,14 @@ namespace Nyu
     /// option. Build C's port of build A's dN6X.NN6W (made where A's tNDH.CaseEditorDialog makes
     /// it, as C's Ebc.hbB makes this), with A's editor EN6S.FN6Z as the nested ExpandCollapseEditor
     /// (B's IpE.RpS); the model is C's gCx.ECs (A's fgYA.IxExpandCollapseTreeAction).
-    /// A's page caption (ULf1(184588)) and option labels (ULf1(184664), ULf1(184680)) are placed
-    /// by distance at bJku(180480), bJku(180556) and bJku(180572): A - 4108, bracketed by 184344
-    /// -> 180236 (FNCF.SetVariableValueEditor and yb2.Gb9) and 184734 -> 180626 (the rotate
-    /// page's title, which the readable ActionPanels/SetFunctionActionPanel.cs holds) and 184886
-    /// -> 180778 (A's CommandMap_6 list and Editors.Ordering.iiA).
+    /// A's page caption (ULf1(184588)) and option labels (ULf1(184664), ULf1(184680)) are hidden
+    /// strings whose build C ids are not known, so the caption is left unset and the labels empty.
     /// </summary>
     public class cyq : hGS.LGi<gCx.ECs>
     {
         public cyq(pJE.tJh target, IxAction action, hdw.Xdn client) : base(target, action, client)
         {
             VxDz.txDm.oWct5B();
-            UMIZ(hVv.VV2.DT1g(wxDc.FxDB.bJku(180480)));
         }
 
         protected override jGp.oGD<gCx.ECs> MC6H(hdw.Xdn client)
@@ -46,8 +42,8 @@ namespace Nyu
             {
                 VxDz.txDm.oWct5B();
 
-                expandOption = JbL.sbj.FMG1(uvO.Hv0.ix_expand, hVv.VV2.DT1g(wxDc.FxDB.bJku(180556)));
-                collapseOption = JbL.sbj.FMG1(uvO.Hv0.ix_collapse, hVv.VV2.DT1g(wxDc.FxDB.bJku(180572)));
+                expandOption = JbL.sbj.FMG1(uvO.Hv0.ix_expand, string.Empty);
+                collapseOption = JbL.sbj.FMG1(uvO.Hv0.ix_collapse, string.Empty);
                 optionGroup = JbL.sbj.WMGK(new Eff.wfO[] { expandOption, collapseOption });
                 optionGroup.Dsla(new EventHandler(OnOptionChanged));
                 Content = optionGroup;

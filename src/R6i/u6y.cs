@@ -6,11 +6,8 @@ namespace R6i {
     /// PageSelection.PageSelectionPane (B's qPP.HP4), which does the same over the masters tree.
     /// </summary>
     /// <remarks>
-    /// The all-pages check box text (build B: qESJ(153344)) is placed by distance at bJku(153694):
-    /// every pinned B -> C pair from 148806 to 158026 is B + 350, and the pairs that bracket it are
-    /// 151490, 151590, 151682 -> 151840, 151940, 152032 (the sibling pane qPP.HP4 against
-    /// PageSelection.PageSelectionPane) and 154436, 154468 -> 154786, 154818 (iPg.xPS against
-    /// h6d.t6x), 154672 -> 155022 (IPk.jPA's first page title against PreferencesDialog).
+    /// The all-pages check box text (build B: qESJ(153344)) is a hidden string whose build C id
+    /// is not known, so it is left unset.
     /// B's static instance with HasNoInstance/GetInstance is left out as no build C file
     /// calls it.
     /// </remarks>
@@ -30,7 +27,6 @@ namespace R6i {
             pageTree.iVu(OnPageSelectionChanged);
 
             allPagesCheck = new Htz.utm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
-            allPagesCheck.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(153694));
             allPagesCheck.Av6m(OnAllPagesChanged);
 
             var treeDecorator = new wfu.Ofq {

@@ -190,16 +190,7 @@ namespace StringFunctions {
 		}
 	}
 	internal abstract class ExpressionPatterns {
+		// Set in build A's twin LintLib.Lint (ULf1(554352)); build C's id is not known, so it is left unset.
 		internal static readonly Regex Pattern;
-		/// <summary>
-		/// Set as build A's twin LintLib.Lint sets its InvocationPattern (ULf1(554352)), placed at
-		/// A + 10928: bracketed by the pinned pairs 554310, 554324, 554338 -> 565238, 565252,
-		/// 565266 (EvaluateMatch's texts, A's ReplaceInvocation) and 554888 -> 565816 (the print
-		/// format of A's mqZo.TqZh.wqST and C's txRG.Syntax).
-		/// </summary>
-		static ExpressionPatterns() {
-			// Group 1 must capture the expression text (EvaluateMatch and ParseAll read it).
-			Pattern = new Regex(wxDc.FxDB.bJku(565280));
-		}
 	}
 }

@@ -10,14 +10,10 @@ namespace XxxR
     /// <summary>
     /// Build C's style: a named set of property values with an id and capabilities. Build A holds
     /// the same class as CO4U.gO41, build B as Vrr4.GroupElement.
-    /// String ids placed by distance from build B's (B + 78): the prop-source prefixes 407854 ->
-    /// 407932 (JmWf) and 407894 -> 407972 (OmWp), the unknown-type message 407754 -> 407832
-    /// (hmW7) and ToString's format 407992 -> 408070. The pinned pairs that bracket them are all
-    /// B + 78: 407536 -> 407614 (Dryden ExpressionValue against Scalars.ScalarValue), 407824 ->
-    /// 407902 (GroupElement's default-prop prefix, which C's HxxX.lxxp, Rxx1.cxx5 and Wxxr.ExxI
-    /// write at the same call), and above them HrrX.Brrf's 408424, 408436 -> 408502, 408514
-    /// (Oxxk.dxxN) and qreK.PropertyValue's 408652, 408742, 408768 -> 408730, 408820, 408846
-    /// (dxd7.PropertyValue).
+    /// The default-prop prefix 407902 is pinned (B's GroupElement 407824; C's HxxX.lxxp, Rxx1.cxx5
+    /// and Wxxr.ExxI write it at the same call). B's prop-source prefixes (407854 in JmWf, 407894
+    /// in OmWp), unknown-type message (407754, hmW7) and ToString format (407992) are hidden
+    /// strings whose build C ids are not known, so they are left out.
     /// </summary>
     public abstract class jxx6 : pxsC.gxsT
     {
@@ -178,7 +174,7 @@ namespace XxxR
             PropertyValue d = this[a];
             if (d == null)
             {
-                d = PropertyValue.Create(a, b, wxDc.FxDB.bJku(407932) + Name);
+                d = PropertyValue.Create(a, b, Name);
                 d.Indeterminate = c;
                 CmW5(d);
                 return;
@@ -211,7 +207,7 @@ namespace XxxR
             PropertyValue d = this[a.Name];
             if (d == null)
             {
-                d = PropertyValue.Create(a.Name, a.xCyo(), string.Concat(wxDc.FxDB.bJku(407972), Name));
+                d = PropertyValue.Create(a.Name, a.xCyo(), Name);
                 CmW5(d);
             }
             using (EmWn())
@@ -360,13 +356,8 @@ namespace XxxR
             else if (specific == typeof(Rxx1.cxx5))
                 result = new Rxx1.cxx5(null, (string)name, false);
             else
-                throw new Exception(string.Format(wxDc.FxDB.bJku(407832), specific));
+                throw new Exception();
             return (T)result;
-        }
-
-        public override string ToString()
-        {
-            return string.Format(wxDc.FxDB.bJku(408070), Name, GetType().Name, props.Count);
         }
 
         /// <summary>Reading returns null for an absent name. Assigning null removes the entry.</summary>

@@ -97,17 +97,16 @@ namespace sxQR
 
         /// <summary>
         /// The three namespaces, in the order of build A's SvgElement (428680, 428736, 428796) and
-        /// build B's VectorElement (442080, 442136, 442196): B + 78 here, pinned by C's SvgImage
-        /// (442158 for the element prefix 529060, 442214 for 529720) and by uxaH.pxad.2 reading
-        /// 442214 where build B's erSr.BrSy reads 442136; dBc writes SecondaryNamespace where A's
-        /// HtmlWriter writes CustomNamespace.
+        /// build B's VectorElement (442080, 442136, 442196). The first two are C's SvgImage's
+        /// namespaces (442158 for the element prefix 529060, 442214 for 529720); the third is a
+        /// hidden string whose build C id is not known, so it is left unset. dBc writes
+        /// SecondaryNamespace where A's HtmlWriter writes CustomNamespace.
         /// </summary>
         static CWidgetBase()
         {
             VxDz.txDm.oWct5B();
             PrimaryNamespace = wxDc.FxDB.bJku(442158);
             SecondaryNamespace = wxDc.FxDB.bJku(442214);
-            TertiaryNamespace = wxDc.FxDB.bJku(442274);
         }
     }
 }

@@ -6,19 +6,14 @@
 // twin of it is in the tree, so C's check box ctw.ltn (B's LOj.XOw) is used, which flips itself,
 // and the click handler that flipped B's box is left out.
 //
-// Hidden string ids inferred from B's ids (B id -> C id, offset, pairs that pin it):
-//   31478 -> 31478  (0) panel style name: C's THI.jH1 (B twin ANq.vNu) and Ebc.hbB (B twin
+// Hidden string ids of B's twin with a pinned build C id:
+//   31478 -> 31478  panel style name: C's THI.jH1 (B twin ANq.vNu) and Ebc.hbB (B twin
 //          TALRELIA.YMt) pass the same id to tCsB/xFEv; also 31036 and 31074 are the same in
 //          lNa.sNZ and MHD.NHe.
-//   115866 -> 116216, 115954 -> 116304, 115990 -> 116340, 116002 -> 116352, 116014 -> 116364,
-//   116030 -> 116380, 116044 -> 116394, 116062 -> 116412, 116082 -> 116432, 116106 -> 116456,
-//   116124 -> 116474, 116152 -> 116502, 116164 -> 116514, 116182 -> 116532, 116200 -> 116550,
-//   116250 -> 116600  (+350): pairs 115336/115686 and 115350/115700 (Lv5.yvF / Ewx.Rws url
-//          prefixes), 116262/116612 (Qvl.Uvj / YL7.eLQ), 116526/116876, 116572/116922,
-//          116586/116936, 116610/116960, 116630/116980 (tTy.Ovz / KLs.Ojz commands).
-//   63400 -> 63788  (+388): 67 of B's ids in 61000-65600 have a C id 388 higher, e.g. 63370/63758
-//          (Cku.FkH / aT1.wTg style name), 63284/63672 and 63302/63690 (l50.i5Q / DalvoBex.LxHj),
-//          63606/63994 (gn8.Nna / wuW.NuD).
+//   63400 -> 63788  the align group's heading: the readable StylePropertiesPane (B's ids) titles
+//          its align section 63400 where C's wuW.NuD.3 (ItI0) titles it 63788.
+// The title, reset link, the other group headings, the option and the close button (B 115866 ...
+// 116250) are hidden strings whose build C ids are not known, so they are left empty.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -55,8 +50,8 @@ namespace tjO
             tCsB(wxDc.FxDB.bJku(31478));
             nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
-            V0H.TextLabel titleLabel = new V0H.TextLabel(wxDc.FxDB.bJku(116216), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-            Eff.wfO resetLink = new Eff.wfO(wxDc.FxDB.bJku(116304), ControlSize.Regular, false, true, ControlContext.Panel)
+            V0H.TextLabel titleLabel = new V0H.TextLabel(string.Empty, null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            Eff.wfO resetLink = new Eff.wfO(string.Empty, ControlSize.Regular, false, true, ControlContext.Panel)
             {
                 Link = true
             };
@@ -77,27 +72,27 @@ namespace tjO
             List<VnM.jni> columns = new List<VnM.jni>();
             double columnWidth = 0d;
             columns.Add(CreateColumn(ref columnWidth,
-                new ValueTuple<string, IEnumerable<HAk.ToolbarItem>>(hVv.VV2.DT1g(wxDc.FxDB.bJku(116340)), new HAk.ToolbarItem[] { stateModel.ClipboardButtons }),
-                new ValueTuple<string, IEnumerable<HAk.ToolbarItem>>(hVv.VV2.DT1g(wxDc.FxDB.bJku(116352)), stateModel.SelectionGroup),
-                new ValueTuple<string, IEnumerable<HAk.ToolbarItem>>(hVv.VV2.DT1g(wxDc.FxDB.bJku(116364)), stateModel.InsertGroup.Q8l())));
+                new ValueTuple<string, IEnumerable<HAk.ToolbarItem>>(string.Empty, new HAk.ToolbarItem[] { stateModel.ClipboardButtons }),
+                new ValueTuple<string, IEnumerable<HAk.ToolbarItem>>(string.Empty, stateModel.SelectionGroup),
+                new ValueTuple<string, IEnumerable<HAk.ToolbarItem>>(string.Empty, stateModel.InsertGroup.Q8l())));
             columns.Add(CreateColumn(ref columnWidth,
-                new ValueTuple<string, IEnumerable<HAk.ToolbarItem>>(hVv.VV2.DT1g(wxDc.FxDB.bJku(116380)), stateModel.DrawGroup),
-                new ValueTuple<string, IEnumerable<HAk.ToolbarItem>>(hVv.VV2.DT1g(wxDc.FxDB.bJku(116394)), stateModel.ArrangeGroup),
-                new ValueTuple<string, IEnumerable<HAk.ToolbarItem>>(hVv.VV2.DT1g(wxDc.FxDB.bJku(116412)), stateModel.GroupingGroup)));
+                new ValueTuple<string, IEnumerable<HAk.ToolbarItem>>(string.Empty, stateModel.DrawGroup),
+                new ValueTuple<string, IEnumerable<HAk.ToolbarItem>>(string.Empty, stateModel.ArrangeGroup),
+                new ValueTuple<string, IEnumerable<HAk.ToolbarItem>>(string.Empty, stateModel.GroupingGroup)));
             // Union drops duplicates, so an item found in more than one of these lists gets only one
             // box.
             columns.Add(CreateColumn(ref columnWidth,
                 new ValueTuple<string, IEnumerable<HAk.ToolbarItem>>(hVv.VV2.DT1g(wxDc.FxDB.bJku(63788)), stateModel.AlignGroup.Union<HAk.ToolbarItem>(stateModel.HorizontalAlignGroup).Union<HAk.ToolbarItem>(stateModel.VerticalAlignGroup)),
-                new ValueTuple<string, IEnumerable<HAk.ToolbarItem>>(hVv.VV2.DT1g(wxDc.FxDB.bJku(116432)), stateModel.DistributeGroup.Union<HAk.ToolbarItem>(stateModel.DistributeButtonsGroup))));
+                new ValueTuple<string, IEnumerable<HAk.ToolbarItem>>(string.Empty, stateModel.DistributeGroup.Union<HAk.ToolbarItem>(stateModel.DistributeButtonsGroup))));
             columns.Add(CreateColumn(ref columnWidth,
-                new ValueTuple<string, IEnumerable<HAk.ToolbarItem>>(hVv.VV2.DT1g(wxDc.FxDB.bJku(116456)), stateModel.LockGroup),
-                new ValueTuple<string, IEnumerable<HAk.ToolbarItem>>(hVv.VV2.DT1g(wxDc.FxDB.bJku(116474)), stateModel.ViewGroup),
-                new ValueTuple<string, IEnumerable<HAk.ToolbarItem>>(hVv.VV2.DT1g(wxDc.FxDB.bJku(116502)), stateModel.ZoomGroup)));
+                new ValueTuple<string, IEnumerable<HAk.ToolbarItem>>(string.Empty, stateModel.LockGroup),
+                new ValueTuple<string, IEnumerable<HAk.ToolbarItem>>(string.Empty, stateModel.ViewGroup),
+                new ValueTuple<string, IEnumerable<HAk.ToolbarItem>>(string.Empty, stateModel.ZoomGroup)));
             // Every right-side item but the last goes in the first group and the last gets a group
             // of its own, so RightButtons needs at least one item or Last throws.
             columns.Add(CreateColumn(ref columnWidth,
-                new ValueTuple<string, IEnumerable<HAk.ToolbarItem>>(hVv.VV2.DT1g(wxDc.FxDB.bJku(116514)), stateModel.RightButtons.Take<HAk.ToolbarItem>(stateModel.RightButtons.Count - 1)),
-                new ValueTuple<string, IEnumerable<HAk.ToolbarItem>>(hVv.VV2.DT1g(wxDc.FxDB.bJku(116532)), new HAk.ToolbarItem[] { stateModel.RightButtons.Last<HAk.ToolbarItem>() })));
+                new ValueTuple<string, IEnumerable<HAk.ToolbarItem>>(string.Empty, stateModel.RightButtons.Take<HAk.ToolbarItem>(stateModel.RightButtons.Count - 1)),
+                new ValueTuple<string, IEnumerable<HAk.ToolbarItem>>(string.Empty, new HAk.ToolbarItem[] { stateModel.RightButtons.Last<HAk.ToolbarItem>() })));
             // Runs after all columns are built, because columnWidth only holds the widest box once
             // every group has been added. Every box then gets that same width.
             foreach (ctw.ltn key in checkBoxStates.Keys)
@@ -107,9 +102,9 @@ namespace tjO
             columnsPanel.AddControlRange(columns);
 
             VnM.jni footer = new VnM.jni(false, 20d, true, (IEnumerable<GnV.JnP>)null);
-            ctw.ltn optionCheckBox = new ctw.ltn(hVv.VV2.DT1g(wxDc.FxDB.bJku(116550)), ControlSize.Regular, true, stateModel.DisplayOptionEnabled, false, true);
+            ctw.ltn optionCheckBox = new ctw.ltn(string.Empty, ControlSize.Regular, true, stateModel.DisplayOptionEnabled, false, true);
             optionCheckBox.Av6m(new EventHandler(OnOptionSelectedChanged));
-            Eff.wfO closeButton = new Eff.wfO(wxDc.FxDB.bJku(116600), ControlSize.Regular, false, true, ControlContext.Panel);
+            Eff.wfO closeButton = new Eff.wfO(string.Empty, ControlSize.Regular, false, true, ControlContext.Panel);
             closeButton.esGr(true);
             closeButton.osDP(new EventHandler<C20.a2t>(OnCloseClicked));
             footer.AddControls(new GnV.JnP[] { optionCheckBox, closeButton });

@@ -22,8 +22,12 @@ namespace uxaH
         private static readonly Regex CssRuleRegex = new Regex(@"([^{]+)\{([^}]*)");
         private static readonly Regex UrlReferenceRegex = new Regex(@"url\(\s*#([^)]+)\)");
         private static readonly Regex TextContentRegex = new Regex(@"\S");
-        private static readonly Regex DataUriRegex = new Regex(@"^\s*data:(?<" + FxDB.bJku(215038) + @">[^,]*),(?<" + FxDB.bJku(266028) + @">.*)$", RegexOptions.Singleline);
+        private static readonly Regex DataUriRegex = new Regex(@"^\s*data:(?<" + nameof(pxad) + @">[^,]*),(?<" + FxDB.bJku(266028) + @">.*)$", RegexOptions.Singleline);
         private static readonly char[] TokenSeparators = new char[] { ' ', ',', '\t', '\r', '\n' };
+
+        // Stands for a hidden string whose build C id is not known (ids taken from build B's BrSy by
+        // offset were guesses): the element, attribute, keyword or message text it names is left out.
+        private const string Unknown = null;
 
         /// <summary>
         /// The root-level graphic converted from the file: its size (NmAY), its viewBox (AmA6) and
@@ -156,10 +160,7 @@ namespace uxaH
             var viewBox = new gxqi.Qxqy(global::Geometry.Vector2D.Zero, size);
 
             // Several attribute spellings are tried in order, and the first one present wins.
-            var viewBoxAttribute = root.Attribute(FxDB.bJku(529178))
-                                   ?? root.Attribute(FxDB.bJku(530542))
-                                   ?? root.Attribute(FxDB.bJku(530560))
-                                   ?? root.Attribute(FxDB.bJku(530580));
+            var viewBoxAttribute = root.Attribute(FxDB.bJku(529178));
             if (viewBoxAttribute != null)
                 viewBox = YWaw(viewBoxAttribute.Value);
 
@@ -229,7 +230,7 @@ namespace uxaH
                 var name = element.Name.LocalName;
                 if (name == FxDB.bJku(265912))
                     ReadStyleSheet(element);
-                else if (name == FxDB.bJku(530470) || name == FxDB.bJku(530522))
+                else if (name == Unknown)
                     AddClip(element, transform, style, id);
             }
         }
@@ -283,7 +284,7 @@ namespace uxaH
                         declarations = declarations.Replace(FxDB.bJku(38276), "");
 
                     if (classStyles.ContainsKey(key))
-                        classStyles[key] = classStyles[key] + FxDB.bJku(304856) + declarations;
+                        classStyles[key] = classStyles[key] + Unknown + declarations;
                     else
                         classStyles[key] = declarations;
                 }
@@ -337,8 +338,8 @@ namespace uxaH
             }
             else if (name == FxDB.bJku(271818))
             {
-                var rxAttribute = element.Attribute(FxDB.bJku(532176));
-                var ryAttribute = element.Attribute(FxDB.bJku(532184));
+                var rxAttribute = element.Attribute(Unknown);
+                var ryAttribute = element.Attribute(Unknown);
                 // A missing corner radius stays NaN instead of 0, so the rectangle can tell "not
                 // given" apart from "zero".
                 var rx = rxAttribute != null ? AttributeLength(rxAttribute) : double.NaN;
@@ -349,20 +350,20 @@ namespace uxaH
                 var y = AttributeLength(element.Attribute(FxDB.bJku(80834)));
                 shape = new RxQK.XxQS(CreatePoint(x, y), CreateSize(width, height), strokeWidth, stroke, dashArray, fill, rx, ry);
             }
-            else if (name == FxDB.bJku(530600))
+            else if (name == Unknown)
             {
-                var cx = AttributeLength(element.Attribute(FxDB.bJku(271852)));
-                var cy = AttributeLength(element.Attribute(FxDB.bJku(271860)));
-                var rx = AttributeLength(element.Attribute(FxDB.bJku(532176)));
-                var ry = AttributeLength(element.Attribute(FxDB.bJku(532184)));
+                var cx = AttributeLength(element.Attribute(Unknown));
+                var cy = AttributeLength(element.Attribute(Unknown));
+                var rx = AttributeLength(element.Attribute(Unknown));
+                var ry = AttributeLength(element.Attribute(Unknown));
                 // Ellipses and circles become a bounding box: the centre minus the radius, with
                 // twice the radius as the size.
                 shape = new UxQl.uxQr(CreatePoint(cx - rx, cy - ry), CreateSize(2d * rx, 2d * ry), strokeWidth, stroke, dashArray, fill);
             }
-            else if (name == FxDB.bJku(530618))
+            else if (name == Unknown)
             {
-                var cx = AttributeLength(element.Attribute(FxDB.bJku(271852)));
-                var cy = AttributeLength(element.Attribute(FxDB.bJku(271860)));
+                var cx = AttributeLength(element.Attribute(Unknown));
+                var cy = AttributeLength(element.Attribute(Unknown));
                 var r = AttributeLength(element.Attribute(FxDB.bJku(270830)));
                 shape = new UxQl.uxQr(CreatePoint(cx - r, cy - r), CreateSize(2d * r, 2d * r), strokeWidth, stroke, dashArray, fill);
             }
@@ -378,16 +379,16 @@ namespace uxaH
                     shape = path;
                 }
             }
-            else if (name == FxDB.bJku(530634) || name == FxDB.bJku(530652))
+            else if (name == Unknown)
             {
-                var pointsAttribute = element.Attribute(FxDB.bJku(532192));
+                var pointsAttribute = element.Attribute(Unknown);
                 var points = pointsAttribute == null ? null : pointsAttribute.Value;
                 if (!string.IsNullOrWhiteSpace(points))
                 {
                     var polygon = new vxQD.Path(strokeWidth, stroke, dashArray, fill, fillRule);
                     // The element named first closes its outline by repeating the first point;
                     // the other is left open.
-                    ParsePoints(polygon, points, element.Name.LocalName.Equals(FxDB.bJku(530634)));
+                    ParsePoints(polygon, points, element.Name.LocalName.Equals(Unknown));
                     polygon.UpdateCurves();
                     shape = polygon;
                 }
@@ -400,7 +401,7 @@ namespace uxaH
                 AddElements(group.KmXA, element.Elements(), style, GetTransform(element, transform), element.Name.LocalName.Equals(FxDB.bJku(222718)));
                 shape = group;
             }
-            else if (name == FxDB.bJku(530150))
+            else if (name == Unknown)
             {
                 var referenceId = GetHref(element);
                 XElement referenced;
@@ -437,8 +438,7 @@ namespace uxaH
                     if (clipped != null)
                     {
                         var clipReference = AttributeText(element.Attributes().FirstOrDefault(attribute =>
-                            attribute.Name.LocalName == FxDB.bJku(530470) ||
-                            attribute.Name.LocalName == FxDB.bJku(530410)), "");
+                            attribute.Name.LocalName == Unknown), "");
                         var clipMatch = UrlReferenceRegex.Match(clipReference);
                         if (clipMatch.Success)
                             clipsById.TryGetValue(clipMatch.Groups[1].Value.Trim(), out clipped.StrokeAlignmentSource);
@@ -449,15 +449,15 @@ namespace uxaH
                     isReference = true;
                 }
             }
-            else if (name == FxDB.bJku(318992))
+            else if (name == Unknown)
             {
                 Graphic.XmAr = ElementText(element, "");
             }
-            else if (name == FxDB.bJku(530672))
+            else if (name == Unknown)
             {
                 Graphic.cmAp = ElementText(element, "");
             }
-            else if (name == FxDB.bJku(530124))
+            else if (name == Unknown)
             {
                 ReadDefinitions(element.Elements(), transform, style);
             }
@@ -465,25 +465,25 @@ namespace uxaH
             {
                 shape = CreateImage(element, style);
             }
-            else if (name == FxDB.bJku(442800))
+            else if (name == Unknown)
             {
-                var x1 = AttributeLength(element.Attribute(FxDB.bJku(442812)));
-                var x2 = AttributeLength(element.Attribute(FxDB.bJku(442828)));
-                var y1 = AttributeLength(element.Attribute(FxDB.bJku(442820)));
-                var y2 = AttributeLength(element.Attribute(FxDB.bJku(442836)));
+                var x1 = AttributeLength(element.Attribute(Unknown));
+                var x2 = AttributeLength(element.Attribute(Unknown));
+                var y1 = AttributeLength(element.Attribute(Unknown));
+                var y2 = AttributeLength(element.Attribute(Unknown));
                 shape = new CxQN.cxQ3(CreatePoint(x1, y1), CreatePoint(x2, y2), strokeWidth, stroke, dashArray);
             }
             else if (name == FxDB.bJku(265912))
             {
                 ReadStyleSheet(element);
             }
-            else if (name == FxDB.bJku(530470) || name == FxDB.bJku(530522))
+            else if (name == Unknown)
             {
                 AddClip(element, transform, style, id);
             }
             else if (!ignoreUnsupported && !IsIgnoredElement(name))
             {
-                throw new NotSupportedException(hVv.VV2.DT1g(string.Concat(FxDB.bJku(532508), element.Name.LocalName, FxDB.bJku(532538))));
+                throw new NotSupportedException(hVv.VV2.DT1g(string.Concat(Unknown, element.Name.LocalName, Unknown)));
             }
 
             // Elements that only define things, such as clips, styles and metadata, produce no
@@ -515,16 +515,16 @@ namespace uxaH
         private fxQU.exQX CreateImage(XElement element, dxaQ.uxaA style)
         {
             XNamespace linkNamespace = FxDB.bJku(442214);
-            var hrefAttribute = element.Attribute(linkNamespace + FxDB.bJku(319610));
+            var hrefAttribute = element.Attribute(Unknown);
             if (hrefAttribute == null)
                 return null;
             var match = DataUriRegex.Match(hrefAttribute.Value);
             if (!match.Success)
                 return null;
-            var mediaType = match.Groups[FxDB.bJku(215038)].Value.ToLower();
-            var matchesFirstType = mediaType.Contains(FxDB.bJku(269866));
-            var matchesSecondType = mediaType.Contains(FxDB.bJku(269830));
-            var isBase64 = mediaType.Contains(FxDB.bJku(532208));
+            var mediaType = match.Groups[nameof(pxad)].Value.ToLower();
+            var matchesFirstType = false;
+            var matchesSecondType = false;
+            var isBase64 = false;
             if (!(matchesFirstType | matchesSecondType))
                 return null;
 
@@ -543,7 +543,7 @@ namespace uxaH
             }
             catch (Exception ex)
             {
-                throw new Exception(hVv.VV2.DT1g(FxDB.bJku(532224)), ex);
+                throw new Exception(Unknown, ex);
             }
 
             var format = "";
@@ -555,7 +555,7 @@ namespace uxaH
             if (image.GetDataLength() > 500000L || image.Width > 2000L || image.Height > 4000L)
             {
                 if (largeImageChoice == 0)
-                    largeImageChoice = AppRuntime.AppHost.AskYesQuestion(hVv.VV2.DT1g(FxDB.bJku(532278)), null) ? 1 : -1;
+                    largeImageChoice = AppRuntime.AppHost.AskYesQuestion(string.Empty, null) ? 1 : -1;
             }
 
             var picture = new fxQU.exQX
@@ -567,14 +567,14 @@ namespace uxaH
             };
             picture.kmX8(style.aWak(FxDB.bJku(316130)));
             // A clip-path style takes precedence; the mask style is only looked at without one.
-            var clipPath = style.aWak(FxDB.bJku(530470));
+            var clipPath = Unknown;
             if (!string.IsNullOrWhiteSpace(clipPath))
             {
                 picture.RmXF = FindClip(clipPath);
             }
             else
             {
-                var mask = style.aWak(FxDB.bJku(530410));
+                var mask = Unknown;
                 if (!string.IsNullOrWhiteSpace(mask))
                     picture.RmXF = FindClip(mask);
             }
@@ -585,27 +585,7 @@ namespace uxaH
         {
             var ignoredNames = new[]
             {
-                FxDB.bJku(287686), FxDB.bJku(530684), FxDB.bJku(530698), FxDB.bJku(530718),
-                FxDB.bJku(530744), FxDB.bJku(530772), FxDB.bJku(530790), FxDB.bJku(530818),
-                FxDB.bJku(530848), FxDB.bJku(530884), FxDB.bJku(530900), FxDB.bJku(90004),
-                FxDB.bJku(530930), FxDB.bJku(530948), FxDB.bJku(530966), FxDB.bJku(530996),
-                FxDB.bJku(531038), FxDB.bJku(531064), FxDB.bJku(531100), FxDB.bJku(531138),
-                FxDB.bJku(531176), FxDB.bJku(531208), FxDB.bJku(531236), FxDB.bJku(531254),
-                FxDB.bJku(531272), FxDB.bJku(531290), FxDB.bJku(531308), FxDB.bJku(531340),
-                FxDB.bJku(531358), FxDB.bJku(531376), FxDB.bJku(531402), FxDB.bJku(531430),
-                FxDB.bJku(531450), FxDB.bJku(531478), FxDB.bJku(531518), FxDB.bJku(531544),
-                FxDB.bJku(531560), FxDB.bJku(531588), FxDB.bJku(531600), FxDB.bJku(531622),
-                FxDB.bJku(531658), FxDB.bJku(531690), FxDB.bJku(531720), FxDB.bJku(530220),
-                FxDB.bJku(531750), FxDB.bJku(531764), FxDB.bJku(531784), FxDB.bJku(531798),
-                FxDB.bJku(531820), FxDB.bJku(531834), FxDB.bJku(531850),
-                FxDB.bJku(531862), FxDB.bJku(531890), FxDB.bJku(531912), FxDB.bJku(531930),
-                FxDB.bJku(531950), FxDB.bJku(531964), FxDB.bJku(531994), FxDB.bJku(254606),
-                FxDB.bJku(532016), FxDB.bJku(351238), FxDB.bJku(532042), FxDB.bJku(532066),
-                FxDB.bJku(532078), FxDB.bJku(532094), FxDB.bJku(532114),
-                FxDB.bJku(532126), FxDB.bJku(532138), FxDB.bJku(532152),
-                FxDB.bJku(532166),
-                // Build C has no gradient reader yet: gradient definitions are passed over.
-                FxDB.bJku(285654), FxDB.bJku(285730)
+                FxDB.bJku(287686)
             };
             return ignoredNames.Contains(name);
         }
@@ -717,7 +697,7 @@ namespace uxaH
         /// </summary>
         private static string GetHref(XElement element)
         {
-            var href = AttributeText(element.Attributes().FirstOrDefault(attribute => attribute.Name.LocalName == FxDB.bJku(319610)), "");
+            var href = AttributeText(element.Attributes().FirstOrDefault(attribute => attribute.Name.LocalName == Unknown), "");
             if (string.IsNullOrWhiteSpace(href))
                 return "";
             return href.Trim().Replace(FxDB.bJku(34780), "");
@@ -854,7 +834,7 @@ namespace uxaH
                 brush = new Hxap.WxaW(Transparent());
                 opacity = 0d;
             }
-            else if (paint.Equals(FxDB.bJku(532626), StringComparison.OrdinalIgnoreCase))
+            else if (paint.Equals(Unknown, StringComparison.OrdinalIgnoreCase))
             {
                 brush = new Hxap.WxaW(nxAg.NxAU.Black);
             }
@@ -877,7 +857,7 @@ namespace uxaH
         {
             var match = UrlReferenceRegex.Match(value);
             if (!match.Success)
-                throw new NotSupportedException(hVv.VV2.DT1g(string.Concat(FxDB.bJku(532654), value)));
+                throw new NotSupportedException(hVv.VV2.DT1g(string.Concat(Unknown, value)));
 
             var id = match.Groups[1].Value.Trim();
             XElement referenced;
@@ -888,15 +868,15 @@ namespace uxaH
             }
 
             var name = referenced.Name.LocalName;
-            if (name == FxDB.bJku(285654) || name == FxDB.bJku(285730))
+            if (name == Unknown)
             {
                 var key = match.Groups[1].Value;
                 if (brushesById.ContainsKey(key))
                     brush = brushesById[key];
             }
-            else if (name != FxDB.bJku(254606))
+            else if (name != Unknown)
             {
-                throw new NotSupportedException(hVv.VV2.DT1g(string.Concat(FxDB.bJku(532696), referenced.Name == null ? null : referenced.Name.ToString())));
+                throw new NotSupportedException(hVv.VV2.DT1g(string.Concat(Unknown, referenced.Name == null ? null : referenced.Name.ToString())));
             }
         }
 
@@ -940,26 +920,26 @@ namespace uxaH
                 var arguments = part.Split(new[] { '(', ',', ' ', '\t', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
                 var function = arguments[0];
                 Kxaq.nxa7 next;
-                if (function == FxDB.bJku(532794))
+                if (function == Unknown)
                 {
                     if (arguments.Length != 7)
-                        throw new ArgumentException(hVv.VV2.DT1g(string.Concat(FxDB.bJku(532874), part)));
+                        throw new ArgumentException(hVv.VV2.DT1g(string.Concat(Unknown, part)));
                     next = new Txaa.Txau(new[]
                     {
                         UnitlessNumber(arguments[1]), UnitlessNumber(arguments[2]), UnitlessNumber(arguments[3]),
                         UnitlessNumber(arguments[4]), UnitlessNumber(arguments[5]), UnitlessNumber(arguments[6])
                     }, transform);
                 }
-                else if (function == FxDB.bJku(532810))
+                else if (function == Unknown)
                 {
                     if (arguments.Length >= 3)
                         next = new bxaG.Qxa8(new global::Quaratia.SizeD(UnitlessNumber(arguments[1]), UnitlessNumber(arguments[2])), transform);
                     else if (arguments.Length >= 2)
                         next = new bxaG.Qxa8(new global::Quaratia.SizeD(UnitlessNumber(arguments[1]), 0d), transform);
                     else
-                        throw new ArgumentException(hVv.VV2.DT1g(string.Concat(FxDB.bJku(532962), part)));
+                        throw new ArgumentException(hVv.VV2.DT1g(string.Concat(Unknown, part)));
                 }
-                else if (function == FxDB.bJku(532832))
+                else if (function == Unknown)
                 {
                     if (arguments.Length >= 3)
                     {
@@ -972,24 +952,24 @@ namespace uxaH
                     }
                     else
                     {
-                        throw new ArgumentException(hVv.VV2.DT1g(string.Concat(FxDB.bJku(533034), part)));
+                        throw new ArgumentException(hVv.VV2.DT1g(string.Concat(Unknown, part)));
                     }
                 }
-                else if (function == FxDB.bJku(532846))
+                else if (function == Unknown)
                 {
                     if (arguments.Length < 2)
-                        throw new ArgumentException(hVv.VV2.DT1g(string.Concat(FxDB.bJku(533164), part)));
+                        throw new ArgumentException(hVv.VV2.DT1g(string.Concat(Unknown, part)));
                     next = Skew(UnitlessNumber(arguments[1]), false);
                 }
-                else if (function == FxDB.bJku(532860))
+                else if (function == Unknown)
                 {
                     if (arguments.Length < 2)
-                        throw new ArgumentException(hVv.VV2.DT1g(string.Concat(FxDB.bJku(533228), part)));
+                        throw new ArgumentException(hVv.VV2.DT1g(string.Concat(Unknown, part)));
                     next = Skew(UnitlessNumber(arguments[1]), true);
                 }
                 else
                 {
-                    throw new ArgumentException(hVv.VV2.DT1g(string.Concat(FxDB.bJku(533292), arguments[0])));
+                    throw new ArgumentException(hVv.VV2.DT1g(string.Concat(Unknown, arguments[0])));
                 }
 
                 transform = next;
@@ -1099,16 +1079,8 @@ namespace uxaH
             var tokens = Tokenize(data);
             var argumentCounts = new Dictionary<string, int>
             {
-                [FxDB.bJku(533356)] = 2,
                 [FxDB.bJku(159100)] = 2,
-                [FxDB.bJku(57584)] = 1,
-                [FxDB.bJku(533362)] = 1,
-                [FxDB.bJku(533368)] = 6,
-                [FxDB.bJku(533374)] = 4,
-                [FxDB.bJku(533380)] = 4,
                 [FxDB.bJku(159088)] = 2,
-                [FxDB.bJku(281698)] = 7,
-                [FxDB.bJku(533386)] = 0
             };
             var index = 0;
             var count = tokens.Length;
@@ -1142,10 +1114,10 @@ namespace uxaH
                     // Extra pairs after a move become lines, keeping the letter case; with fewer
                     // than two tokens left a command outside the table is chosen, which throws.
                     var previousKey = previousCommand.ToUpper();
-                    if (previousKey != FxDB.bJku(533356) && index + argumentCounts[previousKey] <= count)
+                    if (previousKey != Unknown && index + argumentCounts[previousKey] <= count)
                         command = previousCommand;
                     else if (index + 2 > count)
-                        command = FxDB.bJku(533392);
+                        command = string.Empty;
                     else
                         command = previousCommand.Equals(previousKey) ? FxDB.bJku(159100) : FxDB.bJku(272200);
                 }
@@ -1155,9 +1127,9 @@ namespace uxaH
                 {
                     ThrowInvalidArguments(command, data);
                 }
-                else if (key == FxDB.bJku(533356))
+                else if (key == Unknown)
                 {
-                    ReadPoint(command == FxDB.bJku(533356), tokens, ref x, ref y, ref index);
+                    ReadPoint(command == Unknown, tokens, ref x, ref y, ref index);
                     // The subpath start is kept so a later close moves the current point back.
                     subpathStart = new global::Geometry.Vector2D(x, y);
                     path.MoveTo(subpathStart);
@@ -1167,31 +1139,31 @@ namespace uxaH
                     ReadPoint(command == FxDB.bJku(159100), tokens, ref x, ref y, ref index);
                     path.LineTo(new global::Geometry.Vector2D(x, y));
                 }
-                else if (key == FxDB.bJku(57584))
+                else if (key == Unknown)
                 {
-                    if (command == FxDB.bJku(57584))
+                    if (command == Unknown)
                         x = sWxp(tokens[index], Unit.px, 1d);
                     else
                         x = x + sWxp(tokens[index], Unit.px, 1d);
                     path.LineTo(new global::Geometry.Vector2D(x, y));
                     index++;
                 }
-                else if (key == FxDB.bJku(533362))
+                else if (key == Unknown)
                 {
-                    if (command == FxDB.bJku(533362))
+                    if (command == Unknown)
                         y = sWxp(tokens[index], Unit.px, 1d);
                     else
                         y = y + sWxp(tokens[index], Unit.px, 1d);
                     path.LineTo(new global::Geometry.Vector2D(x, y));
                     index++;
                 }
-                else if (key == FxDB.bJku(533368))
+                else if (key == Unknown)
                 {
                     global::Geometry.Vector2D firstControl;
                     global::Geometry.Vector2D secondControl;
                     // For a relative cubic, both controls and the end are offsets from the same
                     // start point.
-                    if (command == FxDB.bJku(533368))
+                    if (command == Unknown)
                     {
                         firstControl = ReadAbsolutePoint(tokens, ref index);
                         secondControl = ReadAbsolutePoint(tokens, ref index);
@@ -1206,14 +1178,14 @@ namespace uxaH
 
                     path.CubicTo(firstControl, secondControl, new global::Geometry.Vector2D(x, y));
                 }
-                else if (key == FxDB.bJku(533374))
+                else if (key == Unknown)
                 {
-                    var control = ReadControlPoint(command == FxDB.bJku(533374), tokens, ref index, ref x, ref y);
+                    var control = ReadControlPoint(command == Unknown, tokens, ref index, ref x, ref y);
                     path.SmoothCubicTo(control, new global::Geometry.Vector2D(x, y));
                 }
-                else if (key == FxDB.bJku(533380))
+                else if (key == Unknown)
                 {
-                    var control = ReadControlPoint(command == FxDB.bJku(533380), tokens, ref index, ref x, ref y);
+                    var control = ReadControlPoint(command == Unknown, tokens, ref index, ref x, ref y);
                     path.QuadraticTo(control, new global::Geometry.Vector2D(x, y));
                 }
                 else if (key == FxDB.bJku(159088))
@@ -1221,7 +1193,7 @@ namespace uxaH
                     ReadPoint(command == FxDB.bJku(159088), tokens, ref x, ref y, ref index);
                     path.SmoothQuadraticTo(new global::Geometry.Vector2D(x, y));
                 }
-                else if (key == FxDB.bJku(281698))
+                else if (key == Unknown)
                 {
                     // Radii, rotation, large-arc flag and sweep flag, then the end point. A flag
                     // counts as set when it is not within 1e-05 of zero.
@@ -1230,10 +1202,10 @@ namespace uxaH
                     var largeArc = !NumberExtensions.IsZero(sWxp(tokens[index + 3], Unit.px, 1d), 1e-05);
                     var sweep = !NumberExtensions.IsZero(sWxp(tokens[index + 4], Unit.px, 1d), 1e-05);
                     index += 5;
-                    ReadPoint(command == FxDB.bJku(281698), tokens, ref x, ref y, ref index);
+                    ReadPoint(command == Unknown, tokens, ref x, ref y, ref index);
                     path.ArcTo(radii, largeArc, sweep, new global::Geometry.Vector2D(x, y), rotation);
                 }
-                else if (key == FxDB.bJku(533386))
+                else if (key == Unknown)
                 {
                     // Relative commands after a close are measured from the subpath start.
                     path.Close();
@@ -1242,7 +1214,7 @@ namespace uxaH
                 }
                 else
                 {
-                    throw new NotSupportedException(string.Concat(FxDB.bJku(533398), command, FxDB.bJku(532538)));
+                    throw new NotSupportedException(string.Concat(Unknown, command, Unknown));
                 }
 
                 previousCommand = command;
@@ -1251,7 +1223,7 @@ namespace uxaH
 
         private static void ThrowInvalidArguments(string command, string data)
         {
-            throw new ArgumentException(hVv.VV2.DT1g(string.Concat(FxDB.bJku(533434), command, FxDB.bJku(36058), data)));
+            throw new ArgumentException(hVv.VV2.DT1g(string.Concat(Unknown, command, FxDB.bJku(36058), data)));
         }
 
         /// <summary>
@@ -1325,7 +1297,7 @@ namespace uxaH
             var coordinates = Tokenize(data);
             var count = coordinates.Length;
             if (count % 2 == 1 || count == 0)
-                throw new NotSupportedException(hVv.VV2.DT1g(string.Concat(FxDB.bJku(533508), data)));
+                throw new NotSupportedException(hVv.VV2.DT1g(string.Concat(Unknown, data)));
 
             var startX = sWxp(coordinates[0], Unit.px, 1d);
             var startY = sWxp(coordinates[1], Unit.px, 1d);
@@ -1374,7 +1346,7 @@ namespace uxaH
 
             double number;
             if (!global::MelsaVan.StringExtensions.TryParseDouble(value, out number))
-                throw new Exception(hVv.VV2.DT1g(string.Concat(FxDB.bJku(533630), text)));
+                throw new Exception(hVv.VV2.DT1g(string.Concat(Unknown, text)));
 
             return factor * number;
         }

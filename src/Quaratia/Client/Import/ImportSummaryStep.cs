@@ -8,7 +8,8 @@ namespace Quaratia.Client.Import
 	/// <summary>
 	/// Build C's summary step of the import wizard (build B holds it as svx.Rvb): a read-only text
 	/// listing what the import will bring in, built once when the page is made. Building it sets
-	/// Finish as the next step, so Next on this page runs the import.
+	/// Finish as the next step, so Next on this page runs the import. Its title, description,
+	/// headings and notes are hidden strings whose build C ids are not known, so they are left empty.
 	/// </summary>
 	public class ImportSummaryStep : global::MelsaVan.Models.Grid.GridTrackSizeList, eCh.SCc
 	{
@@ -33,7 +34,7 @@ namespace Quaratia.Client.Import
 		{
 			get
 			{
-				return hVv.VV2.DT1g(wxDc.FxDB.bJku(97566));
+				return hVv.VV2.DT1g("");
 			}
 		}
 
@@ -41,7 +42,7 @@ namespace Quaratia.Client.Import
 		{
 			get
 			{
-				return hVv.VV2.DT1g(wxDc.FxDB.bJku(97598));
+				return hVv.VV2.DT1g("");
 			}
 		}
 
@@ -64,10 +65,10 @@ namespace Quaratia.Client.Import
 			StringBuilder builder = new StringBuilder();
 			AppendPageFragments(builder);
 			AppendAnnotationFields(builder);
-			AppendSection(builder, wxDc.FxDB.bJku(97974), EC4R().ahiQ().Select(id => EC4R().Rhi8().Q09P().KmTz(id).zspp()));
-			AppendSection(builder, wxDc.FxDB.bJku(97940), SelectedStyleNames(EC4R().phi4()).Concat(SelectedStyleNames(EC4R().Nhix())));
-			AppendSection(builder, wxDc.FxDB.bJku(97902), SelectedStyleNames(EC4R().rhim()).Concat(SelectedStyleNames(EC4R().OhiJ())));
-			AppendSection(builder, wxDc.FxDB.bJku(97722), SelectedNames(EC4R().ohig()));
+			AppendSection(builder, "", EC4R().ahiQ().Select(id => EC4R().Rhi8().Q09P().KmTz(id).zspp()));
+			AppendSection(builder, "", SelectedStyleNames(EC4R().phi4()).Concat(SelectedStyleNames(EC4R().Nhix())));
+			AppendSection(builder, "", SelectedStyleNames(EC4R().rhim()).Concat(SelectedStyleNames(EC4R().OhiJ())));
+			AppendSection(builder, "", SelectedNames(EC4R().ohig()));
 			AppendOptions(builder);
 			summaryBox.Text = builder.ToString();
 		}
@@ -96,17 +97,17 @@ namespace Quaratia.Client.Import
 		/// </summary>
 		private void AppendPageFragments(StringBuilder builder)
 		{
-			if (AppendSection(builder, wxDc.FxDB.bJku(98024), SelectedNames(EC4R().bhiM())) && EC4R().Vhi0())
+			if (AppendSection(builder, "", SelectedNames(EC4R().bhiM())) && EC4R().Vhi0())
 			{
-				builder.Append(hVv.VV2.IT1i(wxDc.FxDB.bJku(98070), new object[] { Environment.NewLine }));
+				builder.Append(hVv.VV2.IT1i("", new object[] { Environment.NewLine }));
 			}
 		}
 
 		private void AppendAnnotationFields(StringBuilder builder)
 		{
-			if (AppendSection(builder, wxDc.FxDB.bJku(98154), SelectedNames(EC4R().nhaj())) && EC4R().Whgq())
+			if (AppendSection(builder, "", SelectedNames(EC4R().nhaj())) && EC4R().Whgq())
 			{
-				builder.Append(hVv.VV2.IT1i(wxDc.FxDB.bJku(98204), new object[] { Environment.NewLine }));
+				builder.Append(hVv.VV2.IT1i("", new object[] { Environment.NewLine }));
 			}
 		}
 
@@ -117,11 +118,11 @@ namespace Quaratia.Client.Import
 		{
 			if (EC4R().YhiC())
 			{
-				builder.Append(hVv.VV2.IT1i(wxDc.FxDB.bJku(97768), new object[] { Environment.NewLine }));
+				builder.Append(hVv.VV2.IT1i("", new object[] { Environment.NewLine }));
 			}
 			if (EC4R().QhiI())
 			{
-				builder.Append(hVv.VV2.IT1i(wxDc.FxDB.bJku(97826), new object[] { Environment.NewLine }));
+				builder.Append(hVv.VV2.IT1i("", new object[] { Environment.NewLine }));
 			}
 		}
 
