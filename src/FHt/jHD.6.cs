@@ -297,6 +297,8 @@ namespace FHt
 
         private sealed partial class aax<T>
         {
+            // The obfuscator's per-class state slot, which ft20 and Kt25 read; a stand-in that is not
+            // the program's logic and is never set.
             private static object ot27;
         }
 
@@ -428,6 +430,8 @@ namespace FHt
 
             private IEnumerator<T> enumerator;
 
+            // The obfuscator's per-class state slot, which GtaS and Fta8 read; a stand-in that is not
+            // the program's logic and is never set.
             internal static object Ktax;
 
             [DebuggerHidden]
