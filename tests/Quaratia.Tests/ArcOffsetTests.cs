@@ -6,7 +6,8 @@ using Vector2D = global::Geometry.Vector2D;
 namespace Quaratia.Tests
 {
     // Borders laid inside or outside a curved edge (pie borders, offset outlines): an arc moved sideways stays
-    // concentric, on the side its direction of travel picks; one that would turn inside out becomes a straight offset.
+    // concentric, on the side its direction of travel picks; one that would turn inside out becomes its chord, moved
+    // the same way, towards the arc's centre.
     public class ArcOffsetTests
     {
         [Fact]
@@ -35,6 +36,9 @@ namespace Quaratia.Tests
             // 12 inward from a radius of 10 would pass the centre: the chord is moved instead.
             var chord = Assert.IsType<txql>(turningLeft.xChP(12, true));
             Assert.Equal(new Vector2D(-10, 10), chord.VWT5 - chord.kWTe);
+            double step = 12 / System.Math.Sqrt(2);
+            Assert.Equal(10 - step, chord.kWTe.X, 6);
+            Assert.Equal(-step, chord.kWTe.Y, 6);
         }
     }
 }

@@ -5,7 +5,8 @@ using Xunit;
 
 namespace Quaratia.Tests
 {
-    // Publish to the cloud: the server's JSON reply is read into a dictionary of numbers, flags, lists and objects.
+    // Publish to the cloud: the server's JSON reply is read into a dictionary of numbers, flags, lists and objects;
+    // a field the server left out (a failed reply's optional fields) reads as null.
     public class CloudReplyJsonTests
     {
         [Fact]
@@ -21,6 +22,7 @@ namespace Quaratia.Tests
             Assert.Equal("ann", account["name"]);
             Assert.Equal(true, reply["paid"]);
             Assert.Null(reply["note"]);
+            Assert.Null(reply["message"]);
         }
     }
 }

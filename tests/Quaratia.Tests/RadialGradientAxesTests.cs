@@ -4,7 +4,7 @@ using Vector2D = global::Geometry.Vector2D;
 
 namespace Quaratia.Tests
 {
-    // Radial gradient fills: a skewed gradient ellipse, given by two conjugate half-diameters, is drawn with its true radii.
+    // Radial gradient fills: a skewed gradient ellipse, given by two conjugate half-diameters, is drawn with its true radii, and an axis shorter than 0.001 by Manhattan length collapses to zero.
     public class RadialGradientAxesTests
     {
         [Fact]
@@ -27,6 +27,12 @@ namespace Quaratia.Tests
             Assert.True(TxAp.jm7C(new Vector2D(0, 0), new Vector2D(0, 2), out major, out minor));
             Assert.Equal(Vector2D.Zero, major);
             Assert.Equal(new Vector2D(0, 2), minor);
+
+            // It collapses only below 0.001 by Manhattan length: 0.0012 (0.00085 straight) stays, 0.0009 goes.
+            Assert.True(TxAp.jm7C(new Vector2D(0.0006, 0.0006), new Vector2D(0, 1), out major, out minor));
+            Assert.NotEqual(Vector2D.Zero, major);
+            Assert.True(TxAp.jm7C(new Vector2D(0.0004, 0.0005), new Vector2D(0, 1), out major, out minor));
+            Assert.Equal(Vector2D.Zero, major);
         }
     }
 }

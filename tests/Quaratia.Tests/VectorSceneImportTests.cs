@@ -8,8 +8,8 @@ using Xunit;
 namespace Quaratia.Tests
 {
     // Import of intermediate-format (AXVG) scene JSON: type numbers in the file pick the layer, shape, fill, gradient,
-    // text inline and path segment classes; each is read from the item's own type property (itemType, type), the
-    // names the model's TypeScript interfaces give them.
+    // text inline and path segment classes (an unknown inline type gives null); each is read from the item's own type
+    // property (itemType, type), the names the model's TypeScript interfaces give them.
     public class VectorSceneImportTests
     {
         // The settings the importer (Quaratia.Axvg.IntermediateFormat) reads a scene with.
@@ -39,7 +39,7 @@ namespace Quaratia.Tests
                       'backgroundFills': [ { 'type': 0, 'enabled': true, 'color': { 'r': 1, 'g': 0.5, 'b': 0, 'a': 1 } } ] } ] } },
                 { 'itemType': 1, 'type': 2, 'backgroundFills': [ { 'type': 1, 'gradientType': 0 } ],
                   'paths': [ { 'data': [ { 'type': 0 }, { 'type': 2 } ] } ],
-                  'text': { 'paragraphs': [ { 'inlines': [ { 'type': 1, 'inlines': [ { 'type': 0, 'text': 'Hi' } ] } ] } ] } },
+                  'text': { 'paragraphs': [ { 'inlines': [ { 'type': 1, 'inlines': [ { 'type': 0, 'text': 'Hi' } ] }, { 'type': 7, 'text': 'lost' } ] } ] } },
                 { 'itemType': 2 } ] } }");
 
             var items = root.Scene.Items;
@@ -53,8 +53,12 @@ namespace Quaratia.Tests
             var segments = Assert.Single(path.Paths).Data;
             Assert.IsType<LineData>(segments[0]);
             Assert.IsType<BezierData>(segments[1]);
-            var span = Assert.IsType<Span>(Assert.Single(Assert.Single(path.Text.Paragraphs).Inlines));
+            var inlines = Assert.Single(path.Text.Paragraphs).Inlines;
+            Assert.Equal(2, inlines.Length);
+            var span = Assert.IsType<Span>(inlines[0]);
             Assert.Equal("Hi", Assert.IsType<Run>(Assert.Single(span.Inlines)).Text);
+            // An inline type the reader does not know comes in as null.
+            Assert.Null(inlines[1]);
             Assert.IsType<Artboard>(items[2]);
 
             var dot = Assert.IsType<EllipseShape>(Assert.Single(layer.Scene.Items));
