@@ -17,9 +17,9 @@ namespace QxbM
         private static Binder parser = new Binder();
 
         /// <summary>
-        /// Collects the name tokens met while parsing, so JBp7 can rewrite them (B's host). Nothing
-        /// in build C sets it, so while it is null ID and Item record nothing, and hBpE and JBp7
-        /// throw, as B's do before its host is set.
+        /// Collects the name tokens met while parsing, so JBp7 can rewrite them (B's host). The
+        /// expression rewrite (StringFunctions' ABdP) sets it for its length; while it is null ID and
+        /// Item record nothing, and hBpE and JBp7 throw, as B's do before its host is set.
         /// </summary>
         private static Uxyx.TokenReplacer host;
 

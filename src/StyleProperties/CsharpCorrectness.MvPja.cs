@@ -18,10 +18,9 @@ namespace StyleProperties {
     private const int OverriddenFlag = 0x40000000;
 
     /// <summary>
-    /// This is never assigned in the shown code, so it stays null and the lookup in Name(PName)
-    /// fails until a value is supplied.
+    /// Built once when the class is first used, from the same table as nI9b.oI9j.PropertyNames.
     /// </summary>
-    public static readonly Dictionary<PName, string> DisplayNames;
+    public static readonly Dictionary<PName, string> DisplayNames = nI9b.xI9c.yI9S();
 
     /// <summary>
     /// Strips both flag bits. For example, 0xC0000005 reads back as name 5.

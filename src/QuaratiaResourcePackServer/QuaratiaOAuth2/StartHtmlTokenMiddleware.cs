@@ -13,6 +13,10 @@ namespace QuaratiaResourcePackServer.QuaratiaOAuth2
     {
         private readonly RequestDelegate _next;
 
+        public StartHtmlTokenMiddleware(RequestDelegate next)
+        {
+            _next = next;
+        }
 
         public async Task InvokeAsync(HttpContext context, pxZk.ICloudApi pageGenerator)
         {
