@@ -8,7 +8,7 @@ namespace yFn
     /// Build C's base for pages, masters and panel states: a package that owns one diagram.
     /// Build A holds the same class as oyUQ.gyUo, build B as DocumentObjectBase.
     /// </summary>
-    public abstract partial class SFf : gzw.qzn, uJ0.ILifeCycleItem, SJf.NJO, pxdB.IPackage
+    public abstract partial class SFf : gzw.qzn, uJ0.ILifeCycleItem, SJf.NJO, pxdB.IPackage, mw2.ITextRenderResult
     {
         private static readonly IxEventType[] supportedEvents =
         {
@@ -688,6 +688,16 @@ namespace yFn
         {
             Jm8.Pma view = W0is() ? uCEn().Im0p() ?? uCEn().CurrentAdaptiveView : null;
             Diagram.Update(Qwt.awv.Normal(view, recurseIntoPanels, bubbleToContainingFeatures, bubbleUpOnly, suppressUpdate));
+        }
+
+        /// <summary>
+        /// The update pass of RFO.SF0.V0xE when it is handed a page (Ecx.Rcs.ProcessPage): the
+        /// diagram is brought up to the pass's view (build A's gyUo.Update). C's page styles are
+        /// made per call by x0aT, so there is no chain to rebuild here.
+        /// </summary>
+        void mw2.ITextRenderResult.Update(Qwt.awv info)
+        {
+            Diagram.Update(info);
         }
 
         /// <summary>
