@@ -99,7 +99,7 @@ namespace NNv9
         {
             if (DebugTools.DebugSettings.Switch9)
             {
-                WVZH.gVZ9.Message(lLQ0.ELQe.ULf1(12212) + (string)rawInfo);
+                WVZH.gVZ9.OVZW(lLQ0.ELQe.ULf1(12212) + (string)rawInfo);
                 WVZH.gVZ9.CrashIfPatchMessage(null, null);
             }
             StringBuilder detailBuilder = new StringBuilder();

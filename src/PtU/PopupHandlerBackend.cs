@@ -52,7 +52,7 @@ namespace PtU
 			RtD.Dte existingController = PopupMap[containerInfo];
 			if (existingController != null)
 			{
-				aUS.hUM.QTmn(wxDc.FxDB.bJku(385262) + (containerInfo.vsRA() ?? wxDc.FxDB.bJku(31236)) + wxDc.FxDB.bJku(13720) + DateTime.Now.ToString() + wxDc.FxDB.bJku(222150) + Environment.TickCount + Environment.NewLine + Environment.StackTrace);
+				UVR.EV6.nTiJ(wxDc.FxDB.bJku(385262) + (containerInfo.vsRA() ?? wxDc.FxDB.bJku(31236)) + wxDc.FxDB.bJku(13720) + DateTime.Now.ToString() + wxDc.FxDB.bJku(222150) + Environment.TickCount + Environment.NewLine + Environment.StackTrace);
 				// The replacing flag is set only while the old controller is torn down, so closing
 				// handlers can tell a replacement from a real close.
 				containerInfo.Csxw(true);
