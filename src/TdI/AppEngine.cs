@@ -26,13 +26,13 @@ namespace TdI
         }
 
         /// <summary>
-        /// Makes OnLoginRequested the handler of the program's credential requests. The first
-        /// version here also registered an object of a type that the tree does not hold (named
-        /// MessageFilters.Add(new Throttler()); build A's twin, ClientApp.AppHost, registers the
-        /// stored-object factory at this place); that call is left out.
+        /// Sets the stored-object factory (the first version's MessageFilters.Add(new Throttler()),
+        /// the only line its using Wzu could serve; build A's twin, ClientApp.AppHost, sets
+        /// UyyK.Pyyu at this place) and makes OnLoginRequested the handler of credential requests.
         /// </summary>
         private static void Initialize()
         {
+            Wzu.ezq.ObjectFactory = new Wzu.StoredObjectFactory().CreateObject;
             CredentialPrompts.CredentialRequestBroker.AddCredentialRequested(OnLoginRequested);
         }
 

@@ -2,8 +2,7 @@ namespace pxsC
 {
     /// <summary>
     /// The stream copy of a stored object (build B's MryA.pryg.bng4/Engd). Out of the build until
-    /// Quaratia.Platform.ObjectPersistence and the package context's document binding (zzz/yzm.2.cs)
-    /// build.
+    /// Quaratia.Platform.ObjectPersistence builds.
     /// </summary>
     public abstract partial class gxsT
     {
