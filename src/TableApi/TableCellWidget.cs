@@ -5,7 +5,7 @@ namespace TableApi
     /// <summary>
     /// Row and Column stay 0 until SetPosition is called by the owning table.
     /// </summary>
-    public class TableCellWidget : TextApi.TextWidget
+    public class TableCellWidget : Sx4.UxL
     {
         private int row;
         private int column;
