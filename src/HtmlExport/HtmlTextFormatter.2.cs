@@ -7,9 +7,7 @@ namespace HtmlExport
     /// <summary>
     /// HtmlTextFormatter's rich-text writers (build C's VB9.SBE.d0Ne and O0NY, which Ecx.Rcs J0SY
     /// and y0Sr call), switched to build C's types. Out of build until C's model has what they
-    /// still lack: PxxW.gxxD.SetAllFrom (build B's JrrB.ynnN, whose body no build holds) and
-    /// x2q.j27.SetStyleResolver (build B's I5K.Sqej; it needs a build-C twin of B's font list
-    /// orKY.DrKi.VnW0, which the tree lacks).
+    /// still lack: PxxW.gxxD.SetAllFrom (build B's JrrB.ynnN, whose body no build holds).
     /// </summary>
     public static partial class HtmlTextFormatter
     {

@@ -157,8 +157,7 @@ namespace Quaratia.DocumentModel.Interaction
 		}
 
 		/// <summary>
-		/// The filled rich text of the last EvaluateRichText (build C's rich text; a1Vu still has
-		/// build A's type).
+		/// The filled rich text of the last EvaluateRichText (build C's rich text).
 		/// </summary>
 		private Y2a.I2u richTextResult;
 

@@ -8,8 +8,7 @@ namespace Quaratia.DocumentModel.Interaction
 	public partial class IxEvaluator
 	{
 		/// <summary>
-		/// The image of the last item cell read as an image (build C's image; H1VS still has build
-		/// A's type).
+		/// The image of the last item cell read as an image (build C's image).
 		/// </summary>
 		private BmV.ImageAsset imageResult;
 

@@ -4,9 +4,8 @@ using Quaratia.Localization;
 namespace Quaratia.DocumentModel.Interaction;
 
 /// <summary>
-/// The half that needs what the tree lacks: the path's display name (oFZ.C0Jv), the base's out
-/// half (GetInfoText of an entry, the path/info element names) and the version constant
-/// xIFS.aIsF, whose build C twin is not known.
+/// The half that needs what the tree lacks: the base's out half (GetInfoText of an entry, the
+/// path/info element names) and the version constant xIFS.aIsF, whose build C twin is not known.
 /// </summary>
 public partial class IxModifyDataSetEditItemsAction
 {

@@ -16,9 +16,9 @@ namespace Quaratia.DocumentModel.Interaction
 
     private System.Collections.Generic.Dictionary<string, XmI.zm1> f1Ve;
 
-    private SOWk.CacheableImageSource H1VS;
+    private BmV.ImageAsset H1VS;
 
-    private c17M.P17A a1Vu;
+    private Y2a.I2u a1Vu;
 
     private YJv.oJ2 A1VK;
 

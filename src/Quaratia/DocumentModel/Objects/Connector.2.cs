@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Quaratia.Adaptive;
 using Quaratia.Constants;
 using Quaratia.Core;
 using Quaratia.Data;
