@@ -1067,7 +1067,7 @@ namespace Abw
 				}
 				catch (WebException ex)
 				{
-					Rf4.Logger.Error(fraD.xraI.qESJ(50906));
+					Rf4.Logger.Write(fraD.xraI.qESJ(50906));
 					Rf4.Logger.LogException(ex);
 					error = DfF.nf1.i2JE(fraD.xraI.qESJ(50810));
 					onCompleted?.Invoke();

@@ -704,7 +704,7 @@ namespace GQk
 				}
 			}
 			catch (Exception ex) {
-				Rf4.Logger.Error(string.Concat(fraD.xraI.qESJ(132986), ex.Message));
+				Rf4.Logger.Write(string.Concat(fraD.xraI.qESJ(132986), ex.Message));
 
 				// Every failure is logged. Only exceptions that sjK.ljN.RYWb accepts are rethrown;
 				// all others are swallowed, and the timer keeps polling.

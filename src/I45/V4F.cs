@@ -1142,7 +1142,7 @@ namespace I45 {
 			}
 			catch (Exception e)
 			{
-				Rf4.Logger.Error(string.Concat(fraD.xraI.qESJ(150584), prototypeId, fraD.xraI.qESJ(150676), e.Message));
+				Rf4.Logger.Write(string.Concat(fraD.xraI.qESJ(150584), prototypeId, fraD.xraI.qESJ(150676), e.Message));
 			}
 			return string.Concat(XG2O().Host, fraD.xraI.qESJ(29808), prototypeId);
 		}

@@ -41,7 +41,7 @@ namespace IOo
             dOB.tO0 container = popupsByInfo[a];
             if (container != null)
             {
-                Rf4.Logger.Error(
+                Rf4.Logger.Write(
                     "FIXING DOUBLE FreeFormContainer ==>>>  "
                     + a.RYlf()
                     + "  "

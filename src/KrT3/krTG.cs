@@ -360,7 +360,7 @@ namespace KrT3
                     renderFailureCount++;
                     if (renderFailureCount < 10)
                         throw;
-                    Rf4.Logger.Error(string.Concat(fraD.xraI.qESJ(561330), b.StackTrace.ToString()));
+                    Rf4.Logger.Write(string.Concat(fraD.xraI.qESJ(561330), b.StackTrace.ToString()));
                     B7o.O78.jq5V().kFRq(DfF.nf1.i2JE(string.Concat(fraD.xraI.qESJ(561462), Rf4.Logger.LogDirectory, fraD.xraI.qESJ(561856))), DfF.nf1.i2JE(fraD.xraI.qESJ(561944)), Quaratia.Platform.AxMessageBoxButtons.OK, Quaratia.Platform.AxMessageBoxIcon.Exclamation);
                     System.Windows.Forms.Application.Exit();
                 }

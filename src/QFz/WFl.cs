@@ -63,7 +63,7 @@ namespace QFz
 			// A group holding only the hyphen is replaced in the parent by its run.
 			if (Inlines.Count == 1 && last.Text == "­")
 			{
-				Rf4.Logger.Error(string.Format("Removing Empty Pre-existing Discretionary Hyphen located in {0}", GetOwner()));
+				Rf4.Logger.Write(string.Format("Removing Empty Pre-existing Discretionary Hyphen located in {0}", GetOwner()));
 				int index = GetOwner().Inlines.K21J(this);
 				GetOwner().Inlines.RemoveAt(index);
 				GetOwner().Inlines.Insert(index, last);

@@ -231,7 +231,7 @@ namespace sjK {
                     var value = httpWebResponse.Headers["X-Server-Exception"];
                     if (!string.IsNullOrEmpty (value)) {
                         var str = $"X-Server-Exception={value}\nUrl={(string) target}";
-                        Rf4.Logger.Error (str);
+                        Rf4.Logger.Write (str);
                         Rf4.Logger.Post (str);
                     }
                 }

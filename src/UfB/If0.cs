@@ -729,7 +729,7 @@ namespace UfB
 
         private void OnJsonError(object sender, Newtonsoft.Json.Serialization.ErrorEventArgs args)
         {
-            Rf4.Logger.Error(fraD.xraI.qESJ(223120) + string.Format(fraD.xraI.qESJ(223208), args.CurrentObject?.GetType()) + string.Format(fraD.xraI.qESJ(223252), args.ErrorContext?.Member?.GetType()) + fraD.xraI.qESJ(223292) + args.ErrorContext?.Path + fraD.xraI.qESJ(13720) + args.ErrorContext?.Error);
+            Rf4.Logger.Write(fraD.xraI.qESJ(223120) + string.Format(fraD.xraI.qESJ(223208), args.CurrentObject?.GetType()) + string.Format(fraD.xraI.qESJ(223252), args.ErrorContext?.Member?.GetType()) + fraD.xraI.qESJ(223292) + args.ErrorContext?.Path + fraD.xraI.qESJ(13720) + args.ErrorContext?.Error);
         }
 
         private void AddFreeRanges(IEnumerable<CiN.Kie> a)

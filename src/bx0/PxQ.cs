@@ -152,7 +152,7 @@ namespace bx0
             using var batch = this.cYUy(true);
             this.Vj1D(login.UserId);
           }, true);
-          Logger.Error(RXS.T2dI(RXS.b2d1(ex, new StackTrace())));
+          Logger.Write(RXS.T2dI(RXS.b2d1(ex, new StackTrace())));
         }
         finally
         {

@@ -207,7 +207,7 @@ namespace gD8
                 }
                 catch (Exception ex)
                 {
-                    Logger.Error(xraI.qESJ(362002));
+                    Logger.Write(xraI.qESJ(362002));
                     Logger.LogException(ex);
                 }
             }

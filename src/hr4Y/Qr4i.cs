@@ -234,7 +234,7 @@ namespace hr4Y
             catch (Exception e)
             {
                 // The failure is logged and rethrown so the caller still sees it.
-                Rf4.Logger.Error(@"[GetDataJSService] SendData got an exception: " + e);
+                Rf4.Logger.Write(@"[GetDataJSService] SendData got an exception: " + e);
                 throw;
             }
         }

@@ -567,7 +567,7 @@ namespace rvp
                 {
                     SetMessageVisible(false);
                     ShowDownloadError();
-                    Rf4.Logger.Error(fraD.xraI.qESJ(102336));
+                    Rf4.Logger.Write(fraD.xraI.qESJ(102336));
                     Rf4.Logger.LogException(downloadOperation.GetError());
                 }
                 else if (downloadOperation.IsCancelled())

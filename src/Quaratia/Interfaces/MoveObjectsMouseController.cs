@@ -31,7 +31,7 @@ namespace sQP
             {
                 if (PGX4(null))
                 {
-                    Rf4.Logger.Error(string.Format(fraD.xraI.qESJ(189486), HoverTarget, hUM.aUs.l2q0(value)));
+                    Rf4.Logger.Write(string.Format(fraD.xraI.qESJ(189486), HoverTarget, hUM.aUs.l2q0(value)));
                 }
                 mOjP = value;
             }
