@@ -1,5 +1,3 @@
-using Uy2;
-
 namespace b1O
 {
     internal static class G1U

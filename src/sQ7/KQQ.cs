@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Quaratia;
 using Ppf;
 using Quaratia.Data;
-using Quaratia.Adaptive;
 using Quaratia.Core;
 using Quaratia.Platform;
 using Microsoft.Win32;
