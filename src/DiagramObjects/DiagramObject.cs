@@ -4,7 +4,7 @@ using ObjectModel;
 using PackageModel;
 using DiagramModel;
 using Naming;
-using Styles;
+using ObjectStyle = MelsaVan.Model.Styles.Style;
 using Packages;
 
 namespace DiagramObjects
