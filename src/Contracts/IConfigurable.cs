@@ -1,5 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
-using l1FS;
+using Icq;
 
 namespace Contracts
 {
@@ -8,7 +8,7 @@ namespace Contracts
 	/// </summary>
 	public interface IConfigurable
 	{
-		R1FZ Configuration
+		SpecSettings Configuration
 		{
 			get;
 			set;

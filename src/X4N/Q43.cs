@@ -124,6 +124,11 @@ namespace X4N
             }
         }
 
+        private void ItemList_ItemViewed(object sender, ValueEventArgs<NxQk> e)
+        {
+            throw new NotImplementedException();
+        }
+
         private void ExtractButton_Pressed(object sender, a2t e)
         {
             // The output grid is emptied first so pressing the button again replaces the earlier

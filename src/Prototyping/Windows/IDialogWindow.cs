@@ -10,9 +10,9 @@ namespace Prototyping.Windows {
 	/// measure it later.
 	/// </summary>
 	public interface IDialogWindow : JOH, IDisposable {
-		event EventHandler<Tvd> BeforeClosed;
+		event EventHandler<DateRangeEventArgs> BeforeClosed;
 
-		event EventHandler<Tvd> BeforeActivateCanceled;
+		event EventHandler<DateRangeEventArgs> BeforeActivateCanceled;
 
 		DateTime BeforeCloseWaitStart { get; set; }
 
