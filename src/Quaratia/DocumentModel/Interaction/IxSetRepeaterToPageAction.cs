@@ -8,7 +8,7 @@ namespace Quaratia.DocumentModel.Interaction;
 /// Interaction action that moves each targeted repeater to a page, either a typed value or a page
 /// kind chosen through SetPageType.
 /// </summary>
-public class IxSetRepeaterToPageAction : IxRepeaterAction<SetRepeaterToPageInfo>
+public partial class IxSetRepeaterToPageAction : IxRepeaterAction<SetRepeaterToPageInfo>
 {
 	private static readonly string defaultInfoText;
 
@@ -111,26 +111,6 @@ public class IxSetRepeaterToPageAction : IxRepeaterAction<SetRepeaterToPageInfo>
 	public StringLiteral GetPageValue(CF6.oFZ repeater)
 	{
 		return PathsInfoMap[repeater].PageValue;
-	}
-
-	protected override string ToReferences(CaseValue input)
-	{
-		// Values below the threshold name one item; the rest use the plural text.
-		if (input < CaseValue.SpecificValueCasesThreshold)
-		{
-			return Strings.ActionToReferencesFormat_Item;
-		}
-		return Strings.ActionToReferencesFormat_Items;
-	}
-
-	protected override string ToLocalReferences(CaseValue input)
-	{
-		// Same split as ToReferences, with a lower-case plural for local references.
-		if (input < CaseValue.SpecificValueCasesThreshold)
-		{
-			return Strings.ActionToReferencesFormat_Item;
-		}
-		return Strings.ActionToReferencesFormat_Items_LowerCase;
 	}
 
 	static IxSetRepeaterToPageAction()
