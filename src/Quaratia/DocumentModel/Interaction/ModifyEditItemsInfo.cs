@@ -1,6 +1,4 @@
 using System;
-using BCr7T;
-using cOam;
 namespace Quaratia.DocumentModel.Interaction;
 
 public class ModifyEditItemsInfo : DataSetInfoWithRowSelection
@@ -23,5 +21,5 @@ public class ModifyEditItemsInfo : DataSetInfoWithRowSelection
     /// <summary>
     /// Versions below aIsF use the legacy key; all others use the query key.
     /// </summary>
-    private string RuleKey => LORJ() < xIFu.xIFS.aIsF ? ("LegacyRuleKey") : ("TryEvalQuery");
+    private string RuleKey => LmsG() < xIFu.xIFS.aIsF ? ("LegacyRuleKey") : ("TryEvalQuery");
 }
