@@ -7,8 +7,6 @@ using Quaratia.Constants;
 using ElI;
 using nref;
 using SzW;
-using Vrr4;
-using Xre0;
 
 
 namespace Prej
