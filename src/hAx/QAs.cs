@@ -110,11 +110,11 @@ namespace hAx
         protected yO2.qOE<V0H.TextLabel> I7i(int height)
         {
             MelsaVan.DotNet.Forms.Controls.LinesPanel<V0H.TextLabel> result = new MelsaVan.DotNet.Forms.Controls.LinesPanel<V0H.TextLabel>(null);
-            result.PsqS(true);
-            result.Ssqp(true);
-            result.Ys4w(false);
-            result.isqa(false);
-            result.Xs4M(false);
+            result.HotTracking = true;
+            result.ScrollEnabled = true;
+            result.ShowBorder = false;
+            result.EnableMenu = false;
+            result.AllowDrag = false;
             global::Quaratia.SizeD iconSize = jCMb();
             // The list is as wide as one icon plus the wCMO margin (4 unless overridden), with the
             // height the caller passes.

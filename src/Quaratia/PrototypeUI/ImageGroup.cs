@@ -23,14 +23,14 @@ public class ImageGroup : Group
             // this group's zoom.
             if (image != null)
             {
-                image.PWhP(new EventHandler<QxqT.缩放事件数据>(OnImageZoom));
+                image.Zoomed -= new EventHandler<QxqT.缩放事件数据>(OnImageZoom);
             }
 
             image = value;
 
             if (image != null)
             {
-                image.RWhg(new EventHandler<QxqT.缩放事件数据>(OnImageZoom));
+                image.Zoomed += new EventHandler<QxqT.缩放事件数据>(OnImageZoom);
             }
         }
     }
