@@ -27,13 +27,13 @@ namespace Quaratia.UI.FDInteractions
 
             if (selectedView != null) 
             {   // adaptive view is set to a specific view
-				_action.SetId(selectedView.RepoView.Id, false);
+				_action.SetAdaptiveView(selectedView.RepoView.Id, false);
             }
-            else if (_viewDropdownList.SelectedItem.Text.Equals(_action.AutoViewDisplayName))
+            else if (_viewDropdownList.SelectedItem.Text.Equals(_action.MatchingSizeViewText))
             {// adaptive view is set back to "Auto" for size adaptation
 				// An empty id together with the flag marks automatic size adaptation rather than a
 				// specific view.
-				_action.SetId(Guid.Empty, true); 
+				_action.SetAdaptiveView(Guid.Empty, true); 
             }
         }
 
