@@ -159,7 +159,7 @@ namespace uxaH
             var size = new global::Quaratia.SizeD(width, height);
             var viewBox = new gxqi.Qxqy(global::Geometry.Vector2D.Zero, size);
 
-            // Several attribute spellings are tried in order, and the first one present wins.
+            // Build B's twin tries other attribute spellings after this one; they are left out (see Unknown).
             var viewBoxAttribute = root.Attribute(FxDB.bJku(529178));
             if (viewBoxAttribute != null)
                 viewBox = YWaw(viewBoxAttribute.Value);
