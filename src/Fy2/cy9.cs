@@ -14,10 +14,8 @@ namespace Fy2
     /// UpdateButtonText, GetSelectedPage, GetSelectedPageId). A change of target raises the
     /// handlers added through oM8R.
     /// Texts: A's 185768 (button default), 185794, 185838, 185880, 185926 (the WebUrl, ReloadPage,
-    /// BackUrl and Page labels) are placed by distance at 181660, 181686, 181730, 181772, 181818:
-    /// A - 4108, bracketed by 185704 -> 181596 (the "starts with" test of A's LinkTargetPanel and
-    /// C's oyo.wyY) and 185952 ... 186106 -> 181844 ... 181998 (A's rN2y and C's vyt.Ayv). The
-    /// scroll panel's name (A's 212860) has no pinned pair near it and is left out.
+    /// BackUrl and Page labels) and the scroll panel's name (A's 212860) are hidden strings whose
+    /// build C ids are not known, so they are left empty or out.
     /// </summary>
     public class cy9
     {
@@ -27,7 +25,7 @@ namespace Fy2
 
         private readonly hdw.Xdn client;
 
-        private readonly string defaultText = hVv.VV2.DT1g(wxDc.FxDB.bJku(181660));
+        private readonly string defaultText = string.Empty;
 
         private IxTargetType targetType = IxTargetType.Page;
 
@@ -119,13 +117,13 @@ namespace Fy2
             switch (type)
             {
                 case IxTargetType.WebUrl:
-                    return hVv.VV2.DT1g(wxDc.FxDB.bJku(181686));
+                    return string.Empty;
                 case IxTargetType.ReloadPage:
-                    return hVv.VV2.DT1g(wxDc.FxDB.bJku(181730));
+                    return string.Empty;
                 case IxTargetType.BackUrl:
-                    return hVv.VV2.DT1g(wxDc.FxDB.bJku(181772));
+                    return string.Empty;
                 case IxTargetType.Page:
-                    return hVv.VV2.DT1g(wxDc.FxDB.bJku(181818));
+                    return string.Empty;
             }
             return "";
         }

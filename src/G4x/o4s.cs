@@ -9,17 +9,10 @@ namespace G4x
 	/// <summary>
 	/// The prompt that asks once whether single-key shortcuts are on (np5.Epg shows it): two
 	/// cards, yes and no, that set the choice for every client, and an OK button (build B: GEr.fEy).
-	/// Its texts are placed by distance from build B's (B + 350): every pinned pair around them
-	/// is B + 350, below them WTz.WTl.vb's 135466, 135488, 135566, 135580, 135672 -> 135816 ...
-	/// 136022 (QLz.gLm) and above them N4H.UpdateProjectDescriptionSharedPanel's 136952 ->
-	/// 137302 (MZ6.oZZ) and hEV.TEK's 136992 ... 137364 -> 137342 ... 137714
-	/// (PropertyPanels.PropertiesEditor). So the title 135712 -> 136062, the description 135798
-	/// -> 136148, the OK text 136030 -> 136380, the card captions 136400 and 136392 -> 136750 and
-	/// 136742, the card labels 136072 and 136214 -> 136422 and 136564. The check box text 131516
-	/// -> 131866 lies between As1.Rsc's 131048 ... 131302 -> 131398 ... 131652 and 131880,
-	/// 131892, 131908 -> 132230, 132242, 132258 (jRE.oRh), all B + 350; the readable C twin of
-	/// jRE.oRh (PreferencesForm/GenericPages/Diagram/DiagramPageControl.cs) holds 131866 for its
-	/// show-page-boundaries check box, whose handler likewise applies the box to every document.
+	/// Its texts are hidden strings whose build C ids are not known, so they are left out here,
+	/// but for the check box text: B's 131516 is C's 131866, pinned by the twin check boxes that
+	/// head B's readable PreferencesTab and C's readable DiagramPageControl (131516, 131574,
+	/// 131622, 131672 against 131866, 131924, 131972, 132022).
 	/// </summary>
 	public class o4s : H4h.k4c
 	{
@@ -41,7 +34,7 @@ namespace G4x
 			result.Margin = new global::Quaratia.RectD(0, 0, 0, 0);
 			result.KeyPress += new EventHandler<rvy.pvb>(OnContainerPaint);
 
-			var title = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(136062)),
+			var title = new V0H.TextLabel(string.Empty,
 				new pxAF.gxAJ(norratra.HtN.Current.Evcr(), 21), AxStringAlignment.Near,
 				AxStringAlignment.Center, ControlSize.Regular, true)
 			{
@@ -53,17 +46,14 @@ namespace G4x
 			options.KeyPress += new EventHandler<rvy.pvb>(OnOptionsPaint);
 			options.osDP(new EventHandler<C20.a2t>(OnOptionsClick));
 
-			var description = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(136148)), null,
+			var description = new V0H.TextLabel(string.Empty, null,
 				AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
 			{
 				HorizontalAlignment = AxStringAlignment.Center
 			};
 			description.Margin = new global::Quaratia.RectD(0, 0, 0, 21);
 
-			var confirmButton = new Eff.wfO
-			{
-				Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(136380))
-			};
+			var confirmButton = new Eff.wfO();
 			confirmButton.Qs8T(false);
 			confirmButton.Height = 32;
 			confirmButton.esGr(false);
@@ -117,20 +107,20 @@ namespace G4x
 		private void OnOptionsPaint(object a, rvy.pvb b)
 		{
 			var graphics = b.uvkq();
-			DrawOption(graphics, _yesOptionBounds, true, uvO.Hv0.single_key_yes, hVv.VV2.DT1g(wxDc.FxDB.bJku(136422)));
-			DrawOption(graphics, _noOptionBounds, false, uvO.Hv0.single_key_no, hVv.VV2.DT1g(wxDc.FxDB.bJku(136564)));
+			DrawOption(graphics, _yesOptionBounds, true, uvO.Hv0.single_key_yes);
+			DrawOption(graphics, _noOptionBounds, false, uvO.Hv0.single_key_no);
 		}
 
 		/// <summary>
-		/// Draws one card: shadow, fill, border, the caption, the image and the label e. B's theme
-		/// AccentColor is C's avcn().tvGS() (B's hOX.TOf.6 and C's norratra.HtN.11 pass it at the
-		/// same link-drawing sites).
+		/// Draws one card: shadow, fill, border and the image. Build B also draws a caption above
+		/// the image and a label below it (at +12, 50 high, and at +183, 100 high); both texts are
+		/// hidden strings with no build C id, so they are left out.
 		/// </summary>
-		private void DrawOption(Ix7j.jx7C a, gxqi.Qxqy b, bool c, ox7b.IImage d, string e)
+		private void DrawOption(Ix7j.jx7C a, gxqi.Qxqy b, bool c, ox7b.IImage d)
 		{
 			const double width = 30;
 			// A card is highlighted when its own value equals the single-key setting, so only the
-			// matching card gets the blue border and caption.
+			// matching card gets the blue border.
 			var selected = c == pdN.Yd3.FW9;
 			var shape = rxAc.PathData.FromRoundedCorners(b, width, default(global::Quaratia.RectD?), BoxModel.BorderBox, Position.All);
 
@@ -151,7 +141,7 @@ namespace G4x
 				shadowColor);
 
 			// The graphics state is saved before the shadow scope and restored after it, so the
-			// shadow setup does not carry over into the border and text drawn below.
+			// shadow setup does not carry over into the border and image drawn below.
 			var state = a.Save();
 			using (exQj.dxQC.am6V(a, shadow, b))
 			{
@@ -168,27 +158,11 @@ namespace G4x
 				: new global::Strokes.StrokePen(nxAg.NxAU.vm72(0xFFDEDEDEu), 1);
 			a.tCyd(border, shape);
 
-			// Card layout from the top edge: caption at +12 (50 high), image area at +46 (128
-			// high, ending at +174), label at +183 (100 high). The bounds need about 283 of height
-			// for the label to fit.
-			var textRect = new gxqi.Qxqy(b.X, b.Y + 12, b.Width, 50);
-			var textColor = selected ? nxAg.NxAU.vm72(0xFF179AD7u) : norratra.HtN.avcn().tvGS();
-			// The caption depends only on which card this is, not on whether it is selected.
-			var caption = c
-				? hVv.VV2.DT1g(wxDc.FxDB.bJku(136750))
-				: hVv.VV2.DT1g(wxDc.FxDB.bJku(136742));
-			a.fCxL(caption, new pxAF.gxAJ(norratra.HtN.Current.Evcr(), 24), textColor.Pm7S(), textRect,
-				bxAt.VxAv.jmSa());
-
 			var checkMarkRect = new gxqi.Qxqy(b.X, b.Y + 46, b.Width, 128);
 			// The image is centred in the 128-high area at its own size, so it is not scaled to
 			// fit.
 			var imageRect = exQj.dxQC.Center(new gxqi.Qxqy(global::Geometry.Vector2D.Zero, d.Size), checkMarkRect).MWMV(0);
 			a.yCxI(d, imageRect);
-
-			var passCheckMark = new gxqi.Qxqy(b.X, b.Y + 183, b.Width, 100);
-			a.fCxL(e, new pxAF.gxAJ(norratra.HtN.Current.Evcr(), 9), norratra.HtN.avcn().PrimaryTextColor.Pm7S(),
-				passCheckMark, bxAt.VxAv.jmSa());
 		}
 
 		private void OnConfirmClick(object a, C20.a2t b)

@@ -36,19 +36,11 @@ namespace Iis
         /// front, the show type and the compress rows. Build C's port of A's YNzs.KNzF onto
         /// jGp.oGD and the builders of JbL.sbj, with C's vyt.Ayv (A's xN21.rN2y) as the guide.
         /// Texts: the compress tooltip's pieces are pinned (C's Ayv holds them where A's rN2y
-        /// holds KNzF's). The captions and option texts are placed by distance (A id -> C id):
-        /// 186458, 186494, 186506, 186530, 186556, 186586, 186662, 186706, 186756 and the count
-        /// format 186806 -> 182350, 182386, 182398, 182422, 182448, 182478, 182554, 182598,
-        /// 182648, 182698 (A - 4108: the pinned pairs that bracket them are rN2y's 185952,
-        /// 185998, 186042, 186060, 186078, 186106 -> 181844 ... 181998 in vyt.Ayv, and above
-        /// them CommandMap_6's 186878, 186938, 186960, 186986 -> 182770, 182830, 182852, 182878
-        /// in Editors.Ordering.iiA); the repeat label 182640 -> 178532 (A - 4108: bracketed by
-        /// zNl9.PinPageProperties' 182440, 182486, 182518, 182562 -> 178332 ... 178454 in
-        /// qbu.Tbq and 182886 -> 178778 in xiW.LinkOptionsEditor; C's GbF.JbJ holds 178532 for
-        /// the label beside its numeric box); the visibility caption 53856 -> 54838 (A + 982:
-        /// bracketed by 53302 ... 53624 -> 54284 ... 54606 in Hgv3.AdaptiveViewsDialog against
-        /// sjL.Djj and 54014, 54056 -> 54996, 55038 in RepeaterFlyout against wqc.vqB).
-        /// A's change event for the owner
+        /// holds KNzF's), and so is the repeat label, A 182640 -> C 178532 (A's zN74.qN75 and its
+        /// C twin GbF.JbJ hold them for the label beside their numeric box). The captions and
+        /// option texts (A ULf1(53856), 186458, 186494, 186506, 186530, 186556, 186586, 186662,
+        /// 186706, 186756 and the count format 186806) are hidden strings whose build C ids are
+        /// not known, so they are left out. A's change event for the owner
         /// (GNzC/hNzR) and the visibility getters (ANzK, bNza, SNz7) have no caller in build C
         /// and are left out, as is the tutorial callout A places beside the section header.
         /// </summary>
@@ -90,7 +82,7 @@ namespace Iis
                 // to it further down.
                 VnM.jni contentPanel = new VnM.jni(true, 14d, true, (IEnumerable<GnV.JnP>)null);
                 Content = contentPanel;
-                VnM.jni visibilityPanel = JbL.sbj.IMGv(hVv.VV2.DT1g(wxDc.FxDB.bJku(54838)), null, true);
+                VnM.jni visibilityPanel = JbL.sbj.IMGv(string.Empty, null, true);
                 visibilityList = new Qf6.QfZ();
                 visibilityList.zskA(false);
                 visibilityList.ys3i(true);
@@ -112,25 +104,23 @@ namespace Iis
                 valueGrid.eshP(5d);
                 valueGrid.Visible = false;
                 V0H.TextLabel valueLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-                valueLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(182350));
                 valueLabel.Qs8T(true);
                 valueLabel.VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center;
                 valueTextBox = JbL.sbj.CreateTextBox();
                 valueTextBox.qvzJ(new EventHandler(OnValueTextChanged));
                 optionCheckBox = new Htz.utm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
-                optionCheckBox.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(182386));
                 optionCheckBox.Visible = false;
                 optionCheckBox.Av6m(new EventHandler(OnOptionChanged));
                 valueGrid.AddControls(new GnV.JnP[] { valueLabel, valueTextBox, valueButton });
                 visibilityPanel.AddControls(new GnV.JnP[] { visibilityList, valueGrid, optionCheckBox });
                 Content.AddControl(visibilityPanel, true);
-                VnM.jni showAnimationPanel = JbL.sbj.AMGx(out showAnimationList, out showEasingList, out showDurationBox, hVv.VV2.DT1g(wxDc.FxDB.bJku(182398)));
+                VnM.jni showAnimationPanel = JbL.sbj.AMGx(out showAnimationList, out showEasingList, out showDurationBox, string.Empty);
                 showAnimationList.Ms3A(IxConstants.AllEasings());
                 showAnimationList.Bs1I(new EventHandler<tvx.evs>(OnShowAnimationChanged));
                 showEasingList.Bs1I(new EventHandler<tvx.evs>(OnShowEasingChanged));
                 showEasingList.Ms3A(IxConstants.ValidAnimationEasings());
                 showDurationBox.pvXv(new EventHandler(OnShowDurationChanged));
-                VnM.jni hideAnimationPanel = JbL.sbj.AMGx(out hideAnimationList, out hideEasingList, out hideDurationBox, hVv.VV2.DT1g(wxDc.FxDB.bJku(182422)));
+                VnM.jni hideAnimationPanel = JbL.sbj.AMGx(out hideAnimationList, out hideEasingList, out hideDurationBox, string.Empty);
                 hideAnimationList.Ms3A(IxConstants.AllEasings());
                 hideAnimationList.Bs1I(new EventHandler<tvx.evs>(OnHideAnimationChanged));
                 hideEasingList.Ms3A(IxConstants.ValidAnimationEasings());
@@ -141,7 +131,6 @@ namespace Iis
                 repeatPanel.zsCZ(4d);
                 repeatPanel.Visible = false;
                 repeatCheckBox = new Htz.utm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
-                repeatCheckBox.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(182448));
                 repeatCheckBox.Av6m(new EventHandler(OnRepeatChanged));
                 repeatCountBox = new R0q.G07(true);
                 repeatCountBox.nvLH(Quaratia.Platform.ControlSize.Regular);
@@ -152,13 +141,11 @@ namespace Iis
                 V0H.TextLabel repeatLabel = JbL.sbj.vMGu(hVv.VV2.DT1g(wxDc.FxDB.bJku(178532)));
                 repeatOptionCheckBox = new Htz.utm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
                 repeatOptionCheckBox.Visible = false;
-                repeatOptionCheckBox.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(182478));
                 repeatOptionCheckBox.Margin = new global::Quaratia.RectD(21d, 0d, 0d, 0d);
                 repeatOptionCheckBox.Av6m(new EventHandler(OnRepeatOptionChanged));
                 VnM.jni repeatRow = new VnM.jni(false, 0d, true, new GnV.JnP[] { repeatCheckBox, repeatCountBox, repeatLabel });
                 repeatPanel.AddControls(new GnV.JnP[] { repeatRow, repeatOptionCheckBox });
                 bringToFrontCheckBox = new Htz.utm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
-                bringToFrontCheckBox.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(182554));
                 bringToFrontCheckBox.Av6m(new EventHandler(OnBringToFrontChanged));
                 VnM.jni showTypePanel = JbL.sbj.gMGa(out showTypeList);
                 showTypeList.Items = new ibZ.eb4[]
@@ -249,16 +236,6 @@ namespace Iis
                     // The repeat panel always follows the option checkbox, so it never appears
                     // without it.
                     repeatPanel.Visible = showOption;
-                }
-                // The caption changes even when visibility did not, because moving between the two
-                // option entries keeps the checkbox visible but needs different text.
-                if (visibilityList.sskJ() == count - 3)
-                {
-                    optionCheckBox.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(182598));
-                }
-                else if (visibilityList.sskJ() == count - 4)
-                {
-                    optionCheckBox.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(182648));
                 }
             }
 
@@ -399,10 +376,9 @@ namespace Iis
 
             private void OnRepeatCountChanged(object sender, EventArgs e)
             {
+                // A's caption of the repeat option, formatted from the model's count, is a hidden
+                // string whose build C id is not known, so it is left out.
                 Itpl().uhOa(repeatCountBox.Value);
-                // The caption is formatted from the model's count after the update, not from the
-                // raw box value.
-                repeatOptionCheckBox.Text = hVv.VV2.IT1i(wxDc.FxDB.bJku(182698), Itpl().UhOx());
             }
 
             private void OnRepeatOptionChanged(object sender, EventArgs e)

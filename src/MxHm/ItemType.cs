@@ -28,10 +28,8 @@ namespace MxHm
             Type = type;
         }
 
-        // Build A's twin names its type ULf1(307402); placed by distance at bJku(299670), as the type
-        // names between the pinned pairs 307270 -> 299538 (Wxxr.ExxI) and 307448 -> 299716
-        // (AxHn.NamespaceManager) all sit at A - 7732.
-        public override string TypeName => wxDc.FxDB.bJku(299670);
+        // The stored type name is a hidden string whose build C id is not known; the class name stands in.
+        public override string TypeName => nameof(ItemType);
 
         public DocumentDataType Type
         {

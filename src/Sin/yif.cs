@@ -30,15 +30,13 @@ namespace Sin
     /// action's DataSet, Htp8() and Action.ThisObject.
     /// String ids (build B id -> build C id): pinned at matched sites are 80412 -> 80800 (B's
     /// aKN.Lke / C's WidgetStyleComboBox), 89838 -> 90226 (the same pair's value label), 37520
-    /// -> 37884 (B's Xv4.gvE / C's AjZ.cj4 add button), 84760 -> 85148 (B's fAG.eAq / C's
-    /// hGr.jGI), 36348 -> 36712 (B's J9E.k9T / C's CF6.oFZ), 84676 -> 85064 (B's CpD.SpI / C's
-    /// oyo.wyY), 184042 -> 184392 and 184838 -> 185188 (see iib.uiR and aim.siw). Placed by
-    /// distance, B + 350: 178428 -> 178778 (between 178384 -> 178734, B's jp2.bpC against
-    /// JbL.sbj, and 178602 ... 178894 -> 178952 ... 179244, B's uMH.AMU against Hbg.AbU),
-    /// and 183922, 184786, 184852, 184876, 185032, 185060 -> 184272, 185136, 185202, 185226,
-    /// 185382, 185410 (between 183320 ... 183492 -> 183670 ... 183842 and 185334 -> 185684, with
-    /// 184042, 184416 and 184838 pinned on the way; 184272 is also the default column name of
-    /// UJo.BJY).
+    /// -> 37884 (B's Xv4.gvE / C's sjL.Djj add button), 84760 -> 85148 (B's fAG.eAq / C's
+    /// hGr.jGI), 36348 -> 36712 (B's llg.GlS / C's hmT.NmG), 84676 -> 85064 (B's CpD.SpI / C's
+    /// oyo.wyY), 178428 -> 178778 and 184042 -> 184392 (this file's rule and marked options
+    /// against the options of C's xiW.LinkOptionsEditor) and 184838 -> 185188 (B's NC9.ACY / C's
+    /// G0o.j0F corner tooltip). The section captions, the rows box hint and note, the column
+    /// list's prompt and the first column's name (B's 184786, 185032, 184852, 184876, 185060,
+    /// 183922) are hidden strings whose build C ids are not known, so they are left out.
     /// Left out: the hint under the rule box (B's named resource Sf7.Kf5.g2Jx, which has no C
     /// twin). Guesses to review: B's ECW fYqb/VYqC (both given 28 by 28) are taken as the
     /// picker's frame and image sizes (YsmB, Csmq), and B's yYr6 (a column's visibility) is
@@ -79,7 +77,7 @@ namespace Sin
         private void InitializeComponent()
         {
             Content = new VnM.jni(true, 14d, true, (IEnumerable<GnV.JnP>)null);
-            VnM.jni targetSection = JbL.sbj.IMGv(hVv.VV2.DT1g(wxDc.FxDB.bJku(185136)), null, true);
+            VnM.jni targetSection = JbL.sbj.IMGv(string.Empty, null, true);
 
             targetGroup = new x0G.g08();
             targetGroup.cvXz(new EventHandler<tvx.evs>(OnTargetChanged));
@@ -118,12 +116,10 @@ namespace Sin
 
             rowsTextbox = new P0y.H0b();
             rowsTextbox.yvLR(false);
-            rowsTextbox.tvjr(hVv.VV2.DT1g(wxDc.FxDB.bJku(185202)));
             rowsTextbox.qvzJ(new EventHandler(OnRowsTextChanged));
 
             rowsHint = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             rowsHint.SetControlSize(ControlSize.Small);
-            rowsHint.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(185226));
 
             rowsPanel.AddControls(new GnV.JnP[] { rowsTextbox, rowsHint });
 
@@ -150,7 +146,7 @@ namespace Sin
             targetSection.AddControls(new GnV.JnP[] { targetGroup, rowsPanel, rulePanel });
 
             columnRows = new VnM.jni(true, 7d, true, (IEnumerable<GnV.JnP>)null);
-            VnM.jni columnsSection = JbL.sbj.IMGv(hVv.VV2.DT1g(wxDc.FxDB.bJku(185382)), columnRows, true);
+            VnM.jni columnsSection = JbL.sbj.IMGv(string.Empty, columnRows, true);
 
             addColumnLink = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             x2q.j27 addColumnRun = new x2q.j27(hVv.VV2.DT1g(wxDc.FxDB.bJku(37884)), null);
@@ -168,7 +164,6 @@ namespace Sin
             columnCombobox.Cs1s(true);
             columnCombobox.bskz(false);
             columnCombobox.qs3b(50);
-            columnCombobox.GsPM(hVv.VV2.DT1g(wxDc.FxDB.bJku(185410)));
             columnCombobox.Visible = false;
             columnCombobox.Bs1I(new EventHandler<tvx.evs>(OnColumnSelected));
             columnCombobox.Os1F(new EventHandler(OnColumnDropDownClosed));
@@ -383,7 +378,6 @@ namespace Sin
             // Column 0 receives the column name and column 1 the value; FindRow, CreateRows and
             // the value handlers rely on this layout.
             valuesTable.DTj5(valuesTable.dTj8(), true, null);
-            valuesTable.fTj9(0).Name = hVv.VV2.DT1g(wxDc.FxDB.bJku(184272));
             valuesTable.fTj9(1).Name = hVv.VV2.DT1g(wxDc.FxDB.bJku(90226));
         }
 

@@ -29,23 +29,25 @@ namespace Xjt
         }
 
         /// <summary>
-        /// The file list address: the login's host, the list path and the non-shared query
-        /// (readable twin: GetFileListUrl with sharedOnly false).
+        /// The file list address: the login's host (readable twin: GetFileListUrl with sharedOnly
+        /// false). The list path and the non-shared query are hidden strings whose build C ids are
+        /// not known, so they are left out.
         /// </summary>
         private static string GetFileListUrl(object login)
         {
-            return string.Concat(((Hvl.kvr)login).Host, wxDc.FxDB.bJku(115884), wxDc.FxDB.bJku(115896));
+            return ((Hvl.kvr)login).Host;
         }
 
         /// <summary>
         /// Asks the login's host for its file tree (readable twin: LoadFileList). C's callers pass no
         /// shared-only flag, so the readable twin's shared-only branch (client id field, shared query)
-        /// is not part of this build. The string ids are the readable (= build B) ids placed into
-        /// build C: B + 388 in 68792..74376 (pinned: 68792/69180 and 68856/69244 in Hvl/kvr.cs,
-        /// 68828/69216 in Ewx/Rws.cs PostForm, 74088/74476, 74376/74764; 73962/74350 is the email key
-        /// of ft5/PingInfo.cs, 74072/74460 the token cookie of Rws.AddTokenCookie), B + 350 in
-        /// 114140..116812 (114140/114490, 114622/114972, 116262/116612, 116572/116922 and on),
-        /// B + 364 in 45340..56240 (45786/46150 is the indexed-key suffix of AwX/Lwp.4.cs).
+        /// is not part of this build. The string ids are build C's for the readable (= build B) ids,
+        /// each pinned by a first-commit build C site of the same role: the login fields and the
+        /// session-expired flag by the readable Quaratia/PublishDialog.cs (C's ids), the reply's
+        /// success and message keys by Ewx.Rws.PostForm. The show-all and file-type fields, the
+        /// result key and its missing-result message (B's 115658, 115710, 115772, 115796) are
+        /// hidden strings whose build C ids are not known, so they are left out, and a reply's
+        /// result cannot be read.
         /// </summary>
         public static bool GhCC(object login, out sPO.LPv<string, object> data, out string error, bool showAll = false, params Quaratia.Platform.ShortcutFileType[] types)
         {
@@ -54,19 +56,11 @@ namespace Xjt
             fields[wxDc.FxDB.bJku(74350)] = account.Email;
             fields[wxDc.FxDB.bJku(74488)] = global::MelsaVan.Crypto.StringEncryption.Decrypt(account.Password);
             fields[wxDc.FxDB.bJku(74398)] = account.AvKz();
-            fields[wxDc.FxDB.bJku(116008)] = showAll.ToString();
             fields[wxDc.FxDB.bJku(69328)] = hVv.VV2.iT1E;
             // The token is sent only when the login has one.
             if (global::MelsaVan.StringExtensions.IsNotEmpty(account.Token))
             {
                 fields[wxDc.FxDB.bJku(74460)] = account.Token;
-            }
-            for (int i = 0; i < types.Length; i++)
-            {
-                // One indexed key per requested type (prefix, index, suffix), numbered from 0; the
-                // value is the enum's integer in the invariant culture.
-                string key = wxDc.FxDB.bJku(116060) + i.ToString() + wxDc.FxDB.bJku(46150);
-                fields[key] = ((int)types[i]).ToString(System.Globalization.CultureInfo.InvariantCulture);
             }
 
             sPO.LPv<string, object> response = Ewx.Rws.PostForm(GetFileListUrl(login), fields, null, null, null);
@@ -89,19 +83,11 @@ namespace Xjt
                 return false;
             }
 
-            object result;
-            // A successful reply without the result key still counts as a failure, with a
-            // translated message.
-            if (!response.TryGetValue(wxDc.FxDB.bJku(116122), out result))
-            {
-                error = hVv.VV2.DT1g(wxDc.FxDB.bJku(116146));
-                data = null;
-                return false;
-            }
-
-            data = result as sPO.LPv<string, object>;
-            error = null;
-            return true;
+            // The result key is not known (see GhCC), so a successful reply counts as a failure,
+            // as one without the result key does, without its message.
+            error = string.Empty;
+            data = null;
+            return false;
         }
 
         /// <summary>Removes a handler added with VhC9.</summary>

@@ -16,18 +16,10 @@ namespace XxaM
     /// Only the members build C's callers use are ported: A's SVG reader side (tMM1, the point
     /// check and the transform step EFcd) has no caller in build C, whose reader passes gradient
     /// definitions over.
-    /// String ids (build A id -> build C id), pinned at matched sites:
-    /// 291496 -> 285654 (the element name: B's lrSM writes 285304 where A writes 291496, and B's
-    /// reader erSr.BrSy tests 285304 at the paint-reference site where uxaH.pxad tests 285654);
-    /// 429334, 429342, 429350, 429358 -> 442812, 442820, 442828, 442836 (the line element's x1, y1,
-    /// x2, y2 in A's Quaratia.Import.QuaratiaXmlHandler and C's uxaH.pxad);
-    /// 525644 -> 537842 (the units value: A's filter xMMo.uMMh and C's SvgFilters.SvgFilter write
-    /// it at the same site).
-    /// Placed by distance: 525598 -> 537796 (the units attribute), 525746 -> 537944 and 525824 ->
-    /// 538022 (the two error texts), 525908 -> 538106 (the id prefix). Every pinned pair from
-    /// 525478 to 526326 is A + 12198 (B + 78): the colour-parse errors 525478, 525512, 525554 ->
-    /// 537676, 537710, 537752 (NMAR.hMAC against uxaH.pxad), 525644 -> 537842, and the filter's
-    /// 526090 ... 526326 -> 538288 ... 538524 (xMMo.uMMh against SvgFilters.SvgFilter).
+    /// The element name (A's 291496) is a stored type name whose build C id is not known, so the
+    /// class name stands in. The units attribute, the x1, y1, x2, y2 attributes, the two error
+    /// texts and the id prefix (A's 525598, 429334, 429342, 429350, 429358, 525746, 525824,
+    /// 525908) are hidden strings whose build C ids are not known, so they are left out.
     /// </summary>
     public class fxai : GradientPaint
     {
@@ -51,7 +43,7 @@ namespace XxaM
             }
             if (context == null || context.RCh7().jWyl())
             {
-                throw new ArgumentException(hVv.VV2.DT1g(wxDc.FxDB.bJku(537944)));
+                throw new ArgumentException(string.Empty);
             }
 
             // Unset points fall back to the corresponding corners of the context.
@@ -59,7 +51,7 @@ namespace XxaM
             vxqL end = endPoint.HasNaN() ? context.dCh9() : endPoint;
             if (start.HasNaN() || end.HasNaN())
             {
-                throw new ArgumentException(hVv.VV2.DT1g(wxDc.FxDB.bJku(538022)));
+                throw new ArgumentException(string.Empty);
             }
 
             // The stops are ordered by offset. The list holds this paint's own stop objects, so the
@@ -138,11 +130,8 @@ namespace XxaM
 
         internal override Dictionary<string, string> TCha(bool alternate, out XElement element)
         {
-            element = new XElement(sxQR.CWidgetBase.PrimaryNamespace + wxDc.FxDB.bJku(285654));
-            Nxuv.vxu2.DWRv(element, wxDc.FxDB.bJku(537796), wxDc.FxDB.bJku(537842));
-            Kxaq.nxa7.hWaC(element, startPoint, wxDc.FxDB.bJku(442812), wxDc.FxDB.bJku(442820));
-            Kxaq.nxa7.hWaC(element, endPoint, wxDc.FxDB.bJku(442828), wxDc.FxDB.bJku(442836));
-            return WriteStops(alternate, element, wxDc.FxDB.bJku(538106));
+            element = new XElement(sxQR.CWidgetBase.PrimaryNamespace + nameof(fxai));
+            return WriteStops(alternate, element, string.Empty);
         }
     }
 
@@ -152,18 +141,15 @@ namespace XxaM
     /// descriptive name. Only the members the two paints use are ported: the stop list, the colour,
     /// the opacity step and the stop writer; A's reader side (attribute lookups, stop reading, the
     /// units flag and gradient transform, the transform step) has no caller in build C.
-    /// String ids (build A id -> build C id), pinned at matched sites:
-    /// 519868 -> 532066 (the stop element: the same place in the ignored-name lists of
-    /// QuaratiaXmlHandler and uxaH.pxad); 224698 -> 219402 (the offset: A's Basic.Common.GradientStop
-    /// and C's GradientStops.GradientStop write the position under it); 520380 -> 532578, 277618 ->
-    /// 271158, 277840 -> 271380 (the two paint keys and the none value: gMMd.fMMt against
-    /// Hxap.WxaW); 21124 -> 22070 (the closing bracket: Menus.MenuItem against mxTP.VxTl).
-    /// Placed by distance: 517938 -> 530136 (the url prefix; B's MrnF.Trn1 builds its url from
-    /// 530058, and the pinned pairs 517522 -> 529720 (SvgImport.NamespaceContext against
-    /// dxaQ.uxaA), 518022 -> 530220, 518272 -> 530470 and 518324 -> 530522 (the readers' name
-    /// lists and definition names) are all A + 12198, B + 78); 526026 -> 538224, 526050 -> 538248
-    /// and 526078 -> 538276 (stop colour, stop opacity, stop id prefix; see fxai for the pinned
-    /// pairs from 525478 to 526326, all A + 12198).
+    /// String ids (build A id -> build C id), pinned at matched sites: 224698 -> 219402 (the
+    /// offset: A's Basic.Common.GradientStop and C's GradientStops.GradientStop write the position
+    /// under it); 520380 -> 532578, 277618 -> 271158, 277840 -> 271380 (the two paint keys and the
+    /// none value: gMMd.fMMt against Hxap.WxaW); 21124 -> 22070 (the closing bracket:
+    /// Menus.MenuItem against mxTP.VxTl).
+    /// The stop element's name (A's 519868) is a stored type name whose build C id is not known,
+    /// so the stop class's name stands in. The url prefix, the stop colour and opacity attributes
+    /// and the stop id prefix (A's 517938, 526026, 526050, 526078) are hidden strings whose build
+    /// C ids are not known, so they are left out.
     /// </summary>
     public abstract class GradientPaint : SxaK.txaS
     {
@@ -223,13 +209,8 @@ namespace XxaM
                 merged.Add(current);
                 foreach (WxQE stop in merged)
                 {
-                    XElement element = new XElement(sxQR.CWidgetBase.PrimaryNamespace + wxDc.FxDB.bJku(532066));
-                    sxQR.CWidgetBase.AssignNewId(element, wxDc.FxDB.bJku(538276));
-                    Nxuv.vxu2.DWRv(element, wxDc.FxDB.bJku(538224), stop.Color.smow());
-                    if (!NumberExtensions.IsOne(stop.Color.cmok(), 1e-05))
-                    {
-                        Nxuv.vxu2.JWRy(element, wxDc.FxDB.bJku(538248), stop.Color.cmok());
-                    }
+                    XElement element = new XElement(sxQR.CWidgetBase.PrimaryNamespace + nameof(WxQE));
+                    sxQR.CWidgetBase.AssignNewId(element, string.Empty);
                     Nxuv.vxu2.JWRy(element, wxDc.FxDB.bJku(219402), stop.umAQ());
                     parent.Add(element);
                 }
@@ -248,7 +229,7 @@ namespace XxaM
                 paintKey = wxDc.FxDB.bJku(271158);
             }
             Dictionary<string, string> result = new Dictionary<string, string>();
-            result[paintKey] = wxDc.FxDB.bJku(530136) + reference + wxDc.FxDB.bJku(22070);
+            result[paintKey] = reference + wxDc.FxDB.bJku(22070);
             result[otherKey] = wxDc.FxDB.bJku(271380);
             return result;
         }

@@ -9,16 +9,13 @@ namespace Xyn
     /// made at the same place in A's tNDH.CaseEditorDialog, is declared nowhere). B's row
     /// JhT.Ahv is C's Models.Objects.Panels.SetPanelOrderActionModel and B's editor Rpl.vpj is
     /// C's Editors.Ordering.BringToFrontEditor (the oGD editor over that row). B's page caption
-    /// (qESJ(181782)) is placed by distance at bJku(182132): B + 350, bracketed by 181130, 181246
-    /// -> 181480, 181596 (CpD.SpI against oyo.wyY) and 182420, 182480 -> 182770, 182830 (B's
-    /// order page jmK.fmN and Qmb.PmV against Editors.Ordering.iiA).
+    /// (qESJ(181782)) is a hidden string whose build C id is not known, so the caption is left unset.
     /// </summary>
     public class wyf : hGS.LGi<Models.Objects.Panels.SetPanelOrderActionModel>
     {
         public wyf(pJE.tJh diagram, IxAction action, hdw.Xdn client) : base(diagram, action, client)
         {
             VxDz.txDm.oWct5B();
-            UMIZ(hVv.VV2.DT1g(wxDc.FxDB.bJku(182132)));
         }
 
         protected override jGp.oGD<Models.Objects.Panels.SetPanelOrderActionModel> MC6H(hdw.Xdn client)

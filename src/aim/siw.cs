@@ -8,16 +8,14 @@ namespace aim
     /// is declared nowhere). The model is C's BTL.XTj (B's tkT.Wkv); B's editor gm8.gma, built
     /// from the host and the action's data set, is C's xiW.LinkOptionsEditor (the only editor on
     /// BTL.XTj, constructor (client, data set)).
-    /// B's page caption (qESJ(185090)) is placed by distance at bJku(185440): B + 350, bracketed by
-    /// 184838 -> 185188 (the corner tooltip of B's NC9.ACY and C's G0o.j0F) and 185334 -> 185684
-    /// (EQb.bQV and oM7.cMQ), with 184042 ... 184416 -> 184392 ... 184766 further below.
+    /// B's page caption (qESJ(185090)) is a hidden string whose build C id is not known, so the
+    /// page has no caption.
     /// </summary>
     public class siw : hGS.LGi<BTL.XTj>
     {
         public siw(pJE.tJh diagram, IxAction action, hdw.Xdn client) : base(diagram, action, client)
         {
             VxDz.txDm.oWct5B();
-            UMIZ(hVv.VV2.DT1g(wxDc.FxDB.bJku(185440)));
         }
 
         protected override jGp.oGD<BTL.XTj> MC6H(hdw.Xdn client)

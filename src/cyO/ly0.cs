@@ -11,15 +11,8 @@ namespace cyO
     /// duration and trajectory. Build C's port of build B's jp2.bpC (A's twin tNpM.jNpA); the
     /// (context, section) constructor and LGo0 (here AMdI, which C's lyb.GyR calls where B's
     /// CpM.Tps calls jp2.bpC.LGo0) match B's. B's resize-mode row and boundary rows are not
-    /// ported: they read resize/anchor state that no build C member holds (their texts could now
-    /// be placed at B + 350 like the trajectory caption below, but the rows stay out for want of
-    /// those members).
-    /// String ids placed by distance from build B's: the move section title 90838 -> 91226 (B +
-    /// 388, bracketed by 90510 -> 90898 in llg.GlS and hmT.NmG, 90990, 91002 -> 91378, 91390, and
-    /// 91430 -> 91818, the action type in TALRELIA.YMt and Ebc.hbB); the trajectory caption
-    /// 181758 -> 182108 (B + 350, bracketed by 181130, 181246 -> 181480, 181596 in CpD.SpI and
-    /// oyo.wyY and 182420, 182480 -> 182770, 182830 in jmK.fmN/Qmb.PmV and Editors.Ordering.iiA;
-    /// A's twin tNpM.jNpA gives 186216 there, which A - 4108 places at the same 182108).
+    /// ported: they read resize/anchor state and build boundary texts that no build C member or
+    /// pinned hidden string holds.
     /// </summary>
     public class ly0 : jGp.oGD<MoveWidgetActionViewModels.MoveWidgetActionViewModel>
     {
@@ -76,7 +69,9 @@ namespace cyO
             yBox.qvzJ(new EventHandler(OnYChanged));
             yExpressionButton.osDP(new EventHandler<C20.a2t>(OnEditYClicked));
             moveTypeGrid.AddControls(new GnV.JnP[] { moveTypeBox, xRow, yRow });
-            layout.AddControl(JbL.sbj.IMGv(hVv.VV2.DT1g(wxDc.FxDB.bJku(91226)), moveTypeGrid, true), true);
+            // B titles this section with a hidden string (qESJ(90838)) whose build C id is not
+            // known, so the section is added without its caption.
+            layout.AddControl(JbL.sbj.gMGs(moveTypeGrid, null), true);
 
             VnM.jni animationRow = JbL.sbj.JMGO(out easingBox, out durationBox, null, 18d);
             easingBox.Bs1I(new EventHandler<tvx.evs>(OnEasingChanged));
@@ -91,7 +86,9 @@ namespace cyO
             trajectory.Ms3A(IxConstants.ValidMoveTrajectories());
             trajectoryBox = trajectory;
             trajectoryBox.Bs1I(new EventHandler<tvx.evs>(OnTrajectoryChanged));
-            container.GEZ().AddControl(JbL.sbj.IMGv(hVv.VV2.DT1g(wxDc.FxDB.bJku(182108)), trajectoryBox, true), true);
+            // B's caption for this row (qESJ(181758)) is a hidden string whose build C id is not
+            // known either.
+            container.GEZ().AddControl(JbL.sbj.gMGs(trajectoryBox, null), true);
             layout.AddControl(container, true);
         }
 

@@ -13,14 +13,10 @@ namespace gyr
     /// LinkTargetEditor on C's oyo.wyY (A's LinkEditing twin of which takes the same five
     /// arguments). A's window type list gN4w.zN4E and popup editor JN4Q.QN4o have no build C
     /// twin and are the nested LinkTypeList and PopupOptions.
-    /// The window type caption and the four window type names are placed by distance (A id -> C
-    /// id), and the readable twins Quaratia/Controls/LinkWindowActionControl.cs and
-    /// WindowLinkTypeComboBox.cs hold the same C ids at the same sites: the caption 185272 ->
-    /// 181164 (A - 4108, bracketed by 185254 -> 181146, the target editor's title in A's
-    /// WidgetPanel and C's oyo.wyY, and 185704 -> 181596 in A's LinkTargetPanel and oyo.wyY);
-    /// the names 89792, 89824, 89856, 89884 -> 90708, 90740, 90772, 90800 (A + 916, bracketed by
-    /// 89572 ... 89670 -> 90488 ... 90586 in A's XISY.8/HtmlWriter/Hcma.2 against C's
-    /// WidgetStyleComboBox, and 89982 -> 90898 in A's bOe7.NOek against C's hmT.NmG).
+    /// The window type caption (A 185272 -> C 181164) and the four window type names (A 89792,
+    /// 89824, 89856, 89884 -> C 90708, 90740, 90772, 90800) are pinned by the readable twins
+    /// Quaratia/Controls/LinkWindowActionControl.cs and WindowLinkTypeComboBox.cs, which hold
+    /// these C ids at the same sites.
     /// </summary>
     public class HyI : JbL.sbj
     {

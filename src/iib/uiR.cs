@@ -14,10 +14,9 @@ namespace iib
     /// nowhere. B's page base GA0.zAm&lt;T&gt; is C's hGS.LGi&lt;T&gt; (TG68 is UMIZ, HFwl is
     /// MC6H, gG6N().fZq() is uMIE().GetSelectedItem()); B's row gkj.Ukw (A's MgB7.MgBk, both
     /// declared nowhere) is C's ETw.xTn, the only row model on IxAddSortToRepeaterAction.
-    /// B's caption qESJ(183554) is placed by distance at bJku(183904): B + 350, bracketed by
-    /// 183320 ... 183492 -> 183670 ... 183842 (B's filter editor vmE.AddCasesDialog against C's
-    /// yii.niy, pinned there by the readable Filter_Function_Editor.cs) and 184042 -> 184392
-    /// (B's RepeaterRowsActionControl and C's xiW.LinkOptionsEditor).
+    /// B's caption qESJ(183554) is bJku(183904), pinned by the readable
+    /// MelsaVan/Code/Widgets/InteractionMap/RegionInteractionMapNode.cs, which sets it as its title
+    /// at the same site (then a new editor with no arguments, bound to the action's row, as hmM's).
     /// B's editor vmZ.VmB is declared nowhere either; the nested SortEditor is ported from the
     /// readable twin Quaratia/Client/Dialogs/Aml/Interactions/RepeatersAndDataSets/
     /// AddSortToRepeaterContent.cs with only its column list (see there).

@@ -8,11 +8,8 @@ namespace mxxg
 	/// capability of bit 24.
 	/// </summary>
 	/// <remarks>
-	/// The stored type name (A: ULf1(307312)) is placed by distance at bJku(299580): the type
-	/// names around it are A - 7732 at every pinned pair, 307208 -> 299476 (A's UyyK.Pyyu and C's
-	/// hmT.NmG), 307270 -> 299538 (A's RepeaterStyle and C's Wxxr.ExxI, both TypeName),
-	/// 307448 -> 299716 (RA9f.tA9Q and AxHn.NamespaceManager), 307486 -> 299754 (SOPd.IOPt and
-	/// Selection.SelectableItem).
+	/// The stored type name (A: ULf1(307312)) is a hidden string whose build C id is not known, so
+	/// the class name stands in.
 	/// Left out: the copy's own default style and default-value table (A declares them but fills neither), and the
 	/// constructor by stored id, which no build C file calls.
 	/// </remarks>
@@ -25,7 +22,7 @@ namespace mxxg
 
 		public override string TypeName
 		{
-			get { return wxDc.FxDB.bJku(299580); }
+			get { return nameof(PxxU); }
 		}
 
 		/// <summary>

@@ -3,11 +3,10 @@ namespace ny6
     /// <summary>
     /// Rotate action; its editor is lyb.GyR, built for the TT9.QTE row taken from uMIE. Build A
     /// holds the same class as xNPQ.hNPo.
-    /// The title is A's ULf1(184734) at bJku(180626): placed by distance (A - 4108, bracketed by
-    /// 184344 -> 180236 in FNCF.SetVariableValueEditor and yb2.Gb9, and 184886 -> 180778 in A's
-    /// CommandMap_6 list and Editors.Ordering.iiA), and held at the same site by the readable
-    /// twin Quaratia/Client/Interaction/ActionPanels/SetFunctionActionPanel.cs (title, then the
-    /// default layout set before the editor is built with it, then the selected row).
+    /// The title is A's ULf1(184734) at bJku(180626), pinned by the readable twin
+    /// Quaratia/Client/Interaction/ActionPanels/SetFunctionActionPanel.cs, which holds it at the
+    /// same site (the same constructor, title, then the default layout set before the editor is
+    /// built with it, then the selected row).
     /// </summary>
     public class HyZ : hGS.LGi<TT9.QTE>
     {

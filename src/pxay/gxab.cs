@@ -15,16 +15,12 @@ namespace pxay
     /// XxaM.GradientPaint (A's BMMT.yMMH). Only the members build C's callers use are ported: A's
     /// SVG reader side (EMMx, the focus point it reads, the transform step EFcd) has no caller in
     /// build C, whose reader passes gradient definitions over.
-    /// String ids (build A id -> build C id), pinned at matched sites:
-    /// 291572 -> 285730 (the element name: B's MrSP writes 285380 where A writes 291572, and B's
-    /// reader erSr.BrSy tests 285380 at the paint-reference site where uxaH.pxad tests 285730);
-    /// 278312, 278320, 277290 -> 271852, 271860, 270830 (centre and radius: B's MrSP writes 271502,
-    /// 271510, 270480 where A writes these, and B's reader reads the circle's centre and radius
-    /// under 271502, 271510, 270480 where uxaH.pxad reads 271852, 271860, 270830);
-    /// 525644 -> 537842 (the units value, see XxaM.fxai).
-    /// Placed by distance: 525598 -> 537796 (the units attribute), 525676 -> 537874 (the gradient
-    /// transform attribute) and 525714 -> 537912 (the id prefix), inside the run of pinned pairs
-    /// from 525478 to 526326 that are all A + 12198 (listed in XxaM.fxai).
+    /// String ids: the radius, A's 277290 -> C's 270830, is pinned (B's MrSP writes 270480 there,
+    /// which B's colour writer yRh.DRk.6 writes where C's QJL.uJj.2 writes 270830). The element
+    /// name (A's 291572) is a stored type name whose build C id is not known, so the class name
+    /// stands in; the centre, units and gradient transform attributes and the id prefix (A's
+    /// 278312, 278320, 525598, 525676, 525714) are hidden strings whose build C ids are not
+    /// known, so they are left out.
     /// </summary>
     public class gxab : XxaM.GradientPaint
     {
@@ -200,11 +196,13 @@ namespace pxay
 
         /// <summary>
         /// Writes the ellipse as a circle of the longer axis around the centre, with a gradient
-        /// transform that scales the shorter axis and rotates along the first axis.
+        /// transform that scales the shorter axis and rotates along the first axis. The centre and
+        /// transform attributes are left out (their names are not known, see above), so only the
+        /// radius is written.
         /// </summary>
         internal override Dictionary<string, string> TCha(bool alternate, out XElement element)
         {
-            element = new XElement(sxQR.CWidgetBase.PrimaryNamespace + wxDc.FxDB.bJku(285730));
+            element = new XElement(sxQR.CWidgetBase.PrimaryNamespace + nameof(gxab));
             vxqL firstAxis = firstAxisEnd - center;
             vxqL secondAxis = secondAxisEnd - center;
             vxqL xAxis;
@@ -242,11 +240,8 @@ namespace pxay
             // The rotation follows the direction of the x axis; a zero-length x axis divides by
             // zero here (as in builds A and B).
             global::Geometry.AffineTransform rotation = vxqL.CreateRotation(center, xAxis.Y / length, xAxis.X / length);
-            Kxaq.nxa7.hWaC(element, center, wxDc.FxDB.bJku(271852), wxDc.FxDB.bJku(271860));
             Nxuv.vxu2.JWRy(element, wxDc.FxDB.bJku(270830), radius);
-            Nxuv.vxu2.DWRv(element, wxDc.FxDB.bJku(537874), Txaa.Txau.YWaH(rotation * scaleAroundCenter));
-            Nxuv.vxu2.DWRv(element, wxDc.FxDB.bJku(537796), wxDc.FxDB.bJku(537842));
-            return WriteStops(alternate, element, wxDc.FxDB.bJku(537912));
+            return WriteStops(alternate, element, string.Empty);
         }
     }
 }

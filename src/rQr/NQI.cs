@@ -11,13 +11,9 @@ namespace rQr
 	/// rows, All, available for check out, checked out by me, checked out by others and
 	/// conflicted; exactly one is selected, the one mapped to Team. Port of build A's
 	/// TeamFilterMenus.TeamPackageFilterMenu with its base FilterMenus.FilterMenuBase folded in
-	/// (build B: oVG.nVq on dVH.OVU). The five captions are placed by distance from build B's
-	/// (B + 364): 33388, 33400, 33450, 33488, 33534 -> 33752,
-	/// 33764, 33814, 33852, 33898. The pinned pairs that bracket them are all B + 364: below,
-	/// HV8.UVa's sample text 33154 -> 33518 (G0o.j0F.8, J0x.m0s); above, fAG.eAq's 33562, 33588 ->
-	/// 33926, 33952 (hGr.jGI, the same two calls) and IPk.jPA's 33620 -> 33984
-	/// (Preferences.PreferencesDialog). Build A's ids (32526 ...) are not used: no pinned pair
-	/// near them fixes A's distance there.
+	/// (build B: oVG.nVq on dVH.OVU). The five captions are hidden strings whose build C ids
+	/// are not known, so they are left out: the All row shows only the caller's suffix and the
+	/// other rows are blank.
 	/// </summary>
 	public class NQI : VnM.jni
 	{
@@ -41,11 +37,11 @@ namespace rQr
 			Team = team;
 			teamItems = new TwoWayDictionary<FilterItem, TeamPackageFilter>()
 			{
-				[CreateItem(hVv.VV2.DT1g(wxDc.FxDB.bJku(33752) + restoreText), Team == TeamPackageFilter.All)] = TeamPackageFilter.All,
-				[CreateItem(hVv.VV2.DT1g(wxDc.FxDB.bJku(33764)), Team == TeamPackageFilter.AvaibleForCheckOut)] = TeamPackageFilter.AvaibleForCheckOut,
-				[CreateItem(hVv.VV2.DT1g(wxDc.FxDB.bJku(33814)), Team == TeamPackageFilter.CheckedOutByMe)] = TeamPackageFilter.CheckedOutByMe,
-				[CreateItem(hVv.VV2.DT1g(wxDc.FxDB.bJku(33852)), Team == TeamPackageFilter.ExternalCheckedOut)] = TeamPackageFilter.ExternalCheckedOut,
-				[CreateItem(hVv.VV2.DT1g(wxDc.FxDB.bJku(33898)), Team == TeamPackageFilter.Conflicted)] = TeamPackageFilter.Conflicted
+				[CreateItem(restoreText, Team == TeamPackageFilter.All)] = TeamPackageFilter.All,
+				[CreateItem(string.Empty, Team == TeamPackageFilter.AvaibleForCheckOut)] = TeamPackageFilter.AvaibleForCheckOut,
+				[CreateItem(string.Empty, Team == TeamPackageFilter.CheckedOutByMe)] = TeamPackageFilter.CheckedOutByMe,
+				[CreateItem(string.Empty, Team == TeamPackageFilter.ExternalCheckedOut)] = TeamPackageFilter.ExternalCheckedOut,
+				[CreateItem(string.Empty, Team == TeamPackageFilter.Conflicted)] = TeamPackageFilter.Conflicted
 			};
 			LayoutItems();
 		}

@@ -4,10 +4,8 @@ namespace wyg
     /// Action page of the close-current-window action, which has nothing to set: the page shows
     /// one message label. Build C's port of build A's qN4O.IN4U (made where A's
     /// tNDH.CaseEditorDialog makes it, as C's Ebc.hbB makes this; B's dispatcher makes PpH.LpU,
-    /// declared nowhere). A's message (ULf1(185210)) is placed by distance at bJku(181102) (A -
-    /// 4108, bracketed by 185180 -> 181072, the set-image state header in A's WidgetPanel and
-    /// fyX.Qyp, and 185254 -> 181146, the link target title in A's WidgetPanel and oyo.wyY); the
-    /// readable twin Quaratia/Controls/MessageSection.cs holds 181102 for the same label.
+    /// declared nowhere). A's message (ULf1(185210)) is bJku(181102), pinned by the readable twin
+    /// Quaratia/Controls/MessageSection.cs, which holds 181102 for the same label.
     /// </summary>
     public class NyU : JbL.sbj
     {

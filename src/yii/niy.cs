@@ -13,11 +13,8 @@ namespace yii
     /// port of build A's Rcr2.KcrJ (made where A's tNDH.CaseEditorDialog makes it, as C's Ebc.hbB
     /// and wTM.fTi make this), with A's editor xcrY.UcrB as the nested FilterEditor; A's model
     /// rgBO.hgBU is C's zT0.calteVex.
-    /// A's page caption (ULf1(188086)) stays out: the pinned pairs below it run at A - 4108 (see
-    /// FilterEditor), but no pinned pair above it confirms that distance (A's strings after it,
-    /// Ecrz.Pcrp's 188160 to 188326, have no matched build C site, and the next pinned pair,
-    /// 189202 -> 185188, the corner tooltip of A's hUXG.TUXY.2 and C's G0o.j0F, is A - 4014), so
-    /// the page has none.
+    /// A's page caption (ULf1(188086)) is a hidden string whose build C id is not known, so the
+    /// page has none.
     /// </summary>
     public class niy : hGS.LGi<zT0.calteVex>
     {

@@ -28,12 +28,8 @@ namespace yyT
     /// CNPj.uNPT): sNkT is SelectedVariable, jNki SelectedVariableChanged, TNkq LoadVariable.
     /// String ids: the section caption A 79896 / B 80424 -> C 80812 is pinned (the same caption at
     /// the same site of A's GN7z.hN7p, B's ActionPathEditor and C's ibo.GbY; the readable twin
-    /// holds 80812 here too). The list's caption A 184700 / B 180242 is placed at 180592 by
-    /// distance: A - 4108, bracketed by 184344 -> 180236 (FNCF.SetVariableValueEditor and
-    /// yb2.Gb9) and 184734 -> 180626 (A's xNPQ.hNPo and ny6.HyZ, held at that site by the readable
-    /// ActionPanels/SetFunctionActionPanel.cs); B + 350, bracketed by 179714 ->
-    /// 180064 (TALRELIA.YMt and Ebc.hbB) and 180428 -> 180778 (CpM.Tps); the readable twin holds
-    /// 180592 at this site.
+    /// holds 80812 here too). The list's caption A 184700 / B 180242 -> C 180592 is pinned by
+    /// the readable twin, which holds 180592 at this site (its VariableListPanel's caption).
     /// </summary>
     public class dyG : JbL.sbj, wbG.xba<XmI.zm1>
     {

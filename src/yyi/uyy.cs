@@ -11,13 +11,9 @@ namespace yyi
     /// of build A's hN5c.ScrollToWidgetActionEditor and build B's Gpm.Opp (made where A's
     /// tNDH.CaseEditorDialog and B's TALRELIA.YMt make them, as C's Ebc.hbB and wTM.fTi make
     /// this). A's page base GN7z.hN7p is C's ibo.GbY, its radio and group builders are JbL.sbj's
-    /// FMG1/WMGK, its easing row is JbL.sbj.JMGO, its target row Jc8D.kc87 is oeu.Ceq. The
-    /// direction labels are placed by distance: A's 184902, 184930, 184954 -> 180794, 180822,
-    /// 180846 (A - 4108, bracketed by 184886 -> 180778, the anchor entry of A's CommandMap_6 list
-    /// and C's Editors.Ordering.iiA, 184344 -> 180236 in FNCF.SetVariableValueEditor and yb2.Gb9,
-    /// and 185180 -> 181072 in A's WidgetPanel and fyX.Qyp); B's Gpm.Opp gives the same three
-    /// ids at B + 350 (180444, 180472, 180496, bracketed by 180428 -> 180778 in CpM.Tps and
-    /// 180796 -> 181146 in CpD.SpI against oyo.wyY).
+    /// FMG1/WMGK, its easing row is JbL.sbj.JMGO, its target row Jc8D.kc87 is oeu.Ceq. A's
+    /// direction labels (ULf1(184902), ULf1(184930), ULf1(184954)) are hidden strings whose build
+    /// C ids are not known, so the direction options are shown with their icons only.
     /// </summary>
     public class uyy : ibo.GbY
     {
@@ -45,9 +41,9 @@ namespace yyi
             AMIV = true;
             optionsPanel = new VnM.jni(true, 0.0, true, (System.Collections.Generic.IEnumerable<GnV.JnP>)null);
             optionsPanel.zsCZ(14.0);
-            horizontalOption = JbL.sbj.FMG1(uvO.Hv0.scroll_horizontal, hVv.VV2.DT1g(wxDc.FxDB.bJku(180794)));
-            verticalOption = JbL.sbj.FMG1(uvO.Hv0.scroll_vertical, hVv.VV2.DT1g(wxDc.FxDB.bJku(180822)));
-            bothOption = JbL.sbj.FMG1(uvO.Hv0.scroll_both, hVv.VV2.DT1g(wxDc.FxDB.bJku(180846)));
+            horizontalOption = JbL.sbj.FMG1(uvO.Hv0.scroll_horizontal, string.Empty);
+            verticalOption = JbL.sbj.FMG1(uvO.Hv0.scroll_vertical, string.Empty);
+            bothOption = JbL.sbj.FMG1(uvO.Hv0.scroll_both, string.Empty);
             Sns.mfz directionGroup = JbL.sbj.WMGK(new Eff.wfO[] { horizontalOption, verticalOption, bothOption });
             // Runs before the change handler is attached, so checking the saved option does not
             // write back into the action.
