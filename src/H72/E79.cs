@@ -26,7 +26,8 @@ namespace H72
         /// <summary>
         /// A new, empty widget library document named <paramref name="name"/> (null: the default
         /// name), as build B's Jb5.qbF.nj2y makes it for a new team library: of its pages only the
-        /// one under the sitemap's first node stays, renamed.
+        /// one under the sitemap's first node stays. B renames it (qESJ(14008)); that name is a
+        /// hidden string whose build C id is not known, so the page keeps its name.
         /// </summary>
         public static qoX.Dop etTd(object name)
         {
@@ -44,10 +45,6 @@ namespace H72
                         data.im0x(item.PackageId);
                         iFk.TreeMapNode package = data.Sitemap.C016(item.PackageId);
                         data.Sitemap.a0Kw(package);
-                    }
-                    else
-                    {
-                        item.QmhF(hVv.VV2.DT1g(wxDc.FxDB.bJku(14008)));
                     }
                 }
             }

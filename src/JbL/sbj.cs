@@ -248,20 +248,18 @@ namespace JbL
         /// the second is a fixed text. The texts are not translated, as in build A.
         /// String ids (build A id -> build C id): the width and height texts 98704, 98718 -> 99620,
         /// 99634 are pinned (Hgv3.AdaptiveViewsDialog's size labels against sjL.Djj's, and
-        /// DAqb.rAqj's size entries against DalvoBex.LxHj's). Placed by distance: 182774, 182818,
-        /// 182842 -> 178666, 178710, 178734 (A - 4108: bracketed below by zN74.qN75's unit label
-        /// 182640 -> 178532 in GbF.JbJ, with zNl9.PinPageProperties' 182194 ... 182562 -> 178086
-        /// ... 178454 in qbu.Tbq, and above by gNk7.PNkk's 183060 ... 183352 -> 178952 ... 179244
-        /// in Hbg.AbU and qN75's caption 183764 -> 179656 in JbJ).
+        /// DAqb.rAqj's size entries against DalvoBex.LxHj's). The two suffixes and the second text
+        /// (A's 182774, 182818, 182842) are hidden strings whose build C ids are not known, so they
+        /// are left out; both entries stay, as the callers select the entry by its index.
         /// </summary>
         public static string[] XMGP(bool a, bool b)
         {
             string prefix = b ? wxDc.FxDB.bJku(99634) : wxDc.FxDB.bJku(99620);
-            string str = prefix + (a ? wxDc.FxDB.bJku(178666) : wxDc.FxDB.bJku(178710));
+            string str = prefix;
             return new string[2]
             {
                 str,
-                wxDc.FxDB.bJku(178734)
+                string.Empty
             };
         }
 

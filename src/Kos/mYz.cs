@@ -154,9 +154,10 @@ namespace Kos
             savedFilterColumns = null;
         }
 
+        // The stored type name is a hidden string whose build C id is not known; the class name stands in.
         public override string TypeName
         {
-            get { return wxDc.FxDB.bJku(301122); }
+            get { return nameof(mYz); }
         }
     }
 }

@@ -165,27 +165,12 @@ namespace Nxuv
 
         /// <summary>
         /// Rich text goes in as HTML inside a foreignObject placed at the bounds, under the current
-        /// transform (readable twin SVGRenderer.AddHtml, build B's Trn1.vcuu). The markup is parsed
-        /// as XML once the replacement is made, so badly formed markup throws. String ids placed from
-        /// build B's table: 530142 and 530172 sit 78 above (530142 is 530220 in uxaH.pxad's element
-        /// list, like erSr.BrSy's), 318922 sits 164 above (318828 and 320314 do, in uxaH.pxad and
-        /// Y2a.I2u); 317948 is this build's transform attribute (uxaH.pxad, sxQR.sxQR6).
+        /// transform (readable twin SVGRenderer.AddHtml, build B's Trn1.vcuu). The element's name and
+        /// the markup's replacement text (B's 530142, 530172) are hidden strings whose build C ids
+        /// are not known, so the markup is left out.
         /// </summary>
         public void dWOL(Qxqy area, string markup)
         {
-            XElement element = new XElement(sxQR.CWidgetBase.PrimaryNamespace + wxDc.FxDB.bJku(530220));
-            fWRT(element, wxDc.FxDB.bJku(80828), area.X);
-            fWRT(element, wxDc.FxDB.bJku(80834), area.Y);
-            fWRT(element, wxDc.FxDB.bJku(80840), area.Width);
-            fWRT(element, wxDc.FxDB.bJku(80854), area.Height);
-            pUt transform = GetTransform();
-            if (!transform.IsIdentity())
-            {
-                DWRv(element, wxDc.FxDB.bJku(317948), Txaa.Txau.YWaH(transform));
-            }
-            string html = markup.Replace(wxDc.FxDB.bJku(319086), wxDc.FxDB.bJku(530250));
-            element.Add(XElement.Parse(html));
-            AddElement(element);
         }
 
         /// <summary>Collects CSS for the document's style element.</summary>

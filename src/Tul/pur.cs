@@ -134,7 +134,7 @@ namespace Tul
 
         /// <summary>
         /// Three cases, checked in order: one target shows its name and stays editable; several
-        /// targets show a fixed note; none shows the name of the page's owner, or of the current
+        /// targets show an empty box (see below); none shows the name of the page's owner, or of the current
         /// object itself if it is not a page.
         /// </summary>
         private void UpdateName()
@@ -143,16 +143,15 @@ namespace Tul
             {
                 nameBox.BvjI(true);
                 nameBox.Text = target.Name;
-                // String ids 64304 and 64268 are placed from build B's table (63916, 63880): the
-                // neighbouring wuW.NuD strings sit 388 ids above their gn8.Nna twins.
-                nameBox.tvjr(hVv.VV2.IT1i(wxDc.FxDB.bJku(64304), new object[] { target.FriendlyTypeName }));
+                // B's tooltip (63916) and several-targets note (63880) are hidden strings whose
+                // build C ids are not known, so the tooltip is left unset and the note empty.
                 return;
             }
 
             nameBox.BvjI(false);
             if (!Wgh.zgc.qTOt<YJv.oJ2>(targets))
             {
-                nameBox.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(64268));
+                nameBox.Text = string.Empty;
                 return;
             }
 

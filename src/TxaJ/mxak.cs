@@ -16,17 +16,13 @@ namespace TxaJ
         }
 
         /// <summary>
-        /// Writes the blur element with dWin as its deviation attribute (build B's DrSX.ToXml).
-        /// String ids placed from build B's: the element (531230) sits at 531308 in this build, the
-        /// same place in pxad.2's ignored-name list as 531230 in build B's BrSy list; the attribute
-        /// (533734) is taken 78 above, the distance gxag.AWi8 and those lists show.
+        /// Build B's DrSX.ToXml writes the blur element with dWin as its deviation attribute. The
+        /// element's name and the attribute's (B's 531230, 533734) are hidden strings whose build C
+        /// ids are not known, so no element is written (null, which XContainer.Add skips).
         /// </summary>
         public override System.Xml.Linq.XElement qChn()
         {
-            var m = new System.Xml.Linq.XElement(sxQR.CWidgetBase.PrimaryNamespace + wxDc.FxDB.bJku(531308));
-            Nxuv.vxu2.JWRy(m, wxDc.FxDB.bJku(533812), dWin);
-            AWi8(m);
-            return m;
+            return null;
         }
     }
 }

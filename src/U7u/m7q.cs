@@ -225,7 +225,9 @@ namespace U7u
             VnM.jni content = new VnM.jni(true, 6.0, true, (IEnumerable<GnV.JnP>)null);
             content.Margin = new global::Quaratia.RectD(0.0, 12.0, 0.0, 0.0);
             content.AddControls(new GnV.JnP[] { colorGrid, palette, alphaEditor });
-            section = new yHa.oHu(hVv.VV2.DT1g(wxDc.FxDB.bJku(34356)).ToUpper(), wxDc.FxDB.bJku(34382), true, false);
+            // The title and the setting key (A's 33264, 33290) are hidden strings whose build C ids
+            // are not known, so the title is empty and the collapsed state is not stored.
+            section = new yHa.oHu(string.Empty, null, true, false);
             section.PEC(content);
             section.nEI(gridToggle);
             section.ShowSeparator = false;

@@ -2,16 +2,10 @@
 // is the readable WidgetSizeActionViewModels.SetWidgetSizeActionViewModel here), in the style of
 // this build's editors lyb.GyR and Bbk.kbN.
 //
-// Hidden-string ids inferred from build B's (offset +350 around B 180k-183k):
-//   B 182556 -> C 182906 (first value caption), B 182562 -> C 182912 (second value caption),
-//   B 182568 -> C 182918 (caption of the values group).
-//   Pairs showing the offset (same string in a C file and its B twin):
-//     182420 -> 182770 (jmK.fmN / Editors.Options.OptionsActionPanel title),
-//     182602 -> 182952 (wmg.fmS / Editors.Fading.FadeActionPanel title),
-//     182480 -> 182830, 182502 -> 182852, 182528 -> 182878, 180428 -> 180778
-//     (anchor names, Qmb.PmV / Editors.Positioning.PositionPicker.PositionNames).
-//   B 57616 -> C 58004: not by offset but the same context, the first anchor name of both lists
-//   (used as the anchor when the action has none).
+// The two value captions and the values group's caption (B's 182556, 182562, 182568) are hidden
+// strings whose build C ids are not known, so they are left empty.
+// B 57616 -> C 58004: not by offset but the same context, the first anchor name of both lists
+// (used as the anchor when the action has none).
 using System;
 using System.Collections.Generic;
 
@@ -46,15 +40,15 @@ namespace Yiu
             VnM.jni panel = new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
             panel.zsCZ(14d);
             Content = panel;
-            global::MelsaVan.Models.Grid.GridTrackSizeList firstRow = JbL.sbj.bMGB(hVv.VV2.DT1g(wxDc.FxDB.bJku(182906)), out firstValueBox, out firstValueButton, 54d);
+            global::MelsaVan.Models.Grid.GridTrackSizeList firstRow = JbL.sbj.bMGB(string.Empty, out firstValueBox, out firstValueButton, 54d);
             firstValueBox.qvzJ(new EventHandler(OnFirstValueChanged));
             firstValueButton.osDP(new EventHandler<C20.a2t>(OnFirstValueEditClick));
-            global::MelsaVan.Models.Grid.GridTrackSizeList secondRow = JbL.sbj.bMGB(hVv.VV2.DT1g(wxDc.FxDB.bJku(182912)), out secondValueBox, out secondValueButton, 54d);
+            global::MelsaVan.Models.Grid.GridTrackSizeList secondRow = JbL.sbj.bMGB(string.Empty, out secondValueBox, out secondValueButton, 54d);
             secondValueBox.qvzJ(new EventHandler(OnSecondValueChanged));
             secondValueButton.osDP(new EventHandler<C20.a2t>(OnSecondValueEditClick));
             global::MelsaVan.Models.Grid.GridTrackSizeList valuesRow = JbL.sbj.PMGG(firstRow, secondRow, out anchorPicker);
             anchorPicker.SelectionChanged += new EventHandler<EventArgs>(OnAnchorChanged);
-            Content.AddControl(JbL.sbj.IMGv(hVv.VV2.DT1g(wxDc.FxDB.bJku(182918)), valuesRow, true), true);
+            Content.AddControl(JbL.sbj.IMGv(string.Empty, valuesRow, true), true);
             VnM.jni animationRow = JbL.sbj.JMGO(out easingList, out durationBox, null, 18d);
             easingList.Ms3A(Quaratia.DocumentModel.Expressions.IxConstants.ValidAnimationEasings());
             easingList.Bs1I(new EventHandler<tvx.evs>(OnEasingChanged));

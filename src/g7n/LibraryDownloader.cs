@@ -1,10 +1,9 @@
 namespace g7n
 {
     /// <summary>
-    /// Addresses and names P7f uses to fetch shared libraries from the server. The values are the
-    /// build's hidden strings, taken from the places that use the same value: CGx.YGs tests the same
-    /// remote-address prefix, and build B's twin (Abw.NbW) passes its action and section at the
-    /// matching positions of the same request.
+    /// Addresses and names P7f uses to fetch shared libraries from the server. The remote-address
+    /// prefix is the one CGx.YGs tests. The action and section of the request (build B's twin
+    /// Abw.NbW: 50696, 50746) are hidden strings whose build C ids are not known, so they are unset.
     /// </summary>
     public static class LibraryDownloader
     {
@@ -17,11 +16,11 @@ namespace g7n
         /// <summary>
         /// API action that yields the download address, prototype id and name of a shared library.
         /// </summary>
-        public static readonly string tpNoPermissionStorageLib = wxDc.FxDB.bJku(51060);
+        public static readonly string tpNoPermissionStorageLib = null;
 
         /// <summary>
         /// Section of the API path that the action above belongs to.
         /// </summary>
-        public static readonly string tokenName = wxDc.FxDB.bJku(51110);
+        public static readonly string tokenName = null;
     }
 }

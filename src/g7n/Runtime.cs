@@ -11,9 +11,10 @@ namespace g7n
             /// <summary>
             /// The command that converts the libraries waiting in the temp folder and refreshes the
             /// cache (build A's LibraryManager.RefreshKey, read by SOp.RO2; build B's Abw.NbW forks
-            /// the same command, each with the string id 3354).
+            /// the same command). Its text is a hidden string whose build C id is not known (A and B
+            /// use 3354); as the child needs a command, the field's own name stands in.
             /// </summary>
-            public static readonly string[] x4f = { wxDc.FxDB.bJku(3354) };
+            public static readonly string[] x4f = { nameof(x4f) };
         }
     }
 }

@@ -85,7 +85,8 @@ namespace h6d
             section.Margin = new global::Quaratia.RectD(0d, H4h.k4c.lhXT, 0d, 0d);
 
             V0H.TextLabel titleLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-            titleLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(154676));
+            // The title and the check box text (A's 152718, 152770) are hidden strings whose build C
+            // ids are not known, so they are left unset.
 
             templatePanel = new VnM.jni(true, 0d, true, null);
             templatePanel.zsCZ(8d);
@@ -103,7 +104,6 @@ namespace h6d
             browseTemplateButton.osDP(new EventHandler<C20.a2t>(OnBrowseTemplateClick));
 
             useTemplateCheckBox = new Htz.utm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
-            useTemplateCheckBox.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(154728));
             useTemplateCheckBox.Margin = new global::Quaratia.RectD(0d, 10d, 0d, 0d);
             useTemplateCheckBox.Av6m(new EventHandler(OnUseTemplateChanged));
 
@@ -189,10 +189,8 @@ namespace h6d
             set
             {
                 base.Configuration = value;
-
-                descriptionLabel.Text = showTemplateOptions
-                    ? wxDc.FxDB.bJku(154874)
-                    : string.Concat(wxDc.FxDB.bJku(154848), value.M0Yw(), wxDc.FxDB.bJku(154862));
+                // The description's texts (A's 152916, or 152890 + name + 152904) are hidden strings whose
+                // build C ids are not known, so it is left unset.
 
                 // An empty stored output file is replaced by the default, which the change handler
                 // then writes back into the settings.

@@ -12,11 +12,12 @@
 //   B 37520 -> C 37884 (+364): rvi.zvX/xjN.Tj3 (also oLB.PLY, m7c.z7B, AjZ.cj4) 37396, 37414,
 //     37436, 37520.
 //   B 28162 -> C 28162 (+0): INV.Dk27/tHQ.iHA, 21 pairs from 27502 to 28230 (28150, 28162, 28180).
-//   B 68376..68702 -> C +388: 68376 -> 68764, 68422 -> 68810, 68444 -> 68832, 68474 -> 68862,
-//     68504 -> 68892, 68532 -> 68920, 68548 -> 68936, 68574 -> 68962, 68598 -> 68986,
-//     68614 -> 69002, 68656 -> 69044, 68682 -> 69070, 68702 -> 69090. Pairs at +388:
-//     arKb.wrKV/dxAu.IxAq 68140, 68154, 68730, 68878; Quaratia.User/Hvl.kvr 68730, 68792, 68856,
-//     68878; RSq.YSu/uLn.HLf 68422, 68474, 68548; GSV.ESK/QaQ.maA.2 66622 .. 67096 (12 pairs).
+//   B 68422, 68474, 68548, 68598 -> C 68810, 68862, 68936, 68986: the ids C's first-commit
+//     uLn.HLf (finished message, replace label, change-all button) and cancel buttons hold.
+//   B's 68376 (message title), 68504, 68532, 68574, 68614 (suggestions label, ignore buttons,
+//     not-in-dictionary label), 68656 (dialog title) and 68682, 68702 (style names) are hidden
+//     strings whose build C ids are not known, so they are left out. The page key (B's 68444)
+//     is not known either: both sites that store and read it use the class name instead.
 //   C 22958, 22970: the dictionary folder and extension, as tHQ.iHA.SpellCheckDictionaryExists
 //     builds the same path.
 using System;
@@ -263,7 +264,7 @@ namespace uaI
                 notesBlurb.Target = Context.Editor.Diagram;
                 notesBlurb.Type = TextBlurbType.PageNotes;
                 notesBlurb.Properties[wxDc.FxDB.bJku(35578)] = field;
-                notesBlurb.Properties[wxDc.FxDB.bJku(68832)] = page;
+                notesBlurb.Properties[nameof(yFn.SFf)] = page;
                 notesBlurb.Text = notes.TTXJ(field.Name);
                 yield return notesBlurb;
             }
@@ -289,7 +290,7 @@ namespace uaI
             if (!textBlurbs.MoveNext())
             {
                 isFinished = true;
-                AppRuntime.AppHost.Services.dCth(hVv.VV2.DT1g(wxDc.FxDB.bJku(68764)), hVv.VV2.DT1g(wxDc.FxDB.bJku(68810)), AxMessageBoxButtons.OK, AxMessageBoxIcon.Asterisk);
+                AppRuntime.AppHost.Services.dCth(string.Empty, hVv.VV2.DT1g(wxDc.FxDB.bJku(68810)), AxMessageBoxButtons.OK, AxMessageBoxIcon.Asterisk);
                 qhp5().Cancel();
                 return;
             }
@@ -558,7 +559,7 @@ namespace uaI
                     }
                 case TextBlurbType.PageNotes:
                     {
-                        yFn.SFf page = (yFn.SFf)blurb.Properties[wxDc.FxDB.bJku(68832)];
+                        yFn.SFf page = (yFn.SFf)blurb.Properties[nameof(yFn.SFf)];
                         global::DocumentNames.DocumentNameProperty field = (global::DocumentNames.DocumentNameProperty)blurb.Properties[wxDc.FxDB.bJku(35578)];
                         Y2a.I2u value = page.Annotation.mTXB(field.Name).Ov43();
                         value.Iv4l(position, error.Word.Length, replaceWord);
@@ -582,9 +583,7 @@ namespace uaI
             changeToLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             changeToLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(68862));
             suggestionsLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-            suggestionsLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(68892));
             ignoreOnceButton = new Eff.wfO();
-            ignoreOnceButton.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(68920));
             ignoreOnceButton.osDP(new EventHandler<C20.a2t>(OnIgnoreOnceClick));
             changeButton = new Eff.wfO();
             changeButton.SetActive(global::MelsaVan.StringExtensions.IsNotEmpty(changeToTextBox.Text));
@@ -597,7 +596,6 @@ namespace uaI
             changeAllButton.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(68936));
             changeAllButton.osDP(new EventHandler<C20.a2t>(OnChangeAllClick));
             ignoreAllButton = new Eff.wfO();
-            ignoreAllButton.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(68962));
             ignoreAllButton.osDP(new EventHandler<C20.a2t>(OnIgnoreAllClick));
             closeButton = new Eff.wfO();
             closeButton.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(68986));
@@ -605,7 +603,6 @@ namespace uaI
             contextTextBox = new W0C.d0T();
             contextTextBox.ReadOnly = true;
             notInDictionaryLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-            notInDictionaryLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(69002));
             addToDictionaryButton = new Eff.wfO();
             addToDictionaryButton.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(37884));
             addToDictionaryButton.osDP(new EventHandler<C20.a2t>(OnAddToDictionaryClick));
@@ -649,7 +646,6 @@ namespace uaI
             leftGrid.AddControls(new GnV.JnP[] { contextGrid, changeToPanel, suggestionsGrid });
             rootGrid.AddControls(new GnV.JnP[] { leftGrid, buttonsGrid });
             Content = rootGrid;
-            qhp5().Title = wxDc.FxDB.bJku(69044);
             qhp5().VhA8(new EventHandler<h2J.VariableEventArgs>(OnHostClosing));
             qhp5().Shown += new EventHandler(OnHostEvent);
             EndUpdate();
@@ -670,9 +666,9 @@ namespace uaI
             Focus();
             if (word.Length > 0)
             {
-                PxxW.gxxD errorStyle = new PxxW.gxxD(wxDc.FxDB.bJku(69070), false);
+                PxxW.gxxD errorStyle = new PxxW.gxxD(null, false);
                 errorStyle.ForeGroundFill = nxAg.NxAU.ImHq().Cm7N();
-                PxxW.gxxD normalStyle = new PxxW.gxxD(wxDc.FxDB.bJku(69090), false);
+                PxxW.gxxD normalStyle = new PxxW.gxxD(null, false);
                 normalStyle.ForeGroundFill = norratra.HtN.avcn().PrimaryTextColor.Cm7N();
                 contextTextBox.AttributedString = new Y2a.I2u(new T2Q.M2A[]
                 {

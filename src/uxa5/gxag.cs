@@ -37,19 +37,15 @@ namespace uxa5
         /// <summary>
         /// Writes the names of the results this step reads and writes (build B's
         /// FilterPrimitive.WriteReferences); a missing one is left out rather than written empty.
-        /// String ids placed from build B's table (158568, 533610): 158568 sits at 158918 in this
-        /// build's unit lists (y6P.P6l, C6r.y6I), and the ids around 533610 sit 78 above their build B
-        /// twins (uxaH.pxad against erSr.BrSy, SvgFilters.SvgFilter against NrSo.FilterDefinition).
+        /// B's input attribute 158568 sits at 158918 in this build's unit lists (y6P.P6l, C6r.y6I,
+        /// against B's twins). B's result attribute (533610) is a hidden string whose build C id is
+        /// not known, so the result is not written.
         /// </summary>
         protected void AWi8(XElement a)
         {
             if (input != null)
             {
                 a.Add(input.ToAttribute(wxDc.FxDB.bJku(158918)));
-            }
-            if (result != null)
-            {
-                a.Add(result.ToAttribute(wxDc.FxDB.bJku(533688)));
             }
         }
 
