@@ -8,7 +8,8 @@ namespace Cvq
     /// Key event data of build C: the pressed key with its modifier flags, an optional character
     /// and whether a handler took the key. Build B's twin is P7V.y7K.
     /// </summary>
-    [DebuggerDisplay("{ivPu()} handled: {rvPx()}")]
+    // As B's y7K; its ToString format is a hidden string whose build C id is not known, so it is left out.
+    [DebuggerDisplay("{ToString()}")]
     public class gv7 : EventArgs
     {
         private bool handled;

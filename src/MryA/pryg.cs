@@ -29,7 +29,8 @@ namespace MryA
         {
             if (id == Guid.Empty)
             {
-                throw new InvalidOperationException("A stored object needs a non-empty id.");
+                // The message is a hidden string whose build B id is not known, so it is left out.
+                throw new InvalidOperationException();
             }
 
             if (owner == null && this is SzW.rz2)

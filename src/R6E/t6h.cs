@@ -22,20 +22,21 @@ namespace R6E
             VnM.jni content = new VnM.jni(true, 0d, true, null);
             content.zsCZ(H4h.k4c.thXy);
 
-            AddList(content, "Files", packages);
-            AddList(content, "Keep local version", localPackages);
-            AddList(content, "Purge", purgedPackages);
-            AddList(content, "Changed files", changedPackages);
+            // The dialog's titles and notes are hidden strings whose build C ids are not known, so they are left empty.
+            AddList(content, string.Empty, packages);
+            AddList(content, string.Empty, localPackages);
+            AddList(content, string.Empty, purgedPackages);
+            AddList(content, string.Empty, changedPackages);
             // When only the changes are sent, the packages stay checked out afterwards.
             if (keepCheckedOut)
             {
-                content.AddControl(NewLabel(hVv.VV2.DT1g("The files stay checked out."), Quaratia.Platform.ControlSize.Small), true);
+                content.AddControl(NewLabel(string.Empty, Quaratia.Platform.ControlSize.Small), true);
             }
             // A read-only dialog (nothing to commit) has no comment field; eMqj then gives back the
             // comment it was given.
             if (editable)
             {
-                content.AddControl(NewLabel(hVv.VV2.DT1g("Comment"), Quaratia.Platform.ControlSize.Regular), true);
+                content.AddControl(NewLabel(string.Empty, Quaratia.Platform.ControlSize.Regular), true);
                 commentBox = new W0C.d0T();
                 commentBox.SvAJ(false);
                 commentBox.MinimumHeight = 80d;

@@ -9,7 +9,8 @@ namespace S18i
     /// whether a handler took the key and whether a text input already saw it. Build C's twin is
     /// Cvq.gv7, build B's P7V.y7K.
     /// </summary>
-    [DebuggerDisplay("{Q18m()} handled: {L18v()}")]
+    // As B's y7K; its ToString format is a hidden string whose build A id is not known, so it is left out.
+    [DebuggerDisplay("{ToString()}")]
     public class p18b : EventArgs
     {
         private bool handled;

@@ -11,6 +11,7 @@ namespace Wgh
     /// methods (zgc.Select(source, f) and so on). The delegates are build C's igb (a function of
     /// one argument) and ag8 (a test on one value).
     /// </summary>
+    // The empty-sequence errors carry no message: their texts are hidden strings whose build C ids are not known.
     public static class zgc
     {
         /// <summary>A new list holding the items (ToList).</summary>
@@ -215,7 +216,7 @@ namespace Wgh
             {
                 return item;
             }
-            throw new InvalidOperationException("The sequence contains no elements.");
+            throw new InvalidOperationException();
         }
 
         public static T First<T>(IEnumerable<T> source, igb<T, bool> predicate)
@@ -227,7 +228,7 @@ namespace Wgh
                     return item;
                 }
             }
-            throw new InvalidOperationException("No element satisfies the condition.");
+            throw new InvalidOperationException();
         }
 
         /// <summary>The first item, or the default value where there is none (FirstOrDefault).</summary>
@@ -276,7 +277,7 @@ namespace Wgh
                     return last;
                 }
             }
-            throw new InvalidOperationException("The sequence contains no elements.");
+            throw new InvalidOperationException();
         }
 
         /// <summary>The last item, or the default value where there is none (LastOrDefault).</summary>
@@ -972,7 +973,7 @@ namespace Wgh
             }
             if (!found)
             {
-                throw new InvalidOperationException("The sequence contains no elements.");
+                throw new InvalidOperationException();
             }
             return min;
         }
@@ -992,7 +993,7 @@ namespace Wgh
             }
             if (!found)
             {
-                throw new InvalidOperationException("The sequence contains no elements.");
+                throw new InvalidOperationException();
             }
             return max;
         }
@@ -1013,7 +1014,7 @@ namespace Wgh
             }
             if (!found)
             {
-                throw new InvalidOperationException("The sequence contains no elements.");
+                throw new InvalidOperationException();
             }
             return max;
         }
@@ -1029,7 +1030,7 @@ namespace Wgh
             }
             if (count == 0)
             {
-                throw new InvalidOperationException("The sequence contains no elements.");
+                throw new InvalidOperationException();
             }
             return sum / count;
         }
@@ -1382,7 +1383,7 @@ namespace Wgh
             }
             if (!found)
             {
-                throw new InvalidOperationException("The sequence contains no elements.");
+                throw new InvalidOperationException();
             }
             return min;
         }
@@ -1402,7 +1403,7 @@ namespace Wgh
             }
             if (!found)
             {
-                throw new InvalidOperationException("The sequence contains no elements.");
+                throw new InvalidOperationException();
             }
             return max;
         }

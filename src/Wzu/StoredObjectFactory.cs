@@ -58,7 +58,8 @@ namespace Wzu
             Func<gzw.qzn, Guid, pxsC.gxsT> create;
             if (!constructorsByTypeName.TryGetValue(source.hmwi(), out create))
             {
-                throw new InvalidOperationException("No stored class is named " + source.hmwi() + ".");
+                // The twins' message is a hidden string whose build C id is not known, so it is left out.
+                throw new InvalidOperationException();
             }
             return create(document, source.xmw4());
         }

@@ -200,7 +200,8 @@ namespace errR
             PropertyValue fallback = DefaultStyle[a];
             if (fallback == null)
             {
-                throw new InvalidOperationException("No style of the chain holds " + a);
+                // The message (hidden strings in C's StyleStack) has no known build B ids, so it is left out.
+                throw new InvalidOperationException();
             }
             return fallback;
         }

@@ -31,7 +31,8 @@ namespace pxsC
         {
             if (id == Guid.Empty)
             {
-                throw new ArgumentException("A stored object needs a non-empty id.", nameof(id));
+                // The message is a hidden string whose build C id is not known, so it is left out.
+                throw new ArgumentException(null, nameof(id));
             }
 
             if (owner == null && this is gzw.qzn)
