@@ -216,13 +216,10 @@ namespace P5x
             return open >= 0 && text.IndexOf(LinkEnd, open, StringComparison.Ordinal) >= index;
         }
 
-        /// <summary>An address that starts with www. gets the http scheme.</summary>
+        /// <summary>The address as given.</summary>
         private static string NormalizeUrl(string a)
         {
-            if (a.StartsWith("www.", StringComparison.OrdinalIgnoreCase))
-            {
-                return "http://" + a;
-            }
+            // As C's I2u.NormalizeUrl; its prefix and the scheme it adds are hidden strings whose build B ids are not known, so they are left out.
             return a;
         }
 

@@ -60,7 +60,8 @@ namespace P9N
             Directory.CreateDirectory(dataFolder);
             AppTemporaryPath = Path.Combine(YCYy(), Path.GetFileNameWithoutExtension(ACYs()));
             Directory.CreateDirectory(AppTemporaryPath);
-            backupFolder = Path.Combine(uCYt(), "Backup");
+            // The folder's name is a hidden string whose build C id is not known; the member's name stands in.
+            backupFolder = Path.Combine(uCYt(), nameof(yCY5));
             Directory.CreateDirectory(backupFolder);
         }
 
@@ -81,24 +82,27 @@ namespace P9N
             return Path.Combine(bCY4(), "Resources");
         }
 
+        // The built-in files' names are hidden strings whose build C ids are not known; each member's
+        // name stands in, so the three paths stay apart.
         public string VCYn()
         {
-            return Path.Combine(ResourcesFolder(), "Documents", "Tutorial.rp");
+            return Path.Combine(ResourcesFolder(), nameof(VCYn));
         }
 
         public string BCYi()
         {
-            return Path.Combine(ResourcesFolder(), "Documents", "Sample.rp");
+            return Path.Combine(ResourcesFolder(), nameof(BCYi));
         }
 
         public string UCYe()
         {
-            return Path.Combine(ResourcesFolder(), "Documents", "Template.rp");
+            return Path.Combine(ResourcesFolder(), nameof(UCYe));
         }
 
+        // The fonts' and the help's folder names are hidden strings whose build C ids are not known, so they are left out.
         public string rCYa()
         {
-            return Path.Combine(ResourcesFolder(), "Fonts");
+            return ResourcesFolder();
         }
 
         public string nCYY()
@@ -113,7 +117,7 @@ namespace P9N
 
         public string SCYc()
         {
-            return Path.Combine(bCY4(), "Help");
+            return bCY4();
         }
 
         public string DCYF()

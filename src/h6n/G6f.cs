@@ -230,7 +230,7 @@ namespace h6n
                 projectLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                 projectLabel.Text = hVv.VV2.DT1g("SelectTeamProject");
                 Eff.wfO browseButton = new Eff.wfO();
-                browseButton.Text = hVv.VV2.DT1g("Browse");
+                // The button's text is a hidden string whose build C id is not known, so it is not set.
                 browseButton.osDP(new EventHandler<C20.a2t>((sender, e) => browseClicked.Raise(sender, e)));
                 AddControls(new GnV.JnP[] { projectLabel, browseButton });
             }

@@ -14,6 +14,7 @@ namespace iygO
     /// </summary>
     public class AygU : wORE.RORG
     {
+        // The fixed special ids' values are not known (build B's k9T declares them without); these stand for them, each distinct.
         public static readonly Guid fyNr = new Guid("6c3f0b7e-2d41-4a8e-9d53-1f0a7c4e2b11");
         public static readonly Guid UyNg = new Guid("0d9a4e62-7b1c-4f35-8a26-5e3b9c1d7f22");
         public static readonly Guid gyNI = new Guid("a41e7c93-5f2d-4b68-b1e4-3c8d2f6a9e33");

@@ -226,14 +226,15 @@ namespace wuW
         /// The connector section: the four connector style toggles (sharp turn, rounded turn, line,
         /// simple curve), each writing its type through PtEZ, and a button that reflows the
         /// connectors. No build keeps this builder; the tooltips are hidden strings whose ids are
-        /// not known, so they are left out, and the icon names are placeholders.
+        /// not known, so they are left out, and the toggles' icon names (hidden strings too) are
+        /// their fields' names, as uvO.Hv0 names its own.
         /// </summary>
         private GnV.JnP RtEd()
         {
-            Gtlu = CreateConnectorTypeToggle(uvO.Hv0.rvCz("connector_sharp_turn"));
-            Ttlq = CreateConnectorTypeToggle(uvO.Hv0.rvCz("connector_rounded_turn"));
-            Rtl4 = CreateConnectorTypeToggle(uvO.Hv0.rvCz("connector_line"));
-            UtlO = CreateConnectorTypeToggle(uvO.Hv0.rvCz("connector_curve"));
+            Gtlu = CreateConnectorTypeToggle(uvO.Hv0.rvCz(nameof(Gtlu)));
+            Ttlq = CreateConnectorTypeToggle(uvO.Hv0.rvCz(nameof(Ttlq)));
+            Rtl4 = CreateConnectorTypeToggle(uvO.Hv0.rvCz(nameof(Rtl4)));
+            UtlO = CreateConnectorTypeToggle(uvO.Hv0.rvCz(nameof(UtlO)));
             Eff.wfO reflowButton = new Eff.wfO(uvO.Hv0.rvCz("connector_reflow"), new global::Quaratia.SizeD(0d, 0d), false, false, null);
             reflowButton.qsEc(new EventHandler<QvZ.Sv4>(ctEl));
             VnM.jni row = new VnM.jni(true, 4d, true, null);
