@@ -89,7 +89,7 @@ namespace nqo
                 GridTrackSize.Fit,
                 GridTrackSize.Fixed(32d, double.MinValue)
             });
-            panel.SetStyleName(wxDc.FxDB.bJku(31478));
+            panel.tCsB(wxDc.FxDB.bJku(31478));
             layoutPanel = panel;
 
             Eff.wfO columnButton = new Eff.wfO();
