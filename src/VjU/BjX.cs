@@ -177,13 +177,14 @@ namespace VjU
             this.detailLabel.Qs8T(true);
 
             // Back is a link-like label, hidden on the first step; the middle cell only keeps Back
-            // and Next apart until the final step removes both.
-            this.backLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(94000)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            // and Next apart until the final step removes both. The tour's Back and Next captions
+            // are hidden strings whose build C ids are not known, so they are left empty.
+            this.backLabel = new V0H.TextLabel(string.Empty, null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             this.backLabel.osDP(this.OnBackClicked);
             this.progressElement = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(global::Quaratia.RectD));
             this.nextButton = new Eff.wfO
             {
-                Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(94020)),
+                Text = string.Empty,
                 Default = true
             };
             this.nextButton.MinimumWidth = 80.0;
