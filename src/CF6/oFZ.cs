@@ -49,7 +49,7 @@ namespace CF6
         {
         }
 
-        /// <summary>A path to the "this widget" target.</summary>
+        /// <summary>A path to the focused-widget target (first-commit Wej.keC:589 names it focusedPlaceholder).</summary>
         public static oFZ e0Bz(object owner)
         {
             return new oFZ((gzw.qzn)owner, null, null, O0Jn);
