@@ -17,7 +17,7 @@ namespace GnV
 
 		public nxAg.NxAU BackgroundColor
 		{
-			get { return norratra.HtN.avcn().GetColorByName(this.BackColorWidget); }
+			get { return norratra.HtN.avcn().GetColorByName(this.rC29()); }
 		}
 
 		public GxQJ.NxQk BackgroundDrawingColor
