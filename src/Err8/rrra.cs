@@ -40,10 +40,10 @@ namespace Err8
         };
 
         /// <summary>
-        /// The default style, with every setting of VneV at its default value. Its name is the
-        /// one the callers give the default style they build (117440).
+        /// The default style, with every setting of VneV at its default value. Its name is a
+        /// hidden string whose build B id is not known, so it is left unset.
         /// </summary>
-        public static readonly rrra HneD = new rrra(null, fraD.xraI.qESJ(117440), true);
+        public static readonly rrra HneD = new rrra(null, null, true);
 
         private rrra baseStyle;
 
