@@ -353,10 +353,23 @@ namespace nCs
             textChangedHandlers.Add(a, true);
         }
 
-        /// <summary>The text changed: handlers run, then the layout follows the new text.</summary>
+        /// <summary>
+        /// The text changed: handlers run (in global edit scope, inside the scope returned by
+        /// Fqyb), then the layout follows the new text.
+        /// </summary>
         protected virtual void HF72(EventArgs a)
         {
-            textChangedHandlers.Raise(this, a);
+            if (LF7t())
+            {
+                using (B76.u7H.Fqyb())
+                {
+                    textChangedHandlers.Raise(this, a);
+                }
+            }
+            else
+            {
+                textChangedHandlers.Raise(this, a);
+            }
             WYUT(false, false);
         }
 
