@@ -16,12 +16,13 @@ namespace Qoi
         {
             VxDz.txDm.oWct5B();
             this.fileName = fileName;
+            this.message = "";
         }
 
         /// <summary>Set by a listener to stop the load.</summary>
         public bool Cancel { get; set; }
 
-        /// <summary>Why the load was stopped; null while no listener gave a reason.</summary>
+        /// <summary>Why the load was stopped; empty while no listener gave a reason.</summary>
         public string l08d()
         {
             return message;
