@@ -23,16 +23,6 @@ namespace C18p
         {
         }
 
-        public IEnumerable<T> k1JV()
-        {
-            return items;
-        }
-
-        public bool e1JN(T element)
-        {
-            return items.Contains(element);
-        }
-
         public bool IsEmpty()
         {
             return !items.Any();

@@ -43,12 +43,6 @@ namespace EAnD
             return new cAn7(Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.AxStringTrimming.None);
         }
 
-        /// <summary>Top-left without trimming.</summary>
-        public static cAn7 UAnJ()
-        {
-            return new cAn7(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None);
-        }
-
         public Quaratia.Platform.AxStringAlignment HorizontalAlignment { get; set; }
 
         public Quaratia.Platform.AxStringAlignment VerticalAlignment { get; set; }

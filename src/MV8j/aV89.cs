@@ -49,19 +49,6 @@ namespace MV8j
             get { return secondValue; }
         }
 
-        /// <summary>Sets the second value of the pair.</summary>
-        public void CV8n(T2 value)
-        {
-            secondValue = value;
-        }
-
-        /// <summary>Both values at once, first then second.</summary>
-        public void jV8h(out T1 first, out T2 second)
-        {
-            first = firstValue;
-            second = secondValue;
-        }
-
         /// <summary>A new pair of the two values.</summary>
         public static aV89<T1, T2> New(T1 first, T2 second)
         {

@@ -33,20 +33,6 @@ namespace OUX
         }
 
         /// <summary>
-        /// The inverse of Q2nK: block(false) now and block(true) on dispose, only when condition
-        /// holds; otherwise null.
-        /// </summary>
-        public static PUf Q2nf(sHu.JHH<bool> block, bool condition)
-        {
-            if (!condition)
-            {
-                return null;
-            }
-            block(false);
-            return new PUf(() => block(true), null);
-        }
-
-        /// <summary>
         /// Swap: set(newValue) now and set(oldValue) on dispose. Returns null and calls set zero
         /// times when the values are the same reference or equal by Equals.
         /// </summary>

@@ -5,9 +5,8 @@ using System.Text;
 namespace aUS
 {
     /// <summary>
-    /// The run report of the test and diagnostic modes: notes, messages, timed steps, test cases
-    /// and values are collected in order and written out to the trace listeners when the report is
-    /// sent (FTmr). As build A's WVZH.gVZ9, it records only while the diagnostic switch
+    /// The run report of the test and diagnostic modes: notes and messages are collected in order
+    /// and written out to the trace listeners when the report is sent (FTmr). As build A's WVZH.gVZ9, it records only while the diagnostic switch
     /// (a3j.f3C.fTGa) is on.
     /// </summary>
     public static class hUM
@@ -30,41 +29,6 @@ namespace aUS
         public static void Message(string format, params object[] args)
         {
             Append(args == null || args.Length == 0 ? format : string.Format(format, args));
-        }
-
-        /// <summary>
-        /// Records a named value, such as the memory used after a file.
-        /// </summary>
-        public static void QTmS(string name, string value)
-        {
-            Append(name + ": " + value);
-        }
-
-        /// <summary>
-        /// Runs a step and records how long it took; an exception from the step reaches the caller
-        /// after the time is recorded.
-        /// </summary>
-        public static void hTmN(string name, Action step)
-        {
-            Stopwatch stopwatch = Stopwatch.StartNew();
-            try
-            {
-                step();
-            }
-            finally
-            {
-                stopwatch.Stop();
-                Append(name + ": " + stopwatch.ElapsedMilliseconds + " ms");
-            }
-        }
-
-        /// <summary>
-        /// Runs a test case; an exception from it reaches the caller (build A's gVZ9.CatchPoint).
-        /// </summary>
-        public static void oTmc(string name, Action test)
-        {
-            Append(name);
-            test();
         }
 
         /// <summary>

@@ -91,27 +91,6 @@ namespace bxAd
             return bytes.GetBytes(Key.Length);
         }
 
-        private byte[] Encrypt(byte[] input)
-        {
-            algorithm.Key = DeriveKey();
-            SetIV();
-            ICryptoTransform transform = algorithm.CreateEncryptor();
-            MemoryStream stream = new MemoryStream();
-            CryptoStream cryptoStream = new CryptoStream(stream, transform, CryptoStreamMode.Write);
-            cryptoStream.Write(input, 0, input.Length);
-            cryptoStream.FlushFinalBlock();
-            return stream.ToArray();
-        }
-
-        /// <summary>
-        /// Encrypts the ASCII text and returns it as base 64.
-        /// </summary>
-        public string aCyQ(string text)
-        {
-            byte[] output = Encrypt(Encoding.ASCII.GetBytes(text));
-            return Convert.ToBase64String(output, 0, output.GetLength(0));
-        }
-
         /// <summary>
         /// Decrypts the data (at most 1024 bytes of output); null when it does not decrypt with
         /// this key.
@@ -149,12 +128,6 @@ namespace bxAd
         {
             get { return key; }
             set { key = value; }
-        }
-
-        /// <summary>Sets the salt the key is derived with.</summary>
-        public void QmZO(string value)
-        {
-            salt = value;
         }
     }
 }

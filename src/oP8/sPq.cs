@@ -36,19 +36,6 @@ namespace oP8
             return secondValue;
         }
 
-        /// <summary>Sets the second value of the pair.</summary>
-        public void lTR7(T2 value)
-        {
-            secondValue = value;
-        }
-
-        /// <summary>Both values at once, first then second.</summary>
-        public readonly void CTRZ(out T1 first, out T2 second)
-        {
-            first = firstValue;
-            second = secondValue;
-        }
-
         /// <summary>A new pair of the two values.</summary>
         public static sPq<T1, T2> New(T1 first, T2 second)
         {

@@ -24,7 +24,6 @@ namespace FSharp.Text.Parsing
         private const int KindMask = 0xC000;
         private const int ShiftKind = 0x0000;
         private const int ReduceKind = 0x4000;
-        private const int ErrorKind = 0x8000;
         private const int AcceptKind = 0xC000;
         private const int NoImmediateAction = 0xFFFF;
         /// <summary>Tokens to take after a recovery before another error is reported.</summary>

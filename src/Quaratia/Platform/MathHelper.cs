@@ -13,14 +13,6 @@ namespace Quaratia.Platform
             return Math.Round(value, digits, mode);
         }
 
-        /// <summary>
-        /// The next whole number at or above the value, so a part page still counts as a page.
-        /// </summary>
-        public static double RoundUp(double value)
-        {
-            return Math.Ceiling(value);
-        }
-
         public static double Max(double a, double b)
         {
             return Math.Max(a, b);
