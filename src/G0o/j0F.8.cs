@@ -80,7 +80,7 @@ namespace G0o
             TextValidating += new EventHandler<tvx.evs>(SsMA);
             // The side column starts hidden.
             Wgh.zgc.First(base.Columns).SetVisible(false);
-            SetStyleName(wxDc.FxDB.bJku(145828));
+            BorderFillWidget = wxDc.FxDB.bJku(145828);
             YsMz();
         }
 

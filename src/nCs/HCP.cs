@@ -502,6 +502,27 @@ namespace nCs
             return editor.VFSa();
         }
 
+        /// <summary>In global edit scope, the next edit starts a new undo step.</summary>
+        protected void Gq0V()
+        {
+            if (LF7t())
+            {
+                B76.u7H.QqJe(true);
+            }
+        }
+
+        public override void OnGotFocus(EventArgs a)
+        {
+            Gq0V();
+            base.OnGotFocus(a);
+        }
+
+        public override void cFNk(EventArgs a)
+        {
+            Gq0V();
+            base.cFNk(a);
+        }
+
         private void OnInnerGotFocus(object a, EventArgs b)
         {
             BeginEdit();
