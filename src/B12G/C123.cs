@@ -279,11 +279,6 @@ namespace B12G
             return commandLineArgs;
         }
 
-        public static void SetCommandLineArgs(string[] args)
-        {
-            commandLineArgs = args;
-        }
-
         /// <summary>
         /// Needs SetInformation to have been called; Initialize does not set Information.
         /// </summary>

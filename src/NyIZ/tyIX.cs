@@ -52,16 +52,6 @@ namespace NyIZ
             }
         }
 
-        /// <summary>Adds a handler of the name-changed event.</summary>
-        public void TyIk(EventHandler handler)
-        {
-            if (nameChanged == null)
-            {
-                nameChanged = new pIyO.SimpleWeakEvent();
-            }
-            nameChanged.Add(handler, true);
-        }
-
         /// <summary>
         /// Writes the folder to its stored object. The keys of its id and name are not known in
         /// this build, so nothing is written yet.

@@ -1294,10 +1294,6 @@ namespace Quaratia {
             return a.HasLeft();
         }
 
-        public static bool IsTop(this Position a) {
-            return a.HasTop();
-        }
-
         public static bool IsRight(this Position a) {
             return a.HasRight();
         }

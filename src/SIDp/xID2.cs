@@ -210,16 +210,10 @@ namespace SIDp
             this.annotations.Remove(annotation);
         }
 
-        /// <summary>The zoom the diagram is drawn at; 1 until a scope changes it.</summary>
+        /// <summary>The zoom the diagram is drawn at; nothing in this build changes it from 1.</summary>
         public double gIR3()
         {
             return this.scale;
-        }
-
-        /// <summary>Draws the diagram at the given zoom until the returned scope is disposed.</summary>
-        public IDisposable iICj(double zoom)
-        {
-            return new ScaleScope(this, zoom);
         }
 
         /// <summary>The layer new widgets go to, or null.</summary>
@@ -298,25 +292,6 @@ namespace SIDp
             if (handlers != null)
             {
                 handlers(sender, args);
-            }
-        }
-
-        /// <summary>Sets a diagram's zoom and puts the previous zoom back when disposed.</summary>
-        private class ScaleScope : IDisposable
-        {
-            private readonly xID2 diagram;
-            private readonly double previousScale;
-
-            public ScaleScope(xID2 diagram, double zoom)
-            {
-                this.diagram = diagram;
-                this.previousScale = diagram.scale;
-                diagram.scale = zoom;
-            }
-
-            public void Dispose()
-            {
-                this.diagram.scale = this.previousScale;
             }
         }
     }

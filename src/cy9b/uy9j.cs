@@ -58,63 +58,6 @@ namespace cy9b
         /// <summary>Renames the item bound to a node, where its kind of item can be renamed.</summary>
         protected abstract void SetLabel(NyyI node, string label);
 
-        public void Xy94(EventHandler<Ty9F> handler)
-        {
-            nodeAddedHandlers?.Remove(handler);
-        }
-
-        public void Ry95(EventHandler<Ty9F> handler)
-        {
-            if (nodeAddedHandlers == null)
-            {
-                nodeAddedHandlers = new lIy9.WeakEvent<Ty9F>();
-            }
-            nodeAddedHandlers.Add(handler, true);
-        }
-
-        public void cy92(EventHandler<Ty9F> handler)
-        {
-            nodeRemovedHandlers?.Remove(handler);
-        }
-
-        public void Ty9J(EventHandler<Ty9F> handler)
-        {
-            if (nodeRemovedHandlers == null)
-            {
-                nodeRemovedHandlers = new lIy9.WeakEvent<Ty9F>();
-            }
-            nodeRemovedHandlers.Add(handler, true);
-        }
-
-        public void KyHx(EventHandler<Ty9F> handler)
-        {
-            nodeRelocatedHandlers?.Remove(handler);
-        }
-
-        public void Ry9z(EventHandler<Ty9F> handler)
-        {
-            if (nodeRelocatedHandlers == null)
-            {
-                nodeRelocatedHandlers = new lIy9.WeakEvent<Ty9F>();
-            }
-            nodeRelocatedHandlers.Add(handler, true);
-        }
-
-        /// <summary>Removes a handler of the refresh event, raised when a batch of changes ends.</summary>
-        public void ryHN(EventHandler handler)
-        {
-            refreshHandlers?.Remove(handler);
-        }
-
-        public void ByHg(EventHandler handler)
-        {
-            if (refreshHandlers == null)
-            {
-                refreshHandlers = new pIyO.SimpleWeakEvent();
-            }
-            refreshHandlers.Add(handler, true);
-        }
-
         /// <summary>Removes a handler of the changed event, raised after every change.</summary>
         public void syHI(EventHandler handler)
         {

@@ -70,11 +70,6 @@ namespace iygO
             return new AygU((GOad)owner, null, null, thisWidgetId);
         }
 
-        public static AygU QygA(object owner)
-        {
-            return new AygU((GOad)owner, null, null, fyNr);
-        }
-
         public bool vygB()
         {
             return isCustomTarget;

@@ -48,20 +48,6 @@ namespace pM1
 
 			private bool IsPageSizeGuide() { return isPageSizeGuide; }
 			public bool eyUH() { return showLocation || pdN.Yd3.ShowGuideLocations; }
-			private void SetShowLocation(bool show)
-			{
-				if (show == showLocation)
-				{
-					return;
-				}
-				showLocation = show;
-				// Rulers are refreshed only for visible guides, because hidden ones show no
-				// marker.
-				if (Visible)
-				{
-					InvalidateRulers();
-				}
-			}
 			internal NxAU Color
 			{
 				get
