@@ -11,7 +11,8 @@ namespace Wgh
     /// methods (zgc.Select(source, f) and so on). The delegates are build C's igb (a function of
     /// one argument) and ag8 (a test on one value).
     /// </summary>
-    // The empty-sequence errors carry no message: their texts are hidden strings whose build C ids are not known.
+    // The smallest, largest and average throw the text of build B's first-commit twin jHD (jHD.cs:319-423);
+    // First and Last, whose twins hand off to System.Linq, throw without a message.
     public static class zgc
     {
         /// <summary>A new list holding the items (ToList).</summary>
@@ -973,7 +974,7 @@ namespace Wgh
             }
             if (!found)
             {
-                throw new InvalidOperationException();
+                throw new InvalidOperationException("Sequence contains no elements");
             }
             return min;
         }
@@ -993,7 +994,7 @@ namespace Wgh
             }
             if (!found)
             {
-                throw new InvalidOperationException();
+                throw new InvalidOperationException("Sequence contains no elements");
             }
             return max;
         }
@@ -1014,7 +1015,7 @@ namespace Wgh
             }
             if (!found)
             {
-                throw new InvalidOperationException();
+                throw new InvalidOperationException("Sequence contains no elements");
             }
             return max;
         }
@@ -1030,7 +1031,7 @@ namespace Wgh
             }
             if (count == 0)
             {
-                throw new InvalidOperationException();
+                throw new InvalidOperationException("Sequence contains no elements");
             }
             return sum / count;
         }
@@ -1383,7 +1384,7 @@ namespace Wgh
             }
             if (!found)
             {
-                throw new InvalidOperationException();
+                throw new InvalidOperationException("Sequence contains no elements");
             }
             return min;
         }
@@ -1403,7 +1404,7 @@ namespace Wgh
             }
             if (!found)
             {
-                throw new InvalidOperationException();
+                throw new InvalidOperationException("Sequence contains no elements");
             }
             return max;
         }

@@ -35,7 +35,7 @@ public static class IxConstants {
 	public static readonly string IsBetweenCompareOperator = "IsBetweenCompareOperator";
 	public static readonly string IsBooleanTrueCompareOperator = "IsBooleanTrueCompareOperator";
 	public static readonly string HasNoValueCompareOperator = "HasNoValueCompareOperator";
-	// The operators' shown texts are not known (A's TgAX reads them as IxConstants.R1YN and the rest, declared nowhere); each member's name stands in.
+	// The operators' shown texts are not known (A's first-commit TgAX read them as IxConstants.R1YN and the rest, declared nowhere); each member's name stands in.
 	public static readonly string EQUAL = "EQUAL";
 	public static readonly string NOT_EQUAL = "NOT_EQUAL";
 	public static readonly string CONTAINS = "CONTAINS";
