@@ -43,6 +43,7 @@ namespace G0o
             ys0n.SelectionChanged += new EventHandler(oshU);
             Hsyk().tCsB(wxDc.FxDB.bJku(31478));
             Hsyk().Margin = new global::Quaratia.RectD(0d, -1d, 0d, 0d);
+            Hsyk().ListPadding = new global::Quaratia.RectD(0d, 5d, 0d, 5d);
             // Typed text reaches the current cell only where the platform check passes.
             if (AppRuntime.AppHost.IsMac)
             {
