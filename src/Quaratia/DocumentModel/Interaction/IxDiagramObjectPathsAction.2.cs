@@ -5,17 +5,12 @@ namespace Quaratia.DocumentModel.Interaction
 {
     /// <summary>
     /// The display texts of the path list: they need the path's display name (build C's
-    /// oFZ.C0Jv) and the "this widget" text.
+    /// oFZ.C0Jv) and the "this widget" text, the label C0Jv gives the "this widget" target (q0JQ).
     /// </summary>
     public abstract partial class IxDiagramObjectPathsAction
     {
-        // The "this widget" text (the first commit's LocalizableStrings.ThisWidget) is a hidden
-        // string whose build C id is not known, so it is left empty; the default text and the
-        // skip test below share this stand-in.
-        private static readonly string ThisWidgetText = string.Empty;
-
         /// <summary>The default text displayed in the Diagram Object Paths list if it is empty.</summary>
-        public virtual string DefaultDiagramObjectPathsText => ThisWidgetText;
+        public virtual string DefaultDiagramObjectPathsText => hVv.VV2.DT1g(wxDc.FxDB.bJku(80800));
 
         public string DiagramObjectPathsText
         {
@@ -36,7 +31,7 @@ namespace Quaratia.DocumentModel.Interaction
             {
                 string str = versionedDiagramObjectPath.C0Jv();
 
-                if (str == ThisWidgetText)
+                if (str == hVv.VV2.DT1g(wxDc.FxDB.bJku(80800)))
                 {
                     continue;
                 }
