@@ -1,31 +1,10 @@
-using System;
-using System.Collections.Generic;
-using System.Linq;
-
 namespace C18p
 {
     /// <summary>
-    /// Event data carrying several values of one type (the changed properties, the moved objects,
-    /// the invalidated areas). Build C holds the same class as uv8.Tvu.
+    /// Build A's event data of several values, whose callers use QuaratiaRP.Shapes.TooltipEventArgs;
+    /// it holds the namespace C18p that first-commit files name in their using lines.
     /// </summary>
-    public class L18J<T> : EventArgs
+    public class L18J<T>
     {
-        private readonly IEnumerable<T> items;
-
-        public L18J(IEnumerable<T> items)
-        {
-            dLvA.DLvO.MTTr();
-            this.items = items;
-        }
-
-        public L18J(params T[] items)
-            : this((IEnumerable<T>)items)
-        {
-        }
-
-        public bool IsEmpty()
-        {
-            return !items.Any();
-        }
     }
 }

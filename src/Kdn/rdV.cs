@@ -1,89 +1,10 @@
-using System.Collections.Generic;
-
 namespace Kdn
 {
     /// <summary>
-    /// A pair of values, build B's own value tuple. The second value is read with D2ld() (or
-    /// Second) and set with V2lk; s2ly splits the pair into its two values.
+    /// Build B's pair type, whose callers read ValueTypes.ValuePair; it holds the namespace Kdn
+    /// that first-commit files name in their using lines.
     /// </summary>
     public struct rdV<T1, T2>
     {
-        private T1 firstValue;
-        private T2 secondValue;
-
-        public rdV(T1 first, T2 second)
-        {
-            firstValue = first;
-            secondValue = second;
-        }
-
-        /// <summary>The first value of the pair.</summary>
-        public T1 First
-        {
-            get { return firstValue; }
-            set { firstValue = value; }
-        }
-
-        /// <summary>The second value of the pair.</summary>
-        public T2 Second => secondValue;
-
-        /// <summary>The second value of the pair.</summary>
-        public T2 D2ld()
-        {
-            return secondValue;
-        }
-
-        /// <summary>Sets the second value of the pair.</summary>
-        public void V2lk(T2 value)
-        {
-            secondValue = value;
-        }
-
-        /// <summary>Both values at once.</summary>
-        public void s2ly(out T1 first, out T2 second)
-        {
-            first = firstValue;
-            second = secondValue;
-        }
-
-        /// <summary>A new pair of the two values.</summary>
-        public static rdV<T1, T2> New(T1 first, T2 second)
-        {
-            return new rdV<T1, T2>(first, second);
-        }
-
-        /// <summary>
-        /// Both items are compared with their default comparers, so null items compare equal.
-        /// </summary>
-        public static bool operator ==(rdV<T1, T2> left, rdV<T1, T2> right)
-        {
-            return EqualityComparer<T1>.Default.Equals(left.firstValue, right.firstValue)
-                && EqualityComparer<T2>.Default.Equals(left.secondValue, right.secondValue);
-        }
-
-        public static bool operator !=(rdV<T1, T2> left, rdV<T1, T2> right)
-        {
-            return !(left == right);
-        }
-
-        public bool Equals(rdV<T1, T2> other)
-        {
-            return this == other;
-        }
-
-        public override bool Equals(object obj)
-        {
-            return obj is rdV<T1, T2> other && Equals(other);
-        }
-
-        /// <summary>
-        /// Multiplying by 397 before the XOR keeps (a, b) and (b, a) from hashing alike; null items
-        /// hash as 0.
-        /// </summary>
-        public override int GetHashCode()
-        {
-            int hash = EqualityComparer<T1>.Default.GetHashCode(firstValue) * 397;
-            return hash ^ EqualityComparer<T2>.Default.GetHashCode(secondValue);
-        }
     }
 }

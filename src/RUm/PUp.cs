@@ -6,8 +6,8 @@ namespace RUm
 {
     /// <summary>
     /// Build B's run report of the test and diagnostic modes (build C holds it as aUS.hUM): notes
-    /// and messages are collected in order and written out to the trace listeners when the report
-    /// is sent (T2YM).
+    /// are collected in order and written out to the trace listeners when the report is sent
+    /// (T2YM).
     /// </summary>
     public static class PUp
     {
@@ -19,12 +19,6 @@ namespace RUm
         public static void A2YZ(string text)
         {
             Append(text);
-        }
-
-        /// <summary>Records a message; the arguments fill the format's placeholders.</summary>
-        public static void Message(string format, params object[] args)
-        {
-            Append(args == null || args.Length == 0 ? format : string.Format(format, args));
         }
 
         /// <summary>

@@ -5,8 +5,8 @@ using System.Text;
 namespace aUS
 {
     /// <summary>
-    /// The run report of the test and diagnostic modes: notes and messages are collected in order
-    /// and written out to the trace listeners when the report is sent (FTmr). As build A's WVZH.gVZ9, it records only while the diagnostic switch
+    /// The run report of the test and diagnostic modes: notes are collected in order and written
+    /// out to the trace listeners when the report is sent (FTmr). As build A's WVZH.gVZ9, it records only while the diagnostic switch
     /// (a3j.f3C.fTGa) is on.
     /// </summary>
     public static class hUM
@@ -21,14 +21,6 @@ namespace aUS
         public static void QTmn(string text)
         {
             Append(text);
-        }
-
-        /// <summary>
-        /// Records a message; the arguments fill the format's placeholders.
-        /// </summary>
-        public static void Message(string format, params object[] args)
-        {
-            Append(args == null || args.Length == 0 ? format : string.Format(format, args));
         }
 
         /// <summary>
