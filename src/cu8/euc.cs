@@ -22,12 +22,14 @@ namespace cu8
 			string hint = "", bool stacked = false, string toolTip = "", ox7b.IImage icon = null, double spacing = 0d)
 		{
 			valueChanged = new rVz.qVm();
-			label = new V0H.TextLabel("", null, AxStringAlignment.Center, AxStringAlignment.Center, ControlSize.Regular, true);
+			label = new V0H.TextLabel("", new pxAF.gxAJ(AppRuntime.AppHost.Assets.Evcr(), 6.5), AxStringAlignment.Center, AxStringAlignment.Center, ControlSize.Regular, true);
 			textBox = new R0q.G07(true);
 			textBox.hvp5(false);
+			textBox.Jvje(false);
+			textBox.TvjC(false);
 			if (global::MelsaVan.StringExtensions.IsNotEmpty(hint))
 			{
-				textBox.tvjr(hint);
+				textBox.GvLq(hint);
 			}
 			// Typed text is committed when the box loses focus, on Enter and on each step.
 			textBox.LostFocus += OnTextBoxCommitted;
@@ -39,8 +41,11 @@ namespace cu8
 					nshJ(new GridTrackSize[] { GridTrackSize.Fit });
 					cshi(spacing);
 					Oshq(new GridTrackSize[] { GridTrackSize.Fixed(10d), GridTrackSize.Fixed(42d) });
+					label.SetShown(true);
+					label.Margin = new global::Quaratia.RectD(0d, 0d, 0d, 0d);
 					textBox.nvLH(ControlSize.Small);
 					AddControls(new GnV.JnP[] { label, textBox });
+					SetActive(false);
 					break;
 				case GeometryEditorMode.Inspector:
 					if (stacked)
@@ -54,10 +59,14 @@ namespace cu8
 						nshJ(new GridTrackSize[] { GridTrackSize.Fit });
 						Oshq(new GridTrackSize[] { GridTrackSize.Fixed(12d), GridTrackSize.OneProportion });
 						cshi(spacing);
+						label.Margin = new global::Quaratia.RectD(0d, 0d, 0d, 0d);
 					}
+					label.SetShown(false);
 					textBox.nvLH(ControlSize.Regular);
+					textBox.KClh();
 					// With an icon (the rotation box) the icon stands where the label would be.
 					AddControls(new GnV.JnP[] { icon != null ? new Y0n.Y0f(icon) : (GnV.JnP)label, textBox });
+					SetActive(true);
 					break;
 			}
 			textBox.jvpI(minimum);

@@ -31,9 +31,7 @@ namespace jv7
             this.popup = popup;
             // The offset uses the height after the size is applied.
             popup.Owner = this;
-            popup.HasOffset = true;
-            popup.OffsetX = 0.0;
-            popup.OffsetY = Height + 5.0;
+            popup.Position = new dAPE(0.0, Height + 5.0);
         }
 
         protected override void GL0S(c14w e)

@@ -80,6 +80,8 @@ namespace oOIL
             // The Font is set before any sizing runs because the size calculations below measure
             // Text with it.
             base.Font = yUir.Current.iUY9();
+            yOsO(true);
+            jFry(true);
             spaceClicks = true;
             openOnDownKey = true;
             openOnUpKey = false;

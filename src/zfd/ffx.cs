@@ -23,6 +23,7 @@ namespace zfd
 		{
 			VxDz.txDm.oWct5B();
 			innerBox = new GOm.vOw();
+			rCEj(true);
 			innerBox.Cursor = bxT8.rxTa.FWC6();
 			Cursor = bxT8.rxTa.FWC6();
 			hs7F(Quaratia.Platform.BorderStyle.Fixed3D);
