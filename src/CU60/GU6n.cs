@@ -40,8 +40,12 @@ namespace CU60
 
         public GU6n(string selector = null) : base(selector, true, false, null)
         {
+            eUzG(true);
             NU76.ItemList<TItem> list = new NU76.ItemList<TItem>(false);
+            list.SetClearSelectionOnMouseLeave(true);
+            list.jFry(true);
             list.SetItemPadding(new BAW8.BoundingBox(7d, 5d, 2d, 5d));
+            list.SetActivateOnDoubleClick(true);
             DU5J = list;
             Content = list;
             DU5J.AddSelectionChanged(new EventHandler(OnListSelectionChanged));

@@ -39,6 +39,7 @@ namespace Htz
         {
             VxDz.txDm.oWct5B();
             contentHost = new Gnl.Unr();
+            boxSize = norratra.HtN.ovn6;
             // Like the text box (P0y.H0b), the control sets both of these flags; rCEj lets it take
             // the keyboard focus (sCUf), so Space can toggle it.
             hs7b(true);

@@ -524,19 +524,19 @@ namespace e0V
 		}
 
 		/// <summary>
-		/// Sets the spacing between rows.
+		/// Sets the spacing between columns.
 		/// </summary>
 		public void cshi(double value)
 		{
-			rowSpacing = value;
+			columnSpacing = value;
 		}
 
 		/// <summary>
-		/// Sets the spacing between columns.
+		/// Sets the spacing between rows.
 		/// </summary>
 		public void NshR(double value)
 		{
-			columnSpacing = value;
+			rowSpacing = value;
 		}
 
 		/// <summary>

@@ -41,7 +41,7 @@ namespace fnH
             this.autoSizeButtons = autoSizeButtons;
             // One fitted row holds the buttons; each button gets a column.
             this.nshJ(new GridTrackSize[] { GridTrackSize.Fit });
-            this.NshR(spacing);
+            this.cshi(spacing);
             // The context and size are set before the buttons, whose list is still empty here.
             this.Rslt(ControlContext.Panel);
             this.bsIL(size);

@@ -208,8 +208,8 @@ namespace gyr
                 global::MelsaVan.Models.Grid.GridTrackSizeList grid = new global::MelsaVan.Models.Grid.GridTrackSizeList(
                     new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit },
                     new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
-                grid.cshi(4d);
-                grid.NshR(18d);
+                grid.NshR(4d);
+                grid.cshi(18d);
                 zsCZ(14d);
                 grid.AddControls(new GnV.JnP[]
                 {

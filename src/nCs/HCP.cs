@@ -84,9 +84,13 @@ namespace nCs
         public HCP()
         {
             eqCE(true);
+            iYUt(true);
+            yFVP(true);
+            host.Cursor = srkn.frkx.Jc9n();
             FqC6(true);
             VqCd(true);
-            iYQg(BorderStyle.FixedSingle);
+            iYQg(BorderStyle.Fixed3D);
+            bYLx(false);
             Vq8R(true);
             Xq8y(ControlSize.Regular);
             WF7q();

@@ -26,6 +26,7 @@ namespace sWC
 			// Called directly because fYdw ignores a value equal to the current one, so a fresh
 			// Regular button would otherwise never get its font and height applied.
 			ApplyControlSize();
+			hYAr(GetStateName());
 		}
 	}
 }

@@ -611,13 +611,13 @@ namespace uaI
             global::MelsaVan.Models.Grid.GridTrackSizeList rootGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             rootGrid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             rootGrid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
-            rootGrid.NshR(15d);
+            rootGrid.cshi(15d);
 
             global::MelsaVan.Models.Grid.GridTrackSizeList leftGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             leftGrid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             leftGrid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             leftGrid.Margin = new global::Quaratia.RectD(0d, 0d, 0d, 0d);
-            leftGrid.cshi(H4h.k4c.thXy);
+            leftGrid.NshR(H4h.k4c.thXy);
 
             global::MelsaVan.Models.Grid.GridTrackSizeList contextGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             contextGrid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });

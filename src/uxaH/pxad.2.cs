@@ -85,12 +85,8 @@ namespace uxaH
             clipsById = new Dictionary<string, yxah.Bxac>();
 
             // The DTD is skipped, and with no resolver nothing outside the file is fetched.
-            var settings = new XmlReaderSettings
-            {
-                DtdProcessing = DtdProcessing.Ignore,
-                XmlResolver = null
-            };
-            using (var reader = XmlReader.Create(textReader, settings))
+            var settings = SvgImport.SvgImage.CreateReaderSettings(true, out var context);
+            using (var reader = XmlReader.Create(textReader, settings, context))
             {
                 requestedSize = size;
                 Load(XDocument.Load(reader));

@@ -22,7 +22,7 @@ namespace v7S
 				VxDz.txDm.oWct5B();
 				nshJ(new GridTrackSize[] { GridTrackSize.OneProportion });
 				Oshq(new GridTrackSize[] { GridTrackSize.Fit, GridTrackSize.OneProportion });
-				NshR(2d);
+				cshi(2d);
 				Lyou = new Uuh.eua(command);
 				Lyou.Image = command.zWd3();
 				Lyou.MouseDown += OnActivated;

@@ -96,6 +96,8 @@ namespace wWE
         /// </summary>
         public mWT()
         {
+            iYUt(true);
+            yFVP(true);
             IY5x(true);
             sY5U(false);
             iY5f(true);
@@ -104,11 +106,13 @@ namespace wWE
             textArea = new Qw3.kwG();
             editorHost = new k2w.T2W();
             editorHost.Size = ZeroSize;
+            editorHost.Cursor = srkn.frkx.Jc9n();
             editorHost.GotFocus += OnEditorHostGotFocus;
             contentPanel = new Qw3.kwG();
             dropButton = new Qw3.kwG();
             dropButton.Size = new xrnm.wrnp(dropButtonWidth, Height);
             dropButton.MouseDown += OnDropButtonMouseDown;
+            dropButton.jYoy(OnDropButtonStateChanged);
             eFxf();
             VY5u().SelectionCommitted += OnItemActivated;
             VY5u().SelectionChanged += OnListSelectionChanged;
@@ -127,6 +131,7 @@ namespace wWE
             // Starts with no selection.
             CY5A(-1);
             textArea.MouseDown += OnTextAreaMouseDown;
+            textArea.jYoy(OnTextAreaStateChanged);
             textArea.SYhT(OnTextAreaPaint);
             kY5V(false);
             controlSize = ControlSize.Regular;
@@ -910,6 +915,16 @@ namespace wWE
         #endregion
 
         #region Drop-down
+
+        private void OnDropButtonStateChanged(object sender, EventArgs e)
+        {
+            WYUT(false, false);
+        }
+
+        private void OnTextAreaStateChanged(object sender, EventArgs e)
+        {
+            WYUT(false, false);
+        }
 
         private void OnTextAreaMouseDown(object sender, K7T.C7v e)
         {
