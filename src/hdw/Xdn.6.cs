@@ -16,7 +16,6 @@ namespace hdw
         private readonly rVz.qVm beforeOpenHandlers = new rVz.qVm();
         private readonly rVz.qVm capabilitiesChangedHandlers = new rVz.qVm();
         private readonly rVz.qVm nameManagerChangedHandlers = new rVz.qVm();
-        private readonly rVz.qVm projectClosedHandlers = new rVz.qVm();
         private readonly rVz.qVm messageChangedHandlers = new rVz.qVm();
         private bool uiG;
         private bool ViE;
@@ -343,11 +342,11 @@ namespace hdw
         }
 
         /// <summary>
-        /// Raised while the project is torn down (build A: tss).
+        /// Raises Closed while the project is torn down, once the window has closed (build A: tss).
         /// </summary>
         private void zO9(EventArgs e)
         {
-            projectClosedHandlers.Raise(this, e);
+            RaiseClosed(e);
         }
 
         /// <summary>
