@@ -339,9 +339,19 @@ namespace cyNs
             return editorHighlight;
         }
 
+        public void MyN6(bool value)
+        {
+            editorHighlight = value;
+        }
+
         public bool yyc1()
         {
             return conditionStates;
+        }
+
+        public void hyN4(bool value)
+        {
+            conditionStates = value;
         }
 
         public bool uycV()
