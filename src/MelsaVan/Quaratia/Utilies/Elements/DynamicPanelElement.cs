@@ -218,7 +218,7 @@ namespace MelsaVan.Quaratia.Utilies.Elements
                 if (panel == null) return null;
                 diagram = panel.ReferredPage.Diagram;
             }
-            return diagram.DiagramObjects.B0WC(UniqueId, true);
+            return (DiagramObject)diagram.DiagramObjects.B0WC(UniqueId, true);
         }
 
         public bool IsRoot => UniqueId == ROOT_ID;

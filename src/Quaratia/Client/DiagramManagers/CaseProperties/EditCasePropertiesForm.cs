@@ -636,7 +636,7 @@ namespace Quaratia.Client.DiagramManagers.CaseProperties
 
                 int remainder = buttons.Count % columnCount;
                 var rows = new GridSizing.GridSize[buttons.Count / columnCount + (remainder > 0 ? 1 : 0)];
-                Array.Fill(rows, GridSizing.GridSize.Auto);
+                for (int i = 0; i < rows.Length; i++) rows[i] = GridSizing.GridSize.Auto;
                 _suggestionsGrid.SetRowDefinitions(rows);
                 _suggestionsGrid.AddRange(buttons);
 
