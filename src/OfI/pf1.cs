@@ -3,9 +3,9 @@ namespace OfI
     /// <summary>
     /// The dialog button of build C that its Cancel button (afV.SfP) derives from: build B's
     /// readable DialogButton (QuaratiaRPHelper/RPComponents/Views/ButtonWidgetBaseView.cs) under
-    /// the name C's caller uses. It sets a minimum height of 26, not thin and not active, as that
-    /// twin's constructor does (B's uYL4/uYkm/bYLx, which stand where wfO has MinimumHeight,
-    /// esGr and Active); its auto width is wfO's GsKX.
+    /// the name C's caller uses. It sets a minimum height of 26, not thin and not sized to its
+    /// content, as that twin's constructor does (B's uYL4/uYkm/bYLx, which stand where wfO has
+    /// MinimumHeight, esGr and the auto-size setter Qs8T); its auto width is wfO's GsKX.
     /// </summary>
     public abstract class pf1 : Eff.wfO
     {
@@ -14,7 +14,7 @@ namespace OfI
             VxDz.txDm.oWct5B();
             MinimumHeight = 26d;
             esGr(false);
-            Active = false;
+            Qs8T(false);
         }
     }
 }

@@ -11,11 +11,6 @@ namespace hdw
     /// </summary>
     public abstract partial class Xdn : Ppf.opO
     {
-        private readonly rVz.qVm VaY = new rVz.qVm();
-        private readonly rVz.qVm yaf = new rVz.qVm();
-        private readonly rVz.qVm beforeOpenHandlers = new rVz.qVm();
-        private readonly rVz.qVm capabilitiesChangedHandlers = new rVz.qVm();
-        private readonly rVz.qVm nameManagerChangedHandlers = new rVz.qVm();
         private readonly rVz.qVm messageChangedHandlers = new rVz.qVm();
         private bool uiG;
         private bool ViE;
@@ -64,6 +59,24 @@ namespace hdw
         private rVz.qVm aiP
         {
             get { return auxiliaryHandlers; }
+        }
+
+        /// <summary>
+        /// WindowRefreshed, which axF raises: like A's twelfth list (MsA's deactivatedHandlers) it
+        /// has no raiser of its own.
+        /// </summary>
+        private rVz.qVm VaY
+        {
+            get { return refreshedHandlers; }
+        }
+
+        /// <summary>
+        /// WindowDeactivated, which GR4 raises and yCvh adds to: like A's fourth list (MsA's
+        /// shownHandlers, added to by qLng) it has no raiser of its own.
+        /// </summary>
+        private rVz.qVm yaf
+        {
+            get { return deactivatedHandlers; }
         }
 
         /// <summary>
@@ -288,57 +301,61 @@ namespace hdw
         }
 
         /// <summary>
-        /// Raised when the active editor page changes (axF).
+        /// WindowMoved, raised when the selected object changes (RCAO; A's twin: aLnI).
         /// </summary>
         public void gCvO(EventHandler handler)
         {
-            VaY.Add(handler, true);
+            movedHandlers.Add(handler, true);
         }
 
         public void pCv3(EventHandler handler)
         {
-            VaY.Remove(handler);
+            movedHandlers.Remove(handler);
         }
 
         /// <summary>
-        /// Raised at the start of DCAH, before the outgoing project is released.
+        /// WindowActivated, raised at the start of DCAH, before the outgoing project is released
+        /// (A's twin: pLnx).
         /// </summary>
         public void YCvy(EventHandler handler)
         {
-            beforeOpenHandlers.Add(handler, true);
+            activatedHandlers.Add(handler, true);
         }
 
         private void XOH(EventArgs e)
         {
-            beforeOpenHandlers.Raise(this, e);
+            RaiseActivated(e);
         }
 
+        /// <summary>
+        /// WindowRestored, raised when Capabilities changes (A's twin: oLnO).
+        /// </summary>
         public void UCvk(EventHandler handler)
         {
-            capabilitiesChangedHandlers.Add(handler, true);
+            restoredHandlers.Add(handler, true);
         }
 
         public void RCvz(EventHandler handler)
         {
-            capabilitiesChangedHandlers.Remove(handler);
+            restoredHandlers.Remove(handler);
         }
 
         private void qOf(EventArgs e)
         {
-            capabilitiesChangedHandlers.Raise(this, e);
+            RaiseRestored(e);
         }
 
         /// <summary>
-        /// Raised when the page view manager (fCAY) is replaced.
+        /// WindowMinimized, raised when the page view manager (fCAY) is replaced (A's twin: tLn1).
         /// </summary>
         public void nCvm(EventHandler handler)
         {
-            nameManagerChangedHandlers.Add(handler, true);
+            minimizedHandlers.Add(handler, true);
         }
 
         private void IO2(EventArgs e)
         {
-            nameManagerChangedHandlers.Raise(this, e);
+            RaiseMinimized(e);
         }
 
         /// <summary>

@@ -192,7 +192,7 @@ namespace hdw
                 return;
             }
             uxX(item);
-            VaY.Raise(this, EventArgs.Empty);
+            RaiseMoved(EventArgs.Empty);
         }
 
         /// <summary>
@@ -212,16 +212,17 @@ namespace hdw
         }
 
         /// <summary>
-        /// Raised when a page change starts, before the outgoing page is released (DCAH).
+        /// Raised when a page change starts, before the outgoing page is released (DCAH): the list
+        /// YCvy adds to (WindowActivated).
         /// </summary>
         public void saG(EventHandler handler)
         {
-            beforeOpenHandlers.Add(handler, true);
+            activatedHandlers.Add(handler, true);
         }
 
         public void EaE(EventHandler handler)
         {
-            beforeOpenHandlers.Remove(handler);
+            activatedHandlers.Remove(handler);
         }
 
         /// <summary>
