@@ -37,6 +37,11 @@ namespace Quaratia.DocumentModel.Objects
             foreach(var state in newStates) _newStates.Add(state);
         }
 
+        public DynamicPanelStatesEdit([NotNull]DynamicPanel panel, string newName, IEnumerable<global::Quaratia.Utils.Pair<string, State>> newStates, bool shiftFiringEvents)
+            : this(panel, newName, newStates.Select(state => new Pair(state.First, state.Second)), shiftFiringEvents)
+        {
+        }
+
         public static DynamicPanelStatesEdit GetAddNewPanelState(object panel)
         {
             var dp = (DynamicPanel)panel;
