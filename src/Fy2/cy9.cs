@@ -218,8 +218,9 @@ namespace Fy2
 
         /// <summary>
         /// The popup: search box over the page tree, then (with target buttons) the web address,
-        /// reload and back links. A's popup also sets a theme background and draws separators
-        /// between its rows; those parts have no C members pinned yet and are left out.
+        /// reload and back links. A's popup also sets its row spacing to the theme's line width,
+        /// makes itself a focus scope and draws separators between its rows, and its tree's
+        /// multi-select flag is set off; those parts have no C members pinned yet and are left out.
         /// </summary>
         public class TargetPopup : global::MelsaVan.Models.Grid.GridTrackSizeList
         {
@@ -243,6 +244,7 @@ namespace Fy2
                 SearchBox.filterTextField.hs7F(BorderStyle.None);
                 QaQ.maA pageTree = new QaQ.maA();
                 pageTree.SetActive(false);
+                pageTree.XF0(false);
                 PageTree = pageTree;
                 SearchBox.TreeView = PageTree;
                 wfu.Ofq treePanel = new wfu.Ofq();

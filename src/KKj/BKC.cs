@@ -54,7 +54,8 @@ namespace KKj
 			{
 				zone.Visible = false;
 			}
-			// The timer's name is a hidden string in the other builds; no build C id for it is known.
+			// B names this timer with a plain text (JBh:42); build C names a timer with a hidden
+			// string elsewhere (nfA.afH:705), and no build C id for this one is known.
 			fitTimer = AppRuntime.AppHost.TimeoutInvoke(norratra.HtN.RvS2(), false, new EventHandler(OnFitTimerTick), null, false);
 		}
 

@@ -75,7 +75,7 @@ namespace cyO
 
             VnM.jni animationRow = JbL.sbj.JMGO(out easingBox, out durationBox, null, 18d);
             easingBox.Bs1I(new EventHandler<tvx.evs>(OnEasingChanged));
-            durationBox.qvzJ(new EventHandler(OnDurationChanged));
+            durationBox.pvXv(new EventHandler(OnDurationChanged));
             easingBox.Ms3A(IxConstants.ValidAnimationEasings());
             layout.AddControl(animationRow, true);
 

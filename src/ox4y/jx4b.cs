@@ -56,6 +56,7 @@ namespace ox4y
             contentLayer = new ContentLayer(this);
             verticalScrollBar = new Mx4Z.OverlayScrollBar(this);
             horizontalScrollBar = new Mx4Z.OverlayScrollBar(this);
+            norratra.HtN.Current.Svn5(new EventHandler(StylesManager_StylesChanged));
             verticalScrollBar.ValueChanged += VerticalScrollBar_Changed;
             horizontalScrollBar.ValueChanged += HorizontalScrollBar_Changed;
         }
@@ -678,8 +679,14 @@ namespace ox4y
             return true;
         }
 
+        private void StylesManager_StylesChanged(object sender, EventArgs e)
+        {
+            Invalidate(null);
+        }
+
         public void Dispose()
         {
+            norratra.HtN.Current.Uvne(new EventHandler(StylesManager_StylesChanged));
             contentLayer.sBiF();
         }
 

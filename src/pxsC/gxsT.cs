@@ -32,7 +32,7 @@ namespace pxsC
             if (id == Guid.Empty)
             {
                 // The message is a hidden string whose build C id is not known, so it is left out.
-                throw new ArgumentException(null, nameof(id));
+                throw new InvalidOperationException();
             }
 
             if (owner == null && this is gzw.qzn)

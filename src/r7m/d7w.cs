@@ -30,7 +30,7 @@ namespace r7m
         {
             nshJ(new GridTrackSize[] { GridTrackSize.Fixed(68d, double.MinValue) });
             Oshq(new GridTrackSize[] { GridTrackSize.Fixed(68d, double.MinValue), GridTrackSize.Fit, GridTrackSize.Fit });
-            NshR(17d);
+            cshi(17d);
 
             positionSelector = new PinSelector();
             positionSelector.AddChangedHandler(new EventHandler(OnPositionChanged));
@@ -46,7 +46,7 @@ namespace r7m
             GridTrackSizeList fixPanel = new GridTrackSizeList();
             fixPanel.nshJ(new GridTrackSize[] { GridTrackSize.Fit, GridTrackSize.Fit });
             fixPanel.Oshq(new GridTrackSize[] { GridTrackSize.Fit });
-            fixPanel.cshi(4d);
+            fixPanel.NshR(4d);
             fixPanel.AddControls(new GnV.JnP[] { fixWidthButton, fixHeightButton });
 
             Tto.JnPProvider fixHost = new Tto.JnPProvider(LayoutAlignment.FitCenter, LayoutAlignment.Fill, new global::Quaratia.RectD(0d, 5d, 0d, 6d));

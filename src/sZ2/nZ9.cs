@@ -45,6 +45,7 @@ namespace sZ2
             targetDropDown.Trimming = AxStringTrimming.EllipsisCharacter;
             targetDropDown.Bs1I(new EventHandler<tvx.evs>(OnTargetChanged));
             JMw3(targetDropDown);
+            MsDG(new IDisposable[] { targetDropDown });
             // Row 0 is the server and row 1 local output, as in build B. Their captions are hidden
             // strings that build C's own files do not use, so the rows stay without text here.
             targetDropDown.Ms3A(new List<string> { "", "" });

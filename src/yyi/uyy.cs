@@ -57,7 +57,7 @@ namespace yyi
             easingList.Ns1g(new EventHandler(OnEasingChanged));
             // The duration is loaded before its handler is attached, so loading does not write back.
             durationInput.Text = ScrollAction.Duration.ToString();
-            durationInput.qvzJ(new EventHandler(OnDurationChanged));
+            durationInput.pvXv(new EventHandler(OnDurationChanged));
             UpdateDurationEnabled();
             optionsPanel.AddControl(easingRow, true);
             HMI9.AddControl(optionsPanel, true);
