@@ -52,7 +52,7 @@ namespace Yiu
             VnM.jni animationRow = JbL.sbj.JMGO(out easingList, out durationBox, null, 18d);
             easingList.Ms3A(Quaratia.DocumentModel.Expressions.IxConstants.ValidAnimationEasings());
             easingList.Bs1I(new EventHandler<tvx.evs>(OnEasingChanged));
-            durationBox.qvzJ(new EventHandler(OnDurationChanged));
+            durationBox.pvXv(new EventHandler(OnDurationChanged));
             Content.AddControl(animationRow, true);
         }
 
