@@ -51,8 +51,8 @@ namespace KEF
         private StartupLocationMode startupLocation_;
 
         /// <summary>
-        /// The defaults of builds A and C. The OK and cancel texts that those builds set here are
-        /// left unset, since this build's ids for them are not known.
+        /// The defaults of builds A and C. Identifier and Description are the OK and cancel texts
+        /// (A's AcceptText/CancelText), with the ids this build's page setup APq gives its buttons.
         /// </summary>
         public BlazorUCDialog()
         {
@@ -60,6 +60,8 @@ namespace KEF
             this.Title = "";
             this.IsOwned = true;
             this.DefaultButton = DialogButton.OK;
+            this.Identifier = DfF.nf1.i2JE(fraD.xraI.qESJ(92580));
+            this.Description = DfF.nf1.i2JE(fraD.xraI.qESJ(68598));
             this.HasTitleBar = true;
             this.ShowHelpButton = true;
             this.TitleBarVisible = true;

@@ -89,10 +89,10 @@ namespace sWC
 		{
 			Lraj.eraw.uYtZJ6();
 			Text = text;
+			bYLx(baseOption);
 			vYdR(context);
 			fYdw(size);
 			uYkm(flatStyle);
-			bYLx(baseOption);
 		}
 
 		[global::System.Runtime.CompilerServices.SpecialName]
