@@ -27,7 +27,7 @@ namespace HUwh
         private bool alignTextLeft;
         private bool clickAnywhere;
         private ControlContext controlContext;
-        private global::Geometry.Size2D      checkSize = new global::Geometry.Size2D(15, 15);
+        private global::Geometry.Size2D      checkSize;
         private bool           indicatorHovered;
         private ControlSize    textSize = ControlSize.Regular;
         private ControlSize    controlSize = ControlSize.Regular;
@@ -41,6 +41,8 @@ namespace HUwh
         public IUwm(string text = "", ControlSize size = ControlSize.Regular, bool enabled = true, bool @checked = false, bool bold = false, bool singleRow = true)
         {
             textControl = new YOL6.TOLR();
+            checkSize = gUig.yUir.TUG6;
+            yOsO(true);
             jFry(true);
             Center = true;
             vOFS(textControl, true);

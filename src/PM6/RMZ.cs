@@ -650,6 +650,7 @@ namespace PM6 {
       SetMaskAll(false);
       SetEditable(true);
       SetAllowsInteraction(true);
+      AMXJ(true);
       global::Quaratia.Events.SnapEvaluation.HorizontalOffset = pdN.Yd3.XJc;
       global::Quaratia.Events.SnapEvaluation.VerticalOffset = pdN.Yd3.cJf;
       global::Quaratia.Events.SnapEvaluation.PaddingEnabled = pdN.Yd3.VJF;

@@ -31,7 +31,11 @@ namespace eKO
 			if (IsLoginButton)
 			{
 				sWC.MWO button = new sWC.MWO(text, ControlSize.Regular, false, true, ControlContext.Panel);
+				button.bYLx(false);
+				button.LYL7(new xrnm.wrnp(138.0, 28.0));
+				button.uYkm(true);
 				button.vYdR(ControlContext.MainToolbar);
+				button.CornerRadius = 4.0;
 				button.eYmH(new System.EventHandler<P57.H55>(OnLabelMouseDown));
 				this.dialog = button;
 				Content = button;

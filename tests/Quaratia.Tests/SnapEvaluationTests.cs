@@ -34,5 +34,21 @@ namespace Quaratia.Tests
             snaps.EvaluateVerticalSnap(far, far, 5, Position.None, out guides);
             Assert.Empty(guides);
         }
+
+        // A bake scope opened inside another leaves baking on, so the outer scope still sorts once at its end.
+        [Fact]
+        public void ANestedBakeScopeKeepsTheOuterBakeOn()
+        {
+            var snaps = new SnapEvaluation();
+            using (snaps.TargetBake())
+            {
+                using (snaps.TargetBake())
+                {
+                    Assert.True(snaps.Bake);
+                }
+                Assert.True(snaps.Bake);
+            }
+            Assert.False(snaps.Bake);
+        }
     }
 }

@@ -261,9 +261,9 @@ namespace Quaratia.Events
         }
 
         /// <summary>
-        /// The scope TargetBake gives out: it turns Bake over while it lives and gives the old
-        /// value back when it is disposed, so adds made inside a using block are sorted once at
-        /// its end.
+        /// The scope TargetBake gives out: it turns Bake on while it lives and off again when it is
+        /// disposed, so adds made inside a using block are sorted once at its end. Inside a scope
+        /// that already bakes it changes nothing (as the other builds' guard skips when the flag is on).
         /// </summary>
         private sealed class BakeScope : IDisposable
         {
@@ -272,8 +272,12 @@ namespace Quaratia.Events
 
             public BakeScope(SnapEvaluation owner, bool value)
             {
-                this.owner = owner;
                 this.value = value;
+                if (value)
+                {
+                    return;
+                }
+                this.owner = owner;
                 owner.SetBakeSnaps(!value);
             }
 

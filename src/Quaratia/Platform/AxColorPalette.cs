@@ -69,6 +69,7 @@ namespace Quaratia.Platform
             button.LYL7(new xrnm.wrnp(20d, 20d));
             button.Image = t7O.c77.@add;
             button.UYdA(new Func<PrKP.xrK4, PrKP.xrK4>(color => XrKJ.WrKo.InTI().mnQn()));
+            button.uYkm(false);
             _extraItem = button;
             _extraItem.eYmH(new EventHandler<P57.H55>(OnCurrentFillSelected));
             _currentFill_changedBacking = new EventHelpers.WeakEvent();
