@@ -298,6 +298,11 @@ namespace wWE
             return maxDropDownWidth;
         }
 
+        public void XYy3(double value)
+        {
+            maxDropDownWidth = value;
+        }
+
         public void OYyv(bool value)
         {
             autoSizeDropDownWidth = value;
