@@ -74,6 +74,11 @@ namespace Nxuv
             document.Add(new XElement(sxQR.CWidgetBase.PrimaryNamespace + wxDc.FxDB.bJku(529060)));
         }
 
+        public vxu2(LineHeightOptions options, vxu2 source) : this(options)
+        {
+            document = source.document;
+        }
+
         public BmV.ImageAsset TWOe()
         {
             MemoryStream stream = new MemoryStream();

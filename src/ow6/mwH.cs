@@ -45,6 +45,13 @@ namespace ow6
             PYL2(new prKz(0, width, 0, height));
         }
 
+        public mwH(double left, double top, double right, double bottom) : base()
+        {
+            color = "Black";
+            thickness = 1.0;
+            PYL2(new prKz(left, top, right, bottom));
+        }
+
         public mwH(prKz size) : base()
         {
             color = "Black";

@@ -84,6 +84,10 @@ namespace srkn
             resourceName = name;
         }
 
+        public frkx(string name) : this(AxCursorType.Custom, name)
+        {
+        }
+
         public AxCursorType Vc9f() => cursorType;
 
         /// <summary>Null for kinds without a resource name.</summary>

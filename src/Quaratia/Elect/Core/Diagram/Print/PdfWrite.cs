@@ -9,7 +9,7 @@ using Quaratia.Platform.Drawing;
 using Quaratia.Platform.RichTextServices;
 using SharpDX.Direct2D1;
 using PointD = global::Quaratia.Geometry.Vector2D;
-using Bounds = global::Geometry.Rect;
+using Bounds = global::gxqi.Qxqy;
 
 namespace Quaratia.Elect.Core.Diagram.Print
 {
