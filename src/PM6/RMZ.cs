@@ -642,6 +642,11 @@ namespace PM6 {
       DMjT(new HSE.EditorTools(this));
       yywH = new gWb(this);
       SywF = new WW6(this);
+      // B and A name these timers with hidden ids (HQ4.7:113,115; Mc1u.7:45,47); no build C id for them is known.
+      OyhN = AppRuntime.AppHost.TimeoutInvoke(norratra.HtN.rvS9(), true, new EventHandler(rM6o), null, false);
+      csDE(OyhN);
+      jyhA = AppRuntime.AppHost.TimeoutInvoke(norratra.HtN.HvSF(), false, new EventHandler(AM6Y), null, false);
+      csDE(jyhA);
       // The control is created hidden and added to mywd right after.
       SywV = new GOm.vOw {
         Visible = false

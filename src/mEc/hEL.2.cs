@@ -30,8 +30,8 @@ namespace mEc
             U7Ni(cancel);
             g7N1().eYmH(new EventHandler<P57.H55>(v7Nq));
             A7NR().eYmH(new EventHandler<P57.H55>(C7Ng));
-            g7N1().Text = DfF.nf1.i2JE(fraD.xraI.qESJ(92580));
-            A7NR().Text = DfF.nf1.i2JE(fraD.xraI.qESJ(68598));
+            g7N1().Text = D7NI().Identifier;
+            A7NR().Text = D7NI().Description;
 
             GridDefinitions.GridDefinition buttonRow = new GridDefinitions.GridDefinition();
             buttonRow.eYjO(10d);

@@ -51,6 +51,7 @@ namespace mEc
         {
             Lraj.eraw.uYtZJ6();
             this.dialog = dialog ?? new KEF.BlazorUCDialog();
+            this.dialog.Window = this;
         }
 
         /// <summary>

@@ -74,7 +74,11 @@ namespace wAt
 				if (loginButton == null)
 				{
 					Eff.wfO button = new Eff.wfO(text, ControlSize.Regular, false, true, ControlContext.Panel);
+					button.Qs8T(false);
+					button.MinimumSize = new global::Quaratia.SizeD(138.0, 28.0);
+					button.esGr(true);
 					button.msQ7(ControlContext.MainToolbar);
+					button.CornerRadius = 4.0;
 					button.osDP(new EventHandler<C20.a2t>(OnLoginButtonClick));
 					loginButton = button;
 				}
