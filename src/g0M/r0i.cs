@@ -63,6 +63,7 @@ namespace g0M
 
 		public override void OnPaint(rvy.pvb args)
 		{
+			base.OnPaint(args);
 			nxAg.NxAU color = colorName != null ? norratra.HtN.avcn().CvQn(colorName) : norratra.HtN.avcn().SoftContrastUiColor;
 			if (vertical)
 			{
@@ -74,7 +75,6 @@ namespace g0M
 				double y = System.Math.Floor(Height / 2.0);
 				args.uvkq().oCyy(color.lm7n(1d), new global::Geometry.Vector2D(padding, y), new global::Geometry.Vector2D(Width - padding, y));
 			}
-			base.OnPaint(args);
 		}
 	}
 }

@@ -61,14 +61,11 @@ namespace jv7
 
         protected override void OnSplitClick(P1J1 e)
         {
-            // A press closes an open popup before the base handling, and opens a closed one.
-            if (popup.Visible)
+            // The popup goes to the host only once it has settled, as C's GHr:79-84 and B's
+            // WNw:58-71 hand it over (Register, eYUW) before the base handling.
+            if (popup.IsSettled)
             {
-                popup.Hide();
-            }
-            else
-            {
-                popup.Show();
+                XOF4(popup);
             }
             base.OnSplitClick(e);
         }

@@ -661,7 +661,16 @@ namespace nCs
                 host.Focus();
                 if (placeCaretAtClick)
                 {
-                    editor.zFSm(a);
+                    // The press point goes to the inner editor in its own coordinates, clamped into
+                    // the text area (as C's H0b:669-681 and A's PUQK:920-935 do).
+                    double maxX = Width - leftPadding - KFwI() - 1d;
+                    double maxY = Height - innerTop - verticalPadding - 2d;
+                    irxv.srxh location = a.Location;
+                    location.X -= leftPadding;
+                    location.Y -= innerTop;
+                    location.X = Math.Max(Math.Min(location.X, maxX), 0d);
+                    location.Y = Math.Max(Math.Min(location.Y, maxY), 0d);
+                    editor.zFSm(new K7T.C7v(a, location));
                 }
                 else
                 {
