@@ -87,13 +87,19 @@ namespace hdw
 
         /// <summary>
         /// Floats the tool box container in its own child window at the bounds moved back by the
-        /// offset (build A: IVdK.SLv5), and gives it the focus.
+        /// offset (build A: IVdK.SLv5), and gives it the focus. The flag is the restore-location
+        /// flag (Xdn.6's iCve passes it): without it the container shows its header, with it the
+        /// container starts a floating move from the anchor, as A's SLv5 does.
         /// </summary>
         public override void ShowPopup(v7X.A7p content, gxqi.Qxqy anchor, bool modal = false, global::Geometry.Vector2D offset = default)
         {
+            if (!modal)
+                content.Ltwy(true);
             Ep3.kpV child = Ep3.kpV.prr(content, Bridge, new gxqi.Qxqy(anchor.Location - offset, anchor.Size));
             child.Show();
             child.Focus();
+            if (modal)
+                content.AtwZ(anchor.Location);
         }
 
         /// <summary>

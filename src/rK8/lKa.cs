@@ -127,8 +127,9 @@ namespace rK8
 
         /// <summary>
         /// The hint panel: a 150 by 65 box with a message, an action label under it and a close
-        /// button in the top-right corner, drawn as a box rounded by 2 on the popup background with a
-        /// one-unit border.
+        /// button in the top-right corner, drawn as a box rounded by 2 on the popup background (the
+        /// floating toolbox header colour while under the mouse, as B's CBn.XBx) with a one-unit
+        /// border.
         /// </summary>
         private sealed class HintPanel : GnV.JnP
         {
@@ -165,12 +166,19 @@ namespace rK8
                 Location = new global::Geometry.Vector2D(topRight.X - Width - 15d, topRight.Y + 15d);
             }
 
+            protected override void mC2Q(EventArgs e)
+            {
+                Invalidate(false, false);
+                base.mC2Q(e);
+            }
+
             public override void OnPaint(rvy.pvb e)
             {
                 Ix7j.jx7C context = e.uvkq();
                 rxAc.PathData outline = new rxAc.PathData(1d, Quaratia.Platform.BoxModel.BorderBox);
                 outline.AddRoundedRectangle(ClientRectangle, 2d, Quaratia.Platform.Position.All);
-                context.gCy3(norratra.HtN.avcn().PublishPopupBackgroundColor.Pm7S(), outline);
+                // Under the mouse the panel takes the floating toolbox header colour.
+                context.gCy3((RsoB() ? norratra.HtN.avcn().FloatingToolboxHeaderColor : norratra.HtN.avcn().PublishPopupBackgroundColor).Pm7S(), outline);
                 // The border is stroked after the fill so that it stays visible on top of it.
                 context.tCyd(norratra.HtN.avcn().CoachMarkBackgroundColor.lm7n(1d), outline);
                 base.OnPaint(e);
