@@ -5,16 +5,11 @@
 // diagram editor. The dialog title is left unset: no build holds the constructor that set it.
 // B's bulk "edit items" button is left out: its dialog (B's nMK.yMN) is declared in no build.
 //
-// Hidden string ids inferred from B's ids (B id -> C id, offset, pairs that pin it):
-//   37520 -> 37884 (+364) add label/tooltip, 37396 -> 37760 (+364) move up tooltip,
-//   37414 -> 37778 (+364) move down tooltip, 37436 -> 37800 (+364) delete label/tooltip,
-//   99912 -> 100262 (+350) up label, 99920 -> 100270 (+350) down label: the same pins as
-//          AjZ.cj4 (C's ojl.Mjr, SpecView and oLB.PLY against their B twins).
-//   112974 -> 113324 (+350) description above the list, 113174 -> 113524 (+350) check box text,
-//   113270 -> 113620 (+350) base name of a new option: pinned by the +350 pairs
-//          112656/113006 (BTm.OTp / SpecView delete tooltip), 112914/113264 and 112944/113294
-//          (LQ5.rQF / gM2.bM9.2 menu captions), 113320/113670 and 113592/113942 (UvL.Dvt /
-//          XjC.UrlDialog labels).
+// Hidden string ids that first-commit C lines give the same buttons: 37884 add label/tooltip and
+// 37800 delete label/tooltip (SpecView:112,120), 100262/37760 up label/tooltip and 100270/37778
+// down label/tooltip (oLB.PLY:252-259, ojl.Mjr:64,66). B's description above the list (112974),
+// check box text (113174) and base name of a new option (113270) are hidden strings whose build C
+// ids are not known, so the first two are left unset and new options are named from "".
 namespace xjN
 {
     using System;
@@ -71,7 +66,6 @@ namespace xjN
             lytAll.eshP(H4h.k4c.thXy);
 
             V0H.TextLabel text = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-            text.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(113324));
 
             GridTrackSizeList btnsLyt = new GridTrackSizeList();
             btnsLyt.Margin = norratra.HtN.Current.yvSU();
@@ -108,7 +102,6 @@ namespace xjN
             optionsEditor.TextValidating += OptionsEditor_CellEdited;
 
             Htz.utm checkBox = new Htz.utm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
-            checkBox.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(113524));
             // The check box starts from the first selected object only; at least one list object
             // is selected.
             checkBox.Selected = selectedListObjects[0].Multiple;
@@ -217,7 +210,7 @@ namespace xjN
 
         private void AddButton_Click(object sender, C20.a2t e)
         {
-            string name = norratra.HtN.Dvey(hVv.VV2.DT1g(wxDc.FxDB.bJku(113620)), GetOptionTexts(), true, false);
+            string name = norratra.HtN.Dvey(string.Empty, GetOptionTexts(), true, false);
             int idx = optionsEditor.SelectedIndex;
             // With no selection the new option goes after the last one (at 0 in an empty list).
             if (idx == -1)

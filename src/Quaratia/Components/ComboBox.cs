@@ -49,6 +49,15 @@ namespace Quaratia.Components
             ControlSize = size;
         }
 
+        /// <summary>
+        /// The field after MaxDropDownItems, which B's and C's twins keep as the list's maximum
+        /// width (B's mWT.XYy3, C's QfZ.xs3o); CloudLibsPool sets it to 400 as LibrariesView does.
+        /// </summary>
+        public void pOg4(double value)
+        {
+            DropDownOffset = value;
+        }
+
         /// <summary>Replaces the items with one text item for each of texts.</summary>
         public void PONF(IEnumerable<string> texts)
         {
