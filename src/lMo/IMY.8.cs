@@ -39,13 +39,16 @@ namespace lMo
 
 			public override void Render(jx7C renderer)
 			{
-				Qxqy bounds = GetBounds().RCh7();
-				Themes.ColorTheme colors = norratra.HtN.avcn();
-				renderer.tCym(new bxAi.MxAy(colors.TooltipBackgroundColor), bounds);
-				renderer.JCyH(new global::Strokes.StrokePen(colors.PrimaryBorderColor, 1d), bounds);
-				pxAF.gxAJ font = new pxAF.gxAJ(AppRuntime.AppHost.Assets.Evcr(), 9d);
-				// The text starts 7 right and 3 below the corner, leaving 4 in height for the border.
-				renderer.fCxL(label.Text, font, new bxAi.MxAy(colors.TooltipTextColor), new Qxqy(bounds.X + 7d, bounds.Y + 3d, label.yyjV, bounds.Height - 4d), bxAt.VxAv.Default);
+				Qxqy bounds = GetDeviceRect(renderer).MWMV(0);
+				using (exQj.dxQC.fm6d(renderer, default(vxqL)))
+				{
+					Themes.ColorTheme colors = norratra.HtN.avcn();
+					renderer.tCym(new bxAi.MxAy(colors.TooltipBackgroundColor), bounds);
+					renderer.JCyH(new global::Strokes.StrokePen(colors.PrimaryBorderColor, 1d), bounds);
+					pxAF.gxAJ font = new pxAF.gxAJ(AppRuntime.AppHost.Assets.Evcr(), 9d);
+					// The text starts 7 right and 3 below the corner, leaving 4 in height for the border.
+					renderer.fCxL(label.Text, font, new bxAi.MxAy(colors.TooltipTextColor), new Qxqy(bounds.X + 7d, bounds.Y + 3d, label.yyjV, bounds.Height - 4d), bxAt.VxAv.Default);
+				}
 			}
 		}
 	}

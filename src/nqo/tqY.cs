@@ -115,7 +115,7 @@ namespace nqo
         {
             base.OnPaint(e);
             Ix7j.jx7C graphics = e.uvkq();
-            gxqi.Qxqy bounds = layoutPanel.Bounds;
+            gxqi.Qxqy bounds = layoutPanel.ClientRectangle;
             global::Strokes.StrokePen pen = norratra.HtN.avcn().DataGridHeaderBorderColor.lm7n(1.0);
             // Both lines end at the bottom-right corner, so the right and bottom borders meet.
             graphics.oCyy(pen, bounds.LChf(), bounds.QChL());

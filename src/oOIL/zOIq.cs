@@ -848,7 +848,8 @@ namespace oOIL
                     pA5n textBounds = bounds;
                     textBounds.Y = textBounds.Y - renderer.rUi8(controlSize);
                     fABu normalColor = context == ControlContext.AdaptiveBar ? yUir.zUBD().PrimaryTextColor : pOHI();
-                    fABu color = CO95() ? (isChecked ? CheckedTextColor() : normalColor) : yUir.zUBD().DisabledTextColor;
+                    fABu checkedColor = context == ControlContext.AdaptiveBar ? fABu.jAt1() : CheckedTextColor();
+                    fABu color = CO95() ? (isChecked ? checkedColor : normalColor) : yUir.zUBD().DisabledTextColor;
                     graphics.PFgp(Text, Font, color.pABp(), textBounds);
                 }
             }

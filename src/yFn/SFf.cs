@@ -739,6 +739,7 @@ namespace yFn
             {
                 Annotation.Dispose();
             }
+            ownStyle = null;
             base.Dispose();
         }
     }

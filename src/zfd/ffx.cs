@@ -197,7 +197,7 @@ namespace zfd
 		public override void OnPaint(rvy.pvb e)
 		{
 			bool showHint = string.IsNullOrEmpty(Password) && !string.IsNullOrEmpty(hint);
-			P0y.H0b.Yvjq(e.uvkq(), this, controlSize, focused, Error, true, showHint);
+			P0y.H0b.Yvjq(e.uvkq(), this, controlSize, focused, Error, true, false);
 			base.OnPaint(e);
 			if (!showHint) return;
 			GxQJ.NxQk hintColor = norratra.HtN.avcn().TextBoxHintColor.Cm7N();
