@@ -56,7 +56,7 @@ namespace D4M
 			collapsible = c;
 			panelWidth = d;
 			BuildLayout();
-			D7NI().s7CO(new EventHandler<f5i.F5X>(FFEW));
+			D7NI().N7CG(new EventHandler<f5i.F5X>(FFEW));
 		}
 
 		protected abstract void nFEx();
@@ -619,6 +619,12 @@ namespace D4M
 			}
 			Client.MF3x().Kghz(Configuration, null);
 			Client.BF3d();
+		}
+
+		public override void Dispose()
+		{
+			D7NI().s7CO(new EventHandler<f5i.F5X>(FFEW));
+			base.Dispose();
 		}
 	}
 }

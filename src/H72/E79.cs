@@ -180,13 +180,14 @@ namespace H72
         }
 
         /// <summary>
-        /// After the client closes nothing is shown. A pending default wins over a pending named
-        /// library.
+        /// After the client closes the manager is cleared and nothing is shown. A pending default
+        /// wins over a pending named library.
         /// </summary>
         private void OnLibrariesChanged(object sender, EventArgs e)
         {
             if (Client.IsClosed)
             {
+                libraryManager.Mtv5();
                 return;
             }
             if (pendingDefaultLibrary)

@@ -122,16 +122,14 @@ namespace h6d
         private void OnOutputPathChanged(object sender, EventArgs e)
         {
             Configuration.x0Lh().HtmlFile = outputPathTextBox.Text;
-            changedHandlers.Raise(this, EventArgs.Empty);
         }
 
         private void OnTemplatePathChanged(object sender, EventArgs e)
         {
             Configuration.T0LB(templatePathTextBox.Text);
-            changedHandlers.Raise(this, EventArgs.Empty);
         }
 
-        /// <summary>Adds a handler raised when the output or the template path is edited.</summary>
+        /// <summary>Adds a handler of the page's changed event; editing a path does not raise it.</summary>
         public void MMmW(EventHandler handler)
         {
             changedHandlers.Add(handler, true);

@@ -54,7 +54,7 @@ namespace r7m
 
             resetButton = new Eff.wfO(uvO.Hv0.rvCz("reset"), new global::Quaratia.SizeD(0d, 0d), false, false, null);
             resetButton.SetActive(false);
-            resetButton.qsEc(new EventHandler<QvZ.Sv4>(OnResetClicked));
+            resetButton.osDP(new EventHandler<C20.a2t>(OnResetClicked));
 
             Tto.JnPProvider resetHost = new Tto.JnPProvider(LayoutAlignment.Fit, LayoutAlignment.Far, new global::Quaratia.RectD(14d, 0d, 0d, 0d));
             resetHost.Content = resetButton;
@@ -240,7 +240,7 @@ namespace r7m
             resetButton.SetActive(xtmE() || OtmK() || otmZ() != default(Position) || GtmD() != default(Position));
         }
 
-        private void OnResetClicked(object sender, QvZ.Sv4 e)
+        private void OnResetClicked(object sender, C20.a2t e)
         {
             // Resets the selector and turns both toggles off.
             positionSelector.Reset();
