@@ -146,6 +146,10 @@ namespace H4h
             GnV.JnP original = Content;
             BhpS(new Gfl.ffr());
             cancelButton = new Eff.wfO();
+            // The host is prepared before the buttons are wired and their texts read, as build A's
+            // twin lNUB.UNUE does (UpdateTitleBar/UpdateButtonBar there).
+            qhp5().UpdateHeader();
+            qhp5().UpdateButtons();
             xhpN().osDP(new EventHandler<C20.a2t>(xhpF));
             phpU().osDP(new EventHandler<C20.a2t>(lhpH));
             xhpN().Text = qhp5().OkText;

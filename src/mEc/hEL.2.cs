@@ -28,6 +28,10 @@ namespace mEc
             JW3.mWG cancel = new JW3.mWG();
             cancel.bY4K(true);
             U7Ni(cancel);
+            // The model is prepared before the buttons are wired and their captions read, as build
+            // A's twin lNUB.UNUE does (UpdateTitleBar/UpdateButtonBar there).
+            D7NI().UpdateHelpButton();
+            D7NI().UpdateTitleBar();
             g7N1().eYmH(new EventHandler<P57.H55>(v7Nq));
             A7NR().eYmH(new EventHandler<P57.H55>(C7Ng));
             g7N1().Text = D7NI().Identifier;

@@ -49,6 +49,11 @@ namespace Quaratia.Components
             ControlSize = size;
         }
 
+        public void mOg6(int value)
+        {
+            MaxDropDownItems = value;
+        }
+
         /// <summary>
         /// The field after MaxDropDownItems, which B's and C's twins keep as the list's maximum
         /// width (B's mWT.XYy3, C's QfZ.xs3o); CloudLibsPool sets it to 400 as LibrariesView does.
@@ -56,6 +61,12 @@ namespace Quaratia.Components
         public void pOg4(double value)
         {
             DropDownOffset = value;
+        }
+
+        /// <summary>The list's maximum width that pOg4 sets (cOxc reads it); zero or less means no limit.</summary>
+        public double YOg5()
+        {
+            return DropDownOffset;
         }
 
         /// <summary>Replaces the items with one text item for each of texts.</summary>
