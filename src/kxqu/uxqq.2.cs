@@ -73,7 +73,7 @@ namespace kxqu
                     // link's start: interval 4 entered with 1 used gives length 3 and the dot at 1.
                     uxqq link = UWt4(index, ratio, length, nodes, length - intervals[i].First / 2.0, out remaining);
                     link.type = intervals[i].Second;
-                    if (link.type == IntervalType.Dash ? length > 0.0 : link.type == IntervalType.Dot && link.dotIndex >= 0)
+                    if (link.type == IntervalType.Dash || link.type == IntervalType.Dot && link.dotIndex >= 0)
                     {
                         links.Add(link);
                     }
