@@ -180,7 +180,8 @@ namespace Tx40
                 if (stripHyperlinks && runFormat.Hyperlink != null)
                     runFormat.Hyperlink = null;
 
-                ApplyTo(run, runFormat);
+                if (runFormat != null)
+                    ApplyTo(run, runFormat);
                 inlines.Add(run);
             }
 

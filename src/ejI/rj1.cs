@@ -253,8 +253,10 @@ namespace ejI
 			this.addFieldList = addFieldButton.SelectList;
 			this.addFieldList.Bs1I(new EventHandler<tvx.evs>(this.OnAddFieldSelected));
 			this.moveFieldUpButton = new gfv.Wf2(uvO.Hv0.up, hVv.VV2.DT1g(wxDc.FxDB.bJku(100262)), 5.0);
+			this.moveFieldUpButton.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(37760));
 			this.moveFieldUpButton.osDP(new EventHandler<C20.a2t>(this.OnMoveFieldUp));
 			this.moveFieldDownButton = new gfv.Wf2(uvO.Hv0.down, hVv.VV2.DT1g(wxDc.FxDB.bJku(100270)), 5.0);
+			this.moveFieldDownButton.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(37778));
 			this.moveFieldDownButton.osDP(new EventHandler<C20.a2t>(this.OnMoveFieldDown));
 			this.deleteFieldButton = new gfv.Wf2(uvO.Hv0.delete, hVv.VV2.DT1g(wxDc.FxDB.bJku(37800)), 5.0);
 			this.deleteFieldButton.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(37800));

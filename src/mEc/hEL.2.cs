@@ -60,7 +60,7 @@ namespace mEc
                 leading = new Qw3.kwG();
             }
             // On Mac the cancel button comes before OK; on other systems OK comes first.
-            if (Environment.OSVersion.Platform != PlatformID.MacOSX)
+            if (B7o.O78.Information.MFAA() != Quaratia.Platform.OS.Mac)
             {
                 buttonRow.LYU6(new Qw3.kwG[] { leading, g7N1(), A7NR() });
             }
