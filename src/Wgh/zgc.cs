@@ -966,7 +966,7 @@ namespace Wgh
             double min = 0d;
             foreach (double value in source)
             {
-                if (!found || value < min || double.IsNaN(value))
+                if (!found || value < min)
                 {
                     min = value;
                 }

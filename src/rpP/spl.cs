@@ -20,6 +20,8 @@ namespace rpP
 
         private Button cancelButton;
 
+        private Label statusCaptionLabel;
+
         private Container components;
 
         private bool catchErrors;
@@ -50,25 +52,31 @@ namespace rpP
             progressBar = new ProgressBar();
             statusLabel = new Label();
             cancelButton = new Button();
+            statusCaptionLabel = new Label();
             SuspendLayout();
             progressBar.Location = new Point(11, 43);
             progressBar.Size = new Size(349, 15);
             progressBar.TabIndex = 0;
-            statusLabel.Location = new Point(8, 15);
-            statusLabel.Size = new Size(352, 26);
-            statusLabel.TabIndex = 1;
+            statusLabel.Location = new Point(64, 15);
+            statusLabel.Size = new Size(296, 26);
+            statusLabel.TabIndex = 2;
             cancelButton.FlatStyle = FlatStyle.System;
             cancelButton.Location = new Point(287, 72);
             cancelButton.Size = new Size(75, 23);
-            cancelButton.TabIndex = 2;
+            cancelButton.TabIndex = 3;
             cancelButton.Text = hVv.VV2.DT1g("Cancel");
             cancelButton.Click += OnCancelClick;
+            statusCaptionLabel.Location = new Point(8, 15);
+            statusCaptionLabel.Size = new Size(59, 26);
+            statusCaptionLabel.TabIndex = 1;
+            statusCaptionLabel.Text = hVv.VV2.DT1g("Time remaining:");
             AutoScaleBaseSize = new Size(5, 13);
             ClientSize = new Size(368, 104);
             ControlBox = false;
             Controls.Add(cancelButton);
             Controls.Add(statusLabel);
             Controls.Add(progressBar);
+            Controls.Add(statusCaptionLabel);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = false;
             MinimizeBox = false;
