@@ -437,7 +437,7 @@ namespace CU60
             {
                 List<int> indices = DU5J.SelectedIndices.OrderByDescending(index => index).ToList();
                 List<int> newIndices = new List<int>();
-                int last = gU6K() - 1;
+                int last = DU5J.GetSelectionEnd();
                 while (indices.Count > 0 && indices[0] == last)
                 {
                     newIndices.Add(indices[0]);
