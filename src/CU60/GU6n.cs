@@ -406,7 +406,7 @@ namespace CU60
             {
                 List<int> indices = DU5J.SelectedIndices.OrderBy(index => index).ToList();
                 List<int> newIndices = new List<int>();
-                int first = 0;
+                int first = DU5J.GetSelectionStart();
                 while (indices.Count > 0 && indices[0] == first)
                 {
                     newIndices.Add(indices[0]);
