@@ -33,11 +33,20 @@ namespace CxiR
         public Qxik.VxiN MBL9 { get; set; }
 
         /// <summary>
+        /// The added handlers, in the order they were added (the live list), as build B's
+        /// HrmE.pICV and A's mLc2.rLVy give them.
+        /// </summary>
+        public IEnumerable<Qxik.VxiN> MBL8()
+        {
+            return observers;
+        }
+
+        /// <summary>
         /// The handlers in the order they are asked: the extra handler, the added ones from the
         /// last added to the first, so a later one can take a message before an earlier one, and
         /// the one given at creation.
         /// </summary>
-        public IEnumerable<Qxik.VxiN> MBL8()
+        private IEnumerable<Qxik.VxiN> Handlers()
         {
             if (MBL9 != null)
                 yield return MBL9;
@@ -85,7 +94,7 @@ namespace CxiR
 
         private bool Handled(Func<Qxik.VxiN, bool> handle)
         {
-            foreach (var handler in MBL8())
+            foreach (var handler in Handlers())
             {
                 if (handle(handler))
                     return true;

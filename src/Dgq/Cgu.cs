@@ -48,16 +48,18 @@ namespace Dgq
         protected abstract void bFIV();
 
         /// <summary>
-        /// Runs the work on the calling thread, then marks the operation complete and raises the
-        /// finished event. Operations that run elsewhere override this and finish on their own.
+        /// Runs the work on the calling thread, then raises the finished event and marks the
+        /// operation complete (as build C's o8I.SynchronousOperation.JC6U). Operations that run
+        /// elsewhere override this and finish on their own.
         /// </summary>
         public virtual void uFI7()
         {
             KjD3(true);
+            WjD5(false);
             bFIV();
-            WjD5(true);
             KjD3(false);
             wFIH(EventArgs.Empty);
+            WjD5(true);
         }
 
         public void OjDm(EventHandler handler)

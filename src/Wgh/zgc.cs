@@ -986,7 +986,7 @@ namespace Wgh
             double max = 0d;
             foreach (double value in source)
             {
-                if (!found || value > max || double.IsNaN(max))
+                if (!found || value > max)
                 {
                     max = value;
                 }

@@ -16,7 +16,8 @@ namespace uxsR
         /// </summary>
         private static readonly Type[] typeOrder =
         {
-            typeof(string), typeof(double), typeof(float), typeof(int), typeof(long), typeof(Guid), typeof(bool)
+            typeof(string), typeof(double), typeof(float), typeof(int), typeof(long), typeof(Guid), typeof(bool),
+            typeof(Uz4.TzL), typeof(hzT.FzG), typeof(xxsx.axss)
         };
 
         public int CompareTo(object obj)
