@@ -1,7 +1,7 @@
 namespace Quaratia.AxDM {
 	/// <summary>
-	/// A pair of values; the second is read with Second(), as build C's pair oP8.sPq reads it
-	/// with OTRD().
+	/// A pair of values; the second is read with Second(), as build C's first-commit callers read
+	/// the pair oP8.sPq's with OTRD() (ValueTypes.ValuePair.Second since b00a8ac3).
 	/// </summary>
 	public struct eTuple<T1, T2> {
 		private readonly T1 first;
