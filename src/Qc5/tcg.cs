@@ -240,6 +240,7 @@ namespace Qc5
 			}
 			StoreMasterPackages();
 			RefreshLayout();
+			RefreshRepeaterData();
 		}
 
 		private void RemoveAddedObjects()
@@ -299,6 +300,7 @@ namespace Qc5
 			Diagram.DiagramObjects.T0Wy(Objects);
 			RefreshLayout();
 			Connector.BatchInitializeSegments(connectors, true);
+			RefreshRepeaterData();
 		}
 
 		private void RestoreDeletedObjects()
@@ -327,6 +329,29 @@ namespace Qc5
 			if (TryGetEditedRepeater(out repeater))
 			{
 				repeater.ClearEvalCacheAllKeys();
+			}
+		}
+
+		/// <summary>
+		/// Tells the data set of the repeater around the diagram that its items changed (build
+		/// B's wLJ.RefreshRepeaterData, build A's ObjectsEditAction.RefreshRepeaterData).
+		/// </summary>
+		private void RefreshRepeaterData()
+		{
+			zYA.yYH repeaterDiagram = global::Quaratia.DocumentModel.Extensions.NestedDiagramExtensions.GetRepeaterDiagram(Diagram);
+			if (repeaterDiagram == null)
+			{
+				return;
+			}
+			Repeater repeater = repeaterDiagram.Repeater;
+			if (repeater == null)
+			{
+				return;
+			}
+			UJo.BJY data = repeater.Data;
+			if (data != null)
+			{
+				data.KTLu();
 			}
 		}
 

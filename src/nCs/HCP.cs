@@ -613,7 +613,7 @@ namespace nCs
             }
             editing = true;
             // The factory's k2S text control is a VrEh.HrEk.
-            xqtO = B7o.O78.jq5V().lF7e<v2g.k2S>(false, null, acceptsReturn);
+            xqtO = B7o.O78.jq5V().lF7e<v2g.k2S>(false, null, false);
             editor = (VrEh.HrEk)xqtO;
             xqtO.gFSG(wordWrap, acceptsReturn, false, true);
             xqtO.Capabilities = Quaratia.Platform.Controls.Capabilities.None;
@@ -621,6 +621,8 @@ namespace nCs
             editor.ReadOnly = ReadOnly;
             if (richTextMode)
             {
+                xqtO.uFSx(true);
+                xqtO.MFxD(true);
                 xqtO.Capabilities = pasteAsPlainText ? Quaratia.Platform.Controls.Capabilities.None : editorCapabilities;
                 editor.AttributedString = richText;
             }
