@@ -454,7 +454,8 @@ namespace TycJ
 
         /// <summary>
         /// The event matching original, added when the owner supports its type or raises it;
-        /// else the first event, or a new one of the first supported type.
+        /// else the first event, or a new one of the first supported type, or of the first event
+        /// the referenced master raises.
         /// </summary>
         private IxEvent GetOrAddMatchingEvent(IxEvent original)
         {
@@ -485,6 +486,14 @@ namespace TycJ
             if (DyVz().Any())
             {
                 ixEvent = new IxEvent(FORD(), DyVz().First());
+                fy9n(null, Tree, Tree.MyyE(), ixEvent);
+                return ixEvent;
+            }
+            if (JyIr().Any())
+            {
+                ixEvent = new IxEvent(FORD(), IxEventType.Raised);
+                ixEvent.MasterContainingRaisedEvent = Wyc2();
+                ixEvent.RaisedEventInfoId = JyIr().First().RaisedEventInfoId;
                 fy9n(null, Tree, Tree.MyyE(), ixEvent);
                 return ixEvent;
             }

@@ -574,7 +574,7 @@ namespace hKg
                 // An item joins the current group only if both it and the preceding element are
                 // vectors with the same style, and it intersects none of the group's bounds. Style
                 // is compared with the immediately preceding element, not the group's first.
-                if (nodeIsVector && itemIsVector && HasSameStyle(node, vectorish) && !group.Any(other => vectorish.TransformedGeometry.Rmp7(other.TransformedGeometry)))
+                if (nodeIsVector && itemIsVector && HasSameStyle(node, vectorish) && !group.Any(other => vectorish.Geometry.MChw(other.Geometry)))
                 {
                     group.Add(item);
                 }

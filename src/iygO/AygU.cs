@@ -166,6 +166,10 @@ namespace iygO
             {
                 return eyNL;
             }
+            if (Uyg0())
+            {
+                return AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(79884));
+            }
             if (QygS())
             {
                 return AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(207346));

@@ -326,6 +326,7 @@ namespace nCs
                     height = theme.tqHZ();
                     break;
             }
+            uYL4(height);
             Height = height;
             verticalPadding = autoFitHeight ? 6d : theme.FqMQ(controlSize);
             double horizontalPadding = theme.VqML(controlSize);
