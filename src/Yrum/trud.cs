@@ -77,6 +77,7 @@ namespace Yrum
                 return null;
             }
             row.XLuT(package);
+            row.eCs(Puc());
             return row;
         }
 

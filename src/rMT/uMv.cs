@@ -11,8 +11,9 @@ namespace rMT
     /// <summary>
     /// Base of the interaction action editors: a content host with the shared builders for
     /// captions, value rows and option buttons. Build A holds it as FNaU.aNa1 and build C as
-    /// JbL.sbj. Builders whose build A twin shows a fixed caption leave the caption out, as build
-    /// B's id for that text is not known here.
+    /// JbL.sbj. Builders whose build A twin shows a fixed caption leave the caption out where build
+    /// B's id for that text is not known (B's FormatPanel in FormatPanels/FormattingSupport.cs
+    /// holds some).
     /// </summary>
     public abstract class uMv : sO9.UIBase
     {
@@ -70,6 +71,7 @@ namespace rMT
         {
             eCr.MCy label = new eCr.MCy("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             label.Text = upperCase ? text.ToUpper() : text;
+            label.bYLx(true);
             label.VerticalAlignment = AxStringAlignment.Center;
             return label;
         }
@@ -84,6 +86,7 @@ namespace rMT
             grid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
             textBox = mGkT();
             sO9.UIBase buttonHost = wGkK(out button);
+            button.Compact = false;
             if (!string.IsNullOrEmpty(caption))
             {
                 grid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Proportional(1.0, 20.0, maxWidth), GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
@@ -114,6 +117,7 @@ namespace rMT
         private static eCr.MCy UnitLabel(string text)
         {
             eCr.MCy label = new eCr.MCy(text, null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            label.FF7y(fraD.xraI.qESJ(32452));
             label.SetMargin(new prKz(2.0, 0.0, 0.0, 0.0));
             return label;
         }
@@ -141,17 +145,25 @@ namespace rMT
 
         public static nCs.HCP mGkT()
         {
-            return new nCs.HCP();
+            nCs.HCP textBox = new nCs.HCP();
+            textBox.WF7G(true);
+            textBox.FqC6(false);
+            textBox.NqCz(true);
+            return textBox;
         }
 
         public static wWE.mWT oGkZ()
         {
-            return new wWE.mWT();
+            wWE.mWT list = new wWE.mWT();
+            list.iY5f(false);
+            list.tYy7(true);
+            list.OYyv(true);
+            return list;
         }
 
         /// <summary>
-        /// The easing list beside a duration input, under the caption when one is given; spacing
-        /// is the gap between them.
+        /// The easing list beside a duration input and its unit, under the caption (a default one
+        /// when none is given); spacing is the gap between them.
         /// </summary>
         public static cwp.AwM hGkP(out wWE.mWT easing, out Quaratia.NumericSpinBox duration, string caption = null, double spacing = 18.0)
         {
@@ -161,8 +173,12 @@ namespace rMT
             grid.eYjO(spacing);
             easing = oGkZ();
             duration = new Quaratia.NumericSpinBox(true);
-            grid.LYU6(easing, duration);
-            return caption == null ? IGkQ(grid, null) : OGkU(caption, grid);
+            duration.Xq8y(ControlSize.Regular);
+            duration.VYLW(false);
+            GridDefinitions.GridDefinition durationRow = new GridDefinitions.GridDefinition(new GridSizing.GridSize[] { GridSizing.GridSize.Star }, new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Fit });
+            durationRow.LYU6(duration, UnitLabel(DfF.nf1.i2JE(fraD.xraI.qESJ(178182))));
+            grid.LYU6(easing, durationRow);
+            return OGkU(caption ?? DfF.nf1.i2JE(fraD.xraI.qESJ(178164)), grid);
         }
 
         /// <summary>

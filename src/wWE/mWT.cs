@@ -787,12 +787,14 @@ namespace wWE
         private void BeginEdit()
         {
             editor = B7o.O78.jq5V().lF7e<v2g.k2S>(false, null, false);
-            editor.gFSG(false, false, false, true);
+            editor.gFSG(false, true, false, true);
             editor.Capabilities = Quaratia.Platform.Controls.Capabilities.None;
             if (editor is VrEh.HrEk textEditor)
             {
                 textEditor.Font = Font;
                 textEditor.ReadOnly = ReadOnly;
+                textEditor.qF6w(isEditable);
+                textEditor.pFxl(yYLP() && !ReadOnly ? CYLN() : hOX.TOf.Uqam().DisabledTextColor);
             }
             editorHost.UYuR((R2e.t2r)editor);
             // A box that shows its selected item or cannot be edited keeps the editor for the
@@ -804,7 +806,7 @@ namespace wWE
             initializingEditor = true;
             Text = LYJT ?? "";
             initializingEditor = false;
-            editorHost.Location = textBounds.Location;
+            editorHost.Location = textBounds.Location + new irxv.srxh(hOX.TOf.Current.bqHC(), 0d);
             WYUT(true, false);
         }
 
