@@ -329,14 +329,14 @@ namespace drnJ
             }
             GrxU.urxJ piece = ((GrxU.urxJ)curve).ycOI(point).First();
             piece.WcOY = ((CrxQ)curve).WcOY;
-            if (curve == ((CrxK.hrxN)splitEdge).qnz5[index])
+            if (curve == ((CrxK.hrxN)splitEdge).Wnzy[index])
             {
-                ((CrxK.hrxN)splitEdge).qnz5[index] = piece;
+                ((CrxK.hrxN)splitEdge).Wnzy[index] = piece;
             }
             else
             {
-                ((CrxK.hrxN)splitEdge).Wnzy[index] = piece;
-                ((CrxK.hrxN)splitEdge).qnz5[index] = null;
+                ((CrxK.hrxN)splitEdge).qnz5[index] = piece;
+                ((CrxK.hrxN)splitEdge).Wnzy[index] = null;
             }
         }
 

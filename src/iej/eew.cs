@@ -470,7 +470,8 @@ namespace iej
         private void Replay(List<CL3.EditBase> from, List<CL3.EditBase> to, Action<CL3.EditBase> apply)
         {
             CL3.EditBase edit = from.LastOrDefault();
-            if (edit == null)
+            // The step may refuse before it is taken off its list, so a refused step stays there.
+            if (edit == null || !(from == undoStack ? edit.BeforeRollBack() : edit.BeforeCommit()))
             {
                 return;
             }
