@@ -86,6 +86,7 @@ namespace JbL
             grid.nshJ(new GridTrackSize[] { GridTrackSize.Fit });
             textBox = CreateTextBox();
             Tto.JnPProvider buttonHost = uMGJ(out button);
+            button.FsKY(false);
             if (!string.IsNullOrEmpty(caption))
             {
                 grid.Oshq(new GridTrackSize[] { GridTrackSize.Proportional(1.0, 20.0, maxWidth), GridTrackSize.Fit, GridTrackSize.Fit });

@@ -290,16 +290,16 @@ namespace drnJ
             }
             GrxU.urxJ piece = ((GrxU.urxJ)curve).ycOI(point).Last();
             piece.WcOY = ((CrxQ)curve).WcOY;
-            // When the trimmed curve is the offset piece it becomes the only curve, and the join
-            // piece is dropped.
-            if (curve == ((CrxK.hrxN)splitEdge).qnz5[index])
+            // When the trimmed curve is the join piece it becomes the only curve, and the offset
+            // piece before it is dropped.
+            if (curve == ((CrxK.hrxN)splitEdge).Wnzy[index])
             {
-                ((CrxK.hrxN)splitEdge).qnz5[index] = piece;
-                ((CrxK.hrxN)splitEdge).Wnzy[index] = null;
+                ((CrxK.hrxN)splitEdge).Wnzy[index] = piece;
+                ((CrxK.hrxN)splitEdge).qnz5[index] = null;
             }
             else
             {
-                ((CrxK.hrxN)splitEdge).Wnzy[index] = piece;
+                ((CrxK.hrxN)splitEdge).qnz5[index] = piece;
             }
         }
 

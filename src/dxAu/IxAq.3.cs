@@ -645,7 +645,10 @@ namespace dxAu {
             int days = 30;
             try {
                 if (System.IO.File.Exists(LegacyKeyFilePath())) {
-                    string[] parts = System.IO.File.OpenText(LegacyKeyFilePath()).ReadToEnd().Split('~');
+                    string[] parts;
+                    using (System.IO.StreamReader reader = System.IO.File.OpenText(LegacyKeyFilePath())) {
+                        parts = reader.ReadToEnd().Split('~');
+                    }
                     string licensee = parts[0];
                     string key = parts[1];
                     XxA7.txAQ info = DecodeLicense(licensee, key, false);

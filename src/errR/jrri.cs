@@ -201,7 +201,7 @@ namespace errR
             if (fallback == null)
             {
                 // The message (hidden strings in C's StyleStack) has no known build B ids, so it is left out.
-                throw new InvalidOperationException();
+                throw new Exception();
             }
             return fallback;
         }

@@ -661,6 +661,8 @@ namespace iw7
             }
             List<kwG> entered = new List<kwG>(target.SelfAndAncestorsUpTo(common, true));
             entered.Reverse();
+            // The enter handlers see the location moved by the content origin.
+            using (e.dqSJ(e.Location + contentOrigin))
             foreach (kwG control in entered)
             {
                 control.OnMouseEnter(e);

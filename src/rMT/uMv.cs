@@ -126,17 +126,19 @@ namespace rMT
         public static orKY.DrKi hGAG => hOX.TOf.Current.IqHu();
 
         /// <summary>
-        /// An expanded section with no title whose content is a stack that callers add their
-        /// controls into (C: JbL.sbj.mMGk).
+        /// A section with no title that starts collapsed, whose content is a stack that callers add
+        /// their controls into; its header colour is the theme's text colour when it is made (C:
+        /// JbL.sbj.mMGk).
         /// </summary>
         public static Quaratia.Controls.SectionHeading pGkD()
         {
-            Quaratia.Controls.SectionHeading expander = new Quaratia.Controls.SectionHeading("", null, false, true, -1.0, true);
+            Quaratia.Controls.SectionHeading expander = new Quaratia.Controls.SectionHeading("", null, true, true, -1.0, true);
             expander.HeaderFont = hGAG;
             // C sets kEc(false) and aEr(0.0) here; read as no separator and no content indent.
             expander.ShowSeparator = false;
             expander.Indent = 0.0;
             expander.ContentIndent = 0.0;
+            expander.Foreground = hOX.TOf.Uqam().PrimaryTextColor.mnQn();
             cwp.AwM content = new cwp.AwM(true, 14.0, true, (System.Collections.Generic.IEnumerable<kwG>)null);
             content.SetMargin(new prKz(0.0, 14.0, 0.0, 0.0));
             expander.Content = content;
