@@ -406,7 +406,7 @@ namespace CU60
             {
                 List<int> indices = DU5J.SelectedIndices.OrderBy(index => index).ToList();
                 List<int> newIndices = new List<int>();
-                int first = DU5J.GetSelectionStart();
+                int first = 0;
                 while (indices.Count > 0 && indices[0] == first)
                 {
                     newIndices.Add(indices[0]);
@@ -437,7 +437,7 @@ namespace CU60
             {
                 List<int> indices = DU5J.SelectedIndices.OrderByDescending(index => index).ToList();
                 List<int> newIndices = new List<int>();
-                int last = DU5J.GetSelectionEnd();
+                int last = gU6K() - 1;
                 while (indices.Count > 0 && indices[0] == last)
                 {
                     newIndices.Add(indices[0]);

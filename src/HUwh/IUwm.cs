@@ -27,7 +27,7 @@ namespace HUwh
         private bool alignTextLeft;
         private bool clickAnywhere;
         private ControlContext controlContext;
-        private global::Geometry.Size2D      checkSize;
+        private global::Geometry.Size2D      checkSize = new global::Geometry.Size2D(15, 15);
         private bool           indicatorHovered;
         private ControlSize    textSize = ControlSize.Regular;
         private ControlSize    controlSize = ControlSize.Regular;

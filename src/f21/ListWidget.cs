@@ -520,7 +520,7 @@ namespace f21
 
             using (cYUy(true))
             {
-                int first = ListData.MinSelectedIndex;
+                int first = ListData.FirstIndex;
                 List<int> indices = FHt.jHD.N2eA<int>(ListData.selectedIndices);
                 // Selected items already packed against the top (first, first+1, ...) cannot move
                 // up. b2eo is given a test that matches that leading run, and first++ steps along
@@ -551,7 +551,7 @@ namespace f21
 
             using (cYUy(true))
             {
-                int last = ListData.MaxSelectedIndex;
+                int last = ListData.LastIndex;
                 List<int> indices = FHt.jHD.N2eA<int>(ListData.selectedIndices);
                 indices.Reverse();
                 // This mirrors the move-up case from the bottom. last-- walks down the run of
@@ -584,12 +584,12 @@ namespace f21
                 return;
             }
 
-            int first = ListData.MinSelectedIndex;
+            int first = ListData.FirstIndex;
             List<int> indices = FHt.jHD.N2eA<int>(ListData.selectedIndices);
             // Moving up is possible only if some selected index breaks the run first, first+1,
             // .... The same run test on the reversed list gives CanMoveDown.
             CanMoveUp = FHt.jHD.b2eI<int>(indices, i => i != first++);
-            int last = ListData.MaxSelectedIndex;
+            int last = ListData.LastIndex;
             indices.Reverse();
             CanMoveDown = FHt.jHD.b2eI<int>(indices, i => i != last--);
             // Removal is allowed only if the remaining count stays at or above MinimumItemCount.
