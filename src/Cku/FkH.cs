@@ -314,7 +314,7 @@ namespace Cku
 			prxs arrow = new prxs(bounds.X + 6d, (bounds.Cc7L() - 1d), 6d, 3d);
 			graphics.dF52(pen, MathExtensions.Floor(arrow.wc7U()), arrow.Y, arrow.Left, arrow.Bottom);
 			graphics.dF52(pen, MathExtensions.Floor(arrow.wc7U()), arrow.Y, arrow.Right, arrow.Bottom);
-			graphics.FFQe(DfF.nf1.i2JE(fraD.xraI.qESJ(92568)), rMT.uMv.hGAG, hOX.TOf.Uqam().PrimaryButtonTextColor.mnQn(), bounds + new prxs(12d, 0d, -12d, 0d), TextFormatting.TextFormat.Centered());
+			graphics.FFQe(DfF.nf1.i2JE(fraD.xraI.qESJ(92568)), FormatPanels.FormatPanel.HeaderFont, hOX.TOf.Uqam().PrimaryButtonTextColor.mnQn(), bounds + new prxs(12d, 0d, -12d, 0d), TextFormatting.TextFormat.Centered());
 		}
 		
 		/// <summary>

@@ -29,7 +29,7 @@ using NrVy;
 using OR9;
 using P57;
 using Qw3;
-using rMT;
+using FormatPanels;
 using sO9;
 using sWC;
 using GridDefinitions;
@@ -38,7 +38,7 @@ using GridCells;
 
 namespace CpD
 {
-	public class SpI : uMv
+	public class SpI : FormatPanel
 	{
 		protected GridDefinitions.GridDefinition mainLayout;
 		private RadioButtonSet targetOptions;

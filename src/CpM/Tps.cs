@@ -95,7 +95,7 @@ public class Tps : xAo.HAa<BkF.Rk1>
         behaviorGrid.LYU6(new Qw3.kwG[]
         {
             moveBehaviorCombo,
-            rMT.uMv.pGko("", out targetTextBox, out targetEditButton, double.MaxValue)
+            FormatPanels.FormatPanel.CreateCheckBoxRow("", out targetTextBox, out targetEditButton, double.MaxValue)
         });
         targetGrid.LYU6(new Qw3.kwG[]
         {
@@ -107,25 +107,25 @@ public class Tps : xAo.HAa<BkF.Rk1>
         targetTextBox.wqCf(new eCr.MCy(fraD.xraI.qESJ(57164), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true));
         targetEditButton.eYmH(new EventHandler<P57.H55>(OnEditTargetClick));
         targetTextBox.uq8N(new EventHandler(OnTargetTextChanged));
-        Content.lYUx(rMT.uMv.OGkU(DfF.nf1.i2JE(fraD.xraI.qESJ(90850)), targetGrid, true), true);
-        cwp.AwM easingPanel = rMT.uMv.hGkP(out easingCombo, out durationTextBox, null, 10d);
+        Content.lYUx(FormatPanels.FormatPanel.CreateTitledSection(DfF.nf1.i2JE(fraD.xraI.qESJ(90850)), targetGrid, true), true);
+        cwp.AwM easingPanel = FormatPanels.FormatPanel.CreateValueSection(out easingCombo, out durationTextBox, null, 10d);
         easingCombo.WYJE(new EventHandler<B5z.g5l>(OnEasingChanged));
         easingCombo.bYyf(Quaratia.DocumentModel.Expressions.IxConstants.ValidAnimationEasings());
         durationTextBox.uq8N(new EventHandler(OnDurationChanged));
         Content.lYUx(easingPanel, true);
         QuaratiaRPHelper.RPComponents.Contexts.FunctionButton offsetXEditButton;
-        GridDefinitions.GridDefinition left = rMT.uMv.pGko(DfF.nf1.i2JE(fraD.xraI.qESJ(80440)), out offsetXTextBox, out offsetXEditButton, double.MaxValue);
+        GridDefinitions.GridDefinition left = FormatPanels.FormatPanel.CreateCheckBoxRow(DfF.nf1.i2JE(fraD.xraI.qESJ(80440)), out offsetXTextBox, out offsetXEditButton, double.MaxValue);
         offsetXTextBox.uq8N(new EventHandler(OnOffsetXTextChanged));
         offsetXEditButton.eYmH(new EventHandler<P57.H55>(OnEditOffsetXClick));
         QuaratiaRPHelper.RPComponents.Contexts.FunctionButton offsetYEditButton;
-        GridDefinitions.GridDefinition right = rMT.uMv.pGko(DfF.nf1.i2JE(fraD.xraI.qESJ(80446)), out offsetYTextBox, out offsetYEditButton, double.MaxValue);
+        GridDefinitions.GridDefinition right = FormatPanels.FormatPanel.CreateCheckBoxRow(DfF.nf1.i2JE(fraD.xraI.qESJ(80446)), out offsetYTextBox, out offsetYEditButton, double.MaxValue);
         offsetYTextBox.uq8N(new EventHandler(OnOffsetYTextChanged));
         offsetYEditButton.eYmH(new EventHandler<P57.H55>(OnEditOffsetYClick));
         // The anchor picker sits between the X and Y offset rows, and the result is added inside
         // anchorPanel, so anchorPanel is both changed here and placed in this panel's content.
-        GridDefinitions.GridDefinition panelParent = rMT.uMv.YGkb(left, right, out anchorPicker);
+        GridDefinitions.GridDefinition panelParent = FormatPanels.FormatPanel.CreateSpinnerGrid(left, right, out anchorPicker);
         anchorPicker.bGTg(new EventHandler<EventArgs>(OnAnchorChanged));
-        anchorPanel.Content.lYUx(rMT.uMv.OGkU(DfF.nf1.i2JE(fraD.xraI.qESJ(180394)), panelParent, true), true);
+        anchorPanel.Content.lYUx(FormatPanels.FormatPanel.CreateTitledSection(DfF.nf1.i2JE(fraD.xraI.qESJ(180394)), panelParent, true), true);
         Content.lYUx(anchorPanel, true);
     }
 

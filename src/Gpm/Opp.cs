@@ -41,10 +41,10 @@ namespace Gpm
             cwp.AwM awM = new cwp.AwM(true, 0d, true, null);
             awM.NYxC(14.0);
             optionsPanel = awM;
-            horizontalRadio = rMT.uMv.GGkv(t7O.c77.scroll_horizontal, DfF.nf1.i2JE(fraD.xraI.qESJ(180444)));
-            verticalRadio = rMT.uMv.GGkv(t7O.c77.scroll_vertical, DfF.nf1.i2JE(fraD.xraI.qESJ(180472)));
-            bothRadio = rMT.uMv.GGkv(t7O.c77.scroll_both, DfF.nf1.i2JE(fraD.xraI.qESJ(180496)));
-            oWl.uWj directionGroup = rMT.uMv.aGkX(new sWC.MWO[]
+            horizontalRadio = FormatPanels.FormatPanel.CreateIconTabButton(t7O.c77.scroll_horizontal, DfF.nf1.i2JE(fraD.xraI.qESJ(180444)));
+            verticalRadio = FormatPanels.FormatPanel.CreateIconTabButton(t7O.c77.scroll_vertical, DfF.nf1.i2JE(fraD.xraI.qESJ(180472)));
+            bothRadio = FormatPanels.FormatPanel.CreateIconTabButton(t7O.c77.scroll_both, DfF.nf1.i2JE(fraD.xraI.qESJ(180496)));
+            oWl.uWj directionGroup = FormatPanels.FormatPanel.CreateTabBar(new sWC.MWO[]
             {
                 horizontalRadio,
                 verticalRadio,
@@ -55,7 +55,7 @@ namespace Gpm
             this.UpdateDirection();
             directionGroup.TY6w(new EventHandler(OnDirectionChanged));
             optionsPanel.lYUx(directionGroup, true);
-            cwp.AwM easingPanel = rMT.uMv.hGkP(out easingCombo, out durationTextBox, null, 18d);
+            cwp.AwM easingPanel = FormatPanels.FormatPanel.CreateValueSection(out easingCombo, out durationTextBox, null, 18d);
             easingCombo.bYyf(Quaratia.DocumentModel.Expressions.IxConstants.ValidAnimationEasings());
             // The easing combo index is the AnimationEasing value, which depends on the display
             // strings list following the enum order.

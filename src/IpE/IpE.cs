@@ -93,7 +93,7 @@ namespace Lpb
     using xAo;
     using oWl;
     using sWC;
-    using rMT;
+    using FormatPanels;
     using t7O;
     using DfF;
     using Quaratia.DocumentModel.Interaction;
@@ -107,10 +107,10 @@ namespace Lpb
         public BpV()
         {
             Lraj.eraw.uYtZJ6(180096);
-            enableOption = uMv.GGkv(c77.ix_enabled, nf1.i2JE(fraD.xraI.qESJ(32172)));
-            disableOption = uMv.GGkv(c77.ix_disabled, nf1.i2JE(fraD.xraI.qESJ(91450)));
-            toggleOption = uMv.GGkv(c77.ix_visible_toggle, nf1.i2JE(fraD.xraI.qESJ(90346)));
-            optionGroup = uMv.aGkX(new MWO[]{ enableOption,disableOption,toggleOption });
+            enableOption = FormatPanel.CreateIconTabButton(c77.ix_enabled, nf1.i2JE(fraD.xraI.qESJ(32172)));
+            disableOption = FormatPanel.CreateIconTabButton(c77.ix_disabled, nf1.i2JE(fraD.xraI.qESJ(91450)));
+            toggleOption = FormatPanel.CreateIconTabButton(c77.ix_visible_toggle, nf1.i2JE(fraD.xraI.qESJ(90346)));
+            optionGroup = FormatPanel.CreateTabBar(new MWO[]{ enableOption,disableOption,toggleOption });
             optionGroup.TY6w(new System.EventHandler(OnOptionChanged));
             Content = optionGroup;
         }
@@ -171,7 +171,7 @@ namespace upg
     using xAo;
     using oWl;
     using sWC;
-    using rMT;
+    using FormatPanels;
     using t7O;
     using DfF;
     using Jhr;
@@ -186,9 +186,9 @@ namespace upg
         public RpS()
         {
             Lraj.eraw.uYtZJ6(180690);
-            expandOption = uMv.GGkv(c77.ix_expand, nf1.i2JE(fraD.xraI.qESJ(179764)));
-            collapseOption = uMv.GGkv(c77.ix_collapse, nf1.i2JE(fraD.xraI.qESJ(179780)));
-            optionGroup = uMv.aGkX(new MWO[] { expandOption, collapseOption });
+            expandOption = FormatPanel.CreateIconTabButton(c77.ix_expand, nf1.i2JE(fraD.xraI.qESJ(179764)));
+            collapseOption = FormatPanel.CreateIconTabButton(c77.ix_collapse, nf1.i2JE(fraD.xraI.qESJ(179780)));
+            optionGroup = FormatPanel.CreateTabBar(new MWO[] { expandOption, collapseOption });
             optionGroup.TY6w(new System.EventHandler(OnOptionChanged));
             Content = optionGroup;
         }
@@ -239,11 +239,11 @@ namespace Cpk
     using Quaratia.Client.Interaction;
     using Quaratia.DocumentModel.Expressions;
     using Quaratia.DocumentModel.Interaction;
-    using rMT;
+    using FormatPanels;
     using iej;
     using mRL;
 
-    public class QpA : uMv, aMA.wMS<llH>
+    public class QpA : FormatPanel, aMA.wMS<llH>
     {
         internal readonly NRt PGmd;
         internal readonly IxActionSetFunction IGmk;
@@ -291,7 +291,7 @@ namespace Cpk
             keyWidget.h7jt(new EventHandler(OnKeyChanged));
             keyWidget.e77q(new EventHandler(OnClearRequested));
 
-            AwM variableSection = uMv.OGkU(nf1.i2JE(fraD.xraI.qESJ(80424)), jGm6.pGAI(), true);
+            AwM variableSection = FormatPanel.CreateTitledSection(nf1.i2JE(fraD.xraI.qESJ(80424)), jGm6.pGAI(), true);
             QGm9.LYU6(new kwG[] { variableSection, keyWidget });
             Content = QGm9;
         }
@@ -410,7 +410,7 @@ namespace Cpk
 
         protected llH gGmJ() => IGmk.GetVarFromInfoId(infoId); 
 
-        public override void MFjl(Guid id)
+        public override void OnTargetChanged(Guid id)
         {
             // Work is done only when the info id changes, and the picker is moved only if that id
             // maps to a variable.
@@ -425,7 +425,7 @@ namespace Cpk
             }
         }
 
-        public override void YFjD()
+        public override void Refresh()
         {
             jGm6.IFEc();
         }
@@ -435,7 +435,7 @@ namespace zpP
 {
     using CpM;
     using xAo;
-    using rMT;
+    using FormatPanels;
     using DfF;
     using iej;
     using mRL;
@@ -454,8 +454,8 @@ namespace zpP
         {
             // The content is set before the editor is built and bound to the currently selected
             // item.
-            oGkt(uMv.pGkD());
-            Tps editor = new Tps(client, GGk8());
+            SetTextFormat(FormatPanel.CreateDefaultTextFormat());
+            Tps editor = new Tps(client, GetTextFormat());
             editor.YjNI((Rk1)gG6N().fZq());
             return editor;
         }

@@ -33,7 +33,7 @@ namespace Km9
 		private QuaratiaRPHelper.RPComponents.Contexts.FunctionButton valuePopup;
 
 		public smR()
-			: base(rMT.uMv.sx6V(DfF.nf1.i2JE(parD.parD.LGxf(172)), null, new IMG.o2xm(284.0, -1.0, 100.0, 0.0), false, true, false, false, 0.5, 0.5, 0.5, 0.5, 0.5, 0.5))
+			: base(FormatPanels.FormatPanel.sx6V(DfF.nf1.i2JE(parD.parD.LGxf(172)), null, new IMG.o2xm(284.0, -1.0, 100.0, 0.0), false, true, false, false, 0.5, 0.5, 0.5, 0.5, 0.5, 0.5))
 		{
 			InitializeControls();
 		}
@@ -42,13 +42,13 @@ namespace Km9
 		{
 			panel = new RadioButtonSet();
 			presetOption = new HO2(DfF.nf1.i2JE(fraD.xraI.qESJ(184384)), Quaratia.Platform.ControlSize.Regular, true, false, false, true);
-			valueEditor = rMT.uMv.pGko("", out valueTextBox, out valuePopup, double.MaxValue);
+			valueEditor = FormatPanels.FormatPanel.CreateCheckBoxRow("", out valueTextBox, out valuePopup, double.MaxValue);
 			valueTextBox.uq8N(new EventHandler(OnValueTextChanged));
 			valuePopup.eYmH(new EventHandler<P57.H55>(OnPopupClosed));
 			HO2 val = new HO2("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
 			val.Content = valueEditor;
 			customOption = val;
-			cwp.AwM header = rMT.uMv.OGkU(DfF.nf1.i2JE(fraD.xraI.qESJ(184416)), null, true);
+			cwp.AwM header = FormatPanels.FormatPanel.CreateTitledSection(DfF.nf1.i2JE(fraD.xraI.qESJ(184416)), null, true);
 			header.LYU6(new kwG[2]
 			{
 				presetOption,

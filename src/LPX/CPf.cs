@@ -41,7 +41,7 @@ namespace LPX
             _raisedEventIdsByName = new Dictionary<string, Guid>();
 
             //Name the title
-            Content = rMT.uMv.OGkU(DfF.nf1.i2JE(fraD.xraI.qESJ(159370)), null, true);
+            Content = FormatPanels.FormatPanel.CreateTitledSection(DfF.nf1.i2JE(fraD.xraI.qESJ(159370)), null, true);
 
             _eventStackPanel = new cwp.AwM(true, 4.0, true, null);
 

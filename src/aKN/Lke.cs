@@ -274,11 +274,11 @@ namespace AkN
 
             if (Vertical && showLabels)
             {
-                operationLabel = global::rMT.uMv.RGkL(global::DfF.nf1.i2JE(global::fraD.xraI.qESJ(89822)), true);
-                operationPanel = global::rMT.uMv.IGkQ(operationLabel, operationDropDown, true);
+                operationLabel = global::FormatPanels.FormatPanel.CreateHeader(global::DfF.nf1.i2JE(global::fraD.xraI.qESJ(89822)), true);
+                operationPanel = global::FormatPanels.FormatPanel.CreateSection(operationLabel, operationDropDown, true);
                 lYUx(operationPanel, true);
-                valueLabel = global::rMT.uMv.RGkL(global::DfF.nf1.i2JE(global::fraD.xraI.qESJ(89838)), true);
-                valuePanel = global::rMT.uMv.IGkQ(valueLabel, null, true);
+                valueLabel = global::FormatPanels.FormatPanel.CreateHeader(global::DfF.nf1.i2JE(global::fraD.xraI.qESJ(89838)), true);
+                valuePanel = global::FormatPanels.FormatPanel.CreateSection(valueLabel, null, true);
             }
 
             booleanDropDown = new global::wWE.mWT();
@@ -287,16 +287,16 @@ namespace AkN
             booleanDropDown.WYJE(OnBooleanSelected);
 
             radioButtonValues = new Dictionary<global::sWC.MWO, string>();
-            trueRadioButton = global::rMT.uMv.OGkp(global::DfF.nf1.i2JE(global::fraD.xraI.qESJ(89852)));
+            trueRadioButton = global::FormatPanels.FormatPanel.CreateTabButton(global::DfF.nf1.i2JE(global::fraD.xraI.qESJ(89852)));
             trueRadioButton.PYL2(new global::NrVy.prKz(0d, 6d, 0d, 9d));
             radioButtonValues.Add(trueRadioButton, global::fraD.xraI.qESJ(1678));
-            falseRadioButton = global::rMT.uMv.OGkp(global::DfF.nf1.i2JE(global::fraD.xraI.qESJ(89886)));
+            falseRadioButton = global::FormatPanels.FormatPanel.CreateTabButton(global::DfF.nf1.i2JE(global::fraD.xraI.qESJ(89886)));
             falseRadioButton.PYL2(new global::NrVy.prKz(0d, 6d, 0d, 9d));
             radioButtonValues.Add(falseRadioButton, global::fraD.xraI.qESJ(61790));
-            toggleRadioButton = global::rMT.uMv.OGkp(global::DfF.nf1.i2JE(global::fraD.xraI.qESJ(89926)));
+            toggleRadioButton = global::FormatPanels.FormatPanel.CreateTabButton(global::DfF.nf1.i2JE(global::fraD.xraI.qESJ(89926)));
             toggleRadioButton.PYL2(new global::NrVy.prKz(0d, 6d, 0d, 6d));
             radioButtonValues.Add(toggleRadioButton, global::fraD.xraI.qESJ(1690));
-            booleanRadioGroup = global::rMT.uMv.aGkX(new global::sWC.MWO[] { trueRadioButton, falseRadioButton, toggleRadioButton });
+            booleanRadioGroup = global::FormatPanels.FormatPanel.CreateTabBar(new global::sWC.MWO[] { trueRadioButton, falseRadioButton, toggleRadioButton });
             booleanRadioGroup.TY6w(OnBooleanRadioChanged);
             t7Oe(false);
 

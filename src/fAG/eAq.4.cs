@@ -207,8 +207,8 @@ namespace fAG
             grid.vYrz(4.0);
             grid.tYj7(18.0);
             grid.LYU6(new Qw3.kwG[] {
-                rMT.uMv.RGkL(DfF.nf1.i2JE(fraD.xraI.qESJ(87434)), false),
-                rMT.uMv.RGkL(DfF.nf1.i2JE(fraD.xraI.qESJ(87456)), false),
+                FormatPanels.FormatPanel.CreateHeader(DfF.nf1.i2JE(fraD.xraI.qESJ(87434)), false),
+                FormatPanels.FormatPanel.CreateHeader(DfF.nf1.i2JE(fraD.xraI.qESJ(87456)), false),
                 CreateTextField(ids, Quaratia.Platform.Controls.WidgetSpecificProps.Hint, null, false, DfF.nf1.i2JE(fraD.xraI.qESJ(86336))),
                 new eAq.yar(this, ids) });
             return grid;
@@ -235,7 +235,7 @@ namespace fAG
             if (hUM.aUs.D2qK(label))
                 return field;
 
-            return rMT.uMv.OGkU(label, field, false);
+            return FormatPanels.FormatPanel.CreateTitledSection(label, field, false);
         }
 
         private void OnTextFieldChanged(object sender, EventArgs e)

@@ -2,7 +2,7 @@ using Quaratia.DocumentModel.Interaction;
 using hOX;
 using Quaratia.DocumentModel.Expressions;
 using irxv;
-using rMT;
+using FormatPanels;
 using DfF;
 using fraD;
 

@@ -32,7 +32,7 @@ namespace jp2
     using P5x;
     using Q98;
     using Qw3;
-    using rMT;
+    using FormatPanels;
     using sO9;
     using SzW;
     using U5V;
@@ -77,10 +77,10 @@ namespace jp2
             var layout = new AwM(true, 0.0, true);
             layout.NYxC(14.0);
             this.Content = layout;
-            this.sizeModeBox = uMv.oGkZ();
+            this.sizeModeBox = FormatPanel.CreateTextBlock();
             this.sizeModeBox.CY5A(0);
             this.sizeModeBox.WYJE(new EventHandler<g5l>(this.OnSizeModeChanged));
-            this.sizeModeRow = uMv.OGkU(nf1.i2JE(xraI.qESJ(181676)), this.sizeModeBox, true);
+            this.sizeModeRow = FormatPanel.CreateTitledSection(nf1.i2JE(xraI.qESJ(181676)), this.sizeModeBox, true);
             layout.lYUx(this.sizeModeRow, true);
             var grid = new GridDefinitions.GridDefinition();
             grid.CYrC(new[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star, GridSizing.GridSize.Star });
@@ -99,16 +99,16 @@ namespace jp2
             moveType.Width = 40.0;
             this.moveTypeBox = moveType;
             this.moveTypeBox.WYJE(new EventHandler<g5l>(this.OnMoveTypeChanged));
-            GridDefinitions.GridDefinition xRow = uMv.pGko(nf1.i2JE(xraI.qESJ(80440)), out this.xBox, out this.xExpressionButton, double.MaxValue);
+            GridDefinitions.GridDefinition xRow = FormatPanel.CreateCheckBoxRow(nf1.i2JE(xraI.qESJ(80440)), out this.xBox, out this.xExpressionButton, double.MaxValue);
             this.xBox.uq8N(new EventHandler(this.OnXChanged));
             this.xExpressionButton.eYmH(new EventHandler<H55>(this.OnEditXClicked));
-            GridDefinitions.GridDefinition yRow = uMv.pGko(nf1.i2JE(xraI.qESJ(80446)), out this.yBox, out this.yExpressionButton, double.MaxValue);
+            GridDefinitions.GridDefinition yRow = FormatPanel.CreateCheckBoxRow(nf1.i2JE(xraI.qESJ(80446)), out this.yBox, out this.yExpressionButton, double.MaxValue);
             this.yBox.uq8N(new EventHandler(this.OnYChanged));
             this.yExpressionButton.eYmH(new EventHandler<H55>(this.OnEditYClicked));
             this.moveTypeGrid.LYU6(new kwG[] { this.moveTypeBox, xRow, yRow });
-            this.moveRow = uMv.OGkU(nf1.i2JE(xraI.qESJ(90838)), this.moveTypeGrid, true);
+            this.moveRow = FormatPanel.CreateTitledSection(nf1.i2JE(xraI.qESJ(90838)), this.moveTypeGrid, true);
             layout.lYUx(this.moveRow, true);
-            AwM animationRow = uMv.hGkP(out this.easingBox, out this.durationBox, null, 18.0);
+            AwM animationRow = FormatPanel.CreateValueSection(out this.easingBox, out this.durationBox, null, 18.0);
             this.easingBox.WYJE(new EventHandler<g5l>(this.OnEasingChanged));
             this.durationBox.AddTextChangedHandler(new EventHandler(this.OnDurationChanged));
             this.easingBox.bYyf(IxConstants.ValidAnimationEasings());
@@ -121,7 +121,7 @@ namespace jp2
             this.trajectoryBox = trajectory;
             this.trajectoryBox.WYJE(new EventHandler<g5l>(this.OnTrajectoryChanged));
             this.boundaryList = new AwM(true, 0.0, true);
-            AwM boundaryRow = uMv.OGkU(nf1.i2JE(xraI.qESJ(181714)), this.boundaryList, true);
+            AwM boundaryRow = FormatPanel.CreateTitledSection(nf1.i2JE(xraI.qESJ(181714)), this.boundaryList, true);
             var addLink = new MCy("", null, AxStringAlignment.Near, AxStringAlignment.Center);
             var plus = new I5K(xraI.qESJ(81492)) { Typeface = O78.cq50().uqHr().UnWP().Dnw7(), Color = TOf.Uqam().PrimaryUiAccentColor };
             var caption = new I5K(nf1.i2JE(xraI.qESJ(181730))) { Typeface = O78.cq50().uqHr().gnWw().Dnw7(), Color = TOf.Uqam().PrimaryUiAccentColor };
@@ -129,7 +129,7 @@ namespace jp2
             this.addBoundaryLink = addLink;
             this.addBoundaryLink.eYmH(new EventHandler<H55>(this.OnAddBoundaryClicked));
             boundaryRow.lYUx(this.addBoundaryLink, true);
-            container.Content.LYU6(new kwG[] { uMv.OGkU(nf1.i2JE(xraI.qESJ(181758)), this.trajectoryBox, true), boundaryRow });
+            container.Content.LYU6(new kwG[] { FormatPanel.CreateTitledSection(nf1.i2JE(xraI.qESJ(181758)), this.trajectoryBox, true), boundaryRow });
             layout.lYUx(container, true);
         }
 
@@ -623,7 +623,7 @@ namespace jp2
                 this.valueBox.uq8N(new EventHandler(this.OnEdited));
                 this.valueScope = valueScope;
                 DWZ expressionButton;
-                var expressionCell = uMv.wGkK(out expressionButton);
+                var expressionCell = FormatPanel.CreateTextBoxPanel(out expressionButton);
                 expressionButton.eYmH(new EventHandler<H55>(this.OnEditValueClicked));
                 var removeButton = new TWm();
                 removeButton.eYmH(new EventHandler<H55>(this.OnRemoveClicked));

@@ -39,7 +39,7 @@ namespace nmG
 		{
 			panel = new RadioButtonSet();
 			panel.SelectedButtonChanged += new EventHandler<g5l>(OnPanelChanged);
-			cwp.AwM header = rMT.uMv.OGkU(DfF.nf1.i2JE(fraD.xraI.qESJ(37530)), null, true);
+			cwp.AwM header = FormatPanels.FormatPanel.CreateTitledSection(DfF.nf1.i2JE(fraD.xraI.qESJ(37530)), null, true);
 			listOption = new HO2(DfF.nf1.i2JE(fraD.xraI.qESJ(32146)), ControlSize.Regular, true, false, false, true);
 			mWT val = new mWT();
 			val.iY5f(false);

@@ -1,7 +1,7 @@
 using Quaratia.DocumentModel.Interaction;
 using hOX;
 using P57;
-using rMT;
+using FormatPanels;
 using DfF;
 using fraD;
 

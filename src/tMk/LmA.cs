@@ -20,8 +20,8 @@ namespace Tmk
 		protected override xAo.HAa<Eh0> HFwl(iej.eew pane)
 		{
 
-			oGkt(rMT.uMv.pGkD());
-			var result = new bpC(pane, GGk8());
+			SetTextFormat(FormatPanels.FormatPanel.CreateDefaultTextFormat());
+			var result = new bpC(pane, GetTextFormat());
 			result.YjNI((Eh0)gG6N().fZq());
 
 			return result;

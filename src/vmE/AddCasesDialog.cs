@@ -100,7 +100,7 @@ namespace vmE
             this.removeOtherFiltersControl.eqvX(NameOptionControlChanged);
 
             casesLayout.LYU6(new Qw3.kwG[] { this.repeaterDataGrid, this.conditionControl, this.caseFilterControl, this.removeOtherFiltersControl });
-            cwp.AwM casesSection = rMT.uMv.OGkU(DfF.nf1.i2JE(fraD.xraI.qESJ(183364)), casesLayout, true);
+            cwp.AwM casesSection = FormatPanels.FormatPanel.CreateTitledSection(DfF.nf1.i2JE(fraD.xraI.qESJ(183364)), casesLayout, true);
 
             GridDefinitions.GridDefinition filterTypeLayout = new GridDefinitions.GridDefinition();
             filterTypeLayout.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
@@ -115,7 +115,7 @@ namespace vmE
             this.filterTypeDescriptionLabel = new eCr.MCy("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             filterTypeLayout.LYU6(new Qw3.kwG[] { this.filterTypeConditionRadioList, this.filterTypeDescriptionLabel });
 
-            this.filterTypeSection = rMT.uMv.OGkU(DfF.nf1.i2JE(fraD.xraI.qESJ(183390)), filterTypeLayout, true);
+            this.filterTypeSection = FormatPanels.FormatPanel.CreateTitledSection(DfF.nf1.i2JE(fraD.xraI.qESJ(183390)), filterTypeLayout, true);
             this.filterTypeSection.Visible = false;
 
             mainLayout.LYU6(new Qw3.kwG[] { casesSection, this.filterTypeSection });

@@ -1,7 +1,7 @@
 using Quaratia.DocumentModel.Interaction;
 using ppO;
 using hOX;
-using rMT;
+using FormatPanels;
 using DfF;
 using fraD;
 
@@ -24,8 +24,8 @@ namespace wmg
 		
 		protected override xAo.HAa<lhV.AhK> HFwl(iej.eew context)
         {
-            this.oGkt(rMT.uMv.pGkD());
-            ppO.wp7 wp71 = new ppO.wp7(context, this.GGk8());
+            this.SetTextFormat(FormatPanels.FormatPanel.CreateDefaultTextFormat());
+            ppO.wp7 wp71 = new ppO.wp7(context, this.GetTextFormat());
            wp71.YjNI((lhV.AhK) this.gG6N().fZq());
             ppO.wp7 editor = wp71;
             // Whenever an editor is built for a bound action, DefaultFadeAction is set from that

@@ -13,7 +13,7 @@ namespace yyT
     /// action), as fTi passes them; their makers, the A and B twins of fTi, are not in the tree),
     /// with the readable Quaratia/Client/Interaction/SetFunction/SetFunctionEditor.cs as third twin.
     /// Types and members (A -> C, joined through FNCF.SetVariableValueEditor -> yb2.Gb9 and
-    /// GN7z.hN7p -> ibo.GbY): page base FNaU.aNa1 (B rMT.uMv) is JbL.sbj, its QLaU / DLaA / NLXy
+    /// GN7z.hN7p -> ibo.GbY): page base FNaU.aNa1 (B FormatPanels.FormatPanel) is JbL.sbj, its QLaU / DLaA / NLXy
     /// are dCsb / sCs3 / BC23, zNaO is IMGv; zNaV.qNaN&lt;T&gt; is wbG.xba&lt;T&gt; (kLa1 is
     /// dCsH); the variable NOWU.GOW1 is XmI.zm1 (bLCT is RCFt); the value editor LgAZ.TgAX is
     /// aGz.cGm (nO94 SetActive, NgMe SetExpressionContext, IgM8 / mgMJ ValueChanged / yhhi, Jgqc /

@@ -10,7 +10,7 @@ using iej;
 using J9E;
 using mRL;
 using OZk;
-using rMT;
+using FormatPanels;
 using GridDefinitions;
 #endregion
 
@@ -19,7 +19,7 @@ namespace QuaratiaRPTools.Extend.Window
     /// <summary>
     /// Edits which path an action uses, chosen by the info id that was clicked.
     /// </summary>
-    public class ActionPathEditor : uMv, wMS<k9T>
+    public class ActionPathEditor : FormatPanel, wMS<k9T>
     {
         public EMj mEditorHelper;
         protected GridDefinitions.GridDefinition mContent;
@@ -48,7 +48,7 @@ namespace QuaratiaRPTools.Extend.Window
         /// The editors are refreshed under a TrapActionChanged(false) scope, so loading a path is
         /// kept apart from a real edit.
         /// </summary>
-        public override void MFjl(Guid infoId)
+        public override void OnTargetChanged(Guid infoId)
         {
             ClickMoveInfoId = infoId;
             if (GetPath() != null)
@@ -90,7 +90,7 @@ namespace QuaratiaRPTools.Extend.Window
             mContent.eYjO(14d);
             mEditorHelper = new EMj(DfF.nf1.i2JE(fraD.xraI.qESJ(17460)));
             mEditorHelper.yG9w(new EventHandler(OpenActionChanged));
-            mContent.lYUx(OGkU(DfF.nf1.i2JE(fraD.xraI.qESJ(80424)), mEditorHelper.pGAI(), true), true);
+            mContent.lYUx(CreateTitledSection(DfF.nf1.i2JE(fraD.xraI.qESJ(80424)), mEditorHelper.pGAI(), true), true);
             this.Content = mContent;
         }
 
@@ -133,7 +133,7 @@ namespace QuaratiaRPTools.Extend.Window
 
         protected virtual void UpdateEditors() {  }
 
-        public override void YFjD()
+        public override void Refresh()
         {
             mEditorHelper.IFEc();
         }

@@ -9,7 +9,7 @@ using iej;
 using Mk7;
 using nCs;
 using Q98;
-using rMT;
+using FormatPanels;
 using GridDefinitions;
 using wWE;
 using xAo;
@@ -42,13 +42,13 @@ namespace QuaratiaRPTools.Extend.Window
             panel.NYxC(14d);
             Content = panel;
 
-            GridDefinitions.GridDefinition targetRow = uMv.pGko(DfF.nf1.i2JE(fraD.xraI.qESJ(19288)), out mTargetText, out mTargetPicker, double.MaxValue);
+            GridDefinitions.GridDefinition targetRow = FormatPanel.CreateCheckBoxRow(DfF.nf1.i2JE(fraD.xraI.qESJ(19288)), out mTargetText, out mTargetPicker, double.MaxValue);
             mTargetText.uq8N(new EventHandler(TargetText_Changed));
             mTargetPicker.eYmH(new EventHandler<P57.H55>(TargetPicker_Click));
-            AwM targetSection = uMv.OGkU(DfF.nf1.i2JE(fraD.xraI.qESJ(56222)), targetRow, true);
+            AwM targetSection = FormatPanel.CreateTitledSection(DfF.nf1.i2JE(fraD.xraI.qESJ(56222)), targetRow, true);
             Content.lYUx(targetSection, true);
 
-            AwM animationSection = uMv.hGkP(out mEasing, out mDuration, null, 18d);
+            AwM animationSection = FormatPanel.CreateValueSection(out mEasing, out mDuration, null, 18d);
             mEasing.bYyf(IxConstants.ValidAnimationEasings());
             mEasing.WYJE(new EventHandler<B5z.g5l>(Easing_SelectionChanged));
             mDuration.AddTextChangedHandler(new EventHandler(Duration_ValueChanged));

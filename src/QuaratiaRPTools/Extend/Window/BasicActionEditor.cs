@@ -1,13 +1,13 @@
 #region Packages
-using rMT;
+using FormatPanels;
 #endregion
 
 namespace QuaratiaRPTools.Extend.Window
 {
     /// <summary>
-    /// Has no members; it only adds a type on top of uMv.
+    /// Has no members; it only adds a type on top of FormatPanel.
     /// </summary>
-    public class BasicActionEditor : uMv
+    public class BasicActionEditor : FormatPanel
     {
     }
 }

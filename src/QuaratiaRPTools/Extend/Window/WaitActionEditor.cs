@@ -2,7 +2,7 @@
 using System;
 using Quaratia.DocumentModel.Interaction;
 using Quaratia;
-using rMT;
+using FormatPanels;
 #endregion
 
 namespace QuaratiaRPTools.Extend.Window
@@ -10,7 +10,7 @@ namespace QuaratiaRPTools.Extend.Window
     /// <summary>
     /// Holds the wait time of a wait action in whole units.
     /// </summary>
-    public class WaitActionEditor : uMv
+    public class WaitActionEditor : FormatPanel
     {
         private readonly IxWaitAction mAction;
         private readonly NumericSpinBox mValue;

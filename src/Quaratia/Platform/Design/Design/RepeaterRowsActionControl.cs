@@ -41,7 +41,7 @@ namespace Quaratia.Platform.Design.Design
         private void InitializeComponent()
         {
             Content = new cwp.AwM(true, 14d, true, (IEnumerable<Qw3.kwG>)null);
-            cwp.AwM targetSection = rMT.uMv.OGkU(DfF.nf1.i2JE(fraD.xraI.qESJ(184786)), null, true);
+            cwp.AwM targetSection = FormatPanels.FormatPanel.CreateTitledSection(DfF.nf1.i2JE(fraD.xraI.qESJ(184786)), null, true);
 
             targetGroup = new lCS.RadioButtonSet();
             targetGroup.SelectedButtonChanged += new EventHandler<B5z.g5l>(OnTargetChanged);
@@ -72,7 +72,7 @@ namespace Quaratia.Platform.Design.Design
             rowsPanel.vYrz(5d);
             rowsPanel.Visible = false;
 
-            rowsTextbox = rMT.uMv.mGkT();
+            rowsTextbox = FormatPanels.FormatPanel.CreateCheckBox();
             rowsTextbox.NqCz(false);
             rowsTextbox.nqCh(DfF.nf1.i2JE(fraD.xraI.qESJ(184852)));
             rowsTextbox.uq8N(new EventHandler(OnRowsTextChanged));
@@ -93,7 +93,7 @@ namespace Quaratia.Platform.Design.Design
             ruleRow.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Fit });
             ruleRow.eYjO(0d);
 
-            ruleTextbox = rMT.uMv.mGkT();
+            ruleTextbox = FormatPanels.FormatPanel.CreateCheckBox();
             ruleTextbox.uq8N(new EventHandler(OnRuleTextChanged));
 
             ruleButton = new QuaratiaRPHelper.RPComponents.Contexts.FunctionButton();
@@ -109,7 +109,7 @@ namespace Quaratia.Platform.Design.Design
             targetSection.LYU6(new Qw3.kwG[] { targetGroup, rowsPanel, rulePanel });
 
             columnRows = new cwp.AwM(true, 7d, true, (IEnumerable<Qw3.kwG>)null);
-            cwp.AwM columnsSection = rMT.uMv.OGkU(DfF.nf1.i2JE(fraD.xraI.qESJ(185032)), columnRows, true);
+            cwp.AwM columnsSection = FormatPanels.FormatPanel.CreateTitledSection(DfF.nf1.i2JE(fraD.xraI.qESJ(185032)), columnRows, true);
 
             addColumnLink = new eCr.MCy("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             U5V.I5K addColumnRun = new U5V.I5K(DfF.nf1.i2JE(fraD.xraI.qESJ(37520)), null);
@@ -601,7 +601,7 @@ namespace Quaratia.Platform.Design.Design
 
             private void CreateTextEditor()
             {
-                textEditor = rMT.uMv.pGko("", out valueTextbox, out expressionButton, double.MaxValue);
+                textEditor = FormatPanels.FormatPanel.CreateCheckBoxRow("", out valueTextbox, out expressionButton, double.MaxValue);
                 // A literal gets both repeater scopes before its text is shown, so that it
                 // resolves against the current repeater and the target repeater.
                 if (Value.Type == DataType.Literal)

@@ -14,7 +14,7 @@ using LOj;
 using LQ5;
 using No7;
 using Qw3;
-using rMT;
+using FormatPanels;
 using RrbM;
 using sWC;
 using t7O;
@@ -164,7 +164,7 @@ namespace QuaratiaRP.Extensions.Panes.Inspector
             stack.qYrN(new[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
             stack.CYrC(new[] { GridSizing.GridSize.Star });
             stack.eYjO(4);
-            stack.lYUx(uMv.RGkL(text, false), true);
+            stack.lYUx(FormatPanel.CreateHeader(text, false), true);
 
             var textbox = new mWT();
             textbox.OYyv(true);

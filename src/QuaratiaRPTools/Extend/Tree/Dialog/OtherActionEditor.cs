@@ -3,7 +3,7 @@ using System;
 using Quaratia.DocumentModel.Interaction;
 using cwp;
 using mCA;
-using rMT;
+using FormatPanels;
 #endregion
 
 namespace QuaratiaRPTools.Extend.Tree.Dialog
@@ -11,7 +11,7 @@ namespace QuaratiaRPTools.Extend.Tree.Dialog
     /// <summary>
     /// Edits the free-text description of an action.
     /// </summary>
-    public class OtherActionEditor : uMv
+    public class OtherActionEditor : FormatPanel
     {
         private readonly IxOtherAction mAction;
         private readonly jCg mDescription;
@@ -26,7 +26,7 @@ namespace QuaratiaRPTools.Extend.Tree.Dialog
             description.Text = action.ActionDescription ?? "";
             mDescription = description;
             mDescription.Kq0e(new EventHandler(Description_TextChanged));
-            AwM content = OGkU(DfF.nf1.i2JE(fraD.xraI.qESJ(178990)), mDescription, true);
+            AwM content = CreateTitledSection(DfF.nf1.i2JE(fraD.xraI.qESJ(178990)), mDescription, true);
             Content = content;
         }
 
