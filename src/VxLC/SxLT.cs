@@ -70,14 +70,25 @@ namespace VxLC
             // window at the root of the owner element's host, and no anchor is set.
             sxLR.dxL6 anchor = info.TsaM() as sxLR.dxL6;
             sxLR.dxL6 ownerForm = anchor ?? ((info.gsxe()?.Host as cxLw.cxLn)?.wBah()?.Root?.Window);
-            SxLT popup = new SxLT { FormBorderStyle = FormBorderStyle.None, ShowInTaskbar = false };
+            SxLT popup;
+            if (info.msxp() != null)
+            {
+                TxLL.ControlDragMover mover = new TxLL.ControlDragMover();
+                mover.Target = info.msxp();
+                mover.ShowInTaskbar = info.xsxH();
+                popup = mover;
+            }
+            else
+            {
+                popup = new SxLT { FormBorderStyle = FormBorderStyle.None, ShowInTaskbar = info.xsxH() };
+            }
             popup.Owner = ownerForm;
             popup.ContainerInfo = info;
             // The requested size is scaled by the popup's content scale before converting to a
             // form size.
             global::Quaratia.SizeD size = info.isxD() * popup.ContentScale;
             popup.Size = mxjo.VxjY.bBst(size);
-            popup.Init(false, size);
+            popup.Init(info.VsaB(), size);
             popup.SetAnchorForm(anchor);
             // Subscribed last, after the popup is set up; the hook itself only starts in sBBJ.
             popup.iBBg.MouseDown += popup.OnHookMouseDown;

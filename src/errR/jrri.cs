@@ -224,7 +224,7 @@ namespace errR
                 if (b != null)
                 {
                     PropertyValue baseId = props.FirstOrDefault(p => p.Name == PName.BASE_STYLE);
-                    if (vrr2.wrrC.Kn5y(baseId))
+                    if (vrr2.wrrC.Overridden(baseId))
                     {
                         ApplyProp(baseId, c);
                     }
