@@ -258,6 +258,7 @@ namespace Qc5
 			adaptiveOffset = global::Geometry.Vector2D.Zero;
 			RefreshLayout();
 			RestoreConnectors();
+			RefreshRepeaterData();
 		}
 
 		private void DeleteObjects()
@@ -321,10 +322,16 @@ namespace Qc5
 			}
 			RestoreConnectors();
 			RefreshLayout();
+			RefreshRepeaterData();
 		}
 
 		private void RefreshLayout()
 		{
+			yYd.cYx panelDiagram = Diagram as yYd.cYx;
+			if (panelDiagram != null && panelDiagram.j0gK() != null)
+			{
+				panelDiagram.j0gK().u0hF(false, true);
+			}
 			Repeater repeater;
 			if (TryGetEditedRepeater(out repeater))
 			{

@@ -196,6 +196,11 @@ namespace pxsC
             return Xmsh(Vmsi(), false);
         }
 
+        /// <summary>Runs before OnLoadComplete once the document and its packages are read.</summary>
+        public virtual void PreLoadComplete()
+        {
+        }
+
         /// <summary>Runs once the whole document has been loaded.</summary>
         protected virtual void OnLoadComplete()
         {

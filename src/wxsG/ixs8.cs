@@ -43,11 +43,6 @@ namespace wxsG
         /// </summary>
         public IDisposable ImTj() => Disposables.DisposableAction.Swap<bool?>(value => editAllAdaptiveOverride = value, editAllAdaptiveOverride, true);
 
-        /// <summary>Runs before OnLoadComplete once the document and its packages are read.</summary>
-        public virtual void PreLoadComplete()
-        {
-        }
-
         private readonly global::Events.WeakEvent<u2I.d25<int>> adaptiveViewsChangedHandlers = new global::Events.WeakEvent<u2I.d25<int>>();
         private readonly global::Events.WeakEvent<u2I.d25<int>> adaptiveViewSetChangedHandlers = new global::Events.WeakEvent<u2I.d25<int>>();
         private pxsC.gxsT rootObject;

@@ -54,9 +54,9 @@ namespace y1l8
         }
 
         /// <summary>
-        /// Prepares the folders when the program starts: the data folder and a temporary folder
-        /// named after the executable are made where missing, then the data folder is held locked
-        /// while the program runs.
+        /// Prepares the folders when the program starts: the data folder, a temporary folder
+        /// named after the executable and the backup folder are made where missing, then the data
+        /// folder is held locked while the program runs.
         /// </summary>
         public virtual void FL0X()
         {
@@ -64,6 +64,9 @@ namespace y1l8
             Directory.CreateDirectory(dataFolder);
             AppTemporaryPath = Path.Combine(dL5k(), Path.GetFileNameWithoutExtension(WL5f()));
             Directory.CreateDirectory(AppTemporaryPath);
+            // The folder's name is a hidden string whose build A id is not known; the member's name stands in.
+            backupFolder = Path.Combine(LL5S(), nameof(oL5e));
+            Directory.CreateDirectory(backupFolder);
             EL5a();
         }
 

@@ -225,11 +225,17 @@ namespace zzz
         }
 
         /// <summary>
-        /// Ends every object's load (OnLoadComplete) and detaches it from its stored data: the
-        /// other packages before the root, which comes last, after everything that depends on it.
+        /// Runs every object's PreLoadComplete, then ends every object's load (OnLoadComplete) and
+        /// detaches it from its stored data: in both passes the other packages before the root,
+        /// which comes last, after everything that depends on it.
         /// </summary>
         public void ImMj()
         {
+            foreach (var package in OtherPackages)
+            {
+                package.VmwR().PreLoadComplete();
+            }
+            rootPackage.VmwR().PreLoadComplete();
             foreach (var package in OtherPackages)
             {
                 package.VmwR().EndLoad();
