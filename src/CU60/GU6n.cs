@@ -257,12 +257,16 @@ namespace CU60
             {
                 return;
             }
-            Quaratia.Constants.AxKeys key = e.l18X();
+            Quaratia.Constants.AxKeys key = e.Q18m();
             if (key == Quaratia.Constants.AxKeys.Up || key == Quaratia.Constants.AxKeys.Down)
             {
                 Focus();
                 DU5J.HandleKeyDown(e);
                 e.J18n(true);
+            }
+            if (key == Quaratia.Constants.AxKeys.Escape)
+            {
+                ((oU7I.AU7V)(xU7g.jU7r)editor.vU4o()).Text = ROir.COix.tOiI<string>(editor.vO9I(), XOFN.YOFg.XObJ);
             }
             e.J18n(e.L18v() || key == Quaratia.Constants.AxKeys.Enter || key == Quaratia.Constants.AxKeys.Escape);
             if (e.L18v())

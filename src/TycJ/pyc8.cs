@@ -425,7 +425,7 @@ namespace TycJ
                     }
                     foreach (IxAction ixAction in qyVU(ixCase))
                     {
-                        builder.Append(ixAction.Description).Append('\n');
+                        builder.Append(ixAction is IxExprAction exprAction ? exprAction.FullDescription : ixAction.Description).Append('\n');
                     }
                 }
             }

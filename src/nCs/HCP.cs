@@ -732,7 +732,9 @@ namespace nCs
                 width -= accessory.Width + 2d;
                 accessory.Location = new irxv.srxh(Width - accessory.Width - 2d, accessory.Location.Y);
             }
-            host.Size = new xrnm.wrnp(Math.Max(width, 0d), a);
+            xrnm.wrnp size = new xrnm.wrnp(Math.Max(width, 0d), a);
+            host.LYL7(size);
+            host.Size = size;
         }
 
         protected override void OnResize(e7a.X7Z a)

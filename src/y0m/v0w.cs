@@ -213,7 +213,7 @@ namespace y0m
 				MinimumSize = size;
 				Size = size;
 			}
-			Invalidate(false, false);
+			Invalidate(true, false);
 			valueChangedHandlers.Raise(this, EventArgs.Empty);
 		}
 
