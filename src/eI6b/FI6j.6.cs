@@ -401,30 +401,21 @@ namespace eI6b
             public List<IDisposable> linkTrappers;
 
             /// <summary>
-            /// Closes the inline links' batches first, then this widget's: the set of collected
-            /// names is dropped, and if any change arrived during the batch the changes are applied
-            /// once.
+            /// Applies the collected changes once if any arrived during the batch (while the batch
+            /// is still open), then closes the inline links' batches and drops the set, as B's
+            /// sR1.6 idd and C's oJ2.7 iec do.
             /// </summary>
             internal void hwl()
             {
-                if (this.linkTrappers != null)
+                if (this.hwk.hasPendingChanges || eVaz.mVap.jV7v<PName>(this.hwk.pendingChangedProperties))
                 {
-                    foreach (IDisposable trapper in this.linkTrappers)
-                    {
-                        if (trapper != null)
-                        {
-                            trapper.Dispose();
-                        }
-                    }
+                    this.hwk.ApplyPropertyChanges(new QuaratiaRP.Shapes.TooltipEventArgs<PName>(this.hwk.pendingChangedProperties), true);
                 }
-                zVPW.PVPe<PName> collected = this.hwk.pendingChangedProperties;
-                bool changed = this.hwk.hasPendingChanges;
+                foreach (IDisposable trapper in this.linkTrappers)
+                {
+                    trapper.Dispose();
+                }
                 this.hwk.pendingChangedProperties = null;
-                this.hwk.hasPendingChanges = false;
-                if (changed && collected != null)
-                {
-                    this.hwk.ApplyPropertyChanges(new QuaratiaRP.Shapes.TooltipEventArgs<PName>(collected), true);
-                }
             }
         }
 

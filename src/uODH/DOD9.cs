@@ -119,11 +119,13 @@ namespace uODH
         }
 
         /// <summary>
-        /// Stores a new info for the package, replacing any info held for the same id.
+        /// Stores a new info for the package, replacing any info held for the same id; a master's
+        /// info (type ULf1(2338)) is a kOSb.MasterBlobLink, as in C's ixs8.4 Am0W and the readable
+        /// AbstractDomain.PackageUpdated.
         /// </summary>
         public uOlo.mOlh pODe(Guid packageId, string type, string pageName)
         {
-            uOlo.mOlh info = new uOlo.mOlh(this);
+            uOlo.mOlh info = type == lLQ0.ELQe.ULf1(2338) ? new kOSb.MasterBlobLink(this) : new uOlo.mOlh(this);
             info.PackageId = packageId;
             info.GOl4(type);
             info.QOl2(pageName);

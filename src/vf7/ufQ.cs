@@ -49,6 +49,9 @@ namespace vf7
         private GnV.JnP BuildList(IEnumerable<string> items)
         {
             var list = new MelsaVan.DotNet.Forms.Controls.LinesPanel<V0H.TextLabel>(null);
+            // Item padding 11 by 6 and a margin of 7 above and below, as B's YWN.gY3i and A's BUp0.bUpS.
+            list.ListPadding = new global::Quaratia.RectD(11d, 6d);
+            list.Margin = new global::Quaratia.RectD(0d, 7d);
             list.AddItems(Wgh.zgc.Select<string, V0H.TextLabel>(items, CreateItem));
             list.Size = new global::Quaratia.SizeD(list.InternalListBox.gsJ3() + 2d, list.ContentHeight + 2d);
             list.InternalListBox.HsJ2(new EventHandler<k2n.VariableEventArgs<V0H.TextLabel>>(OnItemPicked));

@@ -251,7 +251,7 @@ namespace yFn
                 adaptiveStyles[toId] = adaptiveStyles[fromId];
                 foreach (dxd7.PropertyValue prop in existing)
                 {
-                    adaptiveStyles[toId].OmWp(prop);
+                    adaptiveStyles[toId][prop.Name] = prop;
                 }
                 adaptiveStyles.Remove(fromId);
             }
