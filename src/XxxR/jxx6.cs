@@ -326,10 +326,9 @@ namespace XxxR
         public List<PropertyValue> GetEdit(IEnumerable<PropertyValue> objProps, Capabilities capabilities)
         {
             List<PropertyValue> result = new List<PropertyValue>();
-            foreach (PropertyValue objProp in objProps)
+            foreach (PropertyValue objProp in Xxsz.fxsm.immX(objProps, QmBB()))
             {
-                PropertyValue own = objProp == null ? null : this[objProp.Name];
-                PropertyValue edit = own?.GetEdit(objProp, capabilities);
+                PropertyValue edit = this[objProp.Name].GetEdit(objProp, capabilities);
                 if (edit != null)
                 {
                     result.Add(edit);

@@ -133,12 +133,25 @@ namespace errR
             }
         }
 
+        private void SetTypeface(NrKX.CrKf typeface)
+        {
+            znll(PName.FONT_NAME, typeface.Family);
+            znll(PName.FONT_WEIGHT, typeface.Weight);
+            znll(PName.FONT_STYLE, typeface.Style);
+            znll(PName.FONT_STRETCH, typeface.Stretch);
+        }
+
         /// <summary>
         /// Sets the setting on the head style; an equal determinate value changes nothing and
-        /// raises nothing.
+        /// raises nothing. A typeface is split into its four font settings, each set on its own.
         /// </summary>
         public void znll(PName a, object b)
         {
+            if (a == PName.TYPEFACE)
+            {
+                SetTypeface((NrKX.CrKf)b);
+                return;
+            }
             PropertyValue current = this[a];
             if (!current.Indeterminate && current.HasValue(b))
             {

@@ -258,6 +258,7 @@ namespace gyr
                 checkBox.Text = text;
                 checkBox.Qs8T(true);
                 checkBox.Uv6v(Quaratia.Platform.ControlSize.Small);
+                checkBox.Font = norratra.HtN.Current.yvN3();
                 return checkBox;
             }
 

@@ -363,6 +363,7 @@ namespace wWE
                 textArea.RemoveControl(adornment);
             }
             adornment = control;
+            adornment.yFVP(false);
             adornment.MouseDown += OnAdornmentMouseDown;
             textArea.AddControl(control, true);
         }
