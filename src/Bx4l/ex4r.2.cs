@@ -1216,8 +1216,8 @@ namespace Bx4l
         }
 
         /// <summary>
-        /// A left press places the caret (extending the selection with shift). A middle press only
-        /// records the point. A right press inside the selection keeps it, for a context menu to
+        /// A left press places the caret (extending the selection with shift). A middle press
+        /// changes nothing. A right press inside the selection keeps it, for a context menu to
         /// act on; elsewhere it places the caret like a left press.
         /// </summary>
         private bool Press(vxqL point, Quaratia.Platform.AxMouseButtons button, bool shift)

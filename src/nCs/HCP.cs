@@ -69,7 +69,10 @@ namespace nCs
 
         private double minimumTextHeight;
 
-        /// <summary>The top of the inner area, set by the layout.</summary>
+        /// <summary>
+        /// The top of the inner area before auto-fit snaps it, set by the layout; a press is mapped
+        /// from it.
+        /// </summary>
         private double innerTop;
 
         /// <summary>The measured height of two lines plus one: the text height when not fitting to content.</summary>
@@ -721,11 +724,12 @@ namespace nCs
         private void PositionInner(double a)
         {
             innerTop = Height - a - verticalPadding;
-            if (autoFitHeight && (innerTop < 0d || innerTop > verticalPadding + 5d))
+            double top = innerTop;
+            if (autoFitHeight && (top < 0d || top > verticalPadding + 5d))
             {
-                innerTop = verticalPadding;
+                top = verticalPadding;
             }
-            host.Location = new irxv.srxh(leftPadding, innerTop);
+            host.Location = new irxv.srxh(leftPadding, top);
             double width = Width - leftPadding - KFwI();
             if (accessory != null)
             {
@@ -756,7 +760,7 @@ namespace nCs
                 return;
             }
             lrbk.FrbA graphics = a.OqSN();
-            DrxM.prxs bounds = new DrxM.prxs(new irxv.srxh(leftPadding, innerTop), new xrnm.wrnp(Math.Max(Width - leftPadding - KFwI(), 0d), Math.Max(Height - innerTop - verticalPadding, 0d)));
+            DrxM.prxs bounds = host.xYLk();
             bool empty = richTextMode ? richText == null || richText.IsEmpty() : string.IsNullOrEmpty(plainText);
             if (empty && !string.IsNullOrEmpty(hintText))
             {

@@ -79,7 +79,20 @@ namespace x0G
         protected override void rCla(tvx.evs a)
         {
             CollectButtons(a.nvgd());
+            MinimumSize = a.nvgd().MinimumSize;
+            a.nvgd().ps8j(new EventHandler(OnContentChanged));
             base.rCla(a);
+        }
+
+        protected override void MClY(tvx.evs a)
+        {
+            a.nvgd().Es8L(new EventHandler(OnContentChanged));
+            base.MClY(a);
+        }
+
+        private void OnContentChanged(object sender, EventArgs e)
+        {
+            MinimumSize = Content.MinimumSize;
         }
     }
 }
