@@ -100,7 +100,7 @@ namespace AnchorGrids {
         public (int, int) GetSelectedPosition() {
             // Each coordinate is -1 when nothing is selected, matching the "no focus" value used
             // for focusPosition.
-            return (selectedCell == null ? -1 : ROir.COix.tOiI<int>(selectedCell, eUWF.ConnectionSettings.bUW9), selectedCell == null ? -1 : ROir.COix.tOiI<int>(selectedCell, eUWF.ConnectionSettings.gUWs));
+            return (selectedCell == null ? -1 : global::Prototype.Library.Core.ControlExtensions.GetValue<int>(selectedCell, eUWF.ConnectionSettings.bUW9), selectedCell == null ? -1 : global::Prototype.Library.Core.ControlExtensions.GetValue<int>(selectedCell, eUWF.ConnectionSettings.gUWs));
         }
         /// <summary>
         /// A position with no matching cell, such as (-1, -1), is ignored and leaves the current
@@ -116,7 +116,7 @@ namespace AnchorGrids {
         }
         private AnchorGrids.AnchorGrid.AnchorCell FindCell((int, int) position) {
             foreach (AnchorCell next in eVaz.mVap.qVk1<AnchorCell>(mOsB())) {
-                if (ROir.COix.tOiI<int>(next, eUWF.ConnectionSettings.bUW9) == position.Item1 && ROir.COix.tOiI<int>(next, eUWF.ConnectionSettings.gUWs) == position.Item2) {
+                if (global::Prototype.Library.Core.ControlExtensions.GetValue<int>(next, eUWF.ConnectionSettings.bUW9) == position.Item1 && global::Prototype.Library.Core.ControlExtensions.GetValue<int>(next, eUWF.ConnectionSettings.gUWs) == position.Item2) {
                     AnchorCell val = next;
                     return val;
                 }

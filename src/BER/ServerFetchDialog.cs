@@ -19,8 +19,8 @@ public partial class ServerFetchDialog : mEc.hEL
     private eCr.MCy subTextLabel; // The sub text below the main text.
     private eCr.MCy progressLabel; // Label that displays what is currently being fetched.
     private sO9.UIBase checkedOutIcon; // The icon indicating the checked-out state.
-    private JW3.mWG actionButton; // The main action button of the dialog.
-    private pWq.oWu retryButton; // The retry button.
+    private QuaratiaRPHelper.RPComponents.Views.CancelButton actionButton; // The main action button of the dialog.
+    private QuaratiaRPHelper.RPComponents.Views.OkButton retryButton; // The retry button.
     private nCx.RangeSlider progressBar; // The progress bar.
     private VgR.ngY throbber; // The throbber that reports the progress of the fetch.
     private static ServerFetchDialog lastInstance; // The last instance of ServerFetchDialog.
@@ -178,10 +178,10 @@ public partial class ServerFetchDialog : mEc.hEL
         progressBar.Size = new xrnm.wrnp(200d, hOX.TOf.Current.XqVc());
         progressBar.PYL2(new NrVy.prKz(0d, 5d, 0d, 0d));
 
-        actionButton = new JW3.mWG();
+        actionButton = new QuaratiaRPHelper.RPComponents.Views.CancelButton();
         actionButton.bYLx(true);
 
-        retryButton = new pWq.oWu
+        retryButton = new QuaratiaRPHelper.RPComponents.Views.OkButton
         {
             Text = DfF.nf1.i2JE(fraD.xraI.qESJ(56812)),
         };

@@ -205,7 +205,7 @@ namespace COxV
 		}
 		private bool MatchesEditedText(XOFN.YOFg item)
 		{
-			return !ROir.COix.tOiI<bool>(item, Quaratia.Components.ComboBox.KeepsTextProperty) && item.Text == this.gOra() && !kUey.oUeI.OUe1(item);
+			return !global::Prototype.Library.Core.ControlExtensions.GetValue<bool>(item, Quaratia.Components.ComboBox.KeepsTextProperty) && item.Text == this.gOra() && !kUey.oUeI.OUe1(item);
 		}
 	}
 }

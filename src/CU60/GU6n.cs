@@ -244,7 +244,7 @@ namespace CU60
             {
                 return;
             }
-            kLzV(item, text ?? ROir.COix.tOiI<string>(item, XOFN.YOFg.XObJ));
+            kLzV(item, text ?? global::Prototype.Library.Core.ControlExtensions.GetValue<string>(item, XOFN.YOFg.XObJ));
         }
 
         /// <summary>
@@ -266,7 +266,7 @@ namespace CU60
             }
             if (key == Quaratia.Constants.AxKeys.Escape)
             {
-                ((oU7I.AU7V)(xU7g.jU7r)editor.vU4o()).Text = ROir.COix.tOiI<string>(editor.vO9I(), XOFN.YOFg.XObJ);
+                ((oU7I.AU7V)(xU7g.jU7r)editor.vU4o()).Text = global::Prototype.Library.Core.ControlExtensions.GetValue<string>(editor.vO9I(), XOFN.YOFg.XObJ);
             }
             e.J18n(e.L18v() || key == Quaratia.Constants.AxKeys.Enter || key == Quaratia.Constants.AxKeys.Escape);
             if (e.L18v())
@@ -313,7 +313,7 @@ namespace CU60
                 return;
             }
             XOFN.YOFg item = widget.clickedItem;
-            widget.kLzV(item, ROir.COix.tOiI<string>(item, XOFN.YOFg.XObJ));
+            widget.kLzV(item, global::Prototype.Library.Core.ControlExtensions.GetValue<string>(item, XOFN.YOFg.XObJ));
         }
 
         public void PU5m(EventHandler handler)

@@ -382,7 +382,7 @@ namespace DNr4
         {
             // The edited text is read from the item's XObJ value, while oldName is still the
             // label's Text, so the two differ only when the user changed the name.
-            string newName = ROir.COix.tOiI<string>(e.o147(), XOFN.YOFg.XObJ);
+            string newName = global::Prototype.Library.Core.ControlExtensions.GetValue<string>(e.o147(), XOFN.YOFg.XObJ);
             string oldName = ((nUd5.yUdP)e.o147()).Text;
             if (newName == oldName)
             {
@@ -404,7 +404,7 @@ namespace DNr4
                 e.C14R(false);
                 return;
             }
-            ROir.COix.oOiN<string>(e.o147(), XOFN.YOFg.XObJ, oldName);
+            global::Prototype.Library.Core.ControlExtensions.SetValue<string>(e.o147(), XOFN.YOFg.XObJ, oldName);
         }
 
         private void OnItemsChanged(object sender, EventArgs e)

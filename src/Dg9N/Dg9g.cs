@@ -123,7 +123,7 @@ namespace Dg9N
                 host.KO99(new BAW8.BoundingBox(0.0, 0.0, 5.0, 0.0));
                 this.buttonHost = host;
                 new kUe9.QUes(this.addConditionsButton, kUe9.QUes.CalloutId.AddConditions, new global::Quaratia.Geometry.Vector2D(-25.0, 0.0), new global::Quaratia.Geometry.Vector2D(-kUe9.QUes.AUev, 10.0), tAU.EA1.HAL());
-                ROir.COix.oOiN<bool>(this.buttonHost, Quaratia.Components.ComboBox.IsSelectableProperty, false);
+                global::Prototype.Library.Core.ControlExtensions.SetValue<bool>(this.buttonHost, Quaratia.Components.ComboBox.IsSelectableProperty, false);
                 this.ItemList.aUD9(0, this.buttonHost);
                 this.addConditionsButton.GOLJ(new EventHandler<b14t.c14w>(this.OnAddConditionsClicked));
                 this.KONz(new EventHandler(this.OnClosed));
@@ -1581,7 +1581,7 @@ namespace Dg9N
             xAkU.PAk1 graphics = a.a1Jl();
             List<Ngb0.igbn<Dg9g>> selectedViews = new List<Ngb0.igbn<Dg9g>>();
 
-            foreach (Ngb0.igbn<Dg9g> view in eVaz.mVap.qVk1<Ngb0.igbn<Dg9g>>(ROir.COix.Visible(this.WKf)))
+            foreach (Ngb0.igbn<Dg9g> view in eVaz.mVap.qVk1<Ngb0.igbn<Dg9g>>(global::Prototype.Library.Core.ControlExtensions.Visible(this.WKf)))
             {
                 view.NLKG(graphics);
 
@@ -1600,7 +1600,7 @@ namespace Dg9N
 
             bool hasMarked = eVaz.mVap.jV7v<Guid>(this.zuB());
 
-            foreach (Ngb0.igbn<Dg9g> view in eVaz.mVap.qVk1<Ngb0.igbn<Dg9g>>(ROir.COix.Visible(this.WKf)))
+            foreach (Ngb0.igbn<Dg9g> view in eVaz.mVap.qVk1<Ngb0.igbn<Dg9g>>(global::Prototype.Library.Core.ControlExtensions.Visible(this.WKf)))
             {
                 view.NLKG(graphics);
 

@@ -170,7 +170,7 @@ namespace FontMappingRows
 		{
 			List<Element> list = Sequences.lVD1<Element>(Sequences.qVkl<Element>(TypefaceInfo.XAm4(font)));
 			var item = new Label(Strings.ULf1(144086), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, false);
-			ROir.COix.oOiN<double>(item, ComboBox.IndentProperty, 10.0);
+			global::Prototype.Library.Core.ControlExtensions.SetValue<double>(item, ComboBox.IndentProperty, 10.0);
 			// The placeholder goes in at index 0, ahead of the typefaces, so every real typeface
 			// sits at index 1 or above.
 			list.Insert(0, item);

@@ -272,7 +272,7 @@ namespace GQk
 			buttonColumn.PYL2(new NrVy.prKz(0d, 70d, 0d, 0d));
 			buttonColumn.eYjO(0d);
 
-			var primaryButton = new pWq.oWu();
+			var primaryButton = new QuaratiaRPHelper.RPComponents.Views.OkButton();
 			primaryButton.eYL5(402d);
 			primaryButton.uYL4(50d);
 			primaryButton.OYdK(CustomDrawType.WebAccountPrimary);

@@ -297,7 +297,7 @@ namespace HxxX
         /// </summary>
         public void mCyL(Oxxk.dxxN state)
         {
-            if (!cxTT.QxTG.StyleName(Capabilities))
+            if (!Quaratia.Platform.Controls.CapabilitiesHelper.StyleName(Capabilities))
             {
                 return;
             }

@@ -38,7 +38,7 @@ namespace I45 {
 		private readonly I2H.M2U teamRefreshTimer;
 		private bool isSharedWorkspace;
 		private Quaratia.Platform.Configuration.InterfaceConfiguration activeConfiguration;
-		private pWq.oWu localPublishButton;
+		private QuaratiaRPHelper.RPComponents.Views.OkButton localPublishButton;
 		private wws.BwP publishButton;
 		private B4Y.n4i generalOptions;
 		private p4X.k4f displayOptions;
@@ -593,7 +593,7 @@ namespace I45 {
 		
 		private void CreateButtons(bool hasPrototype)
 		{
-			localPublishButton = new pWq.oWu
+			localPublishButton = new QuaratiaRPHelper.RPComponents.Views.OkButton
 			{
 				Text = DfF.nf1.i2JE(fraD.xraI.qESJ(149426))
 			};

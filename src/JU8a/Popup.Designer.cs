@@ -20,7 +20,7 @@ namespace JU8a
     using pIyO;
     using pA5n = global::Geometry.Rect;
     using q1JU;
-    using ROir;
+    using Prototype.Library.Core;
     using Utilities.Numerics;
     using dAPE = global::Quaratia.Geometry.Vector2D;
     using XOFN;
@@ -788,7 +788,7 @@ namespace JU8a
         {
             if (Host != null && UseHostHitTest)
             {
-                return COix.dOi9(mVap.yVDZ<YOFg>(Host), point, strict);
+                return ControlExtensions.ContainsPoint(mVap.yVDZ<YOFg>(Host), point, strict);
             }
             return false;
         }

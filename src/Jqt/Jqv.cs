@@ -1457,13 +1457,13 @@ namespace Jqt
             if (boldButton != null)
             {
                 boldButton.XsQZ(typeface.Bold, typeface.rmfa());
-                boldButton.SetActive(cxTT.QxTG.Bold(Capabilities) && typeface.Omfe());
+                boldButton.SetActive(Quaratia.Platform.Controls.CapabilitiesHelper.Bold(Capabilities) && typeface.Omfe());
             }
             Eff.wfO italicButton = FtkX.GetKeyFromValue(PName.ITALIC);
             if (italicButton != null)
             {
                 italicButton.XsQZ(typeface.Italic, typeface.qm5m);
-                italicButton.SetActive(cxTT.QxTG.Italic(Capabilities) && typeface.omfn());
+                italicButton.SetActive(Quaratia.Platform.Controls.CapabilitiesHelper.Italic(Capabilities) && typeface.omfn());
             }
             updatingTypeface = false;
         }
@@ -1555,7 +1555,7 @@ namespace Jqt
             // The typeface list depends on the font family. A mixed family gets the generic list
             // from Nm2V and the combo is disabled.
             typefaceCombo.Items = fontName.Indeterminate ? HxA3.AxAV.Nm2V() : HxA3.AxAV.qm2o(fontName.Value);
-            typefaceCombo.SetActive(cxTT.QxTG.FontFamily(Capabilities) && !fontName.Indeterminate);
+            typefaceCombo.SetActive(Quaratia.Platform.Controls.CapabilitiesHelper.FontFamily(Capabilities) && !fontName.Indeterminate);
         }
 
         private void ApplyBaseStyle(GnV.JnP selectedItem, bool updateStyleSheet)
@@ -1793,11 +1793,11 @@ namespace Jqt
                     // continue skips the generic enable at the end of the loop, which would
                     // overwrite this.
                     case PName.BOLD:
-                        button.SetActive(cxTT.QxTG.Bold(Capabilities) && Controller.Style.Typeface.Omfe());
+                        button.SetActive(Quaratia.Platform.Controls.CapabilitiesHelper.Bold(Capabilities) && Controller.Style.Typeface.Omfe());
                         continue;
 
                     case PName.ITALIC:
-                        button.SetActive(cxTT.QxTG.Italic(Capabilities) && Controller.Style.Typeface.omfn());
+                        button.SetActive(Quaratia.Platform.Controls.CapabilitiesHelper.Italic(Capabilities) && Controller.Style.Typeface.omfn());
                         continue;
 
                     case PName.FORE_GROUND_FILL:

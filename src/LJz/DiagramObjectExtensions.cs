@@ -20,7 +20,6 @@ using pJE;
 using rxAc;
 using yFn;
 using HxxX;
-using cxTT;
 using YJv;
 using Xxsz;
 using Rect = gxqi.Qxqy;
@@ -34,7 +33,7 @@ namespace LJz
         }
 
         public static IEnumerable<oJ2> WithCapability(this IEnumerable<oJ2> objects, PName pname) {
-            return zgc.bTuF(objects, obj => QxTG.SupportsProperty(obj.Capabilities, pname, null));
+            return zgc.bTuF(objects, obj => CapabilitiesHelper.SupportsProperty(obj.Capabilities, pname, null));
         }
 
         /// <summary>

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
-using ROir;
+using Prototype.Library.Core;
 using dAPE = global::Quaratia.Geometry.Vector2D;
 using Size2D = global::Geometry.Size2D;
 using XOFN;
@@ -199,9 +199,9 @@ namespace LUWj
 
 				double size;
 				if (!IsRow)
-					size = mVap.aVRr<YOFg, double>(COix.Visible(Controls), control => control.AO9o() + control.WO9s().Width, 0d);
+					size = mVap.aVRr<YOFg, double>(ControlExtensions.Visible(Controls), control => control.AO9o() + control.WO9s().Width, 0d);
 				else
-					size = mVap.aVRr<YOFg, double>(COix.Visible(Controls), control => control.yO9v() + control.WO9s().Height, 0d);
+					size = mVap.aVRr<YOFg, double>(ControlExtensions.Visible(Controls), control => control.yO9v() + control.WO9s().Height, 0d);
 
 				Size = size;
 			}
@@ -215,9 +215,9 @@ namespace LUWj
 				// after any with an equal index, so ties keep insertion order.
 				if (IsRow)
 				{
-					var columnIndex = COix.tOiI<int>(control, ConnectionSettings.bUW9);
+					var columnIndex = ControlExtensions.GetValue<int>(control, ConnectionSettings.bUW9);
 					var index = 0;
-					while (index < Controls.Count && COix.tOiI<int>(Controls[index], ConnectionSettings.bUW9) <= columnIndex)
+					while (index < Controls.Count && ControlExtensions.GetValue<int>(Controls[index], ConnectionSettings.bUW9) <= columnIndex)
 						index++;
 
 					Controls.Insert(index, control);
@@ -234,9 +234,9 @@ namespace LUWj
 				}
 				else
 				{
-					var rowIndex = COix.tOiI<int>(control, ConnectionSettings.gUWs);
+					var rowIndex = ControlExtensions.GetValue<int>(control, ConnectionSettings.gUWs);
 					var index = 0;
-					while (index < Controls.Count && COix.tOiI<int>(Controls[index], ConnectionSettings.gUWs) <= rowIndex)
+					while (index < Controls.Count && ControlExtensions.GetValue<int>(Controls[index], ConnectionSettings.gUWs) <= rowIndex)
 						index++;
 
 					Controls.Insert(index, control);
@@ -317,13 +317,13 @@ namespace LUWj
 
 		public Band GetRow(YOFg control)
 		{
-			var index = COix.tOiI<int>(control, ConnectionSettings.gUWs);
+			var index = ControlExtensions.GetValue<int>(control, ConnectionSettings.gUWs);
 			return NumericExtensions.IsBetween(index, 0, mVap.CV6u(Rows), true) ? Rows[index] : null;
 		}
 
 		public Band GetColumn(YOFg control)
 		{
-			var index = COix.tOiI<int>(control, ConnectionSettings.bUW9);
+			var index = ControlExtensions.GetValue<int>(control, ConnectionSettings.bUW9);
 			return NumericExtensions.IsBetween(index, 0, mVap.CV6u(Columns), true) ? Columns[index] : null;
 		}
 
@@ -469,9 +469,9 @@ namespace LUWj
 		/// Controls already at or after that index move one band on; the given controls fill the
 		/// new band in order.
 		/// </summary>
-		public void bUWn(int index, iU02.GridSize size, NOib.cOiT<int> property, params YOFg[] controls)
+		public void bUWn(int index, iU02.GridSize size, global::Prototype.Library.PropertyKey<int> property, params YOFg[] controls)
 		{
-			bool isRow = property == ConnectionSettings.gUWs;
+			bool isRow = property.Equals(ConnectionSettings.gUWs);
 			var across = isRow ? ConnectionSettings.bUW9 : ConnectionSettings.gUWs;
 			var band = new Band(size, isRow);
 
@@ -479,9 +479,9 @@ namespace LUWj
 			{
 				foreach (var control in mOsB())
 				{
-					var current = COix.tOiI<int>(control, property);
+					var current = ControlExtensions.GetValue<int>(control, property);
 					if (current >= index)
-						COix.oOiN<int>(control, property, current + 1);
+						ControlExtensions.SetValue<int>(control, property, current + 1);
 				}
 
 				(isRow ? Rows : Columns).Insert(index, band);
@@ -490,8 +490,8 @@ namespace LUWj
 
 				for (int position = 0; position < controls.Length; position++)
 				{
-					COix.oOiN<int>(controls[position], property, index);
-					COix.oOiN<int>(controls[position], across, position);
+					ControlExtensions.SetValue<int>(controls[position], property, index);
+					ControlExtensions.SetValue<int>(controls[position], across, position);
 					WOFX(controls[position]);
 				}
 			}
@@ -502,9 +502,9 @@ namespace LUWj
 		/// Removes the band at index with the controls in it, a row when property is the row index
 		/// and a column otherwise (the reverse of bUWn). Controls after it move one band back.
 		/// </summary>
-		public void YUWv(int index, NOib.cOiT<int> property)
+		public void YUWv(int index, global::Prototype.Library.PropertyKey<int> property)
 		{
-			var bands = property == ConnectionSettings.gUWs ? Rows : Columns;
+			var bands = property.Equals(ConnectionSettings.gUWs) ? Rows : Columns;
 			var band = bands[index];
 
 			using (VOFf(true))
@@ -518,9 +518,9 @@ namespace LUWj
 
 				foreach (var control in mOsB())
 				{
-					var current = COix.tOiI<int>(control, property);
+					var current = ControlExtensions.GetValue<int>(control, property);
 					if (current > index)
-						COix.oOiN<int>(control, property, current - 1);
+						ControlExtensions.SetValue<int>(control, property, current - 1);
 				}
 			}
 			bOFW();
@@ -734,8 +734,8 @@ namespace LUWj
 		{
 			var control = args.o147();
 
-			var rowIndex = COix.tOiI<int>(control, ConnectionSettings.gUWs);
-			var columnIndex = COix.tOiI<int>(control, ConnectionSettings.bUW9);
+			var rowIndex = ControlExtensions.GetValue<int>(control, ConnectionSettings.gUWs);
+			var columnIndex = ControlExtensions.GetValue<int>(control, ConnectionSettings.bUW9);
 			var lastColumn = Columns.Count - 1;
 			var lastRow = Rows.Count - 1;
 
@@ -750,9 +750,9 @@ namespace LUWj
 				column = Columns[NextColumn];
 
 				rowIndex = NextRow;
-				COix.oOiN<int>(control, ConnectionSettings.gUWs, rowIndex);
+				ControlExtensions.SetValue<int>(control, ConnectionSettings.gUWs, rowIndex);
 				columnIndex = NextColumn;
-				COix.oOiN<int>(control, ConnectionSettings.bUW9, columnIndex);
+				ControlExtensions.SetValue<int>(control, ConnectionSettings.bUW9, columnIndex);
 
 				row.NextIndex = NextColumn;
 				column.NextIndex = Math.Min(NextRow, lastRow);
@@ -763,7 +763,7 @@ namespace LUWj
 				rowIndex = column.NextIndex;
 				row = Rows[rowIndex];
 
-				COix.oOiN<int>(control, ConnectionSettings.gUWs, rowIndex);
+				ControlExtensions.SetValue<int>(control, ConnectionSettings.gUWs, rowIndex);
 				column.NextIndex = Math.Min(rowIndex + 1, lastRow);
 			}
 			else if (columnIndex < 0)
@@ -772,7 +772,7 @@ namespace LUWj
 				columnIndex = row.NextIndex;
 				column = Columns[columnIndex];
 
-				COix.oOiN<int>(control, ConnectionSettings.bUW9, columnIndex);
+				ControlExtensions.SetValue<int>(control, ConnectionSettings.bUW9, columnIndex);
 				row.NextIndex = Math.Min(columnIndex + 1, lastColumn);
 			}
 			else
@@ -799,7 +799,7 @@ namespace LUWj
 			// A cell holds one control, so any control already in the target cell is removed
 			// first.
 			foreach (var existing in mVap.lVD1<YOFg>(row.Controls))
-				if (COix.tOiI<int>(existing, ConnectionSettings.bUW9) == columnIndex)
+				if (ControlExtensions.GetValue<int>(existing, ConnectionSettings.bUW9) == columnIndex)
 					ALWB(existing);
 
 			row.Add(control);
@@ -844,8 +844,8 @@ namespace LUWj
 
 			DetachControl(control);
 
-			var rowIndex = COix.tOiI<int>(control, ConnectionSettings.gUWs);
-			var columnIndex = COix.tOiI<int>(control, ConnectionSettings.bUW9);
+			var rowIndex = ControlExtensions.GetValue<int>(control, ConnectionSettings.gUWs);
+			var columnIndex = ControlExtensions.GetValue<int>(control, ConnectionSettings.bUW9);
 
 			var row = Rows[rowIndex];
 			var column = Columns[columnIndex];

@@ -9,9 +9,9 @@ namespace LayoutContainers
 
         public bool Vertical => vertical;
 
-        private readonly NOib.cOiT<int> axis;
+        private readonly global::Prototype.Library.PropertyKey<int> axis;
 
-        public NOib.cOiT<int> Axis()
+        public global::Prototype.Library.PropertyKey<int> Axis()
         {
             return axis;
         }
@@ -70,7 +70,7 @@ namespace LayoutContainers
             using (VOFf(refresh))
             {
                 // The item's stored position along the layout axis is used as the track index.
-                int index = ROir.COix.tOiI<int>(item, Axis());
+                int index = global::Prototype.Library.Core.ControlExtensions.GetValue<int>(item, Axis());
                 Tracks()[index].GridSize = size;
             }
         }
@@ -82,11 +82,11 @@ namespace LayoutContainers
             eVaz.mVap.uVD0<LUWj.GridLayoutPanel<XOFN.YOFg>.Band>(Tracks(), from, to);
             foreach (var item in Tracks()[to].Controls)
             {
-                ROir.COix.oOiN<int>(item, Axis(), to);
+                global::Prototype.Library.Core.ControlExtensions.SetValue<int>(item, Axis(), to);
             }
             foreach (var item in Tracks()[from].Controls)
             {
-                ROir.COix.oOiN<int>(item, Axis(), from);
+                global::Prototype.Library.Core.ControlExtensions.SetValue<int>(item, Axis(), from);
             }
             // The child order is reordered with the same indices so it stays in step with the
             // tracks.
@@ -165,7 +165,7 @@ namespace LayoutContainers
             }
             using (VOFf(true))
             {
-                var index = ROir.COix.tOiI<int>(item, Axis());
+                var index = global::Prototype.Library.Core.ControlExtensions.GetValue<int>(item, Axis());
                 // The removed item's track goes first; removing a splitter needs nothing further.
                 YUWv(index, Axis());
                 if (item is TSplitter)

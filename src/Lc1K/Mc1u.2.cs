@@ -180,7 +180,7 @@ namespace Lc1K
             }
             using (eAZd.PAZt.iAZm(e.a1Jl(), CanvasOrigin * Zoom, double.NaN, double.NaN))
             {
-                ROir.COix.gOis(eVaz.mVap.gVkc(HciR.mOsB(), sh.eys ?? (sh.eys = sh.eyr.fba)), e.a1Jl(), HciR.GO90().mA4m());
+                global::Prototype.Library.Core.ControlExtensions.Paint(eVaz.mVap.gVkc(HciR.mOsB(), sh.eys ?? (sh.eys = sh.eyr.fba)), e.a1Jl(), HciR.GO90().mA4m());
             }
         }
 

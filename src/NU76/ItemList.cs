@@ -414,7 +414,7 @@ namespace NU76
                     // Only items with this flag set take part in filtering; items without it keep
                     // their current visibility. An empty or null filter text makes every such item
                     // visible again.
-                    if(ROir.COix.tOiI<bool>((object)item, Quaratia.Components.ComboBox.IsSelectableProperty))
+                    if(global::Prototype.Library.Core.ControlExtensions.GetValue<bool>((object)item, Quaratia.Components.ComboBox.IsSelectableProperty))
                     {
                         string itemText = ((XOFN.YOFg)item).Text;
                         ((XOFN.YOFg)item).vO9I().Visible = (EVXj.StringExtensions.IsNullOrEmpty(a) || ((itemText != null) && (itemText.IndexOf(a, System.StringComparison.OrdinalIgnoreCase) >= 0)));
@@ -460,7 +460,7 @@ namespace NU76
             int match = -1;
             foreach(var item in this.Items)
             {
-                if(!kUey.oUeI.OUe1((object)item) && ROir.COix.tOiI<bool>((object)item, Quaratia.Components.ComboBox.IsSelectableProperty))
+                if(!kUey.oUeI.OUe1((object)item) && global::Prototype.Library.Core.ControlExtensions.GetValue<bool>((object)item, Quaratia.Components.ComboBox.IsSelectableProperty))
                 {
                     string itemText = ((XOFN.YOFg)item).Text;
                     // Item text is dereferenced directly here, so a matching item with null text
@@ -724,7 +724,7 @@ namespace NU76
                     {
                         foreach(var d in ((YOL6.TOLR)a).dOFR(b.g14h()))
                         {
-                            if(ROir.COix.tOiI<string>(d, XOFN.YOFg.XObJ) != null)
+                            if(global::Prototype.Library.Core.ControlExtensions.GetValue<string>(d, XOFN.YOFg.XObJ) != null)
                             {
                                 this.GetItemsPresenter().IU6C(d);
                                 break;
@@ -967,13 +967,13 @@ namespace NU76
             var rQ = this.GetItemPadding();
             if(kUey.oUeI.OUe1((object)item))
             {
-                ROir.COix.oOiN<bool>((object)item, Quaratia.Components.ComboBox.IsSelectableProperty, false);
+                global::Prototype.Library.Core.ControlExtensions.SetValue<bool>((object)item, Quaratia.Components.ComboBox.IsSelectableProperty, false);
                 ((XOFN.YOFg)item).Width = this.Width;
                 rQ = this.GetEffectiveSeparatorPadding();
             }
             else
             {
-                var rS = ROir.COix.tOiI<double>((object)item, Quaratia.Components.ComboBox.IndentProperty);
+                var rS = global::Prototype.Library.Core.ControlExtensions.GetValue<double>((object)item, Quaratia.Components.ComboBox.IndentProperty);
                 if(rS > 0d)
                 {
                     rQ = new BAW8.BoundingBox(rS, this.GetItemPadding().Top, rS, this.GetItemPadding().Bottom);
@@ -1003,7 +1003,7 @@ namespace NU76
                 var rI = ((object)item as nUd5.yUdP);
                 if(rI != null)
                 {
-                    ROir.COix.oOiN<string>(rI, XOFN.YOFg.XObJ, rI.Text);
+                    global::Prototype.Library.Core.ControlExtensions.SetValue<string>(rI, XOFN.YOFg.XObJ, rI.Text);
                 }
                 else
                 {
@@ -1012,11 +1012,11 @@ namespace NU76
                     {
                         var rN = rK.Content;
                         var rM = ((object)rN as nUd5.yUdP);
-                        ROir.COix.oOiN<string>(rN, XOFN.YOFg.XObJ, rM == null? "" : rM.Text);
+                        global::Prototype.Library.Core.ControlExtensions.SetValue<string>(rN, XOFN.YOFg.XObJ, rM == null? "" : rM.Text);
                     }
                     else
                     {
-                        ROir.COix.oOiN<string>((object)item, XOFN.YOFg.XObJ, "");
+                        global::Prototype.Library.Core.ControlExtensions.SetValue<string>((object)item, XOFN.YOFg.XObJ, "");
                     }
                 }
             }
@@ -1038,7 +1038,7 @@ namespace NU76
             {
                 // Label width is the container width minus its indent on both sides. Example: a
                 // container 200 wide with indent 15 gives a label 170 wide.
-                rI.Width = rQ.Width - (2d*ROir.COix.tOiI<double>(rI, Quaratia.Components.ComboBox.IndentProperty));
+                rI.Width = rQ.Width - (2d*global::Prototype.Library.Core.ControlExtensions.GetValue<double>(rI, Quaratia.Components.ComboBox.IndentProperty));
             }
             this.SetMaxItemWidth(System.Math.Max(this.GetMaxItemWidth(), rQ.oU7k()));
             return;
@@ -1332,7 +1332,7 @@ namespace NU76
         private static bool IsSelectable(gU7K.WU7S<TItem> a)
         {
             var rI = ItemList<TItem>.GetContent(a);
-            return (a.Visible && ROir.COix.tOiI<bool>(rI, Quaratia.Components.ComboBox.IsSelectableProperty))? !kUey.oUeI.OUe1(rI) : false;
+            return (a.Visible && global::Prototype.Library.Core.ControlExtensions.GetValue<bool>(rI, Quaratia.Components.ComboBox.IsSelectableProperty))? !kUey.oUeI.OUe1(rI) : false;
         }
         public void PageUp()
         {

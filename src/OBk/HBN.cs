@@ -7,7 +7,7 @@ using Quaratia.Platform.ObjectPersistanceContext;
 using BmV;
 using bgW;
 using cBB;
-using cxTT;
+using Quaratia.Platform.Controls;
 using UxuM = global::Quaratia.SizeD;
 using dFt;
 using G2e;
@@ -784,7 +784,7 @@ namespace OBk
             Dictionary<string, string> style = global::Quaratia.Rapid.Exporting.CssStyleConverter.GetTextStyles(textObject.r00O(), context, false, null, false);
             // This key is kept only when the capabilities allow it. The other key is always
             // removed.
-            if (!QxTG.AnyHorizontalAlign(capabilities))
+            if (!CapabilitiesHelper.HasAnyHorizontalAlign(capabilities))
             {
                 style.Remove(wxDc.FxDB.bJku(317434));
             }

@@ -11,7 +11,7 @@ using Gxxl = axxP.Gxxl;
 using xxAk;
 using HxxX;
 using Sxxh;
-using cxTT;
+using Quaratia.Platform.Controls;
 using Jxxn;
 using Xxsz;
 using wxDc;
@@ -135,7 +135,7 @@ namespace Oxxk
         }
         public override bool BCyK(ixxc item)
         {
-            if (QxTG.StyleName(item.Capabilities))
+            if (CapabilitiesHelper.StyleName(item.Capabilities))
             {
                 // When the global flag is set, every item with a style name capability is
                 // affected.

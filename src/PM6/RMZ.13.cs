@@ -141,7 +141,7 @@ namespace PM6
         public bool Limbo()
         {
             // Limbo is gated on the client capabilities and does nothing when the check fails.
-            if (!cxTT.QxTG.Limbo(Client.Capabilities))
+            if (!Quaratia.Platform.Controls.CapabilitiesHelper.Limbo(Client.Capabilities))
                 return false;
             // The selection is copied before IsTextEditing runs, so the list reflects the state at entry.
             IEnumerable<oJ2> destruction = Wgh.zgc.ITqD<oJ2>(this.Selection);

@@ -272,7 +272,7 @@ namespace PM6
 
             internal bool ffu(YJv.oJ2 obj)
             {
-                return cxTT.QxTG.SupportsGradient(obj.Capabilities, propName);
+                return Quaratia.Platform.Controls.CapabilitiesHelper.SupportsGradient(obj.Capabilities, propName);
             }
         }
 

@@ -993,7 +993,7 @@ namespace PropertyPanels {
 			/// </summary>
 			public override void SetFromProp(dxd7.PropertyValue prop, Capabilities capabilities) {
 				ModelProp = (yxda.Cxdq<T>) prop;
-				SetActive(prop != null && cxTT.QxTG.SupportsProperty(capabilities, prop.Name, null));
+				SetActive(prop != null && Quaratia.Platform.Controls.CapabilitiesHelper.SupportsProperty(capabilities, prop.Name, null));
 			}
 
 			protected override dxd7.PropertyValue EvaluatedProp {
@@ -1616,8 +1616,8 @@ namespace PropertyPanels {
 				base.SetFromProp(prop, capabilities);
 				if (prop == null)
 					return;
-				ColorControl.AllowGradients = cxTT.QxTG.SupportsGradient(capabilities, prop.Name);
-				ColorControl.AllowOpacity = cxTT.QxTG.SupportsAlpha(capabilities, prop.Name);
+				ColorControl.AllowGradients = Quaratia.Platform.Controls.CapabilitiesHelper.SupportsGradient(capabilities, prop.Name);
+				ColorControl.AllowOpacity = Quaratia.Platform.Controls.CapabilitiesHelper.SupportsAlpha(capabilities, prop.Name);
 			}
 
 			protected override GxQJ.NxQk Value {

@@ -135,7 +135,7 @@ namespace QJL {
                 // The text rotation flag is written only when the widget supports text rotation
                 // and its text rotation differs from its rotation by more than 1e-05. For example,
                 // 30 against 30.000001 is treated as equal.
-                if (cxTT.QxTG.TextRotation(widget.Capabilities) && !global::Shared.Numerics.NumberExtensions.IsZero(widget.TextRotation - widget.Rotation, 1e-05))
+                if (Quaratia.Platform.Controls.CapabilitiesHelper.TextRotation(widget.Capabilities) && !global::Shared.Numerics.NumberExtensions.IsZero(widget.TextRotation - widget.Rotation, 1e-05))
                     writer.LTaU(wxDc.FxDB.bJku(283876), true, false);
 
                 writer.oC5t(wxDc.FxDB.bJku(265926), false);

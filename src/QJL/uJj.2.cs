@@ -59,7 +59,7 @@ namespace QJL
 			IxxO.hxx0 theme = ((cBB.QBo)fms).h0eV();
 			if (theme is not null)
 			{
-				if (cxTT.QxTG.FontFamily(lps.Capabilities) && Xxsz.fxsm.QmWR(theme))
+				if (Quaratia.Platform.Controls.CapabilitiesHelper.FontFamily(lps.Capabilities) && Xxsz.fxsm.QmWR(theme))
 				{
 					if (toFms != null)
 					{
@@ -85,7 +85,7 @@ namespace QJL
 					typeface = new xxAk.dxAN((string)dictionary.BTrh(PName.FONT_NAME), (int?)dictionary.BTrh(PName.FONT_WEIGHT), (AxFontStyle?)dictionary.BTrh(PName.FONT_STYLE), (int?)dictionary.BTrh(PName.FONT_STRETCH));
 					typeface = typeface.bmf0();
 				}
-				if (cxTT.QxTG.FontFill(lps.Capabilities) && Xxsz.fxsm.QmWR(theme))
+				if (Quaratia.Platform.Controls.CapabilitiesHelper.FontFill(lps.Capabilities) && Xxsz.fxsm.QmWR(theme))
 				{
 					// The target fill is used only when the style has no fill of its own; a fill
 					// set on the style always wins.

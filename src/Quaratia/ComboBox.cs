@@ -7,11 +7,11 @@ namespace Quaratia
     {
         public partial class ComboBox : XOFN.YOFg, EUQn.kUQv
         {
-            public static readonly NOib.cOiT<bool> IsSelectableProperty;
-            public static readonly NOib.cOiT<bool> IsHeaderProperty;
-            public static readonly NOib.cOiT<bool> IsSeparatorProperty;
-            public static readonly NOib.cOiT<bool> KeepsTextProperty;
-            public static readonly NOib.cOiT<double> IndentProperty;
+            public static readonly global::Prototype.Library.PropertyKey<bool> IsSelectableProperty;
+            public static readonly global::Prototype.Library.PropertyKey<bool> IsHeaderProperty;
+            public static readonly global::Prototype.Library.PropertyKey<bool> IsSeparatorProperty;
+            public static readonly global::Prototype.Library.PropertyKey<bool> KeepsTextProperty;
+            public static readonly global::Prototype.Library.PropertyKey<double> IndentProperty;
             public static readonly global::Geometry.Size2D ZeroSize;
 
             private readonly YOL6.TOLR textPanel;
@@ -76,11 +76,11 @@ namespace Quaratia
             static ComboBox()
             {
                 dLvA.DLvO.MTTr();
-                IsSelectableProperty = new NOib.cOiT<bool>(lLQ0.ELQe.ULf1(404932), true);
-                IsHeaderProperty = new NOib.cOiT<bool>(lLQ0.ELQe.ULf1(404956), false);
-                IsSeparatorProperty = new NOib.cOiT<bool>(lLQ0.ELQe.ULf1(277092), false);
-                KeepsTextProperty = new NOib.cOiT<bool>(lLQ0.ELQe.ULf1(49852), false);
-                IndentProperty = new NOib.cOiT<double>(lLQ0.ELQe.ULf1(404968), 0d);
+                IsSelectableProperty = new global::Prototype.Library.PropertyKey<bool>(lLQ0.ELQe.ULf1(404932), true);
+                IsHeaderProperty = new global::Prototype.Library.PropertyKey<bool>(lLQ0.ELQe.ULf1(404956), false);
+                IsSeparatorProperty = new global::Prototype.Library.PropertyKey<bool>(lLQ0.ELQe.ULf1(277092), false);
+                KeepsTextProperty = new global::Prototype.Library.PropertyKey<bool>(lLQ0.ELQe.ULf1(49852), false);
+                IndentProperty = new global::Prototype.Library.PropertyKey<double>(lLQ0.ELQe.ULf1(404968), 0d);
                 ZeroSize = new global::Geometry.Size2D(0d, 0d);
             }
 
@@ -972,7 +972,7 @@ namespace Quaratia
                 var label = new nUd5.yUdP((string)text, gUig.yUir.Current.TUYB(), Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                 label.DLlo(lLQ0.ELQe.ULf1(404868));
                 label.KO99(new BAW8.BoundingBox(1d, 0d, 1d, 5d));
-                ROir.COix.oOiN<bool>(label, IsHeaderProperty, true);
+                global::Prototype.Library.Core.ControlExtensions.SetValue<bool>(label, IsHeaderProperty, true);
                 return kUey.oUeI.AUeO<nUd5.yUdP>(label);
             }
 
@@ -1064,7 +1064,7 @@ namespace Quaratia
             private void OnItemListSelectionChanged(object sender, P14K.o14S<XOFN.YOFg> e)
             {
                 SetSelectedIndexSilently(ItemList.GetSelectedIndex());
-                bool keepsText = e.o147() != null && ROir.COix.tOiI<bool>(e.o147(), KeepsTextProperty);
+                bool keepsText = e.o147() != null && global::Prototype.Library.Core.ControlExtensions.GetValue<bool>(e.o147(), KeepsTextProperty);
                 if (!keepsText)
                 {
                     RefreshText();

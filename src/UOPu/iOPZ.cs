@@ -14,7 +14,7 @@ namespace UOPu
         public iOPZ(T style, string text, T defaultStyle)
             : base("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true)
         {
-            ROir.COix.oOiN<double>(this, Quaratia.Components.ComboBox.IndentProperty, 10d);
+            global::Prototype.Library.Core.ControlExtensions.SetValue<double>(this, Quaratia.Components.ComboBox.IndentProperty, 10d);
             this.style = style;
             Text = text;
             // The tooltip repeats the caption.

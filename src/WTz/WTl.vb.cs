@@ -4,7 +4,7 @@ namespace WTz
     using eCr;
     using fgy;
     using GridSizing;
-    using JW3;
+    using QuaratiaRPHelper.RPComponents.Views;
     using sO9;
     using LOj;
     using Err8;
@@ -161,11 +161,11 @@ namespace WTz
             mwo2.eYL5(80d);
             mwo2.eYmH(new System.EventHandler<H55>(this.OnApplyClick));
             MCy mcy2 = new(DfF.nf1.i2JE(fraD.xraI.qESJ(135580)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true);
-            mWG closeButton = new()
+            CancelButton closeButton = new()
             {
                 Text = DfF.nf1.i2JE(fraD.xraI.qESJ(56812))
             };
-            closeButton.bY4K(true);
+            closeButton.AutoWidth = true;
             closeButton.eYmH(new System.EventHandler<H55>(this.C7Ng));
             UIBase rOR = new()
             {

@@ -96,7 +96,7 @@ namespace Widgets
         private lIy9.WeakEvent<S18i.p18b> signal26;
         private lIy9.WeakEvent<j1J6.r1JR> signal27;
         private lIy9.WeakEvent<S18i.p18b> signal28;
-        public static readonly NOib.cOiT<string> StringProperty;
+        public static readonly global::Prototype.Library.PropertyKey<string> StringProperty;
         private bool flag10;
         private lIy9.WeakEvent<B148.r144> signal29;
         internal readonly VVJB.cVJj<object, object> cache;

@@ -206,9 +206,9 @@ namespace WqUY
             ClosePopup();
         }
 
-        private bool IsInsideWindows(global::Quaratia.Geometry.Vector2D a) => ROir.COix.dOi9(windows, a, false);
+        private bool IsInsideWindows(global::Quaratia.Geometry.Vector2D a) => global::Prototype.Library.Core.ControlExtensions.ContainsPoint(windows, a, false);
 
-        private bool IsInsideAnchor(global::Quaratia.Geometry.Vector2D a) => ContainerInfo.Content != null && ROir.COix.dOi9(ContainerInfo.Content.aLSr(), a, false);
+        private bool IsInsideAnchor(global::Quaratia.Geometry.Vector2D a) => ContainerInfo.Content != null && global::Prototype.Library.Core.ControlExtensions.ContainsPoint(ContainerInfo.Content.aLSr(), a, false);
 
         public void ClosePopup()
         {

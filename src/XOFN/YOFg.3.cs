@@ -99,7 +99,7 @@ namespace XOFN
 			}
 			lIy9.WeakEvent<i1Ju> paintHandlers = hObg;
 			paintHandlers?.Raise(this, e);
-			ROir.COix.gOis(mOsB(), e.a1Jl(), e.Q1Jk());
+			global::Prototype.Library.Core.ControlExtensions.Paint(mOsB(), e.a1Jl(), e.Q1Jk());
 		}
 
 		/// <summary>

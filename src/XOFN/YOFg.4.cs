@@ -5,7 +5,7 @@ using lIy9;
 using MU4H;
 using O155;
 using oU7I;
-using ROir;
+using Prototype.Library.Core;
 using S18i;
 using dAPE = global::Quaratia.Geometry.Vector2D;
 using xU7g;
@@ -28,10 +28,10 @@ namespace XOFN
             IU49 item = (IU49)sender;
             jU7r model = (jU7r)(object)item.vU4o();
             YOFg control = item.vO9I();
-            string previousText = COix.tOiI<string>(control, XObJ);
+            string previousText = ControlExtensions.GetValue<string>(control, XObJ);
             // The new text is written before raising the notification, so handlers see the
             // proposed value and can read the old one nowhere but here.
-            COix.oOiN<string>(control, XObJ, ((AU7V)model).Text);
+            ControlExtensions.SetValue<string>(control, XObJ, ((AU7V)model).Text);
             r144 args = new r144(control);
             args.C14R(true);
             GOFp(args);
@@ -39,7 +39,7 @@ namespace XOFN
             // element and its model disagree only for the duration of the notification.
             if (!args.J14C())
             {
-                COix.oOiN<string>(control, XObJ, previousText);
+                ControlExtensions.SetValue<string>(control, XObJ, previousText);
                 change.d158(true);
             }
         }
@@ -59,7 +59,7 @@ namespace XOFN
         {
             // Depth-first: the first element with non-null text wins; a null text argument keeps
             // that element's own text.
-            string ownText = COix.tOiI<string>(control, XObJ);
+            string ownText = ControlExtensions.GetValue<string>(control, XObJ);
             if (ownText != null)
             {
                 kLzV(control, text ?? ownText);
@@ -73,7 +73,7 @@ namespace XOFN
 
         public virtual YOFg xFxX(ref dAPE location)
         {
-            return COix.gOi1(EOjW, location);
+            return ControlExtensions.ChildAt(EOjW, location);
         }
 
         public virtual IEnumerable<YOFg> aLSr()

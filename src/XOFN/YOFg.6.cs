@@ -78,7 +78,7 @@ namespace XOFN
         private bool zOb2;
         private BMwZ.mMwX NOb6;
         // The text an inline edit started from, attached to the edited element (read by AFrF).
-        public static readonly NOib.cOiT<string> XObJ = new NOib.cOiT<string>(nameof(XObJ), null);
+        public static readonly global::Prototype.Library.PropertyKey<string> XObJ = new global::Prototype.Library.PropertyKey<string>(nameof(XObJ), null);
         internal readonly VVJB.cVJj<object, object> jObz;
 
         public YOFg()

@@ -892,12 +892,12 @@ namespace Y2a
         /// </summary>
         public void Cv4o(Capabilities a, PxxW.gxxD b)
         {
-            if (!cxTT.QxTG.Links(a))
+            if (!Quaratia.Platform.Controls.CapabilitiesHelper.Links(a))
             {
                 RemoveLinks();
             }
 
-            if (cxTT.QxTG.FontFamily(a))
+            if (Quaratia.Platform.Controls.CapabilitiesHelper.FontFamily(a))
             {
                 b[Quaratia.Constants.PName.FONT_NAME] = null;
                 b[Quaratia.Constants.PName.FONT_WEIGHT] = null;
@@ -905,58 +905,58 @@ namespace Y2a
                 b[Quaratia.Constants.PName.FONT_STRETCH] = null;
             }
 
-            if (cxTT.QxTG.FontSize(a))
+            if (Quaratia.Platform.Controls.CapabilitiesHelper.FontSize(a))
             {
                 b[Quaratia.Constants.PName.FONT_SIZE] = null;
             }
 
-            if (cxTT.QxTG.Bold(a))
+            if (Quaratia.Platform.Controls.CapabilitiesHelper.Bold(a))
             {
                 b[Quaratia.Constants.PName.BOLD] = null;
             }
 
-            if (cxTT.QxTG.Italic(a))
+            if (Quaratia.Platform.Controls.CapabilitiesHelper.Italic(a))
             {
                 b[Quaratia.Constants.PName.ITALIC] = null;
             }
 
-            if (cxTT.QxTG.Underline(a))
+            if (Quaratia.Platform.Controls.CapabilitiesHelper.Underline(a))
             {
                 b[Quaratia.Constants.PName.UNDERLINE] = null;
             }
 
-            if (cxTT.QxTG.Strikethrough(a))
+            if (Quaratia.Platform.Controls.CapabilitiesHelper.Strikethrough(a))
             {
                 b[Quaratia.Constants.PName.STRIKETHROUGH] = null;
             }
 
-            if (cxTT.QxTG.TextBaseline(a))
+            if (Quaratia.Platform.Controls.CapabilitiesHelper.TextBaseline(a))
             {
                 b[Quaratia.Constants.PName.TEXT_BASELINE] = null;
             }
 
-            if (cxTT.QxTG.FontFill(a))
+            if (Quaratia.Platform.Controls.CapabilitiesHelper.FontFill(a))
             {
                 b[Quaratia.Constants.PName.FORE_GROUND_FILL] = null;
             }
 
             // Clears horizontal alignment.
-            if (cxTT.QxTG.AllHorizontalAlign(a))
+            if (Quaratia.Platform.Controls.CapabilitiesHelper.AllHorizontalAlign(a))
             {
                 b[Quaratia.Constants.PName.HORIZONTAL_ALIGNMENT] = null;
             }
 
-            if (cxTT.QxTG.LineSpacing(a))
+            if (Quaratia.Platform.Controls.CapabilitiesHelper.LineSpacing(a))
             {
                 b[Quaratia.Constants.PName.LINE_SPACING] = null;
             }
 
-            if (cxTT.QxTG.BulletedList(a))
+            if (Quaratia.Platform.Controls.CapabilitiesHelper.BulletedList(a))
             {
                 b[Quaratia.Constants.PName.BULLETED_LIST] = null;
             }
 
-            if (cxTT.QxTG.LetterCase(a))
+            if (Quaratia.Platform.Controls.CapabilitiesHelper.LetterCase(a))
             {
                 b[Quaratia.Constants.PName.LETTER_CASE] = null;
             }

@@ -517,7 +517,7 @@ namespace YJv
 
         public virtual bool AllowCornerRadius
         {
-            get { return cxTT.QxTG.CornerRadius(Capabilities) && !IsTransparent; }
+            get { return Quaratia.Platform.Controls.CapabilitiesHelper.CornerRadius(Capabilities) && !IsTransparent; }
         }
 
         /// <summary>

@@ -68,10 +68,10 @@ namespace YJv
 			{
 				return false;
 			}
-			return cxTT.QxTG.Selected(Capabilities)
-				|| cxTT.QxTG.Disabled(Capabilities)
-				|| cxTT.QxTG.Hint(Capabilities)
-				|| cxTT.QxTG.Error(Capabilities);
+			return Quaratia.Platform.Controls.CapabilitiesHelper.Selected(Capabilities)
+				|| Quaratia.Platform.Controls.CapabilitiesHelper.Disabled(Capabilities)
+				|| Quaratia.Platform.Controls.CapabilitiesHelper.Hint(Capabilities)
+				|| Quaratia.Platform.Controls.CapabilitiesHelper.Error(Capabilities);
 		}
 
 		protected virtual bool DelayRender

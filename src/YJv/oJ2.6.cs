@@ -14,7 +14,7 @@ namespace YJv
         /// </summary>
         private void ApplyStyleSheetStyle(string styleName)
         {
-            if (!cxTT.QxTG.StyleName(Capabilities))
+            if (!Quaratia.Platform.Controls.CapabilitiesHelper.StyleName(Capabilities))
             {
                 return;
             }

@@ -106,7 +106,7 @@ namespace YJv
                 {
                     return a0sx;
                 }
-                if (!cxTT.QxTG.Rotation(Capabilities))
+                if (!Quaratia.Platform.Controls.CapabilitiesHelper.Rotation(Capabilities))
                 {
                     return 0d;
                 }
@@ -123,7 +123,7 @@ namespace YJv
         /// </summary>
         public void SetRotation(double r, double dR = 0)
         {
-            if (!cxTT.QxTG.Rotation(Capabilities)) return;
+            if (!Quaratia.Platform.Controls.CapabilitiesHelper.Rotation(Capabilities)) return;
             InvalidateArea();
             r00O().SetProp(Quaratia.Constants.PName.ROTATION, r);
         }

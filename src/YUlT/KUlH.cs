@@ -260,7 +260,7 @@ namespace YUlT {
     gUig.yUir.cUBF(graphics, info, false, false, this.vLzc() > 0, this.MUlh());
 
     this.oUll.Raise(this, a);
-    ROir.COix.gOis(this.mOsB(), a.a1Jl(), a.Q1Jk());
+    global::Prototype.Library.Core.ControlExtensions.Paint(this.mOsB(), a.a1Jl(), a.Q1Jk());
   }
 
   #endregion

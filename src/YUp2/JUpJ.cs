@@ -133,7 +133,7 @@ namespace YUp2
 		  // offset and adding the current scroll offset. The caller's position is only left
 		  // changed when a child is found.
 		  position = position - UUzC.Location + ScrollLocation;
-		  XOFN.YOFg yofg = ROir.COix.gOi1(EUzH().Controls, position);
+		  XOFN.YOFg yofg = global::Prototype.Library.Core.ControlExtensions.ChildAt(EUzH().Controls, position);
 		  if (yofg != null)
 			return yofg;
 		  // Nothing was hit inside the host, so the caller's original position is restored before

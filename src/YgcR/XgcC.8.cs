@@ -183,7 +183,7 @@ namespace YgcR {
                     case WidgetSpecificProps.AssignSubmit: {
                             // The submit editor receives a widget only when exactly one matches
                             // the editor's types; a selection of zero or two or more passes null.
-                            wNRh.VNRm submitEditor = ROir.COix.tOiI<wNRh.VNRm>((oOIL.zOIq)entry.Key, wNRh.VNRm.mN6j);
+                            wNRh.VNRm submitEditor = global::Prototype.Library.Core.ControlExtensions.GetValue<wNRh.VNRm>((oOIL.zOIq)entry.Key, wNRh.VNRm.mN6j);
                             // This reads from Cgy2 rather than Widgets, unlike the other cases.
                             List<FI6j> list2 = GIpK.SelectionFilter(Cgy2, collection).lVD1();
                             submitEditor.XNRu((list2.Count != 1) ? null : list2.First(), DiagramEditor.kc9V());

@@ -29,7 +29,7 @@ namespace axx3
             }
 
             // Without the capability check passing, the identifier set is never consulted.
-            if (!cxTT.QxTG.StyleName(target.Capabilities))
+            if (!Quaratia.Platform.Controls.CapabilitiesHelper.StyleName(target.Capabilities))
             {
                 return false;
             }

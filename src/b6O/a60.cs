@@ -10,7 +10,7 @@ namespace b6O
     /// stay empty and the buttons are not ported; nor are the twins' other text labels and the
     /// divider lines between them (no build C class).
     /// </summary>
-    public class a60 : jRA.qRH
+    public class a60 : MelsaVan.TeamPanelBase
     {
         private readonly V0H.TextLabel projectNameLabel;
 

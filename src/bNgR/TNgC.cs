@@ -265,7 +265,7 @@ namespace bNgR {
 
         [System.Runtime.CompilerServices.SpecialName]
         protected System.Collections.Generic.IEnumerable<TNgC.TVqU> sNcg() {
-            return eVaz.mVap.qVk1<TNgC.TVqU>(ROir.COix.iOiA(this));
+            return eVaz.mVap.qVk1<TNgC.TVqU>(global::Prototype.Library.Core.ControlExtensions.Descendants(this));
         }
 
         /// <summary>
@@ -723,7 +723,7 @@ namespace bNgR {
             string text = (typeof(TStyle) != typeof(OOzw.gOzE)) ? AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(56134)) : AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(56178));
             UOPu.iOPZ<TStyle> actionItem = new UOPu.iOPZ<TStyle>(VOPp.oOP2.NOPz<TStyle>(), text, default(TStyle));
             // Index 0 is the action item and index 1 a separator, so real styles start at index 2.
-            ROir.COix.oOiN<double>(actionItem, Quaratia.Components.ComboBox.IndentProperty, 10d);
+            global::Prototype.Library.Core.ControlExtensions.SetValue<double>(actionItem, Quaratia.Components.ComboBox.IndentProperty, 10d);
             items.Insert(0, actionItem);
             items.Insert(1, kUey.oUeI.AUeO<UOPu.iOPZ<TStyle>>(new UOPu.iOPZ<TStyle>(VOPp.oOP2.NOPz<TStyle>(), lLQ0.ELQe.ULf1(136778), default(TStyle))));
             return items;

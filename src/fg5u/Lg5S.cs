@@ -306,7 +306,7 @@ namespace fg5u
                 throw new Exception(string.Format("8776C25B2F3A6E2379603210C2A64A1CBCE1BDF7DE175F8CD77BB0AA5C026A355B7EC28AEE1496398A7877DCEB30EE057E7B9B64AE8FDA4B987D1F080114C84D3B856C10922CD9F3BB1D3AA2FAE9DFFAA544B73627A2CFA07D784CC5C78F25511AA9F3B138C3777205A1BA49DAB0E370273019068A6B9D5EC8952912DAB3F14CC637C04CCE65823F1B1791E3586A1F736FC08", packageIds[(XOFN.YOFg)packageTree.SelectedItem], qg4O().gODS(packageIds[(XOFN.YOFg)packageTree.SelectedItem])));
             }
 
-            string text = ROir.COix.tOiI<string>(textBox, XOFN.YOFg.XObJ);
+            string text = global::Prototype.Library.Core.ControlExtensions.GetValue<string>(textBox, XOFN.YOFg.XObJ);
             var packageId = packageIds[(XOFN.YOFg)packageTree.SelectedItem];
             var package = qg4O().gODS(packageId);
             if (package == null)
@@ -429,7 +429,7 @@ namespace fg5u
             }
 
             var item = packageTree.CUXJ(new[] { GetDisplayName(packageId), text });
-            ROir.COix.oOiN<string>(item.mOFa(0), XOFN.YOFg.XObJ, package.SOlJ());
+            global::Prototype.Library.Core.ControlExtensions.SetValue<string>(item.mOFa(0), XOFN.YOFg.XObJ, package.SOlJ());
             // packageIds is the only link from a tree item back to its package; handlers that
             // index it with the selected item throw if the item was never added here.
             packageIds[(XOFN.YOFg)item] = packageId;

@@ -82,7 +82,7 @@ namespace fnN
 		/// True when the point (in screen coordinates) lies in the screen bounds of one of the
 		/// hosted controls: the control's own rectangle, its size scaled by the host's factor and
 		/// its corner moved to the screen; for a sub-menu the bounds are moved up by their height.
-		/// Controls without a host never count. Build A's ROir.COix.dOi9.
+		/// Controls without a host never count. Build A's Prototype.Library.Core.ControlExtensions.ContainsPoint.
 		/// </summary>
 		public static bool rsFD(this IEnumerable<GnV.JnP> controls, global::Geometry.Vector2D point, bool subMenu)
 		{

@@ -21,7 +21,7 @@ namespace gAm5 {
     public fAmP(tAhV a)
       : base("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) {
       dLvA.DLvO.MTTr();
-      ROir.COix.oOiN<double>(this, Quaratia.Components.ComboBox.IndentProperty, 10d);
+      global::Prototype.Library.Core.ControlExtensions.SetValue<double>(this, Quaratia.Components.ComboBox.IndentProperty, 10d);
       faceName = a.oAof;
       sortsLast = a.CAh5();
       string b2 = faceName;

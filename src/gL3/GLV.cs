@@ -90,37 +90,37 @@ namespace gL3
 
             // 禁用控件不支持的状态
             Quaratia.Platform.Controls.Capabilities capabilities = LJz.DiagramObjectExtensions.Capabilities(this.lhfY());
-            if (!cxTT.QxTG.MouseOver(capabilities))
+            if (!Quaratia.Platform.Controls.CapabilitiesHelper.MouseOver(capabilities))
             {
                 this.stateSelector.nsCL(ELP.JLl.Ah5i[IxStyleState.MouseOver], false);
             }
 
-            if (!cxTT.QxTG.MouseDown(capabilities))
+            if (!Quaratia.Platform.Controls.CapabilitiesHelper.MouseDown(capabilities))
             {
                 this.stateSelector.nsCL(ELP.JLl.Ah5i[IxStyleState.MouseDown], false);
             }
 
-            if (!cxTT.QxTG.Selected(capabilities))
+            if (!Quaratia.Platform.Controls.CapabilitiesHelper.Selected(capabilities))
             {
                 this.stateSelector.nsCL(ELP.JLl.Ah5i[IxStyleState.Selected], false);
             }
 
-            if (!cxTT.QxTG.Disabled(capabilities))
+            if (!Quaratia.Platform.Controls.CapabilitiesHelper.Disabled(capabilities))
             {
                 this.stateSelector.nsCL(ELP.JLl.Ah5i[IxStyleState.Disabled], false);
             }
 
-            if (!cxTT.QxTG.Hint(capabilities))
+            if (!Quaratia.Platform.Controls.CapabilitiesHelper.Hint(capabilities))
             {
                 this.stateSelector.nsCL(ELP.JLl.Ah5i[IxStyleState.Hint], false);
             }
 
-            if (!cxTT.QxTG.Focused(capabilities))
+            if (!Quaratia.Platform.Controls.CapabilitiesHelper.Focused(capabilities))
             {
                 this.stateSelector.nsCL(ELP.JLl.Ah5i[IxStyleState.Focused], false);
             }
 
-            if (!cxTT.QxTG.Error(capabilities))
+            if (!Quaratia.Platform.Controls.CapabilitiesHelper.Error(capabilities))
             {
                 this.stateSelector.nsCL(ELP.JLl.Ah5i[IxStyleState.Error], false);
             }

@@ -364,7 +364,7 @@ namespace gL8
             {
                 // Properties whose name fails the capability check for this element are ignored
                 // entirely.
-                if (property == null || !cxTT.QxTG.SupportsProperty(capabilities, property.Name, null)) return;
+                if (property == null || !Quaratia.Platform.Controls.CapabilitiesHelper.SupportsProperty(capabilities, property.Name, null)) return;
                 if (!property.Overridden && FindGridItem(property.Name, false, -1) == null) return;
                 GetOrAddEditor(property.Name)?.SetFromProp(property, capabilities);
             }

@@ -137,29 +137,29 @@ namespace gR7
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
-		protected jRA.qRH uMRV()
+		protected MelsaVan.TeamPanelBase uMRV()
 		{
-			return (jRA.qRH)contentHost.Content;
+			return (MelsaVan.TeamPanelBase)contentHost.Content;
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
-		protected void AMR2(jRA.qRH value)
+		protected void AMR2(MelsaVan.TeamPanelBase value)
 		{
 			// Setting the same content again is a no-op, so handlers are never subscribed twice.
 			if (ReferenceEquals(contentHost.Content, value))
 				return;
 			// The old content is unsubscribed from both the commit event and the session before it
 			// is removed, so it stops reacting after it has been replaced.
-			jRA.qRH previous = contentHost.Content as jRA.qRH;
+			MelsaVan.TeamPanelBase previous = contentHost.Content as MelsaVan.TeamPanelBase;
 			if (previous != null)
 			{
-				previous.fMRP(new EventHandler<S2p.ValueEventArgs<bool>>(OnContentCommitStateChanged));
-				teamSession.RhCH(new EventHandler<fQd.wQx.Pee>(previous.ACs1));
+				previous.ReadyChanged -= new EventHandler<S2p.ValueEventArgs<bool>>(OnContentCommitStateChanged);
+				teamSession.RhCH(new EventHandler<fQd.wQx.Pee>(previous.OnPanelData));
 				contentHost.cC2p(previous);
 			}
-			value.OMRg(new EventHandler<S2p.ValueEventArgs<bool>>(OnContentCommitStateChanged));
+			value.ReadyChanged += new EventHandler<S2p.ValueEventArgs<bool>>(OnContentCommitStateChanged);
 			contentHost.Content = value;
-			teamSession.VhC9(new EventHandler<fQd.wQx.Pee>(value.ACs1));
+			teamSession.VhC9(new EventHandler<fQd.wQx.Pee>(value.OnPanelData));
 			Invalidate(true, false);
 		}
 

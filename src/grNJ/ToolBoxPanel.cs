@@ -169,7 +169,7 @@ namespace grNJ
             int index = 1;
             foreach (var existing in Accordion.Drawers)
             {
-                int existingIndex = ROir.COix.tOiI<int>(existing, eUWF.ConnectionSettings.bUW9);
+                int existingIndex = global::Prototype.Library.Core.ControlExtensions.GetValue<int>(existing, eUWF.ConnectionSettings.bUW9);
                 if (order < Definition.TabIndex(existing.Yrga()))
                 {
                     index = existingIndex;
@@ -301,7 +301,7 @@ namespace grNJ
                 using (MainWindow.zLW())
                 {
                     if (rL0l() is DrawerSeparator)
-                        MergeDefinition(other.Definition, ROir.COix.tOiI<int>(rL0l(), eUWF.ConnectionSettings.bUW9));
+                        MergeDefinition(other.Definition, global::Prototype.Library.Core.ControlExtensions.GetValue<int>(rL0l(), eUWF.ConnectionSettings.bUW9));
                     else
                         MergeDefinition(other.Definition, -1);
                     other.Close(false);
@@ -453,8 +453,8 @@ namespace grNJ
         /// </summary>
         private void MoveDrawer(Srgv.drgf target, Srgv.drgf drawer)
         {
-            int targetIndex = ROir.COix.tOiI<int>(target, eUWF.ConnectionSettings.bUW9);
-            int drawerIndex = ROir.COix.tOiI<int>(drawer, eUWF.ConnectionSettings.bUW9);
+            int targetIndex = global::Prototype.Library.Core.ControlExtensions.GetValue<int>(target, eUWF.ConnectionSettings.bUW9);
+            int drawerIndex = global::Prototype.Library.Core.ControlExtensions.GetValue<int>(drawer, eUWF.ConnectionSettings.bUW9);
             if (targetIndex == -1 || drawerIndex == -1)
                 return;
             Accordion.keB(targetIndex, drawerIndex, false);

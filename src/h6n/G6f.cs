@@ -217,9 +217,9 @@ namespace h6n
         /// <summary>
         /// The panel where the user picks the project (build B's TeamProjectSelection.TeamProjectSelector,
         /// the readable TeamFileSelectPanel): the chosen project's name and a browse button. The
-        /// picker's choice arrives through ACs1; the panel is ready once a project id is set.
+        /// picker's choice arrives through OnPanelData; the panel is ready once a project id is set.
         /// </summary>
-        private class ProjectSelector : jRA.qRH
+        private class ProjectSelector : MelsaVan.TeamPanelBase
         {
             private readonly V0H.TextLabel projectLabel;
             private readonly rVz.qVm browseClicked = new rVz.qVm();
@@ -250,7 +250,7 @@ namespace h6n
             }
 
             /// <summary>Entries of any other type are ignored and keep the current choice.</summary>
-            protected internal override void ACs1(object sender, fQd.wQx.Pee e)
+            protected internal override void OnPanelData(object sender, fQd.wQx.Pee e)
             {
                 Xjt.gjv.fDK entry = e.ayD2() as Xjt.gjv.fDK;
                 if (entry == null)
@@ -258,7 +258,7 @@ namespace h6n
                     return;
                 }
                 ProjectId = entry.wy5l();
-                lMRi(ProjectId != null);
+                OnReadyChanged(ProjectId != null);
                 projectLabel.Text = projectLabel.TsDe(entry.Text, 120d, true, false);
                 ProjectName = entry.Text;
                 ShortcutType = entry.sy5G();
@@ -269,7 +269,7 @@ namespace h6n
             {
                 projectLabel.Text = hVv.VV2.DT1g("SelectTeamProject");
                 ProjectId = null;
-                lMRi(false);
+                OnReadyChanged(false);
             }
         }
     }

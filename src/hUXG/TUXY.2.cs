@@ -9,7 +9,7 @@ using hOM0;
 using lLQ0;
 using pA5n = global::Geometry.Rect;
 using qUXb;
-using ROir;
+using Prototype.Library.Core;
 using S18i;
 using WUWq;
 using xAkU;
@@ -205,8 +205,8 @@ namespace hUXG
                     cornerButton.ToolTip = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(189202));
                     CUKe = cornerButton;
                     CUKe.OOH6(new EventHandler<i1Ju>(ULlU));
-                    ROir.COix.oOiN<int>(CUKe, eUWF.ConnectionSettings.bUW9, 0);
-                    ROir.COix.oOiN<int>(CUKe, eUWF.ConnectionSettings.gUWs, 0);
+                    global::Prototype.Library.Core.ControlExtensions.SetValue<int>(CUKe, eUWF.ConnectionSettings.bUW9, 0);
+                    global::Prototype.Library.Core.ControlExtensions.SetValue<int>(CUKe, eUWF.ConnectionSettings.gUWs, 0);
                     vOFS(CUKe, true);
                 }
                 if (wUKv != null)
@@ -217,8 +217,8 @@ namespace hUXG
                 headerPanel.rOsq(true);
                 headerPanel.EO9n(iLlx());
                 wUKv = headerPanel;
-                ROir.COix.oOiN<int>(wUKv, eUWF.ConnectionSettings.bUW9, 1);
-                ROir.COix.oOiN<int>(wUKv, eUWF.ConnectionSettings.gUWs, 0);
+                global::Prototype.Library.Core.ControlExtensions.SetValue<int>(wUKv, eUWF.ConnectionSettings.bUW9, 1);
+                global::Prototype.Library.Core.ControlExtensions.SetValue<int>(wUKv, eUWF.ConnectionSettings.gUWs, 0);
                 wUKv.OOH6(new EventHandler<i1Ju>(ULlU));
                 wOMe headerRow = new wOMe(true, 0d, true, (IEnumerable<YOFg>)null);
                 headerRow.Vertical = false;
@@ -278,8 +278,8 @@ namespace hUXG
         {
             YOFg corner = new YOFg();
             corner.OOH6(new EventHandler<i1Ju>(cLlq));
-            ROir.COix.oOiN<int>(corner, eUWF.ConnectionSettings.bUW9, 0);
-            ROir.COix.oOiN<int>(corner, eUWF.ConnectionSettings.gUWs, 1);
+            global::Prototype.Library.Core.ControlExtensions.SetValue<int>(corner, eUWF.ConnectionSettings.bUW9, 0);
+            global::Prototype.Library.Core.ControlExtensions.SetValue<int>(corner, eUWF.ConnectionSettings.gUWs, 1);
             vOFS(corner, true);
             if (KUKn != null)
             {
@@ -290,8 +290,8 @@ namespace hUXG
             secondPanel.EO9n(iLlx());
             KUKn = secondPanel;
             KUKn.OOH6(new EventHandler<i1Ju>(cLlq));
-            ROir.COix.oOiN<int>(KUKn, eUWF.ConnectionSettings.bUW9, 1);
-            ROir.COix.oOiN<int>(KUKn, eUWF.ConnectionSettings.gUWs, 1);
+            global::Prototype.Library.Core.ControlExtensions.SetValue<int>(KUKn, eUWF.ConnectionSettings.bUW9, 1);
+            global::Prototype.Library.Core.ControlExtensions.SetValue<int>(KUKn, eUWF.ConnectionSettings.gUWs, 1);
             wOMe secondRow = new wOMe(true, 0d, true, (IEnumerable<YOFg>)null);
             secondRow.Vertical = false;
             secondRow.Height = iLlx();

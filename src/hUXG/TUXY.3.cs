@@ -38,7 +38,7 @@ namespace hUXG
 					xU7g.jU7r editor = (xU7g.jU7r)(object)((MU4H.IU49)(object)row.mOFa(row.SOFl() - 1)).vU4o();
 					// Text that is unchanged from the stored value goes to RUux(true) before the
 					// validator runs.
-					if (((oU7I.AU7V)editor).Text == ROir.COix.tOiI<string>(row, XOFN.YOFg.XObJ))
+					if (((oU7I.AU7V)editor).Text == global::Prototype.Library.Core.ControlExtensions.GetValue<string>(row, XOFN.YOFg.XObJ))
 					{
 						RUux(true);
 					}
@@ -112,7 +112,7 @@ namespace hUXG
 				// does not restart editing in the same cell.
 				if (editing && moved)
 				{
-					ROir.COix.oOiN<string>(HUuA(), XOFN.YOFg.XObJ, AUuL());
+					global::Prototype.Library.Core.ControlExtensions.SetValue<string>(HUuA(), XOFN.YOFg.XObJ, AUuL());
 					MUZD();
 				}
 				args.J18n(editing || moved);
@@ -230,7 +230,7 @@ namespace hUXG
 			{
 				return;
 			}
-			ROir.COix.oOiN<string>(HUuA(), XOFN.YOFg.XObJ, AUuL());
+			global::Prototype.Library.Core.ControlExtensions.SetValue<string>(HUuA(), XOFN.YOFg.XObJ, AUuL());
 			RUux(false);
 			jUlg = false;
 			MUZD();

@@ -14,7 +14,7 @@ using q1JU;
 using FontServices;
 using qUXb;
 using rVaK;
-using ROir;
+using Prototype.Library.Core;
 using WUWq;
 using XOFN;
 using YOL6;
@@ -118,7 +118,7 @@ namespace hUXG
       // This sets the value stored under XObJ to the full text; the label itself may show trimmed
       // text with an ellipsis.
       if (column.XM8Z())
-        COix.oOiN<string>(label, YOFg.XObJ, text);
+        ControlExtensions.SetValue<string>(label, YOFg.XObJ, text);
       if (this.CUSA())
         return this.oUZr(label);
       // The first column gets a left inset of 10 so its text does not touch the grid edge.
@@ -210,7 +210,7 @@ namespace hUXG
           this.RUZb(new ValueTypes.ValuePair<int, int>(this.cUS2(), this.tUu1()));
         }
       }
-      COix.oOiN<string>((object) item, YOFg.XObJ, ((YOFg) item).Text);
+      ControlExtensions.SetValue<string>((object) item, YOFg.XObJ, ((YOFg) item).Text);
       this.jUlg = false;
       this.MUZD();
     }
@@ -296,7 +296,7 @@ namespace hUXG
       ValueTypes.ValuePair<int, int> cell = this.GUZi(sender as YOFg);
       if (cell.First == -1)
         return;
-      COix.oOiN<string>(this.HUuA(), YOFg.XObJ, this.AUuL());
+      ControlExtensions.SetValue<string>(this.HUuA(), YOFg.XObJ, this.AUuL());
       this.jUlg = false;
       this.MUZD();
     }
@@ -338,8 +338,8 @@ namespace hUXG
           double padding = this.CUSA() ? TUXY<kUX3>.nUK7.Width : 0.0;
           cell.RO9Q(width - padding);
           // This fills the XObJ value from the label text when it is still missing.
-          if (this.OUSm()[index].XM8Z() && COix.tOiI<string>(cell, YOFg.XObJ) == null)
-            COix.oOiN<string>(cell, YOFg.XObJ, ((yUdP) cell).Text);
+          if (this.OUSm()[index].XM8Z() && ControlExtensions.GetValue<string>(cell, YOFg.XObJ) == null)
+            ControlExtensions.SetValue<string>(cell, YOFg.XObJ, ((yUdP) cell).Text);
         }
         row.rOFn();
       }

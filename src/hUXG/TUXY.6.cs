@@ -114,7 +114,7 @@ namespace hUXG
 				if (item != null && !this.zLXd())
 				{
 					this.KOsx(item, null);
-					ROir.COix.oOiN<string>(eVaz.mVap.First<XOFN.YOFg>(item.mOsB()), XOFN.YOFg.XObJ, ROir.COix.tOiI<string>(item, XOFN.YOFg.XObJ));
+					global::Prototype.Library.Core.ControlExtensions.SetValue<string>(eVaz.mVap.First<XOFN.YOFg>(item.mOsB()), XOFN.YOFg.XObJ, global::Prototype.Library.Core.ControlExtensions.GetValue<string>(item, XOFN.YOFg.XObJ));
 				}
 			}
 			else

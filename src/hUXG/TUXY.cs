@@ -331,11 +331,11 @@ namespace hUXG {
             tUKW = header;
             tUKW.OOH6(new System.EventHandler<f1JK.i1Ju>(CUXX));
             OUK0.vOFS(tUKW, true);
-            ROir.COix.oOiN<int>(OUK0, eUWF.ConnectionSettings.bUW9, 0);
-            ROir.COix.oOiN<int>(OUK0, eUWF.ConnectionSettings.gUWs, 2);
+            global::Prototype.Library.Core.ControlExtensions.SetValue<int>(OUK0, eUWF.ConnectionSettings.bUW9, 0);
+            global::Prototype.Library.Core.ControlExtensions.SetValue<int>(OUK0, eUWF.ConnectionSettings.gUWs, 2);
             vOFS(OUK0, true);
-            ROir.COix.oOiN<int>(cUSV(), eUWF.ConnectionSettings.bUW9, 1);
-            ROir.COix.oOiN<int>(cUSV(), eUWF.ConnectionSettings.gUWs, 2);
+            global::Prototype.Library.Core.ControlExtensions.SetValue<int>(cUSV(), eUWF.ConnectionSettings.bUW9, 1);
+            global::Prototype.Library.Core.ControlExtensions.SetValue<int>(cUSV(), eUWF.ConnectionSettings.gUWs, 2);
             vOFS(cUSV(), true);
             cUSV().rOHf(new System.EventHandler(IUXn));
             cUSV().Content.OOH6(new System.EventHandler<f1JK.i1Ju>(CUXX));

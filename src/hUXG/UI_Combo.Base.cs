@@ -114,7 +114,7 @@ namespace hUXG
                 {
                     throw new NullReferenceException(lLQ0.ELQe.ULf1(404186));
                 }
-                ((oU7I.AU7V)editor).Text = ROir.COix.tOiI<string>(item, XOFN.YOFg.XObJ);
+                ((oU7I.AU7V)editor).Text = global::Prototype.Library.Core.ControlExtensions.GetValue<string>(item, XOFN.YOFg.XObJ);
             }
 
             // Enter and Escape always finish the edit. Keys already marked as handled stay
@@ -138,7 +138,7 @@ namespace hUXG
 
             // Text equal to the stored XObJ value is passed to RUux as unchanged. The focus change
             // and child handling below still run.
-            if (text == ROir.COix.tOiI<string>(item, XOFN.YOFg.XObJ))
+            if (text == global::Prototype.Library.Core.ControlExtensions.GetValue<string>(item, XOFN.YOFg.XObJ))
             {
                 RUux(true);
             }
@@ -162,7 +162,7 @@ namespace hUXG
             if (yUug())
             {
                 MUZD();
-                ROir.COix.oOiN<string>(item, XOFN.YOFg.XObJ, AUuL());
+                global::Prototype.Library.Core.ControlExtensions.SetValue<string>(item, XOFN.YOFg.XObJ, AUuL());
                 CUuN(false);
                 return;
             }
@@ -196,7 +196,7 @@ namespace hUXG
             }
 
             XOFN.YOFg item = row.vO9I();
-            RUux(editor.Text == ROir.COix.tOiI<string>(item, XOFN.YOFg.XObJ));
+            RUux(editor.Text == global::Prototype.Library.Core.ControlExtensions.GetValue<string>(item, XOFN.YOFg.XObJ));
         }
 
         public void EUZM(int index)

@@ -154,7 +154,7 @@ namespace hga3
 
             // Runs after the header itself is drawn, so this output lands on top of the header.
             oUll.Raise(this, e);
-            ROir.COix.gOis(mOsB(), e.a1Jl(), e.Q1Jk());
+            global::Prototype.Library.Core.ControlExtensions.Paint(mOsB(), e.a1Jl(), e.Q1Jk());
         }
 
         /// <summary>

@@ -32,7 +32,7 @@ namespace hqn {
     /// </summary>
     public void Update(QfZ selectList, jxx6 customStyle, Capabilities capabilities, Producer<List<PropertyValue>> newProps) {
       bool enabled;
-      if (!cxTT.QxTG.StyleName(capabilities) || pxsC.gxsT.op_Equality(customStyle, null)) {
+      if (!Quaratia.Platform.Controls.CapabilitiesHelper.StyleName(capabilities) || pxsC.gxsT.op_Equality(customStyle, null)) {
         enabled = false;
       } else if (fxsm.lmmY(customStyle)) {
         enabled = IsEffectivelyActive();

@@ -9,7 +9,7 @@ using Quaratia.Platform.WindowlessControls;
 using C20;
 using cEZ;
 using cu8;
-using cxTT;
+using Quaratia.Platform.Controls;
 using global::MelsaVan.Models.Grid;
 using du7;
 using DvI;
@@ -189,7 +189,7 @@ namespace hus {
 		}
 
 		void UpdateRotationEnabled() {
-			XtKo().SetActive(QxTG.Rotation(Client.Capabilities));
+			XtKo().SetActive(CapabilitiesHelper.Rotation(Client.Capabilities));
 		}
 
 		public euc btK1() {

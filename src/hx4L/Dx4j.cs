@@ -527,7 +527,7 @@ namespace hx4L
 		{
 			// Links can be inserted only when the editor is writable, links are allowed, and the
 			// selection passes YBgY.
-			if (!ReadOnly && cxTT.QxTG.Links(Capabilities))
+			if (!ReadOnly && Quaratia.Platform.Controls.CapabilitiesHelper.Links(Capabilities))
 			{
 				return YBgY();
 			}
@@ -604,7 +604,7 @@ namespace hx4L
 			BBgj[wxDc.FxDB.bJku(563224)].eWdI(!readOnly);
 			BBgj[wxDc.FxDB.bJku(563302)].eWdI(jCQ6());
 			// Insert link is hidden, not just disabled, when links are not allowed.
-			BBgj[wxDc.FxDB.bJku(563302)].Visible = cxTT.QxTG.Links(Capabilities);
+			BBgj[wxDc.FxDB.bJku(563302)].Visible = Quaratia.Platform.Controls.CapabilitiesHelper.Links(Capabilities);
 			// The point is converted through the editor before being passed to the host menu.
 			Host.FsVc().ShowContextMenu(Menu, (gxqi.Qxqy)new ValueTuple<global::Geometry.Vector2D, global::Quaratia.SizeD>(Editor.WB3C(A_1.Point), global::Quaratia.SizeD.Zero));
 		}

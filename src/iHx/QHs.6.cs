@@ -79,10 +79,10 @@ namespace iHx
                 ? hVv.VV2.DT1g(wxDc.FxDB.bJku(19034))
                 : hVv.VV2.DT1g(wxDc.FxDB.bJku(17524));
 
-            Client.DCA6().LimboObjects.eWdI(cxTT.QxTG.Limbo(Capabilities));
+            Client.DCA6().LimboObjects.eWdI(Quaratia.Platform.Controls.CapabilitiesHelper.Limbo(Capabilities));
             currentEntry.OWoi(Client.DCA6().LimboObjects.Name).Visible = limboVisible;
 
-            bool hiddenVisible = cxTT.QxTG.Visible(Capabilities);
+            bool hiddenVisible = Quaratia.Platform.Controls.CapabilitiesHelper.Visible(Capabilities);
 
             Client.DCA6().Hidden.eWdI(hiddenVisible);
 

@@ -52,7 +52,7 @@ namespace iHx
 
 		private void EditState_OnClicked(object sender, EventArgs e)
 		{
-			if (cxTT.QxTG.Visible(Capabilities))
+			if (Quaratia.Platform.Controls.CapabilitiesHelper.Visible(Capabilities))
 			{
 				// Toggles: the value is true only when the test fails for at least one selected
 				// object.

@@ -244,14 +244,14 @@ namespace iPG
             buttonsPanel.Vertical = false;
             buttonsPanel.NYxC(6d);
 
-            JW3.mWG cancelButton = new JW3.mWG();
+            QuaratiaRPHelper.RPComponents.Views.CancelButton cancelButton = new QuaratiaRPHelper.RPComponents.Views.CancelButton();
             cancelButton.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(68598));
-            cancelButton.bY4K(true);
+            cancelButton.AutoWidth = true;
             cancelButton.eYmH(new EventHandler<P57.H55>(this.OnCancelClicked));
 
-            pWq.oWu okButton = new pWq.oWu();
+            QuaratiaRPHelper.RPComponents.Views.OkButton okButton = new QuaratiaRPHelper.RPComponents.Views.OkButton();
             okButton.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(92580));
-            okButton.bY4K(true);
+            okButton.AutoWidth = true;
             okButton.eYmH(new EventHandler<P57.H55>(this.OnOkClicked));
 
             buttonsPanel.LYU6(new Qw3.kwG[] { cancelButton, okButton });

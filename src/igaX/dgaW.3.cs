@@ -253,7 +253,7 @@ namespace igaX
 					RUZb(new ValueTypes.ValuePair<int, int>(cUS2(), tUu1()));
 				}
 			}
-			ROir.COix.oOiN(bgCH(), XOFN.YOFg.XObJ, bgCH().Text);
+			global::Prototype.Library.Core.ControlExtensions.SetValue(bgCH(), XOFN.YOFg.XObJ, bgCH().Text);
 			MUZD();
 		}
 		private void OnDuplicateColumnsClick(object sender, EventArgs e)

@@ -18,7 +18,7 @@ using m1mQ;
 using MV8j;
 using R1me;
 using RIkh;
-using ROir;
+using Prototype.Library.Core;
 using s1mU;
 using S18i;
 using SOWk;
@@ -73,7 +73,7 @@ namespace igaX
 			{
 				return;
 			}
-			COix.oOiN<string>(editor, YOFg.XObJ, AUuL());
+			ControlExtensions.SetValue<string>(editor, YOFg.XObJ, AUuL());
 			MUZD();
 		}
 

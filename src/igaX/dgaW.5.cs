@@ -390,7 +390,7 @@ namespace igaX
       }
 
       RUux(true);
-      string text = ROir.COix.tOiI<string>(args.o147(), XOFN.YOFg.XObJ);
+      string text = global::Prototype.Library.Core.ControlExtensions.GetValue<string>(args.o147(), XOFN.YOFg.XObJ);
       ValueTypes.ValuePair<int, int> cell = GUZi(args.o147());
       closure.row = cell.First;
       closure.column = cell.Second;

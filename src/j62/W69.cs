@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using PanelBase = jRA.qRH;
+using PanelBase = MelsaVan.TeamPanelBase;
 using StackPanel = VnM.jni;
 using GridPanel = global::MelsaVan.Models.Grid.GridTrackSizeList;
 using Label = V0H.TextLabel;
@@ -201,7 +201,7 @@ namespace j62 {
 		/// Events whose payload is not an ItemEntry are ignored, leaving the current selection and
 		/// state untouched.
 		/// </summary>
-		protected internal override void ACs1(object sender, DataArgs e) {
+		protected internal override void OnPanelData(object sender, DataArgs e) {
 			ItemEntry entry;
 			entry = e.ayD2() as ItemEntry;
 			if (entry != null) {
@@ -216,7 +216,7 @@ namespace j62 {
 
 		/// <summary>
 		/// Clicks are forwarded to subscribers, who must supply the picked item, which this panel
-		/// receives back through ACs1.
+		/// receives back through OnPanelData.
 		/// </summary>
 		private void OnPickClick(object sender, ClickArgs e) {
 			pickRequested.Raise(sender, e);
@@ -262,7 +262,7 @@ namespace j62 {
 		}
 
 		private void UpdateState() {
-			lMRi(IsComplete());
+			OnReadyChanged(IsComplete());
 		}
 
 		public bool DM49() {

@@ -12,7 +12,7 @@ namespace jPJ
         private jPd.YP3 _scalingSettings;
         private jP8.UPa _pagesSettings;
         private jP8.UPa _mastersSettings;
-        private pWq.oWu _printButton;
+        private QuaratiaRPHelper.RPComponents.Views.OkButton _printButton;
         private readonly bool _currentPageOnly;
         private doC.coO _client;
         private wWE.mWT _configurationChooser;
@@ -50,13 +50,13 @@ namespace jPJ
             buttonLayout.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
             buttonLayout.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
 
-            _printButton = new pWq.oWu();
-            _printButton.bY4K(true);
+            _printButton = new QuaratiaRPHelper.RPComponents.Views.OkButton();
+            _printButton.AutoWidth = true;
             _printButton.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(158264));
             _printButton.eYmH(new EventHandler<P57.H55>(PrintButton_Click));
 
-            var resetButton = new JW3.mWG();
-            resetButton.bY4K(true);
+            var resetButton = new QuaratiaRPHelper.RPComponents.Views.CancelButton();
+            resetButton.AutoWidth = true;
             resetButton.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(56812));
             resetButton.eYmH(new EventHandler<P57.H55>(ResetButton_Click));
 

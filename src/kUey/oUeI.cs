@@ -1,13 +1,13 @@
 namespace kUey
 {
-    using ROir;
+    using Prototype.Library.Core;
     using MUnC;
     using XOFN;
-    using NOib;
+    using Prototype.Library;
     public static class oUeI
     {
         // Fields
-        public static readonly cOiT<bool> VUeq;
+        public static readonly PropertyKey<bool> VUeq;
 
         // Methods
         public static bool OUe1(this object master)
@@ -18,7 +18,7 @@ namespace kUey
             {
                 return true;
             }
-            return COix.tOiI<bool>(master, VUeq);
+            return ControlExtensions.GetValue<bool>(master, VUeq);
         }
 
         /// <summary>
@@ -27,7 +27,7 @@ namespace kUey
         /// </summary>
         public static TControl AUeO<TControl>(this TControl control) where TControl : YOFg
         {
-            COix.oOiN<bool>(control, VUeq, true);
+            ControlExtensions.SetValue<bool>(control, VUeq, true);
             control.UO9S(false);
             return control;
         }
@@ -36,7 +36,7 @@ namespace kUey
         static oUeI()
         {
             // Controls that were never marked read as off.
-            VUeq = new cOiT<bool>("MUnC.IUeM", false);
+            VUeq = new PropertyKey<bool>("MUnC.IUeM", false);
         }
     }
 }

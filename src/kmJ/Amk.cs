@@ -3,7 +3,6 @@ using wxDc;
 using nxde;
 using Quaratia.Platform.ObjectPersistanceContext;
 using Quaratia.Platform.Controls;
-using cxTT;
 using XxxR;
 using hVv;
 
@@ -88,25 +87,25 @@ namespace kmJ
             switch (state)
             {
                 case IxStyleState.MouseOver:
-                    return QxTG.MouseOver(capabilities);
+                    return CapabilitiesHelper.MouseOver(capabilities);
 
                 case IxStyleState.MouseDown:
-                    return QxTG.MouseDown(capabilities);
+                    return CapabilitiesHelper.MouseDown(capabilities);
 
                 case IxStyleState.Selected:
-                    return QxTG.Selected(capabilities);
+                    return CapabilitiesHelper.Selected(capabilities);
 
                 case IxStyleState.Disabled:
-                    return QxTG.Disabled(capabilities);
+                    return CapabilitiesHelper.Disabled(capabilities);
 
                 case IxStyleState.Focused:
-                    return QxTG.Focused(capabilities);
+                    return CapabilitiesHelper.Focused(capabilities);
 
                 case IxStyleState.Error:
-                    return QxTG.Error(capabilities);
+                    return CapabilitiesHelper.Error(capabilities);
 
                 case IxStyleState.Hint:
-                    return QxTG.Hint(capabilities);
+                    return CapabilitiesHelper.Hint(capabilities);
 
                 // All five custom states share one capability check, so they are supported or
                 // unsupported together.
@@ -115,7 +114,7 @@ namespace kmJ
                 case IxStyleState.Custom3:
                 case IxStyleState.Custom4:
                 case IxStyleState.Custom5:
-                    return QxTG.CustomStyleStates(capabilities);
+                    return CapabilitiesHelper.CustomStyleStates(capabilities);
 
                 default:
                     return false;

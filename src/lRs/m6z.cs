@@ -9,7 +9,7 @@ namespace lRs
     /// hidden strings whose build C ids are unknown, so their texts stay empty here; the divider
     /// line under the message (16 above, 22 below) has no build C class and is left out.
     /// </summary>
-    public class m6z : jRA.qRH
+    public class m6z : MelsaVan.TeamPanelBase
     {
         public m6z(bool alternate)
         {

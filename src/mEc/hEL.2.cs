@@ -5,7 +5,7 @@ namespace mEc
     /// <summary>
     /// The button layout of hEL (see hEL.cs): T7NY and the separator line it adds. Kept apart
     /// because it needs the grid container's and the buttons' own types and members (zCu.CC6, LYU6,
-    /// eYmH, bY4K, pWq.oWu, JW3.mWG), which are not written yet.
+    /// eYmH, and the readable OkButton and CancelButton with AutoWidth), which are not in the build yet.
     /// </summary>
     public partial class hEL
     {
@@ -22,11 +22,11 @@ namespace mEc
             // layout.
             Content = null;
 
-            pWq.oWu ok = new pWq.oWu();
-            ok.bY4K(true);
+            QuaratiaRPHelper.RPComponents.Views.OkButton ok = new QuaratiaRPHelper.RPComponents.Views.OkButton();
+            ok.AutoWidth = true;
             S7Nu(ok);
-            JW3.mWG cancel = new JW3.mWG();
-            cancel.bY4K(true);
+            QuaratiaRPHelper.RPComponents.Views.CancelButton cancel = new QuaratiaRPHelper.RPComponents.Views.CancelButton();
+            cancel.AutoWidth = true;
             U7Ni(cancel);
             // The model is prepared before the buttons are wired and their captions read, as build
             // A's twin lNUB.UNUE does (UpdateTitleBar/UpdateButtonBar there).

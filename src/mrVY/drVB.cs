@@ -11,7 +11,7 @@ using Size2D = global::Geometry.Size2D;
 using pA5n = global::Geometry.Rect;
 using Qn4;
 using RL0;
-using ROir;
+using Prototype.Library.Core;
 using sVPy;
 using dAPE = global::Quaratia.Geometry.Vector2D;
 using XOFN;
@@ -69,7 +69,7 @@ namespace mrVY
         {
             // The neighbour is the item across the insertion point from the grid: after it for the
             // left side, before it for the right side.
-            int index = COix.tOiI<int>(grid, Uem());
+            int index = ControlExtensions.GetValue<int>(grid, Uem());
             IEnumerable<YOFg> items = mOsB();
             int neighbourIndex;
             if (!isRight)
@@ -129,7 +129,7 @@ namespace mrVY
                     // by default, add as new row
                     dockGroup.Definition.Row = 0;
                     int containerColumn;
-                    int targetIndex = COix.tOiI<int>(dropTarget, Uem());
+                    int targetIndex = ControlExtensions.GetValue<int>(dropTarget, Uem());
                     containerColumn = 0;
                     // A left zone inserts after itself, so the new group takes the column after
                     // the item before the zone, or column 0 at the start; the zone index is moved

@@ -124,7 +124,7 @@ namespace mtr {
             else {
                 indicator = GtM();
             }
-            Quaratia.Platform.ControlState state = ROir.COix.oOiH(At2);
+            Quaratia.Platform.ControlState state = global::Prototype.Library.Core.ControlExtensions.GetState(At2);
             gUig.yUir theme = gUig.yUir.Current;
             xAkU.PAk1 graphics = args.a1Jl();
             string headerText = Text;

@@ -334,7 +334,7 @@ namespace nUd5
             xAkU.PAk1 pak1 = e.a1Jl();
             if (kUey.oUeI.OUe1(this))
             {
-                KABK.fABu fabu = !ROir.COix.tOiI<bool>(this, Quaratia.Components.ComboBox.IsHeaderProperty) ? gUig.yUir.zUBD().PopupBorderColor : this.BackgroundColor;
+                KABK.fABu fabu = !global::Prototype.Library.Core.ControlExtensions.GetValue<bool>(this, Quaratia.Components.ComboBox.IsHeaderProperty) ? gUig.yUir.zUBD().PopupBorderColor : this.BackgroundColor;
                 gUig.yUir.Current.aUiB(pak1, this, fabu, false, 0, null);
             }
             else if (this.isRichText)

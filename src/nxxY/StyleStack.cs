@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Quaratia.Constants;
 using Quaratia.Platform.Controls;
-using cxTT;
 using dxd7;
 using gzw;
 using Jr9;
@@ -166,7 +165,7 @@ namespace nxxY
     {
       // A property the capabilities do not cover skips the search and reads the last style in the
       // list, falling back to the default style.
-      if (!QxTG.SupportsProperty(this.Capabilities, name, null))
+      if (!CapabilitiesHelper.SupportsProperty(this.Capabilities, name, null))
       {
         PropertyValue lastValue = ((jxx6) Wgh.zgc.Last<TStyle>((IList<TStyle>) this))[name];
         if ((object) lastValue != null)

@@ -159,7 +159,7 @@ namespace qky
                 g2.GFgX(primaryBorderColor.VABz(1.0), bounds.X + gUig.yUir.qUGA(), bounds.Y, bounds.Right - gUig.yUir.qUGA(), bounds.Y);
             }
 
-            ControlState controlState = ROir.COix.oOiH(this);
+            ControlState controlState = global::Prototype.Library.Core.ControlExtensions.GetState(this);
             // The arrow is passed the inverse of the collapsed flag. A null title is drawn as an
             // empty string. The styled string is built only when that mode is on.
             gUig.yUir.Current.JUBY(painter.a1Jl(), this.Text ?? "", this.wO9U(), !this.vk1(), HeaderControlIndicatorType.Arrow, B12G.C123.v128().sU35(), B12G.C123.v128().TUYB(), gUig.yUir.zUBD().MediumTextColor.pABp(), null, controlState, this.rkA() ? this.AttributedString : null);

@@ -20,8 +20,8 @@ namespace rvp
         private readonly eCr.MCy statusTitleLabel;
         private readonly eCr.MCy statusDetailLabel;
         private readonly sO9.UIBase relaunchIndicator;
-        private readonly JW3.mWG statusCloseButton;
-        private readonly pWq.oWu statusActionButton;
+        private readonly QuaratiaRPHelper.RPComponents.Views.CancelButton statusCloseButton;
+        private readonly QuaratiaRPHelper.RPComponents.Views.OkButton statusActionButton;
         private readonly nCx.RangeSlider progressBar;
         private VgR.ngY checkUpdateOperation;
         private Uri installerUri;
@@ -40,9 +40,9 @@ namespace rvp
         private LOj.XOw checkForUpdatesCheckBox;
         private LOj.XOw betaUpdatesCheckBox;
         private GridDefinitions.GridDefinition buttonPanel;
-        private JW3.mWG skipButton;
-        private JW3.mWG laterButton;
-        private pWq.oWu updateButton;
+        private QuaratiaRPHelper.RPComponents.Views.CancelButton skipButton;
+        private QuaratiaRPHelper.RPComponents.Views.CancelButton laterButton;
+        private QuaratiaRPHelper.RPComponents.Views.OkButton updateButton;
 
         private enum DialogState
         {
@@ -626,17 +626,17 @@ namespace rvp
             buttonPanel.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
             buttonPanel.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
             buttonPanel.PYL2(new NrVy.prKz(0.0, 5.0, 0.0, 0.0));
-            skipButton = new JW3.mWG();
+            skipButton = new QuaratiaRPHelper.RPComponents.Views.CancelButton();
             skipButton.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(102556));
             skipButton.bYLx(true);
             skipButton.eYmH(new EventHandler<P57.H55>(OnSkipClick));
             Qw3.kwG spacer = new Qw3.kwG();
-            laterButton = new JW3.mWG();
+            laterButton = new QuaratiaRPHelper.RPComponents.Views.CancelButton();
             laterButton.PYL2(new NrVy.prKz(0.0, 0.0, 10.0, 0.0));
             laterButton.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(56812));
             laterButton.bYLx(true);
             laterButton.eYmH(new EventHandler<P57.H55>(OnLaterClick));
-            updateButton = new pWq.oWu();
+            updateButton = new QuaratiaRPHelper.RPComponents.Views.OkButton();
             updateButton.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(102016));
             updateButton.bYLx(true);
             updateButton.eYmH(new EventHandler<P57.H55>(OnUpdateClick));

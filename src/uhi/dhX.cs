@@ -16,9 +16,8 @@ using GridDefinitions;
 using NrVy;
 using LOj;
 using Quaratia.Client.Import;
-using JW3;
+using QuaratiaRPHelper.RPComponents.Views;
 using System.Collections.Generic;
-using pWq;
 using GridCells;
 
 namespace uhi
@@ -44,9 +43,9 @@ namespace uhi
 
     private XOw textBox;
 
-    private mWG skipButton;
+    private CancelButton skipButton;
 
-    private oWu nextButton;
+    private OkButton nextButton;
 
     private void BuildLayout()
     {
@@ -70,13 +69,13 @@ namespace uhi
       XOw xOw = textBox = new XOw("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
       xOw.Text = initialText;
       xOw.eqvX(OnTextChanged);
-      mWG mWG = skipButton = new mWG();
+      CancelButton mWG = skipButton = new CancelButton();
       mWG.Text = DfF.nf1.i2JE(xraI.qESJ(93650));
-      mWG.bY4K(true);
+      mWG.AutoWidth = true;
       mWG.eYmH(OnSkipClick);
-      oWu oWu = nextButton = new oWu();
+      OkButton oWu = nextButton = new OkButton();
       oWu.Text = DfF.nf1.i2JE(xraI.qESJ(93670));
-      oWu.bY4K(true);
+      oWu.AutoWidth = true;
       oWu.eYmH(OnNextClick);
       DWP dWP = new DWP(DfF.nf1.i2JE(xraI.qESJ(68598)));
       dWP.eYmH(OnCancelClick);
@@ -125,7 +124,7 @@ namespace uhi
 
     private void UpdateButtons()
     {
-      pWq.oWu button = nextButton;
+      QuaratiaRPHelper.RPComponents.Views.OkButton button = nextButton;
       string text;
       // The last button reads as finish only when the generator is at the Finish step.
       if (generator.B7Fk() != ImportSteps.Finish)

@@ -260,7 +260,7 @@ namespace w4P
 			}
 
 			{
-				pWq.oWu _with36 = new pWq.oWu();
+				QuaratiaRPHelper.RPComponents.Views.OkButton _with36 = new QuaratiaRPHelper.RPComponents.Views.OkButton();
 				_with36.LYL7(new xrnm.wrnp(85, 26));
 				_with36.PYL2(new NrVy.prKz(0, 0, 5, 0));
 

@@ -91,7 +91,7 @@ namespace wNRh
 
         private iygO.AygU selected;
 
-        public static NOib.cOiT<VNRm> mN6j;
+        public static global::Prototype.Library.PropertyKey<VNRm> mN6j;
 
         private MsA client;
 
@@ -172,7 +172,7 @@ namespace wNRh
             DLvO.MTTr();
             placeholder = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(184456));
 
-            ROir.COix.oOiN<VNRm>(LNa8(), mN6j, this);
+            global::Prototype.Library.Core.ControlExtensions.SetValue<VNRm>(LNa8(), mN6j, this);
 
             // iLab runs on each popup visibility change so it can sync the tree selection and
             // return focus to the textbox.

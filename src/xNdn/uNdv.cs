@@ -27,7 +27,7 @@ using oOIL;
 using oyUQ;
 using pU1q;
 using rgHl;
-using ROir;
+using Prototype.Library.Core;
 using rVnT;
 using SOPd;
 using vUEa;
@@ -407,7 +407,7 @@ namespace xNdn
 
     private void OnItemRenamed(object sender, r144 e)
     {
-      string newName = COix.tOiI<string>(e.o147(), YOFg.XObJ);
+      string newName = ControlExtensions.GetValue<string>(e.o147(), YOFg.XObJ);
       string oldName = ((yUdP) e.o147()).Text;
       // The name is passed to bguH with 50 before comparison, so an over-long entry that shortens
       // to the old name is treated as unchanged.
@@ -441,7 +441,7 @@ namespace xNdn
         return;
       }
 
-      COix.oOiN<string>(e.o147(), YOFg.XObJ, oldName);
+      ControlExtensions.SetValue<string>(e.o147(), YOFg.XObJ, oldName);
     }
   }
 }

@@ -975,7 +975,7 @@ namespace yrEC
         /// </summary>
         protected void mrwm(XOFN.YOFg a)
         {
-            foreach (XOFN.YOFg child in ROir.COix.iOiA(a))
+            foreach (XOFN.YOFg child in global::Prototype.Library.Core.ControlExtensions.Descendants(a))
             {
                 if (child is oOIL.zOIq button && crtz.ContainsKey(button))
                 {

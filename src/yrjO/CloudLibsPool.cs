@@ -449,7 +449,7 @@ namespace yrjO
 					item.WrT2 = lib.Text;
 					item.ToolTip = label + lib.dVMw();
 					item.RrTa(pU1q.HU1M.cloud_download);
-					ROir.COix.oOiN<bool>(item, Quaratia.Components.ComboBox.KeepsTextProperty, true);
+					global::Prototype.Library.Core.ControlExtensions.SetValue<bool>(item, Quaratia.Components.ComboBox.KeepsTextProperty, true);
 					// Each item goes one slot after the previous, keeping the list order under the
 					// header.
 					int insertIndex = num + 1;

@@ -154,7 +154,7 @@ namespace yxda
             }
         }
 
-        public override bool IsSupported(Capabilities capabilities) => cxTT.QxTG.SupportsProperty(capabilities, this.Name, (object) this.Value);
+        public override bool IsSupported(Capabilities capabilities) => Quaratia.Platform.Controls.CapabilitiesHelper.SupportsProperty(capabilities, this.Name, (object) this.Value);
 
         public override string ToString() => string.Format(FxDB.bJku(408918), (object) this.Name, (object) this.Value, (object) uUy.ToText(this.Overridden), (object) uUy.ToText(!this.Indeterminate));
     }

@@ -182,7 +182,7 @@ namespace Quaratia.Custom
                 hasOverride = true;
             }
 
-            if (cxTT.QxTG.Image(diagramObject.Capabilities))
+            if (Quaratia.Platform.Controls.CapabilitiesHelper.Image(diagramObject.Capabilities))
             {
                 BmV.ImageAsset image = diagramObject.r00O().Image;
                 if (!image.IsEmpty() || diagramObject is ImageBox)

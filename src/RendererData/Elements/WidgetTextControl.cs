@@ -317,7 +317,7 @@ namespace RendererData.Elements
 				}
 				graphics.PFgp(Text, HasTarget ? Font : Font.iAoC(), textColor.pABp(), textBounds, format);
 			}
-			ROir.COix.gOis(mOsB(), e.a1Jl(), e.Q1Jk());
+			global::Prototype.Library.Core.ControlExtensions.Paint(mOsB(), e.a1Jl(), e.Q1Jk());
 		}
 
 		/// <summary>

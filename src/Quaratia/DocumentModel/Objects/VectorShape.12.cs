@@ -33,7 +33,7 @@ namespace Quaratia.DocumentModel.Objects
 
         private bool HasDrawableLineEnds()
         {
-            if (!cxTT.QxTG.LineEnds(Capabilities))
+            if (!Quaratia.Platform.Controls.CapabilitiesHelper.LineEnds(Capabilities))
             {
                 return false;
             }

@@ -1065,7 +1065,7 @@ namespace Quaratia.DocumentModel.Objects
                 return x1xs;
             }
             var states = RFO.SF0.J0xZ(this);
-            if (cxTT.QxTG.LineEnds(Capabilities))
+            if (Quaratia.Platform.Controls.CapabilitiesHelper.LineEnds(Capabilities))
             {
                 bool hasDrawableEnds = DoesShapeHaveDoodads(HasDrawableLineEnds);
                 o1x9 = hasDrawableEnds || DoesShapeHaveDoodads(HasLineEnds);

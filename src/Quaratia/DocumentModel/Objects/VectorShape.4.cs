@@ -165,7 +165,7 @@ namespace Quaratia.DocumentModel.Objects
 
         private bool HasLineEnds()
         {
-            if (!cxTT.QxTG.LineEnds(Capabilities))
+            if (!Quaratia.Platform.Controls.CapabilitiesHelper.LineEnds(Capabilities))
             {
                 return false;
             }

@@ -124,12 +124,12 @@ namespace Quaratia.DocumentModel.Objects
                         capabilities |= Capabilities.BorderVisibility;
                         break;
                     case Shape.Placeholder:
-                        capabilities = cxTT.QxTG.Remove(capabilities, Capabilities.CornerRadius | Capabilities.CornerVisibility);
+                        capabilities = Quaratia.Platform.Controls.CapabilitiesHelper.Remove(capabilities, Capabilities.CornerRadius | Capabilities.CornerVisibility);
                         break;
                     case Shape.HorizontalLine:
                     case Shape.VerticalLine:
                     case Shape.Vector:
-                        capabilities = cxTT.QxTG.Remove(capabilities, Capabilities.CornerRadius | Capabilities.CornerVisibility);
+                        capabilities = Quaratia.Platform.Controls.CapabilitiesHelper.Remove(capabilities, Capabilities.CornerRadius | Capabilities.CornerVisibility);
                         // Line ends are offered for shapes where d1PB is false, and for the others
                         // only when CustomHasOpenCurves holds.
                         if (!G2e.a2K.Svac(Shape) || CustomHasOpenCurves())

@@ -991,8 +991,8 @@ namespace Quaratia.UI.Controls
 			{
 				return null;
 			}
-			List<XOFN.YOFg> firstAncestors = eVaz.mVap.lVD1<XOFN.YOFg>(ROir.COix.OOiM(first));
-			return eVaz.mVap.WV7Y<XOFN.YOFg>(eVaz.mVap.zVkw<XOFN.YOFg>(ROir.COix.OOiM(second), firstAncestors));
+			List<XOFN.YOFg> firstAncestors = eVaz.mVap.lVD1<XOFN.YOFg>(global::Prototype.Library.Core.ControlExtensions.SelfAndAncestors(first));
+			return eVaz.mVap.WV7Y<XOFN.YOFg>(eVaz.mVap.zVkw<XOFN.YOFg>(global::Prototype.Library.Core.ControlExtensions.SelfAndAncestors(second), firstAncestors));
 		}
 
 		/// <summary>
@@ -1031,7 +1031,7 @@ namespace Quaratia.UI.Controls
 			XOFN.YOFg found;
 			if (this.CapturedControl == null)
 			{
-				found = ROir.COix.iOiU(this.m_controls, location);
+				found = global::Prototype.Library.Core.ControlExtensions.DeepChildAt(this.m_controls, location);
 			}
 			else
 			{
@@ -1055,7 +1055,7 @@ namespace Quaratia.UI.Controls
 			{
 				return captured;
 			}
-			return ROir.COix.gOi1(this.m_controls, location);
+			return global::Prototype.Library.Core.ControlExtensions.ChildAt(this.m_controls, location);
 		}
 
 		/// <summary>
@@ -1075,11 +1075,11 @@ namespace Quaratia.UI.Controls
 				if (target != this.HoveredControl)
 				{
 					XOFN.YOFg common = FindCommonAncestor(this.HoveredControl, target);
-					foreach (XOFN.YOFg control in ROir.COix.COiq(this.HoveredControl, common, true))
+					foreach (XOFN.YOFg control in global::Prototype.Library.Core.ControlExtensions.SelfAndAncestorsUntil(this.HoveredControl, common, true))
 					{
 						control.iL06(EventArgs.Empty);
 					}
-					foreach (XOFN.YOFg control in eVaz.mVap.JVRQ<XOFN.YOFg>(ROir.COix.COiq(target, common, true)))
+					foreach (XOFN.YOFg control in eVaz.mVap.JVRQ<XOFN.YOFg>(global::Prototype.Library.Core.ControlExtensions.SelfAndAncestorsUntil(target, common, true)))
 					{
 						control.OnMouseEnter(e);
 					}
@@ -1156,7 +1156,7 @@ namespace Quaratia.UI.Controls
 			{
 				return;
 			}
-			ROir.COix.gOis(this.m_controls, e.a1Jl(), e.Q1Jk() + this.ScrollLocation);
+			global::Prototype.Library.Core.ControlExtensions.Paint(this.m_controls, e.a1Jl(), e.Q1Jk() + this.ScrollLocation);
 			this.PaintCallouts(e);
 		}
 
@@ -1456,7 +1456,7 @@ namespace Quaratia.UI.Controls
 
 		public void ProcessDragLeave()
 		{
-			foreach (XOFN.YOFg control in ROir.COix.COiq(this.DragOverControl, null, true))
+			foreach (XOFN.YOFg control in global::Prototype.Library.Core.ControlExtensions.SelfAndAncestorsUntil(this.DragOverControl, null, true))
 			{
 				control.nLXa(new k18N.u18g());
 			}
@@ -1497,15 +1497,15 @@ namespace Quaratia.UI.Controls
 		private void UpdateDragOverControl(k18N.u18g e)
 		{
 			global::Quaratia.Geometry.Vector2D location = this.PointToClient(e.Location) + this.ScrollLocation;
-			XOFN.YOFg target = ROir.COix.iOiU(this.m_controls, location);
+			XOFN.YOFg target = global::Prototype.Library.Core.ControlExtensions.DeepChildAt(this.m_controls, location);
 			if (target != this.DragOverControl)
 			{
 				XOFN.YOFg common = FindCommonAncestor(this.DragOverControl, target);
-				foreach (XOFN.YOFg control in ROir.COix.COiq(this.DragOverControl, common, true))
+				foreach (XOFN.YOFg control in global::Prototype.Library.Core.ControlExtensions.SelfAndAncestorsUntil(this.DragOverControl, common, true))
 				{
 					control.nLXa(new k18N.u18g());
 				}
-				foreach (XOFN.YOFg control in eVaz.mVap.JVRQ<XOFN.YOFg>(ROir.COix.COiq(target, common, true)))
+				foreach (XOFN.YOFg control in eVaz.mVap.JVRQ<XOFN.YOFg>(global::Prototype.Library.Core.ControlExtensions.SelfAndAncestorsUntil(target, common, true)))
 				{
 					control.sLXu(e);
 				}

@@ -326,7 +326,7 @@ namespace DesktopRP.Prototype.UI.Views
         private void OnPropertyRenamed(object sender, B148.r144 e)
         {
             nUd5.yUdP cell = (nUd5.yUdP)(object)e.o147();
-            string newName = ROir.COix.tOiI<string>(cell, XOFN.YOFg.XObJ);
+            string newName = global::Prototype.Library.Core.ControlExtensions.GetValue<string>(cell, XOFN.YOFg.XObJ);
             string oldName = cell.Text;
             // An edit that leaves the name unchanged is dropped before validation. Otherwise the
             // duplicate check would reject the property's own name.
@@ -349,7 +349,7 @@ namespace DesktopRP.Prototype.UI.Views
                 e.C14R(false);
                 return;
             }
-            ROir.COix.oOiN<string>(cell, XOFN.YOFg.XObJ, oldName);
+            global::Prototype.Library.Core.ControlExtensions.SetValue<string>(cell, XOFN.YOFg.XObJ, oldName);
         }
 
         /// <summary>
@@ -669,7 +669,7 @@ namespace DesktopRP.Prototype.UI.Views
         private void OnOwnerPropertyRenamed(object sender, B148.r144 e)
         {
             nUd5.yUdP item = (nUd5.yUdP)(object)e.o147();
-            string newName = ROir.COix.tOiI<string>(item, XOFN.YOFg.XObJ);
+            string newName = global::Prototype.Library.Core.ControlExtensions.GetValue<string>(item, XOFN.YOFg.XObJ);
             string oldName = item.Text;
             if (newName == oldName)
                 return;
@@ -685,7 +685,7 @@ namespace DesktopRP.Prototype.UI.Views
                 e.C14R(false);
                 return;
             }
-            ROir.COix.oOiN<string>(item, XOFN.YOFg.XObJ, oldName);
+            global::Prototype.Library.Core.ControlExtensions.SetValue<string>(item, XOFN.YOFg.XObJ, oldName);
         }
 
         /// <summary>
@@ -924,7 +924,7 @@ namespace DesktopRP.Prototype.UI.Views
         private void OnViewRenamed(object sender, B148.r144 e)
         {
             nUd5.yUdP item = (nUd5.yUdP)(object)e.o147();
-            string newName = ROir.COix.tOiI<string>(item, XOFN.YOFg.XObJ);
+            string newName = global::Prototype.Library.Core.ControlExtensions.GetValue<string>(item, XOFN.YOFg.XObJ);
             string oldName = item.Text;
             if (newName == oldName)
                 return;
@@ -940,7 +940,7 @@ namespace DesktopRP.Prototype.UI.Views
                 e.C14R(false);
                 return;
             }
-            ROir.COix.oOiN<string>(item, XOFN.YOFg.XObJ, oldName);
+            global::Prototype.Library.Core.ControlExtensions.SetValue<string>(item, XOFN.YOFg.XObJ, oldName);
         }
 
         /// <summary>
