@@ -8,7 +8,7 @@ namespace rpP
     /// <summary>
     /// Build C's progress form (the twin of build A's Quaratia.Prototype.Windows.SimpleProgressTaskForm):
     /// starts an operation when first activated, shows its progress and status text, lets the user
-    /// cancel it, and closes when the operation finishes.
+    /// cancel it, and sets its result OK when the operation finishes (which closes it when shown modal).
     /// </summary>
     public class spl : Form
     {
@@ -146,15 +146,8 @@ namespace rpP
 
         private void OnTaskFinished(object sender, EventArgs e)
         {
-            // Setting DialogResult on a modal form closes it; a form shown modeless is closed.
-            if (Modal)
-            {
-                DialogResult = DialogResult.OK;
-            }
-            else
-            {
-                Close();
-            }
+            // Setting DialogResult on a modal form closes it.
+            DialogResult = DialogResult.OK;
         }
 
         private void OnProgressChanged(object sender, EventArgs e)
