@@ -365,13 +365,13 @@ namespace AwX
                     foreach (string[] key in committedKeys)
                     {
                         string[] path = PrefixFirstRoot(key);
+                        CurrentAccount.Lsnp().RemoveFolder(key);
                         jVp.hVW.FTPI(tempStore, (VV5.HVg)key, store, (VV5.HVg)path);
                         // From here on local files have changed; if a later step throws, the
                         // commit is logged as left half done.
                         continueUpload = true;
                         jVp.hVW.FTPI(tempStore, (VV5.HVg)key, store, (VV5.HVg)PrefixSecondRoot(key));
                         cxC9 entry = result.hBwL(key);
-                        CurrentAccount.Lsnp().RemoveFolder(key);
                         CurrentAccount.Lsnp().SetVariableVisibility(key, entry.Revision, entry.Checksum);
                         // Locks are released only on a commit that is not the first, and only for
                         // items locked by name (see ShouldReleaseLock).

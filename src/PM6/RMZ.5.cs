@@ -217,7 +217,7 @@ namespace PM6
             {
                 rect = new Rect(rect.Location, new global::Quaratia.SizeD(100.0, 100.0));
             }
-            var outline = exQj.dxQC.Cmr0(rect, context) - inset;
+            var outline = exQj.dxQC.Cmr0(rect, context).lWMF(false) - inset;
             var topLeft = outline[Position.TopLeft];
             var topRight = outline[Position.TopRight];
             var bottomRight = outline[Position.BottomRight];

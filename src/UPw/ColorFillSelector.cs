@@ -106,19 +106,24 @@ namespace UPw
 		/// <param name="size">The button size.</param>
 		/// <param name="compactPanel">Whether the popup shows the compact panel.</param>
 		public ColorFillSelector(gAlY.qAlB fill, EAkj.xAkT icon, Quaratia.Platform.ControlSize size, bool compactPanel)
-			: this(NewButton(size), icon, fill)
+			: this(NewButton(size, icon), icon, fill)
 		{
 			_compactPanel = compactPanel;
 			Button.GOLJ(new EventHandler<b14t.c14w>(OnButtonClicked));
 			Button.JO1X(new EventHandler<q1JU.P1J1>(OnMouseDown));
 		}
 
-		private static oOIL.zOIq NewButton(Quaratia.Platform.ControlSize size)
+		private static oOIL.zOIq NewButton(Quaratia.Platform.ControlSize size, object icon)
 		{
 			oOIL.zOIq button = new oOIL.zOIq();
 			button.BOyW(true);
 			button.nOIp(size);
 			button.TOIt(Quaratia.Platform.ControlContext.Panel);
+			SAQD.sAQ7 source = icon as SAQD.sAQ7;
+			if (source != null)
+			{
+				button.dOIW(source.aAfb());
+			}
 			return button;
 		}
 
