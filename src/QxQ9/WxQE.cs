@@ -68,9 +68,9 @@ namespace QxQ9
             {
                 return false;
             }
-            // Offsets within 0.01 are equal, yet the hash uses the exact offset, so equal stops can
-            // hash differently.
-            return Math.Abs(offset - b.offset) <= 0.01;
+            // Offsets less than 0.01 apart are equal, yet the hash uses the exact offset, so equal
+            // stops can hash differently.
+            return Math.Abs(offset - b.offset) < 0.01;
         }
 
         public override int GetHashCode()

@@ -277,15 +277,16 @@ namespace QxbM
 
             /// <summary>
             /// The innermost table that holds the name wins; null entries are skipped. A name
-            /// missing from every table binds to error code V107.
+            /// missing from every table, or bound to a variable in error, binds to error code V107.
             /// </summary>
             public Token Lookup(string name)
             {
                 foreach (HxbR.mxb6 symtab in Enumerable.Reverse(symbolTables))
                 {
-                    if (symtab != null && symtab.GetVarByName(name) != null)
+                    VxbZ.vxb4 variable = symtab?.GetVarByName(name);
+                    if (variable != null)
                     {
-                        return new bxya.kxyu(name);
+                        return variable.HasError() ? new sxyK.UnknownToken(name, Type.Error, "V107") : (Token)new bxya.kxyu(name);
                     }
                 }
                 return new sxyK.UnknownToken(name, Type.Error, "V107");

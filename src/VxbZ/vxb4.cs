@@ -5,5 +5,9 @@ namespace VxbZ
     /// </summary>
     public interface vxb4
     {
+        /// <summary>
+        /// True when the variable is in error; a name bound to it becomes error V107 (A's zLCj).
+        /// </summary>
+        bool HasError();
     }
 }

@@ -39,6 +39,9 @@ namespace XmI
 
         public Guid RCFt() => uniqueId;
 
+        /// <summary>Never in error (A: zLCj).</summary>
+        public bool HasError() => false;
+
         /// <summary>The variable's default value.</summary>
         public string asjO() => value.Value;
 

@@ -8,11 +8,14 @@ namespace Quaratia.Tests
     {
         private class Table : HxbR.mxb6
         {
-            public VxbZ.vxb4 GetVarByName(string name) => name == "total" ? new Variable() : null;
+            public VxbZ.vxb4 GetVarByName(string name) => name == "total" || name == "broken" ? new Variable { Error = name == "broken" } : null;
         }
 
         private class Variable : VxbZ.vxb4
         {
+            public bool Error;
+
+            public bool HasError() => Error;
         }
 
         [Fact]
@@ -23,6 +26,21 @@ namespace Quaratia.Tests
             {
                 Assert.IsNotType<sxyK.UnknownToken>(StringFunctions.ExpressionConverter.ParseExpression("total + 1"));
                 Assert.Equal("V107", StringFunctions.ExpressionConverter.ParseExpression("abc").Value);
+            }
+            finally
+            {
+                StringFunctions.ExpressionConverter.SetState(null);
+            }
+        }
+
+        // A name bound to a variable in error is the binder's V107 error too, as A's first-commit NLr6.nLrR.zLr4 binds it.
+        [Fact]
+        public void ANameOfAVariableInErrorBindsToV107()
+        {
+            StringFunctions.ExpressionConverter.SetState(new Table());
+            try
+            {
+                Assert.Equal("V107", StringFunctions.ExpressionConverter.ParseExpression("broken").Value);
             }
             finally
             {
