@@ -246,9 +246,12 @@ namespace Quaratia.DocumentModel.Interaction
                 // raised inside the scope.
                 _pendingFire = this.ActionChangedSuspended ? doFire : null;
             };
-            bool old = this.ActionChangedSuspended;
+            // A scope opened while already suspended changes nothing (as A's dVSP.QVS4 with the
+            // current flag, ToolBoxPanel.DeferTruncation), so the outer scope's pending fire stays.
+            if (this.ActionChangedSuspended)
+                return null;
             set(true);
-            return Quaratia.Utilities.ScopedValue.Restore(set, old);
+            return Quaratia.Utilities.ScopedValue.Restore(set, false);
         }
 
         private rVz.qVm _actionChangedEvents = new rVz.qVm();
