@@ -49,8 +49,8 @@ namespace PM6
             // fetched here.
             var markerRect = itemRect.IsEmpty(false) ? kMNH(repeater) : itemRect;
             // The dash pattern is 2 units on and 5 units off at width 1. The 0.5 offset passed to
-            // QMN7 places the line half a pixel outward, unlike the -0.5 used for the fit outline
-            // in tMNd.
+            // QMN7 shrinks the outline by half a pixel on every side, unlike the -0.5 used for the
+            // fit outline in tMNd, which grows it.
             var node = new Node(norratra.HtN.avcn().dvIi(), 1.0, Quaratia.Platform.AxDashStyle.Custom);
             node.fmSM(new[]
             {

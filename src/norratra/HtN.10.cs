@@ -113,7 +113,7 @@ namespace norratra
         /// <summary>
         /// Paints a team button: a fill for its team state clipped to a rounded box of radius 2,
         /// and the centred text. Operation keeps its colours whatever the render state; otherwise
-        /// disabled beats hover (build A's twin is hOX.TOf.lqMb).
+        /// disabled beats hover (build B's twin is hOX.TOf.lqMb).
         /// </summary>
         public static void PvcW(object graphics, Quaratia.Platform.WindowlessControls.TeamButtonState teamState, gxqi.Qxqy bounds, object text, Quaratia.Platform.ButtonRenderState state)
         {
