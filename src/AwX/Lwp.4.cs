@@ -17,7 +17,7 @@ using Vwo;
 using wxDc;
 using sPO;
 using cw3;
-using xwk;
+using Quaratia.Repository.Serialization;
 using RU8;
 using OVE = global::Quaratia.Export.Messages.ExportMessages;
 using fXY;
@@ -342,8 +342,8 @@ namespace AwX
                             var deletedItem = new twV();
                             deletedItem.zsUG(items.Current);
                             deletedItem.QsUP(RepositoryItemState.Deleted);
-                            var deletedItemLock = new AwN();
-                            deletedItemLock.osYu(RepositoryLockType.None);
+                            var deletedItemLock = new Locker();
+                            deletedItemLock.Type = RepositoryLockType.None;
                             deletedItem.QsU9(deletedItemLock);
                             foldersChangesDictionary.Add(items.Current, deletedItem);
                         }
@@ -398,7 +398,7 @@ namespace AwX
         {
             var item = new twV();
             item.zsUG(path);
-            var itemLock = new AwN();
+            var itemLock = new Locker();
 
             var fileName = StripRootFolder(path);
             RepositoryItemState localState = RepositoryItemState.None, repositoryState = RepositoryItemState.None;
@@ -518,55 +518,55 @@ namespace AwX
                             if (lockInfo != null)
                             {
                                 item.Locked = true;
-                                itemLock.CsYK(lockInfo.wBtk);
-                                itemLock.nsYy(lockInfo.wBtk);
-                                itemLock.rsYE(lockInfo.lBt3);
+                                itemLock.Username = lockInfo.wBtk;
+                                itemLock.Email = lockInfo.wBtk;
+                                itemLock.TeamProjectId = lockInfo.lBt3;
                                 // A local token together with a server lock means a local lock.
-                                // When the token differs from the server's, the extra flag osYk is
+                                // When the token differs from the server's, the extra flag MyUser is
                                 // set.
                                 if (b)
                                 {
                                     if (lockToken.Equals(CombineGuids(lockInfo.rBtP, CurrentAccount.Lsnp().InstanceGuid)))
-                                        itemLock.osYu(RepositoryLockType.Local);
+                                        itemLock.Type = RepositoryLockType.Local;
                                     else
                                     {
-                                        itemLock.osYu(RepositoryLockType.Local);
-                                        itemLock.osYk(true);
+                                        itemLock.Type = RepositoryLockType.Local;
+                                        itemLock.MyUser = true;
                                     }
                                 }    
                                 else
                                 {
-                                    itemLock.osYu(RepositoryLockType.External);
+                                    itemLock.Type = RepositoryLockType.External;
                                 }
                             }
                             else
                             {
-                                itemLock.rsYE(lockInfo?.lBt3 ?? Guid.Empty);
+                                itemLock.TeamProjectId = lockInfo?.lBt3 ?? Guid.Empty;
                                 // A local token with no server lock is still reported as Local,
-                                // and lsYi is set.
+                                // and MyLock is set.
                                 if (b)
                                 {
                                     item.Locked = true;
-                                    itemLock.osYu(RepositoryLockType.Local);
-                                    itemLock.lsYi(true);
+                                    itemLock.Type = RepositoryLockType.Local;
+                                    itemLock.MyLock = true;
                                 }
                                 else
                                 {
-                                    itemLock.osYu(RepositoryLockType.None);
+                                    itemLock.Type = RepositoryLockType.None;
                                 }
                             }
                         }
                         else
                         {
-                            itemLock.rsYE(lockInfo?.lBt3 ?? Guid.Empty);
+                            itemLock.TeamProjectId = lockInfo?.lBt3 ?? Guid.Empty;
                             if (b)
                             {
                                 item.Locked = true;
-                                itemLock.osYu(RepositoryLockType.Local);
+                                itemLock.Type = RepositoryLockType.Local;
                             }
                             else
                             {
-                                itemLock.osYu(RepositoryLockType.None);
+                                itemLock.Type = RepositoryLockType.None;
                             }
                         }
                     }

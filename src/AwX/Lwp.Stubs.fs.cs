@@ -16,7 +16,7 @@ namespace AwX
         {
             cw3.twV state = new cw3.twV();
             state.zsUG(path);
-            xwk.AwN lockInfo = new xwk.AwN();
+            Quaratia.Repository.Serialization.Locker lockInfo = new Quaratia.Repository.Serialization.Locker();
             string checksum = this.CurrentAccount.Lsnp().GetVariable(id);
             bool hasChecksum = !global::MelsaVan.StringExtensions.IsEmpty(checksum);
             Lwp.ExCv repoLock = null;
@@ -32,24 +32,24 @@ namespace AwX
             {
                 state.Locked = true;
                 string owner = repoLock.wBtk;
-                lockInfo.CsYK(owner);
-                lockInfo.nsYy(owner);
-                lockInfo.rsYE(repoLock.lBt3);
+                lockInfo.Username = owner;
+                lockInfo.Email = owner;
+                lockInfo.TeamProjectId = repoLock.lBt3;
                 // The non-short-circuit '|' is used, but both operands are plain bools, so it
                 // gives the same result as '||'.
                 if (hasChecksum | isNew)
                 {
-                    lockInfo.osYu(RepositoryLockType.Local);
+                    lockInfo.Type = RepositoryLockType.Local;
                     // A new item is always flagged. Otherwise the flag is set when the stored
                     // checksum differs from the one derived from the lock's data.
                     if (isNew || !checksum.Equals(CombineGuids(repoLock.rBtP, this.CurrentAccount.Lsnp().InstanceGuid)))
                     {
-                        lockInfo.osYk(true);
+                        lockInfo.MyUser = true;
                     }
                 }
                 else
                 {
-                    lockInfo.osYu(RepositoryLockType.External);
+                    lockInfo.Type = RepositoryLockType.External;
                 }
             }
             else
@@ -57,19 +57,19 @@ namespace AwX
                 // With no server lock, a stored checksum alone still marks the item as locked
                 // locally. The extra flag is set only when a lock dictionary exists at all, even
                 // an empty one.
-                lockInfo.rsYE(Guid.Empty);
+                lockInfo.TeamProjectId = Guid.Empty;
                 if (hasChecksum)
                 {
                     state.Locked = true;
-                    lockInfo.osYu(RepositoryLockType.Local);
+                    lockInfo.Type = RepositoryLockType.Local;
                     if (this.CurrentAccount.rsnz() != null)
                     {
-                        lockInfo.lsYi(true);
+                        lockInfo.MyLock = true;
                     }
                 }
                 else
                 {
-                    lockInfo.osYu(RepositoryLockType.None);
+                    lockInfo.Type = RepositoryLockType.None;
                 }
             }
             state.QsU9(lockInfo);
@@ -100,7 +100,7 @@ namespace AwX
             if (keyInfo == null)
             {
                 state.HsU1(RepositoryItemState.Deleted);
-                if (lockInfo.RsYJ() == RepositoryLockType.Local | isNew)
+                if (lockInfo.Type == RepositoryLockType.Local | isNew)
                 {
                     state.QsUP(RepositoryItemState.New);
                 }
@@ -111,7 +111,7 @@ namespace AwX
             // conflict check.
             if (!this.CurrentAccount.Lsnp().GetFolderFlag(key))
             {
-                if (!localRevision.HasValue || localRevision.Value == keyInfo.Revision || lockInfo.RsYJ() != RepositoryLockType.Local)
+                if (!localRevision.HasValue || localRevision.Value == keyInfo.Revision || lockInfo.Type != RepositoryLockType.Local)
                 {
                     return state;
                 }

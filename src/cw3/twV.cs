@@ -1,13 +1,14 @@
 using System;
 using System.Linq;
 using Quaratia.Platform.Storage.RevisionTracking;
+using Quaratia.Repository.Serialization;
 
 namespace cw3
 {
     /// <summary>
     /// Repository status of one stored item: local and server state, the lock, the item's paths
     /// and, for a conflict, who made the server change. Build C's copy of the readable
-    /// Quaratia.Repository.RepositoryItem; the lock is xwk.AwN.
+    /// Quaratia.Repository.RepositoryItem; the lock is the readable Locker.
     /// </summary>
     public class twV
     {
@@ -17,7 +18,7 @@ namespace cw3
         private bool locked;
         private string[] path;
         private string[] pathInRepo;
-        private xwk.AwN lockInfo;
+        private Locker lockInfo;
         private string commitAuthor;
         private Guid commitAuthorId;
 
@@ -47,12 +48,12 @@ namespace cw3
             remoteState = value;
         }
 
-        public xwk.AwN esUd()
+        public Locker esUd()
         {
             return lockInfo;
         }
 
-        public void QsU9(xwk.AwN value)
+        public void QsU9(Locker value)
         {
             lockInfo = value;
         }

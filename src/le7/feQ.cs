@@ -267,7 +267,7 @@ namespace le7
                 {
                     list.Add(packageId);
                 }
-                else if (current.Status.esUd().vsYR())
+                else if (current.Status.esUd().IsExternal)
                 {
                     if (current.IsModified)
                     {
@@ -763,7 +763,7 @@ namespace le7
                     }
                     else
                     {
-                        owner = eBV.Status.esUd().dsYM();
+                        owner = eBV.Status.esUd().Username;
                     }
                     optionals[key] = owner;
                 }
@@ -792,7 +792,7 @@ namespace le7
                     System.Guid current = enumerator.Current;
                     flag = true;
                     vzf.wzO fileInfo = ((Ppf.opO)client).rCA5().Wm04(current);
-                    optionals[fileInfo] = ((Ppf.opO)client).PCAU().Team.BvsA(current).Status.esUd().dsYM();
+                    optionals[fileInfo] = ((Ppf.opO)client).PCAU().Team.BvsA(current).Status.esUd().Username;
                 }
             }
             if (flag)
@@ -1071,7 +1071,7 @@ namespace le7
                         {
                             Quaratia.Platform.TeamStatus.TeamItemStatus current = enumerator.Current;
                             flag = true;
-                            string text2 = current.Status.esUd().dsYM();
+                            string text2 = current.Status.esUd().Username;
                             // Each owner name is listed once, even when they hold several
                             // packages.
                             if (!brh.Contains(text2))

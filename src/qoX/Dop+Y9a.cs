@@ -280,7 +280,7 @@ public partial class Dop
         }
         /// <summary>
         /// Builds a group's state from the repository item state. It is marked Unsafe when another
-        /// party holds the lock, or when JsY4 holds together with wsYP or vsYa.
+        /// party holds the lock, or when IsLocal holds together with MyUser or MyLock.
         /// </summary>
         private Quaratia.Platform.TeamStatus.TeamItemStatus ovsp(Guid packageId, string[] paths)
         {
@@ -296,7 +296,7 @@ public partial class Dop
             {
                 result.LockType = TeamLockType.Unsafe;
             }
-            else if (itemState.esUd().JsY4() && (itemState.esUd().wsYP() || itemState.esUd().vsYa()))
+            else if (itemState.esUd().IsLocal && (itemState.esUd().MyUser || itemState.esUd().MyLock))
             {
                 result.LockType = TeamLockType.Unsafe;
             }
@@ -340,8 +340,8 @@ public partial class Dop
             var itemState = new cw3.twV();
             itemState.QsUP(RepositoryItemState.New);
 
-            var lockInfo = new xwk.AwN();
-            lockInfo.osYu(RepositoryLockType.None);
+            var lockInfo = new Quaratia.Repository.Serialization.Locker();
+            lockInfo.Type = RepositoryLockType.None;
             itemState.QsU9(lockInfo);
 
             item.Status = itemState;

@@ -38,12 +38,12 @@ namespace qoX
                 }
                 else
                 {
-                    id = status.Status.esUd().KsYG();
+                    id = status.Status.esUd().TeamProjectId;
                     info = DvI.Yv1.Xv14(id);
                     if (info == null)
                     {
                         info = new TtF.CommunityLoginForQuaratia();
-                        info.email = status.Status.esUd().lsY1();
+                        info.email = status.Status.esUd().Email;
                     }
                 }
 

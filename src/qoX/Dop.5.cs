@@ -94,7 +94,7 @@ namespace qoX
 								// the old entry; a pass with onlyGetUptodate set replaces the
 								// entry with server data alone.
 								newEntry.Status.HsU1(oldEntry.Status.zsU3());
-								if (oldEntry.Status.esUd().vsYR())
+								if (oldEntry.Status.esUd().IsExternal)
 								{
 									newEntry.Status.Locked = oldEntry.Status.Locked;
 									newEntry.Status.QsU9(oldEntry.Status.esUd());

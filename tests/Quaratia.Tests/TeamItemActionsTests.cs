@@ -12,8 +12,8 @@ namespace Quaratia.Tests
         // Built the way the team controller (qoX.Dop) builds an item's state: the repository state plus its lock.
         private static TeamItemStatus Item(RepositoryItemState state, RepositoryLockType lockType)
         {
-            var lockInfo = new xwk.AwN();
-            lockInfo.osYu(lockType);
+            var lockInfo = new Quaratia.Repository.Serialization.Locker();
+            lockInfo.Type = lockType;
             var itemState = new cw3.twV();
             itemState.QsUP(state);
             itemState.QsU9(lockInfo);

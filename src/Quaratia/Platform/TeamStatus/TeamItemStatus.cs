@@ -103,7 +103,7 @@ namespace Quaratia.Platform.TeamStatus
         {
             get
             {
-                return Status.esUd().vsYR();
+                return Status.esUd().IsExternal;
             }
         }
 
@@ -218,11 +218,11 @@ namespace Quaratia.Platform.TeamStatus
                 {
                     return TeamLockType.Unsafe;
                 }
-                if (Status.esUd().JsY4())
+                if (Status.esUd().IsLocal)
                 {
                     return TeamLockType.Local;
                 }
-                if (Status.esUd().vsYR())
+                if (Status.esUd().IsExternal)
                 {
                     return TeamLockType.External;
                 }
