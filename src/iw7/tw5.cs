@@ -282,6 +282,7 @@ namespace iw7
             {
                 return;
             }
+            control.OYUP();
             control.Host = null;
             FYTc(control, false);
             if (dispose)

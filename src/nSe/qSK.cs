@@ -53,6 +53,7 @@ namespace nSe
         private static Eff.wfO CreateDirectionButton(CustomDrawType drawType)
         {
             Eff.wfO button = new Eff.wfO();
+            button.WsGT(ControlSize.Micro);
             button.Toggle = true;
             button.EsQz(drawType);
             return button;

@@ -1044,6 +1044,8 @@ namespace wWE
             dropDownClosed?.Raise(this, EventArgs.Empty);
             if (showSelectedItem)
                 WYUT(false, false);
+            if (isEditable)
+                OYUP();
         }
 
         /// <summary>

@@ -164,7 +164,7 @@ namespace zfd
 		/// </summary>
 		private void LayoutInnerBox()
 		{
-			innerBox.Location = new global::Geometry.Vector2D(horizontalPadding, Height - lineHeight - verticalPadding);
+			innerBox.Location = new global::Geometry.Vector2D(horizontalPadding - 2, Height - lineHeight - verticalPadding);
 			global::Quaratia.SizeD size = new global::Quaratia.SizeD(Width - 2 * horizontalPadding, lineHeight);
 			innerBox.MinimumSize = size;
 			innerBox.Size = size;
