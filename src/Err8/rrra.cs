@@ -354,6 +354,7 @@ namespace Err8
                 {
                     typeface.ApplyBoldOverride(bold);
                     typeface.ApplyItalicOverride(italic);
+                    typeface.GetClosestInstalled();
                 }
                 return typeface;
             }

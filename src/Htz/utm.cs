@@ -209,17 +209,19 @@ namespace Htz
                 // Reassigning the same content does nothing.
                 if (ReferenceEquals(Content, value))
                     return;
-                // The old content's handler is removed and it is taken out of the host before the
+                // The old content's handlers are removed and it is taken out of the host before the
                 // new content replaces it.
                 if (Content != null)
                 {
                     Content.Resize -= OnContentResized;
+                    Content.Es8L(OnContentChanged);
                     contentHost.cC2p(Content);
                 }
                 content = value;
                 if (Content == null)
                     return;
                 Content.Resize += OnContentResized;
+                Content.ps8j(OnContentChanged);
                 contentHost.AddControl(Content, true);
                 Content.SetStyleName(GetStyleName());
                 FitToContent();
@@ -267,6 +269,11 @@ namespace Htz
         private void OnContentResized(object sender, Uvp.DvW e)
         {
             FitToContent();
+        }
+
+        private void OnContentChanged(object sender, EventArgs e)
+        {
+            Content.Size = Content.MinimumSize;
         }
 
         private void FitToContent()

@@ -255,7 +255,7 @@ namespace HxxX
             get
             {
                 Cxdq<Guid> baseStyleProp = qmBp();
-                if (baseStyleProp == null || baseStyleProp.Value == nxde.UxdK.nm1D)
+                if (!Jxxn.nxxf.Fm3h(baseStyleProp) || baseStyleProp.Value == nxde.UxdK.nm1D)
                 {
                     return null;
                 }
@@ -396,6 +396,7 @@ namespace HxxX
                 {
                     typeface.vm2n(bold);
                     typeface.bm2Y(italic);
+                    typeface.bmf0();
                 }
                 return typeface;
             }

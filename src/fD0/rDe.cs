@@ -176,7 +176,12 @@ namespace fD0
             set
             {
                 if (usesAttributedText)
-                    attributedText = c17M.P17A.g17T(value);
+                {
+                    if (attributedText == null)
+                        attributedText = c17M.P17A.g17T(value, TreeStyles.TreeTextRunStyleExtensions.DefaultStyle);
+                    else if (attributedText.Text != value)
+                        attributedText.Text = value;
+                }
                 else
                     plainText = value;
             }
