@@ -75,7 +75,8 @@ namespace YJv
         /// <summary>
         /// Draws the widget even where it is hidden. Only a widget that is not held by another
         /// stores the flag; a held widget reads and writes its holder's, so the whole tree shares
-        /// one value. A change is announced like any other change of the widget.
+        /// one value. A change is announced only while the view settings hide the widget (as the
+        /// readable GraffleObject, ObjectBase and WidgetBase).
         /// </summary>
         public virtual bool ForceVisible
         {
@@ -97,7 +98,11 @@ namespace YJv
                     return;
                 }
                 forceVisible = value;
-                k0hw(false, null);
+                // Only while the view settings hide the object does forcing change what is drawn.
+                if (!VisibleFromSettings)
+                {
+                    k0hw(false, null);
+                }
             }
         }
 

@@ -25,14 +25,7 @@ namespace g0M
 		public bool Vertical
 		{
 			get { return vertical; }
-			set
-			{
-				if (vertical != value)
-				{
-					vertical = value;
-					Invalidate(false, false);
-				}
-			}
+			set { vertical = value; }
 		}
 
 		/// <summary>
@@ -41,14 +34,7 @@ namespace g0M
 		public double Padding
 		{
 			get { return padding; }
-			set
-			{
-				if (padding != value)
-				{
-					padding = value;
-					Invalidate(false, false);
-				}
-			}
+			set { padding = value; }
 		}
 
 		/// <summary>
