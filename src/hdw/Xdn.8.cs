@@ -182,15 +182,11 @@ namespace hdw
         }
 
         /// <summary>
-        /// Makes the object the selected one (lCAh) and tells the subscribers of gCvO; selecting the
-        /// selected object again does nothing.
+        /// Makes the object the selected one (lCAh) and tells the subscribers of gCvO, also when the
+        /// object is selected already (A's twin MsA.SLeI has no such check; its callers do).
         /// </summary>
         public void RCAO(pxsC.gxsT item)
         {
-            if (lCAh() == item)
-            {
-                return;
-            }
             uxX(item);
             RaiseMoved(EventArgs.Empty);
         }

@@ -315,7 +315,8 @@ namespace iw7
         }
 
         /// <summary>
-        /// The platform mouse is captured even when the control already holds capture.
+        /// The platform mouse is captured even when the control already holds capture. A previous
+        /// holder is only told it lost capture after the new holder is stored.
         /// </summary>
         public void EYTi(kwG control)
         {
@@ -324,7 +325,12 @@ namespace iw7
             {
                 return;
             }
+            kwG previous = PYZx();
             SetCapturedControl(control);
+            if (previous != null)
+            {
+                previous.FF7X(EventArgs.Empty);
+            }
         }
 
         public void HYT3()

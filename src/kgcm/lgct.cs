@@ -38,6 +38,7 @@ namespace kgcm
         private void Refresh()
         {
             using (YVS5.dVSP.QVS4(SetUpdating, egcZ))
+            using (sgcQ(false))
             {
                 tLKO();
             }

@@ -207,15 +207,19 @@ namespace kxTi
 
         /// <summary>
         /// The typeface goes in as its closest real face, with the separate bold and italic
-        /// settings cleared, in one batch of changes.
+        /// settings cleared, in one batch of changes; nothing changes while a style edit is being
+        /// applied to the target (build A's ApplyTypeface).
         /// </summary>
         private void ApplyTypeface(xxAk.dxAN typeface)
         {
-            using (Style.EmWn())
+            if (!applying)
             {
-                Style.Typeface = typeface.bmf0();
-                Style.Bold = Quaratia.Constants.BoolOverride.IGNORE;
-                Style.Italic = Quaratia.Constants.BoolOverride.IGNORE;
+                using (Style.EmWn())
+                {
+                    Style.Typeface = typeface.bmf0();
+                    Style.Bold = Quaratia.Constants.BoolOverride.IGNORE;
+                    Style.Italic = Quaratia.Constants.BoolOverride.IGNORE;
+                }
             }
         }
 

@@ -181,6 +181,8 @@ namespace zfd
 			focused = true;
 			Invalidate(false, false);
 			OnGotFocus(e);
+			// The input then takes this control's text colour (A's bU45 does the same).
+			passwordInput.wC1b(GetStyle());
 		}
 
 		private void OnInnerBoxLostFocus(object sender, EventArgs e)
@@ -208,7 +210,7 @@ namespace zfd
 		/// <summary>Unhooks the inner box's handlers before the base disposal.</summary>
 		public override void Dispose()
 		{
-			innerBox.ss9W(OnInnerBoxGotFocus);
+			innerBox.GotFocus -= OnInnerBoxGotFocus;
 			innerBox.LostFocus -= OnInnerBoxLostFocus;
 			base.Dispose();
 		}
