@@ -56,6 +56,8 @@ namespace OO6
 
         bool CFRt();
 
+        void qFRG(bool down);
+
         void NFIW();
 
         void MF7g(gHU.FHJ action, bool synchronous = true);

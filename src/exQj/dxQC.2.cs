@@ -143,11 +143,16 @@ namespace exQj
         }
 
         /// <summary>
-        /// The scope an element paints in: the drawing state is saved and painting is clipped to
-        /// the element's own area; Dispose pops the clip and puts the saved state back.
+        /// The scope an element paints in: an element that clips its children (Vs77) has the
+        /// drawing state saved and painting clipped to its own area, and Dispose pops the clip and
+        /// puts the saved state back; any other element gives null, which a using block accepts.
         /// </summary>
         public static IDisposable Bm6H(object graphics, GnV.JnP element)
         {
+            if (!element.Vs77())
+            {
+                return null;
+            }
             var gfx = (Ix7j.jx7C)graphics;
             var state = gfx.Save();
             gfx.UCx7(element.ClientRectangle, Quaratia.Platform.Drawing.CombineMode.Intersect);

@@ -759,6 +759,10 @@ namespace iw7
 
         public void UYZj(y7K e)
         {
+            if (e.bqSG() == Quaratia.Constants.AxKeys.Space)
+            {
+                B7o.O78.jq5V().qFRG(false);
+            }
             EYZp()?.hFw7(e);
         }
 
@@ -772,11 +776,16 @@ namespace iw7
         }
 
         /// <summary>
-        /// With no focused control, each top-level control is offered the key until one handles
-        /// it. After that, the view's command keys get a chance.
+        /// Space also toggles a global state, and the matching KeyUp clears it. With no focused
+        /// control, each top-level control is offered the key until one handles it. After that,
+        /// the view's command keys get a chance.
         /// </summary>
         public void eYZO(y7K e, kwG control = null)
         {
+            if (e.bqSG() == Quaratia.Constants.AxKeys.Space)
+            {
+                B7o.O78.jq5V().qFRG(true);
+            }
             control = control ?? EYZp();
             if (control != null)
             {

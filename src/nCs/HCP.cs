@@ -53,6 +53,8 @@ namespace nCs
 
         private bool pasteAsPlainText;
 
+        private bool clearOnEdit;
+
         private bool useDefaultColorKeys;
 
         private ControlContext controlContext;
@@ -230,6 +232,12 @@ namespace nCs
         public void Iq81(double a)
         {
             textScale = a;
+        }
+
+        /// <summary>With it set, each edit session starts from an empty text.</summary>
+        public void wqCV(bool a)
+        {
+            clearOnEdit = a;
         }
 
         public void gq8I(ControlContext a)
@@ -623,6 +631,10 @@ namespace nCs
             xqtO.Capabilities = Quaratia.Platform.Controls.Capabilities.None;
             editor.Font = Font;
             editor.ReadOnly = ReadOnly;
+            if (clearOnEdit)
+            {
+                Text = "";
+            }
             if (richTextMode)
             {
                 xqtO.uFSx(true);

@@ -797,6 +797,9 @@ namespace wWE
                 textEditor.qF6w(isEditable);
                 textEditor.pFxl(yYLP() && !ReadOnly ? CYLN() : hOX.TOf.Uqam().DisabledTextColor);
             }
+            // An enabled, writable box with an editor colour key gives the editor that background.
+            if (yYLP() && !ReadOnly && !hUM.aUs.D2qK(editorStyle))
+                ((R2e.t2r)editor).BFSd(hOX.TOf.Uqam().GetThemeColor(editorStyle));
             editorHost.UYuR((R2e.t2r)editor);
             // A box that shows its selected item or cannot be edited keeps the editor for the
             // focus only, at no size.
