@@ -361,13 +361,13 @@ namespace Err8
         }
 
         /// <summary>
-        /// The style's own value when the setting is set here, otherwise the default style's
-        /// value.
+        /// The style's own value when the setting is set here (overridden and determinate),
+        /// otherwise the default style's value.
         /// </summary>
         private T ValueOf<T>(PName name)
         {
             GreV<T> prop = this[name] as GreV<T>;
-            if (prop != null && (prop.Overridden || this == HneD))
+            if (prop != null && (vrr2.wrrC.Jn55(prop) || this == HneD))
             {
                 return prop.Value;
             }

@@ -213,6 +213,10 @@ namespace G0o
                 return;
             }
             zs0L = value;
+            if (Columns == null)
+            {
+                return;
+            }
             foreach (xxCP column in Columns)
             {
                 column.IsSortable = value;

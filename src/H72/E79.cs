@@ -205,11 +205,16 @@ namespace H72
         }
 
         /// <summary>
-        /// Each library gets the current design document before the manager shows it.
+        /// Each library gets the current design document before the manager shows it; the same
+        /// libraries in the same order are not shown again.
         /// </summary>
         private void ShowLibraries(IEnumerable<FGa.TGu> libraries, bool checkForUpdates)
         {
             libraries = libraries.ToList();
+            if (Wgh.zgc.LTqb(libraries, libraryManager.Ltso().etbZ(), true))
+            {
+                return;
+            }
             foreach (FGa.TGu library in libraries)
             {
                 library.DesignDocument = Client.rCA5();
