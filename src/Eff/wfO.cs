@@ -428,18 +428,14 @@ using Quaratia.Platform.WindowlessControls;
                     {
                         RecalculateTextSize();
                     }
-                    if (autoWidth)
-                    {
-                        UpdateWidth();
-                    }
                     Invalidate(false, false);
                 }
             }
         }
 
         /// <summary>
-        /// With auto-width on, the text sets the requested width: the text plus the padding on
-        /// both sides, never less than the renderer's minimum button width.
+        /// Turning auto-width on sets the requested width from the current text: the text plus the
+        /// padding on both sides, never less than the renderer's minimum button width.
         /// </summary>
         public void GsKX(bool value)
         {

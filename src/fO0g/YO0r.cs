@@ -110,12 +110,6 @@ namespace fO0g
 
         private class Reader
         {
-            /// <summary>
-            /// Before RootObjectIdVersion the root package is the one stored under this path; the
-            /// text is the readable twin's (Quaratia.ObjectPersistence.LegacyRootStoragePath).
-            /// </summary>
-            private const string LegacyRootStoragePath = "<root storage path>";
-
             private readonly BinaryReader reader;
             private tV0a.TV0l version;
             private ObjectStreamIds dataVersion;
@@ -227,7 +221,7 @@ namespace fO0g
                 {
                     ThrowInvalidFormat();
                 }
-                bool isRoot = version >= RootObjectIdVersion ? id == rootObjectId : LegacyRootStoragePath.Equals(typeName);
+                bool isRoot = version >= RootObjectIdVersion ? id == rootObjectId : lLQ0.ELQe.ULf1(299776).Equals(typeName);
                 hOS0.ProjectObjectReference package = context.CreatePackage(id, typeName, isRoot);
                 ReadEntries(package);
                 return package;

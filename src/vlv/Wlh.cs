@@ -112,12 +112,6 @@ namespace vlv
 
         private class Reader
         {
-            /// <summary>
-            /// Before RootObjectIdVersion the root package is the one stored under this path; the
-            /// text is the readable twin's (Quaratia.ObjectPersistence.LegacyRootStoragePath).
-            /// </summary>
-            private const string LegacyRootStoragePath = "<root storage path>";
-
             private readonly BinaryReader reader;
             private VersionNumber version;
             private ObjectStreamIds dataVersion;
@@ -229,7 +223,7 @@ namespace vlv
                 {
                     ThrowInvalidFormat();
                 }
-                bool isRoot = version >= RootObjectIdVersion ? id == rootObjectId : LegacyRootStoragePath.Equals(typeName);
+                bool isRoot = version >= RootObjectIdVersion ? id == rootObjectId : fraD.xraI.qESJ(291694).Equals(typeName);
                 nzb.TzV package = context.CreatePackage(id, typeName, isRoot);
                 ReadEntries(package);
                 return package;
