@@ -37,15 +37,15 @@ namespace Qw3 {
 		}
 
 		/// <summary>
-		/// True when this element is enabled and so is every element above it: a disabled
-		/// container disables everything inside it.
+		/// False when this element is turned off; otherwise true when it has no parent, when the
+		/// parent passes this test, or when LYLf says so (as GetShown).
 		/// </summary>
 		public bool yYLP() {
 			if (!BYfA) {
 				return false;
 			}
 			kwG parent = xYQN();
-			return parent == null || parent.yYLP();
+			return parent == null || parent.yYLP() || LYLf();
 		}
 
 		/// <summary>Turns the element on or off, raising the change event and repainting when it changes.</summary>

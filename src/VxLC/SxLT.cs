@@ -192,6 +192,7 @@ namespace VxLC
             {
                 return;
             }
+            WindowlessControlHost.hsFU(ContainerInfo.gsxS(), ContainerInfo.ysRr());
             Dispose();
             // Raised by hand so VisibleChanged subscribers through RtD.Dte learn the popup is gone
             // after disposal.
