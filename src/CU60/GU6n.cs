@@ -244,7 +244,7 @@ namespace CU60
             {
                 return;
             }
-            kLzV(item, text ?? global::Prototype.Library.Core.ControlExtensions.GetValue<string>(item, XOFN.YOFg.XObJ));
+            KOsx(item, text);
         }
 
         /// <summary>

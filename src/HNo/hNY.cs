@@ -12,7 +12,9 @@
 //   13500 (the page package type) is C's own text, as oxZF.MxZJ and c8K.i8S test page packages.
 //   266040 <- A 272500 (the resources folder): the same text in the same context, A's
 //          HtmlOutputGenerator.XResourcesFolder and C's cBB.QBo._imagesFolder.
-// Not pinned, left empty: A 272488 (an output folder), 269056 (error report title), 269106
+//   266028 <- A 272488 (the first output folder): the readable twin uses it at the same site,
+//          12 ids before 266040 as 272488 is before 272500.
+// Not pinned, left empty: A 269056 (error report title), 269106
 // (second start page name), 269130/269176 (debug start pages), 269208 (browser failure message),
 // 270170 (page error), 270216 (locked file prompt). The only A/C pair found near 269k-273k is
 // 272500/266040 above; the pairs beside it are 326594/318822, 326618/318846, 326632/318860 and
@@ -451,7 +453,7 @@ namespace HNo
         /// </summary>
         private void WritePrototypeResources(VJc.ProjectDocument document)
         {
-            Directory.CreateDirectory(Path.Combine(OutputDirectory(), ""));
+            Directory.CreateDirectory(Path.Combine(OutputDirectory(), wxDc.FxDB.bJku(266028)));
             Directory.CreateDirectory(Path.Combine(OutputDirectory(), Ecx.Rcs.N0nQ));
             Directory.CreateDirectory(Path.Combine(OutputDirectory(), wxDc.FxDB.bJku(266040)));
             WriteDocumentData(document);

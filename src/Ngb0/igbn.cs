@@ -133,24 +133,28 @@ namespace Ngb0
 
         /// <summary>
         /// Draws the chosen sides of the outline rectangle, so the outlines of adjoining rows join.
+        /// The top and left lines are moved in by half the pen width (rounded down) and the bottom
+        /// and right ones sit on the last row and column inside r, as B's Mki.T7cu and C's
+        /// ElementConnect.XhW7 draw them.
         /// </summary>
         protected void CgbZ(xAkU.PAk1 a, AxShape.AxLinePen b, global::Geometry.Rect r, bool top, bool bottom, bool left, bool right)
         {
+            double inset = global::Utilities.Numerics.NumericExtensions.Floor(b.Width / 2d);
             if (top)
             {
-                a.GFgX(b, r.X, r.Y, r.Right, r.Y);
+                a.GFgX(b, r.X, r.Y + inset, r.Right, r.Y + inset);
             }
             if (bottom)
             {
-                a.GFgX(b, r.X, r.Bottom, r.Right, r.Bottom);
+                a.GFgX(b, r.X, r.Bottom - 1d, r.Right, r.Bottom - 1d);
             }
             if (left)
             {
-                a.GFgX(b, r.X, r.Y, r.X, r.Bottom);
+                a.GFgX(b, r.X + inset, r.Bottom, r.X + inset, r.Y);
             }
             if (right)
             {
-                a.GFgX(b, r.Right, r.Y, r.Right, r.Bottom);
+                a.GFgX(b, r.Right - 1d, r.Bottom, r.Right - 1d, r.Y);
             }
         }
     }

@@ -80,17 +80,18 @@ namespace OMAM
         }
 
         /// <summary>
-        /// Like YMAL, but a value of "inherit" passes the lookup on to the later sets.
+        /// Like YMAL, but an own value of "inherit" passes the lookup on to the later sets, which
+        /// are read with YMAL (B's SvgAttributeSet.ResolveValue, C's uxaA.nWa3).
         /// </summary>
         public string UMAF(string name)
         {
-            if (IMAT.TryGetValue(name, out string value) && !string.Equals(value.Trim(), "inherit", StringComparison.OrdinalIgnoreCase))
+            if (IMAT.TryGetValue(name, out string value) && !string.Equals(value, "inherit", StringComparison.OrdinalIgnoreCase))
             {
                 return value;
             }
             foreach (jMAA set in merged)
             {
-                value = set.UMAF(name);
+                value = set.YMAL(name);
                 if (value != null)
                 {
                     return value;

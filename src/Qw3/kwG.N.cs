@@ -48,14 +48,13 @@ namespace Qw3 {
 			return parent == null || parent.yYLP() || LYLf();
 		}
 
-		/// <summary>Turns the element on or off, raising the change event and repainting when it changes.</summary>
+		/// <summary>
+		/// Turns the element on or off: the first-commit SetShown (kwG.4), which raises the change
+		/// only where the parent is on and passes it down to the children, as C's JnP.SetActive and
+		/// A's nO94 do.
+		/// </summary>
 		public void VYLW(bool value) {
-			if (BYfA == value) {
-				return;
-			}
-			BYfA = value;
-			FFdF(EventArgs.Empty);
-			WYUT(true, false);
+			SetShown(value);
 		}
 
 		/// <summary>Hides the tooltip that is showing, if any.</summary>
