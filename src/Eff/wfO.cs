@@ -52,7 +52,7 @@ using Quaratia.Platform.WindowlessControls;
         private bool isSubtle;
         private bool alwaysFocusable;
         private double extraWidth;
-        private bool autoWidth;
+        protected bool autoWidth;
         private rVz.qVm checkedChangedHandlers;
         private bool isChecked;
         private bool spaceClicks;
@@ -446,7 +446,7 @@ using Quaratia.Platform.WindowlessControls;
             }
         }
 
-        private void UpdateWidth()
+        protected void UpdateWidth()
         {
             global::Quaratia.SizeD size = GnV.JnP.AsDf(Text, Font, 10000d, true);
             MinimumWidth = System.Math.Max(size.Width + norratra.HtN.Current.NvNU() * 2d, norratra.HtN.Current.kvN6());

@@ -98,6 +98,11 @@ namespace Mx4x
             MBiM().Dispose();
         }
 
+        public void Focus()
+        {
+            MBiM().Activate();
+        }
+
         public void iC10(QvZ.Sv4 click)
         {
             // The click location is mapped through the host to the screen; only a left-button

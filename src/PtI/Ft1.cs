@@ -27,6 +27,7 @@ namespace PtI
         bool eCtG(AxKeys key);
         AxKeys yCtE();
         bool cCty();
+        void vCtx(bool value);
         void VC6Y();
         void AClZ(Lg5.Ogg action, bool synchronous = true);
         string rClu(string path);

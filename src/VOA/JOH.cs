@@ -38,5 +38,8 @@ namespace VOA
         bool KC1A();
 
         void AC1Q(bool value);
+
+        /// <summary>Gives keyboard focus to what the control shows.</summary>
+        void Focus();
     }
 }

@@ -266,7 +266,8 @@ namespace tn0
 
         /// <summary>
         /// When another host had the focus, its window takes the focus back after this host took
-        /// it; with none, no host is left recorded. The focused control is cleared.
+        /// it; with none, no host is left recorded. The focused control is cleared, and the
+        /// focused-changed handlers run.
         /// </summary>
         public void CsVE()
         {
@@ -288,6 +289,7 @@ namespace tn0
                 }
             }
             focusedControl = null;
+            focusedControlChanged?.Raise(this, EventArgs.Empty);
         }
 
         /// <summary>
@@ -880,12 +882,17 @@ namespace tn0
         }
 
         /// <summary>
+        /// Space also sets the services' space-key state, and the matching key release clears it.
         /// The key goes to the given control, else the focused one, and bubbles up its parents
         /// until handled; with neither, each top-level control is offered it until one handles
         /// it. The frame's command keys get what is left.
         /// </summary>
         public void CsV9(Cvq.gv7 e, GnV.JnP control = null)
         {
+            if (e.evPk() == Quaratia.Constants.AxKeys.Space)
+            {
+                AppRuntime.AppHost.Services.vCtx(true);
+            }
             control = control ?? Js2G();
             if (control != null)
             {
@@ -918,6 +925,10 @@ namespace tn0
 
         public void DsVo(Cvq.gv7 e)
         {
+            if (e.evPk() == Quaratia.Constants.AxKeys.Space)
+            {
+                AppRuntime.AppHost.Services.vCtx(false);
+            }
             Js2G()?.OnKeyRelease(e);
         }
 

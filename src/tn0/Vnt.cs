@@ -261,18 +261,20 @@ namespace tn0
         }
 
         /// <summary>
-        /// Focuses the host's window, then records the control as the focused one.
+        /// Focuses the host's window and a text input's own editor, then records the control as
+        /// the focused one.
         /// </summary>
         public void Focus(GnV.JnP control)
         {
             FCEa();
+            (control as GOm.vOw)?.FsOb()?.Focus();
             focusedControl = control;
             // As in build A, the handlers run on every assignment, even of the same control.
             focusedControlChanged?.Raise(this, System.EventArgs.Empty);
         }
 
         /// <summary>
-        /// Adds a handler raised when the focused control is set (Focus).
+        /// Adds a handler raised when the focused control is set (Focus) or cleared (CsVE).
         /// </summary>
         public void fs2p(System.EventHandler handler)
         {
