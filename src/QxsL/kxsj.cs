@@ -48,7 +48,7 @@ namespace QxsL
         public virtual TTarget ConvertTo<TTarget>() where TTarget : kxsj
         {
             if (this is TTarget) { return (TTarget)this; }
-            throw new InvalidCastException("No conversion for MASKVIRTUAL");
+            throw new InvalidCastException();
         }
     }
 }
