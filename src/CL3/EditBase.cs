@@ -106,11 +106,11 @@ namespace CL3
 		}
 
 		/// <summary>
-		/// True until the edit is first rolled back: the first commit, as against a redo.
+		/// Build C's uCYv (IsNotCurrentState): true while the edit is not committed.
 		/// </summary>
 		public bool SFsj()
 		{
-			return !rolledBack;
+			return IsPending;
 		}
 
 		public bool SaveForUndoAndError

@@ -27,7 +27,7 @@ namespace dLC
         {
             // The redo snapshot is captured before the undo state is reapplied, so it holds the
             // changed state.
-            if (SFsj()) redoState = GetState(QqrF);
+            if (!IsRolledBack) redoState = GetState(QqrF);
             MqrS.Apply();
             base.RollBack();
         }
