@@ -590,7 +590,7 @@ namespace ILU
 		{
 			// The after-edit states are kept for the redo path. This is skipped when the flag
 			// checked here is set, so a second undo does not add duplicates.
-			if (!sgz3())
+			if (!IsRolledBack)
 			{
 				foreach (Quaratia.DocumentModel.Objects.Connector connector in affectedConnectors)
 				{

@@ -78,7 +78,7 @@ namespace Quaratia8
         {
             // When after states already exist they are replayed; otherwise they are captured now,
             // but only if rollback would not capture them itself.
-            if (hgzl())
+            if (IsCommitted)
             {
                 ApplyAfterStates();
             }
@@ -93,7 +93,7 @@ namespace Quaratia8
         {
             // After states are captured before restoring, because once the before states are
             // applied the after values are gone.
-            if (CaptureAfterStatesOnRollBack && !sgz3())
+            if (CaptureAfterStatesOnRollBack && !IsRolledBack)
             {
                 CaptureAfterStates();
             }
