@@ -221,11 +221,15 @@ namespace iej
         /// <summary>True when the container is the active pane.</summary>
         public bool YF3k(tAp.uAM container) => ReferenceEquals(activePane, container);
 
-        /// <summary>Makes this the current client and raises its notification for the pane (build C: bCAM).</summary>
+        /// <summary>
+        /// Makes this the current client, activates the pane (the diagram pane when none is given)
+        /// and raises its notification, with no special handling when none is given (build C: bCAM).
+        /// </summary>
         public void vF3i(pJN.kJe pane, t5F.d51 e)
         {
             current = this;
-            notificationHandlers?.Invoke((object)pane ?? this, e);
+            HRD(pane ?? riH());
+            notificationHandlers?.Invoke(this, e ?? new t5F.d51(t5F.d51.HandlingType.None));
         }
 
         /// <summary>
@@ -238,7 +242,8 @@ namespace iej
             {
                 HRD(pane);
             }
-            vF3i(pane, new t5F.d51(t5F.d51.HandlingType.SkipControlledEditor));
+            current = this;
+            notificationHandlers?.Invoke(this, new t5F.d51(t5F.d51.HandlingType.SkipControlledEditor));
         }
 
         public hrN1.hrNc UF3X() => activeField;
@@ -388,7 +393,8 @@ namespace iej
         /// <summary>Makes this the current client and tells the panes, as before a dialog (build C: ECA2).</summary>
         public void DF3s()
         {
-            vF3i(null, null);
+            current = this;
+            notificationHandlers?.Invoke(this, new t5F.d51(t5F.d51.HandlingType.None));
         }
 
         public bool IsClosed => window.IsDisposed;

@@ -559,13 +559,13 @@ namespace nCs
             cFNk(b);
         }
 
-        /// <summary>Text that does not parse as a number is left as it is.</summary>
+        /// <summary>Text that does not evaluate to a number (a sum such as 2+3 does) is left as it is.</summary>
         private void NormalizeNumber()
         {
-            double number;
-            if (double.TryParse(Text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.CurrentCulture, out number))
+            double? number = mFi.Formatting.ParseFloat(Text, false);
+            if (number.HasValue)
             {
-                Text = number.ToString(System.Globalization.CultureInfo.CurrentCulture);
+                Text = number.ToString();
             }
         }
 
@@ -726,7 +726,9 @@ namespace nCs
         private void ApplyHeight(double a)
         {
             double height = a + verticalPadding * 2d;
-            Height = enforceMinimumHeight && hOX.TOf.Current != null ? Math.Max(height, hOX.TOf.Current.uqM9(controlSize)) : height;
+            height = enforceMinimumHeight && hOX.TOf.Current != null ? Math.Max(height, hOX.TOf.Current.uqM9(controlSize)) : height;
+            SetMinHeight(height);
+            Height = height;
         }
 
         /// <summary>
