@@ -216,6 +216,11 @@ namespace cd9
             }
         }
 
+        /// <summary>The library pane, found by its type (the panes are keyed by their own keys).</summary>
+        [SpecialName]
+        public H72.E79 I4f() => 
+            System.Linq.Enumerable.First(System.Linq.Enumerable.OfType<H72.E79>(this.toolboxes.Values));
+
         /// <summary>
         /// Each toolbox is registered under its own key (UCMM, the key the layout entries and V4g
         /// callers use), and its starting visibility comes from the saved layout. A key with no
@@ -224,15 +229,13 @@ namespace cd9
         private void CreateToolboxes()
         {
             this.AddToolbox(new M7E.J7h());
+            this.AddToolbox(new H72.E79());
             this.AddToolbox(new C7o.i7Y());
             this.AddToolbox(new A7P.H7l());
             this.AddToolbox(new y74.H7L());
+            this.AddToolbox(new d7b.s7R());
             this.AddToolbox(new T7F.R7J());
-            this.CreateLibraryAndStyleToolboxes();
         }
-
-        /// <summary>The library and style panes (H72.E79, d7b.s7R; ydE.2.cs).</summary>
-        partial void CreateLibraryAndStyleToolboxes();
 
         /// <summary>
         /// Visible is set before Client, because the Client setter seeds the pane's setting from it.
