@@ -326,12 +326,10 @@ namespace TextLayout {
         }
         
         /// <summary>
-        /// The text with a paragraph break at its end: "\n" is added unless the text already ends
-        /// with one, as the lines of a split plain string do.
+        /// TextWithoutBreak, by the name build C's callers use (build A's twin is v1DQ.T1D8).
         /// </summary>
         public string NvOo() {
-            string text = Text;
-            return text.EndsWith("\n") ? text : text + "\n";
+            return TextWithoutBreak;
         }
 
         public static bool op_Equality(object a, object b) {
