@@ -72,12 +72,17 @@ namespace B76
         }
 
         /// <summary>
-        /// The cached profile of the user, or null when none has been fetched.
+        /// The cached profile of the user, or null when none has been fetched. A cache hit stamps
+        /// the profile with the current UTC time, as build C's DvI.Yv1.Xv14 does.
         /// </summary>
         public static zOY.UserLoginInfo tqy0(Guid userId)
         {
             zOY.UserLoginInfo info;
-            return users.TryGetValue(userId, out info) ? info : null;
+            if (users.TryGetValue(userId, out info))
+            {
+                info.lastUpdated = DateTime.UtcNow;
+            }
+            return info;
         }
 
         /// <summary>

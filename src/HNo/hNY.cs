@@ -271,8 +271,13 @@ namespace HNo
 
         private void RegenerateResources(qoX.Dop file)
         {
-            CreateContext();
-            WritePrototypeResources(file.Q09P());
+            // Inside the default-view scope, as A's mIju.RegenerateResources (A's nODv is C's
+            // Mm0s: A's Bq0e.Gq0n and C's oxZF.MxZJ use them at the same site).
+            using (file.Q09P().Mm0s(null))
+            {
+                CreateContext();
+                WritePrototypeResources(file.Q09P());
+            }
         }
 
         /// <summary>

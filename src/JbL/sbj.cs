@@ -192,7 +192,11 @@ namespace JbL
 
         public static VnM.jni gMGa(out Qf6.QfZ list)
         {
+            // The item padding and default index of A's aNa1.XNai (C's VCGd and Ssk5, as
+            // sjL.Djj's presets list and A's AdaptiveViewsDialog pair them).
             list = CreateList();
+            list.VCGd(new global::Quaratia.RectD(10.0, 5.0, 10.0, 5.0));
+            list.Ssk5(0);
             return gMGs(list, null);
         }
 

@@ -118,12 +118,17 @@ namespace Y1pD
         }
 
         /// <summary>
-        /// The cached profile of the user, or null when none has been fetched.
+        /// The cached profile of the user, or null when none has been fetched. A cache hit stamps
+        /// the profile with the current UTC time, as build C's DvI.Yv1.Xv14 does.
         /// </summary>
         public static UserProfiles.UserProfileInfo S1pz(Guid userId)
         {
             UserProfiles.UserProfileInfo info;
-            return users.TryGetValue(userId, out info) ? info : null;
+            if (users.TryGetValue(userId, out info))
+            {
+                info.LastChecked = DateTime.UtcNow;
+            }
+            return info;
         }
 
         /// <summary>
