@@ -333,6 +333,8 @@ namespace HNo
         /// </summary>
         private bool GeneratePages(qoX.Dop file, Jr9.brh<Guid> pageIdsToGenerate, Dictionary<string, string> googleFonts, List<string> sketchFonts)
         {
+            // Inside the default-view scope, as A's mIju.GeneratePages:553 (as RegenerateResources).
+            using var viewScope = file.Q09P().Mm0s(null);
             // The pages of the settings (fcu.f0YH, A's b1Fp.V1sm: tHQ.iHA tests a page against it
             // where A's x3P.P36 tests V1sm).
             IEnumerable<Guid> pageIds = this.settings.f0YH();
