@@ -238,11 +238,11 @@ namespace iej
         /// </summary>
         public void oF3b(pJN.kJe pane = null)
         {
+            current = this;
             if (pane != null)
             {
                 HRD(pane);
             }
-            current = this;
             notificationHandlers?.Invoke(this, new t5F.d51(t5F.d51.HandlingType.SkipControlledEditor));
         }
 

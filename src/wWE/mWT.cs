@@ -409,7 +409,7 @@ namespace wWE
         {
             if (editor is VrEh.HrEk textEditor)
                 textEditor.Font = font;
-            lineHeight = Qw3.kwG.cYUn("dummyA", Font ?? font, 10000d, true).Height + 1d;
+            lineHeight = Qw3.kwG.cYUn(fraD.xraI.qESJ(33154), Font ?? font, 10000d, true).Height + 1d;
         }
 
         /// <summary>Copies the text of the selected, or with highlighted of the highlighted, item into the box.</summary>
