@@ -302,13 +302,14 @@ namespace tn0
         }
 
         /// <summary>
-        /// Gives the focus back to a text input that was attached while it was the focused one.
+        /// Gives the focus back to the editor of a text input that was attached while it was the
+        /// focused one (A's ControlHost.RefocusInput:1341).
         /// </summary>
         public void fsVG(GOm.vOw input)
         {
             if (input == focusedControl)
             {
-                input.Focus();
+                input.FsOb().Focus();
             }
         }
 
