@@ -145,7 +145,7 @@ namespace XOFN
 
         /// <summary>
         /// Hides the shown hint and shows it again for the same control, so a changed ToolTip text
-        /// appears. Twins: GnV.JnP.Reshow (B), Qw3.UiElement.RefreshToolTip (C).
+        /// appears. Twins: Qw3.UiElement.RefreshToolTip (B), GnV.JnP.Reshow (C).
         /// </summary>
         public static void tOFM()
         {

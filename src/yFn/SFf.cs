@@ -164,17 +164,16 @@ namespace yFn
         }
 
         /// <summary>
-        /// The base style named by the first style in force in the current view that sets one;
-        /// null when none does.
+        /// The base style of the first style in force in the current view that overrides the base
+        /// style setting (build A's gyUo.jyOD); null when none does.
         /// </summary>
         public Rxx1.cxx5 x0aA()
         {
             foreach (Rxx1.cxx5 style in x0aT(CurrentAdaptiveView))
             {
-                dxd7.PropertyValue baseStyle = style[PName.BASE_STYLE];
-                if (baseStyle != null)
+                if (Jxxn.nxxf.Overridden(style[PName.BASE_STYLE]))
                 {
-                    return uCEn().PageStyleSheet.GetStyle((Guid)baseStyle.LCyV(), true);
+                    return (Rxx1.cxx5)style.BaseStyle;
                 }
             }
             return null;
@@ -396,12 +395,16 @@ namespace yFn
         }
 
         /// <summary>
-        /// Gives a master its own view set (a page's comes from its document). Handlers get the
-        /// old and new view counts, with -1 meaning no set, and are raised before the field
-        /// changes.
+        /// Gives a master (xFg.gFU) its own view set; for any other object it does nothing (a page's
+        /// set comes from its document). Handlers get the old and new view counts, with -1 meaning no
+        /// set, and are raised before the field changes.
         /// </summary>
         public void i0aW(gmu.Cmq set)
         {
+            if (!(this is xFg.gFU))
+            {
+                return;
+            }
             viewSetChangedHandlers.Raise(this, new u2I.d25<int>(adaptiveViewSet != null ? adaptiveViewSet.Count() : -1, set != null ? set.Count() : -1));
             adaptiveViewSet = set;
         }
