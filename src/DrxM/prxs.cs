@@ -67,14 +67,14 @@ namespace DrxM
         public srxh lFWF() => new srxh(Right, Top);
         public srxh GFWh() => new srxh(Left, Bottom);
         public srxh YFWe() => new srxh(Right, Bottom);
-        public srxh dc7A() => new srxh(Right, Top);
-        public srxh qc7s() => new srxh(Left, Bottom);
-        public srxh yc79() => new srxh(Right, Bottom);
+        public srxh dc7A() => new srxh(Right - 1d, Top);
+        public srxh qc7s() => new srxh(Left, Bottom - 1d);
+        public srxh yc79() => new srxh(Right - 1d, Bottom - 1d);
         public srxh TFW0() => new srxh(X + Width / 2d, Top);
         public srxh YFWT() => new srxh(X + Width / 2d, Bottom);
         public srxh vFWO() => new srxh(Left, Y + Height / 2d);
         public srxh mFWP() => new srxh(Right, Y + Height / 2d);
-        public srxh Vc7o() => new srxh(Right, Y + Height / 2d);
+        public srxh Vc7o() => new srxh(Right - 1d, Y + Height / 2d);
 
         /// <summary>Vertical centre.</summary>
         public double Cc7L() => Y + Height / 2d;
@@ -160,8 +160,8 @@ namespace DrxM
             return new prxs(left, top, Math.Max(Math.Min(Right, other.Right) - left, 0d), Math.Max(Math.Min(Bottom, other.Bottom) - top, 0d));
         }
 
-        /// <summary>Location and size multiplied by factor.</summary>
-        public prxs Scale(double factor) => new prxs(X * factor, Y * factor, Width * factor, Height * factor);
+        /// <summary>The size multiplied by factor, centred on this rect's centre.</summary>
+        public prxs Scale(double factor) => new prxs(X + (Width - Width * factor) / 2d, Y + (Height - Height * factor) / 2d, Width * factor, Height * factor);
 
         /// <summary>The same size at location.</summary>
         public prxs BcjX(srxh location) => new prxs(location, Size);
@@ -292,8 +292,8 @@ namespace DrxM
         /// <summary>Subtracts each of the four values, e.g. (-2, -2, 4, 4) shrinks the rectangle by 2 on every side.</summary>
         public static prxs operator -(prxs a, prxs b) => new prxs(a.X - b.X, a.Y - b.Y, a.Width - b.Width, a.Height - b.Height);
         public static prxs operator -(prxs r, NrVy.prKz t) => new prxs(r.X + t.Left, r.Y + t.Top, r.Width - t.Left - t.Right, r.Height - t.Top - t.Bottom);
-        public static prxs operator *(prxs r, double d) => r.Scale(d);
-        public static prxs operator /(prxs r, double d) => r.Scale(1d / d);
+        public static prxs operator *(prxs r, double d) => new prxs(r.X * d, r.Y * d, r.Width * d, r.Height * d);
+        public static prxs operator /(prxs r, double d) => new prxs(r.X / d, r.Y / d, r.Width / d, r.Height / d);
 
         public static bool operator ==(prxs a, prxs b) => a.X == b.X && a.Y == b.Y && a.Width == b.Width && a.Height == b.Height;
         public static bool operator !=(prxs a, prxs b) => !(a == b);
