@@ -61,8 +61,8 @@ namespace E92
             RaiseStyleChanged(null);
         }
 
-        /// <summary>The base style of the first style in the chain that has one; null when none has.</summary>
-        public errH.zrrU EgiM() => (errH.zrrU)bgif().FirstOrDefault(style => style.BaseStyle != null)?.BaseStyle;
+        /// <summary>The base style of the first style in the chain that overrides the base style setting; null when none does.</summary>
+        public errH.zrrU EgiM() => (errH.zrrU)bgif().FirstOrDefault(style => style.jn17()?.Overridden == true)?.BaseStyle;
 
         /// <summary>
         /// Applies the settings to the page style, a base style first. In edit-all mode they go to

@@ -51,19 +51,22 @@ namespace Ngb0
             fgbp = null;
         }
 
-        /// <summary>A small button for the row; the caller adds it to the element.</summary>
+        /// <summary>
+        /// A micro button for the row, shown at once only while the row is hovered; the caller adds
+        /// it to the element.
+        /// </summary>
         protected oOIL.zOIq egbu(string text)
         {
-            return new oOIL.zOIq(text, Quaratia.Platform.ControlSize.Small, true);
+            return new oOIL.zOIq(text, Quaratia.Platform.ControlSize.Micro, true) { Visible = mgb6() };
         }
 
         /// <summary>
         /// The y that centers an element of the given height in the row's 23-high header, below
-        /// the top margin.
+        /// the top margin, rounded up and moved down by 1.
         /// </summary>
         protected double IgbS(double height)
         {
-            return fgbK().TopMargin() + (23 - height) / 2;
+            return global::Utilities.Numerics.NumericExtensions.Ceiling((23 - height) / 2 + fgbK().TopMargin()) + 1;
         }
 
         protected bool mgb6()

@@ -3,8 +3,8 @@ using System;
 namespace SOPd
 {
     /// <summary>
-    /// Build A's list entry pairing an item (a field name text or an aAHd.DAHt field) with a chosen
-    /// flag. Build B holds the same class as jryD.SelectableObject.
+    /// Build A's list entry pairing an item (a style, a field name text or an aAHd.DAHt field) with
+    /// a chosen flag. Build B holds the same class as jryD.SelectableObject.
     /// </summary>
     public class IOPt : wORE.RORG
     {
@@ -35,11 +35,14 @@ namespace SOPd
         }
 
         /// <summary>
-        /// The item's text, or the field's name; an item of any other type throws
-        /// InvalidCastException, a null item gives null.
+        /// The style's name, the item's text, or the field's name; an item of any other type
+        /// throws InvalidCastException, a null item gives null.
         /// </summary>
         public string HOPn()
         {
+            CO4U.gO41 style = this.item as CO4U.gO41;
+            if (style != null)
+                return style.Name;
             return this.item as string ?? ((aAHd.DAHt)this.item)?.Name;
         }
 
