@@ -248,7 +248,7 @@ namespace hKg
                 Tuple<string, string> warning = image.GetSvgWarning();
                 if ((object)warning != null)
                 {
-                    EditorDlgs.VswQ(warning.Item1, warning.Item2, ((IEditorView)editor).PointToScreen(((DiagramObject)objects.First()).Location + PointD.Ten), true);
+                    EditorDlgs.VswQ(warning.Item1, warning.Item2, ((IEditorView)editor).PointToScreen(((DiagramObject)objects.First()).Location + PointD.One), true);
                 }
             }
             return new CompoundCommand(objects.Select(obj => myKK<T>(obj, image)));
