@@ -29,7 +29,7 @@ namespace FormatPanels
     {
         private readonly double minimumHeight;
         private SectionHeading textFormat;
-        public static readonly orKY.DrKi HeaderFont;
+        public static readonly orKY.DrKi HeaderFont = TOf.Current.IqHu();
         public static readonly orKY.DrKi CaptionFont;
 
         public virtual void OnTargetChanged(Guid targetId)

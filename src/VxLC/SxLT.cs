@@ -90,6 +90,10 @@ namespace VxLC
             popup.Size = mxjo.VxjY.bBst(size);
             popup.Init(info.VsaB(), size);
             popup.SetAnchorForm(anchor);
+            if (info.VsaB())
+            {
+                popup.Content.SetContent(nxAg.NxAU.Lmoe());
+            }
             // Subscribed last, after the popup is set up; the hook itself only starts in sBBJ.
             popup.iBBg.MouseDown += popup.OnHookMouseDown;
             return popup;
