@@ -119,8 +119,8 @@ namespace XOFN
         /// <summary>
         /// Shows the hint of the hovered control, or of its nearest ancestor that has one, at the
         /// mouse point WOjC; null, or no hint above it, hides the hint shown before. Moving within
-        /// the control whose hint is shown changes nothing. Twins: GnV.JnP.ShowToolTip (B),
-        /// Qw3.UiElement.ShowToolTipFor (C), which also wait a delay before showing.
+        /// the control whose hint is shown changes nothing. Twins: GnV.JnP.ShowToolTip (C),
+        /// Qw3.UiElement.ShowToolTipFor (B), which also wait a delay before showing.
         /// </summary>
         public static void sOFA(YOFg control)
         {
