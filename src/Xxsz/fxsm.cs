@@ -236,7 +236,7 @@ namespace Xxsz
 
         public static IEnumerable<PropertyValue> kmWw(this IEnumerable<PropertyValue> props, Capabilities capabilities)
         {
-            return props.Where(prop => prop.IsSupported(capabilities));
+            return props.Where(prop => Quaratia.Platform.Controls.CapabilitiesHelper.SupportsProperty(capabilities, prop.Name, null));
         }
 
         /// <summary>
