@@ -123,7 +123,7 @@ namespace Ngb0
 
         protected virtual void mLKw(xAkU.PAk1 a, pVaY.jVai<YgbA.ugbU<T>> b)
         {
-            a.aFg7(gUig.yUir.zUBD().BL8Z().pABp(), GO90());
+            a.aFg7(gUig.yUir.zUBD().BL8Z().pABp(), b(fgbK()) ? pLK3() + Location : GO90());
         }
 
         protected virtual void XLKE(xAkU.PAk1 a, AxShape.AxLinePen b, pVaY.jVai<YgbA.ugbU<T>> c)

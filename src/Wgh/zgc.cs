@@ -1597,5 +1597,20 @@ namespace Wgh
         {
             return rT4k(Select(source, selector));
         }
+
+        /// <summary>
+        /// The smallest value a double selector gives (Min); an empty sequence throws. It shares
+        /// iT43's name: jxuU.6.cs:389 and 404 take the smallest fraction with it (A's oMVg.5.cs:615).
+        /// </summary>
+        public static double iT43<T>(this IEnumerable<T> source, igb<T, double> selector)
+        {
+            return qT4q(Select(source, selector));
+        }
+
+        /// <summary>The largest value a double selector gives (Max); an empty sequence throws.</summary>
+        public static double tT4x<T>(this IEnumerable<T> source, igb<T, double> selector)
+        {
+            return lT4i(Select(source, selector));
+        }
     }
 }

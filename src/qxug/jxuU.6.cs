@@ -332,7 +332,7 @@ namespace qxug
                                         .bTuF(hit => hit != null && zgc.PTqx(hit.bTuF(entry => entry != null && entry.Length > 0))).ITqD();
                                     if (zgc.PTqx(hits))
                                     {
-                                        double fraction = hits.iT43(hit => hit[0][0].BW00);
+                                        double fraction = hits.tT4x(hit => hit[0][0].BW00);
                                         // Moves the trim point 1% along the path past the greatest
                                         // hit fraction, capped at 1, so the kept end stays clear
                                         // of the crossing.
@@ -347,7 +347,7 @@ namespace qxug
                                     .bTuF(hit => hit != null && zgc.PTqx(hit.bTuF(entry => entry != null && entry.Length > 0))).ITqD();
                                 if (zgc.PTqx(crossingHits))
                                 {
-                                    double fraction = crossingHits.iT43(hit => hit[0][0].BW00);
+                                    double fraction = crossingHits.tT4x(hit => hit[0][0].BW00);
                                     fraction = Math.Min(1, fraction + 0.01);
                                     path = displaced.Offsets[displacementIndex];
                                     point = path.XCxR(fraction);
