@@ -175,10 +175,10 @@ namespace irxv
         public static srxh operator /(srxh a, double d) => new srxh(a.X / d, a.Y / d);
 
         /// <summary>Dot product.</summary>
-        public static double operator *(srxh a, srxh b) => a.X * b.X + a.Y * b.Y;
+        public static double operator *(srxh a, srxh b) => a == BcjK || b == BcjK ? 0d : a.X * b.X + a.Y * b.Y;
 
         /// <summary>Cross product.</summary>
-        public static double operator ^(srxh a, srxh b) => a.X * b.Y - a.Y * b.X;
+        public static double operator ^(srxh a, srxh b) => a == BcjK || b == BcjK ? 0d : a.X * b.Y - a.Y * b.X;
 
         public static srxh operator +(srxh a, xrnm.wrnp s) => new srxh(a.X + s.Width, a.Y + s.Height);
         public static srxh operator *(srxh a, xrnm.wrnp s) => new srxh(a.X * s.Width, a.Y * s.Height);
