@@ -34,12 +34,12 @@ namespace fjL
         }
 
         /// <summary>
-        /// The layout at width; without wrap the text is laid out unwrapped, so each paragraph is
-        /// as wide as its text.
+        /// The layout at width, whatever the flag (build A's twin Layout(width, cache) only
+        /// decides caching with it; this build keeps no cache).
         /// </summary>
         public virtual jrhO xF8j(double width, bool wrap = true)
         {
-            return JF88(wrap ? width : UnwrappedWidth);
+            return JF88(width);
         }
 
         protected virtual jrhO JF88(double width)

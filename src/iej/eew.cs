@@ -377,8 +377,11 @@ namespace iej
 
         public bool hFYT() => isEditMode;
 
-        /// <summary>The file can be changed: it is open and not a library being viewed.</summary>
-        public bool hFYJ() => file != null && documentType != Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.WidgetLibrary;
+        /// <summary>
+        /// The open object can be changed: one is open and, in a team project, its package can be
+        /// submitted (build C: NCQo).
+        /// </summary>
+        public bool hFYJ() => currentObject != null && (!file.Team.NqnW() || file.Team.pqqo(currentObject.PFVq()).ngP7());
 
         /// <summary>True while the file has changes not yet saved (build C: gCAB).</summary>
         public bool oF3m() => hasUnsavedChanges;
@@ -508,10 +511,10 @@ namespace iej
 
         public void SelectAll() => Editor?.SelectAll();
 
-        /// <summary>Opens the menu at the location as a zero-size box in the main window.</summary>
+        /// <summary>Opens the menu at the location, rounded to whole units, as a zero-size box in the main window.</summary>
         public void ShowContextMenu(urkG.hrkq menu, irxv.srxh location)
         {
-            window.ShowContextMenu(menu, new DrxM.prxs(location, xrnm.wrnp.ncIT));
+            window.ShowContextMenu(menu, new DrxM.prxs(location.kcrv(0, MidpointRounding.AwayFromZero), xrnm.wrnp.ncIT));
         }
 
         /// <summary>Opens the address in the default browser.</summary>

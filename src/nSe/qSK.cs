@@ -61,7 +61,7 @@ namespace nSe
 
         private static Eff.wfO CreateActionButton(string text, bool drawFrame)
         {
-            return new Eff.wfO(hVv.VV2.DT1g(text), ControlSize.Small, false, drawFrame, ControlContext.Panel);
+            return new Eff.wfO(hVv.VV2.DT1g(text), ControlSize.Small, drawFrame, true, ControlContext.PanelExt);
         }
 
         public void Update(SliceType type, Qxqy scrollViewRect)
