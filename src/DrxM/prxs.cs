@@ -80,10 +80,10 @@ namespace DrxM
         public double Cc7L() => Y + Height / 2d;
         /// <summary>Horizontal centre.</summary>
         public double wc7U() => X + Width / 2d;
-        /// <summary>Vertical centre.</summary>
-        public double sc7d() => Y + Height / 2d;
-        /// <summary>Horizontal centre.</summary>
-        public double kc7J() => X + Width / 2d;
+        /// <summary>The last pixel row inside the rect: Y 0 and Height 10 give 9.</summary>
+        public double sc7d() => Y + Height - 1d;
+        /// <summary>The last pixel column inside the rect: X 0 and Width 10 give 9.</summary>
+        public double kc7J() => X + Width - 1d;
 
         /// <summary>Area.</summary>
         public double gc7Z() => Kc7H() ? 0d : Width * Height;

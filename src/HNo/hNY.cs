@@ -1,6 +1,7 @@
 // Hidden string ids at build A's twin cIjK.mIju's sites (A to C +1084 in this range); 68758, 72234,
-// 71198 and 266040 are pinned by the readable twin Quaratia/Generators/HtmlGenerator.cs (C's ids),
-// which uses each at the same site (CreateUniqueFileName, the start file, the third output folder):
+// 71198, 266040 and 263710 are pinned by the readable twin Quaratia/Generators/HtmlGenerator.cs (C's ids),
+// which uses each at the same site (CreateUniqueFileName, the start file, the third output folder,
+// the page error):
 //   68758 <- A 67674 (name/counter separator): same text in the same context, A's
 //          HtmlOutputGenerator.PrependText and C's cBB.QBo.PrefixFileName; also 67674/68758 pairs
 //          below.
@@ -16,7 +17,7 @@
 //          12 ids before 266040 as 272488 is before 272500.
 // Not pinned, left empty: A 269056 (error report title), 269106
 // (second start page name), 269130/269176 (debug start pages), 269208 (browser failure message),
-// 270170 (page error), 270216 (locked file prompt). The only A/C pair found near 269k-273k is
+// 270216 (locked file prompt). The only A/C pair found near 269k-273k is
 // 272500/266040 above; the pairs beside it are 326594/318822, 326618/318846, 326632/318860 and
 // 326640/318868 (-7772), so no single offset holds there.
 using System;
@@ -370,7 +371,7 @@ namespace HNo
                     {
                         throw;
                     }
-                    MelsaVan.Packages.PackageException error = new MelsaVan.Packages.PackageException("", ex);
+                    MelsaVan.Packages.PackageException error = new MelsaVan.Packages.PackageException(wxDc.FxDB.bJku(263710), ex);
                     error.PackageId = pageId;
                     error.SetFriendlyMessage(info.rmhH());
                     this.errors.Add(error);

@@ -295,6 +295,7 @@ namespace aGz
 
 		private void Editor_VariableAdded(object sender, EventArgs e)
 		{
+			(sender == leftEditor ? rightEditor : leftEditor).RefreshVariables();
 			editorActivatedHandlers.Raise(this, e);
 		}
 

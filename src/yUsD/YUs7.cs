@@ -133,7 +133,8 @@ namespace yUsD
         public static int EU9w() => AutoSaveInterval;
 
         /// <summary>
-        /// The stored recent files, slots 1 to historyLimit; empty slots are skipped.
+        /// The stored recent files, slots 1 to historyLimit; empty slots are skipped, and team
+        /// project files are left out while team projects are not allowed.
         /// </summary>
         public static IEnumerable<string> EU9q(int historyLimit)
         {
@@ -141,7 +142,7 @@ namespace yUsD
             for (int i = 1; i <= historyLimit; i++)
             {
                 string file = Store[ProjectHistoryKey + i];
-                if (file != null)
+                if (file != null && (Quaratia.Platform.Configuration.Configurations.AllowTeamProjects || !file.EndsWith(".rpteam")))
                     history.Add(file);
             }
             return history;

@@ -17,5 +17,14 @@ namespace Quaratia.Tests
             Assert.Equal(new[] { 39d, 40d }, new[] { rect.Vc7o().X, rect.Vc7o().Y });
             Assert.Equal(new[] { 40d, 60d }, new[] { rect.YFWe().X, rect.YFWe().Y });
         }
+
+        // sc7d and kc7J are B's twins of C's fWym and RWyv (Mki.T7cu / ElementConnect.XhW7 draw the bottom and right
+        // border lines at them; A's Rect.InnerBottom and InnerRight).
+        [Fact]
+        public void LastRowAndColumnLieInside()
+        {
+            var rect = new DrxM.prxs(10d, 20d, 30d, 40d);
+            Assert.Equal(new[] { 59d, 39d }, new[] { rect.sc7d(), rect.kc7J() });
+        }
     }
 }
