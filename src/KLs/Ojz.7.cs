@@ -344,7 +344,7 @@ namespace KLs
 		/// </summary>
 		private NJk.BJN? Dh72(NJk.BJN value, int row, int column)
 		{
-			bool isText = value.Type == Quaratia.DocumentModel.DataType.String || value.Type == Quaratia.DocumentModel.DataType.Literal;
+			bool isText = value.Type == Quaratia.DocumentModel.DataType.Text || value.Type == Quaratia.DocumentModel.DataType.Literal;
 			NJk.BJN current = this.qhoT().eTLs(row, column);
 			if (current.Type == Quaratia.DocumentModel.DataType.Page && isText)
 			{
