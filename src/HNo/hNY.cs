@@ -1,7 +1,8 @@
 // Hidden string ids at build A's twin cIjK.mIju's sites (A to C +1084 in this range); 68758, 72234,
-// 71198, 266040 and 263710 are pinned by the readable twin Quaratia/Generators/HtmlGenerator.cs (C's ids),
-// which uses each at the same site (CreateUniqueFileName, the start file, the third output folder,
-// the page error):
+// 71198, 266040, 263710, 262596, 262748 and 263756 are pinned by the readable twin
+// Quaratia/Generators/HtmlGenerator.cs (C's ids), which uses each at the same site (CreateUniqueFileName,
+// the start file, the third output folder, the page error, the error report title, the browser failure
+// message, the locked file prompt):
 //   68758 <- A 67674 (name/counter separator): same text in the same context, A's
 //          HtmlOutputGenerator.PrependText and C's cBB.QBo.PrefixFileName; also 67674/68758 pairs
 //          below.
@@ -15,9 +16,8 @@
 //          HtmlOutputGenerator.XResourcesFolder and C's cBB.QBo._imagesFolder.
 //   266028 <- A 272488 (the first output folder): the readable twin uses it at the same site,
 //          12 ids before 266040 as 272488 is before 272500.
-// Not pinned, left empty: A 269056 (error report title), 269106
-// (second start page name), 269130/269176 (debug start pages), 269208 (browser failure message),
-// 270216 (locked file prompt). The only A/C pair found near 269k-273k is
+// Not pinned, left empty: A 269106 (second start page name), 269130/269176 (debug start pages).
+// The only A/C pair found near 269k-273k is
 // 272500/266040 above; the pairs beside it are 326594/318822, 326618/318846, 326632/318860 and
 // 326640/318868 (-7772), so no single offset holds there.
 using System;
@@ -181,7 +181,7 @@ namespace HNo
         {
             if (this.errors != null && this.errors.Count > 0)
             {
-                return new MelsaVan.PackageManagement.PackageManagerException("", this.errors);
+                return new MelsaVan.PackageManagement.PackageManagerException(wxDc.FxDB.bJku(262596), this.errors);
             }
             return null;
         }
@@ -255,7 +255,7 @@ namespace HNo
                 catch (Exception ex)
                 {
                     UVR.EV6.RTi4(ex);
-                    AppRuntime.AppHost.ShowInformationMessage(hVv.VV2.IT1i("", startPath));
+                    AppRuntime.AppHost.ShowInformationMessage(hVv.VV2.IT1i(wxDc.FxDB.bJku(262748), startPath));
                 }
                 return GenerationResult.Finish(CreateErrorReport());
             }
@@ -446,7 +446,7 @@ namespace HNo
                 }
                 catch (IOException)
                 {
-                    if (AppRuntime.AppHost.ShowMessage(hVv.VV2.IT1i("", path), null))
+                    if (AppRuntime.AppHost.ShowMessage(hVv.VV2.IT1i(wxDc.FxDB.bJku(263756), path), null))
                     {
                         throw;
                     }
