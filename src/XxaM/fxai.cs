@@ -13,9 +13,8 @@ namespace XxaM
     /// Build C's SVG linear gradient paint, made by SxaK.txaS.rWi0 from a linear gradient brush
     /// (gxAW.VxAD). Ported from build A's twin uMMy.pMMI (build B: OrSp.lrSM); the start and end
     /// points stay unset (NaN) until a brush is made, when unset ones are taken from the context.
-    /// Only the members build C's callers use are ported: A's SVG reader side (tMM1, the point
-    /// check and the transform step EFcd) has no caller in build C, whose reader passes gradient
-    /// definitions over.
+    /// Only the members build C's callers use are ported: A's SVG reader side (tMM1 and the point
+    /// check) has no caller in build C, whose reader passes gradient definitions over.
     /// The element name (A's 291496) is a stored type name whose build C id is not known, so the
     /// class name stands in. The units attribute, the x1, y1, x2, y2 attributes, the two error
     /// texts and the id prefix (A's 525598, 429334, 429342, 429350, 429358, 525746, 525824,
@@ -115,6 +114,12 @@ namespace XxaM
             return brush;
         }
 
+        internal override void TransformPoints(global::Geometry.AffineTransform matrix)
+        {
+            startPoint = matrix * startPoint;
+            endPoint = matrix * endPoint;
+        }
+
         /// <summary>
         /// The paint of a linear gradient brush: its centre and second point become the start and
         /// end, and its stops are taken over as they are (the same stop objects).
@@ -137,10 +142,11 @@ namespace XxaM
 
     /// <summary>
     /// What build C's two SVG gradient paints (fxai, pxay.gxab) share: build A's gradient base
-    /// BMMT.yMMH (build B: IrSB.arS0), which no build C file names, so it is kept here under a
-    /// descriptive name. Only the members the two paints use are ported: the stop list, the colour,
-    /// the opacity step and the stop writer; A's reader side (attribute lookups, stop reading, the
-    /// units flag and gradient transform, the transform step) has no caller in build C.
+    /// BMMT.yMMH (build B: IrSB.arS0), which build C's sxQR.CWidgetBase.Recalculate reaches as
+    /// rxaD.wxae (sxQR6.cs), kept here under a descriptive name. Only the members the two paints
+    /// use are ported: the stop list, the colour, the opacity step, the stop writer and the fitting
+    /// to the shape (uChe); A's reader side (attribute lookups, stop reading, the units flag and
+    /// gradient transform) has no caller in build C.
     /// String ids (build A id -> build C id), pinned at matched sites: 224698 -> 219402 (the
     /// offset: A's Basic.Common.GradientStop and C's GradientStops.GradientStop write the position
     /// under it); 520380 -> 532578, 277618 -> 271158, 277840 -> 271380 (the two paint keys and the
@@ -151,13 +157,32 @@ namespace XxaM
     /// and the stop id prefix (A's 517938, 526026, 526050, 526078) are hidden strings whose build
     /// C ids are not known, so they are left out.
     /// </summary>
-    public abstract class GradientPaint : SxaK.txaS
+    public abstract class GradientPaint : SxaK.txaS, rxaD.wxae
     {
         protected readonly List<WxQE> Stops;
 
         protected GradientPaint()
         {
             Stops = new List<WxQE>();
+        }
+
+        /// <summary>Maps the paint's points through the matrix (A's EFcd, B's DFWx).</summary>
+        internal abstract void TransformPoints(global::Geometry.AffineTransform matrix);
+
+        /// <summary>
+        /// Fits the paint to the shape (A's KFcQ, B's qFWW): its points, in unit coordinates, are
+        /// mapped onto the geometry, then through the shape's transform. Paints are made from
+        /// brushes alone, so A's units flag stays unset and there is no gradient transform.
+        /// </summary>
+        public void uChe(gxqi.Qxqy geometry, Kxaq.nxa7 transform)
+        {
+            TransformPoints(geometry.RChr());
+            global::Geometry.AffineTransform matrix = global::Geometry.AffineTransform.Identity();
+            if (transform != null)
+            {
+                matrix *= transform.QWa7();
+            }
+            TransformPoints(matrix);
         }
 
         /// <summary>

@@ -13,8 +13,8 @@ namespace pxay
     /// brush (FxAX.TxAp): a centre and the ends of its two axes, which set the ellipse's size and
     /// tilt. Ported from build A's twin vMAp.tMA2 (build B: erSs.MrSP) on the shared base
     /// XxaM.GradientPaint (A's BMMT.yMMH). Only the members build C's callers use are ported: A's
-    /// SVG reader side (EMMx, the focus point it reads, the transform step EFcd) has no caller in
-    /// build C, whose reader passes gradient definitions over.
+    /// SVG reader side (EMMx and the focus point it reads) has no caller in build C, whose reader
+    /// passes gradient definitions over.
     /// String ids: the radius, A's 277290 -> C's 270830, is pinned (B's MrSP writes 270480 there,
     /// which B's colour writer yRh.DRk.6 writes where C's QJL.uJj.2 writes 270830). The element
     /// name (A's 291572) is a stored type name whose build C id is not known, so the class name
@@ -174,6 +174,13 @@ namespace pxay
             }
             insideStops.Add(new WxQE(1.0, color2));
             return insideStops;
+        }
+
+        internal override void TransformPoints(global::Geometry.AffineTransform matrix)
+        {
+            center = matrix * center;
+            firstAxisEnd = matrix * firstAxisEnd;
+            secondAxisEnd = matrix * secondAxisEnd;
         }
 
         /// <summary>
