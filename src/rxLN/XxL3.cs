@@ -163,11 +163,11 @@ namespace rxLN
         }
 
         /// <summary>
-        /// A graphics for measuring: it draws on a one-pixel bitmap that nothing shows.
+        /// A graphics for measuring: the SVG drawing surface, which needs no bitmap.
         /// </summary>
         public Ix7j.jx7C QChJ(LineHeightOptions options)
         {
-            return new txLz.OxLm(new global::Quaratia.SizeD(1d, 1d), null).gBaQ(options);
+            return new Nxuv.vxu2(options);
         }
 
         public void ICxs()

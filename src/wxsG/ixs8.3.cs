@@ -39,9 +39,10 @@ namespace wxsG
 
         /// <summary>
         /// This document's view matching a view of another document: looked up in the current set
-        /// by id, else by name; null with no current set or no match.
+        /// by id, else by name; null with no current set, when the view's set is not equivalent to
+        /// it (gmu.Cmq.uspU), or with no match.
         /// </summary>
-        public Jm8.Pma Am0y(Jm8.Pma view) => adaptiveViewSet?.FspS(view.Id, view.Name);
+        public Jm8.Pma Am0y(Jm8.Pma view) => gmu.Cmq.uspU(view.ParentAdaptiveViewSet, adaptiveViewSet) ? adaptiveViewSet.FspS(view.Id, view.Name) : null;
 
         public void PmTX(gmu.Cmq set)
         {
