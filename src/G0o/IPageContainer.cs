@@ -216,11 +216,11 @@ namespace G0o
         {
             get
             {
-                return Hsyk().InternalListBox.ssBU();
+                return Hsyk().CanEdit;
             }
             set
             {
-                Hsyk().InternalListBox.isBY(value);
+                Hsyk().CanEdit = value;
             }
         }
 
