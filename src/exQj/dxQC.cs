@@ -129,12 +129,12 @@ namespace exQj
         }
 
         /// <summary>
-        /// Union of two rects. An empty or NaN side is ignored and the other is returned unchanged;
-        /// ignoreEmpty also treats zero-area rects as empty.
+        /// Union of two rects. An empty side or the NaN rect (every component NaN) is ignored and the
+        /// other is returned unchanged; ignoreEmpty also treats zero-area rects as empty.
         /// </summary>
         public static Qxqy Em6r(Qxqy a, Qxqy b, bool ignoreEmpty = true)
         {
-            if (a == Qxqy.rWyH || a.jWyl())
+            if (a == Qxqy.rWyH || a.LWyC())
             {
                 return b;
             }
@@ -142,7 +142,7 @@ namespace exQj
             {
                 return b;
             }
-            if (b == Qxqy.rWyH || b.jWyl())
+            if (b == Qxqy.rWyH || b.LWyC())
             {
                 return a;
             }

@@ -453,7 +453,7 @@ public partial class ConnectorGrid
 		foreach (var current in objects)
 		{
 			var rect = current.BoundingRect + offset;
-			if (!rect.jWyl())
+			if (!rect.LWyC())
 			{
 				dictionary[current.EmsJ()] = rect;
 			}
