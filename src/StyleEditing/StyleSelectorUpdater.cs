@@ -7,8 +7,8 @@ namespace StyleEditing
         public readonly oOIL.zOIq StyleLabel;
 
         /// <summary>
-        /// Turns the select list and its label on or off together, so the two always agree;
-        /// enabling needs named-style capability and a non-null custom style.
+        /// Gives the select list's MaskText and its label's enabled state the same value; it is
+        /// true only with named-style capability and a non-null custom style.
         /// </summary>
         public void Update(Quaratia.Components.ComboBox selectList, CO4U.gO41 customStyle, Quaratia.Platform.Controls.Capabilities capabilities, System.Func<List<tA1v.lA1f>> newProps)
         {
@@ -28,7 +28,7 @@ namespace StyleEditing
             }
 
             // The same value goes to both controls.
-            selectList.nO94(enabled);
+            selectList.MaskText = enabled;
             StyleLabel.nO94(enabled);
         }
     }

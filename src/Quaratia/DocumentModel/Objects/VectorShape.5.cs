@@ -227,7 +227,7 @@ namespace Quaratia.DocumentModel.Objects
                 int previous = segments.Count - 1;
                 if (flipH || flipV)
                 {
-                    bool isOpen = G2e.a2K.evRV(BoxModel) || iypM(path);
+                    bool isOpen = G2e.a2K.wvRH(BoxModel) || iypM(path);
                     double offset = isOpen ? pixelOffset : 0.0;
                     for (int index = 0; index < segments.Count; index = index + 1)
                     {
