@@ -1,8 +1,9 @@
 // Hidden string ids at build A's twin cIjK.mIju's sites (A to C +1084 in this range); 68758, 72234,
-// 71198, 266040, 263710, 262596, 262748 and 263756 are pinned by the readable twin
-// Quaratia/Generators/HtmlGenerator.cs (C's ids), which uses each at the same site (CreateUniqueFileName,
-// the start file, the third output folder, the page error, the error report title, the browser failure
-// message, the locked file prompt):
+// 71198, 266040, 263710, 262596, 262748, 263756, 72194, 262646, 262670 and 262716 are pinned by the
+// readable twin Quaratia/Generators/HtmlGenerator.cs (C's ids), which uses each at the same site
+// (CreateUniqueFileName, the start file, the third output folder, the page error, the error report
+// title, the browser failure message, the locked file prompt, the page name checked before the start
+// page copy, the copy's name, the two debug start pages):
 //   68758 <- A 67674 (name/counter separator): same text in the same context, A's
 //          HtmlOutputGenerator.PrependText and C's cBB.QBo.PrefixFileName; also 67674/68758 pairs
 //          below.
@@ -16,9 +17,8 @@
 //          HtmlOutputGenerator.XResourcesFolder and C's cBB.QBo._imagesFolder.
 //   266028 <- A 272488 (the first output folder): the readable twin uses it at the same site,
 //          12 ids before 266040 as 272488 is before 272500.
-// Not pinned, left empty: A 269106 (second start page name), 269130/269176 (debug start pages).
-// The only A/C pair found near 269k-273k is
-// 272500/266040 above; the pairs beside it are 326594/318822, 326618/318846, 326632/318860 and
+// Near 269k-273k the pairs pinned at these sites (A 269056, 269106, 269130, 269176, 269208, 270216,
+// 272500) are all -6460; the pairs beside them are 326594/318822, 326618/318846, 326632/318860 and
 // 326640/318868 (-7772), so no single offset holds there.
 using System;
 using System.Collections;
@@ -207,10 +207,12 @@ namespace HNo
             CreateContext();
             ApplyStyleSheet(file.Q09P().StyleSheet);
             WritePrototypeResources(file.Q09P());
-            // A copies the start page under a second name when no page took the name A 71110 (C
-            // 72194 by the +1084 pairs above), so that the expected entry file still exists. The
-            // second name (A 269106) is not pinned to a C id, and an empty one would make the copy
-            // fail on every such run, so the copy is left out until the id is known.
+            // The start page is copied under a second name when no page took the name C 72194, so
+            // that the expected entry file still exists.
+            if (!FileNames().ContainsValue(wxDc.FxDB.bJku(72194)))
+            {
+                File.Copy(Path.Combine(OutputDirectory(), wxDc.FxDB.bJku(71198)), Path.Combine(OutputDirectory(), wxDc.FxDB.bJku(262646)), true);
+            }
             this.resourcesCopiedHandlers.Raise(this, EventArgs.Empty);
             using (BeginErrorCollection())
             {
@@ -240,10 +242,21 @@ namespace HNo
                 {
                     return GenerationResult.Cancel(CreateErrorReport());
                 }
-                // A opens another entry page in debug runs, chosen by the view option (A 269130
-                // and 269176, not pinned to C ids); that choice is left out, so every run opens
-                // the start page.
+                // Debug runs open another entry page, chosen by the view option (A's YUs7.nUHj,
+                // C's ets.Rvz.EvVr).
                 string startPage = wxDc.FxDB.bJku(71198);
+                if (a3j.f3C.RunDebug)
+                {
+                    switch (ets.AppSettings.PrototypeViewOptions)
+                    {
+                        case Quaratia.Platform.PrototypeViewOptions.PagesOpen:
+                            startPage = wxDc.FxDB.bJku(262670);
+                            break;
+                        case Quaratia.Platform.PrototypeViewOptions.PlayerMinimized:
+                            startPage = wxDc.FxDB.bJku(262716);
+                            break;
+                    }
+                }
                 string startPath = Path.Combine(OutputDirectory(), startPage);
                 try
                 {
