@@ -14,7 +14,8 @@ namespace CxQ7
         /// <summary>Set once the piece is found to touch the source outline.</summary>
         public bool mmY6;
 
-        /// <summary>Set once a flagged piece has been applied to the groups.</summary>
+        /// <summary>Set once the piece is used: a flagged piece applied, a piece on the route back
+        /// from it (dxQu.PxQq.lm6t), or a piece taken into an outline (dxQu.PxQq.am6h).</summary>
         public bool jmYr;
 
         /// <summary>The node the piece starts at.</summary>
@@ -22,5 +23,11 @@ namespace CxQ7
 
         /// <summary>The node the piece ends at.</summary>
         public rx7U.Jx7X hmYX;
+
+        /// <summary>The graph node of hmYX (set by dxQu.PxQq.sm6w).</summary>
+        public dxQu.PxQq ymYj;
+
+        /// <summary>The graph node of zmYp (set by dxQu.PxQq.sm6w).</summary>
+        public dxQu.PxQq NmYA;
     }
 }

@@ -7,6 +7,9 @@ namespace exsH
     /// </summary>
     public class dxsd : Quaratia.Types.Repositorydef.StyleReposity<Rxx1.cxx5>
     {
+        /// <summary>The page settings other than the base style and the size (build A's QO7Q.pO7X).</summary>
+        public static readonly Jr9.brh<Quaratia.Constants.PName> cmTg = Wgh.zgc.jTqX(Rxx1.cxx5.Lm4D.Except(new[] { Quaratia.Constants.PName.BASE_STYLE, Quaratia.Constants.PName.SIZE }));
+
         /// <summary>A new sheet starts with the shared default style, as nxde.UxdK's does.</summary>
         public dxsd(gzw.qzn document) : base(document)
         {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Quaratia.Constants;
 using Quaratia.Platform.Controls;
 using dxd7;
+using exsH;
 using gzw;
 using Jr9;
 using Jxxn;
@@ -285,7 +286,7 @@ namespace nxxY
     private static IEnumerable<PName> GetAllPropNames()
     {
       if (typeof (TStyle) == typeof (cxx5))
-        return cxx5.Lm4D;
+        return dxsd.cmTg;
       return UxdK.Ym1E();
     }
 

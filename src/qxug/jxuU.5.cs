@@ -263,7 +263,7 @@ namespace qxug
 				// jmYr makes sure each flagged region is applied to the groups only once.
 				if (region.mmY6 && !region.jmYr)
 				{
-					PxQq.lm6t(groups, region.zmYp, region.hmYX);
+					PxQq.lm6t(groups, region.ymYj, region.NmYA);
 					region.jmYr = true;
 				}
 			}

@@ -231,7 +231,7 @@ namespace uqr
         private List<dxd7.PropertyValue> GetChangedProperties()
         {
             List<dxd7.PropertyValue> list = new List<dxd7.PropertyValue>();
-            foreach (dxd7.PropertyValue item in StyleSheet.mmTO(new Rxx1.cxx5[] { GetBaseStyle() }).SelectProps(Rxx1.cxx5.Lm4D))
+            foreach (dxd7.PropertyValue item in StyleSheet.mmTO(new Rxx1.cxx5[] { GetBaseStyle() }).SelectProps(exsH.dxsd.cmTg))
             {
                 dxd7.PropertyValue pageProperty = GetPageStyle()[item.Name];
                 if (Jxxn.nxxf.Fm3h(pageProperty) && !pageProperty.SameValue(item))

@@ -11,19 +11,19 @@ namespace yFn
 
         /// <summary>
         /// Brings the style cache up to the document's style sheet and the objects up to the
-        /// cache; with fromChanged only the objects are brought up to that cache. A change in the
+        /// cache; with fromChanged only the objects are updated for that filter. A change in the
         /// set of cached style ids also counts as a change, which marks the package changed.
         /// </summary>
-        public bool G0xz(bool resetSeenReferences = true, Oxxk.dxxN fromChanged = null)
+        public bool G0xz(bool resetSeenReferences = true, axx3.dxxV fromChanged = null)
         {
             if (fromChanged != null)
             {
-                return RefreshObjectStyles(fromChanged);
+                return Diagram.ATzz(fromChanged);
             }
             // Build A's twin (gyUo.yyU6) first repairs the page styles' base style links (zyU7);
             // C's page styles keep their base style's name (cxx5.NCyu) but have no such repair
             // yet, so none runs here. The non-short-circuit | runs both refreshes.
-            bool changed = StyleCache.pmRb(uCEn().StyleSheet, true) | RefreshObjectStyles(StyleCache);
+            bool changed = StyleCache.pmRb(uCEn().StyleSheet, true) | Diagram.ATzz(StyleCache);
             if (resetSeenReferences)
             {
                 Quaratia.DocumentModel.Objects.ReferenceDiagramObject.MyPq.Clear();
@@ -36,17 +36,6 @@ namespace yFn
                 tCaO(true);
             }
             return result;
-        }
-
-        /// <summary>Lets every shown object repair its style links against cache; true when any base style changed.</summary>
-        private bool RefreshObjectStyles(Oxxk.dxxN cache)
-        {
-            bool changed = false;
-            foreach (YJv.oJ2 obj in LJz.DiagramObjectExtensions.Visible(LJz.DiagramObjectExtensions.FlattenObjects(DiagramObjects, true, true, true, true, false, false, null)))
-            {
-                changed |= obj.I0Mm(cache);
-            }
-            return changed;
         }
 
         /// <summary>

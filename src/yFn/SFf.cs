@@ -215,7 +215,7 @@ namespace yFn
                 if (merge)
                 {
                     Rxx1.cxx5 style = uCEn().PageStyleSheet.GetStyle(baseStyle.Value, true);
-                    clearNames = style != null ? style.QmBB() : Rxx1.cxx5.Lm4D;
+                    clearNames = style != null ? style.QmBB() : exsH.dxsd.cmTg;
                 }
                 props.Remove(baseStyle);
                 props.Insert(0, baseStyle);

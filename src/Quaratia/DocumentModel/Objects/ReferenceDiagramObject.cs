@@ -561,11 +561,11 @@ namespace Quaratia.DocumentModel.Objects {
 
 	}
 
-	public override bool I0Mm(Oxxk.dxxN a) {
+	public override bool UpdateForCache(axxP.Gxxl a) {
 		bool flag = false;
 
 		if (!this.BadMaster) {
-			flag = (flag | base.I0Mm(a));
+			flag = (flag | base.UpdateForCache(a));
 
 			Guid guid = this.ReferredPage.PackageId;
 			// MyPq is static, keyed by package id and shared by every instance, so the result of
@@ -574,7 +574,7 @@ namespace Quaratia.DocumentModel.Objects {
 			if (ReferenceDiagramObject.MyPq.ContainsKey(guid)) {
 				flag = (flag | ReferenceDiagramObject.MyPq[guid]);
 			} else {
-				bool value = this.ReferredPage.G0xz(false, a);
+				bool value = this.ReferredPage.G0xz(false, a as axx3.dxxV);
 				ReferenceDiagramObject.MyPq[guid] = value;
 				flag |= value;
 			}

@@ -482,15 +482,15 @@ namespace Quaratia.DocumentModel.Objects
         }
 
         /// <summary>
-        /// The style refresh from the cache is only passed to the base when the reference resolves and is not
+        /// The cache update is only passed to the base when the reference resolves and is not
         /// circular; a change triggers k0hw.
         /// </summary>
-        public override bool I0Mm(Oxxk.dxxN a)
+        public override bool UpdateForCache(axxP.Gxxl a)
         {
             bool isLinkTurnedOn = false;
             if (!IsNullOrBadScreenshot && ReferredPage != null)
             {
-                isLinkTurnedOn |= base.I0Mm(a);
+                isLinkTurnedOn |= base.UpdateForCache(a);
             }
             if (isLinkTurnedOn)
                 k0hw(false, null);

@@ -418,12 +418,12 @@ namespace Quaratia.DocumentModel.Objects
       panel.RefreshFont();
     }
 
-    public override bool I0Mm(Oxxk.dxxN a)
+    public override bool UpdateForCache(axxP.Gxxl a)
     {
-      bool result = base.I0Mm(a);
+      bool result = base.UpdateForCache(a);
       foreach (var link in this.InlineLinks)
       {
-        result = result | link.I0Mm(a);
+        result = result | link.UpdateForCache(a);
       }
       return result;
     }
