@@ -14,7 +14,10 @@ namespace ejI
 	/// The notes-field dialog of build C (build B's twin is bvq.Ivu): it edits the project's note
 	/// fields in place. The first tab holds the object annotation fields, the second the views
 	/// over them and the third the page note fields. Texts whose build C id is not known from
-	/// build C's own files are left empty.
+	/// build C's own files are left empty. B's 95924 and 79806 (the type column, the text entry)
+	/// are C's 96274 and 80194: C's HLf:751 and LxHj:480 hold 96274 where the readable
+	/// FindReplaceDlg:709 and B's DocSerializer:500 hold 95924, and C's RMZ.28:232 holds 80194
+	/// where B's AbstractNativeClient:55 holds 79806.
 	/// </summary>
 	public class rj1 : H4h.k4c
 	{
@@ -204,7 +207,7 @@ namespace ejI
 			grid.Header = new string[]
 			{
 				"",
-				""
+				hVv.VV2.DT1g(wxDc.FxDB.bJku(96274))
 			};
 			return grid;
 		}
@@ -246,7 +249,7 @@ namespace ejI
 			// OnAddFieldSelected reads the picked entry's position.
 			THI.jH1 addFieldButton = new THI.jH1(uvO.Hv0.@add, hVv.VV2.DT1g(wxDc.FxDB.bJku(37884)), new string[]
 			{
-				"",
+				hVv.VV2.DT1g(wxDc.FxDB.bJku(80194)),
 				"",
 				""
 			}, 44.0);

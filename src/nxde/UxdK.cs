@@ -231,13 +231,13 @@ namespace nxde
             this.Styles.Add(style);
             this.OnStyleChange(global::System.EventArgs.Empty);
         }
-        // The stored type name is a hidden string whose C id is not known (A: ULf1(304890),
-        // B: qESJ(296808)); the class name stands in until it is found.
+        // The stored type name (A: ULf1(304890), B: qESJ(296808)) is the one Dop.z090 loads
+        // into StyleSheet as UxdK, as the readable StyleStore gives it.
         public override global::System.String TypeName
         {
             get
             {
-                return nameof(UxdK);
+                return wxDc.FxDB.bJku(297158);
             }
         }
         /// <summary>

@@ -40,8 +40,8 @@ namespace ny4
 
         /// <summary>
         /// The value expression kept for the variable, so it survives unchecking and checking
-        /// again. (Build A also restyles the row as name plus value here, through a hidden string
-        /// whose build C id is not known; that is left out.)
+        /// again. (Build A also restyles the row as name plus value here, through its 91818, which
+        /// is C's 92734 in the same restyle of HTZ.wT4; no build C file sets Expr, so that is left out.)
         /// </summary>
         public Quaratia.DocumentModel.Expressions.Expr Expr { get; set; }
     }

@@ -61,8 +61,8 @@ namespace wx6d
                     case 26: return Wx6a.COMMA;
                     case 27: return Wx6a.EOF;
                     // The accept table names no other rule, so the tables and this switch disagree
-                    // (build A throws with a message here; build C's message id is not known).
-                    default: throw new System.InvalidOperationException();
+                    // (build A throws its 50256 here, its token key, which C's AwX.Lwp sends as 50964).
+                    default: throw new System.InvalidOperationException(wxDc.FxDB.bJku(50964));
                 }
             }
         }

@@ -356,8 +356,9 @@ namespace yYd
 
         /// <summary>
         /// The state's name. The other builds put the panel's name (or a default panel name) and a
-        /// separator before it; those are hidden strings whose build C ids are not known (B:
-        /// qESJ(303262), qESJ(68370)), so they are left out.
+        /// separator before it (B: qESJ(303262), qESJ(68370)). The separator is C's 68758 (C's
+        /// StringExtensions.Collapse replaces with it where B's aUs.j2qU uses 68370), but the
+        /// default name's build C id is not known, so both are left out.
         /// </summary>
         public override string NCYJ()
         {
