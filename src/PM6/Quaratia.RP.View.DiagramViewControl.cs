@@ -357,7 +357,7 @@ namespace PM6
 			return this.Selection;
 		}
 
-		public IEnumerable<YJv.oJ2> GetSelectedObjects( bool deep = true )
+		public IEnumerable<YJv.oJ2> GetSelectedObjects( bool deep = false )
 		{
 			// Deep also lists the objects inside selected layers, after their layer.
 			return deep ? LJz.DiagramObjectExtensions.FlattenLayers( this.Selection, true ) : this.Selection;
