@@ -25,7 +25,6 @@ namespace gxqi
         public static readonly Qxqy BWy2;
         /// <summary>The largest rect, centred on the origin, whose left plus width stays finite.</summary>
         public static readonly Qxqy PWyV;
-        private static readonly Qxqy Default;
 
         // The parameters carry the property names, as callers name them (new Qxqy(X: 0, ...)).
         public Qxqy(double X, double Y, double Width, double Height)
@@ -540,13 +539,10 @@ namespace gxqi
             return resized + (this[anchor] - resized[anchor]);
         }
 
-        /// <summary>
-        /// The union of this rect with the default 10 x 10 rect at the origin; an empty or NaN rect
-        /// gives the default rect itself.
-        /// </summary>
+        /// <summary>A copy of the rect moved to the origin.</summary>
         public Qxqy WWyQ()
         {
-            return Union(this, Default);
+            return new Qxqy(global::Geometry.Vector2D.Zero, Size);
         }
 
         /// <summary>
@@ -557,21 +553,6 @@ namespace gxqi
         {
             global::Geometry.Vector2D location = Location;
             return tWM5(location.ToSize(), Position.BottomRight);
-        }
-
-        private static Qxqy Union(Qxqy a, Qxqy b)
-        {
-            if (a == rWyH || a.jWyl() || a.IsEmpty(false))
-            {
-                return b;
-            }
-            if (b == rWyH || b.jWyl() || b.IsEmpty(false))
-            {
-                return a;
-            }
-            double left = Math.Min(a.Left, b.Left);
-            double top = Math.Min(a.Top, b.Top);
-            return new Qxqy(left, top, Math.Max(a.Right, b.Right) - left, Math.Max(a.Bottom, b.Bottom) - top);
         }
 
         public static bool operator ==(Qxqy a, Qxqy b)
@@ -856,7 +837,6 @@ namespace gxqi
         {
             rWyH = new Qxqy(0d, 0d, 0d, 0d);
             LWyF = new Qxqy(0d, 0d, 1d, 1d);
-            Default = new Qxqy(0d, 0d, 10d, 10d);
             BWy2 = new Qxqy(double.NaN, double.NaN, double.NaN, double.NaN);
             PWyV = new Qxqy(-4.4942328371557893E+307, -4.4942328371557893E+307, 8.988465674311579E+307, 8.988465674311579E+307);
         }
