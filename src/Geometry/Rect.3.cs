@@ -163,16 +163,16 @@ namespace Geometry
             return IsEmpty();
         }
 
-        /// <summary>HasNaN: any component is NaN, as in an unset rect.</summary>
+        /// <summary>IsNaN: every component is NaN, as in Rect.NaN.</summary>
         public bool xA4n()
         {
-            return HasNaN;
+            return IsNaN;
         }
 
-        /// <summary>IsNaN: every component is NaN, as in Rect.NaN.</summary>
+        /// <summary>HasNaN: any component is NaN, as in an unset rect.</summary>
         public bool PA4f()
         {
-            return IsNaN;
+            return HasNaN;
         }
 
         /// <summary>The rect moved so that its location is the origin (ShapeAtOrigin).</summary>

@@ -40,7 +40,7 @@ namespace XxaM
             {
                 return new hxuX.Dxup(nxAg.NxAU.Black);
             }
-            if (context == null || context.RCh7().jWyl())
+            if (context == null || context.RCh7().LWyC())
             {
                 throw new ArgumentException(string.Empty);
             }

@@ -242,7 +242,7 @@ namespace lrVk
         /// </summary>
         public static prxs YnXc(prxs a, prxs b, bool ignoreEmpty = true)
         {
-            if (a == prxs.Mc7t || HasNaN(a))
+            if (a == prxs.Mc7t || IsNaN(a))
             {
                 return b;
             }
@@ -252,7 +252,7 @@ namespace lrVk
                 return b;
             }
 
-            if (b == prxs.Mc7t || HasNaN(b))
+            if (b == prxs.Mc7t || IsNaN(b))
             {
                 return a;
             }
@@ -267,9 +267,9 @@ namespace lrVk
             return new prxs(left, top, Math.Max(a.Right, b.Right) - left, Math.Max(a.Bottom, b.Bottom) - top);
         }
 
-        private static bool HasNaN(prxs r)
+        private static bool IsNaN(prxs r)
         {
-            return double.IsNaN(r.X) || double.IsNaN(r.Y) || double.IsNaN(r.Width) || double.IsNaN(r.Height);
+            return double.IsNaN(r.X) && double.IsNaN(r.Y) && double.IsNaN(r.Width) && double.IsNaN(r.Height);
         }
 
         /// <summary>

@@ -434,11 +434,11 @@ namespace r9L
         }
 
         /// <summary>
-        /// True when any component is NaN, as in an unset rectangle.
+        /// True when every component is NaN, as in the unset rectangle.
         /// </summary>
-        private static bool HasNaN(prxs a)
+        private static bool IsNaN(prxs a)
         {
-            return double.IsNaN(a.X) || double.IsNaN(a.Y) || double.IsNaN(a.Width) || double.IsNaN(a.Height);
+            return double.IsNaN(a.X) && double.IsNaN(a.Y) && double.IsNaN(a.Width) && double.IsNaN(a.Height);
         }
 
         /// <summary>
@@ -1321,8 +1321,8 @@ namespace r9L
                     KeepClosest(rect, snap.Bounds, false, ref closestDistance, ref closest);
                 }
             }
-            // The guide is created only when HasNaN is false for closest.
-            if (!HasNaN(closest))
+            // The guide is created only when IsNaN is false for closest.
+            if (!IsNaN(closest))
             {
                 metrics = new u1l(anchor, rect.Left, rect.Right, 10.0, null);
                 metrics.Expand(closest);
@@ -1676,7 +1676,7 @@ namespace r9L
                     KeepClosest(rect, snap.Bounds, true, ref closestDistance, ref closest);
                 }
             }
-            if (!HasNaN(closest))
+            if (!IsNaN(closest))
             {
                 metrics = new E1z(anchor, rect.Top, rect.Bottom, 10.0, null);
                 metrics.Expand(closest);

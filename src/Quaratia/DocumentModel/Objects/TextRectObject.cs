@@ -246,7 +246,7 @@ namespace Quaratia.DocumentModel.Objects
       {
         // When ResizeRect holds a pending resize target, its size is used instead of the current
         // Size, so fitting works against the box the user is dragging to.
-        global::Quaratia.SizeD rect = !ResizeRect.LWyC() ? ResizeRect.Size : Size;
+        global::Quaratia.SizeD rect = !ResizeRect.jWyl() ? ResizeRect.Size : Size;
 
         if (AutoFitWidth)
         {
@@ -262,7 +262,7 @@ namespace Quaratia.DocumentModel.Objects
 
         global::Quaratia.SizeD size = GetMinSize(rect);
 
-        double left = ResizeRect.LWyC() ? X : ResizeRect.X;
+        double left = ResizeRect.jWyl() ? X : ResizeRect.X;
         // When the fitted width differs from the target box width by more than 1e-05, the new left
         // edge is shifted so the text keeps its horizontal anchor. Far keeps the right edge fixed;
         // Center keeps the midpoint. With width 100 fitted to 60, Far moves left by 40.
@@ -279,7 +279,7 @@ namespace Quaratia.DocumentModel.Objects
           }
         }
 
-        double top = ResizeRect.LWyC() ? Y : ResizeRect.Y;
+        double top = ResizeRect.jWyl() ? Y : ResizeRect.Y;
         // The vertical counterpart of the horizontal shift keeps the bottom edge fixed for Far and
         // the midpoint for Center, and leaves the top in place for Near.
         if (!global::Utilities.Numerics.NumericExtensions.IsNear(size.Height, rect.Height, 1e-05))

@@ -265,9 +265,9 @@ namespace Quaratia.DocumentModel.Objects
                         SxqS.SxqM startCap = TxAj.LxAC.WmDB(first, LineEnds.fWDR, BorderWidth);
                         if (startCap != null)
                         {
-                            // Caps whose rectangle has a NaN component are dropped and never
+                            // Caps whose rectangle is the NaN rect (every component NaN) are dropped and never
                             // enter the result.
-                            if (!startCap.pWTJ().jWyl())
+                            if (!startCap.pWTJ().LWyC())
                                 result.Add(startCap);
                         }
                     }
@@ -279,7 +279,7 @@ namespace Quaratia.DocumentModel.Objects
                         SxqS.SxqM endCap = TxAj.LxAC.WmDB(last.SCxP(), LineEnds.fWDx, BorderWidth);
                         if (endCap != null)
                         {
-                            if (!endCap.pWTJ().jWyl())
+                            if (!endCap.pWTJ().LWyC())
                                 result.Add(endCap);
                         }
                     }
