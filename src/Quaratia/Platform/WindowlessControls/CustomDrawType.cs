@@ -4,6 +4,8 @@ namespace Quaratia.Platform.WindowlessControls
     /// Built-in looks that a windowless control can draw itself with instead of an image:
     /// dialog and account buttons, slices, arrows, corners, glyphs, and the line-end shapes
     /// (each arrow head once for the start of a line and once, with "Right", for its end).
+    /// The account panels' accent and plain (sign-in) buttons are the WebAccount looks and their
+    /// Alt variants, the pairs the renderers draw.
     /// </summary>
     public enum CustomDrawType
     {
@@ -55,12 +57,6 @@ namespace Quaratia.Platform.WindowlessControls
         MoreLessInfo,
         CreateAccountButton,
         SignInButton,
-        WebSignInPrimary,
-        WebSignInSecondary,
-        WebAccountPrimaryAccent,
-        WebAccountPrimaryPlain,
-        WebAccountSecondaryAccent,
-        WebAccountSecondaryPlain,
         BrandRectangularGlow,
         BrandRectangular,
         ReverseCrow,
@@ -118,6 +114,12 @@ namespace Quaratia.Platform.WindowlessControls
         LargeHollowDiamondRight,
         LargeFilledDiamondRight,
         SlantedBarRight,
-        CurvedReverseCrowRight
+        CurvedReverseCrowRight,
+        WebAccountPrimaryAccent = WebAccountPrimary,
+        WebAccountSecondaryAccent = WebAccountSecondary,
+        WebAccountPrimaryPlain = WebAccountPrimaryAlt,
+        WebAccountSecondaryPlain = WebAccountSecondaryAlt,
+        WebSignInPrimary = WebAccountPrimaryAlt,
+        WebSignInSecondary = WebAccountSecondaryAlt
     }
 }
