@@ -232,7 +232,7 @@ namespace eVaz
 
         public static IEnumerable<T> qVkl<T>(this IEnumerable source)
         {
-            return OfTypeIterator<T>(source);
+            return source.Cast<T>();
         }
 
         /// <summary>
@@ -519,7 +519,7 @@ namespace eVaz
 
         public static int UVR3<T>(IEnumerable<T> source, T item)
         {
-            return eVRb(source, item);
+            return BV7w(source, current => ReferenceEquals(current, item));
         }
 
         /// <summary>
