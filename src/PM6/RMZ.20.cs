@@ -60,7 +60,7 @@ namespace PM6
             // false, the left button must be the one released, and the time since the previous
             // release (ByhC) must be under the system interval from RCnD().
             bool doubleClick = false;
-            if (!aMjY() && G2e.a2K.Left(args.HvP5()) && args.Delta() - ByhC < AppRuntime.AppHost.Options.RCnD())
+            if (!aMjY() && G2e.a2K.Left(args.HvP5()) && args.nvPA() - ByhC < AppRuntime.AppHost.Options.RCnD())
             {
                 global::Quaratia.SizeD size = AppRuntime.AppHost.Options.qCnQ();
                 // The distance check uses half of the size from qCnQ(). If that width is 4, a
@@ -76,7 +76,7 @@ namespace PM6
 
             // ByhC and eyhP must only be updated after the double-click test, because that test
             // compares against the values from the previous release.
-            ByhC = args.Delta();
+            ByhC = args.nvPA();
             EMrM();
             ExitEditingIfActive();
             mywd.Focus();

@@ -310,7 +310,7 @@ namespace PM6
 			bool zoomKey = DNa.wNu.QTbL(AppRuntime.AppHost.Services.yCtE(), AppRuntime.AppHost.SitePageFileLookup.LCnB());
 			// Wheel zoom is rate-limited: events within 200 of the last scroll time keep scrolling
 			// instead.
-			if ((zoomKey || mMzW()) && args.Delta() - QyhX > 200d)
+			if ((zoomKey || mMzW()) && args.nvPA() - QyhX > 200d)
 			{
 				// Whole 120-unit notches use factor 3, fractional (touchpad) deltas factor 5; each
 				// 120 units then gives a 0.05 zoom step.
@@ -320,7 +320,7 @@ namespace PM6
 			}
 			else
 			{
-				QyhX = args.Delta();
+				QyhX = args.nvPA();
 				double deltaX = args.fvP6();
 				double deltaY = args.IvPU();
 				// With this modifier the wheel axes are swapped for horizontal scrolling.

@@ -63,14 +63,11 @@ namespace QvZ
         /// <summary>The horizontal wheel amount.</summary>
         public int fvP6() => x;
 
-        /// <summary>The wheel amounts as a point (x, y).</summary>
-        public global::Geometry.Vector2D nvPA() => new global::Geometry.Vector2D(fvP6(), IvPU());
-
         /// <summary>
-        /// The delta the event was made with; the message factories pass the message time, which
-        /// the double-click and zoom-key timing compare.
+        /// The delta the event was made with (build B's C7v.CqSo); the message factories pass the
+        /// message time, which the double-click and zoom-key timing compare.
         /// </summary>
-        public double Delta() => delta;
+        public double nvPA() => delta;
 
         /// <summary>The raw delta as the platform reports it (a gesture's scale).</summary>
         public double vvPL() => rawDelta;

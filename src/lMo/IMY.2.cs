@@ -247,26 +247,26 @@ namespace lMo
         return true;
       }
       if (ActiveShapeController == null) {
-        StartShape(e.Delta());
+        StartShape(e.nvPA());
         return true;
       }
       if (ActiveShapeController.GyO8()) {
-        AddPoint(e.Delta());
+        AddPoint(e.nvPA());
         return true;
       }
       // When PyRQ holds, the pressed point is added and then the shape is completed.
       if (ActiveShapeController.PyRQ()) {
-        AddPoint(e.Delta());
+        AddPoint(e.nvPA());
         CompleteShape();
         return true;
       }
       // When yyOG holds for the pressed position, the shape is completed without adding that
       // point.
-      if (ActiveShapeController.yyOG(e.Delta())) {
+      if (ActiveShapeController.yyOG(e.nvPA())) {
         CompleteShape();
         return true;
       }
-      AddPoint(e.Delta());
+      AddPoint(e.nvPA());
       return true;
     }
 

@@ -544,7 +544,7 @@ namespace tn0
             global::Quaratia.SizeD viewport = SCGZ();
             if (contentSize.Width > viewport.Width || contentSize.Height > viewport.Height)
             {
-                rsFz(GCG9() - e.nvPA());
+                rsFz(GCG9() - new global::Geometry.Vector2D(e.fvP6(), e.IvPU()));
                 e.evkM(true);
             }
         }
