@@ -231,7 +231,8 @@ namespace lxqe
         }
 
         /// <summary>
-        /// The point at parameter t. The base has no geometry and gives the NaN point.
+        /// The tangent (direction) at parameter t; XCxR gives the point. The base has no geometry
+        /// and gives the NaN vector.
         /// </summary>
         internal virtual vxqL xCxM(double t)
         {
