@@ -27,10 +27,10 @@ namespace Wgh
             return new List<T> { item };
         }
 
-        /// <summary>A new list holding the items.</summary>
+        /// <summary>A new list holding the items; a null source gives an empty list (build B's jHD.j2ek).</summary>
         public static List<T> mTq7<T>(IEnumerable<T> source)
         {
-            return new List<T>(source);
+            return source == null ? new List<T>() : new List<T>(source);
         }
 
         /// <summary>A new array holding the items (ToArray).</summary>
@@ -731,25 +731,6 @@ namespace Wgh
             return FTuY(first, second);
         }
 
-        private static IEnumerable<T> UnionOf<T>(IEnumerable<T> first, IEnumerable<T> second)
-        {
-            HashSet<T> seen = new HashSet<T>();
-            foreach (T item in first)
-            {
-                if (seen.Add(item))
-                {
-                    yield return item;
-                }
-            }
-            foreach (T item in second)
-            {
-                if (seen.Add(item))
-                {
-                    yield return item;
-                }
-            }
-        }
-
         /// <summary>The distinct items of the first sequence that the second also holds.</summary>
         public static IEnumerable<T> Intersect<T>(IEnumerable<T> first, IEnumerable<T> second)
         {
@@ -1231,10 +1212,13 @@ namespace Wgh
             }
         }
 
-        /// <summary>The distinct items of both sequences, first sequence first (Union).</summary>
+        /// <summary>
+        /// The items of the first sequence followed by those of the second (Concat, as the readable
+        /// Seq.Concat, A's IV74 and B's b2e3 at the same callers).
+        /// </summary>
         public static IEnumerable<T> vTqG<T>(IEnumerable<T> first, IEnumerable<T> second)
         {
-            return UnionOf(first, second);
+            return STqI(first, second);
         }
 
         /// <summary>A new list of the items that fail the test: the test names the items to leave out.</summary>
