@@ -21,16 +21,16 @@ namespace b14t
             this.button = button;
         }
 
-        /// <summary>Where the mouse button was released.</summary>
+        /// <summary>Where the mouse button went down.</summary>
         public global::Quaratia.Geometry.Vector2D H14d()
         {
-            return location;
+            return mouseDownLocation;
         }
 
-        /// <summary>Where the mouse button went down.</summary>
+        /// <summary>Where the mouse button was released.</summary>
         public global::Quaratia.Geometry.Vector2D g14h()
         {
-            return mouseDownLocation;
+            return location;
         }
 
         /// <summary>The button that clicked.</summary>
