@@ -5,8 +5,7 @@ namespace DrxM
     using xrnm;
 
     /// <summary>
-    /// Build B's axis-aligned rectangle: location and size in doubles. The empty rect (Pc7C) has
-    /// infinite location and negative infinite size, so it unions and intersects as "nothing".
+    /// Build B's axis-aligned rectangle: location and size in doubles.
     /// </summary>
     public struct prxs : IEquatable<prxs>, zrxP.Erx4
     {
@@ -29,14 +28,14 @@ namespace DrxM
 
         public prxs(srxh location, double width, double height) : this(location.X, location.Y, width, height) { }
 
-        /// <summary>The empty rect.</summary>
-        public static readonly prxs Pc7C = new prxs(double.PositiveInfinity, double.PositiveInfinity, double.NegativeInfinity, double.NegativeInfinity);
+        /// <summary>The empty rect (0, 0, 0, 0).</summary>
+        public static readonly prxs Pc7C = new prxs(0d, 0d, 0d, 0d);
 
-        /// <summary>The empty rect, the starting value of a bounds being accumulated.</summary>
-        public static readonly prxs tc7z = Pc7C;
+        /// <summary>The rect whose every component is NaN, used as "no bounds yet".</summary>
+        public static readonly prxs tc7z = new prxs(double.NaN, double.NaN, double.NaN, double.NaN);
 
-        /// <summary>The zero rect at the origin.</summary>
-        public static readonly prxs Mc7t = new prxs(0d, 0d, 0d, 0d);
+        /// <summary>The largest rect, centred on the origin, whose left plus width stays finite.</summary>
+        public static readonly prxs Mc7t = new prxs(-4.4942328371557893E+307, -4.4942328371557893E+307, 8.988465674311579E+307, 8.988465674311579E+307);
 
         /// <summary>The unit square at the origin.</summary>
         public static readonly prxs rc78 = new prxs(0d, 0d, 1d, 1d);
@@ -50,18 +49,18 @@ namespace DrxM
         public wrnp Size { get => new wrnp(Width, Height); set { Width = value.Width; Height = value.Height; } }
         public srxh Center => new srxh(X + Width / 2d, Y + Height / 2d);
 
-        /// <summary>True for the empty rect; with allowZeroSize false a rect with no area counts
-        /// as empty too.</summary>
-        public bool IsEmpty(bool allowZeroSize) => Width < 0d || Height < 0d || (!allowZeroSize && (Width == 0d || Height == 0d));
+        /// <summary>True when either side is within 1e-05 of zero; with both set, both sides must
+        /// be near zero.</summary>
+        public bool IsEmpty(bool both) => both ? global::MathUtilities.MathExtensions.IsZero(Width) && global::MathUtilities.MathExtensions.IsZero(Height) : global::MathUtilities.MathExtensions.IsZero(Width) || global::MathUtilities.MathExtensions.IsZero(Height);
 
-        /// <summary>True for the empty rect.</summary>
-        public bool Kc7H() => Width < 0d || Height < 0d;
+        /// <summary>Any component is NaN.</summary>
+        public bool Kc7H() => double.IsNaN(X) || double.IsNaN(Y) || double.IsNaN(Width) || double.IsNaN(Height);
 
-        /// <summary>True for the empty rect.</summary>
-        public bool Sc7D() => Width < 0d || Height < 0d;
+        /// <summary>Every component is NaN (the tc7z rect); one NaN alone is not enough.</summary>
+        public bool Sc7D() => double.IsNaN(X) && double.IsNaN(Y) && double.IsNaN(Width) && double.IsNaN(Height);
 
-        /// <summary>True for the empty rect.</summary>
-        public bool jc7M() => Width < 0d || Height < 0d;
+        /// <summary>Equal to the empty rect within the 1e-05 tolerance.</summary>
+        public bool jc7M() => global::MathUtilities.MathExtensions.IsZero(X) && global::MathUtilities.MathExtensions.IsZero(Y) && global::MathUtilities.MathExtensions.IsZero(Width) && global::MathUtilities.MathExtensions.IsZero(Height);
 
         public srxh OFWM() => new srxh(Left, Top);
         public srxh lFWF() => new srxh(Right, Top);
@@ -86,24 +85,38 @@ namespace DrxM
         public double kc7J() => X + Width - 1d;
 
         /// <summary>Area.</summary>
-        public double gc7Z() => Kc7H() ? 0d : Width * Height;
+        public double gc7Z() => Width * Height;
 
         public bool Contains(srxh p) => !Kc7H() && p.X >= Left && p.X <= Right && p.Y >= Top && p.Y <= Bottom;
 
         /// <summary>True when other lies wholly inside this rect.</summary>
         public bool Tc7I(prxs other) => !Kc7H() && !other.Kc7H() && other.Left >= Left && other.Right <= Right && other.Top >= Top && other.Bottom <= Bottom;
 
-        /// <summary>True when the two rects overlap or touch.</summary>
-        public bool EFWK(prxs other) => !Kc7H() && !other.Kc7H() && other.Left <= Right && other.Right >= Left && other.Top <= Bottom && other.Bottom >= Top;
+        /// <summary>True when the two rects overlap (ranges as oc7n has them): the vertical ranges
+        /// are tested first.</summary>
+        public bool EFWK(prxs other) => oc7n(Bottom, Top, other.Bottom, other.Top) && oc7n(Right, Left, other.Right, other.Left);
 
-        /// <summary>True when the two rects overlap or touch.</summary>
+        /// <summary>True when the two rects overlap.</summary>
         public bool bc7g(prxs other) => EFWK(other);
 
-        /// <summary>True when the two rects come within reach of each other.</summary>
-        public bool Yc7q(prxs other, double reach) => (this + reach).EFWK(other);
+        /// <summary>True when the two rects overlap once each range is widened by reach (a negative
+        /// reach demands overlap deeper than that).</summary>
+        public bool Yc7q(prxs other, double reach) => Bottom + reach > other.Top && other.Bottom + reach > Top && Right + reach > other.Left && other.Right + reach > Left;
 
-        /// <summary>True when the ranges [a0, a1] and [b0, b1] overlap.</summary>
-        public static bool oc7n(double a1, double a0, double b1, double b0) => Math.Max(a0, b0) <= Math.Min(a1, b1);
+        /// <summary>True when the ranges [a0, a1] and [b0, b1] overlap strictly, or when a range of
+        /// near-zero length lies on an end of the other, so zero-width rects on an edge meet.</summary>
+        public static bool oc7n(double a1, double a0, double b1, double b0)
+        {
+            if (a1 > b0 && b1 > a0)
+            {
+                return true;
+            }
+            if (global::MathUtilities.MathExtensions.IsClose(a1, a0) && (global::MathUtilities.MathExtensions.IsClose(a1, b0) || global::MathUtilities.MathExtensions.IsClose(a1, b1)))
+            {
+                return true;
+            }
+            return global::MathUtilities.MathExtensions.IsClose(b1, b0) && (global::MathUtilities.MathExtensions.IsClose(b1, a0) || global::MathUtilities.MathExtensions.IsClose(b1, a1));
+        }
 
         /// <summary>True when the segment p0-p1 meets this rect.</summary>
         public bool Vc7e(srxh p0, srxh p1)
@@ -148,16 +161,15 @@ namespace DrxM
             return true;
         }
 
-        /// <summary>The overlap of the two rects, or the empty rect when they do not overlap.</summary>
+        /// <summary>The overlap of the two rects (rects that only touch give a zero-width or
+        /// zero-height result at the shared edge), or the empty rect when they do not overlap.</summary>
         public prxs Intersection(prxs other)
         {
-            if (!EFWK(other))
-            {
-                return Pc7C;
-            }
             double left = Math.Max(Left, other.Left);
             double top = Math.Max(Top, other.Top);
-            return new prxs(left, top, Math.Max(Math.Min(Right, other.Right) - left, 0d), Math.Max(Math.Min(Bottom, other.Bottom) - top, 0d));
+            double width = Math.Min(Right, other.Right) - left;
+            double height = Math.Min(Bottom, other.Bottom) - top;
+            return width >= 0d && height >= 0d ? new prxs(left, top, width, height) : Pc7C;
         }
 
         /// <summary>The size multiplied by factor, centred on this rect's centre.</summary>
@@ -166,8 +178,30 @@ namespace DrxM
         /// <summary>The same size at location.</summary>
         public prxs BcjX(srxh location) => new prxs(location, Size);
 
-        /// <summary>The same size at location.</summary>
-        public prxs VcjN(srxh location) => new prxs(location, Size);
+        /// <summary>The same rect moved to lie inside bounds, each axis on its own and the size unchanged; a
+        /// rect wider or taller than bounds keeps its left or top edge on bounds (build A: Geometry.Rect.ConstrainTo).</summary>
+        public prxs VcjN(prxs bounds)
+        {
+            double left = X;
+            double top = Y;
+            if (left < bounds.X)
+            {
+                left = bounds.X;
+            }
+            else if (Right > bounds.Right)
+            {
+                left = Math.Max(bounds.X, bounds.Right - Width);
+            }
+            if (top < bounds.Y)
+            {
+                top = bounds.Y;
+            }
+            else if (Bottom > bounds.Bottom)
+            {
+                top = Math.Max(bounds.Y, bounds.Bottom - Height);
+            }
+            return new prxs(left, top, Width, Height);
+        }
 
         /// <summary>The same size at the origin.</summary>
         public prxs Jc7W() => new prxs(0d, 0d, Width, Height);
@@ -175,8 +209,9 @@ namespace DrxM
         /// <summary>The same rect with a negative width or height turned positive.</summary>
         public prxs Gc7G() => new prxs(Math.Min(X, X + Width), Math.Min(Y, Y + Height), Math.Abs(Width), Math.Abs(Height));
 
-        /// <summary>The same rect with a negative width or height turned positive.</summary>
-        public prxs Yc77() => Gc7G();
+        /// <summary>The rect grown so it reaches the origin: the bottom-right corner stays and the size
+        /// grows by the location (build A's Geometry.Rect.ExtendToOrigin).</summary>
+        public prxs Yc77() => new prxs(0d, 0d, X + Width, Y + Height);
 
         /// <summary>The unturned rect of the shape: a plain rect is its own.</summary>
         public prxs pFWB() => this;
@@ -204,8 +239,8 @@ namespace DrxM
         /// <summary>The rect as a rotated rect turned by angle degrees about its centre.</summary>
         public qrxm.Irxp oFWm(double angle) => new qrxm.Irxp(this, angle);
 
-        /// <summary>The rect grown outward to whole units.</summary>
-        public prxs bc7r() => wcj8(false);
+        /// <summary>Every component rounded down to a whole number.</summary>
+        public prxs bc7r() => new prxs(Math.Floor(X), Math.Floor(Y), Math.Floor(Width), Math.Floor(Height));
 
         /// <summary>The rect grown outward to whole units; with pad, an edge that lands on an odd
         /// unit moves one more unit outward (build A's Geometry.Rect.ToPixelBounds(pad), which

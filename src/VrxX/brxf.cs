@@ -140,7 +140,7 @@ namespace VrxX
         {
             if (!this.On)
             {
-                return DrxM.prxs.Mc7t;
+                return DrxM.prxs.Pc7C;
             }
             return bounds + this.BlurRadius + this.kc2q();
         }

@@ -242,7 +242,7 @@ namespace lrVk
         /// </summary>
         public static prxs YnXc(prxs a, prxs b, bool ignoreEmpty = true)
         {
-            if (a == prxs.Mc7t || IsNaN(a))
+            if (a == prxs.Pc7C || IsNaN(a))
             {
                 return b;
             }
@@ -252,7 +252,7 @@ namespace lrVk
                 return b;
             }
 
-            if (b == prxs.Mc7t || IsNaN(b))
+            if (b == prxs.Pc7C || IsNaN(b))
             {
                 return a;
             }
@@ -284,7 +284,7 @@ namespace lrVk
                 return list.Skip(1).Aggregate(list[0].BoundingRect, (current, other) => YnXc(current, other.BoundingRect, true));
             }
 
-            return prxs.Mc7t;
+            return prxs.Pc7C;
         }
 
         /// <summary>Union of all rectangles; an empty sequence gives the empty rectangle.</summary>
@@ -296,7 +296,7 @@ namespace lrVk
                 return list.Skip(1).Aggregate(list[0], (current, other) => YnXc(current, other, ignoreEmpty));
             }
 
-            return prxs.Mc7t;
+            return prxs.Pc7C;
         }
 
         /// <summary>Axis-aligned bounds of the points.</summary>

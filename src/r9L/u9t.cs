@@ -1192,7 +1192,7 @@ namespace r9L
                 return true;
             }
             double weight = 0.0;
-            prxs snapRect = snap.HasValue ? snap.GetValueOrDefault().Bounds : prxs.Mc7t;
+            prxs snapRect = snap.HasValue ? snap.GetValueOrDefault().Bounds : prxs.Pc7C;
             if (UpdateYGroup(proposed, coord, metricsList, center, CenterY(proposed), threshold, snapRect, ref offset, ref score, ref bestScore, ref bestOffset, ref metrics, ref weight))
             {
                 return false;
@@ -1232,7 +1232,7 @@ namespace r9L
                 return true;
             }
             double weight = 0.0;
-            prxs snapRect = snap.HasValue ? snap.GetValueOrDefault().Bounds : prxs.Mc7t;
+            prxs snapRect = snap.HasValue ? snap.GetValueOrDefault().Bounds : prxs.Pc7C;
             if (UpdateYGroup(proposed, coord, metricsList, sourceEdge, proposedEdge, threshold, snapRect, ref offset, ref score, ref bestScore, ref bestOffset, ref metrics, ref weight))
             {
                 return false;
@@ -1269,7 +1269,7 @@ namespace r9L
                 return true;
             }
             double weight = 0.0;
-            prxs snapRect = snap.HasValue ? snap.GetValueOrDefault().Bounds : prxs.Mc7t;
+            prxs snapRect = snap.HasValue ? snap.GetValueOrDefault().Bounds : prxs.Pc7C;
             if (UpdateYGroup(proposed, coord, metricsList, sourceEdge, proposedEdge, threshold, snapRect, ref offset, ref score, ref bestScore, ref bestOffset, ref metrics, ref weight))
             {
                 return false;
@@ -1564,7 +1564,7 @@ namespace r9L
                 return true;
             }
             double weight = 0.0;
-            prxs snapRect = snap.HasValue ? snap.GetValueOrDefault().Bounds : prxs.Mc7t;
+            prxs snapRect = snap.HasValue ? snap.GetValueOrDefault().Bounds : prxs.Pc7C;
             if (UpdateXGroup(proposed, coord, metricsList, center, CenterX(proposed), threshold, snapRect, ref offset, ref score, ref bestScore, ref bestOffset, ref metrics, ref weight))
             {
                 return false;
@@ -1595,7 +1595,7 @@ namespace r9L
                 return true;
             }
             double weight = 0.0;
-            prxs snapRect = snap.HasValue ? snap.GetValueOrDefault().Bounds : prxs.Mc7t;
+            prxs snapRect = snap.HasValue ? snap.GetValueOrDefault().Bounds : prxs.Pc7C;
             if (UpdateXGroup(proposed, coord, metricsList, sourceEdge, proposedEdge, threshold, snapRect, ref offset, ref score, ref bestScore, ref bestOffset, ref metrics, ref weight))
             {
                 return false;
@@ -1630,7 +1630,7 @@ namespace r9L
                 return true;
             }
             double weight = 0.0;
-            prxs snapRect = snap.HasValue ? snap.GetValueOrDefault().Bounds : prxs.Mc7t;
+            prxs snapRect = snap.HasValue ? snap.GetValueOrDefault().Bounds : prxs.Pc7C;
             if (UpdateXGroup(proposed, coord, metricsList, sourceEdge, proposedEdge, threshold, snapRect, ref offset, ref score, ref bestScore, ref bestOffset, ref metrics, ref weight))
             {
                 return false;

@@ -26,7 +26,7 @@ namespace s02
             Lraj.eraw.uYtZJ6();
             // Zones start visible, with empty bounds at the origin.
             visible = true;
-            bounds = new qrxm.Irxp(DrxM.prxs.Mc7t, 0d);
+            bounds = new qrxm.Irxp(DrxM.prxs.Pc7C, 0d);
             Editor = editor;
             qFj5(srkn.frkx.ac9G());
         }

@@ -4,8 +4,8 @@ namespace xrnm
     using Quaratia.Platform;
 
     /// <summary>
-    /// Build B's size type: a width and a height in doubles. The empty size (qcIW) has negative
-    /// infinite sides and stands for "no size set".
+    /// Build B's size type: a width and a height in doubles. The undefined size (qcIW) has NaN
+    /// sides and stands for "no size set".
     /// </summary>
     public struct wrnp : IEquatable<wrnp>
     {
@@ -28,8 +28,8 @@ namespace xrnm
         /// where a size must stay visible (build A: Size2D.Ten).</summary>
         public static readonly wrnp HcIP = new wrnp(10d, 10d);
 
-        /// <summary>The empty size: no size set.</summary>
-        public static readonly wrnp qcIW = new wrnp(double.NegativeInfinity, double.NegativeInfinity);
+        /// <summary>The undefined size, both sides NaN: no size set.</summary>
+        public static readonly wrnp qcIW = new wrnp(double.NaN, double.NaN);
 
         /// <summary>True for the empty size, and for a size with a zero or negative side.</summary>
         public bool IsEmpty() => Width <= 0d || Height <= 0d;
@@ -37,8 +37,8 @@ namespace xrnm
         /// <summary>True for the empty size.</summary>
         public bool vcIx() => IsEmpty();
 
-        /// <summary>True for the empty size or a size with no area.</summary>
-        public bool XcIQ() => IsEmpty() || Width == 0d || Height == 0d || double.IsNaN(Width) || double.IsNaN(Height);
+        /// <summary>True when either side is NaN, as in the undefined size qcIW.</summary>
+        public bool XcIQ() => double.IsNaN(Width) || double.IsNaN(Height);
 
         /// <summary>Componentwise maximum.</summary>
         public wrnp EcIn(wrnp other) => new wrnp(Math.Max(Width, other.Width), Math.Max(Height, other.Height));
