@@ -39,6 +39,7 @@ namespace Ppf
         void ShowContextMenu(mxTP.VxTl menu, global::Geometry.Vector2D location);
         void yCvh(EventHandler handler);
         void mCvd(EventHandler handler);
+        void fCvl(EventHandler handler);
         void gCvO(EventHandler handler);
         void pCv3(EventHandler handler);
         void dCAI(EventHandler<L2v.n22> handler);

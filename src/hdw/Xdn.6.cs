@@ -301,6 +301,15 @@ namespace hdw
         }
 
         /// <summary>
+        /// Adds to the first list, which RaiseShown re-raises with this client as sender (build A:
+        /// XLvJ on MsA's forwardedHandlers).
+        /// </summary>
+        public void fCvl(EventHandler handler)
+        {
+            shownHandlers.Add(handler, true);
+        }
+
+        /// <summary>
         /// WindowMoved, raised when the selected object changes (RCAO; A's twin: aLnI).
         /// </summary>
         public void gCvO(EventHandler handler)

@@ -32,6 +32,7 @@ namespace jv7
             // The offset uses the height after the size is applied.
             popup.Owner = this;
             popup.Position = new dAPE(0.0, Height + 5.0);
+            popup.IsTopMost = false;
         }
 
         protected override void GL0S(c14w e)

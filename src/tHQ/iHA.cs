@@ -320,7 +320,7 @@ namespace tHQ
             CurrentDocument.U09r(new EventHandler(this.OnDocumentFileChanged));
             Team.UvB4(new EventHandler(this.OnTeamStateChanged));
             Client.DCA6().SyncOuterObject.Info.uW9Q(new EventHandler(this.OnSelectionChanged));
-            Client.yCvh(new EventHandler(this.OnActivePageChanged));
+            Client.fCvl(new EventHandler(this.OnActivePageChanged));
             this.BuildToolbars();
             base.OnClientAttached(a);
         }

@@ -1,9 +1,7 @@
 using WidgetPath = global::CF6.oFZ;
-// Out half of IxScrollToWidgetAction: the members that wait on pieces the tree does not hold:
-// the display text of a C widget path (CF6.oFZ.C0Jv, build B's k9T.Jgc0; its labels for the
-// special targets and its separator are hidden strings whose build C ids are not known), the
-// broken-path test oFZ.IsBroken, and a reference-validation hook (ValidateReferences) in build
-// C's IxAction.
+// Half of IxScrollToWidgetAction: the members on the display text of a C widget path
+// (CF6.oFZ.C0Jv, build B's k9T.Jgc0), the broken-path test oFZ.IsBroken, and the
+// reference-validation hook (ValidateReferences) of build C's IxAction.
 namespace Quaratia.DocumentModel.Interaction
 {
 	using Quaratia.DocumentModel.Expressions;
