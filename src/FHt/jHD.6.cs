@@ -207,9 +207,13 @@ namespace FHt
             return Enumerable.Concat(first, second);
         }
 
+        /// <summary>
+        /// The items of the first sequence that the second does not hold (build A's mVap.EVkH and build C's
+        /// zgc.jTun at the same callers).
+        /// </summary>
         public static IEnumerable<T> I2EZ<T>(this IEnumerable<T> first, IEnumerable<T> second)
         {
-            return Enumerable.Union(first, second);
+            return i2EW(first, second);
         }
 
         /// <summary>The items that the other sequence holds.</summary>

@@ -760,9 +760,12 @@ namespace eVaz
             return IVRU(source, item);
         }
 
+        /// <summary>
+        /// Whether the source holds any of the items (build C's zgc.rTqk at the same caller).
+        /// </summary>
         public static bool lV7l<T>(IEnumerable<T> source, IEnumerable<T> items)
         {
-            return items.All(item => IVRU(source, item));
+            return items.Any(item => IVRU(source, item));
         }
 
         /// <summary>

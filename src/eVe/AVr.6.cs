@@ -406,7 +406,7 @@ namespace eVe
                 ancestor.OH6(false);
             }
 
-            // The visible set is the union of the given nodes, the matches and their ancestors;
+            // The given nodes less the matches and their ancestors;
             // SPS is reset to -1 because any earlier position may no longer exist in it.
             vWq = FHt.jHD.I2eH(FHt.jHD.I2EZ(FHt.jHD.I2EZ(nodes, matches), ancestors));
             mPA.rOU3(vWq);

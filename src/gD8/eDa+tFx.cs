@@ -31,9 +31,8 @@ using (Stream axinput = HfI.sf9.F2yx(input))
                 return ModifySet(t1,t2,t3,new List<Guid>());
             }
             /// <summary>
-            /// Reparented ids are unioned in with the entries of all three trees, so an entry whose
-            /// parent changed is placed again even if no tree lists it as modified. Each id must
-            /// exist in the first tree's map, or the lookup throws.
+            /// The first tree's ids that the second and third trees lack; the reparented ids are
+            /// also removed, so those are never placed.
             /// </summary>
             static List<Guid> ModifySet(object t1,object t2,object t3,IEnumerable<Guid> reparented)
             {
