@@ -127,9 +127,10 @@ namespace mryS
 
         /// <summary>
         /// This document's view matching a view of another document: looked up in the current set
-        /// by id, else by name; null with no current set or no match.
+        /// by id, else by name; null with no current set, when the view's set is not equivalent to
+        /// it (olb.ElV.LYbE), or with no match.
         /// </summary>
-        public dln.ulx anOd(dln.ulx view) => adaptiveViewSet?.YYbc(view.Id, view.Name);
+        public dln.ulx anOd(dln.ulx view) => olb.ElV.LYbE(view.ParentAdaptiveViewSet, adaptiveViewSet) ? adaptiveViewSet.YYbc(view.Id, view.Name) : null;
 
         /// <summary>The view of the set by id, else by name; null when the set is not found.</summary>
         public dln.ulx xnOJ(System.Guid setId, System.Guid viewId, string viewName = null) => adaptiveViewSets.FirstOrDefault(set => set.Id == setId)?.YYbc(viewId, viewName);
