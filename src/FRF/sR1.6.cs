@@ -215,7 +215,7 @@ namespace FRF
 			Quaratia.Model.Style.ObjectStyle result = a;
 			Err8.rrra rrra = new Err8.rrra(TngZ(), fraD.xraI.qESJ(294454));
 			rrra.Capabilities = Capabilities;
-			return sryw.cnYY(result, rrra, true);
+			return sryw.cnYY(result, rrra);
 		}
 
 		private void Cg7z(Quaratia.Model.Style.ObjectStyle a)

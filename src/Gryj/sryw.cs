@@ -300,7 +300,7 @@ namespace Gryj
         /// oOP2.MO5I, build C's Xxsz.fxsm.Smmc). With c the new style becomes the head;
         /// otherwise the same style stays the head, one slot further on.
         /// </summary>
-        public static TChain cnYY<TChain, T>(TChain chain, T style, bool c = false) where TChain : errR.jrri<T> where T : Vrr4.GroupElement
+        public static TChain cnYY<TChain, T>(TChain chain, T style, bool c = true) where TChain : errR.jrri<T> where T : Vrr4.GroupElement
         {
             TChain result = (TChain)chain.Create();
             if (style != null)

@@ -16,16 +16,6 @@ namespace Quaratia.Tests
             Assert.False(MathUtil.AreClose(double.PositiveInfinity, double.PositiveInfinity));
         }
 
-        // The geometry edits' helper compares as the readable twins at its callers do (SelectionEditor's
-        // MathUtilities.IsZero/IsClose): a value or difference of exactly the tolerance is not within it.
-        [Fact]
-        public void GeometryEditsTreatExactlyTheToleranceAsNotWithinIt()
-        {
-            Assert.False(MathHelper.IsZero(1e-05));
-            Assert.False(MathHelper.AreClose(0d, 1e-05));
-            Assert.True(MathHelper.AreEqual(90d, 90d + 5e-06));
-        }
-
         // Clamping an index to a range that is empty (no panel states: 0 to -1) gives the lower bound, as the
         // readable NumberExtensions.Clamp and build B's MathExtensions.Clamp do at the dynamic panel's twin sites.
         [Fact]

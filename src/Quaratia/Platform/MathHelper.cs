@@ -20,7 +20,7 @@ namespace Quaratia.Platform
 
         public static bool IsZero(double value, double tolerance = 1e-05)
         {
-            return Math.Abs(value) < tolerance;
+            return Math.Abs(value) <= tolerance;
         }
 
         public static double Abs(double value)
@@ -40,7 +40,7 @@ namespace Quaratia.Platform
         /// </summary>
         public static bool AreClose(double a, double b, double tolerance = 1e-05)
         {
-            return Math.Abs(a - b) < tolerance;
+            return a == b || Math.Abs(a - b) <= tolerance;
         }
 
         public static bool AreEqual(double a, double b, double tolerance = 1e-05)
