@@ -66,8 +66,10 @@ namespace tV0a
         }
 
         /// <summary>
-        /// Reads the version like the constructor, but text that is not a version gives 0.0.0.0
-        /// instead of throwing, so names that are not versions never win a comparison.
+        /// Reads the version from a file name without its extension (as build C's SXF.HTv8 and
+        /// the readable AppVersion.FromFileName), so "10.2.0.0.bin" is 10.2.0.0; text that is not
+        /// a version gives 0.0.0.0 instead of throwing, so names that are not versions never win
+        /// a comparison.
         /// </summary>
         public static TV0l NV0k(string text)
         {
@@ -77,7 +79,7 @@ namespace tV0a
             }
             try
             {
-                return new TV0l(text);
+                return new TV0l(System.IO.Path.GetFileNameWithoutExtension(text));
             }
             catch (FormatException)
             {
