@@ -129,7 +129,7 @@ namespace ixuW
 
         public void yCxI(ox7b.IImage image, gxqi.Qxqy bounds) => yCxI(image, bounds, (double[][])null);
 
-        /// <summary>With full colour the opacity passes through; otherwise it becomes the alpha entry of the saturation matrix.</summary>
+        /// <summary>With full colour the opacity passes through; otherwise it becomes the alpha entry of a copy of the saturation matrix.</summary>
         public void yCxI(ox7b.IImage image, gxqi.Qxqy bounds, double opacity)
         {
             if (FullColor)
@@ -137,8 +137,11 @@ namespace ixuW
                 innerSurface.yCxI(image, bounds, opacity);
                 return;
             }
-            saturationMatrix[3][3] = opacity;
-            innerSurface.yCxI(image, bounds, saturationMatrix);
+            double[][] matrix = new double[saturationMatrix.Length][];
+            for (int i = 0; i < matrix.Length; i++)
+                matrix[i] = (double[])saturationMatrix[i].Clone();
+            matrix[3][3] = opacity;
+            innerSurface.yCxI(image, bounds, matrix);
         }
 
         /// <summary>The caller's matrix is dropped: at full colour the image is drawn plainly, otherwise with the style's saturation matrix.</summary>

@@ -31,12 +31,12 @@ namespace Quaratia.Components
 
         public string gOra()
         {
-            return Text;
+            return SelectedText;
         }
 
         public void sOrk(string text)
         {
-            Text = text;
+            SelectedText = text;
         }
 
         public void OOrb(Quaratia.Platform.ControlContext context)
