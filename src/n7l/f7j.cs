@@ -83,16 +83,16 @@ namespace n7l
 
         #region Program options
 
-        /// <summary>The folder of the last export; empty when none is stored.</summary>
-        private static string LastExportFolder
+        /// <summary>The filter entry (file type) last chosen in the export-image dialog, 1 for the first.</summary>
+        private static int ImageExportFilterIndex
         {
-            get => Store[nameof(LastExportFolder)] ?? "";
-            set => Store[nameof(LastExportFolder)] = value;
+            get => Get<int>(nameof(ImageExportFilterIndex), int.TryParse, 1);
+            set => Store[nameof(ImageExportFilterIndex)] = value.ToString();
         }
 
-        public static string fqZs() => LastExportFolder;
+        public static int fqZs() => ImageExportFilterIndex;
 
-        public static void pqZx(string value) => LastExportFolder = value;
+        public static void pqZx(int value) => ImageExportFilterIndex = value;
 
         /// <summary>Auto-save is off until it is turned on.</summary>
         private static bool AutoSave => Get<bool>(nameof(AutoSave), bool.TryParse);

@@ -219,7 +219,7 @@ namespace yUsD
                 yield return NU9U(i);
         }
 
-        public static LoginAccount aUHv() => NU9U(0);
+        public static LoginAccount VUHm() => NU9U(0);
 
         /// <summary>
         /// The stored choice counts only where several servers are allowed; otherwise the first
@@ -228,22 +228,22 @@ namespace yUsD
         public static Guid mUHo()
         {
             if (Store[ActiveServerKey] == null || !Quaratia.Platform.Configuration.Configurations.Active.AllowMultipleServers)
-                return aUHv().Key;
+                return VUHm().Key;
             return Guid.Parse(Store[ActiveServerKey]);
         }
 
         public static LoginAccount IU9x(Guid userId, bool preferLoggedIn = false) => FindServer(login => login.UserId == userId, preferLoggedIn);
 
         /// <summary>A stored active id that matches no login gives the first login.</summary>
-        public static LoginAccount VUHm() => bUHt().FirstOrDefault(login => login.Key == mUHo()) ?? aUHv();
+        public static LoginAccount aUHv() => bUHt().FirstOrDefault(login => login.Key == mUHo()) ?? VUHm();
 
         /// <summary>Null selects the first login.</summary>
         public static void yUHn(LoginAccount server)
         {
-            Store[ActiveServerKey] = (server != null ? server.Key : aUHv().Key).ToString();
+            Store[ActiveServerKey] = (server != null ? server.Key : VUHm().Key).ToString();
         }
 
-        public static int dUH0() => VUHm().GetVersion();
+        public static int dUH0() => aUHv().GetVersion();
 
         /// <summary>
         /// The login whose host contains the scheme and host of the address, or is contained in
