@@ -355,7 +355,8 @@ namespace iej
         /// <summary>True while a change scope is open.</summary>
         public bool JFYe() => isFreezing;
 
-        public bool rFYh() => isFreezing;
+        /// <summary>True while a change scope is open or undo or redo replays an edit (build C: XCQZ).</summary>
+        public bool rFYh() => isFreezing || isApplyingHistory;
 
         public bool Giz() => isFreezing;
 
