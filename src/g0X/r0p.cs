@@ -48,8 +48,8 @@ namespace g0X
             Width = width;
             // One filling column; row 0 holds the title and row 1 the description.
             popupPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList(
-                new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion },
-                new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+                new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit },
+                new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             Content = popupPanel;
             UpdatePadding();
         }
