@@ -88,7 +88,7 @@ namespace BNr
 			{
 				path = dialog.FileName;
 			}
-			// The dialog's folder is stored whether or not the user confirmed.
+			// The dialog's filter index is stored whether or not the user confirmed.
 			n7l.f7j.pqZx(dialog.mcNj());
 			// An empty path means the dialog was cancelled, so nothing is rendered.
 			if (path.Length > 0)
