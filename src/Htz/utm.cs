@@ -364,7 +364,7 @@ namespace Htz
         protected override void UCMD(C20.a2t e)
         {
             // Toggles anywhere when the whole area is clickable, otherwise only over the box.
-            if (wholeAreaClickable || (boxBounds.Contains(e.yvgG()) && boxHovered))
+            if (wholeAreaClickable || (boxBounds.Contains(e.LvgK()) && boxHovered))
             {
                 ToggleState();
             }
