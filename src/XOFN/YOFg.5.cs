@@ -38,21 +38,19 @@ namespace XOFN
             borderStyle = value;
         }
 
-        // Off until zOsc turns it on.
-        private bool allowDrop;
-
         /// <summary>
-        /// Whether this control takes drops: its drag handlers refuse the drop (effect None) while
-        /// this is false.
+        /// Whether this control takes drops: jOsr, as C's GnV.JnP.Qs7I chains ms71; its drag
+        /// handlers refuse the drop (effect None) while this is false.
         /// </summary>
         public bool bOsI()
         {
-            return allowDrop;
+            return jOsr();
         }
 
+        /// <summary>Sets the flag read by jOsr (C's GnV.JnP.Ws7G).</summary>
         public void zOsc(bool value)
         {
-            allowDrop = value;
+            focusable = value;
         }
     }
 }
