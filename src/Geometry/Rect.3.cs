@@ -157,10 +157,10 @@ namespace Geometry
             return IntersectsSegment(start, end);
         }
 
-        /// <summary>IsEmpty(): either side within 1e-05 of zero.</summary>
+        /// <summary>IsZero: equal to Empty within the 1e-05 tolerance.</summary>
         public bool BA4o()
         {
-            return IsEmpty();
+            return IsZero;
         }
 
         /// <summary>IsNaN: every component is NaN, as in Rect.NaN.</summary>
