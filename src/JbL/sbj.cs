@@ -217,7 +217,7 @@ namespace JbL
             return stack;
         }
 
-        /// <summary>The two controls side by side, above an anchor picker.</summary>
+        /// <summary>The two controls one above the other, beside an anchor picker.</summary>
         public static GridTrackSizeList PMGG(JnP first, JnP second, out Editors.Positioning.PositionPicker anchorPicker)
         {
             GridTrackSizeList row = new GridTrackSizeList(new GridTrackSize[] { GridTrackSize.Fit, GridTrackSize.Fit }, new GridTrackSize[] { GridTrackSize.OneProportion });
