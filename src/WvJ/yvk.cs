@@ -14,6 +14,8 @@ namespace WvJ
 
         private gxqi.Qxqy bounds;
 
+        private bool enabled;
+
         private bool flat;
 
         private bool showsHover;
@@ -56,12 +58,12 @@ namespace WvJ
         /// <summary>True when no frame or fill is drawn around the control.</summary>
         public bool vvZu() { return flat; }
 
-        public void MvZB(bool value) { flat = value; }
+        public void MvZB(bool value) { enabled = value; }
 
         /// <summary>Whether a flat control still shows the hover fill when highlighted.</summary>
         public bool NvZa() { return showsHover; }
 
-        public void IvZq(bool value) { showsHover = value; }
+        public void IvZq(bool value) { flat = value; }
 
         public void cvZR(bool value) { paintBorderFirst = value; }
 
