@@ -18,6 +18,8 @@ namespace AUV7
 
         private bool flat;
 
+        private bool enabled;
+
         private bool paintBorderFirst;
 
         private bool pressed;
@@ -57,12 +59,12 @@ namespace AUV7
         /// <summary>True when no frame or fill is drawn around the control.</summary>
         public bool SUIF() { return flat; }
 
-        public void FUIq(bool value) { flat = value; }
+        public void FUIq(bool value) { enabled = value; }
 
         /// <summary>Whether a flat control still shows the hover fill when highlighted.</summary>
         public bool aUIb() { return showsHover; }
 
-        public void hUIs(bool value) { showsHover = value; }
+        public void hUIs(bool value) { flat = value; }
 
         public void cUIT(bool value) { paintBorderFirst = value; }
 

@@ -16,6 +16,8 @@ namespace g7i
 
         private bool flat;
 
+        private bool enabled;
+
         private bool showsHover;
 
         private bool compact;
@@ -54,13 +56,13 @@ namespace g7i
         /// <summary>Whether a flat control still shows the hover fill when highlighted.</summary>
         public bool hqxj() => showsHover;
 
-        public void gqsC(bool value) => showsHover = value;
+        public void gqsC(bool value) => flat = value;
 
         // C's twin of kqst is yvk.YvZO (its own option flag, set by VvZk); until B's setter for
         // that flag is known, kqst reads the field set by Jqsb, as it did before.
-        public bool kqst() => flat;
+        public bool kqst() => enabled;
 
-        public void Jqsb(bool value) => flat = value;
+        public void Jqsb(bool value) => enabled = value;
 
         public void oqx7(bool value) => compact = value;
 
