@@ -556,7 +556,7 @@ namespace FontServices
 
 		public static double zAo8(double value, double dpi)
 		{
-			return ScaleFrom96(value, dpi);
+			return ScaleTo96(value, dpi);
 		}
 
 		public static double PAo4(double value, double dpi)
@@ -566,7 +566,7 @@ namespace FontServices
 
 		public static double wAo5(double value, double dpi)
 		{
-			return ScaleTo96(value, dpi);
+			return ScaleFrom96(value, dpi);
 		}
 
 		public static bool rAQr(object family)
