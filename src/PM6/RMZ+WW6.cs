@@ -245,9 +245,9 @@ namespace PM6
 
             private static IEnumerable<YJv.oJ2> ExceptById(IEnumerable<YJv.oJ2> pasteDataObjects, IEnumerable<YJv.oJ2> objects)
             {
-                // Keeps the objects whose id matches no pasted object. The check scans the pasted
+                // Keeps the objects whose id matches a pasted object. The check scans the pasted
                 // list for every candidate.
-                return Wgh.zgc.bTuF<YJv.oJ2>(objects, (YJv.oJ2 candidate) => pasteDataObjects.Count((YJv.oJ2 pasted) => pasted.EmsJ() == candidate.EmsJ()) == 0);
+                return Wgh.zgc.bTuF<YJv.oJ2>(objects, (YJv.oJ2 candidate) => pasteDataObjects.Count((YJv.oJ2 pasted) => pasted.EmsJ() == candidate.EmsJ()) != 0);
             }
 
             public static void ApplyAnnotations(object target, object annotations, Dictionary<YJv.oJ2, YJv.oJ2> duplicateMap)

@@ -134,13 +134,13 @@ namespace pxAF
 			return GenericFamilies.Contains(name) || name.Contains("serif") || name.Contains("monospace") || name.Contains("cursive");
 		}
 
-		public static string Jm5F(object family)
+		public static string Em5H(object family)
 		{
 			string name = (string)family;
 			return AliasesToFonts.ContainsKey(name) ? AliasesToFonts[name] : name;
 		}
 
-		public static string Em5H(object family)
+		public static string Jm5F(object family)
 		{
 			// The reverse lookup: a font that is no alias target comes back unchanged.
 			string name = (string)family;
