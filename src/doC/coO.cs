@@ -25,7 +25,7 @@ namespace doC
         BNr.nNy jF3w();
         INV.hNK mF3E();
         TJO.IndexedList<BJx.qJb> hF34();
-        System.Collections.Generic.IEnumerable<qJV.qJK> hF3f();
+        TJO.IndexedList<qJV.qJK> hF3f();
         string RF3W();
         string iF3H();
         bool hFYJ();

@@ -16,12 +16,12 @@ namespace iej
     {
         private static eew current;
         private static bool versionNoticeSuppressed;
-        private static readonly string[] toolboxKeys = { "Interaction", "Outline", "Preview", "Page", "Masters", "Widgets", "NotesList" };
 
         private readonly HrT4.frTE window;
         private readonly Wrkl.irkj commands;
         private readonly brkM.Lrks controller;
         private readonly TJO.IndexedList<BJx.qJb> extensions;
+        private readonly TJO.IndexedList<qJV.qJK> panes;
         private readonly reF.Je1 toolboxes;
         private readonly eNh.WNk floatingWindows;
         private readonly INV.hNK documentPanel;
@@ -72,6 +72,7 @@ namespace iej
             undoStack = new List<CL3.EditBase>();
             redoStack = new List<CL3.EditBase>();
             extensions = new TJO.IndexedList<BJx.qJb>();
+            panes = new TJO.IndexedList<qJV.qJK>();
             floatingWindows = new eNh.WNk();
             floatingWindows.Client = this;
             documentPanel = new INV.hNK();
@@ -143,7 +144,7 @@ namespace iej
 
         public TJO.IndexedList<BJx.qJb> hF34() => extensions;
 
-        public IEnumerable<qJV.qJK> hF3f() => toolboxKeys.Select(key => (qJV.qJK)toolboxes.UuS(key));
+        public TJO.IndexedList<qJV.qJK> hF3f() => panes;
 
         public reF.Je1 siP() => toolboxes;
 
