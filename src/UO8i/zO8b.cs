@@ -465,6 +465,9 @@ namespace UO8i
             {
                 OO4b(tA1v.lA1f.Create(name, BFr8(name), lLQ0.ELQe.ULf1(418722) + Name));
             }
+            cO4B(PName.IMAGE);
+            cO4B(PName.BACK_IMAGE);
+            cO4B(PName.IX_STYLES);
         }
 
         /// <summary>

@@ -143,8 +143,8 @@ namespace Yrum
         }
 
         /// <summary>
-        /// Selects the row of the package with the id. An id with no node leaves the selection as
-        /// it is.
+        /// Selects the row of the package with the id. Guid.Empty clears the selection; another id
+        /// with no node leaves the selection as it is.
         /// </summary>
         [SpecialName]
         public void arKf(Guid id)
@@ -155,9 +155,9 @@ namespace Yrum
                 return;
             }
             byyy.NyyI node = Document.Dy9m(id);
-            if (node != null)
+            if (node != null || id == Guid.Empty)
             {
-                du3(node.bORZ());
+                du3(node != null ? node.bORZ() : Guid.Empty);
             }
         }
 
