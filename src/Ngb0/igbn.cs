@@ -86,9 +86,9 @@ namespace Ngb0
             XLKS();
         }
 
-        public override void zLWM(q1JU.P1J1 e)
+        public override void iL06(System.EventArgs e)
         {
-            base.zLWM(e);
+            base.iL06(e);
             FLKu();
         }
 

@@ -245,7 +245,7 @@ namespace iw7
             {
                 return;
             }
-            B7o.O78.jq5V().eF7l(jYZ5().Cursor);
+            B7o.O78.jq5V().AFRi(jYZ5().Cursor);
         }
 
         public void IYTe(srkn.frkx cursor, bool force = false)
@@ -255,7 +255,7 @@ namespace iw7
 
         public void VYT1()
         {
-            B7o.O78.jq5V().AFRi(jYZ5() != null ? jYZ5().Cursor : srkn.frkx.Default);
+            B7o.O78.jq5V().eF7l(jYZ5() != null ? jYZ5().Cursor : srkn.frkx.Default);
         }
 
         [SpecialName]
