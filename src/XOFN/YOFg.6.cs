@@ -24,6 +24,7 @@ namespace XOFN
         private Quaratia.Platform.Position anchor;
         private bool acceptsInput;
         private bool focusable;
+        private bool focused;
         private bool locked;
         private bool clipsChildren;
         private bool disposed;
@@ -189,10 +190,10 @@ namespace XOFN
             return CO95() && !ReadOnly;
         }
 
-        /// <summary>Sets whether the element can take keyboard focus (read by jOsr).</summary>
+        /// <summary>Sets its own flag, not the one zOsc sets and jOsr reads (C twin: GnV.JnP.hs7b).</summary>
         public void yOsO(bool value)
         {
-            focusable = value;
+            focused = value;
         }
 
         /// <summary>The dotted path of this element through its parents, for messages.</summary>
