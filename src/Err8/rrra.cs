@@ -80,6 +80,9 @@ namespace Err8
                 return;
             }
             AddDefaultProps(VneV, true);
+            ClearProp(PName.IMAGE);
+            ClearProp(PName.BACK_IMAGE);
+            ClearProp(PName.IX_STYLES);
         }
 
         /// <summary>

@@ -21,11 +21,13 @@ namespace wxsG
 
         private Jm8.Pma forcedAdaptiveView;
 
+        private Jm8.Pma currentAdaptiveView;
+
         /// <summary>
-        /// The adaptive view the document is shown in (null for the default view); build B keeps
-        /// it the same way in mryS.bryn.
+        /// The forced view when one is set, otherwise the view the document is shown in (null for
+        /// the default view). A forced default view reads as null.
         /// </summary>
-        public Jm8.Pma CurrentAdaptiveView { get; set; }
+        public Jm8.Pma CurrentAdaptiveView => forcedAdaptiveView == null ? currentAdaptiveView : forcedAdaptiveView.Default ? null : forcedAdaptiveView;
 
         /// <summary>Assigning null stores an empty list, so this is never null.</summary>
         public IEnumerable<gmu.Cmq> AdaptiveViewSets
@@ -150,8 +152,8 @@ namespace wxsG
         /// </summary>
         public void vm0T(Jm8.Pma view, Lg5.Ogg transaction = null, bool always = false)
         {
-            if (CurrentAdaptiveView != view || always)
-                CurrentAdaptiveView = view;
+            if (currentAdaptiveView != view || always)
+                currentAdaptiveView = view;
             transaction?.Invoke();
         }
 
