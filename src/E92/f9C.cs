@@ -54,13 +54,13 @@ namespace E92
         /// <summary>The interaction events a page offers.</summary>
         public IEnumerable<IxEventType> jg3g() => supportedEvents;
 
-        public void jg3n(EventHandler<u7n.R7b<PName>> handler) => styleChanged += handler;
+        public void jg3n(EventHandler<u7n.R7b<PName>> handler) => styleChanged -= handler;
 
-        public void fg3Y(EventHandler<u7n.R7b<PName>> handler) => styleChanged -= handler;
+        public void fg3Y(EventHandler<u7n.R7b<PName>> handler) => styleChanged += handler;
+
+        public void Wg3E(EventHandler<V56.i5U<int>> handler) => viewSetChanged -= handler;
 
         /// <summary>Handlers get the old and new view counts of the view set, -1 meaning no set.</summary>
-        public void Wg3E(EventHandler<V56.i5U<int>> handler) => viewSetChanged += handler;
-
-        public void ng3I(EventHandler<V56.i5U<int>> handler) => viewSetChanged -= handler;
+        public void ng3I(EventHandler<V56.i5U<int>> handler) => viewSetChanged += handler;
     }
 }
