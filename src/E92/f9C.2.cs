@@ -128,12 +128,12 @@ namespace E92
                 return null;
             }
             mryS.bryn doc = pFVH();
-            dln.ulx oldView = doc.CurrentAdaptiveView;
-            doc.CurrentAdaptiveView = view ?? doc.DefaultAdaptiveView;
+            dln.ulx oldView = doc.an2l();
+            doc.nn2R(view ?? doc.DefaultAdaptiveView);
             ShowDocumentView();
             return new Disposal.DisposableAction(() =>
             {
-                doc.CurrentAdaptiveView = oldView;
+                doc.nn2R(oldView);
                 ShowDocumentView();
             });
         }

@@ -674,7 +674,7 @@ namespace iw7
             {
                 control.OnMouseEnter(e);
             }
-            B7o.O78.jq5V().eF7l(target != null ? target.Cursor : srkn.frkx.Default);
+            B7o.O78.jq5V().AFRi(target != null ? target.Cursor : srkn.frkx.Default);
             // Hover is assigned last, so the leave and enter handlers above still see the
             // previous hovered control.
             SetHoveredControl(target);

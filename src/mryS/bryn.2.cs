@@ -20,6 +20,8 @@ namespace mryS
 
         private dln.ulx currentAdaptiveView;
 
+        private dln.ulx forcedAdaptiveView;
+
         partial void CreateParts()
         {
             StyleSheet = new Xre0.zreQ(this);
@@ -59,11 +61,13 @@ namespace mryS
             set { editAllAdaptive = value; }
         }
 
-        /// <summary>The view the document is shown in (null for the default view).</summary>
+        /// <summary>
+        /// The forced view when one is set, otherwise the view the document is shown in (null for
+        /// the default view). A forced default view reads as null.
+        /// </summary>
         public dln.ulx CurrentAdaptiveView
         {
-            get { return currentAdaptiveView; }
-            set { currentAdaptiveView = value; }
+            get { return forcedAdaptiveView == null ? currentAdaptiveView : forcedAdaptiveView.Default ? null : forcedAdaptiveView; }
         }
 
         // The members below are build C's wxsG.ixs8 adaptive view members (ixs8.cs, ixs8.3.cs)
@@ -141,9 +145,17 @@ namespace mryS
         /// </summary>
         public void vnOk(dln.ulx view, gHU.FHJ transaction = null, bool always = false)
         {
-            if (CurrentAdaptiveView != view || always)
-                CurrentAdaptiveView = view;
+            if (currentAdaptiveView != view || always)
+                currentAdaptiveView = view;
             transaction?.Invoke();
+        }
+
+        /// <summary>The view forced on the document, or null.</summary>
+        public dln.ulx an2l() => forcedAdaptiveView;
+
+        public void nn2R(dln.ulx view)
+        {
+            forcedAdaptiveView = view;
         }
 
         /// <summary>
