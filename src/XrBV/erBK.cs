@@ -37,10 +37,9 @@ namespace XrBV
         [DllImport("user32.dll", EntryPoint = "GetDpiForSystem")]
         public static extern int WEcN();
 
-        /// <summary>InvalidateRgn.</summary>
-        [DllImport("user32.dll", EntryPoint = "InvalidateRgn")]
-        [return: MarshalAs(UnmanagedType.Bool)]
-        public static extern bool lEcz(IntPtr hWnd, IntPtr region, [MarshalAs(UnmanagedType.Bool)] bool erase);
+        /// <summary>GetUpdateRgn: copies the update region into the given region; returns its kind.</summary>
+        [DllImport("user32.dll", EntryPoint = "GetUpdateRgn")]
+        public static extern int lEcz(IntPtr hWnd, IntPtr region, [MarshalAs(UnmanagedType.Bool)] bool erase);
 
         /// <summary>GetUpdateRect: false when there is nothing to paint.</summary>
         [DllImport("user32.dll", EntryPoint = "GetUpdateRect")]
