@@ -21,6 +21,8 @@ namespace AHw
 			Image = image;
 			ToolTip = toolTip;
 			this.binding = binding;
+			A7h().qsxc(this);
+			A7h().ssxQ(new global::Geometry.Vector2D(0.0, Height + 5.0));
 		}
 
 		protected override void UCMD(C20.a2t args)

@@ -33,6 +33,10 @@ namespace HxA3
             font.Om5e().Style = face.Style;
             font.Om5e().Stretch = face.Stretch;
             Font = font;
+            if (AppRuntime.AppHost.Options.WCnl(face.Family))
+            {
+                Font.Family = AppRuntime.AppHost.Assets.Evcr();
+            }
         }
 
         public dxAN lm28()

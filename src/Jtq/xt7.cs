@@ -53,6 +53,8 @@ namespace Jtq
 
         void aCnt(List<string> tags, xxAk.dxAN font);
 
+        bool WCnl(string family);
+
         void NCn1(string fontName);
 
         System.Net.IWebProxy HCnG(string url);
