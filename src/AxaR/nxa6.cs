@@ -6,9 +6,10 @@ namespace AxaR
 {
     /// <summary>
     /// Reads a color attribute of an imported drawing (axQg reads a text line's color with it):
-    /// "#rgb", "#rrggbb", "#aarrggbb", "rgb(r, g, b)" / "rgba(r, g, b, a)" (channels 0-255 or
-    /// percentages, alpha 0-1) and the named colors System.Drawing knows. Declared nowhere in the
-    /// tree; written from its caller.
+    /// "#rgb", "#rrggbb", "rgb(r, g, b)" / "rgba(r, g, b, a)" (each part, alpha too, a whole number,
+    /// a percentage scaled by 2.56 or a fraction scaled by 256, clamped to 0-255) and the named
+    /// colors System.Drawing knows. Malformed '#' text, or a part that does not parse, throws.
+    /// Declared nowhere in the tree; written from its caller.
     /// </summary>
     public static class nxa6
     {
@@ -21,7 +22,7 @@ namespace AxaR
             {
                 string hex = s.Substring(1);
                 uint v;
-                if (!uint.TryParse(hex, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out v)) return false;
+                if (!uint.TryParse(hex, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out v)) throw new ArgumentException(s);
                 switch (hex.Length)
                 {
                     case 3:
@@ -30,11 +31,8 @@ namespace AxaR
                     case 6:
                         color = NxAU.Um7F((int)((v >> 16) & 0xFF), (int)((v >> 8) & 0xFF), (int)(v & 0xFF));
                         return true;
-                    case 8:
-                        color = NxAU.zm78((int)(v >> 24), (int)((v >> 16) & 0xFF), (int)((v >> 8) & 0xFF), (int)(v & 0xFF));
-                        return true;
                     default:
-                        return false;
+                        throw new ArgumentException(s);
                 }
             }
             int open = s.IndexOf('(');
@@ -42,18 +40,20 @@ namespace AxaR
             {
                 string[] parts = s.Substring(open + 1, s.Length - open - 2).Split(',');
                 if (parts.Length != 3 && parts.Length != 4) return false;
-                int[] rgb = new int[3];
-                for (int i = 0; i < 3; i++)
+                int[] rgb = new int[parts.Length];
+                for (int i = 0; i < parts.Length; i++)
                 {
                     string p = parts[i].Trim();
                     bool percent = p.EndsWith("%", StringComparison.Ordinal);
                     double d;
-                    if (!double.TryParse(percent ? p.TrimEnd('%') : p, NumberStyles.Float, CultureInfo.InvariantCulture, out d)) return false;
-                    rgb[i] = (int)Math.Round(Math.Max(0d, Math.Min(255d, percent ? d * 2.55 : d)));
+                    if (percent || !int.TryParse(p, NumberStyles.Integer, CultureInfo.InvariantCulture, out rgb[i]))
+                    {
+                        if (!double.TryParse(percent ? p.TrimEnd('%') : p, NumberStyles.Float, CultureInfo.InvariantCulture, out d)) throw new ArgumentException(s);
+                        rgb[i] = (int)(percent ? d * 2.56 : d * 256d);
+                    }
+                    rgb[i] = Math.Max(0, Math.Min(255, rgb[i]));
                 }
-                double alpha = 1d;
-                if (parts.Length == 4 && !double.TryParse(parts[3].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out alpha)) return false;
-                color = NxAU.zm78((int)Math.Round(Math.Max(0d, Math.Min(1d, alpha)) * 255d), rgb[0], rgb[1], rgb[2]);
+                color = NxAU.zm78(parts.Length == 4 ? rgb[3] : 255, rgb[0], rgb[1], rgb[2]);
                 return true;
             }
             System.Drawing.Color named = System.Drawing.Color.FromName(s);
