@@ -28,7 +28,10 @@ namespace ifn
 
         public void q2RR(string format, params object[] args)
         {
-            output.Write(format, args);
+            if (args.Length == 0)
+                output.Write(format);
+            else
+                output.Write(format, args);
         }
 
         /// <summary>
