@@ -88,7 +88,7 @@ namespace G4x
 		private void OnOptionsClick(object a, C20.a2t b)
 		{
 			var sender = (Gnl.Unr) a;
-			var point = b.LvgK();
+			var point = b.yvgG();
 			// Yes is tested first, and No counts only when Yes missed, so a point inside both
 			// bounds picks Yes.
 			var isYesClicked = _yesOptionBounds.Contains(point);

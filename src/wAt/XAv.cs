@@ -123,7 +123,7 @@ namespace wAt
 				return;
 			}
 			// Presses to the left of the badge are ignored.
-			if (e.LvgK().X < accountLabel.X)
+			if (e.yvgG().X < accountLabel.X)
 			{
 				return;
 			}
