@@ -297,8 +297,8 @@ namespace Gryj
 
         /// <summary>
         /// A new chain of the same kind with the style ahead of all existing entries (build A's
-        /// oOP2.MO5I, build C's Xxsz.fxsm.Smmc). With c the new style becomes the head;
-        /// otherwise the same style stays the head, one slot further on.
+        /// oOP2.MO5I, build C's Xxsz.fxsm.Smmc). With c the chain does not inherit from base (the
+        /// new style is its head); otherwise the same style stays the head, one slot further on.
         /// </summary>
         public static TChain cnYY<TChain, T>(TChain chain, T style, bool c = true) where TChain : errR.jrri<T> where T : Vrr4.GroupElement
         {
@@ -310,7 +310,7 @@ namespace Gryj
             result.AddRange(chain);
             if (c)
             {
-                result.CnlU(0);
+                result.lnlZ(false);
             }
             else if (style != null)
             {

@@ -267,7 +267,8 @@ namespace Xxsz
 
         /// <summary>
         /// A new chain of the same kind with the style ahead of all existing entries. With c the
-        /// new style becomes the head; otherwise the same style stays the head, one slot further on.
+        /// chain does not inherit from base (the new style is its head); otherwise the same style
+        /// stays the head, one slot further on.
         /// </summary>
         public static TChain Smmc<TChain, T>(this TChain chain, T style, bool c = false) where TChain : nxxY.StyleStack<T> where T : XxxR.jxx6
         {
@@ -279,7 +280,7 @@ namespace Xxsz
             result.AddRange(chain);
             if (c)
             {
-                result.SetHeadIndex(0);
+                result.SetInheritFromBase(false);
             }
             else if (style != null)
             {
