@@ -23,6 +23,8 @@ namespace Mwc
 		{
 			this.store = store;
 			this.Load(store);
+			ets.AppSettings.rv2p(new svn.ActionEventHandler(this.OnPropertyChanged));
+			Configurations.ActiveChanged += this.OnChanged;
 		}
 
 		/// <summary>

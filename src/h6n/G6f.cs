@@ -227,12 +227,22 @@ namespace h6n
             public ProjectSelector()
             {
                 zsCZ(5d);
+                V0H.TextLabel descriptionLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+                descriptionLabel.Text = hVv.VV2.DT1g("BrowseForProjectDescription");
+                descriptionLabel.SetSize(Quaratia.Platform.ControlSize.Small);
+                global::MelsaVan.Models.Grid.GridTrackSizeList panel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
+                panel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(30d, double.MinValue) });
+                panel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
                 projectLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                 projectLabel.Text = hVv.VV2.DT1g("SelectTeamProject");
+                projectLabel.SetSize(Quaratia.Platform.ControlSize.RegularDoubleTall);
+                projectLabel.Margin = new global::Quaratia.RectD(5d, 0d, 0d, 0d);
                 Eff.wfO browseButton = new Eff.wfO();
+                browseButton.Margin = new global::Quaratia.RectD(0d, 8d, 10d, 8d);
                 // The button's text is a hidden string whose build C id is not known, so it is not set.
                 browseButton.osDP(new EventHandler<C20.a2t>((sender, e) => browseClicked.Raise(sender, e)));
-                AddControls(new GnV.JnP[] { projectLabel, browseButton });
+                panel.AddControls(new GnV.JnP[] { projectLabel, browseButton });
+                AddControls(new GnV.JnP[] { descriptionLabel, panel });
             }
 
             public string ProjectId { get; private set; }

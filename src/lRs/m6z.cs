@@ -6,8 +6,7 @@ namespace lRs
     /// Panel of the team project dialog (j6t.T6v) that says the project is ready and asks the
     /// user to save a local copy (readable twin: MelsaVan.TeamProjectReadyPanel). The title, the
     /// message (whose middle part depends on the constructor's flag) and the hint come from
-    /// hidden strings whose build C ids are unknown, so their texts stay empty here; the divider
-    /// line under the message (16 above, 22 below) has no build C class and is left out.
+    /// hidden strings whose build C ids are unknown, so their texts stay empty here.
     /// </summary>
     public class m6z : MelsaVan.TeamPanelBase
     {
@@ -20,6 +19,7 @@ namespace lRs
             titleLabel.Font = titleLabel.Font.Pm5K();
             V0H.TextLabel messageLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             messageLabel.SetSize(ControlSize.RegularDoubleTall);
+            VnI.zn1 spacer = new VnI.zn1(new global::Quaratia.RectD(0d, 16d, 0d, 22d));
             y0m.v0w finishedImage = new y0m.v0w();
             finishedImage.csmg(lvt.gvv.LvCe(uvO.Hv0.rvCz("finished_filler"), "", -1d, true));
             // A fixed 197×54 size keeps the image from stretching with the panel.
@@ -33,7 +33,7 @@ namespace lRs
             pointerImage.csmg(lvt.gvv.LvCe(uvO.Hv0.rvCz("info_pointer"), "", -1d, true));
             pointerImage.HorizontalAlignment = LayoutAlignment.Center;
             pointerImage.Margin = new global::Quaratia.RectD(0d, 8d, 0d, 0d);
-            AddControls(new GnV.JnP[] { titleLabel, messageLabel, finishedImage, hintLabel, pointerImage });
+            AddControls(new GnV.JnP[] { titleLabel, messageLabel, spacer, finishedImage, hintLabel, pointerImage });
         }
     }
 }
