@@ -17,7 +17,7 @@ namespace RP.Text.Shapes
 			radius = radiusVector.Abs();
 			isLargeArc = largeArc;
 			isSweep = sweep;
-			end = endPoint.ApplyPrecision();
+			end = endPoint.Fix();
 			rotation = global::Utilities.Numerics.NumericExtensions.SnapToZero(rotationOrAngle);
 		}
 

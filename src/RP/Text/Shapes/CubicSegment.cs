@@ -6,9 +6,9 @@ namespace RP.Text.Shapes
 
 		public CubicSegment(global::Quaratia.Geometry.Vector2D c1, global::Quaratia.Geometry.Vector2D c2, global::Quaratia.Geometry.Vector2D c3)
 		{
-			FirstControl = c1.ApplyPrecision();
-			SecondControl = c2.ApplyPrecision();
-			EndPoint = c3.ApplyPrecision();
+			FirstControl = c1.Fix();
+			SecondControl = c2.Fix();
+			EndPoint = c3.Fix();
 		}
 
 		public override global::Quaratia.Geometry.Vector2D ReflectedControlPoint()

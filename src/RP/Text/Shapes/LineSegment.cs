@@ -5,7 +5,7 @@ namespace RP.Text.Shapes {
 
 		public LineSegment(global::Quaratia.Geometry.Vector2D endPoint)
 		{
-			EndPoint = endPoint.ApplyPrecision();
+			EndPoint = endPoint.Fix();
 		}
 
 		public override global::Quaratia.Geometry.Vector2D ReflectedControlPoint()

@@ -5,7 +5,7 @@ namespace RP.Text.Shapes {
 
 		public MoveSegment(global::Quaratia.Geometry.Vector2D endPoint)
 		{
-			EndPoint = endPoint.ApplyPrecision();
+			EndPoint = endPoint.Fix();
 		}
 
 		/// <summary>

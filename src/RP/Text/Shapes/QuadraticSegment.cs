@@ -8,8 +8,8 @@ namespace RP.Text.Shapes
 
 		public QuadraticSegment(global::Quaratia.Geometry.Vector2D c1, global::Quaratia.Geometry.Vector2D c2)
 		{
-			Control = c1.ApplyPrecision();
-			EndPoint = c2.ApplyPrecision();
+			Control = c1.Fix();
+			EndPoint = c2.Fix();
 		}
 
 		public override global::Quaratia.Geometry.Vector2D ReflectedControlPoint()
