@@ -28,7 +28,7 @@ namespace HxA3
             sortsLast = face.tmfb();
             Text = name;
             ToolTip = name;
-            pxAF.gxAJ font = new pxAF.gxAJ(face.Family, Font.nm5U());
+            pxAF.gxAJ font = new pxAF.gxAJ(face.Family, AppRuntime.AppHost.Assets.evNt());
             font.Om5e().Weight = face.Weight;
             font.Om5e().Style = face.Style;
             font.Om5e().Stretch = face.Stretch;

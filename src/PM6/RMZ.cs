@@ -627,7 +627,7 @@ namespace PM6 {
       LytH = pdN.Yd3.dJr;
       mytF = pdN.Yd3.GlobalGuideColor;
       aytV = pdN.Yd3.PageGuideColor;
-      Fyt5 = gxqi.Qxqy.rWyH;
+      Fyt5 = gxqi.Qxqy.BWy2;
       FytS = new rVz.qVm();
       Pyh8 = global::Geometry.Vector2D.NaN;
       Qyhd = new rVz.qVm();

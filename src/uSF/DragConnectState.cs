@@ -362,12 +362,12 @@ namespace uSF
 
 
         /// <summary>
-        /// The hit cache starts empty, with bl0's default capacity.
+        /// The hit cache starts empty, with a capacity of 1000 entries.
         /// </summary>
         protected InteractionState(RMZ editor)
         {
             this.editor = editor;
-            this.hitCache = new bl0<vxqL, oJ2>();
+            this.hitCache = new bl0<vxqL, oJ2>(1000, null, false);
         }
 
         internal RMZ editor;
