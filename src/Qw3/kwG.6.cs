@@ -18,6 +18,11 @@ namespace Qw3 {
 			return CanEdit();
 		}
 
+		/// <summary>Turns editing (and so dragging) on or off: sYUp reads it.</summary>
+		public void iYUB(bool a) {
+			SetEditingEnabled(a);
+		}
+
 		/// <summary>The dotted path of the element through its parents, for messages.</summary>
 		public string LYQl() {
 			return GetPath();
