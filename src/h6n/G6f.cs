@@ -233,6 +233,7 @@ namespace h6n
                 global::MelsaVan.Models.Grid.GridTrackSizeList panel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
                 panel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(30d, double.MinValue) });
                 panel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+                panel.KeyPress += new EventHandler<rvy.pvb>(OnPanelPaint);
                 projectLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                 projectLabel.Text = hVv.VV2.DT1g("SelectTeamProject");
                 projectLabel.SetSize(Quaratia.Platform.ControlSize.RegularDoubleTall);
@@ -243,6 +244,15 @@ namespace h6n
                 browseButton.osDP(new EventHandler<C20.a2t>((sender, e) => browseClicked.Raise(sender, e)));
                 panel.AddControls(new GnV.JnP[] { projectLabel, browseButton });
                 AddControls(new GnV.JnP[] { descriptionLabel, panel });
+            }
+
+            private void OnPanelPaint(object sender, rvy.pvb e)
+            {
+                global::MelsaVan.Models.Grid.GridTrackSizeList panel = (global::MelsaVan.Models.Grid.GridTrackSizeList)sender;
+                Ix7j.jx7C graphics = e.uvkq();
+                rxAc.PathData border = new rxAc.PathData(1.0, Quaratia.Platform.BoxModel.BorderBox);
+                border.AddRoundedRectangle(panel.ClientRectangle, 2.0, Quaratia.Platform.Position.All);
+                graphics.tCyd(norratra.HtN.avcn().PrimaryBorderColor.lm7n(1.0), border);
             }
 
             public string ProjectId { get; private set; }
