@@ -232,7 +232,7 @@ namespace MqYG
 				{
 					var deviceContext = renderObject.zqMU();
 					global::Quaratia.Geometry.Vector2D location = bounds.Location;
-					deviceContext.DrawImage(tqGo(), global::Quaratia.Platform.Tools.WindowsHelper.Vector(location.Truncate()), InterpolationMode.Linear, CompositeMode.SourceOver);
+					deviceContext.DrawImage(tqGo(), global::Quaratia.Platform.Tools.WindowsHelper.Vector(location.ApplyPrecision()), InterpolationMode.Linear, CompositeMode.SourceOver);
 				}
 				if (drawCaret)
 				{
@@ -326,7 +326,7 @@ namespace MqYG
 				// Sub-pixel part of the origin, in unscaled units, so text drawn into the bitmap
 				// lines up with the fractional position it is later blitted at. For an origin of
 				// 10.4 at scale 2, this is 0.2.
-				global::Quaratia.Geometry.Vector2D snapOffset = (NqGA() - NqGA().Truncate()) / (double)scale;
+				global::Quaratia.Geometry.Vector2D snapOffset = (NqGA() - NqGA().ApplyPrecision()) / (double)scale;
 				global::Geometry.Rect bounds = CqGT();
 				global::Quaratia.Geometry.Vector2D boundsOffset = (bounds.Location - NqGA()) / (double)scale;
 				transform = SharpDX.Matrix3x2.Scaling(scale) * (SharpDX.Matrix3x2)transform;

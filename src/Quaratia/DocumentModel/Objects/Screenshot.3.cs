@@ -49,7 +49,7 @@ namespace Quaratia.DocumentModel.Objects
                 gxqi.Qxqy rect = screeshotrect.RCh7();
                 global::Quaratia.SizeD size = rect.Size;
                 global::Geometry.Vector2D halfSize = size.ToPoint() / 2.0;
-                global::Geometry.Vector2D center = halfSize.Ceiling();
+                global::Geometry.Vector2D center = halfSize.Floor();
                 renderContext.BCxN(screeshotrect.RCh7().Location + center);
                 renderContext.SetOpacity(Opacity);
                 System.IDisposable context2 = exQj.dxQC.km68(renderContext, default(global::Geometry.Vector2D), double.NaN, Rotation);
