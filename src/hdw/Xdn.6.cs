@@ -420,6 +420,10 @@ namespace hdw
                 Guid pageId = (Guid)PCAU().Q09P().Sitemap.J01S(firstNode);
                 DCAH(pageId, default(Guid), false);
             }
+            if (showStartup)
+            {
+                TdI.AppEngine.esm().tCsR(this);
+            }
         }
 
         /// <summary>
