@@ -155,6 +155,26 @@ namespace pdN
     [SpecialName]
     public static object Tmi() => YuJ;
 
+    static Yd3()
+    {
+      Yd3.YuJ = new object();
+      Yd3.Du4 = new Dictionary<string, gxqi.Qxqy>();
+      Yd3.buO = new Dictionary<string, bool>();
+      Yd3.RuR = new Dictionary<string, bool>();
+      Yd3.Mux = new Dictionary<string, string>();
+      Yd3.Tuk = VT7.HhTo();
+      Yd3.Pu3 = global::Quaratia.DocumentPanel.FunctionListTree.StaticCategories;
+      Yd3.Nqc = new List<kmo>();
+      Yd3.Vsc();
+      try
+      {
+        a3j.f3C.xTQE(Yv1.DefaultPrototypePath, Yv1.DefaultTeamPath);
+      }
+      catch
+      {
+      }
+    }
+
     public static void qs1()
     {
     }
