@@ -69,7 +69,7 @@ namespace Bx4l
                 // The sub-pixel part of the location, in unscaled units, so the text drawn into the
                 // bitmap lines up with the fractional place it is later drawn at. A location of
                 // 10.4 at scale 2 gives 0.2.
-                vxqL snapOffset = (GetLocation() - new vxqL(Math.Truncate(GetLocation().X), Math.Truncate(GetLocation().Y))) / (double)scale;
+                vxqL snapOffset = (GetLocation() - new vxqL(Math.Floor(GetLocation().X), Math.Floor(GetLocation().Y))) / (double)scale;
                 gxqi.Qxqy bounds = GetVisibleBounds();
                 vxqL boundsOffset = (bounds.Location - GetLocation()) / (double)scale;
                 SharpDX.Matrix3x2 transform = SharpDX.Matrix3x2.Scaling(scale) * (SharpDX.Matrix3x2)oldTransform;
@@ -244,7 +244,7 @@ namespace Bx4l
                 DeviceContext target = Host?.GetContext()?.GetDeviceContext();
                 if (target != null && GetBitmap() != null)
                 {
-                    target.DrawImage(GetBitmap(), new SharpDX.Mathematics.Interop.RawVector2((float)Math.Truncate(bounds.X), (float)Math.Truncate(bounds.Y)), null, InterpolationMode.Linear, CompositeMode.SourceOver);
+                    target.DrawImage(GetBitmap(), new SharpDX.Mathematics.Interop.RawVector2((float)Math.Floor(bounds.X), (float)Math.Floor(bounds.Y)), null, InterpolationMode.Linear, CompositeMode.SourceOver);
                 }
                 if (drawCaret)
                 {
