@@ -860,7 +860,7 @@ namespace LgAZ
 			switch (leftEditor.pgL6())
 			{
 			case ReadValueOperation.ValueOfVariable:
-			case ReadValueOperation.TextLiteral:
+			case ReadValueOperation.FocusedWidgetText:
 				SetRightReadValues(ValueReadValues);
 				break;
 			case ReadValueOperation.WidgetText:
@@ -1013,7 +1013,7 @@ namespace LgAZ
 			case ReadValueOperation.DragCursor:
 				SetRightReadValues(new zVPW.PVPe<ReadValueOperation>(new ReadValueOperation[] { ReadValueOperation.WidgetRectangle }));
 				break;
-			case ReadValueOperation.FocusedWidgetText:
+			case ReadValueOperation.TextLiteral:
 				SetRightReadValues(TextReadValues);
 				value = string.Empty;
 				break;
