@@ -479,12 +479,12 @@ namespace KABK
         }
 
         /// <summary>
-        /// Fully transparent black: all four bytes zero, the same as default(fABu).
+        /// Red, green and blue at 255 with alpha 0: transparent white.
         /// </summary>
         [System.Runtime.CompilerServices.SpecialName]
         public static fABu QAY8()
         {
-            return fABu.wAB5(0);
+            return fABu.wAB5(16777215);
         }
 
         /// <summary>
