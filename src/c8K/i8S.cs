@@ -131,7 +131,7 @@ namespace c8K
 			try {
 				// Navigates to an empty id between these two calls before all pages are opened a
 				// second time.
-				m_editor.PCAU ().Save ();
+				m_editor.PCAU ().FlushPending ();
 				m_editor.DCAH (System.Guid.Empty, default(System.Guid), false);
 				m_editor.PCAU ().o0d9 ();
 				Quaratia.Diagnostics.Logger.Timed (wxDc.FxDB.bJku (75800), new System.Action (() => OpenAllPages (m_editor, m_editor.PCAU ())));

@@ -961,7 +961,7 @@ namespace le7
                     fileTypeName
                 });
                 client.CommitOuterObject(true);
-                client.PCAU().Save();
+                client.PCAU().FlushPending();
             }
             else
             {

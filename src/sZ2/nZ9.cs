@@ -161,8 +161,10 @@ namespace sZ2
             {
                 Client.PCAU().DocumentSettings.WorkspaceName = WorkspaceName;
             }
-            // The document settings above are committed before anything is published.
+            // The document settings above are committed before the document is flushed, so the
+            // saved copy carries the new name and workspace.
             Client.CommitOuterObject(true);
+            Client.PCAU().FlushPending();
             if (OMT2() == PublishType.Local && !ValidateLocalFolder())
             {
                 e.Value = true;

@@ -1127,7 +1127,7 @@ namespace tHQ
         private void OnImportFromFile(object a, EventArgs b)
         {
             Client.CommitOuterObject(true);
-            Client.PCAU().Save();
+            Client.PCAU().FlushPending();
             qoX.Dop source;
             fXY.SXF version;
             string error;
@@ -1586,7 +1586,7 @@ namespace tHQ
         private void OnShareAsTeamProject(object a, EventArgs b)
         {
             Client.CommitOuterObject(true);
-            Client.PCAU().Save();
+            Client.PCAU().FlushPending();
             if (AppRuntime.AppHost.SitePageFileLookup.bCn9())
             {
                 if (Client.PCAU().Team.FvBh())
@@ -1946,7 +1946,7 @@ namespace tHQ
         {
             this.SetStatus(hVv.VV2.DT1g(wxDc.FxDB.bJku(28230)));
             Client.CommitOuterObject(false);
-            Client.PCAU().Save();
+            Client.PCAU().FlushPending();
             UVR.EV6.dTiG(Client.PCAU().FileName);
             // A new worker is created on each tick. The field always points at the latest one,
             // which is the one OnClientBeforeClose cancels.
