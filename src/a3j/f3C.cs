@@ -76,6 +76,24 @@ namespace a3j
         public static bool VTIW;
         public static bool wTIB;
 
+        static f3C()
+        {
+            JTE9 = true;
+            VxDz.txDm.oWct5B();
+            RTEg = null;
+            consoleEnabled = false;
+            defaultOnOption1 = true;
+            bTEi = null;
+            eTE2 = true;
+            errorOutputEnabled = false;
+            defaultOnOption2 = true;
+            UTEx = null;
+            WTEf = false;
+            LTEa = null;
+            traceEnabled = true;
+            loggingEnabled = false;
+        }
+
         public static bool WTQF()
         {
             return traceEnabled;
