@@ -26,6 +26,12 @@ namespace AwX
     private static readonly ConcurrentDictionary<string, Quaratia.Platform.Storage.RevisionTracking.PreUploadInfo> Sessions = new ConcurrentDictionary<string, Quaratia.Platform.Storage.RevisionTracking.PreUploadInfo>();
     private static Lwp Instance;
 
+    static Lwp()
+    {
+      Lwp.CacheLock = new object();
+      Lwp.DownloadCache = new sPO.LPv<string, ValueTypes.ValuePair<byte[], DateTime>?>();
+    }
+
     public Lwp()
     {
       VxDz.txDm.oWct5B();

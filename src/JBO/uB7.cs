@@ -23,6 +23,13 @@ public class uB7 : H29.T2R
     /// </summary>
     private static readonly double MaxItemWidth;
 
+    static uB7()
+    {
+        Lraj.eraw.uYtZJ6();
+        ItemMargin = new NrVy.prKz(10.0, 2.0, 0.0, 2.0);
+        MaxItemWidth = 190.0 - (118.0 + ItemMargin.Width);
+    }
+
     /// <summary>
     /// Copies the handler list to a local first, so a concurrent unsubscribe that clears the field
     /// cannot null it between the check and the call.

@@ -228,5 +228,9 @@ namespace RFO
         /// </summary>
         private static bool IsWithin(global::Quaratia.SizeD viewSize, global::Quaratia.SizeD winSize) => winSize.Width <= (viewSize.Width > 0 ? viewSize.Width : 1000 * 1000);
         #endregion
+        static SF0()
+        {
+            y0xF = new Jm8.Pma((gzw.qzn)null, (gmu.Cmq)null) { Default = true };
+        }
     }
 }

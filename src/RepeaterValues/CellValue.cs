@@ -9,6 +9,15 @@ namespace RepeaterValues
 	{
 		public static readonly CellValue Empty;
 
+		static CellValue()
+		{
+			dLvA.DLvO.MTTr();
+			var empty = default(CellValue);
+			empty.Type = (DataType)(-1);
+			empty.Value = null;
+			Empty = empty;
+		}
+
 		private DataType dataType;
 
 		private object data;

@@ -21,6 +21,11 @@ namespace TQZ
 		 public int iOGC;
 		
 		public static readonly xrnm.wrnp BOG0;
+
+		static WQB()
+		{
+			WQB.BOG0 = new xrnm.wrnp(11.0, 11.0);
+		}
 		
 		public override void EFjY(double a, double b, srxh c, FrbA d)
 		{

@@ -2117,5 +2117,26 @@ namespace XrKJ
 		private byte blueByte;
 
 		public static readonly WrKo[] xnZR;
+
+		static WrKo()
+		{
+			Lraj.eraw.uYtZJ6();
+			WrKo.xnZR = new WrKo[12]
+			{
+				WrKo.GnKQ(),
+				WrKo.qnL4(),
+				WrKo.pnhK(),
+				WrKo.ynKm(),
+				WrKo.JnfS(),
+				WrKo.cnK4(),
+				WrKo.ino4(),
+				WrKo.WnKk(),
+				WrKo.lnLa(),
+				WrKo.jnLk(),
+				WrKo.unLh(),
+				WrKo.DnLp()
+			};
+			WrKo.paletteLock = new object();
+		}
 	}
 }

@@ -42,6 +42,16 @@ namespace jSW
 
         private static readonly double[] DashPattern;
 
+        static ISD()
+        {
+            var keys = new global::TwoWayCollections.TwoWayDictionary<AxKeys, Quaratia.Client.DiagramEditing.SliceType>();
+            keys.Add(AxKeys.D1, Quaratia.Client.DiagramEditing.SliceType.BothSlices);
+            keys.Add(AxKeys.D2, Quaratia.Client.DiagramEditing.SliceType.Horizontal);
+            keys.Add(AxKeys.D3, Quaratia.Client.DiagramEditing.SliceType.Vertical);
+            EyaO = keys;
+            DashPattern = new double[] { 4d, 5d };
+        }
+
         /// <summary>
         /// Each overlay is registered with AddHotZone right after it is created; the constructor ends
         /// with Kyxp, so toolbar and hot zones start hidden until vyxj is called.

@@ -488,5 +488,11 @@ namespace jVJ
         public virtual double GetRowHeight() { return 26; }
         public virtual bool GetIsHeader() { return false; }
         public virtual int GetBadgeCount() { return 0; }
+
+        static OVo()
+        {
+            Lraj.eraw.uYtZJ6();
+            EmptyAttributedText = CreateAttributedText("");
+        }
     }
 }

@@ -12,6 +12,14 @@ namespace kcPn
     {
         private static readonly BAW8.BoundingBox ItemMargin;
         private static readonly double TruncateMinWidth;
+
+        static FcPv()
+        {
+            dLvA.DLvO.MTTr();
+            ItemMargin = new BAW8.BoundingBox(10.0, 2.0, 0.0, 2.0);
+            TruncateMinWidth = 190.0 - (118.0 + ItemMargin.Width);
+        }
+
         private double contentWidth;
         private bool isScrollable;
         private lIy9.WeakEvent<V15o.N15m<Quaratia.DocumentModel.Objects.DynamicPanel>> panelSelected;

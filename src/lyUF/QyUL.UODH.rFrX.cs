@@ -329,5 +329,10 @@ namespace lyUF
             // window.
             return winSize.Width <= (size.Width > 0.0 ? size.Width : 1000000.0);
         }
+
+        static QyUL()
+        {
+            RyUh = new COnD.eOn7((cOam.GOad)null, (iOnT.AdaptiveViewSet)null) { Default = true };
+        }
     }
 }

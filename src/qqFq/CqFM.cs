@@ -31,6 +31,13 @@ namespace qqFq
         private ShadowLayer _shadowLayer;
         private List<BqfK> _layers;
 
+        static CqFM()
+        {
+            dLvA.DLvO.MTTr();
+            CqFM.qqsM = new global::Geometry.Rect(-65000.0, -65000.0, 130000.0, 130000.0);
+            CqFM.Rqsj = new global::Geometry.Rect(-1000.0, -1000.0, 66000.0, 66000.0);
+        }
+
         public DeviceContext JqFu()
         {
             return _deviceContext;
@@ -1800,6 +1807,14 @@ namespace qqFq
         {
             private static readonly AAfl.ShapePath[] EmptyGeometries;
             private static readonly global::Geometry.Rect[] EmptyRects;
+
+            static BqfK()
+            {
+                dLvA.DLvO.MTTr();
+                CqFM.BqfK.EmptyGeometries = new AAfl.ShapePath[0];
+                CqFM.BqfK.EmptyRects = new global::Geometry.Rect[0];
+            }
+
             private AAfl.ShapePath[] _geometries;
             private global::Geometry.Rect[] _rects;
             private Quaratia.Platform.Drawing.CombineMode _combine;

@@ -848,6 +848,24 @@ namespace tNpM
             {
                 changedHandlers.Raise(this, EventArgs.Empty);
             }
+
+            static BoundaryRow()
+            {
+                ComparisonNames = new[]
+                {
+                    IxConstants.GREATER_THAN,
+                    IxConstants.GREATER_THAN_EQUAL,
+                    IxConstants.LESS_THAN,
+                    IxConstants.LESS_THAN_EQUAL
+                };
+                DirectionNames = new[]
+                {
+                    IxConstants.LOCAL_TOP_VALUE,
+                    IxConstants.LOCAL_LEFT_VALUE,
+                    IxConstants.LOCAL_RIGHT_VALUE,
+                    IxConstants.LOCAL_BOTTOM_VALUE
+                };
+            }
         }
 
         #endregion
