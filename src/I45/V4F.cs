@@ -858,7 +858,7 @@ namespace I45 {
 			// The document settings above are committed before the copy is saved, so the saved
 			// copy carries the new name and workspace.
 			Client.CommitOuterObject(true);
-			Client.MF3x().yghC();
+			Client.MF3x().MarkClean();
 			string text;
 			if (AG2n() == Quaratia.Platform.WindowlessControls.PublishType.Local)
 			{

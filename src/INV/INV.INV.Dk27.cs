@@ -1286,7 +1286,7 @@ namespace INV
 		private void OnCompareWithFile(object sender, EventArgs e)
 		{
 			Client.CommitOuterObject(true);
-			Client.MF3x().yghC();
+			Client.MF3x().MarkClean();
 			Wrhm.Brhp dialog = new Wrhm.Brhp();
 			dialog.gcbb(new string[8]
 			{
@@ -1771,7 +1771,7 @@ namespace INV
 		private void OnAddTeamProject(object sender, EventArgs e)
 		{
 			Client.CommitOuterObject(true);
-			Client.MF3x().yghC();
+			Client.MF3x().MarkClean();
 			// When the cFAh flag is set, an existing team project is refused. Otherwise the user
 			// is first asked to save.
 			if (B7o.O78.tqy7().cFAh())
@@ -2143,7 +2143,7 @@ namespace INV
 			// Commits pending edits without the true flag the user-triggered paths pass, then
 			// starts the copy in the background.
 			Client.CommitOuterObject(false);
-			Client.MF3x().yghC();
+			Client.MF3x().MarkClean();
 			Rf4.Logger.RegisterInstance(Client.MF3x().FileName);
 			autoSaveTask = new AutoSaveTask(CurrentFile, this);
 			autoSaveTask.uFI7();
@@ -2162,7 +2162,7 @@ namespace INV
 			}
 			ShowStatus(DfF.nf1.i2JE(fraD.xraI.qESJ(28230)));
 			Client.CommitOuterObject(false);
-			Client.MF3x().yghC();
+			Client.MF3x().MarkClean();
 			Rf4.Logger.RegisterInstance(Client.MF3x().FileName);
 			autoSaveTask = new AutoSaveTask(CurrentFile, this);
 			autoSaveTask.uFI7();

@@ -201,7 +201,7 @@ namespace Lc1K
 			}
 
 			this.OcLD(true);
-			Eci5.VVHV();
+			Eci5.ResetPasteOffset();
 			// Resets container chains, repeaters and panel states after the refresh, so the
 			// restored states take effect only during the refresh above.
 			CcLF();

@@ -159,7 +159,7 @@ namespace RgB
             }
             try
             {
-                m_Document.MF3x().yghC();
+                m_Document.MF3x().MarkClean();
                 m_Document.uFYD(Guid.Empty, Guid.Empty, false);
                 m_Document.MF3x().KgoF();
                 Logging.RPProcess.PageBlock(fraD.xraI.qESJ(75412), (Action)(() =>

@@ -587,7 +587,7 @@ namespace ihC
 			CopyPackagesAsNew();
 			CopyItems();
 			StartImport();
-			x7FF().yghC();
+			x7FF().MarkClean();
 			x7FF().KgoF();
 			x7FF().agK7().Sitemap.YgJL();
 			x7FF().agK7().Sitemap.TgJh();
@@ -896,7 +896,7 @@ namespace ihC
 					original
 				}, pages, new Dictionary<Guid, Guid>());
 			}
-			this.Client.MF3x().yghC();
+			this.Client.MF3x().MarkClean();
 			return;
 		}
 
@@ -1225,7 +1225,7 @@ namespace ihC
 				qjDR(DfF.nf1.i2JE(fraD.xraI.qESJ(207050)));
 				DjDl(100d);
 				B7o.O78.jq5V().NFIW();
-				owner.x7FF().yghC();
+				owner.x7FF().MarkClean();
 				return;
 			}
 		}

@@ -942,7 +942,7 @@ namespace wZK
                 ),
                 string.Concat("All files (*.*)", extension)
             });
-            // Exporting "Latest" first commits pending edits and calls yghC, so the export
+            // Exporting "Latest" first commits pending edits and calls MarkClean, so the export
             // reflects the current state.
             if (revision == "Latest")
             {
@@ -951,7 +951,7 @@ namespace wZK
                     description
                 );
                 appClient.CommitOuterObject(true);
-                appClient.MF3x().yghC();
+                appClient.MF3x().MarkClean();
             }
             else
             {

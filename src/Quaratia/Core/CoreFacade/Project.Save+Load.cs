@@ -219,10 +219,10 @@ namespace gD8
                 }
                 else
                 {
-                    using (WgoA())
+                    using (BeginUsedPackageFilter())
                     {
                         SaveDocumentSettings();
-                        DocPackage.Save(new Func<string, bool>(ygo6));
+                        DocPackage.Save(new Func<string, bool>(IsUsedEntry));
                     }
                 }
 
@@ -243,9 +243,9 @@ namespace gD8
         {
             lock (wgKT)
             {
-                using (WgoA())
+                using (BeginUsedPackageFilter())
                 {
-                    DocPackage.kYwo(fileName, option, new Func<string, bool>(ygo6));
+                    DocPackage.kYwo(fileName, option, new Func<string, bool>(IsUsedEntry));
                 }
             }
         }
