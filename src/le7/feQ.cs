@@ -953,7 +953,7 @@ namespace le7
             });
 
             // This revision tag gets a different title. The current state is also committed and
-            // saved with Save before the export.
+            // flushed with FlushPending before the export.
             if (revisionTag == FxDB.bJku(23094))
             {
                 saveDialog.Title = hVv.VV2.IT1i(FxDB.bJku(201026), new object[]
