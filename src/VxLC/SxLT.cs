@@ -205,7 +205,10 @@ namespace VxLC
 
         public void sBBJ()
         {
-            Show();
+            using (UserFlag ? BeginContentScope() : null)
+            {
+                Show();
+            }
             // The flag keeps the hook from being started twice and tells Dispose whether it must be
             // stopped.
             if (!mouseHookStarted)

@@ -96,8 +96,11 @@ namespace hdw
             if (!modal)
                 content.Ltwy(true);
             Ep3.kpV child = Ep3.kpV.prr(content, Bridge, new gxqi.Qxqy(anchor.Location - offset, anchor.Size));
-            child.Show();
-            child.Focus();
+            using (child.BeginContentScope())
+            {
+                child.Show();
+                child.Focus();
+            }
             if (modal)
                 content.AtwZ(anchor.Location);
         }
@@ -109,7 +112,10 @@ namespace hdw
         public override void ShowCallout(IKm.vKw content, gxqi.Qxqy anchor)
         {
             Ep3.kpV child = Ep3.kpV.Create(content, Bridge, anchor);
-            child.Show();
+            using (child.BeginContentScope())
+            {
+                child.Show();
+            }
             Editor.Focus();
         }
 
