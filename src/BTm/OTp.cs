@@ -411,7 +411,7 @@ namespace BTm
 
 		private void ReloadList()
 		{
-			this.documentList.FYjA(0, true);
+			this.documentList.SetColumnOption(0, true);
 			this.RefreshList();
 		}
 

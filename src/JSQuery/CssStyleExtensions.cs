@@ -133,13 +133,13 @@ namespace JSQuery
 			if (force || ((qrr0.BrrQ)style).MustGenerateTypeface)
 			{
 				NrKX.CrKf typeface = typefaceOverride ?? ((qrr0.BrrQ)style).Typeface;
-				NrKX.CrKf resolved = typeface.enPR();
-				styles["font-family"] = WithFallbackFont(resolved.nnPS());
-				resolved = resolved.MnP3();
+				NrKX.CrKf resolved = typeface.GetRegisteredMatch();
+				styles["font-family"] = WithFallbackFont(resolved.GetFamilyList());
+				resolved = resolved.WithRoundedWeight();
 				// The BOLD override is passed in while the weight is resolved. The weight is
-				// written only when SnPI rejects it.
-				int weight = resolved.MnP2((System.Nullable<Quaratia.Constants.BoolOverride>)((qrr0.BrrQ)style).ValueAsObject(Quaratia.Constants.PName.BOLD));
-				if (!NrKX.CrKf.SnPI(weight))
+				// written only when IsUnsetWeight rejects it.
+				int weight = resolved.GetOverrideWeight((System.Nullable<Quaratia.Constants.BoolOverride>)((qrr0.BrrQ)style).ValueAsObject(Quaratia.Constants.PName.BOLD));
+				if (!NrKX.CrKf.IsUnsetWeight(weight))
 				{
 					styles["font-weight"] = hUM.aUs.U2Yg(weight).ToCssKeyword();
 				}
@@ -269,7 +269,7 @@ namespace JSQuery
 			NrKX.CrKf typeface = ((E5h.W5k)run).Yqu6();
 			NrKX.CrKf baseTypeface = ((baseRun != null) ? ((E5h.W5k)baseRun).Yqu6() : null);
 			if (baseTypeface == null || typeface.Family != baseTypeface.Family) {
-				styles["font-family"] = WithFallbackFont(typeface.enPR().nnPS());
+				styles["font-family"] = WithFallbackFont(typeface.GetRegisteredMatch().GetFamilyList());
 			}
 			var weight = ((E5h.W5k)run).Weight;
 			if (null == baseRun || weight != ((E5h.W5k)baseRun).Weight) {

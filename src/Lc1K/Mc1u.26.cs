@@ -56,8 +56,8 @@ namespace Lc1K
             public TVHc(Mc1u owner) : base(owner)
             {
                 dLvA.DLvO.MTTr();
-                Editor.HciR.XOHX(new EventHandler(sVHb));
-                Editor.HciR.hOHe(new EventHandler(eVHi));
+                Editor.HciR.XOHX(new EventHandler(AttachViewHandlers));
+                Editor.HciR.hOHe(new EventHandler(DetachViewHandlers));
             }
 
             /// <summary>

@@ -545,7 +545,7 @@ namespace bvq
 		private void Reload()
 		{
 			this.QYUJ(true);
-			this.fieldGrid.FYjA(0, true);
+			this.fieldGrid.SetColumnOption(0, true);
 			this.RefreshFieldGrid();
 			this.RefreshViewList();
 			this.cYU4();

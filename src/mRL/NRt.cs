@@ -1309,7 +1309,7 @@ namespace mRL {
             global::System.Collections.Generic.List<global::System.Collections.Generic.List<global::FRF.sR1>> groups = new global::System.Collections.Generic.List<global::System.Collections.Generic.List<global::FRF.sR1>>();
             global::System.Collections.Generic.List<global::Quaratia.DocumentModel.Objects.Layer> seenLayers = new global::System.Collections.Generic.List<global::Quaratia.DocumentModel.Objects.Layer>();
             foreach (global::FRF.sR1 obj in objects) {
-                global::Quaratia.DocumentModel.Objects.Layer layer = obj.DgO9();
+                global::Quaratia.DocumentModel.Objects.Layer layer = obj.GetReferencedLayer();
                 if ((layer != null)) {
                     if ((seenLayers.Contains(layer) == false)) {
                         global::System.Collections.Generic.List<global::FRF.sR1> members = global::FHt.jHD.c2ed<global::FRF.sR1>(layer.GetNestedObjects(false));
