@@ -57,11 +57,13 @@ namespace du7
 
 		protected override void KCDt(object sender, EventArgs e)
 		{
+			if (EtQT) { return; }
 			Et1c(obj => new gxqi.Qxqy(new global::Geometry.Vector2D(btK1().Value, obj.Location.Y), obj.Size));
 		}
 
 		protected override void nCDn(object sender, EventArgs e)
 		{
+			if (EtQT) { return; }
 			Et1c(obj => new gxqi.Qxqy(new global::Geometry.Vector2D(obj.Location.X, otKG().Value), obj.Size));
 		}
 
@@ -76,11 +78,13 @@ namespace du7
 
 		protected override void fCDe(object sender, EventArgs e)
 		{
+			if (EtQT) { return; }
 			tt1N(obj => xt1n(obj, true), true, false);
 		}
 
 		protected override void dCDi(object sender, EventArgs e)
 		{
+			if (EtQT) { return; }
 			tt1N(obj => xt1n(obj, false), false, true);
 		}
 	}
