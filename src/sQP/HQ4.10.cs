@@ -24,7 +24,7 @@ namespace sQP
 			}
 			jGCQ(irxv.srxh.BcjK);
 			PGVJ(false);
-			LGz8.bODO();
+			LGz8.ResetAnchor();
 			// RGzQ is cleared before the final FGDn(true), so that refresh runs without it.
 			RGzQ = null;
 			FGDn(true);

@@ -133,7 +133,7 @@ namespace sQP
 				FGDn(true);
 				QGpG((nG8B() != null) ? VGV2(false) : DrxM.prxs.tc7z);
 				PGVJ(true);
-				LGz8.bODO();
+				LGz8.ResetAnchor();
 				NGXL(EventArgs.Empty);
 			}
 			// The saved offset is cleared at the start and set again at the end so geometry read

@@ -102,7 +102,7 @@ namespace tSp
             Layer layer = widget as Layer;
             if (layer != null)
             {
-                Layer parent = layer.DgO9();
+                Layer parent = layer.GetReferencedLayer();
                 if (parent != null)
                 {
                     diagram = parent.GetContainingDesign();
