@@ -43,6 +43,9 @@ namespace nSe
             this.eyxo = CreateDirectionButton(CustomDrawType.SliceBoth);
             this.Uyx8 = CreateDirectionButton(CustomDrawType.SliceHorizontal);
             this.uyxd = CreateDirectionButton(CustomDrawType.SliceVertical);
+            this.eyxo.ToolTip = wxDc.FxDB.bJku(197064);
+            this.Uyx8.ToolTip = wxDc.FxDB.bJku(197126);
+            this.uyxd.ToolTip = wxDc.FxDB.bJku(197162);
             this.oyx9 = CreateActionButton(wxDc.FxDB.bJku(197194), true);
             this.kyxF = CreateActionButton(wxDc.FxDB.bJku(20982), true);
             this.FyxH = CreateActionButton(wxDc.FxDB.bJku(20972), true);

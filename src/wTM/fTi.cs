@@ -15,11 +15,13 @@ public partial class fTi : aT1.wTg<uTC.ETT>
     {
         VxDz.txDm.oWct5B();
         this.CreateTitleLabel();
-        this.CreateButtons();
         // The warning icon shown before the placeholder text; OnValidationWarning paints it.
-        this._accessoryControl = new GnV.JnP { Size = uvO.Hv0.warning.Size, Visible = false };
+        this._accessoryControl = new GnV.JnP { Size = new global::Quaratia.SizeD(14.0, 13.0), MinimumSize = new global::Quaratia.SizeD(14.0, 13.0), Visible = false };
         this._accessoryControl.KeyPress += OnValidationWarning;
+        this._accessoryControl.MouseDown += new EventHandler<QvZ.Sv4>(this.OnTitleLabelMouseDown);
         this.AddControl(this._accessoryControl, true);
+        this.CreateButtons();
+        this.QC4V();
         this.PCRH();
     }
 
