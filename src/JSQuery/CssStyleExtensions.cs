@@ -143,7 +143,7 @@ namespace JSQuery
 				{
 					styles["font-weight"] = hUM.aUs.U2Yg(weight).ToCssKeyword();
 				}
-				Quaratia.Platform.AxFontStyle fontStyle = resolved.lnPq((System.Nullable<Quaratia.Constants.BoolOverride>)((qrr0.BrrQ)style).ValueAsObject(Quaratia.Constants.PName.ITALIC));
+				Quaratia.Platform.AxFontStyle fontStyle = resolved.GetOverrideStyle((System.Nullable<Quaratia.Constants.BoolOverride>)((qrr0.BrrQ)style).ValueAsObject(Quaratia.Constants.PName.ITALIC));
 				if (!l50.i5Q.None(fontStyle))
 				{
 					styles["font-style"] = fontStyle.ToString().ToCssKeyword();
@@ -154,7 +154,7 @@ namespace JSQuery
 				AIX.CIf fontMatch = AIX.CIf.Bg4Q(context, resolved, weight, fontStyle);
 				if (fontMatch != null)
 				{
-					styles["font-family"] = NrKX.CrKf.nnPF(fontMatch.FontFamily);
+					styles["font-family"] = NrKX.CrKf.FormatFontName(fontMatch.FontFamily);
 					if (fontMatch.UseTypeface)
 					{
 						styles["font-weight"] = fontMatch.FontWeight;
