@@ -108,13 +108,13 @@ namespace sQP
 				// as handled.
 				case AxKeys.Cancel | AxKeys.LineFeed | AxKeys.Capital | AxKeys.BrowserHome | AxKeys.Control:
 				case AxKeys.Cancel | AxKeys.LineFeed | AxKeys.Capital | AxKeys.BrowserHome | AxKeys.Shift | AxKeys.Control:
-					rGB3();
+					ZoomInStep();
 					keyArgs.CqFz(true);
 					break;
 				case AxKeys.Cancel | AxKeys.Back | AxKeys.LineFeed | AxKeys.ImeAccept | AxKeys.U | AxKeys.Control:
 				case AxKeys.Cancel | AxKeys.Back | AxKeys.LineFeed | AxKeys.Capital | AxKeys.BrowserHome | AxKeys.Control:
 				case AxKeys.Cancel | AxKeys.Back | AxKeys.LineFeed | AxKeys.Capital | AxKeys.BrowserHome | AxKeys.Shift | AxKeys.Control:
-					VGBF();
+					ZoomOutStep();
 					keyArgs.CqFz(true);
 					break;
 			}
