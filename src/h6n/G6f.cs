@@ -222,12 +222,13 @@ namespace h6n
         private class ProjectSelector : MelsaVan.TeamPanelBase
         {
             private readonly V0H.TextLabel projectLabel;
+            private readonly V0H.TextLabel descriptionLabel;
             private readonly rVz.qVm browseClicked = new rVz.qVm();
 
             public ProjectSelector()
             {
                 zsCZ(5d);
-                V0H.TextLabel descriptionLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+                descriptionLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                 descriptionLabel.Text = hVv.VV2.DT1g("BrowseForProjectDescription");
                 descriptionLabel.SetSize(Quaratia.Platform.ControlSize.Small);
                 global::MelsaVan.Models.Grid.GridTrackSizeList panel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
@@ -279,7 +280,7 @@ namespace h6n
                 }
                 ProjectId = entry.wy5l();
                 OnReadyChanged(ProjectId != null);
-                projectLabel.Text = projectLabel.TsDe(entry.Text, 120d, true, false);
+                projectLabel.Text = descriptionLabel.TsDe(entry.Text, 120d, true, false);
                 ProjectName = entry.Text;
                 ShortcutType = entry.sy5G();
             }
