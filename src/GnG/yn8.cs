@@ -31,5 +31,40 @@ namespace GnG
         }
 
         protected abstract void CCEK(vxqL location);
+
+        public override void lCMn(QvZ.Sv4 e)
+        {
+            if (!IsEffectivelyActive())
+            {
+                return;
+            }
+            Focus();
+            SetFocused(true);
+            xsZ1().Hsl8(e);
+        }
+
+        public override void qC2J(QvZ.Sv4 e)
+        {
+            Host.BsFS();
+            Invalidate(false, false);
+            base.qC2J(e);
+            xsZ1().hslo(e);
+        }
+
+        public override void QCMc(QvZ.Sv4 e)
+        {
+            if (!IsEffectivelyActive())
+            {
+                return;
+            }
+            if (csoO())
+            {
+                CCEK(PointToScreen(e.Location));
+            }
+            else
+            {
+                Host.BsFS();
+            }
+        }
     }
 }
