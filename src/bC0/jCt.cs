@@ -421,7 +421,8 @@ namespace bC0
 
 		/// <summary>
 		/// Fields, variables and adaptive view sets are imported here. The style and page style
-		/// imports, the copies and the package import of build B's Finish are not in yet.
+		/// imports, the copies and the package import of build B's Finish are not in yet. The
+		/// target is then flushed and refreshed, with its two trees, as in B's Finish.
 		/// </summary>
 		public void Finish()
 		{
@@ -429,6 +430,12 @@ namespace bC0
 			ImportAnnotationFields();
 			ImportVariables();
 			ImportAdaptiveViews();
+			targetDocument.FlushPending();
+			targetDocument.o0d9();
+			targetDocument.Q09P().Sitemap.v01p();
+			targetDocument.Q09P().Sitemap.k01X();
+			targetDocument.Q09P().DefaultConfiguration.v01p();
+			targetDocument.Q09P().DefaultConfiguration.k01X();
 			OnFinished(EventArgs.Empty);
 		}
 

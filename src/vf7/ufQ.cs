@@ -49,6 +49,11 @@ namespace vf7
         private GnV.JnP BuildList(IEnumerable<string> items)
         {
             var list = new MelsaVan.DotNet.Forms.Controls.LinesPanel<V0H.TextLabel>(null);
+            list.HotTracking = true;
+            list.ScrollEnabled = true;
+            list.ShowBorder = false;
+            list.EnableMenu = false;
+            list.AllowDrag = false;
             // Item padding 11 by 6 and a margin of 7 above and below, as B's YWN.gY3i and A's BUp0.bUpS.
             list.ListPadding = new global::Quaratia.RectD(11d, 6d);
             list.Margin = new global::Quaratia.RectD(0d, 7d);
