@@ -23,6 +23,10 @@ namespace VxLC
 
         private global::Geometry.Vector2D anchorOffset;
 
+        private OutsideClickFilter outsideClickFilter;
+
+        private gxqi.Qxqy contentRect;
+
         protected SxLT()
         {
             VxDz.txDm.oWct5B();
@@ -163,12 +167,17 @@ namespace VxLC
             {
                 return;
             }
-            // A press inside this popup or a tracked child window keeps the popup open.
+            // A press inside the content area of the forms, this popup or a tracked child window
+            // keeps the popup open; otherwise focus comes back first when UserFlag holds (A's EqOe).
             global::Geometry.Vector2D point = mxjo.VxjY.HBsW(e.GetMouseEventArgs().Location);
             gxqi.Qxqy bounds = new gxqi.Qxqy(Left, Top, Width, Height);
-            if (bounds.Contains(point) || IsInChildWindow(point))
+            if (contentRect.Contains(point) || bounds.Contains(point) || IsInChildWindow(point))
             {
                 return;
+            }
+            if (UserFlag)
+            {
+                Focus();
             }
             ClosePopup();
         }
@@ -188,8 +197,23 @@ namespace VxLC
             return false;
         }
 
+        private bool IsInContentWindows(global::Geometry.Vector2D point)
+        {
+            return ContainerInfo.gsxS() != null && fnN.xn3.rsFD(ContainerInfo.gsxS().LCP1(), point, false);
+        }
+
         public void ClosePopup()
         {
+            // The filter is taken off every other open form under the same condition sBBJ put it
+            // on, even when this popup is already disposed.
+            foreach (Form openForm in Application.OpenForms)
+            {
+                if (!(openForm is sxLR.dxL6 form) || form == this || !ContainerInfo.osaR())
+                {
+                    continue;
+                }
+                form.Content.BBLD(outsideClickFilter);
+            }
             // Guards against a second close, since the hook and the popup handler can both close
             // the popup for the same click.
             if (IsDisposed)
@@ -205,6 +229,21 @@ namespace VxLC
 
         public void sBBJ()
         {
+            if (ContainerInfo.osaR())
+            {
+                // One filter for every open form; contentRect keeps the content area of the last
+                // form in the loop.
+                outsideClickFilter ??= new OutsideClickFilter(this);
+                foreach (Form openForm in Application.OpenForms)
+                {
+                    if (!(openForm is sxLR.dxL6 form))
+                    {
+                        continue;
+                    }
+                    form.Content.OBLb(outsideClickFilter);
+                    contentRect = new gxqi.Qxqy(form.Content.wCdd(form.Content.Rect.Location), form.Content.Rect.Size);
+                }
+            }
             using (UserFlag ? BeginContentScope() : null)
             {
                 Show();
@@ -271,5 +310,62 @@ namespace VxLC
         }
 
         bool RtD.Dte.Visible => base.Visible;
+
+        /// <summary>
+        /// Closes the popup on a press outside it that reaches one of the open forms (A's
+        /// RqUB.SqQz, B's XrTg.Tr4b): outside means missing the popup, its child windows, the
+        /// container's host (msRU) and the content's windows.
+        /// </summary>
+        public class OutsideClickFilter : IxiF.RxiJ
+        {
+            private readonly SxLT popup;
+
+            public OutsideClickFilter(SxLT popup)
+            {
+                this.popup = popup;
+            }
+
+            private bool ShouldClose(global::Geometry.Vector2D point)
+            {
+                if (!popup.CloseOnOuterMouseClick)
+                {
+                    return false;
+                }
+                gxqi.Qxqy bounds = new gxqi.Qxqy(popup.Left, popup.Top, popup.Width, popup.Height);
+                return !bounds.Contains(point) && !popup.IsInChildWindow(point) && !popup.ContainerInfo.msRU(point, false) && !popup.IsInContentWindows(point);
+            }
+
+            public override bool QCMc(CxiR.Nxi6 window, ref wxMb.gxMR message)
+            {
+                global::Geometry.Vector2D point = ToScreenPoint(window, message.Point);
+                return (ShouldClose(point) && popup.ContainerInfo.QsRY(point, false)) || base.QCMc(window, ref message);
+            }
+
+            public override bool eCSz(CxiR.Nxi6 window, ref pxMi.cxMy message)
+            {
+                if (!message.RJhH())
+                {
+                    return base.eCSz(window, ref message);
+                }
+                global::Geometry.Vector2D point = ToScreenPoint(window, message.Point);
+                if (!ShouldClose(point))
+                {
+                    return base.eCSz(window, ref message);
+                }
+                if (popup.UserFlag)
+                {
+                    popup.Focus();
+                }
+                popup.ClosePopup();
+                return popup.ContainerInfo.QsRY(point, false);
+            }
+
+            private static global::Geometry.Vector2D ToScreenPoint(CxiR.Nxi6 window, cxDy.rxDb point)
+            {
+                NxDD.OxDe rect = new NxDD.OxDe(point.SJib, point.XJiD, point.SJib, point.XJiD);
+                NxDD.OxDe screen = window.oBzP(ref rect);
+                return new global::Geometry.Vector2D(screen.VJgy, screen.sJgT);
+            }
+        }
     }
 }
