@@ -46,6 +46,13 @@ namespace jxqo
 		/// <summary>True when the shape is too short and collapses to a horizontal line.</summary>
 		private bool tooShort;
 
+		/// <summary>The style Init falls back to when it is given none.</summary>
+		protected global::Overrides.OverridableValue<Sxxh.ixxc> defaultStyle = new global::Overrides.OverridableValue<Sxxh.ixxc>(new Sxxh.ixxc(new HxxX.lxxp[]
+		{
+			new HxxX.lxxp((gzw.qzn)null, wxDc.FxDB.bJku(526876), false),
+			HxxX.lxxp.om4G
+		}), true);
+
 		/// <summary>The border rect.</summary>
 		protected gxqi.Qxqy UWsF()
 		{
@@ -130,6 +137,10 @@ namespace jxqo
 		/// </summary>
 		protected virtual void Init(global::Overrides.OverridableValue<Sxxh.ixxc> data, Shape shape, gxqi.Qxqy rect, double borderWidth, BoxModel boxModel, double sketchFactor, bool borderOnly, qxu8.vxua parameters)
 		{
+			if (data == null)
+			{
+				data = defaultStyle;
+			}
 			Sxxh.ixxc style = data.Value;
 			kWmm = style.LinePattern;
 			Lxuh.GridImageStyle info = new Lxuh.GridImageStyle();
