@@ -2,7 +2,7 @@ namespace Quaratia.DocumentModel.Interaction
 {
     /// <summary>
     /// The members of the enable/disable widgets action that wait on lost pieces: the document
-    /// version threshold (xIFS.aIsF, whose build C twin in iNq.lN7 is not known), and the
+    /// version threshold (xIFS.aIsF, build C's iNq.lN7.xTbo), and the
     /// default-path hooks of the action base (AddDefaultPaths, GetInteractionElementHierarchy,
     /// PathsToAddToElementIds).
     /// </summary>
@@ -12,12 +12,12 @@ namespace Quaratia.DocumentModel.Interaction
         {
             // Versions at or above the threshold use the newer resource key; older ones keep the
             // earlier key.
-            return a >= xIFu.xIFS.aIsF ? "actionEnableDisableWidgetsOnWidgets1WidgetIs6Action" : "actionEnableDisableWidgetsOnWidgetsWidgetIs6Action";
+            return a >= iNq.lN7.xTbo ? "actionEnableDisableWidgetsOnWidgets1WidgetIs6Action" : "actionEnableDisableWidgetsOnWidgetsWidgetIs6Action";
         }
 
         protected override string GetInfosElementName(fXY.SXF a)
         {
-            return a >= xIFu.xIFS.aIsF ? "actionEnableDisableWidgetsOnTarget" : "actionEnableDisableWidgetsTarget";
+            return a >= iNq.lN7.xTbo ? "actionEnableDisableWidgetsOnTarget" : "actionEnableDisableWidgetsTarget";
         }
 
         protected override void AddDefaultPaths()

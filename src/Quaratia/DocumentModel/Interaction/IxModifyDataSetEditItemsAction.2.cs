@@ -5,7 +5,7 @@ namespace Quaratia.DocumentModel.Interaction;
 
 /// <summary>
 /// The half that needs what the tree lacks: the base's out half (GetInfoText of an entry, the
-/// path/info element names) and the version constant xIFS.aIsF, whose build C twin is not known.
+/// path/info element names) and the version constant xIFS.aIsF (build C's lN7.xTbo, 7.0.2).
 /// </summary>
 public partial class IxModifyDataSetEditItemsAction
 {
@@ -29,7 +29,7 @@ public partial class IxModifyDataSetEditItemsAction
     protected override string GetPathsElementName(fXY.SXF version)
     {
         // Versions at or above aIsF get the quoted, question-marked label.
-        if (version >= xIFu.xIFS.aIsF)
+        if (version >= iNq.lN7.xTbo)
         {
             return ("“行项目写权限？”");
         }
@@ -38,7 +38,7 @@ public partial class IxModifyDataSetEditItemsAction
 
     protected override string GetInfosElementName(fXY.SXF version)
     {
-        if (version >= xIFu.xIFS.aIsF)
+        if (version >= iNq.lN7.xTbo)
         {
             return "行写后构建？";
         }

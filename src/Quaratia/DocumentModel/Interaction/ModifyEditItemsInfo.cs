@@ -19,7 +19,7 @@ public class ModifyEditItemsInfo : DataSetInfoWithRowSelection
     public override string TypeName => ("主数据集行写入");
 
     /// <summary>
-    /// Versions below aIsF use the legacy key; all others use the query key.
+    /// Versions below 7.0.2 (lN7.xTbo) use the legacy key; all others use the query key.
     /// </summary>
-    private string RuleKey => LmsG() < xIFu.xIFS.aIsF ? ("LegacyRuleKey") : ("TryEvalQuery");
+    private string RuleKey => LmsG() < iNq.lN7.xTbo ? ("LegacyRuleKey") : ("TryEvalQuery");
 }
