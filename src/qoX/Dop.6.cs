@@ -67,7 +67,8 @@ namespace qoX
 
 			public void Jvm8(dVe source, bool excludeReserved)
 			{
-				List<string[]> paths = source.Items.Where((lVX x) => x.IsDirectory).Select(delegate(lVX x)
+				// The working and reference design-document paths are not copied (build B's eDa.tFx.CqYi).
+				List<string[]> paths = source.Items.Where((lVX x) => !x.Key.Path.SequenceEqual(IvBQ.Path) && !x.Key.Path.SequenceEqual(LvBK.Path)).Select(delegate(lVX x)
 				{
 					string[] result;
 					// A directory entry without a path falls back to a one-name path, so every
