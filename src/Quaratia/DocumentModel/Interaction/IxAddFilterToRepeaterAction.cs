@@ -71,6 +71,7 @@ namespace Quaratia.DocumentModel.Interaction
 
 
         public void RefreshInfo(CF6.oFZ repeater) => PathsInfoMap[repeater].RegisterRepeaterScope(DataSet, GetTargetDataSet(repeater));
+        public void ConvertToConditionIfSimpleExpression(CF6.oFZ repeater) => PathsInfoMap[repeater].MigrateFilters(DataSet, GetTargetDataSet(repeater));
         public string GetLabel(CF6.oFZ repeater) => PathsInfoMap[repeater].Label;
         public string GetFilterText(CF6.oFZ repeater) => PathsInfoMap[repeater].FilterText;
         public StringLiteral? GetFilter(CF6.oFZ repeater) => PathsInfoMap[repeater].Filter;
