@@ -1,5 +1,5 @@
 using System;
-using MessagePanel = global::Quaratia.Platform.UI.Controls.DialogContent;
+using MessagePanel = global::H4h.k4c;
 
 namespace MelsaVan
 {

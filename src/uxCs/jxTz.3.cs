@@ -1,5 +1,4 @@
 using Quaratia.Constants;
-using Quaratia.RP.Core;
 using hVv;
 using kmJ;
 using System;

@@ -1,5 +1,5 @@
 using System;
-using ContentPanel = global::Quaratia.Platform.UI.Controls.DialogContent;
+using ContentPanel = global::H4h.k4c;
 
 namespace Valdero.Dialogs {
   /// <summary>

@@ -4,7 +4,6 @@ using Quaratia.Localization;
 using System.Globalization;
 using Quaratia.DocumentModel.Expressions;
 using Quaratia.DocumentModel.Resources;
-using Quaratia.Drawing;
 using Newtonsoft.Json;
 
 namespace Quaratia.DocumentModel.Interaction;

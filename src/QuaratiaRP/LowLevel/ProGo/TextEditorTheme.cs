@@ -1,5 +1,5 @@
-using UiFont = global::FontServices.FontSpec;
-using UiColor = global::KABK.fABu;
+using UiFont = global::pxAF.gxAJ;
+using UiColor = global::nxAg.NxAU;
 
 namespace QuaratiaRP.LowLevel.ProGo
 {
@@ -40,7 +40,7 @@ namespace QuaratiaRP.LowLevel.ProGo
 		{
 			get
 			{
-				return UiColor.iABR(49, 106, 197);
+				return UiColor.Um7F(49, 106, 197);
 			}
 		}
 	}
