@@ -150,5 +150,39 @@ namespace norratra
             format.Trimming = Quaratia.Platform.AxStringTrimming.Word;
             target.fCxL((string)text, Current.BvNx(), textColor.Pm7S(), bounds, format);
         }
+
+        /// <summary>
+        /// Draws a check box's tick in a square of side bounds.Width centred in bounds; strokes
+        /// scale in 14ths of the width (14 wide gives a 3-wide pen). The fill's colour wins over
+        /// nvUu/xvUq (readable twins: WindowlessControlRenderer.DrawCheckmark,
+        /// CoreGraphicsHelper.RenderCheckMark).
+        /// </summary>
+        public void sUBx(Ix7j.jx7C graphics, gxqi.Qxqy bounds, bool disabled, GxQJ.NxQk fill = null)
+        {
+            double unit = bounds.Width / 14d;
+            double width = unit * 3d;
+            global::Strokes.StrokePen pen = new global::Strokes.StrokePen(fill != null ? fill.Color : (disabled ? nvUu : xvUq), width);
+            gxqi.Qxqy box = exQj.dxQC.Center(new gxqi.Qxqy(bounds.Location, new global::Quaratia.SizeD(bounds.Width, bounds.Width)), bounds);
+            global::Geometry.Vector2D center = box.Center;
+            graphics.ICyx(pen, new global::Geometry.Vector2D[]
+            {
+                new global::Geometry.Vector2D(box.X + width, center.Y),
+                new global::Geometry.Vector2D(center.X - unit, box.Bottom - width - unit),
+                new global::Geometry.Vector2D(box.Right - width, box.Y + width)
+            });
+        }
+
+        /// <summary>
+        /// Fills a radio button's mark: a square of side bounds.Width centred in bounds, inset by a
+        /// quarter of the width (readable twins: WindowlessControlRenderer.DrawCheckFill,
+        /// CoreGraphicsHelper.RenderFilledMark).
+        /// </summary>
+        public void DrawRadioButton(Ix7j.jx7C graphics, gxqi.Qxqy bounds, bool disabled, GxQJ.NxQk fill = null)
+        {
+            double inset = 2d * bounds.Width / 8d;
+            yxAb.GxAR brush = fill != null ? fill.MCx1((nxqb.IPointQuad)bounds, false) : (disabled ? nvUu : xvUq).Pm7S();
+            gxqi.Qxqy box = exQj.dxQC.Center(new gxqi.Qxqy(bounds.Location, new global::Quaratia.SizeD(bounds.Width, bounds.Width)), bounds);
+            graphics.tCym(brush, box - inset);
+        }
     }
 }

@@ -18,7 +18,7 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         protected override void PaintSelectionMark(Ix7j.jx7C graphics, Rect rect)
         {
-            // On C's renderer (HtN, A's yUir); the check-mark painter sUBx is declared in no build, so it keeps A's name.
+            // On C's renderer (HtN, A's yUir); sUBx is ported there from the readable DrawCheckmark.
             norratra.HtN.Current.sUBx(graphics, rect, this.Disabled, base.r00O().BorderFill);
         }
 

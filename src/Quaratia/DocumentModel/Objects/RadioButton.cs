@@ -38,8 +38,8 @@ namespace Quaratia.DocumentModel.Objects
 		/// </summary>
 		protected override void PaintSelectionMark(Ix7j.jx7C graphics, gxqi.Qxqy buttonRect)
 		{
-			// The radio-mark painter is declared in no build (lost body), so this call keeps its readable name.
-			ControlPainter.Current.DrawRadioButton(graphics, buttonRect, Disabled, r00O().BorderFill);
+			// On C's renderer HtN, as Checkbox (ControlPainter is a left-out readable copy of it).
+			norratra.HtN.Current.DrawRadioButton(graphics, buttonRect, Disabled, r00O().BorderFill);
 		}
 
 		/// <summary>
