@@ -1,5 +1,5 @@
 using pA5n = global::Geometry.Rect;
-using dAPE = global::Quaratia.Geometry.Vector2D;
+using dAPE = global::Geometry.Vector2D;
 using Size2D = global::Geometry.Size2D;
 
 namespace Geometry.Rects

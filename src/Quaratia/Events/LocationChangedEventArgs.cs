@@ -1,5 +1,5 @@
 using Quaratia.Platform;
-using AxPoint = global::Quaratia.Geometry.Vector2D;
+using AxPoint = global::Geometry.Vector2D;
 
 namespace Quaratia.Events
 {

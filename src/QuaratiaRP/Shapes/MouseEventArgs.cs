@@ -10,7 +10,7 @@ public class MouseEventArgs : EventArgs
 {
     /// <summary>Initializes a new instance of the <see cref="MouseEventArgs"/> class.</summary>
     /// <param name="point">The <see cref="Point"/>.</param>
-    public MouseEventArgs(global::Quaratia.Geometry.Vector2D point)
+    public MouseEventArgs(global::Geometry.Vector2D point)
     {
         // The point is stored as passed, and the setter lets a handler replace it after
         // construction.
@@ -19,5 +19,5 @@ public class MouseEventArgs : EventArgs
 
     /// <summary>The XY coordinates at the time of the event.</summary>
     /// <returns>The XY coordinates of the event</returns>
-    public global::Quaratia.Geometry.Vector2D Point { get; set; }
+    public global::Geometry.Vector2D Point { get; set; }
 }

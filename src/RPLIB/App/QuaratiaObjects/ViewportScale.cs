@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using dAPE = global::Quaratia.Geometry.Vector2D;
+using dAPE = global::Geometry.Vector2D;
 using ExtentSize = global::Quaratia.SizeD;
 
 namespace RPLIB.App.QuaratiaObjects
