@@ -2,7 +2,7 @@ using System;
 using Quaratia.Localization;
 using V0H;
 using ClickEventArgs = global::C20.a2t;
-using GridLayout = global::Quaratia.Platform.GridPanel;
+using GridLayout = global::MelsaVan.Models.Grid.GridTrackSizeList;
 
 namespace MelsaVan
 {
@@ -35,8 +35,8 @@ namespace MelsaVan
             GridLayout fileBox = new GridLayout();
             // One fixed 30-unit row holds the file label in the star column and the browse link in
             // the auto column.
-            fileBox.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Fixed(30d, double.MinValue) });
-            fileBox.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Auto });
+            fileBox.nshJ(new MelsaVan.Models.Grid.GridTrackSize[] { MelsaVan.Models.Grid.GridTrackSize.Fixed(30d, double.MinValue) });
+            fileBox.Oshq(new MelsaVan.Models.Grid.GridTrackSize[] { MelsaVan.Models.Grid.GridTrackSize.OneProportion, MelsaVan.Models.Grid.GridTrackSize.Fit });
             // The box border is painted by hand in OnFileBoxPaint rather than by the layout.
             fileBox.AddPaintHandler(new EventHandler<RenderEventArgs>(OnFileBoxPaint));
 
@@ -49,7 +49,7 @@ namespace MelsaVan
             target2.SetMargin(new Margin(0.0, 8.0, 10.0, 8.0));
             LinkLabel linkLabel = target2;
             linkLabel.AddClickHandler(new EventHandler<ClickEventArgs>(OnBrowseLinkClick));
-            fileBox.AddChildren(new Component[2]
+            fileBox.AddControls(new Component[2]
             {
                 this.m_FileLabel,
                 linkLabel

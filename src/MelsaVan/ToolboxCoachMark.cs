@@ -9,7 +9,7 @@ using Quaratia.RP;
 using Quaratia.RP.Helpers.Themes;
 using PointD = global::Quaratia.Geometry.Vector2D;
 using RectangleD = global::Geometry.Rect;
-using Label = global::Quaratia.Platform.UI.Controls.Label;
+using Label = global::V0H.TextLabel;
 
 namespace MelsaVan
 {

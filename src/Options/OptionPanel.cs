@@ -5,10 +5,10 @@ using Gui;
 using Quaratia.Localization;
 using Settings;
 using Utilities;
-using Label = global::Quaratia.Platform.UI.Controls.Label;
-using PanelBase = global::Quaratia.Platform.UI.Controls.DialogContent;
-using StackLayout = global::Quaratia.Platform.StackPanel;
-using Control = global::Qw3.kwG;
+using Label = global::V0H.TextLabel;
+using PanelBase = global::H4h.k4c;
+using StackLayout = global::Jne.WnS<global::GnV.JnP>;
+using Control = global::GnV.JnP;
 
 namespace Options
 {
@@ -27,7 +27,7 @@ namespace Options
         private void InitializeComponent()
         {
             var stack = new StackLayout(true, 0d, true, null);
-            stack.SetSpacing(20d);
+            stack.zsCZ(20d);
 
             m_label = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 
@@ -36,7 +36,7 @@ namespace Options
             m_checkBox.Selected = OptionEnabled;
             m_checkBox.AddCheckedChanged(CheckBox_CheckedChanged);
 
-            stack.AddChildren(new Control[] { m_label, m_checkBox });
+            stack.AddControls(new Control[] { m_label, m_checkBox });
             Content = stack;
         }
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Quaratia.Platform;
 using Quaratia.Transport;
 using PaintEventArgs = global::N7s.v7P;
-using Grid = global::Quaratia.Platform.GridPanel;
+using Grid = global::MelsaVan.Models.Grid.GridTrackSizeList;
 using Padding = global::Quaratia.Platform.Thickness;
 
 namespace PA2

@@ -6,9 +6,9 @@ using Quaratia.Platform;
 using Quaratia.Scripting;
 using Quaratia.Widgets;
 using Quaratia.Localization;
-using Label = global::Quaratia.Platform.UI.Controls.Label;
-using StackPanel = global::Quaratia.Platform.StackPanel;
-using BoxPanel = global::Quaratia.Platform.UI.Controls.DialogContent;
+using Label = global::V0H.TextLabel;
+using StackPanel = global::Jne.WnS<global::GnV.JnP>;
+using BoxPanel = global::H4h.k4c;
 
 namespace QuaratiaMasterGenerator
 {
@@ -28,7 +28,7 @@ namespace QuaratiaMasterGenerator
         void InitializeComponent()
         {
             StackPanel mainPanel = new StackPanel(true, 0, true, null);
-            mainPanel.Spacing = 10;
+            mainPanel.zsCZ(10);
 
             Label descriptionLabel = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             descriptionLabel.Text = Localizer.Translate(StringTable.Get(165940));
@@ -39,7 +39,7 @@ namespace QuaratiaMasterGenerator
             RadioGroup styleRadioGroup = new RadioGroup();
 
             StackPanel buttonPanel = new StackPanel(true, 0, true, null);
-            buttonPanel.Spacing = 2;
+            buttonPanel.zsCZ(2);
 
             _sequenceButton = new RadioButton("", ControlSize.Regular, true, false, false, true);
             _sequenceButton.Text = Localizer.Translate(StringTable.Get(166020));
@@ -48,10 +48,10 @@ namespace QuaratiaMasterGenerator
             RadioButton bucketButton = new RadioButton("", ControlSize.Regular, true, false, false, true);
             bucketButton.Text = Localizer.Translate(StringTable.Get(166040));
 
-            buttonPanel.AddRange(new Widget[] { _sequenceButton, bucketButton });
+            buttonPanel.AddControlRange(new Widget[] { _sequenceButton, bucketButton });
             styleRadioGroup.Add(buttonPanel, true);
             styleGroupBox.Add(styleRadioGroup, true);
-            mainPanel.AddRange(new Widget[] { descriptionLabel, styleGroupBox });
+            mainPanel.AddControlRange(new Widget[] { descriptionLabel, styleGroupBox });
 
             Content = mainPanel;
         }

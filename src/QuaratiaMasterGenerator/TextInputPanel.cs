@@ -4,9 +4,9 @@ using Quaratia.DocumentModel;
 using Quaratia.Platform;
 using Quaratia.Widgets;
 using Quaratia.Localization;
-using Label = global::Quaratia.Platform.UI.Controls.Label;
-using StackPanel = global::Quaratia.Platform.StackPanel;
-using BoxPanel = global::Quaratia.Platform.UI.Controls.DialogContent;
+using Label = global::V0H.TextLabel;
+using StackPanel = global::Jne.WnS<global::GnV.JnP>;
+using BoxPanel = global::H4h.k4c;
 
 namespace QuaratiaMasterGenerator
 {
@@ -29,7 +29,7 @@ namespace QuaratiaMasterGenerator
             _layoutGrid.RowSpacing = 5;
 
             StackPanel captionPanel = new StackPanel(true, 0, true, null);
-            captionPanel.Spacing = 5;
+            captionPanel.zsCZ(5);
 
             _captionLabel = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             _captionLabel.Text = Localizer.Translate(StringTable.Get(166070));
@@ -38,7 +38,7 @@ namespace QuaratiaMasterGenerator
             _valueTextBox = new TextBox();
             _valueTextBox.TextChanged += new EventHandler(_valueTextBox_TextChanged);
 
-            captionPanel.Add(_captionLabel, true);
+            captionPanel.AddControl(_captionLabel, true);
             _layoutGrid.AddRange(new Widget[] { captionPanel, _valueTextBox });
 
             Content = _layoutGrid;

@@ -18,7 +18,7 @@ using AxFont = global::orKY.DrKi;
 using PaintEventArgs = global::N7s.v7P;
 using AxPoint = global::Quaratia.Geometry.Vector2D;
 using AxSize = global::Geometry.Size2D;
-using Label = global::Quaratia.Platform.UI.Controls.Label;
+using Label = global::V0H.TextLabel;
 
 namespace QuaratiaRP
 {

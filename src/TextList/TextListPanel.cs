@@ -6,11 +6,11 @@ using Quaratia.Platform;
 using Gui;
 using Quaratia.Localization;
 using Utilities;
-using GridLayout = global::Quaratia.Platform.GridPanel;
-using Label = global::Quaratia.Platform.UI.Controls.Label;
-using PanelBase = global::Quaratia.Platform.UI.Controls.DialogContent;
-using StackLayout = global::Quaratia.Platform.StackPanel;
-using Control = global::Qw3.kwG;
+using GridLayout = global::MelsaVan.Models.Grid.GridTrackSizeList;
+using Label = global::V0H.TextLabel;
+using PanelBase = global::H4h.k4c;
+using StackLayout = global::Jne.WnS<global::GnV.JnP>;
+using Control = global::GnV.JnP;
 using DialogClosingEventArgs = global::f5i.F5X;
 
 namespace TextList
@@ -24,32 +24,32 @@ namespace TextList
 
         public string EditedText { get; private set; }
 
-        public override Control FocusTarget
+        public override Control FocusTarget()
         {
-            get { return m_textBox.FocusTarget; }
+            return m_textBox.FocusTarget();
         }
 
         private void InitializeComponent()
         {
             m_layout = new GridLayout();
-            m_layout.SetRows(new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Star });
-            m_layout.SetColumns(new[] { GridSizing.GridSize.Star });
-            m_layout.SetSpacing(5d);
+            m_layout.nshJ(new[] { MelsaVan.Models.Grid.GridTrackSize.Fit, MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+            m_layout.Oshq(new[] { MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+            m_layout.eshP(5d);
 
             var labelStack = new StackLayout(true, 0d, true, null);
-            labelStack.SetSpacing(5d);
+            labelStack.zsCZ(5d);
 
             m_label = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             m_label.Text = Strings.Get(StringTable.Get(91378));
-            m_label.SetFillWidth(true);
+            m_label.Qs8T(true);
 
             m_textBox = new TextBox();
             m_textBox.SetWordWrap(false);
             m_textBox.SetBorderStyle(BorderStyle.FixedSingle);
             m_textBox.SetMultiline(true);
 
-            labelStack.AddChild(m_label, true);
-            m_layout.AddChildren(new Control[] { labelStack, m_textBox });
+            labelStack.AddControl(m_label, true);
+            m_layout.AddControls(new Control[] { labelStack, m_textBox });
             Content = m_layout;
         }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Quaratia.Geometry;
 using Quaratia.Platform;
 using Quaratia.RP;
 using Rect = gxqi.Qxqy;

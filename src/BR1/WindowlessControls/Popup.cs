@@ -3,8 +3,8 @@ using Quaratia.Platform.Interfaces;
 using Quaratia.Platform.Layout;
 using Quaratia.Platform.WindowlessControls;
 using BR1.WindowlessControls;
-using Label = global::Quaratia.Platform.UI.Controls.Label;
-using Grid = global::Quaratia.Platform.GridPanel;
+using Label = global::V0H.TextLabel;
+using Grid = global::MelsaVan.Models.Grid.GridTrackSizeList;
 
 namespace BR1.WindowlessControls
 {

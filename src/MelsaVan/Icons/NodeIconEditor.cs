@@ -7,10 +7,10 @@ using Quaratia.Localization;
 using SizeD = global::Geometry.Size2D;
 using ClickEventArgs = global::C20.a2t;
 using AlignmentPanel = global::sO9.UIBase;
-using Label = global::Quaratia.Platform.UI.Controls.Label;
-using Grid = global::Quaratia.Platform.GridPanel;
+using Label = global::V0H.TextLabel;
+using Grid = global::MelsaVan.Models.Grid.GridTrackSizeList;
 using StackPanel = global::Quaratia.Platform.StackPanel;
-using ContentPanel = global::Quaratia.Platform.UI.Controls.DialogContent;
+using ContentPanel = global::H4h.k4c;
 
 namespace MelsaVan.Icons
 {

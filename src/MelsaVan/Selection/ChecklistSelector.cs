@@ -5,10 +5,10 @@ using System.Linq;
 using Quaratia.Platform;
 using Quaratia.Localization;
 using ClickEventArgs = global::C20.a2t;
-using Label = global::Quaratia.Platform.UI.Controls.Label;
-using Grid = global::Quaratia.Platform.GridPanel;
-using StackPanel = global::Quaratia.Platform.StackPanel;
-using ContentPanel = global::Quaratia.Platform.UI.Controls.DialogContent;
+using Label = global::V0H.TextLabel;
+using Grid = global::MelsaVan.Models.Grid.GridTrackSizeList;
+using StackPanel = global::Jne.WnS<global::GnV.JnP>;
+using ContentPanel = global::H4h.k4c;
 
 namespace MelsaVan.Selection
 {
@@ -37,24 +37,24 @@ namespace MelsaVan.Selection
         private void InitializeLayout()
         {
             Grid root = new Grid();
-            root.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Fill });
-            root.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Fill });
-            root.SetSpacing(10d);
+            root.Oshq(new MelsaVan.Models.Grid.GridTrackSize[] { MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+            root.nshJ(new MelsaVan.Models.Grid.GridTrackSize[] { MelsaVan.Models.Grid.GridTrackSize.Fit, MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+            root.eshP(10d);
 
             Label title = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             title.Text = Localizer.Translate(StringTable.Get(174006));
             _titleLabel = title;
 
             Grid contentGrid = new Grid();
-            contentGrid.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Fill, GridSizing.GridSize.Auto });
-            contentGrid.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Fill });
-            contentGrid.SetSpacing(5d);
+            contentGrid.Oshq(new MelsaVan.Models.Grid.GridTrackSize[] { MelsaVan.Models.Grid.GridTrackSize.OneProportion, MelsaVan.Models.Grid.GridTrackSize.Fit });
+            contentGrid.nshJ(new MelsaVan.Models.Grid.GridTrackSize[] { MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+            contentGrid.eshP(5d);
             _contentGrid = contentGrid;
 
             _checkList = new CheckList();
 
             StackPanel buttonsPanel = new StackPanel(true, 0d, true, (IEnumerable<UiElement>)null);
-            buttonsPanel.SetSpacing(5d);
+            buttonsPanel.zsCZ(5d);
             _buttonsPanel = buttonsPanel;
 
             Button clearAllButton = new Button();
@@ -67,9 +67,9 @@ namespace MelsaVan.Selection
             selectAllButton.Text = Localizer.Translate(StringTable.Get(100478));
             selectAllButton.Click += OnSelectAllClicked;
 
-            _buttonsPanel.AddChildren(new UiElement[] { clearAllButton, selectAllButton });
-            _contentGrid.AddChildren(new UiElement[] { _checkList, _buttonsPanel });
-            root.AddChildren(new UiElement[] { _titleLabel, _contentGrid });
+            _buttonsPanel.AddControls(new UiElement[] { clearAllButton, selectAllButton });
+            _contentGrid.AddControls(new UiElement[] { _checkList, _buttonsPanel });
+            root.AddControls(new UiElement[] { _titleLabel, _contentGrid });
             Content = root;
         }
 

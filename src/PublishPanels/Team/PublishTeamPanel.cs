@@ -8,7 +8,7 @@ using ClickEventArgs = global::C20.a2t;
 using Rect = global::Geometry.Rect;
 using Size = global::Geometry.Size2D;
 using IconButton = global::sWC.MWO;
-using Label = global::Quaratia.Platform.UI.Controls.Label;
+using Label = global::V0H.TextLabel;
 using Theme = global::Quaratia.RP.Core.Theme;
 using StackPanel = global::Quaratia.Platform.StackPanel;
 using Icons = global::t7O.c77;
@@ -79,21 +79,21 @@ namespace PublishPanels.Team
             locationLabel = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             locationLabel.ControlSize = ControlSize.RegularTall;
             locationLabel.HorizontalAlignment = AxStringAlignment.Center;
-            locationLabel.Margin = new Thickness(0d, 2d, 0d, 0d);
+            locationLabel.Margin = new global::Quaratia.RectD(0d, 2d, 0d, 0d);
             locationLabel.Font = Theme.Current.DefaultFont.KnWZ();
             locationLabel.Cursor = Cursors.Hand();
             // This must run after the font is set, because fitting measures with
             // locationLabel.Font.
             SetLocationText(name, path);
             locationLabel.Click += LocationLabel_Click;
-            locationLabel.HoverChanged += Label_HoverChanged;
+            locationLabel.vsdj(Label_HoverChanged);
 
             urlLabel = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             urlLabel.Font = Theme.Current.DefaultFont.KnWZ();
-            urlLabel.SetToolTip(StringPool.Get(136058));
+            urlLabel.ToolTip = StringPool.Get(136058);
             urlLabel.Cursor = Cursors.Hand();
             urlLabel.Click += UrlLabel_Click;
-            urlLabel.HoverChanged += Label_HoverChanged;
+            urlLabel.vsdj(Label_HoverChanged);
 
             IconButton copyButton = new IconButton(Icons.file_copy, xrnm.wrnp.ncIT, false, false, (Func<IconImage, IconImage>)null);
             copyButton.SetIconSize(new Size(10d, 12d));
@@ -120,7 +120,7 @@ namespace PublishPanels.Team
 
             Label hintLabel = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             hintLabel.ControlSize = ControlSize.RegularTall;
-            hintLabel.Margin = new Thickness(13d, 20d, 0d, 0d);
+            hintLabel.Margin = new global::Quaratia.RectD(13d, 20d, 0d, 0d);
             hintLabel.Text = Localizer.Translate(StringPool.Get(146112));
 
             AddChildren(title, locationLabel, urlBox, hintLabel);
@@ -142,7 +142,7 @@ namespace PublishPanels.Team
         private void Label_HoverChanged(object sender, EventArgs e)
         {
             Label label = (Label)sender;
-            bool hovered = label.IsMouseOver;
+            bool hovered = label.RsoB();
             if (!hovered)
             {
                 label.Font = label.Font.Plain();

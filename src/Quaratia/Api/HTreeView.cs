@@ -4,7 +4,7 @@ using System.Linq;
 using Quaratia.Platform;
 using Quaratia.UIText;
 using AxUIKit;
-using AxLabel = global::Quaratia.Platform.UI.Controls.Label;
+using AxLabel = global::V0H.TextLabel;
 
 namespace Quaratia.Api
 {

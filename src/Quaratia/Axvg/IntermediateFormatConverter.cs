@@ -8,7 +8,6 @@ using Quaratia.Axvg.Extensions;
 using Quaratia.Constants;
 using Quaratia.DocumentModel;
 using Quaratia.DocumentModel.Objects;
-using Quaratia.Geometry;
 using Quaratia.Platform;
 using Rect = global::gxqi.Qxqy;
 using Size = global::Quaratia.SizeD;

@@ -1,4 +1,4 @@
-using Label = global::Quaratia.Platform.UI.Controls.Label;
+using Label = global::V0H.TextLabel;
 using StackPanel = global::Quaratia.Platform.StackPanel;
 namespace Quaratia.ConfigurationPanels
 {

@@ -7,7 +7,7 @@ using V0H;
 using AxSize = global::Geometry.Size2D;
 using AxThickness = global::NrVy.prKz;
 using StackPanel = global::Quaratia.Platform.StackPanel;
-using GridPanel = global::Quaratia.Platform.GridPanel;
+using GridPanel = global::MelsaVan.Models.Grid.GridTrackSizeList;
 
 namespace Quaratia.Expressions
 {

@@ -291,7 +291,7 @@ namespace Quaratia.Platform {
         }
 
         /// <summary>Offset: the point moved by the distance in the direction.</summary>
-        public static global::Quaratia.Geometry.Vector2D d1RX(this global::Quaratia.Geometry.Vector2D point, double distance, Quaratia.Platform.Direction direction) {
+        public static global::Geometry.Vector2D d1RX(this global::Geometry.Vector2D point, double distance, Quaratia.Platform.Direction direction) {
             return point.Offset(distance, direction);
         }
 

@@ -546,8 +546,8 @@ namespace Quaratia.Platform {
             return new gxqi.Qxqy(source.ConvertTo(target, rectangle.X), source.ConvertTo(target, rectangle.Y), source.ConvertTo(target, rectangle.Width), source.ConvertTo(target, rectangle.Height));
         }
         
-        public static global::Quaratia.Geometry.Vector2D ConvertFrom(this Quaratia.Platform.DiagramUnits target, Quaratia.Platform.DiagramUnits source, global::Quaratia.Geometry.Vector2D point) {
-            return new global::Quaratia.Geometry.Vector2D(source.ConvertTo(target, point.X), source.ConvertTo(target, point.Y));
+        public static global::Geometry.Vector2D ConvertFrom(this Quaratia.Platform.DiagramUnits target, Quaratia.Platform.DiagramUnits source, global::Geometry.Vector2D point) {
+            return new global::Geometry.Vector2D(source.ConvertTo(target, point.X), source.ConvertTo(target, point.Y));
         }
         
         public static global::Geometry.Size2D ConvertFrom(this Quaratia.Platform.DiagramUnits target, Quaratia.Platform.DiagramUnits source, global::Geometry.Size2D size) {
@@ -661,16 +661,16 @@ namespace Quaratia.Platform {
         /// Y grows downward, so Down adds and Up subtracts. None, and any combined direction,
         /// returns the point unchanged.
         /// </summary>
-        public static global::Quaratia.Geometry.Vector2D Offset(this global::Quaratia.Geometry.Vector2D point, double distance, Quaratia.Platform.Direction direction) {
+        public static global::Geometry.Vector2D Offset(this global::Geometry.Vector2D point, double distance, Quaratia.Platform.Direction direction) {
             switch (direction) {
                 case Quaratia.Platform.Direction.Right:
-                    return new global::Quaratia.Geometry.Vector2D((point.X + distance), point.Y);
+                    return new global::Geometry.Vector2D((point.X + distance), point.Y);
                 case Quaratia.Platform.Direction.Left:
-                    return new global::Quaratia.Geometry.Vector2D((point.X - distance), point.Y);
+                    return new global::Geometry.Vector2D((point.X - distance), point.Y);
                 case Quaratia.Platform.Direction.Down:
-                    return new global::Quaratia.Geometry.Vector2D(point.X, (point.Y + distance));
+                    return new global::Geometry.Vector2D(point.X, (point.Y + distance));
                 case Quaratia.Platform.Direction.Up:
-                    return new global::Quaratia.Geometry.Vector2D(point.X, (point.Y - distance));
+                    return new global::Geometry.Vector2D(point.X, (point.Y - distance));
                 default:
                     return point;
             }

@@ -9,7 +9,7 @@ using Quaratia.UI;
 using Quaratia.UI.Controls;
 using Quaratia.Localization;
 using StringHelper = global::MelsaVan.StringExtensions;
-using Label = global::Quaratia.Platform.UI.Controls.Label;
+using Label = global::V0H.TextLabel;
 using StackPanel = global::Quaratia.Platform.StackPanel;
 
 namespace Quaratia.Recovery

@@ -2,7 +2,7 @@ using Quaratia.Platform;
 using Quaratia.Resources.Text;
 using System;
 using RectangleD = global::Geometry.Rect;
-using Label = global::Quaratia.Platform.UI.Controls.Label;
+using Label = global::V0H.TextLabel;
 
 namespace Valdero.Dialogs {
   /// <summary>
@@ -21,7 +21,7 @@ namespace Valdero.Dialogs {
 
       var headerLabel = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
       headerLabel.Text = RM_Valdero.SR_ShareExport_Heading;
-      headerLabel.SizeType = ControlSize.Small;
+      headerLabel.ControlSize = ControlSize.Small;
       _headerLabel = headerLabel;
 
       var grid = new LayoutGrid();
@@ -32,7 +32,7 @@ namespace Valdero.Dialogs {
 
       var projectNameLabel = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
       projectNameLabel.Text = RM_Valdero.SR_ShareExport_ProjectLabel;
-      projectNameLabel.SizeType = ControlSize.RegularDoubleTall;
+      projectNameLabel.ControlSize = ControlSize.RegularDoubleTall;
       projectNameLabel.Padding = new BoxSpacing(5d, 0d, 0d, 0d);
       _projectNameLabel = projectNameLabel;
 

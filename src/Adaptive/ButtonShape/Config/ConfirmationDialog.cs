@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using Quaratia.Platform;
 using Quaratia.Localization;
-using Label = global::Quaratia.Platform.UI.Controls.Label;
-using Grid = global::Quaratia.Platform.GridPanel;
-using StackPanel = global::Quaratia.Platform.StackPanel;
+using Label = global::V0H.TextLabel;
+using Grid = global::MelsaVan.Models.Grid.GridTrackSizeList;
+using StackPanel = global::Jne.WnS<global::GnV.JnP>;
 
 namespace Adaptive.ButtonShape.Config
 {
@@ -44,15 +44,15 @@ namespace Adaptive.ButtonShape.Config
         private void InitializeLayout()
         {
             StackPanel contentPanel = new StackPanel(true, 0d, true, null);
-            contentPanel.Spacing = 10d;
+            contentPanel.zsCZ(10d);
 
             Label titleLabel = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             titleLabel.Text = Localizer.Translate(StringTable.Get(113158));
 
             Grid groupPanel = new Grid();
-            groupPanel.Rows = new GridSizing.GridSize[] { GridSizing.GridSize.Auto };
-            groupPanel.Columns = new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Fill };
-            groupPanel.Spacing = 5d;
+            groupPanel.nshJ(new MelsaVan.Models.Grid.GridTrackSize[] { MelsaVan.Models.Grid.GridTrackSize.Fit });
+            groupPanel.Oshq(new MelsaVan.Models.Grid.GridTrackSize[] { MelsaVan.Models.Grid.GridTrackSize.Fit, MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+            groupPanel.eshP(5d);
 
             Label groupLabel = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             groupLabel.Text = Localizer.Translate(StringTable.Get(86582));
@@ -69,8 +69,8 @@ namespace Adaptive.ButtonShape.Config
                 IsReadOnly = false
             };
 
-            groupPanel.AddChildren(new Control[] { groupLabel, _groupComboBox });
-            contentPanel.AddChildren(new Control[] { titleLabel, groupPanel });
+            groupPanel.AddControls(new Control[] { groupLabel, _groupComboBox });
+            contentPanel.AddControls(new Control[] { titleLabel, groupPanel });
             Content = contentPanel;
         }
     }

@@ -11,7 +11,7 @@ using Quaratia.Platform;
 using Quaratia.Model;
 using StringUtil = global::MelsaVan.StringExtensions;
 using ClickEventArgs = global::C20.a2t;
-using Label = global::Quaratia.Platform.UI.Controls.Label;
+using Label = global::V0H.TextLabel;
 
 namespace MelsaVan.QuaratiaPlugin.CSharpPublish
 {

@@ -1,4 +1,4 @@
-using Label = global::Quaratia.Platform.UI.Controls.Label;
+using Label = global::V0H.TextLabel;
 using Padding = global::Quaratia.Platform.Thickness;
 namespace Quaratia.Client.Handlers
 {

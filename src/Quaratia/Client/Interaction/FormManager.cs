@@ -14,7 +14,7 @@ using Quaratia.DocumentModel.Expressions;
 using Quaratia.Platform;
 using V0H;
 using Size = global::Geometry.Size2D;
-using Grid = global::Quaratia.Platform.GridPanel;
+using Grid = global::MelsaVan.Models.Grid.GridTrackSizeList;
 using WidgetPath = global::CF6.oFZ;
 
 namespace Quaratia.Client.Interaction

@@ -1,9 +1,9 @@
 using System;
 using Quaratia.Platform;
 using Size = global::Geometry.Size2D;
-using DialogBase = global::Quaratia.Platform.UI.Controls.DialogContent;
-using LabelControl = global::Quaratia.Platform.UI.Controls.Label;
-using ControlBase = global::Qw3.kwG;
+using DialogBase = global::H4h.k4c;
+using LabelControl = global::V0H.TextLabel;
+using ControlBase = global::GnV.JnP;
 
 namespace Quaratia.Compiler.Dialogs
 {

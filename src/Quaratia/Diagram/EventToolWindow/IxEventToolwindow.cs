@@ -9,7 +9,7 @@ using Quaratia.DocumentModel.Objects;
 using Quaratia.Localization;
 using Quaratia.Platform;
 using IconButton = global::sWC.MWO;
-using Grid = global::Quaratia.Platform.GridPanel;
+using Grid = global::MelsaVan.Models.Grid.GridTrackSizeList;
 
 namespace Quaratia.Diagram.EventToolWindow
 {

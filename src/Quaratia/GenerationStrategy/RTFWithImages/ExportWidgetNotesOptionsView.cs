@@ -1,7 +1,7 @@
 using Quaratia;
 using Quaratia.Parser.DocumentScripting;
 using Quaratia.Platform;
-using Label = global::Quaratia.Platform.UI.Controls.Label;
+using Label = global::V0H.TextLabel;
 using Padding = global::Quaratia.Platform.Thickness;
 using StackLayout = global::Quaratia.Platform.StackPanel;
 

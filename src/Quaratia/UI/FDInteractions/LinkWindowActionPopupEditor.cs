@@ -4,7 +4,7 @@ using Quaratia.UI.PlatformLayoutEngine;
 using System;
 using Quaratia.Model;
 using System.Text;
-using Grid = global::Quaratia.Platform.GridPanel;
+using Grid = global::MelsaVan.Models.Grid.GridTrackSizeList;
 using LayoutElement = global::Qw3.kwG;
 
 #pragma warning disable 1591

@@ -13,7 +13,7 @@ using Quaratia.Platform.WindowlessControls;
 using Rect = global::Geometry.Rect;
 using UIElement = global::Qw3.kwG;
 using GridLength = global::GridSizing.GridSize;
-using GridLayout = global::Quaratia.Platform.GridPanel;
+using GridLayout = global::MelsaVan.Models.Grid.GridTrackSizeList;
 using ClickEventArgs = global::P57.H55;
 using AxColor = global::XrKJ.WrKo;
 

@@ -1,7 +1,7 @@
 using System;
 using Quaratia.Platform;
 using Quaratia.Localization;
-using Label = global::Quaratia.Platform.UI.Controls.Label;
+using Label = global::V0H.TextLabel;
 
 namespace Quaratia.UI.Widgets
 {

@@ -10,7 +10,7 @@ using Quaratia.DocumentModel.Expressions;
 using Quaratia.DocumentModel.Interaction;
 using Quaratia.Localization;
 using Quaratia.Utils;
-using GridPanel = global::Quaratia.Platform.GridPanel;
+using GridPanel = global::MelsaVan.Models.Grid.GridTrackSizeList;
 using SizeMode = global::GridSizing.GridSize;
 
 namespace Quaratia.Client.Interaction.SetFunction

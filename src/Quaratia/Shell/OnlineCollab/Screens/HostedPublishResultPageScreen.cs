@@ -10,10 +10,10 @@ using Drawing2d;
 using Resources.Strings;
 using Quaratia.Localization;
 using IconButton = global::sWC.MWO;
-using GridLayout = global::Quaratia.Platform.GridPanel;
+using GridLayout = global::MelsaVan.Models.Grid.GridTrackSizeList;
 using StringHelper = global::MelsaVan.StringExtensions;
 using PaintEventArgs = global::N7s.v7P;
-using Label = global::Quaratia.Platform.UI.Controls.Label;
+using Label = global::V0H.TextLabel;
 using Padding = global::Quaratia.Platform.Thickness;
 
 namespace Quaratia.Shell.OnlineCollab.Screens
@@ -79,14 +79,14 @@ namespace Quaratia.Shell.OnlineCollab.Screens
             SetRows(new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Star });
             SetColumns(new[] { GridSizing.GridSize.Star });
 
-            var label = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, autosize: true)
+            var label = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, selectable: true)
             {
                 HorizontalAlignment = AxStringAlignment.Center,
                 Text = Localizer.Translate(EncodedStrings.Get(148004))
             };
 
             //display of URL
-            _publishedUrl = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, autosize: true)
+            _publishedUrl = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, selectable: true)
             {
                 HorizontalAlignment = AxStringAlignment.Center,
                 Font = Fonts.MasterLayoutControllerProvider.Current.LabelLinkFont().CollapsedFont(),
@@ -98,27 +98,27 @@ namespace Quaratia.Shell.OnlineCollab.Screens
             // The click handler opens PublishUrl, not the text shown here, so PublishUrl must be
             // assigned for the click to open anything.
             _publishedUrl.Click += _publishedUrl_Click;
-            _publishedUrl.HoverChanged += _publishedUrl_HoverChanged;
+            _publishedUrl.vsdj(_publishedUrl_HoverChanged);
             Add(label, _publishedUrl);
 
             var viewPageRow = new GridLayout();
             // The row is fixed at 36 high. The copy button column is fixed at 31 wide, and the
             // link column takes the rest.
-            viewPageRow.SetRows(new[] { GridSizing.GridSize.Fixed(36d, double.MinValue) });
-            viewPageRow.SetColumns(new[] { GridSizing.GridSize.Star, GridSizing.GridSize.Fixed(31d, double.MinValue) });
+            viewPageRow.nshJ(new[] { MelsaVan.Models.Grid.GridTrackSize.Fixed(36d, double.MinValue) });
+            viewPageRow.Oshq(new[] { MelsaVan.Models.Grid.GridTrackSize.OneProportion, MelsaVan.Models.Grid.GridTrackSize.Fixed(31d, double.MinValue) });
 
             // This must exist before PageUrl is set, because the setter subtracts this layout's
             // padding width.
             hostedPublishReport = new FloatingLayout(LayoutAlignment.Near, LayoutAlignment.Stretch, default(Padding));
-            _viewPageTextField = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, autosize: true)
+            _viewPageTextField = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, selectable: true)
             {
                 Font = Fonts.MasterLayoutControllerProvider.Current.LabelLinkFont().Regular(),
-                ToolTipText = EncodedStrings.Get(137302),
+                ToolTip = EncodedStrings.Get(137302),
                 Cursor = Cursors.Hand
             };
             hostedPublishReport.Content = _viewPageTextField;
             _viewPageTextField.Click += _viewPageTextField_Click;
-            _viewPageTextField.HoverChanged += _viewPageTextField_HoverChanged;
+            _viewPageTextField.vsdj(_viewPageTextField_HoverChanged);
 
             var copyButton = new IconButton(Icons.copy_link, SizeD.Empty, false, false, null)
             {
@@ -127,16 +127,16 @@ namespace Quaratia.Shell.OnlineCollab.Screens
             };
             copyButton.Click += CopyButton_Click;
 
-            viewPageRow.Add(hostedPublishReport, copyButton);
-            viewPageRow.Margin = new Padding(0d, 14d, 0d, 44d);
+            viewPageRow.AddControls(hostedPublishReport, copyButton);
+            viewPageRow.Margin = new global::Quaratia.RectD(0d, 14d, 0d, 44d);
             viewPageRow.Paint += ViewPageRow_Paint;
             // This adds the row as one child, so it fills the third Auto row.
             AddChild(viewPageRow, true);
 
-            var noteLabel = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, autosize: true)
+            var noteLabel = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, selectable: true)
             {
                 Text = Localizer.Translate(EncodedStrings.Get(147270)),
-                Margin = new Padding(0d, 0d, 0d, 5d)
+                Margin = new global::Quaratia.RectD(0d, 0d, 0d, 5d)
             };
             _publishNoteTextField = new WindowlessTextField
             {
@@ -155,7 +155,7 @@ namespace Quaratia.Shell.OnlineCollab.Screens
             string toolTip;
             // The tooltip switches between two texts depending on whether the pointer is over the
             // address.
-            if (!label.IsMouseOver)
+            if (!label.RsoB())
             {
                 toolTip = EncodedStrings.Get(53518);
             }
@@ -163,10 +163,10 @@ namespace Quaratia.Shell.OnlineCollab.Screens
             {
                 toolTip = EncodedStrings.Get(147336);
             }
-            label.ToolTipText = toolTip;
+            label.ToolTip = toolTip;
         }
 
-        private void _publishedUrl_Click(object sender, MouseEventArgs args)
+        private void _publishedUrl_Click(object sender, global::C20.a2t args)
         {
             UrlHandler.Instance.Open(PublishUrl);
         }
@@ -174,7 +174,7 @@ namespace Quaratia.Shell.OnlineCollab.Screens
         private void _viewPageTextField_HoverChanged(object sender, EventArgs e)
         {
             Label label = (Label)sender;
-            if (label.IsMouseOver)
+            if (label.RsoB())
             {
                 // The link is underlined while hovered and goes back to regular when the pointer
                 // leaves.
@@ -186,7 +186,7 @@ namespace Quaratia.Shell.OnlineCollab.Screens
             }
         }
 
-        private void _viewPageTextField_Click(object sender, MouseEventArgs args)
+        private void _viewPageTextField_Click(object sender, global::C20.a2t args)
         {
             UrlHandler.Instance.Open(_pageUrl);
         }

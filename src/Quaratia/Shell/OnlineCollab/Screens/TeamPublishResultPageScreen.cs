@@ -10,7 +10,7 @@ using Quaratia.Localization;
 using IconButton = global::sWC.MWO;
 using StringHelper = global::MelsaVan.StringExtensions;
 using PaintEventArgs = global::N7s.v7P;
-using Label = global::Quaratia.Platform.UI.Controls.Label;
+using Label = global::V0H.TextLabel;
 using Icons = global::t7O.c77;
 using Padding = global::Quaratia.Platform.Thickness;
 
@@ -57,7 +57,7 @@ namespace Quaratia.Shell.OnlineCollab.Screens
             // The margins are left 18, top 40, right 18, bottom 7.
             Margin = new Padding(18d, 40d, 18d, 7d);
 
-            var titleLabel = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, autosize: true)
+            var titleLabel = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, selectable: true)
             {
                 ControlSize = ControlSize.RegularTall,
                 HorizontalAlignment = AxStringAlignment.Center,
@@ -66,11 +66,11 @@ namespace Quaratia.Shell.OnlineCollab.Screens
 
             // The link font is set during construction because UpdatePreviewLink measures the text
             // with _previewLink.Font.
-            _previewLink = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, autosize: true)
+            _previewLink = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, selectable: true)
             {
                 ControlSize = ControlSize.RegularTall,
                 HorizontalAlignment = AxStringAlignment.Center,
-                Margin = new Padding(0d, 2d, 0d, 0d),
+                Margin = new global::Quaratia.RectD(0d, 2d, 0d, 0d),
                 Font = Fonts.MasterLayoutControllerProvider.Current.LabelLinkFont().Regular(),
                 Cursor = Cursors.Hand
             };
@@ -79,16 +79,16 @@ namespace Quaratia.Shell.OnlineCollab.Screens
             _previewLink.Click += _previewLink_Click;
             // Both links share one hover handler, which underlines the link while the pointer is
             // over it.
-            _previewLink.HoverChanged += Link_HoverChanged;
+            _previewLink.vsdj(Link_HoverChanged);
 
-            _localPathLink = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, autosize: true)
+            _localPathLink = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, selectable: true)
             {
                 Font = Fonts.MasterLayoutControllerProvider.Current.LabelLinkFont().Regular(),
-                ToolTipText = EncodedStrings.Get(137302),
+                ToolTip = EncodedStrings.Get(137302),
                 Cursor = Cursors.Hand
             };
             _localPathLink.Click += _localPathLink_Click;
-            _localPathLink.HoverChanged += Link_HoverChanged;
+            _localPathLink.vsdj(Link_HoverChanged);
 
             var copyButton = new IconButton(Icons.file_copy, SizeD.Empty, false, false, null)
             {
@@ -122,10 +122,10 @@ namespace Quaratia.Shell.OnlineCollab.Screens
             // The border is drawn around the box's current bounds on each paint.
             pathBox.Paint += PathBox_Paint;
 
-            var hintLabel = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, autosize: true)
+            var hintLabel = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, selectable: true)
             {
                 ControlSize = ControlSize.RegularTall,
-                Margin = new Padding(13d, 20d, 0d, 0d),
+                Margin = new global::Quaratia.RectD(13d, 20d, 0d, 0d),
                 Text = Localizer.Translate(EncodedStrings.Get(148052))
             };
 
@@ -145,7 +145,7 @@ namespace Quaratia.Shell.OnlineCollab.Screens
         private void Link_HoverChanged(object sender, EventArgs e)
         {
             Label label = (Label)sender;
-            if (label.IsMouseOver)
+            if (label.RsoB())
             {
                 label.Font = label.Font.Underlined();
             }
@@ -159,7 +159,7 @@ namespace Quaratia.Shell.OnlineCollab.Screens
         /// This opens PreviewUrl rather than the truncated label text; it must be assigned
         /// separately.
         /// </summary>
-        private void _previewLink_Click(object sender, MouseEventArgs args)
+        private void _previewLink_Click(object sender, global::C20.a2t args)
         {
             UrlHandler.Instance.Open(PreviewUrl);
         }

@@ -6,7 +6,7 @@ using Quaratia.UI.CommonControls;
 using Quaratia.UI.Windows;
 using Quaratia.UI.Windows.Panes;
 using AxControl = global::Qw3.kwG;
-using AxLabel = global::Quaratia.Platform.UI.Controls.Label;
+using AxLabel = global::V0H.TextLabel;
 
 namespace Quaratia.UI.DebugWindows.Panes
 {

@@ -5,7 +5,7 @@ using Quaratia.Platform;
 using Quaratia.UIText;
 using AxUIKit;
 using AxSize = global::Geometry.Size2D;
-using AxLabel = global::Quaratia.Platform.UI.Controls.Label;
+using AxLabel = global::V0H.TextLabel;
 
 namespace Quaratia.DocumentModel.Actions.Var.Env
 {

@@ -4,7 +4,7 @@ using System;
 using Quaratia.DocumentModel.Interaction;
 using Quaratia.Client.Dialogs.Aml.Interactions;
 using Quaratia.Platform;
-using GridLayout = global::Quaratia.Platform.GridPanel;
+using GridLayout = global::MelsaVan.Models.Grid.GridTrackSizeList;
 using Quaratia.Utils;
 
 namespace Quaratia.Client.Dialogs.Aml.Interactions.RepeatersAndDataSets
