@@ -8,7 +8,7 @@ using Quaratia.Localization;
 using Shared.Numerics;
 using AxRect = global::Geometry.Rect;
 using AxColor = global::XrKJ.WrKo;
-using AxPoint = global::Quaratia.Geometry.Vector2D;
+using AxPoint = global::Geometry.Vector2D;
 using AxSize = global::Geometry.Size2D;
 using AxBrush = global::PrKP.xrK4;
 using AxCursor = global::srkn.frkx;
