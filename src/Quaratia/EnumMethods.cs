@@ -12,7 +12,7 @@ using AxPoint = global::Geometry.Vector2D;
 using AxSize = global::Geometry.Size2D;
 using AxBrush = global::PrKP.xrK4;
 using AxCursor = global::srkn.frkx;
-using AxPen = global::Rendering.Stroke;
+using AxPen = global::Strokes.StrokePen;
 using AxSolidBrush = global::FrKM.ErKs;
 using Infos = global::AppRuntime.AppHost;
 
