@@ -154,6 +154,19 @@ namespace Xjt
             }
 
             /// <summary>
+            /// The file name without its library extension, trimmed; folders give null. The
+            /// pattern is the one the second readable copy (CloudManagerView.ArtifactId) spells out.
+            /// </summary>
+            public string Ty5Q()
+            {
+                if (Type != NodeType.File)
+                {
+                    return null;
+                }
+                return System.Text.RegularExpressions.Regex.Replace(Text, ".(rplib|lib)$", "").Trim();
+            }
+
+            /// <summary>
             /// Folders sort before files. Nodes of the same kind sort by text, ignoring case. Null
             /// or a non-fDK argument throws.
             /// </summary>
