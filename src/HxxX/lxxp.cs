@@ -524,6 +524,42 @@ namespace HxxX
             set { JmWf(PName.ROTATION, value); }
         }
 
+        public double PaddingLeft
+        {
+            get { return ValueOf<double>(PName.PADDING_LEFT); }
+            set { JmWf(PName.PADDING_LEFT, value); }
+        }
+
+        public double PaddingTop
+        {
+            get { return ValueOf<double>(PName.PADDING_TOP); }
+            set { JmWf(PName.PADDING_TOP, value); }
+        }
+
+        public double PaddingRight
+        {
+            get { return ValueOf<double>(PName.PADDING_RIGHT); }
+            set { JmWf(PName.PADDING_RIGHT, value); }
+        }
+
+        public double PaddingBottom
+        {
+            get { return ValueOf<double>(PName.PADDING_BOTTOM); }
+            set { JmWf(PName.PADDING_BOTTOM, value); }
+        }
+
+        public Uxqk.uxqN OuterShadow
+        {
+            get { return ValueOf<Uxqk.uxqN>(PName.OUTER_SHADOW); }
+            set { JmWf(PName.OUTER_SHADOW, value); }
+        }
+
+        public Uxqk.uxqN InnerShadow
+        {
+            get { return ValueOf<Uxqk.uxqN>(PName.INNER_SHADOW); }
+            set { JmWf(PName.INNER_SHADOW, value); }
+        }
+
         public BmV.ImageAsset Image
         {
             get { return ValueOf<BmV.ImageAsset>(PName.IMAGE); }

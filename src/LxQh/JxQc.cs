@@ -81,6 +81,15 @@ namespace LxQh
             GmAg(points[1]);
         }
 
+        /// <summary>Maps every control point through the transform.</summary>
+        public void NAlu(global::Geometry.AffineTransform transform)
+        {
+            for (int i = 0; i < SmA3.Length; i++)
+            {
+                SmA3[i] = transform * SmA3[i];
+            }
+        }
+
         public override bool wCxn()
         {
             return false;

@@ -77,6 +77,18 @@ namespace Sxxh
 
         public global::Geometry.Vector2D Location => ((Cxdq<global::Geometry.Vector2D>)this[PName.LOCATION]).Value;
 
+        public global::Quaratia.SizeD Size => ((Cxdq<global::Quaratia.SizeD>)this[PName.SIZE]).Value;
+
+        public double Rotation => ((Cxdq<double>)this[PName.ROTATION]).Value;
+
+        public double PaddingLeft => ((Cxdq<double>)this[PName.PADDING_LEFT]).Value;
+
+        public double PaddingTop => ((Cxdq<double>)this[PName.PADDING_TOP]).Value;
+
+        public double PaddingRight => ((Cxdq<double>)this[PName.PADDING_RIGHT]).Value;
+
+        public double PaddingBottom => ((Cxdq<double>)this[PName.PADDING_BOTTOM]).Value;
+
         public void Ami3(Position a) => SetProp(PName.PIN_HORIZONTAL, a);
 
         public void VmiQ(Position a) => SetProp(PName.PIN_VERTICAL, a);

@@ -1,36 +1,26 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using mAlW;
 using pA5n = gxqi.Qxqy;
-using UO8i;
-using NA5v;
 using dAPE = global::Geometry.Vector2D;
 using BoundingBox = global::Quaratia.RectD;
-using COnD;
-using tA1v;
 using kVK3 = global::Geometry.AffineTransform;
-using iOnT;
 using Quaratia.Constants;
-using VOPp;
-using gAg0;
 using vzf;
-using NyIZ;
 using VJc;
 
 namespace Quaratia.DocumentModel.Objects
 {
     // The rotation-baking members of VectorShape.7.cs (SyzH and its helpers). They run on build
-    // A's style and view types (UO8i.zO8b, COnD.eOn7, gAg0.QAge, Geometry.Matrix) and on the lost
-    // LLPd, sI5V and AI88; nothing in the tree calls SyzH. Kept apart so the rest of the
-    // class can compile.
+    // C's style and view types (HxxX.lxxp, Jm8.Pma, Sxxh.ixxc, Geometry.Matrix) and on the lost
+    // AI88; nothing in the tree calls SyzH. Kept apart so the rest of the class can compile.
     public partial class VectorShape
     {
         // from VectorShape.7.cs
         private void SyzH()
         {
-            var rotationProp = MyStyle.Props.FirstOrDefault(p => p is S1);
-            var baseRotation = rotationProp != null ? (double)rotationProp.QFgN() : 0d;
+            var rotationProp = MyStyle.Props.FirstOrDefault(p => p.Name == PName.ROTATION);
+            var baseRotation = rotationProp != null ? (double)rotationProp.xCyo() : 0d;
             var rotationDelta = baseRotation - Rotation;
 
             // A rotation difference within 1e-05 of zero, or a failed check on Text, means there
@@ -53,7 +43,7 @@ namespace Quaratia.DocumentModel.Objects
 
             // The corner and versor are taken from the unrotated bounds before the shape changes,
             // and iyzT uses them for every view.
-            SxqS.SxqM.QWyL(bounds.RCh7().eChA(), LLPd(), out var oldCorner, out var oldVersor);
+            SxqS.SxqM.QWyL(bounds.RCh7().eChA(), RelativeRectangleForText(), out var oldCorner, out var oldVersor);
 
             if (!G2e.a2K.Svac(Shape))
                 UpdateVectorShape(Quaratia.Platform.Shape.Vector, MultipleControlPoints(0d));
@@ -86,7 +76,7 @@ namespace Quaratia.DocumentModel.Objects
             var globalTransformation = rectToUnit * bounds.RChr();
 
             wyzb(MyStyle, globalTransformation, rotationDelta);
-            iyzT(bounds, oldCorner, oldVersor, baseRotation, sI5V(), rectToUnit, newBounds, MyStyle);
+            iyzT(bounds, oldCorner, oldVersor, baseRotation, GetPadding(), rectToUnit, newBounds, MyStyle);
 
             foreach (var entry in oldPathRendererBoundingPolys)
             {
@@ -161,11 +151,11 @@ namespace Quaratia.DocumentModel.Objects
                 newBounds.LChf()
             }.Select(x => newRectToUnit * x).ToList();
 
-            ((zO8b)rule).PaddingLeft = Math.Max(0, corners.Max(x => x.X) * newBoundsExtents.Width);
-            ((zO8b)rule).PaddingRight = Math.Max(0, (1 - corners.Min(x => x.X)) * newBoundsExtents.Width);
+            ((HxxX.lxxp)rule).PaddingLeft = Math.Max(0, corners.Max(x => x.X) * newBoundsExtents.Width);
+            ((HxxX.lxxp)rule).PaddingRight = Math.Max(0, (1 - corners.Min(x => x.X)) * newBoundsExtents.Width);
 
-            ((zO8b)rule).PaddingTop = Math.Max(0, corners.Max(x => x.Y) * newBoundsExtents.Height);
-            ((zO8b)rule).PaddingBottom = Math.Max(0, (1 - corners.Min(x => x.Y)) * newBoundsExtents.Height);
+            ((HxxX.lxxp)rule).PaddingTop = Math.Max(0, corners.Max(x => x.Y) * newBoundsExtents.Height);
+            ((HxxX.lxxp)rule).PaddingBottom = Math.Max(0, (1 - corners.Min(x => x.Y)) * newBoundsExtents.Height);
         }
 
         private void gyzj(kVK3 globalTransformation)
@@ -173,7 +163,7 @@ namespace Quaratia.DocumentModel.Objects
             var actualConnectorPoints = new Dictionary<Guid, ConnectorPoint>();
 
             foreach (var i in ConnectorPoints)
-                actualConnectorPoints[i.Key] = new ConnectorPoint(globalTransformation * i.Value.UnitRelativeLocation);
+                actualConnectorPoints[i.Key] = new ConnectorPoint(globalTransformation * (dAPE)i.Value.UnitRelativeLocation);
 
             SetConnectorPoints(actualConnectorPoints);
         }
@@ -183,19 +173,19 @@ namespace Quaratia.DocumentModel.Objects
             byzi(style, globalTransformation, rotationDelta);
 
             // Child styles receive the same transform and rotation delta as their parent.
-            foreach (var childStyle in ((zO8b)style).gOpR())
+            foreach (var childStyle in ((HxxX.lxxp)style).nm4T())
                 byzi(childStyle, globalTransformation, rotationDelta);
         }
 
         private static void byzi(object style, kVK3 globalTransformation, double rotationDelta)
         {
-            var rule = (zO8b)style;
+            var rule = (HxxX.lxxp)style;
 
-            var fill = rule.Fill as zAl0;
+            var fill = rule.Fill as LxQh.JxQc;
             if (fill != null)
                 fill.NAlu(globalTransformation);
 
-            var borderFill = rule.BorderFill as zAl0;
+            var borderFill = rule.BorderFill as LxQh.JxQc;
             if (borderFill != null)
                 borderFill.NAlu(globalTransformation);
 
@@ -207,7 +197,7 @@ namespace Quaratia.DocumentModel.Objects
                 rule.InnerShadow = rule.InnerShadow.Rotate(rotationDelta);
         }
 
-        private Dictionary<Guid, Tuple<SxqS.SxqM, BoundingBox, double>> nyzB(IEnumerable<eOn7> V, double baseRotation)
+        private Dictionary<Guid, Tuple<SxqS.SxqM, BoundingBox, double>> nyzB(IEnumerable<Jm8.Pma> V, double baseRotation)
         {
             var oldPathRendererBoundingPolys = new Dictionary<Guid, Tuple<SxqS.SxqM, BoundingBox, double>>();
             var sorted = V.ToList();
@@ -220,7 +210,7 @@ namespace Quaratia.DocumentModel.Objects
             return oldPathRendererBoundingPolys;
         }
 
-        private void iyzY(List<eOn7> target, eOn7 n, QAge basePadding,
+        private void iyzY(List<Jm8.Pma> target, Jm8.Pma n, Sxxh.ixxc basePadding,
             Dictionary<Guid, Tuple<SxqS.SxqM, BoundingBox, double>> oldPathRendererBoundingPolys, double parentRotation)
         {
             // A child that is absent from the list is not an error, because Remove then does
@@ -237,15 +227,15 @@ namespace Quaratia.DocumentModel.Objects
                 var v = G0sF[n.Id];
 
                 // Padding accumulates from the ancestors down, so a child sees its merged padding.
-                ancestorPadding = oOP2.MO5I<QAge, zO8b>(basePadding, v, false);
+                ancestorPadding = Xxsz.fxsm.Smmc<Sxxh.ixxc, HxxX.lxxp>(basePadding, v, false);
 
                 var props = v.Props;
 
-                if (props.Any(p => p is S1))
+                if (props.Any(p => p.Name == PName.ROTATION))
                 {
                     // A view's own rotation overrides the inherited one and is passed on to its
                     // descendants.
-                    parentRotation = (double)props.First(x => x is S1).QFgN();
+                    parentRotation = (double)props.First(x => x.Name == PName.ROTATION).xCyo();
                 }
             }
 
